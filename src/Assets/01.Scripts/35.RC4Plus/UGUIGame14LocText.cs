@@ -1,0 +1,86 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UGUIGame14LocText : MonoBehaviour
+{
+	public int locID;
+
+	public LocType locType;
+
+	private void Start()
+	{
+		this.Refresh();
+	}
+
+	public void ApplyLocType(LocType type)
+	{
+		this.locID = (int)type;
+		this.Refresh();
+	}
+
+	public void ApplyLocID(int id)
+	{
+		this.locID = id;
+		this.Refresh();
+	}
+
+	public void SetLocType(LocType t)
+	{
+		this.locID = (int)t;
+		this.Refresh();
+	}
+
+	public void RefreshText()
+	{
+		string text = string.Empty;
+		if (this.locID > 0)
+		{
+			text = LMMonoSingleton<LocManager>.GetInstance().FindLocString((LocType)this.locID);
+		}
+		else
+		{
+			text = LMMonoSingleton<LocManager>.GetInstance().FindLocString(this.locType);
+		}
+		if (text != null && text.Length > 0)
+		{
+			base.GetComponent<Text>().text = text.Replace("<br>", "\n");
+		}
+		else
+		{
+			base.GetComponent<Text>().text = string.Empty;
+		}
+	}
+
+	private void OnEnable()
+	{
+		this.Refresh();
+	}
+
+	public void ParseIdPushLoc(int sID)
+	{
+		this.locID = sID;
+		this.Refresh();
+	}
+
+	public void Refresh()
+	{
+		string text = string.Empty;
+		if (this.locID > 0)
+		{
+			text = LMMonoSingleton<LocManager>.GetInstance().FindLocString((LocType)this.locID);
+		}
+		else
+		{
+			text = LMMonoSingleton<LocManager>.GetInstance().FindLocString(this.locType);
+		}
+		if (text != null && text.Length > 0)
+		{
+			base.GetComponent<Text>().text = text.Replace("<br>", "\n");
+		}
+		else
+		{
+			base.GetComponent<Text>().text = string.Empty;
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIBonusPage : MonoBehaviour {
+    #region Public 方法
+    public void Init () { }
+    #endregion
+
+    #region Private API
+    void HandleClickShareButtonEvent () {
+        SoundManager.GetInstance ().PlaySound (SoundData.ButtonClick);
+        Debug.Log ("分享");
+    }
+    #endregion
+
+    private void OnDestroy () {
+        mBackButton = null;
+        mShareButton = null;
+    }
+
+    private void OnDisable () {
+        mBackButton.onClick.RemoveListener (HandleClickBackButtonEvent);
+        mShareButton.onClick.RemoveListener (HandleClickShareButtonEvent);
+    }
+
+    private void OnEnable () {
+        mBackButton.onClick.AddListener (HandleClickBackButtonEvent);
+        mShareButton.onClick.AddListener (HandleClickShareButtonEvent);
+    }
+
+    void HandleClickBackButtonEvent () {
+        Debug.Log ("关闭Bonus");
+        SoundManager.GetInstance ().PlaySound (SoundData.ButtonClickUp);
+        GlobalPageManager.ClosePage (GlobalPageManager.UI_BONUS);
+    }
+
+    private void Start () { }
+    #region -----------------Propertys-----------------
+    [SerializeField]
+    private Button mBackButton;
+
+    [SerializeField]
+    private Button mShareButton;
+    #endregion
+}

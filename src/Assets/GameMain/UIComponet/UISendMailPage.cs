@@ -1,0 +1,99 @@
+using FenbeNex;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+public class UISendMailPage : MonoBehaviour {
+	[SerializeField]
+	Button mBackButton;
+	[SerializeField]
+	Button mSendButton;
+	[SerializeField]
+	InputField mTitleInputField;
+    [SerializeField]
+	InputField mContentField;
+	void Start () {
+		
+	}
+
+	public UISendMailPage(){}
+			
+	void OnDisable()
+	{
+		mBackButton.onClick.RemoveListener (BackButtonClick);
+		mSendButton.onClick.RemoveListener (SendButtonClick);
+	}
+	void OnEnable()
+	{
+		mBackButton.onClick.AddListener (BackButtonClick);
+		mSendButton.onClick.AddListener (SendButtonClick);
+	}
+	//检查字符穿是否只是空格
+	bool CheckIsOnlyTrim(string mString)
+	{
+		if(mString == null)
+		{
+			return false;
+		}
+		if(mString.Trim().Length < 1)
+		{
+			return false;
+		}
+		return true;
+	}
+	//关闭yj
+	void BackButtonClick()
+	{
+		Debug.Log("关闭发送邮件");
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
+		mn.bas(mn.baa());
+	}
+	//填入发送项
+	public void SelectOneMailTitle(string title)
+	{
+		mTitleInputField.text = title;
+	}
+	//发送服务器
+	void SendButtonClick()
+	{
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		string errorString = null;
+		//检查title是否为空
+		if(!CheckIsOnlyTrim(mTitleInputField.text))
+		{
+			errorString = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_MAIL_INSERT_MESSAGE_TITLE_NOT_NULL);
+		}
+		//检查内容是否为空
+		else if(!CheckIsOnlyTrim(mContentField.text))
+		{
+			errorString = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_MAIL_INSERT_MESSAGE_MESSAGE_NOT_NULL);
+		}
+		//如果没有错误信息
+		if(errorString == null)
+		{
+			//发送服务器发送信息
+			LMMonoSingleton<LobbyManager>.GetInstance().bow(mTitleInputField.text.Trim(), mContentField.text.Trim());
+		}
+		//如果有错误信息
+		else
+		{
+			GameObject tipsObj = mn.bax(mn.zx(), false);
+			if(tipsObj != null)
+			{
+				UITipsPage tipsPage = tipsObj.GetComponent<UITipsPage>();
+				if(tipsPage != null)
+				{
+					tipsPage.ceo (errorString, 1f);
+				}
+			}
+		}
+		Debug.Log("发送邮件");
+	}
+
+	void OnDestroy()
+	{
+		mBackButton = null;
+		mSendButton = null;
+		mTitleInputField = null;
+		mContentField = null;
+	}
+}

@@ -1,0 +1,227 @@
+using FenbeNex;
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+public class UISettingPage : MonoBehaviour {
+
+	const int NotifyEvent_LanguageChange = 5;
+
+	[SerializeField]
+	Sprite mOpenSprite;
+	[SerializeField]
+	Sprite mCloseSprite;
+	[SerializeField]
+	Image mMusicImage;
+	[SerializeField]
+	Image mSoundImage;
+	[SerializeField]
+	Button mBackButton;
+	[SerializeField]
+	Button mMusicButton;
+	[SerializeField]
+	Button mSoundButton;
+	[SerializeField]
+	Button mLogoutButton;
+	[SerializeField]
+	GameObject mSettingItemObj;
+	[SerializeField]
+	GameObject mSettingRootObj;
+	[SerializeField]
+	UIDropDown mSettingDropdown;
+	[SerializeField]
+	Text mTitleText;
+	[SerializeField]
+	Text mMusicText;
+	[SerializeField]
+	Text mSoundText;
+	[SerializeField]
+	Text mLanguageText;
+	[SerializeField]
+	Text mLogOutText;
+
+	void OnDisable()
+	{
+		mBackButton.onClick.RemoveListener (BackButtonClick);
+		mLogoutButton.onClick.RemoveListener (LogoutButtonClick);
+		mMusicButton.onClick.RemoveListener (MusicButtonClick);
+		mSoundButton.onClick.RemoveListener (SoundButtonClick);
+	}
+
+	void OnEnable()
+	{
+		mBackButton.onClick.AddListener (BackButtonClick);
+		mLogoutButton.onClick.AddListener (LogoutButtonClick);
+		mMusicButton.onClick.AddListener (MusicButtonClick);
+		mSoundButton.onClick.AddListener (SoundButtonClick);
+	}
+
+	//点击后选中语言
+	void ClickOneItem(UISettingPageItem item)
+	{
+		for (int i = 0; i < mSettingRootObj.transform.childCount; i++) {
+			mSettingRootObj.transform.GetChild (i).GetComponent<UISettingPageItem> ().BindingPanel (false);
+		}
+		item.BindingPanel (true);
+		//保存设置的语言
+		PlayerPrefs.SetString (mr.wx, item.GetLanguage ());
+		//发送语言刷新事件
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().te(NotifyEvent_LanguageChange, null);
+	}
+
+	void Start()
+	{
+	}
+	//进行数据绑定
+	public void DataBinding()
+	{
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().td(NotifyEvent_LanguageChange, RefreshLanguage);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(NotifyEvent_LanguageChange, RefreshLanguage);
+		//绑定语言
+		BindLanguage ();
+		int soundState = PlayerPrefs.GetInt (mr.wt, 0);
+		if (soundState > 0) {
+			mSoundImage.sprite = mCloseSprite;
+		
+		} else {
+			mSoundImage.sprite = mOpenSprite;
+		}
+		int musicState = PlayerPrefs.GetInt (mr.wu, 0);
+		if (musicState > 0) {
+			mMusicImage.sprite = mCloseSprite;
+
+		} else {
+			mMusicImage.sprite = mOpenSprite;
+		}
+	}
+
+	//点击退出登陆
+	void LogoutButtonClick()
+	{
+		Debug.Log("退出登录");
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		GameObject tipsObj = mn.bax(mn.zt(), false);
+		if(tipsObj != null)
+		{
+			UIMessageBoxPage messagePage = tipsObj.GetComponent<UIMessageBoxPage>();
+			if(messagePage != null)
+			{
+				messagePage.ccp(nf.enMessageBoxType_OK_CACNEL,LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_NOTICE_TITLE) ,LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_REGISTER_LOCAL_TIPS_9), DialogSignOutCallback);
+			}
+		}
+	}
+	//绑定语言;
+	public void BindLanguage()
+	{
+		string language = UIDropDown.ccf ();
+		var languages = LMMonoSingleton<LocManager>.GetInstance ().btt ();
+		//选食语言
+		mSettingDropdown.onItemEvent = ClickRole;
+		for (int i = 0; i < languages.Count; i++) {
+			mSettingDropdown.cbz (languages [i].mLanguageDes);
+
+			if (language.Equals (languages [i].mLanguage)) {
+				mSettingDropdown.mCurText.text = languages[i].mLanguageDes;
+			}
+		}
+	}
+
+	void ClickRole(int index)
+	{
+		string language = LMMonoSingleton<LocManager>.GetInstance().btt()[index].mLanguage;
+		PlayerPrefs.SetString (mr.wx, language);
+		//发送语言刷新事件
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().te(NotifyEvent_LanguageChange, null);
+		UGUILocText[] tempLocTexts = GameObject.FindObjectsOfType<UGUILocText> ();
+		foreach (UGUILocText loc in tempLocTexts) {
+			loc.bvu ();
+		}
+		//重新刷新大厅
+		LMMonoSingleton<LoginManager>.GetInstance().bxs();
+	}
+
+	void RefreshLanguage(int eventType,object pParam)
+	{
+		mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_TITLE);
+		mMusicText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_MUSIC);
+		mSoundText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_SOUND);
+		mLanguageText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_LANGUAGE);
+		mLogOutText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_LOG_OUT);
+	}
+
+	//反注册语言
+	void OnDestroy()
+	{
+		if(LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
+		{
+			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(NotifyEvent_LanguageChange, RefreshLanguage);
+		}
+		mOpenSprite = null;
+		mCloseSprite = null;
+		mMusicImage = null;
+		mSoundImage = null;
+		mBackButton = null;
+		mMusicButton = null;
+		mSoundButton = null;
+		mLogoutButton = null;
+		mSettingItemObj = null;
+		mSettingRootObj = null;
+		mTitleText = null;
+		mMusicText = null;
+		mSoundText = null;
+		mLanguageText = null;
+		mLogOutText = null;
+	}
+	//音乐设置
+	void MusicButtonClick()
+	{
+		Debug.Log("音乐设置");
+		int musicState = PlayerPrefs.GetInt (mr.wu, 0);
+		if (musicState > 0) {
+			PlayerPrefs.SetInt (mr.wu, 0);
+			mMusicImage.sprite = mOpenSprite;
+			LMMonoSingleton<SoundManager>.GetInstance().cau(mt.xt, false);
+		} else {
+			PlayerPrefs.SetInt (mr.wu, 1);
+			mMusicImage.sprite = mCloseSprite;
+			LMMonoSingleton<SoundManager>.GetInstance().cav();
+		}
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+
+	}
+
+	//音效设置
+	void SoundButtonClick()
+	{
+		Debug.Log("音效设置");
+		int soundState = PlayerPrefs.GetInt (mr.wt, 0);
+		if (soundState > 0) {
+			PlayerPrefs.SetInt (mr.wt, 0);
+			mSoundImage.sprite = mOpenSprite;
+		} else {
+			PlayerPrefs.SetInt (mr.wt, 1);
+			mSoundImage.sprite = mCloseSprite;
+		}
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+	}
+	//关闭
+	void BackButtonClick()
+	{
+		Debug.Log("关闭设置页面");
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
+		if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate () != null) {
+			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(NotifyEvent_LanguageChange, RefreshLanguage);
+		}
+		mn.bas(mn.zy());
+	}
+	//退出游戏回调
+	void DialogSignOutCallback(ng btnType)
+	{
+		//退出
+		if (btnType == ng.BTN_OK) {
+			LMMonoSingleton<LobbyManager>.GetInstance().bov();
+			mm.yn("CStateLogin", false);
+		}
+		//隐藏退出窗口
+		mn.bas(mn.zt());
+	}
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.Events;
+
+namespace Game21
+{
+  /**
+	 *@brief -rule component
+	 */
+  internal sealed class UIGame21RulePage : MonoBehaviour
+  {
+
+    [SerializeField] private Button m_RuleCloseButton;
+
+    [SerializeField] private Evrolia.ViewForDragons m_ViewForDragon;
+
+    [SerializeField] private Button m_RuleCloseButtonV;
+
+    [SerializeField] private Evrolia.ViewForDragons m_ViewForDragonV;
+
+    /// <summary>
+    ///  滚动条组件
+    /// </summary>
+    [SerializeField] private UIWhirlScp m_whirlScp;
+
+    void OnDisable()
+    {
+      if (m_RuleCloseButton != null)
+      {
+        m_RuleCloseButton.onClick.RemoveAllListeners();
+      }
+      if (m_RuleCloseButtonV != null)
+      {
+        m_RuleCloseButtonV.onClick.RemoveAllListeners();
+      }
+    }
+
+    void OnClickRuleCloseButton()
+    {
+      LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bvd(bn.BIRDSPARTY_BUTTON_CLICL));
+      mn.bas(mn.vp);
+    }
+
+    void OnWhirlScrollChange(UIWhirlScp.a direction)
+    {
+      if (UIWhirlScp.a.Horizontal == direction)
+      {
+        m_ViewForDragon.lgf(m_ViewForDragonV.lgg());
+      }
+      else if(UIWhirlScp.a.Vertical == direction)
+      {
+        m_ViewForDragonV.lgf(m_ViewForDragon.lgg());
+      }
+    }
+
+    void OnEnable()
+    {
+      if (m_RuleCloseButton != null)
+      {
+        m_RuleCloseButton.onClick.AddListener(OnClickRuleCloseButton);
+      }
+      if (m_RuleCloseButtonV != null)
+      {
+        m_RuleCloseButtonV.onClick.AddListener(OnClickRuleCloseButton);
+      }
+      if (m_ViewForDragon != null)
+      {
+        m_ViewForDragon.MyStart();
+        m_ViewForDragon.lgf(0);
+      }
+      if (m_ViewForDragonV != null)
+      {
+        m_ViewForDragonV.MyStart();
+        m_ViewForDragonV.lgf(0);
+      }
+      if (m_whirlScp!=null)
+      {
+        m_whirlScp.mnm(OnWhirlScrollChange);
+      }
+    }
+  }
+}

@@ -1,0 +1,66 @@
+using UnityEngine;
+
+public class UINetworkPage : MonoBehaviour {
+	private float mLastTime;
+
+	public void FinalInit()
+	{
+
+	}
+
+	void OnEnable()
+	{
+	}
+
+	void FinallyUpdate()
+	{
+		if (Time.time - mLastTime > 3.0f)
+		{
+			UnityEngine.Debug.LogError("abc");
+			HallAPIProxy.ConnectGate(HallAPIProxy.IpAddr);
+		}
+	}
+
+	public void ExysFinalInit()
+	{
+	}
+
+	void FinalStart()
+	{
+		mLastTime = Time.time;
+	}
+
+	void OnFinalEnable()
+	{
+	}
+
+	void OnDisable()
+	{
+	}
+
+	void InitExya()
+	{
+	}
+
+	void Update()
+	{
+		if (Time.time - mLastTime > 3.0f)
+		{
+			UnityEngine.Debug.LogError("abc");
+			HallAPIProxy.ConnectGate(HallAPIProxy.IpAddr);
+		}
+	}
+
+	void Start()
+	{
+		mLastTime = Time.time;
+	}
+
+	void OnDestroy()
+	{
+	}
+
+	void OnDestroyExya()
+	{
+	}
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game19 {
+	public class UGUIGame19LocText : MonoBehaviour {
+		public int locID;
+		public s locType;
+
+		void Start() {
+
+		}
+
+		public void SetLoc(s id) {
+			this.locID = (int)id;
+			this.RefreshByUpdate();
+		}
+
+		public void SetLoc(int id) {
+			locID = id;
+			this.RefreshByUpdate();
+		}
+
+		public void UpdateLoc(int id) {
+			this.locID = id;
+			this.RefreshByUpdate();
+		}
+
+		void OnEnable() {
+			this.RefreshByUpdate();
+		}
+
+		public void RefreshByLocChange() {
+			string text = string.Empty;
+			if (locID > 0) {
+				text = Game19.LMMonoSingleton<LocManager>.GetInstance().getString((s)locID);
+			} else {
+				text = Game19.LMMonoSingleton<LocManager>.GetInstance().getString(locType);
+			}
+			if (text != null && text.Length > 0) {
+				text = text.Replace("<br>", "\n");
+				text = text.Replace("{CM}", ",");
+				if (this.GetComponent<Text>() != null) {
+					this.GetComponent<Text>().text = text;
+				} else {
+					Debug.Log("-------------loc error---------" + this.gameObject.name);
+				}
+			} else {
+				this.GetComponent<Text>().text = string.Empty;
+			}
+		}
+
+		void OnLocChangeSelf() {
+			this.RefreshByUpdate();
+		}
+
+		void Refresh() {
+
+		}
+
+		public void RefreshByUpdate() {
+			string text = string.Empty;
+			if (locID > 0)  {
+				text = Game19.LMMonoSingleton<LocManager>.GetInstance().getString((s)locID);
+			} else {
+				text = Game19.LMMonoSingleton<LocManager>.GetInstance().getString(locType);
+			}
+			if (text != null && text.Length > 0) {
+				text = text.Replace("<br>", "\n");
+				text = text.Replace("{CM}", ",");
+				if (this.GetComponent<Text>() != null) {
+					this.GetComponent<Text>().text = text;
+				} else {
+					Debug.Log("-------------loc error---------" + this.gameObject.name);
+				}
+			} else {
+				this.GetComponent<Text>().text = string.Empty;
+			}
+		}
+
+		public void SetLocKey(s newId) {
+			this.locID = (int)newId;
+			this.RefreshByUpdate();
+		}
+	}
+}

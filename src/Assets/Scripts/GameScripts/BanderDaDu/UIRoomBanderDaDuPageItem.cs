@@ -1,0 +1,115 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIRoomBanderDaDuPageItem : MonoBehaviour
+{
+	//通用按钮
+	[SerializeField]
+	private Button mPlayItemButton;
+
+	[SerializeField]
+	private Text mTableText;
+
+	[SerializeField]
+	private Text mTableMemberCountText;
+
+	[SerializeField]
+	private Text mBounderText;
+
+	[SerializeField]
+	private Text mMinText;
+
+	[SerializeField]
+	private Text mMaxText;
+
+	[SerializeField]
+	private Sprite[] btnList;
+
+	public UIRoomBanderDaDuPage.RoomInfo mFixRoomInfo;
+
+	private string mGameID = string.Empty;
+	private string mRoomID = string.Empty;
+	private enRoomType mRoomtype = enRoomType.enRoomType_Smallest;
+
+	private void OnEnable()
+	{
+		mPlayItemButton.onClick.AddListener(_onPlayItemButtonClick);
+	}
+
+	private void _onPlayItemButtonClick()
+	{
+		SoundManager.GetInstance().PlayShortEffect(ConstantSound.BTN_ROOM);
+		LobbyManager.GetInstance().ReqJoinRoomByRoomId(mGameID, mRoomID, -1L);
+	}
+
+	private void Update()
+	{
+	}
+
+	public void UpdateRoomPeopleCount()
+	{
+		if(mFixRoomInfo != null)
+			mTableMemberCountText.text = mFixRoomInfo.memberCnt + "/" +
+									 mFixRoomInfo.maxMemberCnt;				
+	}
+	public void _fillInfo(string gameId,UIRoomBanderDaDuPage.RoomInfo fix)
+	{
+		mFixRoomInfo = fix;
+		mGameID = gameId;
+		mRoomID = fix.roomId;
+		mRoomtype = (enRoomType)fix.type;
+		int roomID = int.Parse(mRoomID.Substring(2));
+        string table = string.Empty;
+		table = mRoomID.ToString();
+        
+        if (roomID % 2 == 0)
+        {
+            transform.GetComponent<Image>().sprite = btnList[1];
+        }
+        else
+        {
+            transform.GetComponent<Image>().sprite = btnList[0];
+        }
+        
+		mTableText.text = table;
+		mTableMemberCountText.text = fix.memberCnt + "/" +
+									 fix.maxMemberCnt;
+		mBounderText.text = TChip.IntToString(fix.bounder);
+
+		mMinText.text = TChip.IntToString(fix.minBuyCoins);
+
+		mMaxText.text =TChip.IntToString(fix.maxBuyCoins);
+		if (fix.minBuyCoins > 1000000 || fix.maxBuyCoins > 1000000 || fix.bounder > 1000000)
+		{
+			mMinText.fontSize = 18;
+			mMaxText.fontSize = 18;
+			mBounderText.fontSize = 18;
+		}
+		else
+		{
+			mMinText.fontSize = 20;
+			mMaxText.fontSize = 20;
+			mBounderText.fontSize = 20;
+		}
+		
+	}
+	
+	private void OnDisable()
+	{
+		mPlayItemButton.onClick.RemoveListener(_onPlayItemButtonClick);
+	}
+
+	private void Start()
+	{
+	}
+
+	private void OnDestroy()
+	{
+		mPlayItemButton = null;
+		mBounderText = null;
+		mMaxText = null;
+		mMinText = null;
+		mTableMemberCountText = null;
+		mTableText = null;
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using System.Collections.Generic;
+using UnityEngine.UI;
+
+public class UILogin : MonoBehaviour 
+{
+	[SerializeField]
+	private Text showTestWord;
+
+	[SerializeField]
+	private AudioClip mLobbyBGMClip;
+	[SerializeField]
+	private AudioClip mGameBGMClip;
+	void Start () 
+	{
+
+		LMMonoSingleton<LoginManager>.GetInstance ().Init (mLobbyBGMClip,mGameBGMClip);
+		
+		int bgmValue = PlayerPrefs.GetInt(PlayerpPrefsKey.BG_MUSIC_KEY, 0);
+		if(bgmValue == 0)
+		{
+			LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(sound_path.LOGIN_BGM, false);
+		}
+
+		LoadTestIP ();
+	}
+
+	void LoadTestIP()
+	{
+		JosnConfigData data = LMMonoSingleton<GameManager>.GetInstance ().ReadConfigJsonData ();
+		if (data != null) {
+			List<IPData> ids = data.ip_data;
+			if (ids != null && ids.Count > 0) {
+				IPData id = ids [0];
+				if (id.ip != null && id.ip != string.Empty) {
+					showTestWord.text = "Test Mode";
+				} else {
+					showTestWord.text = string.Empty;
+				}
+				UIMgr.openUI (UIMgr.UI_LOGIN_TIP, false);
+				if (id.ip == null || id.ip == string.Empty) {
+					NetHelper.Connect ();
+				} else {
+					LMMonoSingleton<Boot>.GetInstance ().SetTestEnv (id.ip, id.port);
+				}
+			}
+		}
+	}
+}

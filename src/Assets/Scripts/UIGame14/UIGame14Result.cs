@@ -1,0 +1,190 @@
+using Big2Proto;
+using ClientProto;
+using DG.Tweening;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// 结算界面
+/// </summary>
+public class UIGame14Result : MonoBehaviour
+{
+    [SerializeField] Button okBtn;
+    [SerializeField]private GameObject[] people;//所有的玩家
+    [SerializeField]private Sprite[] arraw;//箭头
+    [SerializeField]private Sprite[] cardN;//卡牌数量
+    [SerializeField]private Sprite[] AddOrDown;//输赢显示
+    [SerializeField]private Font[] winOrLose;//输赢字体
+    [SerializeField]private Transform bkgBlack;//黑框
+    [SerializeField]private Transform myOBj;
+    public void init(CmpPlayer[] playerList, SC_CMD_ROOM_ENTER_body userinfo, int lastRoundWinCharId, int jackpotID)
+    {
+        bkgBlack.GetComponent<RectTransform>().sizeDelta =new Vector2(490,userinfo.memberlist.Length*100 + 80);
+        System.Array.Sort(playerList, (a, b) =>
+        {
+            if (a.nickName != null)
+            {
+                if (a.winJetton > b.winJetton)
+                    return -1;
+                else return 1;
+            }
+            else return 0;
+        });
+        for (int i = 0; i < playerList.Length; i++)
+        {
+            if (playerList[i].nickName!=null)
+            {
+                StartCoroutine(ientorStart(i,playerList[i],userinfo, lastRoundWinCharId, jackpotID));
+            }
+        }
+        StartCoroutine(endCoroutine(playerList));
+
+    }
+
+    void OnEnable()
+    {
+        okBtn.onClick.AddListener(Okbtn);
+                for (int i = 0; i < 4; i++)
+        {
+           people[i].transform.localPosition = new Vector3(621,142 - i*90);
+           people[i].transform.Find("ImageAr").gameObject.SetActive(false);
+           people[i].transform.Find("Coin").gameObject.SetActive(false);
+        }
+     }
+     //下面金币数值随机滚动Coroutine
+     IEnumerator endCoroutine(CmpPlayer[] a)
+     {
+         yield return new WaitForSeconds(1.1f);
+         for (int i = 0; i < a.Length; i++)
+         {
+              people[i].transform.Find("ImageAr").gameObject.SetActive(true);
+              people[i].transform.Find("Coin").gameObject.SetActive(true);
+              UIGame14Root.Instance.playJackpotAni(a[i].winJetton, people[i].transform.Find("Coin/Text").GetComponent<Text>(), false,
+                     true, null, 0, false, 0.5f);
+         }
+         okBtn.gameObject.SetActive(true);
+
+     }
+        /// <summary>
+        /// 显示个人项目
+        /// </summary>
+        /// <param name="a">项目编号</param>
+        /// <param name="b">玩家信息</param>
+        /// <param name="userinfo">玩家集合信息</param>
+        /// <param name="lastRoundWinCharId">赢家id</param>
+        /// <param name="jackpotID">结算奖励</param>
+     IEnumerator ientorStart(int a, CmpPlayer b, SC_CMD_ROOM_ENTER_body userinfo, int lastRoundWinCharId, int jackpotID)
+     {
+          yield return new WaitForSeconds(0.2f);
+          people[a].transform.DOLocalMoveX(-129,0.1f);
+          for (int i = 0; i < userinfo.memberlist.Length; i++)
+         {
+             if (b.playerid == userinfo.memberlist[i].id)
+             {
+                 people[a].transform. Find("ImageHead").GetComponent<Image>().sprite =
+                     PublicAction.getHeadPortrait(int.Parse(userinfo.memberlist[i].icon));
+                 people[a].transform.Find("TextName").GetComponent<Text>().text = b.nickName;
+              }
+          }
+          people[a].transform.Find("ImageBack").gameObject.SetActive(false);
+          if (b.CharId == lastRoundWinCharId)
+          {
+              people[a].transform.Find("ImageBack").gameObject.SetActive(true);
+          }
+          if (b.winJetton > 0)
+          {
+              people[a].transform.Find("ImageCrown").gameObject.SetActive(true);
+              people[a].transform.Find("ImageAr/ImageA").GetComponent<Image>().sprite = arraw[0];
+              people[a].transform.Find("Coin").GetComponent<Image>().sprite = AddOrDown[0];
+              people[a].transform.Find("Coin/Text").GetComponent<Text>().font = winOrLose[0];
+          }
+          else
+          {
+              people[a].transform.Find("Coin/Text").GetComponent<Text>().font = winOrLose[1];
+              people[a].transform.Find("Coin").GetComponent<Image>().sprite = AddOrDown[1];
+              people[a].transform.Find("ImageCrown").gameObject.SetActive(false);
+              people[a].transform.Find("ImageAr/ImageA").GetComponent<Image>().sprite = arraw[1];
+          }
+          for (int i = 0; i < 4; i++)
+          {
+              //检测自己座位剩余牌数
+              if (b.CharId == UIGame14Root.Instance.mCurSitNum)
+              {
+                  if (jackpotID > 9)
+                  {
+                      people[a].transform.Find("ImageCard/ImageD").gameObject.SetActive(true);
+                      people[a].transform.Find("ImageCard/Image").gameObject.SetActive(false);
+                      people[a].transform.Find("ImageCard/ImageD/Image").GetComponent<Image>().sprite =
+                          cardN[jackpotID - 10];
+                  }
+                  else if (jackpotID == 0)
+                  {
+                      people[a].transform.Find("ImageCard").gameObject.SetActive(false);
+                  }
+                  else
+                  {
+                      people[a].transform.Find("ImageCard/ImageD").gameObject.SetActive(false);
+                      people[a].transform.Find("ImageCard/Image").gameObject.SetActive(true);
+                      people[a].transform.Find("ImageCard/Image").GetComponent<Image>().sprite =
+                          cardN[jackpotID];
+                  }
+
+              }
+              //检测其他人的剩余牌数
+              else if (b.CharId == UIGame14Root.Instance.mGame14PlayerArray[i].mCurPosition)
+              {
+                  people[a].transform.Find("ImageCard").gameObject.SetActive(true);
+                  Debug.Log("当前的剩余卡牌数为+++++++++++++"+UIGame14Root.Instance.mGame14PlayerArray[i].myCardNum);
+                  int num = UIGame14Root.Instance.mGame14PlayerArray[i].myCardNum;
+                  Debug.Log("当前的座位号是"+b.CharId+"   剩余牌数为"+num);
+                  if (num > 9)
+                  {
+                      people[a].transform.Find("ImageCard/ImageD").gameObject.SetActive(true);
+                      people[a].transform.Find("ImageCard/Image").gameObject.SetActive(false);
+                      people[a].transform.Find("ImageCard/ImageD/Image").GetComponent<Image>().sprite =
+                          cardN[num - 10];
+                  }
+                  else if (num == 0)
+                  {
+                      people[a].transform.Find("ImageCard").gameObject.SetActive(false);
+                  }
+                  else
+                  {
+                      people[a].transform.Find("ImageCard/ImageD").gameObject.SetActive(false);
+                      people[a].transform.Find("ImageCard/Image").gameObject.SetActive(true);
+                      people[a].transform.Find("ImageCard/Image").GetComponent<Image>().sprite =
+                          cardN[num];
+                  }
+              }
+
+
+          }
+     }
+     //成功go回大厅
+     void Okbtn()
+     {
+         PublicAction.ActionLoadScence(PublicAction.sceneMain);
+     }
+     void OnDisable()
+     {
+          okBtn.gameObject.SetActive(false);
+          okBtn.onClick.RemoveListener(Okbtn);
+     }
+     //拉伸
+     void Update()
+     {
+         if (Screen.width> Screen.height)
+         {
+             myOBj.localScale = new Vector3(1, 1, 1);
+         }
+         else
+         {
+             myOBj.localScale = new Vector3(2,2, 1);
+ 
+         }
+     }
+ 
+ 
+ }

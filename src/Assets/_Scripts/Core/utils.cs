@@ -1,0 +1,128 @@
+using UnityEngine.UI;
+using DG.Tweening;
+using Game17New;
+using UnityEngine;
+using Game18;
+
+internal static class Utils
+{
+    internal static string ToN2String(this double a)
+    {
+        return a.ToString("N2");
+    }
+
+    internal static string ToN2String(this float a)
+    {
+        return a.ToString("N2");
+    }
+
+    internal static long ToLong(this double a)
+    {
+        long result = 0;
+        result = (long)a;
+        return result;
+    }
+
+    internal static readonly int DefaultCount = 3;
+
+    internal static readonly float TweenShortDuration = 0.25f;
+
+    internal static readonly float TweenLongDuration = 3f;
+
+    internal static readonly float HalfSecond = 0.5f;
+
+    internal static readonly long DefaultPercent = 80L;
+
+    internal static readonly float ThreeSeconds = 3f;
+
+    internal static readonly float OneSecond = 1f;
+
+    internal static readonly float ShortDelay = 0.5f;
+
+    internal static readonly float FadeDuration = 0.5f;
+
+    internal static readonly float LongDelay = 1f;
+
+    internal static readonly float MoveDuration = 0.5f;
+
+
+    internal static DG.Tweening.Tweener TweenNumber(this Text a, long b, long c, bool d = false)
+    {
+        float num = (!d) ? Utils.TweenShortDuration : Utils.TweenLongDuration;
+        DG.Tweening.Tweener t = DG.Tweening.DOTween.To(() => b, delegate (long x)
+        {
+            a.text = mp.bds(x);
+        }, c, num);
+        return t;
+    }
+
+    internal static int GetCountForLevel(int a)
+    {
+        if (a == 1)
+        {
+            return 4;
+        }
+        if (a == 2)
+        {
+            return 5;
+        }
+        return 6;
+    }
+
+    internal static long ToLong(this float a)
+    {
+        long result = 0;
+        result = (long)a;
+        return result;
+    }
+
+    internal static void SetMuted(bool a)
+    {
+        int value = a ? 1 : 0;
+        PlayerPrefs.SetInt(mr.wu, value);
+        LMMonoSingleton<SoundManager>.GetInstance().cas();
+    }
+
+    internal static void OpenBankPage(bool a)
+    {
+        if (Application.identifier == LoginManager.NORMAL_APP_LIVE_ID && Application.platform != RuntimePlatform.WindowsPlayer)
+        {
+            GameObject gameObject = mn.bax(mn.bae(), false);
+            if (gameObject != null)
+            {
+                UIBankGartaroPage component = gameObject.GetComponent<UIBankGartaroPage>();
+                if (component != null)
+                {
+                    component.OpenBankPage(a, true, string.Empty);
+                }
+            }
+        }
+        else
+        {
+            GameObject gameObject2 = mn.bax(mn.baf(), false);
+            if (gameObject2 != null)
+            {
+                UIBankPageForVertical component2 = gameObject2.GetComponent<UIBankPageForVertical>();
+                if (component2 != null)
+                {
+                    component2.OpenBankPage(a, true, string.Empty, false);
+                }
+            }
+        }
+    }
+
+    internal static bool IsSoundOn()
+    {
+        int @int = PlayerPrefs.GetInt(mr.wu, 0);
+        return @int <= 0;
+    }
+
+    internal static DG.Tweening.Tweener TweenNumber(this UIGame18ImageNumberText a, long b, long c, float d)
+    {
+        DG.Tweening.Tweener t = DG.Tweening.DOTween.To(() => b, delegate (long x)
+        {
+            a.text = x.ToString();
+        }, c, d);
+        return t;
+    }
+}

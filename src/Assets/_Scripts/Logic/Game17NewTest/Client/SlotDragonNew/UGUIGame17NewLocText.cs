@@ -1,0 +1,70 @@
+using FenbeNex;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game17New
+{
+    public class UGUIGame17NewLocText : MonoBehaviour
+    {
+        public int locID;
+
+        public n locType;
+        private void Start()
+        {
+        }
+
+        public void SetLocId(int a)
+        {
+            locID = a;
+            UpdateLoc();
+        }
+
+        public UGUIGame17NewLocText()
+        {
+        }
+
+        public void SetLocId(m a)
+        {
+            locID = (int)a;
+            UpdateLoc();
+        }
+
+        public void UpdateLoc()
+        {
+            string text = string.Empty;
+            if (locID > 0)
+            {
+                if (locID > 0)
+                {
+                    text = LMMonoSingleton<LocManager>.GetInstance().bvs<LocManager_5DragonNew>(locID);
+                }
+                else
+                {
+                    text = LMMonoSingleton<LocManager>.GetInstance().bvs<LocManager_5DragonNew>((int)locType);
+                }
+            }
+            if (text != null && text.Length > 0)
+            {
+                text = text.Replace("<br>", "\n");
+                text = text.Replace("<cm>", ",");
+                if (GetComponent<Text>() != null)
+                {
+                    GetComponent<Text>().text = text;
+                }
+                else
+                {
+                    Debug.Log("-------------loc error---------" + base.gameObject.name);
+                }
+            }
+            else
+            {
+                GetComponent<Text>().text = string.Empty;
+            }
+        }
+
+        private void OnEnable()
+        {
+            UpdateLoc();
+        }
+    }
+}

@@ -1,0 +1,807 @@
+namespace Game17New {
+    using System;
+    using Dragons5Proto;
+    using UnityEngine;
+    using ClientProto;
+
+    internal sealed partial class UIGame17NewRoot : MonoBehaviour {
+        private static UIGame17NewRoot _instance = null;
+
+        #region State
+
+        /// <summary>
+        /// 普通游戏开始结果的处理
+        /// </summary>
+        private void bgts(Dragons5Proto.SC_SUBS_GAME_START msg, bool isReplay) {
+            m_GameButtonScp.iqq();
+
+            m_PlayerInfoScp.iwg(msg.curJetton);
+
+            _lFreeGameTotalWin = 0L;
+
+            ixf(string.Empty);
+            _fLocalResendOrRecetStartTime = -1f;
+
+            if (!isReplay) {
+                _lLastServerTimestamp = msg.timestamp;
+            }
+
+            izn();
+            _iBetCount = msg.iBet * 1.0f / 10.0f;
+            _iLineCount = msg.iLineCnt;
+            _lCurTotalWin = msg.iTotalWinScore;
+            m_GameTextScp.jfa(0L);
+
+            iyy(jj.enGameState_In_CommonGame);
+            izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
+            m_GameTextScp.jey(System.Convert.ToInt64((_iBetCount * _iLineCount)));
+            m_PlayerInfoScp.iwm(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())));
+
+            string[,] lineBlock = izb(msg.iLineBolck);
+            m_ScrollWhirlScp.jcm(lineBlock, false);
+            m_ScrollWhirlScp.jcn(msg.winPayLineInfo, _lCurTotalWin, _lCurTotalWin);
+            m_ScrollWhirlScp.jcl(msg.timestamp, _bIsTurbo);
+
+            if (m_ScrollWhirlScpV != null) {
+                m_ScrollWhirlScpV.jcm(lineBlock, false);
+                m_ScrollWhirlScpV.jcn(msg.winPayLineInfo, _lCurTotalWin, _lCurTotalWin);
+                m_ScrollWhirlScpV.jcl(msg.timestamp, _bIsTurbo);
+            }
+
+            _bIsJackpotWIll = msg.bHaveJackPot;
+            _bIsFreeGameWill = msg.bHaveSmallGame;
+
+            if (_bIsFreeGameWill) {
+                ize();
+            }
+
+            m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
+
+            m_GameTextScp.jeu(msg.periode.ToString());
+            m_GameTextScp.jew(msg.periode.ToString());
+
+            _bOpenGamble = msg.bOpenGamble;
+
+            if (msg.winPayLineInfo != null) {
+                string result = string.Empty;
+                for (int i = 0; i < msg.winPayLineInfo.Length; i++) {
+                    result += "Periode : " + msg.periode.ToString() + "\n";
+                    result += "Line : " + msg.winPayLineInfo[i].iLineNum.ToString() + "\n";
+                    result += "combination : " + msg.winPayLineInfo[i].WinSymbol + "\n";
+                    result += "Bet amount : " + ixn().ToString() + "\n";
+                    result += "Odds : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier).ToString() + "\n";
+                    result += "Win total : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier * ixn()).ToString() + "\n";
+                    result += "......................................\n";
+                }
+
+                m_GameTextScp.jfl(result);
+            }
+        }
+        #endregion
+
+        private void bgtk() {
+        }
+
+        #region 当jackpot 人信息 翻
+
+        private void iye(Dragons5Proto.SC_SUBS_GAME_JACKPOT_TURNOVER_DRAGON msg) {
+            m_JackpotScp.ivt(msg.posX, msg.dragonSeqIndex, msg.dragon);
+            m_PlayerInfoScp.iwg(msg.curJetton);
+
+            if (msg.bAward) {
+                m_JackpotScp.ivx(msg.JackPotDragon);
+                
+                jan(msg.totalWin, msg.jackPotScore);
+
+            } else {
+                m_PlayerInfoScp.iwh(false);
+            }
+            _bOpenGamble = msg.bOpenGamble;
+        }
+
+        #endregion 结束翻
+
+        internal int bgsp() {
+            return this.asn;
+        }
+
+        #region 玩家离开
+        private void iyg(Dragons5Proto.SC_SUBS_LEAVE msg) {
+            string id = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
+            if (msg.levelPlayerId.CompareTo(id) != 0) {
+                iyz(jk.enPlayerState_Init, string.Empty);
+                m_GameTextScp.jfa(0L);
+                m_GameTextScp.jey(0L);
+                jaq(true);
+                return;
+            }
+
+            mn.bas(mn.zt());
+            _gTuichuBox = null;
+            mn.bas(mn.sm);
+
+            if (msg.result) {
+                if (msg.jetton > -999999999L) {
+                    LMMonoSingleton<LoginManager>.GetInstance().bxk(msg.jetton);
+                }
+
+                _sKnickReason = msg.reason;
+
+                //如果是滚动或转动状态
+                if ((m_ScrollWhirlScp.jcj() != default(UIGame17NewScrollWhirlScp.a)) 
+                    && (ixh() == jj.enGameState_In_CommonGame || ixh() == jj.enGameState_In_SmallGame)) {
+                    _bKnickFromServerForGetoutAfterScroll = true;
+                } else {
+                    if (msg.bMustOut) {
+                        ixu();
+                    } else {
+                        _bKnickFromServerForGetoutAfterScroll = true;
+                    }
+                }
+            } else {
+                GameManager.bga(msg.reason, GameManager.a.enType_Tip, string.Empty);
+            }
+        }
+        #endregion
+
+        #region 选择龙 结束 提示
+        internal bool jay() {
+            if (m_SelectDragonRoot) {
+                m_SelectDragonRoot.SetActive(true);
+                return true;
+            } else {
+                m_SelectDragonRoot = mn.baq(mr.a.FiveDragonNew, mn.a.ExtraPage, 0);
+                if (m_SelectDragonRoot) {
+                    m_SelectDragonPage = m_SelectDragonRoot.GetComponent<UIGame17NewChoiceDragonPage>();
+                    if (m_SelectDragonPage) {
+                        m_SelectDragonPage.irv(_iFreeGameAllowTimes);
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+        #endregion
+
+        #region 暂停自动
+        private void bguw() {
+            _bIsAutoPasume = true;
+            _fAutoNextTime = -1f;
+        }
+        #endregion
+
+        #region 触发jackpot 状态机转换
+        private void iyt(bool immediately) {
+            if( null != _jackpotTriggerCor)
+                StopCoroutine(_jackpotTriggerCor);
+            _jackpotTriggerCor = StartCoroutine(izi(immediately));
+        }
+
+        #endregion
+
+        #region new
+        internal void jag() {
+            Dragons5Proto.CS_SUBS_SET_AUTO_TIMES request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
+            string message = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, 
+                ixe(), 
+                19, 
+                message);
+        }
+
+        #endregion
+
+        #region 玩家请求进入房间
+        private void bgtl() {
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            if (enterBody == null) {
+                return;
+            }
+            izn();
+            ClientProto.FixRoomInfo roomInfo = enterBody.roomInfo;
+            if (roomInfo == null) {
+                UnityEngine.Debug.LogError("RoomInfo is null !!");
+            }
+            string privateJson = roomInfo.fixRoomPrivate;
+            if (privateJson == null) {
+                UnityEngine.Debug.LogError("fixRoomPrivate is null!!");
+            }
+            Dragons5Proto.TableInfo tableInfo = JsonUtility.FromJson<Dragons5Proto.TableInfo>(privateJson);
+            _bIsMyPlayNow = true;
+
+            ixb(tableInfo.logicSeq);
+            _roomType = tableInfo.roomType == 0f ? 1f : tableInfo.roomType;
+            _iLineCount = tableInfo.lineCnt;
+            _iBetCount = tableInfo.betCnt / 10f;
+
+            _bIsWhirlingNow = false;
+            _bIsFreeGameWill = false;
+            _bIsJackpotWIll = false;
+            _bIsAutoPasume = false;
+            _lFreeGameTotalWin = 0L;
+            _fLocalResendOrRecetStartTime = -1f;
+            _iBetAray = tableInfo.betArry;
+            _bOpenGamble = tableInfo.bOpenGamble;
+            _lLastServerTimestamp = tableInfo.curTimestamp;
+            if (enterBody.memberlist.Length > 0) {
+                m_PlayerInfoScp.iwf(enterBody.memberlist[0].icon, enterBody.memberlist[0].jetton, enterBody.memberlist[0].name);
+                if (enterBody.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().bxj().id) != 0) {
+                    _bIsMyPlayNow = false;
+                }
+            }
+
+            jaq(_bIsMyPlayNow);
+            izp(tableInfo.GrandScore, tableInfo.MajorScore, tableInfo.MinorScore, tableInfo.MiniScore, false);
+            m_GameTextScp.jeu(tableInfo.gameUniqueId.ToString());
+            m_GameTextScp.jew(tableInfo.gameUniqueId.ToString());
+            m_GameTextScp.jev(roomInfo.roomId);
+            long temBet = System.Convert.ToInt64((_iBetCount * _iLineCount));
+            m_GameTextScp.jey(temBet);
+            m_GameTextScp.jez(temBet);
+
+            m_GameTextScp.jfa(0L);
+            m_GameTextScp.jfc(0L);
+
+            iyy(tableInfo.gameStatus);
+            m_GameButtonScp.ipr(false);
+            m_GameButtonScp.iqo(true);
+            m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+            m_GameButtonScp.iqq();
+            int[] temBetArray = new int[tableInfo.betArry.Length];
+            for (int i = 0; i < tableInfo.betArry.Length; i++) {
+                temBetArray[i] = tableInfo.betArry[i] * _iLineCount;
+            }
+            m_GameButtonScp.ips(temBetArray);
+
+            m_GameTextScp.jex(tableInfo.lineCnt);
+            m_GameTextScp.jfk(_iBetCount, _iLineCount);
+            m_JackpotScp.ivr();
+
+            iyz((jk)tableInfo.playerState, tableInfo.sceneInfo);
+            iza(tableInfo.lastSubMessage);
+            
+            GameObject tips = mn.bax(mn.zx(), false);
+            if (null!=tips) {
+                UITipsPage tipsPage = tips.GetComponent<UITipsPage>();
+                if (null != tipsPage) {
+                    string temStr = string.Format(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, ixm()) ;
+                    tipsPage.ceo(temStr, 2f);
+                }
+            }
+        }
+        #endregion
+
+        #region 选择龙王动画序列
+        internal void bgwv(int sequence) {
+            if (m_FrameAniScp != null) {
+                m_FrameAniScp.ita(sequence);
+            }
+            if (m_FrameAniScpV != null) {
+                m_FrameAniScpV.ita(sequence);
+            }
+        }
+        #endregion 选择龙王动画
+
+        private void iyn()
+        {
+            if(ixa()){
+                return;
+            }
+            jar();
+        }
+
+        #region 发送选择小游戏命令
+        internal void bgvp(string dragonName) {
+            if (!_bIsMyPlayNow) {
+                return;
+            }
+            var request = new Dragons5Proto.CS_SUBS_GAME_SMALLGAME_SELECT_DRAGON {
+                SelectWildName = dragonName
+            };
+            string message = JsonUtility.ToJson(request);
+            int subType = 6;
+            mn.bbb(il.CMD_GAME_MESSAGE, 
+                ixe(), 
+                subType, 
+                message);
+            izs();
+        }
+
+        private void bgum() {
+            iyy(jj.enGameState_In_SmallGame);
+            izd(false);
+        }
+        #endregion 小游戏处理
+
+        #region 启动点击到底-弹出tips
+        internal void jam(string tipsText) {
+            GameObject tips = mn.bax(mn.zx(), false);
+            if (null != tips) {
+                UITipsPage tipsPage = tips.GetComponent<UITipsPage>();
+                if(null != tipsPage){
+                    tipsPage.ceo(tipsText, 1f);
+                }
+            }
+        }
+        #endregion 
+
+        #region 翻龙的数据从服务器拿下来
+        private void iyr(string sceneJson) {
+            Dragons5Proto.TurnOverDragon_Scene scene = JsonUtility.FromJson<Dragons5Proto.TurnOverDragon_Scene>(sceneJson);
+            // 将界面显示的分数
+            _lCurTotalWin = scene.totalWin;
+            m_GameTextScp.jfc(0L);
+            if (scene.haveTurnOver != null) {
+                for (int i = 0; i < scene.haveTurnOver.Length; i++) {
+                    m_JackpotScp.ivv(scene.haveTurnOver[i].posX, scene.haveTurnOver.Length, scene.haveTurnOver[i].Dragon);
+                }
+            }
+        }
+
+        #endregion
+
+        #region 下注额度计算
+        internal float bgtb() {
+            return _iBetCount * _iLineCount;
+        }
+
+        internal int bgsy() {
+            return _iLineCount;
+        }
+        #endregion
+
+        #region 触发点击退出的按钮
+        internal void bgwd() {
+            //如果是小游戏中
+            if (ixa() && ixh() == jj.enGameState_In_SmallGame) {
+                jam(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
+                return;
+            }
+            if (null != _gTuichuBox) {
+                mn.bas(mn.zt());
+                _gTuichuBox = null;
+            } else {
+                _gTuichuBox = mn.bax(mn.zt(), false);
+                UIMessageBoxPage msgBoxPage = _gTuichuBox.GetComponent<UIMessageBoxPage>();
+                if(null !=msgBoxPage){
+                    msgBoxPage.ccp(nf.enMessageBoxType_OK_CACNEL,
+                        LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_NOTICE_TITLE),
+                        LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_BACKPAGE_BACK_MAKESURE),
+                        this.jbm);
+                }
+            }
+        }
+
+        #endregion
+
+        #region 玩家跳转龙门派
+        private void bgud() {//结束
+            jan(_lGambleAmount, _lGambleAmount);
+        }
+        /// <summary>
+        /// 玩家退出返回大厅
+        /// </summary>
+        private void ixu() {
+            if (mm.yw() == "CStateGame") {
+                mm.yn("CStateHome", false);
+                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.bfz(this._sKnickReason));
+            }
+        }
+        #endregion
+
+        #region 免费显示荷花盘权重
+        internal void jbg(int[][] weights) {
+            if (m_FrameAniScp != null) {
+                m_FrameAniScp.ite(weights);
+            }
+            if (m_FrameAniScpV != null) {
+                m_FrameAniScpV.ite(weights);
+            }
+            LMMonoSingleton<SoundManager>.GetInstance().caz(be.FIVEDRAGON_WIN_REDBAG_FREEGAME);
+        }
+        #endregion
+
+        internal void bgwc() {
+            izn();
+            iyy(jj.enGameState_In_CommonGame);
+        }
+
+        internal void bgxa(be sound, bool flag) {
+            if (flag) {
+                LMMonoSingleton<SoundManager>.GetInstance().cbd(sound);
+            }  else {
+                LMMonoSingleton<SoundManager>.GetInstance().caz(sound);
+            }
+        }
+
+        #region 发送预约好状态
+        internal bool bgvl() {
+            if (!_bIsMyPlayNow) {
+                return false;
+            }
+            if (_bIsWhirlingNow) {
+                return false;
+            }
+            if (_bIsFreeGameWill) {
+                return false;
+            }
+            if (_bIsJackpotWIll) {
+                return false;
+            }
+            if(!m_PlayerInfoScp.iwn(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())))){
+                if (_bIsAuto) {
+                    jai();
+                }
+                jam(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                return false;
+            }
+            
+            m_GameButtonScp.iqn(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+            if (_bIsAuto) {
+                if (_iAutoTimes <= 0) {
+                    _iAutoTimes = 0;
+                    _bIsAuto = false;
+                } else {
+                    _iAutoTimes--;
+                }
+            }
+            var request = new Dragons5Proto.CS_SUBS_GAME_START {
+                LineCount = _iLineCount,
+                iBet = System.Convert.ToInt32(_iBetCount*10),
+                bIsAuto = _bIsAuto
+            };
+            string message = JsonUtility.ToJson(request);
+            int subType = 1;
+            mn.bbb(il.CMD_GAME_MESSAGE, 
+                ixe(), 
+                subType, 
+                message);
+            izs();
+
+            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + og.bvc;
+
+            return true;
+        }
+
+        /// <summary>
+        /// 发送设置自动计数
+        /// </summary>
+        internal void bgvy() {
+            var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
+            string message = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, 
+                ixe(), 
+                19,
+                message);
+        }
+
+        internal void izm() {
+            if(m_FrameAniScp!=null)
+                m_FrameAniScp.itk();
+            if (m_FrameAniScpV != null) {
+                m_FrameAniScpV.itk();
+            }
+        }
+        #endregion
+
+        #region 我的游戏处理
+        private void iyw(bool immediately) {
+            if( null != _freeGameTriggerCor)
+                StopCoroutine(_freeGameTriggerCor);
+            _freeGameTriggerCor = StartCoroutine(izg(immediately));
+        }
+
+        private void bgtr(int eventId, object eventArg) {
+            ClientProto.SC_CMD_ROOM_ENTER_body lobby = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            if (lobby == null) {
+                return;
+            }
+            if (lobby.isReconnect) {
+                ClientProto.FixRoomInfo roomInfo = lobby.roomInfo;
+                Dragons5Proto.TableInfo result = JsonUtility.FromJson<Dragons5Proto.TableInfo>(roomInfo.fixRoomPrivate);
+                if (result.logicSeq != 0 &&  result.logicSeq == ixc()) {
+                    return;
+                }
+            }
+            ixt();
+        }
+        #endregion
+
+        #region 更新Free部分，从服务器接的数据
+        private void bgui(string sceneJson) {
+            Dragons5Proto.FreeGame_Scene scene = JsonUtility.FromJson<Dragons5Proto.FreeGame_Scene>(sceneJson);
+            // 设置免费界面的分数
+            _lCurTotalWin = scene.totalWin;
+            _lFreeGameTotalWin = scene.totalWin;
+            m_GameTextScp.jfg(scene.curFreeTimes, scene.TotalFreeTimes);
+            m_GameTextScp.jfh(scene.rmaindSelectDragonTimes);
+
+            _iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
+            _iFreeGameAllowTimes = scene.rmaindSelectDragonTimes;
+            ixf(scene.selectDragonName);
+
+            if ((scene.curFreeTimes - scene.TotalFreeTimes) <= 0) {
+                iyy(jj.enGameState_In_CommonGame);
+            }
+        }
+        #endregion Free部分
+
+        #region 发送设置自动计数
+        internal void bgvv() {//auto
+            if (!_bIsMyPlayNow) {
+                return;
+            }
+
+            var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
+            string message = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, 
+                ixe(), 
+                12,
+                message);
+
+            izs();
+        }
+        #endregion
+
+        private bool bgtq(int seq) {
+            UnityEngine.Debug.LogError("ISEQ:" + seq + ":" + ixc());
+            if (ixc() != seq &&  ixc() != (seq -1) && ixc() != (seq-2)) {
+                UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + ixc());
+                ixb(-1);
+                mz.byr(Time.realtimeSinceStartup + 2f);
+                mz.bzi();
+                return true;
+            } else {
+                ixb(seq);
+                return false;
+            }
+        }
+
+        internal void bgvw() {
+            var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
+            string message = JsonUtility.ToJson(request);
+            mn.bbb(il.CMD_GAME_MESSAGE, 
+                ixe(), 
+                3,
+                message);
+            izs();
+        }
+
+        internal bool izw(int dragonSeqIndex, int posX) {
+            if (!_bIsMyPlayNow) {
+                return false;
+            }
+            var request = new Dragons5Proto.CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON {
+                dragonSeqIndex = dragonSeqIndex,
+                posX = posX,
+                posY = 0
+            };
+            string message = JsonUtility.ToJson(request);
+            int subType = 5;
+            mn.bbb(il.CMD_GAME_MESSAGE, 
+                ixe(), 
+                subType, 
+                message);
+            izs();
+            return true;
+        }
+
+        private void izo(UIGame17NewScrollWhirlScp.a state) {
+            if (state == default(UIGame17NewScrollWhirlScp.a)) {
+                _bIsWhirlingNow = false;
+            } else if (state == UIGame17NewScrollWhirlScp.a.Scrolling) {
+                _bIsWhirlingNow = true;
+            } else if (state == UIGame17NewScrollWhirlScp.a.ScrollEnd) {
+                _bIsWhirlingNow = true;
+            } else if (state == UIGame17NewScrollWhirlScp.a.Settlement) {
+                _bIsWhirlingNow = true;
+            }
+
+            if (_bIsWhirlingNow || !_bIsMyPlayNow) {
+                m_GameButtonScp.ipv();
+            } else {
+                m_GameButtonScp.ipu();
+            }
+            m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+        }
+
+        private void bgvg(UIGame17NewScrollWhirlScp.a state) {
+            if (state == default(UIGame17NewScrollWhirlScp.a)) {
+                _bIsWhirlingNow = false;
+            } else if (state == UIGame17NewScrollWhirlScp.a.Scrolling) {
+                _bIsWhirlingNow = true;
+            } else if (state == UIGame17NewScrollWhirlScp.a.ScrollEnd) {
+                _bIsWhirlingNow = true;
+            } else if (state == UIGame17NewScrollWhirlScp.a.Settlement) {
+                _bIsWhirlingNow = true;
+            }
+
+            if (_bIsWhirlingNow || !_bIsMyPlayNow) {
+                m_GameButtonScp.ipv();
+            } else {
+                m_GameButtonScp.ipu();
+            }
+            m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+        }
+
+        private void izd(bool immediately) {
+            bool willAuto = false;
+            if (_curGameStatus == jj.enGameState_In_SmallGame) {
+                willAuto = true;
+            } else if (_bIsAutoPasume) {
+                willAuto = false;
+            } else if (_iAutoTimes != 0) {
+                willAuto = true;
+            } else {
+                willAuto = false;
+            }
+
+            if (willAuto) {
+                if (immediately) {
+                    _fAutoNextTime = Time.realtimeSinceStartup;
+                } else {
+                    _fAutoNextTime = Time.realtimeSinceStartup + og.bvv;
+                }
+            } else {
+                _fAutoNextTime = -1f;
+            }
+        }
+
+        internal jk bgsv() {
+            return _curPlayerStatus;
+        }
+
+        internal void jah() {
+            m_GameButtonScp.iqo(true);
+            m_GameButtonScp.iqn(this._bIsMyPlayNow, this._bIsWhirlingNow, this._bIsTurbo, this._bIsAuto, this._iAutoTimes, false);
+            //开始下一把，如果是自动的话。
+            if (_iAutoTimes > 0) {//autotime
+                izf(false);
+            }
+        }
+        internal void jaz() {
+            if (m_SelectDragonRoot) {
+                mn.bar(mr.a.FiveDragonNew, mn.a.ExtraPage, 0);
+                m_SelectDragonRoot = null;
+                m_SelectDragonPage = null;
+            }
+        }
+        internal void izx(string dragonName) {
+            if (!_bIsMyPlayNow) {
+                return;
+            }
+            var request = new Dragons5Proto.CS_SUBS_GAME_SMALLGAME_SELECT_DRAGON {
+                SelectWildName = dragonName
+            };
+            string message = JsonUtility.ToJson(request);
+            int subType = 6;
+            mn.bbb(il.CMD_GAME_MESSAGE, 
+                ixe(), 
+                subType, 
+                message);
+            izs();
+        }
+
+        internal void jai() {
+            izc(0);
+            m_GameButtonScp.iqo(true);
+            bool isMyPlayNow = jau();
+            m_GameButtonScp.iqn(isMyPlayNow, this._bIsWhirlingNow, this._bIsTurbo, this._bIsAuto, this._iAutoTimes, false);
+        }
+        #region IGameData
+        private void iyo(string sceneJson) {
+            Dragons5Proto.CommonGame_Show_Scene scene = JsonUtility.FromJson<Dragons5Proto.CommonGame_Show_Scene>(sceneJson);
+            izf(false);
+        }
+
+        private void iyz(jk playerStatus, string sceneInfo) {
+            if (!m_PlayerInfoScp) {
+                return;
+            }
+            _curPlayerStatus = playerStatus;
+
+            switch (playerStatus) {
+                case default(jk):
+                case jk.enPlayerState_Init:
+                    m_PlayerInfoScp.iwd();
+                    iyy(jj.enGameState_In_CommonGame);
+                    break;
+                case jk.enPlayerState_Sit:
+                    m_PlayerInfoScp.iwi(false);
+                    iyy(jj.enGameState_In_CommonGame);
+                    break;
+                case jk.enPlayerState_Playing_CommonGame_Show:
+                    m_PlayerInfoScp.iwi(false);
+                    iyy(jj.enGameState_In_CommonGame);
+                    iyo(sceneInfo);
+                    break;
+                case jk.enPlayerState_Playing_Small_Game_Show:
+                    m_PlayerInfoScp.iwi(false);
+                    iyy(jj.enGameState_In_SmallGame);
+                    iyq(sceneInfo);
+                    break;
+                case jk.enPlayerState_TurnOver_Dragon:
+                    m_PlayerInfoScp.iwi(false);
+                    iyy(jj.enGameState_In_TURNOVER_DRAGON);
+                    iyr(sceneInfo);
+                    break;
+                case jk.enPlayerState_Gamble:
+                    m_PlayerInfoScp.iwi(false);
+                    iyy(jj.enGameState_In_GAMBLE);
+                    iyp(sceneInfo);
+                    break;
+                case jk.enPlayerState_OffLine:
+                    m_PlayerInfoScp.iwd();
+                    break;
+                default:break;
+            }
+        }
+
+        private void iyb(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_START msg, bool isReplay) {
+            m_GameButtonScp.iqq();
+
+            m_PlayerInfoScp.iwg(msg.curJetton);
+            izn();
+            _fLocalResendOrRecetStartTime = -1f;
+            if (!isReplay) {
+                _lLastServerTimestamp = msg.timestamp;
+            }
+
+            _iFreeTimes = msg.curTotalFreeTimes - msg.curUseFreeTimes;
+            long iTotalWinScore = msg.iTotalWinScore - _lCurTotalWin;
+            this._lCurTotalWin = msg.iTotalWinScore;
+            iyy(jj.enGameState_In_SmallGame);
+            izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
+            m_GameTextScp.jey(System.Convert.ToInt64(_iBetCount * _iLineCount));
+            m_GameTextScp.jex(msg.PayLineNum);
+            m_GameTextScp.jfg(msg.curUseFreeTimes, msg.curTotalFreeTimes);
+            _iFreeGameAllowTimes = msg.rmaindSelectDragonTimes;
+
+            if (msg.RedEnvelopeTimes > 1) {
+                jap(msg.RedEnvelopeTimes, '+');
+            }
+
+            if (m_FreeLianhuaRoot != null) {
+                m_FreeLianhuaRoot.SetActive(false);
+            }
+
+            if (m_FreeLianhuaRootV != null) {
+                m_FreeLianhuaRootV.SetActive(false);
+            }
+            m_ScrollWhirlScp.jcm(izb(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
+            m_ScrollWhirlScp.jcn(msg.winPayLineInfo, _lCurTotalWin, iTotalWinScore);
+            m_ScrollWhirlScp.jcl(msg.timestamp, _bIsTurbo);
+
+            if (m_ScrollWhirlScpV != null) {
+                m_ScrollWhirlScpV.jcm(izb(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
+                m_ScrollWhirlScpV.jcn(msg.winPayLineInfo, _lCurTotalWin, iTotalWinScore);
+                m_ScrollWhirlScpV.jcl(msg.timestamp, _bIsTurbo);
+            }
+
+            this._bIsFreeGameAdd = msg.bAddSmallGame;
+
+            if (msg.bHaveJackPot == 0) {
+                UnityEngine.Debug.Log("do nothing at jackpot ");
+            }
+
+            this._lFreeGameTotalWin = msg.iTotalWinScore;
+            this._bOpenGamble = (msg.bOpenGamble);
+
+            if (msg.winPayLineInfo != null) {
+                string result = string.Empty;
+                for (int i = 0; i < msg.winPayLineInfo.Length; i++) {
+                    result += "Periode : " + "- \n";
+                    result += "Line : " + msg.winPayLineInfo[i].iLineNum + "\n";
+                    result += "combination : " + msg.winPayLineInfo[i].WinSymbol + "\n";
+                    result += "Bet amount : " + ixn().ToString() + "\n";
+                    result += "Odds : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier).ToString() + "\n";
+                    result += "Win total : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier * ixn()).ToString() + "\n";
+                    result += "......................................\n";
+                }
+                m_GameTextScp.jfl(result);
+            }
+        }
+
+        # endregion
+    }
+}

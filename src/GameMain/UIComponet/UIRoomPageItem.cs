@@ -1,0 +1,92 @@
+using FenbeNex;
+using UnityEngine;
+using UnityEngine.UI;
+public class UIRoomPageItem : MonoBehaviour {
+	[SerializeField]
+	private Button mRoomPageItemButton;
+	[SerializeField]
+	private Text mIndexText;
+	[SerializeField]
+	private Text mTableMemberCountText;
+	[SerializeField]
+	private Text mBlindText;
+	[SerializeField]
+	private Text mMinMaxText;
+	[SerializeField]
+	private GameObject mFastImg;
+	private string mGameID = string.Empty;
+	private string mRoomID = string.Empty;
+	private iq mRoomtype = iq.enRoomType_Smallest;
+	//球局信息
+	public UIRoomPage.a mFixRoomInfo;
+	void Start ()
+	{
+
+	}
+
+	void OnEnable()
+	{
+		mRoomPageItemButton.onClick.AddListener (OnRoomPageItemButtonButtonClick);
+	}
+
+	void OnRoomPageItemButtonButtonClick ()
+	{
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<LobbyManager>.GetInstance().bpm(mGameID, mRoomID, -1L);
+	}
+
+	void OnDestroy ()
+	{
+		mRoomPageItemButton = null;
+		mIndexText = null;
+		mTableMemberCountText = null;
+		mBlindText = null;
+		mMinMaxText = null;
+	}
+
+	void OnDisable()
+	{
+		mRoomPageItemButton.onClick.RemoveListener (OnRoomPageItemButtonButtonClick);
+	}
+
+	//显示信息
+	public void FloatInfo(string id,UIRoomPage.a mFixRoomInfo)
+	{
+	
+		this.mFixRoomInfo = mFixRoomInfo;
+		this.mGameID = id;
+		this.mRoomID = mFixRoomInfo.roomId;
+		this.mRoomtype = (iq)mFixRoomInfo.bkh;
+		int roomId = int.Parse (this.mRoomID);
+		string ShowRoomId = string.Empty;
+		if (roomId < 10) {
+			ShowRoomId = "00" + roomId.ToString();
+		} else if (roomId >= 10 && roomId < 100) {
+			ShowRoomId = "0" + roomId.ToString();
+		} else {
+			ShowRoomId = roomId.ToString();
+		}
+		mIndexText.text = ShowRoomId;
+
+		mTableMemberCountText.text = mFixRoomInfo.bkj+"/"+mFixRoomInfo.bki;
+        mBlindText.text = "Blind:"+mp.bdu(mFixRoomInfo.btb, 1) + "/" + mp.bdu(mFixRoomInfo.btc, 1);
+		long min = mFixRoomInfo.minCoin;
+		long max = mFixRoomInfo.bta;
+		mMinMaxText.text = "Min/Max:" + mp.bdu(min, 1) + "/" + mp.bdu(max, 1);
+		if(mFixRoomInfo.bsz){
+			mFastImg.gameObject.SetActive(true);
+		}else{
+			mFastImg.gameObject.SetActive(false);
+		}
+	}
+
+
+	//刷新人数
+	public void RefreshRoomPersonCount()
+	{
+		if (this.mFixRoomInfo != null) {
+			mTableMemberCountText.text = mFixRoomInfo.bkj+"/"+mFixRoomInfo.bki;
+		}
+	}
+
+}

@@ -1,0 +1,158 @@
+namespace Game19
+{
+    using System.Collections.Generic;
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    internal sealed class UIRoomSuperDragonPage : Game20.UIRoomSDDeluxePage
+    {
+        protected override void jrh(int eventId, object data)
+        {
+            gc net = (gc)data;
+            SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.pq;
+            this.ldu();
+            this._iRoomTypeIndex = rsp.roomType;
+            if (rsp.roomTypeList != null)
+            {
+                this.lea(rsp.roomTypeList);
+            }
+            this.ldy();
+            this.ldv(string.Empty);
+            this.SetRoomItems(rsp.roomList);
+            this.ldw(net.pq.showJetton);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().te(18, null);
+            if (!string.IsNullOrEmpty(rsp.willShowMessage))
+            {
+                GameObject obj = mn.bax(mn.zx(), false);
+                if (obj != null)
+                {
+                    UITipsPage tips = obj.GetComponent<UITipsPage>();
+                    if (tips)
+                    {
+                        tips.ceo(rsp.willShowMessage, 2f);
+                    }
+                }
+            }
+        }
+
+        private void SetRoomItems(SuperDragonProto.RoomUnit[] rooms)
+        {
+            if (_roomInfoShowLst == null)
+            {
+                _roomInfoShowLst = new List<Game20.UIRoomSDDeluxePage.a>();
+            }
+            if (_roomInfobothLst == null)
+            {
+                _roomInfobothLst = new List<Game20.UIRoomSDDeluxePage.a>();
+            }
+            if (_roomInfoItemLst == null)
+            {
+                _roomInfoItemLst = new List<Game20.UIRoomSDDeluxePageItem>();
+                for (int i = 0; i < m_DataItems.Length; ++i)
+                {
+                    _roomInfoItemLst.Add(m_DataItems[i]);
+                }
+            }
+            if (_roomInfoItemLstV == null)
+            {
+                _roomInfoItemLstV = new List<Game20.UIRoomSDDeluxePageItem>();
+                if (m_DataItemsV != null)
+                {
+                    for (int i = 0; i < m_DataItemsV.Length; ++i)
+                    {
+                        _roomInfoItemLstV.Add(m_DataItemsV[i]);
+                    }
+                }
+            }
+            _roomInfoShowLst.Clear();
+            _roomInfobothLst.Clear();
+            if (rooms != null)
+            {
+                for (int i = 0; i < rooms.Length; ++i)
+                {
+                    Game20.UIRoomSDDeluxePage.a unit = new Game20.UIRoomSDDeluxePage.a();
+                    unit.roomId = rooms[i].roomId;
+                    unit.bzg = rooms[i].playerName;
+                    unit.bzl = rooms[i].bIsCanPlay;
+                    _roomInfobothLst.Add(unit);
+                }
+            }
+            _roomInfobothLst.ForEach(this.AddShowRoom);
+            this.ldq();
+        }
+
+        protected override void jrj()
+        {
+            LMMonoSingleton<LobbyManager>.GetInstance().box(UIRoomSlotMachine.GameSuperDragonId, _iRoomTypeIndex);
+        }
+
+        protected override void bivb()
+        {
+            ClientProto.CS_CMD_LOBBY_WORD_GAME inform = new ClientProto.CS_CMD_LOBBY_WORD_GAME();
+            inform.cmd = 109;
+            inform.body = new ClientProto.CS_CMD_LOBBY_WORD_GAME_body();
+            inform.body.gameId = UIRoomSlotMachine.GameSuperDragonId;
+            string jsReq = JsonUtility.ToJson(inform);
+            mz.byu(jsReq, false);
+        }
+
+        protected override void biuz()
+        {
+            LMMonoSingleton<LobbyManager>.GetInstance().box(UIRoomSlotMachine.GameSuperDragonId, _iRoomTypeIndex);
+        }
+
+        protected override void biva(int roomId)
+        {
+            LMMonoSingleton<LobbyManager>.GetInstance().bpm(UIRoomSlotMachine.GameSuperDragonId, roomId.ToString(), -1L);
+        }
+
+        protected override void jrk(int roomId)
+        {
+            LMMonoSingleton<LobbyManager>.GetInstance().bpm(UIRoomSlotMachine.GameSuperDragonId, roomId.ToString(), -1L);
+        }
+
+        protected override void jrl()
+        {
+            ClientProto.CS_CMD_LOBBY_WORD_GAME inform = new ClientProto.CS_CMD_LOBBY_WORD_GAME();
+            inform.cmd = 109;
+            inform.body = new ClientProto.CS_CMD_LOBBY_WORD_GAME_body();
+            inform.body.gameId = UIRoomSlotMachine.GameSuperDragonId;
+            string jsReq = JsonUtility.ToJson(inform);
+            mz.byu(jsReq, false);
+        }
+
+        private void AddShowRoom(Game20.UIRoomSDDeluxePage.a room)
+        {
+            _roomInfoShowLst.Add(room);
+        }
+
+        protected override void biux(int eventId, object data)
+        {
+            gc net = (gc)data;
+            SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.pq;
+            this.ldu();
+            _iRoomTypeIndex = rsp.roomType;
+            if (rsp.roomTypeList != null)
+            {
+                this.lea(rsp.roomTypeList);
+            }
+            this.ldy();
+            this.ldv(string.Empty);
+            SetRoomItems(rsp.roomList);
+            ldw(net.pq.showJetton);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().te(18, null);
+            if (!string.IsNullOrEmpty(rsp.willShowMessage))
+            {
+                GameObject loading = mn.bax(mn.zx(), false);
+                if (loading != null)
+                {
+                    UITipsPage tips = loading.GetComponent<UITipsPage>();
+                    if (tips)
+                    {
+                        tips.ceo(rsp.willShowMessage, 2f);
+                    }
+                }
+            }
+        }
+    }
+}

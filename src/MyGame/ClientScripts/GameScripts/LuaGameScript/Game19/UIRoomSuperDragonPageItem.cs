@@ -1,0 +1,22 @@
+namespace Game19
+{
+    using UnityEngine;
+    using UnityEngine.UI;
+
+    internal class UIRoomSuperDragonPageItem : Game20.UIRoomSDDeluxePageItem {
+
+        internal override bool bivd(int index, int number, string text)
+        {
+            bool result = base.kqw(index, number, text);
+            this.m_BkgImage.enabled = index % 2 == 0;
+            return result;
+        }
+
+        internal override bool kqw(int index, int number, string text)
+        {
+            bool result = base.kqw(index, number, text);
+            this.m_BkgImage.enabled = index % 2 == 0;
+            return result;
+        }
+    }
+}

@@ -1,0 +1,266 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using ClientProto;
+public class Game14ProfilePage : MonoBehaviour {
+	#region - variables
+
+	// component
+
+	[SerializeField]
+	private Image mRootImage;
+	[SerializeField]
+	private Button mCloseButton;
+	[SerializeField]
+	private Button mCloseMask;
+	[SerializeField]
+	private Image mHeadIconImage;
+	[SerializeField]
+	private Text mNameText;
+	[SerializeField]
+	private Text mChips;
+	[SerializeField]
+	private Text mChipsAll;
+	[SerializeField]
+	private Button mCloseButtonS;
+	[SerializeField]
+	private Image mHeadIconImageS;
+	[SerializeField]
+	private Text mNameTextS;
+	[SerializeField]
+	private Text mChipsS;
+	[SerializeField]
+	private Text mChipsAllS;
+	[SerializeField]
+	private GameObject horizontalRoot;
+	[SerializeField]
+	private GameObject verticalRoot;	
+	#endregion
+
+	private void OnEnable()
+	{
+		mCloseMask.onClick.AddListener(OnCloseButtonDown);
+		mCloseButton.onClick.AddListener(OnCloseButtonDown);
+		mCloseButtonS.onClick.AddListener(OnCloseButtonDownS);
+	}
+	private void Update () {
+
+
+		if (Screen.width > Screen.height)
+		{
+			horizontalRoot.transform.localScale = new Vector3(1, 1, 1);
+			verticalRoot.transform.localScale = new Vector3(1, 0, 1);
+		}
+		else 
+		{
+			horizontalRoot.transform.localScale = new Vector3(1, 0, 1);
+			verticalRoot.transform.localScale = new Vector3(1, 1, 1);
+		}
+	}
+
+	private void InitPage()
+	{
+	}
+
+	void OnDestroy()
+	{
+		this.mCloseMask=null;
+		this.mRootImage=null;
+		this.mCloseButton=null;
+		this.mHeadIconImage=null;
+		this.mNameText=null;
+		this.mChips=null;
+		this.mChipsAll=null;
+		this.mCloseButtonS=null;
+		this.mHeadIconImageS=null;
+		this.mNameTextS=null;
+		this.mChipsS=null;
+		this.mChipsAllS=null;
+	}
+
+	private void Hide()
+	{
+		SoundManager.GetInstance().PlayShotClip(LocManager.GetInstance().PlayFile(SOUND_CLIPS_NAME.BigTwo_Close));
+		(mRootImage.rectTransform.DOLocalMoveX(718f, 0.3f, false)).SetEase(Ease.OutQuad).OnComplete(
+			() => {
+				Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+			}
+		);
+	}
+	
+	public void SetData(RoomMember mem,int allcoin)
+	{
+
+		int icon = 0;
+		if (mem.icon == null || (mem.icon != null && mem.icon.Length == 0))
+		{
+			icon = 0;
+		}
+		else
+		{
+			icon = int.Parse(mem.icon);
+		}
+		
+		this.mHeadIconImage.sprite = Game14ClientCommon.GetHeadSprite(icon);
+		this.mHeadIconImageS.sprite = Game14ClientCommon.GetHeadSprite(icon);
+		if (mem.id == LoginManager.GetInstance().GetLocalUserId().id)
+		{
+			this.mChipsAll.transform.parent.gameObject.SetActive(true);
+			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
+				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
+			this.mChipsAll.text = Utils.formatNumStr3_3_3(allcoin);
+
+			this.mChipsAllS.transform.parent.gameObject.SetActive(true);
+			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
+				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
+			this.mChipsAllS.text = Utils.formatNumStr3_3_3(allcoin);
+		}
+		else
+		{
+			this.mChipsAll.transform.parent.gameObject.SetActive(false);
+			this.mChipsAllS.transform.parent.gameObject.SetActive(false);
+		}
+		this.mChips.text = Utils.formatNumStr3_3(mem.jetton);
+
+		this.mChipsS.text = Utils.formatNumStr3_3(mem.jetton);
+
+		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetLocalUserId().coin - mem.jetton));
+		this.mNameText.text = mem.name;
+		this.mNameTextS.text = mem.name;
+
+		this.mRootImage.rectTransform.DOLocalMoveX(418f, 0.4f,false).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(
+			() => {
+			}
+		);
+	}
+
+	// Use this for initialization
+	void Start () {
+	}
+
+	public void OnCloseButtonDownS()
+	{
+		SoundManager.GetInstance().PlayShotClip(LocManager.GetInstance().PlayFile(SOUND_CLIPS_NAME.BigTwo_Close));
+		Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+	}
+
+	private void AddListeners()
+	{
+		mCloseMask.onClick.AddListener(OnCloseButtonDown);
+		mCloseButton.onClick.AddListener(OnCloseButtonDown);
+		mCloseButtonS.onClick.AddListener(OnCloseButtonDownS);
+	}
+
+	private void OnCloseButtonDown()
+	{
+		SoundManager.GetInstance().PlayShotClip(LocManager.GetInstance().PlayFile(SOUND_CLIPS_NAME.BigTwo_Close));
+		(mRootImage.rectTransform.DOLocalMoveX(718f, 0.3f, false)).SetEase(Ease.OutQuad).OnComplete(
+			() => {
+				Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+			}
+		);
+	}
+
+	private void UpdateOrientation()
+	{
+		if (Screen.width > Screen.height)
+		{
+			horizontalRoot.transform.localScale = new Vector3(1, 1, 1);
+			verticalRoot.transform.localScale = new Vector3(1, 0, 1);
+		}
+		else 
+		{
+			horizontalRoot.transform.localScale = new Vector3(1, 0, 1);
+			verticalRoot.transform.localScale = new Vector3(1, 1, 1);
+		}
+	}
+
+	private void ClearReferences()
+	{
+		this.mCloseMask=null;
+		this.mRootImage=null;
+		this.mCloseButton=null;
+		this.mHeadIconImage=null;
+		this.mNameText=null;
+		this.mChips=null;
+		this.mChipsAll=null;
+		this.mCloseButtonS=null;
+		this.mHeadIconImageS=null;
+		this.mNameTextS=null;
+		this.mChipsS=null;
+		this.mChipsAllS=null;
+	}
+
+	private void RemoveListeners()
+	{
+		mCloseMask.onClick.RemoveListener(OnCloseButtonDown);
+		mCloseButton.onClick.RemoveListener(OnCloseButtonDown);
+		mCloseButtonS.onClick.RemoveListener(OnCloseButtonDownS);
+	}
+
+	private static void OnHideComplete()
+	{
+		Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+	}
+
+	public void CloseWithSound()
+	{
+		SoundManager.GetInstance().PlayShotClip(LocManager.GetInstance().PlayFile(SOUND_CLIPS_NAME.BigTwo_Close));
+		Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+	}
+
+	private void OnDisable()
+	{
+		mCloseMask.onClick.RemoveListener(OnCloseButtonDown);
+		mCloseButton.onClick.RemoveListener(OnCloseButtonDown);
+		mCloseButtonS.onClick.RemoveListener(OnCloseButtonDownS);
+	}
+
+	private static void OnShowComplete()
+	{
+	}
+
+	public void SetMemberData(RoomMember mem, int allcoin)
+	{
+		int icon = 0;
+		if (mem.icon == null || (mem.icon != null && mem.icon.Length == 0))
+		{
+			icon = 0;
+		}
+		else
+		{
+			icon = int.Parse(mem.icon);
+		}
+
+		this.mHeadIconImage.sprite = Game14ClientCommon.GetHeadSprite(icon);
+		this.mHeadIconImageS.sprite = Game14ClientCommon.GetHeadSprite(icon);
+		if (mem.id == LoginManager.GetInstance().GetLocalUserId().id)
+		{
+			this.mChipsAll.transform.parent.gameObject.SetActive(true);
+			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
+				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
+			this.mChipsAll.text = Utils.formatNumStr3_3_3(allcoin);
+
+			this.mChipsAllS.transform.parent.gameObject.SetActive(true);
+			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
+				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
+			this.mChipsAllS.text = Utils.formatNumStr3_3_3(allcoin);
+		}
+		else
+		{
+			this.mChipsAll.transform.parent.gameObject.SetActive(false);
+			this.mChipsAllS.transform.parent.gameObject.SetActive(false);
+		}
+		this.mChips.text = Utils.formatNumStr3_3(mem.jetton);
+		this.mChipsS.text = Utils.formatNumStr3_3(mem.jetton);
+
+		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetLocalUserId().coin - mem.jetton));
+		this.mNameText.text = mem.name;
+		this.mNameTextS.text = mem.name;
+
+		this.mRootImage.rectTransform.DOLocalMoveX(418f, 0.4f, false).SetDelay(0.1f).SetEase(Ease.OutQuad).OnComplete(
+			() => {
+			}
+		);
+	}
+}

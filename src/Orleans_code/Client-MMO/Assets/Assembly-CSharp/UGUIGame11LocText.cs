@@ -1,0 +1,101 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UGUIGame11LocText : MonoBehaviour
+{
+	// serialized
+	public int locID;
+	public LOC locType;
+
+	void RefreshOnEnable()
+	{
+		UpdateUI();
+	}
+
+	void OnEnable()
+	{
+		UpdateUI();
+	}
+
+	void Start()
+	{
+		UpdateUI();
+	}
+
+	public void UpdateUI()
+	{
+		string name = string.Empty;
+
+		if (locID > 0)
+		{
+			name = LocManager.GetInstance().GetText((LOC)locID);
+		}
+		else
+		{
+			name = LocManager.GetInstance().GetText(locType);
+		}
+
+		if (name != null && name.Length > 0)
+		{
+			this.GetComponent<Text>().text = name.Replace("<br>", "\n");
+		}
+		else
+		{
+			this.GetComponent<Text>().text = string.Empty;
+		}
+	}
+
+	public void SetLocID(int id)
+	{
+		locID = id;
+		UpdateUI();
+	}
+	
+	#region 已弃置
+	public void SetLocID(LOC id)
+	{
+		locID = (int)id;
+		UpdateUI();
+	}
+
+	public void SetLocTypeInt(int Typeid)
+	{
+		locID = Typeid;
+		UpdateUI();
+	}
+
+	public void SetLocType(LOC id)
+	{
+		locID = (int)id;
+		UpdateUI();
+	}
+	
+	public void UpdateMyUI()
+	{
+		string name = string.Empty;
+		
+		if (locID > 0)
+		{
+			name = LocManager.GetInstance().GetText((LOC)locID);
+		}
+		else
+		{
+			name = LocManager.GetInstance().GetText(locType);
+		}
+		
+		if (name != null && name.Length > 0)
+		{
+			this.GetComponent<Text>().text = name.Replace("<br>", "\n");
+		}
+		else
+		{
+			this.GetComponent<Text>().text = string.Empty;
+		}
+	}
+	#endregion
+
+	void RefreshOnStart()
+	{
+		UpdateUI();
+	}
+}

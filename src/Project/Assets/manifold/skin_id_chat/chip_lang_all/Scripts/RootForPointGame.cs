@@ -1,0 +1,863 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using ClientProto;
+using DG.Tweening;
+
+using PointGame;
+using UnityEngine;
+using UnityEngine.UI;
+
+public partial class RootForPointGame : MonoBehaviour
+{
+    void ProcessCheckHandEnd(int[] cardsList, int num, bool isreconnect)
+    {
+        int delaytime = num / 250;
+        var locallst = new List<int>();
+        for (int i = mZhuangJiaChair + 1; i < mGamePlayerList.Count; i++)
+        {
+            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsFolded())
+            {
+                locallst.Add(mGamePlayerList[i].GetPlayerChairId());
+            }
+        }
+        for (int i = 0; i < mZhuangJiaChair + 1; i++)
+        {
+            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsFolded())
+            {
+                locallst.Add(mGamePlayerList[i].GetPlayerChairId());
+            }
+        }
+
+        int countstarttime;
+        int countsttime;
+        int delaytiem1;
+        if (!isreconnect)
+        {
+            countstarttime = locallst.Count;
+            countsttime = 3;
+            delaytiem1 = 1;
+
+            mCountAllTime = mCountTableTime;
+            mCountSubTime = 0;
+        }
+        else
+        {
+            countstarttime = locallst.Count * 3;
+            countsttime = 0;
+            delaytiem1 = 3;
+
+            mCountAllTime = 0;
+            mCountSubTime = 0;
+        }
+        mCheckCardEndTime = delaytime / 4f + 0.5f + mCountTableTime + Time.realtimeSinceStartup;
+        if (isreconnect)
+        {
+            mCheckCardEndTime = -1f;
+        }
+
+        int lastpostindex = countstarttime - delaytime;
+
+        m_3DController.Check_ShowHandCards(locallst.ToArray(), cardsList, countsttime, delaytiem1, lastpostindex,
+            isreconnect);
+    }
+    
+    public void OnResultShowJackPotWin(DominoProto.JackpotRes vo9)
+    {
+        Debug.LogError("showJackPotWin");
+        GameObject objToggle = PageManager.OpenPage(PageManager.WinJackpotPage, false);
+        if (objToggle != null)
+        {
+            var jackpotWIn = objToggle.GetComponent<UIPointWinJackpotPage>();
+            if (jackpotWIn != null)
+            {
+                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSoundFileByKey(BaseSoundFile.DOMINO_JACKPOT));
+                jackpotWIn.ShowWinJackpot(vo9.winJetton, 3f);
+            }
+        }
+    }
+    
+    void ProcessShowTimeTime()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            if (mEscapeMessageBox == null)
+            {
+                javaShowAlert();
+            }
+        }
+        if (Time.time > mNextQueryJeackPotTime)
+        {
+            if (!gameObject.name.ToLower().EndsWith("v"))
+            {
+                mNextQueryJeackPotTime = Time.time + 10;
+                LMMonoSingleton<LobbyManager>.GetInstance().SendQryJackpotReq();
+            }
+        }
+
+        if (mCheckCardEndTime > 0f)
+        {
+            if (mCheckCardEndTime > Time.realtimeSinceStartup &&
+                (mCheckCardEndTime - Time.realtimeSinceStartup) - mCountSubTime <= mCountAllTime)
+            {
+                string loctext = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(Utils.KEY_GAME5_CHECK_CARD_TIME);
+                mCheckCardTimeText.text = loctext.Replace(CHECK_CARD_KEY_TIME,
+                    Mathf.Ceil(mCheckCardEndTime - Time.realtimeSinceStartup).ToString());
+            }
+            else
+            {
+                mCheckCardTimeText.text = string.Empty;
+            }
+        }
+    }
+    
+    UIPointPlayer GetPointPlayerByPlayerId(string playerId)
+    {
+        for (int i = 0; i < mGamePlayerList.Count; ++i)
+        {
+            if (mGamePlayerList[i].gameObject.activeSelf && mGamePlayerList[i].GetPlayerId() == playerId)
+            {
+                return mGamePlayerList[i];
+            }
+        }
+        return null;
+    }
+    
+    public bool IsSitDown {
+        set {
+            mIsSitDown = value;
+        }
+    }
+    
+    //比牌
+    public void HandleSCSUBSCOMPCARDSRES(DominoProto.SC_SUBS_COMP_CARDS_RES vpi)
+	{
+        DominoProto.CmpPlayer[] CmpArray = vpi.AllPlayerCmpRes;
+        int mLocalChairId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
+        for (int i = 0; i < mGamePlayerList.Count; i++)
+        {
+            mGamePlayerList[i].CleanUpOthersPoker();
+        }
+        for (int i = 0; i < CmpArray.Length; i++)
+        {
+            if (mLocalChairId != CmpArray[i].CharId)
+            {
+                m_3DController.Check_UpdateOtherPokers(CmpArray[i].CharId, CmpArray[i].holeCards, true);
+            }
+        }
+    }
+
+    public UIPointPlayer GetBaseShowPlayer(int iChairId)
+    {
+        int arrCount = 0;
+        for (int j = 0; j < mGame4PlayerArray.Length; j++)
+        {
+            if (mSetOpenSet[mMaxPlayer, j] == 1)
+            {
+                if (iChairId == arrCount)
+                {
+                    return mGame4PlayerArray[j];
+                }
+                arrCount++;
+            }
+        }
+        Debug.LogError("收到比实际大的iChairId:" + iChairId + " MaxPlayer:" + mMaxPlayer +
+                       "当前玩家数量: " + mGame4PlayerArray.Length + " " + arrCount);
+        return null;
+    }
+    
+    int ConvertInputChairIdToInChairId(int input)
+    {
+        if (input == 0)
+        {
+            return 0;
+        }
+        return mMaxPlayer - input;
+    }
+    
+    Tween DoMoveJumpTexts(Text target, float endValue, float duration)
+    {
+        Tweener jumpTween = DOTween.To(() => target.rectTransform.anchoredPosition,
+            v => target.rectTransform.anchoredPosition = v, new Vector2(target.rectTransform.anchoredPosition.x, endValue), mJumpTime);
+        mJumpTweenerLst.Add(jumpTween);
+        return jumpTween;
+    }
+
+    public void OnResultEnd()
+    {
+        if (mIsStartPlayResult)
+        {
+            mGameResultControl.Stop();
+            CleanUpTableResult();
+            m_3DController.Check_ShowResultEffect(false);
+            m_3DController.Check_ResetTable(true);
+        }
+    }
+
+    void InitInstance()
+    {
+        _instance = this;
+        Screen.orientation = ScreenOrientation.LandscapeLeft;
+        Screen.autorotateToPortrait = false;
+        Screen.autorotateToLandscapeLeft = true;
+        Screen.autorotateToLandscapeRight = true;
+        Screen.autorotateToPortraitUpsideDown = false;
+    }
+
+    void HandleBackButtonClick()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSoundFileByKey(BaseSoundFile.DOMINO_CLICK));
+        if (mBackAnimator != null)
+        {
+            mBackAnimator.Play("ui_quan", 0, 0f);
+        }
+        GameObject backPageGo = UGUIHelper.OpenPage(LMMonoSingleton<UGUIHelper>.GetInstance().GetBackPage());
+        if (backPageGo != null)
+        {
+            var backPage = backPageGo.GetComponent<UIPointBackPage>();
+            if (backPage != null)
+            {
+                backPage.ShowPage();
+            }
+        }
+    }
+
+    string GetRoomTypeName(RoomType roomType)
+    {
+        string name = string.Empty;
+        switch (roomType)
+        {
+            case RoomType.enRoomType_Smallest:
+                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_SAMLLEST);
+                break;
+            case RoomType.enRoomType_Small:
+                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_SAMLL);
+                break;
+            case RoomType.enRoomType_Medium:
+                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_MEDIUM);
+                break;
+            case RoomType.enRoomType_Large:
+                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_LARGE);
+                break;
+            case RoomType.enRoomType_VIP:
+                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_VIP);
+                break;
+        }
+        return name;
+    }
+
+    public void HandleSCSUBJACKPOTWIN(DominoProto.JackpotRes msg)
+	{
+		Debug.LogError ("showJackPotWin");
+		GameObject objToggle = PageManager.OpenPage(PageManager.WinJackpotPage, false);
+		if (objToggle != null)
+		{
+			var effect_winjackpot = objToggle.GetComponent<UIPointWinJackpotPage> ();
+			if (effect_winjackpot != null) 
+			{
+                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSoundFileByKey(BaseSoundFile.DOMINO_JACKPOT));
+                effect_winjackpot.ShowWinJackpot( msg.winJetton, 3f);
+			}
+		}
+	}
+    
+    /**
+     * return base player start Index 
+     * */
+    int ConvertChairIdToBaseIndex(int input)
+    {
+        if (input == 0)
+        {
+            return 0;
+        }
+        return mMaxPlayer - input;
+    }
+    
+    void SuperwiseGameStatus(DominoProto.SC_SUBS_GAME_STATUS msg)
+    {
+        int mLocalChairId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
+        for (int i = 0; i < msg.chairStatusList.Length; i++)
+        {
+            if (msg.chairStatusList[i].charId != mLocalChairId)
+            {
+                if (msg.chairStatusList[i].isPlaying && msg.chairStatusList[i].betType != 1)
+                {
+                    if (msg.gamePlayingStatus == 2)
+                    {
+                        m_3DController.Check_SetOtherPokersState(msg.chairStatusList[i].charId, null, 3);
+                    }
+                    else if (msg.gamePlayingStatus == 3)
+                    {
+                        m_3DController.Check_SetOtherPokersState(msg.chairStatusList[i].charId, null, 3);
+                    }
+                    else if (msg.gamePlayingStatus == 4)
+                    {
+                        m_3DController.Check_SetOtherPokersState(msg.chairStatusList[i].charId, null, 4);
+                    }
+                    else if(msg.gamePlayingStatus == 9)
+                    {
+                        m_3DController.Check_SetOtherPokersState(msg.chairStatusList[i].charId, null, 4);
+                    }
+                }
+            }
+        }
+    }
+
+    void javaMsg_onJackpot(int code, object msg)
+    {
+        javaShowTip(LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_3));
+    }
+    
+    void IsOpenLight(bool vqd)
+    {
+        if (vqd)
+        {
+            if (m_3DController != null)
+                m_3DController.Check_AllLightOpen();
+        }
+        else
+        {
+            if (m_3DController != null)
+                m_3DController.Check_AllLightClose();
+        }
+    }
+
+    private void ProcessButtonEvent()
+    {
+        mBackButton.onClick.AddListener(HandleBackButtonClick);
+        mChatButton.onClick.AddListener(HandleChatButtonClick);
+        mJackpotButton.onClick.AddListener(HandleJackpotButtonClick);
+        mHistoryButton.onClick.AddListener(HandleHistoryButtonClick);
+        mAddChipsButton.onClick.AddListener(HandleAddChipsBtnClick);
+
+        mGame4ChipsText.text = "0";
+        curChipsLevel = 0;
+    }
+
+    /**微调UI元素位置 **/
+    public void SetPlayerCardSize(Text FipGoText)
+    {
+        if (FipGoText.text.Length > 6)
+        {
+            FipGoText.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(105 + 8 * (FipGoText.text.Length - 6), FipGoText.transform.parent.GetComponent<RectTransform>().sizeDelta.y);
+        }
+        else
+        {
+            FipGoText.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(105, FipGoText.transform.parent.GetComponent<RectTransform>().sizeDelta.y);
+        }
+        
+    }
+    
+    void ExitAllPlayerWin()
+    {
+        for (int i = 0; i < mGame4PlayerArray.Length; i++)
+        {
+            mGame4PlayerArray[i].CleanUpPlayerWin();
+        }
+    }
+
+    public int GetMaxPlayer()
+    {
+        return mLogicSeq;
+    }
+
+    public bool IsZhuangJia(int result)
+    {
+        if (result < 0)
+        {
+            return false;
+        }
+        if (result == mZhuangJiaChair)
+        {
+            return true;
+        }
+
+        return false;
+    }
+
+    void OnBackLobbyMessageBoxResult(MessageBoxResult result)
+    {
+        PageManager.ClosePage(PageManager.GetMessageBoxPage());
+        if (result == MessageBoxResult.Ok)
+        {
+            LMMonoSingleton<GameManager>.GetInstance().SetBackFunc(FuncType.enFunc_DominoPage);
+            LMMonoSingleton<GameManager>.GetInstance().SetLastGameId(mGameID);
+            PageManager.OpenPage(PageManager.LobbyLoadingPage, false);
+            string json = JsonUtility.ToJson(new CS_CMD_ROOM_BACKLOBBY { cmd = 32 });
+            NetClient.Send(json, false);
+        }
+    }
+
+    public void HandleSCCMDCHAT(SC_CMD_CHAT msg)
+    {
+        for (int i = 0; i < mGamePlayerList.Count; i++)
+        {
+            if (mGamePlayerList[i].gameObject.activeSelf && mGamePlayerList[i].GetPlayerId() == msg.body.playerId)
+            {
+                mGamePlayerList[i].ShowChat(msg.body.content.type == 3, msg.body.content.tent, mEmojAllSpriteLists);
+            }
+        }
+    }
+
+    void InitTableCapacity(int playerCount)
+    {
+        mMaxTableNum = playerCount;
+        switch (playerCount)
+        {
+            case 1:
+            case 2:
+            case 3:
+            case 4:
+            case 5:
+                mMaxTableCapatily = 5;
+                break;
+            case 6:
+            case 7:
+                mMaxTableCapatily = 7;
+                break;
+            default:
+                Debug.LogError("error player count form server : " + playerCount);
+                break;
+        }
+        mGame4ChipsText.text = "0";
+        curChipsLevel = 0;
+        if (m_3DController != null)
+        {
+            m_3DController.Init(mMaxTableCapatily);
+        }
+    }
+
+    void ProcessRoomEnter()
+    {
+        SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        if (enterBody == null)
+        {
+            return;
+        }
+
+        if (!string.IsNullOrEmpty(PlayerWinHisStr))
+        {
+            AddMoveHistory(PlayerWinHisStr);
+            PlayerWinHisStr = null;
+        }
+        if (mIsSitDown)
+        {
+            mIsSitDown = false;
+            int seatIndex = mCurSitNum;
+            for (int i = 0; i < mGame4PlayerArray.Length && mCurSitNum != -1; i++)
+            {
+                mGame4PlayerArray[i].SetSeatIndex(seatIndex, -1);
+                seatIndex++;
+                seatIndex = seatIndex > mMaxTableCapatily - 1 ? 0 : seatIndex;
+            }
+            for (int i = 0; i < mMaxTableCapatily && mCurSitNum != -1; i++)
+            {
+                mGame4PlayerArray[i].RefreshSeat();
+            }
+        }
+        else
+        {
+            for (int i = 0; i < mMaxTableCapatily && mCurSitNum != -1; i++)
+            {
+                mGame4PlayerArray[i].ResetSeat();
+            }
+            SetTablePlayerCount(enterBody.roomInfo.maxmember);
+            InitSeats();
+        }
+        if (mTurnBar != null)
+        {
+            mTurnBar.ResetBar();
+        }
+        if (mUserBar != null)
+        {
+            mUserBar.ResetBar();
+        }
+        StopCountDown();
+        if (mCheckCardCor != null)
+        {
+            StopCoroutine(mCheckCardCor);
+            mCheckCardCor = null;
+        }
+        if (chipsCoroutine != null)
+        {
+            StopCoroutine(chipsCoroutine);
+            chipsCoroutine = null;
+        }
+        if (mTablePKGo != null)
+        {
+            SetTablePotValue(0);
+        }
+        if (mChipTextChangeCor != null)
+        {
+            StopCoroutine(mChipTextChangeCor);
+            mChipTextChangeCor = null;
+            SetTablePotValue(0);
+        }
+        if (mGame5AllinChipsRoot != null)
+        {
+            for (int i = 0; i < mGame5AllinChipsRoot.Length; i++)
+            {
+                GameObject chipsRoot = mGame5AllinChipsRoot[i];
+                if (chipsRoot != null && chipsRoot.activeSelf)
+                {
+                    chipsRoot.transform.Find("Chips").GetComponent<Image>().sprite = mChipsImage[0];
+                    for (int j = 1; j <= 7; j++)
+                    {
+                        chipsRoot.transform.Find("Chips (" + j + ")").gameObject.SetActive(false);
+                    }
+                    chipsRoot.SetActive(false);
+                }
+                if (mGame5AllinChipsText[i] != null)
+                {
+                    mGame5AllinChipsText[i].text = "0";
+                }
+            }
+        }
+        PageManager.ClosePage(PageManager.RoomLoadingPage);
+        UGUIHelper.ClosePage(LMMonoSingleton<UGUIHelper>.GetInstance().GetChatPage());
+        UGUIHelper.ClosePage(LMMonoSingleton<UGUIHelper>.GetInstance().GetJackpotPage());
+        if (enterBody.isReconnect)
+        {
+            javaShowTip(LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(Utils.KEY_GAME5_REVERT_OVER));
+        }
+
+        FixRoomInfo roomInfo = enterBody.roomInfo;
+        if (roomInfo == null)
+        {
+            Debug.LogError("RoomInfo is null !!");
+        }
+        string roomPrivate = roomInfo.fixRoomPrivate;
+        if (roomPrivate == null)
+        {
+            Debug.LogError("fixRoomPrivate is null !!");
+        }
+        DominoProto.FixRoomTexasInfo texasInfo = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(roomPrivate);
+        mFixRoomTexasInfoCache = texasInfo;
+        mMaxGold = texasInfo.maxGold;
+        if (texasInfo == null)
+        {
+            Debug.LogError("fixRoomTexasInfo is null !!");
+        }
+
+        int roomId = int.Parse(roomInfo.roomId);
+        string roomIdText;
+        if (roomId < 10)
+        {
+            roomIdText = "00" + roomId;
+        }
+        else if (roomId < 100)
+        {
+            roomIdText = "0" + roomId;
+        }
+        else
+        {
+            roomIdText = roomId.ToString();
+        }
+        mTypeText.text = GetRoomTypeName((RoomType)roomInfo.roomtype) + " " + roomIdText;
+        mChipsText.text = NumberFormatter.FormatChips(texasInfo.smallStake);
+        mSmallBlind = texasInfo.smallStake;
+        mMaxPlayer = roomInfo.maxmember;
+        mGameID = enterBody.gameid;
+        mRoomID = enterBody.roomid;
+        if (mGame4BuyJackpot != null)
+        {
+            mGame4BuyJackpot.SetBuyJackpotValues(texasInfo.buyjackpot1, texasInfo.buyjackpot2, texasInfo.buyjackpot3);
+        }
+        SetCountDownStart(enterBody.isCountDownStart);
+        for (int i = 0; i < mGame4PlayerArray.Length; i++)
+        {
+            if (mSetOpenSet[mMaxPlayer, i] == 1)
+            {
+                mGame4PlayerArray[i].SetPlayerMode(PlayerMode.enPlayerMode_Default, false);
+            }
+        }
+        m_3DController.Check_SetPlayerMode(PlayerMode.enPlayerMode_Default);
+        mLogicSeq = texasInfo.gameStatus.logicSeq;
+        InitRoomMembers(enterBody);
+        Debug.LogError("isContDownStart:" + enterBody.isCountDownStart);
+        RestoreGameStatus(texasInfo.gameStatus, enterBody.isCountDownStart);
+        RefreshTableChips();
+    }
+
+    void CloseSeatPageIfSeated()
+    {
+        int localChairId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
+        if (localChairId >= 0)
+        {
+            PageManager.ClosePage(PageManager.GetSeatPage());
+        }
+    }
+
+    bool IsSpectator()
+    {
+        bool isSpectator = true;
+        AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+        SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        if (account != null && enterBody != null)
+        {
+            string accountId = account.id;
+            for (int i = 0; i < enterBody.memberlist.Length; i++)
+            {
+                RoomMember member = enterBody.memberlist[i];
+                if (member.id == accountId)
+                {
+                    isSpectator = false;
+                    break;
+                }
+            }
+        }
+        return isSpectator;
+    }
+
+    static void NoOpCallback()
+    {
+    }
+
+    bool IsLocalPlayerNotInRoom()
+    {
+        bool notInRoom = true;
+        AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+        SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        if (account != null && enterBody != null)
+        {
+            string accountId = account.id;
+            for (int i = 0; i < enterBody.memberlist.Length; i++)
+            {
+                RoomMember member = enterBody.memberlist[i];
+                if (member.id == accountId)
+                {
+                    notInRoom = false;
+                    break;
+                }
+            }
+        }
+        return notInRoom;
+    }
+
+    void HandleSCSUBSNOTICEBET(DominoProto.SC_SUBS_NOTICE_BET msg)
+    {
+        StopCountDown();
+        m_3DController.Check_StopAllTimers();
+        mGame4PlayerArray[0].HideOperateTip();
+        int chairId = msg.iCharId;
+        int remainSec = msg.remaindSec;
+        int localChairId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
+        Debug.LogError("MyChairId:" + localChairId + ":" + msg.iCharId);
+        mCheckCardEndTime = Time.realtimeSinceStartup - 1f;
+        if (localChairId == chairId)
+        {
+            javaShowTip(GetNoticeBetTip(msg));
+        }
+        if (remainSec > 0)
+        {
+            m_3DController.Check_StartTimer(chairId, remainSec, remainSec);
+        }
+        if (localChairId == chairId)
+        {
+            if (mUserBar != null)
+            {
+                mUserBar.HideBar();
+            }
+            if (mTurnBar != null)
+            {
+                long betJetton = mGamePlayerList[chairId].GetBetJetton();
+                long jetton = mGamePlayerList[chairId].GetJetton();
+                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSoundFileByKey(BaseSoundFile.DOMINO_TRUN_ON));
+                mTurnBar.ShowTurn(msg, betJetton, jetton);
+            }
+        }
+        else if (mTurnBar != null)
+        {
+            mTurnBar.HideTurn();
+        }
+    }
+
+    void RefreshSeatButtons()
+    {
+        int localChairId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
+        if (localChairId < 0)
+        {
+            mGame4BuyJackpot.gameObject.SetActive(false);
+            mChatButton.gameObject.SetActive(false);
+        }
+        else
+        {
+            mGame4BuyJackpot.gameObject.SetActive(true);
+            mChatButton.gameObject.SetActive(true);
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
+        {
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(6, OnRoomInfoNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(9, OnGoldChangeNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(10, OnChatNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(12, OnJackpotNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(13, OnSeatChangeNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(14, OnPauseNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(4, OnNetErrorNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(16, OnNetErrorNotify);
+        }
+        if (mGameResultControl != null)
+        {
+            mGameResultControl.OnShowPlayerCard -= OnResultShowPlayerCard;
+            mGameResultControl.OnShowPot -= OnResultShowPot;
+            mGameResultControl.OnEnd -= OnResultEnd;
+            mGameResultControl.OnShowJackPotWin -= OnResultShowJackPotWin;
+            mGameResultControl.OnSetFinalJetton -= SetResultFinalJetton;
+        }
+        mPlayerFivePtn = null;
+        mPlayerSevenPtn = null;
+        mTypeText = null;
+        mChipsText = null;
+        mBackButton = null;
+        mChatButton = null;
+        mJackpotButton = null;
+        mBackAnimator = null;
+        mChatAnimator = null;
+        mJackpotAnimator = null;
+        mHisdtoryAnimator = null;
+        mChipsAnimator = null;
+        mTableChipsRootObj = null;
+        mTableChipsText = null;
+        mGame4PlayerArray = null;
+        mGame4CutdownRoot = null;
+        mGame4ChipsRoot = null;
+        mGame5AllinChipsRoot = null;
+        mTurnBar = null;
+        mUserBar = null;
+        mHistoryButton = null;
+        mBroadcast = null;
+        mGame4BuyJackpot = null;
+        mXipaiAnimation = null;
+        mTableNumGo = null;
+        mTableJackPotText = null;
+        mTablePotChange = null;
+        chipsCoroutine = null;
+        mTablePKGo = null;
+        mTablePkTxt = null;
+        mPkGoTf = null;
+        mPkTxtTf = null;
+        mPkGoTweener = null;
+        mPkTxtTweener = null;
+        pkCoroutine = null;
+        mChipTextChangeCor = null;
+        xipaiCoroutine = null;
+        Screen.orientation = ScreenOrientation.AutoRotation;
+        Screen.autorotateToPortrait = true;
+        Screen.autorotateToLandscapeLeft = true;
+        Screen.autorotateToLandscapeRight = true;
+        Screen.autorotateToPortraitUpsideDown = true;
+    }
+
+    void CleanUpTableResult()
+    {
+        mPublicPokerList.Clear();
+        for (int i = 0; i < mGame5AllinChipsRoot.Length; i++)
+        {
+            GameObject chipsRoot = mGame5AllinChipsRoot[i];
+            chipsRoot.transform.Find("Chips").GetComponent<Image>().sprite = mChipsImage[0];
+            chipsRoot.transform.Find("Chips").gameObject.SetActive(false);
+            for (int j = 1; j <= 7; j++)
+            {
+                chipsRoot.transform.Find("Chips (" + j + ")").gameObject.SetActive(false);
+            }
+            chipsRoot.SetActive(false);
+        }
+        if (mTablePotChange != null)
+        {
+            mTablePotChange.Kill(true);
+            mTableJackPotText.text = "000000000";
+        }
+        for (int i = 0; i < mGamePlayerList.Count; i++)
+        {
+            mGamePlayerList[i].ResetPlayer();
+        }
+        if (mUserBar != null)
+        {
+            mUserBar.HideBar();
+        }
+        SetCountDownStart(false);
+    }
+
+    bool ProcessNeedRevertGame(int seq)
+    {
+        Debug.LogError("ISEQ:" + seq + ":" + mLogicSeq);
+        if (mLogicSeq != seq && mLogicSeq != seq - 1 && mLogicSeq != seq - 2)
+        {
+            Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + mLogicSeq);
+            mLogicSeq = -1;
+            NetClient.SetReconnectTime(Time.realtimeSinceStartup + 2f);
+            NetClient.Reconnect();
+            return true;
+        }
+        mLogicSeq = seq;
+        return false;
+    }
+
+    void AddChipsMoveHistory(string playerName, long money)
+    {
+        string history = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(Utils.KEY_GAME5_MOVEHISTORY_ADDCHIPS);
+        history = history.Replace(MOVEHIS_KEY_NAME, playerName);
+        history = history.Replace(MOVEHIS_KEY_MONEY, money.ToString());
+        AddMoveHistory(history);
+    }
+
+    static void OnDealerMoveAnimEnd()
+    {
+        print("-----------D切换位置动画播放完毕-----------");
+    }
+
+    void HandleSCSUBSSENDHANDCARD(DominoProto.SC_SUBS_SEND_HAND_CARD msg)
+    {
+        StopCountDown();
+        if (msg.isFirstTurn)
+        {
+            SetCountDownStart(false);
+        }
+        mSendHandCard = msg;
+        var locallst = new List<int>();
+        for (int i = mZhuangJiaChair + 1; i < mGamePlayerList.Count; i++)
+        {
+            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsFolded())
+            {
+                locallst.Add(mGamePlayerList[i].GetPlayerChairId());
+            }
+        }
+        for (int i = 0; i < mZhuangJiaChair + 1; i++)
+        {
+            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsFolded())
+            {
+                locallst.Add(mGamePlayerList[i].GetPlayerChairId());
+            }
+        }
+        int startIndex;
+        int delay;
+        if (msg.isFirstTurn)
+        {
+            startIndex = 0;
+            delay = 3;
+        }
+        else
+        {
+            startIndex = 3;
+            delay = 1;
+        }
+        m_3DController.Check_ShowHandCards(locallst.ToArray(), msg.cardList, startIndex, delay, 0, msg.isFirstTurn);
+    }
+
+    public void SetChatPageIsChat(bool isChat)
+    {
+        mChatPageIsChat = isChat;
+    }
+
+    public bool IsSeated
+    {
+        set
+        {
+            mIsSitDown = value;
+        }
+    }
+}

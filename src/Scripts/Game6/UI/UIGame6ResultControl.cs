@@ -1,0 +1,174 @@
+using System.Text;
+using UnityEngine;
+using Poker7Proto;
+using GameCommon;
+namespace Game6
+{
+    public class UIGame6ResultControl : MonoBehaviour
+    {
+        public delegate void VoidDelegate();
+        public delegate void ShowDelegate(int[] a,int[] b);
+        /// <summary>
+        /// The M murni delegate.
+        /// </summary>
+        public delegate void MurniDelegate(long a,int b,long c);
+
+        public delegate void JappyDelegate(int a,int b,long c);
+
+        public delegate void WinDelegate(long a);
+
+        public delegate void OnlyWDelegate(long a,int b);
+        public ShowDelegate OnShowCard;
+        public MurniDelegate mMurniWin;
+        public JappyDelegate mJpWin;
+        public WinDelegate mFullWin;
+        public OnlyWDelegate mOnlyWin;
+        public WinDelegate mShadowWin;
+        private SC_SUBS_COMP_CARDS_RES mResultData;
+        private UIGame6Root mGameRoot;
+        private bool mIsDoTing;
+        private bool mIsJappyWin;
+        private int mStepIndex;
+        private float mNextToThingTime=-1;
+        long mBigWinCount=100000;
+        private bool IsNotWait;
+        private long AllWin;
+        private long JattenWin;
+        private bool isDirectWin = true;
+        private void Update()
+        {
+            if (mIsDoTing && mNextToThingTime < Time.time)
+            {
+                mStepIndex++;
+                mNextToThingTime = Time.time+1;
+                if (!isDirectWin)
+                {
+                    isDirectWin = true;
+                    if (OnShowCard != null)
+                    {
+                        OnShowCard(mResultData.cardList, mResultData.ShowKeyCard);
+                    }
+                    mStepIndex = 0;
+
+                    print("select"+Time.time);
+                }
+                else if(mResultData.nowPlayer.jpWin > 0)
+                {
+                    if (mJpWin != null)
+                    {
+                        mJpWin(mResultData.cardType, mResultData.jPCardType, mResultData.nowPlayer.jpWin + mResultData.nowPlayer.winJetton);
+                    }
+                    mResultData.nowPlayer.jpWin = 0;
+                    mResultData.nowPlayer.winJetton = 0;
+                    mIsJappyWin = true;
+                }
+                else if (mResultData.nowPlayer.fullWin > 0)
+                {
+                    if (mFullWin != null)
+                    {
+                        mFullWin(mResultData.nowPlayer.fullWin);
+                    }
+                    mResultData.nowPlayer.fullWin = 0;
+                }
+                else if (mResultData.nowPlayer.murniWin > 0)
+                {
+                    if (mMurniWin != null)
+                    {
+                        mMurniWin(mResultData.nowPlayer.murniWin, mResultData.cardType, mResultData.nowPlayer.winJetton);
+                    }
+                    mResultData.nowPlayer.murniWin = 0;
+                }
+                else if (mResultData.nowPlayer.shadowWin > 0)
+                {
+                    if (mShadowWin != null)
+                    {
+                        mShadowWin(mResultData.nowPlayer.shadowWin);
+                    }
+                    mResultData.nowPlayer.shadowWin = 0;
+                    mNextToThingTime = Time.time + 1;
+                }
+                else if (mResultData.nowPlayer.winJetton > 0)
+                {
+                    if (mOnlyWin != null)
+                    {
+
+                        print("only win");
+                        mOnlyWin(mResultData.nowPlayer.winJetton, mResultData.cardType);
+                    }
+                    if (AllWin > 0 && !mIsJappyWin)
+                    {
+                        mGameRoot.ShowWinGirlFlower();
+                    }
+                    mIsDoTing = false;
+                }
+                else
+                {
+                    if (AllWin > 0)
+                    {
+                        if (!mIsJappyWin)
+                        {
+                            mGameRoot.ShowWinGirlFlower();
+                        }
+                    }
+                    else
+                    {
+                        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetString(LocManagerDataKey.SevenPoker_GAME_LOSE));
+                    }
+                    print("not win");
+                    mIsDoTing = false;
+                }
+
+                mNextToThingTime = IsNotWait ? 0f : mNextToThingTime;
+            }
+        }
+
+        /// <summary>
+        /// Stop this instance.
+        /// </summary>
+        public void Stop()
+        {
+        }
+
+        /// <summary>
+        /// Sets the result data.
+        /// </summary>
+        public void SetResultData(SC_SUBS_COMP_CARDS_RES a, UIGame6Root b, bool c = false)
+        {
+            mResultData = a;
+            mGameRoot = b;
+            IsNotWait = false;
+            isDirectWin = true;
+            AllWin = a.nowPlayer.winJetton + a.nowPlayer.fullWin + a.nowPlayer.jpWin + a.nowPlayer.murniWin + a.nowPlayer.shadowWin;
+            JattenWin = a.nowPlayer.winJetton;
+
+            mStepIndex = 0;
+            if (b.CurCard == null && a.cardList != null)
+            {
+                print("执行1");
+                isDirectWin = false;
+                b.DisplayerInOutTest(6, a.cardList);
+                mNextToThingTime = Time.time + a.cardList.Length*UIGame6Config.TWEEN_SHOWCARD_TIME;
+            }
+            else if (a.cardList != null && a.cardList.Length > b.CurCard.Length)
+            {
+                print("执行2" + Time.time);
+                mNextToThingTime = Time.time + (a.cardList.Length - b.CurCard.Length) * UIGame6Config.TWEEN_SHOWCARD_TIME;
+                isDirectWin = false;
+                b.DisplayerInOutTest(6, a.cardList);
+            }
+            if (isDirectWin)
+            {
+                if (OnShowCard != null)
+                {
+                    print("执行3");
+                    OnShowCard(mResultData.cardList, mResultData.ShowKeyCard);
+                }
+                mStepIndex = 0;
+                mNextToThingTime = Time.time+1;
+            }
+            mIsDoTing = true;
+            mIsJappyWin = false;
+            mNextToThingTime = c ? 0f : mNextToThingTime;
+        }
+    }
+}

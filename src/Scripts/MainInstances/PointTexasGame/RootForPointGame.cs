@@ -1,0 +1,651 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using DominoProto;
+using DG.Tweening;
+using PointGame;
+
+public partial class RootForPointGame : MonoBehaviour
+{
+	// ------------------------------------------- CoreServerMsg -------------------------------------------
+	private void GameMessageHandler(DominoProto.SC_SUBS_UPDATE_POTLIST par)
+	{
+		// 底池数额
+		if (par.potShow.Length <= 0)
+		{
+			UnityEngine.Debug.LogError("error pot list from server !");
+			return;
+		}
+
+		OnClickCloseUserInfo();
+
+		int nShowCount = par.potShow.Length - 1;
+		{
+			for (int i = 0; i < nShowCount; ++i)
+			{
+				int value = 0;
+				if (int.TryParse(mGame5AllinChipsText[i].text.Replace(",", string.Empty), out value) && value != par.potShow[i])
+				{
+					EnableGame5AllinChip(par.potShow[i], mGame5AllinChipsRoot[i], false, 0f, false);
+					StartTextFloatAni(par.potShow[i], mGame5AllinChipsText[i], false, true, (bool reset) => {
+					}, 0.5f);
+				}
+
+				// 更新边池3D
+				m_3DController.UpdateSidePotAmount(i, par.potShow[i]);
+			}
+		}
+
+		// 根据玩家筹码设置筹码
+		int _mainPotIndex = par.potShow.Length - 1;
+		long sideChip = 0;
+		for (int i = 0; i < par.potList.Length; ++i)
+		{
+			sideChip += par.potList[i];
+		}
+		long addChipCount = sideChip - mAllGameChip;
+		mAllGameChip = sideChip;
+		var potChipRoot = GetMainPotChipRoot(addChipCount != 0);
+		if (addChipCount != 0)
+		{
+            SoundManager.GetInstance().PlayOneShot(LocManager.GetInstance().GetText(LocalSoundKey.DOMINO_ADD_CHIPS));
+		}
+
+		for (int i = 0; i < mGamePlayerList.Count; ++i)
+		{
+			var playerChipPanel = mGamePlayerList[i];
+			mGamePlayerList[i].SetPlayerAddChip(delegate(UIPointPlayerChip.ChipData data)
+			{                
+				long value = 0;
+				if (addChipCount == 0)
+				{
+					// 没有产生底池
+					playerChipPanel.SetAddChip(data, true);
+				}				
+				else if (long.TryParse(data.potText.text.Replace(",", string.Empty), out value) && value != 0)
+				{
+					// 玩家已经有筹码在底池中了
+					EnableGame5PlayerChip(value, true, false, data.potText);
+				}
+				playerChipPanel.SetAddChip(data, true);
+
+			}, false);
+		}
+
+		m_3DController.StartSidePotAmount(_mainPotIndex, par.potShow[_mainPotIndex], true, delegate() {
+			// 添加新增筹码作为边池的动画
+			for (int i = 0; i < par.potList.Length; ++i)
+			{
+				long value = 0;
+				if (long.TryParse(mGame5AllinChipsText[i].text.Replace(",", string.Empty), out value) && value != 0)
+				{
+					EnableGame5AllinChip(value, mGame5AllinChipsRoot[i], false, 0f, false);
+					EnableGame5AllinChip(par.posChip[i], mGame5AllinChipsRoot[i]);
+					StartTextFloatAni(par.posChip[i], mGame5AllinChipsText[i], false, true, (bool reset) => { }, 0.5f);
+				}
+			}
+		});
+
+		// 检查是否需要发2个边池
+		CheckShowTwoSidePot();
+	}
+	public bool SC_ShowPotScorePanel(int idx){
+		if (idx < 0) {
+			return false;
+		}
+		if (mGamePlayerList == null) {
+			return false;
+		}
+		for (int i = 0; i < mGamePlayerList.Count; i++) {
+			if (mGamePlayerList [i].GetChair() == idx && !string.IsNullOrEmpty (mGamePlayerList [i].GetCardPanelData ())) {
+				return true;
+			}
+		}
+		return false;
+	}
+	private void ProcessCompCardsRes(DominoProto.SC_SUBS_COMP_CARDS_RES par)
+	{
+        Debug.LogError("====ProcessCompCardsRes=="+par.GameResult.Length);
+		mIsStartPlayResult = true;
+		if (par == null)
+		{
+			UnityEngine.Debug.LogError("1.后台数据错误！！！");
+		}
+
+		mIsGameStart = false;
+
+		CheckShowTwoSidePot();
+		RefreshPotScorePanel();
+
+		if (mUserBar != null)
+		{
+			mUserBar.OnUserNextRound();
+		}
+		if (mTurnBar != null)
+		{
+			mTurnBar.StopCountdown();
+		}
+		int myCharId = LobbyManager.GetInstance().GetCharID();
+		DominoProto.PotCmpRes[] pots = par.GameResult;
+		if (pots == null)
+		{
+			UnityEngine.Debug.LogError("2.后台数据错误！！！");
+		}
+
+		if (par.AllPlayerCmpRes != null) {
+			for (int i = 0; i < par.AllPlayerCmpRes.Length; i++) {
+				if (par.AllPlayerCmpRes [i].CharId == myCharId) {
+					LoginManager.GetInstance ().SetBaoxiangNum(par.AllPlayerCmpRes [i].allPacketJetton);
+				}
+			}
+		}
+
+		if (mTablePKGo != null)
+		{			
+			OnClickCloseUserInfo();
+			pkCoroutine = StartCoroutine(_DoSettlementCoroutine(par));
+		}
+		
+	}
+
+	string GetBetTypeName(DominoProto.SC_SUBS_NOTICE_BET notic)
+	{
+		var isCheck = notic.bShowCheck;
+		var isBet   = notic.bShowBet;
+		var betNum  = notic.callValue;
+		var allin   = notic.iAllInVal;
+
+		string str = string.Empty;
+		if (isCheck)
+		{
+			// Check
+			str = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_TIPS_NOTE_2);			
+		}
+
+		if (betNum > 0)
+		{		
+			// Call
+			str = string.Format(LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_TIPS_NOTE_1), betNum);
+		}
+
+		if (allin > 0)
+		{
+			// AllIn
+			str = string.Format(LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_TIPS_NOTE_0), allin);
+		}
+		return str;
+	}
+
+	public void SC_SetPreSelectIndex(int dataIndex) {
+		mPreSelectIndex = dataIndex;
+	}
+
+	private void PreSelectionHandler(DominoProto.SC_SUBS_PRE_SELECTION par)
+	{
+		UnityEngine.Debug.Log("==== ProcessPreSelection ====");
+
+		if (mUserBar != null)
+		{
+			mUserBar.SetPreSelectIndex(par);
+		}
+	}
+
+	private void ShowGameStartMove(int gameNum)
+	{
+		string moveHisString = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_MOVEHISTORY_GAME_START);
+		moveHisString = moveHisString.Replace(MOVEHIS_KEY_GAMENUM, gameNum.ToString());
+		moveHisString += "\n";
+		ShowGameMessage(moveHisString);
+	}
+
+	private void SetTable3DActive(bool active)
+	{
+		if (active)
+		{
+			if (m_3DController != null)
+			{
+				m_3DController.ShowTable();
+			}
+		}
+		else if (m_3DController != null)
+		{
+			m_3DController.HideTable();
+		}
+	}
+
+	public bool HasPlayerCardPanel(int chair)
+	{
+		if (chair < 0) {
+			return false;
+		}
+		if (mGamePlayerList == null) {
+			return false;
+		}
+		for (int i = 0; i < mGamePlayerList.Count; i++) {
+			if (mGamePlayerList [i].GetChair() == chair && !string.IsNullOrEmpty (mGamePlayerList [i].GetCardPanelData ())) {
+				return true;
+			}
+		}
+		return false;
+	}
+
+	private void ClickBuyJPBtn(int module, object param)
+	{
+		ShowCommonTipsUI(LocManager.GetInstance().GetText(LocalTextKey.KEY_GAME4_BUY_JACKPOT_TIPS_3));
+	}
+
+	void Clean(int module, object param)
+	{
+		ClientProto.SC_CMD_ROOM_ENTER_body roomInit = LobbyManager.GetInstance().GetRoomInfo();
+		if (roomInit == null)
+		{
+			return;
+		}
+		if (roomInit.isReconnect)
+		{
+			ClientProto.FixRoomInfo fixRoomInfo = roomInit.roomInfo;
+			DominoProto.FixRoomTexasInfo fixRoomPrivate = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(fixRoomInfo.fixRoomPrivate);
+			if (fixRoomPrivate.gameStatus.logicSeq != 0 && fixRoomPrivate.gameStatus.logicSeq == mLogicSeq)		
+			{
+				return;
+			} 
+		} 
+
+		for (int i = 0; i < mGame5AllinChipsRoot.Length; ++i)
+		{
+			mGame5AllinChipsRoot[i].transform.Find("Chips").GetComponent<Image>().sprite = mChipsImage[0];
+			mGame5AllinChipsRoot[i].transform.Find("Chips").gameObject.SetActive(false);
+			mGame5AllinChipsRoot[i].transform.Find("Chips (1)").gameObject.SetActive(false);
+			mGame5AllinChipsRoot[i].transform.Find("Chips (2)").gameObject.SetActive(false);
+			mGame5AllinChipsRoot[i].transform.Find("Chips (3)").gameObject.SetActive(false);
+			mGame5AllinChipsRoot[i].transform.Find("Chips (4)").gameObject.SetActive(false);
+			mGame5AllinChipsRoot[i].transform.Find("Chips (5)").gameObject.SetActive(false);
+			mGame5AllinChipsRoot[i].transform.Find("Chips (6)").gameObject.SetActive(false);
+			mGame5AllinChipsRoot[i].transform.Find("Chips (7)").gameObject.SetActive(false);
+			mGame5AllinChipsRoot[i].SetActive(false);
+		}
+
+		DimissTip();
+	}
+		
+	public GameObject GetPlayerFivePtn(int idx)
+	{
+		idx = (idx >= 0 && idx <= 4) ? idx : 0;
+		return mPlayerFivePtn[idx];
+	}
+
+	private void SetPlayerAnchor(){
+		for (var i = 0; i < mGame4PlayerArray.Length; i++) {
+			if (mSetOpenSet [mMaxPlayer, i] == 0) {
+				mGame4PlayerArray [i].gameObject.SetActive (false);
+			} else {
+				mGame4PlayerArray [i].gameObject.SetActive (true);
+			}
+		}
+	}
+	public int GetSmallBlind()
+	{
+		return mSmallBlind;
+	}		
+
+	private void ProcessStandupUpdate(int vNotifyId, object _Param)
+	{
+		UnityEngine.Debug.Log($" ========================== HandleUpdateStandUpEvent ==========================");
+
+		int myCharId = LobbyManager.GetInstance().GetCharID();
+
+		var user = (StandupNotifyParam)_Param;
+		if (SetInterruptId(user.standupBody.logicSeq))
+		{
+			return;
+		}
+
+		int chair = user.chair;
+
+		PlayerStandupMove(mGamePlayerList[chair].GetPlayerName());		
+
+		// clear player item from room
+		long playerGlod = mGamePlayerList[chair].GetPlayerGlod();
+		if (mGamePlayerList[chair].IsMePlayerGame())
+		{
+			mGamePlayerList[chair].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
+			m_3DController.SwitchPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch);
+			SetWatchingUI();
+
+			SetActiveSafe(mAddChipsButton, false);
+		}
+
+		// 删除成员表里的数据
+		ClientProto.SC_CMD_ROOM_ENTER_body roomInit = LobbyManager.GetInstance().GetRoomInfo();
+		ClientProto.RoomMember[] memeberList = roomInit.memberlist;
+		for (int i = 0; i < memeberList.Length; i++)
+		{
+			if (memeberList[i].chair == chair)
+			{
+				roomInit.memberlist = new ClientProto.RoomMember[memeberList.Length - 1];
+				int count = 0;
+				for (int index = 0; index < memeberList.Length; index++)
+				{
+					if (memeberList[index].chair != chair)
+					{
+						roomInit.memberlist[count] = memeberList[index];
+						count++;
+					}
+				}
+				break;
+			}
+		}
+
+		if (mUserBar != null)
+		{
+			mUserBar.OnUserNextRound();
+		}
+		mGamePlayerList[chair].SetPlayerGlod(playerGlod);
+		m_3DController.UpdatePlayerGlod(chair, playerGlod);
+		PrintOnLookerInfo();
+		if (user.standupBody.reason != null)
+		{
+			if ((user.standupBody.reason).Length > 0)
+			{
+				if (user.standupBody.chair == myCharId)
+				{
+					var quitReason = int.Parse(user.standupBody.reason);
+					if (quitReason > 0)
+					{
+						GameManager.UIEffect(user.standupBody.reason, GameManager.MsgBoxType.enType_Tip, string.Empty);
+					}
+				}
+			}
+		}
+	} 
+
+	void DeductChipsToPot(long num, GameObject _obj = null, bool isStartUI = false, float delayTime=0.1f, bool allin=false)
+	{	
+		if (_obj == null) {
+			_obj = GetMainPotChipRoot(false).transform.parent.gameObject;
+		}
+		if (_obj.GetComponent<RectTransform>().localScale == new Vector3(1,0,1)) {
+			_obj.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);				
+		}	
+
+		int posIndex = GetPosIndex(num);
+		chipsCoroutine = StartCoroutine(_ChipsAnimation(posIndex, true, _obj, num, delayTime, allin));
+	}
+
+
+	void CheckShowTextForSound(string tips, int[] cardData, int huType){
+
+		string strBetInfo  = string.Empty;
+		if (cardData == null) {
+			return;
+		}
+		if (huType == 1) {
+			int headScore = 0;
+			int tailScore = 0;
+			if (cardData.Length >= 2) {
+				headScore = (cardData[0] % 10 + cardData[0]/10 % 10 + cardData[1] % 10 + cardData[1]/10 % 10) % 10;
+				for (var i = 2; i < cardData.Length; i++) {
+					tailScore = tailScore + cardData[i] % 10 + cardData[i]/10 % 10;
+				}
+				tailScore = tailScore % 10;
+			}
+			strBetInfo = "<color=#ffffff>  " + tips + " : </color>"+ headScore+"/"+tailScore;
+			ShowGameMessage(strBetInfo);
+		} else {
+			strBetInfo = "<color=#ffffff>  " + tips + " : </color>";
+			switch (huType) {
+			case 2:
+				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_BIG_SERIES);
+				break;
+			case 5:
+				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_SIX_GOD);
+				break;
+			case 3:
+				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
+				break;
+			case 4:
+				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
+				break;
+			}
+
+			if (huType != 0)
+			{
+				ShowGameMessage(strBetInfo);
+			}
+		}				
+
+	}
+
+	void ProcessLayOut(ClientProto.SC_CMD_ROOM_ENTER_body roomInit)
+	{
+		UnityEngine.Debug.LogError("===============ProcessPlayerLayout=============");
+		// 自己为旁观的情况
+		if (WhetherIsOnlookers())
+		{
+			for (int index = 0; index < mGame4PlayerArray.Length; index++)
+			{
+				if (mSetOpenSet[mMaxPlayer, index] == 1)
+				{
+					mGame4PlayerArray[index].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
+				}
+			}
+			m_3DController.SwitchPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch);
+			SetPlayGameUI();
+		}
+		else
+		{
+			for (int index = 0; index < mGame4PlayerArray.Length; index++)
+			{
+				if (mSetOpenSet[mMaxPlayer, index] == 1)
+				{
+					mGame4PlayerArray[index].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Game, true);
+				}
+			}
+			m_3DController.SwitchPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Game);
+			SetPlayGameUI();
+		}
+	}
+
+	private static void UpdatePlayerInfo()
+	{
+
+	}
+
+	void Update()
+	{
+		// escape退出弹窗处理
+		if (Input.GetKeyDown(KeyCode.Escape))
+		{
+			if (mEscapeMessageBox == null)
+			{
+				EscapeExitMessageBox();
+			}
+		}
+
+		if (Time.time > mNextQueryJeackPotTime && !gameObject.name.ToLower().EndsWith("v"))
+		{
+			mNextQueryJeackPotTime = Time.time + 10.0f;
+			LobbyManager.GetInstance().RequestJackpotValue();
+		}
+
+		if (mCheckCardEndTime > 0)
+		{
+			if (mCheckCardEndTime > Time.realtimeSinceStartup && (mCheckCardEndTime - Time.realtimeSinceStartup - mCountSubTime <= mCountAllTime))
+			{
+				var cardCountdown = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_CHECK_CARD_TIME);
+				mCheckCardTimeText.text = cardCountdown.Replace(CHECK_CARD_KEY_TIME, Mathf.Ceil(mCheckCardEndTime - Time.realtimeSinceStartup).ToString());
+			}
+			else
+			{
+				mCheckCardTimeText.text = string.Empty;
+			}
+		}
+	}
+
+	private void ShowStandupMoveHistory(string playerName)
+	{
+		string moveHisString = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_MOVEHISTORY_STANDUP);
+		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, playerName);
+		ShowGameMessage(moveHisString);
+	}
+
+	private void PlayerStandupMove(string playerName)
+	{
+		string moveHisString = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_MOVEHISTORY_STANDUP);
+		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, playerName);
+		ShowGameMessage(moveHisString);
+	}
+		
+
+	public void SC_SetPlayerGold(DominoProto.CmpPlayer[] playerList)
+	{
+		if (playerList != null)
+		{
+			UIPointPlayer player = null;
+			for (int i = 0; i < playerList.Length; ++i)
+			{
+				player = FindPlayerByID(playerList[i].playerid);
+				if (player != null)
+				{
+					player.SetGlod(playerList[i].totalJetton);
+					m_3DController.SetPlayerGlod(player.GetChair(), playerList[i].totalJetton);
+				}
+			}
+		}
+	}
+
+	public GameObject GetPlayerSevenPtn(int idx)
+	{
+		idx = (idx >= 0 && idx <= 6) ? idx : 0;
+		return mPlayerSevenPtn[idx];
+	}
+
+	void ProcessNotify(int moduleId, object param)
+	{
+		var info = (GameNotifyParam)param;
+		bool flag = false;
+		switch (info.cmdId){
+		case 14:{
+				flag = (this.SetInterruptId(info.roomEnter.logicSeq));
+			}
+			break;
+		case 7:{
+				flag = (this.SetInterruptId(info.potListInfo.logicSeq));
+			}
+			break;
+		case 1:{
+				flag = (this.SetInterruptId(info.gameStart.logicSeq));
+			}
+			break;
+		case 2:{
+				flag = (this.SetInterruptId(info.seatSit.logicSeq));
+			}
+			break;
+		case 3:{
+				flag = (this.SetInterruptId(info.playEvent.logicSeq));
+			}
+			break;
+		case 4:{
+				flag = (this.SetInterruptId(info.potUpdate.logicSeq));
+			}
+			break;
+		case 5:{
+				flag = (this.SetInterruptId(info.gameResult.logicSeq));
+			}
+			break;
+		case 12:{
+				flag = (this.SetInterruptId(info.potList.logicSeq));
+			}
+			break;
+		}
+		if (flag)
+		{
+			return;
+		}
+		switch (info.cmdId){
+		case 14:{
+				this.ProcessGameStart(info.roomEnter);
+			}
+			break;
+		case 7:{
+				this.RcvWardSuccMessage(info.potListInfo);
+			}
+			break;
+		case 1:{
+				this.ProcessGameStart(info.gameStart);
+			}
+			break;
+		case 3:{
+				this.ProcessPlayerBetType(info.playEvent);
+			}
+			break;
+		case 4:{
+				this.ProcessPotUpate(info.potUpdate, true);
+			}
+			break;
+		case 5:{
+				this.ProcessGameResult(info.gameResult);
+			}
+			break;
+		case 12:{
+				this.GameMessageHandler(info.potList);
+			}
+			break;
+		case 16:{
+				this.ProcessShowHandCardsRes(info.poolDivide);
+			}
+			break;
+		}
+	}
+
+	public void SetChatPageIsChat(bool state) {
+		mChatPageIsChat = state;
+	}
+
+	public Sprite GetPokerPhotoPath(int data)
+	{
+		return cardFornt[data] ?? cardFornt[0];
+	}
+
+	//显示移动历史，可以用来为定制化添加色彩信息
+	void ShowBetTypeTips(string pName, int betType, long num)
+	{
+		LocalString.ID localName;
+		if (betType == 1)
+		{
+			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_FORD;
+		}
+		else if (betType == 2)
+		{
+			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_CHECK;
+		}
+		else if (betType == 3)
+		{
+			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_ALLIN;
+		}
+		else if (betType == 4)
+		{
+			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_CALL;
+		}
+		else if (betType == 8)
+		{
+			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_RAISE;
+		}
+		else if (betType == 5)
+		{
+			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_BET;
+		}
+		else if (betType == 7)
+		{
+			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_BLIND;
+		} else {
+			UnityEngine.Debug.LogError("Wrong!!! no BetType:" + betType);
+			return;
+		}
+
+        string moveHisString = LocManager.GetInstance().GetText(localName);
+		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, pName);
+		moveHisString = moveHisString.Replace(MOVEHIS_KEY_MONEY, num.ToString());
+		ShowGameMessage(moveHisString);
+	}
+}

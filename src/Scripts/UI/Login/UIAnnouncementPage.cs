@@ -1,0 +1,105 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIAnnouncementPage : MonoBehaviour 
+{
+
+	[SerializeField]
+	private Button mCloseButton;
+	[SerializeField]
+	private Button mYesButton;
+	[SerializeField]
+	private Text mContentText;
+
+	float showCloseButtonTime = -1f;
+
+	void OnDestroy()
+	{
+		NetHelper.UnregisterMsgReceiver (NetCmd.CMD_QUERY_RULES_NEWS,OnReceiveQueryRulesNews);
+
+		mYesButton = null;
+		mCloseButton = null;
+		mContentText = null;
+	}
+
+	void Update()
+	{
+		if (showCloseButtonTime > 0.0f && !mYesButton.gameObject.activeSelf && Time.time > showCloseButtonTime) {
+			mCloseButton.gameObject.SetActive (true);
+			showCloseButtonTime = -1.0f;
+		}
+	}
+
+	void Start()
+	{
+	}
+
+	public void InitWithNoQuery(string content)
+	{
+		NetHelper.RegisterMsgReceiver (NetCmd.CMD_QUERY_RULES_NEWS,OnReceiveQueryRulesNews);
+		mCloseButton.gameObject.SetActive (false);
+		mYesButton.gameObject.SetActive (false);
+		showCloseButtonTime = Time.time + 5.0f;
+		QueryAnnouncement();
+
+	}
+
+	public void QueryAnnouncement()
+	{
+		UIMgr.openUI(UIMgr.UI_WAIT_TIP, false);
+		ClientProto.CS_CMD_RULES_NEWS rules = new ClientProto.CS_CMD_RULES_NEWS ();
+		rules.cmd = 66;
+		rules.body = new ClientProto.CS_CMD_RULES_NEWS_body ();
+		rules.body.isRules = true;
+		string content = JsonUtility.ToJson(rules);
+		NetHelper.SendEventToJS(content, false);
+	}
+
+	public void OnReceiveQueryRulesNews(SocketMsg socketMsg)
+	{
+		UIMgr.closeUI(UIMgr.UI_WAIT_TIP);
+		if (socketMsg != null) {
+			ClientProto.SC_CMD_RULES_NEWS msg = socketMsg.Parse<ClientProto.SC_CMD_RULES_NEWS>();
+			if (msg.body.result) {
+				if (msg.body.isRules) {
+					mContentText.text = msg.body.content;
+					mYesButton.gameObject.SetActive (true);
+				}
+			} else {
+				mCloseButton.gameObject.SetActive (true);
+			}
+		}
+	}
+	#region 按钮事件
+	private void OnCloseClick()
+	{
+		Debug.Log ("关闭公告");
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
+		UIMgr.closeUI (UIMgr.UI_ANNOUNCEMENT);
+	}
+	private void OnYesClick()
+	{
+		Debug.Log ("关闭公告");
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
+		UIMgr.closeUI (UIMgr.UI_ANNOUNCEMENT);
+		UIMgr.openUI(UIMgr.UI_WAIT_TIP, false);
+		if (LMMonoSingleton<LobbyManager>.GetInstance ().GetCurrentHall () != null) {
+			GameStateMgr.ChangeState ("CStateGame", false);
+		} else {
+            LMMonoSingleton<LoginManager>.GetInstance ().HandleAllHall();
+		}
+	}
+
+	void OnDisable()
+	{
+		mYesButton.onClick.RemoveListener (OnYesClick);
+		mCloseButton.onClick.RemoveListener (OnCloseClick);
+	}
+	#endregion
+
+	void OnEnable()
+	{
+		mYesButton.onClick.AddListener (OnYesClick);
+		mCloseButton.onClick.AddListener (OnCloseClick);
+	}
+}

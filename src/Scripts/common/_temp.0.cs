@@ -1,0 +1,193 @@
+using UI.Extension;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class mm
+{
+    private static string s_nextStateName;
+
+    private static string s_curStateName;
+
+    public static void Update()
+    {
+        if (s_nextStateName != null)
+        {
+            ApplyNextState();
+        }
+        ml state = GetCurState();
+        if (state != null)
+        {
+            state.yb();
+        }
+    }
+
+    private static void ApplyNextState()
+    {
+        ml state = null;
+        s_states.TryGetValue(s_nextStateName, out state);
+        s_curStateName = s_nextStateName;
+        s_nextStateName = null;
+        if (state == null)
+        {
+            return;
+        }
+        if (state == s_stateStack.Peek())
+        {
+            return;
+        }
+        PopState();
+        PushState(state);
+    }
+
+    public static void RemoveAllStates()
+    {
+        RemoveState("CStateLaunch");
+        RemoveState("CStateLogo");
+        RemoveState("CStateDownload");
+        RemoveState("CStateLogin");
+        RemoveState("CStateHome");
+        RemoveState("CStateGame");
+    }
+
+    public static string GetCurStateName()
+    {
+        return s_curStateName;
+    }
+
+    private static ml PopState()
+    {
+        if (s_stateStack.Count == 0)
+        {
+            return null;
+        }
+        ml state = s_stateStack.Pop();
+        state.yd();
+        if (s_stateStack.Count > 0)
+        {
+            s_stateStack.Peek().yf();
+        }
+        return state;
+    }
+
+    private static ml RemoveState(string text)
+    {
+        if (text == null)
+        {
+            return null;
+        }
+        ml state;
+        if (!s_states.TryGetValue(text, out state))
+        {
+            return null;
+        }
+        state.ya();
+        s_states.Remove(text);
+        return state;
+    }
+
+    private static void RegisterState(string key, ml value)
+    {
+        if (key == null || value == null)
+        {
+            return;
+        }
+        if (s_states.ContainsKey(key))
+        {
+            return;
+        }
+        value.xz();
+        s_states.Add(key, value);
+    }
+
+    public mm()
+    {
+    }
+
+    public static void ExitAllStates()
+    {
+        while (s_stateStack.Count > 0)
+        {
+            s_stateStack.Pop().yd();
+        }
+    }
+
+    private static Dictionary<string, ml> s_states = new Dictionary<string, ml>();
+
+    private static Stack<ml> s_stateStack = new Stack<ml>();
+
+    private static void PushStateByName(string a)
+    {
+        if (a == null)
+        {
+            return;
+        }
+        ml state;
+        if (!s_states.TryGetValue(a, out state))
+        {
+            return;
+        }
+        PushState(state);
+    }
+
+    private static void PushState(ml a)
+    {
+        if (a == null)
+        {
+            return;
+        }
+        if (s_stateStack.Count > 0)
+        {
+            s_stateStack.Peek().ye();
+        }
+        s_stateStack.Push(a);
+        a.OnStateEnter();
+    }
+
+    public static void ChangeState(string stateName, bool immediately = false)
+    {
+        if (stateName == null)
+        {
+            return;
+        }
+        s_nextStateName = stateName;
+        if (stateName == "CStateGame")
+        {
+            global::ClientProto.SC_CMD_ROOM_ENTER_body roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            if (roomEnterBody != null)
+            {
+                string gameid = roomEnterBody.gameid;
+                if (!LMMonoSingleton<GameManager>.GetInstance().bgb(gameid))
+                {
+                    mn.bas(mn.sn);
+                    string text = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_LOAD_SCENE_ERROR);
+                    text = text.Replace("{GAMENAME}", mr.bee(gameid));
+                    text = text.Replace("{HC}", "\n");
+                    if (s_curStateName == "CStateLogin")
+                    {
+                        GameManager.bga(text, GameManager.a.enType_Box, string.Empty);
+                    }
+                    else
+                    {
+                        LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = text;
+                    }
+                    s_nextStateName = "CStateLogin";
+                    return;
+                }
+            }
+        }
+        if (immediately)
+        {
+            ApplyNextState();
+        }
+    }
+
+    private static ml GetCurState()
+    {
+        if (s_stateStack.Count <= 0)
+        {
+            return null;
+        }
+        return s_stateStack.Peek();
+    }
+}

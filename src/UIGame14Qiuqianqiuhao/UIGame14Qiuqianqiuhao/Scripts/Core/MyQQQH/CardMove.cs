@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+public class CardMove : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler
+{
+    private Transform cardLightEff = null;
+
+    public void LightEffSetActive(bool set)
+    {
+        if (cardLightEff == null)
+            cardLightEff = transform.GetChild(0);
+        cardLightEff.gameObject.SetActive(set);
+    }
+
+    void Start()
+    {
+        cardLightEff = transform.GetChild(0);
+    }
+
+    #region old
+    public void OnPointerEnter(PointerEventData eventData)
+    {
+        UIGame14Root.I.cardManager.OnPointerEnterCard(transform);
+    }
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        UIGame14Root.I.cardManager.OnPointerDownCard(transform);
+    }
+    #endregion
+
+}
