@@ -1,0 +1,190 @@
+// Stand-in for Unity's Resources (loading by path from the program's Resources folder) and JsonUtility (handing on
+// to System.Text.Json with Unity's rules: public and [SerializeField] fields, no properties).
+// A GameObject that has no prefab file is a blank placeholder; a file "<path>.prefab" (JSON) may give its root
+// components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}}.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.Json;
+using System.Text.Json.Serialization.Metadata;
+
+namespace UnityEngine
+{
+    public static partial class Resources
+    {
+        static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
+        static readonly string[] textEndings = { ".txt", ".json", ".bytes", ".csv", ".xml", "" };
+
+        /// The folder that holds the program's Resources (copied beside the build).
+        public static string Folder { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        internal static void Clear() => prefabs.Clear();
+
+        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static Object Load(string path, Type type)
+        {
+            if (type == typeof(TextAsset)) return LoadText(path);
+            if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                if (type == typeof(Object) && FindFile(path, textEndings.Where(e => e != "").ToArray()) != null) return LoadText(path);
+                return LoadPrefab(path);
+            }
+            if (typeof(Component).IsAssignableFrom(type)) return LoadPrefab(path)?.GetComponent(type);
+            if (type.IsAbstract) return null;
+            var o = (Object)Activator.CreateInstance(type, true);
+            o.name = Path.GetFileName(path);
+            return o;
+        }
+        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
+        public static Object[] LoadAll(string path, Type type)
+        {
+            var dir = Path.Combine(Folder, path);
+            if (!Directory.Exists(dir)) return new Object[0];
+            return Directory.GetFiles(dir).Select(f => Load(Path.Combine(path, Path.GetFileNameWithoutExtension(f)), type)).Where(o => o != null).ToArray();
+        }
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
+        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
+        public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { asset = Load(path, type) };
+        public static void UnloadAsset(Object o) { }
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation();
+
+        static string FindFile(string path, string[] endings)
+        {
+            foreach (var e in endings)
+            {
+                var f = Path.Combine(Folder, path + e);
+                if (File.Exists(f)) return f;
+            }
+            return null;
+        }
+
+        static TextAsset LoadText(string path)
+        {
+            var f = FindFile(path, textEndings);
+            return f == null ? null : new TextAsset(File.ReadAllBytes(f)) { name = Path.GetFileName(path) };
+        }
+
+        static GameObject LoadPrefab(string path)
+        {
+            if (prefabs.TryGetValue(path, out var cached) && cached) return cached;
+            var go = new GameObject(Path.GetFileName(path), true) { placeholder = true };
+            var file = FindFile(path, new[] { ".prefab" });
+            if (file != null)
+            {
+                using var doc = JsonDocument.Parse(File.ReadAllText(file));
+                var sizes = doc.RootElement.TryGetProperty("sizes", out var s) ? s : default;
+                if (doc.RootElement.TryGetProperty("components", out var comps))
+                    foreach (var c in comps.EnumerateArray())
+                    {
+                        var type = FindType(c.GetString()) ?? throw new InvalidOperationException("prefab " + path + ": no type " + c.GetString());
+                        var comp = go.AddComponent(type);
+                        if (sizes.ValueKind == JsonValueKind.Object) Size(comp, sizes);
+                    }
+            }
+            prefabs[path] = go;
+            return go;
+        }
+
+        // Arrays and lists named in the prefab file get that many blank elements.
+        static void Size(Component comp, JsonElement sizes)
+        {
+            foreach (var f in Placeholders.SerializedFields(comp.GetType()))
+            {
+                if (!sizes.TryGetProperty(f.Name, out var n)) continue;
+                var ft = f.FieldType;
+                var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments().FirstOrDefault();
+                if (et == null) continue;
+                var items = Enumerable.Range(0, n.GetInt32()).Select(i => Placeholders.Blank(et, comp.gameObject, f.Name + i)).ToList();
+                if (ft.IsArray)
+                {
+                    var a = Array.CreateInstance(et, items.Count);
+                    for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
+                    f.SetValue(comp, a);
+                }
+                else
+                {
+                    var l = (IList)Activator.CreateInstance(ft);
+                    foreach (var x in items) l.Add(x);
+                    f.SetValue(comp, l);
+                }
+            }
+        }
+
+        internal static Type FindType(string name)
+        {
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var t = asm.GetType(name, false);
+                if (t != null) return t;
+            }
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] types;
+                try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                var t = types.FirstOrDefault(x => x.Name == name);
+                if (t != null) return t;
+            }
+            return null;
+        }
+    }
+
+    public partial class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public static partial class JsonUtility
+    {
+        static readonly JsonSerializerOptions options = MakeOptions(false);
+        static readonly JsonSerializerOptions pretty = MakeOptions(true);
+
+        static JsonSerializerOptions MakeOptions(bool indented)
+        {
+            var resolver = new DefaultJsonTypeInfoResolver();
+            resolver.Modifiers.Add(UnityRules);
+            return new JsonSerializerOptions
+            {
+                TypeInfoResolver = resolver,
+                WriteIndented = indented,
+                NumberHandling = System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString,
+                AllowTrailingCommas = true,
+            };
+        }
+
+        static void UnityRules(JsonTypeInfo info)
+        {
+            if (info.Kind != JsonTypeInfoKind.Object) return;
+            info.Properties.Clear();
+            for (var t = info.Type; t != null && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), true))) continue;
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    var p = info.CreateJsonPropertyInfo(f.FieldType, f.Name);
+                    var field = f;
+                    p.Get = o => field.GetValue(o);
+                    p.Set = (o, v) => field.SetValue(o, v);
+                    info.Properties.Add(p);
+                }
+            if (info.CreateObject == null && !info.Type.IsAbstract && info.Type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                info.CreateObject = () => Activator.CreateInstance(info.Type, true);
+        }
+
+        public static string ToJson(object obj) => ToJson(obj, false);
+        public static string ToJson(object obj, bool prettyPrint) => obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : options);
+        public static T FromJson<T>(string json) => (T)FromJson(json, typeof(T));
+        public static object FromJson(string json, Type type) => string.IsNullOrEmpty(json) ? null : JsonSerializer.Deserialize(json, type, options);
+        public static void FromJsonOverwrite(string json, object target)
+        {
+            var src = FromJson(json, target.GetType());
+            using var doc = JsonDocument.Parse(json);
+            for (var t = target.GetType(); t != null && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (doc.RootElement.TryGetProperty(f.Name, out _)) f.SetValue(target, f.GetValue(src));
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static scene: tests run one at a time, each on a fresh scene.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class SceneTest : IDisposable
+{
+    protected SceneTest() { EngineLoop.Reset(); }
+    public virtual void Dispose() { EngineLoop.Reset(); }
+    protected static void Frames(int n) { for (int i = 0; i < n; i++) EngineLoop.Step(); }
+}
