@@ -125,6 +125,7 @@ namespace DG.Tweening
         {
             if (t == null || t.parent != null) return;
             t.parent = this; t.autoKill = false;
+            if (t.loops < 0) t.loops = 1;
             at += t.delay; t.delay = 0; t.delayDone = true;
             lastInsert = at;
             items.Add((at, t));
