@@ -15,14 +15,14 @@ public partial class Boot : LMMonoSingleton<Boot>
 
     private void OnConnectSuccess(bool isReconnect)
     {
-        if (CoreEntry.curStateID == "CStateLogin")
+        if (CoreEntry.GetCurStateName() == "CStateLogin")
         {
             GuiMgr.OpenModuleGUI(GuiMgr.GuiPageLogin);
         }
         if (isReconnect)
         {
             Debug.Log("Connected Success");
-            if (CoreEntry.curStateID == "CStateLogin" && !LoginManager.isGetAdUrl)
+            if (CoreEntry.GetCurStateName() == "CStateLogin" && !LoginManager.isGetAdUrl)
             {
                 LoginManager.GetInstance().SendChannelRequest();
             }
@@ -86,7 +86,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 
     void OnFailedToConnect(string ip)
     {
-        if (CoreEntry.curStateID == "CStateLogin")
+        if (CoreEntry.GetCurStateName() == "CStateLogin")
         {
             return;
         }

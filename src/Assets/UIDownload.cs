@@ -132,7 +132,7 @@ sealed partial class UIDownload : MonoBehaviour
         IsLoading = false;
         LMMonoSingleton<Boot>.GetInstance().DoAfterDone();
         yield return new WaitForSeconds(0.5f);
-        GameStateManager.ChangeState("CStateLogin", false);
+        CoreEntry.ChangeState("CStateLogin", false);
     }
 
 

@@ -345,7 +345,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     private void OnApplicationFocus( bool applicationFocus )
     {
         Debug.LogError("applicationFocus:" + applicationFocus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
-        if ( applicationFocus && focusTime > 0 && Time.realtimeSinceStartup - focusTime > 200 && GameStateManager.GetCurState() != "CStateLogin" )
+        if ( applicationFocus && focusTime > 0 && Time.realtimeSinceStartup - focusTime > 200 && CoreEntry.GetCurStateName() != "CStateLogin" )
         {
             UIManager.ShowPage( EnumPageName.UIWaiting, false );
         }
@@ -597,7 +597,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                 {
                     if ( LobbyManager.GetInstance().GetCurrentGameData() != null )
                     {
-                        GameStateManager.ChangeStatus( "CStateGame", false );
+                        CoreEntry.ChangeState( "CStateGame", false );
                     } else
                     {
                         LMMonoSingleton<LoginManager>.GetInstance().EnterCStateHome();
@@ -606,7 +606,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                 {
                     if ( LobbyManager.GetInstance().GetCurrentGameData() != null )
                     {
-                        GameStateManager.ChangeStatus( "CStateGame", false );
+                        CoreEntry.ChangeState( "CStateGame", false );
                     } else
                     {
                         LMMonoSingleton<LoginManager>.GetInstance().EnterCStateHome();
@@ -739,7 +739,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     {
         LMMonoSingleton<GameManager>.GetInstance().SetOldPageState( true );
         LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage( EnumFunction.enFunc_Default );
-        GameStateManager.ChangeStatus( "CStateHome", false );
+        CoreEntry.ChangeState( "CStateHome", false );
         LMMonoSingleton<LoginManager>.GetInstance().RequestGameListData( "4" );
     }
 }

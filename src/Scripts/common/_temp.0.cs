@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class mm
+public class CoreEntry
 {
     private static string s_nextStateName;
 
@@ -100,8 +100,20 @@ public class mm
         s_states.Add(key, value);
     }
 
-    public mm()
+    public CoreEntry()
     {
+    }
+
+    public static void Init()
+    {
+        RegisterState("CStateLaunch", new CStateLaunch());
+        RegisterState("CStateLogo", new CStateLogo());
+        RegisterState("CStateDownload", new CStateDownload());
+        RegisterState("CStateLogin", new CStateLogin());
+        RegisterState("CStateHome", new CStateHome());
+        RegisterState("CStateGame", new CStateGame());
+        s_curStateName = "CStateLaunch";
+        PushStateByName("CStateLaunch");
     }
 
     public static void ExitAllStates()
@@ -190,4 +202,105 @@ public class mm
         }
         return s_stateStack.Peek();
     }
+}
+
+
+/// <summary>
+/// The base of the states that CoreEntry runs: xz on register, ya on remove, OnStateEnter, yb every frame,
+/// ye when another state is pushed over it, yf when it is on top again, yd on exit.
+/// </summary>
+public abstract class ml
+{
+    public virtual void xz()
+    {
+    }
+
+    public virtual void ya()
+    {
+    }
+
+    public virtual void OnStateEnter()
+    {
+        Debug.Log("Enter state " + GetType().Name);
+    }
+
+    public virtual void yb()
+    {
+    }
+
+    public virtual void ye()
+    {
+    }
+
+    public virtual void yf()
+    {
+    }
+
+    public virtual void yd()
+    {
+    }
+}
+
+/// <summary>The first state: goes on to the logo.</summary>
+public class CStateLaunch : ml
+{
+    public override void OnStateEnter()
+    {
+        base.OnStateEnter();
+        CoreEntry.ChangeState("CStateLogo");
+    }
+}
+
+/// <summary>The logo page reads the config, then goes on to the download state.</summary>
+public class CStateLogo : ml
+{
+    public static string S_LOGOPAGE = "Prefabs/UI/LogoPage";
+
+    public override void OnStateEnter()
+    {
+        base.OnStateEnter();
+        UIManager.OpenPage(S_LOGOPAGE, false).GetComponent<UILogo>();
+    }
+
+    public override void yd()
+    {
+        UIManager.RemovePageByName(S_LOGOPAGE);
+    }
+}
+
+/// <summary>The download page checks the version, then goes on to the login state.</summary>
+public class CStateDownload : ml
+{
+    public static string S_DOWNLOADPAGE = "Prefabs/UI/DownloadPage";
+
+    public override void OnStateEnter()
+    {
+        base.OnStateEnter();
+        UIManager.OpenPage(S_DOWNLOADPAGE, false).GetComponent<UIDownload>();
+    }
+
+    public override void yd()
+    {
+        UIManager.RemovePageByName(S_DOWNLOADPAGE);
+    }
+}
+
+/// <summary>Fetches the server's address and connects; Boot opens the login page once connected.</summary>
+public class CStateLogin : ml
+{
+    public override void OnStateEnter()
+    {
+        base.OnStateEnter();
+        Boot.Instance().CheckUpdate();
+    }
+}
+
+/// <summary>The lobby.</summary>
+public class CStateHome : ml
+{
+}
+
+/// <summary>A game's table.</summary>
+public class CStateGame : ml
+{
 }

@@ -991,9 +991,9 @@ public class UIGame40Root : MonoBehaviour
             {
                 LMMonoSingleton<LoginManager>.GetInstance().UpdateJetton(data.jetton);
             }
-            if (StateManager.GetCurrentState() == "CStateGame")
+            if (CoreEntry.GetCurStateName() == "CStateGame")
             {
-                StateManager.ChangeState("CStateHome", false);
+                CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                 if (!string.IsNullOrEmpty(data.reason) && data.reason != "0")
                 {

@@ -714,7 +714,7 @@ public class UIGame40RootV : MonoBehaviour {
                 }
 
                 //如果是通知回大厅，则发送大厅状态， 如果不是由态线游戏界面在切换
-                if (CGameStateManager.GetCurStateName() == "CStateGame")
+                if (CoreEntry.GetCurStateName() == "CStateGame")
                 {
                     LMMonoSingleton<GameStateManager>.GetInstance().ChangeStateTo("CStateHome", false);
                     LMMonoSingleton<LobbyManager>.GetInstance().mBackReason = string.Empty;

@@ -219,7 +219,7 @@ public class UISettingPage : MonoBehaviour {
 		//退出
 		if (btnType == ng.BTN_OK) {
 			LMMonoSingleton<LobbyManager>.GetInstance().bov();
-			mm.yn("CStateLogin", false);
+			CoreEntry.ChangeState("CStateLogin", false);
 		}
 		//隐藏退出窗口
 		mn.bas(mn.zt());

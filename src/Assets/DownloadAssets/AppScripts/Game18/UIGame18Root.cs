@@ -2123,9 +2123,9 @@ namespace Game18
         /// </summary>
         private void ReturnToHome()
         {
-            if (mm.yw() == "CStateGame")
+            if (CoreEntry.GetCurStateName() == "CStateGame")
             {
-                mm.yn("CStateHome", false);
+                CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.bfz(_sKnickReason));
             }
         }

@@ -515,9 +515,9 @@ public class UIGame6Root : MonoBehaviour
             {
                 LMMonoSingleton<LoginManager>.GetInstance().UpdatePlayerCoin(body.jetton);
             }
-            if (RouterUtil.GetCurState() == "CStateGame")
+            if (CoreEntry.GetCurStateName() == "CStateGame")
             {
-                RouterUtil.ChangeStateAndUpdate("CStateHome", false);
+                CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetDisplayErrorMsg(string.Empty);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetDisplayErrorMsg(GameManager.GetGameErrorInfoByResultCode(body.reason));
                 Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetDisplayErrorMsg() + ":");

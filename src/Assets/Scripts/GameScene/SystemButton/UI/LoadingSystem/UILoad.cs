@@ -121,7 +121,7 @@ public class UILogo : MonoBehaviour
             if (getData != null && getData.ip_data.Count > 0)
             {
                 LMMonoSingleton<GameManager>.GetInstance().ConfigDataAnalysis(getData);
-                GameLogic.Release.SwitchState("CStateDownload");
+                CoreEntry.ChangeState("CStateDownload");
             }
             else
             {

@@ -970,9 +970,9 @@ namespace Game21
 
         private void EditGotoOutRoom()
         {
-            if(CtrlStateManager.GetCurStateName() == "CStateGame")
+            if(CoreEntry.GetCurStateName() == "CStateGame")
             {
-                CtrlStateManager.EnterState("CStateHome", false);
+                CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().onFlushLobbyData(GameManager.GetNetMessage(_sKnickReason));
             }          
         }

@@ -382,8 +382,8 @@ namespace Game17New {
         /// 玩家退出返回大厅
         /// </summary>
         private void ixu() {
-            if (mm.yw() == "CStateGame") {
-                mm.yn("CStateHome", false);
+            if (CoreEntry.GetCurStateName() == "CStateGame") {
+                CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.bfz(this._sKnickReason));
             }
         }
