@@ -30,19 +30,19 @@ namespace UnityEngine
     public partial class Renderer : Component
     {
         Material[] materialArray = { new Material() };
-        Renderer materialOwner;
+        int materialOwner;   // the instance id of the renderer whose copies these are (an id, so Instantiate copies it as is)
         public Material[] materials
         {
             get
             {
-                if (materialOwner != (object)this)
+                if (materialOwner != GetInstanceID())
                 {
                     materialArray = materialArray.Select(m => m == null ? null : m.Copy()).ToArray();
-                    materialOwner = this;
+                    materialOwner = GetInstanceID();
                 }
                 return materialArray;
             }
-            set { materialArray = value ?? new Material[0]; materialOwner = this; }
+            set { materialArray = value ?? new Material[0]; materialOwner = GetInstanceID(); }
         }
     }
 
