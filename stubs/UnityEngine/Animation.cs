@@ -32,7 +32,6 @@ namespace UnityEngine
         readonly string name;
         internal AnimatorStateInfo(string name, float normalizedTime) { this.name = name; this.normalizedTime = normalizedTime; }
         public float normalizedTime { get; }
-        public float length => StateLength;
         /// A state answers to its own name and to its path on the base layer ("Base Layer.name").
         public bool IsName(string n) => !string.IsNullOrEmpty(name) && (n == name || n == "Base Layer." + name);
     }

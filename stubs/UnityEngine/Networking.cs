@@ -64,14 +64,12 @@ namespace UnityEngine
         public WWW(string url) : this(url, null) { }
         public WWW(string url, byte[] postData)
         {
-            this.url = url;
             Http.Send(postData == null ? "GET" : "POST", url, postData, "application/x-www-form-urlencoded", null, 0, cancel.Token, r =>
             {
                 data = r.data; error = r.error; isDone = true;
             });
         }
 
-        public string url { get; }
         public bool isDone { get; private set; }
         public string error { get; private set; }
         public byte[] bytes => data;
@@ -114,7 +112,6 @@ namespace UnityEngine
     {
         public Ping(string address)
         {
-            ip = address;
             Task.Run(async () =>
             {
                 int ms = -1;
@@ -128,7 +125,6 @@ namespace UnityEngine
                 EngineLoop.Post(() => { time = ms; isDone = true; });
             });
         }
-        public string ip { get; }
         public bool isDone { get; private set; }
         public int time { get; private set; } = -1;
     }
