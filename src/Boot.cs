@@ -17,7 +17,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     {
         if (CoreEntry.GetCurStateName() == "CStateLogin")
         {
-            GuiMgr.OpenModuleGUI(GuiMgr.GuiPageLogin);
+            UIManager.OpenPage(UIManager.S_LOGINPAGE);
         }
         if (isReconnect)
         {
@@ -38,7 +38,7 @@ public partial class Boot : LMMonoSingleton<Boot>
             {
                 if (e.Message.Notification.Body != string.Empty)
                 {
-                    GameObject goUIHallPage = GuiMgr.OpenModuleGUI(GuiMgr.Notificationtips, false);
+                    GameObject goUIHallPage = UIManager.OpenPage(UIManager.S_FULLSCREENMSG_BURMESE, false);
                     if (goUIHallPage != null)
                     {
                         NotificationTopTipsPage uiHallPage = goUIHallPage.GetComponent<NotificationTopTipsPage>();
@@ -93,9 +93,9 @@ public partial class Boot : LMMonoSingleton<Boot>
         Debug.Log("Connected Failed : " + ip);
         if (!Network.dontReconnect)
         {
-            if (GuiMgr.GetCurPageTag() != GuiMgr.GuiPageLogin)
+            if (UIManager.GetCurTopPageName() != UIManager.S_LOGINPAGE)
             {
-                GuiMgr.OpenModuleGUI(GuiMgr.GuiPageLogin, false);
+                UIManager.OpenPage(UIManager.S_LOGINPAGE, false);
             }
             Network.SendReConnectTimeout(true);
         }
@@ -117,7 +117,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 
     void OnUpdateFinsihed(string value)
     {
-        GameObject goUIHallPage = GuiMgr.OpenModuleGUI(GuiMgr.AnnouncementPage, false);
+        GameObject goUIHallPage = UIManager.OpenPage(UIManager.S_ANNOUNCEMENTPAGE_DUOMINO, false);
         if (goUIHallPage != null)
         {
             UIAnnouncementPage uiHallPage = goUIHallPage.GetComponent<UIAnnouncementPage>();

@@ -304,6 +304,47 @@ public partial class UIManager
             pageList.RemoveAt(index);
         }
     }
+    public static string S_LOGINPAGE = "Prefabs/UI/LoginPage";
+
+    private static UIManager s_instance = new UIManager();
+
+    public static UIManager GetInstance()
+    {
+        return s_instance;
+    }
+
+    /// <summary>
+    /// Opens the page made from the prefab at path, on top of the others, named by its path; closeOthers closes the open pages first.
+    /// </summary>
+    public static GameObject OpenPage(string path, bool closeOthers = true)
+    {
+        if (closeOthers)
+        {
+            for (int i = pageList.Count - 1; i >= 0; i--)
+            {
+                GameObject.Destroy(pageList[i]);
+            }
+            pageList.Clear();
+        }
+        GameObject page = ShowPageByObj(Resources.Load<GameObject>(path));
+        if (page != null)
+        {
+            page.name = path;
+        }
+        return page;
+    }
+
+    /// <summary>
+    /// Closes the top page.
+    /// </summary>
+    public void PopPage()
+    {
+        if (pageList.Count > 0)
+        {
+            GameObject.Destroy(pageList[pageList.Count - 1]);
+            pageList.RemoveAt(pageList.Count - 1);
+        }
+    }
     public static GameObject GetCurTopPage()
     {
         GameObject result = null;

@@ -479,7 +479,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                 UILoginPage.Instance.OnBtnLogin();
             } else
             {
-                GameManager.ShowMsgTips( registerRes.body.errmsg, GameManager.EnumTipsMode.enType_Box, string.Empty );
+                GameManager.Show_Msg( registerRes.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty );
             }
         }
     }
@@ -527,7 +527,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                         } else
                         {
                             UIManager.HidePage( EnumPageName.UIMessageBox );
-                            GameManager.ShowMsgTips( loginRes.body.errmsg, GameManager.EnumTipsMode.enType_Box, string.Empty );
+                            GameManager.Show_Msg( loginRes.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty );
                         }
                     }
                 }

@@ -416,7 +416,7 @@ namespace Evrolia
             }
             else
             {
-                GameManager.bga(msg.reason, GameManager.a.enType_Tip, string.Empty);
+                GameManager.Show_Msg(msg.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
             }
         }
 

@@ -171,13 +171,13 @@ public class CoreEntry
                 string gameid = roomEnterBody.gameid;
                 if (!LMMonoSingleton<GameManager>.GetInstance().bgb(gameid))
                 {
-                    mn.bas(mn.sn);
+                    UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
                     string text = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_LOAD_SCENE_ERROR);
                     text = text.Replace("{GAMENAME}", mr.bee(gameid));
                     text = text.Replace("{HC}", "\n");
                     if (s_curStateName == "CStateLogin")
                     {
-                        GameManager.bga(text, GameManager.a.enType_Box, string.Empty);
+                        GameManager.Show_Msg(text, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
                     }
                     else
                     {

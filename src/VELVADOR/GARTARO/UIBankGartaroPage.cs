@@ -171,7 +171,7 @@ public class UIBankGartaroPage : MonoBehaviour
             else
             {
                 tipMessage = string.Empty;
-                GameManager.ShowMessageTips(resp.responseWithdraw.body.errmsg, GameManager.enTipsType.enType_Box);
+                GameManager.Show_Msg(resp.responseWithdraw.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
             }
         }
 
@@ -217,7 +217,7 @@ public class UIBankGartaroPage : MonoBehaviour
         if (res.body.result == false)
         {
             CommonFunction.CloseLoadingTipsDlg(CommonFunction.enLoadingTipsType_SendServer);
-            GameManager.ShowMessageTips(res.body.errmsg, GameManager.enTipsType.enType_Box);
+            GameManager.Show_Msg(res.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
         }
         else
         {
@@ -235,7 +235,7 @@ public class UIBankGartaroPage : MonoBehaviour
         {
             CommonFunction.CloseLoadingTipsDlg(CommonFunction.enLoadingTipsType_SendServer);
 
-            GameManager.ShowMessageTips(res.body.errmsg, GameManager.enTipsType.enType_Box);
+            GameManager.Show_Msg(res.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
         }
         else
         {
@@ -307,7 +307,7 @@ public class UIBankGartaroPage : MonoBehaviour
             else
             {
                 tipMessage = string.Empty;
-                GameManager.ShowMessageTips(resp.responseWithdraw.body.errmsg, GameManager.enTipsType.enType_Box);
+                GameManager.Show_Msg(resp.responseWithdraw.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
             }
         }
 

@@ -360,14 +360,14 @@ public class UIBankPage : MonoBehaviour
 		if (!msg.body.result)
 		{
 			PageManager.ClosePage(PageManager.BankPageId());
-			GameManager.ShowErrorCodeString(msg.body.errmsg, GameManager.ErrorShowType.enType_Box, string.Empty);
+			GameManager.Show_Msg(msg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			return;
 		}
 		PageManager.ClosePage(PageManager.WaitingPageId);
 		if (msg.body.bank == null)
 		{
 			PageManager.ClosePage(PageManager.BankPageId());
-			GameManager.ShowErrorCodeString("Something Error", GameManager.ErrorShowType.enType_Box, string.Empty);
+			GameManager.Show_Msg("Something Error", GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			return;
 		}
 		_bankNameAndLengthInfo = msg.body.bank;
@@ -433,7 +433,7 @@ public class UIBankPage : MonoBehaviour
 			else
 			{
 				strContent = string.Empty;
-				GameManager.ShowErrorCodeString(eventData.insertBankMsg.body.errmsg, GameManager.ErrorShowType.enType_Box, string.Empty);
+				GameManager.Show_Msg(eventData.insertBankMsg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
 		}
 		else if (eventData.depositMsg != null)
@@ -446,7 +446,7 @@ public class UIBankPage : MonoBehaviour
 			else
 			{
 				strContent = string.Empty;
-				GameManager.ShowErrorCodeString(eventData.depositMsg.body.errmsg, GameManager.ErrorShowType.enType_Box, string.Empty);
+				GameManager.Show_Msg(eventData.depositMsg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
 		}
 		else if (eventData.withdrawMsg != null)
@@ -459,7 +459,7 @@ public class UIBankPage : MonoBehaviour
 			else
 			{
 				strContent = string.Empty;
-				GameManager.ShowErrorCodeString(eventData.withdrawMsg.body.errmsg, GameManager.ErrorShowType.enType_Box, string.Empty);
+				GameManager.Show_Msg(eventData.withdrawMsg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
 		}
 		if (string.IsNullOrEmpty(strContent))
@@ -513,7 +513,7 @@ public class UIBankPage : MonoBehaviour
 		if (!msg.body.result)
 		{
 			PageManager.ClosePage(PageManager.WaitingPageId);
-			GameManager.ShowErrorCodeString(msg.body.errmsg, GameManager.ErrorShowType.enType_Box, string.Empty);
+			GameManager.Show_Msg(msg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		}
 		else if (msg.body.isShowInsertBank)
 		{

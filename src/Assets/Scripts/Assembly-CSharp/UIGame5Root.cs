@@ -607,7 +607,7 @@ public partial class UIGame5Root : MonoBehaviour
 		SetDealerPositionByChair();
 		if (standNtfInfo.standData.reason != null && standNtfInfo.standData.reason.Length > 0 && standNtfInfo.standData.chair == charID && int.Parse(standNtfInfo.standData.reason) > 0)
 		{
-			GameManager.OpenTip(standNtfInfo.standData.reason, GameManager.TipsPosEnum.enType_Tip, string.Empty);
+			GameManager.Show_Msg(standNtfInfo.standData.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
 		}
 	}
 

@@ -377,7 +377,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		if (!queryBank.body.result)
 		{
 			mn.bas(mn.sn);
-			GameManager.bga(queryBank.body.errmsg, GameManager.a.enType_Box, string.Empty);
+			GameManager.Show_Msg(queryBank.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		}
 	}
 

@@ -452,7 +452,7 @@ public class UIBankPageForVertical : MonoBehaviour
 	private void OnQueryBank(SC_CMD_QUERY_BANK response) {
 		if (!response.body.result) {
 			mn.bas(mn.sn);
-			GameManager.bga(response.body.errmsg, GameManager.a.enType_Box, string.Empty);
+			GameManager.Show_Msg(response.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		} else if (response.body.isShowInsertBank) {
 			this.m_InsertBankPageH.gameObject.SetActive(true);
 			this.m_InsertBankPageV.gameObject.SetActive(true);
@@ -558,7 +558,7 @@ public class UIBankPageForVertical : MonoBehaviour
 				this.ShowAnnounce(bankRule.qe.body.content);
 			}
 		} else {
-			GameManager.bga(bankRule.qe.body.errmsg, GameManager.a.enType_Box, string.Empty);
+			GameManager.Show_Msg(bankRule.qe.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		}
 	}
 
@@ -945,12 +945,12 @@ public class UIBankPageForVertical : MonoBehaviour
 	private void OnQueryBankNameLength(SC_CMD_QUERY_BANK_NAME_LENGTH response) {
 		if (!response.body.result) {
 			mn.bas(mn.baf());
-			GameManager.bga(response.body.errmsg, GameManager.a.enType_Box, string.Empty);
+			GameManager.Show_Msg(response.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		} else {
 			mn.bas(mn.sn);
 			if (response.body.bank == null) {
 				mn.bas(mn.baf());
-				GameManager.bga("Something Error", GameManager.a.enType_Box, string.Empty);
+				GameManager.Show_Msg("Something Error", GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			} else {
 				this._bankNameAndLengthInfo = response.body.bank;
 				this.m_InsertBankNameH.cca();
@@ -1039,7 +1039,7 @@ public class UIBankPageForVertical : MonoBehaviour
 				text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_INSERT_BANK_OK);
 			} else {
 				text = string.Empty;
-				GameManager.bga(submit.pz.body.errmsg, GameManager.a.enType_Box, string.Empty);
+				GameManager.Show_Msg(submit.pz.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
 		} else if (submit.pu != null) {
 			if (submit.pu.body.result) {
@@ -1048,7 +1048,7 @@ public class UIBankPageForVertical : MonoBehaviour
 				this.OnBankTabClick(this.m_BankTapArrayV[2].gameObject, null);
 			} else {
 				text = string.Empty;
-				GameManager.bga(submit.pu.body.errmsg, GameManager.a.enType_Box, string.Empty);
+				GameManager.Show_Msg(submit.pu.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
 		} else if (submit.pv != null) {
 			if (submit.pv.body.result) {
@@ -1057,7 +1057,7 @@ public class UIBankPageForVertical : MonoBehaviour
 				this.OnBankTabClick(this.m_BankTapArrayV[2].gameObject, null);
 			} else {
 				text = string.Empty;
-				GameManager.bga(submit.pv.body.errmsg, GameManager.a.enType_Box, string.Empty);
+				GameManager.Show_Msg(submit.pv.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
 		}
 		if (!string.IsNullOrEmpty(text)) {

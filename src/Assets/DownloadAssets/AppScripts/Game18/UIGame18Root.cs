@@ -955,7 +955,7 @@ namespace Game18
             }
             else
             {
-                GameManager.bga(a.reason, GameManager.a.enType_Tip, System.String.Empty);
+                GameManager.Show_Msg(a.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, System.String.Empty);
             }
 
         }
@@ -2126,7 +2126,7 @@ namespace Game18
             if (CoreEntry.GetCurStateName() == "CStateGame")
             {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.bfz(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.getTitleStr(_sKnickReason));
             }
         }
         /// <summary>

@@ -61,17 +61,17 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         switch (type)
         {
             case ENUM_SHOW_TYPE.enType_Box:
-                if (UIManager.GetTopPageName().CompareTo(UIManager.MessageBoxPageName()) == 0)
+                if (UIManager.GetCurTopPageName().CompareTo(UIManager.S_MESSAGEBOX) == 0)
                 {
                     //销毁
-                    UIManager.ClosePage(UIManager.MessageBoxPageName());
+                    UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 }
                 break;
             case ENUM_SHOW_TYPE.enType_Tip:
 
-                if(UIManager.GetTopPageName().CompareTo(UIManager.TipsPageName()) == 0)
+                if(UIManager.GetCurTopPageName().CompareTo(UIManager.S_BIRDS_PARTY_RULE) == 0)
                 {
-                    UIManager.ClosePage(UIManager.TipsPageName());
+                    UIManager.RemovePageByName(UIManager.S_BIRDS_PARTY_RULE);
                 }
                 break;
         }
@@ -132,8 +132,8 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     //弹出通知框
     static void Show_MsgBox(string strTitle, string strContent)
     {
-        UIManager.ClosePage(UIManager.MessageBoxPageName());
-        UnityEngine.GameObject _BoxObj = UIManager.OpenPage(UIManager.MessageBoxPageName(), false);
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+        UnityEngine.GameObject _BoxObj = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (_BoxObj != null)
         {
             UIMessageBoxPage _uiBox = _BoxObj.GetComponent<UIMessageBoxPage>();
@@ -147,7 +147,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     //弹出提示器
     static void Show_MsgTip(string strContent)
     {
-        GameObject _TipObj = UIManager.OpenPage(UIManager.TipsPageName(), false);
+        GameObject _TipObj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
         if (_TipObj != null)
         {
             UITipsPage _uiTip = _TipObj.GetComponent<UITipsPage>();
@@ -161,7 +161,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
 
     static void OnClickMessageBoxTest(MessageBoxResult result)
     {
-        UIManager.ClosePage(UIManager.MessageBoxPageName());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
     }
 
     public bool IsFirstLogin

@@ -402,7 +402,7 @@ namespace Game19
             if (GameStateMachine.GetCurStateName() == "CStateGame")
             {
                 GameStateMachine.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().BackToLobby(GameManager.GetLeaveTip(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().BackToLobby(GameManager.getTitleStr(_sKnickReason));
             }
         }
 
@@ -756,7 +756,7 @@ namespace Game19
             }
             else
             {
-                GameManager.OpenCommonReason(leave.reason, GameManager.ReasonType.enType_Tip, string.Empty);
+                GameManager.Show_Msg(leave.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
             }
         }
 

@@ -507,7 +507,7 @@ public class UIGame6Root : MonoBehaviour
         if (!body.result)
         {
             GameUIUtil.CloseSystemPrompt(GameUIUtil.WAIT_SERVER);
-            GameManager.ShowGameErrorPopupByResultCode(body.reason, GameManager.enShowGameErrorType.enType_Tip, string.Empty);
+            GameManager.Show_Msg(body.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
         }
         else if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo(body.levelPlayerId) == 0)
         {

@@ -570,7 +570,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		{
 			string format = LMMonoSingleton<LocManager>.GetInstance().GetLocalizedText(KeyData.KEY_STILL_AT_GAME);
 			format = format.Replace("{GAMENAME}", NameData.GetLobbyName(LMMonoSingleton<LobbyManager>.GetInstance().GetLeaveBeforeGameId()));
-			GameManager.ShowOverOneBtnMessageBox(format, GameManager.MessageBoxType.enType_Box, string.Empty);
+			GameManager.Show_Msg(format, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			result = false;
 		}
 		return result;

@@ -39,7 +39,7 @@ public class UITipsPage : MonoBehaviour
     {
         if (Time.time - mStartPlayTime > mCloseCD)
         {
-            UIManager.Instance.PopPage();
+            UIManager.GetInstance().PopPage();
         }
     }
 

@@ -21,7 +21,7 @@ public class UIWaitTipsPage : MonoBehaviour
     {
         if (Time.time - mStartPlayTime > 8f)
         {
-            UIManager.Instance.PopPage();
+            UIManager.GetInstance().PopPage();
         }
 	}
 

@@ -1047,7 +1047,7 @@ namespace Game20{
         void _OverOneRound() {
             if (CGlobal.GetCurrentStateName() == "CStateGame") {
                 CGlobal.ChangeCurrentGameState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetAutoReplyFollowingMessageAfterHome(GameManager.CallGameKnickMessageEvent(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetAutoReplyFollowingMessageAfterHome(GameManager.getTitleStr(_sKnickReason));
             }
         }
 
@@ -1077,7 +1077,7 @@ namespace Game20{
                         _bKnickFromServerForGetoutAfterScroll = true;
                     }
                 } else {
-                    GameManager.ShowAlert(_SUBS_LEAVE.reason, GameManager.AlertType.enType_Tip, string.Empty);
+                    GameManager.Show_Msg(_SUBS_LEAVE.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
                 }
             }
         }

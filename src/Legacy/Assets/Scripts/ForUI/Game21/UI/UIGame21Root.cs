@@ -358,7 +358,7 @@ namespace Game21
                 }
                 else
                 {
-                    GameManager._PopMessage(info.reason, GameManager.enMessageType.enType_Tip, string.Empty);
+                    GameManager.Show_Msg(info.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
                 }
 
             }
@@ -973,7 +973,7 @@ namespace Game21
             if(CoreEntry.GetCurStateName() == "CStateGame")
             {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().onFlushLobbyData(GameManager.GetNetMessage(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().onFlushLobbyData(GameManager.getTitleStr(_sKnickReason));
             }          
         }
 

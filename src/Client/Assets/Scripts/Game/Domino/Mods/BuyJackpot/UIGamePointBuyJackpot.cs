@@ -81,7 +81,7 @@ namespace PointGame
 
         private void ShowTips(string tips)
         {
-            GameManager.ShowTip(tips, GameManager.TipType.enType_Tip, string.Empty);
+            GameManager.Show_Msg(tips, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
         }
 
         //设置选中的items

@@ -139,7 +139,7 @@ namespace Game17New {
                     }
                 }
             } else {
-                GameManager.bga(msg.reason, GameManager.a.enType_Tip, string.Empty);
+                GameManager.Show_Msg(msg.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
             }
         }
         #endregion
@@ -384,7 +384,7 @@ namespace Game17New {
         private void ixu() {
             if (CoreEntry.GetCurStateName() == "CStateGame") {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.bfz(this._sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.getTitleStr(this._sKnickReason));
             }
         }
         #endregion
