@@ -1,0 +1,46 @@
+using System.Collections.Generic;
+
+public delegate void GlobalEventCallback(int eventId, object data);
+
+public enum ENUM_EVENT_REPORT
+{
+    LOGIN_EVENT_REPORT_CHANGELANGUAGE = 5,
+}
+
+// Listeners by event id: pages add and remove theirs, whoever has news notifies them.
+public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
+{
+    public enum enNotify
+    {
+        enGameNotify_GameMsg = 9,
+        enGameNotify_ReConnect = 14,
+        enGameNotify_LogicSeq = 15,
+    }
+
+    private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();
+
+    public void AddEventListener(int eventId, GlobalEventCallback callback)
+    {
+        GlobalEventCallback callbacks;
+        mListeners.TryGetValue(eventId, out callbacks);
+        mListeners[eventId] = callbacks + callback;
+    }
+
+    public void RemoveEventListener(int eventId, GlobalEventCallback callback)
+    {
+        GlobalEventCallback callbacks;
+        if (mListeners.TryGetValue(eventId, out callbacks))
+        {
+            mListeners[eventId] = callbacks - callback;
+        }
+    }
+
+    public void NotifyEvent(int eventId, object data)
+    {
+        GlobalEventCallback callbacks;
+        if (mListeners.TryGetValue(eventId, out callbacks) && callbacks != null)
+        {
+            callbacks(eventId, data);
+        }
+    }
+}
