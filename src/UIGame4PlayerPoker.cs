@@ -306,7 +306,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             UpdateToCardSmall("");
             if (info.feeJetton > 0)
             {
-                UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().getString(KEY.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
             }
             mPlayerResult.UpdatePlayerResult(winChips > 0);
 			int headIndex = 0;
@@ -518,7 +518,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             UpdateToCardSmall("");
             if (info.feeJetton > 0)
             {
-                UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().getString(KEY.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
             }
             mPlayerResult.UpdatePlayerResult(winChips > 0);
 			int headIndex = 0;
@@ -894,7 +894,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             mGetChipsAnimation.Play(chips, targetChips, this);
         }
-        UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().getString(KEY.KEY_GAME4_FEE).Replace("{MONEY}", fee.ToString()), 1.5f);
+        UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_FEE).Replace("{MONEY}", fee.ToString()), 1.5f);
     }
 
     public void HideBankerZhuang()
@@ -1015,7 +1015,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             SetChips(c);
             if (isAllin && c == 0)
             {
-                mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().getString(KEY.KEY_GAME4_USER_GOLD_ALLIN);
+                mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_USER_GOLD_ALLIN);
                 AdjustChipsLayout();
                 mHeadImage.transform.Find("touxiang").gameObject.SetActive(true);
             }
@@ -1038,7 +1038,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             mGetChipsAnimation.Play(chips, targetChips, this);
         }
-        UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().getString(KEY.KEY_GAME4_FEE).Replace("{MONEY}", fee.ToString()), 1.5f);
+        UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_FEE).Replace("{MONEY}", fee.ToString()), 1.5f);
     }
 
     /// <summary>
@@ -1153,7 +1153,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 			SetChips(serverJetton);
 			if (isAllin && serverJetton == 0)
 			{
-				mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().getString(KEY.KEY_GAME4_USER_GOLD_ALLIN);
+				mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_USER_GOLD_ALLIN);
 				AdjustChipsLayout();
 				mHeadImage.transform.Find("touxiang").gameObject.SetActive(true);
 			}

@@ -93,7 +93,7 @@ namespace Game7
 			}
 			else
 			{
-				UIGame7Root.Instance.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetLocalString(LocalKey.KEY_GAME7_INPUT_ERROR), 2f);
+				UIGame7Root.Instance.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalKey.KEY_GAME7_INPUT_ERROR), 2f);
 			}
 		}
 

@@ -205,7 +205,7 @@ public class UILoginPage : MonoBehaviour
         //update lan data;
         string language = LMMonoSingleton<LocManager>.GetInstance().GetLocalization()[i].mLanguage;
         PlayerPrefs.SetString(LocalStore.KEY_LANGUAGE, language);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Notify(ENUM_EVENT_REPORT.LOGIN_EVENT_REPORT_CHANGELANGUAGE, null);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)ENUM_EVENT_REPORT.LOGIN_EVENT_REPORT_CHANGELANGUAGE, null);
 
         //update all ugui loc text in the screen;
         var allLocText = FindObjectsOfType<UGUILocText>();

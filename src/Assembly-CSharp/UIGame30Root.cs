@@ -110,9 +110,9 @@ public partial class UIGame30Root : MonoBehaviour
 		this.IsPlayBGEffectSound = true;
 		LMMonoSingleton<SoundManager>.GetInstance().PlayBGAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_BG), true);
 		LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_GAME_IN));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().Register(6, new EventNotifyHandler(this.OnNetMessage));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().Register(9, new EventNotifyHandler(this.OnReconnected));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().Register(14, new EventNotifyHandler(this.OnTimeout));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(6, new GlobalEventCallback(this.OnNetMessage));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, new GlobalEventCallback(this.OnReconnected));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, new GlobalEventCallback(this.OnTimeout));
 		this.InitHorizontalView();
 		this.InitVerticalView();
 		base.InvokeRepeating("SendJokerpotScore", 10f, 10f);
@@ -230,7 +230,7 @@ public partial class UIGame30Root : MonoBehaviour
 		UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
 		if (component != null)
 		{
-			component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetStr(StrKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetStr(StrKey.KEY_BACKPAGE_BACK_MAKESURE), new MessageBoxRespHandler(this.OnBackConfirm));
+			component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), new MessageBoxRespHandler(this.OnBackConfirm));
 		}
 	}
 

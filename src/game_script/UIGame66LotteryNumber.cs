@@ -49,8 +49,8 @@ public class UIGame40LotteryNumber : MonoBehaviour {
         }
         string data = JsonUtility.ToJson(ls);
         dat.send_gameData(data, false);
-        GlobalEventNotify.GetInstance().removelistenr(43, OnSc);
-        GlobalEventNotify.GetInstance().onListener(43, OnSc);
+        GlobalEventNotify.GetInstance().RemoveEventListener(43, OnSc);
+        GlobalEventNotify.GetInstance().AddEventListener(43, OnSc);
     }
 
     public void SendGameInfoData(int num = 0, bool needSend = false) {
@@ -71,8 +71,8 @@ public class UIGame40LotteryNumber : MonoBehaviour {
         }
         string data = JsonUtility.ToJson(ls);
         dat.send_gameData(data, false);
-        GlobalEventNotify.GetInstance().removelistenr(43, OnSc);
-        GlobalEventNotify.GetInstance().onListener(43, OnSc);
+        GlobalEventNotify.GetInstance().RemoveEventListener(43, OnSc);
+        GlobalEventNotify.GetInstance().AddEventListener(43, OnSc);
     }
 
     void OnSc(int index, System.Object data) {
@@ -109,7 +109,7 @@ public class UIGame40LotteryNumber : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        GlobalEventNotify.GetInstance().removelistenr(43, OnSc);
+        GlobalEventNotify.GetInstance().RemoveEventListener(43, OnSc);
     }
 
     //显示隐藏

@@ -132,7 +132,7 @@ namespace Game20
 
             ClearPicWall();
 
-            GlobalEventNotify.GetInstance().Register(9, OnMsg);
+            GlobalEventNotify.GetInstance().AddEventListener(9, OnMsg);
 
             CS_SUBS_QUERY_ROOM_HISTROY_DETAIL l_cs = new CS_SUBS_QUERY_ROOM_HISTROY_DETAIL();
             l_cs.cmd = 17;
@@ -297,7 +297,7 @@ namespace Game20
 
             if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
             {
-                GlobalEventNotify.GetInstanceWithoutCreate().UnRegister(9, OnMsg);
+                GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(9, OnMsg);
             }
 
         }

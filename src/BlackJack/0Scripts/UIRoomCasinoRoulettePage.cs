@@ -80,8 +80,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().removeEvent((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
-            GlobalEventNotify.GetInstanceWithoutCreate().removeEvent((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
         }
 
         mHomeBtn.onClick.RemoveAllListeners();
@@ -104,8 +104,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().removeEvent((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
-            GlobalEventNotify.GetInstanceWithoutCreate().removeEvent((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
         }
 
         mHomeBtn = null;
@@ -244,10 +244,10 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         mButtonRootV.SetActive(false);
         GameID = gameID;
 
-        GlobalEventNotify.GetInstance().removeEvent((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
-        GlobalEventNotify.GetInstance().addEvent((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
-        GlobalEventNotify.GetInstance().removeEvent((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
-        GlobalEventNotify.GetInstance().addEvent((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
+        GlobalEventNotify.GetInstance().AddEventListener((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
+        GlobalEventNotify.GetInstance().AddEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
 
         LobbyManager.GetInstance().RoomGameReq2(gameID, -10);
         _nextRequireTime = Time.time + _waitServerTime;

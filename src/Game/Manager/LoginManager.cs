@@ -468,7 +468,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                     UITipsPage page = obj.GetComponent<UITipsPage>();
                     if ( page != null )
                     {
-                        page.ShowAlertMsg( LMMonoSingleton<LocManager>.GetInstance().GetString( Constant.KEY_REGISTER_SUCCESS ), 1 );
+                        page.ShowAlertMsg( LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_REGISTER_SUCCESS ), 1 );
                     }
                 }
 
@@ -521,8 +521,8 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                             Debug.LogError( "loginRes.body.updateUrl:" + loginRes.body.updateUrl );
                             NEW_UPDATE_WEB_URL = loginRes.body.updateUrl;
                             page.SetContent( UIMessageBoxPage.EnumMessageBoxType.enMessageBoxType_OK,
-                                LMMonoSingleton<LocManager>.GetInstance().GetString( Constant.KEY_NOTICE_TITLE ),
-                                LMMonoSingleton<LocManager>.GetInstance().GetString( Constant.KEY_VERSION_IS_OLD ),
+                                LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_NOTICE_TITLE ),
+                                LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_VERSION_IS_OLD ),
                                 new UIMessageBoxPage.OnCallBack_OK( OnDownload ) );
                         } else
                         {

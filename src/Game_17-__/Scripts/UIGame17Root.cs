@@ -227,8 +227,8 @@ namespace Evrolia
 
             LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(9, idu);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(14, idy);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, idu);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, idy);
 
             igx();
             ids();
@@ -352,8 +352,8 @@ namespace Evrolia
                     {
                         messageBox.ccp(
                             nf.enMessageBoxType_OK_CACNEL,
-                            LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_NOTICE_TITLE),
-                            LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_BACKPAGE_BACK_MAKESURE),
+                            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                             ihj);
                     }
                 }
@@ -612,8 +612,8 @@ namespace Evrolia
 
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(9, idu);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(14, idy);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, idu);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, idy);
             }
 
             _gTuichuBox = null;
@@ -770,8 +770,8 @@ namespace Evrolia
 
             LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(9, idu);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(14, idy);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, idu);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, idy);
 
             igx();
             ids();

@@ -401,7 +401,7 @@ namespace Game6
 
         public void SetTFBetValue(string value)
         {
-            mTFBetText.text = LMMonoSingleton<LocManager>.GetInstance().GetTextValue(LocKey.KET_GAME6_TEXT_BET);
+            mTFBetText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KET_GAME6_TEXT_BET);
             mTFBetText.GetComponentsInChildren<Text>()[1].text = string.IsNullOrEmpty(value) ? "error" : value + "X";
         }
         /// <summary>
@@ -411,7 +411,7 @@ namespace Game6
         {
             long curChips = long.Parse(mJappyValueTexts[index].text.Replace(",", string.Empty));
             curChips = curChips - num >= 0 ? curChips - num : 0;
-            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetTextValue(LocKey.KEY_GAME6_TEXT_CRDIT);
+            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_CRDIT);
             mJappyValueTexts[index].color = Color.red;
             return OnlyWinTextJump(curChips, mJappyValueTexts[index], true, false, null, 0, -1);
         }      
@@ -425,7 +425,7 @@ namespace Game6
         {
             long curChips = long.Parse(mChipsCountTexts[index].text.Replace(",", string.Empty));
             curChips = curChips - num >= 0 ? curChips - num : 0;
-            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetTextValue(LocKey.KEY_GAME6_TEXT_CRDIT);
+            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_CRDIT);
             return OnlyWinTextJump(curChips, mChipsCountTexts[index], true, false, null, 0, -1);
         }
         public void SetCardType(enJoppyType type,long num)
@@ -837,7 +837,7 @@ namespace Game6
         public void SetTFFulValue(string value)
         {
             if (!string.IsNullOrEmpty(value))
-                mTFFULText.text = LMMonoSingleton<LocManager>.GetInstance().GetTextValue(LocKey.KEY_GAME6_TEXT_FUL) + " " + value;
+                mTFFULText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_FUL) + " " + value;
             else
                 mTFFULText.text = "error";
         }
@@ -897,7 +897,7 @@ namespace Game6
         {
             if (preAddJumpToValue)
                 count += long.Parse(mTFCrditText.GetComponentsInChildren<Text>()[1].text.Replace(",", string.Empty));
-            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetTextValue(LocKey.KEY_GAME6_TEXT_CRDIT);
+            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_CRDIT);
             if (needAddValue)
             {
                 if (isJump)

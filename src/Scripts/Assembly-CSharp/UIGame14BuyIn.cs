@@ -292,7 +292,7 @@ public class UIGame14BuyIn : MonoBehaviour
             minCoin = _myCoin;
         }
 
-        string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KeyLocText.KEY_GAME14_MinBuyIn);
+        string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyLocText.KEY_GAME14_MinBuyIn);
         showCoin = showCoin.Replace("{FEE}", minCoin.FormatRefNumToRefNum());
         Debug.Log(showCoin);
         curMinCoin.GetComponent<Text>().text = showCoin;
@@ -324,7 +324,7 @@ public class UIGame14BuyIn : MonoBehaviour
         }
 
 
-        string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KeyLocText.KEY_GAME14_MinBuyIn);
+        string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyLocText.KEY_GAME14_MinBuyIn);
         showCoin = showCoin.Replace("{FEE}", minCoin.FormatRefNumToRefNum());
         Debug.Log(showCoin);
         curMinCoin.GetComponent<Text>().text = showCoin;

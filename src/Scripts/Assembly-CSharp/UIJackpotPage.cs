@@ -42,13 +42,13 @@ public class UIJackpotPage : MonoBehaviour
     private void OnDestroy()
     {
         mBackButton = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Remove((int)ClientProto.SCCmdID.QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)ClientProto.SCCmdID.QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
     }
 
     private void Awake()
     {
-        mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KEY.KEY_TITLE);
-        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(DKEY.KEY_TITLE);
+        mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_TITLE);
+        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_TITLE);
 
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)ClientProto.SCCmdID.QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
 
@@ -91,22 +91,22 @@ public class UIJackpotPage : MonoBehaviour
         switch (mENCurGame)
         {
             case CurGame.TEXAS:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KEY.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KEY.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KEY.KEY_GAME4_CARDTYPE_4KIND);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KEY.KEY_GAME4_CARDTYPE_FULL_HOUSE);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_4KIND);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_FULL_HOUSE);
                 break;
             case CurGame.DOMINO:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(DKEY.KEY_GAME5_WIN_TYPE_SIX_GOD);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(DKEY.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(DKEY.KEY_GAME5_WIN_TYPE_BIG_SERIES);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(DKEY.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_GAME5_WIN_TYPE_SIX_GOD);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_GAME5_WIN_TYPE_BIG_SERIES);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
                 break;
             default:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KEY.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KEY.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KEY.KEY_GAME4_CARDTYPE_4KIND);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(KEY.KEY_GAME4_CARDTYPE_FULL_HOUSE);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_4KIND);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_FULL_HOUSE);
                 break;
         }
     }

@@ -89,7 +89,7 @@ public class UIGame30HistoryPage : MonoBehaviour
 
     private void OnDestroy()
     {
-        GlobalEventNotify.GetInstance().UnregisterNotify((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
     }
 
     private void Update()
@@ -199,8 +199,8 @@ public class UIGame30HistoryPage : MonoBehaviour
 
         NetWork.SendToServer(json, false);
 
-        GlobalEventNotify.GetInstance().UnregisterNotify((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
-        GlobalEventNotify.GetInstance().RegisterNotify((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
+        GlobalEventNotify.GetInstance().AddEventListener((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
     }
 
 

@@ -172,7 +172,7 @@ public class CoreEntry
                 if (!LMMonoSingleton<GameManager>.GetInstance().bgb(gameid))
                 {
                     UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
-                    string text = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_LOAD_SCENE_ERROR);
+                    string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOAD_SCENE_ERROR);
                     text = text.Replace("{GAMENAME}", mr.bee(gameid));
                     text = text.Replace("{HC}", "\n");
                     if (s_curStateName == "CStateLogin")

@@ -347,7 +347,7 @@ public class UIGame40Root : MonoBehaviour
                 UITipsPage showTip = tip.GetComponent<UITipsPage>();
                 if (showTip != null)
                 {
-                    showTip.ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetLangText(LangKey.KEY_GAME4_REVERT_OVER), 1f);
+                    showTip.ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1f);
                 }
             }
         }
@@ -916,9 +916,9 @@ public class UIGame40Root : MonoBehaviour
         //先判断
         if(LMMonoSingleton <GlobalEventNotify >.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventAction(6, UpdateData);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventAction(9, DataUpdate);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventAction(14, SetMultiple);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(6, UpdateData);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(9, DataUpdate);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(14, SetMultiple);
         }
         imageMask.GetComponent<Button>().onClick.RemoveListener(OnClickImageMasklKeyUp);
         imageMaskS.GetComponent<Button>().onClick.RemoveListener(OnClickImageMaskKeyBottom);
@@ -1000,7 +1000,7 @@ public class UIGame40Root : MonoBehaviour
                     int reasonKey = 0;
                     if (int.TryParse(data.reason, out reasonKey))
                     {
-                        LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetLangText((LangKey)reasonKey));
+                        LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)reasonKey));
                     }
                     else
                     {
@@ -1039,9 +1039,9 @@ public class UIGame40Root : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlayLoopMusic(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_LOST_BG), true);
         imageMask.GetComponent<Button>().onClick.AddListener(OnClickImageMasklKeyUp);//横屏透明 备注 弹出的确认键盘隐藏
         imageMaskS.GetComponent<Button>().onClick.AddListener(OnClickImageMaskKeyBottom);//竖屏透明 备注 弹出的确认键盘隐藏
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventAction(6, UpdateData);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventAction(9, DataUpdate);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventAction(14, SetMultiple);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(6, UpdateData);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, DataUpdate);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, SetMultiple);
         btnReturnScend.gameObject.SetActive(false);
         btnReturnScendS.gameObject.SetActive(false);
         GetRoomInfos();

@@ -119,8 +119,8 @@ public class UIBankGartaroPage : MonoBehaviour
         mBackButton = null;
         mBankTapArray = null;
 
-        GlobalEventNotify.GetInstance().unregist(20, HandleQueryBankResp);
-        GlobalEventNotify.GetInstance().unregist(21, HandleWithdrawBankResp);
+        GlobalEventNotify.GetInstance().RemoveEventListener(20, HandleQueryBankResp);
+        GlobalEventNotify.GetInstance().RemoveEventListener(21, HandleWithdrawBankResp);
     }
     private bool IsNumeric(string str)
     {
@@ -149,8 +149,8 @@ public class UIBankGartaroPage : MonoBehaviour
             mBankTapArray[0].transform.parent.GetComponent<Image>().enabled = false;
             mWithdrawSubmit.gameObject.SetActive(false);
         }
-        GlobalEventNotify.GetInstance().regist(20, HandleQueryBankResp);
-        GlobalEventNotify.GetInstance().regist(21, HandleWithdrawBankResp);
+        GlobalEventNotify.GetInstance().AddEventListener(20, HandleQueryBankResp);
+        GlobalEventNotify.GetInstance().AddEventListener(21, HandleWithdrawBankResp);
     }
 
     //处理银行申请提现响应.
@@ -165,7 +165,7 @@ public class UIBankGartaroPage : MonoBehaviour
         {
             if (resp.responseWithdraw.body.result)
             {
-                tipMessage = LocManager.GetInstance().GetLanguageValue(Key.KEY_BANK_DOING_WITHDRAW_OK);
+                tipMessage = LocManager.GetInstance().GetText(Key.KEY_BANK_DOING_WITHDRAW_OK);
                 OnBankTapClick(mBankTapArray[1].gameObject, null);
             }
             else
@@ -183,7 +183,7 @@ public class UIBankGartaroPage : MonoBehaviour
                 UIMessageBoxPage messageBoxPage = messageBox.GetComponent<UIMessageBoxPage>();
                 if (messageBoxPage != null)
                 {
-                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetLanguageValue(Key.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
+                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
                     {
                         CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
                     });
@@ -248,7 +248,7 @@ public class UIBankGartaroPage : MonoBehaviour
 
     private void ShowMessageBox(string message)
     {
-        string title = LocManager.GetInstance().GetLanguageValue(Key.KEY_NOTICE_TITLE);
+        string title = LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE);
         GameObject messageBox = CommonFunction.OpenDialogPage(CanvasType.Sys_Top_UI_Canvas, false);
         if (messageBox != null)
         {
@@ -301,7 +301,7 @@ public class UIBankGartaroPage : MonoBehaviour
         {
             if (resp.responseWithdraw.body.result)
             {
-                tipMessage = LocManager.GetInstance().GetLanguageValue(Key.KEY_BANK_DOING_WITHDRAW_OK);
+                tipMessage = LocManager.GetInstance().GetText(Key.KEY_BANK_DOING_WITHDRAW_OK);
                 OnBankTapClick(mBankTapArray[1].gameObject, null);
             }
             else
@@ -319,7 +319,7 @@ public class UIBankGartaroPage : MonoBehaviour
                 UIMessageBoxPage messageBoxPage = messageBox.GetComponent<UIMessageBoxPage>();
                 if (messageBoxPage != null)
                 {
-                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetLanguageValue(Key.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
+                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
                     {
                         CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
                     });
@@ -459,11 +459,11 @@ public class UIBankGartaroPage : MonoBehaviour
         string tip = null;
         if (!IsValidString(mWithdrawAmount.text))
         {
-            tip = LocManager.GetInstance().GetLanguageValue(Key.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LocManager.GetInstance().GetLanguageValue(Key.KEY_CHECK_STRING_NOT_NULL);
+            tip = LocManager.GetInstance().GetText(Key.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LocManager.GetInstance().GetText(Key.KEY_CHECK_STRING_NOT_NULL);
         }
         else if (StrToLong(mWithdrawAmount.text) < 0)
         {
-            tip = LocManager.GetInstance().GetLanguageValue(Key.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LocManager.GetInstance().GetLanguageValue(Key.KEY_CHECK_STRING_MUST_NUMBER);
+            tip = LocManager.GetInstance().GetText(Key.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LocManager.GetInstance().GetText(Key.KEY_CHECK_STRING_MUST_NUMBER);
         }
 
         if (tip == null)
@@ -471,7 +471,7 @@ public class UIBankGartaroPage : MonoBehaviour
             long withdrawNum = StrToLong(mWithdrawAmount.text);
             if (withdrawNum > mQueryWithdrawCache.body.balance)
             {
-                tip = LocManager.GetInstance().GetLanguageValue(Key.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LocManager.GetInstance().GetLanguageValue(Key.KEY_BANK_WITHDRAW_BALANCE);
+                tip = LocManager.GetInstance().GetText(Key.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LocManager.GetInstance().GetText(Key.KEY_BANK_WITHDRAW_BALANCE);
             }
             else
             {

@@ -110,11 +110,11 @@ public class UIGame40RootV : MonoBehaviour {
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Unregister((int)GlobalEventNotify.enNotify.enGameNotify_LogicSeq, this.OnLogicSeq);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_LogicSeq, this.OnLogicSeq);
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Unregister((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, this.HandleEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, this.HandleEvent);
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Unregister((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, this.onGameStatusOK);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, this.onGameStatusOK);
         }
 
         imageMask.GetComponent<Button>().onClick.RemoveListener(ImageMaskClick);
@@ -147,11 +147,11 @@ public class UIGame40RootV : MonoBehaviour {
         LMMonoSingleton<GameManager>.GetInstance().ChangeFunction(enFunc.enFunc_Lottery);
         speace4D = PlayerPrefs.GetInt("Special4D");
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Register((int)GlobalEventNotify.enNotify.enGameNotify_LogicSeq, this.OnLogicSeq);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_LogicSeq, this.OnLogicSeq);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Register((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, this.HandleEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, this.HandleEvent);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Register((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, this.onGameStatusOK);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, this.onGameStatusOK);
 
         reInitData();
     }
@@ -598,7 +598,7 @@ public class UIGame40RootV : MonoBehaviour {
                     UITipsPage tipsPage = obj.GetComponent<UITipsPage>();
                     if (tipsPage != null)
                     {
-                        tipsPage.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME4_REVERT_OVER), 1.0f);
+                        tipsPage.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1.0f);
                     }
                 }
             }
@@ -724,7 +724,7 @@ public class UIGame40RootV : MonoBehaviour {
                         if (int.TryParse(sub.reason, out reasonInt))
                         {
                             LMMonoSingleton<LobbyManager>.GetInstance().mBackReason =
-                                LMMonoSingleton<LocManager>.GetInstance().GetString((LocKey)reasonInt);
+                                LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)reasonInt);
                         }
                         else
                         {

@@ -256,7 +256,7 @@ namespace Game5
 			FixRoomTexasInfo fix_room_data = JsonUtility.FromJson<FixRoomTexasInfo>(enter_body.roomInfo.fixRoomPrivate);
 			if (LMMonoSingleton<LoginManager>.GetInstance().GetLastStateData().coin < fix_room_data.minGold)
 			{
-				UIGame5Root.GetInstance().Tips(LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+				UIGame5Root.GetInstance().Tips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
 				return;
 			}
 			Debug.Log("坐下:" + mChairID);

@@ -60,12 +60,12 @@ public class UISendMailPage : MonoBehaviour {
 		//检查title是否为空
 		if(!CheckIsOnlyTrim(mTitleInputField.text))
 		{
-			errorString = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_MAIL_INSERT_MESSAGE_TITLE_NOT_NULL);
+			errorString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_MAIL_INSERT_MESSAGE_TITLE_NOT_NULL);
 		}
 		//检查内容是否为空
 		else if(!CheckIsOnlyTrim(mContentField.text))
 		{
-			errorString = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_MAIL_INSERT_MESSAGE_MESSAGE_NOT_NULL);
+			errorString = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_MAIL_INSERT_MESSAGE_MESSAGE_NOT_NULL);
 		}
 		//如果没有错误信息
 		if(errorString == null)

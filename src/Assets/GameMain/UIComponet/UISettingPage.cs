@@ -63,9 +63,9 @@ public class UISettingPage : MonoBehaviour {
 		}
 		item.BindingPanel (true);
 		//保存设置的语言
-		PlayerPrefs.SetString (mr.wx, item.GetLanguage ());
+		PlayerPrefs.SetString (LocalStore.KEY_LANGUAGE, item.GetLanguage ());
 		//发送语言刷新事件
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().te(NotifyEvent_LanguageChange, null);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(NotifyEvent_LanguageChange, null);
 	}
 
 	void Start()
@@ -74,18 +74,18 @@ public class UISettingPage : MonoBehaviour {
 	//进行数据绑定
 	public void DataBinding()
 	{
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().td(NotifyEvent_LanguageChange, RefreshLanguage);
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(NotifyEvent_LanguageChange, RefreshLanguage);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(NotifyEvent_LanguageChange, RefreshLanguage);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(NotifyEvent_LanguageChange, RefreshLanguage);
 		//绑定语言
 		BindLanguage ();
-		int soundState = PlayerPrefs.GetInt (mr.wt, 0);
+		int soundState = PlayerPrefs.GetInt (OptionPref.S_Effect, 0);
 		if (soundState > 0) {
 			mSoundImage.sprite = mCloseSprite;
 		
 		} else {
 			mSoundImage.sprite = mOpenSprite;
 		}
-		int musicState = PlayerPrefs.GetInt (mr.wu, 0);
+		int musicState = PlayerPrefs.GetInt (OptionPref.S_Bgm, 0);
 		if (musicState > 0) {
 			mMusicImage.sprite = mCloseSprite;
 
@@ -105,7 +105,7 @@ public class UISettingPage : MonoBehaviour {
 			UIMessageBoxPage messagePage = tipsObj.GetComponent<UIMessageBoxPage>();
 			if(messagePage != null)
 			{
-				messagePage.ccp(nf.enMessageBoxType_OK_CACNEL,LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_NOTICE_TITLE) ,LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_REGISTER_LOCAL_TIPS_9), DialogSignOutCallback);
+				messagePage.ccp(nf.enMessageBoxType_OK_CACNEL,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE) ,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_9), DialogSignOutCallback);
 			}
 		}
 	}
@@ -113,7 +113,7 @@ public class UISettingPage : MonoBehaviour {
 	public void BindLanguage()
 	{
 		string language = UIDropDown.ccf ();
-		var languages = LMMonoSingleton<LocManager>.GetInstance ().btt ();
+		var languages = LMMonoSingleton<LocManager>.GetInstance ().GetLocalization ();
 		//选食语言
 		mSettingDropdown.onItemEvent = ClickRole;
 		for (int i = 0; i < languages.Count; i++) {
@@ -127,13 +127,13 @@ public class UISettingPage : MonoBehaviour {
 
 	void ClickRole(int index)
 	{
-		string language = LMMonoSingleton<LocManager>.GetInstance().btt()[index].mLanguage;
-		PlayerPrefs.SetString (mr.wx, language);
+		string language = LMMonoSingleton<LocManager>.GetInstance().GetLocalization()[index].mLanguage;
+		PlayerPrefs.SetString (LocalStore.KEY_LANGUAGE, language);
 		//发送语言刷新事件
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().te(NotifyEvent_LanguageChange, null);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(NotifyEvent_LanguageChange, null);
 		UGUILocText[] tempLocTexts = GameObject.FindObjectsOfType<UGUILocText> ();
 		foreach (UGUILocText loc in tempLocTexts) {
-			loc.bvu ();
+			loc.LocText ();
 		}
 		//重新刷新大厅
 		LMMonoSingleton<LoginManager>.GetInstance().bxs();
@@ -141,11 +141,11 @@ public class UISettingPage : MonoBehaviour {
 
 	void RefreshLanguage(int eventType,object pParam)
 	{
-		mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_TITLE);
-		mMusicText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_MUSIC);
-		mSoundText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_SOUND);
-		mLanguageText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_LANGUAGE);
-		mLogOutText.text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_SETTING_LOG_OUT);
+		mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SETTING_TITLE);
+		mMusicText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SETTING_MUSIC);
+		mSoundText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SETTING_SOUND);
+		mLanguageText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SETTING_LANGUAGE);
+		mLogOutText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SETTING_LOG_OUT);
 	}
 
 	//反注册语言
@@ -153,7 +153,7 @@ public class UISettingPage : MonoBehaviour {
 	{
 		if(LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
 		{
-			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(NotifyEvent_LanguageChange, RefreshLanguage);
+			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(NotifyEvent_LanguageChange, RefreshLanguage);
 		}
 		mOpenSprite = null;
 		mCloseSprite = null;
@@ -175,13 +175,13 @@ public class UISettingPage : MonoBehaviour {
 	void MusicButtonClick()
 	{
 		Debug.Log("音乐设置");
-		int musicState = PlayerPrefs.GetInt (mr.wu, 0);
+		int musicState = PlayerPrefs.GetInt (OptionPref.S_Bgm, 0);
 		if (musicState > 0) {
-			PlayerPrefs.SetInt (mr.wu, 0);
+			PlayerPrefs.SetInt (OptionPref.S_Bgm, 0);
 			mMusicImage.sprite = mOpenSprite;
 			LMMonoSingleton<SoundManager>.GetInstance().cau(mt.xt, false);
 		} else {
-			PlayerPrefs.SetInt (mr.wu, 1);
+			PlayerPrefs.SetInt (OptionPref.S_Bgm, 1);
 			mMusicImage.sprite = mCloseSprite;
 			LMMonoSingleton<SoundManager>.GetInstance().cav();
 		}
@@ -193,12 +193,12 @@ public class UISettingPage : MonoBehaviour {
 	void SoundButtonClick()
 	{
 		Debug.Log("音效设置");
-		int soundState = PlayerPrefs.GetInt (mr.wt, 0);
+		int soundState = PlayerPrefs.GetInt (OptionPref.S_Effect, 0);
 		if (soundState > 0) {
-			PlayerPrefs.SetInt (mr.wt, 0);
+			PlayerPrefs.SetInt (OptionPref.S_Effect, 0);
 			mSoundImage.sprite = mOpenSprite;
 		} else {
-			PlayerPrefs.SetInt (mr.wt, 1);
+			PlayerPrefs.SetInt (OptionPref.S_Effect, 1);
 			mSoundImage.sprite = mCloseSprite;
 		}
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
@@ -209,7 +209,7 @@ public class UISettingPage : MonoBehaviour {
 		Debug.Log("关闭设置页面");
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
 		if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate () != null) {
-			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(NotifyEvent_LanguageChange, RefreshLanguage);
+			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(NotifyEvent_LanguageChange, RefreshLanguage);
 		}
 		mn.bas(mn.zy());
 	}

@@ -266,8 +266,8 @@ public class UIBankPage : MonoBehaviour
 			mBankTapArray[1].transform.parent.GetComponent<Image>().enabled = false;
 			mWithdrawSubmit.gameObject.SetActive(value: false);
 		}
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().RegisterGlobalEvent(20, new GlobalEventCallback(OnHandleQueryBankEvent));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().RegisterGlobalEvent(21, new GlobalEventCallback(OnHandleInsertBankEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(20, new GlobalEventCallback(OnHandleQueryBankEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(21, new GlobalEventCallback(OnHandleInsertBankEvent));
 	}
 
 	private char ValidateAccountName(string text, int charIndex, char addedChar)
@@ -285,8 +285,8 @@ public class UIBankPage : MonoBehaviour
 		inputField.onValidateInput = (InputField.OnValidateInput)Delegate.Remove(inputField.onValidateInput, new InputField.OnValidateInput(ValidateAccountName));
 		mBackButton = null;
 		mBankTapArray = null;
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().UnregisterGlobalEvent(20, new GlobalEventCallback(OnHandleQueryBankEvent));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().UnregisterGlobalEvent(21, new GlobalEventCallback(OnHandleInsertBankEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(20, new GlobalEventCallback(OnHandleQueryBankEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(21, new GlobalEventCallback(OnHandleInsertBankEvent));
 	}
 
 	private void handQueryBankWithdrawEvent(SC_CMD_QUERY_BANK_WITHDRAW msg)

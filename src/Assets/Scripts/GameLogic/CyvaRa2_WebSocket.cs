@@ -168,7 +168,7 @@ public static partial class mz
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null)
 				{
-					component.ceo(LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+					component.ceo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
 				}
 			}
 		}
@@ -463,7 +463,7 @@ public static partial class mz
 					if (mm.yw() != "CStateLogin")
 					{
 						mn.bas(mn.sm);
-						LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
+						LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
 						mm.yn("CStateLogin", false);
 					}
 				}
@@ -586,7 +586,7 @@ public static partial class mz
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null)
 				{
-					component.ceo(LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+					component.ceo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
 				}
 			}
 		}

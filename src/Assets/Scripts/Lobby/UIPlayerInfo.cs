@@ -84,8 +84,8 @@ public class UIPlayerInfo : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().UnRegister(EventKeyDefine.RefreshUGS, HeadImgCallBack);
-            GlobalEventNotify.GetInstanceWithoutCreate().UnRegister(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(EventKeyDefine.RefreshUGS, HeadImgCallBack);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
         }
         mHeadButton.onClick.RemoveListener(UpHeadButton);
     }
@@ -124,15 +124,15 @@ public class UIPlayerInfo : MonoBehaviour
 
     void OnEnable()
     {
-        GlobalEventNotify.GetInstance().Register(EventKeyDefine.RefreshUGS, HeadImgCallBack);
-        GlobalEventNotify.GetInstance().Register(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
+        GlobalEventNotify.GetInstance().AddEventListener(EventKeyDefine.RefreshUGS, HeadImgCallBack);
+        GlobalEventNotify.GetInstance().AddEventListener(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
         mHeadButton.onClick.AddListener(UpHeadButton);
     }
 
     void ExyeFinalAwake()
     {
-        GlobalEventNotify.GetInstance().Register(EventKeyDefine.RefreshUGS, HeadImgCallBack);
-        GlobalEventNotify.GetInstance().Register(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
+        GlobalEventNotify.GetInstance().AddEventListener(EventKeyDefine.RefreshUGS, HeadImgCallBack);
+        GlobalEventNotify.GetInstance().AddEventListener(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
         mHeadButton.onClick.AddListener(UpHeadButton);
     }
 
@@ -203,8 +203,8 @@ public class UIPlayerInfo : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().UnRegister(EventKeyDefine.RefreshUGS, HeadImgCallBack);
-            GlobalEventNotify.GetInstanceWithoutCreate().UnRegister(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(EventKeyDefine.RefreshUGS, HeadImgCallBack);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
         }
         mHeadButton.onClick.RemoveListener(UpHeadButton);
     }

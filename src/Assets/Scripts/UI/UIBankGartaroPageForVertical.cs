@@ -51,8 +51,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 			mWithdrawSubmit.gameObject.SetActive(false);
 		}
 
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(20, HandleQueryBankEvent);
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(21, lwa);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(20, HandleQueryBankEvent);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(21, lwa);
 
 		if (isAllowBack)
 		{
@@ -76,8 +76,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 			mWithdrawSubmit.gameObject.SetActive(false);
 		}
 
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(20, HandleQueryBankEvent);
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(21, lwa);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(20, HandleQueryBankEvent);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(21, lwa);
 
 		if (isAllowBack)
 		{
@@ -181,8 +181,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		mBackButtonV = null;
 		mBankTapArray = null;
 		mBankTapArrayV = null;
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().td(20, HandleQueryBankEvent);
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().td(21, lwa);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(20, HandleQueryBankEvent);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(21, lwa);
 	}
 
 	protected override void OnDestroy()
@@ -191,8 +191,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		mBackButtonV = null;
 		mBankTapArray = null;
 		mBankTapArrayV = null;
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().td(20, HandleQueryBankEvent);
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().td(21, lwa);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(20, HandleQueryBankEvent);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(21, lwa);
 	}
 
 	protected override void blbf()
@@ -418,11 +418,11 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		string errorTip = null;
 		if (!IsNotEmpty(mWithdrawAmount.text))
 		{
-			errorTip = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_NOT_NULL);
+			errorTip = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL);
 		}
 		else if (ParseAmount(mWithdrawAmount.text) < 0)
 		{
-			errorTip = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_MUST_NUMBER);
+			errorTip = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER);
 		}
 
 		if (errorTip == null)
@@ -430,7 +430,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 			long convertedAmount = ParseAmount(mWithdrawAmount.text);
 			if (convertedAmount > mQueryWithdrawCache.body.balance)
 			{
-				errorTip = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_BALANCE);
+				errorTip = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_BALANCE);
 			}
 			else
 			{

@@ -228,7 +228,7 @@ public class UIDropDown : MonoBehaviour
     /// </summary>
     public static string GetLocal()
     {
-        string status = PlayerPrefs.GetString(Const.StringKey.Language, string.Empty);
+        string status = PlayerPrefs.GetString(LocalStore.KEY_LANGUAGE, string.Empty);
         if (string.IsNullOrEmpty(status))
         {
             if (Application.systemLanguage == SystemLanguage.Indonesian)

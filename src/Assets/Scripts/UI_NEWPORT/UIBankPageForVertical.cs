@@ -232,9 +232,9 @@ public class UIBankPageForVertical : MonoBehaviour
 		}
 		string text = null;
 		if (!this.IsNotBlank(this.m_DepositAmountH.text)) {
-			text = (LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_NOT_NULL));
+			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL));
 		} else if (this.ParseAmount(this.m_DepositAmountH.text) < 0L) {
-			text = (LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_MUST_NUMBER));
+			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER));
 		}
 		if (text == null) {
 			LMMonoSingleton<LobbyManager>.GetInstance().bpf(this.ParseAmount(this.m_DepositAmountH.text), this.ConvertDate(this.mDepositDateH.cr().ToString("yyyy-MM-dd")));
@@ -628,9 +628,9 @@ public class UIBankPageForVertical : MonoBehaviour
 			this.m_WithdrawSubmitH.gameObject.SetActive(false);
 			this.m_WithdrawSubmitV.gameObject.SetActive(false);
 		}
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(EVENT_BANK_QUERY, new go(this.OnQueryBankEvent));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(EVENT_BANK_SUBMIT, new go(this.OnBankSubmitEvent));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(EVENT_BANK_RULE, new go(this.OnBankRuleEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_BANK_QUERY, new GlobalEventCallback(this.OnQueryBankEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_BANK_SUBMIT, new GlobalEventCallback(this.OnBankSubmitEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_BANK_RULE, new GlobalEventCallback(this.OnBankRuleEvent));
 
 		this.GetComponent<UIWhirlScp>().enabled = LoginManager.IsVerticalMode;
 		this._mustVertical = mustVertical;
@@ -757,9 +757,9 @@ public class UIBankPageForVertical : MonoBehaviour
 			this.m_WithdrawSubmitH.gameObject.SetActive(false);
 			this.m_WithdrawSubmitV.gameObject.SetActive(false);
 		}
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(EVENT_BANK_QUERY, new go(this.OnQueryBankEvent));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(EVENT_BANK_SUBMIT, new go(this.OnBankSubmitEvent));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(EVENT_BANK_RULE, new go(this.OnBankRuleEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_BANK_QUERY, new GlobalEventCallback(this.OnQueryBankEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_BANK_SUBMIT, new GlobalEventCallback(this.OnBankSubmitEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_BANK_RULE, new GlobalEventCallback(this.OnBankRuleEvent));
 
 		this.GetComponent<UIWhirlScp>().enabled = LoginManager.IsVerticalMode;
 		this._mustVertical = mustVertical;
@@ -792,14 +792,14 @@ public class UIBankPageForVertical : MonoBehaviour
 		}
 		string text = null;
 		if (!this.IsNotBlank(this.m_WithdrawAmountH.text)) {
-			text = (LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_NOT_NULL));
+			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL));
 		} else if (this.ParseAmount(this.m_WithdrawAmountH.text) < 0L) {
-			text = (LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_MUST_NUMBER));
+			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER));
 		}
 		if (text == null) {
 			long num = this.ParseAmount(this.m_WithdrawAmountH.text);
 			if (num > this.mQueryWithdrawCache.body.balance) {
-				text = (LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_WITHDRAW_BALANCE));
+				text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_BALANCE));
 			} else {
 				LMMonoSingleton<LobbyManager>.GetInstance().bpg(num);
 			}
@@ -827,9 +827,9 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_BackButtonV = null;
 		this.m_BankTapArrayH = null;
 		this.m_BankTapArrayV = null;
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().td(EVENT_BANK_QUERY, new go(this.OnQueryBankEvent));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().td(EVENT_BANK_SUBMIT, new go(this.OnBankSubmitEvent));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().td(EVENT_BANK_RULE, new go(this.OnBankRuleEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(EVENT_BANK_QUERY, new GlobalEventCallback(this.OnQueryBankEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(EVENT_BANK_SUBMIT, new GlobalEventCallback(this.OnBankSubmitEvent));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(EVENT_BANK_RULE, new GlobalEventCallback(this.OnBankRuleEvent));
 	}
 
 	public string ConvertDate(string value) {
@@ -865,13 +865,13 @@ public class UIBankPageForVertical : MonoBehaviour
 	private void OnInsertBankSubmit() {
 		string text = null;
 		if (!this.IsNotBlank(this.m_InsertAccountNameH.text)) {
-			text = (LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_NEW_ACCOUNT_NAME) + " " + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_NOT_NULL));
+			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_NEW_ACCOUNT_NAME) + " " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL));
 		} else if (!this.IsLettersAndSpaces(this.m_InsertAccountNameH.text)) {
-			text = (LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_NEW_ACCOUNT_NAME) + " " + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_MUST_CHARACTER));
+			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_NEW_ACCOUNT_NAME) + " " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_CHARACTER));
 		} else if (!this.IsNotBlank(this.m_InsertAccountNumberH.text)) {
-			text = (LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_NEW_ACCOUNT_NUMBER) + " " + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_NOT_NULL));
+			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_NEW_ACCOUNT_NUMBER) + " " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL));
 		} else if (!this.IsNumber(this.m_InsertAccountNumberH.text)) {
-			text = (LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_NEW_ACCOUNT_NUMBER) + " " + LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_CHECK_STRING_MUST_NUMBER));
+			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_NEW_ACCOUNT_NUMBER) + " " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER));
 		} else {
 			string text2 = this.m_InsertBankNameH.mCurText.text;
 			if (string.IsNullOrEmpty(text2)) {
@@ -890,7 +890,7 @@ public class UIBankPageForVertical : MonoBehaviour
 			}
 			int accNumberLength = this._bankNameAndLengthInfo[num].accNumberLength;
 			if (!this.IsLengthMatch(this.m_InsertAccountNumberH.text, accNumberLength)) {
-				text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_INSERT_BANK_ACCNUMBER_LENGTH);
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_INSERT_BANK_ACCNUMBER_LENGTH);
 				text = text.Replace("{BANKNAME}", text2);
 				text = text.Replace("{LENGTH}", accNumberLength.ToString());
 			}
@@ -1036,14 +1036,14 @@ public class UIBankPageForVertical : MonoBehaviour
 			Debug.LogError("inserBansk:" + submit.pz.body.result);
 			if (submit.pz.body.result) {
 				isInsertBankOk = true;
-				text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_INSERT_BANK_OK);
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_INSERT_BANK_OK);
 			} else {
 				text = string.Empty;
 				GameManager.Show_Msg(submit.pz.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
 		} else if (submit.pu != null) {
 			if (submit.pu.body.result) {
-				text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_DOING_DEPOSIT_OK);
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DOING_DEPOSIT_OK);
 				this.OnBankTabClick(this.m_BankTapArrayH[2].gameObject, null);
 				this.OnBankTabClick(this.m_BankTapArrayV[2].gameObject, null);
 			} else {
@@ -1052,7 +1052,7 @@ public class UIBankPageForVertical : MonoBehaviour
 			}
 		} else if (submit.pv != null) {
 			if (submit.pv.body.result) {
-				text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_BANK_DOING_WITHDRAW_OK);
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DOING_WITHDRAW_OK);
 				this.OnBankTabClick(this.m_BankTapArrayH[2].gameObject, null);
 				this.OnBankTabClick(this.m_BankTapArrayV[2].gameObject, null);
 			} else {
@@ -1066,9 +1066,9 @@ public class UIBankPageForVertical : MonoBehaviour
 				UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
 				if (component != null) {
 					if (isInsertBankOk) {
-						component.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_NOTICE_TITLE), text, new nh(this.OnInsertBankOkClose));
+						component.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new nh(this.OnInsertBankOkClose));
 					} else {
-						component.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_NOTICE_TITLE), text, new nh(this.OnMessageBoxClose));
+						component.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new nh(this.OnMessageBoxClose));
 					}
 				}
 			}

@@ -37,8 +37,8 @@ public class UIHistoryPage : MonoBehaviour
         Debug.Log("openhistoryIn:" + Time.realtimeSinceStartup);
         mLeftRoot.SetActive(false);
         mRightRoot.SetActive(false);
-        GlobalEventNotify.GetInstance().UnregisterEvent(11, HandleQueryHistoryEvent);
-        GlobalEventNotify.GetInstance().RegisterEvent(11, HandleQueryHistoryEvent);
+        GlobalEventNotify.GetInstance().RemoveEventListener(11, HandleQueryHistoryEvent);
+        GlobalEventNotify.GetInstance().AddEventListener(11, HandleQueryHistoryEvent);
         GlobalPageManager.ShowPage(GlobalPageManager.UI_LOADING, false);
 
         //获取历史
@@ -59,7 +59,7 @@ public class UIHistoryPage : MonoBehaviour
     private void OnDestroy()
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
-            GlobalEventNotify.GetInstanceWithoutCreate().UnregisterEvent(11, HandleQueryHistoryEvent);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(11, HandleQueryHistoryEvent);
         mBackButton = null;
         mPublicPokerArray = null;
         mRoomInfoIDText = null;

@@ -79,7 +79,7 @@ internal static class Utils
     internal static void SetMuted(bool a)
     {
         int value = a ? 1 : 0;
-        PlayerPrefs.SetInt(mr.wu, value);
+        PlayerPrefs.SetInt(OptionPref.S_Bgm, value);
         LMMonoSingleton<SoundManager>.GetInstance().cas();
     }
 
@@ -113,7 +113,7 @@ internal static class Utils
 
     internal static bool IsSoundOn()
     {
-        int @int = PlayerPrefs.GetInt(mr.wu, 0);
+        int @int = PlayerPrefs.GetInt(OptionPref.S_Bgm, 0);
         return @int <= 0;
     }
 

@@ -32,7 +32,7 @@ public class UIInputNamePage : MonoBehaviour
         this.mHeadItemPrefab = null;
         this.mHeadImage = null;
         this.mNameInputField = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().td(3, new go(this.OnAccountInfoChanged));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(3, new GlobalEventCallback(this.OnAccountInfoChanged));
     }
     
     private void Start()
@@ -50,8 +50,8 @@ public class UIInputNamePage : MonoBehaviour
     private void OnNameAccepted() {
         LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) {
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(3,
-                new go(this.OnAccountInfoChanged));
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(3,
+                new GlobalEventCallback(this.OnAccountInfoChanged));
         }
 
         if (!LMMonoSingleton<LoginManager>.GetInstance().bws()) {
@@ -65,7 +65,7 @@ public class UIInputNamePage : MonoBehaviour
     }
     
     public void bkls() {
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(3, new go(this.OnAccountInfoChanged));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(3, new GlobalEventCallback(this.OnAccountInfoChanged));
         this.InitHeadItems();
         AccountBaseInfo accountBaseInfo =
             LMMonoSingleton<LoginManager>.GetInstance().bxj();
@@ -95,12 +95,12 @@ public class UIInputNamePage : MonoBehaviour
                 return;
             }
             if (this.mNameInputField.text.Length >= 13) {
-                text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH);
+                text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH);
             } else {
-                text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH_MIN);
+                text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH_MIN);
             }
         } else {
-            text = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_GAME4_INPUTNAME_CHECK_NAME_NOT_NULL);
+            text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_NOT_NULL);
         }
         GameObject gameObject = mn.bax(mn.zx(), false);
         if (gameObject != null) {
@@ -150,8 +150,8 @@ public class UIInputNamePage : MonoBehaviour
     }
     
     public void lxf() {
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(3,
-            new go(this.OnAccountInfoChanged));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(3,
+            new GlobalEventCallback(this.OnAccountInfoChanged));
         this.InitHeadItems();
         AccountBaseInfo accountBaseInfo =
             LMMonoSingleton<LoginManager>.GetInstance().bxj();

@@ -538,8 +538,8 @@ namespace Game18
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(9, OnSubGameMessage);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(14, OnReconnectGameServer);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, OnSubGameMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, OnReconnectGameServer);
             }
             _gTuichuBox = null;
             _instance = null;
@@ -1091,8 +1091,8 @@ namespace Game18
                     if (uimbp != null)
                     {
                         uimbp.ccp(nf.enMessageBoxType_OK_CACNEL,
-                            LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_NOTICE_TITLE),
-                            LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_BACKPAGE_BACK_MAKESURE),
+                            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                             OnLeaveConfirm);
                     }
                 }
@@ -2279,10 +2279,10 @@ namespace Game18
 
             //注册监听函数
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(9, OnSubGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnSubGameMessage);
 
             //进入房间协议返回监听
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(14, OnReconnectGameServer);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectGameServer);
 
             CloseRule();
 

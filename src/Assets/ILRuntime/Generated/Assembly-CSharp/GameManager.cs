@@ -77,14 +77,14 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         }
 
         
-        string strMgr_title = LMMonoSingleton<LocManager>.GetInstance().GetLoc(LocKey.KEY_NOTICE_TITLE);
+        string strMgr_title = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
         string strMgr_content = string.Empty;
         if (title != "0")
         {
             int key = 0;
             if (Int32.TryParse(title, out key))
             {
-                strMgr_content = LMMonoSingleton<LocManager>.GetInstance().GetLoc((LocKey)key);
+                strMgr_content = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)key);
             }
             else
             {
@@ -119,7 +119,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             int key = 0;
             if (Int32.TryParse(title, out key))
             {
-                strMgr_content = LMMonoSingleton<LocManager>.GetInstance().GetLoc((LocKey)key);
+                strMgr_content = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)key);
             }
             else
             {

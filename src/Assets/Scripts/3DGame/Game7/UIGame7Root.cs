@@ -93,8 +93,8 @@ namespace Game7
             {
                 HandleSpecialOpen();
             }
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener((int)OPERATE_TYPE.OT_GAME_MESSAGE, HandleGameMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener((int)OPERATE_TYPE.OT_ROOM_REVERT, HandleRoomRevertEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)OPERATE_TYPE.OT_GAME_MESSAGE, HandleGameMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)OPERATE_TYPE.OT_ROOM_REVERT, HandleRoomRevertEvent);
             CurErrorOddsIndex = -1;
             IsFirst = true;
             UpdateRoom();
@@ -127,19 +127,19 @@ namespace Game7
                 switch (_roomInfo.roomtype)
                 {
                     case (int)enRoomType.enRoomType_24ball:
-                        mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_LOBBY_TABLE_TITLE_24));
+                        mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
                         mWhirlMgScp.InitWhirl(enTableType.T24, status);
                         mTableChipsScp.Init(enTableType.T24);
                         CurTableType = enTableType.T24;
                         break;
                     case (int)enRoomType.enRoomType_36ball:
-                        mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_LOBBY_TABLE_TITLE_36));
+                        mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36));
                         mWhirlMgScp.InitWhirl(enTableType.T36, status);
                         mTableChipsScp.Init(enTableType.T36);
                         CurTableType = enTableType.T36;
                         break;
                     case (int)enRoomType.enRoomType_50ball:
-                        mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_LOBBY_TABLE_TITLE_50));
+                        mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50));
                         mWhirlMgScp.InitWhirl(enTableType.T50, status);
                         mTableChipsScp.Init(enTableType.T50);
                         CurTableType = enTableType.T50;
@@ -489,8 +489,8 @@ namespace Game7
         {
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener((int)OPERATE_TYPE.OT_GAME_MESSAGE, HandleGameMessageEvent);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener((int)OPERATE_TYPE.OT_ROOM_REVERT, HandleRoomRevertEvent);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)OPERATE_TYPE.OT_GAME_MESSAGE, HandleGameMessageEvent);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)OPERATE_TYPE.OT_ROOM_REVERT, HandleRoomRevertEvent);
             }
             _instance = null;
 
@@ -550,7 +550,7 @@ namespace Game7
             Debug.LogError("CurOneChipsNow:" + CurOneChips);
             if (CurTotalJotten - CurUnConfirmChips - CurOneChips < 0)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0f);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0f);
                 return;
             }
 
@@ -596,7 +596,7 @@ namespace Game7
         {
             if (CurTotalJotten - CurUnConfirmChips - CurOneChips < 0)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0f);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), 2.0f);
                 return;
             }
 
@@ -652,7 +652,7 @@ namespace Game7
             // 越界
             if (CurErrorOddsIndex != -1)
             {
-                string confirmError = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_CONFIRM_ERROR);
+                string confirmError = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
                 confirmError = string.Format(confirmError,
                     UIGame7Config.GetKg(CurAllMinBlind[(int)CurErrorOddsIndex]),
                     UIGame7Config.GetKg(CurAllMaxBlind[(int)CurErrorOddsIndex]));
@@ -663,7 +663,7 @@ namespace Game7
         {
             enOdds dummyltype;
             TransformTypeFromIndexType(out dummyltype, inx);
-            string confirmError = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_CONFIRM_ERROR);
+            string confirmError = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
             confirmError = string.Format(confirmError,
                 UIGame7Config.GetKg(CurAllMinBlind[(int)dummyltype]),
                 UIGame7Config.GetKg(CurAllMaxBlind[(int)dummyltype]));
@@ -706,7 +706,7 @@ namespace Game7
             }
             else
             {
-                string confirmError = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_CONFIRM_ERROR);
+                string confirmError = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
                 confirmError = string.Format(confirmError,
                     UIGame7Config.GetKg(CurAllMinBlind[(int)CurErrorOddsIndex]),
                     UIGame7Config.GetKg(CurAllMaxBlind[(int)CurErrorOddsIndex]));
@@ -776,7 +776,7 @@ namespace Game7
             }
             else if (w.newBetLists == null || w.newBetLists.Length == 0)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_PROMPT_BET_SAME), 2f);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_SAME), 2f);
             }
             else
             {
@@ -826,7 +826,7 @@ namespace Game7
             }
             else if (w.newBetLists == null || w.newBetLists.Length == 0)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_PROMPT_BET_2XBET), 2f);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_2XBET), 2f);
             }
             else
             {
@@ -852,7 +852,7 @@ namespace Game7
             }
             if (mUnConfirmNumberDic.Count == 0)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_PROMPT_BET_UNDO), 2f);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_UNDO), 2f);
                 return;
             }
             ClearUnConfirmBet();
@@ -897,7 +897,7 @@ namespace Game7
             }
             if (mUnConfirmNumberDic.Count == 0)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_PROMPT_BET_CLEAR), 2f);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PROMPT_BET_CLEAR), 2f);
             }
             else
             {
@@ -994,7 +994,7 @@ namespace Game7
             Debug.Log("----------> process result");
             if (w.ball == 0)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_RESULT_LATER), 2f);
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_RESULT_LATER), 2f);
                 return; // bug 处理
             }
             CurPlayerInfo.playerNickName = w.nowPlayer.nickName;
@@ -1390,13 +1390,13 @@ namespace Game7
             switch (type)
             {
                 case enRoomType.enRoomType_24ball:
-                    title = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_LOBBY_TABLE_TITLE_24);
+                    title = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24);
                     break;
                 case enRoomType.enRoomType_36ball:
-                    title = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_LOBBY_TABLE_TITLE_36);
+                    title = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36);
                     break;
                 case enRoomType.enRoomType_50ball:
-                    title = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_LOBBY_TABLE_TITLE_50);
+                    title = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50);
                     break;
             }
             return title;
@@ -1428,8 +1428,8 @@ namespace Game7
         public void SendLeaveRequest()
         {
             mBoxInfoScp.OpenBox(
-            LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_BOX_TITLE_LEAVE),
-            LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_BOX_CONTENT_LEAVE),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_TITLE_LEAVE),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_CONTENT_LEAVE),
             HandleLeaveRequest);
         }
         void HandleLeaveRequest()
@@ -1856,8 +1856,8 @@ namespace Game7
                 else
                 {
                     mBoxInfoScp.OpenBox(
-                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_BOX_TITLE_LEAVE),
-                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_GAME7_BOX_CONTENT_LEAVE),
+                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_TITLE_LEAVE),
+                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_BOX_CONTENT_LEAVE),
                         HandleLeaveRequest);
                 }
             }

@@ -344,7 +344,7 @@ namespace Game19
                 }
                 else
                 {
-                    ShowLeftTipsText(LMMonoSingleton<LocManager>.GetInstance().GetGameText(GameLocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                    ShowLeftTipsText(LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 }
                 return false;
             }
@@ -1430,8 +1430,8 @@ namespace Game19
             }
             SetCurGameId("19");
             LMMonoSingleton<LobbyManager>.GetInstance().GetBulletMsgQueue().Clear();
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, new EventCallback(OnGameMessageEvent));  // 游戏消息
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, new EventCallback(OnReconnectHallEvent));
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, new GlobalEventCallback(OnGameMessageEvent));  // 游戏消息
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, new GlobalEventCallback(OnReconnectHallEvent));
             DeleteRuleView();
             InitRoomInfo();
             m_GameTextScp.SetWinLinesIntro(string.Empty);
@@ -1615,7 +1615,7 @@ namespace Game19
                 UITipsPage page = tipsObj.GetComponent<UITipsPage>();
                 if (page != null)
                 {
-                    string tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetGameText(GameLocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, GetRoomType());
+                    string tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, GetRoomType());
                     page.Init(tips, 2f);
                 }
             }
@@ -1671,8 +1671,8 @@ namespace Game19
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, new EventCallback(OnGameMessageEvent));  // 游戏消息
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, new EventCallback(OnReconnectHallEvent));
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, new GlobalEventCallback(OnGameMessageEvent));  // 游戏消息
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, new GlobalEventCallback(OnReconnectHallEvent));
             }
             _gTuichuBox = null;
             _instance = null;

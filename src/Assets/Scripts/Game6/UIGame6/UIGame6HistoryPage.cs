@@ -219,21 +219,21 @@ namespace Game6
                 mPeriodeText.text = UIGame6Config.GetPeriodeStr(item.Periode);
             }
             mPlayerText.text = item.PlayerName;
-            mBetText.text = LocManager.GetInstance().GetString(LocConst.KEY_GAME6_HISTORYPAGE_BET) + StringUtility.Contveter2String(item.Bet);
-            mScoreText.text = LocManager.GetInstance().GetString(LocConst.KEY_GAME6_HISTORYPAGE_SCORE) + StringUtility.Contveter2String(item.Score);
-            mDateText.text = LocManager.GetInstance().GetString(LocConst.KEY_GAME6_HISTORYPAGE_DATE) + item.Date;
+            mBetText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_BET) + StringUtility.Contveter2String(item.Bet);
+            mScoreText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_SCORE) + StringUtility.Contveter2String(item.Score);
+            mDateText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_DATE) + item.Date;
             mPlayerText.GetComponent<RectTransform>().sizeDelta = new Vector2(mPlayerText.preferredWidth, mPlayerText.GetComponent<RectTransform>().sizeDelta.y);
             if (item.Tipe.CompareTo("m4K") != 0 && item.Tipe.CompareTo("m4Kf") != 0 &&
                   item.Tipe.CompareTo("4K") != 0 && item.Tipe.CompareTo("4Kf") != 0 &&
                   item.Tipe.CompareTo("FUL") != 0 && item.Tipe.CompareTo("JP4K") != 0 &&
                   item.Tipe.CompareTo("JP4Kf") != 0)
             {
-                mTypeText.text = LocManager.GetInstance().GetString(LocConst.KEY_GAME6_HISTORYPAGE_TIPE) + "<color=#FF0000FF>" + item.Tipe + "</color>";
+                mTypeText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_TIPE) + "<color=#FF0000FF>" + item.Tipe + "</color>";
 
             }
             else
             {
-                mTypeText.text = LocManager.GetInstance().GetString(LocConst.KEY_GAME6_HISTORYPAGE_TIPE) + item.Tipe;
+                mTypeText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_TIPE) + item.Tipe;
             }
 
             System.Array.Sort<int>(item.KeyCard);

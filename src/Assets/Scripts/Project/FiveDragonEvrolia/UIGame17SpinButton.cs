@@ -84,12 +84,12 @@ namespace Evrolia
         internal void Init(UIGame17Root data)
         {
             m_game17Root = data;
-            _spinTopDes   =  LMMonoSingleton<LocManager>.GetInstance().GetString(FormatText.KEY_EVROLIA_BUTTON_SPIN);
-            _spinBotSortDes   =  LMMonoSingleton<LocManager>.GetInstance().GetString(FormatText.KEY_EVROLIA_BUTTON_SPIN_SORT);
-            _spinBotLongDes   =  LMMonoSingleton<LocManager>.GetInstance().GetString(FormatText.KEY_EVROLIA_BUTTON_SPIN_LONG);
-            _stopTopDes   =  LMMonoSingleton<LocManager>.GetInstance().GetString(FormatText.KEY_EVROLIA_BUTTON_STOP);
-            _stopBotSortDes   =  LMMonoSingleton<LocManager>.GetInstance().GetString(FormatText.KEY_EVROLIA_BUTTON_STOP_SORT);
-            _stopBotLongDes   =  LMMonoSingleton<LocManager>.GetInstance().GetString(FormatText.KEY_EVROLIA_BUTTON_STOP_LONG);
+            _spinTopDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_SPIN);
+            _spinBotSortDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_SPIN_SORT);
+            _spinBotLongDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_SPIN_LONG);
+            _stopTopDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_STOP);
+            _stopBotSortDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_STOP_SORT);
+            _stopBotLongDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_STOP_LONG);
 
             m_enClickStatus = EnClickStatus.SortStatus;
             SetButtonStatusShow(EnButtonStatus.Defalut);

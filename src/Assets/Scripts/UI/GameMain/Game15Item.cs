@@ -47,8 +47,8 @@ public class Game15Item : MonoBehaviour {
     void Start() {
         for (int i = 0; i < typeObj.Length; i++) {
             for (int j = 0; j < typeObj[i].options.Count - 1; j++) {
-                typeObj[i].options[j].text = LocManager.GetInstance().getText((KeyName)(j >= 2 ? j + KeyName.KEY_GAMETYPE_AS : j + KeyName.KEY_GAMETYPE_KEPALA));
-                typeObj[i].transform.Find("ImageGuess/Text").GetComponent<Text>().text = LocManager.GetInstance().getText(KeyName.KEY_GAMETYPE_GUESS);
+                typeObj[i].options[j].text = LocManager.GetInstance().GetText((KeyName)(j >= 2 ? j + KeyName.KEY_GAMETYPE_AS : j + KeyName.KEY_GAMETYPE_KEPALA));
+                typeObj[i].transform.Find("ImageGuess/Text").GetComponent<Text>().text = LocManager.GetInstance().GetText(KeyName.KEY_GAMETYPE_GUESS);
             }
         }
         txtOdds.verticalOverflow = VerticalWrapMode.Overflow;

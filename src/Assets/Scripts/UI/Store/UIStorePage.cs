@@ -162,7 +162,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
         }
         UnityPurchasing.Initialize(this, builder);
         Debug.Log("start initiialize now");
-        GlobalEventNotify.GetInstanceWithoutCreate().RegisterEvent((int)EGlobalEvent.PurchaseFinish, OnResponseOnPurchaseFinish);
+        GlobalEventNotify.GetInstanceWithoutCreate().AddEventListener((int)EGlobalEvent.PurchaseFinish, OnResponseOnPurchaseFinish);
     }
 
 
@@ -377,7 +377,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
     {
         _realProductNamesForShow = null;
         m_Controller = null;
-        GlobalEventNotify.GetInstanceWithoutCreate().UnRegisterEvent((int)EGlobalEvent.PurchaseFinish, OnResponseOnPurchaseFinish);
+        GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EGlobalEvent.PurchaseFinish, OnResponseOnPurchaseFinish);
     }
 
     private void LogProductDefinitions()

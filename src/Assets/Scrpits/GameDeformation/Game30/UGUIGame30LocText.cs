@@ -38,11 +38,11 @@ public class UGUIGame30LocText : MonoBehaviour
         string localization = string.Empty;
         if (locID > 0)
         {
-            localization = LMMonoSingleton<LocManager>.GetInstance().GetString((Game30LocKey)locID);
+            localization = LMMonoSingleton<LocManager>.GetInstance().GetText((Game30LocKey)locID);
         }
         else
         {
-            localization = LMMonoSingleton<LocManager>.GetInstance().GetString(locType);
+            localization = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
         }
 
         if (localization != null && localization.Length > 0)

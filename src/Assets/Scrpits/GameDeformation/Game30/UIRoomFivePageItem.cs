@@ -43,14 +43,14 @@ public class UIRoomFivePageItem : MonoBehaviour
         mNoText.text = singleRoomData.roomId.ToString();
         if (string.IsNullOrEmpty(singleRoomData.ownerName))
         {
-            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetString(Game30Constant.KEY_GAME6_PLAY);
+            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game30Constant.KEY_GAME6_PLAY);
             mJoinButton.GetComponent<Image>().sprite = mBtnRedSprite;
 
             this.mNameText.text = string.Empty;
         }
         else
         {
-            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetString(Game30Constant.KEY_GAME6_VIEW);
+            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game30Constant.KEY_GAME6_VIEW);
             mJoinButton.GetComponent<Image>().sprite = mBtnGraySprite;
 
             mNameText.text = singleRoomData.ownerName;

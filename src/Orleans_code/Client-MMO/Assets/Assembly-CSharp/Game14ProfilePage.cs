@@ -106,12 +106,12 @@ public class Game14ProfilePage : MonoBehaviour {
 		if (mem.id == LoginManager.GetInstance().GetLocalUserId().id)
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(true);
-			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
+			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
 			this.mChipsAll.text = Utils.formatNumStr3_3_3(allcoin);
 
 			this.mChipsAllS.transform.parent.gameObject.SetActive(true);
-			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
+			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
 			this.mChipsAllS.text = Utils.formatNumStr3_3_3(allcoin);
 		}
@@ -237,12 +237,12 @@ public class Game14ProfilePage : MonoBehaviour {
 		if (mem.id == LoginManager.GetInstance().GetLocalUserId().id)
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(true);
-			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
+			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
 			this.mChipsAll.text = Utils.formatNumStr3_3_3(allcoin);
 
 			this.mChipsAllS.transform.parent.gameObject.SetActive(true);
-			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
+			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
 			this.mChipsAllS.text = Utils.formatNumStr3_3_3(allcoin);
 		}

@@ -237,9 +237,9 @@ public class UIGame6Root : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlayBGSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_BG), true);
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_IN));
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().addListener(EVENT_UPDATE_ROOM_DATA, HandleUpdateRoomDataEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().addListener(EVENT_GAME_MESSAGE, HandleGameMessageEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().addListener(EVENT_RECONNECT, HandleReconnectEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_UPDATE_ROOM_DATA, HandleUpdateRoomDataEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_GAME_MESSAGE, HandleGameMessageEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_RECONNECT, HandleReconnectEvent);
 
         addTextListener();
 
@@ -258,7 +258,7 @@ public class UIGame6Root : MonoBehaviour
         InitPanelByGameInfo();
 
         LMMonoSingleton<LobbyManager>.GetInstance().GetChoosedProgressive().Clear();
-        string typeStr = LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, CashScore.ToString()).Replace(INFO_CHIPS, "1");
+        string typeStr = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, CashScore.ToString()).Replace(INFO_CHIPS, "1");
         SetTipsImageStr(typeStr);
 
         CurGameType = enGameType.SPROT;
@@ -272,9 +272,9 @@ public class UIGame6Root : MonoBehaviour
 
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().removeListener(EVENT_UPDATE_ROOM_DATA, HandleUpdateRoomDataEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().removeListener(EVENT_GAME_MESSAGE, HandleGameMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().removeListener(EVENT_RECONNECT, HandleReconnectEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(EVENT_UPDATE_ROOM_DATA, HandleUpdateRoomDataEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(EVENT_GAME_MESSAGE, HandleGameMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(EVENT_RECONNECT, HandleReconnectEvent);
         }
 
         removeTextListener();
@@ -931,7 +931,7 @@ public class UIGame6Root : MonoBehaviour
         mTishiText.gameObject.SetActive(false);
 
         CurCard = CurPlayerInfo.holeCards;
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_INFO_ROOM) + " " + RoomIdStr;
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_INFO_ROOM) + " " + RoomIdStr;
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(UniqueId);
         if (CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
@@ -1108,7 +1108,7 @@ public class UIGame6Root : MonoBehaviour
         mStopWinButoon.gameObject.SetActive(false);
         mTishiText.gameObject.SetActive(false);
         mViewModeText.gameObject.SetActive(false);
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_INFO_ROOM) + " " + RoomIdStr;
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_INFO_ROOM) + " " + RoomIdStr;
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(UniqueId);
         if (CurPlayerInfo.playerid != null && CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
@@ -1128,7 +1128,7 @@ public class UIGame6Root : MonoBehaviour
             mCurGameState = enGameState.Watcher;
             mViewModeText.gameObject.SetActive(true);
 
-            SetTipsImageStr(LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_INFO_PALYING));
+            SetTipsImageStr(LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_INFO_PALYING));
         }
 
         mCardPoker.Init(CurPlayerInfo.holeCards, false);
@@ -1189,7 +1189,7 @@ public class UIGame6Root : MonoBehaviour
         }
         if (body.isReconnect)
         {
-            SetTipsImageStr(LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_REVERT_OVER));
+            SetTipsImageStr(LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_REVERT_OVER));
             body.isReconnect = false;
         }
 
@@ -1418,8 +1418,8 @@ public class UIGame6Root : MonoBehaviour
         LMMonoSingleton<GameManager>.GetInstance().SetCurGameId(GameId);
 
         CommonMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL,
-                         LMMonoSingleton<LocManager>.GetInstance().GetString(CommonLocKey.KEY_NOTICE_TITLE),
-                         LMMonoSingleton<LocManager>.GetInstance().GetString(CommonLocKey.KEY_ESCAPE_TABLE),
+                         LMMonoSingleton<LocManager>.GetInstance().GetText(CommonLocKey.KEY_NOTICE_TITLE),
+                         LMMonoSingleton<LocManager>.GetInstance().GetText(CommonLocKey.KEY_ESCAPE_TABLE),
                          OnExitGame);
     }
 

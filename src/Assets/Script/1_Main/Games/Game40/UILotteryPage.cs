@@ -136,7 +136,7 @@ public class UILotteryPage : MonoBehaviour
         typeAS.onClick.RemoveListener(OnClickTypeA);
         typeBS.onClick.RemoveListener(OnClickTypeB);
         closeChooseS.onClick.RemoveListener(OnClickCloseChoose);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().OnUnRegisterListener(LOBBY_WORD_EVENT, NotifyHandLotteryForJackPot);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LOBBY_WORD_EVENT, NotifyHandLotteryForJackPot);
     }
     private string mGameID;
 	private int mCountyrID;
@@ -145,11 +145,11 @@ public class UILotteryPage : MonoBehaviour
     public void InitPage(string gameId)
     {
         mGameID = gameId;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().OnUnRegisterListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RegisterListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
         LMMonoSingleton<LobbyManager>.GetInstance().QueryCountryList(gameId, -8);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().OnUnRegisterListener(LOBBY_WORD_EVENT, NotifyHandLotteryForJackPot);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RegisterListener(LOBBY_WORD_EVENT, NotifyHandLotteryForJackPot);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LOBBY_WORD_EVENT, NotifyHandLotteryForJackPot);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LOBBY_WORD_EVENT, NotifyHandLotteryForJackPot);
         QueryRoomPlayerCountToJackPot();
     }
     void OnReturnClick()
@@ -239,7 +239,7 @@ public class UILotteryPage : MonoBehaviour
                 {
                     if (int.TryParse(msg.reason, out m))
                     {
-                        oTipsPage.Show(LMMonoSingleton<LocManager>.GetInstance().GetString((LocalKey)int.Parse(msg.reason)), 1.0f);
+                        oTipsPage.Show(LMMonoSingleton<LocManager>.GetInstance().GetText((LocalKey)int.Parse(msg.reason)), 1.0f);
                     }
                     else
                     {
@@ -329,7 +329,7 @@ public class UILotteryPage : MonoBehaviour
             ArrayList arr = new ArrayList(gameList[cttype]);
             if (arr.Contains(1) && arr.Contains(2))
             {
-                string content = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalData.KEY_CNTYPETYPEB);
+                string content = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalData.KEY_CNTYPETYPEB);
                 content = content.Replace("{CM}", ",");
                 typeB.transform.Find("Text").GetComponent<Text>().text = content;
 				typeBS.transform.Find("Text").GetComponent<Text>().text = content;
@@ -503,7 +503,7 @@ public class UILotteryPage : MonoBehaviour
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().OnUnRegisterListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
         }
 
         Screen.orientation = ScreenOrientation.AutoRotation;
@@ -687,7 +687,7 @@ public class UILotteryPage : MonoBehaviour
             if (tempo != null)
             {
                 tempo.SetModel(VerticalWrapMode.Overflow);
-                tempo.ShowMessageAdvanced(UIMessageBoxPage.MessageType.OK, LMMonoSingleton<LocManager>.GetInstance().GetString(LocalKey.KEY_GAME6_LOBBY_BOX_TITLE), str, delegate(UIMessageBoxPage.MsgBoxResult result) { if(result==UIMessageBoxPage.MsgBoxResult.OK){ UIManager.GetInstance().ClosePanel(UIWindowNames.UIMessageBoxPage); }});
+                tempo.ShowMessageAdvanced(UIMessageBoxPage.MessageType.OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocalKey.KEY_GAME6_LOBBY_BOX_TITLE), str, delegate(UIMessageBoxPage.MsgBoxResult result) { if(result==UIMessageBoxPage.MsgBoxResult.OK){ UIManager.GetInstance().ClosePanel(UIWindowNames.UIMessageBoxPage); }});
             }
         }
     }

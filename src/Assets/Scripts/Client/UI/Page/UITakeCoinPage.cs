@@ -194,13 +194,13 @@ public class UITakeCoinPage : MonoBehaviour
         {
             if (UIGame4Root.GetInstance() != null && UIGame4Root.GetInstance().IsAlreadyHaveSeat(mChairId))
             {
-                UIGame4Root.GetInstance().ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_SEAT_HAVE_PLAYER));
+                UIGame4Root.GetInstance().ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
                 UIManager.Instance.PopPage();
                 return;
             }
             if (UIGame5Root.GetInstance() != null && UIGame5Root.GetInstance().IsAlreadyHaveSeat(mChairId))
             {
-                UIGame5Root.GetInstance().ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_SEAT_HAVE_PLAYER));
+                UIGame5Root.GetInstance().ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
                 UIManager.Instance.PopPage();
                 return;
             }
@@ -285,18 +285,18 @@ public class UITakeCoinPage : MonoBehaviour
             if (LMMonoSingleton<LoginManager>.GetInstance().IsWsConnected() && !LMMonoSingleton<LoginManager>.GetInstance().IsInCache())
             {
                 mBuyBtn.GetComponent<Image>().sprite = mBuySprite;
-                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_TAKECOIN_BTN_BUY);
+                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKECOIN_BTN_BUY);
             }
             else
             {
                 mBuyBtn.GetComponent<Image>().sprite = mGraySprite;
-                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_TAKECOIN_BTN_ADD);
+                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKECOIN_BTN_ADD);
             }
         }
         else
         {
             mBuyBtn.GetComponent<Image>().sprite = mAddSprite;
-            mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_TAKECOIN_BTN_ADD);
+            mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKECOIN_BTN_ADD);
         }
     }
     /// <summary>
@@ -355,7 +355,7 @@ public class UITakeCoinPage : MonoBehaviour
             mMaxMoney = allMoney < maxMoney ? allMoney : maxMoney;
         }
         mStepMinMoney = maxMoney / 200L;
-        mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_TAKEMONEY_MIN_MAX_NOTICE) + StringUtils.ShortFormatMoneyStr(minMoney, 2) + "/" + StringUtils.ShortFormatMoneyStr(maxMoney, 2);
+        mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKEMONEY_MIN_MAX_NOTICE) + StringUtils.ShortFormatMoneyStr(minMoney, 2) + "/" + StringUtils.ShortFormatMoneyStr(maxMoney, 2);
         mTakeMoney = allMoney > maxMoney ? maxMoney : allMoney;
         if (mTakeMoney < minMoney)
         {

@@ -32,9 +32,9 @@ namespace Game19 {
 		public void RefreshByLocChange() {
 			string text = string.Empty;
 			if (locID > 0) {
-				text = Game19.LMMonoSingleton<LocManager>.GetInstance().getString((s)locID);
+				text = Game19.LMMonoSingleton<LocManager>.GetInstance().GetText((s)locID);
 			} else {
-				text = Game19.LMMonoSingleton<LocManager>.GetInstance().getString(locType);
+				text = Game19.LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
 			}
 			if (text != null && text.Length > 0) {
 				text = text.Replace("<br>", "\n");
@@ -60,9 +60,9 @@ namespace Game19 {
 		public void RefreshByUpdate() {
 			string text = string.Empty;
 			if (locID > 0)  {
-				text = Game19.LMMonoSingleton<LocManager>.GetInstance().getString((s)locID);
+				text = Game19.LMMonoSingleton<LocManager>.GetInstance().GetText((s)locID);
 			} else {
-				text = Game19.LMMonoSingleton<LocManager>.GetInstance().getString(locType);
+				text = Game19.LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
 			}
 			if (text != null && text.Length > 0) {
 				text = text.Replace("<br>", "\n");

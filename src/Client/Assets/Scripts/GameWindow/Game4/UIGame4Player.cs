@@ -347,7 +347,7 @@ public class UIGame4Player : MonoBehaviour
 
         if (LMMonoSingleton<LoginManager>.GetInstance().getUserData().coin < iRoomData.minGold)
         {
-            UIGame4Root.GetInstance().ShowHint(LMMonoSingleton<LocManager>.GetInstance().getString(TransLanguageKeyConst.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
+            UIGame4Root.GetInstance().ShowHint(LMMonoSingleton<LocManager>.GetInstance().GetText(TransLanguageKeyConst.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
             return;
         }
 

@@ -180,8 +180,8 @@ namespace Game20{
             LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
 
             //监听服务器消息
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Listener(PanelNotifyType.OnGameMessage, OnGameMessageNtf);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Listener(PanelNotifyType.OnEnterNoticeMessage, OnEnterNoticeMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(PanelNotifyType.OnGameMessage, OnGameMessageNtf);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(PanelNotifyType.OnEnterNoticeMessage, OnEnterNoticeMessage);
 
             _ClearRuleText();
 
@@ -305,7 +305,7 @@ namespace Game20{
                 if (_bIsAuto) {
                     SetAutoStop();
                 } else {
-                    GameAlert(LMMonoSingleton<LocManager>.GetInstance().GetString(KeyConst.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                    GameAlert(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 }
                 return false;
             }
@@ -706,7 +706,7 @@ namespace Game20{
             if (_gTipsBox != null) {
                 UITipsPage _tips = _gTipsBox.GetComponent<UITipsPage>();
                 if (_tips != null) {
-                    var str = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetString(KeyConst.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, GetRoomRate());
+                    var str = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, GetRoomRate());
                     _tips.ShowTips(str, 2f);
                 }
             }
@@ -789,8 +789,8 @@ namespace Game20{
                 m_WhrilScp.m_RemoveToggleChange(OnToggleButtonClickedEvent);
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate()) {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().StopListener(PanelNotifyType.OnGameMessage, OnGameMessageNtf);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().StopListener(PanelNotifyType.OnEnterNoticeMessage, OnEnterNoticeMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(PanelNotifyType.OnGameMessage, OnGameMessageNtf);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(PanelNotifyType.OnEnterNoticeMessage, OnEnterNoticeMessage);
             }
             _gTuichuBox = null;
             _instance = null;
@@ -1300,7 +1300,7 @@ namespace Game20{
                 _gTuichuBox = CommonTool.AddSysPanel(CommonTool.GetMessageBoxPage(), false);
                 UIMessageBoxPage _msg_box = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if (_msg_box != null) {
-                    _msg_box.SetMessageBoxInfo(EnMessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_BACKPAGE_BACK_MAKESURE), _DoQuitButtonEventCallback);
+                    _msg_box.SetMessageBoxInfo(EnMessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), _DoQuitButtonEventCallback);
                 }
             }
         }

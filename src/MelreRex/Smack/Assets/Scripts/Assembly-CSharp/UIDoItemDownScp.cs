@@ -71,7 +71,7 @@ internal sealed partial class UIDoItemDownScp : MonoBehaviour
             {
                 UIMessageBoxPage rPage = rGo.GetComponent<UIMessageBoxPage>();
                 _tryDownloadCallback = callback;
-                rPage.ShowMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetString(LocKey.KEY_DOWNLOAD_PROMPT_TITLE), message, new MessageBoxCallback(this.try_download));
+                rPage.ShowMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetText(LocKey.KEY_DOWNLOAD_PROMPT_TITLE), message, new MessageBoxCallback(this.try_download));
             }
 
             return true;

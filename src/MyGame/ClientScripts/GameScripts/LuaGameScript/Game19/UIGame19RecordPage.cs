@@ -90,7 +90,7 @@ namespace Game19
                 m_CloseButtonV.onClick.AddListener(this.OnCloseClick);
             }
             this.HideScrollImages();
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(9, this.OnRecordInfo);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, this.OnRecordInfo);
             SuperDragonProto.CS_SUBS_QUERY_ROOM_HISTROY_DETAIL req = new SuperDragonProto.CS_SUBS_QUERY_ROOM_HISTROY_DETAIL();
             req.cmd = 17;
             req.body = new SuperDragonProto.CS_SUBS_QUERY_ROOM_HISTROY_DETAIL_body();
@@ -170,7 +170,7 @@ namespace Game19
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(9, this.OnRecordInfo);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, this.OnRecordInfo);
             }
         }
 

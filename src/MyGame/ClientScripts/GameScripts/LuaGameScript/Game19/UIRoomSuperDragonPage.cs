@@ -20,7 +20,7 @@ namespace Game19
             this.ldv(string.Empty);
             this.SetRoomItems(rsp.roomList);
             this.ldw(net.pq.showJetton);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().te(18, null);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {
                 GameObject obj = mn.bax(mn.zx(), false);
@@ -140,7 +140,7 @@ namespace Game19
             this.ldv(string.Empty);
             SetRoomItems(rsp.roomList);
             ldw(net.pq.showJetton);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().te(18, null);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {
                 GameObject loading = mn.bax(mn.zx(), false);

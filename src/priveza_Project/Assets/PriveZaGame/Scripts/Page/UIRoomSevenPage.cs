@@ -163,7 +163,7 @@ public class UIRoomSevenPage : MonoBehaviour
             string str_willShowMessage = string.Empty;
             if (int.TryParse(pbData.willShowMessage, out i_willShowMessage))
             {
-                str_willShowMessage = LMMonoSingleton<LocManager>.GetInstance().GetStringById((ErrorCode)i_willShowMessage);
+                str_willShowMessage = LMMonoSingleton<LocManager>.GetInstance().GetText((ErrorCode)i_willShowMessage);
             }
             else
             {
@@ -177,7 +177,7 @@ public class UIRoomSevenPage : MonoBehaviour
                     UIMessageBoxPage messageBoxPage = goMessageBox.GetComponent<UIMessageBoxPage>();
                     if (messageBoxPage != null)
                     {
-                        messageBoxPage.ShowPage(eMSG_BOX_TYPE.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetStringById(ErrorCode.KEY_NOTICE_TITLE), str_willShowMessage, CloseEnterRoomFailConfirm);
+                        messageBoxPage.ShowPage(eMSG_BOX_TYPE.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(ErrorCode.KEY_NOTICE_TITLE), str_willShowMessage, CloseEnterRoomFailConfirm);
                     }
                 }
             }
@@ -188,7 +188,7 @@ public class UIRoomSevenPage : MonoBehaviour
         UpdateSortShow();
         UpdateTypeShow((pbData.roomType-2).ToString());
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().FireEvent(GlobalNotify.OnShowRoomTypeEvent, null);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(GlobalNotify.OnShowRoomTypeEvent, null);
     }
 
     private void CloseEnterRoomFailConfirm(eMSG_BOX_RESULT result)
@@ -212,7 +212,7 @@ public class UIRoomSevenPage : MonoBehaviour
             UIMessageBoxPage page = msg.GetComponent<UIMessageBoxPage>();
             if (page != null)
             {
-                page.ShowPage(eMSG_BOX_TYPE.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_LOBBY_BOX_TITLE), str, OnCloseOtherTypeInfoBox);
+                page.ShowPage(eMSG_BOX_TYPE.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_LOBBY_BOX_TITLE), str, OnCloseOtherTypeInfoBox);
             }
         }
     }
@@ -281,10 +281,10 @@ public class UIRoomSevenPage : MonoBehaviour
         }
         ShowElementText();
         mGameId = int.Parse(gameID);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(GlobalNotify.OnRemoveOtherTypeInfoEvent, OnEvent_RemoveOtherTypeInfo);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(GlobalNotify.OnRemoveOtherTypeInfoEvent, OnEvent_RemoveOtherTypeInfo);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnRemoveOtherTypeInfoEvent, OnEvent_RemoveOtherTypeInfo);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(GlobalNotify.OnRemoveOtherTypeInfoEvent, OnEvent_RemoveOtherTypeInfo);
         if (needRequest)
         {
             EnterRoom(gameID, -10);
@@ -297,7 +297,7 @@ public class UIRoomSevenPage : MonoBehaviour
                 UITipsPage tipsPage = goTips.GetComponent<UITipsPage>();
                 if (tipsPage != null)
                 {
-                    tipsPage.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_ENTER_LOBBY), 2f);
+                    tipsPage.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_ENTER_LOBBY), 2f);
                 }
             }
         }
@@ -308,8 +308,8 @@ public class UIRoomSevenPage : MonoBehaviour
         Debug.LogError("Destory:" + (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) + ":" + gameObject.name);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(GlobalNotify.OnRemoveOtherTypeInfoEvent, OnEvent_RemoveOtherTypeInfo);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnRemoveOtherTypeInfoEvent, OnEvent_RemoveOtherTypeInfo);
         }
     }
 
@@ -422,21 +422,21 @@ public class UIRoomSevenPage : MonoBehaviour
         ShowElementText();
         historyStrLst = new List<string>()
         {
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_MROYAL),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_MROYALF),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_ROYAL),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_ROYALF),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_5K),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_5Kf),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_mSTR),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_mSTRF),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_STR),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_STRf),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_m4K),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_m4Kf),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_4K),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_4Kf),
-            LMMonoSingleton<LocManager>.GetInstance().GetStringById(LocKey.KEY_GAME6_HISTORY_FUL)
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_MROYAL),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_MROYALF),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_ROYAL),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_ROYALF),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_5K),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_5Kf),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_mSTR),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_mSTRF),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_STR),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_STRf),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_m4K),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_m4Kf),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_4K),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_4Kf),
+            LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_HISTORY_FUL)
         };
         if (!LoginManager.IsVerticalMode)
         {
@@ -572,7 +572,7 @@ public class UIRoomSevenPage : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlaySe(SoundDefine.BtnClick);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
         }
         if (UILobby.GetInstance() != null)
         {
@@ -818,7 +818,7 @@ public class UIRoomSevenPage : MonoBehaviour
         for (int i = 0; i < mSortButton.Length; i++)
         {
             var tmpText = mSortButton[i].transform.GetChild(0).GetComponent<Text>();
-            tmpText.text = LMMonoSingleton<LocManager>.GetInstance().GetStringById((LocKey)(1 + i));
+            tmpText.text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)(1 + i));
             tmpText.GetComponent<RectTransform>().sizeDelta = new Vector2(tmpText.preferredWidth + 30, tmpText.GetComponent<RectTransform>().sizeDelta.y);
         }
     }

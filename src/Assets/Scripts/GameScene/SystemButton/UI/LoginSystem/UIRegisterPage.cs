@@ -59,7 +59,7 @@ public class UIRegisterPage : MonoBehaviour {
     {
         CheckUserNameInput();
         LMMonoSingleton<SoundManager>.GetInstance().PlaySound(Audio.UIResourceButton);
-        string sTitle = LMMonoSingleton<LocManager>.GetInstance().GetString(U3DDefine.KEY_NOTICE_TITLE);
+        string sTitle = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
         string sText = string.Empty;
 
         if (mUserNameInputField == null ||
@@ -69,45 +69,45 @@ public class UIRegisterPage : MonoBehaviour {
             mConfirmPasswordInputField == null ||
             mEnterTheCodeShowInputField == null )
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_0);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_0);
         }
         
 
         if (mUserNameInputField.text.Length <= 0)
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_1);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_1);
         }
         else if (mPasswordInputField.text.Length <= 0)
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_2);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_2);
         }
         else if (mEmailInputField.text.Length <= 0)
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_3);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_3);
         }
         else if (mPhoneInputField.text.Length <= 0)
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_4);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_4);
         }
         else if (mConfirmPasswordInputField.text.Length <= 0)
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_5);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_5);
         }
         else if (mEnterTheCodeShowInputField.text.Length <= 0)
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_6);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_6);
         }
         else if (mConfirmPasswordInputField.text != mPasswordInputField.text)
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_10);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_10);
         }
         else if (mEnterTheCodeShowInputField.text.Length > 0 && !mEnterTheCodeShowInputField.text.Equals(mCodeText.text) )
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_8);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_8);
         }
         else if (mUserNameInputField.text.Length < 5)
         {
-            sText = LMMonoSingleton<LocManager>.GetInstance().GetString(UIConstDefineLocalName.KEY_REGISTER_LOCAL_TIPS_11);
+            sText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_11);
         }
         if (sText != null && sText.Length > 1)
         {

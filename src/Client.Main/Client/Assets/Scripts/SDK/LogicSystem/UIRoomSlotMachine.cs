@@ -207,13 +207,13 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
                 UITipsPage tipsPage = tipsPageGo.GetComponent<UITipsPage>();
                 if (tipsPage != null)
                 {
-                    string tips = string.Format(LocManager.GetInstance().GetLocalByID(Game17ResourceKeyEnum.KEY_EVROLIA_OPEN_ROOM_TIPS), _showTipsLeft, _showTipsRight);
+                    string tips = string.Format(LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_OPEN_ROOM_TIPS), _showTipsLeft, _showTipsRight);
                     tipsPage.ShowTips(tips, 2f);
                 }
             }
         }
 
-        GlobalEventNotify.GetInstance().Register((int)GEventEnum.OnRcvSlotGameInfoRsp, OnRevMsgHandler);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GEventEnum.OnRcvSlotGameInfoRsp, OnRevMsgHandler);
     }
 
     void OnRevMsgHandler(int packhash, object data)
@@ -388,7 +388,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().Unregister((int)GEventEnum.OnRcvSlotGameInfoRsp, OnRevMsgHandler);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GEventEnum.OnRcvSlotGameInfoRsp, OnRevMsgHandler);
         }
 
         if (SoundManager.GetInstanceWithoutCreate() != null)
@@ -403,7 +403,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterDragonPage()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.FiveDragonName, LocManager.GetInstance().GetLocalByID(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT_5DRAGON),
+        if (IsDownloadDLL(HideOrShowModule.FiveDragonName, LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT_5DRAGON),
             GetDragonGoByGameID("17")))
         {
             return false;
@@ -429,7 +429,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterCashCovePage()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.EnModule.CashCove.ToString(), LocManager.GetInstance().GetLocalByID(CashCoveResourceKeyEnum.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(HideOrShowModule.EnModule.CashCove.ToString(), LocManager.GetInstance().GetText(CashCoveResourceKeyEnum.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("18")))
         {
             return false;
@@ -454,7 +454,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterNostrumGemsPage()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.NostrumGemsName, LocManager.GetInstance().GetLocalByID(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(HideOrShowModule.NostrumGemsName, LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("25")))
         {
             return false;
@@ -479,7 +479,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterSuperDragonPage()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.EnModule.SuperDragon.ToString(), LocManager.GetInstance().GetLocalByID(Game19ResourceKeyEnum.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(HideOrShowModule.EnModule.SuperDragon.ToString(), LocManager.GetInstance().GetText(Game19ResourceKeyEnum.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("19")))
         {
             return false;
@@ -504,7 +504,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterSDDeluxe()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.EnModule.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetLocalByID(SDDeluxeResourceKeyEnum.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(HideOrShowModule.EnModule.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(SDDeluxeResourceKeyEnum.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("20")))
         {
             return false;
@@ -529,7 +529,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterBirdParty()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.EnModule.BirdsParty.ToString(), LocManager.GetInstance().GetLocalByID(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(HideOrShowModule.EnModule.BirdsParty.ToString(), LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("21")))
         {
             return false;
@@ -567,7 +567,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
                 GUIManager.CloseUI(_pageOpenByGameIDStr);
             }
 
-            if (IsDownloadDLL(((HideOrShowModule.EnModule)gameId).ToString(), LocManager.GetInstance().GetLocalByID(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
+            if (IsDownloadDLL(((HideOrShowModule.EnModule)gameId).ToString(), LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
                 GetDragonGoByGameID(gameIdStr)))
             {
                 return false;

@@ -170,7 +170,7 @@ namespace Game21
                 UITipsPage tipPag = objectInstantiate.GetComponent<UITipsPage>();
                 if (null != tipPag)
                 {
-                    string strShow = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetLocalizationString(Bj21Definition.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomScore);
+                    string strShow = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(Bj21Definition.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomScore);
                     tipPag.Show(strShow, 2f);
                 }
             }
@@ -866,7 +866,7 @@ namespace Game21
         {
             if (_bIsPlayByMyself && _curGameStatus == enGameState.enGameState_In_SmallGame)
             {
-                string strTips = LMMonoSingleton<LocManager>.GetInstance().GetLocalizationString(Bj21Definition.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT);
+                string strTips = LMMonoSingleton<LocManager>.GetInstance().GetText(Bj21Definition.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT);
                 UI_ShowGameTipsPrefab(strTips);
                 return;
             }
@@ -881,8 +881,8 @@ namespace Game21
             if (backMessage != null)
             {
                 backMessage.InitData(enMessageBoxType.enMessageBoxType_OK_CACNEL,
-                                                                  LMMonoSingleton<LocManager>.GetInstance().GetLocalizationStringBykey(bj21_Common.KEY_NOTICE_TITLE),
-                                                                  LMMonoSingleton<LocManager>.GetInstance().GetLocalizationStringBykey(bj21_Common.KEY_BACKPAGE_BACK_MAKESURE),
+                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(bj21_Common.KEY_NOTICE_TITLE),
+                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(bj21_Common.KEY_BACKPAGE_BACK_MAKESURE),
                                                                   new MessageBoxCallback(TryOutRoomResult));
             }
         }
@@ -1236,8 +1236,8 @@ namespace Game21
 
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UI_EventRemove(9, UIGame21_StartGame_PanelOver);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UI_EventRemove(14, UIGame21_OpenRoom_PanelOver);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, UIGame21_StartGame_PanelOver);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, UIGame21_OpenRoom_PanelOver);
             }
             if (m_WhrilScp != null)
             {
@@ -1271,8 +1271,8 @@ namespace Game21
 
             GameId = "21";
             LMMonoSingleton<LobbyManager>.GetInstance().GetLobbyReq4RoomsList().Clear();
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().UI_EventAdd(9, UIGame21_StartGame_PanelOver);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().UI_EventAdd(14, UIGame21_OpenRoom_PanelOver);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, UIGame21_StartGame_PanelOver);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, UIGame21_OpenRoom_PanelOver);
 
             InitGameRoom();
             if (m_WhrilScp != null)

@@ -228,19 +228,19 @@ public partial class RootForPointGame : MonoBehaviour
         switch (roomType)
         {
             case RoomType.enRoomType_Smallest:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_SAMLLEST);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_SAMLLEST);
                 break;
             case RoomType.enRoomType_Small:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_SAMLL);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_SAMLL);
                 break;
             case RoomType.enRoomType_Medium:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_MEDIUM);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_MEDIUM);
                 break;
             case RoomType.enRoomType_Large:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_LARGE);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_LARGE);
                 break;
             case RoomType.enRoomType_VIP:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_ROOMLIST_TAP_VIP);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_VIP);
                 break;
         }
         return name;
@@ -305,7 +305,7 @@ public partial class RootForPointGame : MonoBehaviour
 
     void javaMsg_onJackpot(int code, object msg)
     {
-        javaShowTip(LMMonoSingleton<LocManager>.GetInstance().GetTextByKey(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_3));
+        javaShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_3));
     }
     
     void IsOpenLight(bool vqd)
@@ -691,14 +691,14 @@ public partial class RootForPointGame : MonoBehaviour
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(6, OnRoomInfoNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(9, OnGoldChangeNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(10, OnChatNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(12, OnJackpotNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(13, OnSeatChangeNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(14, OnPauseNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(4, OnNetErrorNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveListener(16, OnNetErrorNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(6, OnRoomInfoNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, OnGoldChangeNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(10, OnChatNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(12, OnJackpotNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(13, OnSeatChangeNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, OnPauseNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(4, OnNetErrorNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(16, OnNetErrorNotify);
         }
         if (mGameResultControl != null)
         {

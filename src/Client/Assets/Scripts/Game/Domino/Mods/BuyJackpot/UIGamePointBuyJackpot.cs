@@ -44,11 +44,11 @@ namespace PointGame
             {
                 if(buyJackpot.jackpotVal == 0)
                 {
-                    tips = LMMonoSingleton<LocManager>.GetInstance().GetStringByKey(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_4);
+                    tips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_4);
                 }
                 else
                 {
-                    tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetStringByKey(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_1), buyJackpot.jackpotVal); //购买成功
+                    tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_1), buyJackpot.jackpotVal); //购买成功
                 }
                 SetSelectedItem(buyJackpot.jackpotVal);
                 if(mSyncAnotherBuyScript != null)
@@ -56,7 +56,7 @@ namespace PointGame
             }
             else
             {
-                tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetStringByKey(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_2), buyJackpot.jackpotVal); //购买失败
+                tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_2), buyJackpot.jackpotVal); //购买失败
             }
             ShowTips(tips); 
         }
@@ -132,7 +132,7 @@ namespace PointGame
                 long myMoney = myInfo.coin;
                 if(myMoney < mBuyJackpotMoney1 && !m500CheckImg.gameObject.activeSelf)
                 {
-                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetStringByKey(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_0));      
+                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_0));      
                 }
                 else
                 {
@@ -151,7 +151,7 @@ namespace PointGame
                 long myMoney = myInfo.coin;
                 if(myMoney < mBuyJackpotMoney2 && !m1000CheckImg.gameObject.activeSelf)
                 {
-                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetStringByKey(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_0));      
+                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_0));      
                 }
                 else
                 {
@@ -170,7 +170,7 @@ namespace PointGame
                 long myMoney = myInfo.coin;
                 if(myMoney < mBuyJackpotMoney3 && !m2000CheckImg.gameObject.activeSelf)
                 {
-                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetStringByKey(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_0));      
+                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_0));      
                 }
                 else
                 {

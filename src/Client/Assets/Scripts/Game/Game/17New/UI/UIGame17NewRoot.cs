@@ -365,8 +365,8 @@ namespace Game17New {
                 UIMessageBoxPage msgBoxPage = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if(null !=msgBoxPage){
                     msgBoxPage.ccp(nf.enMessageBoxType_OK_CACNEL,
-                        LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_NOTICE_TITLE),
-                        LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_BACKPAGE_BACK_MAKESURE),
+                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                         this.jbm);
                 }
             }
