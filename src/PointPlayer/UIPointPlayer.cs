@@ -191,7 +191,7 @@ namespace PointGame
 				return;
 			}
 			mSitdownRootObj.gameObject.SetActive(true);
-			if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < RootForPointGame.oll().omh() * 2)
+			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < RootForPointGame.oll().omh() * 2)
 			{
 				mSitdownButton.enabled = true;
 			}
@@ -873,7 +873,7 @@ namespace PointGame
 		{
 			ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
 			FixRoomTexasInfo fixRoomTexasInfo = JsonUtility.FromJson<FixRoomTexasInfo>(sC_CMD_ROOM_ENTER_body.roomInfo.fixRoomPrivate);
-			if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < fixRoomTexasInfo.minGold)
+			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fixRoomTexasInfo.minGold)
 			{
 				LocManager instance = LMMonoSingleton<LocManager>.GetInstance();
 				RootForPointGame.oll().ooj(instance.btv(l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
@@ -881,7 +881,7 @@ namespace PointGame
 			}
 			Debug.Log("坐下:" + mChairID);
 			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
-			long coin = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
+			long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 			GameObject gameObject = mn.bax(mn.bac(), false);
 			if (gameObject != null)
 			{

@@ -59,8 +59,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void Start()
     {
-        mCashierBtn.gameObject.SetActive(LoginManager.GetInstance().IsCanCash());
-        mCashierBtnV.gameObject.SetActive(LoginManager.GetInstance().IsCanCash());
+        mCashierBtn.gameObject.SetActive(LoginManager.GetInstance().IsOpenStore());
+        mCashierBtnV.gameObject.SetActive(LoginManager.GetInstance().IsOpenStore());
     }
 
     private void OnDisable()

@@ -347,7 +347,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         Debug.LogError("applicationFocus:" + applicationFocus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
         if ( applicationFocus && focusTime > 0 && Time.realtimeSinceStartup - focusTime > 200 && CoreEntry.GetCurStateName() != "CStateLogin" )
         {
-            UIManager.ShowPage( EnumPageName.UIWaiting, false );
+            UIManager.OpenPage( UIManager.S_WAITTIPSPAGE_DUOMINO, false );
         }
     }
 
@@ -405,7 +405,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     // 账号注册
     public void RequestServerforRegister( string account, string password, string email, string phone )
     {
-        UIManager.ShowPage( EnumPageName.UILoading, false );
+        UIManager.OpenPage( UIManager.S_NETTIPSPAGE_DUOMINO, false );
 
         m_account = account;
         m_password = password;
@@ -433,7 +433,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     {
         Debug.LogError("APPiD:" + Application.identifier);
         LMMonoSingleton<LobbyManager>.GetInstance().SetCurrentGameData( null );
-        UIManager.ShowPage( EnumPageName.UILoading, false );
+        UIManager.OpenPage( UIManager.S_NETTIPSPAGE_DUOMINO, false );
 
         CS_CMD_LOGIN loginReq = new CS_CMD_LOGIN();
         loginReq.cmd = 1;
@@ -455,14 +455,14 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnMsgCheckRegisterAck( SocketPackage socketPackage )
     {
-        UIManager.HidePage( EnumPageName.UILoading );
+        UIManager.RemovePageByName( UIManager.S_NETTIPSPAGE_DUOMINO );
 
         if(socketPackage != null)
         {
             SC_CMD_REGISTER registerRes = socketPackage.Parse<SC_CMD_REGISTER>();
             if ( registerRes.body.result )
             {
-                GameObject obj = UIManager.ShowPage( EnumPageName.UITipsPage, false );
+                GameObject obj = UIManager.OpenPage( UIManager.S_BIRDS_PARTY_RULE, false );
                 if ( obj != null )
                 {
                     UITipsPage page = obj.GetComponent<UITipsPage>();
@@ -472,7 +472,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                     }
                 }
 
-                UIManager.HidePage( EnumPageName.UIRegister );
+                UIManager.RemovePageByName( UIManager.S_REGISTERPAGE_GARTARO );
                 PlayerPrefs.SetString( StrKey.STR_ACCOUNT_ID, m_account );
                 PlayerPrefs.SetString( StrKey.STR_ACCOUNT_PASSWORD, m_password );
                 UILoginPage.Instance.SetAccountField( m_account, m_password );
@@ -509,8 +509,8 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                 PlayerPrefs.SetInt( StrKey.STR_LOGINURL_TYPE, IsChips?StrKey.STR_LOGINURL_HUANPI:StrKey.STR_LOGINURL_FORMALPACK);
             } else
             {
-                UIManager.HidePage( EnumPageName.UILoading );
-                GameObject obj = UIManager.ShowPage( EnumPageName.UIMessageBox, false );
+                UIManager.RemovePageByName( UIManager.S_NETTIPSPAGE_DUOMINO );
+                GameObject obj = UIManager.OpenPage( UIManager.S_MESSAGEBOX, false );
                 if ( obj != null )
                 {
                     UIMessageBoxPage page = obj.GetComponent<UIMessageBoxPage>();
@@ -526,7 +526,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                                 new UIMessageBoxPage.OnCallBack_OK( OnDownload ) );
                         } else
                         {
-                            UIManager.HidePage( EnumPageName.UIMessageBox );
+                            UIManager.RemovePageByName( UIManager.S_MESSAGEBOX );
                             GameManager.Show_Msg( loginRes.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty );
                         }
                     }
@@ -562,13 +562,13 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnDownload( UIMessageBoxPage.EnumMessageBoxClickEvent eventId )
     {
-        UIManager.HidePage( EnumPageName.UIMessageBox );
+        UIManager.RemovePageByName( UIManager.S_MESSAGEBOX );
         Application.OpenURL( NEW_UPDATE_WEB_URL );
     }
 
     public void RequestGameListData(string gameType)
     {
-        UIManager.ShowPage( EnumPageName.UILoading, false );
+        UIManager.OpenPage( UIManager.S_NETTIPSPAGE_DUOMINO, false );
 
         CS_CMD_QUERY_CURRENTFIXROOM loginReq = new CS_CMD_QUERY_CURRENTFIXROOM();
         loginReq.cmd = 46;
@@ -581,7 +581,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnMsgGameListAck(SocketPackage socketPackage)
     {
-        UIManager.HidePage( EnumPageName.UIWaiting );
+        UIManager.RemovePageByName( UIManager.S_WAITTIPSPAGE_DUOMINO );
 
         if(socketPackage != null)
         {
@@ -589,7 +589,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
             if ( gameList != null )
             {
 
-				UIManager.HidePage( EnumPageName.UILoading );
+				UIManager.RemovePageByName( UIManager.S_NETTIPSPAGE_DUOMINO );
 
                 mGameListBody = gameList.body;
 
@@ -628,7 +628,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     }
     private void ShowAnnouncementPage( string strAnnouncement = null )
     {
-        GameObject obj = UIManager.ShowPage( EnumPageName.UIAnnouncementPage, false );
+        GameObject obj = UIManager.OpenPage( UIManager.S_ANNOUNCEMENTPAGE_DUOMINO, false );
         if ( obj != null )
         {
             UIAnnouncementPage page = obj.GetComponent<UIAnnouncementPage>();
@@ -662,7 +662,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     public void RequestAnnouncementData()
     {
         LMMonoSingleton<LobbyManager>.GetInstance().SetCurrentGameData( null );
-        UIManager.ShowPage( EnumPageName.UIWaiting, false );
+        UIManager.OpenPage( UIManager.S_WAITTIPSPAGE_DUOMINO, false );
         string tmpDic = JsonUtility.ToJson(new CS_GET_URL_AD() { appId = (Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[ 0 ] : Application.identifier), cmd = 83 });
         NetworkManager.SendDataToNetwork( tmpDic, false );
     }
@@ -671,7 +671,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     // 获取广告结果
     private void OnUrlADresult( SocketPackage socketPackage )
     {
-        UIManager.HidePage( EnumPageName.UIWaiting );
+        UIManager.RemovePageByName( UIManager.S_WAITTIPSPAGE_DUOMINO );
 
         if ( socketPackage != null )
         {
@@ -679,7 +679,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
             isGetAdUrl = true;
             if ( gameADResult.isShow && gameADResult.url != null && gameADResult.url != string.Empty )
             {
-                GameObject obj = UIManager.ShowPage( EnumPageName.UIUrlAds, false );
+                GameObject obj = UIManager.OpenPage( UIManager.S_ADSPAGE_GARTARO, false );
                 if ( obj != null )
                 {
                     obj.GetComponent<UIUrlAds>().updateAnnouncement( gameADResult.url );
@@ -718,7 +718,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     private void OnMsgQueryCurrentFixRoom( SocketPackage socketPackage )
     {
-        UIManager.HidePage( EnumPageName.UIWaiting );
+        UIManager.RemovePageByName( UIManager.S_WAITTIPSPAGE_DUOMINO );
 
         if ( socketPackage != null )
         {

@@ -377,7 +377,7 @@ namespace Evrolia
 
         private void OnLeave(SC_SUBS_LEAVE msg)
         {
-            if (msg.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().bxj().id) != 0)
+            if (msg.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 iey(jk.enPlayerState_Init, string.Empty);
                 m_GameTextScp.ile(0);
@@ -394,7 +394,7 @@ namespace Evrolia
             if (msg.result)
             {
                 if (msg.jetton > -999999999)
-                    LMMonoSingleton<LoginManager>.GetInstance().bxk(msg.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(msg.jetton);
                 _sKnickReason = msg.reason;
                 if (m_ScrollWhirlScp.iif() != UIGame17ScrollWhirlScp.a.Waiting)
                 {

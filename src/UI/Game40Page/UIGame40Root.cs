@@ -989,7 +989,7 @@ public class UIGame40Root : MonoBehaviour
         {
             if (data.jetton > -999999999L)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().UpdateJetton(data.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(data.jetton);
             }
             if (CoreEntry.GetCurStateName() == "CStateGame")
             {

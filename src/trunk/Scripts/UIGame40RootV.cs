@@ -608,8 +608,8 @@ public class UIGame40RootV : MonoBehaviour {
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
 
-            myCoin.text = BalanceUtil.FormatGoldNumber(LMMonoSingleton<LoginManager>.GetInstance().GetAccountInfo().coin);
-            myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountInfo().name;
+            myCoin.text = BalanceUtil.FormatGoldNumber(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
+            myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
 
             // 初始化下拉框
             onMoneyChange(14);
@@ -710,7 +710,7 @@ public class UIGame40RootV : MonoBehaviour {
             {
                 if (sub.jetton > -999999999L)
                 {
-                    LMMonoSingleton<LoginManager>.GetInstance().SetRemainCoin(sub.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(sub.jetton);
                 }
 
                 //如果是通知回大厅，则发送大厅状态， 如果不是由态线游戏界面在切换

@@ -254,14 +254,14 @@ namespace Game5
 		{
 			SC_CMD_ROOM_ENTER_body enter_body = LMMonoSingleton<LobbyManager>.GetInstance().GetLastRoomEnterBody();
 			FixRoomTexasInfo fix_room_data = JsonUtility.FromJson<FixRoomTexasInfo>(enter_body.roomInfo.fixRoomPrivate);
-			if (LMMonoSingleton<LoginManager>.GetInstance().GetLastStateData().coin < fix_room_data.minGold)
+			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fix_room_data.minGold)
 			{
 				UIGame5Root.GetInstance().Tips(LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
 				return;
 			}
 			Debug.Log("坐下:" + mChairID);
 			LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByEnum(enAudio.DOMINO_CLICK));
-			long nCheckInMoney = LMMonoSingleton<LoginManager>.GetInstance().GetLastStateData().coin;
+			long nCheckInMoney = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 			GameObject take_coin_obj = UIManager.PopPanel<UITakeCoinPage>();
 			if (take_coin_obj != null)
 			{
@@ -1037,7 +1037,7 @@ namespace Game5
 				mSitdownRootObj.gameObject.SetActive(true);
 
 				//最小带入*2
-				if (LMMonoSingleton<LoginManager>.GetInstance().GetLastStateData().coin < UIGame5Root.GetInstance().GetMinBuyIn()*2)
+				if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < UIGame5Root.GetInstance().GetMinBuyIn()*2)
 				{
 					mSitdownButton.enabled = true;
 					mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
@@ -1372,7 +1372,7 @@ namespace Game5
 				mSitdownRootObj.gameObject.SetActive(true);
 
 				//最小带入*2
-				if (LMMonoSingleton<LoginManager>.GetInstance().GetLastStateData().coin < UIGame5Root.GetInstance().GetMinBuyIn() * 2)
+				if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < UIGame5Root.GetInstance().GetMinBuyIn() * 2)
 				{
 					mSitdownButton.enabled = true;
 					mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);

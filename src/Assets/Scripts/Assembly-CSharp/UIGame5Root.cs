@@ -368,7 +368,7 @@ public partial class UIGame5Root : MonoBehaviour
 			{
 				if (dominoData.AllPlayerCmpRes[j].CharId == charID)
 				{
-					LMMonoSingleton<LoginManager>.GetInstance().SetPacketGold(dominoData.AllPlayerCmpRes[j].allPacketJetton);
+					LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(dominoData.AllPlayerCmpRes[j].allPacketJetton);
 				}
 			}
 		}

@@ -314,8 +314,8 @@ public static partial class mz
 		cS_CMD_RECONNECT_LOGIN.body = new CS_CMD_RECONNECT_LOGIN_body();
 		cS_CMD_RECONNECT_LOGIN.body.gameid = "4";
 
-		cS_CMD_RECONNECT_LOGIN.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
-		cS_CMD_RECONNECT_LOGIN.body.token = LMMonoSingleton<LoginManager>.GetInstance().bxj().token;
+		cS_CMD_RECONNECT_LOGIN.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
+		cS_CMD_RECONNECT_LOGIN.body.token = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().token;
 		string msg = JsonUtility.ToJson(cS_CMD_RECONNECT_LOGIN);
 		mz.isWaitingReconnectLogin = true;
 		mz.lastSendHeartBeatTime = Time.realtimeSinceStartup;

@@ -68,7 +68,7 @@ public class UIInputNamePage : MonoBehaviour
         LMMonoSingleton<GlobalEventNotify>.GetInstance().tc(3, new go(this.OnAccountInfoChanged));
         this.InitHeadItems();
         AccountBaseInfo accountBaseInfo =
-            LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null) {
             this.mValueChangeFrameCount = Time.frameCount;
             this.mNameInputField.text = accountBaseInfo.name;
@@ -114,7 +114,7 @@ public class UIInputNamePage : MonoBehaviour
     private void InitHeadItems() {
         int num = 0;
         AccountBaseInfo accountBaseInfo =
-            LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null) {
             string icon = accountBaseInfo.icon;
             if (icon == null || (icon != null && icon.Length == 0)) {
@@ -154,7 +154,7 @@ public class UIInputNamePage : MonoBehaviour
             new go(this.OnAccountInfoChanged));
         this.InitHeadItems();
         AccountBaseInfo accountBaseInfo =
-            LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null) {
             this.mValueChangeFrameCount = Time.frameCount;
             this.mNameInputField.text = accountBaseInfo.name;
@@ -164,7 +164,7 @@ public class UIInputNamePage : MonoBehaviour
     private void OnAccountInfoChanged(int eventId, object data) {
         int num = 0;
         AccountBaseInfo accountBaseInfo =
-            LMMonoSingleton<LoginManager>.GetInstance().bxj();
+            LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (accountBaseInfo != null) {
             string icon = accountBaseInfo.icon;
             if (icon == null || (icon != null && icon.Length == 0)) {

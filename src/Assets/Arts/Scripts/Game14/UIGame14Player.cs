@@ -1127,7 +1127,7 @@ namespace Game14
 
         void ReciveAni()
         {
-            AccountBaseInfo mBaseData = LoginManager.GetInstance().GetBaseInfo();
+            AccountBaseInfo mBaseData = LoginManager.GetInstance().GetAccountBaseInfo();
             ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 
@@ -1140,7 +1140,7 @@ namespace Game14
 
         void ReciveHeadAni()
         {
-            AccountBaseInfo mBaseData = LoginManager.GetInstance().GetBaseInfo();
+            AccountBaseInfo mBaseData = LoginManager.GetInstance().GetAccountBaseInfo();
             ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 

@@ -891,7 +891,7 @@ namespace Game18
         private void OnLeave(CashCoveProto.SC_SUBS_LEAVE a)
         {
             //有人退出游戏
-            if (a.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().bxj().id) != 0)
+            if (a.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 SetPlayerStatus(ij.enPlayerState_Init, System.String.Empty);
                 m_GameTextScp.kbo(0);
@@ -912,7 +912,7 @@ namespace Game18
             {
                 if (a.jetton > -999999999L)
                 {
-                    LMMonoSingleton<LoginManager>.GetInstance().bxk(a.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(a.jetton);
                 }
                 _sKnickReason = a.reason;
                 //滚动还在继续时需要等滚动停止后再进行跳转
@@ -2063,7 +2063,7 @@ namespace Game18
             if (cMD_ROOM_ENTER_Body.memberlist.Length > 0)
             {
                 m_PlayerInfoScp.jue(cMD_ROOM_ENTER_Body.memberlist[0].icon, fip1.curJetton, cMD_ROOM_ENTER_Body.memberlist[0].name);
-                if (cMD_ROOM_ENTER_Body.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().bxj().id) != 0)
+                if (cMD_ROOM_ENTER_Body.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
                 {
                     _bIsMyPlayNow = false;
                 }

@@ -703,7 +703,7 @@ namespace Game19
 
         private void ProcessSC_SUBS_LEAVE(SuperDragonProto.SC_SUBS_LEAVE leave)
         {
-            if (leave.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetToken().id) != 0)
+            if (leave.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 // other player
                 SetPlayerStatus(PlayerState.enPlayerState_Init, string.Empty);
@@ -723,7 +723,7 @@ namespace Game19
             {
                 if (leave.jetton > -999999999L)
                 {
-                    LMMonoSingleton<LoginManager>.GetInstance().ChangeJetton(leave.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(leave.jetton);
                 }
 
                 _sKnickReason = leave.reason;
@@ -1578,7 +1578,7 @@ namespace Game19
             if (enterBody.memberlist.Length > 0)
             {
                 m_PlayerInfoScp.SetPlayerInfo(enterBody.memberlist[0].icon, enterBody.memberlist[0].jetton, enterBody.memberlist[0].name);
-                if (enterBody.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetToken().id) != 0)
+                if (enterBody.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
                 {
                     _bIsMyPlayNow = false;
                 }

@@ -449,7 +449,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
     private void OnResponseOnPurchaseFinish(int cmd, object data)
     {
         RspUnityBuyCoin rsp = (RspUnityBuyCoin)data;
-        LoginManager.GetInstance().RefreshMoney(rsp.GoldNum);
+        LoginManager.GetInstance().SetAllCoin(rsp.GoldNum);
         if (LoginManager.GetInstance().IsNeedProtocol())
         {
             if (LoginManager.IsSkin6 || LoginManager.IsGSC())

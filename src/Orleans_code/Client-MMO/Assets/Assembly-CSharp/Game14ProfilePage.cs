@@ -103,7 +103,7 @@ public class Game14ProfilePage : MonoBehaviour {
 		
 		this.mHeadIconImage.sprite = Game14ClientCommon.GetHeadSprite(icon);
 		this.mHeadIconImageS.sprite = Game14ClientCommon.GetHeadSprite(icon);
-		if (mem.id == LoginManager.GetInstance().GetLocalUserId().id)
+		if (mem.id == LoginManager.GetInstance().GetAccountBaseInfo().id)
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(true);
 			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
@@ -124,7 +124,7 @@ public class Game14ProfilePage : MonoBehaviour {
 
 		this.mChipsS.text = Utils.formatNumStr3_3(mem.jetton);
 
-		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetLocalUserId().coin - mem.jetton));
+		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetAccountBaseInfo().coin - mem.jetton));
 		this.mNameText.text = mem.name;
 		this.mNameTextS.text = mem.name;
 
@@ -234,7 +234,7 @@ public class Game14ProfilePage : MonoBehaviour {
 
 		this.mHeadIconImage.sprite = Game14ClientCommon.GetHeadSprite(icon);
 		this.mHeadIconImageS.sprite = Game14ClientCommon.GetHeadSprite(icon);
-		if (mem.id == LoginManager.GetInstance().GetLocalUserId().id)
+		if (mem.id == LoginManager.GetInstance().GetAccountBaseInfo().id)
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(true);
 			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetKeyText(
@@ -254,7 +254,7 @@ public class Game14ProfilePage : MonoBehaviour {
 		this.mChips.text = Utils.formatNumStr3_3(mem.jetton);
 		this.mChipsS.text = Utils.formatNumStr3_3(mem.jetton);
 
-		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetLocalUserId().coin - mem.jetton));
+		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetAccountBaseInfo().coin - mem.jetton));
 		this.mNameText.text = mem.name;
 		this.mNameTextS.text = mem.name;
 

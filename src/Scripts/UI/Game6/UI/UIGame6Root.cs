@@ -250,7 +250,7 @@ public class UIGame6Root : MonoBehaviour
         mGameResulet.OnShowCard = ShowResultCard;
         mGameResulet.mShadowWin = PlayShadowWin;
 
-        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsExchangeEnable());
+        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore());
 
         if (LMMonoSingleton<LoginManager>.GetInstance().IsCashierHidden())
             mCashierButton.gameObject.SetActive(false);
@@ -513,7 +513,7 @@ public class UIGame6Root : MonoBehaviour
         {
             if (body.jetton > -999999999)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().UpdatePlayerCoin(body.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(body.jetton);
             }
             if (CoreEntry.GetCurStateName() == "CStateGame")
             {

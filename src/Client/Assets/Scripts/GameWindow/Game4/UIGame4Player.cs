@@ -231,7 +231,7 @@ public class UIGame4Player : MonoBehaviour
         {
             mSitdownRootObj.gameObject.SetActive(true);
 
-            if (LMMonoSingleton<LoginManager>.GetInstance().getUserData().coin < UIGame4Root.GetInstance().GetPlayerTakeCoin() * 2)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < UIGame4Root.GetInstance().GetPlayerTakeCoin() * 2)
             {
                 mSitdownButton.enabled = true;
                 mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
@@ -345,7 +345,7 @@ public class UIGame4Player : MonoBehaviour
         ClientProto.SC_CMD_ROOM_ENTER_body pMsg = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomInfo();
         FixRoomTexasInfo iRoomData = JsonUtility.FromJson<FixRoomTexasInfo>(pMsg.roomInfo.fixRoomPrivate);
 
-        if (LMMonoSingleton<LoginManager>.GetInstance().getUserData().coin < iRoomData.minGold)
+        if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < iRoomData.minGold)
         {
             UIGame4Root.GetInstance().ShowHint(LMMonoSingleton<LocManager>.GetInstance().getString(TransLanguageKeyConst.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
             return;
@@ -355,7 +355,7 @@ public class UIGame4Player : MonoBehaviour
 
         LMMonoSingleton<SoundManager>.GetInstance().PlaySE(SoundConst.iCLICK_EFFECT);
 
-        long iLeftNum = LMMonoSingleton<LoginManager>.GetInstance().getUserData().coin;
+        long iLeftNum = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 
         GameObject nObj = UIWindowMgr.CreateWindow(UIWindowMgr.GetCurCanvas(), false);
         if (nObj != null)

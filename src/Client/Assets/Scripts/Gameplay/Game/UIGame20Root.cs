@@ -667,7 +667,7 @@ namespace Game20{
 
             if (enterInfo.memberlist.Length > 0) {
                 m_PlayerInfoScp.ShowUserInfo(enterInfo.memberlist[0].icon, enterInfo.memberlist[0].jetton, enterInfo.memberlist[0].name);
-                if (enterInfo.memberlist[0].id.CompareTo(LoginManager.GetInstance().GetLocalUser().id) != 0) {
+                if (enterInfo.memberlist[0].id.CompareTo(LoginManager.GetInstance().GetAccountBaseInfo().id) != 0) {
                     _bIsMyPlayNow = false;
                 }
             }
@@ -1052,7 +1052,7 @@ namespace Game20{
         }
 
         void OnSubsQuit(SC_SUBS_LEAVE _SUBS_LEAVE) {
-            if (_SUBS_LEAVE.levelPlayerId.CompareTo(LoginManager.GetInstance().GetLocalUser().id) != 0) {
+            if (_SUBS_LEAVE.levelPlayerId.CompareTo(LoginManager.GetInstance().GetAccountBaseInfo().id) != 0) {
                 _GameStatusChange(EnPlayerState.enPlayerState_Init, string.Empty);
                 m_GameTextScp.SetWonValue((long)0);
                 m_GameTextScp.SetTotalBetValue((long)0);
@@ -1064,7 +1064,7 @@ namespace Game20{
 
                 if (_SUBS_LEAVE.result) {
                     if (_SUBS_LEAVE.jetton > (long)-999999999) {
-                        LMMonoSingleton<LoginManager>.GetInstance().UpdateLocalUserInfoBalance(_SUBS_LEAVE.jetton);
+                        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(_SUBS_LEAVE.jetton);
                     }
                     _sKnickReason = _SUBS_LEAVE.reason;
                     if (!IsMyPlay()) {

@@ -135,7 +135,7 @@ namespace Game7
             if (mPlayerHeadImage)
             {
                 int num = 0;
-                ClientProto.AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().CurrAccountBaseInfo();
+                ClientProto.AccountBaseInfo accountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
                 if (accountBaseInfo != null)
                 {
                     string icon = accountBaseInfo.icon;

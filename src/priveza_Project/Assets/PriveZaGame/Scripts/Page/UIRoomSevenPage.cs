@@ -289,7 +289,7 @@ public class UIRoomSevenPage : MonoBehaviour
         {
             EnterRoom(gameID, -10);
         }
-        if (!LMMonoSingleton<LoginManager>.GetInstance().IsOpenCashier() || !LoginManager.IsSkin6 && !LoginManager.IsSkin7())
+        if (!LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore() || !LoginManager.IsSkin6 && !LoginManager.IsSkin7())
         {
             GameObject goTips = GUIManager.LoadPageGo(GUIManager.GetTipsPopupName(), false);
             if (goTips != null)
@@ -506,7 +506,7 @@ public class UIRoomSevenPage : MonoBehaviour
     }
     void Awake()
     {
-        if (LMMonoSingleton<LoginManager>.GetInstance().IsShowCashier())
+        if (LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore())
         {
             mCashierButton.gameObject.SetActive(true);
         }
@@ -514,7 +514,7 @@ public class UIRoomSevenPage : MonoBehaviour
         {
             mCashierButton.gameObject.SetActive(false);
         }
-        if(LMMonoSingleton<LoginManager>.GetInstance().IsOpenCashier())
+        if(LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore())
         {
             mCashierButton.gameObject.SetActive(true);
         }

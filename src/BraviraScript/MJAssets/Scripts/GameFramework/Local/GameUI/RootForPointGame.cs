@@ -902,7 +902,7 @@ public partial class RootForPointGame : MonoBehaviour
                 SetButtonEnable(mAddChipsButton, false);
                 UIPageMgr.ClosePage(UIPageMgr.TakeCoinPage());
             }
-            LMMonoSingleton<LoginManager>.GetInstance().SetCoin(vAddChips.allPacketJetton);
+            LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(vAddChips.allPacketJetton);
         }
         mGamePlayerList[vChair].SetJetton(vAddChips.addToJetton, false);
         m_3DController.RefreshCarry(vChair, vAddChips.allPacketJetton);
@@ -957,7 +957,7 @@ public partial class RootForPointGame : MonoBehaviour
     void __AddChips()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().GetClipByType(BinaryID.DOMINO_CLICK));
-        long vCoin = LMMonoSingleton<LoginManager>.GetInstance().GetUserInfo().coin;
+        long vCoin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
         SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().RoomEnterData();
         FixRoomTexasInfo vRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(vEnterData.roomInfo.fixRoomPrivate);
         int vMyId = LMMonoSingleton<LobbyManager>.GetInstance().mMyOwnPlayerId;

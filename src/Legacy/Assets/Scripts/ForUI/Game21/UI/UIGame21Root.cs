@@ -143,7 +143,7 @@ namespace Game21
             if (body.memberlist.Length > 0)
             {
                 m_PlayerInfoScp.SetPlayerInfo(body.memberlist[0].icon, body.memberlist[0].jetton, body.memberlist[0].name);
-                _bIsPlayByMyself = body.memberlist[0].id.Equals(LMMonoSingleton<LoginManager>.GetInstance().GetLocalUser().id);
+                _bIsPlayByMyself = body.memberlist[0].id.Equals(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id);
             }
 
             UpdatePlayerMode(_bIsPlayByMyself);
@@ -312,7 +312,7 @@ namespace Game21
         private void ProcessKnickFromServer(BirdsPartyProto.SC_SUBS_LEAVE info)
         {
             //不是自己收到了别人的
-            if (info.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetLocalUser().id) != 0)
+            if (info.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 UpdatePlayerState(PlayerState.enPlayerState_Init, string.Empty);
                 m_UIScp.SetWinScore(0);
@@ -329,7 +329,7 @@ namespace Game21
                 {
                     if (info.jetton > -999999999)
                     {
-                        LMMonoSingleton<LoginManager>.GetInstance().SetLocalUserJetton(info.jetton);
+                        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(info.jetton);
                     }
 
                     _sKnickReason = info.reason;

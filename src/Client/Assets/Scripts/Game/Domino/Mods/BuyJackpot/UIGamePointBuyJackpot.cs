@@ -125,7 +125,7 @@ namespace PointGame
         private void OnClickBuy1Btn()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AudioKeyDef.DOMINO_CLICK));
-            var myInfo = LMMonoSingleton<LoginManager>.GetInstance().GetMe();
+            var myInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 
             if(myInfo != null)
             {
@@ -144,7 +144,7 @@ namespace PointGame
         private void OnClickBuy2Btn()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AudioKeyDef.DOMINO_CLICK));
-            var myInfo = LMMonoSingleton<LoginManager>.GetInstance().GetMe();
+            var myInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 
             if(myInfo != null)
             {
@@ -163,7 +163,7 @@ namespace PointGame
         private void OnClickBuy3Btn()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AudioKeyDef.DOMINO_CLICK));
-            var myInfo = LMMonoSingleton<LoginManager>.GetInstance().GetMe();
+            var myInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 
             if(myInfo != null)
             {

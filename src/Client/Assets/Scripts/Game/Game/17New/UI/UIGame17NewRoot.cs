@@ -107,7 +107,7 @@ namespace Game17New {
 
         #region 玩家离开
         private void iyg(Dragons5Proto.SC_SUBS_LEAVE msg) {
-            string id = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
+            string id = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
             if (msg.levelPlayerId.CompareTo(id) != 0) {
                 iyz(jk.enPlayerState_Init, string.Empty);
                 m_GameTextScp.jfa(0L);
@@ -122,7 +122,7 @@ namespace Game17New {
 
             if (msg.result) {
                 if (msg.jetton > -999999999L) {
-                    LMMonoSingleton<LoginManager>.GetInstance().bxk(msg.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(msg.jetton);
                 }
 
                 _sKnickReason = msg.reason;
@@ -225,7 +225,7 @@ namespace Game17New {
             _lLastServerTimestamp = tableInfo.curTimestamp;
             if (enterBody.memberlist.Length > 0) {
                 m_PlayerInfoScp.iwf(enterBody.memberlist[0].icon, enterBody.memberlist[0].jetton, enterBody.memberlist[0].name);
-                if (enterBody.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().bxj().id) != 0) {
+                if (enterBody.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0) {
                     _bIsMyPlayNow = false;
                 }
             }

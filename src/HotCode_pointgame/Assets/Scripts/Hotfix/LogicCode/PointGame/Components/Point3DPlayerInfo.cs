@@ -462,14 +462,14 @@ namespace PointGame
             DominoProto.FixRoomTexasInfo info =
                 JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(lobbyInfo.roomInfo.fixRoomPrivate);
 
-            if (LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < info.minGold)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < info.minGold)
             {
                 RootForPointGame.oll().ooj(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
             Debug.Log("坐下:" + _chairId);
             LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
-            var cur = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
+            var cur = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 
             GameObject runningPage = mn.bax(mn.bac(), false);
             if (runningPage != null)

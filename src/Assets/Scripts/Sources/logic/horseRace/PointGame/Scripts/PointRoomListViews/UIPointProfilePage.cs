@@ -68,14 +68,14 @@ namespace PointGame
                 num = int.Parse(member.icon);
             }
             this.mHeadIconImage.sprite = HeadIconUtil.GetHeadIcon(num);
-            if (member.id != LMMonoSingleton<LoginManager>.GetInstance().GetUserInfo().id)
+            if (member.id != LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id)
             {
                 this.mChipsAll.transform.parent.gameObject.SetActive(false);
             }
             else
             {
                 this.mChipsAll.transform.parent.gameObject.SetActive(true);
-                this.mChipsAll.text = NumberFormatUtil.FormatChips(LMMonoSingleton<LoginManager>.GetInstance().GetUserInfo().coin - member.jetton);
+                this.mChipsAll.text = NumberFormatUtil.FormatChips(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - member.jetton);
                 this.ResizeChipsText(this.mChipsAll);
             }
             this.mChips.text = NumberFormatUtil.FormatChips(member.jetton);
