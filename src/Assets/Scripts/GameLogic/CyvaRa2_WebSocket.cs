@@ -5,39 +5,39 @@ using UnityEngine;
 using DG.Tweening;
 using ClientProto;
 
-public class mx
+public class SocketPackage
 {
-	public il nc;
+	public S2C_MSG_CMD nc;
 
-	public string bfc;
+	public string msg;
 
 	public R Parse<R>()
 	{
-		return JsonUtility.FromJson<R>(this.bfc);
+		return JsonUtility.FromJson<R>(this.msg);
 	}
 }
 
-public static partial class mz
+public static partial class Network
 {
 	public delegate void a(bool success);
 
 	public delegate void b(string error);
 
-	public delegate void c(mx msg);
+	public delegate void ProcessMsgHandle(SocketPackage msg);
 
 	private static bool isInitialized = false;
 
 	private static Queue<string> msgQueue = new Queue<string>();
 
-	private static my connectStatus = my.enConnectStatus_DisConnected;
+	private static enConnectStatus connectStatus = enConnectStatus.enConnectStatus_DisConnected;
 
-	private static mz.a onConnectResult;
+	private static Network.a onConnectResult;
 
-	private static mz.b onError;
+	private static Network.b onError;
 
-	private static Dictionary<il, mz.c> msgHandlers = new Dictionary<il, mz.c>();
+	private static Dictionary<S2C_MSG_CMD, Network.ProcessMsgHandle> msgHandlers = new Dictionary<S2C_MSG_CMD, Network.ProcessMsgHandle>();
 
-	private static Dictionary<string, Dictionary<int, mz.c>> gameMsgHandlers = new Dictionary<string, Dictionary<int, c>>();
+	private static Dictionary<string, Dictionary<int, Network.ProcessMsgHandle>> gameMsgHandlers = new Dictionary<string, Dictionary<int, ProcessMsgHandle>>();
 
 	public const float bfk = 3f;
 
@@ -50,6 +50,8 @@ public static partial class mz
 	public static string bfp = string.Empty;
 
 	public static int bfq = 0;
+
+	public static bool dontReconnect = false;
 
 	private static float lastGetHeartBeatTime = -1f;
 
@@ -67,53 +69,53 @@ public static partial class mz
 
 	private static Func<int> getCurLogicSeq;
 
-	private static nb.a connectHandler;
+	private static GoogleMLKitTranslate.OnDownloadSuccessCallback connectHandler;
 
-	private static nb.d errorHandler;
+	private static GoogleMLKitTranslate.OnDownloadFailCallback errorHandler;
 
-	private static nb.b binaryMsgHandler;
+	private static GoogleMLKitTranslate.OnTranslateBytesCallback binaryMsgHandler;
 
-	private static nb.c stringMsgHandler;
+	private static GoogleMLKitTranslate.OnTranslateSuccessCallback stringMsgHandler;
 
 	public static void Init()
 	{
-		if (!mz.isInitialized)
+		if (!Network.isInitialized)
 		{
-			mz.isInitialized = true;
-			if (mz.connectHandler == null)
+			Network.isInitialized = true;
+			if (Network.connectHandler == null)
 			{
-				mz.connectHandler = new nb.a(mz.bzg);
+				Network.connectHandler = new GoogleMLKitTranslate.OnDownloadSuccessCallback(Network.bzg);
 			}
-			nb.bzk(mz.connectHandler);
-			if (mz.errorHandler == null)
+			GoogleMLKitTranslate.DownloadSuccess += Network.connectHandler;
+			if (Network.errorHandler == null)
 			{
-				mz.errorHandler = new nb.d(mz.bze);
+				Network.errorHandler = new GoogleMLKitTranslate.OnDownloadFailCallback(Network.bze);
 			}
-			nb.bzq(mz.errorHandler);
-			if (mz.binaryMsgHandler == null)
+			GoogleMLKitTranslate.DownloadFail += Network.errorHandler;
+			if (Network.binaryMsgHandler == null)
 			{
-				mz.binaryMsgHandler = new nb.b(mz.bzb);
+				Network.binaryMsgHandler = new GoogleMLKitTranslate.OnTranslateBytesCallback(Network.bzb);
 			}
-			nb.bzm(mz.binaryMsgHandler);
-			if (mz.stringMsgHandler == null)
+			GoogleMLKitTranslate.TranslateBytesSuccess += Network.binaryMsgHandler;
+			if (Network.stringMsgHandler == null)
 			{
-				mz.stringMsgHandler = new nb.c(mz.bzc);
+				Network.stringMsgHandler = new GoogleMLKitTranslate.OnTranslateSuccessCallback(Network.bzc);
 			}
-			nb.bzo(mz.stringMsgHandler);
+			GoogleMLKitTranslate.TranslateSuccess += Network.stringMsgHandler;
 		}
 	}
 
 	private static void bzc(string msg)
 	{
-		if (mz.isPaused)
+		if (Network.isPaused)
 		{
 			return;
 		}
 
-		mz.lastGetHeartBeatTime = Time.realtimeSinceStartup;
+		Network.lastGetHeartBeatTime = Time.realtimeSinceStartup;
 		if (msg != null && msg.Length > 0)
 		{
-			mz.bzd(msg);
+			Network.bzd(msg);
 		}
 		else
 		{
@@ -121,28 +123,61 @@ public static partial class mz
 		}
 	}
 
+	private static void bzd(string msg)
+	{
+		SC_CMD_GAME_MESSAGE head = null;
+		try
+		{
+			head = JsonUtility.FromJson<SC_CMD_GAME_MESSAGE>(msg);
+		}
+		catch (Exception ex)
+		{
+			Debug.LogError("Recv bad msg|" + ex.Message + "|" + msg);
+			return;
+		}
+
+		SocketPackage socketPackage = new SocketPackage();
+		socketPackage.nc = (S2C_MSG_CMD)head.cmd;
+		socketPackage.msg = msg;
+		Network.ProcessMsgHandle handler = null;
+		if (head.gameid != null && Network.gameMsgHandlers.ContainsKey(head.gameid))
+		{
+			Network.gameMsgHandlers[head.gameid].TryGetValue(head.subcmd, out handler);
+		}
+		if (handler == null)
+		{
+			Network.msgHandlers.TryGetValue(socketPackage.nc, out handler);
+		}
+		if (handler == null)
+		{
+			Debug.Log("Recv unhandled cmd " + head.cmd + " : " + msg);
+			return;
+		}
+		handler(socketPackage);
+	}
+
 	public static void bzf()
 	{
-		mz.lastGetHeartBeatTime = Time.realtimeSinceStartup;
+		Network.lastGetHeartBeatTime = Time.realtimeSinceStartup;
 	}
 
 	private static void bzg(string error)
 	{
-		if (mz.onConnectResult != null)
+		if (Network.onConnectResult != null)
 		{
 			bool flag = error == null || error.Length == 0;
 			if (flag == true)
 			{
-				Debug.LogError("bSuccess:" + mz.lastGetHeartBeatTime);
-				mz.lastGetHeartBeatTime = Time.realtimeSinceStartup;
-				mz.nextReconnectTime = -1f;
-				mz.reconnectCount = 0;
-				mz.connectStatus = my.enConnectStatus_Connected;
+				Debug.LogError("bSuccess:" + Network.lastGetHeartBeatTime);
+				Network.lastGetHeartBeatTime = Time.realtimeSinceStartup;
+				Network.nextReconnectTime = -1f;
+				Network.reconnectCount = 0;
+				Network.connectStatus = enConnectStatus.enConnectStatus_Connected;
 				if (mm.yw() == "CStateGame" || mm.yw() == "CStateHome")
 				{
-					if (mz.bfo == true)
+					if (Network.bfo == true)
 					{
-						mz.SendReconnectLogin();
+						Network.SendReconnectLogin();
 					}
 
 					if (mm.yw() == "CStateHome")
@@ -151,14 +186,14 @@ public static partial class mz
 					}
 				}
 
-				mz.bfo = false;
+				Network.bfo = false;
 			}
 			else
 			{
-				mz.connectStatus = my.enConnectStatus_DisConnected;
+				Network.connectStatus = enConnectStatus.enConnectStatus_DisConnected;
 			}
 
-			mz.onConnectResult(flag);
+			Network.onConnectResult(flag);
 		}
 		else if (mm.yw() == "CStateLogin")
 		{
@@ -289,7 +324,7 @@ public static partial class mz
 		{
 			num = RootForPointGame.oll().omi();
 		}
-		else if (mz.getCurLogicSeq != null)
+		else if (Network.getCurLogicSeq != null)
 		{
 			num = getCurLogicSeq();
 		}
@@ -303,7 +338,7 @@ public static partial class mz
 		cS_HEARTBEAT.isInRoom = ((mm.yw() == "CStateGame") ? 1 : 0);
 		Debug.LogError("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.lpp());
 		string msg = JsonUtility.ToJson(cS_HEARTBEAT);
-		mz.byu(msg, false);
+		Network.SendDataToNetwork(msg, false);
 	}
 
 	public static void SendReconnectLogin()
@@ -317,18 +352,18 @@ public static partial class mz
 		cS_CMD_RECONNECT_LOGIN.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
 		cS_CMD_RECONNECT_LOGIN.body.token = LMMonoSingleton<LoginManager>.GetInstance().bxj().token;
 		string msg = JsonUtility.ToJson(cS_CMD_RECONNECT_LOGIN);
-		mz.isWaitingReconnectLogin = true;
-		mz.lastSendHeartBeatTime = Time.realtimeSinceStartup;
-		mz.reconnectLoginTimeout = Time.realtimeSinceStartup + 3f;
-		mz.byu(msg, false);
+		Network.isWaitingReconnectLogin = true;
+		Network.lastSendHeartBeatTime = Time.realtimeSinceStartup;
+		Network.reconnectLoginTimeout = Time.realtimeSinceStartup + 3f;
+		Network.SendDataToNetwork(msg, false);
 	}
 
-	public static void bzi()
+	public static void RequestRevertGame()
 	{
 		CS_CMD_REVERT_GAME cS_CMD_REVERT_GAME = new CS_CMD_REVERT_GAME();
 		cS_CMD_REVERT_GAME.cmd = 51;
 		string msg = JsonUtility.ToJson(cS_CMD_REVERT_GAME);
-		mz.byu(msg, false);
+		Network.SendDataToNetwork(msg, false);
 	}
 
 	public static string byj(Encoding encoding, string base64)
@@ -347,27 +382,27 @@ public static partial class mz
 
 	public static void byn()
 	{
-		connectStatus = my.enConnectStatus_DisConnected;
-		nb.bzt();
+		connectStatus = enConnectStatus.enConnectStatus_DisConnected;
+		GoogleMLKitTranslate.DestroyPrefab();
 	}
 
     public static void byk()
     {
-        Boot.sb().sh();
+        Boot.Instance().CheckUpdate();
     }
 
-	public static void byl(string ip, int port)
+	public static void Connect(string ip, int port)
 	{
-		if (mz.bfp == null || mz.bfp == string.Empty)
+		if (Network.bfp == null || Network.bfp == string.Empty)
 		{
 			if (ip == null || ip == string.Empty)
 			{
-				mz.byk();
+				Network.byk();
 				return;
 			}
 
-			mz.bfp = ip;
-			mz.bfq = port;
+			Network.bfp = ip;
+			Network.bfq = port;
 		}
 		else
 		{
@@ -375,73 +410,73 @@ public static partial class mz
 		}
 
 
-		mz.connectStatus = my.enConnectStatus_DisConnected;
-		mz.bfo = false;
-		string text = "ws://" + mz.bfp + ":" + mz.bfq.ToString();
+		Network.connectStatus = enConnectStatus.enConnectStatus_DisConnected;
+		Network.bfo = false;
+		string text = "ws://" + Network.bfp + ":" + Network.bfq.ToString();
 		Debug.LogError("strUrl:" + text);
-		nb.bzs(text, false);
-		mz.connectStatus = my.enConnectStatus_Connecting;
+		GoogleMLKitTranslate.Connect(text, false);
+		Network.connectStatus = enConnectStatus.enConnectStatus_Connecting;
 	}
 
-	public static void bym()
+	public static void TryToReconnect()
 	{
-		if (mz.bfp == null || string.Empty.Equals(mz.bfp))
+		if (Network.bfp == null || string.Empty.Equals(Network.bfp))
 		{
 			return;
 		}
 
-		mz.byn();
-		string text = "ws://" + mz.bfp + ":" + mz.bfq.ToString();
-		nb.bzs(text, false);
-		mz.connectStatus = my.enConnectStatus_Connecting;
+		Network.byn();
+		string text = "ws://" + Network.bfp + ":" + Network.bfq.ToString();
+		GoogleMLKitTranslate.Connect(text, false);
+		Network.connectStatus = enConnectStatus.enConnectStatus_Connecting;
 	}
 
-	public static void byo(bool immediately)
+	public static void SendReConnectTimeout(bool immediately)
 	{
 		Debug.LogError("StartReconnect:" + immediately);
-		mz.isPaused = false;
-		mz.byn();
-		mz.bfo = true;
+		Network.isPaused = false;
+		Network.byn();
+		Network.bfo = true;
 		if (immediately)
 		{
-			mz.reconnectCount = 1;
-			mz.nextReconnectTime = Time.realtimeSinceStartup + 3f;
-			mz.bym();
+			Network.reconnectCount = 1;
+			Network.nextReconnectTime = Time.realtimeSinceStartup + 3f;
+			Network.TryToReconnect();
 		}
 		else
 		{
-			mz.reconnectCount = 0;
-			mz.nextReconnectTime = Time.realtimeSinceStartup + 3f;
+			Network.reconnectCount = 0;
+			Network.nextReconnectTime = Time.realtimeSinceStartup + 3f;
 		}
 	}
 
 	public static void byp()
 	{
-		mz.isPaused = !mz.isPaused;
+		Network.isPaused = !Network.isPaused;
 	}
 
 	public static void byq()
 	{
-		mz.isWaitingReconnectLogin = false;
+		Network.isWaitingReconnectLogin = false;
 	}
 
-	public static void byr(float time)
+	public static void NextHeartBeatTimeUpdate(float time)
 	{
-		mz.lastSendHeartBeatTime = time;
+		Network.lastSendHeartBeatTime = time;
 	}
 
-	public static void bys()
+	public static void ServerTick()
 	{
-		nb.bzx();
-		if (mz.isWaitingReconnectLogin)
+		GoogleMLKitTranslate.ReadResponseAll();
+		if (Network.isWaitingReconnectLogin)
 		{
-			mz.lastSendHeartBeatTime = Time.realtimeSinceStartup;
+			Network.lastSendHeartBeatTime = Time.realtimeSinceStartup;
 			if (mm.yw() != "CStateLogin")
 			{
-				if (Time.realtimeSinceStartup > mz.reconnectLoginTimeout)
+				if (Time.realtimeSinceStartup > Network.reconnectLoginTimeout)
 				{
-					Debug.LogError("goToLogin:" + mz.reconnectLoginTimeout + ":" + Time.realtimeSinceStartup);
-					mz.isWaitingReconnectLogin = false;
+					Debug.LogError("goToLogin:" + Network.reconnectLoginTimeout + ":" + Time.realtimeSinceStartup);
+					Network.isWaitingReconnectLogin = false;
 					mn.bas(mn.sm);
 					mm.yn("CStateLogin", false);
 				}
@@ -449,16 +484,16 @@ public static partial class mz
 			}
 			else
 			{
-				mz.isWaitingReconnectLogin = false;
+				Network.isWaitingReconnectLogin = false;
 			}
 		}
 
-		if (mz.bfo)
+		if (Network.bfo)
 		{
-			if (byt() != my.enConnectStatus_Connected && Time.realtimeSinceStartup > mz.nextReconnectTime)
+			if (GetConnectState() != enConnectStatus.enConnectStatus_Connected && Time.realtimeSinceStartup > Network.nextReconnectTime)
 			{
-				mz.nextReconnectTime = Time.realtimeSinceStartup + 3f;
-				if (mz.reconnectCount > 2)
+				Network.nextReconnectTime = Time.realtimeSinceStartup + 3f;
+				if (Network.reconnectCount > 2)
 				{
 					if (mm.yw() != "CStateLogin")
 					{
@@ -469,43 +504,43 @@ public static partial class mz
 				}
 				else
 				{
-					mz.reconnectCount++;
-					mz.bym();
+					Network.reconnectCount++;
+					Network.TryToReconnect();
 				}
 			}
 		}
 		else
 		{
-			if (mz.lastGetHeartBeatTime > 0f && (Time.realtimeSinceStartup > mz.lastGetHeartBeatTime + 5f) && mm.yw() != "CStateLogin")
+			if (Network.lastGetHeartBeatTime > 0f && (Time.realtimeSinceStartup > Network.lastGetHeartBeatTime + 5f) && mm.yw() != "CStateLogin")
 			{
 				if (mn.bau() != mn.sm)
 				{
 					mn.bax(mn.sm, false);
 				}
-				Debug.Log("lastGetHeartBeatTime" + mz.lastGetHeartBeatTime + ":" + Time.realtimeSinceStartup);
-				mz.byo(true);
+				Debug.Log("lastGetHeartBeatTime" + Network.lastGetHeartBeatTime + ":" + Time.realtimeSinceStartup);
+				Network.SendReConnectTimeout(true);
 			}
-			else if (mz.byt() == my.enConnectStatus_Connected && Time.realtimeSinceStartup > mz.lastSendHeartBeatTime + 2.5f)
+			else if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected && Time.realtimeSinceStartup > Network.lastSendHeartBeatTime + 2.5f)
 			{
-				mz.lastSendHeartBeatTime = Time.realtimeSinceStartup;
-				mz.bzh();
+				Network.lastSendHeartBeatTime = Time.realtimeSinceStartup;
+				Network.bzh();
 			}
 		}
 	}
 
-	public static void byu(string msg, bool isBinary = false)
+	public static void SendDataToNetwork(string msg, bool isBinary = false)
 	{
 		Debug.Log("Send : " + ((msg != null && msg.Contains("\"token\"")) ? "[message with credentials]" : msg));
 		try
 		{
 			if (!isBinary)
 			{
-				nb.bzw(msg);
+				GoogleMLKitTranslate.RequestTranslate(msg);
 			}
 			else
 			{
 				byte[] bytes = Encoding.Default.GetBytes(msg);
-				nb.bzv(bytes);
+				GoogleMLKitTranslate.RequestTranslate(bytes);
 			}
 		}
 		catch (Exception ex)
@@ -514,50 +549,50 @@ public static partial class mz
 		}
 	}
 
-	public static void byv(il msgId, mz.c handler)
+	public static void RegisterMsgReceiver(S2C_MSG_CMD msgId, Network.ProcessMsgHandle handler)
 	{
-		if (mz.msgHandlers == null || handler == null)
+		if (Network.msgHandlers == null || handler == null)
 		{
 			return;
 		}
 
-		mz.msgHandlers[msgId] = handler;
+		Network.msgHandlers[msgId] = handler;
 	}
 
-	public static void byw(il msgId, mz.c handler)
+	public static void UnregisterMsgReceiver(S2C_MSG_CMD msgId, Network.ProcessMsgHandle handler)
 	{
-		if (mz.msgHandlers == null || handler == null)
+		if (Network.msgHandlers == null || handler == null)
 		{
 			return;
 		}
 
-		mz.msgHandlers[msgId] = null;
+		Network.msgHandlers[msgId] = null;
 	}
 
-	public static void byx(string gameKey, int msgId, mz.c handler)
+	public static void byx(string gameKey, int msgId, Network.ProcessMsgHandle handler)
 	{
-		if (mz.gameMsgHandlers == null || handler == null)
+		if (Network.gameMsgHandlers == null || handler == null)
 		{
 			return;
 		}
 
-		if (!mz.gameMsgHandlers.ContainsKey(gameKey))
+		if (!Network.gameMsgHandlers.ContainsKey(gameKey))
 		{
-			mz.gameMsgHandlers[gameKey] = new Dictionary<int, c>();
+			Network.gameMsgHandlers[gameKey] = new Dictionary<int, ProcessMsgHandle>();
 		}
-		mz.gameMsgHandlers[gameKey][msgId] = handler;
+		Network.gameMsgHandlers[gameKey][msgId] = handler;
 	}
 
-	public static void byy(string gameKey, int msgId, mz.c handler)
+	public static void byy(string gameKey, int msgId, Network.ProcessMsgHandle handler)
 	{
-		if (mz.gameMsgHandlers == null || handler == null)
+		if (Network.gameMsgHandlers == null || handler == null)
 		{
 			return;
 		}
 
-		if (mz.gameMsgHandlers.ContainsKey(gameKey))
+		if (Network.gameMsgHandlers.ContainsKey(gameKey))
 		{
-			mz.gameMsgHandlers[gameKey][msgId] = null;
+			Network.gameMsgHandlers[gameKey][msgId] = null;
 		}
 	}
 
@@ -571,9 +606,9 @@ public static partial class mz
 		getCurLogicSeq -= getLogicSeq;
 	}
 
-	public static my byt()
+	public static enConnectStatus GetConnectState()
 	{
-		return mz.connectStatus;
+		return Network.connectStatus;
 	}
 
 	private static void bze(string error)
@@ -591,30 +626,30 @@ public static partial class mz
 			}
 		}
 
-		if (mz.onError != null)
+		if (Network.onError != null)
 		{
-			connectStatus = my.enConnectStatus_DisConnected;
-			mz.onError(error);
+			connectStatus = enConnectStatus.enConnectStatus_DisConnected;
+			Network.onError(error);
 		}
 	}
 
-	public static void byf(mz.a handler)
+	public static void RegisterConnectSucACK(Network.a handler)
 	{
-		mz.onConnectResult = (mz.a)Delegate.Combine(mz.onConnectResult, handler);
+		Network.onConnectResult = (Network.a)Delegate.Combine(Network.onConnectResult, handler);
 	}
 
-	public static void byg(mz.a handler)
+	public static void byg(Network.a handler)
 	{
-		mz.onConnectResult = (mz.a)Delegate.Remove(mz.onConnectResult, handler);
+		Network.onConnectResult = (Network.a)Delegate.Remove(Network.onConnectResult, handler);
 	}
 
-	public static void byh(mz.b handler)
+	public static void RegisterConnectFailedACK(Network.b handler)
 	{
-		mz.onError = (mz.b)Delegate.Combine(mz.onError, handler);
+		Network.onError = (Network.b)Delegate.Combine(Network.onError, handler);
 	}
 
-	public static void byi(mz.b handler)
+	public static void byi(Network.b handler)
 	{
-		mz.onError = (mz.b)Delegate.Remove(mz.onError, handler);
+		Network.onError = (Network.b)Delegate.Remove(Network.onError, handler);
 	}
 }

@@ -19,6 +19,27 @@ public static class GoogleMLKitTranslate {
 
     private static bool isBytes;
 
+    public static void Connect(string url, bool bytes) {
+        DestroyPrefab();
+        isBytes = bytes;
+        _socket = new WebSocket(new System.Uri(url));
+        v.Coroutiner.StartRoutine(ConnectRoutine(_socket));
+    }
+
+    private static System.Collections.IEnumerator ConnectRoutine(WebSocket socket) {
+        yield return socket.Connect();
+        if (socket != _socket) {
+            yield break;
+        }
+        string error_ = socket.error;
+        if (error_ != null && error_.Length > 0) {
+            DestroyPrefab();
+        }
+        if (null != DownloadSuccess) {
+            DownloadSuccess(error_);
+        }
+    }
+
     public static void RequestTranslate(string sourceText) {
         if (_socket.error != null && _socket.error.Length > 0 )
         {
