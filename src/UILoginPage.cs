@@ -103,10 +103,10 @@ public class UILoginPage : MonoBehaviour
     void onClickLoginBtn()
     {
         ForceUpdateUserName();
-        if (CNetSys.GetConnectState() != enConnectStatus.enConnectStatus_Connected)
+        if (Network.GetConnectState() != enConnectStatus.enConnectStatus_Connected)
         {
             CUICommonSystem.AppearUIWithOutSound(CUICommonSystem.LoginReconnect, false);
-            CNetSys.TryToReconnect();
+            Network.TryToReconnect();
             return;
         }
 
@@ -258,10 +258,10 @@ public class UILoginPage : MonoBehaviour
 
     void OnClickRegisterButton()
     {
-        if (CNetSys.GetConnectState() != enConnectStatus.enConnectStatus_Connected)
+        if (Network.GetConnectState() != enConnectStatus.enConnectStatus_Connected)
         {
             CUICommonSystem.AppearUIWithOutSound(CUICommonSystem.LoginReconnect, false);
-            CNetSys.TryToReconnect();
+            Network.TryToReconnect();
             return;
         }
 

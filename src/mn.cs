@@ -453,7 +453,7 @@ LoginManager.IsVerticalMode ?
         LoginManager.IsVerticalMode ?
         "Prefabs/Special/TakeCoinPageForVertical" :
         "Prefabs/UI/TakeCoinPage";
-    public static void SendToServerCommonEvent(ilAppDefine _msgcmd, string _gameid,
+    public static void SendToServerCommonEvent(S2C_MSG_CMD _msgcmd, string _gameid,
         int _CommonMsgSubType, string _prilvate)
     {
         ClientProto.CS_CMD_GAME_MESSAGE RoomMsg = new CS_CMD_GAME_MESSAGE();
@@ -463,7 +463,7 @@ LoginManager.IsVerticalMode ?
         RoomMsg.body = new CS_CMD_GAME_MESSAGE_body();
         RoomMsg.body.privatedata = _prilvate;
         string requstStr = UnityEngine.JsonUtility.ToJson(RoomMsg);
-        NetworkManager.SendMsg(requstStr, false);
+        Network.SendDataToNetwork(requstStr, false);
     }
 
     #region page dir of lobby

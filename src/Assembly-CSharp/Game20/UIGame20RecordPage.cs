@@ -150,7 +150,7 @@ namespace Game20
 
             string strInfo = JsonUtility.ToJson(l_csMsg);
 
-            NetworkHandle.SendMsg(strInfo, false);
+            Network.SendDataToNetwork(strInfo, false);
         }
         private void OnShowGameData(int _endBalance, long _endTime, GameRecord _recode)
         {

@@ -372,7 +372,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
     {
         ClientProto.CS_SUBS_LEAVE_NUMBERGAME_LOBBY req = new ClientProto.CS_SUBS_LEAVE_NUMBERGAME_LOBBY() { cmd = 91 };
         string json = JsonUtility.ToJson(req);
-        NetworkManager.GetInstance().SendJson(json, false);
+        Network.SendDataToNetwork(json, false);
     }
 
     private void ClickTransfrom()

@@ -376,24 +376,24 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
     private void removeCallBack()
     {
-        NetworkManager.RemoveEventHandle( S2C_MSG_CMD.CMD_REGISTER, new NetworkManager.ProcessMsgHandle( OnMsgCheckRegisterAck ) );
-        NetworkManager.RemoveEventHandle( S2C_MSG_CMD.CMD_LOGIN, new NetworkManager.ProcessMsgHandle( OnMsgCheckLoginAck ) );
-        NetworkManager.RemoveEventHandle( S2C_MSG_CMD.CMD_GAMELIST, new NetworkManager.ProcessMsgHandle( OnMsgGameListAck ) );
-        NetworkManager.RemoveEventHandle( S2C_MSG_CMD.CMD_SERVERLIST, new NetworkManager.ProcessMsgHandle( OnMsgServerListAck ) );
-        NetworkManager.RemoveEventHandle( S2C_MSG_CMD.CMD_QUERY_CURRENTFIXROOM, new NetworkManager.ProcessMsgHandle( OnMsgQueryCurrentFixRoom ) );
-        NetworkManager.RemoveEventHandle( S2C_MSG_CMD.CMD_ASSET_CHG, new NetworkManager.ProcessMsgHandle( OnMsgServerAssetChangeAck ) );
-        NetworkManager.RemoveEventHandle( S2C_MSG_CMD.CMD_GET_URL_AD, new NetworkManager.ProcessMsgHandle( OnUrlADresult ) );
+        Network.UnregisterMsgReceiver( S2C_MSG_CMD.CMD_REGISTER, new Network.ProcessMsgHandle( OnMsgCheckRegisterAck ) );
+        Network.UnregisterMsgReceiver( S2C_MSG_CMD.CMD_LOGIN, new Network.ProcessMsgHandle( OnMsgCheckLoginAck ) );
+        Network.UnregisterMsgReceiver( S2C_MSG_CMD.CMD_GAMELIST, new Network.ProcessMsgHandle( OnMsgGameListAck ) );
+        Network.UnregisterMsgReceiver( S2C_MSG_CMD.CMD_SERVERLIST, new Network.ProcessMsgHandle( OnMsgServerListAck ) );
+        Network.UnregisterMsgReceiver( S2C_MSG_CMD.CMD_QUERY_CURRENTFIXROOM, new Network.ProcessMsgHandle( OnMsgQueryCurrentFixRoom ) );
+        Network.UnregisterMsgReceiver( S2C_MSG_CMD.CMD_ASSET_CHG, new Network.ProcessMsgHandle( OnMsgServerAssetChangeAck ) );
+        Network.UnregisterMsgReceiver( S2C_MSG_CMD.CMD_GET_URL_AD, new Network.ProcessMsgHandle( OnUrlADresult ) );
     }
 
     private void setCallBack()
     {
-        NetworkManager.AddEventHandle( S2C_MSG_CMD.CMD_REGISTER, new NetworkManager.ProcessMsgHandle( OnMsgCheckRegisterAck ) );
-        NetworkManager.AddEventHandle( S2C_MSG_CMD.CMD_LOGIN, new NetworkManager.ProcessMsgHandle( OnMsgCheckLoginAck ) );
-        NetworkManager.AddEventHandle( S2C_MSG_CMD.CMD_GAMELIST, new NetworkManager.ProcessMsgHandle( OnMsgGameListAck ) );
-        NetworkManager.AddEventHandle( S2C_MSG_CMD.CMD_SERVERLIST, new NetworkManager.ProcessMsgHandle( OnMsgServerListAck ) );
-        NetworkManager.AddEventHandle( S2C_MSG_CMD.CMD_QUERY_CURRENTFIXROOM, new NetworkManager.ProcessMsgHandle( OnMsgQueryCurrentFixRoom ) );
-        NetworkManager.AddEventHandle( S2C_MSG_CMD.CMD_ASSET_CHG, new NetworkManager.ProcessMsgHandle( OnMsgServerAssetChangeAck ) );
-        NetworkManager.AddEventHandle( S2C_MSG_CMD.CMD_GET_URL_AD, new NetworkManager.ProcessMsgHandle( OnUrlADresult ) );
+        Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_REGISTER, new Network.ProcessMsgHandle( OnMsgCheckRegisterAck ) );
+        Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_LOGIN, new Network.ProcessMsgHandle( OnMsgCheckLoginAck ) );
+        Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_GAMELIST, new Network.ProcessMsgHandle( OnMsgGameListAck ) );
+        Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_SERVERLIST, new Network.ProcessMsgHandle( OnMsgServerListAck ) );
+        Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_QUERY_CURRENTFIXROOM, new Network.ProcessMsgHandle( OnMsgQueryCurrentFixRoom ) );
+        Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_ASSET_CHG, new Network.ProcessMsgHandle( OnMsgServerAssetChangeAck ) );
+        Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_GET_URL_AD, new Network.ProcessMsgHandle( OnUrlADresult ) );
     }
 
     public void SetAudioClip( AudioClip musicAudioClip, AudioClip effectAudioClip )
@@ -425,7 +425,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
         string strJson = JsonUtility.ToJson(registerReq);
 
-        NetworkManager.SendDataToNetwork( strJson, false );
+        Network.SendDataToNetwork( strJson, false );
     }
 
     // 账号登录
@@ -450,7 +450,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         Debug.LogError( "loginReq.body.deviceToken:" + loginReq.body.deviceToken );
         string strJson = JsonUtility.ToJson(loginReq);
 
-        NetworkManager.SendDataToNetwork( strJson, false );
+        Network.SendDataToNetwork( strJson, false );
     }
 
     private void OnMsgCheckRegisterAck( SocketPackage socketPackage )
@@ -576,7 +576,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         loginReq.body.gameid = gameType;
         string strJson = JsonUtility.ToJson( loginReq );
 
-        NetworkManager.SendDataToNetwork( strJson, false );
+        Network.SendDataToNetwork( strJson, false );
     }
 
     private void OnMsgGameListAck(SocketPackage socketPackage)
@@ -664,7 +664,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         LMMonoSingleton<LobbyManager>.GetInstance().SetCurrentGameData( null );
         UIManager.ShowPage( EnumPageName.UIWaiting, false );
         string tmpDic = JsonUtility.ToJson(new CS_GET_URL_AD() { appId = (Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[ 0 ] : Application.identifier), cmd = 83 });
-        NetworkManager.SendDataToNetwork( tmpDic, false );
+        Network.SendDataToNetwork( tmpDic, false );
     }
 
 
@@ -713,7 +713,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     {
         CS_LANGUAGE_CHOOSE languageChoose = new CS_LANGUAGE_CHOOSE() { cmd = 102, language = UIDropDown.GetLanguage() };
         string strJson = JsonUtility.ToJson( languageChoose );
-        NetworkManager.SendDataToNetwork( strJson, false );
+        Network.SendDataToNetwork( strJson, false );
     }
 
     private void OnMsgQueryCurrentFixRoom( SocketPackage socketPackage )

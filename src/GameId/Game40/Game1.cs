@@ -501,7 +501,7 @@ public class Game1 : GameIDManager
         }
         string json = JsonUtility.ToJson(_send);
         mn.bax(mn.sm, false);
-        mn.bbb(il.CMD_GAME_MESSAGE,  "40", 1, json);
+        mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE,  "40", 1, json);
     }
     private void SendBetList()
     {
@@ -514,7 +514,7 @@ public class Game1 : GameIDManager
         }
         string json = JsonUtility.ToJson(_send);
         mn.bax(mn.sm, false);
-        mn.bbb(il.CMD_GAME_MESSAGE, "40", 1, json);
+        mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, json);
     }
 
     #endregion

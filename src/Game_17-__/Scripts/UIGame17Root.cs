@@ -143,7 +143,7 @@ namespace Evrolia
             request.autoTimes = autoTimes;
             string json = JsonUtility.ToJson(request);
             int messageId = (int)(jl.CS_SUBS_SET_AUTO_TIMES);
-            mn.bbb(il.CMD_GAME_MESSAGE, ida(), messageId, json);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
 
             ifr();
         }
@@ -158,7 +158,7 @@ namespace Evrolia
             SC_SUBS_REFRESH_BALANCE request = new SC_SUBS_REFRESH_BALANCE();
             string json = JsonUtility.ToJson(request);
             int messageId = (int)(jl.SC_SUBS_REFRESH_BALANCE);
-            mn.bbb(il.CMD_GAME_MESSAGE, ida(), messageId, json);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
         }
 
         internal bool IsMyPlayNow()
@@ -572,7 +572,7 @@ namespace Evrolia
             CS_SUBS_SET_AUTO_TIMES request = new CS_SUBS_SET_AUTO_TIMES();
             string json = JsonUtility.ToJson(request);
             int messageId = 12;
-            mn.bbb(il.CMD_GAME_MESSAGE, ida(), messageId, json);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
 
             ifr();
         }

@@ -102,7 +102,7 @@ public class UIGame14BuyIn : MonoBehaviour
         string postString = JsonUtility.ToJson(request);
 
         Debug.Log("发送的赌注为"+ mCurMoney + "座位号为:"+ mChairId);
-        NetRequestRoom.Send(postString, false);
+        Network.SendDataToNetwork(postString, false);
     }
 
     void HandleBuyInClick()

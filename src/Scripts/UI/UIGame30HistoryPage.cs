@@ -197,7 +197,7 @@ public class UIGame30HistoryPage : MonoBehaviour
         data.body.subMsg = JsonUtility.ToJson(subData);
         var json = JsonUtility.ToJson(data);
 
-        NetWork.SendToServer(json, false);
+        Network.SendDataToNetwork(json, false);
 
         GlobalEventNotify.GetInstance().UnregisterNotify((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
         GlobalEventNotify.GetInstance().RegisterNotify((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);

@@ -1081,10 +1081,10 @@ public class UIGame40Root : MonoBehaviour
             mLogicSeq = -1;
 
             //调用刷新界面,重连界面
-            ReconnectManager.SetRelayinTime(Time.realtimeSinceStartup + 2f);
+            Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
 
             //重新获取进入界面，主要是用于重新获取logic序号
-            ReconnectManager.RequestEnterRoom();
+            Network.RequestRevertGame();
 
             return true;
         }

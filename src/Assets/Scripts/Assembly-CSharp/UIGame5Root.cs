@@ -618,8 +618,8 @@ public partial class UIGame5Root : MonoBehaviour
 		{
 			UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + iSeq + ":" + mLogicSeq);
 			mLogicSeq = -1;
-			GameNetCmd.SetRevertTime(Time.realtimeSinceStartup + 2f);
-			GameNetCmd.SndCmdCanRevertRoomData();
+			Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+			Network.RequestRevertGame();
 			return true;
 		}
 		mLogicSeq = iSeq;

@@ -74,7 +74,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
         cs.body.isRead = false;
         cs.body.mailId = mMail.mailid;
         string sendData = JsonUtility.ToJson(cs);
-        Global_SocketForVertical.Send(sendData, false);
+        Network.SendDataToNetwork(sendData, false);
     }
 
     #endregion
@@ -135,7 +135,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
         cs.body.isRead = false;
         cs.body.mailId = mMail.mailid;
         string sendData = JsonUtility.ToJson(cs);
-        Global_SocketForVertical.Send(sendData, false);
+        Network.SendDataToNetwork(sendData, false);
     }
     #endregion
 
@@ -151,7 +151,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
         cs.body.isRead = true;
         cs.body.mailId = mMail.mailid;
         string sendData = JsonUtility.ToJson(cs);
-        Global_SocketForVertical.Send(sendData, false);
+        Network.SendDataToNetwork(sendData, false);
     }
     #endregion
 
@@ -174,7 +174,7 @@ public class UIMailPageItemForVertical : MonoBehaviour
         cs.body.isRead = true;
         cs.body.mailId = mMail.mailid;
         string sendData = JsonUtility.ToJson(cs);
-        Global_SocketForVertical.Send(sendData, false);
+        Network.SendDataToNetwork(sendData, false);
     }
 
     /// <summary>

@@ -273,7 +273,7 @@ public class Game1250 : GameIDManager
 		cs_SUBS_SEND_BET.betLists = this.bets.ToArray();
 		string content = JsonUtility.ToJson(cs_SUBS_SEND_BET);
 		mn.bax(mn.sm, false);
-		mn.bbb(il.CMD_GAME_MESSAGE, "40", 1, content);
+		mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, content);
 	}
 	public override void bdlz()
 	{
@@ -549,6 +549,6 @@ public class Game1250 : GameIDManager
 		cs_SUBS_SEND_BET.betLists = this.bets.ToArray();
 		string content = JsonUtility.ToJson(cs_SUBS_SEND_BET);
 		mn.bax(mn.sm, false);
-		mn.bbb(il.CMD_GAME_MESSAGE, "40", 1, content);
+		mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, content);
 	}
 }

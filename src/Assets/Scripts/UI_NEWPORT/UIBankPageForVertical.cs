@@ -644,7 +644,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		cs_CMD_BANK_RULE.body = cs_CMD_BANK_RULE_body;
 		CS_CMD_BANK_RULE o = cs_CMD_BANK_RULE;
 		string value = JsonUtility.ToJson(o);
-		mz.byu(value, false);
+		Network.SendDataToNetwork(value, false);
 	}
 
 	private bool IsLengthMatch(string text, int length) {
@@ -773,7 +773,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		cs_CMD_BANK_RULE.body = cs_CMD_BANK_RULE_body;
 		CS_CMD_BANK_RULE o = cs_CMD_BANK_RULE;
 		string value = JsonUtility.ToJson(o);
-		mz.byu(value, false);
+		Network.SendDataToNetwork(value, false);
 	}
 
 	private long ParseAmount(string value) {

@@ -44,10 +44,10 @@ public class UIHistoryPage : MonoBehaviour
         //获取历史
         string jsonHistoryInfo = JsonUtility.ToJson(new ClientProto.CS_CMD_QUERY_GAMEHISTORY()
         {
-            cmd = (int)ClientCmd.CS_CMD_QUERY_GAMEHISTORY,
+            cmd = (int)S2C_MSG_CMD.CS_CMD_QUERY_GAMEHISTORY,
             gameid = "4"
         });
-        NetWorkController.Send(jsonHistoryInfo, false);
+        Network.SendDataToNetwork(jsonHistoryInfo, false);
     }
     #endregion
 

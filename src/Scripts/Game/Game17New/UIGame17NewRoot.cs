@@ -107,7 +107,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 10;
-			mn.bbb(il.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 
 			izs();
 
@@ -125,7 +125,7 @@ namespace Game17New
 
 				string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 				int _tmpSubCmd = 14;
-				mn.bbb(il.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+				mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 				
 			}
 
@@ -144,7 +144,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 3;
-			mn.bbb(il.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 
 			izs();
 
@@ -437,7 +437,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 2;
-			mn.bbb(il.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 			izs();
 			m_GameButtonScp.iqn(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 			//Start wait
@@ -467,7 +467,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 4;
-			mn.bbb(il.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 			izs();
 		}
 
@@ -665,7 +665,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 12;
-			mn.bbb(il.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 			izs();
 
 		}
@@ -795,7 +795,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 13;
-			mn.bbb(il.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 			izs();
 
 
@@ -1179,7 +1179,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 10;
-			mn.bbb(il.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 
 			izs();
 

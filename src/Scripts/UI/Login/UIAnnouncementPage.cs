@@ -15,7 +15,7 @@ public class UIAnnouncementPage : MonoBehaviour
 
 	void OnDestroy()
 	{
-		NetHelper.UnregisterMsgReceiver (NetCmd.CMD_QUERY_RULES_NEWS,OnReceiveQueryRulesNews);
+		Network.UnregisterMsgReceiver (S2C_MSG_CMD.CMD_QUERY_RULES_NEWS,OnReceiveQueryRulesNews);
 
 		mYesButton = null;
 		mCloseButton = null;
@@ -36,7 +36,7 @@ public class UIAnnouncementPage : MonoBehaviour
 
 	public void InitWithNoQuery(string content)
 	{
-		NetHelper.RegisterMsgReceiver (NetCmd.CMD_QUERY_RULES_NEWS,OnReceiveQueryRulesNews);
+		Network.RegisterMsgReceiver (S2C_MSG_CMD.CMD_QUERY_RULES_NEWS,OnReceiveQueryRulesNews);
 		mCloseButton.gameObject.SetActive (false);
 		mYesButton.gameObject.SetActive (false);
 		showCloseButtonTime = Time.time + 5.0f;
@@ -52,10 +52,10 @@ public class UIAnnouncementPage : MonoBehaviour
 		rules.body = new ClientProto.CS_CMD_RULES_NEWS_body ();
 		rules.body.isRules = true;
 		string content = JsonUtility.ToJson(rules);
-		NetHelper.SendEventToJS(content, false);
+		Network.SendDataToNetwork(content, false);
 	}
 
-	public void OnReceiveQueryRulesNews(SocketMsg socketMsg)
+	public void OnReceiveQueryRulesNews(SocketPackage socketMsg)
 	{
 		UIMgr.closeUI(UIMgr.UI_WAIT_TIP);
 		if (socketMsg != null) {

@@ -59,7 +59,7 @@ public class UIInputNamePage : MonoBehaviour
                 cmd = 92
             };
             string text = JsonUtility.ToJson(cs_SUBS_QUERY_MAIL_ISREAD);
-            mz.byu(text, false);
+            Network.SendDataToNetwork(text, false);
         }
         mn.bas(mn.sl);
     }

@@ -130,7 +130,7 @@ namespace Game14
                     sitNum = mCurPosition
                 };
                 string msg = JsonUtility.ToJson(data);
-                NetWorkManager.OnSend(msg, false);
+                Network.SendDataToNetwork(msg, false);
             }
         }
         /// <summary>
@@ -557,7 +557,7 @@ namespace Game14
                     sitNum = mCurPosition
                 };
                 string msg = JsonUtility.ToJson(data);
-                NetWorkManager.OnSend(msg, false);
+                Network.SendDataToNetwork(msg, false);
             }
         }
 

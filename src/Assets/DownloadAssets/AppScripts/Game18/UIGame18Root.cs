@@ -1218,8 +1218,8 @@ namespace Game18
                 Debug.LogError("ProcessNeedRevertGame:" + rea + ":" + LogicSeq);
                 LogicSeq = -1;
                 //重新走一次进入房间的流程
-                mz.byr(Time.realtimeSinceStartup + 2.0f);
-                mz.bzi();
+                Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2.0f);
+                Network.RequestRevertGame();
                 return true;
             }
             LogicSeq = rea;
@@ -1697,7 +1697,7 @@ namespace Game18
 
             var data = JsonUtility.ToJson(cs_backLobby);
             //发送消息
-            mz.byu(data, false);
+            Network.SendDataToNetwork(data, false);
         }
         /// <summary>
         /// 设置下次自动处理的时间
@@ -2419,7 +2419,7 @@ namespace Game18
             };
 
             string data = JsonUtility.ToJson(up);
-            mn.bbb(il.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2454,7 +2454,7 @@ namespace Game18
                 bet = _iBetAray[a]
             };
             string data = JsonUtility.ToJson(up);
-            mn.bbb(il.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2473,7 +2473,7 @@ namespace Game18
                 autoTimes = a
             };
             string data = JsonUtility.ToJson(up);
-            mn.bbb(il.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_SET_AUTO_TIMES, data);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_SET_AUTO_TIMES, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2616,7 +2616,7 @@ namespace Game18
                 bIsAuto = _bIsAuto
             };
             string data = JsonUtility.ToJson(up);
-            mn.bbb(il.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_START, data);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_START, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
 
@@ -2650,7 +2650,7 @@ namespace Game18
             }
             CashCoveProto.CS_SUBS_GAME_START up = new CashCoveProto.CS_SUBS_GAME_START();
             string data = JsonUtility.ToJson(up);
-            mn.bbb(il.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_SMALLGAME_START, data);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_SMALLGAME_START, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
             _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + oj.bvc;
@@ -2663,7 +2663,7 @@ namespace Game18
             CashCoveProto.SC_SUBS_REFRESH_BALANCE up = new CashCoveProto.SC_SUBS_REFRESH_BALANCE();
             string data = JsonUtility.ToJson(up);
             int subCmd = 17;
-            mn.bbb(il.CMD_GAME_MESSAGE, GameId, subCmd, data);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
         }
         /// <summary>
         /// 通知服务器停止滚动
@@ -2673,7 +2673,7 @@ namespace Game18
             CashCoveProto.CS_SUBS_SET_AUTO_TIMES up = new CashCoveProto.CS_SUBS_SET_AUTO_TIMES();
             string data = JsonUtility.ToJson(up);
             int subCmd = 18;
-            mn.bbb(il.CMD_GAME_MESSAGE, GameId, subCmd, data);
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
         }
         /// <summary>
         /// Spin按钮点击处理

@@ -462,8 +462,8 @@ namespace Game7
             {
                 Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + LogicSeq);
                 LogicSeq = -1;
-                ClientNet.SetReconnectTime(Time.realtimeSinceStartup + 2f);
-                ClientNet.ReqRoomRevert();
+                Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+                Network.RequestRevertGame();
                 return true;
             }
             LogicSeq = seq;
@@ -477,8 +477,8 @@ namespace Game7
             {
                 Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + LogicSeq);
                 LogicSeq = -1;
-                ClientNet.SetReconnectTime(Time.realtimeSinceStartup + 2f);
-                ClientNet.ReqRoomRevert();
+                Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+                Network.RequestRevertGame();
                 return true;
             }
             LogicSeq = seq;
@@ -589,7 +589,7 @@ namespace Game7
                 betCount = CurOneChips
             };
             string json = JsonUtility.ToJson(send);
-            ClientSender.SendGameMessage(MAIN_CMD.CMD_GAME_MESSAGE, CurGameId, 1, json);
+            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 1, json);
         }
 
         public void SendExternClickBet(int abc)
@@ -625,7 +625,7 @@ namespace Game7
                 betCount = CurOneChips
             };
             string json = JsonUtility.ToJson(send);
-            ClientSender.SendGameMessage(MAIN_CMD.CMD_GAME_MESSAGE, CurGameId, 1, json);
+            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 1, json);
         }
 
         /// <summary>
@@ -702,7 +702,7 @@ namespace Game7
             {
                 SC_SUBS_SEND_BET_CONFIRM send = new SC_SUBS_SEND_BET_CONFIRM();
                 string json = JsonUtility.ToJson(send);
-                ClientSender.SendGameMessage(MAIN_CMD.CMD_GAME_MESSAGE, CurGameId, 2, json);
+                ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 2, json);
             }
             else
             {
@@ -759,7 +759,7 @@ namespace Game7
         {
             SC_SUBS_SEND_SAME_GAME dummy = new SC_SUBS_SEND_SAME_GAME();
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(MAIN_CMD.CMD_GAME_MESSAGE, CurGameId, 5, json);
+            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 5, json);
         }
         /// <summary>
         /// 处理玩家重复下注
@@ -809,7 +809,7 @@ namespace Game7
             }
             SC_SUBS_SEND_BET_2X dummy = new SC_SUBS_SEND_BET_2X();
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(MAIN_CMD.CMD_GAME_MESSAGE, CurGameId, 6, json);
+            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 6, json);
         }
         /// <summary>
         /// 处理玩家2倍下注
@@ -1076,13 +1076,13 @@ namespace Game7
         {
             SC_SUBS_SEND_BET_CLEAR dummy = new SC_SUBS_SEND_BET_CLEAR();
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(MAIN_CMD.CMD_GAME_MESSAGE, CurGameId, 4, json);
+            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 4, json);
         }
         public void SendUndoBet()
         {
             SC_SUBS_SEND_BET_UNDO dummy = new SC_SUBS_SEND_BET_UNDO();
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(MAIN_CMD.CMD_GAME_MESSAGE, CurGameId, 3, json);
+            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 3, json);
         }
         /// <summary>
         /// 清除选择
@@ -1152,7 +1152,7 @@ namespace Game7
                 case "历史":
                     SC_SUBS_QUERY_ROW_HISTORY dummy = new SC_SUBS_QUERY_ROW_HISTORY();
                     string json = JsonUtility.ToJson(dummy);
-                    ClientSender.SendGameMessage(MAIN_CMD.CMD_GAME_MESSAGE, CurGameId, 14, json);
+                    ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 14, json);
                     break;
             }
             if (needChange)
@@ -1423,7 +1423,7 @@ namespace Game7
             CS_SUBS_QUERY_HISTORY_DETAIL dummy = new CS_SUBS_QUERY_HISTORY_DETAIL();
             dummy.historyUniqueId = historyId;
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(MAIN_CMD.CMD_GAME_MESSAGE, CurGameId, 15, json);
+            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 15, json);
         }
         public void SendLeaveRequest()
         {
@@ -1441,7 +1441,7 @@ namespace Game7
             ClientProto.CS_CMD_ROOM_BACKLOBBY dummy = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
             dummy.cmd = 32;
             string json = JsonUtility.ToJson(dummy);
-            ClientNet.ClientLeaveRoomSender(json, false);
+            Network.SendDataToNetwork(json, false);
             
         }
         void ProcessLeaveGame(SC_SUBS_ROOM_BACKLOBBY w)

@@ -355,7 +355,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(startCmd);
             int nSubCmd = (int)SuperDragonSubCmd.SUBS_GAME_START;
 
-            NetManager.SendGameMsg(ClientCmd.CMD_GAME_MESSAGE, GetCurGameId(),
+            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             IncLogicSeq();
@@ -881,7 +881,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = (int)SuperDragonSubCmd.SUBS_BROAD_CHANGE_BET;
 
-            NetManager.SendGameMsg(ClientCmd.CMD_GAME_MESSAGE, GetCurGameId(),
+            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             IncLogicSeq();
@@ -907,7 +907,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = (int)SuperDragonSubCmd.SUBS_BROAD_CHANGE_BET;
 
-            NetManager.SendGameMsg(ClientCmd.CMD_GAME_MESSAGE, GetCurGameId(),
+            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             IncLogicSeq();
@@ -1171,7 +1171,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = 18;
 
-            NetManager.SendGameMsg(ClientCmd.CMD_GAME_MESSAGE, GetCurGameId(),
+            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
         }
 
@@ -1258,7 +1258,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = 19;
 
-            NetManager.SendGameMsg(ClientCmd.CMD_GAME_MESSAGE, GetCurGameId(),
+            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             bIsSucc = true;
@@ -1497,7 +1497,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = (int)SuperDragonSubCmd.SUBS_SET_AUTO_TIMES;
 
-            NetManager.SendGameMsg(ClientCmd.CMD_GAME_MESSAGE, GetCurGameId(),
+            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             IncLogicSeq();

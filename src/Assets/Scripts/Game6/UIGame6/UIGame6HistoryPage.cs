@@ -105,7 +105,7 @@ namespace Game6
                 roomid = historyId,
             };
             string msgstr = JsonUtility.ToJson(cs);
-            NetworkManager.Send(msgstr, false);
+            Network.SendDataToNetwork(msgstr, false);
         }
 
 

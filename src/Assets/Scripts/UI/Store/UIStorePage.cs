@@ -434,7 +434,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
         m_ProductWaitServer = e.purchasedProduct;
         CS_SUBS_ADD_CHIPS info = new CS_SUBS_ADD_CHIPS();
 
-        info.cmd = (Int32)ENetCmd.UnityBuyCoinReq;
+        info.cmd = (Int32)S2C_MSG_CMD.UnityBuyCoinReq;
         info.productId = e.purchasedProduct.definition.id;
         info.receipt = e.purchasedProduct.receipt;
         info.transactionID = e.purchasedProduct.transactionID;

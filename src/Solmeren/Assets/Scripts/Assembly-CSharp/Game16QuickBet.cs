@@ -304,7 +304,7 @@ public class Game16QuickBet : GameIDManager
 		request.betLists = this.bets.ToArray();
 		string json = JsonUtility.ToJson(request);
 		mn.bax(mn.sm, false);
-		mn.bbb(il.CMD_GAME_MESSAGE, "40", 1, json);
+		mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, json);
 	}
 
 	public override void gkq()

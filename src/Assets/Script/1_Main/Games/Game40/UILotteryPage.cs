@@ -670,7 +670,7 @@ public class UILotteryPage : MonoBehaviour
         temp.body = new CS_CMD_LOBBY_WORD_GAME_body();
         temp.body.gameId = "40";
         string tempJson = JsonUtility.ToJson(temp);
-        SocketConnection.GetInstance().SendMsgBySocket(tempJson, false);
+        Network.SendDataToNetwork(tempJson, false);
     }
 
     void NotifyHandLotteryForJackPot(int msgType, object message)

@@ -217,7 +217,7 @@ public class UITakeCoinPage : MonoBehaviour
                 roomSitDown.body.roomid = mRoomId;
                 roomSitDown.body.takeInJetton = mTakeMoney;
                 string jsonStr = JsonUtility.ToJson(roomSitDown);
-                NetManager.Instance.SendMessage(jsonStr, false);
+                Network.SendDataToNetwork(jsonStr, false);
             }
             else if (mOpenType == 0)
             {
@@ -375,7 +375,7 @@ public class UITakeCoinPage : MonoBehaviour
         {
             CS_OPEN_INPUT_MONEY openTakePage = new CS_OPEN_INPUT_MONEY() { cmd = 87, gameid = gameId, sitNum = chairId };
             string jsonStr = JsonUtility.ToJson(openTakePage);
-            NetManager.Instance.SendMessage(jsonStr, false);
+            Network.SendDataToNetwork(jsonStr, false);
         }
     }
 

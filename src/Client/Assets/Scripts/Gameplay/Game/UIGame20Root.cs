@@ -92,8 +92,8 @@ namespace Game20{
                 string _sLogicSeqError = "ProcessNeedRevertGame:" + _logicSeq + ":" + GetLogSeq();
                 Debug.LogError(_sLogicSeqError);
                 SetLogSeq(-1);
-                NetworkHeartBeat.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
-                NetworkHeartBeat.RequestRevertGame();
+                Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+                Network.RequestRevertGame();
                 return true;
             } else {
                 SetLogSeq(_logicSeq);
@@ -1041,7 +1041,7 @@ namespace Game20{
             LMMonoSingleton<GameManager>.GetInstance().DeleteGameEnv(EGameType.enFunc_SDDeluxe);
             CommonTool.AddSysPanel(CommonTool.KickBoxGameReconnect, false);
             string _sO2MSg = JsonUtility.ToJson(new CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
-            NetworkHeartBeat.SendToServerExitCurRoomMessage(_sO2MSg, false);
+            Network.SendDataToNetwork(_sO2MSg, false);
         }
 
         void _OverOneRound() {

@@ -104,7 +104,7 @@ namespace Game19
             inform.body.subMsgId = 17;
             inform.body.subMsg = sReq;
             string jsReq = JsonUtility.ToJson(inform);
-            mz.byu(jsReq, false);
+            Network.SendDataToNetwork(jsReq, false);
         }
 
         private void HideScrollImages()

@@ -93,7 +93,7 @@ namespace Game19
             inform.body = new ClientProto.CS_CMD_LOBBY_WORD_GAME_body();
             inform.body.gameId = UIRoomSlotMachine.GameSuperDragonId;
             string jsReq = JsonUtility.ToJson(inform);
-            mz.byu(jsReq, false);
+            Network.SendDataToNetwork(jsReq, false);
         }
 
         protected override void biuz()
@@ -118,7 +118,7 @@ namespace Game19
             inform.body = new ClientProto.CS_CMD_LOBBY_WORD_GAME_body();
             inform.body.gameId = UIRoomSlotMachine.GameSuperDragonId;
             string jsReq = JsonUtility.ToJson(inform);
-            mz.byu(jsReq, false);
+            Network.SendDataToNetwork(jsReq, false);
         }
 
         private void AddShowRoom(Game20.UIRoomSDDeluxePage.a room)

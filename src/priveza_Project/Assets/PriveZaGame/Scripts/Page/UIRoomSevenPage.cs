@@ -337,7 +337,7 @@ public class UIRoomSevenPage : MonoBehaviour
         ClientProto.CS_SUBS_LOBBY_WORD_7POKER subscript = new ClientProto.CS_SUBS_LOBBY_WORD_7POKER();
         subscript.cmd = 93;
         string json = JsonUtility.ToJson(subscript);
-        GlobalNetwork.TcpSendJsonCmd(json, false);
+        Network.SendDataToNetwork(json, false);
     }
 
     /// <summary>

@@ -384,7 +384,7 @@ public partial class RootForPointGame : MonoBehaviour
             LMMonoSingleton<GameManager>.GetInstance().SetLastGameId(mGameID);
             PageManager.OpenPage(PageManager.LobbyLoadingPage, false);
             string json = JsonUtility.ToJson(new CS_CMD_ROOM_BACKLOBBY { cmd = 32 });
-            NetClient.Send(json, false);
+            Network.SendDataToNetwork(json, false);
         }
     }
 
@@ -789,8 +789,8 @@ public partial class RootForPointGame : MonoBehaviour
         {
             Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + mLogicSeq);
             mLogicSeq = -1;
-            NetClient.SetReconnectTime(Time.realtimeSinceStartup + 2f);
-            NetClient.Reconnect();
+            Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+            Network.RequestRevertGame();
             return true;
         }
         mLogicSeq = seq;

@@ -471,7 +471,7 @@ namespace PointGame
         internal void SendShowLastCard()
         {
             string activeShowlast = JsonUtility.ToJson(new DominoProto.CS_SUBS_SHOW_LAST_CARD());
-            mn.bbb((UInt32)ny.il.CMD_GAME_MESSAGE, RootForPointGame.oll().mGameID, 16, activeShowlast);
+            mn.bbb((UInt32)S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.oll().mGameID, 16, activeShowlast);
         }
         internal void RequestShowLastCard()
         {

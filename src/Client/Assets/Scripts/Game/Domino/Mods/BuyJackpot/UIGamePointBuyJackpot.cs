@@ -31,7 +31,7 @@ namespace PointGame
         private int mBuyJackpotMoney3;
 
         #region Network      
-        private void OnSCResultBuyJackpotMsg(NetMsg ssMsg)
+        private void OnSCResultBuyJackpotMsg(SocketPackage ssMsg)
         {
             if (ssMsg == null)
                 return;
@@ -119,7 +119,7 @@ namespace PointGame
         private void CS_SendBuy1Msg(int buySum)
         {
             string json = JsonUtility.ToJson(new DominoProto.CS_SUBS_BUY_JACKPOT{jackpotVal = buySum});
-            NetworkManager.SendMessage(MsgDef.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, SUB_CMD_BUY_JACKPOT, json);
+            NetworkManager.SendMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, SUB_CMD_BUY_JACKPOT, json);
         }
 
         private void OnClickBuy1Btn()

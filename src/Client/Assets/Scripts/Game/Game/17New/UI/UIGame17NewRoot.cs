@@ -183,7 +183,7 @@ namespace Game17New {
         internal void jag() {
             Dragons5Proto.CS_SUBS_SET_AUTO_TIMES request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, 
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 19, 
                 message);
@@ -300,7 +300,7 @@ namespace Game17New {
             };
             string message = JsonUtility.ToJson(request);
             int subType = 6;
-            mn.bbb(il.CMD_GAME_MESSAGE, 
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 subType, 
                 message);
@@ -452,7 +452,7 @@ namespace Game17New {
             };
             string message = JsonUtility.ToJson(request);
             int subType = 1;
-            mn.bbb(il.CMD_GAME_MESSAGE, 
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 subType, 
                 message);
@@ -469,7 +469,7 @@ namespace Game17New {
         internal void bgvy() {
             var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, 
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 19,
                 message);
@@ -534,7 +534,7 @@ namespace Game17New {
 
             var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, 
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 12,
                 message);
@@ -548,8 +548,8 @@ namespace Game17New {
             if (ixc() != seq &&  ixc() != (seq -1) && ixc() != (seq-2)) {
                 UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + ixc());
                 ixb(-1);
-                mz.byr(Time.realtimeSinceStartup + 2f);
-                mz.bzi();
+                Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+                Network.RequestRevertGame();
                 return true;
             } else {
                 ixb(seq);
@@ -560,7 +560,7 @@ namespace Game17New {
         internal void bgvw() {
             var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
-            mn.bbb(il.CMD_GAME_MESSAGE, 
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 3,
                 message);
@@ -578,7 +578,7 @@ namespace Game17New {
             };
             string message = JsonUtility.ToJson(request);
             int subType = 5;
-            mn.bbb(il.CMD_GAME_MESSAGE, 
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 subType, 
                 message);
@@ -675,7 +675,7 @@ namespace Game17New {
             };
             string message = JsonUtility.ToJson(request);
             int subType = 6;
-            mn.bbb(il.CMD_GAME_MESSAGE, 
+            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 subType, 
                 message);
