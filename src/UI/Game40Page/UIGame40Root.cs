@@ -989,11 +989,11 @@ public class UIGame40Root : MonoBehaviour
         {
             if (data.jetton > -999999999L)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().UpdateJetton(data.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(data.jetton);
             }
-            if (StateManager.GetCurrentState() == "CStateGame")
+            if (CoreEntry.GetCurStateName() == "CStateGame")
             {
-                StateManager.ChangeState("CStateHome", false);
+                CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                 if (!string.IsNullOrEmpty(data.reason) && data.reason != "0")
                 {

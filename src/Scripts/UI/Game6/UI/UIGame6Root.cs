@@ -250,7 +250,7 @@ public class UIGame6Root : MonoBehaviour
         mGameResulet.OnShowCard = ShowResultCard;
         mGameResulet.mShadowWin = PlayShadowWin;
 
-        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsExchangeEnable());
+        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore());
 
         if (LMMonoSingleton<LoginManager>.GetInstance().IsCashierHidden())
             mCashierButton.gameObject.SetActive(false);
@@ -507,17 +507,17 @@ public class UIGame6Root : MonoBehaviour
         if (!body.result)
         {
             GameUIUtil.CloseSystemPrompt(GameUIUtil.WAIT_SERVER);
-            GameManager.ShowGameErrorPopupByResultCode(body.reason, GameManager.enShowGameErrorType.enType_Tip, string.Empty);
+            GameManager.Show_Msg(body.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
         }
         else if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo(body.levelPlayerId) == 0)
         {
             if (body.jetton > -999999999)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().UpdatePlayerCoin(body.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(body.jetton);
             }
-            if (RouterUtil.GetCurState() == "CStateGame")
+            if (CoreEntry.GetCurStateName() == "CStateGame")
             {
-                RouterUtil.ChangeStateAndUpdate("CStateHome", false);
+                CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetDisplayErrorMsg(string.Empty);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetDisplayErrorMsg(GameManager.GetGameErrorInfoByResultCode(body.reason));
                 Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetDisplayErrorMsg() + ":");
