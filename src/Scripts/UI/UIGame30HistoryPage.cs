@@ -197,7 +197,7 @@ public class UIGame30HistoryPage : MonoBehaviour
         data.body.subMsg = JsonUtility.ToJson(subData);
         var json = JsonUtility.ToJson(data);
 
-        NetWork.SendToServer(json, false);
+        Network.SendDataToNetwork(json, false);
 
         GlobalEventNotify.GetInstance().RemoveEventListener((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
         GlobalEventNotify.GetInstance().AddEventListener((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
