@@ -320,4 +320,29 @@ public partial class Boot : LMMonoSingleton<Boot>
     {
 
     }
+
+    /// <summary>
+    /// server.dat holds the game server's address as one line "ip:port"; PROGRAM_SERVER_URL, when set, is asked in place of url.
+    /// </summary>
+    IEnumerator RequestServerDat(string url)
+    {
+        string serverUrl = Environment.GetEnvironmentVariable("PROGRAM_SERVER_URL");
+        if (!string.IsNullOrEmpty(serverUrl))
+        {
+            url = serverUrl;
+        }
+        WWW serverDat = new WWW(url);
+        yield return serverDat;
+        if (serverDat.error != null)
+        {
+            Debug.LogError("server.dat " + url + " : " + serverDat.error);
+            yield break;
+        }
+        if (Network.bfp != string.Empty)
+        {
+            yield break;
+        }
+        string[] address = serverDat.text.Trim().Split(':');
+        Connect(address[0], int.Parse(address[1]));
+    }
 }
