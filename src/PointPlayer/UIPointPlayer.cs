@@ -882,7 +882,7 @@ namespace PointGame
 			Debug.Log("坐下:" + mChairID);
 			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
 			long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
-			GameObject gameObject = mn.bax(mn.bac(), false);
+			GameObject gameObject = UIManager.OpenPage(mn.bac(), false);
 			if (gameObject != null)
 			{
 				UITakeCoinPage component = gameObject.GetComponent<UITakeCoinPage>();

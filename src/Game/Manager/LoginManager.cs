@@ -468,7 +468,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                     UITipsPage page = obj.GetComponent<UITipsPage>();
                     if ( page != null )
                     {
-                        page.ShowAlertMsg( LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_REGISTER_SUCCESS ), 1 );
+                        page.OpenTipsPage( LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_REGISTER_SUCCESS ), 1 );
                     }
                 }
 

@@ -64,7 +64,7 @@ public class Game1 : GameIDManager
                 }
             }
         }
-        GameObject nor = mn.bax(mn.zt(), false);
+        GameObject nor = UIManager.OpenPage(mn.zt(), false);
         if (bets.Count != 0)
         {
             Debug.Log("没有不合法的 押注");
@@ -98,7 +98,7 @@ public class Game1 : GameIDManager
                     msg.ccp(nf.enMessageBoxType_OK, "Title", "Please check again the detail ", (a) =>
                     {
                         if (a == ng.enMessageBoxType_OK)
-                            mn.bas(mn.zt());
+                            UIManager.RemovePageByName(mn.zt());
                     });
                 }
             }
@@ -261,7 +261,7 @@ public class Game1 : GameIDManager
         }
     }
     private void OnConfirmBet(ng state){
-        mn.bas(mn.zt());
+        UIManager.RemovePageByName(mn.zt());
         if (state == ng.enMessageBoxType_OK)
         {
             Debug.Log("向服务器发送 赌注信息");
@@ -270,7 +270,7 @@ public class Game1 : GameIDManager
     }
     private void OnConfirmBetResult(ng state)
     {
-        mn.bas(mn.zt());
+        UIManager.RemovePageByName(mn.zt());
         if (state == ng.enMessageBoxType_OK)
         {
             Debug.Log("向服务器发送 赌注信息");
@@ -281,7 +281,7 @@ public class Game1 : GameIDManager
     {
         if (state == ng.enMessageBoxType_OK)
         {
-            mn.bas(mn.zt());
+            UIManager.RemovePageByName(mn.zt());
         }
     }
     public override void gkm(bool type)
@@ -412,7 +412,7 @@ public class Game1 : GameIDManager
                 }
             }
         }
-        GameObject nor = mn.bax(mn.zt(), false);
+        GameObject nor = UIManager.OpenPage(mn.zt(), false);
         if (bets.Count != 0)
         {
             Debug.Log("没有不合法的 押注");
@@ -447,7 +447,7 @@ public class Game1 : GameIDManager
                         (a) =>
                         {
                             if (a == ng.enMessageBoxType_OK)
-                                mn.bas(mn.zt());
+                                UIManager.RemovePageByName(mn.zt());
                         });
                 }
             }
@@ -500,7 +500,7 @@ public class Game1 : GameIDManager
             
         }
         string json = JsonUtility.ToJson(_send);
-        mn.bax(mn.sm, false);
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
         mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE,  "40", 1, json);
     }
     private void SendBetList()
@@ -513,7 +513,7 @@ public class Game1 : GameIDManager
             _send.betLists[i] = bets[i];
         }
         string json = JsonUtility.ToJson(_send);
-        mn.bax(mn.sm, false);
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
         mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, json);
     }
 

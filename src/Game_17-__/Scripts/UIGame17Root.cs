@@ -340,13 +340,13 @@ namespace Evrolia
             {
                 if (_gTuichuBox != null)
                 {
-                    mn.bas(mn.zt());
+                    UIManager.RemovePageByName(mn.zt());
 
                     _gTuichuBox = null;
                 }
                 else
                 {
-                    _gTuichuBox = mn.bax(mn.zt(), false);
+                    _gTuichuBox = UIManager.OpenPage(mn.zt(), false);
                     UIMessageBoxPage messageBox = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                     if (messageBox != null)
                     {
@@ -387,9 +387,9 @@ namespace Evrolia
                 return;
             }
 
-            mn.bas(mn.zt());
+            UIManager.RemovePageByName(mn.zt());
             _gTuichuBox = null;
-            mn.bas(mn.sm);
+            UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
             if (msg.result)
             {

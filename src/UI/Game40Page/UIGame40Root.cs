@@ -347,7 +347,7 @@ public class UIGame40Root : MonoBehaviour
                 UITipsPage showTip = tip.GetComponent<UITipsPage>();
                 if (showTip != null)
                 {
-                    showTip.ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1f);
+                    showTip.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1f);
                 }
             }
         }
@@ -1021,7 +1021,7 @@ public class UIGame40Root : MonoBehaviour
             UITipsPage showTip = tip.GetComponent<UITipsPage>();
             if (showTip != null)
             {
-                showTip.ShowTip(msg, 1f);
+                showTip.OpenTipsPage(msg, 1f);
             }
         }
     }

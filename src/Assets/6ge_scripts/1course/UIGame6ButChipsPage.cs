@@ -173,7 +173,7 @@ namespace Game6
 
         private void HandleCloseEvent()
         {
-            mn.bas(UIGame6Config.S_GAME6_CHIPSPAGE);
+            UIManager.RemovePageByName(UIGame6Config.S_GAME6_CHIPSPAGE);
             LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buo(bh.SevenPoker_CLOSE));
         }
 

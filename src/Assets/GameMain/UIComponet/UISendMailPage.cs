@@ -45,7 +45,7 @@ public class UISendMailPage : MonoBehaviour {
 	{
 		Debug.Log("关闭发送邮件");
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-		mn.bas(mn.baa());
+		UIManager.RemovePageByName(mn.baa());
 	}
 	//填入发送项
 	public void SelectOneMailTitle(string title)
@@ -76,7 +76,7 @@ public class UISendMailPage : MonoBehaviour {
 		//如果有错误信息
 		else
 		{
-			GameObject tipsObj = mn.bax(mn.zx(), false);
+			GameObject tipsObj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if(tipsObj != null)
 			{
 				UITipsPage tipsPage = tipsObj.GetComponent<UITipsPage>();

@@ -99,7 +99,7 @@ public class UISettingPage : MonoBehaviour {
 	{
 		Debug.Log("退出登录");
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
-		GameObject tipsObj = mn.bax(mn.zt(), false);
+		GameObject tipsObj = UIManager.OpenPage(mn.zt(), false);
 		if(tipsObj != null)
 		{
 			UIMessageBoxPage messagePage = tipsObj.GetComponent<UIMessageBoxPage>();
@@ -211,7 +211,7 @@ public class UISettingPage : MonoBehaviour {
 		if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate () != null) {
 			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(NotifyEvent_LanguageChange, RefreshLanguage);
 		}
-		mn.bas(mn.zy());
+		UIManager.RemovePageByName(mn.zy());
 	}
 	//退出游戏回调
 	void DialogSignOutCallback(ng btnType)
@@ -222,6 +222,6 @@ public class UISettingPage : MonoBehaviour {
 			CoreEntry.ChangeState("CStateLogin", false);
 		}
 		//隐藏退出窗口
-		mn.bas(mn.zt());
+		UIManager.RemovePageByName(mn.zt());
 	}
 }

@@ -173,16 +173,16 @@ public static partial class Network
 				Network.nextReconnectTime = -1f;
 				Network.reconnectCount = 0;
 				Network.connectStatus = enConnectStatus.enConnectStatus_Connected;
-				if (mm.yw() == "CStateGame" || mm.yw() == "CStateHome")
+				if (CoreEntry.GetCurStateName() == "CStateGame" || CoreEntry.GetCurStateName() == "CStateHome")
 				{
 					if (Network.bfo == true)
 					{
 						Network.SendReconnectLogin();
 					}
 
-					if (mm.yw() == "CStateHome")
+					if (CoreEntry.GetCurStateName() == "CStateHome")
 					{
-						mn.bas(mn.sm);
+						UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 					}
 				}
 
@@ -195,15 +195,15 @@ public static partial class Network
 
 			Network.onConnectResult(flag);
 		}
-		else if (mm.yw() == "CStateLogin")
+		else if (CoreEntry.GetCurStateName() == "CStateLogin")
 		{
-			GameObject gameObject = mn.bax(mn.zx(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null)
 			{
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null)
 				{
-					component.ceo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+					component.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
 				}
 			}
 		}
@@ -220,7 +220,7 @@ public static partial class Network
 		cS_HEARTBEAT.cmd = 50;
 
 		int num = -1;
-		if (mm.yw() == "CStateLogin")
+		if (CoreEntry.GetCurStateName() == "CStateLogin")
 		{
 			num = -1000;
 		}
@@ -335,7 +335,7 @@ public static partial class Network
 		cS_HEARTBEAT.logicSeq = num;
 
 
-		cS_HEARTBEAT.isInRoom = ((mm.yw() == "CStateGame") ? 1 : 0);
+		cS_HEARTBEAT.isInRoom = ((CoreEntry.GetCurStateName() == "CStateGame") ? 1 : 0);
 		Debug.LogError("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.lpp());
 		string msg = JsonUtility.ToJson(cS_HEARTBEAT);
 		Network.SendDataToNetwork(msg, false);
@@ -471,14 +471,14 @@ public static partial class Network
 		if (Network.isWaitingReconnectLogin)
 		{
 			Network.lastSendHeartBeatTime = Time.realtimeSinceStartup;
-			if (mm.yw() != "CStateLogin")
+			if (CoreEntry.GetCurStateName() != "CStateLogin")
 			{
 				if (Time.realtimeSinceStartup > Network.reconnectLoginTimeout)
 				{
 					Debug.LogError("goToLogin:" + Network.reconnectLoginTimeout + ":" + Time.realtimeSinceStartup);
 					Network.isWaitingReconnectLogin = false;
-					mn.bas(mn.sm);
-					mm.yn("CStateLogin", false);
+					UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
+					CoreEntry.ChangeState("CStateLogin", false);
 				}
 				return;
 			}
@@ -495,11 +495,11 @@ public static partial class Network
 				Network.nextReconnectTime = Time.realtimeSinceStartup + 3f;
 				if (Network.reconnectCount > 2)
 				{
-					if (mm.yw() != "CStateLogin")
+					if (CoreEntry.GetCurStateName() != "CStateLogin")
 					{
-						mn.bas(mn.sm);
+						UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 						LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
-						mm.yn("CStateLogin", false);
+						CoreEntry.ChangeState("CStateLogin", false);
 					}
 				}
 				else
@@ -511,11 +511,11 @@ public static partial class Network
 		}
 		else
 		{
-			if (Network.lastGetHeartBeatTime > 0f && (Time.realtimeSinceStartup > Network.lastGetHeartBeatTime + 5f) && mm.yw() != "CStateLogin")
+			if (Network.lastGetHeartBeatTime > 0f && (Time.realtimeSinceStartup > Network.lastGetHeartBeatTime + 5f) && CoreEntry.GetCurStateName() != "CStateLogin")
 			{
-				if (mn.bau() != mn.sm)
+				if (UIManager.GetCurTopPageName() != UIManager.S_WAITTIPSPAGE_DUOMINO)
 				{
-					mn.bax(mn.sm, false);
+					UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 				}
 				Debug.Log("lastGetHeartBeatTime" + Network.lastGetHeartBeatTime + ":" + Time.realtimeSinceStartup);
 				Network.SendReConnectTimeout(true);
@@ -613,15 +613,15 @@ public static partial class Network
 
 	private static void bze(string error)
 	{
-		if (mm.yw() == "CStateLogin")
+		if (CoreEntry.GetCurStateName() == "CStateLogin")
 		{
-			GameObject gameObject = mn.bax(mn.zx(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null)
 			{
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null)
 				{
-					component.ceo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+					component.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
 				}
 			}
 		}

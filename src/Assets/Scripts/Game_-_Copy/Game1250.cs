@@ -242,7 +242,7 @@ public class Game1250 : GameIDManager
 	{
 		if (a == ng.enMessageBoxResult_OK)
 		{
-			mn.bas(mn.zt());
+			UIManager.RemovePageByName(mn.zt());
 		}
 	}
 	private void StartSpin()
@@ -257,7 +257,7 @@ public class Game1250 : GameIDManager
 
 	private void OnConfirmResult(ng a)
 	{
-		mn.bas(mn.zt());
+		UIManager.RemovePageByName(mn.zt());
 		bool flag = a == ng.enMessageBoxResult_OK;
 		if (flag)
 		{
@@ -272,7 +272,7 @@ public class Game1250 : GameIDManager
 		LotteryProto.CS_SUBS_SEND_BET cs_SUBS_SEND_BET = new LotteryProto.CS_SUBS_SEND_BET();
 		cs_SUBS_SEND_BET.betLists = this.bets.ToArray();
 		string content = JsonUtility.ToJson(cs_SUBS_SEND_BET);
-		mn.bax(mn.sm, false);
+		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 		mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, content);
 	}
 	public override void bdlz()
@@ -328,7 +328,7 @@ public class Game1250 : GameIDManager
 				}
 			}
 		}
-		GameObject gameObject = mn.bax(mn.zt(), false);
+		GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
 		bool flag4 = this.bets.Count != 0;
 		if (flag4)
 		{
@@ -362,7 +362,7 @@ public class Game1250 : GameIDManager
 	}
 	private void OnConfirmClosed(ng opy)
 	{
-		mn.bas(mn.zt());
+		UIManager.RemovePageByName(mn.zt());
 		bool flag = opy == ng.enMessageBoxResult_OK;
 		if (flag)
 		{
@@ -463,7 +463,7 @@ public class Game1250 : GameIDManager
 				}
 			}
 		}
-		GameObject gameObject = mn.bax(mn.zt(), false);
+		GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
 		bool flag5 = this.bets.Count != 0;
 		if (flag5)
 		{
@@ -521,7 +521,7 @@ public class Game1250 : GameIDManager
 	{
 		if (opz == ng.enMessageBoxResult_OK)
 		{
-			mn.bas(mn.zt());
+			UIManager.RemovePageByName(mn.zt());
 		}
 	}
 
@@ -548,7 +548,7 @@ public class Game1250 : GameIDManager
 		LotteryProto.CS_SUBS_SEND_BET cs_SUBS_SEND_BET = new LotteryProto.CS_SUBS_SEND_BET();
 		cs_SUBS_SEND_BET.betLists = this.bets.ToArray();
 		string content = JsonUtility.ToJson(cs_SUBS_SEND_BET);
-		mn.bax(mn.sm, false);
+		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 		mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, content);
 	}
 }

@@ -242,7 +242,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 	{
 		Debug.Log("关闭银行");
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-		mn.bas(mn.bae());
+		UIManager.RemovePageByName(mn.bae());
 		LMMonoSingleton<LobbyManager>.GetInstance().bou();
 	}
 
@@ -288,7 +288,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 
 	protected void HandleQueryBankEvent(int eventId, object eventData)
 	{
-		mn.bas(mn.sn);
+		UIManager.RemovePageByName(mn.sn);
 
 		gh ConvertedEvent = (gh)eventData;
 
@@ -376,7 +376,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 	{
 		if (!queryBank.body.result)
 		{
-			mn.bas(mn.sn);
+			UIManager.RemovePageByName(mn.sn);
 			GameManager.Show_Msg(queryBank.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		}
 	}
@@ -440,13 +440,13 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 
 		if (errorTip != null)
 		{
-			var pageObj = mn.bax(mn.zx(), false);
+			var pageObj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (pageObj != null)
 			{
 				UITipsPage component = (pageObj.GetComponent<UITipsPage>());
 				if (component != null)
 				{
-					component.ceo(errorTip, 1f);
+					component.OpenTipsPage(errorTip, 1f);
 				}
 			}
 		}
@@ -465,7 +465,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		}
 
 		string tip = "The interval between two clicks of the button is one minute.";
-		GameObject page = mn.bax(mn.zt(), false);
+		GameObject page = UIManager.OpenPage(mn.zt(), false);
 		if (page)
 		{
 			UIMessageBoxPage component = page.GetComponent<UIMessageBoxPage>();
@@ -476,7 +476,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 
 	private static void OnWaitTipClosed(ng result)
 	{
-		mn.bas(mn.zt());
+		UIManager.RemovePageByName(mn.zt());
 	}
 
 	private void OpenInputNumPage()

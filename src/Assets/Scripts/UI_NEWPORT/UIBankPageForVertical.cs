@@ -240,11 +240,11 @@ public class UIBankPageForVertical : MonoBehaviour
 			LMMonoSingleton<LobbyManager>.GetInstance().bpf(this.ParseAmount(this.m_DepositAmountH.text), this.ConvertDate(this.mDepositDateH.cr().ToString("yyyy-MM-dd")));
 			LMMonoSingleton<LobbyManager>.GetInstance().bpf(this.ParseAmount(this.m_DepositAmountV.text), this.ConvertDate(this.mDepositDateV.cr().ToString("yyyy-MM-dd")));
 		} else {
-			GameObject gameObject = mn.bax(mn.zx(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null) {
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null) {
-					component.ceo(text, 1f);
+					component.OpenTipsPage(text, 1f);
 				}
 			}
 		}
@@ -414,7 +414,7 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OnQueryBankEvent(int eventId, object eventArgs) {
-		mn.bas(mn.sn);
+		UIManager.RemovePageByName(mn.sn);
 		gh query = (gh)eventArgs;
 		Debug.LogError(string.Concat(new object[]
 		{
@@ -451,7 +451,7 @@ public class UIBankPageForVertical : MonoBehaviour
 
 	private void OnQueryBank(SC_CMD_QUERY_BANK response) {
 		if (!response.body.result) {
-			mn.bas(mn.sn);
+			UIManager.RemovePageByName(mn.sn);
 			GameManager.Show_Msg(response.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		} else if (response.body.isShowInsertBank) {
 			this.m_InsertBankPageH.gameObject.SetActive(true);
@@ -522,10 +522,10 @@ public class UIBankPageForVertical : MonoBehaviour
 			return true;
 		}
 		string message = "The interval between two clicks of the button is one minute.";
-		GameObject gameObject = mn.bax(mn.zt(), false);
+		GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
 		if (gameObject) {
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
-			component.ccp(nf.enMessageBoxType_OK, "Please wait", message, timerHandle => mn.bas(mn.zt()));
+			component.ccp(nf.enMessageBoxType_OK, "Please wait", message, timerHandle => UIManager.RemovePageByName(mn.zt()));
 		}
 		return false;
 	}
@@ -663,7 +663,7 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OnMessageBoxClose(ng timerHandle) {
-		mn.bas(mn.zt());
+		UIManager.RemovePageByName(mn.zt());
 	}
 
 	private void OnWithdrawPasswordHChanged(string password) {
@@ -805,11 +805,11 @@ public class UIBankPageForVertical : MonoBehaviour
 			}
 		}
 		if (text != null) {
-			GameObject gameObject = mn.bax(mn.zx(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null) {
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null) {
-					component.ceo(text, 1f);
+					component.OpenTipsPage(text, 1f);
 				}
 			}
 		}
@@ -854,7 +854,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		Debug.LogError("inserBanskcallBack:");
 		this.m_InsertBankPageH.gameObject.SetActive(false);
 		this.m_InsertBankPageV.gameObject.SetActive(false);
-		mn.bas(mn.zt());
+		UIManager.RemovePageByName(mn.zt());
 		LMMonoSingleton<LobbyManager>.GetInstance().boy(1, this.isLobby, this.tbcode);
 	}
 
@@ -902,11 +902,11 @@ public class UIBankPageForVertical : MonoBehaviour
 			bankInfo.accName = this.m_InsertAccountNameH.text;
 			LMMonoSingleton<LobbyManager>.GetInstance().bpe(bankInfo);
 		} else {
-			GameObject gameObject = mn.bax(mn.zx(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null) {
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null) {
-					component.ceo(text, 1f);
+					component.OpenTipsPage(text, 1f);
 				}
 			}
 		}
@@ -914,8 +914,8 @@ public class UIBankPageForVertical : MonoBehaviour
 
 	private void OnBackClick() {
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-		mn.bas(mn.baf());
-		mn.bas(mn.ta);
+		UIManager.RemovePageByName(mn.baf());
+		UIManager.RemovePageByName(mn.ta);
 		LMMonoSingleton<LobbyManager>.GetInstance().bou();
 	}
 
@@ -944,12 +944,12 @@ public class UIBankPageForVertical : MonoBehaviour
 
 	private void OnQueryBankNameLength(SC_CMD_QUERY_BANK_NAME_LENGTH response) {
 		if (!response.body.result) {
-			mn.bas(mn.baf());
+			UIManager.RemovePageByName(mn.baf());
 			GameManager.Show_Msg(response.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		} else {
-			mn.bas(mn.sn);
+			UIManager.RemovePageByName(mn.sn);
 			if (response.body.bank == null) {
-				mn.bas(mn.baf());
+				UIManager.RemovePageByName(mn.baf());
 				GameManager.Show_Msg("Something Error", GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			} else {
 				this._bankNameAndLengthInfo = response.body.bank;
@@ -1019,7 +1019,7 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OnBankSubmitEvent(int eventId, object eventArgs) {
-		mn.bas(mn.sn);
+		UIManager.RemovePageByName(mn.sn);
 		gi submit = (gi)eventArgs;
 		string text = string.Empty;
 		Debug.LogError(string.Concat(new object[]
@@ -1061,7 +1061,7 @@ public class UIBankPageForVertical : MonoBehaviour
 			}
 		}
 		if (!string.IsNullOrEmpty(text)) {
-			GameObject gameObject = mn.bax(mn.zt(), false);
+			GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
 			if (gameObject != null) {
 				UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
 				if (component != null) {

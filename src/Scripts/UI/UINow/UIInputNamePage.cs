@@ -61,7 +61,7 @@ public class UIInputNamePage : MonoBehaviour
             string text = JsonUtility.ToJson(cs_SUBS_QUERY_MAIL_ISREAD);
             Network.SendDataToNetwork(text, false);
         }
-        mn.bas(mn.sl);
+        UIManager.RemovePageByName(mn.sl);
     }
     
     public void bkls() {
@@ -102,11 +102,11 @@ public class UIInputNamePage : MonoBehaviour
         } else {
             text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_NOT_NULL);
         }
-        GameObject gameObject = mn.bax(mn.zx(), false);
+        GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
         if (gameObject != null) {
             UITipsPage component = gameObject.GetComponent<UITipsPage>();
             if (component != null) {
-                component.ceo(text, 1f);
+                component.OpenTipsPage(text, 1f);
             }
         }
     }

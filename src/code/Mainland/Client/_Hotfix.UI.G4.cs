@@ -18,7 +18,7 @@ public class UIGame4WinJackpotPage : UnityEngine.MonoBehaviour
         {
             mMyselfPlayer.liz(mFinalJetton);
         }
-        mn.bas(mn.sw);
+        UIManager.RemovePageByName(mn.sw);
     }
     public void Show(int money,float duration,long finalJetton,UIGame4Player myselfPlayer){
         mMyselfPlayer = myselfPlayer;
@@ -45,7 +45,7 @@ public class UIGame4WinJackpotPage : UnityEngine.MonoBehaviour
             {
                 mMyselfPlayer.liz(mFinalJetton);
             }
-            mn.bas(mn.sw);
+            UIManager.RemovePageByName(mn.sw);
         }
     }
     private void OnDestroy(){

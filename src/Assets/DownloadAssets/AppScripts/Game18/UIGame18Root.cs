@@ -901,10 +901,10 @@ namespace Game18
             }
 
 
-            mn.bas(mn.zt());
+            UIManager.RemovePageByName(mn.zt());
             _gTuichuBox = null;
 
-            mn.bas(mn.sm);
+            UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
 
             //退出成功后跳转至大厅
@@ -1081,12 +1081,12 @@ namespace Game18
             {
                 if (_gTuichuBox != null)
                 {
-                    mn.bas(mn.zt());
+                    UIManager.RemovePageByName(mn.zt());
                     _gTuichuBox = null;
                 }
                 else
                 {
-                    _gTuichuBox = mn.bax(mn.zt(), false);
+                    _gTuichuBox = UIManager.OpenPage(mn.zt(), false);
                     UIMessageBoxPage uimbp = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                     if (uimbp != null)
                     {
@@ -1111,7 +1111,7 @@ namespace Game18
             }
             else
             {
-                mn.bas(mn.zt());
+                UIManager.RemovePageByName(mn.zt());
                 _gTuichuBox = null;
             }
         }
@@ -1688,7 +1688,7 @@ namespace Game18
             //退出场景
             LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_CashCove);
             //退出到大厅
-            mn.bax(mn.sm, false);
+            UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
             //发送退出请求包
             ClientProto.CS_CMD_ROOM_BACKLOBBY cs_backLobby = new ClientProto.CS_CMD_ROOM_BACKLOBBY()
             {
@@ -2106,14 +2106,14 @@ namespace Game18
             //中途断开后跟来的最后一条消息
             ProcessLastMessage(fip1.lastSubMessage);
             //设置房间提示
-            GameObject gP = mn.bax(mn.zx(), false);
+            GameObject gP = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (gP != null)
             {
                 UITipsPage vt3 = gP.GetComponent<UITipsPage>();
                 if (vt3 != null)
                 {
                     string prUrl = string.Format(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomType);
-                    vt3.ceo(prUrl, 2);
+                    vt3.OpenTipsPage(prUrl, 2);
                 }
             }
         }
@@ -2786,7 +2786,7 @@ namespace Game18
         {
             if (m_RuleRoot != null)
             {
-                mn.bas(mn.vg);
+                UIManager.RemovePageByName(mn.vg);
                 m_RuleRoot = null;
             }
         }
@@ -2852,13 +2852,13 @@ namespace Game18
         /// <param name="a"></param>
         internal void ShowTips(string a)
         {
-            GameObject gP = mn.bax(mn.zx(), false);
+            GameObject gP = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (gP != null)
             {
                 UITipsPage vt3 = gP.GetComponent<UITipsPage>();
                 if (vt3 != null)
                 {
-                    vt3.ceo(a, 1);
+                    vt3.OpenTipsPage(a, 1);
                 }
             }
         }

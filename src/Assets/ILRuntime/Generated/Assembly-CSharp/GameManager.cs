@@ -153,7 +153,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             UITipsPage _uiTip = _TipObj.GetComponent<UITipsPage>();
             if (_uiTip != null)
             {
-                _uiTip.ShowTip(strContent, 1f);
+                _uiTip.OpenTipsPage(strContent, 1f);
             }
         }
 

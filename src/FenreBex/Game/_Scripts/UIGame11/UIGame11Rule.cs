@@ -38,7 +38,7 @@ public class UIGame11Rule : MonoBehaviour
     private void Close()
     {
         LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buv(bl.BANDERSK_UICLOSE));
-        mn.bas(mn.um);
+        UIManager.RemovePageByName(mn.um);
     }
 
     void Update()

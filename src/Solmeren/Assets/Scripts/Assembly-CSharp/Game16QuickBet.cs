@@ -303,7 +303,7 @@ public class Game16QuickBet : GameIDManager
 		this.bets.Add(oneBet);
 		request.betLists = this.bets.ToArray();
 		string json = JsonUtility.ToJson(request);
-		mn.bax(mn.sm, false);
+		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 		mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, json);
 	}
 

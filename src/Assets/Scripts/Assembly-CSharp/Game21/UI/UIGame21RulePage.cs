@@ -38,7 +38,7 @@ namespace Game21
     void OnClickRuleCloseButton()
     {
       LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bvd(bn.BIRDSPARTY_BUTTON_CLICL));
-      mn.bas(mn.vp);
+      UIManager.RemovePageByName(mn.vp);
     }
 
     void OnWhirlScrollChange(UIWhirlScp.a direction)

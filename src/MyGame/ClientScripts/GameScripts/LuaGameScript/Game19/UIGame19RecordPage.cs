@@ -142,7 +142,7 @@ namespace Game19
 
         private void OnCloseClick()
         {
-            mn.bas(mn.vk);
+            UIManager.RemovePageByName(mn.vk);
         }
 
         private void OnRecordInfo(int eventId, object data)

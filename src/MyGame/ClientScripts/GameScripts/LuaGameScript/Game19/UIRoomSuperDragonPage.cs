@@ -23,13 +23,13 @@ namespace Game19
             LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {
-                GameObject obj = mn.bax(mn.zx(), false);
+                GameObject obj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
                 if (obj != null)
                 {
                     UITipsPage tips = obj.GetComponent<UITipsPage>();
                     if (tips)
                     {
-                        tips.ceo(rsp.willShowMessage, 2f);
+                        tips.OpenTipsPage(rsp.willShowMessage, 2f);
                     }
                 }
             }
@@ -143,13 +143,13 @@ namespace Game19
             LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {
-                GameObject loading = mn.bax(mn.zx(), false);
+                GameObject loading = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
                 if (loading != null)
                 {
                     UITipsPage tips = loading.GetComponent<UITipsPage>();
                     if (tips)
                     {
-                        tips.ceo(rsp.willShowMessage, 2f);
+                        tips.OpenTipsPage(rsp.willShowMessage, 2f);
                     }
                 }
             }

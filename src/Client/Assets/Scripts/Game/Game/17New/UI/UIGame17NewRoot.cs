@@ -116,9 +116,9 @@ namespace Game17New {
                 return;
             }
 
-            mn.bas(mn.zt());
+            UIManager.RemovePageByName(mn.zt());
             _gTuichuBox = null;
-            mn.bas(mn.sm);
+            UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
             if (msg.result) {
                 if (msg.jetton > -999999999L) {
@@ -260,12 +260,12 @@ namespace Game17New {
             iyz((jk)tableInfo.playerState, tableInfo.sceneInfo);
             iza(tableInfo.lastSubMessage);
             
-            GameObject tips = mn.bax(mn.zx(), false);
+            GameObject tips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (null!=tips) {
                 UITipsPage tipsPage = tips.GetComponent<UITipsPage>();
                 if (null != tipsPage) {
                     string temStr = string.Format(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, ixm()) ;
-                    tipsPage.ceo(temStr, 2f);
+                    tipsPage.OpenTipsPage(temStr, 2f);
                 }
             }
         }
@@ -315,11 +315,11 @@ namespace Game17New {
 
         #region 启动点击到底-弹出tips
         internal void jam(string tipsText) {
-            GameObject tips = mn.bax(mn.zx(), false);
+            GameObject tips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (null != tips) {
                 UITipsPage tipsPage = tips.GetComponent<UITipsPage>();
                 if(null != tipsPage){
-                    tipsPage.ceo(tipsText, 1f);
+                    tipsPage.OpenTipsPage(tipsText, 1f);
                 }
             }
         }
@@ -358,10 +358,10 @@ namespace Game17New {
                 return;
             }
             if (null != _gTuichuBox) {
-                mn.bas(mn.zt());
+                UIManager.RemovePageByName(mn.zt());
                 _gTuichuBox = null;
             } else {
-                _gTuichuBox = mn.bax(mn.zt(), false);
+                _gTuichuBox = UIManager.OpenPage(mn.zt(), false);
                 UIMessageBoxPage msgBoxPage = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if(null !=msgBoxPage){
                     msgBoxPage.ccp(nf.enMessageBoxType_OK_CACNEL,

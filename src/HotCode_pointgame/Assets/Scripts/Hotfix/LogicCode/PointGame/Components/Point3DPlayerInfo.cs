@@ -219,7 +219,7 @@ namespace PointGame
         {
             LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
             var topGo = LMMonoSingleton<UGUIHelper>.GetInstance().paj();
-            if (mn.bau().Equals(topGo.name))
+            if (UIManager.GetCurTopPageName().Equals(topGo.name))
             {
                 GameObject panelGo = mn.bav();
                 if (panelGo != null)
@@ -471,7 +471,7 @@ namespace PointGame
             LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
             var cur = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 
-            GameObject runningPage = mn.bax(mn.bac(), false);
+            GameObject runningPage = UIManager.OpenPage(mn.bac(), false);
             if (runningPage != null)
             {
                 UITakeCoinPage takeCoinPage = runningPage.GetComponent<UITakeCoinPage>();
