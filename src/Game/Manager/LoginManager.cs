@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using ClientProto;
 
-public sealed class LoginManager : LMMonoSingleton<LoginManager>
+public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 {
     //私有变量
     string m_account;
