@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         public RenderMode renderMode { get; set; }
         public int sortingOrder { get; set; }
-        public bool overrideSorting { get; set; }
         public Camera worldCamera { get; set; }
     }
 
@@ -24,7 +23,6 @@ namespace UnityEngine
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     public struct UIVertex
@@ -55,11 +53,5 @@ namespace UnityEngine
             localPoint = rect.InverseTransformPoint(world);
             return true;
         }
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-        {
-            ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out var local);
-            return rect.rect.Contains(local);
-        }
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) => new Vector2(worldPoint.x, worldPoint.y);
     }
 }

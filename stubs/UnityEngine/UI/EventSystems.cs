@@ -34,26 +34,13 @@ namespace UnityEngine.EventSystems
     {
         public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
         protected EventSystem eventSystem;
-        public bool used { get; private set; }
-        public void Use() => used = true;
-        public void Reset() => used = false;
-        public GameObject selectedObject
-        {
-            get => eventSystem != null ? eventSystem.currentSelectedGameObject : null;
-            set => eventSystem?.SetSelectedGameObject(value, this);
-        }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
-        public int depth;
         public Vector3 worldPosition;
-        public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public bool isValid => gameObject != null;
-        public void Clear() => this = default;
     }
 
     public class PointerEventData : BaseEventData
@@ -62,29 +49,18 @@ namespace UnityEngine.EventSystems
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-        public int pointerId { get; set; } = -1;
         public InputButton button { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
         public Vector2 scrollDelta { get; set; }
         public int clickCount { get; set; }
-        public float clickTime { get; set; }
-        public bool eligibleForClick { get; set; }
-        public bool dragging { get; set; }
-        public bool useDragThreshold { get; set; } = true;
         public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
-        public RaycastResult pointerPressRaycast { get; set; }
-        public List<GameObject> hovered = new List<GameObject>();
         // no camera renders the canvas (screen-space overlay): null unless the caller sets one
         public Camera enterEventCamera { get; set; }
-        public Camera pressEventCamera { get; set; }
-        public bool IsPointerMoving() => delta.sqrMagnitude > 0f;
-        public bool IsScrolling() => scrollDelta.sqrMagnitude > 0f;
     }
 
     public class EventSystem : UIBehaviour
@@ -92,10 +68,7 @@ namespace UnityEngine.EventSystems
         public static EventSystem current { get; set; }
         GameObject selected;
         public GameObject currentSelectedGameObject => selected;
-        public GameObject firstSelectedGameObject { get; set; }
-        public bool sendNavigationEvents { get; set; } = true;
-        public int pixelDragThreshold { get; set; } = 10;
-        public bool alreadySelecting { get; private set; }
+        bool alreadySelecting;
 
         void OnEnable() { if (current == null) current = this; }
         void OnDisable() { if (current == this) current = null; }

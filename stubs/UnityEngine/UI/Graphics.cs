@@ -14,12 +14,8 @@ namespace UnityEngine.UI
         [SerializeField] protected Color m_Color = Color.white;
         public virtual Color color { get => m_Color; set => m_Color = value; }
         public virtual bool raycastTarget { get; set; } = true;
-        public virtual Material material { get; set; }
         public RectTransform rectTransform => (RectTransform)transform;
-        public Canvas canvas => GetComponentInParent<Canvas>();
         public virtual void SetNativeSize() { }
-        public virtual void SetAllDirty() { }
-        public virtual void SetVerticesDirty() { }
 
         // The graphic's own vertices: one quad over its rectangle (4 vertices, 2 triangles).
         protected virtual void OnPopulateMesh(VertexHelper vh)
@@ -43,10 +39,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public abstract class MaskableGraphic : Graphic
-    {
-        public bool maskable { get; set; } = true;
-    }
+    public abstract class MaskableGraphic : Graphic { }
 
     public class Image : MaskableGraphic
     {
@@ -55,14 +48,11 @@ namespace UnityEngine.UI
 
         float fill = 1f;
         public Sprite sprite { get; set; }
-        public Sprite overrideSprite { get => overrideSpriteField ?? sprite; set => overrideSpriteField = value; }
+        public Sprite overrideSprite { get => overrideSpriteField != null ? overrideSpriteField : sprite; set => overrideSpriteField = value; }
         Sprite overrideSpriteField;
         public Type type { get; set; }
         public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
         public float fillAmount { get => fill; set => fill = Mathf.Clamp01(value); }
-        public bool fillClockwise { get; set; } = true;
-        public int fillOrigin { get; set; }
-        public bool fillCenter { get; set; } = true;
         public bool preserveAspect { get; set; }
 
         // The rectangle takes the size of the sprite shown.
@@ -73,7 +63,8 @@ namespace UnityEngine.UI
             rectTransform.sizeDelta = new Vector2(s.rect.width, s.rect.height);
         }
 
-        // A filled image shows the filled part of its quad (horizontal and vertical fills are cut to fillAmount).
+        // A filled image shows the filled part of its quad (horizontal fills from the left and vertical fills
+        // from the bottom are cut to fillAmount; radial fills keep the whole quad).
         protected override void OnPopulateMesh(VertexHelper vh)
         {
             vh.Clear();
@@ -82,14 +73,8 @@ namespace UnityEngine.UI
             if (type == Type.Filled)
             {
                 if (fill <= 0f) return;
-                if (fillMethod == FillMethod.Horizontal)
-                {
-                    if (fillOrigin == 0) max.x = r.xMin + r.width * fill; else min.x = r.xMax - r.width * fill;
-                }
-                else if (fillMethod == FillMethod.Vertical)
-                {
-                    if (fillOrigin == 0) max.y = r.yMin + r.height * fill; else min.y = r.yMax - r.height * fill;
-                }
+                if (fillMethod == FillMethod.Horizontal) max.x = r.xMin + r.width * fill;
+                else if (fillMethod == FillMethod.Vertical) max.y = r.yMin + r.height * fill;
             }
             vh.AddQuad(min, max, color, new Rect(0, 0, 1, 1));
         }
@@ -119,10 +104,7 @@ namespace UnityEngine.UI
         public int fontSize { get; set; } = 14;
         public FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool alignByGeometry { get; set; }
         public bool resizeTextForBestFit { get; set; }
-        public int resizeTextMinSize { get; set; } = 10;
-        public int resizeTextMaxSize { get; set; } = 40;
         public HorizontalWrapMode horizontalOverflow { get; set; }
         public VerticalWrapMode verticalOverflow { get; set; }
         public float lineSpacing { get; set; } = 1f;

@@ -13,7 +13,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        public Graphic targetGraphic { get; set; }
 
         // Interactable, and no CanvasGroup above it turns interaction off.
         public virtual bool IsInteractable()
@@ -24,27 +23,21 @@ namespace UnityEngine.UI
                 var g = t.gameObject.GetComponents<CanvasGroup>().FirstOrDefault(x => x.enabled);
                 if (g == null) continue;
                 if (!g.interactable) return false;
-                if (g.ignoreParentGroups) break;
             }
             return true;
         }
     }
 
-    public class Button : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Button : Selectable, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         ButtonClickedEvent m_OnClick;
         public ButtonClickedEvent onClick { get => UnityEventBase.Own(ref m_OnClick, this); set => m_OnClick = value; }
 
-        void Press()
-        {
-            if (IsActive() && IsInteractable()) onClick.Invoke();
-        }
         public virtual void OnPointerClick(PointerEventData eventData)
         {
-            if (eventData.button == PointerEventData.InputButton.Left) Press();
+            if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable()) onClick.Invoke();
         }
-        public virtual void OnSubmit(BaseEventData eventData) => Press();
     }
 
     public class Toggle : Selectable, IPointerClickHandler
@@ -52,25 +45,19 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
         ToggleEvent m_OnValueChanged;
         public ToggleEvent onValueChanged { get => UnityEventBase.Own(ref m_OnValueChanged, this); set => m_OnValueChanged = value; }
-        public Graphic graphic { get; set; }
 
         [SerializeField] bool m_IsOn;
         public bool isOn { get => m_IsOn; set => Set(value, true); }
         public void SetIsOnWithoutNotify(bool value) => Set(value, false);
 
-        ToggleGroup m_Group;
+        [SerializeField] ToggleGroup m_Group;
         public ToggleGroup group
         {
             get => m_Group;
             set
             {
-                if (m_Group != null) m_Group.UnregisterToggle(this);
                 m_Group = value;
-                if (value != null)
-                {
-                    value.RegisterToggle(this);
-                    if (m_IsOn) value.NotifyToggleOn(this);
-                }
+                if (value != null && m_IsOn && isActiveAndEnabled) value.NotifyToggleOn(this);
             }
         }
 
@@ -81,7 +68,6 @@ namespace UnityEngine.UI
             if (!value && m_Group != null && !m_Group.allowSwitchOff && !m_Group.ActiveToggles().Any(t => t != this)) return;
             m_IsOn = value;
             if (value && m_Group != null) m_Group.NotifyToggleOn(this, notify);
-            if (graphic != null) graphic.enabled = value;
             if (notify) onValueChanged.Invoke(value);
         }
 
@@ -91,16 +77,14 @@ namespace UnityEngine.UI
         }
     }
 
+    // The group's toggles are the active, enabled toggles whose group it is (Unity registers them on enable).
     public class ToggleGroup : UIBehaviour
     {
-        readonly List<Toggle> toggles = new List<Toggle>();
         public bool allowSwitchOff { get; set; }
+        IEnumerable<Toggle> toggles => FindObjectsOfType<Toggle>().Where(t => t.group == this);
 
-        public void RegisterToggle(Toggle toggle) { if (!toggles.Contains(toggle)) toggles.Add(toggle); }
-        public void UnregisterToggle(Toggle toggle) => toggles.Remove(toggle);
         // Switches the group's other toggles off.
-        public void NotifyToggleOn(Toggle toggle) => NotifyToggleOn(toggle, true);
-        public void NotifyToggleOn(Toggle toggle, bool sendCallback)
+        public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
         {
             foreach (var t in toggles.ToArray())
                 if (t != toggle && t.isOn)
@@ -110,20 +94,11 @@ namespace UnityEngine.UI
         }
         public bool AnyTogglesOn() => toggles.Any(t => t.isOn);
         public IEnumerable<Toggle> ActiveToggles() => toggles.Where(t => t.isOn);
-        public void SetAllTogglesOff() => SetAllTogglesOff(true);
-        public void SetAllTogglesOff(bool sendCallback)
-        {
-            bool old = allowSwitchOff;
-            allowSwitchOff = true;
-            foreach (var t in toggles.ToArray()) if (sendCallback) t.isOn = false; else t.SetIsOnWithoutNotify(false);
-            allowSwitchOff = old;
-        }
     }
 
-    public class InputField : Selectable, ISelectHandler, IDeselectHandler, ISubmitHandler
+    public class InputField : Selectable, ISelectHandler, IDeselectHandler
     {
         public enum ContentType { Standard = 0, Autocorrected = 1, IntegerNumber = 2, DecimalNumber = 3, Alphanumeric = 4, Name = 5, EmailAddress = 6, Password = 7, Pin = 8, Custom = 9 }
-        public enum LineType { SingleLine = 0, MultiLineSubmit = 1, MultiLineNewline = 2 }
         public delegate char OnValidateInput(string text, int charIndex, char addedChar);
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [Serializable] public class SubmitEvent : UnityEvent<string> { }
@@ -136,33 +111,28 @@ namespace UnityEngine.UI
 
         [SerializeField] string m_Text = "";
         public ContentType contentType { get; set; }
-        public LineType lineType { get; set; }
         public int characterLimit { get; set; }
-        public bool readOnly { get; set; }
-        public Text textComponent { get; set; }
-        public Graphic placeholder { get; set; }
         public bool isFocused { get; private set; }
-        public int caretPosition { get; set; }
 
         // Setting the text cuts it to characterLimit and raises onValueChanged when it changed.
-        public string text { get => m_Text; set => SetText(value, true); }
-        public void SetTextWithoutNotify(string value) => SetText(value, false);
-        void SetText(string value, bool notify)
+        public string text
         {
-            value ??= "";
-            if (characterLimit > 0 && value.Length > characterLimit) value = value.Substring(0, characterLimit);
-            if (value == m_Text) return;
-            m_Text = value;
-            caretPosition = value.Length;
-            if (textComponent != null) textComponent.text = contentType == ContentType.Password || contentType == ContentType.Pin ? new string('*', value.Length) : value;
-            if (notify) onValueChanged.Invoke(value);
+            get => m_Text;
+            set
+            {
+                value ??= "";
+                if (characterLimit > 0 && value.Length > characterLimit) value = value.Substring(0, characterLimit);
+                if (value == m_Text) return;
+                m_Text = value;
+                onValueChanged.Invoke(value);
+            }
         }
 
         /// Typed input (Unity's keyboard path): each character passes the content type's check, characterLimit
         /// and onValidateInput before it is added at the end; onValueChanged is raised once if the text changed.
         public void Append(string input)
         {
-            if (readOnly || input == null) return;
+            if (input == null) return;
             var s = m_Text;
             foreach (var c0 in input)
             {
@@ -184,7 +154,7 @@ namespace UnityEngine.UI
                 case ContentType.Alphanumeric: return char.IsLetterOrDigit(c) ? c : '\0';
                 case ContentType.Name: return char.IsLetter(c) || c == ' ' || c == '\'' ? c : '\0';
                 case ContentType.EmailAddress: return char.IsWhiteSpace(c) ? '\0' : c;
-                default: return lineType == LineType.SingleLine && c == '\n' ? '\0' : c;
+                default: return c;
             }
         }
 
@@ -196,10 +166,8 @@ namespace UnityEngine.UI
             isFocused = false;
             onEndEdit.Invoke(m_Text);
         }
-        public void Select() { EventSystem.current?.SetSelectedGameObject(gameObject); ActivateInputField(); }
         public virtual void OnSelect(BaseEventData eventData) => ActivateInputField();
         public virtual void OnDeselect(BaseEventData eventData) => DeactivateInputField();
-        public virtual void OnSubmit(BaseEventData eventData) => DeactivateInputField();
         void OnDisable() => DeactivateInputField();
     }
 
@@ -211,18 +179,13 @@ namespace UnityEngine.UI
         public ScrollEvent onValueChanged { get => UnityEventBase.Own(ref m_OnValueChanged, this); set => m_OnValueChanged = value; }
 
         [SerializeField] float m_Value;
-        float m_Size = 0.2f;
-        public RectTransform handleRect { get; set; }
         public Direction direction { get; set; }
-        public int numberOfSteps { get; set; }
-        public float size { get => m_Size; set => m_Size = Mathf.Clamp01(value); }
         public float value { get => m_Value; set => Set(value, true); }
         public void SetValueWithoutNotify(float input) => Set(input, false);
 
         void Set(float input, bool notify)
         {
             input = Mathf.Clamp01(input);
-            if (numberOfSteps > 1) input = Mathf.Round(input * (numberOfSteps - 1)) / (numberOfSteps - 1);
             if (input == m_Value) return;
             m_Value = input;
             if (notify) onValueChanged.Invoke(input);
@@ -233,7 +196,7 @@ namespace UnityEngine.UI
         {
             if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
             var rt = (RectTransform)transform;
-            if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(rt, eventData.position, eventData.pressEventCamera, out var local)) return;
+            if (!RectTransformUtility.ScreenPointToLocalPointInRectangle(rt, eventData.position, eventData.enterEventCamera, out var local)) return;
             var r = rt.rect;
             bool horizontal = direction == Direction.LeftToRight || direction == Direction.RightToLeft;
             float t = horizontal ? (r.width > 0 ? (local.x - r.xMin) / r.width : 0f) : (r.height > 0 ? (local.y - r.yMin) / r.height : 0f);
@@ -244,7 +207,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public enum MovementType { Unrestricted = 0, Elastic = 1, Clamped = 2 }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         ScrollRectEvent m_OnValueChanged;
         public ScrollRectEvent onValueChanged { get => UnityEventBase.Own(ref m_OnValueChanged, this); set => m_OnValueChanged = value; }
@@ -253,9 +215,6 @@ namespace UnityEngine.UI
         public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
-        public MovementType movementType { get; set; } = MovementType.Elastic;
-        public bool inertia { get; set; } = true;
-        public float scrollSensitivity { get; set; } = 1f;
         public Vector2 velocity { get; set; }
         public void StopMovement() => velocity = Vector2.zero;
 
@@ -275,7 +234,7 @@ namespace UnityEngine.UI
         public float verticalNormalizedPosition { get => m_Normalized.y; set => normalizedPosition = new Vector2(m_Normalized.x, value); }
     }
 
-    public class Dropdown : Selectable, IPointerClickHandler
+    public class Dropdown : Selectable
     {
         [Serializable]
         public class OptionData
@@ -283,68 +242,47 @@ namespace UnityEngine.UI
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
             public OptionData(Sprite image) { this.image = image; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
             public string text { get; set; }
             public Sprite image { get; set; }
-        }
-        [Serializable]
-        public class OptionDataList
-        {
-            public List<OptionData> options { get; set; } = new List<OptionData>();
         }
         [Serializable] public class DropdownEvent : UnityEvent<int> { }
 
         DropdownEvent m_OnValueChanged;
         public DropdownEvent onValueChanged { get => UnityEventBase.Own(ref m_OnValueChanged, this); set => m_OnValueChanged = value; }
-        [SerializeField] OptionDataList m_Options = new OptionDataList();
-        public List<OptionData> options { get => m_Options.options; set { m_Options.options = value ?? new List<OptionData>(); RefreshShownValue(); } }
+        [SerializeField] List<OptionData> m_Options = new List<OptionData>();
+        public List<OptionData> options { get => m_Options; set { m_Options = value ?? new List<OptionData>(); RefreshShownValue(); } }
         public Text captionText { get; set; }
-        public Image captionImage { get; set; }
-        public Text itemText { get; set; }
-        public Image itemImage { get; set; }
-        public RectTransform template { get; set; }
-        public bool expanded { get; private set; }
 
         [SerializeField] int m_Value;
         // The chosen option's index: kept within the options, shown in the caption, onValueChanged on a change.
-        public int value { get => m_Value; set => Set(value, true); }
-        public void SetValueWithoutNotify(int input) => Set(input, false);
-        void Set(int input, bool notify)
+        public int value
         {
-            input = options.Count == 0 ? 0 : Mathf.Clamp(input, 0, options.Count - 1);
-            if (input == m_Value) return;
-            m_Value = input;
-            RefreshShownValue();
-            if (notify) onValueChanged.Invoke(input);
+            get => m_Value;
+            set
+            {
+                value = options.Count == 0 ? 0 : Mathf.Clamp(value, 0, options.Count - 1);
+                if (value == m_Value) return;
+                m_Value = value;
+                RefreshShownValue();
+                onValueChanged.Invoke(value);
+            }
         }
 
         public void RefreshShownValue()
         {
             var data = m_Value >= 0 && m_Value < options.Count ? options[m_Value] : null;
             if (captionText != null) captionText.text = data?.text ?? "";
-            if (captionImage != null) { captionImage.sprite = data?.image; captionImage.enabled = data?.image != null; }
         }
 
         public void AddOptions(List<OptionData> options) { this.options.AddRange(options); RefreshShownValue(); }
         public void AddOptions(List<string> options) { foreach (var s in options) this.options.Add(new OptionData(s)); RefreshShownValue(); }
         public void AddOptions(List<Sprite> options) { foreach (var s in options) this.options.Add(new OptionData(s)); RefreshShownValue(); }
         public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
-
-        // The list opens on a click and closes again on Hide; choosing is setting value.
-        public void Show() { if (IsActive() && IsInteractable()) expanded = true; }
-        public void Hide() => expanded = false;
-        public virtual void OnPointerClick(PointerEventData eventData) => Show();
     }
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize = 0, ScaleWithScreenSize = 1, ConstantPhysicalSize = 2 }
-        public enum ScreenMatchMode { MatchWidthOrHeight = 0, Expand = 1, Shrink = 2 }
-        public ScaleMode uiScaleMode { get; set; }
-        public ScreenMatchMode screenMatchMode { get; set; }
         public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
         public float matchWidthOrHeight { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-        public float referencePixelsPerUnit { get; set; } = 100f;
     }
 }
