@@ -1,0 +1,89 @@
+// Stands in for the game server's dispatch: the handler tables (cmd -> handler; game messages by gameid and
+// subcmd), the in-memory accounts, the message helpers and the console log.
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace GameServer;
+
+public delegate void Handler(Session session, JsonObject request);
+
+public static class Server
+{
+    public static int Port;
+    public static readonly object Sync = new object();
+    // cmd -> handler; each area file adds its own in Register().
+    public static readonly Dictionary<int, Handler> Handlers = new Dictionary<int, Handler>();
+    // game messages (cmd 31): gameid -> subcmd -> handler.
+    public static readonly Dictionary<string, Dictionary<int, Handler>> GameHandlers = new Dictionary<string, Dictionary<int, Handler>>();
+    // account name (lower case) -> player.
+    public static readonly Dictionary<string, Player> Accounts = new Dictionary<string, Player>();
+    public static readonly List<Session> Sessions = new List<Session>();
+    public static readonly Random Rng = new Random();
+    static int nextId = 10001;
+
+    public static void On(int cmd, Handler handler) => Handlers[cmd] = handler;
+
+    public static void OnGame(string gameid, int subcmd, Handler handler)
+    {
+        if (!GameHandlers.ContainsKey(gameid)) GameHandlers[gameid] = new Dictionary<int, Handler>();
+        GameHandlers[gameid][subcmd] = handler;
+    }
+
+    public static void Dispatch(Session session, string text)
+    {
+        JsonObject request;
+        try { request = JsonNode.Parse(text) as JsonObject; }
+        catch (JsonException) { Log($"<- {session} bad JSON: {text}"); return; }
+        if (request == null) return;
+        Log($"<- {session} {text}");
+        int cmd = Int(request["cmd"]);
+        Handler handler = null;
+        if (cmd == Cmd.CMD_GAME_MESSAGE)
+        {
+            string gameid = Str(request["gameid"]);
+            if (gameid != null && GameHandlers.TryGetValue(gameid, out var subs)) subs.TryGetValue(Int(request["subcmd"]), out handler);
+        }
+        else
+        {
+            Handlers.TryGetValue(cmd, out handler);
+        }
+        if (handler == null) { Log($"   no handler for cmd {cmd}"); return; }
+        lock (Sync) handler(session, request);
+    }
+
+    public static Player NewPlayer(string account, string password, string name)
+    {
+        var player = new Player { Id = (nextId++).ToString(), Account = account, Password = password, Name = name };
+        player.Mails.Add(new Mail { mailid = "1", title = "Welcome", content = "Welcome to the casino.", date = DateTime.Now.ToString("yyyy-MM-dd HH:mm") });
+        Accounts[account] = player;
+        return player;
+    }
+
+    // {"cmd":N,"body":{...}}
+    public static object Msg(int cmd, object body) => new { cmd, body };
+
+    // {"cmd":31,"gameid":"4","subcmd":N,"body":{...}}: a game message to the client.
+    public static object GameMsg(string gameid, int subcmd, object body) => new { cmd = Cmd.CMD_GAME_MESSAGE, gameid, subcmd, body };
+
+    // The coins of a player changed: tell each of its sessions.
+    public static void SendCoin(Player player)
+    {
+        foreach (var s in Sessions.ToArray())
+            if (s.Player == player) s.Send(Msg(Cmd.CMD_ASSET_CHG, new { coin = player.Coin }));
+    }
+
+    public static string Str(JsonNode node) =>
+        node == null ? null : node.GetValueKind() == JsonValueKind.String ? node.GetValue<string>() : node.ToJsonString();
+
+    public static int Int(JsonNode node) => int.TryParse(Str(node), out int v) ? v : 0;
+
+    public static long Long(JsonNode node) => long.TryParse(Str(node), out long v) ? v : 0;
+
+    public static bool Bool(JsonNode node) => node != null && node.GetValueKind() == JsonValueKind.True;
+
+    public static void Log(string line) => Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff ") + line);
+
+    // A 1x1 PNG for the URL ad.
+    public static readonly byte[] AdPng = Convert.FromBase64String(
+        "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8BQDwAEhQGAhKmMIQAAAABJRU5ErkJggg==");
+}

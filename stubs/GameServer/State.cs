@@ -1,0 +1,33 @@
+// Stands in for the game server's store: the state kept per player (account, coins, room, seat, bets, mail).
+namespace GameServer;
+
+public class Player
+{
+    public string Id;
+    public string Account;
+    public string Password;
+    public string Name = "";
+    public string Icon = "0";
+    public long Coin = 1000000;
+    public string Token = Guid.NewGuid().ToString("N");
+    public string Email = "";
+    public string Phone = "";
+    public string Language = "en";
+    // The room the player sits in (null: none), its seat and its bets (area -> amount).
+    public string RoomGameId;
+    public string RoomId;
+    public int Seat = -1;
+    public Dictionary<string, long> Bets = new Dictionary<string, long>();
+    public List<Mail> Mails = new List<Mail>();
+    public List<Mail> SentMails = new List<Mail>();
+}
+
+// Named as the client's MailItem reads it.
+public class Mail
+{
+    public string mailid;
+    public string title;
+    public string content;
+    public string date;
+    public bool isReaded;
+}
