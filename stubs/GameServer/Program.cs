@@ -3,7 +3,6 @@
 // from the request and a small in-memory state per player. Outcomes the real server decides are drawn at random.
 // Start: dotnet run --project stubs/GameServer [port]   (or env GAMESERVER_PORT; default 8090). Ctrl-C stops it.
 using System.Net.WebSockets;
-using System.Text;
 using GameServer;
 
 int port = 8090;
@@ -29,9 +28,10 @@ app.Map("/", async (HttpContext context) =>
 {
     if (!context.WebSockets.IsWebSocketRequest) { context.Response.StatusCode = 400; return; }
     using WebSocket socket = await context.WebSockets.AcceptWebSocketAsync();
-    var session = new Session(socket);
-    await session.Run(context.RequestAborted);
+    using var stop = CancellationTokenSource.CreateLinkedTokenSource(context.RequestAborted, app.Lifetime.ApplicationStopping);
+    await new Session(socket).Run(stop.Token);
 });
 
 Server.Log($"game-server stand-in on http://127.0.0.1:{port} (server.dat) and ws://127.0.0.1:{port}");
+app.Lifetime.ApplicationStopping.Register(() => Server.Log("stopping"));
 app.Run();

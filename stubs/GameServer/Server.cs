@@ -38,16 +38,19 @@ public static class Server
         Log($"<- {session} {text}");
         int cmd = Int(request["cmd"]);
         Handler handler = null;
+        string what = $"cmd {cmd}";
         if (cmd == Cmd.CMD_GAME_MESSAGE)
         {
             string gameid = Str(request["gameid"]);
-            if (gameid != null && GameHandlers.TryGetValue(gameid, out var subs)) subs.TryGetValue(Int(request["subcmd"]), out handler);
+            int subcmd = Int(request["subcmd"]);
+            what += $" gameid {gameid} subcmd {subcmd}";
+            if (gameid != null && GameHandlers.TryGetValue(gameid, out var subs)) subs.TryGetValue(subcmd, out handler);
         }
         else
         {
             Handlers.TryGetValue(cmd, out handler);
         }
-        if (handler == null) { Log($"   no handler for cmd {cmd}"); return; }
+        if (handler == null) { Log($"   no handler for {what}"); return; }
         lock (Sync) handler(session, request);
     }
 
@@ -70,6 +73,13 @@ public static class Server
     {
         foreach (var s in Sessions.ToArray())
             if (s.Player == player) s.Send(Msg(Cmd.CMD_ASSET_CHG, new { coin = player.Coin }));
+    }
+
+    // A game message's body.privatedata (a JSON text) parsed.
+    public static JsonNode PrivateData(JsonObject request)
+    {
+        string text = Str(request["body"]?["privatedata"]);
+        return string.IsNullOrEmpty(text) ? new JsonObject() : JsonNode.Parse(text);
     }
 
     public static string Str(JsonNode node) =>

@@ -2,6 +2,7 @@
 // player it logged in as.
 using System.Net.WebSockets;
 using System.Text;
+using System.Text.Encodings.Web;
 using System.Text.Json;
 
 namespace GameServer;
@@ -9,7 +10,7 @@ namespace GameServer;
 public class Session
 {
     static int nextNumber;
-    static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
+    static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
     readonly WebSocket socket;
     readonly object sendLock = new object();
     public readonly int Number = Interlocked.Increment(ref nextNumber);
