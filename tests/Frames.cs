@@ -7,7 +7,7 @@ using Xunit;
 
 public abstract class SceneTest : IDisposable
 {
-    protected SceneTest() { EngineLoop.Reset(); }
+    protected SceneTest() { EngineLoop.Reset(); PlayerPrefs.DeleteAll(); }
     public virtual void Dispose() { EngineLoop.Reset(); }
     protected static void Frames(int n) { for (int i = 0; i < n; i++) EngineLoop.Step(); }
 }

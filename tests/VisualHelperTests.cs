@@ -1,3 +1,6 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine.UI;
 using UnityEngine;
 using Xunit;
 
@@ -29,5 +32,83 @@ public class VisualHelperTests : SceneTest
         sprite.transform.localScale = new Vector3(2, 1, 1);
         Frames(1);
         Assert.Equal(2f * Screen.height / Screen.width, sprite.transform.localScale.y, 4);
+    }
+}
+
+public class TextHelperTests : SceneTest
+{
+    [Fact]
+    public void GradientColoursTheTextsVertices()
+    {
+        var gradient = new GameObject("title").AddComponent<UI.Extension.TextGradientColor>();
+        var text = gradient.GetComponent<Text>();
+        text.text = "AB";
+        text.fontSize = 20;
+        gradient.isVertical = false;
+        gradient.gradientColor.colorKeys = new[] { new GradientColorKey(Color.red, 0f), new GradientColorKey(Color.blue, 1f) };
+        var vertices = text.BuildVertices();
+        Assert.Equal(12, vertices.Count);
+        for (int letter = 0; letter < 2; letter++)
+        {
+            var quad = vertices.GetRange(letter * 6, 6);
+            float leftX = quad.Min(v => v.position.x);
+            // each letter's left edge red, right edge blue
+            foreach (var v in quad)
+                Assert.Equal(v.position.x == leftX ? (Color32)Color.red : (Color32)Color.blue, v.color);
+        }
+    }
+
+    [Fact]
+    public void BackgroundFollowsItsTextsWidth()
+    {
+        var go = new GameObject("label");
+        var background = new GameObject("bkg").GetComponent<RectTransform>();
+        var adapt = go.AddComponent<UGUITextAdaptBkg>();
+        typeof(UGUITextAdaptBkg).GetField("m_bkgRectTf", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(adapt, background);
+        var text = go.GetComponent<Text>();
+        text.fontSize = 20;
+        text.text = "short";
+        EngineLoop.Run(0.6f);
+        // shorter than the minimum: both at their minimum sizes
+        Assert.Equal(new Vector2(80, 24), text.rectTransform.sizeDelta);
+        Assert.Equal(new Vector2(100, 24), background.sizeDelta);
+        text.text = "a much longer line of text";
+        EngineLoop.Run(0.6f);
+        Assert.Equal(text.preferredWidth, text.rectTransform.sizeDelta.x);
+        Assert.Equal(text.preferredWidth + 20, background.sizeDelta.x);
+    }
+
+    [Fact]
+    public void TurnButtonsPageTheScrollView()
+    {
+        var go = new GameObject("pages");
+        var scroll = new GameObject("scroll").AddComponent<ScrollRect>();
+        var content = new GameObject("content").GetComponent<RectTransform>();
+        scroll.content = content;
+        scroll.vertical = false;
+        scroll.GetComponent<RectTransform>().sizeDelta = new Vector2(100, 100);
+        content.sizeDelta = new Vector2(300, 100);
+        var left = new GameObject("left").AddComponent<Button>();
+        var right = new GameObject("right").AddComponent<Button>();
+        var turn = go.AddComponent<UGUIScrollTurnBtnScp>();
+        foreach (var (field, value) in new (string, object)[] { ("m_ScrollRect", scroll), ("m_LeftBtn", left), ("m_RightBtn", right) })
+            typeof(UGUIScrollTurnBtnScp).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(turn, value);
+        Frames(8);
+        right.onClick.Invoke();
+        Assert.Equal(0.5f, scroll.horizontalNormalizedPosition, 3);
+        Frames(4);
+        right.onClick.Invoke();
+        Assert.Equal(1f, scroll.horizontalNormalizedPosition, 3);
+        Frames(4);
+        right.onClick.Invoke();
+        Assert.Equal(1f, scroll.horizontalNormalizedPosition, 3);
+        Frames(4);
+        left.onClick.Invoke();
+        Assert.Equal(0.5f, scroll.horizontalNormalizedPosition, 3);
+        // a single page hides the arrows
+        content.sizeDelta = new Vector2(100, 100);
+        Frames(8);
+        Assert.False(left.gameObject.activeSelf);
+        Assert.False(right.gameObject.activeSelf);
     }
 }
