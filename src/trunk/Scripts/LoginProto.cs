@@ -1,0 +1,3 @@
+// Login protocol namespace imported by the game 40 root (UIGame40RootV); none of its types is used yet.
+namespace LoginProto {
+}
