@@ -126,7 +126,7 @@ public class UILoginPage : MonoBehaviour
 
         if (noticeStr != null && noticeStr.Length > 1)
         {
-            CreateMessageBox(enMessageBoxType.enMessageBoxType_OK, boxname, noticeStr, OnClickConnectOK);
+            CreateMessageBox(MessageBoxType.enMessageBoxType_OK, boxname, noticeStr, OnClickConnectOK);
             return;
         }
 
@@ -169,7 +169,7 @@ public class UILoginPage : MonoBehaviour
                 UIMessageBoxPage messagebox = obj.GetComponent<UIMessageBoxPage>();
                 if (messagebox != null)
                 {
-                    messagebox.Init(enMessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason, OnClickConnectOK);
+                    messagebox.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason, OnClickConnectOK);
                 }
                 LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = string.Empty;
             }
@@ -292,7 +292,7 @@ public class UILoginPage : MonoBehaviour
         }
     }
 
-    void OnClickConnectOK(enMessageBoxResult result)
+    void OnClickConnectOK(MessageBoxResult result)
     {
         CUICommonSystem.DelUIWithOutSound(CUICommonSystem.GetRootCanvas());
     }
@@ -309,13 +309,13 @@ public class UILoginPage : MonoBehaviour
         return _install;
     }
 
-    void OnEscape(enMessageBoxResult result)
+    void OnEscape(MessageBoxResult result)
     {
-        if (result == enMessageBoxResult.OK)
+        if (result == MessageBoxResult.OK)
         {
             Application.Quit();
         }
-        if (result == enMessageBoxResult.CANCEL)
+        if (result == MessageBoxResult.CANCEL)
         {
             CUICommonSystem.DelUIWithOutSound(CUICommonSystem.GetRootCanvas());
         }
@@ -327,7 +327,7 @@ public class UILoginPage : MonoBehaviour
         {
             if (mEscapeMessageBox != null)
             {
-                OnEscape(enMessageBoxResult.OK);
+                OnEscape(MessageBoxResult.OK);
             }
             else
             {
@@ -335,7 +335,7 @@ public class UILoginPage : MonoBehaviour
                 UIMessageBoxPage messageBoxPage = mEscapeMessageBox.GetComponent<UIMessageBoxPage>();
                 if (messageBoxPage != null)
                 {
-                    messageBoxPage.Init(enMessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ESCAPE_GAME), OnEscape);
+                    messageBoxPage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ESCAPE_GAME), OnEscape);
                 }
             }
         }

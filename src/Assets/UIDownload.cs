@@ -174,22 +174,22 @@ sealed partial class UIDownload : MonoBehaviour
     }
 
 
-    static void OnMsgCallBack(eMessageBoxResult result)
+    static void OnMsgCallBack(MessageBoxResult result)
     {
         Application.Quit();
     }
 
-    void MessageBoxCallBack(eMessageBoxResult result)
+    void MessageBoxCallBack(MessageBoxResult result)
     {
         PageManager.ClosePage(PageManager.GetMessageBoxPage());
         switch (result)
         {
-            case eMessageBoxResult.OK:
+            case MessageBoxResult.OK:
 
                 StartCoroutine(GetForceVersionNumber());
 
                 break;
-            case eMessageBoxResult.CANCEL:
+            case MessageBoxResult.CANCEL:
                 Application.Quit();
                 break;
             default:
@@ -295,7 +295,7 @@ sealed partial class UIDownload : MonoBehaviour
             if (page)
             {
                 UIMessageBoxPage messageBox = page.GetComponent<UIMessageBoxPage>();
-                messageBox.ShowMessage(eMessageBoxButton.BUTTON_OK, "DOWNLOAD ERROR", e.Message, OnMsgCallBack);
+                messageBox.Init(MessageBoxType.enMessageBoxType_OK, "DOWNLOAD ERROR", e.Message, OnMsgCallBack);
             }
         }
     }

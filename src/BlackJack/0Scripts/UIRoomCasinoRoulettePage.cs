@@ -474,7 +474,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                     UIMessageBoxPage mbj_mbp = mbj.GetComponent<UIMessageBoxPage>();
                     if (mbj_mbp != null)
                     {
-                        mbj_mbp.Show(enMessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().v(ScriptTerms.KEY_NOTICE_TITLE), strContent, (x) =>
+                        mbj_mbp.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().v(ScriptTerms.KEY_NOTICE_TITLE), strContent, (x) =>
                         {
                             UIManager.GetInstance().ClosePanel(UIConfig.UIMessageBoxPage);
                         });
@@ -502,7 +502,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                     UIMessageBoxPage mbj_mbp = mbj.GetComponent<UIMessageBoxPage>();
                     if (mbj_mbp != null)
                     {
-                        mbj_mbp.Show(enMessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().v(ScriptTerms.KEY_NOTICE_TITLE), LocManager.GetInstance().v(ScriptTerms.KEY_GAME4_QUERY_FIXROOM_GAME_IS_CLOSE), (x) =>
+                        mbj_mbp.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().v(ScriptTerms.KEY_NOTICE_TITLE), LocManager.GetInstance().v(ScriptTerms.KEY_GAME4_QUERY_FIXROOM_GAME_IS_CLOSE), (x) =>
                         {
                             UIManager.GetInstance().ClosePanel(UIConfig.UIMessageBoxPage);
                         });

@@ -520,10 +520,10 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                             // 提示更新
                             Debug.LogError( "loginRes.body.updateUrl:" + loginRes.body.updateUrl );
                             NEW_UPDATE_WEB_URL = loginRes.body.updateUrl;
-                            page.SetContent( UIMessageBoxPage.EnumMessageBoxType.enMessageBoxType_OK,
+                            page.Init( MessageBoxType.enMessageBoxType_OK,
                                 LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_NOTICE_TITLE ),
                                 LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_VERSION_IS_OLD ),
-                                new UIMessageBoxPage.OnCallBack_OK( OnDownload ) );
+                                new MessageBoxCallback( OnDownload ) );
                         } else
                         {
                             UIManager.RemovePageByName( UIManager.S_MESSAGEBOX );

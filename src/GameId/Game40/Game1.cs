@@ -64,7 +64,7 @@ public class Game1 : GameIDManager
                 }
             }
         }
-        GameObject nor = UIManager.OpenPage(mn.zt(), false);
+        GameObject nor = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (bets.Count != 0)
         {
             Debug.Log("没有不合法的 押注");
@@ -73,7 +73,7 @@ public class Game1 : GameIDManager
                 UIMessageBoxPage msg = nor.GetComponent<UIMessageBoxPage>();
                 if (msg != null)
                 {
-                    msg.ccp(nf.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText,
+                    msg.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText,
                         OnConfirmBet);
                 }
             }
@@ -95,10 +95,10 @@ public class Game1 : GameIDManager
                 UIMessageBoxPage msg = nor.GetComponent<UIMessageBoxPage>();
                 if (msg != null)
                 {
-                    msg.ccp(nf.enMessageBoxType_OK, "Title", "Please check again the detail ", (a) =>
+                    msg.Init(MessageBoxType.enMessageBoxType_OK, "Title", "Please check again the detail ", (a) =>
                     {
-                        if (a == ng.enMessageBoxType_OK)
-                            UIManager.RemovePageByName(mn.zt());
+                        if (a == MessageBoxResult.OK)
+                            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                     });
                 }
             }
@@ -260,28 +260,28 @@ public class Game1 : GameIDManager
             objItem[i].GetComponent<Game1Item>().gzm(room.multiple);
         }
     }
-    private void OnConfirmBet(ng state){
-        UIManager.RemovePageByName(mn.zt());
-        if (state == ng.enMessageBoxType_OK)
+    private void OnConfirmBet(MessageBoxResult state){
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+        if (state == MessageBoxResult.OK)
         {
             Debug.Log("向服务器发送 赌注信息");
             SendBetInfo();
         }
     }
-    private void OnConfirmBetResult(ng state)
+    private void OnConfirmBetResult(MessageBoxResult state)
     {
-        UIManager.RemovePageByName(mn.zt());
-        if (state == ng.enMessageBoxType_OK)
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+        if (state == MessageBoxResult.OK)
         {
             Debug.Log("向服务器发送 赌注信息");
             SendBetInfo();
         }
     }
-    private static void CloseMessageBoxOnOk(ng state)
+    private static void CloseMessageBoxOnOk(MessageBoxResult state)
     {
-        if (state == ng.enMessageBoxType_OK)
+        if (state == MessageBoxResult.OK)
         {
-            UIManager.RemovePageByName(mn.zt());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
         }
     }
     public override void gkm(bool type)
@@ -412,7 +412,7 @@ public class Game1 : GameIDManager
                 }
             }
         }
-        GameObject nor = UIManager.OpenPage(mn.zt(), false);
+        GameObject nor = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (bets.Count != 0)
         {
             Debug.Log("没有不合法的 押注");
@@ -421,7 +421,7 @@ public class Game1 : GameIDManager
                 UIMessageBoxPage msg = nor.GetComponent<UIMessageBoxPage>();
                 if (msg != null)
                 {
-                    msg.ccp(nf.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText,
+                    msg.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText,
                         OnConfirmBet);
                 }
             }
@@ -443,11 +443,11 @@ public class Game1 : GameIDManager
                 UIMessageBoxPage msg = nor.GetComponent<UIMessageBoxPage>();
                 if (msg != null)
                 {
-                    msg.ccp(nf.enMessageBoxType_OK, "Title", "Please check again the detail ",
+                    msg.Init(MessageBoxType.enMessageBoxType_OK, "Title", "Please check again the detail ",
                         (a) =>
                         {
-                            if (a == ng.enMessageBoxType_OK)
-                                UIManager.RemovePageByName(mn.zt());
+                            if (a == MessageBoxResult.OK)
+                                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                         });
                 }
             }

@@ -340,18 +340,18 @@ namespace Evrolia
             {
                 if (_gTuichuBox != null)
                 {
-                    UIManager.RemovePageByName(mn.zt());
+                    UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 
                     _gTuichuBox = null;
                 }
                 else
                 {
-                    _gTuichuBox = UIManager.OpenPage(mn.zt(), false);
+                    _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                     UIMessageBoxPage messageBox = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                     if (messageBox != null)
                     {
-                        messageBox.ccp(
-                            nf.enMessageBoxType_OK_CACNEL,
+                        messageBox.Init(
+                            MessageBoxType.enMessageBoxType_OK_CACNEL,
                             LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
                             LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                             ihj);
@@ -387,7 +387,7 @@ namespace Evrolia
                 return;
             }
 
-            UIManager.RemovePageByName(mn.zt());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
             _gTuichuBox = null;
             UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 

@@ -183,7 +183,7 @@ public class UIBankGartaroPage : MonoBehaviour
                 UIMessageBoxPage messageBoxPage = messageBox.GetComponent<UIMessageBoxPage>();
                 if (messageBoxPage != null)
                 {
-                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
+                    messageBoxPage.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE), tipMessage, delegate (MessageBoxResult go)
                     {
                         CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
                     });
@@ -255,7 +255,7 @@ public class UIBankGartaroPage : MonoBehaviour
             UIMessageBoxPage messageBoxPage = messageBox.GetComponent<UIMessageBoxPage>();
             if (messageBoxPage != null)
             {
-                messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, title, message, delegate (GameObject go)
+                messageBoxPage.Init(MessageBoxType.enMessageBoxType_OK, title, message, delegate (MessageBoxResult go)
                 {
                     CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
                 });
@@ -319,7 +319,7 @@ public class UIBankGartaroPage : MonoBehaviour
                 UIMessageBoxPage messageBoxPage = messageBox.GetComponent<UIMessageBoxPage>();
                 if (messageBoxPage != null)
                 {
-                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
+                    messageBoxPage.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE), tipMessage, delegate (MessageBoxResult go)
                     {
                         CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
                     });
@@ -511,7 +511,7 @@ public class UIBankGartaroPage : MonoBehaviour
         if (okCancelDlg)
         {
             UIMessageBoxPage messageBoxPage = okCancelDlg.GetComponent<UIMessageBoxPage>();
-            messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, "Please wait", message, delegate (GameObject gameObj)
+            messageBoxPage.Init(MessageBoxType.enMessageBoxType_OK, "Please wait", message, delegate (MessageBoxResult gameObj)
             {
                 CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
             });

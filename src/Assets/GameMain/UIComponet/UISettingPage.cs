@@ -99,13 +99,13 @@ public class UISettingPage : MonoBehaviour {
 	{
 		Debug.Log("退出登录");
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
-		GameObject tipsObj = UIManager.OpenPage(mn.zt(), false);
+		GameObject tipsObj = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if(tipsObj != null)
 		{
 			UIMessageBoxPage messagePage = tipsObj.GetComponent<UIMessageBoxPage>();
 			if(messagePage != null)
 			{
-				messagePage.ccp(nf.enMessageBoxType_OK_CACNEL,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE) ,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_9), DialogSignOutCallback);
+				messagePage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE) ,LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_REGISTER_LOCAL_TIPS_9), DialogSignOutCallback);
 			}
 		}
 	}
@@ -214,14 +214,14 @@ public class UISettingPage : MonoBehaviour {
 		UIManager.RemovePageByName(mn.zy());
 	}
 	//退出游戏回调
-	void DialogSignOutCallback(ng btnType)
+	void DialogSignOutCallback(MessageBoxResult btnType)
 	{
 		//退出
-		if (btnType == ng.BTN_OK) {
+		if (btnType == MessageBoxResult.OK) {
 			LMMonoSingleton<LobbyManager>.GetInstance().bov();
 			CoreEntry.ChangeState("CStateLogin", false);
 		}
 		//隐藏退出窗口
-		UIManager.RemovePageByName(mn.zt());
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
 }

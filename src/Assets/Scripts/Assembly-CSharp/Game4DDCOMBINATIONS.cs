@@ -31,7 +31,7 @@ public class Game4DDCOMBINATIONS : GameIDManager
 			UIMessageBoxPage messageBox = page.GetComponent<UIMessageBoxPage>();
 			if (messageBox != null)
 			{
-				messageBox.ShowMessage(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.GetInstance().sendText, new MessageBoxCallback(this.OnConfirmBet));
+				messageBox.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.GetInstance().sendText, new MessageBoxCallback(this.OnConfirmBet));
 			}
 		}
 	}

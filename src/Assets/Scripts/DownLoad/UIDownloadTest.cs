@@ -127,7 +127,7 @@ public partial class UIDownloadTest : MonoBehaviour
             if (messageBoxObject)
             {
                 UIMessageBoxPage messageBox = messageBoxObject.GetComponent<UIMessageBoxPage>();
-                messageBox.Show(MessageBoxType.OK, "DOWNLOAD ERROR", e.Message, OnQuitMessageBoxResult);
+                messageBox.Init(MessageBoxType.enMessageBoxType_OK, "DOWNLOAD ERROR", e.Message, OnQuitMessageBoxResult);
             }
         }
     }

@@ -238,11 +238,11 @@ public class Game1250 : GameIDManager
 	}
 	private System.Collections.Generic.List<LotteryProto.oneBet> bets = new System.Collections.Generic.List<LotteryProto.oneBet>();
 
-	private static void OnInvalidBetResult(ng a)
+	private static void OnInvalidBetResult(MessageBoxResult a)
 	{
-		if (a == ng.enMessageBoxResult_OK)
+		if (a == MessageBoxResult.OK)
 		{
-			UIManager.RemovePageByName(mn.zt());
+			UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 		}
 	}
 	private void StartSpin()
@@ -255,10 +255,10 @@ public class Game1250 : GameIDManager
 	{
 	}
 
-	private void OnConfirmResult(ng a)
+	private void OnConfirmResult(MessageBoxResult a)
 	{
-		UIManager.RemovePageByName(mn.zt());
-		bool flag = a == ng.enMessageBoxResult_OK;
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+		bool flag = a == MessageBoxResult.OK;
 		if (flag)
 		{
 			UnityEngine.Debug.Log("向服务器发送 赌注信息");
@@ -328,7 +328,7 @@ public class Game1250 : GameIDManager
 				}
 			}
 		}
-		GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		bool flag4 = this.bets.Count != 0;
 		if (flag4)
 		{
@@ -340,7 +340,7 @@ public class Game1250 : GameIDManager
 				bool flag6 = component != null;
 				if (flag6)
 				{
-					component.ccp(nf.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText, new nh(this.OnConfirmResult));
+					component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText, new MessageBoxCallback(this.OnConfirmResult));
 				}
 			}
 		}
@@ -354,16 +354,16 @@ public class Game1250 : GameIDManager
 				bool flag8 = component2 != null;
 				if (flag8)
 				{
-					component2.ccp(nf.enMessageBoxType_OK, "Title", "Please check again the detail ", new nh(Game1250.OnInvalidBetResult));
+					component2.Init(MessageBoxType.enMessageBoxType_OK, "Title", "Please check again the detail ", new MessageBoxCallback(Game1250.OnInvalidBetResult));
 				}
 			}
 			UnityEngine.Debug.Log("不合法的押注为：" + text);
 		}
 	}
-	private void OnConfirmClosed(ng opy)
+	private void OnConfirmClosed(MessageBoxResult opy)
 	{
-		UIManager.RemovePageByName(mn.zt());
-		bool flag = opy == ng.enMessageBoxResult_OK;
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+		bool flag = opy == MessageBoxResult.OK;
 		if (flag)
 		{
 			UnityEngine.Debug.Log("向服务器发送 赌注信息");
@@ -463,7 +463,7 @@ public class Game1250 : GameIDManager
 				}
 			}
 		}
-		GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		bool flag5 = this.bets.Count != 0;
 		if (flag5)
 		{
@@ -475,7 +475,7 @@ public class Game1250 : GameIDManager
 				bool flag7 = component != null;
 				if (flag7)
 				{
-					component.ccp(nf.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText, new nh(this.OnConfirmResult));
+					component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText, new MessageBoxCallback(this.OnConfirmResult));
 				}
 			}
 		}
@@ -489,7 +489,7 @@ public class Game1250 : GameIDManager
 				bool flag9 = component2 != null;
 				if (flag9)
 				{
-					component2.ccp(nf.enMessageBoxType_OK, "Title", "Please check again the detail ", new nh(Game1250.OnInvalidBetResult));
+					component2.Init(MessageBoxType.enMessageBoxType_OK, "Title", "Please check again the detail ", new MessageBoxCallback(Game1250.OnInvalidBetResult));
 				}
 			}
 			UnityEngine.Debug.Log("不合法的押注为：" + text);
@@ -517,11 +517,11 @@ public class Game1250 : GameIDManager
 			this.UpdateTotals();
 		}
 	}
-	private static void OnInvalidBetClosed(ng opz)
+	private static void OnInvalidBetClosed(MessageBoxResult opz)
 	{
-		if (opz == ng.enMessageBoxResult_OK)
+		if (opz == MessageBoxResult.OK)
 		{
-			UIManager.RemovePageByName(mn.zt());
+			UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 		}
 	}
 

@@ -465,18 +465,18 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		}
 
 		string tip = "The interval between two clicks of the button is one minute.";
-		GameObject page = UIManager.OpenPage(mn.zt(), false);
+		GameObject page = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if (page)
 		{
 			UIMessageBoxPage component = page.GetComponent<UIMessageBoxPage>();
-			component.ccp(nf.enMessageBoxType_OK, "Please wait", tip, OnWaitTipClosed);
+			component.Init(MessageBoxType.enMessageBoxType_OK, "Please wait", tip, OnWaitTipClosed);
 		}
 		return false;
 	}
 
-	private static void OnWaitTipClosed(ng result)
+	private static void OnWaitTipClosed(MessageBoxResult result)
 	{
-		UIManager.RemovePageByName(mn.zt());
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
 
 	private void OpenInputNumPage()

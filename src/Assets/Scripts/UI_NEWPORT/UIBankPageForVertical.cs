@@ -522,10 +522,10 @@ public class UIBankPageForVertical : MonoBehaviour
 			return true;
 		}
 		string message = "The interval between two clicks of the button is one minute.";
-		GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if (gameObject) {
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
-			component.ccp(nf.enMessageBoxType_OK, "Please wait", message, timerHandle => UIManager.RemovePageByName(mn.zt()));
+			component.Init(MessageBoxType.enMessageBoxType_OK, "Please wait", message, timerHandle => UIManager.RemovePageByName(UIManager.S_MESSAGEBOX));
 		}
 		return false;
 	}
@@ -662,8 +662,8 @@ public class UIBankPageForVertical : MonoBehaviour
 		return regex.IsMatch(strNum);
 	}
 
-	private void OnMessageBoxClose(ng timerHandle) {
-		UIManager.RemovePageByName(mn.zt());
+	private void OnMessageBoxClose(MessageBoxResult timerHandle) {
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
 
 	private void OnWithdrawPasswordHChanged(string password) {
@@ -850,11 +850,11 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_InsertAccountNumberV.text = accountNumber;
 	}
 
-	private void OnInsertBankOkClose(ng timerHandle) {
+	private void OnInsertBankOkClose(MessageBoxResult timerHandle) {
 		Debug.LogError("inserBanskcallBack:");
 		this.m_InsertBankPageH.gameObject.SetActive(false);
 		this.m_InsertBankPageV.gameObject.SetActive(false);
-		UIManager.RemovePageByName(mn.zt());
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 		LMMonoSingleton<LobbyManager>.GetInstance().boy(1, this.isLobby, this.tbcode);
 	}
 
@@ -1061,14 +1061,14 @@ public class UIBankPageForVertical : MonoBehaviour
 			}
 		}
 		if (!string.IsNullOrEmpty(text)) {
-			GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 			if (gameObject != null) {
 				UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
 				if (component != null) {
 					if (isInsertBankOk) {
-						component.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new nh(this.OnInsertBankOkClose));
+						component.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new MessageBoxCallback(this.OnInsertBankOkClose));
 					} else {
-						component.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new nh(this.OnMessageBoxClose));
+						component.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new MessageBoxCallback(this.OnMessageBoxClose));
 					}
 				}
 			}

@@ -901,7 +901,7 @@ namespace Game18
             }
 
 
-            UIManager.RemovePageByName(mn.zt());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
             _gTuichuBox = null;
 
             UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
@@ -1081,16 +1081,16 @@ namespace Game18
             {
                 if (_gTuichuBox != null)
                 {
-                    UIManager.RemovePageByName(mn.zt());
+                    UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                     _gTuichuBox = null;
                 }
                 else
                 {
-                    _gTuichuBox = UIManager.OpenPage(mn.zt(), false);
+                    _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                     UIMessageBoxPage uimbp = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                     if (uimbp != null)
                     {
-                        uimbp.ccp(nf.enMessageBoxType_OK_CACNEL,
+                        uimbp.Init(MessageBoxType.enMessageBoxType_OK_CACNEL,
                             LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
                             LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                             OnLeaveConfirm);
@@ -1103,15 +1103,15 @@ namespace Game18
         /// 返回确认框回调
         /// </summary>
         /// <param name="a"></param>
-        private void OnLeaveConfirm(ng a)
+        private void OnLeaveConfirm(MessageBoxResult a)
         {
-            if (a == ng.enButton_Ok)
+            if (a == MessageBoxResult.OK)
             {
                 BackToLobby();
             }
             else
             {
-                UIManager.RemovePageByName(mn.zt());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             }
         }

@@ -139,7 +139,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             UIMessageBoxPage _uiBox = _BoxObj.GetComponent<UIMessageBoxPage>();
             if (_uiBox != null)
             {
-                _uiBox.Show(MessageBoxType.OK, strTitle, strContent, OnClickMessageBoxTest);
+                _uiBox.Init(MessageBoxType.enMessageBoxType_OK, strTitle, strContent, OnClickMessageBoxTest);
             }
         }
     }

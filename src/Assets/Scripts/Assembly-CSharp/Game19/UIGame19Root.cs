@@ -1693,7 +1693,7 @@ namespace Game19
         // 退出确认框结果
         private void OnLeaveMessageBoxResult(MessageBoxResult result)
         {
-            if (result == MessageBoxResult.Ok)
+            if (result == MessageBoxResult.OK)
             {
                 LogoutToHallForPlayer();
             }

@@ -687,7 +687,7 @@ public class UILotteryPage : MonoBehaviour
             if (tempo != null)
             {
                 tempo.SetModel(VerticalWrapMode.Overflow);
-                tempo.ShowMessageAdvanced(UIMessageBoxPage.MessageType.OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocalKey.KEY_GAME6_LOBBY_BOX_TITLE), str, delegate(UIMessageBoxPage.MsgBoxResult result) { if(result==UIMessageBoxPage.MsgBoxResult.OK){ UIManager.GetInstance().ClosePanel(UIWindowNames.UIMessageBoxPage); }});
+                tempo.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocalKey.KEY_GAME6_LOBBY_BOX_TITLE), str, delegate(MessageBoxResult result) { if(result==MessageBoxResult.OK){ UIManager.GetInstance().ClosePanel(UIWindowNames.UIMessageBoxPage); }});
             }
         }
     }

@@ -1300,7 +1300,7 @@ namespace Game20{
                 _gTuichuBox = CommonTool.AddSysPanel(CommonTool.GetMessageBoxPage(), false);
                 UIMessageBoxPage _msg_box = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if (_msg_box != null) {
-                    _msg_box.SetMessageBoxInfo(EnMessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), _DoQuitButtonEventCallback);
+                    _msg_box.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), _DoQuitButtonEventCallback);
                 }
             }
         }

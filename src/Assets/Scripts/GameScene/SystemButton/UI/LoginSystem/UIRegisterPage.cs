@@ -111,7 +111,7 @@ public class UIRegisterPage : MonoBehaviour {
         }
         if (sText != null && sText.Length > 1)
         {
-            ShowMessageBox(EnMessageBoxType.enMessageBoxType_OK,
+            ShowMessageBox(MessageBoxType.enMessageBoxType_OK,
                       sTitle,
                       sText,
                       OnMessageBox);

@@ -880,7 +880,7 @@ namespace Game21
             UIMessageBoxPage backMessage = _gTuichuBox.GetComponent<UIMessageBoxPage>();
             if (backMessage != null)
             {
-                backMessage.InitData(enMessageBoxType.enMessageBoxType_OK_CACNEL,
+                backMessage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL,
                                                                   LMMonoSingleton<LocManager>.GetInstance().GetText(bj21_Common.KEY_NOTICE_TITLE),
                                                                   LMMonoSingleton<LocManager>.GetInstance().GetText(bj21_Common.KEY_BACKPAGE_BACK_MAKESURE),
                                                                   new MessageBoxCallback(TryOutRoomResult));

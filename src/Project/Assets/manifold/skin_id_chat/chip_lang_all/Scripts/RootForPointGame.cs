@@ -378,7 +378,7 @@ public partial class RootForPointGame : MonoBehaviour
     void OnBackLobbyMessageBoxResult(MessageBoxResult result)
     {
         PageManager.ClosePage(PageManager.GetMessageBoxPage());
-        if (result == MessageBoxResult.Ok)
+        if (result == MessageBoxResult.OK)
         {
             LMMonoSingleton<GameManager>.GetInstance().SetBackFunc(FuncType.enFunc_DominoPage);
             LMMonoSingleton<GameManager>.GetInstance().SetLastGameId(mGameID);

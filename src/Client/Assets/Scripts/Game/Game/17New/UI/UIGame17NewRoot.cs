@@ -116,7 +116,7 @@ namespace Game17New {
                 return;
             }
 
-            UIManager.RemovePageByName(mn.zt());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
             _gTuichuBox = null;
             UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
@@ -358,13 +358,13 @@ namespace Game17New {
                 return;
             }
             if (null != _gTuichuBox) {
-                UIManager.RemovePageByName(mn.zt());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             } else {
-                _gTuichuBox = UIManager.OpenPage(mn.zt(), false);
+                _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                 UIMessageBoxPage msgBoxPage = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if(null !=msgBoxPage){
-                    msgBoxPage.ccp(nf.enMessageBoxType_OK_CACNEL,
+                    msgBoxPage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL,
                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                         this.jbm);
