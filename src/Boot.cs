@@ -24,7 +24,7 @@ public partial class Boot : LMMonoSingleton<Boot>
             Debug.Log("Connected Success");
             if (CoreEntry.GetCurStateName() == "CStateLogin" && !LoginManager.isGetAdUrl)
             {
-                LoginManager.GetInstance().SendChannelRequest();
+                LoginManager.GetInstance().RequestAnnouncementData();
             }
         }
     }
@@ -123,7 +123,7 @@ public partial class Boot : LMMonoSingleton<Boot>
             UIAnnouncementPage uiHallPage = goUIHallPage.GetComponent<UIAnnouncementPage>();
             if (uiHallPage != null)
             {
-                uiHallPage.AddAnnouncement(value);
+                uiHallPage.InitWithNoQuery(value);
             }
         }
     }
@@ -139,7 +139,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         SoundManager.GetInstance().Init();
         GameManager.GetInstance().Init();
 
-        isResetCanvasScaler();
+        CheckCanvasScaler();
 
         Network.Init();
         Network.RegisterConnectSucACK(this.OnConnectSuccess);

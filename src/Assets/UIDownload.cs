@@ -130,7 +130,7 @@ sealed partial class UIDownload : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         UpdateProgess(1);//这时认定为是下完了
         IsLoading = false;
-        LMMonoSingleton<Boot>.GetInstance().DoAfterDone();
+        LMMonoSingleton<Boot>.GetInstance().CheckUpdate();
         yield return new WaitForSeconds(0.5f);
         CoreEntry.ChangeState("CStateLogin", false);
     }

@@ -46,7 +46,7 @@ namespace Game6
         private void Close()
         {
             SoundManager.GetInstance().PlaySoundEffect(LocManager.GetInstance().GetConfigInt(LocalizedStringConfigIDs.SevenPoker_CLICK));
-            UIMgr.CloseUI_(UIGame6Config.S_GAME6_RULERPAGE);
+            UIManager.RemovePageByName(UIGame6Config.S_GAME6_RULERPAGE);
         }
 
         private void P1ToP2()

@@ -114,7 +114,7 @@ namespace Game6
             // 按钮点击声
             SoundManager.GetInstance().PlaySoundEffect(LocalizedStringConfigIDs.COMMON_CLICK);
 
-            UIMgr.CloseUI_(UIGame6Config.S_GAME6_TISHIPAGE);
+            UIManager.RemovePageByName(UIGame6Config.S_GAME6_TISHIPAGE);
         }
     }
 }

@@ -442,7 +442,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         loginReq.body.password = password;
         loginReq.body.version = version;
         loginReq.body.isLoginTwice = isLoginTwice;
-        loginReq.body.deviceToken = Boot.GetInstance().GetAppsFlyerId();
+        loginReq.body.deviceToken = Boot.GetInstance().deviceToken;
         loginReq.body.appId = ( Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : Application.identifier);
         loginReq.body.website = isDownLoadFromWebSite;
         loginReq.body.media = "android";
@@ -634,7 +634,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
             UIAnnouncementPage page = obj.GetComponent<UIAnnouncementPage>();
             if ( page != null )
             {
-                page.SetContent( strAnnouncement ); 
+                page.InitWithNoQuery( strAnnouncement ); 
             }
         }
     }
@@ -682,7 +682,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                 GameObject obj = UIManager.OpenPage( UIManager.S_ADSPAGE_GARTARO, false );
                 if ( obj != null )
                 {
-                    obj.GetComponent<UIUrlAds>().updateAnnouncement( gameADResult.url );
+                    obj.GetComponent<UIUrlAds>().Init( gameADResult.url );
                 }
             }
         }

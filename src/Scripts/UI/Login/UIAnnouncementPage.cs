@@ -46,7 +46,7 @@ public class UIAnnouncementPage : MonoBehaviour
 
 	public void QueryAnnouncement()
 	{
-		UIMgr.openUI(UIMgr.UI_WAIT_TIP, false);
+		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 		ClientProto.CS_CMD_RULES_NEWS rules = new ClientProto.CS_CMD_RULES_NEWS ();
 		rules.cmd = 66;
 		rules.body = new ClientProto.CS_CMD_RULES_NEWS_body ();
@@ -57,7 +57,7 @@ public class UIAnnouncementPage : MonoBehaviour
 
 	public void OnReceiveQueryRulesNews(SocketPackage socketMsg)
 	{
-		UIMgr.closeUI(UIMgr.UI_WAIT_TIP);
+		UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 		if (socketMsg != null) {
 			ClientProto.SC_CMD_RULES_NEWS msg = socketMsg.Parse<ClientProto.SC_CMD_RULES_NEWS>();
 			if (msg.body.result) {
@@ -75,14 +75,14 @@ public class UIAnnouncementPage : MonoBehaviour
 	{
 		Debug.Log ("关闭公告");
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
-		UIMgr.closeUI (UIMgr.UI_ANNOUNCEMENT);
+		UIManager.RemovePageByName(UIManager.S_ANNOUNCEMENTPAGE_DUOMINO);
 	}
 	private void OnYesClick()
 	{
 		Debug.Log ("关闭公告");
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
-		UIMgr.closeUI (UIMgr.UI_ANNOUNCEMENT);
-		UIMgr.openUI(UIMgr.UI_WAIT_TIP, false);
+		UIManager.RemovePageByName(UIManager.S_ANNOUNCEMENTPAGE_DUOMINO);
+		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 		if (LMMonoSingleton<LobbyManager>.GetInstance ().GetCurrentHall () != null) {
 			GameStateMgr.ChangeState ("CStateGame", false);
 		} else {

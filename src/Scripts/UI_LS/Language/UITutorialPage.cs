@@ -23,7 +23,7 @@ public class UITutorialPage : MonoBehaviour
 	{
 		Debug.Log ("关闭邮件");
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
-		UIMgr.closeUI (UIMgr.UI_TUTORIAL);
+		UIManager.RemovePageByName(UIManager.S_TUTORIALPAGE_DUOMINO);
 	}
 	private void OnDisable()
 	{

@@ -37,7 +37,7 @@ public class UILogin : MonoBehaviour
 				} else {
 					showTestWord.text = string.Empty;
 				}
-				UIMgr.openUI (UIMgr.UI_LOGIN_TIP, false);
+				UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 				if (id.ip == null || id.ip == string.Empty) {
 					NetHelper.Connect ();
 				} else {
