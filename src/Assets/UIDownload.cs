@@ -181,7 +181,7 @@ sealed partial class UIDownload : MonoBehaviour
 
     void MessageBoxCallBack(MessageBoxResult result)
     {
-        PageManager.ClosePage(PageManager.GetMessageBoxPage());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
         switch (result)
         {
             case MessageBoxResult.OK:
@@ -291,7 +291,7 @@ sealed partial class UIDownload : MonoBehaviour
         }
         catch (Exception e)
         {
-            GameObject page = PageManager.OpenPage(PageManager.GetMessageBoxPage(), false);
+            GameObject page = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
             if (page)
             {
                 UIMessageBoxPage messageBox = page.GetComponent<UIMessageBoxPage>();

@@ -738,7 +738,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     public void EnterCStateHome()
     {
         LMMonoSingleton<GameManager>.GetInstance().SetOldPageState( true );
-        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage( EnumFunction.enFunc_Default );
+        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage( GameManager.EnumFunction.enFunc_Default );
         CoreEntry.ChangeState( "CStateHome", false );
         LMMonoSingleton<LoginManager>.GetInstance().RequestGameListData( "4" );
     }

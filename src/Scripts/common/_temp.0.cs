@@ -169,11 +169,11 @@ public class CoreEntry
             if (roomEnterBody != null)
             {
                 string gameid = roomEnterBody.gameid;
-                if (!LMMonoSingleton<GameManager>.GetInstance().bgb(gameid))
+                if (!LMMonoSingleton<GameManager>.GetInstance().OnHave_GamePackage(gameid))
                 {
                     UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
                     string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOAD_SCENE_ERROR);
-                    text = text.Replace("{GAMENAME}", mr.bee(gameid));
+                    text = text.Replace("{GAMENAME}", GameDefine.GetGameName(gameid));
                     text = text.Replace("{HC}", "\n");
                     if (s_curStateName == "CStateLogin")
                     {

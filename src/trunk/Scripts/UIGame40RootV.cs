@@ -144,7 +144,7 @@ public class UIGame40RootV : MonoBehaviour {
     void Start()
     {
         imageMask.GetComponent<Button>().onClick.AddListener(ImageMaskClick);
-        LMMonoSingleton<GameManager>.GetInstance().ChangeFunction(enFunc.enFunc_Lottery);
+        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_Lottery);
         speace4D = PlayerPrefs.GetInt("Special4D");
 
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_LogicSeq, this.OnLogicSeq);

@@ -58,7 +58,7 @@ public partial class UIDownloadTest : MonoBehaviour
 
     void OnUpdateMessageBoxResult(MessageBoxResult result)
     {
-        UIPageManager.ClosePage(UIPageManager.GetMessageBoxPageId());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
         switch (result)
         {
             case MessageBoxResult.OK:
@@ -123,7 +123,7 @@ public partial class UIDownloadTest : MonoBehaviour
         }
         catch (Exception e)
         {
-            GameObject messageBoxObject = UIPageManager.OpenPage(UIPageManager.GetMessageBoxPageId(), false);
+            GameObject messageBoxObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
             if (messageBoxObject)
             {
                 UIMessageBoxPage messageBox = messageBoxObject.GetComponent<UIMessageBoxPage>();

@@ -452,7 +452,7 @@ namespace Game17New
 			}
 			else
 			{
-				m_RuleRoot = mn.baq(mr.a.FiveDragonNew, mn.a.RulePage, 0);
+				m_RuleRoot = mn.baq(GameDefine.EnumGameId.FiveDragonNew, mn.a.RulePage, 0);
 			}
 		}
 
@@ -626,7 +626,7 @@ namespace Game17New
 			}
 			else
 			{
-				m_GambleRoot = mn.baq(mr.a.FiveDragonNew, mn.a.ExtraPage, 1);
+				m_GambleRoot = mn.baq(GameDefine.EnumGameId.FiveDragonNew, mn.a.ExtraPage, 1);
 				if (m_GambleRoot != null)
 				{
 					m_GambleScp = m_GambleRoot.GetComponent<UIGame17NewGamble>();
@@ -727,7 +727,7 @@ namespace Game17New
 		{
 			if (m_GambleRoot != null)
 			{
-				mn.bar(mr.a.FiveDragonNew, mn.a.ExtraPage, 1);
+				mn.bar(GameDefine.EnumGameId.FiveDragonNew, mn.a.ExtraPage, 1);
 				m_GambleRoot = null;
 				m_GambleScp = null;
 			}
@@ -741,7 +741,7 @@ namespace Game17New
 			}
 			else
 			{
-				m_GambleRoot = mn.baq(mr.a.FiveDragonNew, mn.a.ExtraPage, 1);
+				m_GambleRoot = mn.baq(GameDefine.EnumGameId.FiveDragonNew, mn.a.ExtraPage, 1);
 				if (m_GambleRoot != null)
 				{
 					m_GambleScp = m_GambleRoot.GetComponent<UIGame17NewGamble>();

@@ -2777,7 +2777,7 @@ namespace Game18
                 return;
             }
 
-            m_RuleRoot = mn.baw(mn.vg, mr.a.CashCove.ToString());
+            m_RuleRoot = mn.baw(mn.vg, GameDefine.EnumGameId.CashCove.ToString());
         }
         /// <summary>
         /// 关闭规则界面

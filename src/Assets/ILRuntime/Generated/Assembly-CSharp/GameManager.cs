@@ -259,6 +259,48 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         mCfg_select = cfg[index];
     }
 
+    public void ConfigDataAnalysis(JosnConfigData config)
+    {
+        mConfig = config;
+    }
+
+    public JosnConfigData ReadConfigJsonData()
+    {
+        TextAsset config = Resources.Load(HotScriptOption.LOCAL_CONFIG) as TextAsset;
+        return config == null ? null : JsonUtility.FromJson<JosnConfigData>(config.text);
+    }
+
+    internal string[] OnGetRoomCleanIdArry()
+    {
+        return mCleanIdArr;
+    }
+
+    /// <summary>
+    /// The lobby page to show when the player comes back from a game.
+    /// </summary>
+    public enum EnumFunction
+    {
+        enFunc_Default,
+        enFunc_SevenPage,
+        enFunc_Lottery,
+        enFunc_DominoPage,
+        enFunc_SuperDragon,
+        enFunc_NumbergamePage,
+    }
+
+    private bool mOldPageState;
+    private EnumFunction mLoadingPage = EnumFunction.enFunc_Default;
+
+    public void SetOldPageState(bool oldPageState)
+    {
+        mOldPageState = oldPageState;
+    }
+
+    public void SetLoadingPage(EnumFunction loadingPage)
+    {
+        mLoadingPage = loadingPage;
+    }
+
     private AssetBundleJson mBundle_;
     private JosnConfigData mConfig_;
 

@@ -1434,7 +1434,7 @@ namespace Game7
         }
         void HandleLeaveRequest()
         {
-            LMMonoSingleton<GameManager>.GetInstance().IntoGameFunc(enFunc.enFunc_NumbergamePage);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_NumbergamePage);
             LMMonoSingleton<GameManager>.GetInstance().ReqGameID = CurGameId;
             ClientSender.SendGameMessage(ClientSender.CS_ROOM_BACKLOBBY, false);
 

@@ -1328,7 +1328,7 @@ namespace Game19
         /// <summary> 返回大厅 </summary>
         internal void LogoutToHallForPlayer()
         {
-            LMMonoSingleton<GameManager>.GetInstance().SetLastFunc(FuncType.enFunc_SuperDragon);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SuperDragon);
             NetManager.OpenPage(NetManager.LoadingPage, false);
             string cmdjson = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
             AgentManager.SendRoomMsg(cmdjson, false);

@@ -443,7 +443,7 @@ namespace Game21
         private void OnRuleClick()
         {
             LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bvd(bn.BIRDSPARTY_BUTTON_CLICL));
-            mn.baw(mn.vp, mr.a.BirdsParty.ToString());
+            mn.baw(mn.vp, GameDefine.EnumGameId.BirdsParty.ToString());
         }
 
         internal void SetPlayerMode(bool isPlayer)

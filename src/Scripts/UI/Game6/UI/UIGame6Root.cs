@@ -1414,7 +1414,7 @@ public class UIGame6Root : MonoBehaviour
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
 
-        LMMonoSingleton<GameManager>.GetInstance().SetCurFunc(GameFuncType.enFunc_SevenPage);
+        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SevenPage);
         LMMonoSingleton<GameManager>.GetInstance().SetCurGameId(GameId);
 
         CommonMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL,
@@ -1516,7 +1516,7 @@ public class UIGame6Root : MonoBehaviour
         GameUIUtil.CloseSystemPrompt(UIGame6Config.S_GAME6_TISHIPAGE);
         if (index == ConfirmType.enConfirmType_OK)
         {
-            LMMonoSingleton<GameManager>.GetInstance().SetCurFunc(GameFuncType.enFunc_SevenPage);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SevenPage);
             LMMonoSingleton<GameManager>.GetInstance().SetCurGameId(GameId);
             GameUIUtil.OpenSystemPrompt(GameUIUtil.WAIT_SERVER, false);
             string json = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = 32 });

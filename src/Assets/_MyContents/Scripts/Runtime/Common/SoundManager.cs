@@ -247,7 +247,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager> {
     }
     
     private bool IsExistNoneOverlapClipInList(string clipName) {
-        string [] _noneOverlapClip =  LMMonoSingleton<GameManager>.GetInstance().getConfig();
+        string [] _noneOverlapClip =  LMMonoSingleton<GameManager>.GetInstance().SelectInfo;
         int _i = 0;
         int _length = _noneOverlapClip.Length;
         bool _isExist = false;

@@ -248,7 +248,7 @@ namespace Game19
             if (this.m_UniqueIdTextV != null) {
                 m_UniqueIdTextV.text = uniqueId.ToString();
             }
-            string text = mr.bee(record.gi);
+            string text = GameDefine.GetGameName(record.gi);
             if (this.m_GameIdText != null) {
                 m_GameIdText.text = text;
             }

@@ -10,9 +10,9 @@ internal class LocManager_5DragonNew : LocManagerBase
         return cae.Count;
     }
 
-    internal override mr.a GetGameName()
+    internal override GameDefine.EnumGameId GetGameName()
     {
-        return mr.a.FiveDragonNew;
+        return GameDefine.EnumGameId.FiveDragonNew;
     }
 
     private List<Language_FIVEDRAGONNEWItem> cac = new List<Language_FIVEDRAGONNEWItem>();

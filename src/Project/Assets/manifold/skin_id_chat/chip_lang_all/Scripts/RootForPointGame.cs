@@ -65,7 +65,7 @@ public partial class RootForPointGame : MonoBehaviour
     public void OnResultShowJackPotWin(DominoProto.JackpotRes vo9)
     {
         Debug.LogError("showJackPotWin");
-        GameObject objToggle = PageManager.OpenPage(PageManager.WinJackpotPage, false);
+        GameObject objToggle = UIManager.OpenPage(PageManager.WinJackpotPage, false);
         if (objToggle != null)
         {
             var jackpotWIn = objToggle.GetComponent<UIPointWinJackpotPage>();
@@ -249,7 +249,7 @@ public partial class RootForPointGame : MonoBehaviour
     public void HandleSCSUBJACKPOTWIN(DominoProto.JackpotRes msg)
 	{
 		Debug.LogError ("showJackPotWin");
-		GameObject objToggle = PageManager.OpenPage(PageManager.WinJackpotPage, false);
+		GameObject objToggle = UIManager.OpenPage(PageManager.WinJackpotPage, false);
 		if (objToggle != null)
 		{
 			var effect_winjackpot = objToggle.GetComponent<UIPointWinJackpotPage> ();
@@ -377,12 +377,12 @@ public partial class RootForPointGame : MonoBehaviour
 
     void OnBackLobbyMessageBoxResult(MessageBoxResult result)
     {
-        PageManager.ClosePage(PageManager.GetMessageBoxPage());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
         if (result == MessageBoxResult.OK)
         {
-            LMMonoSingleton<GameManager>.GetInstance().SetBackFunc(FuncType.enFunc_DominoPage);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_DominoPage);
             LMMonoSingleton<GameManager>.GetInstance().SetLastGameId(mGameID);
-            PageManager.OpenPage(PageManager.LobbyLoadingPage, false);
+            UIManager.OpenPage(PageManager.LobbyLoadingPage, false);
             string json = JsonUtility.ToJson(new CS_CMD_ROOM_BACKLOBBY { cmd = 32 });
             Network.SendDataToNetwork(json, false);
         }
@@ -513,7 +513,7 @@ public partial class RootForPointGame : MonoBehaviour
                 }
             }
         }
-        PageManager.ClosePage(PageManager.RoomLoadingPage);
+        UIManager.RemovePageByName(PageManager.RoomLoadingPage);
         UGUIHelper.ClosePage(LMMonoSingleton<UGUIHelper>.GetInstance().GetChatPage());
         UGUIHelper.ClosePage(LMMonoSingleton<UGUIHelper>.GetInstance().GetJackpotPage());
         if (enterBody.isReconnect)
@@ -584,7 +584,7 @@ public partial class RootForPointGame : MonoBehaviour
         int localChairId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
         if (localChairId >= 0)
         {
-            PageManager.ClosePage(PageManager.GetSeatPage());
+            UIManager.RemovePageByName(PageManager.GetSeatPage());
         }
     }
 

@@ -150,7 +150,7 @@ namespace Game17New {
                 m_SelectDragonRoot.SetActive(true);
                 return true;
             } else {
-                m_SelectDragonRoot = mn.baq(mr.a.FiveDragonNew, mn.a.ExtraPage, 0);
+                m_SelectDragonRoot = mn.baq(GameDefine.EnumGameId.FiveDragonNew, mn.a.ExtraPage, 0);
                 if (m_SelectDragonRoot) {
                     m_SelectDragonPage = m_SelectDragonRoot.GetComponent<UIGame17NewChoiceDragonPage>();
                     if (m_SelectDragonPage) {
@@ -661,7 +661,7 @@ namespace Game17New {
         }
         internal void jaz() {
             if (m_SelectDragonRoot) {
-                mn.bar(mr.a.FiveDragonNew, mn.a.ExtraPage, 0);
+                mn.bar(GameDefine.EnumGameId.FiveDragonNew, mn.a.ExtraPage, 0);
                 m_SelectDragonRoot = null;
                 m_SelectDragonPage = null;
             }
