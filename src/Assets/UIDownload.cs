@@ -299,4 +299,63 @@ sealed partial class UIDownload : MonoBehaviour
             }
         }
     }
+
+    /// <summary>
+    /// Asks the config's manifest address for the version number the server forces; a newer one than this client's
+    /// installs the new version, else the games' resources are made ready. A failed request asks to try again.
+    /// </summary>
+    IEnumerator GetForceVersionNumber()
+    {
+        WWW versionData = new WWW(LMMonoSingleton<GameManager>.GetInstance().mConfig.manifest_url);
+        yield return versionData;
+        int forceVersion;
+        if (versionData.error != null || !int.TryParse(versionData.text.Trim(), out forceVersion))
+        {
+            GameObject page = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
+            if (page)
+            {
+                page.GetComponent<UIMessageBoxPage>().Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "DOWNLOAD ERROR", versionData.error, MessageBoxCallBack);
+            }
+            yield break;
+        }
+        if (forceVersion > LoginManager.version)
+        {
+            InstallNewApk();
+            yield break;
+        }
+        GameRes.Init();
+        StartCoroutine(UpdateAssetBundleInitialize());
+    }
+
+    /// <summary>
+    /// The games' resources load from Resources: each game counts as made ready, one a frame.
+    /// </summary>
+    IEnumerator UpdateAssetBundleInitialize()
+    {
+        IsLoading = true;
+        DownloadProgress = new DownloadProgressInfo();
+        while (DownloadProgress != null)
+        {
+            yield return null;
+            OnAssetBundleInitFinish(true, string.Empty);
+        }
+    }
+
+    void OnAssetBundleInitFail()
+    {
+        IsLoading = false;
+        GameObject page = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
+        if (page)
+        {
+            page.GetComponent<UIMessageBoxPage>().Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "DOWNLOAD ERROR", string.Empty, MessageBoxCallBack);
+        }
+    }
+}
+
+/// <summary>
+/// How far the download of the current game has come (0 to 1).
+/// </summary>
+class DownloadProgressInfo
+{
+    internal float Process;
 }

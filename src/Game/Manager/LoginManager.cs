@@ -336,6 +336,9 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     internal bool IsSendLogin;
 
+    // 是否在线检查版本（配置的 build_mode）
+    public bool bOnline;
+
     public string mBackLoginReason = string.Empty;
 
     public static int version = 218;

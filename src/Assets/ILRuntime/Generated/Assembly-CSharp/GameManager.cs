@@ -262,6 +262,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     public void ConfigDataAnalysis(JosnConfigData config)
     {
         mConfig = config;
+        LMMonoSingleton<LoginManager>.GetInstance().bOnline = config.build_mode == "online";
     }
 
     public JosnConfigData ReadConfigJsonData()
