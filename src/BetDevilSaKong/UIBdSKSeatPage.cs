@@ -169,10 +169,10 @@ public class UIBdSKSeatPage : MonoBehaviour
         SetPlayerLimitArea();
 
 
-        if (LobbyManager.GetInstance().GetCurGame() == null || LobbyManager.GetInstance().GetCurGameId().CompareTo(gameID) != 0)
+        if (LobbyManager.GetInstance().GetSC_CMD_QUICKSEAT_INFO() == null || LobbyManager.GetInstance().GetCurrentQuickSeatGameID().CompareTo(gameID) != 0)
         {
-            LobbyManager.GetInstance().SetCurGame(gameID);
-            LobbyManager.GetInstance().SetCurGameID(mGameId);
+            LobbyManager.GetInstance().RequestQuickSeatInfo(gameID);
+            LobbyManager.GetInstance().SetCurrentQuickSeatGameID(mGameId);
         }
 
 
@@ -245,7 +245,7 @@ public class UIBdSKSeatPage : MonoBehaviour
         mNextShowSearchButtonTime = UnityEngine.Time.realtimeSinceStartup + 1f;
         //播放点击音效
         SoundManager.GetInstance().PlayMusic(LocManager.GetInstance().GetLocInt(LocNames.BANDERSK_UICLICK));
-        LobbyManager.GetInstance().NoticQuickConnectedRoom(mGameId, sTableLimitIndex + 2, people, -1);
+        LobbyManager.GetInstance().ReqQuickSeat(mGameId, sTableLimitIndex + 2, people, -1);
     }
 
     private void CloseSeatPage()

@@ -170,7 +170,7 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
         //播放点击音效
         SoundManager.GetInstance().PlayMusic(BanderSaKongSound.BANDERSK_ROOM_CONFIRM);
         //发送连接房间通知
-        LobbyManager.GetInstance().NoticConnectedRoom(mGameID, mRoomID, -1);
+        LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1);
 
     }
     void Update()
@@ -181,7 +181,7 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
     {
         //播放点击音效
         SoundManager.GetInstance().PlayMusic(BanderSaKongSound.BANDERSK_ROOM_CONFIRM);
-        LobbyManager.GetInstance().NoticConnectedRoom(mGameID, mRoomID, -1);
+        LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1);
     }
     private void OnDisable()
     {

@@ -249,7 +249,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         GlobalEventNotify.GetInstance().RemoveEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
         GlobalEventNotify.GetInstance().AddEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
 
-        LobbyManager.GetInstance().RoomGameReq2(gameID, -10);
+        LobbyManager.GetInstance().EnterRoom(gameID, -10);
         _nextRequireTime = Time.time + _waitServerTime;
 
 
@@ -271,7 +271,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
     {
         if(_nextRequireTime < Time.time && _nextRequireTime != -1)
         {
-            LobbyManager.GetInstance().RoomGameReq2(GameID, -10);
+            LobbyManager.GetInstance().EnterRoom(GameID, -10);
             _nextRequireTime = Time.time + _waitServerTime;
         }
     }
@@ -292,7 +292,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         {
             print("enter room : " + this.name);
             SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
-            LobbyManager.GetInstance().RoomEnterGame1(GameID, dataLst[nIndex].roomId.ToString(), -1);
+            LobbyManager.GetInstance().EnterGame(GameID, dataLst[nIndex].roomId.ToString(), -1);
         }
     }
 

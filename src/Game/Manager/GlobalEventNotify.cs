@@ -15,6 +15,10 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
         enGameNotify_GameMsg = 9,
         enGameNotify_ReConnect = 14,
         enGameNotify_LogicSeq = 15,
+        enLobbyNotify_RoomList = 60,
+        enLobbyNotify_QuickSeatInfo = 61,
+        enLobbyNotify_JackpotWinList = 62,
+        enLobbyNotify_SlotGameInfo = 63,
     }
 
     private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();

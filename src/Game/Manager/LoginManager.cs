@@ -432,7 +432,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     public void RequestServerforLogin( string account, string password, bool isLoginTwice = false )
     {
         Debug.LogError("APPiD:" + Application.identifier);
-        LMMonoSingleton<LobbyManager>.GetInstance().SetCurrentGameData( null );
+        LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnterBody( null );
         UIManager.OpenPage( UIManager.S_NETTIPSPAGE_DUOMINO, false );
 
         CS_CMD_LOGIN loginReq = new CS_CMD_LOGIN();
@@ -595,7 +595,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
                 if ( !IsSendNativeLogin() )
                 {
-                    if ( LobbyManager.GetInstance().GetCurrentGameData() != null )
+                    if ( LobbyManager.GetInstance().GetRoomEnterBody() != null )
                     {
                         CoreEntry.ChangeState( "CStateGame", false );
                     } else
@@ -604,7 +604,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                     }
                 } else if ( Application.identifier == NORMAL_APP_LIVE_ID && Application.platform != RuntimePlatform.WindowsPlayer )
                 {
-                    if ( LobbyManager.GetInstance().GetCurrentGameData() != null )
+                    if ( LobbyManager.GetInstance().GetRoomEnterBody() != null )
                     {
                         CoreEntry.ChangeState( "CStateGame", false );
                     } else
@@ -661,7 +661,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     public void RequestAnnouncementData()
     {
-        LMMonoSingleton<LobbyManager>.GetInstance().SetCurrentGameData( null );
+        LMMonoSingleton<LobbyManager>.GetInstance().SetRoomEnterBody( null );
         UIManager.OpenPage( UIManager.S_WAITTIPSPAGE_DUOMINO, false );
         string tmpDic = JsonUtility.ToJson(new CS_GET_URL_AD() { appId = (Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[ 0 ] : Application.identifier), cmd = 83 });
         Network.SendDataToNetwork( tmpDic, false );
@@ -727,7 +727,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
             {
                 string gameid = currentFixRoom.body.gameid;
                 string roomid = currentFixRoom.body.roomid;
-                LMMonoSingleton<LobbyManager>.GetInstance().RequestConnectServer( gameid, roomid, -1 );
+                LMMonoSingleton<LobbyManager>.GetInstance().EnterGame( gameid, roomid, -1 );
             } else
             {
 

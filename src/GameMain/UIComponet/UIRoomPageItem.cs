@@ -32,7 +32,7 @@ public class UIRoomPageItem : MonoBehaviour {
 	void OnRoomPageItemButtonButtonClick ()
 	{
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
-		LMMonoSingleton<LobbyManager>.GetInstance().bpm(mGameID, mRoomID, -1L);
+		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
 	void OnDestroy ()

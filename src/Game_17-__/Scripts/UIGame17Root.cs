@@ -225,7 +225,7 @@ namespace Evrolia
 
             icz("17");
 
-            LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
 
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, idu);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, idy);
@@ -768,7 +768,7 @@ namespace Evrolia
 
             icz("17");
 
-            LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
 
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, idu);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, idy);

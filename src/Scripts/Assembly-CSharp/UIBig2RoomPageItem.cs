@@ -108,7 +108,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
     void HandleRoomPageItemEvent()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(CasinoSFXType.BigTwo_Click);
-        LMMonoSingleton<LobbyManager>.GetInstance().ConnectHallServer(mGameID, mRoomID);
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1);
     }
 
     void HandleRoomPageItemClick()

@@ -57,7 +57,7 @@ public class UIGame4TopTipsPage : MonoBehaviour
     private static void tween1Callback2()
     {
         LobbyManager.GetInstance().PlayingSoundManager(-1);
-        LobbyManager.GetInstance().playInertGame("4", LobbyManager.GetInstance().GetRoomInfo().roomInfo.roomtype, -1, -1);
+        LobbyManager.GetInstance().ReqQuickSeat("4", LobbyManager.GetInstance().GetRoomEnterBody().roomInfo.roomtype, -1, -1);
         UIManagers.Instance.ShowUIOthersForm(UIManagers.UIOthers.PLAY_GAME_MASK);
     }
 

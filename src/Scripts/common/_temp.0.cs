@@ -165,7 +165,7 @@ public class CoreEntry
         s_nextStateName = stateName;
         if (stateName == "CStateGame")
         {
-            global::ClientProto.SC_CMD_ROOM_ENTER_body roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            global::ClientProto.SC_CMD_ROOM_ENTER_body roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (roomEnterBody != null)
             {
                 string gameid = roomEnterBody.gameid;

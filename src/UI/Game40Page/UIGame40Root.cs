@@ -241,7 +241,7 @@ public class UIGame40Root : MonoBehaviour
 
     void SetMultiple(int type, object data)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetLastEnter();
+        ClientProto.SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (enter == null)
         {
             return;
@@ -326,7 +326,7 @@ public class UIGame40Root : MonoBehaviour
     /// </summary>
     void GetRoomInfos()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetLastEnter();
+        ClientProto.SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         UIManager.CloseUI(UIManager.LoadingBet);
         if (enter == null)
         {

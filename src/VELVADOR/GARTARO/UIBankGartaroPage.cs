@@ -110,7 +110,7 @@ public class UIBankGartaroPage : MonoBehaviour
         mHistoryRefreshBtn.onClick.AddListener(OnHistoryRefreshBtnClick);
         mWithdrawAmount.transform.parent.GetComponent<Button>().onClick.AddListener(this.OnWithdrawAmountEditBox);
         mWithdrawSubmit.onClick.AddListener(this.OnWithdrawAmountSubmitClick);
-        LobbyManager.GetInstance().SendEnableWeChat(2, isLobby, tbcode);
+        LobbyManager.GetInstance().SendSS_CMD_QUERY_BANK(2, isLobby, tbcode);
         mInputNumPage.Init();
     }
 
@@ -392,7 +392,7 @@ public class UIBankGartaroPage : MonoBehaviour
         SoundManager.GetInstance().PlayButtonSound(SoundManager.AudioClip.Back);
 
         ChangePageManager.CloseCurPage();
-        LobbyManager.GetInstance().ShowLobbyUI();
+        LobbyManager.GetInstance().ResetNum();
     }
     private void OnBankTapClick(GameObject go, UnityEngine.EventSystems.PointerEventData pData)
     {
@@ -435,7 +435,7 @@ public class UIBankGartaroPage : MonoBehaviour
         }
 
         //开启或者关闭支付界面.
-        LobbyManager.GetInstance().SendEnableWeChat(index + 1, isLobby, tbcode);
+        LobbyManager.GetInstance().SendSS_CMD_QUERY_BANK(index + 1, isLobby, tbcode);
     }
 
     private void OnWithdrawAmountEditBox()
@@ -475,7 +475,7 @@ public class UIBankGartaroPage : MonoBehaviour
             }
             else
             {
-                LobbyManager.GetInstance().SendTaskTransfer(withdrawNum);
+                LobbyManager.GetInstance().SendSS_CMD_DOING_WITHDRAW(withdrawNum);
             }
         }
 

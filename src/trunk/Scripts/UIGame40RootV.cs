@@ -572,7 +572,7 @@ public class UIGame40RootV : MonoBehaviour {
 
     private void onGameStatusOK(int eventID, object param)
     {
-        var roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetCurRoomEnter();
+        var roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (roomEnterBody == null) return;
         ClientProto.FixRoomInfo info = roomEnterBody.roomInfo;
         gameStatus = JsonUtility.FromJson<LotteryProto.SC_SUBS_GAME_STATUS>(info.fixRoomPrivate);
@@ -587,7 +587,7 @@ public class UIGame40RootV : MonoBehaviour {
 
     private void reInitData()
     {
-        var roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetCurRoomEnter();
+        var roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (roomEnterBody != null)
         {
             if (roomEnterBody.isReconnect)
@@ -717,21 +717,20 @@ public class UIGame40RootV : MonoBehaviour {
                 if (CoreEntry.GetCurStateName() == "CStateGame")
                 {
                     LMMonoSingleton<GameStateManager>.GetInstance().ChangeStateTo("CStateHome", false);
-                    LMMonoSingleton<LobbyManager>.GetInstance().mBackReason = string.Empty;
+                    LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                     if (!string.IsNullOrEmpty(sub.reason) && sub.reason != "0")
                     {
                         int reasonInt = 0;
                         if (int.TryParse(sub.reason, out reasonInt))
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().mBackReason =
-                                LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)reasonInt);
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)reasonInt));
                         }
                         else
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().mBackReason = sub.reason;
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(sub.reason);
                         }
                     }
-                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().mBackReason + ":");
+                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason() + ":");
                 }
             }
         }

@@ -252,7 +252,7 @@ namespace Game5
 
 		private void OnClickSitdownButton()
 		{
-			SC_CMD_ROOM_ENTER_body enter_body = LMMonoSingleton<LobbyManager>.GetInstance().GetLastRoomEnterBody();
+			SC_CMD_ROOM_ENTER_body enter_body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 			FixRoomTexasInfo fix_room_data = JsonUtility.FromJson<FixRoomTexasInfo>(enter_body.roomInfo.fixRoomPrivate);
 			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fix_room_data.minGold)
 			{

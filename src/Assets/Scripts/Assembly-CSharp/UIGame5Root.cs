@@ -11,7 +11,7 @@ public partial class UIGame5Root : MonoBehaviour
 {
 	private void HandleSelfEnterEvent()
 	{
-		ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomData();
+		ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 		if (sC_CMD_ROOM_ENTER_body != null)
 		{
 			if (!string.IsNullOrEmpty(PlayerWinHisStr))
@@ -356,7 +356,7 @@ public partial class UIGame5Root : MonoBehaviour
 		{
 			mTurnBar.FadeOutImmediately();
 		}
-		int charID = LMMonoSingleton<LobbyManager>.GetInstance().GetCharID();
+		int charID = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
 		DominoProto.PotCmpRes[] gameResult = dominoData.GameResult;
 		if (gameResult == null)
 		{
@@ -447,9 +447,9 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private void GetZhuangJia()
 	{
-		if (LMMonoSingleton<LobbyManager>.GetInstance().GetSitChair() < 0)
+		if (LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId() < 0)
 		{
-			int maxmember = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomData().roomInfo.maxmember;
+			int maxmember = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.maxmember;
 			int num = 0;
 			LMMonoSingleton<LobbyManager>.GetInstance().SetZhuangjiaChair(0);
 			for (int i = 0; i < mSetOpenSet.GetLength(1); i++)
@@ -564,7 +564,7 @@ public partial class UIGame5Root : MonoBehaviour
 	private void HandleUpdateStandUpEvent(int eventID, object param)
 	{
 		UnityEngine.Debug.Log(" ========================== HandleUpdateStandUpEvent ==========================");
-		int charID = LMMonoSingleton<LobbyManager>.GetInstance().GetCharID();
+		int charID = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
 		StandNtfInfo standNtfInfo = (StandNtfInfo)param;
 		if (MoveChipEventNeedRevertGame(standNtfInfo.standData.logicSeq))
 		{
@@ -579,7 +579,7 @@ public partial class UIGame5Root : MonoBehaviour
 			CloseAllWinWindow();
 			mAddChipsButton.gameObject.SetActive(false);
 		}
-		ClientProto.SC_CMD_ROOM_ENTER_body enterRoomData = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomData();
+		ClientProto.SC_CMD_ROOM_ENTER_body enterRoomData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 		ClientProto.RoomMember[] memberlist = enterRoomData.memberlist;
 		mGamePlayerList[clientChair].UpdateChipToServerLast(currentChip);
 		for (int i = 0; i < memberlist.Length; i++)

@@ -65,7 +65,7 @@ public class UIPointGameHallPageItem : MonoBehaviour
 	private void onRoomPageItemButtonClick()
 	{
 		LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(SoundData.eSoundKind.UI);
-		LMMonoSingleton<LobbyManager>.GetInstance().BackLobby2Room(mGameID, mRoomID, -1L);
+		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
 	private void ClearReferences()
@@ -89,7 +89,7 @@ public class UIPointGameHallPageItem : MonoBehaviour
 	private void OnClickRoomPageItemButton()
 	{
 		LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(SoundData.eSoundKind.UI);
-		LMMonoSingleton<LobbyManager>.GetInstance().BackLobby2Room(mGameID, mRoomID, -1L);
+		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
 	public void UpdateUI(string gameID, UIPointGameHallPage.FixRoomInfo fixRoomInfo)

@@ -16,4 +16,12 @@ public enum S2C_MSG_CMD
 	CMD_QUERY_RULES_NEWS = 66,
 	CMD_GET_URL_AD = 83,
 	UnityBuyCoinReq = 120,
+	// the lobby's (numbers chosen: the code names none)
+	CMD_ROOM_ENTER = 210,
+	CMD_QUERY_ROOMLIST = 211,
+	CMD_QUICKSEAT_INFO = 212,
+	CMD_QUICKSEAT = 213,
+	CMD_QUERY_JACKPOT_WINLIST = 214,
+	CMD_SLOT_GAME_INFO = 215,
+	CMD_BROADCAST = 216,
 }

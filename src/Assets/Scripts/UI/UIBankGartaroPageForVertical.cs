@@ -34,7 +34,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		mWithdrawSubmit.onClick.AddListener(OnWithdrawSubmit);
 		mWithdrawSubmitV.onClick.AddListener(OnWithdrawSubmit);
 
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(2, isLobby, tbcode);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(2, isLobby, tbcode);
 		mInputNumPage.Init();
 	}
 
@@ -97,7 +97,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		mWithdrawAmountV.gameObject.transform.parent.GetComponent<Button>().onClick.AddListener(OpenInputNumPage);
 		mWithdrawSubmit.onClick.AddListener(OnWithdrawSubmit);
 		mWithdrawSubmitV.onClick.AddListener(OnWithdrawSubmit);
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(2, isLobby, tbcode);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(2, isLobby, tbcode);
 		mInputNumPage.Init();
 	}
 
@@ -172,7 +172,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		SelectTab(mBankTapArray[select].gameObject);
 		SelectTab(mBankTapArrayV[select].gameObject);
 
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(1 + bankIndex, isLobby, tbcode);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1 + bankIndex, isLobby, tbcode);
 	}
 
 	protected override void blbd()
@@ -243,7 +243,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		Debug.Log("关闭银行");
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
 		UIManager.RemovePageByName(mn.bae());
-		LMMonoSingleton<LobbyManager>.GetInstance().bou();
+		LMMonoSingleton<LobbyManager>.GetInstance().ResetNum();
 	}
 
 	private void SelectTab(GameObject gameObject)
@@ -434,7 +434,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 			}
 			else
 			{
-				LMMonoSingleton<LobbyManager>.GetInstance().bpg(convertedAmount);
+				LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_WITHDRAW(convertedAmount);
 			}
 		}
 

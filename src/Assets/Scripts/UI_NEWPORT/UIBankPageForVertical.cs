@@ -237,8 +237,8 @@ public class UIBankPageForVertical : MonoBehaviour
 			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER));
 		}
 		if (text == null) {
-			LMMonoSingleton<LobbyManager>.GetInstance().bpf(this.ParseAmount(this.m_DepositAmountH.text), this.ConvertDate(this.mDepositDateH.cr().ToString("yyyy-MM-dd")));
-			LMMonoSingleton<LobbyManager>.GetInstance().bpf(this.ParseAmount(this.m_DepositAmountV.text), this.ConvertDate(this.mDepositDateV.cr().ToString("yyyy-MM-dd")));
+			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_DEPOSIT(this.ParseAmount(this.m_DepositAmountH.text), this.ConvertDate(this.mDepositDateH.cr().ToString("yyyy-MM-dd")));
+			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_DEPOSIT(this.ParseAmount(this.m_DepositAmountV.text), this.ConvertDate(this.mDepositDateV.cr().ToString("yyyy-MM-dd")));
 		} else {
 			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null) {
@@ -387,7 +387,7 @@ public class UIBankPageForVertical : MonoBehaviour
 				component2.color = Color.white;
 			}
 		}
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(1 + num, this.isLobby, this.tbcode);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1 + num, this.isLobby, this.tbcode);
 	}
 
 	private void OnEnable() {
@@ -456,7 +456,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		} else if (response.body.isShowInsertBank) {
 			this.m_InsertBankPageH.gameObject.SetActive(true);
 			this.m_InsertBankPageV.gameObject.SetActive(true);
-			LMMonoSingleton<LobbyManager>.GetInstance().boz();
+			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK_NAME_LENGTH();
 		}
 	}
 
@@ -553,7 +553,7 @@ public class UIBankPageForVertical : MonoBehaviour
                 m_BankRootV.SetActive(LoginManager.IsVerticalMode);
             }
 			if (string.IsNullOrEmpty(bankRule.qe.body.content)) {
-				LMMonoSingleton<LobbyManager>.GetInstance().boy(1, this.isLobby, this.tbcode);
+				LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1, this.isLobby, this.tbcode);
 			} else {
 				this.ShowAnnounce(bankRule.qe.body.content);
 			}
@@ -731,7 +731,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_AccounceScrollRectH.onValueChanged.RemoveAllListeners();
 		this.m_AccounceScrollRectV.onValueChanged.RemoveAllListeners();
 		if (openFirstTab) {
-			LMMonoSingleton<LobbyManager>.GetInstance().boy(1, this.isLobby, this.tbcode);
+			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1, this.isLobby, this.tbcode);
 		}
 	}
 
@@ -801,7 +801,7 @@ public class UIBankPageForVertical : MonoBehaviour
 			if (num > this.mQueryWithdrawCache.body.balance) {
 				text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_BALANCE));
 			} else {
-				LMMonoSingleton<LobbyManager>.GetInstance().bpg(num);
+				LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_WITHDRAW(num);
 			}
 		}
 		if (text != null) {
@@ -855,7 +855,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_InsertBankPageH.gameObject.SetActive(false);
 		this.m_InsertBankPageV.gameObject.SetActive(false);
 		UIManager.RemovePageByName(mn.zt());
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(1, this.isLobby, this.tbcode);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1, this.isLobby, this.tbcode);
 	}
 
 	private void OnAccountNameVEndEdit(string accountName) {
@@ -900,7 +900,7 @@ public class UIBankPageForVertical : MonoBehaviour
 			bankInfo.bankName = this.m_InsertBankNameH.mCurText.text;
 			bankInfo.accNumber = this.m_InsertAccountNumberH.text.Trim();
 			bankInfo.accName = this.m_InsertAccountNameH.text;
-			LMMonoSingleton<LobbyManager>.GetInstance().bpe(bankInfo);
+			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_INSERT_BANK(bankInfo);
 		} else {
 			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null) {
@@ -916,7 +916,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
 		UIManager.RemovePageByName(mn.baf());
 		UIManager.RemovePageByName(mn.ta);
-		LMMonoSingleton<LobbyManager>.GetInstance().bou();
+		LMMonoSingleton<LobbyManager>.GetInstance().ResetNum();
 	}
 
 	private void ShowBonus(SC_CMD_QUERY_BANK_BONUS response) {

@@ -125,7 +125,7 @@ public partial class RootForPointGame : MonoBehaviour
 		{
 			mTurnBar.StopCountdown();
 		}
-		int myCharId = LobbyManager.GetInstance().GetCharID();
+		int myCharId = LobbyManager.GetInstance().GetLocalChairId();
 		DominoProto.PotCmpRes[] pots = par.GameResult;
 		if (pots == null)
 		{
@@ -236,7 +236,7 @@ public partial class RootForPointGame : MonoBehaviour
 
 	void Clean(int module, object param)
 	{
-		ClientProto.SC_CMD_ROOM_ENTER_body roomInit = LobbyManager.GetInstance().GetRoomInfo();
+		ClientProto.SC_CMD_ROOM_ENTER_body roomInit = LobbyManager.GetInstance().GetRoomEnterBody();
 		if (roomInit == null)
 		{
 			return;
@@ -292,7 +292,7 @@ public partial class RootForPointGame : MonoBehaviour
 	{
 		UnityEngine.Debug.Log($" ========================== HandleUpdateStandUpEvent ==========================");
 
-		int myCharId = LobbyManager.GetInstance().GetCharID();
+		int myCharId = LobbyManager.GetInstance().GetLocalChairId();
 
 		var user = (StandupNotifyParam)_Param;
 		if (SetInterruptId(user.standupBody.logicSeq))
@@ -316,7 +316,7 @@ public partial class RootForPointGame : MonoBehaviour
 		}
 
 		// 删除成员表里的数据
-		ClientProto.SC_CMD_ROOM_ENTER_body roomInit = LobbyManager.GetInstance().GetRoomInfo();
+		ClientProto.SC_CMD_ROOM_ENTER_body roomInit = LobbyManager.GetInstance().GetRoomEnterBody();
 		ClientProto.RoomMember[] memeberList = roomInit.memberlist;
 		for (int i = 0; i < memeberList.Length; i++)
 		{

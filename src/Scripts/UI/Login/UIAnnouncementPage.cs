@@ -83,7 +83,7 @@ public class UIAnnouncementPage : MonoBehaviour
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
 		UIMgr.closeUI (UIMgr.UI_ANNOUNCEMENT);
 		UIMgr.openUI(UIMgr.UI_WAIT_TIP, false);
-		if (LMMonoSingleton<LobbyManager>.GetInstance ().GetCurrentHall () != null) {
+		if (LMMonoSingleton<LobbyManager>.GetInstance ().GetRoomEnterBody () != null) {
 			GameStateMgr.ChangeState ("CStateGame", false);
 		} else {
             LMMonoSingleton<LoginManager>.GetInstance ().HandleAllHall();

@@ -91,7 +91,7 @@ public class UIGameResultControl : UnityEngine.MonoBehaviour
         UnityEngine.Debug.LogError("processJactPotWin:" + (mResult.AllJackpotWinRes != null ? mResult.AllJackpotWinRes.Length : 0));
         if (mResult.AllJackpotWinRes != null)
         {
-            int myCharId = LMMonoSingleton<LobbyManager>.GetInstance().bkk();
+            int myCharId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
             for (int i = 0; i < mResult.AllJackpotWinRes.Length; i++)
             {
                 if (myCharId == mResult.AllJackpotWinRes[i].CharId)

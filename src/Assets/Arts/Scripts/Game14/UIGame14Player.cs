@@ -108,7 +108,7 @@ namespace Game14
         //坐下
         private void OnSitClick()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
+            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetRoomEnterBody();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 
             string pri = fixRoomInfo.fixRoomPrivate;
@@ -535,7 +535,7 @@ namespace Game14
         //请求坐下
         private void SitDown()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
+            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetRoomEnterBody();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 
             string pri = fixRoomInfo.fixRoomPrivate;
@@ -1128,7 +1128,7 @@ namespace Game14
         void ReciveAni()
         {
             AccountBaseInfo mBaseData = LoginManager.GetInstance().GetAccountBaseInfo();
-            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
+            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetRoomEnterBody();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 
             string pri = fixRoomInfo.fixRoomPrivate;
@@ -1141,7 +1141,7 @@ namespace Game14
         void ReciveHeadAni()
         {
             AccountBaseInfo mBaseData = LoginManager.GetInstance().GetAccountBaseInfo();
-            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
+            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetRoomEnterBody();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 
             string pri = fixRoomInfo.fixRoomPrivate;

@@ -1162,7 +1162,7 @@ namespace Game18
         /// <param name="b"></param>
         private void OnReconnectGameServer(int a, object b)
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body cMD_ROOM_ENTER_Body = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body cMD_ROOM_ENTER_Body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (cMD_ROOM_ENTER_Body == null)
             {
                 return;
@@ -2022,7 +2022,7 @@ namespace Game18
         /// </summary>
         private void InitRoom()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body cMD_ROOM_ENTER_Body = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body cMD_ROOM_ENTER_Body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (cMD_ROOM_ENTER_Body == null)
             {
                 return;
@@ -2126,7 +2126,7 @@ namespace Game18
             if (CoreEntry.GetCurStateName() == "CStateGame")
             {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.getTitleStr(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }
         }
         /// <summary>
@@ -2274,7 +2274,7 @@ namespace Game18
             GameId = "18";
 
 
-            LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
 
 
             //注册监听函数

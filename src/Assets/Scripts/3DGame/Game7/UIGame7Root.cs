@@ -98,13 +98,13 @@ namespace Game7
             CurErrorOddsIndex = -1;
             IsFirst = true;
             UpdateRoom();
-            LMMonoSingleton<LobbyManager>.GetInstance().GetCachedMessages().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
             mHistoryDetail.Init();
         }
 
         private void UpdateRoom()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body _baseData = LMMonoSingleton<LobbyManager>.GetInstance().currentBaseData;
+            ClientProto.SC_CMD_ROOM_ENTER_body _baseData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if(_baseData == null)
             {
                 return;
@@ -517,7 +517,7 @@ namespace Game7
 
         void HandleRoomRevertEvent(int type, object data)
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body _baseData = LMMonoSingleton<LobbyManager>.GetInstance().currentBaseData;
+            ClientProto.SC_CMD_ROOM_ENTER_body _baseData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (_baseData == null)
             {
                 return;
@@ -1459,20 +1459,20 @@ namespace Game7
                 if (Main.getStateName() == "CStateGame")
                 {
                     Main.setState("CStateHome", false);
-                    LMMonoSingleton<LobbyManager>.GetInstance().backReason = string.Empty;
+                    LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                     if (!string.IsNullOrEmpty(w.reason) && w.reason != "0")
                     {
                         int id = 0;
                         if(int.TryParse(w.reason,out id))
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().backReason = LMMonoSingleton<LocManager>.GetInstance().GetText((LocalServerString)id);
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetText((LocalServerString)id));
                         }
                         else
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().backReason = w.reason;
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(w.reason);
                         }
                     }
-                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().backReason + ":");
+                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason() + ":");
                     /*
                      *  外部条件 
                      *  自身游戏最近状态 

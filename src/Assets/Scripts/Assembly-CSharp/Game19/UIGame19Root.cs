@@ -402,7 +402,7 @@ namespace Game19
             if (GameStateMachine.GetCurStateName() == "CStateGame")
             {
                 GameStateMachine.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().BackToLobby(GameManager.getTitleStr(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }
         }
 
@@ -1429,7 +1429,7 @@ namespace Game19
                 m_ScrollWhirlScp.onBigWinAniStop += new System.Action(StopBigWinAni);
             }
             SetCurGameId("19");
-            LMMonoSingleton<LobbyManager>.GetInstance().GetBulletMsgQueue().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, new GlobalEventCallback(OnGameMessageEvent));  // 游戏消息
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, new GlobalEventCallback(OnReconnectHallEvent));
             DeleteRuleView();

@@ -67,7 +67,7 @@ public class UIBdDaDuSeatPage : MonoBehaviour
         mNextShowSearchButtonTime = Time.realtimeSinceStartup + 1.0f;
 
         SoundManager.GetInstance().PlayShortEffect(LocManager.GetInstance().GetAudioLangByKey(AudioLangKey.BANDERDADU_UICLICK));
-        LobbyManager.GetInstance().ReqKlotskiGameLevel(mGameId, sTableLimitIndex+2, people, -1);
+        LobbyManager.GetInstance().ReqQuickSeat(mGameId, sTableLimitIndex+2, people, -1);
     }
     private void _onPlayerLimitTapBar(int index)
     {
@@ -161,11 +161,11 @@ public class UIBdDaDuSeatPage : MonoBehaviour
         _updatePlayerLimitTapBar();
 
 
-        if (LobbyManager.GetInstance().GetCurSelectGameId() == null ||
-            LobbyManager.GetInstance().GetCurGameId().CompareTo(gameId) != 0)
+        if (LobbyManager.GetInstance().GetSC_CMD_QUICKSEAT_INFO() == null ||
+            LobbyManager.GetInstance().GetCurrentQuickSeatGameID().CompareTo(gameId) != 0)
         {
-            LobbyManager.GetInstance().ReqEnterGameScene(gameId);
-            LobbyManager.GetInstance().ReqKlotskiGameMembers(mGameId);
+            LobbyManager.GetInstance().RequestQuickSeatInfo(gameId);
+            LobbyManager.GetInstance().SetCurrentQuickSeatGameID(mGameId);
         }
     }
 

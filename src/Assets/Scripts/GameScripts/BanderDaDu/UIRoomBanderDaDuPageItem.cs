@@ -39,7 +39,7 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
 	private void _onPlayItemButtonClick()
 	{
 		SoundManager.GetInstance().PlayShortEffect(ConstantSound.BTN_ROOM);
-		LobbyManager.GetInstance().ReqJoinRoomByRoomId(mGameID, mRoomID, -1L);
+		LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
 	private void Update()

@@ -147,7 +147,7 @@ public class UILotteryPage : MonoBehaviour
         mGameID = gameId;
         LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
-        LMMonoSingleton<LobbyManager>.GetInstance().QueryCountryList(gameId, -8);
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(gameId, -8);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LOBBY_WORD_EVENT, NotifyHandLotteryForJackPot);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LOBBY_WORD_EVENT, NotifyHandLotteryForJackPot);
         QueryRoomPlayerCountToJackPot();

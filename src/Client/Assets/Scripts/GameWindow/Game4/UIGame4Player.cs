@@ -342,7 +342,7 @@ public class UIGame4Player : MonoBehaviour
 
     private void OnSitdownButtonCliked()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body pMsg = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomInfo();
+        ClientProto.SC_CMD_ROOM_ENTER_body pMsg = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         FixRoomTexasInfo iRoomData = JsonUtility.FromJson<FixRoomTexasInfo>(pMsg.roomInfo.fixRoomPrivate);
 
         if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < iRoomData.minGold)

@@ -130,7 +130,7 @@ namespace Game20{
             ProcessGameMessageNtfCommand(dataPack, false);
         }
         void OnEnterNoticeMessage(int count, object obj0) {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterInfo = LobbyManager.GetInstance().GetRoomBodyParam();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterInfo = LobbyManager.GetInstance().GetRoomEnterBody();
             if (enterInfo == null) {
                 return;
             }
@@ -637,7 +637,7 @@ namespace Game20{
 
         #region 各个game msg.
         private void _GameScenceInit() {
-            SC_CMD_ROOM_ENTER_body enterInfo = LobbyManager.GetInstance().GetRoomBodyParam();
+            SC_CMD_ROOM_ENTER_body enterInfo = LobbyManager.GetInstance().GetRoomEnterBody();
             if (enterInfo == null) {
                 return;
             }
@@ -1047,7 +1047,7 @@ namespace Game20{
         void _OverOneRound() {
             if (CGlobal.GetCurrentStateName() == "CStateGame") {
                 CGlobal.ChangeCurrentGameState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetAutoReplyFollowingMessageAfterHome(GameManager.getTitleStr(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }
         }
 

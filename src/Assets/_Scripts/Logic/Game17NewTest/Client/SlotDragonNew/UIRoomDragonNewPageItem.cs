@@ -57,7 +57,7 @@ namespace Game17New
         {
             print("enter room : " + name);
             LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buo(bh.SevenPoker_CLICK));
-            LMMonoSingleton<LobbyManager>.GetInstance().bpm(UIRoomSlotMachine.GameDragonId, _roomId.ToString(), -1L);
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(UIRoomSlotMachine.GameDragonId, _roomId.ToString(), -1L);
         }
 
         private void SetSprites(GameObject root, Sprite[] sprites)

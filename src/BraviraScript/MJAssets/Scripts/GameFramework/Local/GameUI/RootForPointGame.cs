@@ -521,7 +521,7 @@ public partial class RootForPointGame : MonoBehaviour
     /// </summary>
     void Test5MList()
     {
-        int vMyChair = LMMonoSingleton<LobbyManager>.GetInstance().mMyOwnChair;
+        int vMyChair = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
         int i = GetMaxTablePostion(vMyChair);
         m_3DController.SetSelfPos(i);
 
@@ -542,7 +542,7 @@ public partial class RootForPointGame : MonoBehaviour
             m_3DController.SetPlayerData(j);
             mGamePlayerList[j].InitDataFirst(null, j, mRoomID);
         }
-        SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().RoomEnterData();
+        SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 
         RoomMember[] vGroup = vEnterData.memberlist;
         for (int j = 0; j < vGroup.Length; j++)
@@ -639,7 +639,7 @@ public partial class RootForPointGame : MonoBehaviour
     int GetFreeChair()
     {
         int vFreeChair = 0;
-        SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().RoomEnterData();
+        SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (vEnterData != null)
         {
             int vMemberCount = vEnterData.memberlist.Length;
@@ -690,7 +690,7 @@ public partial class RootForPointGame : MonoBehaviour
     public void Receive26(SC_SUBS_COMP_CARDS_RES a)
     {
         CmpPlayer[] tmpPlayerList = a.AllPlayerCmpRes;
-        int vUserAccountId = LMMonoSingleton<LobbyManager>.GetInstance().mMyOwnPlayerId;
+        int vUserAccountId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
 
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
@@ -890,13 +890,13 @@ public partial class RootForPointGame : MonoBehaviour
     void OnAddChips(SC_SUBS_ADD_CHIPS vAddChips)
     {
         int vChair = vAddChips.iCharId;
-        int vMyId = LMMonoSingleton<LobbyManager>.GetInstance().mMyOwnPlayerId;
+        int vMyId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
         AddChipsHistory(mGamePlayerList[vChair].GetPlayerName(), vAddChips.addToJetton);
         RefreshAddChipsButton(false);
         m_3DController.ResetHoleCardAction(vChair);
         if (vMyId == vChair)
         {
-            FixRoomTexasInfo vRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(LMMonoSingleton<LobbyManager>.GetInstance().RoomEnterData().roomInfo.fixRoomPrivate);
+            FixRoomTexasInfo vRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
             if (vRoomInfo.maxGold <= vAddChips.addToJetton)
             {
                 SetButtonEnable(mAddChipsButton, false);
@@ -958,9 +958,9 @@ public partial class RootForPointGame : MonoBehaviour
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().GetClipByType(BinaryID.DOMINO_CLICK));
         long vCoin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
-        SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().RoomEnterData();
+        SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         FixRoomTexasInfo vRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(vEnterData.roomInfo.fixRoomPrivate);
-        int vMyId = LMMonoSingleton<LobbyManager>.GetInstance().mMyOwnPlayerId;
+        int vMyId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
         if (vMyId < 0)
         {
             return;

@@ -108,7 +108,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         if (_nextRequreTime != -1 && Time.time >= _nextRequreTime && _enCurGameStatus == EnGameStatus.None)
         {
             //请求游戏列表
-            LobbyManager.GetInstance().ReqSoltGameInfoRepeat();
+            LobbyManager.GetInstance().ReqSoltGameInfo();
             _nextRequreTime = Time.time + _messageWaiteTime;
         }
     }

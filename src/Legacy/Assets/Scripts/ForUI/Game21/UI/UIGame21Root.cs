@@ -973,7 +973,7 @@ namespace Game21
             if(CoreEntry.GetCurStateName() == "CStateGame")
             {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().onFlushLobbyData(GameManager.getTitleStr(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }          
         }
 
@@ -1270,7 +1270,7 @@ namespace Game21
             m_UIScp.onBetChangeBySideBtnEvent += ButtonChangeBetValueFromSideBtn;
 
             GameId = "21";
-            LMMonoSingleton<LobbyManager>.GetInstance().GetLobbyReq4RoomsList().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, UIGame21_StartGame_PanelOver);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, UIGame21_OpenRoom_PanelOver);
 

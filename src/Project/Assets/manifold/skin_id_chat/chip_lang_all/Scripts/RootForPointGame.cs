@@ -91,7 +91,7 @@ public partial class RootForPointGame : MonoBehaviour
             if (!gameObject.name.ToLower().EndsWith("v"))
             {
                 mNextQueryJeackPotTime = Time.time + 10;
-                LMMonoSingleton<LobbyManager>.GetInstance().SendQryJackpotReq();
+                LMMonoSingleton<LobbyManager>.GetInstance().RequestJackpotValue();
             }
         }
 

@@ -399,7 +399,7 @@ namespace PointGame
             {
                 if (!containSelf)
                 {
-                    containSelf = arrValue[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk();
+                    containSelf = arrValue[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
                 }
                 if (!TryMapChair(ref arrValue[i]))
                 {

@@ -193,7 +193,7 @@ namespace Game17New {
 
         #region 玩家请求进入房间
         private void bgtl() {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (enterBody == null) {
                 return;
             }
@@ -384,7 +384,7 @@ namespace Game17New {
         private void ixu() {
             if (CoreEntry.GetCurStateName() == "CStateGame") {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.getTitleStr(this._sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(this._sKnickReason));
             }
         }
         #endregion
@@ -492,7 +492,7 @@ namespace Game17New {
         }
 
         private void bgtr(int eventId, object eventArg) {
-            ClientProto.SC_CMD_ROOM_ENTER_body lobby = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body lobby = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (lobby == null) {
                 return;
             }

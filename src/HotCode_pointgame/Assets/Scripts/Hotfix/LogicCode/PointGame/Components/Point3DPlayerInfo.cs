@@ -458,7 +458,7 @@ namespace PointGame
 
         private void RequestSitDown()
         {
-            var lobbyInfo = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            var lobbyInfo = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             DominoProto.FixRoomTexasInfo info =
                 JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(lobbyInfo.roomInfo.fixRoomPrivate);
 

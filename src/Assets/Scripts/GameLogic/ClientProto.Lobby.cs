@@ -1,0 +1,179 @@
+using System;
+
+// The lobby's messages: enter a room, room lists, quick seat, jackpot winners, slot-game info, broadcasts.
+namespace ClientProto
+{
+	[Serializable]
+	public class CS_CMD_ROOM_ENTER_body
+	{
+		public string gameid;
+		public string roomid;
+		public long takeCoin;
+	}
+
+	[Serializable]
+	public class CS_CMD_ROOM_ENTER
+	{
+		public int cmd;
+		public CS_CMD_ROOM_ENTER_body body;
+	}
+
+	[Serializable]
+	public class SC_CMD_ROOM_ENTER
+	{
+		public int cmd;
+		public string reason;
+		public SC_CMD_ROOM_ENTER_body body;
+	}
+
+	[Serializable]
+	public class CS_CMD_QUERY_ROOMLIST_body
+	{
+		public string gameid;
+		public int roomType;
+	}
+
+	[Serializable]
+	public class CS_CMD_QUERY_ROOMLIST
+	{
+		public int cmd;
+		public CS_CMD_QUERY_ROOMLIST_body body;
+	}
+
+	[Serializable]
+	public class SC_CMD_QUERY_ROOMLIST_body
+	{
+		public string gameid;
+		public int roomType;
+		public string willShowMessage;
+	}
+
+	[Serializable]
+	public class SC_CMD_QUERY_ROOMLIST
+	{
+		public int cmd;
+		public SC_CMD_QUERY_ROOMLIST_body body;
+	}
+
+	[Serializable]
+	public class CS_CMD_QUICKSEAT_INFO_body
+	{
+		public string gameid;
+	}
+
+	[Serializable]
+	public class CS_CMD_QUICKSEAT_INFO
+	{
+		public int cmd;
+		public CS_CMD_QUICKSEAT_INFO_body body;
+	}
+
+	[Serializable]
+	public class QuickSeatOpenThing
+	{
+		public int roomType;
+		public int maxPlayer;
+		public bool isFast;
+	}
+
+	[Serializable]
+	public class SC_CMD_QUICKSEAT_INFO_body
+	{
+		public QuickSeatOpenThing[] openThings;
+	}
+
+	[Serializable]
+	public class SC_CMD_QUICKSEAT_INFO
+	{
+		public int cmd;
+		public SC_CMD_QUICKSEAT_INFO_body body;
+	}
+
+	[Serializable]
+	public class CS_CMD_QUICKSEAT_body
+	{
+		public string gameid;
+		public int roomType;
+		public int maxPlayer;
+		public int speed;
+	}
+
+	[Serializable]
+	public class CS_CMD_QUICKSEAT
+	{
+		public int cmd;
+		public CS_CMD_QUICKSEAT_body body;
+	}
+
+	[Serializable]
+	public class CS_CMD_QUERY_JACKPOT_WINLIST_body
+	{
+		public string gameid;
+	}
+
+	[Serializable]
+	public class CS_CMD_QUERY_JACKPOT_WINLIST
+	{
+		public int cmd;
+		public CS_CMD_QUERY_JACKPOT_WINLIST_body body;
+	}
+
+	[Serializable]
+	public class JackPotItem
+	{
+		public string date;
+		public string name;
+		public string roomId;
+		public long win;
+	}
+
+	[Serializable]
+	public class JackPotGroup
+	{
+		public int jackPotType;
+		public int nextSaveIndex;
+		public JackPotItem[] itemList;
+	}
+
+	[Serializable]
+	public class SC_CMD_QUERY_JACKPOT_WINLIST_body
+	{
+		public string gameid;
+		public JackPotGroup[] jackpotGroupList;
+	}
+
+	[Serializable]
+	public class SC_CMD_QUERY_JACKPOT_WINLIST
+	{
+		public int cmd;
+		public SC_CMD_QUERY_JACKPOT_WINLIST_body body;
+	}
+
+	[Serializable]
+	public class CS_CMD_SLOT_GAME_INFO
+	{
+		public int cmd;
+	}
+
+	[Serializable]
+	public class SoltUnitInfo
+	{
+		public string gameId;
+		public int playerCnt;
+		public string privateData;
+	}
+
+	[Serializable]
+	public class TGetSoltGamesRsp
+	{
+		public int cmd;
+		public SoltUnitInfo[] solts;
+	}
+
+	[Serializable]
+	public class SC_CMD_BROADCAST
+	{
+		public int cmd;
+		public string content;
+	}
+}
