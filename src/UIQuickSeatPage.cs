@@ -39,7 +39,7 @@ public class UIQuickSeatPage : MonoBehaviour {
         {
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)ClientProto.ClientProto.GLOBAL_EVENT_TYPE.GET_QUICK_SEAT_INFO, OnQuickSeatInfoCallBack);
+                LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_QuickSeatInfo, OnQuickSeatInfoCallBack);
             }
         }
 
@@ -49,7 +49,7 @@ public class UIQuickSeatPage : MonoBehaviour {
     public void OpenQuickSeatPage(string gameID)
     {
         mGameId = gameID;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)ClientProto.ClientProto.GLOBAL_EVENT_TYPE.GET_QUICK_SEAT_INFO, OnQuickSeatInfoCallBack);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_QuickSeatInfo, OnQuickSeatInfoCallBack);
 
         for (int i = 0; i < mTableLimitTapBar.Length; i++)
         {

@@ -168,7 +168,7 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
     private void OnPlayButtonClickHandler()
     {
         //播放点击音效
-        SoundManager.GetInstance().PlayMusic(BanderSaKongSound.BANDERSK_ROOM_CONFIRM);
+        SoundManager.GetInstance().PlayEffect(BanderSaKongSound.BANDERSK_ROOM_CONFIRM);
         //发送连接房间通知
         LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1);
 
@@ -180,7 +180,7 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
     void OnButtonClick()
     {
         //播放点击音效
-        SoundManager.GetInstance().PlayMusic(BanderSaKongSound.BANDERSK_ROOM_CONFIRM);
+        SoundManager.GetInstance().PlayEffect(BanderSaKongSound.BANDERSK_ROOM_CONFIRM);
         LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1);
     }
     private void OnDisable()

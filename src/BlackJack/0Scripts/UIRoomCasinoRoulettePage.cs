@@ -278,7 +278,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickTableItem(Game7.enTableType enType)
     {
-        SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
         if (RoomItemDataDic.ContainsKey(enType))
         {
             var lst = RoomItemDataDic[enType];
@@ -291,7 +291,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         if (nIndex < dataLst.Count)
         {
             print("enter room : " + this.name);
-            SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
+            SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
             LobbyManager.GetInstance().EnterGame(GameID, dataLst[nIndex].roomId.ToString(), -1);
         }
     }
@@ -377,7 +377,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickTransfrom()
     {
-        SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
 
         UnityEngine.Debug.Log("银行存取记录");
 
@@ -394,7 +394,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickCashier()
     {
-        SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
             var bank = UIManager.GetInstance().OpenPanel(UIConfig.UIBankPage);
@@ -431,7 +431,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickBtkImgBlank()
     {
-        SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
         mButtonRoot.SetActive(false);
         mButtonRootV.SetActive(false);
         ClearBkImgBlankEvent();

@@ -31,7 +31,7 @@ public class UIRoomPageItem : MonoBehaviour {
 
 	void OnRoomPageItemButtonButtonClick ()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(mt.xs);
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 

@@ -107,7 +107,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
 
     void HandleRoomPageItemEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(CasinoSFXType.BigTwo_Click);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(CasinoSFXType.BigTwo_Click);
         LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1);
     }
 

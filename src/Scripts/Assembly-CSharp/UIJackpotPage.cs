@@ -37,12 +37,12 @@ public class UIJackpotPage : MonoBehaviour
 
     private Color mBarTextNotChooseColor = new Color(95f / 255f, 142f / 255f, 222f / 255f, 1f);
 
-    private SC_CMD_QUERY_JACKPOT_WINLIST mShowData;
+    private ClientProto.SC_CMD_QUERY_JACKPOT_WINLIST mShowData;
 
     private void OnDestroy()
     {
         mBackButton = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)ClientProto.SCCmdID.QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_JackpotWinList, HandleQueryJackpotWinList);
     }
 
     private void Awake()
@@ -50,7 +50,7 @@ public class UIJackpotPage : MonoBehaviour
         mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_TITLE);
         mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_TITLE);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)ClientProto.SCCmdID.QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_JackpotWinList, HandleQueryJackpotWinList);
 
         mTapBar[0].GetComponent<Button>().onClick.AddListener(delegate { SelectBar_Oper(0); });
         mTapBar[1].GetComponent<Button>().onClick.AddListener(delegate { SelectBar_Oper(1); });
@@ -216,7 +216,7 @@ public class UIJackpotPage : MonoBehaviour
 
     private void texasItemButton_Click_Oper(GameObject oper)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundButClose(Audio.sound_button_click);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(Audio.sound_button_click);
         GameItemButton_Click_Oper(oper);
         mWaitCircle.gameObject.SetActive(true);
         mENCurGame = CurGame.TEXAS;
@@ -225,7 +225,7 @@ public class UIJackpotPage : MonoBehaviour
 
     private void duominoButton_Click_Oper(GameObject oper)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundButClose(Audio.sound_button_click);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(Audio.sound_button_click);
         GameItemButton_Click_Oper(oper);
         mWaitCircle.gameObject.SetActive(true);
         mENCurGame = CurGame.DOMINO;
@@ -253,7 +253,7 @@ public class UIJackpotPage : MonoBehaviour
     private void PopPage_OnClick()
     {
         Debug.Log("关闭 Jackpot");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundButClose(Audio.sound_button_back);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(Audio.sound_button_back);
         PageManager.GotoMainPage(PageManager.UIM_LOBBY);
         
 

@@ -64,7 +64,7 @@ public class UIPointGameHallPageItem : MonoBehaviour
 
 	private void onRoomPageItemButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(SoundData.eSoundKind.UI);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundData.eSoundKind.UI);
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
@@ -88,7 +88,7 @@ public class UIPointGameHallPageItem : MonoBehaviour
 
 	private void OnClickRoomPageItemButton()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(SoundData.eSoundKind.UI);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundData.eSoundKind.UI);
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 

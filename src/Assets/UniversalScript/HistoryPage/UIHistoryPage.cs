@@ -25,7 +25,7 @@ public class UIHistoryPage : MonoBehaviour
     {
 
         Debug.Log("关闭历史");
-        SoundManager.GetInstance().PlaySound(SoundData.ButtonClickUp);
+        SoundManager.GetInstance().PlayEffect(SoundData.ButtonClickUp);
         GlobalPageManager.ClosePage(GlobalPageManager.UI_HISTORY);
     }
     #endregion

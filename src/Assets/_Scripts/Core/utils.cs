@@ -80,7 +80,7 @@ internal static class Utils
     {
         int value = a ? 1 : 0;
         PlayerPrefs.SetInt(OptionPref.S_Bgm, value);
-        LMMonoSingleton<SoundManager>.GetInstance().cas();
+        LMMonoSingleton<SoundManager>.GetInstance().MuteBGM();
     }
 
     internal static void OpenBankPage(bool a)

@@ -38,7 +38,7 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
 
 	private void _onPlayItemButtonClick()
 	{
-		SoundManager.GetInstance().PlayShortEffect(ConstantSound.BTN_ROOM);
+		SoundManager.GetInstance().PlayEffect(ConstantSound.BTN_ROOM);
 		LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 

@@ -137,13 +137,13 @@ public class UIRoomFivePageItem : MonoBehaviour
     void RoomButtonOnClick()
     {
         print("enter room : " + this.name);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySeBtn(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByID(Game30Constant.AudioID.SevenPoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByID(Game30Constant.AudioID.SevenPoker_CLICK));
         LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameId.ToString(), mRoomId.ToString(), -1);
     }
 
     void ShowRoomHistory()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySeBtn(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByID(Game30Constant.AudioID.SevenPoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByID(Game30Constant.AudioID.SevenPoker_CLICK));
         GameObject go = GameManager.LoadPrefabs(GameManager.S_SEVENTPOKER, GameManager.S_GAME30_HISTORYPAGE);
         GameManager.SetPageVisible(GameManager.PageStep.SDPage, false);
         if (go != null)

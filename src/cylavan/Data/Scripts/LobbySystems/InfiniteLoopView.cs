@@ -546,7 +546,7 @@ internal class InfiniteLoopView : MonoBehaviour {
         if (m_bIsTweenNow)
             return;
 
-		LMMonoSingleton<SoundManager>.GetInstance().Play(SoundData.BaseClick);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundData.BaseClick);
         //是否有停手
         if (false == CheckCurrentGames(name))
         {

@@ -9,7 +9,7 @@ public class UIBonusPage : MonoBehaviour {
 
     #region Private API
     void HandleClickShareButtonEvent () {
-        SoundManager.GetInstance ().PlaySound (SoundData.ButtonClick);
+        SoundManager.GetInstance ().PlayEffect (SoundData.ButtonClick);
         Debug.Log ("分享");
     }
     #endregion
@@ -31,7 +31,7 @@ public class UIBonusPage : MonoBehaviour {
 
     void HandleClickBackButtonEvent () {
         Debug.Log ("关闭Bonus");
-        SoundManager.GetInstance ().PlaySound (SoundData.ButtonClickUp);
+        SoundManager.GetInstance ().PlayEffect (SoundData.ButtonClickUp);
         GlobalPageManager.ClosePage (GlobalPageManager.UI_BONUS);
     }
 

@@ -232,7 +232,7 @@ public class UIRoomSevenPage : MonoBehaviour
     void OnTyprButtonClicked(Button input, int i)
     {
         CurRoomIndex = i;
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySe(SoundDefine.BtnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundDefine.BtnClick);
         UpdateTypeShow(input.name);
         LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(mGameId.ToString(), i + 2);
     }
@@ -243,7 +243,7 @@ public class UIRoomSevenPage : MonoBehaviour
     /// <param name="input"></param>
     void OnSortButtonClicked(Button input)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySe(SoundDefine.BtnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundDefine.BtnClick);
 
         UpdateSortShow(input.name);
     }
@@ -569,7 +569,7 @@ public class UIRoomSevenPage : MonoBehaviour
     void onClickHomeBtn()
     {
         Debug.Log("返回主界面");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySe(SoundDefine.BtnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundDefine.BtnClick);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
             LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
@@ -586,7 +586,7 @@ public class UIRoomSevenPage : MonoBehaviour
 
     void ClickCashierButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySe(SoundDefine.BtnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundDefine.BtnClick);
         if(Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
             GameObject goBankPage = GUIManager.LoadPageGo(GUIManager.GetBankPopupName(), false);

@@ -56,7 +56,7 @@ namespace Game17New
         private void OnClickPlayButton()
         {
             print("enter room : " + name);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buo(bh.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().buo(bh.SevenPoker_CLICK));
             LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(UIRoomSlotMachine.GameDragonId, _roomId.ToString(), -1L);
         }
 

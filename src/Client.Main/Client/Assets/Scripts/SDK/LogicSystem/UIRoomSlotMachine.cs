@@ -213,7 +213,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
         }
 
-        GlobalEventNotify.GetInstance().AddEventListener((int)GEventEnum.OnRcvSlotGameInfoRsp, OnRevMsgHandler);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_SlotGameInfo, OnRevMsgHandler);
     }
 
     void OnRevMsgHandler(int packhash, object data)
@@ -273,8 +273,8 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     void Start()
     {
-        SoundManager.GetInstance().closeSFX();
-        SoundManager.GetInstance().playAudio(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_BG_LOBBY), true);
+        SoundManager.GetInstance().StopSoundLoopEffect();
+        SoundManager.GetInstance().PlayBgm(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_BG_LOBBY), true);
 
         if (m_CloseButton != null)
         {
@@ -289,12 +289,12 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         if (m_DragonScroll != null)
         {
             m_DragonScroll.MyStart();
-            m_DragonScroll.ShowDragonByIndex(1);
+            m_DragonScroll.JumpToPage(1);
         }
         if (m_DragonScrollV != null)
         {
             m_DragonScrollV.MyStart();
-            m_DragonScrollV.ShowDragonByIndex(1);
+            m_DragonScrollV.JumpToPage(1);
         }
 
         if (m_BankButton != null)
@@ -320,11 +320,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         bool[] isShowArray2 = new bool[] { !HideOrShowModule.HideCashCove, HideOrShowModule.HideCashCove };
         for (int i = 0; i < list.Count; i++)
         {
-            if (sourceArray[i].GetGameID() == UIRoomSlotMachine.GameDragonId)
+            if (sourceArray[i].CurGameId == UIRoomSlotMachine.GameDragonId)
             {
                 list[i] = ShuffleItems(sourceArray[i], hsModuleArray, isShowArray);
             }
-            else if (sourceArray[i].GetGameID() == UIRoomSlotMachine.GameCashCoveId)
+            else if (sourceArray[i].CurGameId == UIRoomSlotMachine.GameCashCoveId)
             {
                 list[i] = ShuffleItems(sourceArray[i], hsModuleArray2, isShowArray2);
             }
@@ -388,12 +388,12 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GEventEnum.OnRcvSlotGameInfoRsp, OnRevMsgHandler);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_SlotGameInfo, OnRevMsgHandler);
         }
 
         if (SoundManager.GetInstanceWithoutCreate() != null)
         {
-            SoundManager.GetInstanceWithoutCreate().playAudio(SoundConfig.BG_Game17MinigameHall, true);
+            SoundManager.GetInstanceWithoutCreate().PlayBgm(SoundConfig.BG_Game17MinigameHall, true);
         }
     }
 
@@ -586,7 +586,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     internal void OnClose()
     {
-        SoundManager.GetInstance().playButtonAudio(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_CLICK));
+        SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_CLICK));
 
         //关闭界面
         if (UILobbyForVerticalReal.GetInstance() != null)
@@ -667,11 +667,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             {
                 if (_slotGameList.ContainsKey(item.name))
                 {
-                    item.UpdateInfo(_slotGameList[item.name]);
+                    item.UpdateUi(_slotGameList[item.name]);
                 }
                 else
                 {
-                    item.UpdateInfo();
+                    item.UpdateUi(null);
                 }
             }
         }
@@ -681,11 +681,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             {
                 if (_slotGameList.ContainsKey(item.name))
                 {
-                    item.UpdateInfo(_slotGameList[item.name]);
+                    item.UpdateUi(_slotGameList[item.name]);
                 }
                 else
                 {
-                    item.UpdateInfo();
+                    item.UpdateUi(null);
                 }
             }
         }
@@ -745,14 +745,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     /// </summary>
     internal void OpenBankPage()
     {
-        SoundManager.GetInstance().playButtonAudio(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_CLICK));
+        SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_CLICK));
 
         BankController.OpenBankPage(false);
     }
 
     internal void OpenBankRecord()
     {
-        SoundManager.GetInstance().playButtonAudio(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_CLICK));
+        SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_CLICK));
 
         GameObject uiBankRecordPageGo = GUIManager.ShowUI(GUIManager.GetUIBankRecordPage(), false);
         if (uiBankRecordPageGo != null)
@@ -797,14 +797,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         List<GameObject> result = new List<GameObject>();
         foreach (UIRoomSlotMachineItem item in m_SlotMachineItemArray)
         {
-            if (item.GetGameID() == gameIdStr)
+            if (item.CurGameId == gameIdStr)
             {
                 result.Add(item.gameObject);
             }
         }
         foreach (UIRoomSlotMachineItem item in m_SlotMachineItemArrayV)
         {
-            if (item.GetGameID() == gameIdStr)
+            if (item.CurGameId == gameIdStr)
             {
                 result.Add(item.gameObject);
             }
@@ -834,7 +834,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
                 return false;
             }
 
-            if (listComponents[0].IsAlreadyDownload() && listComponents[0].TryToDownload(popContent, delegate
+            if (listComponents[0].CheckNeedDownload() && listComponents[0].TryDownload(popContent, delegate
             {
                 for (int i = 1; i < listComponents.Count; i++)
                 {

@@ -258,9 +258,9 @@ namespace Evrolia
             }
             else
             {
-                if (UIRoomSlotMachine.Instance != null)
+                if (UIRoomSlotMachine.GetInstance() != null)
                 {
-                    UIRoomSlotMachine.Instance.Sub_OtherGameBoxClick(newIndex);
+                    UIRoomSlotMachine.GetInstance().OnItemClick(newIndex);
                 }
             }
         }
