@@ -249,7 +249,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         GlobalEventNotify.GetInstance().RemoveEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
         GlobalEventNotify.GetInstance().AddEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
 
-        LobbyManager.GetInstance().RoomGameReq2(gameID, -10);
+        LobbyManager.GetInstance().EnterRoom(gameID, -10);
         _nextRequireTime = Time.time + _waitServerTime;
 
 
@@ -271,14 +271,14 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
     {
         if(_nextRequireTime < Time.time && _nextRequireTime != -1)
         {
-            LobbyManager.GetInstance().RoomGameReq2(GameID, -10);
+            LobbyManager.GetInstance().EnterRoom(GameID, -10);
             _nextRequireTime = Time.time + _waitServerTime;
         }
     }
 
     private void ClickTableItem(Game7.enTableType enType)
     {
-        SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
         if (RoomItemDataDic.ContainsKey(enType))
         {
             var lst = RoomItemDataDic[enType];
@@ -291,8 +291,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         if (nIndex < dataLst.Count)
         {
             print("enter room : " + this.name);
-            SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
-            LobbyManager.GetInstance().RoomEnterGame1(GameID, dataLst[nIndex].roomId.ToString(), -1);
+            SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
+            LobbyManager.GetInstance().EnterGame(GameID, dataLst[nIndex].roomId.ToString(), -1);
         }
     }
 
@@ -377,7 +377,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickTransfrom()
     {
-        SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
 
         UnityEngine.Debug.Log("银行存取记录");
 
@@ -394,7 +394,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickCashier()
     {
-        SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
             var bank = UIManager.GetInstance().OpenPanel(UIConfig.UIBankPage);
@@ -431,7 +431,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickBtkImgBlank()
     {
-        SoundManager.GetInstance().PlayFX(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
         mButtonRoot.SetActive(false);
         mButtonRootV.SetActive(false);
         ClearBkImgBlankEvent();

@@ -31,8 +31,8 @@ public class UIRoomPageItem : MonoBehaviour {
 
 	void OnRoomPageItemButtonButtonClick ()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
-		LMMonoSingleton<LobbyManager>.GetInstance().bpm(mGameID, mRoomID, -1L);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(mt.xs);
+		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
 	void OnDestroy ()

@@ -107,8 +107,8 @@ public class UIBig2RoomPageItem: MonoBehaviour
 
     void HandleRoomPageItemEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(CasinoSFXType.BigTwo_Click);
-        LMMonoSingleton<LobbyManager>.GetInstance().ConnectHallServer(mGameID, mRoomID);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(CasinoSFXType.BigTwo_Click);
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1);
     }
 
     void HandleRoomPageItemClick()

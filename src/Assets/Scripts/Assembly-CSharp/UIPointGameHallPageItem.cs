@@ -64,8 +64,8 @@ public class UIPointGameHallPageItem : MonoBehaviour
 
 	private void onRoomPageItemButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(SoundData.eSoundKind.UI);
-		LMMonoSingleton<LobbyManager>.GetInstance().BackLobby2Room(mGameID, mRoomID, -1L);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundData.eSoundKind.UI);
+		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
 	private void ClearReferences()
@@ -88,8 +88,8 @@ public class UIPointGameHallPageItem : MonoBehaviour
 
 	private void OnClickRoomPageItemButton()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(SoundData.eSoundKind.UI);
-		LMMonoSingleton<LobbyManager>.GetInstance().BackLobby2Room(mGameID, mRoomID, -1L);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundData.eSoundKind.UI);
+		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
 	public void UpdateUI(string gameID, UIPointGameHallPage.FixRoomInfo fixRoomInfo)

@@ -83,7 +83,7 @@ public class UIAnnouncementPage : MonoBehaviour
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
 		UIManager.RemovePageByName(UIManager.S_ANNOUNCEMENTPAGE_DUOMINO);
 		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
-		if (LMMonoSingleton<LobbyManager>.GetInstance ().GetCurrentHall () != null) {
+		if (LMMonoSingleton<LobbyManager>.GetInstance ().GetRoomEnterBody () != null) {
 			GameStateMgr.ChangeState ("CStateGame", false);
 		} else {
             LMMonoSingleton<LoginManager>.GetInstance ().HandleAllHall();

@@ -38,8 +38,8 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
 
 	private void _onPlayItemButtonClick()
 	{
-		SoundManager.GetInstance().PlayShortEffect(ConstantSound.BTN_ROOM);
-		LobbyManager.GetInstance().ReqJoinRoomByRoomId(mGameID, mRoomID, -1L);
+		SoundManager.GetInstance().PlayEffect(ConstantSound.BTN_ROOM);
+		LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
 	private void Update()

@@ -56,8 +56,8 @@ namespace Game17New
         private void OnClickPlayButton()
         {
             print("enter room : " + name);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buo(bh.SevenPoker_CLICK));
-            LMMonoSingleton<LobbyManager>.GetInstance().bpm(UIRoomSlotMachine.GameDragonId, _roomId.ToString(), -1L);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().buo(bh.SevenPoker_CLICK));
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(UIRoomSlotMachine.GameDragonId, _roomId.ToString(), -1L);
         }
 
         private void SetSprites(GameObject root, Sprite[] sprites)
