@@ -1,5 +1,4 @@
 using System;
-using Entty;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,7 +60,7 @@ public class UIBdSKSeatPage : MonoBehaviour
     {
         Debug.LogError("onClick:" + index);
         //播放点击音效
-        SoundManager.GetInstance().PlayMusic(LocManager.GetInstance().GetLocInt(LocNames.BANDERSK_UICLICK));
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BANDERSK_UICLICK);
         sTableLimitIndex = index;
         SetTableLimitArea();
     }
@@ -69,7 +68,7 @@ public class UIBdSKSeatPage : MonoBehaviour
     {
         Debug.LogError("onClick:" + index);
         //播放点击音效
-        SoundManager.GetInstance().PlayMusic(LocManager.GetInstance().GetLocInt(LocNames.BANDERSK_UICLICK));
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BANDERSK_UICLICK);
         sPlayerLimitIndex = index;
         SetPlayerLimitArea();
     }
@@ -169,10 +168,10 @@ public class UIBdSKSeatPage : MonoBehaviour
         SetPlayerLimitArea();
 
 
-        if (LobbyManager.GetInstance().GetCurGame() == null || LobbyManager.GetInstance().GetCurGameId().CompareTo(gameID) != 0)
+        if (LobbyManager.GetInstance().GetSC_CMD_QUICKSEAT_INFO() == null || LobbyManager.GetInstance().GetCurrentQuickSeatGameID().CompareTo(gameID) != 0)
         {
-            LobbyManager.GetInstance().SetCurGame(gameID);
-            LobbyManager.GetInstance().SetCurGameID(mGameId);
+            LobbyManager.GetInstance().RequestQuickSeatInfo(gameID);
+            LobbyManager.GetInstance().SetCurrentQuickSeatGameID(mGameId);
         }
 
 
@@ -244,14 +243,14 @@ public class UIBdSKSeatPage : MonoBehaviour
         mSearchBtn_v.enabled = false;
         mNextShowSearchButtonTime = UnityEngine.Time.realtimeSinceStartup + 1f;
         //播放点击音效
-        SoundManager.GetInstance().PlayMusic(LocManager.GetInstance().GetLocInt(LocNames.BANDERSK_UICLICK));
-        LobbyManager.GetInstance().NoticQuickConnectedRoom(mGameId, sTableLimitIndex + 2, people, -1);
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BANDERSK_UICLICK);
+        LobbyManager.GetInstance().ReqQuickSeat(mGameId, sTableLimitIndex + 2, people, -1);
     }
 
     private void CloseSeatPage()
     {
-        SoundManager.GetInstance().PlayMusic(LocManager.GetInstance().GetLocInt(LocNames.BANDERSK_UICLOSE));
-        PanelManager.DestroyPanel(PanelName.UIBdSKSeatPage);
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BANDERSK_UICLOSE);
+        UIManager.RemovePageByName(UIManager.S_SAKONG_SEAT);
     }
 
     

@@ -188,20 +188,20 @@ public class CardDataManager : MonoBehaviour
                 switch (ori_List[i] / 100)
                 {
                     case 1:
-                        cardNormal.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(ori_List[i] % 100);
-                        cardNormalS.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(ori_List[i] % 100);
+                        cardNormal.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(ori_List[i] % 100);
+                        cardNormalS.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(ori_List[i] % 100);
                         break;
                     case 2:
-                        cardNormal.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(ori_List[i] % 100 + 32);
-                        cardNormalS.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(ori_List[i] % 100 + 32);
+                        cardNormal.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(ori_List[i] % 100 + 32);
+                        cardNormalS.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(ori_List[i] % 100 + 32);
                         break;
                     case 3:
-                        cardNormal.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(ori_List[i] % 100 + 16);
-                        cardNormalS.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(ori_List[i] % 100 + 16);
+                        cardNormal.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(ori_List[i] % 100 + 16);
+                        cardNormalS.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(ori_List[i] % 100 + 16);
                         break;
                     case 4:
-                        cardNormal.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(ori_List[i] % 100 + 48);
-                        cardNormalS.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(ori_List[i] % 100 + 48);
+                        cardNormal.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(ori_List[i] % 100 + 48);
+                        cardNormalS.Find((i + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(ori_List[i] % 100 + 48);
                         break;
                 }
             }
@@ -1546,11 +1546,11 @@ public class CardDataManager : MonoBehaviour
             case CArtype.normal:
                 HideShowGroup(cardNormal.gameObject, cardIndex);
                 ShowGroup(groupCard);
-                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSound(SoundType.BigTwo_Group));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Group);
                 break;
             case CArtype.group:
                 CardGroupBack();
-                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSound(SoundType.BigTwo_UnGroup));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_UnGroup);
                 break;
         }
     }
@@ -2863,16 +2863,16 @@ public class CardDataManager : MonoBehaviour
                 switch (list[i] / 100)
                 {
                     case 1:
-                        father.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(list[i] % 100);
+                        father.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(list[i] % 100);
                         break;
                     case 2:
-                        father.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(list[i] % 100 + 32);
+                        father.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(list[i] % 100 + 32);
                         break;
                     case 3:
-                        father.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(list[i] % 100 + 16);
+                        father.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(list[i] % 100 + 16);
                         break;
                     case 4:
-                        father.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.Instance().GetLargerSprite(list[i] % 100 + 48);
+                        father.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetLargerSprite(list[i] % 100 + 48);
                         break;
                 }
             }

@@ -325,7 +325,7 @@ public class UIGame9DragCards : MonoBehaviour, IDragHandler, IBeginDragHandler, 
         mIsCardBack = false;
         mIsBackStart = true;
         mCardGo.GetComponent<RectTransform>().anchoredPosition = mDragStartPtn;
-        LMMonoSingleton<SoundManager>.GetInstance().PlayUIEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudio(AudioType.DOMINO_PEEP_CARD));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.DOMINO_PEEP_CARD);
 
     }
 

@@ -55,15 +55,15 @@ public class UIBig2RulePage : MonoBehaviour
 
     void HandleCloseEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetCasinoSfxTypeByKey(KeyLoc.BigTwo_Close));
-        UIRoot.CloseUI(UIRoot.game14RuleUI);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Close);
+        UIManager.RemovePageByName(UIManager.S_GAME14_RULE);
         
     }
 
     void HandleCloseClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetCasinoSfxTypeByKey(KeyLoc.BigTwo_Close));
-        UIRoot.CloseUI(UIRoot.game14RuleUI);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Close);
+        UIManager.RemovePageByName(UIManager.S_GAME14_RULE);
     }
 
     private void UnregisterCloseEvents()

@@ -75,13 +75,13 @@ public class UIGame14BuyIn : MonoBehaviour
 
     void HandleBuyInEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetCasinoSfxTypeByKey(KeyLoc.BigTwo_Click));
-        UIRoot.CloseUI(UIRoot.game14POPUI);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Click);
+        UIManager.RemovePageByName(UIManager.S_GAME14_BUY);
 
         if (UIGame14Root.GetInstance().CheckOrRemoveMember(mChairId))
         {
-            UIGame14Root.GetInstance().ShowSystemTips(LMMonoSingleton<LocManager>.GetInstance().GetText2ByKey(KeyLocText2.KEY_SEAT_HAVE_PLAYER));
-            UIRoot.CloseUI(UIRoot.GetCurrentUI());
+            UIGame14Root.GetInstance().ShowSystemTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
+            UIManager.RemovePageByName(UIManager.GetCurTopPageName());
             Debug.Log("已经有玩家坐下了");
             return;
         }
@@ -123,13 +123,13 @@ public class UIGame14BuyIn : MonoBehaviour
 
     private void HandleAddEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetCasinoSfxTypeByKey(KeyLoc.BigTwo_Click));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Click);
         mCurMoney += mStepMinMoney;
         if (mCurMoney >= myCoin)
         {
             mCurMoney = myCoin;
         }
-        curMoney.text = mCurMoney.FormatRefNumToRefNum();
+        curMoney.text = TempUtils.FormatGoldNumberSimple(mCurMoney);
     }
 
     void ValChange(float value)
@@ -151,7 +151,7 @@ public class UIGame14BuyIn : MonoBehaviour
                 long step = mStepMinMoney > 0 ? mStepMinMoney : 1;
                 money = (long)(value * (myCoin - minCoin)) / step * step + minCoin;
             }
-            curMoney.text = money.FormatRefNumToRefNum();
+            curMoney.text = TempUtils.FormatGoldNumberSimple(money);
             mCurMoney = money;
         }
         isTrue = false;
@@ -173,7 +173,7 @@ public class UIGame14BuyIn : MonoBehaviour
         float value =  (float)curVal / (float)myCoin;
         mCurMoney = curVal;
         mScrollbar.value = value;
-        curMoney.text = curVal.FormatRefNumToRefNum();
+        curMoney.text = TempUtils.FormatGoldNumberSimple(curVal);
     }
 
     public void SetInputValue(long val)
@@ -183,8 +183,8 @@ public class UIGame14BuyIn : MonoBehaviour
 
     private void HandleCloseEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetBandarSfxTypeByKey(KeyLocBandar.BANDERDADU_UICLOSE));
-        UIRoot.CloseUI(UIRoot.game14POPUI);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BANDERDADU_UICLOSE);
+        UIManager.RemovePageByName(UIManager.S_GAME14_BUY);
     }
 
     void ValChangeSimp(float value)
@@ -206,7 +206,7 @@ public class UIGame14BuyIn : MonoBehaviour
                 long step = mStepMinMoney > 0 ? mStepMinMoney : 1;
                 money = (long)(value * (myCoin - minCoin)) / step * step + minCoin;
             }
-            curMoney.text = money.FormatRefNumToRefNum();
+            curMoney.text = TempUtils.FormatGoldNumberSimple(money);
             mCurMoney = money;
         }
         isTrue = false;
@@ -214,24 +214,24 @@ public class UIGame14BuyIn : MonoBehaviour
     }
     private void HandleSubEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetCasinoSfxTypeByKey(KeyLoc.BigTwo_Click));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Click);
         mCurMoney -= mStepMinMoney;
         if (mCurMoney <= minCoin)
         {
             mCurMoney = minCoin;
         }
-        curMoney.text = mCurMoney.FormatRefNumToRefNum();
+        curMoney.text = TempUtils.FormatGoldNumberSimple(mCurMoney);
     }
 
     void DesSubEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetCasinoSfxTypeByKey(KeyLoc.BigTwo_Click));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Click);
         mCurMoney -= mStepMinMoney;
         if (mCurMoney <= minCoin)
         {
             mCurMoney = minCoin;
         }
-        curMoney.text = mCurMoney.FormatRefNumToRefNum();
+        curMoney.text = TempUtils.FormatGoldNumberSimple(mCurMoney);
     }
 
     private void Update()
@@ -251,13 +251,13 @@ public class UIGame14BuyIn : MonoBehaviour
     void ScendBringMoney()
     {
         mStepMinMoney = myCoin / 2000;
-        curMoney.text = myCoin.FormatRefNumToRefNum();
+        curMoney.text = TempUtils.FormatGoldNumberSimple(myCoin);
     }
 
     void ResetStepMoney()
     {
         mStepMinMoney = myCoin / 2000;
-        curMoney.text = myCoin.FormatRefNumToRefNum();
+        curMoney.text = TempUtils.FormatGoldNumberSimple(myCoin);
     }
 
     private void HandleShowInputEvent()
@@ -266,8 +266,8 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             return;
         }
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetCasinoSfxTypeByKey(KeyLoc.BigTwo_Click));
-        mInputNumPage.ClearInputContext();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Click);
+        mInputNumPage.OnNumButtonClick();
         mInputNumPage.gameObject.SetActive(true);
     }
 
@@ -292,21 +292,21 @@ public class UIGame14BuyIn : MonoBehaviour
             minCoin = _myCoin;
         }
 
-        string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyLocText.KEY_GAME14_MinBuyIn);
-        showCoin = showCoin.Replace("{FEE}", minCoin.FormatRefNumToRefNum());
+        string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME14_MinBuyIn);
+        showCoin = showCoin.Replace("{FEE}", TempUtils.FormatGoldNumberSimple(minCoin));
         Debug.Log(showCoin);
         curMinCoin.GetComponent<Text>().text = showCoin;
         mRoomId = _roomId;
         mChairId = _chairId;
         isScend = _isScend;
-        curMoney.text = _myCoin.FormatRefNumToRefNum();
-        curMyMoney.text = _myCoin.FormatRefNumToRefNum();
+        curMoney.text = TempUtils.FormatGoldNumberSimple(_myCoin);
+        curMyMoney.text = TempUtils.FormatGoldNumberSimple(_myCoin);
     }
 
     private void HandleCloseEvent026()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetBandarSfxTypeByKey(KeyLocBandar.BANDERDADU_UICLOSE));
-        UIRoot.CloseUI(UIRoot.game14POPUI);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BANDERDADU_UICLOSE);
+        UIManager.RemovePageByName(UIManager.S_GAME14_BUY);
     }
 
     public void ResetBuyInWindow(long _myCoin, long _minCoin, string _roomId, int _chairId, bool _isScend = false)
@@ -324,15 +324,15 @@ public class UIGame14BuyIn : MonoBehaviour
         }
 
 
-        string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyLocText.KEY_GAME14_MinBuyIn);
-        showCoin = showCoin.Replace("{FEE}", minCoin.FormatRefNumToRefNum());
+        string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME14_MinBuyIn);
+        showCoin = showCoin.Replace("{FEE}", TempUtils.FormatGoldNumberSimple(minCoin));
         Debug.Log(showCoin);
         curMinCoin.GetComponent<Text>().text = showCoin;
         mRoomId = _roomId;
         mChairId = _chairId;
         isScend = _isScend;
-        curMoney.text = _myCoin.FormatRefNumToRefNum();
-        curMyMoney.text = _myCoin.FormatRefNumToRefNum();
+        curMoney.text = TempUtils.FormatGoldNumberSimple(_myCoin);
+        curMyMoney.text = TempUtils.FormatGoldNumberSimple(_myCoin);
     }
 
     void AutoSetDefaultsMyMoney()
@@ -370,13 +370,13 @@ public class UIGame14BuyIn : MonoBehaviour
     }
     private void HandleAddEvent026()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetCasinoSfxTypeByKey(KeyLoc.BigTwo_Click));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Click);
         mCurMoney += mStepMinMoney;
         if (mCurMoney >= myCoin)
         {
             mCurMoney = myCoin;
         }
-        curMoney.text = mCurMoney.FormatRefNumToRefNum();
+        curMoney.text = TempUtils.FormatGoldNumberSimple(mCurMoney);
     }
 
     void UpdateBigMySecVal()
@@ -400,8 +400,8 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             return;
         }
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCasinoSound(LMMonoSingleton<LocManager>.GetInstance().GetCasinoSfxTypeByKey(KeyLoc.BigTwo_Click));
-        mInputNumPage.ClearInputContext();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BigTwo_Click);
+        mInputNumPage.OnNumButtonClick();
         mInputNumPage.gameObject.SetActive(true);
     }
 

@@ -113,9 +113,9 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private void OnClick_CloseBtn()
     {
-        SoundManager.GetInstance().playSoundEffect(LocManager.GetInstance().GetSoundName(Language.BigTwo_Close));
-        mRootImage.rectTransform.DOLocalMoveX(-800, 0.25f, false).SetEase(DG.Tweening.Ease.OutQuad).OnComplete(() => UIConfig.ClosePanel(UIConfig.UIGame14ChatPage));
-        mRootImageS.rectTransform.DOLocalMoveX(2, 2015.25f, false).SetEase(DG.Tweening.Ease.OutQuad).OnComplete(() => UIConfig.ClosePanel(UIConfig.UIGame14ChatPage));
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BigTwo_Close);
+        mRootImage.rectTransform.DOLocalMoveX(-800, 0.25f, false).SetEase(DG.Tweening.Ease.OutQuad).OnComplete(() => UIManager.RemovePageByName(UIManager.S_GAME14_CHAT));
+        mRootImageS.rectTransform.DOLocalMoveX(2, 2015.25f, false).SetEase(DG.Tweening.Ease.OutQuad).OnComplete(() => UIManager.RemovePageByName(UIManager.S_GAME14_CHAT));
     }
 
     public void OnClick_TapBarGameMove()
@@ -144,7 +144,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
     private void UpdatedTapbarChecker(bool anIsSelectedChat)
     {
-        UIGame14Root.getInstance().ButtomTap(chatBtn);
+        UIGame14Root.GetInstance().ButtomTap(chatBtn);
         mTapBarChat.transform.Find("Checkmark").gameObject.SetActive(anIsSelectedChat);
         mTapBarChatS.transform.Find("Checkmark").gameObject.SetActive(anIsSelectedChat);
 
@@ -154,14 +154,14 @@ public class UIGame14ChatPage : MonoBehaviour
 
     public void OnClick_CommonMsg(GameObject anItem, string anContent)
     {
-        SoundManager.GetInstance().playSoundEffect(LocManager.GetInstance().GetSoundName(Language.BigTwo_Close));
-        UIConfig.ClosePanel(UIConfig.UIGame14ChatPage);
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BigTwo_Close);
+        UIManager.RemovePageByName(UIManager.S_GAME14_CHAT);
         LobbyManager.GetInstance().Req_SendInteractive(true, anContent);
     }
 
     public void OnClick_Emotion(GameObject anItem, string anContent)
     {
-        UIConfig.ClosePanel(UIConfig.UIGame14ChatPage);
+        UIManager.RemovePageByName(UIManager.S_GAME14_CHAT);
         LobbyManager.GetInstance().Req_SendInteractive(false, anContent);
     }
 
@@ -386,7 +386,7 @@ public class UIGame14ChatPage : MonoBehaviour
             {
                 items.gameObject.SetActive(true);
                 startIdx = num * -70;
-                items.ShowView(str, num);
+                items.SetData(str, num);
                 items.GetComponent<RectTransform>().anchoredPosition = new Vector2(60, startIdx);
                 maxHight = -1 * startIdx + 100;
             }
@@ -470,7 +470,7 @@ public class UIGame14ChatPage : MonoBehaviour
             {
                 items.gameObject.SetActive(true);
                 startIdx = num * -70;
-                items.ShowView(str, num);
+                items.SetData(str, num);
                 items.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, startIdx);
                 maxHight = -1 * startIdx + 100;
             }
@@ -554,7 +554,7 @@ public class UIGame14ChatPage : MonoBehaviour
             {
                 items.gameObject.SetActive(true);
                 startIdx = num * -110;
-                items.ShowView(str, num);
+                items.SetData(str, num);
                 items.GetComponent<RectTransform>().anchoredPosition = new Vector2(-150, startIdx);
                 maxHight = -1 * startIdx + 100;
             }
@@ -588,7 +588,7 @@ public class UIGame14ChatPage : MonoBehaviour
             {
                 items.gameObject.SetActive(true);
                 startIdx = num * -110;
-                items.ShowView(str, num);
+                items.SetData(str, num);
                 items.GetComponent<RectTransform>().anchoredPosition = new Vector3(-310, startIdx);
                 maxHight = -1 * startIdx + 100;
             }

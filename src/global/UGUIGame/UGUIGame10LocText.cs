@@ -6,9 +6,9 @@ public class UGUIGame10LocText : MonoBehaviour
 {
 	public int locID;
 
-	public LocManager.eKind locType;
+	public LocKey locType;
 
-	public void SetKind(LocManager.eKind kind)
+	public void SetKind(LocKey kind)
 	{
 		this.locID = (int)kind;
 		this.UpdateText();
@@ -25,7 +25,7 @@ public class UGUIGame10LocText : MonoBehaviour
 		this.UpdateText();
 	}
 
-	public void SetLocKind(LocManager.eKind kind)
+	public void SetLocKind(LocKey kind)
 	{
 		this.locID = (int)kind;
 		this.UpdateText();
@@ -52,11 +52,11 @@ public class UGUIGame10LocText : MonoBehaviour
 		string text = string.Empty;
 		if (this.locID > 0)
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().buc((LocManager.eKind)this.locID);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)this.locID);
 		}
 		else
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().buc(this.locType);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
 		}
 		if (text != null && text.Length > 0)
 		{

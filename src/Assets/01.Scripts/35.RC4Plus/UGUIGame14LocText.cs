@@ -6,14 +6,14 @@ public class UGUIGame14LocText : MonoBehaviour
 {
 	public int locID;
 
-	public LocType locType;
+	public LocKey locType;
 
 	private void Start()
 	{
 		this.Refresh();
 	}
 
-	public void ApplyLocType(LocType type)
+	public void ApplyLocType(LocKey type)
 	{
 		this.locID = (int)type;
 		this.Refresh();
@@ -25,7 +25,7 @@ public class UGUIGame14LocText : MonoBehaviour
 		this.Refresh();
 	}
 
-	public void SetLocType(LocType t)
+	public void SetLocType(LocKey t)
 	{
 		this.locID = (int)t;
 		this.Refresh();
@@ -36,11 +36,11 @@ public class UGUIGame14LocText : MonoBehaviour
 		string text = string.Empty;
 		if (this.locID > 0)
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().FindLocString((LocType)this.locID);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)this.locID);
 		}
 		else
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().FindLocString(this.locType);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
 		}
 		if (text != null && text.Length > 0)
 		{
@@ -68,11 +68,11 @@ public class UGUIGame14LocText : MonoBehaviour
 		string text = string.Empty;
 		if (this.locID > 0)
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().FindLocString((LocType)this.locID);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)this.locID);
 		}
 		else
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().FindLocString(this.locType);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
 		}
 		if (text != null && text.Length > 0)
 		{

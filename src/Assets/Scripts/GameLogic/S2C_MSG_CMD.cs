@@ -16,4 +16,5 @@ public enum S2C_MSG_CMD
 	CMD_QUERY_RULES_NEWS = 66,
 	CMD_GET_URL_AD = 83,
 	UnityBuyCoinReq = 120,
+	CMD_ROOM_INTERACTIVE = 140,
 }

@@ -61,7 +61,7 @@ public class UIGame14Result : MonoBehaviour
          {
               people[i].transform.Find("ImageAr").gameObject.SetActive(true);
               people[i].transform.Find("Coin").gameObject.SetActive(true);
-              UIGame14Root.Instance.playJackpotAni(a[i].winJetton, people[i].transform.Find("Coin/Text").GetComponent<Text>(), false,
+              UIGame14Root.GetInstance().ControllerCoin(a[i].winJetton, people[i].transform.Find("Coin/Text").GetComponent<Text>(), false,
                      true, null, 0, false, 0.5f);
          }
          okBtn.gameObject.SetActive(true);
@@ -84,7 +84,7 @@ public class UIGame14Result : MonoBehaviour
              if (b.playerid == userinfo.memberlist[i].id)
              {
                  people[a].transform. Find("ImageHead").GetComponent<Image>().sprite =
-                     PublicAction.getHeadPortrait(int.Parse(userinfo.memberlist[i].icon));
+                     UIManager.GetImageSpriteByAtlas(int.Parse(userinfo.memberlist[i].icon));
                  people[a].transform.Find("TextName").GetComponent<Text>().text = b.nickName;
               }
           }
@@ -110,7 +110,7 @@ public class UIGame14Result : MonoBehaviour
           for (int i = 0; i < 4; i++)
           {
               //检测自己座位剩余牌数
-              if (b.CharId == UIGame14Root.Instance.mCurSitNum)
+              if (b.CharId == UIGame14Root.GetInstance().mCurSitNum)
               {
                   if (jackpotID > 9)
                   {
@@ -133,11 +133,11 @@ public class UIGame14Result : MonoBehaviour
 
               }
               //检测其他人的剩余牌数
-              else if (b.CharId == UIGame14Root.Instance.mGame14PlayerArray[i].mCurPosition)
+              else if (b.CharId == UIGame14Root.GetInstance().mGame14PlayerArray[i].mCurPosition)
               {
                   people[a].transform.Find("ImageCard").gameObject.SetActive(true);
-                  Debug.Log("当前的剩余卡牌数为+++++++++++++"+UIGame14Root.Instance.mGame14PlayerArray[i].myCardNum);
-                  int num = UIGame14Root.Instance.mGame14PlayerArray[i].myCardNum;
+                  Debug.Log("当前的剩余卡牌数为+++++++++++++"+UIGame14Root.GetInstance().mGame14PlayerArray[i].myCardNum);
+                  int num = UIGame14Root.GetInstance().mGame14PlayerArray[i].myCardNum;
                   Debug.Log("当前的座位号是"+b.CharId+"   剩余牌数为"+num);
                   if (num > 9)
                   {
@@ -165,7 +165,7 @@ public class UIGame14Result : MonoBehaviour
      //成功go回大厅
      void Okbtn()
      {
-         PublicAction.ActionLoadScence(PublicAction.sceneMain);
+         CoreEntry.ChangeState("CStateHome");
      }
      void OnDisable()
      {

@@ -91,7 +91,7 @@ namespace Game14
             {
                 for (int i = 0; i < pokerList.Length; i++)
                 {
-                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetIns().GetCardIcon(pokerList[i]);
+                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardIcon(pokerList[i]);
                     fiveCard.transform.GetChild(i).gameObject.SetActive(isOn);
                 }
             }
@@ -108,20 +108,20 @@ namespace Game14
         //坐下
         private void OnSitClick()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
+            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetRoomEnterBody();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 
             string pri = fixRoomInfo.fixRoomPrivate;
             Big2Proto.FixRoomBig2Info roomInfo = JsonUtility.FromJson<Big2Proto.FixRoomBig2Info>(pri);
             mCurMoney = LoginManager.GetInstance().mAccountBaseInfo.coin;
             Debug.Log("当前我的钱为++++++++++++++" + mCurMoney);
-            GameObject mBuyUIObj = UICreate.GetObjFromParent(UICreate.UIGame14BuyIn, UIParentType.Pop);
+            GameObject mBuyUIObj = UIManager.OpenPage(UIManager.S_GAME14_BUY, false);
             if (mBuyUIObj != null)
             {
                 UIGame14BuyIn mBuyUI = mBuyUIObj.GetComponent<UIGame14BuyIn>();
                 if (mBuyUI != null)
                 {
-                    mBuyUI.SetData(mCurMoney, roomInfo.smallStake, mRoomId.ToString(), mCurPosition, false);
+                    mBuyUI.ResetBuyInState(mCurMoney, roomInfo.smallStake, mRoomId.ToString(), mCurPosition, false);
                 }
                 ClientProto.CS_OPEN_INPUT_MONEY data = new ClientProto.CS_OPEN_INPUT_MONEY()
                 {
@@ -250,8 +250,8 @@ namespace Game14
             mCurPosition = curSitNum;
             selfSit = curSitNum;
             mySelfSit = curSitNum;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[curSitNum + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[curSitNum + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curSitNum + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curSitNum + 1];
         }
 
         public void SetPlayerSit(int curSitNum)
@@ -259,8 +259,8 @@ namespace Game14
             mCurPosition = curSitNum;
             selfSit = curSitNum;
             mySelfSit = curSitNum;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[curSitNum + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[curSitNum + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curSitNum + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curSitNum + 1];
         }
 
         //进行初始化
@@ -288,7 +288,7 @@ namespace Game14
             yield return new WaitForSeconds(.1f);
             ImgCoin.SetActive(isBeting);
             myBet.transform.localPosition = new Vector3(0, 0, 0);
-            myBet.text = Utility.GetStandardString(bet);
+            myBet.text = TempUtils.FormatGoldNumberSimple(bet);
             float lenth = myBet.preferredWidth;
             myBet.transform.localPosition = new Vector3(myBet.transform.localPosition.x + 20, myBet.transform.localPosition.y, 0);
             ImgCoin.GetComponent<RectTransform>().sizeDelta = new Vector2(lenth + 60, 25);
@@ -297,7 +297,7 @@ namespace Game14
 
             ImgCoin.transform.DOLocalMoveY(40, 1f).OnComplete(() =>
             {
-                UIGame14Root.GetIns().ControllerCoin(allChips, coin, false, true, null, delayReshowTimer, false, 0.5f);
+                UIGame14Root.GetInstance().ControllerCoin(allChips, coin, false, true, null, delayReshowTimer, false, 0.5f);
             });
         }
 
@@ -306,7 +306,7 @@ namespace Game14
             yield return new WaitForSeconds(.1f);
             ImgCoin.SetActive(isBeting);
             myBet.transform.localPosition = new Vector3(0, 0, 0);
-            myBet.text = Utility.GetStandardString(bet);
+            myBet.text = TempUtils.FormatGoldNumberSimple(bet);
             float lenth = myBet.preferredWidth;
             myBet.transform.localPosition = new Vector3(myBet.transform.localPosition.x + 20, myBet.transform.localPosition.y, 0);
             ImgCoin.GetComponent<RectTransform>().sizeDelta = new Vector2(lenth + 60, 25);
@@ -315,7 +315,7 @@ namespace Game14
 
             ImgCoin.transform.DOLocalMoveY(40, 1f).OnComplete(() =>
             {
-                UIGame14Root.GetIns().ControllerCoin(allChips, coin, false, true, null, delayReshowTimer, false, 0.5f);
+                UIGame14Root.GetInstance().ControllerCoin(allChips, coin, false, true, null, delayReshowTimer, false, 0.5f);
             });
         }
 
@@ -324,8 +324,8 @@ namespace Game14
         {
             mCurPosition = a;
 
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
         }
         //倒计时
         private void Update()
@@ -385,7 +385,7 @@ namespace Game14
                 for (int i = 0; i < cards.Length; i++)
                 {
                     Debug.Log("玩家出的牌：" + cards[i]);
-                    fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.GetIns().GetCardIcon(cards[i]);
+                    fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardIcon(cards[i]);
                 }
             }
             else
@@ -397,7 +397,7 @@ namespace Game14
                 for (int i = 0; i < cards.Length; i++)
                 {
                     Debug.Log("玩家出的牌：" + cards[i]);
-                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetIns().GetCardIcon(cards[i]);
+                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardIcon(cards[i]);
                 }
             }
             fiveCard.transform.localPosition = new Vector3(fiveCard.transform.localPosition.x, fiveCard.transform.localPosition.y, -300);
@@ -421,7 +421,7 @@ namespace Game14
                 for (int i = 0; i < cards.Length; i++)
                 {
                     Debug.Log("玩家出的牌：" + cards[i]);
-                    fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.GetIns().GetCardIcon(cards[i]);
+                    fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardIcon(cards[i]);
                 }
             }
             else
@@ -433,7 +433,7 @@ namespace Game14
                 for (int i = 0; i < cards.Length; i++)
                 {
                     Debug.Log("玩家出的牌：" + cards[i]);
-                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetIns().GetCardIcon(cards[i]);
+                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardIcon(cards[i]);
                 }
             }
             fiveCard.transform.localPosition = new Vector3(fiveCard.transform.localPosition.x, fiveCard.transform.localPosition.y, -300);
@@ -443,12 +443,12 @@ namespace Game14
 
         private static void OnPlayCardShown()
         {
-            UIGame14Root.GetIns().PlayCardEnd();
+            UIGame14Root.GetInstance().PlayCardEnd();
         }
 
         private static void OnPlayCardMoved()
         {
-            UIGame14Root.GetIns().PlayCardEnd();
+            UIGame14Root.GetInstance().PlayCardEnd();
         }
 
         /// <summary>
@@ -486,9 +486,9 @@ namespace Game14
         //打开玩家的资料UI
         private void OpenProfilePage()
         {
-            SoundManager.GetInstance().PlayGameSound(Audio.CHIP_BET);
+            SoundManager.GetInstance().PlayEffect(AudioLangKey.CHIP_BET);
 
-            GameObject mPageObj = UICreate.GetObjFromParent(UICreate.UIGame14Profile, UIParentType.Pop);
+            GameObject mPageObj = UIManager.OpenPage(UIManager.S_GAME14_PROFILE, false);
             if (mPageObj != null)
             {
                 Game14ProfilePage mInfoPage = mPageObj.GetComponent<Game14ProfilePage>();
@@ -501,9 +501,9 @@ namespace Game14
 
         private void OpenPlayerInfo()
         {
-            SoundManager.GetInstance().PlayGameSound(Audio.CHIP_BET);
+            SoundManager.GetInstance().PlayEffect(AudioLangKey.CHIP_BET);
 
-            GameObject mPageObj = UICreate.GetObjFromParent(UICreate.UIGame14Profile, UIParentType.Pop);
+            GameObject mPageObj = UIManager.OpenPage(UIManager.S_GAME14_PROFILE, false);
             if (mPageObj != null)
             {
                 Game14ProfilePage mInfoPage = mPageObj.GetComponent<Game14ProfilePage>();
@@ -535,20 +535,20 @@ namespace Game14
         //请求坐下
         private void SitDown()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
+            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetRoomEnterBody();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 
             string pri = fixRoomInfo.fixRoomPrivate;
             Big2Proto.FixRoomBig2Info roomInfo = JsonUtility.FromJson<Big2Proto.FixRoomBig2Info>(pri);
             mCurMoney = LoginManager.GetInstance().mAccountBaseInfo.coin;
             Debug.Log("当前我的钱为++++++++++++++" + mCurMoney);
-            GameObject mBuyUIObj = UICreate.GetObjFromParent(UICreate.UIGame14BuyIn, UIParentType.Pop);
+            GameObject mBuyUIObj = UIManager.OpenPage(UIManager.S_GAME14_BUY, false);
             if (mBuyUIObj != null)
             {
                 UIGame14BuyIn mBuyUI = mBuyUIObj.GetComponent<UIGame14BuyIn>();
                 if (mBuyUI != null)
                 {
-                    mBuyUI.SetData(mCurMoney, roomInfo.smallStake, mRoomId.ToString(), mCurPosition, false);
+                    mBuyUI.ResetBuyInState(mCurMoney, roomInfo.smallStake, mRoomId.ToString(), mCurPosition, false);
                 }
                 ClientProto.CS_OPEN_INPUT_MONEY data = new ClientProto.CS_OPEN_INPUT_MONEY()
                 {
@@ -604,7 +604,7 @@ namespace Game14
             {
                 for (int i = 0; i < pokerList.Length; i++)
                 {
-                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetIns().GetCardIcon(pokerList[i]);
+                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardIcon(pokerList[i]);
                     fiveCard.transform.GetChild(i).gameObject.SetActive(isOn);
                 }
             }
@@ -633,7 +633,7 @@ namespace Game14
             bool isEnd = false;
             for (int i = selfSit; i < 4 && !isEnd; i++)
             {
-                sitNum.Add(UIGame14Root.GetIns().GetTablePos(i));
+                sitNum.Add(UIGame14Root.GetInstance().GetTablePos(i));
                 if (sitNum[sitNum.Count - 1].position == mPlayerPosition.position)
                 {
                     isEnd = true;
@@ -641,7 +641,7 @@ namespace Game14
             }
             for (int i = 0; i < selfSit && !isEnd; i++)
             {
-                sitNum.Add(UIGame14Root.GetIns().GetTablePos(i));
+                sitNum.Add(UIGame14Root.GetInstance().GetTablePos(i));
                 if (sitNum[sitNum.Count - 1].position == mPlayerPosition.position)
                 {
                     isEnd = true;
@@ -668,7 +668,7 @@ namespace Game14
                             if (isOver)
                             {
                                 seatParent.SetActive(true);
-                                if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                                 {
                                     PlayHeadPlayAni(mPerTime);
                                 }
@@ -686,7 +686,7 @@ namespace Game14
                     {
                         sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
                         seatParent.SetActive(true);
-                        if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                        if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                         {
                             PlayHeadPlayAni(mPerTime - 0.1f);
                         }
@@ -702,7 +702,7 @@ namespace Game14
                 seatParent.SetActive(true);
                 sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
                 //算有没有点我
-                if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                 {
                     PlayHeadPlayAni(0.9f);
                 }
@@ -721,17 +721,17 @@ namespace Game14
             seatParent.SetActive(false);
             mCurPosition = currentSit;
 
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
             selfSit = trueSit;
-            transform.position = currentSit == -1 ? mPlayerPosition.position : UIGame14Root.GetIns().GetTablePos(trueSit).position;
+            transform.position = currentSit == -1 ? mPlayerPosition.position : UIGame14Root.GetInstance().GetTablePos(trueSit).position;
             Debug.Log(currentSit + "    " + trueSit);
         }
 
         public void ChangeSeatReset()
         {
             DOTween.Kill("MoveS" + mCurPosition);
-            if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+            if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
             {
                 PlayHeadPlayAni(0);
             }
@@ -740,14 +740,14 @@ namespace Game14
                 seatParent.SetActive(isGaming);
             }
             sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
-            transform.position = UIGame14Root.GetIns().GetTablePos(mySelfSit).position;
+            transform.position = UIGame14Root.GetInstance().GetTablePos(mySelfSit).position;
             selfSit = mySelfSit;
         }
 
         public void ChangeSeatStop()
         {
             DOTween.Kill("MoveS" + mCurPosition);
-            if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+            if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
             {
                 PlayHeadPlayAni(0);
             }
@@ -756,7 +756,7 @@ namespace Game14
                 seatParent.SetActive(isGaming);
             }
             sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
-            transform.position = UIGame14Root.GetIns().GetTablePos(mySelfSit).position;
+            transform.position = UIGame14Root.GetInstance().GetTablePos(mySelfSit).position;
             selfSit = mySelfSit;
         }
 
@@ -764,7 +764,7 @@ namespace Game14
         {
             StopAllCoroutines();
             DOTween.Kill("Move" + mCurPosition);
-            if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+            if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
             {
                 MoveHeadToTarget(0);
             }
@@ -773,7 +773,7 @@ namespace Game14
                 seatParent.SetActive(isGaming);
             }
             sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
-            transform.position = UIGame14Root.GetIns().GetTablePos2(mySelfSit).position;
+            transform.position = UIGame14Root.GetInstance().GetTablePos2(mySelfSit).position;
             selfSit = mySelfSit;
         }
 
@@ -781,7 +781,7 @@ namespace Game14
         {
             StopAllCoroutines();
             DOTween.Kill("Move" + mCurPosition);
-            if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+            if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
             {
                 MoveHeadToTarget(0);
             }
@@ -790,7 +790,7 @@ namespace Game14
                 seatParent.SetActive(isGaming);
             }
             sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
-            transform.position = UIGame14Root.GetIns().GetTablePos2(mySelfSit).position;
+            transform.position = UIGame14Root.GetInstance().GetTablePos2(mySelfSit).position;
             selfSit = mySelfSit;
         }
 
@@ -810,7 +810,7 @@ namespace Game14
             bool isEnd = false;
             for (int i = selfSit; i < 4 && !isEnd; i++)
             {
-                sitNum.Add(UIGame14Root.GetIns().GetTablePos(i));
+                sitNum.Add(UIGame14Root.GetInstance().GetTablePos(i));
                 if (sitNum[sitNum.Count - 1].position == mPlayerPosition.position)
                 {
                     isEnd = true;
@@ -818,7 +818,7 @@ namespace Game14
             }
             for (int i = 0; i < selfSit && !isEnd; i++)
             {
-                sitNum.Add(UIGame14Root.GetIns().GetTablePos(i));
+                sitNum.Add(UIGame14Root.GetInstance().GetTablePos(i));
                 if (sitNum[sitNum.Count - 1].position == mPlayerPosition.position)
                 {
                     isEnd = true;
@@ -844,7 +844,7 @@ namespace Game14
                             if (isOver)
                             {
                                 seatParent.SetActive(true);
-                                if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                                 {
                                     PlayHeadPlayAni(mPerTime);
                                 }
@@ -863,7 +863,7 @@ namespace Game14
                     {
                         sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
                         seatParent.SetActive(true);
-                        if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                        if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                         {
                             PlayHeadPlayAni(mPerTime - 0.1f);
                         }
@@ -879,7 +879,7 @@ namespace Game14
                 seatParent.SetActive(true);
                 sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
                 //算有没有点我
-                if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                 {
                     PlayHeadPlayAni(0.9f);
                 }
@@ -904,7 +904,7 @@ namespace Game14
             sitTableNum.transform.parent.gameObject.SetActive(false);
             for (int i = selfSit; i < 4 && !isEnd; i++)
             {
-                sitNum.Add(UIGame14Root.GetIns().GetTablePos2(i));
+                sitNum.Add(UIGame14Root.GetInstance().GetTablePos2(i));
                 if (sitNum[sitNum.Count - 1].position == mPlayerPosition.position)
                 {
                     isEnd = true;
@@ -912,7 +912,7 @@ namespace Game14
             }
             for (int i = 0; i < selfSit && !isEnd; i++)
             {
-                sitNum.Add(UIGame14Root.GetIns().GetTablePos2(i));
+                sitNum.Add(UIGame14Root.GetInstance().GetTablePos2(i));
                 if (sitNum[sitNum.Count - 1].position == mPlayerPosition.position)
                 {
                     isEnd = true;
@@ -937,7 +937,7 @@ namespace Game14
                             if (isOver)
                             {
                                 seatParent.SetActive(true);
-                                if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                                 {
                                     MoveHeadToTarget(mPerTime);
                                 }
@@ -955,7 +955,7 @@ namespace Game14
                     mySequence.Append(transform.DOMove(sitNum[1].position, mPerTime).SetEase(Ease.Linear)).OnComplete(() =>
                     {
                         seatParent.SetActive(true);
-                        if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                        if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                         {
                             MoveHeadToTarget(mPerTime);
                         }
@@ -970,7 +970,7 @@ namespace Game14
             else
             {
                 seatParent.SetActive(true);
-                if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                 {
                     MoveHeadToTarget(1f);
                 }
@@ -996,7 +996,7 @@ namespace Game14
             sitTableNum.transform.parent.gameObject.SetActive(false);
             for (int i = selfSit; i < 4 && !isEnd; i++)
             {
-                sitNum.Add(UIGame14Root.GetIns().GetTablePos2(i));
+                sitNum.Add(UIGame14Root.GetInstance().GetTablePos2(i));
                 if (sitNum[sitNum.Count - 1].position == mPlayerPosition.position)
                 {
                     isEnd = true;
@@ -1004,7 +1004,7 @@ namespace Game14
             }
             for (int i = 0; i < selfSit && !isEnd; i++)
             {
-                sitNum.Add(UIGame14Root.GetIns().GetTablePos2(i));
+                sitNum.Add(UIGame14Root.GetInstance().GetTablePos2(i));
                 if (sitNum[sitNum.Count - 1].position == mPlayerPosition.position)
                 {
                     isEnd = true;
@@ -1029,7 +1029,7 @@ namespace Game14
                             if (isOver)
                             {
                                 seatParent.SetActive(true);
-                                if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                                 {
                                     MoveHeadToTarget(mPerTime);
                                 }
@@ -1047,7 +1047,7 @@ namespace Game14
                     mySequence.Append(transform.DOMove(sitNum[1].position, mPerTime).SetEase(Ease.Linear)).OnComplete(() =>
                     {
                         seatParent.SetActive(true);
-                        if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                        if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                         {
                             MoveHeadToTarget(mPerTime);
                         }
@@ -1062,7 +1062,7 @@ namespace Game14
             else
             {
                 seatParent.SetActive(true);
-                if (mCurPosition == UIGame14Root.GetIns().mCurSitNum)
+                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                 {
                     MoveHeadToTarget(1f);
                 }
@@ -1091,10 +1091,10 @@ namespace Game14
         {
             seatParent.SetActive(false);
             mCurPosition = currentSit;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
             selfSit = trueSit;
-            transform.position = currentSit == -1 ? mPlayerPosition.position : UIGame14Root.GetIns().GetTablePos2(trueSit).position;
+            transform.position = currentSit == -1 ? mPlayerPosition.position : UIGame14Root.GetInstance().GetTablePos2(trueSit).position;
             Debug.Log(currentSit + "    " + trueSit);
         }
 
@@ -1128,27 +1128,27 @@ namespace Game14
         void ReciveAni()
         {
             AccountBaseInfo mBaseData = LoginManager.GetInstance().GetAccountBaseInfo();
-            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
+            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetRoomEnterBody();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 
             string pri = fixRoomInfo.fixRoomPrivate;
             Big2Proto.FixRoomBig2Info roomInfo = JsonUtility.FromJson<Big2Proto.FixRoomBig2Info>(pri);
             Big2Proto.SC_SUBS_GAME_STATUS mGameStatus = roomInfo.gameStatus;
             transform.GetComponent<RectTransform>().anchoredPosition = headRecive;
-            UIGame14Root.GetIns().SetMoneytype(mBaseData, mGameStatus);
+            UIGame14Root.GetInstance().SetMoneytype(mBaseData, mGameStatus);
         }
 
         void ReciveHeadAni()
         {
             AccountBaseInfo mBaseData = LoginManager.GetInstance().GetAccountBaseInfo();
-            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetEnterBodys();
+            ClientProto.SC_CMD_ROOM_ENTER_body bodys = LobbyManager.GetInstance().GetRoomEnterBody();
             ClientProto.FixRoomInfo fixRoomInfo = bodys.roomInfo;
 
             string pri = fixRoomInfo.fixRoomPrivate;
             Big2Proto.FixRoomBig2Info roomInfo = JsonUtility.FromJson<Big2Proto.FixRoomBig2Info>(pri);
             Big2Proto.SC_SUBS_GAME_STATUS mGameStatus = roomInfo.gameStatus;
             transform.GetComponent<RectTransform>().anchoredPosition = headRecive;
-            UIGame14Root.GetIns().SetMoneytype(mBaseData, mGameStatus);
+            UIGame14Root.GetInstance().SetMoneytype(mBaseData, mGameStatus);
         }
 
         public void GetPlayerInfo(ClientProto.RoomMember roommem, bool isCloseSeat, ClientProto.SC_CMD_ROOM_SITDOWN_body sitbody = null)
@@ -1157,7 +1157,7 @@ namespace Game14
             Debug.LogError("Player:" + gameObject.name);
             head.gameObject.SetActive(true);
             mHead = roommem.icon;
-            head.sprite = UICreate.GetPlayerHead(int.Parse(roommem.icon));
+            head.sprite = UIManager.GetImageSpriteByAtlas(int.Parse(roommem.icon));
             sit.gameObject.SetActive(false);
             seatParent.SetActive(true);
             isHavePop = true;
@@ -1167,7 +1167,7 @@ namespace Game14
             mRoomMember.icon = roommem.icon;
             mRoomMember.jetton = roommem.jetton;
             mCurMoney = roommem.jetton;
-            coin.text = Utility.GetStandardString(roommem.jetton);
+            coin.text = TempUtils.FormatGoldNumberSimple(roommem.jetton);
             InitPlayerObj(true);
             sitTableNum.transform.parent.gameObject.SetActive(false);
             ShowWaitImg(isCloseSeat);
@@ -1179,7 +1179,7 @@ namespace Game14
             Debug.LogError("Player:" + gameObject.name);
             head.gameObject.SetActive(true);
             mHead = roommem.icon;
-            head.sprite = UICreate.GetPlayerHead(int.Parse(roommem.icon));
+            head.sprite = UIManager.GetImageSpriteByAtlas(int.Parse(roommem.icon));
             sit.gameObject.SetActive(false);
             seatParent.SetActive(true);
             isHavePop = true;
@@ -1189,7 +1189,7 @@ namespace Game14
             mRoomMember.icon = roommem.icon;
             mRoomMember.jetton = roommem.jetton;
             mCurMoney = roommem.jetton;
-            coin.text = Utility.GetStandardString(roommem.jetton);
+            coin.text = TempUtils.FormatGoldNumberSimple(roommem.jetton);
             InitPlayerObj(true);
             sitTableNum.transform.parent.gameObject.SetActive(false);
             ShowWaitImg(isCloseSeat);
@@ -1253,8 +1253,8 @@ namespace Game14
         public void SetSitNum(int num = -1)
         {
             mCurPosition = num;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
         }
 
         public void IsClickSitButton(bool b)
@@ -1283,33 +1283,33 @@ namespace Game14
         {
             seatParent.SetActive(false);
             mCurPosition = currentSit;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
             selfSit = trueSit;
-            transform.position = currentSit == -1 ? mPlayerPosition.position : UIGame14Root.GetIns().GetTablePos(trueSit).position;
+            transform.position = currentSit == -1 ? mPlayerPosition.position : UIGame14Root.GetInstance().GetTablePos(trueSit).position;
             Debug.Log(currentSit + "    " + trueSit);
         }
         public void SetPosistion(int currentSit = -1, int trueSit = -1)
         {
             seatParent.SetActive(false);
             mCurPosition = currentSit;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[mCurPosition + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
             selfSit = trueSit;
-            transform.position = currentSit == -1 ? mPlayerPosition.position : UIGame14Root.GetIns().GetTablePos2(trueSit).position;
+            transform.position = currentSit == -1 ? mPlayerPosition.position : UIGame14Root.GetInstance().GetTablePos2(trueSit).position;
             Debug.Log(currentSit + "    " + trueSit);
         }
         public void SetWriteNumber(int writeNum)
         {
-            sitTableNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[writeNum + 1];
-            sitNameNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[writeNum + 1];
+            sitTableNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[writeNum + 1];
+            sitNameNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[writeNum + 1];
             sitTableNum.gameObject.SetActive(true);
         }
 
         public void SetWriteNum(int writeNum)
         {
-            sitTableNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[writeNum + 1];
-            sitNameNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetIns().SitNum[writeNum + 1];
+            sitTableNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[writeNum + 1];
+            sitNameNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[writeNum + 1];
             sitTableNum.gameObject.SetActive(true);
         }
 
@@ -1488,18 +1488,18 @@ namespace Game14
         public void ShowSettlement(long bet, long allChips, string name, int headId = 0)
         {
             playerName.text = name;
-            head.sprite = UICreate.GetPlayerHead(headId);
-            myBet.text = Utility.GetStandardString(bet);
+            head.sprite = UIManager.GetImageSpriteByAtlas(headId);
+            myBet.text = TempUtils.FormatGoldNumberSimple(bet);
             ImgCoin.transform.localPosition = new Vector3(0, 35, 0);
             ImgCoin.SetActive(true);
-            coin.text = Utility.GetStandardString(allChips);
+            coin.text = TempUtils.FormatGoldNumberSimple(allChips);
             if (bet >= 0)
             {
-                Arrow.sprite = UIGame14Root.GetIns().Arrows[0];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
             }
             else
             {
-                Arrow.sprite = UIGame14Root.GetIns().Arrows[1];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
             }
             seatParent.SetActive(true);
             head.gameObject.SetActive(true);
@@ -1511,18 +1511,18 @@ namespace Game14
         public void SetSettlement(long bet, long allChips, string name, int headId = 0)
         {
             playerName.text = name;
-            head.sprite = UICreate.GetPlayerHead(headId);
-            myBet.text = Utility.GetStandardString(bet);
+            head.sprite = UIManager.GetImageSpriteByAtlas(headId);
+            myBet.text = TempUtils.FormatGoldNumberSimple(bet);
             ImgCoin.transform.localPosition = new Vector3(0, 35, 0);
             ImgCoin.SetActive(true);
-            coin.text = Utility.GetStandardString(allChips);
+            coin.text = TempUtils.FormatGoldNumberSimple(allChips);
             if (bet >= 0)
             {
-                Arrow.sprite = UIGame14Root.GetIns().Arrows[0];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
             }
             else
             {
-                Arrow.sprite = UIGame14Root.GetIns().Arrows[1];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
             }
             seatParent.SetActive(true);
             head.gameObject.SetActive(true);
@@ -1542,11 +1542,11 @@ namespace Game14
             mRoomMember.jetton = allChips;
             if (bet < 0)
             {
-                Arrow.sprite = UIGame14Root.GetIns().Arrows[1];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
             }
             else
             {
-                Arrow.sprite = UIGame14Root.GetIns().Arrows[0];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
                 ShowWinEffect(true);
             }
             StartCoroutine(BeShowedByOthers(true, bet, allChips, mCurMoney));
@@ -1558,11 +1558,11 @@ namespace Game14
             mRoomMember.jetton = allChips;
             if (bet < 0)
             {
-                Arrow.sprite = UIGame14Root.GetIns().Arrows[1];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
             }
             else
             {
-                Arrow.sprite = UIGame14Root.GetIns().Arrows[0];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
                 ShowWinEffect(true);
             }
             StartCoroutine(BeShowedByOthers(true, bet, allChips, mCurMoney));

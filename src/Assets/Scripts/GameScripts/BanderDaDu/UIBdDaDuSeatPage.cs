@@ -43,8 +43,8 @@ public class UIBdDaDuSeatPage : MonoBehaviour
 
     private void CloseButtonOnClick()
     {
-        SoundManager.GetInstance().PlayShortEffect(LocManager.GetInstance().GetAudioLangByKey(AudioLangKey.BANDERDADU_UICLOSE));
-        UIManager.CloseWindow(UIManager.BanderDaDuApp);
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BANDERDADU_UICLOSE);
+        UIManager.RemovePageByName(UIManager.S_BANDAR_SEAT);
     }
 
     // Update is called once per frame
@@ -66,13 +66,13 @@ public class UIBdDaDuSeatPage : MonoBehaviour
         mSearchBtn_v.enabled = false;
         mNextShowSearchButtonTime = Time.realtimeSinceStartup + 1.0f;
 
-        SoundManager.GetInstance().PlayShortEffect(LocManager.GetInstance().GetAudioLangByKey(AudioLangKey.BANDERDADU_UICLICK));
-        LobbyManager.GetInstance().ReqKlotskiGameLevel(mGameId, sTableLimitIndex+2, people, -1);
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BANDERDADU_UICLICK);
+        LobbyManager.GetInstance().ReqQuickSeat(mGameId, sTableLimitIndex+2, people, -1);
     }
     private void _onPlayerLimitTapBar(int index)
     {
         Debug.LogError("onClick:" + index);
-        SoundManager.GetInstance().PlayShortEffect(LocManager.GetInstance().GetAudioLangByKey(AudioLangKey.BANDERDADU_UICLICK));
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BANDERDADU_UICLICK);
         sPlayerLimitIndex = index;
         _updatePlayerLimitTapBar();
     }
@@ -124,7 +124,7 @@ public class UIBdDaDuSeatPage : MonoBehaviour
     private void _onTableLimitTapBar(int index)
     {      
         Debug.LogError("onClick:" + index);
-        SoundManager.GetInstance().PlayShortEffect(LocManager.GetInstance().GetAudioLangByKey(AudioLangKey.BANDERDADU_UICLICK));
+        SoundManager.GetInstance().PlayEffect(AudioLangKey.BANDERDADU_UICLICK);
         sTableLimitIndex = index;
         _updateTableLimitTapBar();
     }
@@ -161,11 +161,11 @@ public class UIBdDaDuSeatPage : MonoBehaviour
         _updatePlayerLimitTapBar();
 
 
-        if (LobbyManager.GetInstance().GetCurSelectGameId() == null ||
-            LobbyManager.GetInstance().GetCurGameId().CompareTo(gameId) != 0)
+        if (LobbyManager.GetInstance().GetSC_CMD_QUICKSEAT_INFO() == null ||
+            LobbyManager.GetInstance().GetCurrentQuickSeatGameID().CompareTo(gameId) != 0)
         {
-            LobbyManager.GetInstance().ReqEnterGameScene(gameId);
-            LobbyManager.GetInstance().ReqKlotskiGameMembers(mGameId);
+            LobbyManager.GetInstance().RequestQuickSeatInfo(gameId);
+            LobbyManager.GetInstance().SetCurrentQuickSeatGameID(mGameId);
         }
     }
 

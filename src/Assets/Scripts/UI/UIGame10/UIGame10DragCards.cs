@@ -218,7 +218,7 @@ public class UIGame10DragCards : MonoBehaviour, IDragHandler, IEndDragHandler, I
 
 
         mCardGo.transform.GetComponent<RectTransform>().anchoredPosition = mDragStartPtn;
-        LMMonoSingleton<SoundManager>.GetInstance().PlayCrucialPointSound(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.BANDERADuQ_SEE));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BANDERADuQ_SEE);
     }
     private void deb() {
         Debug.Log("111111现在底牌为" + cardNum[1]);

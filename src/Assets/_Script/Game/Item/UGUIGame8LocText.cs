@@ -5,14 +5,14 @@ using System;
 public class UGUIGame8LocText : MonoBehaviour
 {
     public int locID;
-    public e locType;
+    public LocKey locType;
     // Use this for initialization
     void Start()
     {
         RefestText();
     }
 
-    public void SetTextType(e type)
+    public void SetTextType(LocKey type)
     {
         locID = (int)type;
         RefestText();
@@ -22,7 +22,7 @@ public class UGUIGame8LocText : MonoBehaviour
     {
         string tempStr = string.Empty;
         if (locID > 0)
-            tempStr = LMMonoSingleton<LocManager>.GetInstance().GetText((e)locID);
+            tempStr = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
         else
             tempStr = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
         if (tempStr != null && tempStr.Length > 0)

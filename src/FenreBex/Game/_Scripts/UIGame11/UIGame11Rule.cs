@@ -24,10 +24,10 @@ public class UIGame11Rule : MonoBehaviour
     {
         RenRoom = GameObject.Find("ButtonHoom");
 
-        var text1 = LMMonoSingleton<LocManager>.GetInstance().bud(g.Key_GAME11BDSK_RULE_TITLE1);
-        var text2 = LMMonoSingleton<LocManager>.GetInstance().bud(g.Key_GAME11BDSK_RULE_TITLE2);
-        var text3 = LMMonoSingleton<LocManager>.GetInstance().bud(g.Key_GAME11BDSK_RULE_TITLE3);
-        var text4 = LMMonoSingleton<LocManager>.GetInstance().bud(g.Key_GAME11BDSK_RULE_TITLE4);
+        var text1 = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.Key_GAME11BDSK_RULE_TITLE1);
+        var text2 = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.Key_GAME11BDSK_RULE_TITLE2);
+        var text3 = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.Key_GAME11BDSK_RULE_TITLE3);
+        var text4 = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.Key_GAME11BDSK_RULE_TITLE4);
 
         title1.text = text1.Replace("{CM}", ",");
         title2.text = text2.Replace("{CM}", ",");
@@ -37,8 +37,8 @@ public class UIGame11Rule : MonoBehaviour
 
     private void Close()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buv(bl.BANDERSK_UICLOSE));
-        UIManager.RemovePageByName(mn.um);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BANDERSK_UICLOSE);
+        UIManager.RemovePageByName(UIManager.S_SAKONG_RULES);
     }
 
     void Update()

@@ -80,10 +80,10 @@ public class Game14ProfilePage : MonoBehaviour {
 
 	private void Hide()
 	{
-		SoundManager.GetInstance().PlayShotClip(LocManager.GetInstance().PlayFile(SOUND_CLIPS_NAME.BigTwo_Close));
+		SoundManager.GetInstance().PlayEffect(AudioLangKey.BigTwo_Close);
 		(mRootImage.rectTransform.DOLocalMoveX(718f, 0.3f, false)).SetEase(Ease.OutQuad).OnComplete(
 			() => {
-				Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+				UIManager.RemovePageByName(UIManager.S_GAME14_PROFILE);
 			}
 		);
 	}
@@ -101,28 +101,28 @@ public class Game14ProfilePage : MonoBehaviour {
 			icon = int.Parse(mem.icon);
 		}
 		
-		this.mHeadIconImage.sprite = Game14ClientCommon.GetHeadSprite(icon);
-		this.mHeadIconImageS.sprite = Game14ClientCommon.GetHeadSprite(icon);
+		this.mHeadIconImage.sprite = UIManager.GetImageSpriteByAtlas(icon);
+		this.mHeadIconImageS.sprite = UIManager.GetImageSpriteByAtlas(icon);
 		if (mem.id == LoginManager.GetInstance().GetAccountBaseInfo().id)
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(true);
 			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
-			this.mChipsAll.text = Utils.formatNumStr3_3_3(allcoin);
+			this.mChipsAll.text = TempUtils.FormatGoldNumberSimple(allcoin);
 
 			this.mChipsAllS.transform.parent.gameObject.SetActive(true);
 			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
-			this.mChipsAllS.text = Utils.formatNumStr3_3_3(allcoin);
+			this.mChipsAllS.text = TempUtils.FormatGoldNumberSimple(allcoin);
 		}
 		else
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(false);
 			this.mChipsAllS.transform.parent.gameObject.SetActive(false);
 		}
-		this.mChips.text = Utils.formatNumStr3_3(mem.jetton);
+		this.mChips.text = TempUtils.FormatGoldNumberSimple(mem.jetton);
 
-		this.mChipsS.text = Utils.formatNumStr3_3(mem.jetton);
+		this.mChipsS.text = TempUtils.FormatGoldNumberSimple(mem.jetton);
 
 		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetAccountBaseInfo().coin - mem.jetton));
 		this.mNameText.text = mem.name;
@@ -140,8 +140,8 @@ public class Game14ProfilePage : MonoBehaviour {
 
 	public void OnCloseButtonDownS()
 	{
-		SoundManager.GetInstance().PlayShotClip(LocManager.GetInstance().PlayFile(SOUND_CLIPS_NAME.BigTwo_Close));
-		Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+		SoundManager.GetInstance().PlayEffect(AudioLangKey.BigTwo_Close);
+		UIManager.RemovePageByName(UIManager.S_GAME14_PROFILE);
 	}
 
 	private void AddListeners()
@@ -153,10 +153,10 @@ public class Game14ProfilePage : MonoBehaviour {
 
 	private void OnCloseButtonDown()
 	{
-		SoundManager.GetInstance().PlayShotClip(LocManager.GetInstance().PlayFile(SOUND_CLIPS_NAME.BigTwo_Close));
+		SoundManager.GetInstance().PlayEffect(AudioLangKey.BigTwo_Close);
 		(mRootImage.rectTransform.DOLocalMoveX(718f, 0.3f, false)).SetEase(Ease.OutQuad).OnComplete(
 			() => {
-				Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+				UIManager.RemovePageByName(UIManager.S_GAME14_PROFILE);
 			}
 		);
 	}
@@ -200,13 +200,13 @@ public class Game14ProfilePage : MonoBehaviour {
 
 	private static void OnHideComplete()
 	{
-		Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+		UIManager.RemovePageByName(UIManager.S_GAME14_PROFILE);
 	}
 
 	public void CloseWithSound()
 	{
-		SoundManager.GetInstance().PlayShotClip(LocManager.GetInstance().PlayFile(SOUND_CLIPS_NAME.BigTwo_Close));
-		Game14ClientCommon.HidePanel(Game14ClientCommon.profilePanel);
+		SoundManager.GetInstance().PlayEffect(AudioLangKey.BigTwo_Close);
+		UIManager.RemovePageByName(UIManager.S_GAME14_PROFILE);
 	}
 
 	private void OnDisable()
@@ -232,27 +232,27 @@ public class Game14ProfilePage : MonoBehaviour {
 			icon = int.Parse(mem.icon);
 		}
 
-		this.mHeadIconImage.sprite = Game14ClientCommon.GetHeadSprite(icon);
-		this.mHeadIconImageS.sprite = Game14ClientCommon.GetHeadSprite(icon);
+		this.mHeadIconImage.sprite = UIManager.GetImageSpriteByAtlas(icon);
+		this.mHeadIconImageS.sprite = UIManager.GetImageSpriteByAtlas(icon);
 		if (mem.id == LoginManager.GetInstance().GetAccountBaseInfo().id)
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(true);
 			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
-			this.mChipsAll.text = Utils.formatNumStr3_3_3(allcoin);
+			this.mChipsAll.text = TempUtils.FormatGoldNumberSimple(allcoin);
 
 			this.mChipsAllS.transform.parent.gameObject.SetActive(true);
 			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
-			this.mChipsAllS.text = Utils.formatNumStr3_3_3(allcoin);
+			this.mChipsAllS.text = TempUtils.FormatGoldNumberSimple(allcoin);
 		}
 		else
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(false);
 			this.mChipsAllS.transform.parent.gameObject.SetActive(false);
 		}
-		this.mChips.text = Utils.formatNumStr3_3(mem.jetton);
-		this.mChipsS.text = Utils.formatNumStr3_3(mem.jetton);
+		this.mChips.text = TempUtils.FormatGoldNumberSimple(mem.jetton);
+		this.mChipsS.text = TempUtils.FormatGoldNumberSimple(mem.jetton);
 
 		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetAccountBaseInfo().coin - mem.jetton));
 		this.mNameText.text = mem.name;

@@ -60,7 +60,7 @@ public class HistoryMy : MonoBehaviour {
 		}
 
 		jetton.transform.Find("TextBet").localPosition = new Vector3(0, 0, 0);
-		jetton.transform.Find("TextBet").GetComponent<Text>().text = Utils.formatNumStr3_3(coin);
+		jetton.transform.Find("TextBet").GetComponent<Text>().text = TempUtils.FormatGoldNumberSimple(coin);
 
 		float textwitch = jetton.transform.Find("TextBet").GetComponent<Text>().preferredWidth;
 		jetton.transform.Find("TextBet").localPosition = new Vector3(jetton.transform.Find("TextBet").localPosition.x + 20, jetton.transform.Find("TextBet").localPosition.y, 0);
@@ -68,9 +68,9 @@ public class HistoryMy : MonoBehaviour {
 		jetton.transform.Find("Image").localPosition = new Vector3(-(textwitch/2 - 4), 0, 0);
 		jetton.transform.Find("ImgArrow").localPosition = new Vector3(-(textwitch/2 + 20), 0, 0);
 
-		myCoin.text = Utils.formatNumStr3_3(allmy);
+		myCoin.text = TempUtils.FormatGoldNumberSimple(allmy);
 		myName.text = name;
-		head.sprite = Game14ClientCommon.GetHeadSprite(icon);
+		head.sprite = UIManager.GetImageSpriteByAtlas(icon);
 		Debug.Log("我的座位是+++++++++++" + seartNum);
 		sitNum.sprite = this.numImg[seartNum];
 		if (cards.Length == 0)
@@ -374,16 +374,16 @@ public class HistoryMy : MonoBehaviour {
 			Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
 		}
 		jetton.transform.Find("TextBet").localPosition = new Vector3(0, 0, 0);
-		jetton.transform.Find("TextBet").GetComponent<Text>().text = Utils.formatNumStr3_3(coin);
+		jetton.transform.Find("TextBet").GetComponent<Text>().text = TempUtils.FormatGoldNumberSimple(coin);
 		
 		float textwitch = jetton.transform.Find("TextBet").GetComponent<Text>().preferredWidth;
 		jetton.transform.Find("TextBet").localPosition = new Vector3(jetton.transform.Find("TextBet").localPosition.x + 20, jetton.transform.Find("TextBet").localPosition.y, 0);
 		jetton.GetComponent<RectTransform> ().sizeDelta = new Vector2 (textwitch + 60, 25);
 		jetton.transform.Find("Image").localPosition = new Vector3(-(textwitch/2 - 4), 0, 0);
 		jetton.transform.Find("ImgArrow").localPosition = new Vector3(-(textwitch/2 + 20), 0, 0);
-		myCoin.text = Utils.formatNumStr3_3(allmy);
+		myCoin.text = TempUtils.FormatGoldNumberSimple(allmy);
 		myName.text = name;
-		head.sprite = Game14ClientCommon.GetHeadSprite(icon);
+		head.sprite = UIManager.GetImageSpriteByAtlas(icon);
 		Debug.Log("我的座位是+++++++++++" + seartNum);
 		sitNum.sprite = this.numImg[seartNum];
 		if (cards.Length == 0)

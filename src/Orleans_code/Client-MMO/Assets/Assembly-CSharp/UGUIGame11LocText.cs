@@ -5,7 +5,7 @@ public class UGUIGame11LocText : MonoBehaviour
 {
 	// serialized
 	public int locID;
-	public LOC locType;
+	public LocKey locType;
 
 	void RefreshOnEnable()
 	{
@@ -28,7 +28,7 @@ public class UGUIGame11LocText : MonoBehaviour
 
 		if (locID > 0)
 		{
-			name = LocManager.GetInstance().GetText((LOC)locID);
+			name = LocManager.GetInstance().GetText((LocKey)locID);
 		}
 		else
 		{
@@ -52,7 +52,7 @@ public class UGUIGame11LocText : MonoBehaviour
 	}
 	
 	#region 已弃置
-	public void SetLocID(LOC id)
+	public void SetLocID(LocKey id)
 	{
 		locID = (int)id;
 		UpdateUI();
@@ -64,7 +64,7 @@ public class UGUIGame11LocText : MonoBehaviour
 		UpdateUI();
 	}
 
-	public void SetLocType(LOC id)
+	public void SetLocType(LocKey id)
 	{
 		locID = (int)id;
 		UpdateUI();
@@ -76,7 +76,7 @@ public class UGUIGame11LocText : MonoBehaviour
 		
 		if (locID > 0)
 		{
-			name = LocManager.GetInstance().GetText((LOC)locID);
+			name = LocManager.GetInstance().GetText((LocKey)locID);
 		}
 		else
 		{

@@ -1,4 +1,3 @@
-using LoadLanguage;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -38,7 +37,7 @@ namespace Game13
 			}
 			else
 			{
-				mNumText.text = mp.bds(mNowNum);
+				mNumText.text = TempUtils.FormatGoldNumberSimple(mNowNum);
 			}
 		}
 
@@ -46,7 +45,7 @@ namespace Game13
 		{
 			for (int i = 0; i < mNumberButton.Length; i++)
 			{
-				EventTriggerListener.sx(mNumberButton[i].gameObject).onClick += OnNumberClick;
+				EventTriggerListener.Get(mNumberButton[i].gameObject).onClick += OnNumberClick;
 			}
 			mCloseBtn.onClick.AddListener(OnCloseClick);
 			mOkBtn.onClick.AddListener(OnOkClick);
@@ -62,7 +61,7 @@ namespace Game13
 
 		private void OnNumberClick(GameObject button, PointerEventData eventData)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.SICBO_CLICK);
 			if (mNumText.text.Length < 18)
 			{
 				int num = int.Parse(button.name);
@@ -73,7 +72,7 @@ namespace Game13
 
 		private void OnCloseClick()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.SICBO_CLICK);
 			base.gameObject.SetActive(false);
 			if (onInputClose != null)
 			{
@@ -83,14 +82,14 @@ namespace Game13
 
 		private void OnDeleteClick()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.SICBO_CLICK);
 			mNowNum /= 10L;
 			RefreshNumText();
 		}
 
 		private void OnOkClick()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bur(bv.SICBO_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.SICBO_CLICK);
 			if (mNowNum > 0)
 			{
 				base.gameObject.SetActive(false);
@@ -101,7 +100,7 @@ namespace Game13
 			}
 			else
 			{
-				UIGame13Root.ffy().fjo(LMMonoSingleton<LocManager>.GetInstance().btz(r.KEY_GAME13_PROMPT_INPUT_ERROR), 2f);
+				UIGame13Root.ffy().fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_PROMPT_INPUT_ERROR), 2f);
 			}
 		}
 
@@ -112,7 +111,7 @@ namespace Game13
 			mDeleteBtn.onClick.RemoveAllListeners();
 			for (int i = 0; i < mNumberButton.Length; i++)
 			{
-				EventTriggerListener.sx(mNumberButton[i].gameObject).onClick = null;
+				EventTriggerListener.Get(mNumberButton[i].gameObject).onClick = null;
 			}
 			onInputOk = null;
 			onInputClose = null;

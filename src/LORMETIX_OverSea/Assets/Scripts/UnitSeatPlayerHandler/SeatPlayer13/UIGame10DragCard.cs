@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.ExceptionServices;
 using DG.Tweening;
-using User;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -51,13 +50,13 @@ public class UIGame10DragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IB
         
         if (cardFont)
         {
-            UIGame10Root.czc().dbf(mCard2.GetComponent<Image>(), cardNum[1]);
+            UIGame10Root.GetInstance().ChangeCardSprite(mCard2.GetComponent<Image>(), cardNum[1]);
             Debug.Log("当横版前第二场卡牌的数字为:" + cardNum[1]);
         
         }
         else
         {
-            UIGame10Root.czc().dbf(mCard2.GetComponent<Image>(), cardNum[0]);
+            UIGame10Root.GetInstance().ChangeCardSprite(mCard2.GetComponent<Image>(), cardNum[0]);
             Debug.Log("当横版前第二场卡牌的数字为:" + cardNum[1]);
         }
         mCard2.SetActive(true);
@@ -78,7 +77,7 @@ public class UIGame10DragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IB
         mIsCardBack = false;
         mIsBackStart = true;
         mCardGo.transform.GetComponent<RectTransform>().anchoredPosition = mDragStartPtn;
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buu(bi.BANDERADuQ_SEE));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BANDERADuQ_SEE);
     }
 
     void Update()
@@ -124,7 +123,7 @@ public class UIGame10DragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IB
         cardNum = laiziNum;
         Debug.Log("进入 横版 卡牌偷看拼接 当前数字为"+ cardNum[0]+" :"+ cardNum[1]);
         
-        UIGame10Root.czc().dbf(mCard.GetComponent<Image>(), laiziNum[0]);
+        UIGame10Root.GetInstance().ChangeCardSprite(mCard.GetComponent<Image>(), laiziNum[0]);
          rotateCard.gameObject.SetActive(true);
     }
 
@@ -173,7 +172,7 @@ public class UIGame10DragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IB
         mIsBackStart = true;
         mCardGo.transform.GetComponent<RectTransform>().anchoredPosition = mDragStartPtn;
 
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buu(bi.BANDERADuQ_SEE));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BANDERADuQ_SEE);
     }
 
     private void Start()
@@ -228,7 +227,7 @@ public class UIGame10DragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IB
             {
                 mCardGo.SetActive(false);
                 mCard2.transform.localRotation = Quaternion.Euler(new Vector3(0, 90, 0));
-                UIGame10Root.czc().dbf(mCard2.GetComponent<Image>(), cardArray[index]);
+                UIGame10Root.GetInstance().ChangeCardSprite(mCard2.GetComponent<Image>(), cardArray[index]);
                 mCard2.SetActive(true);
             }));
         m_Sequence.Append(mCard2.transform.DORotate(new Vector3(0, 180, 0), 0.3f));
@@ -243,7 +242,7 @@ public class UIGame10DragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IB
             m_Sequence.Append(mCard.transform.DORotate(new Vector3(0, 0, 0), 0.15f).OnComplete(() =>
             {
 
-                UIGame10Root.czc().dbf(mCard.GetComponent<Image>(), cardNum[1]);
+                UIGame10Root.GetInstance().ChangeCardSprite(mCard.GetComponent<Image>(), cardNum[1]);
             }));
             cardFont = false;
         }
@@ -253,7 +252,7 @@ public class UIGame10DragCard : MonoBehaviour, IDragHandler, IEndDragHandler, IB
             m_Sequence.Append(mCard.transform.DORotate(new Vector3(0, 0, 0), 0.15f).OnComplete(() =>
             {
 
-                UIGame10Root.czc().dbf(mCard.GetComponent<Image>(), cardNum[0]);
+                UIGame10Root.GetInstance().ChangeCardSprite(mCard.GetComponent<Image>(), cardNum[0]);
             }));
             cardFont = true;
         }

@@ -19,12 +19,12 @@ public class CardMove : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler
     #region old
     public void OnPointerEnter(PointerEventData eventData)
     {
-        UIGame14Root.I.cardManager.OnPointerEnterCard(transform);
+        UIGame14Root.GetInstance().cardManager.OnPointerEnterCard(transform);
     }
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        UIGame14Root.I.cardManager.OnPointerDownCard(transform);
+        UIGame14Root.GetInstance().cardManager.OnPointerDownCard(transform);
     }
     #endregion
 

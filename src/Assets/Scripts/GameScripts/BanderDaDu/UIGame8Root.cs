@@ -1,0 +1,50 @@
+using UnityEngine;
+
+/// <summary>
+/// The Bandar DaDu table (game 8): its live video and the logic sequence the heartbeat reports.
+/// </summary>
+public class UIGame8Root : MonoBehaviour
+{
+    private static UIGame8Root sInstance;
+
+    [SerializeField]
+    private UIBandarLiveStream mLiveStream;
+
+    private int mLogicSeq;
+
+    public static UIGame8Root GetUIGame8()
+    {
+        return sInstance;
+    }
+
+    public int djf()
+    {
+        return mLogicSeq;
+    }
+
+    private void Awake()
+    {
+        sInstance = this;
+    }
+
+    private void Start()
+    {
+        mLiveStream.MyStart();
+    }
+
+    private void OnDestroy()
+    {
+        if (sInstance == this)
+        {
+            sInstance = null;
+        }
+    }
+
+    /// <summary>
+    /// The stream went off: the video panel hides.
+    /// </summary>
+    public void ClickHideVedioUi()
+    {
+        mLiveStream.gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,229 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The Big Two table (game 14): seats and their positions, card sprites, the players, the hand's selection,
+/// coin roll-ups, tips, the chat bubbles and the logic sequence the heartbeat reports.
+/// Cards are the server's numbers: suit * 16 + rank (1-13, 17-29, 33-45, 49-61); the sprite arrays are indexed by them.
+/// </summary>
+public class UIGame14Root : MonoBehaviour
+{
+    private static UIGame14Root sInstance;
+
+    /// <summary>
+    /// Seat number sprites (index = seat + 1).
+    /// </summary>
+    public Sprite[] SitNum;
+
+    /// <summary>
+    /// Win (0) and lose (1) arrows.
+    /// </summary>
+    public Sprite[] Arrows;
+
+    public Game14.UIGame14Player[] mGame14PlayerArray;
+
+    public SelectManager cardManager;
+
+    /// <summary>
+    /// My seat (-1 while watching).
+    /// </summary>
+    public int mCurSitNum = -1;
+
+    /// <summary>
+    /// Set when the buy-in was sent with enough coin; cleared by the sit-down answer.
+    /// </summary>
+    public bool mIsSitDown;
+
+    [SerializeField]
+    private Transform[] mTablePos;
+
+    [SerializeField]
+    private Transform[] mTablePos2;
+
+    [SerializeField]
+    private Sprite[] mCardIcons;
+
+    [SerializeField]
+    private Sprite[] mLargerCards;
+
+    [SerializeField]
+    private Sprite[] mTableCards;
+
+    [SerializeField]
+    private Sprite[] mEmojSprites;
+
+    [SerializeField]
+    private Text mMyCoinText;
+
+    private bool mIsChatTap;
+
+    private int mLogicSeq;
+
+    public static UIGame14Root GetInstance()
+    {
+        return sInstance;
+    }
+
+    public int ejp()
+    {
+        return mLogicSeq;
+    }
+
+    private void Awake()
+    {
+        sInstance = this;
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_INTERACTIVE, OnInteractive);
+    }
+
+    private void OnDestroy()
+    {
+        Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_INTERACTIVE, OnInteractive);
+        if (sInstance == this)
+        {
+            sInstance = null;
+        }
+    }
+
+    /// <summary>
+    /// A chat line or an emote of a seated player: shown in that player's bubble.
+    /// </summary>
+    private void OnInteractive(SocketPackage msg)
+    {
+        ClientProto.SC_CMD_ROOM_INTERACTIVE data = msg.Parse<ClientProto.SC_CMD_ROOM_INTERACTIVE>();
+        if (data == null || data.body == null)
+        {
+            return;
+        }
+        for (int i = 0; i < mGame14PlayerArray.Length; i++)
+        {
+            if (mGame14PlayerArray[i].selfSit == data.body.chair)
+            {
+                mGame14PlayerArray[i].ShowTalk(true, data.body.content, data.body.isText ? null : mEmojSprites);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Where seat i sits on the horizontal table.
+    /// </summary>
+    public Transform GetTablePos(int seat)
+    {
+        return mTablePos[seat];
+    }
+
+    /// <summary>
+    /// Where seat i sits on the vertical table.
+    /// </summary>
+    public Transform GetTablePos2(int seat)
+    {
+        return mTablePos2[seat];
+    }
+
+    /// <summary>
+    /// The small sprite of a card (the cards others played).
+    /// </summary>
+    public Sprite GetCardIcon(int card)
+    {
+        return card >= 0 && card < mCardIcons.Length ? mCardIcons[card] : null;
+    }
+
+    /// <summary>
+    /// The large sprite of a card (my hand).
+    /// </summary>
+    public Sprite GetLargerSprite(int card)
+    {
+        return card >= 0 && card < mLargerCards.Length ? mLargerCards[card] : null;
+    }
+
+    /// <summary>
+    /// The sprite of a card in the game-move history and the hand history.
+    /// </summary>
+    public Sprite GetGameTable(int card)
+    {
+        return card >= 0 && card < mTableCards.Length ? mTableCards[card] : null;
+    }
+
+    /// <summary>
+    /// Shows my coin once my head reached its seat.
+    /// </summary>
+    public void SetMoneytype(ClientProto.AccountBaseInfo baseInfo, Big2Proto.SC_SUBS_GAME_STATUS gameStatus)
+    {
+        if (baseInfo != null)
+        {
+            mMyCoinText.text = TempUtils.FormatGoldNumberSimple(baseInfo.coin);
+        }
+    }
+
+    /// <summary>
+    /// A play's cards reached the table: my hand is laid out again.
+    /// </summary>
+    public void PlayCardEnd()
+    {
+        if (CardDataManager.Instance() != null)
+        {
+            CardDataManager.Instance().reSetCardPos(null);
+        }
+    }
+
+    /// <summary>
+    /// Rolls the number on text up to value after delay seconds, in duration seconds.
+    /// </summary>
+    public void ControllerCoin(long value, Text text, bool fromCurrent, bool formatted, TweenCallback onComplete, long delay, bool withSign, float duration)
+    {
+        long start = 0;
+        DOTween.To(() => start, x =>
+        {
+            start = x;
+            string number = formatted ? TempUtils.FormatGoldNumberSimple(x) : x.ToString();
+            text.text = withSign && x > 0 ? "+" + number : number;
+        }, value, duration).SetDelay(delay).OnComplete(onComplete);
+    }
+
+    /// <summary>
+    /// The chat page's tab: true for chat, false for the game moves; the page opens on it next time.
+    /// </summary>
+    public void ButtomTap(bool isChat)
+    {
+        mIsChatTap = isChat;
+    }
+
+    /// <summary>
+    /// Shows a tip over the table.
+    /// </summary>
+    public void ShowSystemTips(string text)
+    {
+        GameObject page = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
+        page.GetComponent<UITipsPage>().OpenTipsPage(text, 2f);
+    }
+
+    /// <summary>
+    /// True when another player already sits on the chair; my own stale record there is dropped.
+    /// </summary>
+    public bool CheckOrRemoveMember(int chair)
+    {
+        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        if (body == null || body.memberlist == null)
+        {
+            return false;
+        }
+        string myId = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
+        for (int i = 0; i < body.memberlist.Length; i++)
+        {
+            ClientProto.RoomMember member = body.memberlist[i];
+            if (member.chair != chair)
+            {
+                continue;
+            }
+            if (member.id != myId)
+            {
+                return true;
+            }
+            System.Collections.Generic.List<ClientProto.RoomMember> rest = new System.Collections.Generic.List<ClientProto.RoomMember>(body.memberlist);
+            rest.RemoveAt(i);
+            body.memberlist = rest.ToArray();
+            return false;
+        }
+        return false;
+    }
+}

@@ -1,0 +1,146 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game12
+{
+    /// <summary>
+    /// The betting cloth of game 12: one button per spot (see UIGame12Root.ewn), each with a "Chip" image and its
+    /// "Chip/Text" amount, and the highlight of the winning spot.
+    /// </summary>
+    public class UIGame12TableChipsItem : MonoBehaviour
+    {
+        public delegate void OnClickDelegate(int spot);
+
+        public OnClickDelegate onTableClickEvent;
+
+        [SerializeField]
+        private Button[] mSpotButtons;
+
+        [SerializeField]
+        private RectTransform mHorizontalRect;
+
+        [SerializeField]
+        private RectTransform mVerticalRect;
+
+        [SerializeField]
+        private GameObject mWinHighLight;
+
+        private bool mCanBet;
+
+        public void Init()
+        {
+            for (int i = 0; i < mSpotButtons.Length; i++)
+            {
+                int spot = i;
+                mSpotButtons[i].onClick.RemoveAllListeners();
+                mSpotButtons[i].onClick.AddListener(() => OnSpotClick(spot));
+            }
+        }
+
+        private void OnSpotClick(int spot)
+        {
+            if (mCanBet && onTableClickEvent != null)
+            {
+                onTableClickEvent(spot);
+            }
+        }
+
+        /// <summary>
+        /// Shows the bet on a spot: my bet, my extra bet and the others' bet; the chip sprite follows the amount.
+        /// </summary>
+        public void fag(int spot, long myBet, long extraBet, long othersBet, bool isError)
+        {
+            if (spot < 0 || spot >= mSpotButtons.Length)
+            {
+                return;
+            }
+            Transform chip = mSpotButtons[spot].transform.Find("Chip");
+            long mine = (myBet > 0 ? myBet : 0) + (extraBet > 0 ? extraBet : 0);
+            long all = mine + (othersBet > 0 ? othersBet : 0);
+            chip.gameObject.SetActive(all > 0 || isError);
+            Image image = chip.GetComponent<Image>();
+            image.sprite = GetComponentInParent<UIGame12TableChips>().ezi(myBet, extraBet, image, isError);
+            chip.Find("Text").GetComponent<Text>().text = TempUtils.FormatGoldNumberSimple(all);
+        }
+
+        /// <summary>
+        /// Clears the chips of every spot.
+        /// </summary>
+        public void fah()
+        {
+            for (int i = 0; i < mSpotButtons.Length; i++)
+            {
+                mSpotButtons[i].transform.Find("Chip").gameObject.SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// Turns the chips to face the player on the tilted (3D) table, or back.
+        /// </summary>
+        public void fai(bool is3D)
+        {
+            Quaternion rotation = is3D ? Quaternion.Euler(-nm.bmo.x, 0f, 0f) : Quaternion.identity;
+            for (int i = 0; i < mSpotButtons.Length; i++)
+            {
+                mSpotButtons[i].transform.Find("Chip").localRotation = rotation;
+            }
+        }
+
+        public RectTransform faj()
+        {
+            return mHorizontalRect;
+        }
+
+        public RectTransform fak()
+        {
+            return mVerticalRect;
+        }
+
+        /// <summary>
+        /// Opens or closes the spots for betting.
+        /// </summary>
+        public void fal(bool canBet)
+        {
+            mCanBet = canBet;
+        }
+
+        /// <summary>
+        /// Shows (or hides) the highlight on the winning spot.
+        /// </summary>
+        public void fam(int spot, bool show)
+        {
+            if (spot < 0 || spot >= mSpotButtons.Length)
+            {
+                return;
+            }
+            mWinHighLight.transform.position = mSpotButtons[spot].transform.position;
+            mWinHighLight.SetActive(show);
+        }
+
+        /// <summary>
+        /// Hides the highlight.
+        /// </summary>
+        public void fan()
+        {
+            mWinHighLight.SetActive(false);
+        }
+
+        /// <summary>
+        /// The result came: no more bets, the highlight goes.
+        /// </summary>
+        public void fao()
+        {
+            mCanBet = false;
+            fan();
+        }
+
+        /// <summary>
+        /// A fresh cloth: no chips, no highlight.
+        /// </summary>
+        public void fap()
+        {
+            fah();
+            fan();
+        }
+    }
+}

@@ -1,0 +1,170 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game13
+{
+    /// <summary>
+    /// What UIGame13Root.fie closes.
+    /// </summary>
+    public enum nq
+    {
+        CloseAll,
+    }
+
+    /// <summary>
+    /// The road-map data of Sic Bo: the odd/even grid (bow) and the big/small grid (box), each ball at its row and column.
+    /// </summary>
+    public class nt
+    {
+        public List<SICBOProto.historyBall> bow = new List<SICBOProto.historyBall>();
+
+        public List<SICBOProto.historyBall> box = new List<SICBOProto.historyBall>();
+    }
+
+    /// <summary>
+    /// The Sic Bo table (game 13): the floating info of a long-pressed spot, the custom chip keypad, the road maps,
+    /// the tips and the logic sequence the heartbeat reports.
+    /// </summary>
+    public class UIGame13Root : MonoBehaviour
+    {
+        private static UIGame13Root sInstance;
+
+        [SerializeField]
+        private GameObject mInfoBox;
+
+        [SerializeField]
+        private Text mInfoText;
+
+        [SerializeField]
+        private UIGame13TableInputChips mInputChips;
+
+        [SerializeField]
+        private Button mInputChipsButton;
+
+        [SerializeField]
+        private UIGame13DataRecord mDataRecord;
+
+        [SerializeField]
+        private Button mRoadMapButton;
+
+        /// <summary>
+        /// The odds of each spot (the special spots after the normal ones).
+        /// </summary>
+        [SerializeField]
+        private int[] mSpotOdds;
+
+        private long mCustomChip;
+
+        private nt mRoadMap;
+
+        private int mLogicSeq;
+
+        public static UIGame13Root ffy()
+        {
+            return sInstance;
+        }
+
+        public int fhh()
+        {
+            return mLogicSeq;
+        }
+
+        private void Awake()
+        {
+            sInstance = this;
+        }
+
+        private void Start()
+        {
+            mInfoBox.SetActive(false);
+            mInputChips.Init();
+            mInputChips.onInputOk = OnCustomChip;
+            mInputChips.gameObject.SetActive(false);
+            mInputChipsButton.onClick.AddListener(OnClickInputChips);
+            mDataRecord.Init();
+            mDataRecord.gameObject.SetActive(false);
+            mRoadMapButton.onClick.AddListener(OnClickRoadMap);
+        }
+
+        private void OnDestroy()
+        {
+            if (sInstance == this)
+            {
+                sInstance = null;
+            }
+        }
+
+        private void OnClickInputChips()
+        {
+            mInputChips.ResetInput();
+            mInputChips.gameObject.SetActive(true);
+        }
+
+        private void OnCustomChip(long num)
+        {
+            mCustomChip = num;
+        }
+
+        private void OnClickRoadMap()
+        {
+            if (mDataRecord.fef(true))
+            {
+                mDataRecord.fee(mRoadMap);
+            }
+        }
+
+        /// <summary>
+        /// New road-map data: kept, and shown if the road maps are open.
+        /// </summary>
+        public void SetRoadMap(nt roadMap)
+        {
+            mRoadMap = roadMap;
+            if (mDataRecord.gameObject.activeSelf)
+            {
+                mDataRecord.fee(mRoadMap);
+            }
+        }
+
+        /// <summary>
+        /// Shows the floating info of a pressed spot at worldPos: its odds.
+        /// </summary>
+        public void fii(int spot, bool isVertical, bool isSpecial, Vector3 worldPos)
+        {
+            int odds = spot >= 0 && spot < mSpotOdds.Length ? mSpotOdds[spot] : 0;
+            mInfoText.text = (isSpecial ? "* " : string.Empty) + "1:" + odds;
+            mInfoBox.transform.position = worldPos;
+            mInfoBox.SetActive(true);
+        }
+
+        /// <summary>
+        /// Hides the floating info.
+        /// </summary>
+        public void fij()
+        {
+            mInfoBox.SetActive(false);
+        }
+
+        /// <summary>
+        /// Shows a tip for closeCD seconds.
+        /// </summary>
+        public void fjo(string text, float closeCD)
+        {
+            GameObject page = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
+            page.GetComponent<UITipsPage>().OpenTipsPage(text, closeCD);
+        }
+
+        /// <summary>
+        /// Closes the popups: the road maps, the keypad and the floating info.
+        /// </summary>
+        public void fie(nq what)
+        {
+            if (what == nq.CloseAll)
+            {
+                mDataRecord.feg();
+                mInputChips.gameObject.SetActive(false);
+                fij();
+            }
+        }
+    }
+}
