@@ -165,7 +165,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             Animator animator = mHandCardRoot.GetComponent<Animator>();
             animator.enabled = false;
         }
-        mSendCardAnimation.PreInit();
+        mSendCardAnimation.ResetState();
 
         this.SetGary(false);
         this.ShowWaitText(false);
@@ -210,7 +210,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 		{
 			headIndex = int.Parse(member.icon);
 		}
-        mHeadImage.sprite = UIGame4HisPlayerList.GetSprite(headIndex);
+        mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(headIndex);
        
 		if (mZhangJiaImage != null)
         {
@@ -306,7 +306,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             UpdateToCardSmall("");
             if (info.feeJetton > 0)
             {
-                UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
             }
             mPlayerResult.UpdatePlayerResult(winChips > 0);
 			int headIndex = 0;
@@ -318,7 +318,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 			{
 				headIndex = int.Parse(icon);
 			}
-			mHeadImage.sprite = UIGame4HisPlayerList.GetSprite(headIndex);
+			mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(headIndex);
 
             if (mZhangJiaImage != null)
             {
@@ -329,7 +329,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             }
 
             mTimeCutdown.gameObject.SetActive(false);
-            if (info.betState == (int)PokerBetState.enTPBetState_FOLD) //弃牌
+            if (info.betState == (int)TexaspokerProto.enTPBetState.enTPBetState_FOLD) //弃牌
             {
                 for (int i = 0; i < mUnOpenPokerArray.Length; i++)
                 {
@@ -338,7 +338,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
                 this.SetGary(true);
                 if (mPlayerChip != null)
                 {
-                    mPlayerChip.PlayAnim(Oper.FOLD);
+                    mPlayerChip.SetType(Op.FOLD);
                 }
             }
             else if (bIsPlay)//手牌显示
@@ -518,7 +518,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             UpdateToCardSmall("");
             if (info.feeJetton > 0)
             {
-                UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
             }
             mPlayerResult.UpdatePlayerResult(winChips > 0);
 			int headIndex = 0;
@@ -530,7 +530,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 			{
 				headIndex = int.Parse(icon);
 			}
-			mHeadImage.sprite = UIGame4HisPlayerList.GetSprite(headIndex);
+			mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(headIndex);
 
 			if (mZhangJiaImage != null)
             {
@@ -541,7 +541,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             }
 
             mTimeCutdown.gameObject.SetActive(false);
-            if (info.betState == (int)PokerBetState.enTPBetState_FOLD) //弃牌
+            if (info.betState == (int)TexaspokerProto.enTPBetState.enTPBetState_FOLD) //弃牌
             {
                 for (int i = 0; i < mUnOpenPokerArray.Length; i++)
                 {
@@ -550,7 +550,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
                 this.SetGary(true);
                 if (mPlayerChip != null)
                 {
-                    mPlayerChip.PlayAnim(Oper.FOLD);
+                    mPlayerChip.SetType(Op.FOLD);
                 }
             }
             else if (bIsPlay)//手牌显示
@@ -663,7 +663,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     private void OnClickHead()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySfx_OS(SFX.BTN_PRESS);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SFX.BTN_PRESS);
 
         //该玩家是玩玩家自己
         if (UIGame4HisPlayerList.GetSelfAccountName().Equals(UIGame4HisPlayerList.GetCurAccountName()))
@@ -775,7 +775,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 		{
 			headIndex = int.Parse(member.icon);
 		}
-        mHeadImage.sprite = UIGame4HisPlayerList.GetSprite(headIndex);
+        mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(headIndex);
         
 
         if (mZhangJiaImage != null)
@@ -846,7 +846,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             Animator animator = mHandCardRoot.GetComponent<Animator>();
             animator.enabled = false;
         }
-        mSendCardAnimation.PreInit();
+        mSendCardAnimation.ResetState();
         this.SetGary(false);
         this.ShowWaitText(false);
 
@@ -894,7 +894,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             mGetChipsAnimation.Play(chips, targetChips, this);
         }
-        UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_FEE).Replace("{MONEY}", fee.ToString()), 1.5f);
+        UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", fee.ToString()), 1.5f);
     }
 
     public void HideBankerZhuang()
@@ -909,7 +909,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     {
         if (mPlayerChip != null)
         {
-            mPlayerChip.ResetData();
+            mPlayerChip.Init();
         }
     }
 
@@ -919,7 +919,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     /// <param name="chips"></param>
     public void UpdateTexasChips(long chips)
     {
-        string chipsString = MoneyString.ToString(chips);
+        string chipsString = GameDrawGold.NumToStrWithComma(chips);
         mChipsText.text = chipsString;
         AdjustChipsLayout();
     }
@@ -1015,7 +1015,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             SetChips(c);
             if (isAllin && c == 0)
             {
-                mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_USER_GOLD_ALLIN);
+                mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_USER_GOLD_ALLIN);
                 AdjustChipsLayout();
                 mHeadImage.transform.Find("touxiang").gameObject.SetActive(true);
             }
@@ -1038,7 +1038,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             mGetChipsAnimation.Play(chips, targetChips, this);
         }
-        UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_FEE).Replace("{MONEY}", fee.ToString()), 1.5f);
+        UpdateToCardSmall(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", fee.ToString()), 1.5f);
     }
 
     /// <summary>
@@ -1059,7 +1059,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     private void OnClickHeadImage()
     {
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySfx_OS(SFX.BTN_PRESS);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SFX.BTN_PRESS);
 
 		//该玩家是玩玩家自己
 		if (UIGame4HisPlayerList.GetSelfAccountName().Equals(UIGame4HisPlayerList.GetCurAccountName()))
@@ -1094,7 +1094,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     public void SetChips(long chips)
     {
-		mChipsText.text = MoneyString.ToString(chips);
+		mChipsText.text = GameDrawGold.NumToStrWithComma(chips);
         AdjustChipsLayout();
     }
 
@@ -1153,45 +1153,45 @@ public class UIGame4PlayerPoker : MonoBehaviour
 			SetChips(serverJetton);
 			if (isAllin && serverJetton == 0)
 			{
-				mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_USER_GOLD_ALLIN);
+				mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_USER_GOLD_ALLIN);
 				AdjustChipsLayout();
 				mHeadImage.transform.Find("touxiang").gameObject.SetActive(true);
 			}
 		}
 	}
 
-    public void ShowPlayerOtherBet(PokerBetState playerBetState, long chips)
+    public void ShowPlayerOtherBet(TexaspokerProto.enTPBetState playerBetState, long chips)
     {
-        Oper state = Oper.BIG_BLIND;
+        Op state = Op.BIG_BLIND;
         switch (playerBetState)
         {
-            case PokerBetState.enTPBetState_BET:
-            case PokerBetState.enTPBetState_RAISE:
-            case PokerBetState.enTPBetState_ALLIN:
-                state = Oper.RIASE;
+            case TexaspokerProto.enTPBetState.enTPBetState_BET:
+            case TexaspokerProto.enTPBetState.enTPBetState_RAISE:
+            case TexaspokerProto.enTPBetState.enTPBetState_ALLIN:
+                state = Op.RIASE;
                 break;
-            case PokerBetState.enTPBetState_BIGBLIND:
-                state = Oper.BIG_BLIND;
+            case TexaspokerProto.enTPBetState.enTPBetState_BIGBLIND:
+                state = Op.BIG_BLIND;
                 break;
-            case PokerBetState.enTPBetState_SMALLBLIND:
-                state = Oper.MIN_BLIND;
+            case TexaspokerProto.enTPBetState.enTPBetState_SMALLBLIND:
+                state = Op.MIN_BLIND;
                 break;
-            case PokerBetState.enTPBetState_CHECK:
-                state = Oper.CHECK;
+            case TexaspokerProto.enTPBetState.enTPBetState_CHECK:
+                state = Op.CHECK;
                 break;
-            case PokerBetState.enTPBetState_CALL:
-                state = Oper.CALL;
+            case TexaspokerProto.enTPBetState.enTPBetState_CALL:
+                state = Op.CALL;
                 break;
-            case PokerBetState.enTPBetState_FOLD:
-                state = Oper.FOLD;
+            case TexaspokerProto.enTPBetState.enTPBetState_FOLD:
+                state = Op.FOLD;
                 break;
-            case PokerBetState.enTPBetState_BIGBLIND_NEWPLAYER:
-                state = Oper.BIG_BLIND;
+            case TexaspokerProto.enTPBetState.enTPBetState_BIGBLIND_NEWPLAYER:
+                state = Op.BIG_BLIND;
                 break;
         }
         if (mPlayerChip != null)
         {
-            mPlayerChip.PlayAnim(state, chips, false);
+            mPlayerChip.SetChip(state, chips, false);
         }
     }
 
@@ -1199,7 +1199,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     {
         if (mPlayerChip != null)
         {
-            mPlayerChip.ResetData();
+            mPlayerChip.Init();
         }
     }
 
@@ -1320,36 +1320,36 @@ public class UIGame4PlayerPoker : MonoBehaviour
         }
     }
 
-    public void ShowPlayerBetAnim(PokerBetState playerBetState, long chips)
+    public void ShowPlayerBetAnim(TexaspokerProto.enTPBetState playerBetState, long chips)
     {
-        Oper state = Oper.BIG_BLIND;
+        Op state = Op.BIG_BLIND;
         switch (playerBetState)
         {
-            case PokerBetState.enTPBetState_BET:
-            case PokerBetState.enTPBetState_RAISE:
-            case PokerBetState.enTPBetState_ALLIN:
-                state = Oper.RIASE;
+            case TexaspokerProto.enTPBetState.enTPBetState_BET:
+            case TexaspokerProto.enTPBetState.enTPBetState_RAISE:
+            case TexaspokerProto.enTPBetState.enTPBetState_ALLIN:
+                state = Op.RIASE;
                 break;
-            case PokerBetState.enTPBetState_BIGBLIND:
-            case PokerBetState.enTPBetState_BIGBLIND_NEWPLAYER:
-                state = Oper.BIG_BLIND;
+            case TexaspokerProto.enTPBetState.enTPBetState_BIGBLIND:
+            case TexaspokerProto.enTPBetState.enTPBetState_BIGBLIND_NEWPLAYER:
+                state = Op.BIG_BLIND;
                 break;
-            case PokerBetState.enTPBetState_SMALLBLIND:
-                state = Oper.MIN_BLIND;
+            case TexaspokerProto.enTPBetState.enTPBetState_SMALLBLIND:
+                state = Op.MIN_BLIND;
                 break;
-            case PokerBetState.enTPBetState_CHECK:
-                state = Oper.CHECK;
+            case TexaspokerProto.enTPBetState.enTPBetState_CHECK:
+                state = Op.CHECK;
                 break;
-            case PokerBetState.enTPBetState_CALL:
-                state = Oper.CALL;
+            case TexaspokerProto.enTPBetState.enTPBetState_CALL:
+                state = Op.CALL;
                 break;
-            case PokerBetState.enTPBetState_FOLD:
-                state = Oper.FOLD;
+            case TexaspokerProto.enTPBetState.enTPBetState_FOLD:
+                state = Op.FOLD;
                 break;
         }
         if (mPlayerChip != null)
         {
-            mPlayerChip.PlayAnim(state, chips, false);
+            mPlayerChip.SetChip(state, chips, false);
         }
     }
 
@@ -1438,5 +1438,126 @@ public class UIGame4PlayerPoker : MonoBehaviour
         mZhangJiaImage.transform.position = fromTransform != null ? fromTransform.position : mInitPos;
         float duration = isPreInit ? 0.1f : 0.6f;
         return mZhangJiaImage.rectTransform.DOMove(mInitPos, duration);
+    }
+
+    /// <summary>
+    /// The hand type shown under the cards (nRank: the hand type from the server, 0 = none).
+    /// </summary>
+    public void UpdatePokerTypeName(long nRank, bool isPlaying)
+    {
+        UpdateCardTypeAndFee(isPlaying && nRank > 0 ? LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)(LocKey.KEY_GAME4_CARDTYPE_0 + (int)nRank)) : string.Empty);
+    }
+
+    /// <summary>
+    /// The player's turn: the countdown runs.
+    /// </summary>
+    public void AddTurnCardEfect()
+    {
+        UpdateCutDown(UIGame4Root.TURN_TIME, UIGame4Root.TURN_TIME);
+    }
+
+    public void ShowTurnTimer(bool bEnable)
+    {
+        if (bEnable)
+        {
+            AddTurnCardEfect();
+        }
+        else
+        {
+            StopCutDownTime();
+        }
+    }
+
+    /// <summary>
+    /// The player's table chips go to the pot.
+    /// </summary>
+    public void ChipsFly()
+    {
+        if (mPlayerChip != null)
+        {
+            mPlayerChip.StartMove();
+        }
+    }
+
+    public void GetChipEffect(bool isShow)
+    {
+        if (mGetChipsAnimation != null)
+        {
+            mGetChipsAnimation.gameObject.SetActive(isShow);
+        }
+    }
+
+    public long GetSumChip()
+    {
+        return GetPlayerChips();
+    }
+
+    public Transform GetWinChip()
+    {
+        return mTargetTransform != null ? mTargetTransform : mHeadImage.transform;
+    }
+
+    /// <summary>
+    /// The hand cards hide (after a fold or between games).
+    /// </summary>
+    public void ClearHandPoker()
+    {
+        for (int i = 0; i < mUnOpenPokerArray.Length; i++)
+        {
+            this.mUnOpenPokerArray[i].gameObject.SetActive(false);
+        }
+        for (int i = 0; i < mOpenPokerArray.Length; i++)
+        {
+            this.mOpenPokerArray[i].gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// The cards of the best hand are marked (iType: the hand type, nCardWidth: how many cards from the left).
+    /// </summary>
+    public void ShowBestCards(int iType, int nCardWidth)
+    {
+        for (int i = 0; i < mUnOpenPokerArray.Length; i++)
+        {
+            this.mUnOpenPokerArray[i].transform.Find("SelectPoker").gameObject.SetActive(i < nCardWidth);
+        }
+    }
+
+    public void HideBestPokerCards()
+    {
+        for (int i = 0; i < mUnOpenPokerArray.Length; i++)
+        {
+            this.mUnOpenPokerArray[i].transform.Find("SelectPoker").gameObject.SetActive(false);
+            this.mUnOpenPokerArray[i].color = mColorCardWhite;
+        }
+    }
+
+    /// <summary>
+    /// The open (best) cards show face up.
+    /// </summary>
+    public void TestChip()
+    {
+        for (int i = 0; i < mOpenPokerArray.Length; i++)
+        {
+            this.mOpenPokerArray[i].gameObject.SetActive(true);
+        }
+    }
+
+    /// <summary>
+    /// A chat text over the player for a while.
+    /// </summary>
+    public void ShowTalk(string strWord, float iShowTime)
+    {
+        string last = mCardTypeAndFee.text;
+        UpdateCardTypeAndFee(strWord);
+        UpdateCardTypeAndFee(last, iShowTime);
+    }
+
+    /// <summary>
+    /// The take-coin pointer moves over this player after fDelay.
+    /// </summary>
+    public void SetTakeCoinStorePointerParent(float fDelay = 0f)
+    {
+        mHeadImage.transform.Find("touxiang").gameObject.SetActive(false);
     }
 }

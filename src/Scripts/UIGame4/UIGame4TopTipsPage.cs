@@ -49,7 +49,7 @@ public class UIGame4TopTipsPage : MonoBehaviour
 
     private void OnNewTableButtonClick()
     {
-        SoundManager.GetInstance().PlayEffectAudio(LobbyAudioConfig.CLICK_EFFECT);
+        SoundManager.GetInstance().PlayEffect(SFX.BTN_PRESS);
         mRootImage.rectTransform.DOLocalMoveY(368, 0.4f).SetEase(Ease.OutQuad).SetDelay(0.1f).OnComplete(tween1Callback2);
 
     }
@@ -57,13 +57,13 @@ public class UIGame4TopTipsPage : MonoBehaviour
     private static void tween1Callback2()
     {
         LobbyManager.GetInstance().PlayingSoundManager(-1);
-        LobbyManager.GetInstance().playInertGame("4", LobbyManager.GetInstance().GetRoomInfo().roomInfo.roomtype, -1, -1);
-        UIManagers.Instance.ShowUIOthersForm(UIManagers.UIOthers.PLAY_GAME_MASK);
+        LobbyManager.GetInstance().playInertGame("4", LobbyManager.GetInstance().GetEnterRoomData().roomInfo.roomtype, -1, -1);
+        UIManager.RemovePageByName(UIManager.S_TOPTIPSPAGE_FINALGAME4);
     }
 
     private void OnCloseButtonClick()
     {
-        SoundManager.GetInstance().PlayEffectAudio(LobbyAudioConfig.CLICK_EFFECT);
+        SoundManager.GetInstance().PlayEffect(SFX.BTN_PRESS);
         mRootImage.rectTransform.DOLocalMoveY(368, 0.4f).SetEase(Ease.OutQuad).SetDelay(0.1f).OnComplete(hideCallback);
     }
 
@@ -83,7 +83,7 @@ public class UIGame4TopTipsPage : MonoBehaviour
 
     private static void hideCallback()
     {
-        UIManagers.Instance.ShowUIOthersForm(UIManagers.UIOthers.PLAY_GAME_MASK);
+        UIManager.RemovePageByName(UIManager.S_TOPTIPSPAGE_FINALGAME4);
     }
 
 

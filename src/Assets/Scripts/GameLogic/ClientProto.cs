@@ -356,6 +356,8 @@ namespace ClientProto
 	[Serializable]
 	public class SC_CMD_ROOM_SITDOWN_body
 	{
+		public string reason;
+		public RoomMember[] memberlist;
 	}
 
 	[Serializable]

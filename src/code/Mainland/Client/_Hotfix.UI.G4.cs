@@ -16,9 +16,9 @@ public class UIGame4WinJackpotPage : UnityEngine.MonoBehaviour
         yield return new UnityEngine.WaitForSeconds(delay);
         if (mMyselfPlayer != null)
         {
-            mMyselfPlayer.liz(mFinalJetton);
+            mMyselfPlayer.SetChips(mFinalJetton);
         }
-        UIManager.RemovePageByName(mn.sw);
+        UIManager.RemovePageByName(UIManager.S_WINJACKPOT_FINALGAME4);
     }
     public void Show(int money,float duration,long finalJetton,UIGame4Player myselfPlayer){
         mMyselfPlayer = myselfPlayer;
@@ -43,9 +43,9 @@ public class UIGame4WinJackpotPage : UnityEngine.MonoBehaviour
         {
             if (mMyselfPlayer != null)
             {
-                mMyselfPlayer.liz(mFinalJetton);
+                mMyselfPlayer.SetChips(mFinalJetton);
             }
-            UIManager.RemovePageByName(mn.sw);
+            UIManager.RemovePageByName(UIManager.S_WINJACKPOT_FINALGAME4);
         }
     }
     private void OnDestroy(){
@@ -91,7 +91,7 @@ public class UIGameResultControl : UnityEngine.MonoBehaviour
         UnityEngine.Debug.LogError("processJactPotWin:" + (mResult.AllJackpotWinRes != null ? mResult.AllJackpotWinRes.Length : 0));
         if (mResult.AllJackpotWinRes != null)
         {
-            int myCharId = LMMonoSingleton<LobbyManager>.GetInstance().bkk();
+            int myCharId = LMMonoSingleton<LobbyManager>.GetInstance().GetCharID();
             for (int i = 0; i < mResult.AllJackpotWinRes.Length; i++)
             {
                 if (myCharId == mResult.AllJackpotWinRes[i].CharId)
@@ -158,7 +158,7 @@ public class UIGameResultControl : UnityEngine.MonoBehaviour
                     if (mStep - 1 == 0)
                     {
                         UnityEngine.Debug.LogError("playWin:Texas_game_win");
-                        LMMonoSingleton<SoundManager>.GetInstance().cbb("Texas_game_win");
+                        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("Texas_game_win");
                     }
                     OnShowPot(mResult.GameResult[mStep - 1], mStep - 1 == mResult.GameResult.Length - 1);
                 }

@@ -45,7 +45,7 @@ public class UIGame4Player : MonoBehaviour
 
     private string mName = string.Empty;
 
-    private ePlayerMode mMode;
+    private enPlayerMode mMode;
 
     private string mRoomID;
 
@@ -67,7 +67,7 @@ public class UIGame4Player : MonoBehaviour
             mPokerRootObj.gameObject.SetActive(false);
         }
 
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mInviteRootObj != null)
             {
@@ -79,7 +79,7 @@ public class UIGame4Player : MonoBehaviour
                 mSitdownRootObj.gameObject.SetActive(false);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mInviteRootObj != null)
             {
@@ -99,7 +99,7 @@ public class UIGame4Player : MonoBehaviour
         Debug.LogError("iTurnJetton:" + iTurnJetton);
         if (iTurnJetton > 0)
         {
-            mPlayerStartUpChip.SetChips(eFlyChipType.FOLD, iTurnJetton, true);
+            mPlayerStartUpChip.SetChip(Op.FOLD, iTurnJetton, true);
         }
 
         if (mUIGame4PlayerPokerWatch != null)
@@ -132,18 +132,18 @@ public class UIGame4Player : MonoBehaviour
         }
         #endregion
 
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.AddCards(iCards, bShow);
+                mUIGame4PlayerPokerGame.UpdateSendCardAnimation(iCards, bShow);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.AddCards(iCards, bShow);
+                mUIGame4PlayerPokerWatch.UpdateSendCardAnimation(iCards, bShow);
             }
         }
     }
@@ -160,14 +160,14 @@ public class UIGame4Player : MonoBehaviour
 
     public void SetRank(long nRank)
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.UpdatePokerTypeName(nRank, mIsPlaying);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -188,17 +188,17 @@ public class UIGame4Player : MonoBehaviour
     {
         if (mPlayerStartUpChip.transform.localScale.y == 1)
         {
-            mPlayerStartUpChip.ClearChipsEffect();
+            mPlayerStartUpChip.StopMove();
         }
 
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.AddTurnCardEfect();
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -295,7 +295,7 @@ public class UIGame4Player : MonoBehaviour
         return false;
     }
 
-    public void SetBetState(E_Note_State eState, long iChips)
+    public void SetBetState(enTPBetState eState, long iChips)
     {
         bool bShow = true;
         if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
@@ -309,7 +309,7 @@ public class UIGame4Player : MonoBehaviour
 
         if (bShow && iChips > 0)
         {
-            mPlayerStartUpChip.SetChips(eFlyChipType.FOLD, iChips, false);
+            mPlayerStartUpChip.SetChip(Op.FOLD, iChips, false);
         }
 
         Debug.LogError("AddTurnChip：" + iChips);
@@ -317,53 +317,53 @@ public class UIGame4Player : MonoBehaviour
 
         mBetState = (int)eState;
 
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.SetState(eState, mTurnAllChip);
+                mUIGame4PlayerPokerGame.ShowPlayerBetAnim(eState, mTurnAllChip);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.SetState(eState, mTurnAllChip);
+                mUIGame4PlayerPokerWatch.ShowPlayerBetAnim(eState, mTurnAllChip);
             }
         }
     }
 
     private void OnInviteButtonCliked()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(SoundConst.iCLICK_EFFECT);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SFX.BTN_PRESS);
 
         Debug.Log("邀请好友");
     }
 
     private void OnSitdownButtonCliked()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body pMsg = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomInfo();
+        ClientProto.SC_CMD_ROOM_ENTER_body pMsg = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomData();
         FixRoomTexasInfo iRoomData = JsonUtility.FromJson<FixRoomTexasInfo>(pMsg.roomInfo.fixRoomPrivate);
 
         if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < iRoomData.minGold)
         {
-            UIGame4Root.GetInstance().ShowHint(LMMonoSingleton<LocManager>.GetInstance().GetText(TransLanguageKeyConst.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
+            UIGame4Root.GetInstance().ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
             return;
         }
 
         Debug.Log("坐下:" + mChairID);
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(SoundConst.iCLICK_EFFECT);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SFX.BTN_PRESS);
 
         long iLeftNum = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 
-        GameObject nObj = UIWindowMgr.CreateWindow(UIWindowMgr.GetCurCanvas(), false);
+        GameObject nObj = UIManager.OpenPage(UIManager.S_TAKE_COIN, false);
         if (nObj != null)
         {
             UITakeCoinPage tPage = nObj.GetComponent<UITakeCoinPage>();
             if (tPage != null)
             {
-                tPage.initData(iLeftNum, iRoomData.minGold, iRoomData.maxGold, pMsg.gameid, mRoomID, 1, mChairID, true, 0L);
+                tPage.InitTakeCoinPage(iLeftNum, iRoomData.minGold, iRoomData.maxGold, pMsg.gameid, mRoomID, 1, mChairID, true, 0L);
             }
         }
     }
@@ -371,14 +371,14 @@ public class UIGame4Player : MonoBehaviour
     public void ChipsGotoMe()
     {
 
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.ChipsFly();
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -394,14 +394,14 @@ public class UIGame4Player : MonoBehaviour
 
     public void ShowBestCards(int iType, int nCardWidth)
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.ShowBestCards(iType, nCardWidth);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -429,13 +429,13 @@ public class UIGame4Player : MonoBehaviour
             Debug.LogError("该Player不是0的玩家:" + mChairID + ":" + mID + ":");
         }
 
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
-            mUIGame4PlayerPokerGame.AddCards(iCards, bShow, iDelaytime);
+            mUIGame4PlayerPokerGame.UpdateSendCardAnimation(iCards, bShow, iDelaytime);
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
-            mUIGame4PlayerPokerWatch.AddCards(iCards, bShow, iDelaytime);
+            mUIGame4PlayerPokerWatch.UpdateSendCardAnimation(iCards, bShow, iDelaytime);
         }
     }
 
@@ -453,7 +453,7 @@ public class UIGame4Player : MonoBehaviour
     {
         if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
         {
-            if (mMode == ePlayerMode.enPlayerMode_Game)
+            if (mMode == enPlayerMode.enPlayerMode_Game)
             {
                 mUIGame4PlayerPokerGame.ShowTalk(strWord, iShowTime);
             }
@@ -467,14 +467,14 @@ public class UIGame4Player : MonoBehaviour
 
     public UIGame4SendCardAnimation GetSendCardAnimation()
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 return mUIGame4PlayerPokerGame.GetSendCardAnimation();
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -508,18 +508,18 @@ public class UIGame4Player : MonoBehaviour
 
     public void StopTimer()
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.RemoveTurnCardEffect();
+                mUIGame4PlayerPokerGame.StopCutDownTime();
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerGame.RemoveTurnCardEffect();
+                mUIGame4PlayerPokerGame.StopCutDownTime();
             }
         }
     }
@@ -537,14 +537,14 @@ public class UIGame4Player : MonoBehaviour
 
     public long GetTurnChip()
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 return mUIGame4PlayerPokerGame.GetSumChip();
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -572,14 +572,14 @@ public class UIGame4Player : MonoBehaviour
 
     public void ShowWatchPoker()
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.ClearHandPoker();
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -593,14 +593,14 @@ public class UIGame4Player : MonoBehaviour
         Debug.LogError("SetChips:" + GetSeatID() + ":" + iChip);
 
 
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.SetChips(iChip);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -659,7 +659,7 @@ public class UIGame4Player : MonoBehaviour
             }
 
 
-            if (mMode == ePlayerMode.enPlayerMode_Game)
+            if (mMode == enPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -669,10 +669,10 @@ public class UIGame4Player : MonoBehaviour
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-                    mUIGame4PlayerPokerGame.SetPlayerInfo(pPlayerInfo);
+                    mUIGame4PlayerPokerGame.UpdateRoomMemberInfo(pPlayerInfo);
                 }
             }
-            else if (mMode == ePlayerMode.enPlayerMode_Watch)
+            else if (mMode == enPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
@@ -682,7 +682,7 @@ public class UIGame4Player : MonoBehaviour
                 if (mUIGame4PlayerPokerWatch != null)
                 {
                     mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-                    mUIGame4PlayerPokerWatch.SetPlayerInfo(pPlayerInfo);
+                    mUIGame4PlayerPokerWatch.UpdateRoomMemberInfo(pPlayerInfo);
                 }
             }
         }
@@ -701,7 +701,7 @@ public class UIGame4Player : MonoBehaviour
                 mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
             }
 
-            if (mMode == ePlayerMode.enPlayerMode_Game)
+            if (mMode == enPlayerMode.enPlayerMode_Game)
             {
                 if (mInviteRootObj != null)
                 {
@@ -713,7 +713,7 @@ public class UIGame4Player : MonoBehaviour
                     mSitdownRootObj.gameObject.SetActive(false);
                 }
             }
-            else if (mMode == ePlayerMode.enPlayerMode_Watch)
+            else if (mMode == enPlayerMode.enPlayerMode_Watch)
             {
                 if (mInviteRootObj != null)
                 {
@@ -740,18 +740,18 @@ public class UIGame4Player : MonoBehaviour
 
     public void SetCompareCards(CmpPlayer cmpPlayer, int[] iCards)
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.SetCompareCards(cmpPlayer, iCards);
+                mUIGame4PlayerPokerGame.UpdateCardChange(cmpPlayer, iCards);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.SetCompareCards(cmpPlayer, iCards);
+                mUIGame4PlayerPokerWatch.UpdateCardChange(cmpPlayer, iCards);
             }
         }
     }
@@ -766,14 +766,14 @@ public class UIGame4Player : MonoBehaviour
         mIsPlaying = bPlayMe;
     }
 
-    public void SetPlayerMode(ePlayerMode eMode, bool bActive)
+    public void SetPlayerMode(enPlayerMode eMode, bool bActive)
     {
         ResetData();
         mMode = eMode;
         gameObject.SetActive(bActive);
     }
 
-    public void SetMode(ePlayerMode eMode, bool bActive)
+    public void SetMode(enPlayerMode eMode, bool bActive)
     {
         SetPlayerMode(eMode, bActive);
     }
@@ -847,18 +847,18 @@ public class UIGame4Player : MonoBehaviour
 
     public void SetCompareState(TexaspokerProto.PotCmpRes pCmpResult)
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.SetRankMusic(pCmpResult);
+                mUIGame4PlayerPokerGame.UpdateCardCompareResult(pCmpResult);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.SetRankMusic(pCmpResult);
+                mUIGame4PlayerPokerWatch.UpdateCardCompareResult(pCmpResult);
             }
         }
     }
@@ -880,18 +880,18 @@ public class UIGame4Player : MonoBehaviour
 
     public void SetEnoughChips(long iTotol, long iRank, long iEnough)
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.SetTotalChips(iTotol, iRank, iEnough);
+                mUIGame4PlayerPokerGame.ShowGetChip(iTotol, iRank, iEnough);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.SetTotalChips(iTotol, iRank, iEnough);
+                mUIGame4PlayerPokerWatch.ShowGetChip(iTotol, iRank, iEnough);
             }
         }
     }
@@ -934,18 +934,18 @@ public class UIGame4Player : MonoBehaviour
     {
         if (mUIGame4PlayerPokerGame != null)
         {
-            mUIGame4PlayerPokerGame.ResetWatchPointer();
+            mUIGame4PlayerPokerGame.PreInit();
         }
 
         if (mUIGame4PlayerPokerWatch != null)
         {
-            mUIGame4PlayerPokerWatch.ResetWatchPointer();
+            mUIGame4PlayerPokerWatch.PreInit();
         }
     }
 
     public void EnableMyTurnMove(bool bEnable)
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
@@ -953,7 +953,7 @@ public class UIGame4Player : MonoBehaviour
             }
 
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -969,14 +969,14 @@ public class UIGame4Player : MonoBehaviour
 
     public void ShowBestPokerCard()
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.TestChip();
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -997,14 +997,14 @@ public class UIGame4Player : MonoBehaviour
 
     public Transform GetChipRootForWin()
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 return mUIGame4PlayerPokerGame.GetWinChip();
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -1090,7 +1090,7 @@ public class UIGame4Player : MonoBehaviour
                 mSitdownRootObj.gameObject.SetActive(false);
             }
 
-            mUIGame4PlayerPokerGame.ShowHandCards(playpokerinfo, isWatchPoker);
+            mUIGame4PlayerPokerGame.SetHisMemberInfo(playpokerinfo, isWatchPoker);
         }
         else
         {
@@ -1108,7 +1108,7 @@ public class UIGame4Player : MonoBehaviour
                 mSitdownRootObj.gameObject.SetActive(false);
             }
 
-            mUIGame4PlayerPokerGame.HideHandCards();
+            mUIGame4PlayerPokerGame.PreInit();
         }
     }
 
@@ -1126,18 +1126,18 @@ public class UIGame4Player : MonoBehaviour
     {
         if (bShow)
         {
-            if (mMode == ePlayerMode.enPlayerMode_Game)
+            if (mMode == enPlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    return mUIGame4PlayerPokerGame.ShowLight(true, target, isloop);
+                    return mUIGame4PlayerPokerGame.PlayBankerAnimation(true, target, isloop);
                 }
             }
-            else if (mMode == ePlayerMode.enPlayerMode_Watch)
+            else if (mMode == enPlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    return mUIGame4PlayerPokerWatch.ShowLight(true, target, isloop);
+                    return mUIGame4PlayerPokerWatch.PlayBankerAnimation(true, target, isloop);
                 }
             }
         }
@@ -1145,11 +1145,11 @@ public class UIGame4Player : MonoBehaviour
         {
             if (mUIGame4PlayerPokerGame != null)
             {
-                mUIGame4PlayerPokerGame.ShowLight(false, null, false);
+                mUIGame4PlayerPokerGame.PlayBankerAnimation(false, null, false);
             }
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerWatch.ShowLight(false, null, false);
+                mUIGame4PlayerPokerWatch.PlayBankerAnimation(false, null, false);
             }
         }
         return null;
@@ -1165,7 +1165,7 @@ public class UIGame4Player : MonoBehaviour
         return mName;
     }
 
-    public void AddTurnChip(E_Note_State eState, long iChips)
+    public void AddTurnChip(enTPBetState eState, long iChips)
     {
         SetBetState(eState, iChips);
     }
@@ -1175,7 +1175,7 @@ public class UIGame4Player : MonoBehaviour
         UIGame4SendCardAnimation pSendCard = GetSendCardAnimation();
         if (pSendCard != null)
         {
-            pSendCard.SendCardComplete();
+            pSendCard.PlayOver();
         }
     }
 
@@ -1201,14 +1201,14 @@ public class UIGame4Player : MonoBehaviour
 
     public void PlayGetChipEffect()
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             if (mUIGame4PlayerPokerGame != null)
             {
                 mUIGame4PlayerPokerGame.GetChipEffect(true);
             }
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
@@ -1229,11 +1229,11 @@ public class UIGame4Player : MonoBehaviour
 
     public void SetTakeCoinStorePointerParent(float fDelay = 0f)
     {
-        if (mMode == ePlayerMode.enPlayerMode_Game)
+        if (mMode == enPlayerMode.enPlayerMode_Game)
         {
             mUIGame4PlayerPokerGame.SetTakeCoinStorePointerParent(fDelay);
         }
-        else if (mMode == ePlayerMode.enPlayerMode_Watch)
+        else if (mMode == enPlayerMode.enPlayerMode_Watch)
         {
             mUIGame4PlayerPokerWatch.SetTakeCoinStorePointerParent(fDelay);
         }
