@@ -51,7 +51,7 @@ public class UIGame5DragCard : MonoBehaviour, IDragHandler, IEventSystemHandler,
 		}
 		this.mHandGo.transform.GetComponent<RectTransform>().anchoredPosition = this.mHandStartTf.GetComponent<RectTransform>().anchoredPosition;
 		SoundManager instance = LMMonoSingleton<SoundManager>.GetInstance();
-		instance.PlaySfxGame(LMMonoSingleton<LocManager>.GetInstance().GetSfx(SfxType.DOMINO_PEEP_CARD));
+		instance.PlayEffect(AudioId.DOMINO_PEEP_CARD);
 	}
 
 	public void BeginDropOut()
@@ -293,4 +293,31 @@ public class UIGame5DragCard : MonoBehaviour, IDragHandler, IEventSystemHandler,
 	private Vector2 mMoucePtn = new Vector2(0f, 0f);
 
 	public delegate void emEvent();
+
+	// The card stops turning back to its place.
+	public void StopRotating()
+	{
+		StopAllCoroutines();
+	}
+
+	// The sparkle over the squeezed card.
+	public void DoPSEffet()
+	{
+		ParticleSystem ps = GetComponentInChildren<ParticleSystem>(true);
+		if (ps != null)
+		{
+			ps.gameObject.SetActive(true);
+			ps.Play();
+		}
+	}
+
+	public void StopPsEffct()
+	{
+		ParticleSystem ps = GetComponentInChildren<ParticleSystem>(true);
+		if (ps != null)
+		{
+			ps.Stop();
+			ps.gameObject.SetActive(false);
+		}
+	}
 }

@@ -252,23 +252,23 @@ namespace Game5
 
 		private void OnClickSitdownButton()
 		{
-			SC_CMD_ROOM_ENTER_body enter_body = LMMonoSingleton<LobbyManager>.GetInstance().GetLastRoomEnterBody();
+			SC_CMD_ROOM_ENTER_body enter_body = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomData();
 			FixRoomTexasInfo fix_room_data = JsonUtility.FromJson<FixRoomTexasInfo>(enter_body.roomInfo.fixRoomPrivate);
 			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fix_room_data.minGold)
 			{
-				UIGame5Root.GetInstance().Tips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+				UIGame5Root.GetInstance().ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
 				return;
 			}
 			Debug.Log("坐下:" + mChairID);
-			LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByEnum(enAudio.DOMINO_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
 			long nCheckInMoney = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
-			GameObject take_coin_obj = UIManager.PopPanel<UITakeCoinPage>();
+			GameObject take_coin_obj = UIManager.OpenPage(UIManager.S_TAKE_COIN, false);
 			if (take_coin_obj != null)
 			{
 				UITakeCoinPage take_coin_page = take_coin_obj.GetComponent<UITakeCoinPage>();
 				if (take_coin_page != null)
 				{
-					take_coin_page.SetCoinData(nCheckInMoney, fix_room_data.minGold, fix_room_data.maxGold, enter_body.gameid, mRoomID, 1, mChairID, true);
+					take_coin_page.InitTakeCoinPage(nCheckInMoney, fix_room_data.minGold, fix_room_data.maxGold, enter_body.gameid, mRoomID, 1, mChairID, true);
 				}
 			}
 			if(int.TryParse(gameObject.name.Split(' ')[1].Replace("(",string.Empty).Replace(")",string.Empty), out UIGame5Root.GetInstance().mCurSitNum))
@@ -326,7 +326,7 @@ namespace Game5
 			Debug.LogError("iTurnJetton:" + turnAllChip);
 			if (turnAllChip > 0)
 			{
-				mPlayerStartUpChip.PlayMoveAnim(enCHIP_TYPE.FOLD, turnAllChip, true);
+				mPlayerStartUpChip.PlayMoveAnim(Op.FOLD, turnAllChip, true);
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
@@ -369,14 +369,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.ShowCardAction(handcards, last);
+					mUIGame4PlayerPokerGame.ShowOpenCard(handcards, last);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.ShowCardAction(handcards, last);
+					mUIGame4PlayerPokerWatch.ShowOpenCard(handcards, last);
 				}
 			}
 		}
@@ -609,14 +609,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.SetWatchInfo(coinBuyIn, mIsPlaying, flag);
+					mUIGame4PlayerPokerGame.SetChips(coinBuyIn, mIsPlaying, flag);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.SetWatchInfo(coinBuyIn, mIsPlaying, flag);
+					mUIGame4PlayerPokerWatch.SetChips(coinBuyIn, mIsPlaying, flag);
 				}
 			}
 		}
@@ -642,14 +642,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					return mUIGame4PlayerPokerGame.GetCardAnimation();
+					return mUIGame4PlayerPokerGame.GetSendCardAnimation();
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					return mUIGame4PlayerPokerWatch.GetCardAnimation();
+					return mUIGame4PlayerPokerWatch.GetSendCardAnimation();
 				}
 			}
 			return null;
@@ -680,14 +680,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					return mUIGame4PlayerPokerGame.GetCardAnimation();
+					return mUIGame4PlayerPokerGame.GetSendCardAnimation();
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					return mUIGame4PlayerPokerWatch.GetCardAnimation();
+					return mUIGame4PlayerPokerWatch.GetSendCardAnimation();
 				}
 			}
 			return null;
@@ -732,7 +732,7 @@ namespace Game5
 			Debug.LogError("iTurnJetton:" + playerBuyIn);
 			if (playerBuyIn > 0)
 			{
-				mPlayerStartUpChip.PlayMoveAnim(enCHIP_TYPE.FOLD, playerBuyIn, true);
+				mPlayerStartUpChip.PlayMoveAnim(Op.FOLD, playerBuyIn, true);
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
@@ -759,14 +759,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.ShowCardAction(handcards, last);
+					mUIGame4PlayerPokerGame.ShowOpenCard(handcards, last);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.ShowCardAction(handcards, last);
+					mUIGame4PlayerPokerWatch.ShowOpenCard(handcards, last);
 				}
 			}
 		}
@@ -783,11 +783,11 @@ namespace Game5
 			}
 			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
-				mUIGame4PlayerPokerGame.PlayShowCard(cards, lastShow, waitTime, isFire);
+				mUIGame4PlayerPokerGame.ShowHanldeCard(cards, lastShow, waitTime, isFire);
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
-				mUIGame4PlayerPokerWatch.PlayShowCard(cards, lastShow, waitTime, isFire);
+				mUIGame4PlayerPokerWatch.ShowHanldeCard(cards, lastShow, waitTime, isFire);
 			}
 		}
 
@@ -825,14 +825,14 @@ namespace Game5
 				{
 					if (mUIGame4PlayerPokerGame != null)
 					{
-						return mUIGame4PlayerPokerGame.MyPositionTween(true,root,disFirst);
+						return mUIGame4PlayerPokerGame.ChangeZhuangImageState(true,root,disFirst);
 					}
 				}
 				else if (mMode == enPlayerMode.enPlayerMode_Watch)
 				{
 					if (mUIGame4PlayerPokerWatch != null)
 					{
-						return mUIGame4PlayerPokerWatch.MyPositionTween(true, root, disFirst);
+						return mUIGame4PlayerPokerWatch.ChangeZhuangImageState(true, root, disFirst);
 					}
 				}
 			}
@@ -840,11 +840,11 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.MyPositionTween(false, null, false);
+					mUIGame4PlayerPokerGame.ChangeZhuangImageState(false, null, false);
 				}
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.MyPositionTween(false, null, false);
+					mUIGame4PlayerPokerWatch.ChangeZhuangImageState(false, null, false);
 				}
 			}
 			return null;
@@ -905,7 +905,7 @@ namespace Game5
 					if (mUIGame4PlayerPokerGame != null)
 					{
 						mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-						mUIGame4PlayerPokerGame.SetUserData(roomMember);
+						mUIGame4PlayerPokerGame.SetRoomMember(roomMember);
 						IsPlayerFold = false;
 					}
 				}
@@ -918,7 +918,7 @@ namespace Game5
 					if (mUIGame4PlayerPokerWatch != null)
 					{
 						mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-						mUIGame4PlayerPokerWatch.SetUserData(roomMember);
+						mUIGame4PlayerPokerWatch.SetRoomMember(roomMember);
 					}
 				}
 			}
@@ -967,14 +967,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.SetHistoryCards(cmpPlayer, highHandCards);
+					mUIGame4PlayerPokerGame.ChangeOpenPokerMaskState(cmpPlayer, highHandCards);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.SetHistoryCards(cmpPlayer, highHandCards);
+					mUIGame4PlayerPokerWatch.ChangeOpenPokerMaskState(cmpPlayer, highHandCards);
 				}
 			}
 		}
@@ -1026,7 +1026,7 @@ namespace Game5
 		{
 			if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf && IsGamePlayer)
 			{
-				mUIGame4PlayerPokerGame.OnBtnReset();
+				mUIGame4PlayerPokerGame.ResetCardState();
 			}
 		}
 
@@ -1066,14 +1066,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.SetPlayerSelfInfo(coinBuyIn, true);
+					mUIGame4PlayerPokerGame.SetLastNum(coinBuyIn, true);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.SetPlayerSelfInfo(coinBuyIn, true);
+					mUIGame4PlayerPokerWatch.SetLastNum(coinBuyIn, true);
 				}
 			}
 		}
@@ -1084,14 +1084,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					return mUIGame4PlayerPokerGame.GetPlayerSelfMoney();
+					return mUIGame4PlayerPokerGame.GetChips();
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					return mUIGame4PlayerPokerWatch.GetPlayerSelfMoney();
+					return mUIGame4PlayerPokerWatch.GetChips();
 				}
 			}
 			return 0L;
@@ -1118,7 +1118,7 @@ namespace Game5
 			}
 			if (bFlag && allTimeChip > 0)
 			{
-				mPlayerStartUpChip.PlayMoveAnim(enCHIP_TYPE.FOLD, allTimeChip, false);
+				mPlayerStartUpChip.PlayMoveAnim(Op.FOLD, allTimeChip, false);
 			}
 			Debug.LogError("AddTurnChip：" + allTimeChip);
 			mTurnAllChip += allTimeChip;
@@ -1127,14 +1127,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.EnterBetState(betState, mTurnAllChip, tag);
+					mUIGame4PlayerPokerGame.SetChipsBg(betState, mTurnAllChip, tag);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.EnterBetState(betState, mTurnAllChip, tag);
+					mUIGame4PlayerPokerWatch.SetChipsBg(betState, mTurnAllChip, tag);
 				}
 			}
 		}
@@ -1146,7 +1146,7 @@ namespace Game5
 
 		private void OnClickInviteButton()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByEnum(enAudio.DOMINO_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
 			Debug.Log("邀请好友");
 		}
 
@@ -1188,14 +1188,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.HideTimeClock();
+					mUIGame4PlayerPokerGame.HideTimer();
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.HideTimeClock();
+					mUIGame4PlayerPokerWatch.HideTimer();
 				}
 			}
 		}
@@ -1205,10 +1205,10 @@ namespace Game5
 			switch (mMode)
 			{
 				case enPlayerMode.enPlayerMode_Game:
-					mUIGame4PlayerPokerGame.SendCard(maxWaitTime, posIndex, true, true);
+					mUIGame4PlayerPokerGame.DoubleStartAnim(maxWaitTime, posIndex, true, true);
 					break;
 				case enPlayerMode.enPlayerMode_Watch:
-					mUIGame4PlayerPokerWatch.SendCard(maxWaitTime, posIndex, true, false);
+					mUIGame4PlayerPokerWatch.DoubleStartAnim(maxWaitTime, posIndex, true, false);
 					break;
 				default:
 					break;
@@ -1237,14 +1237,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.SetPlayerSelfInfo(coinBuyIn,true);
+					mUIGame4PlayerPokerGame.SetLastNum(coinBuyIn, true);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.SetPlayerSelfInfo(coinBuyIn,true);
+					mUIGame4PlayerPokerWatch.SetLastNum(coinBuyIn, true);
 				}
 			}
 		}
@@ -1345,7 +1345,7 @@ namespace Game5
 				{
 					mSitdownRootObj.gameObject.SetActive(false);
 				}
-				mUIGame4PlayerPokerGame.UpdateHisInfo(myselfBuyIn, bMoveAfter, bReback);
+				mUIGame4PlayerPokerGame.SetHisInitData(myselfBuyIn, bMoveAfter, bReback);
 			}
 			else
 			{
@@ -1510,13 +1510,13 @@ namespace Game5
 					case enPlayerMode.enPlayerMode_Game:
 						if (mUIGame4PlayerPokerGame != null)
 						{
-							return mUIGame4PlayerPokerGame.MyPositionTween(true, root, disFirst);
+							return mUIGame4PlayerPokerGame.ChangeZhuangImageState(true, root, disFirst);
 						}
 						break;
 					case enPlayerMode.enPlayerMode_Watch:
 						if (mUIGame4PlayerPokerWatch != null)
 						{
-							return mUIGame4PlayerPokerWatch.MyPositionTween(true, root, disFirst);
+							return mUIGame4PlayerPokerWatch.ChangeZhuangImageState(true, root, disFirst);
 						}
 						break;
 					default:
@@ -1526,9 +1526,9 @@ namespace Game5
 			else
 			{
 				if (mUIGame4PlayerPokerGame != null)
-					mUIGame4PlayerPokerGame.MyPositionTween(false, null, false);
+					mUIGame4PlayerPokerGame.ChangeZhuangImageState(false, null, false);
 				if (mUIGame4PlayerPokerWatch != null)
-					mUIGame4PlayerPokerWatch.MyPositionTween(false, null, false);
+					mUIGame4PlayerPokerWatch.ChangeZhuangImageState(false, null, false);
 			}
 			return null;
 		}
@@ -1568,10 +1568,10 @@ namespace Game5
 			switch (mMode)
 			{
 				case enPlayerMode.enPlayerMode_Game:
-					mUIGame4PlayerPokerGame.PlayShowCard(cards, lastShow, maxWaitTime, isFire);
+					mUIGame4PlayerPokerGame.ShowHanldeCard(cards, lastShow, maxWaitTime, isFire);
 					break;
 				case enPlayerMode.enPlayerMode_Watch:
-					mUIGame4PlayerPokerWatch.PlayShowCard(cards, lastShow, maxWaitTime, isFire);
+					mUIGame4PlayerPokerWatch.ShowHanldeCard(cards, lastShow, maxWaitTime, isFire);
 					break;
 				default:
 					break;
@@ -1584,14 +1584,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.RefreshWinLosedIntro(value1, value2, value3);
+					mUIGame4PlayerPokerGame.SetGiveChipsToBanker(value1, value2, value3);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.RefreshWinLosedIntro(value1, value2, value3);
+					mUIGame4PlayerPokerWatch.SetGiveChipsToBanker(value1, value2, value3);
 				}
 			}
 		}
@@ -1600,11 +1600,11 @@ namespace Game5
 		{
 			if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
 			{
-				mUIGame4PlayerPokerGame.CanceAllIng();
+				mUIGame4PlayerPokerGame.CancelAllIn();
 			}
 			else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
 			{
-				mUIGame4PlayerPokerWatch.CanceAllIng();
+				mUIGame4PlayerPokerWatch.CancelAllIn();
 			}
 		}
 
@@ -1614,14 +1614,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.SetWatchInfo(coinBuyIn, mIsPlaying, flag);
+					mUIGame4PlayerPokerGame.SetChips(coinBuyIn, mIsPlaying, flag);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.SetWatchInfo(coinBuyIn, mIsPlaying, flag);
+					mUIGame4PlayerPokerWatch.SetChips(coinBuyIn, mIsPlaying, flag);
 				}
 			}
 		}
@@ -1632,14 +1632,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.SetHistoryPoker(cmpRes);
+					mUIGame4PlayerPokerGame.SetAftChipCount(cmpRes);
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.SetHistoryPoker(cmpRes);
+					mUIGame4PlayerPokerWatch.SetAftChipCount(cmpRes);
 				}
 			}
 		}
@@ -1676,7 +1676,7 @@ namespace Game5
 				{
 					mSitdownRootObj.gameObject.SetActive(false);
 				}
-				mUIGame4PlayerPokerGame.UpdateHisInfo(myselfBuyIn, bMoveAfter,bReback);
+				mUIGame4PlayerPokerGame.SetHisInitData(myselfBuyIn, bMoveAfter,bReback);
 			}
 			else
 			{
@@ -1706,10 +1706,10 @@ namespace Game5
 			switch (mMode)
 			{
 				case enPlayerMode.enPlayerMode_Game:
-					mUIGame4PlayerPokerGame.SendCard(maxWaitTime, posIndex, true, true);
+					mUIGame4PlayerPokerGame.DoubleStartAnim(maxWaitTime, posIndex, true, true);
 					break;
 				case enPlayerMode.enPlayerMode_Watch:
-					mUIGame4PlayerPokerWatch.SendCard(maxWaitTime, posIndex, true, false);
+					mUIGame4PlayerPokerWatch.DoubleStartAnim(maxWaitTime, posIndex, true, false);
 					break;
 				default:
 					break;
@@ -1722,11 +1722,11 @@ namespace Game5
 			{
 				case enPlayerMode.enPlayerMode_Game:
 					if (mUIGame4PlayerPokerGame != null)
-						return mUIGame4PlayerPokerGame.GetPlayerSelfMoney();
+						return mUIGame4PlayerPokerGame.GetChips();
 					break;
 				case enPlayerMode.enPlayerMode_Watch:
 					if (mUIGame4PlayerPokerWatch != null)
-						return mUIGame4PlayerPokerWatch.GetPlayerSelfMoney();
+						return mUIGame4PlayerPokerWatch.GetChips();
 					break;
 				default:
 					break;
@@ -1747,7 +1747,7 @@ namespace Game5
 		{
 			if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf && IsGamePlayer)
 			{
-				mUIGame4PlayerPokerGame.OnBtnReset();
+				mUIGame4PlayerPokerGame.ResetCardState();
 			}
 		}
 
@@ -1795,7 +1795,7 @@ namespace Game5
 					if (mUIGame4PlayerPokerGame != null)
 					{
 						mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-						mUIGame4PlayerPokerGame.SetUserData(myHis);
+						mUIGame4PlayerPokerGame.SetRoomMember(myHis);
 						IsPlayerFold = false;
 					}
 				}
@@ -1808,7 +1808,7 @@ namespace Game5
 					if (mUIGame4PlayerPokerWatch != null)
 					{
 						mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-						mUIGame4PlayerPokerWatch.SetUserData(myHis);
+						mUIGame4PlayerPokerWatch.SetRoomMember(myHis);
 					}
 				}
 			}
@@ -1873,11 +1873,11 @@ namespace Game5
 			{
 				case enPlayerMode.enPlayerMode_Game:
 					if (mUIGame4PlayerPokerGame != null)
-						mUIGame4PlayerPokerGame.SetHistoryCards(hiddenCards, highCards);
+						mUIGame4PlayerPokerGame.ChangeOpenPokerMaskState(hiddenCards, highCards);
 					break;
 				case enPlayerMode.enPlayerMode_Watch:
 					if (mUIGame4PlayerPokerWatch != null)
-						mUIGame4PlayerPokerWatch.SetHistoryCards(hiddenCards, highCards);
+						mUIGame4PlayerPokerWatch.ChangeOpenPokerMaskState(hiddenCards, highCards);
 					break;
 				default:
 					break;
@@ -1890,11 +1890,11 @@ namespace Game5
 			{
 				case enPlayerMode.enPlayerMode_Game:
 					if (mUIGame4PlayerPokerGame != null)
-						mUIGame4PlayerPokerGame.SetHistoryPoker(hiddenCards);
+						mUIGame4PlayerPokerGame.SetAftChipCount(hiddenCards);
 					break;
 				case enPlayerMode.enPlayerMode_Watch:
 					if (mUIGame4PlayerPokerWatch != null)
-						mUIGame4PlayerPokerWatch.SetHistoryPoker(hiddenCards);
+						mUIGame4PlayerPokerWatch.SetAftChipCount(hiddenCards);
 					break;
 				default:
 					break;
@@ -2053,14 +2053,14 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.HideTimeClock();
+					mUIGame4PlayerPokerGame.HideTimer();
 				}
 			}
 			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.HideTimeClock();
+					mUIGame4PlayerPokerWatch.HideTimer();
 				}
 			}
 		}
@@ -2079,7 +2079,7 @@ namespace Game5
 			}
 			if (bFlag && allTimeChip > 0)
 			{
-				mPlayerStartUpChip.PlayMoveAnim(enCHIP_TYPE.FOLD, allTimeChip, false);
+				mPlayerStartUpChip.PlayMoveAnim(Op.FOLD, allTimeChip, false);
 			}
 			Debug.LogError("AddTurnChip：" + allTimeChip);
 			mTurnAllChip += allTimeChip;
@@ -2088,13 +2088,13 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.EnterBetState(betState, mTurnAllChip, tag);
+					mUIGame4PlayerPokerGame.SetChipsBg(betState, mTurnAllChip, tag);
 				}
 			}else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.EnterBetState(betState, mTurnAllChip, tag);
+					mUIGame4PlayerPokerWatch.SetChipsBg(betState, mTurnAllChip, tag);
 				}
 			}
 		}
@@ -2134,13 +2134,13 @@ namespace Game5
 				case enPlayerMode.enPlayerMode_Game:
 					if (mUIGame4PlayerPokerGame != null)
 					{
-						mUIGame4PlayerPokerGame.RefreshWinLosedIntro(value1, value2, value3);
+						mUIGame4PlayerPokerGame.SetGiveChipsToBanker(value1, value2, value3);
 					}
 					break;
 				case enPlayerMode.enPlayerMode_Watch:
 					if (mUIGame4PlayerPokerWatch != null)
 					{
-						mUIGame4PlayerPokerWatch.RefreshWinLosedIntro(value1, value2, value3);
+						mUIGame4PlayerPokerWatch.SetGiveChipsToBanker(value1, value2, value3);
 					}
 					break;
 				default:
@@ -2157,11 +2157,11 @@ namespace Game5
 		{
 			if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
 			{
-				mUIGame4PlayerPokerGame.CanceAllIng();
+				mUIGame4PlayerPokerGame.CancelAllIn();
 			}
 			else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
 			{
-				mUIGame4PlayerPokerWatch.CanceAllIng();
+				mUIGame4PlayerPokerWatch.CancelAllIn();
 			}
 		}
 

@@ -267,7 +267,7 @@ public partial class UIGame5Root : MonoBehaviour
 		sequence = GetTableJackPotSequence(!(tempNum == 0L));
 		if (tempNum != 0L)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(AudioId.DOMINO_ADD_CHIPS));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_ADD_CHIPS);
 		}
 		for (int k = 0; k < mGamePlayerList.Count; k++)
 		{
@@ -289,7 +289,7 @@ public partial class UIGame5Root : MonoBehaviour
 			UIGame5WinJackpotPage component = gameObject.GetComponent<UIGame5WinJackpotPage>();
 			if (component != null)
 			{
-				LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(AudioId.DOMINO_JACKPOT));
+				LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_JACKPOT);
 				component.ShowJackpotWinPage(msg.winJetton, 3f);
 			}
 		}
@@ -481,7 +481,7 @@ public partial class UIGame5Root : MonoBehaviour
 		}
 		else if (mNowIsFaPaiAni)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(AudioId.DOMINO_SEND_CARD));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_SEND_CARD);
 		}
 	}
 
@@ -778,7 +778,7 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private void OpenHistoryPage()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(AudioId.DOMINO_CLICK));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
 		if (mHisdtoryAnimator != null)
 		{
 			mHisdtoryAnimator.Play("ui_quan", 0, 0f);
@@ -859,7 +859,7 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private void OpenBackPage()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(AudioId.DOMINO_CLICK));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
 		if (mBackAnimator != null)
 		{
 			mBackAnimator.Play("ui_quan", 0, 0f);

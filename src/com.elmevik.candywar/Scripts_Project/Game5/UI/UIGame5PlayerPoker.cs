@@ -278,12 +278,12 @@ namespace Game5
                 headId = int.Parse(member.icon);
             }
 
-            mHeadImage.sprite = UIGameCommon.GetHeadIconById(headId);
+            mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(headId);
             if (mZhangJiaImage != null)
             {
-                bool mBClick = UIGame5Root.Instance.GetIsClickZhuang(mRoomMember.chair);
+                bool mBClick = UIGame5Root.GetInstance().GetIsClickZhuang(mRoomMember.chair);
             }
-            Sprite defaultSpt = UIGame5Root.Instance.GetCardSptByIndex(0);
+            Sprite defaultSpt = UIGame5Root.GetInstance().GetCardSptByIndex(0);
             for (int i = 0; i < mOpenPokerArray.Length; i++)
             {
                 mOpenPokerArray[i].sprite = defaultSpt;
@@ -482,7 +482,7 @@ namespace Game5
         {
             mIsShowFourthCard = true;
             mBigCardGo.SetActive(true);
-            mBigCardGo.GetComponent<UIGame5DragCard>().SetCallback(onClickNextBtn);
+            mBigCardGo.GetComponent<UIGame5DragCard>().AddEvent(onClickNextBtn);
             enCurHandleType = EnOperationType.cuopai;
             yield return new WaitForSeconds(1f);
 
@@ -576,7 +576,7 @@ namespace Game5
             }
 
             mFourthCardCount = -1;
-            Sprite spriteDefault = UIGame5Root.Instance.GetCardSptByIndex(0);
+            Sprite spriteDefault = UIGame5Root.GetInstance().GetCardSptByIndex(0);
 
             for (int i = 0; i < mOpenPokerArray.Length; i++)
             {
@@ -742,7 +742,7 @@ namespace Game5
             }
 
             if (mOpenPokerArray.Length == 4 && null != mOpenPokerArray[3]
-                && mOpenPokerArray[3].sprite != UIGame5Root.Instance.GetCardSptByIndex(0))
+                && mOpenPokerArray[3].sprite != UIGame5Root.GetInstance().GetCardSptByIndex(0))
             {
                 mOpenPokerArray[3].gameObject.SetActive(true);
             }
@@ -1041,7 +1041,7 @@ namespace Game5
 
         IEnumerator ClosingCardTweenAnimation(bool flyToOpen, int card = 0)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySe(LMMonoSingleton<LocManager>.GetInstance().Bgm(BGM.DOMINO_THROW_CARD));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_THROW_CARD);
             if (null != mPsRootGo) mPsRootGo.SetActive(false);
             if (null != mSurpriseCardImg)
             {
@@ -1265,7 +1265,7 @@ namespace Game5
                     DominoProto.CS_SUBS_SHOW_LAST_CARD proto = new DominoProto.CS_SUBS_SHOW_LAST_CARD();
                     string jsonStr = JsonUtility.ToJson(proto);
                     print("send message :" + jsonStr);
-                    UIGameCommon.Request(CMD_TYPE.CMD_GAME_MESSAGE, UIGame5Root.Instance.mGameID, 16, jsonStr);
+                    UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, UIGame5Root.GetInstance().mGameID, 16, jsonStr);
                 }
             }
             else if (enCurHandleType == EnOperationType.paizhuozi)
@@ -1275,29 +1275,30 @@ namespace Game5
                 DominoProto.CS_SUBS_SHOW_LAST_CARD proto = new DominoProto.CS_SUBS_SHOW_LAST_CARD();
                 string jsonStr = JsonUtility.ToJson(proto);
                 print("send message :" + jsonStr);
-                UIGameCommon.Request(CMD_TYPE.CMD_GAME_MESSAGE, UIGame5Root.Instance.mGameID, 16, jsonStr);
+                UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, UIGame5Root.GetInstance().mGameID, 16, jsonStr);
             }
             mOnclickTimeFirst = mOnclickTimeSecond;
         }
 
         private void OnClickHead()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySe(LMMonoSingleton<LocManager>.GetInstance().Bgm(BGM.DOMINO_CLICK));
-            if (UIGameCommon.GetMinePlayerId().Equals(UIGameCommon.GetCurBankerPlayerId()))
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
+            UIGame4HisPlayerList.SetCurAccount(mRoomMember);
+            if (UIGame4HisPlayerList.GetSelfAccountName().Equals(UIGame4HisPlayerList.GetCurAccountName()))
             {
-                GameObject go = UIGameCommon.GetCurBankerPlayerGo();
+                GameObject go = UIGame4HisPlayerList.GetSelfInfoObj();
                 if (null != go)
                 {
                     UIGame4ProfilePage profile = go.GetComponent<UIGame4ProfilePage>();
                     if (null != profile)
                     {
-                        profile.PlayDiceSequence();
+                        profile.ShowPage();
                     }
                 }
             }
             else
             {
-                GameObject playerProfile = UIGameCommon.GetPlayerParent(UIGameCommon.GetCurBankerPlayerId(), false);
+                GameObject playerProfile = UIGame4HisPlayerList.GetHisPlayerInfo(UIGame4HisPlayerList.GetCurAccountName(), false);
                 if (null != playerProfile)
                 {
                     UIGame4ProfilePage[] profileArr = playerProfile.GetComponentsInChildren<UIGame4ProfilePage>();
@@ -1307,7 +1308,7 @@ namespace Game5
                         {
                             if (null != item)
                             {
-                                item.OnProfileEnableByTable(mRoomMember);
+                                item.ShowPage(mRoomMember);
                             }
                         }
                     }
@@ -1370,7 +1371,7 @@ namespace Game5
                     intHeadID = int.Parse(iconID);
                 }
 
-                mHeadImage.sprite = UIGameCommon.GetHeadIconById(intHeadID);
+                mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(intHeadID);
                 if (mZhangJiaImage != null)
                 {
                     if (bZhuang)
@@ -1398,7 +1399,7 @@ namespace Game5
                     SetHeadGray(true);
                     if (null != mPlayerChip)
                     {
-                        mPlayerChip.SetPaoAniState(GameBetState.FOLD);
+                        mPlayerChip.SetPaoAniState(Op.FOLD);
                     }
                 }
                 //正在玩
@@ -1589,12 +1590,12 @@ namespace Game5
 
             int gePoint = point % 10;
             int shiPoint = (point / 10) % 10;
-            image.sprite = UIGame5Root.Instance.GetCardSptByIndex(1);
+            image.sprite = UIGame5Root.GetInstance().GetCardSptByIndex(1);
 
             if (shiPoint > 0)
             {
                 image.gameObject.transform.Find("PokerUp").GetComponent<Image>().enabled = true;
-                image.gameObject.transform.Find("PokerUp").GetComponent<Image>().sprite = UIGame5Root.Instance.GetCardSptByIndex(shiPoint + 1);
+                image.gameObject.transform.Find("PokerUp").GetComponent<Image>().sprite = UIGame5Root.GetInstance().GetCardSptByIndex(shiPoint + 1);
             }
             else
             {
@@ -1604,7 +1605,7 @@ namespace Game5
             if (gePoint > 0)
             {
                 image.gameObject.transform.Find("PokerDown").GetComponent<Image>().enabled = true;
-                image.gameObject.transform.Find("PokerDown").GetComponent<Image>().sprite = UIGame5Root.Instance.GetCardSptByIndex(gePoint + 1);
+                image.gameObject.transform.Find("PokerDown").GetComponent<Image>().sprite = UIGame5Root.GetInstance().GetCardSptByIndex(gePoint + 1);
             }
             else
             {
@@ -1656,30 +1657,30 @@ namespace Game5
         /// 设置下注气泡
         /// </summary>
         /// <param name="chips"></param>
-        public void SetChipsBg(enTPBetState chips, long playerSelf, bool flyIn = false)
+        public void SetChipsBg(enBetState chips, long playerSelf, bool flyIn = false)
         {
-            GameBetState gameBetState = GameBetState.BIG_BLIND;
+            Op gameBetState = Op.BIG_BLIND;
             switch (chips)
             {
-                case enTPBetState.enTPBetState_ALLIN:
-                case enTPBetState.enTPBetState_BET:
-                case enTPBetState.enTPBetState_RAISE:
-                    gameBetState = GameBetState.RIASE;
+                case enBetState.enTPBetState_ALLIN:
+                case enBetState.enTPBetState_BET:
+                case enBetState.enTPBetState_RAISE:
+                    gameBetState = Op.RIASE;
                     break;
-                case enTPBetState.enTPBetState_BIGBLIND:
-                    gameBetState = GameBetState.BIG_BLIND;
+                case enBetState.enTPBetState_BIGBLIND:
+                    gameBetState = Op.BIG_BLIND;
                     break;
-                case enTPBetState.enTPBetState_SMALLBLIND:
-                    gameBetState = GameBetState.MIN_BLIND;
+                case enBetState.enTPBetState_SMALLBLIND:
+                    gameBetState = Op.MIN_BLIND;
                     break;
-                case enTPBetState.enTPBetState_CHECK:
-                    gameBetState = GameBetState.CHECK;
+                case enBetState.enTPBetState_CHECK:
+                    gameBetState = Op.CHECK;
                     break;
-                case enTPBetState.enTPBetState_CALL:
-                    gameBetState = GameBetState.CALL;
+                case enBetState.enTPBetState_CALL:
+                    gameBetState = Op.CALL;
                     break;
-                case enTPBetState.enTPBetState_FOLD:
-                    gameBetState = GameBetState.FOLD;
+                case enBetState.enTPBetState_FOLD:
+                    gameBetState = Op.FOLD;
                     break;
                 default:
                     break;
@@ -1775,13 +1776,13 @@ namespace Game5
         {
             if (!flyIn)
             {
-                string lastStr = NumberUtil.GetChipNumberStrScut(chips);
+                string lastStr = GameDrawGold.NumToStrWithComma(chips);
                 mChipsText.text = lastStr;
                 ChangeTextBgAndpos();
             }
             else if (chips != 0)
             {
-                UIGame5Root.Instance.PlayChipsNumberAnimation(chips, mChipsText, false, true, OnChipsNumberFinish, 0.5f);
+                UIGame5Root.GetInstance().PlayChipsNumberAnimation(chips, mChipsText, false, true, OnChipsNumberFinish, 0.5f);
             }
             else
             {

@@ -8,6 +8,15 @@ public enum enPlayerMode {
 }
 
 public enum enBetState {
+    enTPBetState_NONE,
+    enTPBetState_SMALLBLIND,
+    enTPBetState_BIGBLIND,
+    enTPBetState_CHECK,
+    enTPBetState_CALL,
+    enTPBetState_BET,
+    enTPBetState_RAISE,
+    enTPBetState_ALLIN,
+    enTPBetState_FOLD,
 }
 
 [Serializable]
