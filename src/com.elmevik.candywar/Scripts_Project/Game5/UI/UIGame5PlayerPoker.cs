@@ -1657,29 +1657,29 @@ namespace Game5
         /// 设置下注气泡
         /// </summary>
         /// <param name="chips"></param>
-        public void SetChipsBg(enBetState chips, long playerSelf, bool flyIn = false)
+        public void SetChipsBg(DominoProto.enBetState chips, long playerSelf, bool flyIn = false)
         {
             Op gameBetState = Op.BIG_BLIND;
             switch (chips)
             {
-                case enBetState.enTPBetState_ALLIN:
-                case enBetState.enTPBetState_BET:
-                case enBetState.enTPBetState_RAISE:
+                case DominoProto.enBetState.enTPBetState_ALLIN:
+                case DominoProto.enBetState.enTPBetState_BET:
+                case DominoProto.enBetState.enTPBetState_RAISE:
                     gameBetState = Op.RIASE;
                     break;
-                case enBetState.enTPBetState_BIGBLIND:
+                case DominoProto.enBetState.enTPBetState_BIGBLIND:
                     gameBetState = Op.BIG_BLIND;
                     break;
-                case enBetState.enTPBetState_SMALLBLIND:
+                case DominoProto.enBetState.enTPBetState_SMALLBLIND:
                     gameBetState = Op.MIN_BLIND;
                     break;
-                case enBetState.enTPBetState_CHECK:
+                case DominoProto.enBetState.enTPBetState_CHECK:
                     gameBetState = Op.CHECK;
                     break;
-                case enBetState.enTPBetState_CALL:
+                case DominoProto.enBetState.enTPBetState_CALL:
                     gameBetState = Op.CALL;
                     break;
-                case enBetState.enTPBetState_FOLD:
+                case DominoProto.enBetState.enTPBetState_FOLD:
                     gameBetState = Op.FOLD;
                     break;
                 default:
