@@ -45,8 +45,8 @@ namespace Game6
 
         private void Close()
         {
-            SoundManager.GetInstance().PlaySoundEffect(LocManager.GetInstance().GetConfigInt(LocalizedStringConfigIDs.SevenPoker_CLICK));
-            UIMgr.CloseUI_(UIGame6Config.S_GAME6_RULERPAGE);
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
+            UIManager.RemovePageByName(UIGame6Config.S_GAME6_RULERPAGE);
         }
 
         private void P1ToP2()
@@ -56,7 +56,7 @@ namespace Game6
 
         private void SetPgAct(bool a, bool b, bool c, bool d)
         {
-            SoundManager.GetInstance().PlaySoundEffect(LocManager.GetInstance().GetConfigInt(LocalizedStringConfigIDs.SevenPoker_CLICK));
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
             mPg1.SetActive(a);
             mPg2.SetActive(b);
             mPg3.SetActive(c);

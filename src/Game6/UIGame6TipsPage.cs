@@ -32,7 +32,7 @@ namespace Game6
         {
             if (Time.time - mStartPlayTime > mCloseCD)
             {
-                UIMgr.CloseUI_(UIGame6Config.S_GAME6_TIPSPAGE);
+                UIManager.RemovePageByName(UIGame6Config.S_GAME6_TIPSPAGE);
             }
         }
 

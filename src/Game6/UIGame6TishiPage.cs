@@ -43,7 +43,7 @@ namespace Game6
         private void HandleOkEvent()
         {
             // 按钮点击声
-            SoundManager.GetInstance().PlaySoundEffect(LocalizedStringConfigIDs.COMMON_CLICK);
+            SoundManager.GetInstance().PlayEffect(SevenPokerSound.COMMON_CLICK);
 
             if (mCallback != null)
             {
@@ -90,7 +90,7 @@ namespace Game6
         private void HandleCancelEvent()
         {
             // 按钮点击声
-            SoundManager.GetInstance().PlaySoundEffect(LocalizedStringConfigIDs.COMMON_CLICK);
+            SoundManager.GetInstance().PlayEffect(SevenPokerSound.COMMON_CLICK);
 
             if (mCallback != null)
             {
@@ -101,7 +101,7 @@ namespace Game6
         private void HandleSingleOkEvent()
         {
             // 按钮点击声
-            SoundManager.GetInstance().PlaySoundEffect(LocalizedStringConfigIDs.COMMON_CLICK);
+            SoundManager.GetInstance().PlayEffect(SevenPokerSound.COMMON_CLICK);
 
             if (mCallback != null)
             {
@@ -112,9 +112,9 @@ namespace Game6
         private void HandleCloseEvent()
         {
             // 按钮点击声
-            SoundManager.GetInstance().PlaySoundEffect(LocalizedStringConfigIDs.COMMON_CLICK);
+            SoundManager.GetInstance().PlayEffect(SevenPokerSound.COMMON_CLICK);
 
-            UIMgr.CloseUI_(UIGame6Config.S_GAME6_TISHIPAGE);
+            UIManager.RemovePageByName(UIGame6Config.S_GAME6_TISHIPAGE);
         }
     }
 }

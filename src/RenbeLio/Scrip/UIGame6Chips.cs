@@ -246,7 +246,7 @@ namespace Game6
         /// </summary>
         private float OnlyWinTextJump(long targetCount, Text targetText, bool isAddComma, bool isAddLeftZero, UIGame6Config.CountJumpDelegate onCountJumpEvent, float preTime, float jumpTime = -1)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().playChipsJumpTable(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipConfigData(Sef6_sound.SevenPoker_CHIPS_MOVETO_TABLE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CHIPS_MOVETO_TABLE));
             float idleTime = 0;
             long curCount = -1;
             string[] strs = targetText.text.Split(new char[] { ':' });
@@ -315,7 +315,7 @@ namespace Game6
                     .OnComplete(() =>
                     {
                         SetTextFormat(targetCount, targetText, isAddComma, isAddLeftZero, strs);
-                        LMMonoSingleton<SoundManager>.GetInstance().StopAudioCliping();
+                        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopEnd();
                     });
                     mCountJumpTweenLst.Add(tempTween);
                 }
@@ -360,7 +360,7 @@ namespace Game6
             SetBonusText(bnsCount, isJump,jumpTime);
         }
 
-        public void SetChipsCount(enGameState state, bool isAni, int[] betList)
+        public void SetChipsCount(Poker7GameState state, bool isAni, int[] betList)
         {
             int totalBet = 0;
             int lastBet = 0;
@@ -375,18 +375,18 @@ namespace Game6
             totalBet *= 10;
             switch (state)
             {
-                case enGameState.enGameState_sendCard_1:
-                case enGameState.enGameState_waitBet_2:
+                case Poker7GameState.enGameState_sendCard_1:
+                case Poker7GameState.enGameState_waitBet_2:
                     SetChipsShow(betList, mChipsValueTexts, true);
                     SetBonus(totalBet, isAni, 0f);
                     SetJappyValue(betList.Length, enJoppyType.FourOfKind, isAni, lastBet);
                     break;
-                case enGameState.enGameState_sendCard_2:
-                case enGameState.enGameState_waitBet_3:
-                case enGameState.enGameState_sendCard_3:
-                case enGameState.enGameState_waitBet_4:
-                case enGameState.enGameState_sendCard_4:
-                case enGameState.enGameState_waitCompareCard:
+                case Poker7GameState.enGameState_sendCard_2:
+                case Poker7GameState.enGameState_waitBet_3:
+                case Poker7GameState.enGameState_sendCard_3:
+                case Poker7GameState.enGameState_waitBet_4:
+                case Poker7GameState.enGameState_sendCard_4:
+                case Poker7GameState.enGameState_waitCompareCard:
                     SetChipsShow(betList, mChipsValueTexts, true);
                     SetBonus(totalBet, isAni, 0f);
                     SetJappyValue(betList.Length, enJoppyType.FullHouse, isAni, lastBet);
@@ -443,11 +443,11 @@ namespace Game6
         /// </summary>
         public void SetJappyValue(int chips, enJoppyType type, bool isAni, int curBlind)
         {
-            int[] tMoneyType = new int[UIGame6Root.GetInstance().GetJappyMultiples().Length];
+            int[] tMoneyType = new int[UIGame6Root.GetInstance().JippyWinArray.Length];
             int tChips = (chips == -1) ? 1 : curBlind * chips;
             for (int i = 0; i < tMoneyType.Length; i++)
             {
-                tMoneyType[i] = UIGame6Root.GetInstance().GetJappyMultiples()[i] * tChips;
+                tMoneyType[i] = UIGame6Root.GetInstance().JippyWinArray[i] * tChips;
             }
             if (isAni)
                 SetJappyTextWithAni(tMoneyType);
@@ -466,7 +466,7 @@ namespace Game6
             if (isJump)
                 LetNumberJump(count, mCashText, true, false, null, 0, -1);
             else
-                mCashText.text = "CASH: " + MathUtil.GetChipsString(count);
+                mCashText.text = "CASH: " + MathUtil.GetNumberString(count);
         }
         private void SetTargetTextLetfValue(string[] letStr, Text letText, string rightStr)
         {
@@ -490,7 +490,7 @@ namespace Game6
             if (showEmptyZero)
                 str = count.ToString().PadLeft(9, '0');
             else if (showComma)
-                str = MathUtil.GetChipsString(count);
+                str = MathUtil.GetNumberString(count);
             else
                 str = count.ToString();
             if (strs != null && strs.Length != 0)
@@ -581,7 +581,7 @@ namespace Game6
             HideAllChipsMask();
             mJappyPointText.color = new Color(mJappyPointText.color.r, mJappyPointText.color.g, mJappyPointText.color.b, 0);
             if (resetChips)
-                SetChipsCount(enGameState.enGameState_noStart, false, null);
+                SetChipsCount(Poker7GameState.enGameState_noStart, false, null);
             ResetColor();
         }
 
@@ -635,7 +635,7 @@ namespace Game6
             mJappyTween[2] = ControlTextFlashing(mStartText.transform.GetChild(0).GetComponent<Text>(), true, -1f);
             mJappyTween[3] = null;
             mJappyTween[4] = null;
-            LMMonoSingleton<SoundManager>.GetInstance().playAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipConfigData(Sef6_sound.SevenPoker_JIPPY_LOOP));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_JIPPY_LOOP));
             bool isCount = false;
             for (int j = 0; j <= UIGame6Config.TWEEN_JAPPY_COUNT; j++)
             {
@@ -695,7 +695,7 @@ namespace Game6
                 tMJappyEffectTextNum.color = Color.red;
 
                 LetNumberJump(jappyCount, tMJappyEffectTextNum,true,false,null, 0f);
-                LMMonoSingleton<SoundManager>.GetInstance().playAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipConfigData(Sef6_sound.SevenPoker_JIPPY_WIN));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_JIPPY_WIN));
            
                 if(soundAction!=null)
                 soundAction();

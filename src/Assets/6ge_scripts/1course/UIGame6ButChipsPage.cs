@@ -79,17 +79,17 @@ namespace Game6
             }
             if (this.enCurType == ENCurType.CoinOut)
             {
-                this.mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().btw(global::c.KEY_GAME6_BUYCHIPS_TITLE_COINOUT);
-                this.countText = LMMonoSingleton<LocManager>.GetInstance().btw(global::c.KEY_GAME6_BUYCHIPS_COIN);
+                this.mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_TITLE_COINOUT);
+                this.countText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_COIN);
             }
             else
             {
-                this.mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().btw(global::c.KEY_GAME6_BUYCHIPS_TITLE_COININ);
-                this.countText = LMMonoSingleton<LocManager>.GetInstance().btw(global::c.KEY_GAME6_BUYCHIPS_CASH);
+                this.mTitleText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_TITLE_COININ);
+                this.countText = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_CASH);
             }
             this.SetCashText(totalCash);
             this.mBuyCountText.text = string.Empty + 0;
-            this.mRatioText.text = LMMonoSingleton<LocManager>.GetInstance().btw(global::c.KEY_GAME6_BUYCHIPS_COIN) + " = " + ratio + ": 1";
+            this.mRatioText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUYCHIPS_COIN) + " = " + ratio + ": 1";
             this.mCurChips = 0;
             this.mAllChips = totalCash;
             this.AllValue = totalCash;
@@ -155,7 +155,7 @@ namespace Game6
 
         private void SetCashText(long value)
         {
-            this.mCashText.text = this.countText + mp.bds(value);
+            this.mCashText.text = this.countText + MathUtil.GetNumberString(value);
         }
 
         private void Start()
@@ -174,7 +174,7 @@ namespace Game6
         private void HandleCloseEvent()
         {
             UIManager.RemovePageByName(UIGame6Config.S_GAME6_CHIPSPAGE);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buo(bh.SevenPoker_CLOSE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLOSE));
         }
 
         private void HandleConfirmEvent()
@@ -185,11 +185,11 @@ namespace Game6
             }
             if (this.enCurType == ENCurType.CoinOut)
             {
-                UIGame6Root.css().ctj(this.mCurChips / this.oneCashCoin);
+                UIGame6Root.GetInstance().ClickCallOut(this.mCurChips / this.oneCashCoin);
             }
             else
             {
-                UIGame6Root.css().ctk(this.mCurChips / this.oneCashCoin);
+                UIGame6Root.GetInstance().ClickCallIn(this.mCurChips / this.oneCashCoin);
             }
             this.HandleCloseEvent();
         }

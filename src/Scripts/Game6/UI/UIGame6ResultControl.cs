@@ -112,7 +112,7 @@ namespace Game6
                     }
                     else
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetString(LocManagerDataKey.SevenPoker_GAME_LOSE));
+                        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_LOSE));
                     }
                     print("not win");
                     mIsDoTing = false;
@@ -146,7 +146,7 @@ namespace Game6
             {
                 print("执行1");
                 isDirectWin = false;
-                b.DisplayerInOutTest(6, a.cardList);
+                b.ServerShowCard(6, a.cardList);
                 mNextToThingTime = Time.time + a.cardList.Length*UIGame6Config.TWEEN_SHOWCARD_TIME;
             }
             else if (a.cardList != null && a.cardList.Length > b.CurCard.Length)
@@ -154,7 +154,7 @@ namespace Game6
                 print("执行2" + Time.time);
                 mNextToThingTime = Time.time + (a.cardList.Length - b.CurCard.Length) * UIGame6Config.TWEEN_SHOWCARD_TIME;
                 isDirectWin = false;
-                b.DisplayerInOutTest(6, a.cardList);
+                b.ServerShowCard(6, a.cardList);
             }
             if (isDirectWin)
             {

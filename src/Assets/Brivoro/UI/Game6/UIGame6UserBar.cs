@@ -151,8 +151,8 @@ namespace Game6
         /// </summary>
         private void HandleCoinOutEvent()
         {
-            SoundManager.GetInstance().RequestSFXSound(LocManager.GetInstance().GetAudioString(AudioKeyGame6LoadResources.SevenPoker_CLICK));
-            UIGame6Root.GetInstance().OpenConvertPanel(2);
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
+            UIGame6Root.GetInstance().CallCoinButton(2);
         }
 
   
@@ -161,8 +161,8 @@ namespace Game6
         /// </summary>
         private void HandleConvertEvent()
         {
-            SoundManager.GetInstance().RequestSFXSound(LocManager.GetInstance().GetAudioString(AudioKeyGame6LoadResources.SevenPoker_CHIPS_REDEEM));
-            UIGame6Root.GetInstance().OpenConvertPanel(1);
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CHIPS_REDEEM));
+            UIGame6Root.GetInstance().CallCoinButton(1);
         }
 
         /// <summary>
@@ -170,15 +170,15 @@ namespace Game6
         /// </summary>
         private void HandleFlodEvent()
         {
-            if (UIGame6Root.GetInstance().SendFold(1))
+            if (UIGame6Root.GetInstance().ButBetReq(1))
             {
-                SoundManager.GetInstance().RequestSFXSound(LocManager.GetInstance()
-                    .GetAudioString(AudioKeyGame6LoadResources.SevenPoker_GAME_FOLD));
+                SoundManager.GetInstance().PlayEffect(LocManager.GetInstance()
+                    .GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_FOLD));
             }
             else
             {
-                UIGame6Root.GetInstance().ShowToast(
-                    LocManager.GetInstance().GetText(LocalizationKeyGame6.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.GetInstance().SetTipsImageStr(
+                    LocManager.GetInstance().GetText(LocKey.KEY_GAME6_INFO_NOCHIPS));
             }
         }
 
@@ -189,16 +189,16 @@ namespace Game6
         {
 
 
-            if (UIGame6Root.GetInstance().FollowMinBetCustom(5))
+            if (UIGame6Root.GetInstance().ClickBetButton(5))
             {
-                SoundManager.GetInstance().RequestSFXSound(LocManager.GetInstance()
-                    .GetAudioString(AudioKeyGame6LoadResources.SevenPoker_GAME_BET));
+                SoundManager.GetInstance().PlayEffect(LocManager.GetInstance()
+                    .GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_BET));
             }
             else
             {
                 UIGame6Root.GetInstance()
-                    .ShowToast(LocManager.GetInstance()
-                        .GetText(LocalizationKeyGame6.KEY_GAME6_INFO_NOCHIPS));
+                    .SetTipsImageStr(LocManager.GetInstance()
+                        .GetText(LocKey.KEY_GAME6_INFO_NOCHIPS));
             }
         }
 
@@ -209,32 +209,32 @@ namespace Game6
 
         void HandleSaveEvent()
         {
-            SoundManager.GetInstance().RequestSFXSound(LocManager.GetInstance()
-                .GetAudioString(AudioKeyGame6LoadResources.SevenPoker_CLICK));
-            UIGame6Root.GetInstance().SendSave();
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance()
+                .GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
+            UIGame6Root.GetInstance().BtnSave();
         }
 
-        public void Init(UIGame6Root.GameType gameType, bool takeChipsOffAble = true)
+        public void Init(UIGame6Root.enGameState gameType, bool takeChipsOffAble = true)
         {
             StopAllTween();
-            mBetButton.gameObject.SetActive(gameType != UIGame6Root.GameType.Watcher);
-            mFoldButton.gameObject.SetActive(gameType != UIGame6Root.GameType.Watcher);
-            mCoinBtnRoot.SetActive(gameType != UIGame6Root.GameType.Watcher);
-            mFullCahRoot.SetActive(gameType != UIGame6Root.GameType.Watcher);
+            mBetButton.gameObject.SetActive(gameType != UIGame6Root.enGameState.Watcher);
+            mFoldButton.gameObject.SetActive(gameType != UIGame6Root.enGameState.Watcher);
+            mCoinBtnRoot.SetActive(gameType != UIGame6Root.enGameState.Watcher);
+            mFullCahRoot.SetActive(gameType != UIGame6Root.enGameState.Watcher);
 
             if (takeChipsOffAble)
             {
-                mCashText.gameObject.SetActive(gameType != UIGame6Root.GameType.Watcher);
+                mCashText.gameObject.SetActive(gameType != UIGame6Root.enGameState.Watcher);
             }
 
             mBetButton.GetComponentInChildren<Text>().text =
-                LocManager.GetInstance().GetText(LocalizationKeyGame6.KEY_GAME6_BUTTON_BET);
+                LocManager.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_BET);
         }
 
         public void ShowSaveButton()
         {
             mBetButton.GetComponentInChildren<Text>().text =
-                LocManager.GetInstance().GetText(LocalizationKeyGame6.KEY_GAME6_BUTTON_SAVE);
+                LocManager.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_SAVE);
 
 
             ShowBetFoldButton(false, false, true, false);
@@ -268,9 +268,9 @@ namespace Game6
 
         private void HandleFullHouseOpenEvent()
         {
-            SoundManager.GetInstance().RequestSFXSound(LocManager.GetInstance()
-                .GetAudioString(AudioKeyGame6LoadResources.SevenPoker_CLICK));
-            UIGame6Root.GetInstance().OpenFullHouseList();
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance()
+                .GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
+            UIGame6Root.GetInstance().ShowEditFulPage();
         }
 
         private Coroutine ShowBetBtnCor = null;
@@ -368,7 +368,7 @@ namespace Game6
             mCrditAsCoinButton.onClick.AddListener(HandleConvertEvent);
             mCoinOutButton.onClick.AddListener(HandleCoinOutEvent);
             mLogoAsBetButton.onClick.AddListener(HandleBetEvent);
-            mCashRefreshButton.onClick.AddListener(UIGame6Root.GetInstance().RefreshCash);
+            mCashRefreshButton.onClick.AddListener(UIGame6Root.GetInstance().RefreshBalanceReq);
         }
 
         /// <summary>
@@ -396,7 +396,7 @@ namespace Game6
         public void ChangeButtonOnSendCard()
         {
             mBetButton.GetComponentInChildren<Text>().text =
-                LocManager.GetInstance().GetText(LocalizationKeyGame6.KEY_GAME6_BUTTON_BET);
+                LocManager.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_BET);
             ShowBetFoldButton(false, true, true, IsShowFold);
             ChangeBetButtonEvent(true);
         }
@@ -499,7 +499,7 @@ namespace Game6
         public void ShowBFButton()
         {
             mBetButton.GetComponentInChildren<Text>().text =
-                LocManager.GetInstance().GetText(LocalizationKeyGame6.KEY_GAME6_BUTTON_BET);
+                LocManager.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_BET);
             ShowBetFoldButton(false, true, true, IsShowFold);
             ChangeBetButtonEvent(true);
         }

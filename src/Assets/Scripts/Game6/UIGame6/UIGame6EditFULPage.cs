@@ -73,8 +73,8 @@ namespace Game6
         /// </summary>
         private void HandleCloseEvent()
         {
-            SoundManager.GetInstance().PlayEffectByKey(LocManager.GetInstance().GetString(ConstString.SevenPoker_CLOSE));
-            UIGame6Root.HideSpecifyPage(UIGame6Config.S_GAME6_EDITFULPAGE);
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLOSE));
+            UIManager.RemovePageByName(UIGame6Config.S_GAME6_EDITFULPAGE);
         }
 
         /// <summary>
@@ -82,9 +82,9 @@ namespace Game6
         /// </summary>
         private void HandleConfirmEvent()
         {
-            SoundManager.GetInstance().PlayEffectByKey(LocManager.GetInstance().GetString(ConstString.SevenPoker_CLICK));
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
             HandleCloseEvent();
-            UIGame6Root.GetInstance().HandleSwitchCardType(int.Parse(mSelectBtn.name));
+            UIGame6Root.GetInstance().SendFulSet(int.Parse(mSelectBtn.name));
             mSelectBtn = null;
         }
 
@@ -117,7 +117,7 @@ namespace Game6
         /// </summary>
         private void HandleSelectEvent(Button selectButton)
         {
-            SoundManager.GetInstance().PlayEffectByKey(LocManager.GetInstance().GetString(ConstString.SevenPoker_CLICK));
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
             ChangeButtonSelect(mSelectBtn);
             ChangeButtonSelect(selectButton);
             mSelectBtn = selectButton;

@@ -58,6 +58,8 @@ namespace Game6
 
         private List<HistoryItem> historyItemsLst;
 
+        const int EVENT_QUERY_GAMEHISTORY = 11;
+
         private int SelectIndex(int[] a, int b)
         {
             int low = 0;
@@ -95,12 +97,13 @@ namespace Game6
             mLeftRootObj.SetActive(false);
             mRightRootObj.SetActive(false);
             mHistoryIdText.text = historyId.ToString().PadLeft(3, '0');
-            GlobalEventNotify.GetInstance().RemoveEventListener(GlobalEvents.QUERY_GAMEHISTORY, HandleQueryHistoryEvent);
-            GlobalEventNotify.GetInstance().AddEventListener(GlobalEvents.QUERY_GAMEHISTORY, HandleQueryHistoryEvent);
+            GlobalEventNotify.GetInstance().RemoveEventListener(EVENT_QUERY_GAMEHISTORY, HandleQueryHistoryEvent);
+            GlobalEventNotify.GetInstance().AddEventListener(EVENT_QUERY_GAMEHISTORY, HandleQueryHistoryEvent);
+            Network.RegisterMsgReceiver(S2C_MSG_CMD.CS_CMD_QUERY_GAMEHISTORY_POKER7, HandleQueryHistoryMsg);
 
             CS_CMD_QUERY_GAMEHISTORY_POKER7 cs = new CS_CMD_QUERY_GAMEHISTORY_POKER7()
             {
-                cmd = (int)CMD.QUERY_GAMEHISTORY_POKER7,
+                cmd = (int)S2C_MSG_CMD.CS_CMD_QUERY_GAMEHISTORY_POKER7,
                 gameid = gameId.ToString(),
                 roomid = historyId,
             };
@@ -110,12 +113,20 @@ namespace Game6
 
 
         /// <summary>
+        /// the history reply: handed on as the query-history event.
+        /// </summary>
+        private void HandleQueryHistoryMsg(SocketPackage msg)
+        {
+            GlobalEventNotify.GetInstance().NotifyEvent(EVENT_QUERY_GAMEHISTORY, msg.Parse<HistoryInfo>());
+        }
+
+        /// <summary>
         /// handle close event.
         /// </summary>
         private void HandleCloseEvent()
         {
-            SoundManager.GetInstance().PlayEffectByKey(SoundConst.SOUND_CLICK2);
-            UIGame6Root.HideSpecifyPage(UIGame6Config.S_GAME6_HISTORYPAGE);
+            SoundManager.GetInstance().PlayEffect(SevenPokerSound.COMMON_CLICK);
+            UIManager.RemovePageByName(UIGame6Config.S_GAME6_HISTORYPAGE);
         }
 
         /// <summary>
@@ -125,18 +136,18 @@ namespace Game6
         /// <param name="msg"></param>
         private void HandleQueryHistoryEvent(int type, object msg)
         {
-            UIGame6Root.HideSpecifyPage(UIGame6Root.S_WAITRESPONSE);
-            EV_CMD ev = (EV_CMD)msg;
+            UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
+            HistoryInfo ev = (HistoryInfo)msg;
             historyItemsLst = new List<HistoryItem>();
-            if (ev.list == null)
+            if (ev.DataList == null)
             {
                 Debug.LogError("empty history");
                 return;
             }
             int roomId = 0;
-            for (int i = ev.list.Count - 1; i >= 0; i--)
+            for (int i = ev.DataList.Count - 1; i >= 0; i--)
             {
-                GameHistory history = JsonUtility.FromJson<GameHistory>(ev.list[i]);
+                GameHistory history = JsonUtility.FromJson<GameHistory>(ev.DataList[i]);
                 roomId = history.roomId;
                 historyItemsLst.Add(new HistoryItem()
                 {
@@ -178,8 +189,9 @@ namespace Game6
             mPeriodeText = null;
             if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
             {
-                GlobalEventNotify.GetInstance().RemoveEventListener(GlobalEvents.QUERY_GAMEHISTORY, HandleQueryHistoryEvent);
+                GlobalEventNotify.GetInstance().RemoveEventListener(EVENT_QUERY_GAMEHISTORY, HandleQueryHistoryEvent);
             }
+            Network.UnregisterMsgReceiver(S2C_MSG_CMD.CS_CMD_QUERY_GAMEHISTORY_POKER7, HandleQueryHistoryMsg);
         }
 
 
@@ -219,21 +231,21 @@ namespace Game6
                 mPeriodeText.text = UIGame6Config.GetPeriodeStr(item.Periode);
             }
             mPlayerText.text = item.PlayerName;
-            mBetText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_BET) + StringUtility.Contveter2String(item.Bet);
-            mScoreText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_SCORE) + StringUtility.Contveter2String(item.Score);
-            mDateText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_DATE) + item.Date;
+            mBetText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_BET) + MathUtil.GetNumberString(item.Bet);
+            mScoreText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_SCORE) + MathUtil.GetNumberString(item.Score);
+            mDateText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_DATE) + item.Date;
             mPlayerText.GetComponent<RectTransform>().sizeDelta = new Vector2(mPlayerText.preferredWidth, mPlayerText.GetComponent<RectTransform>().sizeDelta.y);
             if (item.Tipe.CompareTo("m4K") != 0 && item.Tipe.CompareTo("m4Kf") != 0 &&
                   item.Tipe.CompareTo("4K") != 0 && item.Tipe.CompareTo("4Kf") != 0 &&
                   item.Tipe.CompareTo("FUL") != 0 && item.Tipe.CompareTo("JP4K") != 0 &&
                   item.Tipe.CompareTo("JP4Kf") != 0)
             {
-                mTypeText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_TIPE) + "<color=#FF0000FF>" + item.Tipe + "</color>";
+                mTypeText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_TIPE) + "<color=#FF0000FF>" + item.Tipe + "</color>";
 
             }
             else
             {
-                mTypeText.text = LocManager.GetInstance().GetText(LocConst.KEY_GAME6_HISTORYPAGE_TIPE) + item.Tipe;
+                mTypeText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_TIPE) + item.Tipe;
             }
 
             System.Array.Sort<int>(item.KeyCard);
@@ -245,7 +257,7 @@ namespace Game6
                     if (j < item.Card.Length)
                     {
                         mCardImage[j].gameObject.SetActive(true);
-                        mCardImage[j].sprite = UIGame6Config.GetPokerSprite(item.Card[j]);
+                        mCardImage[j].sprite = UIGame6Root.GetCardSpriteWithIdx(item.Card[j]);
 
                         mCardImage[j].color = SelectIndex(item.KeyCard, item.Card[j]) == -1 ? Color.gray : Color.white;
                     }

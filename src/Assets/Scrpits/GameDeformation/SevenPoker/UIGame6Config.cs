@@ -169,7 +169,7 @@ namespace Game6
             if (this != null)
             {
                 GameObject root = transform.Find("Root").gameObject;
-                float ang = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == UIGame6PositionChange.PositionType.Postive ? 0 : 90;
+                float ang = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == UIGame6PositionChange.enPositionType.HorizontalScreen ? 0 : 90;
                 if (!isDotween)
                 {
                     root.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0, 0, ang);

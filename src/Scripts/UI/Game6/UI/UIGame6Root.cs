@@ -234,8 +234,8 @@ public class UIGame6Root : MonoBehaviour
         Screen.autorotateToLandscapeRight = true;
         Screen.autorotateToPortraitUpsideDown = false;
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayBGSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_BG), true);
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_IN));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_BG), true);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_IN));
 
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_UPDATE_ROOM_DATA, HandleUpdateRoomDataEvent);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(EVENT_GAME_MESSAGE, HandleGameMessageEvent);
@@ -252,23 +252,25 @@ public class UIGame6Root : MonoBehaviour
 
         mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore());
 
-        if (LMMonoSingleton<LoginManager>.GetInstance().IsCashierHidden())
+        if (LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore() == false)
             mCashierButton.gameObject.SetActive(false);
 
         InitPanelByGameInfo();
 
         LMMonoSingleton<LobbyManager>.GetInstance().GetChoosedProgressive().Clear();
-        string typeStr = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, CashScore.ToString()).Replace(INFO_CHIPS, "1");
+        string typeStr = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, CashScore.ToString()).Replace(INFO_CHIPS, "1");
         SetTipsImageStr(typeStr);
 
         CurGameType = enGameType.SPROT;
         switch_cuo_cal();
+
+        Game6MessageData.Register(GameId);
     }
 
     private void OnDestroy()
     {
         if (LMMonoSingleton<SoundManager>.GetInstanceWithoutCreate() != null)
-            LMMonoSingleton<SoundManager>.GetInstance().ResumeBGSound();
+            LMMonoSingleton<SoundManager>.GetInstance().ResumeBgm();
 
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
@@ -280,6 +282,8 @@ public class UIGame6Root : MonoBehaviour
         removeTextListener();
         removeTextString();
         removeAniListener();
+
+        Game6MessageData.Unregister(GameId);
     }
 
     void Update()
@@ -405,7 +409,7 @@ public class UIGame6Root : MonoBehaviour
         while (true)
         {
             string _GAME_WIN = LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(music);
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(_GAME_WIN);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(_GAME_WIN);
             print("cur sound is " + _GAME_WIN);
             yield return new WaitForSeconds(5f);
             if (music == SevenPokerSound.SevenPoker_JIPPY_LOOP)
@@ -497,7 +501,7 @@ public class UIGame6Root : MonoBehaviour
     /// <param name="body"></param>
     void SC_SUBS_REFRESH_BALANCE(SC_SUBS_REFRESH_BALANCE body)
     {
-        GameUIUtil.CloseSystemPrompt(GameUIUtil.WAIT_REFRESH);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
         PlayerCash = body.allPacketJetton;
         mGameChips.SetCash(body.allPacketJetton, false);
     }
@@ -506,7 +510,7 @@ public class UIGame6Root : MonoBehaviour
     {
         if (!body.result)
         {
-            GameUIUtil.CloseSystemPrompt(GameUIUtil.WAIT_SERVER);
+            UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
             GameManager.Show_Msg(body.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
         }
         else if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo(body.levelPlayerId) == 0)
@@ -519,7 +523,7 @@ public class UIGame6Root : MonoBehaviour
             {
                 CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetDisplayErrorMsg(string.Empty);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetDisplayErrorMsg(GameManager.GetGameErrorInfoByResultCode(body.reason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetDisplayErrorMsg(GameManager.getTitleStr(body.reason));
                 Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetDisplayErrorMsg() + ":");
                 if (LoginManager.IsVerticalMode)
                 {
@@ -533,7 +537,7 @@ public class UIGame6Root : MonoBehaviour
                 }
             }
 
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_OUT));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_OUT));
         }
     }
 
@@ -544,13 +548,13 @@ public class UIGame6Root : MonoBehaviour
     void SC_SUBS_CALL_IN(SC_SUBS_CALL_IN body)
     {
         if (body.nowCoin == 0)
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CHIPS_TAKEOUT));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CHIPS_TAKEOUT));
         else
         {
             if (IsStart)
                 mUserBar.ShowBFButton();
         }
-        GameUIUtil.CloseSystemPrompt(GameUIUtil.WAIT_SERVER);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
         PlayerTokenScore = body.nowCoin;
         PlayerCash = body.allPacketJetton;
         mGameChips.SetTFCrditValue(body.nowCoin, true, true, false, 0f, -1f, false);
@@ -559,8 +563,8 @@ public class UIGame6Root : MonoBehaviour
 
     void SC_SUBS_SET_FULL(SC_SUBS_SET_FULL body)
     {
-        GameUIUtil.CloseSystemPrompt(GameUIUtil.WAIT_SERVER);
-        GameUIUtil.CloseSystemPrompt(UIGame6Config.S_GAME6_EDITFULPAGE);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
+        UIManager.RemovePageByName(UIGame6Config.S_GAME6_EDITFULPAGE);
 
         setFulShow(body.card);
     }
@@ -638,7 +642,7 @@ public class UIGame6Root : MonoBehaviour
         mSprotPoker.StopCardAnimator();
         mGameChips.Init(false);
         IsStart = false;
-        GameUIUtil.CloseSystemPrompt(GameUIUtil.WAIT_SERVER);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
         if (body.betType == 5)
         {
             PlayerTokenScore = body.totalJetton;
@@ -677,8 +681,8 @@ public class UIGame6Root : MonoBehaviour
         {
             Debug.LogError("ProcessNeedRevertGame:" + check_logicSeq + ":" + GameLogicSeq);
             GameLogicSeq = -1;
-            GameRoomUtil.StartTheWholeCountDownTimer(Time.realtimeSinceStartup + 2f);
-            GameRoomUtil.ActivePauseTimeCount();
+            Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+            Network.RequestRevertGame();
             return true;
         }
 
@@ -764,7 +768,7 @@ public class UIGame6Root : MonoBehaviour
 
         ResetState(true);
         CloseGamePages();
-        LMMonoSingleton<SoundManager>.GetInstance().StopEffectSound();
+        LMMonoSingleton<SoundManager>.GetInstance().StopSoundLoopEffect();
 
         mUserBar.ShowFulButton(false);
 
@@ -807,7 +811,7 @@ public class UIGame6Root : MonoBehaviour
             mGameChips.SetValueRed(10 - body.cardType, body.nowPlayer.winJetton);
         }
 
-        LMMonoSingleton<SoundManager>.GetInstance().StopEffectSound();
+        LMMonoSingleton<SoundManager>.GetInstance().StopSoundLoopEffect();
 
         LineWinPrizeVoice(tWin);
         EndWinCor = StartCoroutine(ShowWinningSound(body));
@@ -915,10 +919,10 @@ public class UIGame6Root : MonoBehaviour
 
     void CloseGamePages()
     {
-        GameUIUtil.CloseSystemPrompt(UIGame6Config.S_GAME6_TIPSPAGE);
-        GameUIUtil.CloseSystemPrompt(UIGame6Config.S_GAME6_EDITFULPAGE);
-        GameUIUtil.CloseSystemPrompt(UIGame6Config.S_GAME6_CHIPSPAGE);
-        GameUIUtil.CloseSystemPrompt(GameUIUtil.WAIT_SERVER);
+        UIManager.RemovePageByName(UIGame6Config.S_GAME6_TIPSPAGE);
+        UIManager.RemovePageByName(UIGame6Config.S_GAME6_EDITFULPAGE);
+        UIManager.RemovePageByName(UIGame6Config.S_GAME6_CHIPSPAGE);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
     }
 
     void InitGameUI()
@@ -931,7 +935,7 @@ public class UIGame6Root : MonoBehaviour
         mTishiText.gameObject.SetActive(false);
 
         CurCard = CurPlayerInfo.holeCards;
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_INFO_ROOM) + " " + RoomIdStr;
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_ROOM) + " " + RoomIdStr;
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(UniqueId);
         if (CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
@@ -955,7 +959,7 @@ public class UIGame6Root : MonoBehaviour
 
     void ResetUIAfterStart()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().StopEffectSound();
+        LMMonoSingleton<SoundManager>.GetInstance().StopSoundLoopEffect();
 
         InitGameUI();
 
@@ -974,7 +978,7 @@ public class UIGame6Root : MonoBehaviour
 
     void ResetUIForFreeGame()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().StopEffectSound();
+        LMMonoSingleton<SoundManager>.GetInstance().StopSoundLoopEffect();
 
         InitGameUI();
 
@@ -990,6 +994,20 @@ public class UIGame6Root : MonoBehaviour
         mUserBar.ShowSaveButton();
     }
 
+    /// <summary>
+    /// The round's win is shown: the player may save it.
+    /// </summary>
+    public void ShowWinGirlFlower()
+    {
+        if (mCurGameState == enGameState.Player)
+            ShowSaveButton();
+    }
+
+    public void OnJappyAnimationEnd()
+    {
+        ShowWinGirlFlower();
+    }
+
     public void ShowEditFulPage()
     {
         OpenEditFulPage();
@@ -997,7 +1015,7 @@ public class UIGame6Root : MonoBehaviour
 
     void OpenEditFulPage()
     {
-        GameObject obj = GameUIUtil.OpenSystemPrompt(UIGame6Config.S_GAME6_EDITFULPAGE, false);
+        GameObject obj = UIManager.OpenPage(UIGame6Config.S_GAME6_EDITFULPAGE, false);
         if (obj != null)
         {
             UIGame6EditFULPage page = obj.GetComponent<UIGame6EditFULPage>();
@@ -1010,8 +1028,8 @@ public class UIGame6Root : MonoBehaviour
 
     public void SetTipsImageStr(string tips)
     {
-        GameUIUtil.CloseSystemPrompt(UIGame6Config.S_GAME6_TIPSPAGE);
-        GameObject obj = GameUIUtil.OpenSystemPrompt(UIGame6Config.S_GAME6_TIPSPAGE, false);
+        UIManager.RemovePageByName(UIGame6Config.S_GAME6_TIPSPAGE);
+        GameObject obj = UIManager.OpenPage(UIGame6Config.S_GAME6_TIPSPAGE, false);
         if (obj != null)
         {
             UIGame6TipsPage page = obj.GetComponent<UIGame6TipsPage>();
@@ -1108,7 +1126,7 @@ public class UIGame6Root : MonoBehaviour
         mStopWinButoon.gameObject.SetActive(false);
         mTishiText.gameObject.SetActive(false);
         mViewModeText.gameObject.SetActive(false);
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_INFO_ROOM) + " " + RoomIdStr;
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_ROOM) + " " + RoomIdStr;
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(UniqueId);
         if (CurPlayerInfo.playerid != null && CurPlayerInfo.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
@@ -1128,7 +1146,7 @@ public class UIGame6Root : MonoBehaviour
             mCurGameState = enGameState.Watcher;
             mViewModeText.gameObject.SetActive(true);
 
-            SetTipsImageStr(LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_INFO_PALYING));
+            SetTipsImageStr(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_PALYING));
         }
 
         mCardPoker.Init(CurPlayerInfo.holeCards, false);
@@ -1189,7 +1207,7 @@ public class UIGame6Root : MonoBehaviour
         }
         if (body.isReconnect)
         {
-            SetTipsImageStr(LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LocKey.KEY_GAME6_REVERT_OVER));
+            SetTipsImageStr(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_REVERT_OVER));
             body.isReconnect = false;
         }
 
@@ -1203,7 +1221,7 @@ public class UIGame6Root : MonoBehaviour
     {
         if (IsPlayBGEffectSound)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PauseBGSound();
+            LMMonoSingleton<SoundManager>.GetInstance().PauseBgm();
         }
         mEffectAudioSource.clip = clip;
         mEffectAudioSource.Play();
@@ -1211,7 +1229,7 @@ public class UIGame6Root : MonoBehaviour
 
     void StopWinEffect()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().ResumeBGSound();
+        LMMonoSingleton<SoundManager>.GetInstance().ResumeBgm();
         mEffectAudioSource.Stop();
         mEffectAudioSource.clip = null;
     }
@@ -1225,17 +1243,17 @@ public class UIGame6Root : MonoBehaviour
         {
             if (mEffectAudioSource.isPlaying)
             {
-                if (LMMonoSingleton<SoundManager>.GetInstance().IsBGSoundPlaying())
-                    LMMonoSingleton<SoundManager>.GetInstance().PauseBGSound();
+                if (LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm())
+                    LMMonoSingleton<SoundManager>.GetInstance().PauseBgm();
             }
-            else if (!LMMonoSingleton<SoundManager>.GetInstance().IsBGSoundPlaying())
+            else if (!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().ResumeBGSound();
+                LMMonoSingleton<SoundManager>.GetInstance().ResumeBgm();
             }
         }
-        else if (!LMMonoSingleton<SoundManager>.GetInstance().IsBGSoundPlaying())
+        else if (!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm())
         {
-            LMMonoSingleton<SoundManager>.GetInstance().ResumeBGSound();
+            LMMonoSingleton<SoundManager>.GetInstance().ResumeBgm();
         }
     }
 
@@ -1279,7 +1297,7 @@ public class UIGame6Root : MonoBehaviour
 
     void PlayFullWin(long win)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_FUL_GOLD));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_FUL_GOLD));
         mCardPoker.ShowFulWin();
         mSprotPoker.ShowFulWin();
         mGameChips.SetFullWin(win);
@@ -1289,19 +1307,19 @@ public class UIGame6Root : MonoBehaviour
     {
         if (10 - cardType == 0)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CARDTYPE_ROYALFLUSH));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CARDTYPE_ROYALFLUSH));
         }
         else if (10 - cardType == 1)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CARDTYPE_5OFKIND));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CARDTYPE_5OFKIND));
         }
         else if (10 - cardType == 2)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CARDTYPE_STRAIGHTFLUSH));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CARDTYPE_STRAIGHTFLUSH));
         }
         else if (10 - cardType == 3)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CARDTYPE_4OFKIND));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CARDTYPE_4OFKIND));
         }
         ShowJapp((UIGame6Chips.enJoppyType)(10 - cardType));
         mGameChips.SetOnlyWin(win, cardType);
@@ -1407,19 +1425,19 @@ public class UIGame6Root : MonoBehaviour
 
     void OnRulerButtonClick()
     {
-        GameUIUtil.OpenSystemPrompt(UIGame6Config.S_GAME6_RULERPAGE, false);
+        UIManager.OpenPage(UIGame6Config.S_GAME6_RULERPAGE, false);
     }
 
     void OnExitButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
 
         LMMonoSingleton<GameManager>.GetInstance().SetCurFunc(GameFuncType.enFunc_SevenPage);
         LMMonoSingleton<GameManager>.GetInstance().SetCurGameId(GameId);
 
         CommonMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL,
-                         LMMonoSingleton<LocManager>.GetInstance().GetText(CommonLocKey.KEY_NOTICE_TITLE),
-                         LMMonoSingleton<LocManager>.GetInstance().GetText(CommonLocKey.KEY_ESCAPE_TABLE),
+                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ESCAPE_TABLE),
                          OnExitGame);
     }
 
@@ -1432,7 +1450,7 @@ public class UIGame6Root : MonoBehaviour
             mEffectAudioSource.mute = true;
             if (mEffectAudioSource.isPlaying)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().ResumeBGSound();
+                LMMonoSingleton<SoundManager>.GetInstance().ResumeBgm();
             }
         }
         else
@@ -1442,19 +1460,19 @@ public class UIGame6Root : MonoBehaviour
             mEffectAudioSource.mute = false;
             if (mEffectAudioSource.isPlaying)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PauseBGSound();
+                LMMonoSingleton<SoundManager>.GetInstance().PauseBgm();
             }
         }
     }
 
     void OnCashierClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
         print("cashier button click");
 
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            GameObject obj = GameUIUtil.OpenSystemPrompt(GameUIUtil.GameCasPageName(), false);
+            GameObject obj = UIManager.OpenPage(UIManager.S_NEWTAKECOINPATH, false);
             if (obj != null)
             {
                 if (LoginManager.IsBankRequireRule)
@@ -1479,7 +1497,7 @@ public class UIGame6Root : MonoBehaviour
         }
         else
         {
-            GameObject obj = GameUIUtil.OpenSystemPrompt(GameUIUtil.GameCashierPageName(), false);
+            GameObject obj = UIManager.OpenPage(UIManager.S_BANK, false);
             if (obj != null)
             {
                 UIBankGartaroPage mUIBankGartaroPage = obj.GetComponent<UIBankGartaroPage>();
@@ -1498,13 +1516,13 @@ public class UIGame6Root : MonoBehaviour
         {
             Poker7Proto.CS_SUBS_SET_FULL token = new Poker7Proto.CS_SUBS_SET_FULL();
             string json = JsonUtility.ToJson(token);
-            GameUIUtil.SendGameMessage(GameCmdDefine.CMD_GAME_MESSAGE, GameId, MSG_STOP_WIN, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, MSG_STOP_WIN, json);
         }
     }
 
     void ShowTishimessage(ConfirmType index)
     {
-        GameUIUtil.CloseSystemPrompt(UIGame6Config.S_GAME6_TISHIPAGE);
+        UIManager.RemovePageByName(UIGame6Config.S_GAME6_TISHIPAGE);
         if (index == ConfirmType.enConfirmType_OK)
         {
             ClickCallOut(1);
@@ -1513,20 +1531,20 @@ public class UIGame6Root : MonoBehaviour
 
     void OnExitGame(ConfirmType index)
     {
-        GameUIUtil.CloseSystemPrompt(UIGame6Config.S_GAME6_TISHIPAGE);
+        UIManager.RemovePageByName(UIGame6Config.S_GAME6_TISHIPAGE);
         if (index == ConfirmType.enConfirmType_OK)
         {
             LMMonoSingleton<GameManager>.GetInstance().SetCurFunc(GameFuncType.enFunc_SevenPage);
             LMMonoSingleton<GameManager>.GetInstance().SetCurGameId(GameId);
-            GameUIUtil.OpenSystemPrompt(GameUIUtil.WAIT_SERVER, false);
+            UIManager.OpenPage(UIManager.S_NETTIPSPAGE_DUOMINO, false);
             string json = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = 32 });
-            GameRoomUtil.QuickExitRoom(json, false);
+            Network.SendDataToNetwork(json, false);
         }
     }
 
     private void CommonMessageBox(MessageBoxType type, string title, string message, MessageBoxCallback callback)
     {
-        GameObject prefab = GameUIUtil.OpenSystemPrompt(UIGame6Config.S_GAME6_TISHIPAGE, false);
+        GameObject prefab = UIManager.OpenPage(UIGame6Config.S_GAME6_TISHIPAGE, false);
         UIGame6TishiPage tish = prefab.GetComponent<UIGame6TishiPage>();
         if (tish != null)
         {
@@ -1586,11 +1604,11 @@ public class UIGame6Root : MonoBehaviour
         bool bigWinPrize = LineWinPrize > 100000;
         if (bigWinPrize)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_WIN_BIG));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_WIN_BIG));
         }
         else
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectSoundWithFilePath(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_WIN));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_GAME_WIN));
         }
     }
 
@@ -1598,10 +1616,10 @@ public class UIGame6Root : MonoBehaviour
 
     public void RefreshBalanceReq()
     {
-        GameUIUtil.OpenSystemPrompt(GameUIUtil.WAIT_REFRESH, false);
+        UIManager.OpenPage(UIManager.S_NETTIPSPAGE_DUOMINO, false);
         Poker7Proto.SC_SUBS_REFRESH_BALANCE token = new Poker7Proto.SC_SUBS_REFRESH_BALANCE();
         string json = JsonUtility.ToJson(token);
-        GameUIUtil.SendGameMessage(GameCmdDefine.CMD_GAME_MESSAGE, GameId, MSG_REFRESH_BALANCE, json);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, MSG_REFRESH_BALANCE, json);
     }
 
     public void BtnSave()
@@ -1609,7 +1627,7 @@ public class UIGame6Root : MonoBehaviour
         print("----------------------------send save-----------------------------");
         Poker7Proto.CS_SUBS_SEND_BET token = new Poker7Proto.CS_SUBS_SEND_BET();
         string json = JsonUtility.ToJson(token);
-        GameUIUtil.SendGameMessage(GameCmdDefine.CMD_GAME_MESSAGE, GameId, MSG_SAVE, json);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, MSG_SAVE, json);
     }
 
     public void SendFulSet(int card)
@@ -1619,7 +1637,7 @@ public class UIGame6Root : MonoBehaviour
             card = card
         };
         string json = JsonUtility.ToJson(token);
-        GameUIUtil.SendGameMessage(GameCmdDefine.CMD_GAME_MESSAGE, GameId, MSG_SET_FULL, json);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, MSG_SET_FULL, json);
     }
 
     #region 玩家直接操作 下分 加分 ，跟注，投注
@@ -1634,6 +1652,13 @@ public class UIGame6Root : MonoBehaviour
 
     void CallCoin(int cashScore, int callInCoin, long score, int type)
     {
+        GameObject obj = UIManager.OpenPage(UIGame6Config.S_GAME6_CHIPSPAGE, false);
+        UIGame6ButChipsPage page = obj != null ? obj.GetComponent<UIGame6ButChipsPage>() : null;
+        if (page != null)
+        {
+            page.OpenBuyChipPage(cashScore, callInCoin, score, type);
+            return;
+        }
         if (type == 2)
             ClickCallOut(1);
         else
@@ -1648,7 +1673,7 @@ public class UIGame6Root : MonoBehaviour
             callCoinCount = count
         };
         string json = JsonUtility.ToJson(token);
-        GameUIUtil.SendGameMessage(GameCmdDefine.CMD_GAME_MESSAGE, GameId, MSG_CALL_IN, json);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, MSG_CALL_IN, json);
         print("call in + " + json);
     }
 
@@ -1660,7 +1685,7 @@ public class UIGame6Root : MonoBehaviour
             callCoinCount = count
         };
         string json = JsonUtility.ToJson(token);
-        GameUIUtil.SendGameMessage(GameCmdDefine.CMD_GAME_MESSAGE, GameId, MSG_CALL_OUT, json);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, MSG_CALL_OUT, json);
         print("call out + " + json);
     }
 
@@ -1676,7 +1701,7 @@ public class UIGame6Root : MonoBehaviour
             betType = type
         };
         string json = JsonUtility.ToJson(token);
-        GameUIUtil.SendGameMessage(GameCmdDefine.CMD_GAME_MESSAGE, GameId, MSG_SEND_BET, json);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, MSG_SEND_BET, json);
         AfterSendBet();
 
         return true;
@@ -1689,7 +1714,7 @@ public class UIGame6Root : MonoBehaviour
             betType = type
         };
         string json = JsonUtility.ToJson(token);
-        GameUIUtil.SendGameMessage(GameCmdDefine.CMD_GAME_MESSAGE, GameId, MSG_SEND_BET, json);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, MSG_SEND_BET, json);
         AfterSendBet();
         return true;
     }
@@ -1698,7 +1723,7 @@ public class UIGame6Root : MonoBehaviour
     {
         mUserBar.HideBFButton();
         GameLogicSeq = GameLogicSeq + 1;
-        GameRoomUtil.StartTheWholeCountDownTimer(Time.realtimeSinceStartup);
+        Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup);
     }
     #endregion
 }
