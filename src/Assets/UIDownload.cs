@@ -130,7 +130,7 @@ sealed partial class UIDownload : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         UpdateProgess(1);//这时认定为是下完了
         IsLoading = false;
-        LMMonoSingleton<Boot>.GetInstance().DoAfterDone();
+        LMMonoSingleton<Boot>.GetInstance().CheckUpdate();
         yield return new WaitForSeconds(0.5f);
         CoreEntry.ChangeState("CStateLogin", false);
     }
@@ -174,22 +174,22 @@ sealed partial class UIDownload : MonoBehaviour
     }
 
 
-    static void OnMsgCallBack(eMessageBoxResult result)
+    static void OnMsgCallBack(MessageBoxResult result)
     {
         Application.Quit();
     }
 
-    void MessageBoxCallBack(eMessageBoxResult result)
+    void MessageBoxCallBack(MessageBoxResult result)
     {
         PageManager.ClosePage(PageManager.GetMessageBoxPage());
         switch (result)
         {
-            case eMessageBoxResult.OK:
+            case MessageBoxResult.OK:
 
                 StartCoroutine(GetForceVersionNumber());
 
                 break;
-            case eMessageBoxResult.CANCEL:
+            case MessageBoxResult.CANCEL:
                 Application.Quit();
                 break;
             default:
@@ -295,7 +295,7 @@ sealed partial class UIDownload : MonoBehaviour
             if (page)
             {
                 UIMessageBoxPage messageBox = page.GetComponent<UIMessageBoxPage>();
-                messageBox.ShowMessage(eMessageBoxButton.BUTTON_OK, "DOWNLOAD ERROR", e.Message, OnMsgCallBack);
+                messageBox.Init(MessageBoxType.enMessageBoxType_OK, "DOWNLOAD ERROR", e.Message, OnMsgCallBack);
             }
         }
     }

@@ -442,7 +442,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         loginReq.body.password = password;
         loginReq.body.version = version;
         loginReq.body.isLoginTwice = isLoginTwice;
-        loginReq.body.deviceToken = Boot.GetInstance().GetAppsFlyerId();
+        loginReq.body.deviceToken = Boot.GetInstance().deviceToken;
         loginReq.body.appId = ( Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : Application.identifier);
         loginReq.body.website = isDownLoadFromWebSite;
         loginReq.body.media = "android";
@@ -520,10 +520,10 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                             // 提示更新
                             Debug.LogError( "loginRes.body.updateUrl:" + loginRes.body.updateUrl );
                             NEW_UPDATE_WEB_URL = loginRes.body.updateUrl;
-                            page.SetContent( UIMessageBoxPage.EnumMessageBoxType.enMessageBoxType_OK,
+                            page.Init( MessageBoxType.enMessageBoxType_OK,
                                 LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_NOTICE_TITLE ),
                                 LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_VERSION_IS_OLD ),
-                                new UIMessageBoxPage.OnCallBack_OK( OnDownload ) );
+                                new MessageBoxCallback( OnDownload ) );
                         } else
                         {
                             UIManager.RemovePageByName( UIManager.S_MESSAGEBOX );
@@ -634,7 +634,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
             UIAnnouncementPage page = obj.GetComponent<UIAnnouncementPage>();
             if ( page != null )
             {
-                page.SetContent( strAnnouncement ); 
+                page.InitWithNoQuery( strAnnouncement ); 
             }
         }
     }
@@ -682,7 +682,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                 GameObject obj = UIManager.OpenPage( UIManager.S_ADSPAGE_GARTARO, false );
                 if ( obj != null )
                 {
-                    obj.GetComponent<UIUrlAds>().updateAnnouncement( gameADResult.url );
+                    obj.GetComponent<UIUrlAds>().Init( gameADResult.url );
                 }
             }
         }
