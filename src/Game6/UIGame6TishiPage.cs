@@ -47,7 +47,7 @@ namespace Game6
 
             if (mCallback != null)
             {
-                mCallback.Invoke(MessageBoxCallRetType.OK);
+                mCallback.Invoke(MessageBoxResult.OK);
             }
         }
 
@@ -72,7 +72,7 @@ namespace Game6
                 mCancelButton.gameObject.SetActive(false);
                 mSingleOkButton.gameObject.SetActive(true);
             }
-            else if (type == MessageBoxType.enMessageBoxType_OK_CANCEL)
+            else if (type == MessageBoxType.enMessageBoxType_OK_CACNEL)
             {
                 mOkButton.gameObject.SetActive(true);
                 mCancelButton.gameObject.SetActive(true);
@@ -94,7 +94,7 @@ namespace Game6
 
             if (mCallback != null)
             {
-                mCallback.Invoke(MessageBoxCallRetType.CANCEL);
+                mCallback.Invoke(MessageBoxResult.CANCEL);
             }
         }
 
@@ -105,7 +105,7 @@ namespace Game6
 
             if (mCallback != null)
             {
-                mCallback.Invoke(MessageBoxCallRetType.OK);
+                mCallback.Invoke(MessageBoxResult.OK);
             }
         }
 

@@ -257,7 +257,7 @@ public class UIGame6Root : MonoBehaviour
 
         InitPanelByGameInfo();
 
-        LMMonoSingleton<LobbyManager>.GetInstance().GetChoosedProgressive().Clear();
+        LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
         string typeStr = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, CashScore.ToString()).Replace(INFO_CHIPS, "1");
         SetTipsImageStr(typeStr);
 
@@ -522,9 +522,9 @@ public class UIGame6Root : MonoBehaviour
             if (CoreEntry.GetCurStateName() == "CStateGame")
             {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetDisplayErrorMsg(string.Empty);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetDisplayErrorMsg(GameManager.getTitleStr(body.reason));
-                Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetDisplayErrorMsg() + ":");
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(body.reason));
+                Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason() + ":");
                 if (LoginManager.IsVerticalMode)
                 {
                     if (LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == UIGame6PositionChange.enPositionType.HorizontalScreen)
@@ -1057,7 +1057,7 @@ public class UIGame6Root : MonoBehaviour
 
     private void HandleReconnectEvent(int eventId, object data)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().Get_cur_enter_game_Info();
+        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (body == null)
             return;
 
@@ -1078,7 +1078,7 @@ public class UIGame6Root : MonoBehaviour
     #region Update Data
     private void InitPanelByGameInfo()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().Get_cur_enter_game_Info();
+        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (body == null)
             return;
 
@@ -1520,19 +1520,19 @@ public class UIGame6Root : MonoBehaviour
         }
     }
 
-    void ShowTishimessage(ConfirmType index)
+    void ShowTishimessage(MessageBoxResult index)
     {
         UIManager.RemovePageByName(UIGame6Config.S_GAME6_TISHIPAGE);
-        if (index == ConfirmType.enConfirmType_OK)
+        if (index == MessageBoxResult.OK)
         {
             ClickCallOut(1);
         }
     }
 
-    void OnExitGame(ConfirmType index)
+    void OnExitGame(MessageBoxResult index)
     {
         UIManager.RemovePageByName(UIGame6Config.S_GAME6_TISHIPAGE);
-        if (index == ConfirmType.enConfirmType_OK)
+        if (index == MessageBoxResult.OK)
         {
             LMMonoSingleton<GameManager>.GetInstance().SetCurFunc(GameFuncType.enFunc_SevenPage);
             LMMonoSingleton<GameManager>.GetInstance().SetCurGameId(GameId);

@@ -160,7 +160,7 @@ public class UIBroadcastForVertical : MonoBehaviour
     {
         // Step 0. Forward the action to game 6.
         string[] e = str.Split('^');
-        if (mCurGameId.CompareTo("6") == 0 && e.Length >= 2 && UIGame6Root.GetInstance() != null) UIGame6Root.GetInstance().CheckAction(e[1]);
+        if (mCurGameId.CompareTo("6") == 0 && e.Length >= 2 && UIGame6Root.GetInstance() != null) UIGame6Root.GetInstance().SetHightLightFactName(e[1]);
 
         // Step 1. Kill Tweener if necessary.
         if (_showHTw != null) _showHTw.Kill();
