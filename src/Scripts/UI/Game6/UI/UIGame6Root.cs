@@ -1432,7 +1432,7 @@ public class UIGame6Root : MonoBehaviour
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
 
-        LMMonoSingleton<GameManager>.GetInstance().SetCurFunc(GameFuncType.enFunc_SevenPage);
+        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SevenPage);
         LMMonoSingleton<GameManager>.GetInstance().SetCurGameId(GameId);
 
         CommonMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL,
@@ -1534,7 +1534,7 @@ public class UIGame6Root : MonoBehaviour
         UIManager.RemovePageByName(UIGame6Config.S_GAME6_TISHIPAGE);
         if (index == MessageBoxResult.OK)
         {
-            LMMonoSingleton<GameManager>.GetInstance().SetCurFunc(GameFuncType.enFunc_SevenPage);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SevenPage);
             LMMonoSingleton<GameManager>.GetInstance().SetCurGameId(GameId);
             UIManager.OpenPage(UIManager.S_NETTIPSPAGE_DUOMINO, false);
             string json = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = 32 });
