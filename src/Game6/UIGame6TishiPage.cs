@@ -43,11 +43,11 @@ namespace Game6
         private void HandleOkEvent()
         {
             // 按钮点击声
-            SoundManager.GetInstance().PlaySoundEffect(LocalizedStringConfigIDs.COMMON_CLICK);
+            SoundManager.GetInstance().PlayEffect(SevenPokerSound.COMMON_CLICK);
 
             if (mCallback != null)
             {
-                mCallback.Invoke(MessageBoxCallRetType.OK);
+                mCallback.Invoke(MessageBoxResult.OK);
             }
         }
 
@@ -72,7 +72,7 @@ namespace Game6
                 mCancelButton.gameObject.SetActive(false);
                 mSingleOkButton.gameObject.SetActive(true);
             }
-            else if (type == MessageBoxType.enMessageBoxType_OK_CANCEL)
+            else if (type == MessageBoxType.enMessageBoxType_OK_CACNEL)
             {
                 mOkButton.gameObject.SetActive(true);
                 mCancelButton.gameObject.SetActive(true);
@@ -90,29 +90,29 @@ namespace Game6
         private void HandleCancelEvent()
         {
             // 按钮点击声
-            SoundManager.GetInstance().PlaySoundEffect(LocalizedStringConfigIDs.COMMON_CLICK);
+            SoundManager.GetInstance().PlayEffect(SevenPokerSound.COMMON_CLICK);
 
             if (mCallback != null)
             {
-                mCallback.Invoke(MessageBoxCallRetType.CANCEL);
+                mCallback.Invoke(MessageBoxResult.CANCEL);
             }
         }
 
         private void HandleSingleOkEvent()
         {
             // 按钮点击声
-            SoundManager.GetInstance().PlaySoundEffect(LocalizedStringConfigIDs.COMMON_CLICK);
+            SoundManager.GetInstance().PlayEffect(SevenPokerSound.COMMON_CLICK);
 
             if (mCallback != null)
             {
-                mCallback.Invoke(MessageBoxCallRetType.OK);
+                mCallback.Invoke(MessageBoxResult.OK);
             }
         }
 
         private void HandleCloseEvent()
         {
             // 按钮点击声
-            SoundManager.GetInstance().PlaySoundEffect(LocalizedStringConfigIDs.COMMON_CLICK);
+            SoundManager.GetInstance().PlayEffect(SevenPokerSound.COMMON_CLICK);
 
             UIManager.RemovePageByName(UIGame6Config.S_GAME6_TISHIPAGE);
         }
