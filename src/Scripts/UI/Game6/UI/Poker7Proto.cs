@@ -1,21 +1,23 @@
-// Protocol of game 6 (Seven poker).
+// Protocol of game 6 (Seven Poker machine): the room info, the game's SC_SUBS_* bodies (privatedata of a game
+// message) and the CS_SUBS_* requests that the game 6 files read and send.
 using System;
 
 namespace Poker7Proto {
+// The stage of a seven poker round (= enGameState of UIGame6Chips).
 public enum Poker7GameState {
-    enGameState_noStart,
-    enGameState_free_0,
-    enGameState_waitBet_1,
-    enGameState_sendCard_1,
-    enGameState_waitBet_2,
-    enGameState_sendCard_2,
-    enGameState_waitBet_3,
-    enGameState_sendCard_3,
-    enGameState_waitBet_4,
-    enGameState_sendCard_4,
-    enGameState_waitCompareCard,
-    enGameState_CompareCard,
-    enGameState_CompareCard_2,
+    enGameState_noStart = -1,
+    enGameState_free_0 = 0,
+    enGameState_waitBet_1 = 1,
+    enGameState_sendCard_1 = 2,
+    enGameState_waitBet_2 = 3,
+    enGameState_sendCard_2 = 4,
+    enGameState_waitBet_3 = 5,
+    enGameState_sendCard_3 = 6,
+    enGameState_waitBet_4 = 7,
+    enGameState_sendCard_4 = 8,
+    enGameState_waitCompareCard = 9,
+    enGameState_CompareCard = 10,
+    enGameState_CompareCard_2 = 11,
 }
 
 [Serializable]
@@ -27,10 +29,10 @@ public class ChairStatus {
     public long allPacketJetton;
     public int fullSet;
     public int[] betLists;
-    public long jpWin;
-    public long murniWin;
     public long winJetton;
+    public long jpWin;
     public long fullWin;
+    public long murniWin;
     public long shadowWin;
 }
 
@@ -38,10 +40,10 @@ public class ChairStatus {
 public class SC_SUBS_COMP_CARDS_RES {
     public int logicSeq;
     public ChairStatus nowPlayer;
-    public int cardType;
-    public int jPCardType;
     public int[] cardList;
     public int[] ShowKeyCard;
+    public int cardType;
+    public int jPCardType;
 }
 
 [Serializable]
@@ -65,21 +67,6 @@ public class PveRoomPoker7Info {
 }
 
 [Serializable]
-public class SC_SUBS_GAME_START {
-    public int logicSeq;
-    public Poker7GameState gameStatus;
-    public int gameUniqueId;
-    public ChairStatus nowPlayer;
-    public int[] murniWinGet;
-}
-
-[Serializable]
-public class CS_SUBS_CALL_IN {
-    public long nowCoin;
-    public int callCoinCount;
-}
-
-[Serializable]
 public class SC_SUBS_CALL_IN {
     public int logicSeq;
     public long nowCoin;
@@ -87,19 +74,9 @@ public class SC_SUBS_CALL_IN {
 }
 
 [Serializable]
-public class CS_SUBS_SET_FULL {
-    public int card;
-}
-
-[Serializable]
 public class SC_SUBS_SET_FULL {
     public int logicSeq;
     public int card;
-}
-
-[Serializable]
-public class CS_SUBS_SEND_BET {
-    public int betType;
 }
 
 [Serializable]
@@ -120,9 +97,12 @@ public class SC_SUBS_SEND_HAND_CARD {
 }
 
 [Serializable]
-public class SC_SUBS_REFRESH_BALANCE {
+public class SC_SUBS_GAME_START {
     public int logicSeq;
-    public long allPacketJetton;
+    public Poker7GameState gameStatus;
+    public int gameUniqueId;
+    public ChairStatus nowPlayer;
+    public int[] murniWinGet;
 }
 
 [Serializable]
@@ -131,6 +111,42 @@ public class SC_SUBS_ROOM_BACKLOBBY {
     public string reason;
     public string levelPlayerId;
     public long jetton;
+}
+
+[Serializable]
+public class SC_SUBS_REFRESH_BALANCE {
+    public int logicSeq;
+    public long allPacketJetton;
+}
+
+[Serializable]
+public class CS_SUBS_CALL_IN {
+    public long nowCoin;
+    public int callCoinCount;
+}
+
+[Serializable]
+public class CS_SUBS_SET_FULL {
+    public int card;
+}
+
+[Serializable]
+public class CS_SUBS_SEND_BET {
+    public int betType;
+}
+
+// One round of the history (a JSON string of the history reply's list).
+[Serializable]
+public class GameHistory {
+    public int roomId;
+    public int uniqueId;
+    public string name;
+    public string tipe;
+    public long bet;
+    public long score;
+    public long time;
+    public int[] cardList;
+    public int[] ShowKeyCard;
 }
 
 [Serializable]
@@ -159,18 +175,4 @@ public class CS_CMD_QUERY_GAMEHISTORY_POKER7 {
     public string gameid;
     public int roomid;
 }
-
-[Serializable]
-public class GameHistory {
-    public int roomId;
-    public int uniqueId;
-    public string tipe;
-    public string name;
-    public long bet;
-    public long score;
-    public int[] cardList;
-    public int[] ShowKeyCard;
-    public int time;
-}
-
 }
