@@ -224,17 +224,17 @@ public static partial class Network
 		{
 			num = -1000;
 		}
-		else if (UIGame4Root.lpp() != null)
+		else if (UIGame4Root.GetInstance() != null)
 		{
-			num = UIGame4Root.lpp().lqg();
+			num = UIGame4Root.GetInstance().GetLogicSeq();
 		}
 		else if (UIGame5Root.gdn() != null)
 		{
 			num = UIGame5Root.gdn().gek();
 		}
-		else if (UIGame6Root.css() != null)
+		else if (UIGame6Root.GetInstance() != null)
 		{
-			num = UIGame6Root.css().ctr();
+			num = UIGame6Root.GetInstance().GetCurrentLogic();
 		}
 
 		else if (Game7.UIGame7Root.Instance != null)
@@ -242,19 +242,19 @@ public static partial class Network
 			num = Game7.UIGame7Root.Instance.LogicSeq;
 		}
 
-		else if (UIGame8Root.dhj() != null)
+		else if (UIGame8Root.GetUIGame8() != null)
 		{
-			num = UIGame8Root.dhj().djf();
+			num = UIGame8Root.GetUIGame8().djf();
 		}
 
-		else if (UIGame9Root.doq() != null)
+		else if (UIGame9Root.GetInst() != null)
 		{
-			num = UIGame9Root.doq().dqk();
+			num = UIGame9Root.GetInst().dqk();
 		}
 
-		else if (UIGame10Root.czc() != null)
+		else if (UIGame10Root.GetInstance() != null)
 		{
-			num = UIGame10Root.czc().dax();
+			num = UIGame10Root.GetInstance().dax();
 		}
 
 		else if (UIGame11Root.dxb() != null)
@@ -273,9 +273,9 @@ public static partial class Network
 		}
 
 
-		else if (UIGame14Root.ehq() != null)
+		else if (UIGame14Root.GetInstance() != null)
 		{
-			num = UIGame14Root.ehq().ejp();
+			num = UIGame14Root.GetInstance().ejp();
 		}
 
 		else if (Evrolia.UIGame17Root.idm() != null)
@@ -336,7 +336,7 @@ public static partial class Network
 
 
 		cS_HEARTBEAT.isInRoom = ((CoreEntry.GetCurStateName() == "CStateGame") ? 1 : 0);
-		Debug.LogError("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.lpp());
+		Debug.LogError("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.GetInstance());
 		string msg = JsonUtility.ToJson(cS_HEARTBEAT);
 		Network.SendDataToNetwork(msg, false);
 	}
