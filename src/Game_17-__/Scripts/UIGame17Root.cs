@@ -350,8 +350,8 @@ namespace Evrolia
                     UIMessageBoxPage messageBox = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                     if (messageBox != null)
                     {
-                        messageBox.ccp(
-                            nf.enMessageBoxType_OK_CACNEL,
+                        messageBox.Init(
+                            MessageBoxType.enMessageBoxType_OK_CACNEL,
                             LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
                             LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                             ihj);

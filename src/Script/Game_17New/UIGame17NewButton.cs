@@ -139,7 +139,7 @@ namespace Game17New
             m_LeaveButtonH.onClick.AddListener(OnLeaveClick);
             m_LeaveButtonV.onClick.AddListener(OnLeaveClick);
 
-            SetMuteIcon(!LMMonoSingleton<SoundManager>.GetInstance().cax());
+            SetMuteIcon(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
             m_MusicButtonH.onClick.AddListener(OnMusicClick);
             m_MusicButtonV.onClick.AddListener(OnMusicClick);
 
@@ -197,7 +197,7 @@ namespace Game17New
             m_LeaveButtonH.onClick.AddListener(OnLeaveClick);
             m_LeaveButtonV.onClick.AddListener(OnLeaveClick);
 
-            SetMuteIcon(!LMMonoSingleton<SoundManager>.GetInstance().cax());
+            SetMuteIcon(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
             m_MusicButtonH.onClick.AddListener(OnMusicClick);
             m_MusicButtonV.onClick.AddListener(OnMusicClick);
 
@@ -244,17 +244,17 @@ namespace Game17New
 
         private void OnBetItemClick(int index)
         {
-            UIGame17NewRoot.ixp().jaa(index);
+            UIGame17NewRoot.bgtc().jaa(index);
         }
 
         private void OnTurboButtonClick()
         {
-            if (!UIGame17NewRoot.ixp().jav())
+            if (!UIGame17NewRoot.bgtc().jav())
             {
                 return;
             }
 
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             if (onTurboClick != null)
             {
                 onTurboClick();
@@ -310,10 +310,10 @@ namespace Game17New
 
         private void OnSpecialSkipClick()
         {
-            if (UIGame17NewRoot.ixp().ixa())
+            if (UIGame17NewRoot.bgtc().ixa())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
-                UIGame17NewRoot.ixp().jar();
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
+                UIGame17NewRoot.bgtc().bgwj();
             }
         }
 
@@ -325,13 +325,13 @@ namespace Game17New
             }
             else
             {
-                if (!UIGame17NewRoot.ixp().jat())
+                if (!UIGame17NewRoot.bgtc().bgwl())
                 {
                     return;
                 }
 
                 m_BetMenuRootH.SetActive(true);
-                string current = FormatBet(UIGame17NewRoot.ixp().ixo());
+                string current = FormatBet(UIGame17NewRoot.bgtc().ixo());
                 for (var i = 0; i < _BetMenuButtonsH.Length; ++i)
                 {
                     _BetMenuButtonsH[i].transform.Find("img_on")
@@ -347,10 +347,10 @@ namespace Game17New
 
         private void OnFreeGameClick()
         {
-            if (UIGame17NewRoot.ixp().ixa())
+            if (UIGame17NewRoot.bgtc().ixa())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
-                UIGame17NewRoot.ixp().jas();
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
+                UIGame17NewRoot.bgtc().izu();
             }
         }
 
@@ -490,9 +490,9 @@ namespace Game17New
 
         private void OnLeaveClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             ShowMenu(false);
-            UIGame17NewRoot.ixp().jal();
+            UIGame17NewRoot.bgtc().bgwd();
         }
 
         private void SetAutoInteractable(bool a)
@@ -503,7 +503,7 @@ namespace Game17New
 
         private void OnBetMenuClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             ToggleBetMenu(false);
         }
 
@@ -544,7 +544,7 @@ namespace Game17New
 
         internal void SetGambleVisible(bool visible)
         {
-            if (UIGame17NewRoot.ixp() != null && !UIGame17NewRoot.ixp().ixk())
+            if (UIGame17NewRoot.bgtc() != null && !UIGame17NewRoot.bgtc().bgsx())
             {
                 visible = false;
             }
@@ -570,22 +570,22 @@ namespace Game17New
 
         private void OnMusicClick()
         {
-            if (LMMonoSingleton<SoundManager>.GetInstance().cax())
+            if (LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().caw();
+                LMMonoSingleton<SoundManager>.GetInstance().PauseBgm();
                 SetMuteIcon(true);
             }
             else
             {
-                LMMonoSingleton<SoundManager>.GetInstance().cay();
+                LMMonoSingleton<SoundManager>.GetInstance().ResumeBgm();
                 SetMuteIcon(false);
             }
         }
 
         private void ChangeBet(int step)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
-            UIGame17NewRoot.ixp().izz(step);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
+            UIGame17NewRoot.bgtc().izz(step);
         }
 
         private void FillAutoSelectItems(GameObject prefab, GameObject root, List<GameObject> cache)
@@ -645,7 +645,7 @@ namespace Game17New
 
         private void OnMenuClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             ShowMenu(!m_MenuBtnMaskGoH.activeSelf);
         }
 
@@ -668,14 +668,14 @@ namespace Game17New
                 }
 
                 var rt = m_MenuRootGoH.transform as RectTransform;
-                _menuTw[0] = og.iso(rt, _menuHide, _menuShow, 0.1f).OnComplete(() => { _menuTw[0] = null; });
+                _menuTw[0] = Game17NewUIUtil.iso(rt, _menuHide, _menuShow, 0.1f).OnComplete(() => { _menuTw[0] = null; });
                 if (_menuTw[1] != null)
                 {
                     _menuTw[1].Kill();
                 }
 
                 var rt2 = m_MenuRootGoV.transform as RectTransform;
-                _menuTw[1] = og.iso(rt2, _menuHide, _menuShow, 0.1f).OnComplete(() => { _menuTw[1] = null; });
+                _menuTw[1] = Game17NewUIUtil.iso(rt2, _menuHide, _menuShow, 0.1f).OnComplete(() => { _menuTw[1] = null; });
             }
             else
             {
@@ -692,20 +692,20 @@ namespace Game17New
                 }
 
                 var rt = m_MenuRootGoH.transform as RectTransform;
-                _menuTw[0] = og.iso(rt, _menuShow, _menuHide, 0.1f).OnComplete(() => { _menuTw[0] = null; });
+                _menuTw[0] = Game17NewUIUtil.iso(rt, _menuShow, _menuHide, 0.1f).OnComplete(() => { _menuTw[0] = null; });
                 if (_menuTw[1] != null)
                 {
                     _menuTw[1].Kill();
                 }
 
                 var rt2 = m_MenuRootGoV.transform as RectTransform;
-                _menuTw[1] = og.iso(rt2, _menuShow, _menuHide, 0.1f).OnComplete(() => { _menuTw[1] = null; });
+                _menuTw[1] = Game17NewUIUtil.iso(rt2, _menuShow, _menuHide, 0.1f).OnComplete(() => { _menuTw[1] = null; });
             }
         }
 
         internal void ShowGambleButtons(bool a)
         {
-            if (UIGame17NewRoot.ixp() != null && !UIGame17NewRoot.ixp().ixk())
+            if (UIGame17NewRoot.bgtc() != null && !UIGame17NewRoot.bgtc().bgsx())
             {
                 a = false;
             }
@@ -716,7 +716,7 @@ namespace Game17New
 
         private void OnAutoSelectItemClick(int count)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             m_AutoSelectRootGoH.SetActive(false);
             m_AutoSelectRootGoV.SetActive(false);
             if (onAutoSelectClick != null)
@@ -769,23 +769,23 @@ namespace Game17New
 
         private void OnSpinClick()
         {
-            UIGame17NewRoot.ixp().jar();
+            UIGame17NewRoot.bgtc().bgwj();
         }
 
         private void OnGambleClick()
         {
-            if (UIGame17NewRoot.ixp().ixa())
+            if (UIGame17NewRoot.bgtc().ixa())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
-                UIGame17NewRoot.ixp().jad();
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
+                UIGame17NewRoot.bgtc().jad();
             }
         }
 
         private void OnRuleClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             ShowMenu(false);
-            UIGame17NewRoot.ixp().jaw();
+            UIGame17NewRoot.bgtc().jaw();
         }
 
         internal void EnableBetButtons()
@@ -795,9 +795,9 @@ namespace Game17New
 
         private void RefreshBankButton()
         {
-            m_BankButtonH.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().bww());
+            m_BankButtonH.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore());
             m_BankButtonH.gameObject.SetActive(!LMMonoSingleton<LoginManager>.GetInstance().bws());
-            m_BankButtonV.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().bww());
+            m_BankButtonV.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore());
             m_BankButtonV.gameObject.SetActive(!LMMonoSingleton<LoginManager>.GetInstance().bws());
         }
 
@@ -851,9 +851,9 @@ namespace Game17New
                 if (rotateStop && isAuto)
                 {
                     _spinTurnTW[0] =
-                        og.isn(m_SpinImgGoLstH[type].transform.Find("icon_stop") as RectTransform, null);
+                        Game17NewUIUtil.isn(m_SpinImgGoLstH[type].transform.Find("icon_stop") as RectTransform, null);
                     _spinTurnTW[1] =
-                        og.isn(m_SpinImgGoLstV[type].transform.Find("icon_stop") as RectTransform, null);
+                        Game17NewUIUtil.isn(m_SpinImgGoLstV[type].transform.Find("icon_stop") as RectTransform, null);
                 }
             }
             catch (Exception ex)
@@ -864,8 +864,8 @@ namespace Game17New
 
         private void OnRefreshClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
-            UIGame17NewRoot.ixp().jaf();
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
+            UIGame17NewRoot.bgtc().jaf();
         }
 
         internal void ToggleAutoSelectPanel(bool forceClose = false)
@@ -884,9 +884,9 @@ namespace Game17New
 
         private void OnBankClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             ShowMenu(false);
-            og.OpenBankPage(true);
+            Game17NewUIUtil.OpenBankPage(true);
         }
 
         internal void DisableBetButtons()
@@ -896,12 +896,12 @@ namespace Game17New
 
         private void OnAutoClick()
         {
-            if (!UIGame17NewRoot.ixp().jau())
+            if (!UIGame17NewRoot.bgtc().ixa())
             {
                 return;
             }
 
-            LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CLICK);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             if (onAutoClickCheck != null)
             {
                 if (!onAutoClickCheck())
@@ -910,7 +910,7 @@ namespace Game17New
                 }
                 else
                 {
-                    UIGame17NewRoot.ixp().jai();
+                    UIGame17NewRoot.bgtc().jai();
                     UpdateAutoButton(false);
                 }
             }

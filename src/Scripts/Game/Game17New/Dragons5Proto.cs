@@ -79,6 +79,12 @@ public class TurnOverDragon_Scene {
 }
 
 [Serializable]
+public class Gamble_Scene {
+    public long GambleAmount;
+    public int[] cardHistory;
+}
+
+[Serializable]
 public class CS_SUBS_GAME_START {
     public int LineCount;
     public int iBet;

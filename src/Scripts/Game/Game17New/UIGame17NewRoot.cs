@@ -39,7 +39,7 @@ namespace Game17New
 
 			if (m_GambleScp != null)
 			{
-				m_GambleScp.iub();
+				m_GambleScp.StopAllTween();
 			}
 
 			if (_jackpotTriggerCor != null)
@@ -50,7 +50,7 @@ namespace Game17New
 			{
 				StopCoroutine(_jackpotWinCor);
 			}
-			m_JackpotScp.ivo();
+			m_JackpotScp.CurGameHaveBeenCharged();
 
 			if (m_ScrollWhirlScp != null)
 			{
@@ -92,13 +92,13 @@ namespace Game17New
 
 			if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame)
 			{
-				m_GameButtonScp.iqq();
+				m_GameButtonScp.CloseBetMenu();
 				return;
 			}
 
-			if (!jat())
+			if (!bgwl())
 			{
-				m_GameButtonScp.iqq();
+				m_GameButtonScp.CloseBetMenu();
 				return;
 			}
 			Dragons5Proto.CS_SUBS_BROAD_CHANGE_BET _tmpReq = new Dragons5Proto.CS_SUBS_BROAD_CHANGE_BET();
@@ -107,7 +107,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 10;
-			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 
 			izs();
 
@@ -125,7 +125,7 @@ namespace Game17New
 
 				string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 				int _tmpSubCmd = 14;
-				mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+				UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 				
 			}
 
@@ -144,7 +144,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 3;
-			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 
 			izs();
 
@@ -153,7 +153,7 @@ namespace Game17New
 
 		private int ixq()
 		{
-			return ixc();
+			return bgsp();
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -163,7 +163,7 @@ namespace Game17New
 		}
 		private void iyh(Dragons5Proto.SC_SUBS_BROAD_CHANGE_BET msg)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_CREDIT_CHANGE);
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CREDIT_CHANGE);
 
 			
 			_iBetCount = msg.bet / 10.0f;
@@ -171,7 +171,7 @@ namespace Game17New
 			m_GameTextScp.jey(System.Convert.ToInt64(_iBetCount * _iLineCount));
 
 
-			m_GameButtonScp.iqq();
+			m_GameButtonScp.CloseBetMenu();
 
 		}
 
@@ -196,8 +196,8 @@ namespace Game17New
 		{
 			izc(msg.autoTimes);
 			
-			m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
-			m_GameButtonScp.iqo(true);
+			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
+			m_GameButtonScp.ToggleAutoSelectPanel(true);
 
 			izf(true);
 
@@ -223,22 +223,22 @@ namespace Game17New
 		}
 		private void iyi(Dragons5Proto.SC_SUBS_GAMBLE_SELECT_START msg)
 		{
-			izn();
+			bgvf();
 
 			m_PlayerInfoScp.iwm(msg.GambleAmount);
 
 			iyy(Game17New.jj.enGameState_In_GAMBLE);
-			ize();
+			bguw();
 
 			if (m_GambleScp != null)
 			{
 
-				long _tmpCardNum = og.isp(msg.GambleAmount / ixm());
-				m_GambleScp.iui(_tmpCardNum);
-				m_GambleScp.iuk(_tmpCardNum * 2);
-				m_GambleScp.ium(_tmpCardNum * 4);
+				long _tmpCardNum = Game17NewUIUtil.isp(msg.GambleAmount / ixm());
+				m_GambleScp.SetHaveAmount(_tmpCardNum);
+				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
+				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
 
-				m_GambleScp.iuc(msg.cardHistory);
+				m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
 			}
 
 
@@ -293,9 +293,9 @@ namespace Game17New
 		{
 			if (m_ScrollWhirlScp.jcj() == UIGame17NewScrollWhirlScp.a.Normal && ixh() == Game17New.jj.enGameState_In_CommonGame)
 			{
-				if (izt())
+				if (bgvl())
 				{
-					m_GameButtonScp.iqn(false, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+					m_GameButtonScp.SetSpinState(false, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 				}
 			}
 			else if (m_ScrollWhirlScp.jcj() == UIGame17NewScrollWhirlScp.a.Scrolling)
@@ -358,12 +358,12 @@ namespace Game17New
 			if (isFreeGame)
 			{
 				yield return new
-					UnityEngine.WaitForSeconds(og.taw);
+					UnityEngine.WaitForSeconds(Game17NewUIUtil.taw);
 			}
 			else
 			{
 				yield return new
-					UnityEngine.WaitForSeconds(og.uau);
+					UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
 			}
 			izz();
 		}
@@ -410,7 +410,7 @@ namespace Game17New
 
 		internal void jak()
 		{
-			izn();
+			bgvf();
 			iyy(Game17New.jj.enGameState_In_CommonGame);
 		}
 		internal void izu()
@@ -437,11 +437,11 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 2;
-			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 			izs();
-			m_GameButtonScp.iqn(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+			m_GameButtonScp.SetSpinState(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 			//Start wait
-			_fLocalResendOrRecetStartTime = UnityEngine.Time.realtimeSinceStartup + og.bvc;
+			_fLocalResendOrRecetStartTime = UnityEngine.Time.realtimeSinceStartup + Game17NewUIUtil.bvc;
 		}
 
 		internal void jaw()
@@ -452,7 +452,7 @@ namespace Game17New
 			}
 			else
 			{
-				m_RuleRoot = mn.baq(mr.a.FiveDragonNew, mn.a.RulePage, 0);
+				m_RuleRoot = UIManager.ShowPage(GameDefine.EnumGameId.FiveDragonNew, UIManager.EnumPageDir.RulePage, 0);
 			}
 		}
 
@@ -467,7 +467,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 4;
-			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 			izs();
 		}
 
@@ -483,52 +483,52 @@ namespace Game17New
 			{
 				case 1:
 					{
-						_bret = ixy(packet.nv.logicSeq);
+						_bret = bgtq(packet.nv.logicSeq);
 					}
 					break;
 				case 2:
 					{
-						_bret = ixy(packet.pc.logicSeq);
+						_bret = bgtq(packet.pc.logicSeq);
 					}
 					break;
 				case 4:
 					{
-						_bret = ixy(packet.pe.logicSeq);
+						_bret = bgtq(packet.pe.logicSeq);
 					}
 					break;
 				case 5:
 					{
-						_bret = ixy(packet.pf.logicSeq);
+						_bret = bgtq(packet.pf.logicSeq);
 					}
 					break;
 				case 6:
 					{
-						_bret = ixy(packet.pg.logicSeq);
+						_bret = bgtq(packet.pg.logicSeq);
 					}
 					break;
 				case 10:
 					{
-						_bret = ixy(packet.ph.logicSeq);
+						_bret = bgtq(packet.ph.logicSeq);
 					}
 					break;
 				case 15:
 					{
-						_bret = ixy(packet.pk.logicSeq);
+						_bret = bgtq(packet.pk.logicSeq);
 					}
 					break;
 				case 12:
 					{
-						_bret = ixy(packet.pi.logicSeq);
+						_bret = bgtq(packet.pi.logicSeq);
 					}
 					break;
 				case 13:
 					{
-						_bret = ixy(packet.pj.logicSeq);
+						_bret = bgtq(packet.pj.logicSeq);
 					}
 					break;
 				case 3:
 					{
-						_bret = ixy(packet.pd.logicSeq);
+						_bret = bgtq(packet.pd.logicSeq);
 					}
 					break;
 				case 18:
@@ -550,7 +550,7 @@ namespace Game17New
 
 		private void izs()
 		{
-			ixb(ixc() + 1);
+			ixb(bgsp() + 1);
 		}
 
 		internal void jbd(int index)
@@ -609,7 +609,7 @@ namespace Game17New
 
 		private void bgvk()
 		{
-			ixb(ixc() + 1);
+			ixb(bgsp() + 1);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -626,13 +626,13 @@ namespace Game17New
 			}
 			else
 			{
-				m_GambleRoot = mn.baq(mr.a.FiveDragonNew, mn.a.ExtraPage, 1);
+				m_GambleRoot = UIManager.ShowPage(GameDefine.EnumGameId.FiveDragonNew, UIManager.EnumPageDir.ExtraPage, 1);
 				if (m_GambleRoot != null)
 				{
 					m_GambleScp = m_GambleRoot.GetComponent<UIGame17NewGamble>();
-					m_GambleScp.iug();
+					m_GambleScp.MyStart();
 					
-					m_GambleScp.iuh(_bIsMyPlayNow);
+					m_GambleScp.ShowOnlyPlayerHaveRoot(_bIsMyPlayNow);
 				}
 			}
 		}
@@ -643,7 +643,7 @@ namespace Game17New
 		}
 		private int bgtd()
 		{
-			return ixc();
+			return bgsp();
 		}
 		private void bguf()
 		{
@@ -651,7 +651,7 @@ namespace Game17New
 			{
 				return;
 			}
-			jar();
+			bgwj();
 		}
 
 		//Cancel Auto
@@ -665,7 +665,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 12;
-			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 			izs();
 
 		}
@@ -719,7 +719,7 @@ namespace Game17New
 			izc(autoTimes);
 			izd(true);
 
-			m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 
 		}
 
@@ -727,7 +727,7 @@ namespace Game17New
 		{
 			if (m_GambleRoot != null)
 			{
-				mn.bar(mr.a.FiveDragonNew, mn.a.ExtraPage, 1);
+				UIManager.RemovePage(GameDefine.EnumGameId.FiveDragonNew, UIManager.EnumPageDir.ExtraPage, 1);
 				m_GambleRoot = null;
 				m_GambleScp = null;
 			}
@@ -741,13 +741,13 @@ namespace Game17New
 			}
 			else
 			{
-				m_GambleRoot = mn.baq(mr.a.FiveDragonNew, mn.a.ExtraPage, 1);
+				m_GambleRoot = UIManager.ShowPage(GameDefine.EnumGameId.FiveDragonNew, UIManager.EnumPageDir.ExtraPage, 1);
 				if (m_GambleRoot != null)
 				{
 					m_GambleScp = m_GambleRoot.GetComponent<UIGame17NewGamble>();
-					m_GambleScp.iug();
+					m_GambleScp.MyStart();
 					
-					m_GambleScp.iuh(_bIsMyPlayNow);
+					m_GambleScp.ShowOnlyPlayerHaveRoot(_bIsMyPlayNow);
 				}
 			}
 		}
@@ -760,14 +760,14 @@ namespace Game17New
 
 		private void izp(long grand, long major, long minor, long mini, bool flag = false)
 		{
-			_fUpdateJackpotPoolTime = UnityEngine.Time.time + og.bva;
+			_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.bva;
 			m_GameTextScp.jer(grand, major, minor, mini, false);
 			m_GameTextScp.jes(grand, major, minor, mini, false);
 		}
 
 		private void bgvh(long grand, long major, long minor, long mini, bool flag = false)
 		{
-			_fUpdateJackpotPoolTime = UnityEngine.Time.time + og.bva;
+			_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.bva;
 			m_GameTextScp.jer(grand, major, minor, mini, false);
 			m_GameTextScp.jes(grand, major, minor, mini, false);
 		}
@@ -777,7 +777,7 @@ namespace Game17New
 			iyy(Game17New.jj.enGameState_In_SmallGame);
 			izd(false);
 		}
-		internal void jab(jh suit)
+		internal void jab(eCard suit)
 		{
 			if (!_bIsMyPlayNow)
 			{
@@ -786,7 +786,7 @@ namespace Game17New
 
 			if (_lGambleAmount <= 0)
 			{
-				jam(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+				jam(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
 				return;
 			}
 
@@ -795,7 +795,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 13;
-			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 			izs();
 
 
@@ -810,7 +810,7 @@ namespace Game17New
 					if (_bIsAuto)
 					{
 						_fAutoNextTime = -1;
-						izt();
+						bgvl();
 					}
 				}
 				else if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame && _iFreeTimes > 0)
@@ -823,7 +823,7 @@ namespace Game17New
 			if (_fUpdateJackpotPoolTime < UnityEngine.Time.time)
 			{
 				jae();
-				_fUpdateJackpotPoolTime = UnityEngine.Time.time + og.bvc;
+				_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.bvc;
 			}
 
 			if (_fLocalResendOrRecetStartTime != -1 && _fLocalResendOrRecetStartTime < UnityEngine.Time.realtimeSinceStartup)
@@ -840,14 +840,14 @@ namespace Game17New
 
 			if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
 			{
-				jal();
+				bgwd();
 			}
 		}
 
 		private void jbk()
 		{
 			_bIsTurbo = !_bIsTurbo;
-			m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 		}
 
 		private void bgti()
@@ -975,8 +975,8 @@ namespace Game17New
 
 		internal void bgvz()
 		{
-			m_GameButtonScp.iqo(true);
-			m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+			m_GameButtonScp.ToggleAutoSelectPanel(true);
+			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 
 			if (_iAutoTimes > 0)
 			{
@@ -994,8 +994,8 @@ namespace Game17New
 		{
 			izc(msg.autoTimes);
 			
-			m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
-			m_GameButtonScp.iqo(true);
+			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
+			m_GameButtonScp.ToggleAutoSelectPanel(true);
 
 			izf(true);
 
@@ -1041,7 +1041,7 @@ namespace Game17New
 			{
 				case 1:
 				{
-					iya(packet.nv,flag);
+					bgts(packet.nv,flag);
 				}
 
 				break;
@@ -1061,7 +1061,7 @@ namespace Game17New
 				
 				case 4:
 				{
-					iyd(packet.pe);
+					bgtv(packet.pe);
 				}
 				
 				break;
@@ -1075,7 +1075,7 @@ namespace Game17New
 				
 				case 6:
 				{
-				  	iyf(packet.pg);
+				  	bgtx(packet.pg);
 				}
 				
 				break;
@@ -1105,7 +1105,7 @@ namespace Game17New
 				break;
 				case 14:
 				{
-					iyl();
+					bgud();
 				}
 
 				break;
@@ -1140,11 +1140,11 @@ namespace Game17New
 
 			if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame)
 			{
-				m_GameButtonScp.iqq();
+				m_GameButtonScp.CloseBetMenu();
 				return;
 			}
 
-			if (!jat())
+			if (!bgwl())
 			{
 				return;
 			}
@@ -1179,7 +1179,7 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 10;
-			mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
 
 			izs();
 
@@ -1218,30 +1218,30 @@ namespace Game17New
 				return;
 			}
 
-			izn();
-			ize();
+			bgvf();
+			bguw();
 			iyy(Game17New.jj.enGameState_In_TURNOVER_DRAGON);
-			m_JackpotScp.ivs(msg.showDragonSeq);
+			m_JackpotScp.RefreshJackpotCards(msg.showDragonSeq);
 		}
 
 		private void bgua(Dragons5Proto.SC_SUBS_GAMBLE_SELECT_START msg)
 		{
-			izn();
+			bgvf();
 
 			m_PlayerInfoScp.iwm(msg.GambleAmount);
 
 			iyy(Game17New.jj.enGameState_In_GAMBLE);
-			ize();
+			bguw();
 
 			if (m_GambleScp != null)
 			{
 
-				long _tmpCardNum = og.isp(msg.GambleAmount / ixm());
-				m_GambleScp.iui(_tmpCardNum);
-				m_GambleScp.iuk(_tmpCardNum * 2);
-				m_GambleScp.ium(_tmpCardNum * 4);
+				long _tmpCardNum = Game17NewUIUtil.isp(msg.GambleAmount / ixm());
+				m_GambleScp.SetHaveAmount(_tmpCardNum);
+				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
+				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
 
-				m_GambleScp.iuc(msg.cardHistory);
+				m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
 			}
 
 
@@ -1252,7 +1252,7 @@ namespace Game17New
 
 		private void bgtx(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_SELECT_DRAGON msg)
 		{
-			izn();
+			bgvf();
 			iyy(Game17New.jj.enGameState_In_Select_Dragons);
 			if (m_SelectDragonPage != null)
 			{
@@ -1265,12 +1265,406 @@ namespace Game17New
 
 			m_GameTextScp.jfg(msg.curFreeTimes, msg.curTotalFreeTimes);
 
-			m_GameTextScp.jfa(og.isp(_lFreeGameTotalWin / ixm()));
+			m_GameTextScp.jfa(Game17NewUIUtil.isp(_lFreeGameTotalWin / ixm()));
 
 			ixf(msg.SelectWildName);
 
 			_iFreeGameAllowTimes = msg.rmaindSelectDragonTimes;
+			_iFreeTimes = msg.curTotalFreeTimes - msg.curFreeTimes;
 			_bOpenGamble = msg.bOpenGamble;
+		}
+
+		[UnityEngine.SerializeField] private UIGame17NewButton m_GameButtonScp;
+		[UnityEngine.SerializeField] private UIGame17NewText m_GameTextScp;
+		[UnityEngine.SerializeField] private UIGame17NewPlayerInfo m_PlayerInfoScp;
+		[UnityEngine.SerializeField] private UIGame17NewJackpot m_JackpotScp;
+		[UnityEngine.SerializeField] private UIGame17NewScrollWhirlScp m_ScrollWhirlScp;
+		[UnityEngine.SerializeField] private UIGame17NewScrollWhirlScp m_ScrollWhirlScpV;
+		[UnityEngine.SerializeField] private UIGame17NewFrameAnimation m_FrameAniScp;
+		[UnityEngine.SerializeField] private UIGame17NewFrameAnimation m_FrameAniScpV;
+		[UnityEngine.SerializeField] private UnityEngine.GameObject m_FreeLianhuaRoot;
+		[UnityEngine.SerializeField] private UnityEngine.GameObject m_FreeLianhuaRootV;
+		[UnityEngine.SerializeField] private UnityEngine.GameObject m_FreeMuliteRoot;
+		[UnityEngine.SerializeField] private UnityEngine.GameObject m_FreeMuliteRootV;
+		[UnityEngine.SerializeField] private UnityEngine.UI.Image m_LianhuaChar;
+		[UnityEngine.SerializeField] private UnityEngine.UI.Image m_LianhuaCharV;
+		[UnityEngine.SerializeField] private UnityEngine.Sprite m_PlusSpt;
+		[UnityEngine.SerializeField] private UnityEngine.Sprite m_MultSpt;
+		private UnityEngine.GameObject m_RuleRoot;
+		private UnityEngine.GameObject m_GambleRoot;
+		private UIGame17NewGamble m_GambleScp;
+		private UnityEngine.GameObject m_SelectDragonRoot;
+		private UIGame17NewChoiceDragonPage m_SelectDragonPage;
+		private UnityEngine.GameObject _gTuichuBox;
+
+		private int asn;
+		private string aso;
+		private string asp;
+		private float _roomType = 1f;
+		private float _iBetCount;
+		private int _iLineCount;
+		private int[] _iBetAray;
+		private bool _bIsMyPlayNow;
+		private bool _bIsWhirlingNow;
+		private bool _bIsTurbo;
+		private bool _bIsAuto;
+		private bool _bIsAutoPasume;
+		private int _iAutoTimes;
+		private bool _bIsFreeGameWill;
+		private bool _bIsFreeGameAdd;
+		private bool _bIsJackpotWIll;
+		private bool _bOpenGamble;
+		private bool _bKnickFromServerForGetoutAfterScroll;
+		private string _sKnickReason;
+		private int _iFreeTimes;
+		private int _iFreeGameAllowTimes;
+		private long _lCurTotalWin;
+		private long _lFreeGameTotalWin;
+		private long _lGambleAmount;
+		private long _lLastServerTimestamp;
+		private float _fAutoNextTime = -1f;
+		private float _fLocalResendOrRecetStartTime = -1f;
+		private float _fUpdateJackpotPoolTime;
+		private Game17New.jj _curGameStatus;
+		private Game17New.jk _curPlayerStatus;
+		private UnityEngine.Coroutine _freeGameTriggerCor;
+		private UnityEngine.Coroutine _freeGameShowLianhuaCor;
+		private UnityEngine.Coroutine _freeGameWinCor;
+		private UnityEngine.Coroutine _gambleLeaveCor;
+		private UnityEngine.Coroutine _jackpotTriggerCor;
+		private UnityEngine.Coroutine _jackpotWinCor;
+
+		private void Start()
+		{
+			MyStart();
+		}
+
+		internal void MyStart()
+		{
+			ixd("1017");
+			LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_BG_DRAGON), true);
+			_bKnickFromServerForGetoutAfterScroll = false;
+
+			m_GameButtonScp.MyStart();
+			m_GameButtonScp.onAutoClickCheck = jbj;
+			m_GameButtonScp.onTurboClick = jbk;
+			m_GameButtonScp.onAutoSelectClick = bgxd;
+
+			m_ScrollWhirlScp.MyStart();
+			m_ScrollWhirlScp.onScrollStatusChangeEvent += izo;
+			m_ScrollWhirlScp.onScrollWinEvent += jan;
+			m_ScrollWhirlScp.onPlayLianhuaEvent += jao;
+			m_ScrollWhirlScp.onSetLianhuaValueEvent += jap;
+			if (m_ScrollWhirlScpV != null)
+			{
+				m_ScrollWhirlScpV.MyStart();
+			}
+			m_JackpotScp.MyStart();
+
+			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, iyx);
+			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, bgtr);
+
+			m_GameTextScp.jfl(string.Empty);
+			bgtl();
+		}
+
+		private void Update()
+		{
+			bgtj();
+		}
+
+		private void OnDestroy()
+		{
+			if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
+			{
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, iyx);
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, bgtr);
+			}
+			if (m_ScrollWhirlScp != null)
+			{
+				m_ScrollWhirlScp.onScrollStatusChangeEvent -= izo;
+				m_ScrollWhirlScp.onScrollWinEvent -= jan;
+				m_ScrollWhirlScp.onPlayLianhuaEvent -= jao;
+				m_ScrollWhirlScp.onSetLianhuaValueEvent -= jap;
+			}
+			_gTuichuBox = null;
+			_instance = null;
+		}
+
+		// The game message (event 9): the packet fk of this game.
+		private void iyx(int eventId, object data)
+		{
+			fk packet = data as fk;
+			if (packet == null)
+			{
+				return;
+			}
+			if (ixx(packet))
+			{
+				return;
+			}
+			bgto(packet, false);
+		}
+
+		// The last message of the room, replayed at entry.
+		private void iza(string lastSubMessage)
+		{
+			if (string.IsNullOrEmpty(lastSubMessage))
+			{
+				return;
+			}
+			fk packet = UnityEngine.JsonUtility.FromJson<fk>(lastSubMessage);
+			if (packet != null)
+			{
+				bgto(packet, true);
+			}
+		}
+
+		private void ixf(string value)
+		{
+			asp = value;
+		}
+
+		internal float ixm()
+		{
+			return _roomType;
+		}
+
+		internal float ixn()
+		{
+			return _iBetCount;
+		}
+
+		private void iyy(Game17New.jj state)
+		{
+			_curGameStatus = state;
+			if (state == Game17New.jj.enGameState_In_Select_Dragons)
+			{
+				jay();
+			}
+			else
+			{
+				jaz();
+			}
+			if (state == Game17New.jj.enGameState_In_GAMBLE)
+			{
+				jba();
+			}
+			else
+			{
+				bgwt();
+			}
+			m_JackpotScp.gameObject.SetActive(state == Game17New.jj.enGameState_In_TURNOVER_DRAGON);
+			if (state != Game17New.jj.enGameState_In_SmallGame)
+			{
+				if (m_FreeLianhuaRoot != null)
+				{
+					m_FreeLianhuaRoot.SetActive(false);
+				}
+				if (m_FreeLianhuaRootV != null)
+				{
+					m_FreeLianhuaRootV.SetActive(false);
+				}
+			}
+			m_GameButtonScp.SetGambleVisible(state == Game17New.jj.enGameState_In_CommonGame && _bOpenGamble && _lCurTotalWin > 0);
+		}
+
+		// The player is the one playing (else a watcher mirroring the player's spins).
+		private void jaq(bool isPlaying)
+		{
+			_bIsMyPlayNow = isPlaying;
+			m_PlayerInfoScp.iwi(isPlaying);
+			if (m_GambleScp != null)
+			{
+				m_GambleScp.ShowOnlyPlayerHaveRoot(isPlaying);
+			}
+			if (isPlaying)
+			{
+				m_GameButtonScp.UnlockBetButtons();
+			}
+			else
+			{
+				m_GameButtonScp.LockBetButtons();
+			}
+			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+		}
+
+		// The round's win is shown: go on to the free game, the jackpot, the next spin.
+		internal void jan(long totalWin, long winScore)
+		{
+			m_GameTextScp.jfa(Game17NewUIUtil.isp(totalWin / ixm()));
+			if (_bKnickFromServerForGetoutAfterScroll)
+			{
+				ixu();
+				return;
+			}
+			if (_bIsFreeGameWill)
+			{
+				_bIsFreeGameWill = false;
+				iyw(false);
+				return;
+			}
+			if (_bIsJackpotWIll)
+			{
+				_bIsJackpotWIll = false;
+				iyt(false);
+				return;
+			}
+			if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame)
+			{
+				if (_iFreeTimes > 0)
+				{
+					izd(false);
+				}
+				else
+				{
+					iyv();
+				}
+				return;
+			}
+			if (_curGameStatus == Game17New.jj.enGameState_In_TURNOVER_DRAGON)
+			{
+				if (_jackpotWinCor != null)
+				{
+					StopCoroutine(_jackpotWinCor);
+				}
+				_jackpotWinCor = StartCoroutine(jbn());
+				return;
+			}
+			if (_curGameStatus == Game17New.jj.enGameState_In_GAMBLE)
+			{
+				bgwc();
+			}
+			m_GameButtonScp.SetGambleVisible(_bOpenGamble && totalWin > 0);
+			bgvz();
+		}
+
+		private IEnumerator jbn()
+		{
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
+			m_JackpotScp.ShowResultPanle();
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
+			m_JackpotScp.CurGameHaveBeenCharged();
+			_jackpotWinCor = null;
+			bgwc();
+			bgvz();
+		}
+
+		// The jackpot is triggered: the twelve cards are asked for (subcmd 4).
+		private IEnumerator izi(bool immediately)
+		{
+			if (!immediately)
+			{
+				yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
+			}
+			_jackpotTriggerCor = null;
+			izv();
+		}
+
+		// After the free game's trigger: choose a dragon.
+		private void izz()
+		{
+			iyy(Game17New.jj.enGameState_In_Select_Dragons);
+		}
+
+		// The free games are over: their total win is shown, then the common game goes on.
+		private IEnumerator izh()
+		{
+			m_GameTextScp.jfa(Game17NewUIUtil.isp(_lFreeGameTotalWin / ixm()));
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.taw);
+			_freeGameWinCor = null;
+			_lFreeGameTotalWin = 0L;
+			jap(0, ' ');
+			if (m_FreeMuliteRoot != null)
+			{
+				m_FreeMuliteRoot.SetActive(false);
+			}
+			if (m_FreeMuliteRootV != null)
+			{
+				m_FreeMuliteRootV.SetActive(false);
+			}
+			iyy(Game17New.jj.enGameState_In_CommonGame);
+			bgvz();
+		}
+
+		// The lotus plate shows after a short wait.
+		private IEnumerator izl()
+		{
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.bva);
+			_freeGameShowLianhuaCor = null;
+			jao(true);
+		}
+
+		private void iyj(Dragons5Proto.SC_SUBS_GAMBLE_SELECT msg)
+		{
+			if (m_GambleScp != null)
+			{
+				m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
+				m_GambleScp.PlayGambleCardAni((eCard)msg.selectNextCardSuit, msg.cardValue);
+				long _tmpCardNum = Game17NewUIUtil.isp(msg.GambleAmount / ixm());
+				m_GambleScp.SetHaveAmount(_tmpCardNum);
+				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
+				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
+			}
+			m_PlayerInfoScp.iwm(msg.GambleAmount);
+			_lGambleAmount = msg.GambleAmount;
+			if (_lGambleAmount <= 0)
+			{
+				if (_gambleLeaveCor != null)
+				{
+					StopCoroutine(_gambleLeaveCor);
+				}
+				_gambleLeaveCor = StartCoroutine(jbo());
+			}
+		}
+
+		// The gamble is lost: the page closes after the card is seen.
+		private IEnumerator jbo()
+		{
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
+			_gambleLeaveCor = null;
+			_lCurTotalWin = 0L;
+			jan(0L, 0L);
+		}
+
+		private void iyp(string sceneJson)
+		{
+			Dragons5Proto.Gamble_Scene scene = UnityEngine.JsonUtility.FromJson<Dragons5Proto.Gamble_Scene>(sceneJson);
+			if (scene == null)
+			{
+				return;
+			}
+			_lGambleAmount = scene.GambleAmount;
+			if (m_GambleScp != null)
+			{
+				long _tmpCardNum = Game17NewUIUtil.isp(scene.GambleAmount / ixm());
+				m_GambleScp.SetHaveAmount(_tmpCardNum);
+				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
+				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
+				m_GambleScp.UpdateHistoryGamble(scene.cardHistory);
+			}
+		}
+
+		// Refresh the balance (subcmd 18).
+		internal void jaf()
+		{
+			Dragons5Proto.SC_SUBS_REFRESH_BALANCE _tmpReq = new Dragons5Proto.SC_SUBS_REFRESH_BALANCE();
+			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), 18, _tmpReqStr);
+			m_PlayerInfoScp.iwh(true);
+		}
+
+		// The answer of the leave box: back to the lobby.
+		private void jbm(MessageBoxResult result)
+		{
+			UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+			_gTuichuBox = null;
+			if (result != MessageBoxResult.OK)
+			{
+				return;
+			}
+			string json = UnityEngine.JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = 32 });
+			Network.SendDataToNetwork(json);
 		}
 	}
 }

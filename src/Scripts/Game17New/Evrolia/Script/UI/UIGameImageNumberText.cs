@@ -243,8 +243,8 @@ namespace Game17New
                 _positionWithOpen[_betPosition] = _Value;           // 刷新当前对应位置的牌
                 _bCurIsWinAndCanNotClick = false;                   // 刷新当前是否进入可以点击阶段
 
-                LMMonoSingleton<SoundManager>.GetInstance().cbf<be>(be.FIVEDRAGON_GAMBLE_TURN);
-                LMMonoSingleton<SoundManager>.GetInstance().caz<be>(be.FIVEDRAGON_GAMBLE_TURN);
+                LMMonoSingleton<SoundManager>.GetInstance().StopSound<eAudioName>(eAudioName.FIVEDRAGON_GAMBLE_TURN);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_GAMBLE_TURN);
 
                 _bIsClickAndWait = false;
                 _iCurHaveBeenTurnedCard = Mathf.Clamp(_iCurHaveBeenTurnedCard + 1, 0, 12);   // 刷新已经翻开的牌的数量
@@ -287,8 +287,8 @@ namespace Game17New
             m_JackpotImgsV[_index].gameObject.SetActive(false);
             m_JackpotImgsV[_index].sprite = m_JackpotSpts[_value];
 
-            m_TurnAniH[_index].PlayByInit(true);
-            m_TurnAniV[_index].PlayByInit(true);
+            m_TurnAniH[_index].PlayFromStartToEnd(true);
+            m_TurnAniV[_index].PlayFromStartToEnd(true);
 
             yield return new WaitForSeconds(0.8f);
 
@@ -487,7 +487,7 @@ namespace Game17New
             }
 
             // 发送点选(翻牌)
-            if (UIGame17NewRoot.Instance.Send_Lock_ExchangeRequest(_iCurHaveBeenTurnedCard + 1, _i))
+            if (UIGame17NewRoot.bgtc().izw(_iCurHaveBeenTurnedCard + 1, _i))
             {
                 _bIsClickAndWait = true;
             }

@@ -10,9 +10,9 @@ internal class LocManager_5DragonNew : LocManagerBase
         return cae.Count;
     }
 
-    internal override mr.a GetGameName()
+    internal override GameDefine.EnumGameId GetGameName()
     {
-        return mr.a.FiveDragonNew;
+        return GameDefine.EnumGameId.FiveDragonNew;
     }
 
     private List<Language_FIVEDRAGONNEWItem> cac = new List<Language_FIVEDRAGONNEWItem>();
@@ -58,7 +58,7 @@ internal class LocManager_5DragonNew : LocManagerBase
         return null;
     }
 
-    internal override string GetText(int a, t b)
+    internal override string GetText(int a, GameDataCenter.Language b)
     {
         int num = cac.FindIndex(delegate (Language_FIVEDRAGONNEWItem c)
         {
@@ -68,13 +68,13 @@ internal class LocManager_5DragonNew : LocManagerBase
         {
             switch (b)
             {
-                case t.KEY_EN:
+                case GameDataCenter.Language.enLanguage_EN:
                     return cac[num].enValue;
 
-                case t.KEY_TH:
+                case GameDataCenter.Language.enLanguage_TH:
                     return cac[num].thValue;
 
-                case t.KEY_IN:
+                case GameDataCenter.Language.enLanguage_IN:
                     return cac[num].inValue;
             }
         }

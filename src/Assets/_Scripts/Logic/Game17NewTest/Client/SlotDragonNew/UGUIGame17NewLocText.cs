@@ -8,7 +8,7 @@ namespace Game17New
     {
         public int locID;
 
-        public n locType;
+        public LocKey locType;
         private void Start()
         {
         }
@@ -23,7 +23,7 @@ namespace Game17New
         {
         }
 
-        public void SetLocId(m a)
+        public void SetLocId(LocKey a)
         {
             locID = (int)a;
             UpdateLoc();

@@ -13,7 +13,7 @@ namespace Game17New {
         /// 普通游戏开始结果的处理
         /// </summary>
         private void bgts(Dragons5Proto.SC_SUBS_GAME_START msg, bool isReplay) {
-            m_GameButtonScp.iqq();
+            m_GameButtonScp.CloseBetMenu();
 
             m_PlayerInfoScp.iwg(msg.curJetton);
 
@@ -26,7 +26,7 @@ namespace Game17New {
                 _lLastServerTimestamp = msg.timestamp;
             }
 
-            izn();
+            bgvf();
             _iBetCount = msg.iBet * 1.0f / 10.0f;
             _iLineCount = msg.iLineCnt;
             _lCurTotalWin = msg.iTotalWinScore;
@@ -52,10 +52,10 @@ namespace Game17New {
             _bIsFreeGameWill = msg.bHaveSmallGame;
 
             if (_bIsFreeGameWill) {
-                ize();
+                bguw();
             }
 
-            m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
+            m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
 
             m_GameTextScp.jeu(msg.periode.ToString());
             m_GameTextScp.jew(msg.periode.ToString());
@@ -85,11 +85,11 @@ namespace Game17New {
         #region 当jackpot 人信息 翻
 
         private void iye(Dragons5Proto.SC_SUBS_GAME_JACKPOT_TURNOVER_DRAGON msg) {
-            m_JackpotScp.ivt(msg.posX, msg.dragonSeqIndex, msg.dragon);
+            m_JackpotScp.JackpotPlayWin(msg.posX, msg.dragonSeqIndex, msg.dragon);
             m_PlayerInfoScp.iwg(msg.curJetton);
 
             if (msg.bAward) {
-                m_JackpotScp.ivx(msg.JackPotDragon);
+                m_JackpotScp.ShowWinTitle(msg.JackPotDragon);
                 
                 jan(msg.totalWin, msg.jackPotScore);
 
@@ -116,7 +116,7 @@ namespace Game17New {
                 return;
             }
 
-            UIManager.RemovePageByName(mn.zt());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
             _gTuichuBox = null;
             UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
@@ -150,7 +150,7 @@ namespace Game17New {
                 m_SelectDragonRoot.SetActive(true);
                 return true;
             } else {
-                m_SelectDragonRoot = mn.baq(mr.a.FiveDragonNew, mn.a.ExtraPage, 0);
+                m_SelectDragonRoot = UIManager.ShowPage(GameDefine.EnumGameId.FiveDragonNew, UIManager.EnumPageDir.ExtraPage, 0);
                 if (m_SelectDragonRoot) {
                     m_SelectDragonPage = m_SelectDragonRoot.GetComponent<UIGame17NewChoiceDragonPage>();
                     if (m_SelectDragonPage) {
@@ -183,7 +183,7 @@ namespace Game17New {
         internal void jag() {
             Dragons5Proto.CS_SUBS_SET_AUTO_TIMES request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 19, 
                 message);
@@ -193,11 +193,11 @@ namespace Game17New {
 
         #region 玩家请求进入房间
         private void bgtl() {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (enterBody == null) {
                 return;
             }
-            izn();
+            bgvf();
             ClientProto.FixRoomInfo roomInfo = enterBody.roomInfo;
             if (roomInfo == null) {
                 UnityEngine.Debug.LogError("RoomInfo is null !!");
@@ -242,20 +242,20 @@ namespace Game17New {
             m_GameTextScp.jfa(0L);
             m_GameTextScp.jfc(0L);
 
-            iyy(tableInfo.gameStatus);
-            m_GameButtonScp.ipr(false);
-            m_GameButtonScp.iqo(true);
-            m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
-            m_GameButtonScp.iqq();
+            iyy((jj)tableInfo.gameStatus);
+            m_GameButtonScp.SetGambleVisible(false);
+            m_GameButtonScp.ToggleAutoSelectPanel(true);
+            m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+            m_GameButtonScp.CloseBetMenu();
             int[] temBetArray = new int[tableInfo.betArry.Length];
             for (int i = 0; i < tableInfo.betArry.Length; i++) {
                 temBetArray[i] = tableInfo.betArry[i] * _iLineCount;
             }
-            m_GameButtonScp.ips(temBetArray);
+            m_GameButtonScp.SetBetList(temBetArray);
 
             m_GameTextScp.jex(tableInfo.lineCnt);
             m_GameTextScp.jfk(_iBetCount, _iLineCount);
-            m_JackpotScp.ivr();
+            m_JackpotScp.RefreshUIPanel();
 
             iyz((jk)tableInfo.playerState, tableInfo.sceneInfo);
             iza(tableInfo.lastSubMessage);
@@ -264,7 +264,7 @@ namespace Game17New {
             if (null!=tips) {
                 UITipsPage tipsPage = tips.GetComponent<UITipsPage>();
                 if (null != tipsPage) {
-                    string temStr = string.Format(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, ixm()) ;
+                    string temStr = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, ixm()) ;
                     tipsPage.OpenTipsPage(temStr, 2f);
                 }
             }
@@ -287,7 +287,7 @@ namespace Game17New {
             if(ixa()){
                 return;
             }
-            jar();
+            bgwj();
         }
 
         #region 发送选择小游戏命令
@@ -300,7 +300,7 @@ namespace Game17New {
             };
             string message = JsonUtility.ToJson(request);
             int subType = 6;
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 subType, 
                 message);
@@ -333,7 +333,7 @@ namespace Game17New {
             m_GameTextScp.jfc(0L);
             if (scene.haveTurnOver != null) {
                 for (int i = 0; i < scene.haveTurnOver.Length; i++) {
-                    m_JackpotScp.ivv(scene.haveTurnOver[i].posX, scene.haveTurnOver.Length, scene.haveTurnOver[i].Dragon);
+                    m_JackpotScp.SetCardInfoPanel(scene.haveTurnOver[i].posX, scene.haveTurnOver.Length, scene.haveTurnOver[i].Dragon);
                 }
             }
         }
@@ -354,17 +354,17 @@ namespace Game17New {
         internal void bgwd() {
             //如果是小游戏中
             if (ixa() && ixh() == jj.enGameState_In_SmallGame) {
-                jam(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
+                jam(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
                 return;
             }
             if (null != _gTuichuBox) {
-                UIManager.RemovePageByName(mn.zt());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             } else {
-                _gTuichuBox = UIManager.OpenPage(mn.zt(), false);
+                _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                 UIMessageBoxPage msgBoxPage = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if(null !=msgBoxPage){
-                    msgBoxPage.ccp(nf.enMessageBoxType_OK_CACNEL,
+                    msgBoxPage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL,
                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                         this.jbm);
@@ -397,20 +397,20 @@ namespace Game17New {
             if (m_FrameAniScpV != null) {
                 m_FrameAniScpV.ite(weights);
             }
-            LMMonoSingleton<SoundManager>.GetInstance().caz(be.FIVEDRAGON_WIN_REDBAG_FREEGAME);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(eAudioName.FIVEDRAGON_WIN_REDBAG_FREEGAME);
         }
         #endregion
 
         internal void bgwc() {
-            izn();
+            bgvf();
             iyy(jj.enGameState_In_CommonGame);
         }
 
-        internal void bgxa(be sound, bool flag) {
+        internal void bgxa(eAudioName sound, bool flag) {
             if (flag) {
-                LMMonoSingleton<SoundManager>.GetInstance().cbd(sound);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(sound);
             }  else {
-                LMMonoSingleton<SoundManager>.GetInstance().caz(sound);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound);
             }
         }
 
@@ -432,11 +432,11 @@ namespace Game17New {
                 if (_bIsAuto) {
                     jai();
                 }
-                jam(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                jam(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 return false;
             }
             
-            m_GameButtonScp.iqn(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+            m_GameButtonScp.SetSpinState(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
             if (_bIsAuto) {
                 if (_iAutoTimes <= 0) {
                     _iAutoTimes = 0;
@@ -452,13 +452,13 @@ namespace Game17New {
             };
             string message = JsonUtility.ToJson(request);
             int subType = 1;
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 subType, 
                 message);
             izs();
 
-            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + og.bvc;
+            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17NewUIUtil.bvc;
 
             return true;
         }
@@ -469,7 +469,7 @@ namespace Game17New {
         internal void bgvy() {
             var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 19,
                 message);
@@ -492,18 +492,18 @@ namespace Game17New {
         }
 
         private void bgtr(int eventId, object eventArg) {
-            ClientProto.SC_CMD_ROOM_ENTER_body lobby = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body lobby = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (lobby == null) {
                 return;
             }
             if (lobby.isReconnect) {
                 ClientProto.FixRoomInfo roomInfo = lobby.roomInfo;
                 Dragons5Proto.TableInfo result = JsonUtility.FromJson<Dragons5Proto.TableInfo>(roomInfo.fixRoomPrivate);
-                if (result.logicSeq != 0 &&  result.logicSeq == ixc()) {
+                if (result.logicSeq != 0 &&  result.logicSeq == bgsp()) {
                     return;
                 }
             }
-            ixt();
+            bgtl();
         }
         #endregion
 
@@ -534,7 +534,7 @@ namespace Game17New {
 
             var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 12,
                 message);
@@ -544,9 +544,9 @@ namespace Game17New {
         #endregion
 
         private bool bgtq(int seq) {
-            UnityEngine.Debug.LogError("ISEQ:" + seq + ":" + ixc());
-            if (ixc() != seq &&  ixc() != (seq -1) && ixc() != (seq-2)) {
-                UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + ixc());
+            UnityEngine.Debug.LogError("ISEQ:" + seq + ":" + bgsp());
+            if (bgsp() != seq &&  bgsp() != (seq -1) && bgsp() != (seq-2)) {
+                UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + bgsp());
                 ixb(-1);
                 Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
                 Network.RequestRevertGame();
@@ -560,7 +560,7 @@ namespace Game17New {
         internal void bgvw() {
             var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 3,
                 message);
@@ -578,7 +578,7 @@ namespace Game17New {
             };
             string message = JsonUtility.ToJson(request);
             int subType = 5;
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 subType, 
                 message);
@@ -598,11 +598,11 @@ namespace Game17New {
             }
 
             if (_bIsWhirlingNow || !_bIsMyPlayNow) {
-                m_GameButtonScp.ipv();
+                m_GameButtonScp.LockBetButtons();
             } else {
-                m_GameButtonScp.ipu();
+                m_GameButtonScp.UnlockBetButtons();
             }
-            m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+            m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
         }
 
         private void bgvg(UIGame17NewScrollWhirlScp.a state) {
@@ -617,11 +617,11 @@ namespace Game17New {
             }
 
             if (_bIsWhirlingNow || !_bIsMyPlayNow) {
-                m_GameButtonScp.ipv();
+                m_GameButtonScp.LockBetButtons();
             } else {
-                m_GameButtonScp.ipu();
+                m_GameButtonScp.UnlockBetButtons();
             }
-            m_GameButtonScp.iqn(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
+            m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
         }
 
         private void izd(bool immediately) {
@@ -640,7 +640,7 @@ namespace Game17New {
                 if (immediately) {
                     _fAutoNextTime = Time.realtimeSinceStartup;
                 } else {
-                    _fAutoNextTime = Time.realtimeSinceStartup + og.bvv;
+                    _fAutoNextTime = Time.realtimeSinceStartup + Game17NewUIUtil.bvv;
                 }
             } else {
                 _fAutoNextTime = -1f;
@@ -652,8 +652,8 @@ namespace Game17New {
         }
 
         internal void jah() {
-            m_GameButtonScp.iqo(true);
-            m_GameButtonScp.iqn(this._bIsMyPlayNow, this._bIsWhirlingNow, this._bIsTurbo, this._bIsAuto, this._iAutoTimes, false);
+            m_GameButtonScp.ToggleAutoSelectPanel(true);
+            m_GameButtonScp.SetSpinState(this._bIsMyPlayNow, this._bIsWhirlingNow, this._bIsTurbo, this._bIsAuto, this._iAutoTimes, false);
             //开始下一把，如果是自动的话。
             if (_iAutoTimes > 0) {//autotime
                 izf(false);
@@ -661,7 +661,7 @@ namespace Game17New {
         }
         internal void jaz() {
             if (m_SelectDragonRoot) {
-                mn.bar(mr.a.FiveDragonNew, mn.a.ExtraPage, 0);
+                UIManager.RemovePage(GameDefine.EnumGameId.FiveDragonNew, UIManager.EnumPageDir.ExtraPage, 0);
                 m_SelectDragonRoot = null;
                 m_SelectDragonPage = null;
             }
@@ -675,7 +675,7 @@ namespace Game17New {
             };
             string message = JsonUtility.ToJson(request);
             int subType = 6;
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
                 ixe(), 
                 subType, 
                 message);
@@ -684,9 +684,9 @@ namespace Game17New {
 
         internal void jai() {
             izc(0);
-            m_GameButtonScp.iqo(true);
-            bool isMyPlayNow = jau();
-            m_GameButtonScp.iqn(isMyPlayNow, this._bIsWhirlingNow, this._bIsTurbo, this._bIsAuto, this._iAutoTimes, false);
+            m_GameButtonScp.ToggleAutoSelectPanel(true);
+            bool isMyPlayNow = ixa();
+            m_GameButtonScp.SetSpinState(isMyPlayNow, this._bIsWhirlingNow, this._bIsTurbo, this._bIsAuto, this._iAutoTimes, false);
         }
         #region IGameData
         private void iyo(string sceneJson) {
@@ -738,10 +738,10 @@ namespace Game17New {
         }
 
         private void iyb(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_START msg, bool isReplay) {
-            m_GameButtonScp.iqq();
+            m_GameButtonScp.CloseBetMenu();
 
             m_PlayerInfoScp.iwg(msg.curJetton);
-            izn();
+            bgvf();
             _fLocalResendOrRecetStartTime = -1f;
             if (!isReplay) {
                 _lLastServerTimestamp = msg.timestamp;

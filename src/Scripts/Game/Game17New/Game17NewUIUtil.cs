@@ -1,0 +1,50 @@
+using DG.Tweening;
+using UnityEngine;
+
+namespace Game17New
+{
+    // The new five-dragon root's constants and UI helpers.
+    internal static class Game17NewUIUtil
+    {
+        internal const float bva = 1f;      // a short show, the pool's poll after an answer
+        internal const float bvc = 5f;      // the wait for the server's answer
+        internal const float bvv = 0.5f;    // between two auto spins
+        internal const float taw = 2f;      // the free game's show
+        internal const float uau = 1.5f;    // the common game's show
+
+        // The colours of the dragons (white, red, black, blue, yellow), by index.
+        internal static readonly Color[] COLOR_DRAGON_BY_INDEX =
+        {
+            Color.white, Color.white, Color.red, Color.black, Color.blue, Color.yellow,
+        };
+
+        // An amount in coins of the room's unit.
+        internal static long isp(float amount)
+        {
+            return (long)Mathf.Floor(amount);
+        }
+
+        // A menu opens or closes (scale).
+        internal static Tweener iso(RectTransform rt, Vector3 from, Vector3 to, float duration)
+        {
+            rt.localScale = from;
+            return rt.DOScale(to, duration);
+        }
+
+        // The stop icon turns while auto spins.
+        internal static Tweener isn(RectTransform rt, TweenCallback onComplete)
+        {
+            Tweener tw = rt.DOLocalRotate(new Vector3(0f, 0f, -360f), 1f).SetLoops(-1);
+            if (onComplete != null)
+            {
+                tw.OnComplete(onComplete);
+            }
+            return tw;
+        }
+
+        internal static void OpenBankPage(bool fromGame)
+        {
+            UIManager.OpenPage(UIManager.S_BANK, false);
+        }
+    }
+}

@@ -1,0 +1,95 @@
+using UnityEngine;
+
+namespace Game17New
+{
+    // The frame animations of the new five-dragon root: the dragon sequences and the lotus plate of the free games.
+    internal sealed class UIGame17NewFrameAnimation : MonoBehaviour
+    {
+        internal enum a
+        {
+            Stop,
+            Play,
+            Loop,
+        }
+
+        [SerializeField] private UISpriteAnimation[] m_Animations;
+        [SerializeField] private GameObject m_LianhuaRoot;
+        [SerializeField] private UnityEngine.UI.Text[] m_LianhuaValueTexts;
+
+        private int _curIndex = -1;
+
+        // Play the animation of this index once.
+        internal void ita(int index)
+        {
+            isy(index, a.Play);
+        }
+
+        internal bool isy(int index, a state)
+        {
+            if (m_Animations == null || index < 0 || index >= m_Animations.Length)
+            {
+                return false;
+            }
+            _curIndex = index;
+            m_Animations[index].gameObject.SetActive(state != a.Stop);
+            m_Animations[index].Loop = state == a.Loop;
+            if (state == a.Stop)
+            {
+                m_Animations[index].Stop();
+            }
+            else
+            {
+                m_Animations[index].PlayFromStartToEnd(true);
+            }
+            return true;
+        }
+
+        // The lotus plate shown.
+        internal void itj(bool show)
+        {
+            if (m_LianhuaRoot != null)
+            {
+                m_LianhuaRoot.SetActive(show);
+            }
+        }
+
+        // A value on the lotus plate.
+        internal void itd(int index, int value)
+        {
+            if (m_LianhuaValueTexts != null && index >= 0 && index < m_LianhuaValueTexts.Length)
+            {
+                m_LianhuaValueTexts[index].text = value.ToString();
+            }
+        }
+
+        // The lotus plate's weights.
+        internal void ite(int[][] weights)
+        {
+            if (weights == null)
+            {
+                return;
+            }
+            for (int i = 0; i < weights.Length; i++)
+            {
+                if (weights[i] != null && weights[i].Length > 0)
+                {
+                    itd(i, weights[i][0]);
+                }
+            }
+        }
+
+        // Stop every animation.
+        internal void itk()
+        {
+            if (m_Animations != null)
+            {
+                for (int i = 0; i < m_Animations.Length; i++)
+                {
+                    m_Animations[i].Stop();
+                    m_Animations[i].gameObject.SetActive(false);
+                }
+            }
+            _curIndex = -1;
+        }
+    }
+}

@@ -1,0 +1,123 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game17New
+{
+    // The texts of the new five-dragon root: bet, lines, win, pools, free games, periode, room and the history text.
+    internal sealed class UIGame17NewText : MonoBehaviour
+    {
+        [SerializeField] private Text m_BetText;
+        [SerializeField] private Text m_BetTextV;
+        [SerializeField] private Text m_BetPerLineText;
+        [SerializeField] private Text m_LineText;
+        [SerializeField] private Text m_WinText;
+        [SerializeField] private Text m_WinTextV;
+        [SerializeField] private Text m_LianhuaText;
+        [SerializeField] private Text m_FreeTimesText;
+        [SerializeField] private Text m_SelectDragonTimesText;
+        [SerializeField] private Text m_PeriodeText;
+        [SerializeField] private Text m_PeriodeTextV;
+        [SerializeField] private Text m_RoomText;
+        [SerializeField] private Text m_HistoryText;
+        [SerializeField] private UIGame17NewImageNumberText[] m_PoolTexts;   // Grand, Major, Minor, Mini
+        [SerializeField] private UIGame17NewImageNumberText[] m_PoolTextsV;
+
+        internal long[] Pools = new long[4];
+
+        // Clear the shown win.
+        internal void jeq()
+        {
+            jfa(0L);
+            jfc(0L);
+        }
+
+        internal void jfk(float betCount, int lineCount)
+        {
+            m_BetPerLineText.text = Game17NewUIUtil.isp(betCount).ToString();
+        }
+
+        internal void jey(long bet)
+        {
+            m_BetText.text = bet.ToString();
+        }
+
+        internal void jez(long bet)
+        {
+            m_BetTextV.text = bet.ToString();
+        }
+
+        internal void jfa(long win)
+        {
+            m_WinText.text = win.ToString();
+        }
+
+        internal void jfc(long win)
+        {
+            m_WinTextV.text = win.ToString();
+        }
+
+        internal void jfi(int number)
+        {
+            m_LianhuaText.text = number > 0 ? number.ToString() : string.Empty;
+        }
+
+        internal void jfg(int curTimes, int totalTimes)
+        {
+            m_FreeTimesText.text = curTimes + "/" + totalTimes;
+        }
+
+        internal void jfh(int times)
+        {
+            m_SelectDragonTimesText.text = times.ToString();
+        }
+
+        internal void jex(int lines)
+        {
+            m_LineText.text = lines.ToString();
+        }
+
+        internal void jer(long grand, long major, long minor, long mini, bool flag)
+        {
+            Pools = new long[] { grand, major, minor, mini };
+            SetPools(m_PoolTexts);
+        }
+
+        internal void jes(long grand, long major, long minor, long mini, bool flag)
+        {
+            Pools = new long[] { grand, major, minor, mini };
+            SetPools(m_PoolTextsV);
+        }
+
+        private void SetPools(UIGame17NewImageNumberText[] texts)
+        {
+            if (texts == null)
+            {
+                return;
+            }
+            for (int i = 0; i < texts.Length && i < Pools.Length; i++)
+            {
+                texts[i].text = Pools[i].ToString();
+            }
+        }
+
+        internal void jeu(string periode)
+        {
+            m_PeriodeText.text = periode;
+        }
+
+        internal void jew(string periode)
+        {
+            m_PeriodeTextV.text = periode;
+        }
+
+        internal void jev(string roomId)
+        {
+            m_RoomText.text = roomId;
+        }
+
+        internal void jfl(string history)
+        {
+            m_HistoryText.text = history;
+        }
+    }
+}
