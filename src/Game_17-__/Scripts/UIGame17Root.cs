@@ -3,6 +3,7 @@ using DG.Tweening;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Game17New;
 
 namespace Evrolia
 {
@@ -107,20 +108,20 @@ namespace Evrolia
 
         private void OnJackpotTurnover(SC_SUBS_GAME_JACKPOT_TURNOVER_DRAGON msg)
         {
-            m_JackpotScp.ibr(msg.posX, msg.dragonSeqIndex, msg.dragon);
+            m_JackpotScp.OpenAppointedCard(msg.posX, msg.dragonSeqIndex, msg.dragon);
             if (m_JackpotScpV != null)
             {
-                m_JackpotScpV.ibr(msg.posX, msg.dragonSeqIndex, msg.dragon);
+                m_JackpotScpV.OpenAppointedCard(msg.posX, msg.dragonSeqIndex, msg.dragon);
             }
 
             m_PlayerInfoScp.icc(msg.curJetton);
 
             if (msg.bAward)
             {
-                m_JackpotScp.ibt(msg.JackPotDragon);
+                m_JackpotScp.SetWillWinDragon(msg.JackPotDragon);
                 if (m_JackpotScpV != null)
                 {
-                    m_JackpotScpV.ibt(msg.JackPotDragon);
+                    m_JackpotScpV.SetWillWinDragon(msg.JackPotDragon);
                 }
                 igo(msg.totalWin, msg.jackPotScore);
             }
@@ -143,7 +144,7 @@ namespace Evrolia
             request.autoTimes = autoTimes;
             string json = JsonUtility.ToJson(request);
             int messageId = (int)(jl.CS_SUBS_SET_AUTO_TIMES);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
 
             ifr();
         }
@@ -158,7 +159,7 @@ namespace Evrolia
             SC_SUBS_REFRESH_BALANCE request = new SC_SUBS_REFRESH_BALANCE();
             string json = JsonUtility.ToJson(request);
             int messageId = (int)(jl.SC_SUBS_REFRESH_BALANCE);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
         }
 
         internal bool IsMyPlayNow()
@@ -168,8 +169,8 @@ namespace Evrolia
 
         internal void InitGame()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cau(
-                LMMonoSingleton<LocManager>.GetInstance().bux(bf.FIVEDRAGON_BG_DRAGON), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(
+                LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_BG_DRAGON), true);
             _bKnickFromServerForGetoutAfterScroll = false;
 
             m_GameButtonScp.MyStart();
@@ -223,7 +224,7 @@ namespace Evrolia
                 m_ScrollWhirlScpV.onPlayScrollAniEvent += ihf;
             }
 
-            icz("17");
+            SetGameName("17");
 
             LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
 
@@ -334,19 +335,19 @@ namespace Evrolia
         {
             if (IsMyPlayNow() && idd() == jj.enGameState_In_SmallGame)
             {
-                ign(LMMonoSingleton<LocManager>.GetInstance().buf(global::m.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
+                ign(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
             }
             else
             {
                 if (_gTuichuBox != null)
                 {
-                    UIManager.RemovePageByName(mn.zt());
+                    UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 
                     _gTuichuBox = null;
                 }
                 else
                 {
-                    _gTuichuBox = UIManager.OpenPage(mn.zt(), false);
+                    _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                     UIMessageBoxPage messageBox = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                     if (messageBox != null)
                     {
@@ -364,12 +365,12 @@ namespace Evrolia
         {
             if (m_GambleScp != null)
             {
-                m_GambleScp.hzx(msg.cardHistory);
-                m_GambleScp.hzy((jh)msg.selectNextCardSuit, msg.cardValue);
-                long unitAmount = of.hyc(msg.GambleAmount / idk());
-                m_GambleScp.iae(unitAmount);
-                m_GambleScp.iag(unitAmount * 2);
-                m_GambleScp.iai(unitAmount * 4);
+                m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
+                m_GambleScp.PlayGambleCardAni((eCard)msg.selectNextCardSuit, msg.cardValue);
+                long unitAmount = Game17Constant.hyc(msg.GambleAmount / idk());
+                m_GambleScp.SetHaveAmount(unitAmount);
+                m_GambleScp.SetGambleColorToWin(unitAmount * 2);
+                m_GambleScp.SetGambleSuitToWin(unitAmount * 4);
             }
 
             _lGambleAmount = msg.GambleAmount;
@@ -383,11 +384,11 @@ namespace Evrolia
                 m_GameTextScp.ile(0);
                 m_GameTextScp.ilc(0);
 
-                igr(true);
+                SetMyPlayNow(true);
                 return;
             }
 
-            UIManager.RemovePageByName(mn.zt());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
             _gTuichuBox = null;
             UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
@@ -519,7 +520,7 @@ namespace Evrolia
 
             if (m_GambleScp != null)
             {
-                m_GambleScp.iac(_bIsMyPlayNow);
+                m_GambleScp.ShowOnlyPlayerHaveRoot(_bIsMyPlayNow);
             }
 
             if (m_GameButtonScp != null)
@@ -572,7 +573,7 @@ namespace Evrolia
             CS_SUBS_SET_AUTO_TIMES request = new CS_SUBS_SET_AUTO_TIMES();
             string json = JsonUtility.ToJson(request);
             int messageId = 12;
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
 
             ifr();
         }
@@ -671,7 +672,7 @@ namespace Evrolia
 
             if (m_SpinButton != null)
             {
-                if (m_SpinButton.ijx() == UIGame17SpinButton.b.LongStatus)
+                if (m_SpinButton.ClickStatus == UIGame17SpinButton.EnClickStatus.LongStatus)
                 {
                     flag = true;
                 }
@@ -685,7 +686,7 @@ namespace Evrolia
                 }
                 else
                 {
-                    _fAutoNextTime = UnityEngine.Time.realtimeSinceStartup + of.bvv;
+                    _fAutoNextTime = UnityEngine.Time.realtimeSinceStartup + Game17Constant.bvv;
                 }
             }
             else
@@ -711,8 +712,8 @@ namespace Evrolia
 
         internal void MyStart()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cau(
-                LMMonoSingleton<LocManager>.GetInstance().bux(bf.FIVEDRAGON_BG_DRAGON), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(
+                LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_BG_DRAGON), true);
             _bKnickFromServerForGetoutAfterScroll = false;
 
             m_GameButtonScp.MyStart();
@@ -766,7 +767,7 @@ namespace Evrolia
                 m_ScrollWhirlScpV.onPlayScrollAniEvent += ihf;
             }
 
-            icz("17");
+            SetGameName("17");
 
             LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
 
@@ -837,6 +838,595 @@ namespace Evrolia
                     m_ScrollWhirlScpV.iio();
                 }
 
+            }
+        }
+
+        [SerializeField] private UIGame17Button m_GameButtonScp;
+        [SerializeField] private UIGame17Button m_GameButtonScpV;
+        [SerializeField] private UIGame17Text m_GameTextScp;
+        [SerializeField] private UIGame17PlayerInfo m_PlayerInfoScp;
+        [SerializeField] private UIGame17ScrollWhirlScp m_ScrollWhirlScp;
+        [SerializeField] private UIGame17ScrollWhirlScp m_ScrollWhirlScpV;
+        [SerializeField] private UIGame17FrameAnimation m_FrameAniScp;
+        [SerializeField] private UIGame17FrameAnimation m_FrameAniScpV;
+        [SerializeField] private UIGame17Jackpot m_JackpotScp;
+        [SerializeField] private UIGame17Jackpot m_JackpotScpV;
+        [SerializeField] private UIGame17Gamble m_GambleScp;
+        [SerializeField] private UIGame17SpinButton m_SpinButton;
+        [SerializeField] private UIGame17SpinButton m_SpinButtonV;
+        [SerializeField] private UIWhirlScp m_WhrilScp;
+        [SerializeField] private GameObject m_FreeLianhuaRoot;
+        [SerializeField] private GameObject m_FreeLianhuaRootV;
+        [SerializeField] private GameObject m_FreeMuliteRoot;
+        [SerializeField] private GameObject m_FreeMuliteRootV;
+        [SerializeField] private GameObject m_PlayerHaveMainGameBetRoot;
+        [SerializeField] private GameObject m_PlayerHaveMainGameBetRootV;
+        [SerializeField] private GameObject m_PlayerHaveFreeGameRoot;
+        [SerializeField] private GameObject m_PlayerHaveFreeGameRootV;
+        [SerializeField] private GameObject m_ViewRootGo;
+        [SerializeField] private GameObject m_ViewRootGoV;
+        private GameObject _gTuichuBox;
+
+        private string asg;
+        private int _logicSeq;
+        private string _selectDragonName;
+        private float _roomType = 1f;
+        private float _iBetCount;
+        private int _iLineCount;
+        private bool _bIsMyPlayNow;
+        private bool _bIsWhirlingNow;
+        private bool _bIsAuto;
+        private bool _bIsAutoPasume;
+        private int _iAutoTimes;
+        private bool _bIsFreeGameWill;
+        private bool _bIsJackpotWIll;
+        private bool _bOpenGamble;
+        private bool _bKnickFromServerForGetoutAfterScroll;
+        private bool _bStatisticsShow;
+        private string _sKnickReason;
+        private int _iFreeTimes;
+        private long _lCurTotalWin;
+        private long _lFreeGameTotalWin;
+        private long _lGambleAmount;
+        private long _lLastServerTimestamp;
+        private float _fAutoNextTime = -1f;
+        private float _fLocalResendOrRecetStartTime = -1f;
+        private jj _curGameStatus;
+        private Coroutine _freeGameTriggerCor;
+        private Coroutine _freeGameShowLianhuaCor;
+
+        // The room's root (the heartbeat asks it for its logic sequence).
+        internal static UIGame17Root idm()
+        {
+            return _instance;
+        }
+
+        internal int icy()
+        {
+            return _logicSeq;
+        }
+
+        private void Awake()
+        {
+            RegisterInstance();
+        }
+
+        private void Start()
+        {
+            MyStart();
+        }
+
+        private void Update()
+        {
+            if (_fAutoNextTime != -1 && _fAutoNextTime < Time.realtimeSinceStartup && !_bIsWhirlingNow && _fLocalResendOrRecetStartTime == -1)
+            {
+                _fAutoNextTime = -1;
+                if (_curGameStatus == jj.enGameState_In_SmallGame && _iFreeTimes > 0)
+                {
+                    SendStart(2);
+                }
+                else if (_bIsAuto && CanStartSpin())
+                {
+                    SendStart(1);
+                }
+            }
+            if (_fLocalResendOrRecetStartTime != -1 && _fLocalResendOrRecetStartTime < Time.realtimeSinceStartup)
+            {
+                _fLocalResendOrRecetStartTime = -1;
+            }
+        }
+
+        // The spin (subcmd 1) or the free spin (subcmd 2).
+        private bool SendStart(int subCmd)
+        {
+            if (!_bIsMyPlayNow)
+            {
+                return false;
+            }
+            if (subCmd == 1 && !m_PlayerInfoScp.HasCoin(Convert.ToInt64(_iBetCount * _iLineCount * idk())))
+            {
+                ign(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                SetAutoTimes(0);
+                return false;
+            }
+            CS_SUBS_GAME_START request = new CS_SUBS_GAME_START();
+            request.LineCount = _iLineCount;
+            request.iBet = Convert.ToInt32(_iBetCount * 10);
+            request.bIsAuto = _bIsAuto;
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), subCmd, JsonUtility.ToJson(request));
+            ifr();
+            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17Constant.bvc;
+            return true;
+        }
+
+        // The spin button: spin, stop the reels, skip the settlement.
+        internal void DoButtonLogic()
+        {
+            if (CanStartSpin())
+            {
+                SendStart(1);
+            }
+            else
+            {
+                StopScrollStep();
+            }
+        }
+
+        // The long press: auto spins on or off.
+        internal void DoButtonLongLogic(UIGame17SpinButton.EnClickStatus status)
+        {
+            SendAutoTimes(status == UIGame17SpinButton.EnClickStatus.LongStatus ? 999 : 0);
+        }
+
+        // A jackpot card is turned (subcmd 5).
+        internal bool IsValidTurn(int dragonSeqIndex, int posX)
+        {
+            if (!_bIsMyPlayNow || _curGameStatus != jj.enGameState_In_TURNOVER_DRAGON)
+            {
+                return false;
+            }
+            CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON request = new CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON();
+            request.dragonSeqIndex = dragonSeqIndex;
+            request.posX = posX;
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 5, JsonUtility.ToJson(request));
+            ifr();
+            return true;
+        }
+
+        // The gamble's choice (subcmd 13).
+        internal void OnGamblePlayerChooseResult(eCard card)
+        {
+            if (!_bIsMyPlayNow)
+            {
+                return;
+            }
+            if (_lGambleAmount <= 0)
+            {
+                ign(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                return;
+            }
+            CS_SUBS_GAMBLE_SELECT request = new CS_SUBS_GAMBLE_SELECT();
+            request.selectNextCardSuit = (int)card;
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 13, JsonUtility.ToJson(request));
+            ifr();
+        }
+
+        // Collect the gamble's amount (subcmd 14).
+        internal void OnCollectClick()
+        {
+            if (!_bIsMyPlayNow)
+            {
+                return;
+            }
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 14, JsonUtility.ToJson(new CS_SUBS_GAMBLE_SELECT()));
+            ifr();
+        }
+
+        internal bool IsStatisticsShow()
+        {
+            return _bStatisticsShow;
+        }
+
+        // The gamble's result before leaving it.
+        internal void OnStatisticsShow()
+        {
+            _bStatisticsShow = true;
+            m_GambleScp.SetGambleLeaveWin(_lGambleAmount);
+            m_GambleScp.ShowGambleWin();
+        }
+
+        // The jackpot value of the broadcast.
+        internal void SetCB(string value)
+        {
+            m_GameTextScp.SetBroadcastValue(value);
+        }
+
+        private string ida()
+        {
+            return asg;
+        }
+
+        private void idb(string dragonName)
+        {
+            _selectDragonName = dragonName;
+        }
+
+        private jj idd()
+        {
+            return _curGameStatus;
+        }
+
+        private float idk()
+        {
+            return _roomType;
+        }
+
+        private float idl()
+        {
+            return _iBetCount;
+        }
+
+        private void idn(UIWhirlScp.a direction)
+        {
+            SetMyPlayNow(_bIsMyPlayNow);
+        }
+
+        // Enter the room: its info sets bet, lines and the four pools.
+        private void ids()
+        {
+            ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+            if (enterBody == null || enterBody.roomInfo == null)
+            {
+                return;
+            }
+            TableInfo tableInfo = JsonUtility.FromJson<TableInfo>(enterBody.roomInfo.fixRoomPrivate);
+            ifm();
+            _logicSeq = tableInfo.logicSeq;
+            _roomType = tableInfo.roomType == 0 ? 1f : tableInfo.roomType;
+            _iLineCount = tableInfo.lineCnt;
+            _iBetCount = tableInfo.betCnt / 10f;
+            _bOpenGamble = tableInfo.bOpenGamble;
+            _lLastServerTimestamp = tableInfo.curTimestamp;
+            bool isMe = true;
+            if (enterBody.memberlist != null && enterBody.memberlist.Length > 0)
+            {
+                m_PlayerInfoScp.SetPlayer(enterBody.memberlist[0].name, enterBody.memberlist[0].jetton);
+                isMe = enterBody.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) == 0;
+            }
+            SetMyPlayNow(isMe);
+            ifo(tableInfo.GrandScore, tableInfo.MajorScore, tableInfo.MinorScore, tableInfo.MiniScore, false);
+            m_GameTextScp.iky(tableInfo.gameUniqueId.ToString());
+            m_GameTextScp.ila(tableInfo.gameUniqueId.ToString());
+            m_GameTextScp.ilc(Convert.ToInt64(_iBetCount * _iLineCount));
+            m_GameTextScp.ile(0);
+            iex((jj)tableInfo.gameStatus);
+            iey((jk)tableInfo.playerState, tableInfo.sceneInfo);
+            if (!string.IsNullOrEmpty(tableInfo.lastSubMessage))
+            {
+                fk packet = JsonUtility.FromJson<fk>(tableInfo.lastSubMessage);
+                Dispatch(packet, true);
+            }
+        }
+
+        // Back to the lobby.
+        private void idt()
+        {
+            if (CoreEntry.GetCurStateName() == "CStateGame")
+            {
+                CoreEntry.ChangeState("CStateHome", false);
+                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.getTitleStr(_sKnickReason));
+            }
+        }
+
+        // The game message (event 9): the packet fk.
+        private void idu(int eventId, object data)
+        {
+            fk packet = data as fk;
+            if (packet == null)
+            {
+                return;
+            }
+            Dispatch(packet, false);
+        }
+
+        // Reconnected (event 14): the room is read again.
+        private void idy(int eventId, object data)
+        {
+            ids();
+        }
+
+        private void Dispatch(fk packet, bool isResend)
+        {
+            if (packet == null)
+            {
+                return;
+            }
+            switch (packet.nc)
+            {
+                case 1: CheckSeq(packet.nv.logicSeq); OnGameStart(packet.nv, isResend); break;
+                case 2: CheckSeq(packet.pc.logicSeq); OnFreeGameStart(packet.pc); break;
+                case 3: ifo(packet.pd.GrandScore, packet.pd.MajorScore, packet.pd.MinorScore, packet.pd.MiniScore, true); break;
+                case 4: CheckSeq(packet.pe.logicSeq); iex(jj.enGameState_In_TURNOVER_DRAGON); m_JackpotScp.ResetJackpot(); break;
+                case 5: CheckSeq(packet.pf.logicSeq); OnJackpotTurnover(packet.pf); break;
+                case 8: OnLeave(packet.ot); break;
+                case 12: CheckSeq(packet.pi.logicSeq); OnGambleStart(packet.pi); break;
+                case 13: CheckSeq(packet.pj.logicSeq); OnGambleSelect(packet.pj); break;
+                case 14: igo(_lGambleAmount, _lGambleAmount); break;
+                case 15: CheckSeq(packet.pk.logicSeq); OnSetAutoTimes(packet.pk); break;
+                case 18: m_PlayerInfoScp.icc(packet.nt.allPacketJetton); break;
+            }
+        }
+
+        private void CheckSeq(int seq)
+        {
+            if (_logicSeq != seq && _logicSeq != seq - 1 && _logicSeq != seq - 2)
+            {
+                Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+                Network.RequestRevertGame();
+            }
+            _logicSeq = seq;
+        }
+
+        private void OnFreeGameStart(SC_SUBS_GAME_SMALLGAME_START msg)
+        {
+            m_PlayerInfoScp.icc(msg.curJetton);
+            _fLocalResendOrRecetStartTime = -1;
+            _iFreeTimes = msg.curTotalFreeTimes - msg.curUseFreeTimes;
+            long roundWin = msg.iTotalWinScore - _lCurTotalWin;
+            _lCurTotalWin = msg.iTotalWinScore;
+            _lFreeGameTotalWin = msg.iTotalWinScore;
+            iex(jj.enGameState_In_SmallGame);
+            string[,] column = ifa(msg.iLineBolck);
+            m_ScrollWhirlScp.iii(column, msg.RedEnvelopeTimes > 1);
+            m_ScrollWhirlScp.iij(msg.winPayLineInfo, roundWin);
+            m_ScrollWhirlScp.iih(msg.timestamp);
+        }
+
+        private void OnGambleStart(SC_SUBS_GAMBLE_SELECT_START msg)
+        {
+            ifm();
+            iex(jj.enGameState_In_GAMBLE);
+            _bStatisticsShow = false;
+            _lGambleAmount = msg.GambleAmount;
+            long unitAmount = Game17Constant.hyc(msg.GambleAmount / idk());
+            m_GambleScp.gameObject.SetActive(true);
+            m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
+            m_GambleScp.SetHaveAmount(unitAmount);
+            m_GambleScp.SetGambleColorToWin(unitAmount * 2);
+            m_GambleScp.SetGambleSuitToWin(unitAmount * 4);
+        }
+
+        private void iex(jj state)
+        {
+            _curGameStatus = state;
+            m_GambleScp.gameObject.SetActive(state == jj.enGameState_In_GAMBLE);
+            m_JackpotScp.gameObject.SetActive(state == jj.enGameState_In_TURNOVER_DRAGON);
+            if (state != jj.enGameState_In_SmallGame)
+            {
+                m_FreeLianhuaRoot.SetActive(false);
+                m_FreeMuliteRoot.SetActive(false);
+            }
+        }
+
+        private void iey(jk playerState, string sceneInfo)
+        {
+            switch (playerState)
+            {
+                case jk.enPlayerState_Playing_Small_Game_Show:
+                    FreeGame_Scene scene = JsonUtility.FromJson<FreeGame_Scene>(sceneInfo);
+                    _lFreeGameTotalWin = scene.totalWin;
+                    _iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
+                    idb(scene.selectDragonName);
+                    EnterSmallGame();
+                    break;
+                case jk.enPlayerState_Init:
+                case jk.enPlayerState_OffLine:
+                    iex(jj.enGameState_In_CommonGame);
+                    break;
+            }
+        }
+
+        private string[,] ifa(SymbolList[] lists)
+        {
+            string[,] result = new string[5, 3];
+            if (lists == null)
+            {
+                return result;
+            }
+            for (int i = 0; i < lists.Length; i++)
+            {
+                if (lists[i].Symbol == null)
+                {
+                    continue;
+                }
+                int row = Mathf.Clamp(lists[i].row, 0, 2);
+                for (int j = 0; j < lists[i].Symbol.Length && j < 5; j++)
+                {
+                    result[j, row] = lists[i].Symbol[j];
+                }
+            }
+            return result;
+        }
+
+        // Pause the auto spins.
+        private void ifd()
+        {
+            _bIsAutoPasume = true;
+            _fAutoNextTime = -1;
+        }
+
+        private void ife(bool immediate)
+        {
+            _bIsAutoPasume = false;
+            ScheduleNextAuto(immediate);
+        }
+
+        // The free games are triggered.
+        private System.Collections.IEnumerator iff(bool playAnimation)
+        {
+            if (playAnimation)
+            {
+                SetFrameAnimation(0);
+                yield return new WaitForSeconds(Game17Constant.FLY_SHOW_TIME);
+            }
+            _freeGameTriggerCor = null;
+            EnterSmallGame();
+        }
+
+        private System.Collections.IEnumerator ifk()
+        {
+            yield return new WaitForSeconds(Game17Constant.FLY_SHOW_TIME);
+            _freeGameShowLianhuaCor = null;
+            OnPlayLianhua(true);
+        }
+
+        private void ifl()
+        {
+            if (m_FrameAniScp != null)
+            {
+                m_FrameAniScp.hzf();
+            }
+        }
+
+        // Stop what shows.
+        private void ifm()
+        {
+            if (_freeGameTriggerCor != null)
+            {
+                StopCoroutine(_freeGameTriggerCor);
+                _freeGameTriggerCor = null;
+            }
+            if (_freeGameShowLianhuaCor != null)
+            {
+                StopCoroutine(_freeGameShowLianhuaCor);
+                _freeGameShowLianhuaCor = null;
+            }
+            ifl();
+        }
+
+        private void ifn(UIGame17ScrollWhirlScp.a state)
+        {
+            _bIsWhirlingNow = state != UIGame17ScrollWhirlScp.a.Waiting;
+            if (m_SpinButton != null)
+            {
+                m_SpinButton.SetButtonStatusShow(state == UIGame17ScrollWhirlScp.a.Waiting ? UIGame17SpinButton.EnButtonStatus.Defalut :
+                    state == UIGame17ScrollWhirlScp.a.Settlement ? UIGame17SpinButton.EnButtonStatus.StopSettlement : UIGame17SpinButton.EnButtonStatus.StopScroll);
+            }
+            m_GameButtonScp.hwb(_bIsMyPlayNow && !_bIsWhirlingNow);
+        }
+
+        private void ifo(long grand, long major, long minor, long mini, bool flag)
+        {
+            m_GameTextScp.SetPools(grand, major, minor, mini);
+        }
+
+        private void ifr()
+        {
+            _logicSeq++;
+        }
+
+        private void ign(string text)
+        {
+            GameObject tips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
+            if (tips != null && tips.GetComponent<UITipsPage>() != null)
+            {
+                tips.GetComponent<UITipsPage>().OpenTipsPage(text, 1f);
+            }
+        }
+
+        // The round's win is shown: go on to the free games, the jackpot, the next spin.
+        private void igo(long totalWin, long winScore)
+        {
+            m_GameTextScp.ile(totalWin);
+            if (_bKnickFromServerForGetoutAfterScroll)
+            {
+                idt();
+                return;
+            }
+            if (_bIsFreeGameWill)
+            {
+                _bIsFreeGameWill = false;
+                StartFreeGameTrigger(true);
+                return;
+            }
+            if (_bIsJackpotWIll)
+            {
+                _bIsJackpotWIll = false;
+                UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 4, JsonUtility.ToJson(new CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON()));
+                ifr();
+                return;
+            }
+            if (_curGameStatus == jj.enGameState_In_SmallGame)
+            {
+                if (_iFreeTimes > 0)
+                {
+                    ScheduleNextAuto(false);
+                    return;
+                }
+                m_GameTextScp.ile(_lFreeGameTotalWin);
+                _lFreeGameTotalWin = 0;
+            }
+            iex(jj.enGameState_In_CommonGame);
+            m_GameButtonScp.hwu(true);
+            if (_iAutoTimes > 0)
+            {
+                ife(false);
+            }
+        }
+
+        private void igq(int value, char op)
+        {
+            m_GameTextScp.SetLianhuaValue(value);
+        }
+
+        private void igx()
+        {
+            ifm();
+            _bIsWhirlingNow = false;
+            _fAutoNextTime = -1;
+            _fLocalResendOrRecetStartTime = -1;
+            iex(jj.enGameState_Init);
+        }
+
+        private void ihe(int index)
+        {
+            if (m_FrameAniScp != null)
+            {
+                m_FrameAniScp.hyu(index);
+            }
+        }
+
+        private void ihf(int index)
+        {
+            if (m_FrameAniScpV != null)
+            {
+                m_FrameAniScpV.hyu(index);
+            }
+        }
+
+        private void ihg()
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_WIN_REDBAG_FREEGAME));
+        }
+
+        private void ihh()
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_CREDIT_CHANGE));
+        }
+
+        private void ihi(eAudioName sound)
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(sound));
+        }
+
+        // The answer of the leave box.
+        private void ihj(MessageBoxResult result)
+        {
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+            _gTuichuBox = null;
+            if (result == MessageBoxResult.OK)
+            {
+                Network.SendDataToNetwork(JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = 32 }));
             }
         }
     }

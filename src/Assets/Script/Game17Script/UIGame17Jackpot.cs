@@ -102,7 +102,7 @@ namespace Evrolia
 			{
 				return;
 			}
-			if (UIGame17Root.GetInstance().IsValidTurn(this._iCurHaveBeenTurnedCard + 1, index))
+			if (UIGame17Root.idm().IsValidTurn(this._iCurHaveBeenTurnedCard + 1, index))
 			{
 				this._iCurHaveBeenTurnedCard++;
 				this._iCurHaveBeenTurnedCard = Mathf.Clamp(this._iCurHaveBeenTurnedCard, 0, 12);
@@ -308,8 +308,8 @@ namespace Evrolia
 				this.m_WinRoot.SetActive(false);
 			}
 			this._bCurIsWinAndCanNotClick = false;
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundEffect(LMMonoSingleton<LocManager>.GetInstance().GetSound(eAudioName.FIVEDRAGON_GAMBLE_TURN));
-			LMMonoSingleton<SoundManager>.GetInstance().PlayVoiceOnly(LMMonoSingleton<LocManager>.GetInstance().GetSound(eAudioName.FIVEDRAGON_GAMBLE_TURN));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_GAMBLE_TURN));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_GAMBLE_TURN));
 			this.ShowSelectParticle();
 			this.m_JackpotImgs[index].sprite = this.m_JackpotSpts[dragon];
 			this.m_JackpotBtn[index].GetComponent<Animator>().SetBool("BackDefalut", false);
@@ -351,8 +351,8 @@ namespace Evrolia
 				this.m_WinRoot.SetActive(false);
 			}
 			this._bCurIsWinAndCanNotClick = false;
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundEffect(LMMonoSingleton<LocManager>.GetInstance().GetSound(eAudioName.FIVEDRAGON_GAMBLE_TURN));
-			LMMonoSingleton<SoundManager>.GetInstance().PlayVoiceOnly(LMMonoSingleton<LocManager>.GetInstance().GetSound(eAudioName.FIVEDRAGON_GAMBLE_TURN));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_GAMBLE_TURN));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_GAMBLE_TURN));
 			this.ShowSelectParticle();
 			this.m_JackpotImgs[index].sprite = this.m_JackpotSpts[dragon];
 			this.m_JackpotBtn[index].GetComponent<Animator>().SetBool("BackDefalut", false);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Game17New;
 using DG.Tweening;
 
 
@@ -241,21 +242,21 @@ namespace Evrolia
         {
             if (_fLastPlayerDoTime != -1 && _fLastPlayerDoTime < Time.realtimeSinceStartup)
             {
-                UIGame17Root.Instance().OnCollectClick();
+                UIGame17Root.idm().OnCollectClick();
                 _fLastPlayerDoTime = Time.realtimeSinceStartup + 20f;
             }
         }
 
         private void OnLeaveButtonClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(AudioLocDef.FIVEDRAGON_CLICK));
-            if (UIGame17Root.Instance().IsStatisticsShow())
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_CLICK));
+            if (UIGame17Root.idm().IsStatisticsShow())
             {
-                UIGame17Root.Instance().OnCollectClick();
+                UIGame17Root.idm().OnCollectClick();
             }
             else
             {
-                UIGame17Root.Instance().OnStatisticsShow();
+                UIGame17Root.idm().OnStatisticsShow();
             }
         }
 
@@ -290,8 +291,8 @@ namespace Evrolia
 
         private void OnResultToSerClick(eCard _eCard)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(AudioLocDef.FIVEDRAGON_CLICK));
-            UIGame17Root.Instance().OnGamblePlayerChooseResult(_eCard);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_CLICK));
+            UIGame17Root.idm().OnGamblePlayerChooseResult(_eCard);
         }
 
         private void OnSuitSeclMeiHuaButtonVClick()
@@ -515,7 +516,7 @@ namespace Evrolia
             }
             _curShowIndex--;
             _fLastPlayerDoTime = Time.realtimeSinceStartup + Game17Constant.WAIT_FOR_OPERATION_TIME;
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(AudioLocDef.FIVEDRAGON_GAMBLE_TURN));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_GAMBLE_TURN));
         }
 
 

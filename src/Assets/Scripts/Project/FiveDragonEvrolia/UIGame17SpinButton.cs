@@ -84,12 +84,12 @@ namespace Evrolia
         internal void Init(UIGame17Root data)
         {
             m_game17Root = data;
-            _spinTopDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_SPIN);
-            _spinBotSortDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_SPIN_SORT);
-            _spinBotLongDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_SPIN_LONG);
-            _stopTopDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_STOP);
-            _stopBotSortDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_STOP_SORT);
-            _stopBotLongDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(FormatText.KEY_EVROLIA_BUTTON_STOP_LONG);
+            _spinTopDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_SPIN);
+            _spinBotSortDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_SPIN_SORT);
+            _spinBotLongDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_SPIN_LONG);
+            _stopTopDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_STOP);
+            _stopBotSortDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_STOP_SORT);
+            _stopBotLongDes   =  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_STOP_LONG);
 
             m_enClickStatus = EnClickStatus.SortStatus;
             SetButtonStatusShow(EnButtonStatus.Defalut);
@@ -120,7 +120,7 @@ namespace Evrolia
         public void OnPointerUp (PointerEventData eventData)
         {
             m_ClickStartTime = -1;
-            if (m_ClickDuringTime >= GameData.m_flLongPressBuffer)
+            if (m_ClickDuringTime >= Game17Constant.m_flLongPressBuffer)
             {
 
                 m_ClickDuringTime = -1;
@@ -137,10 +137,10 @@ namespace Evrolia
             {
 
                 m_ClickDuringTime = Time.time - m_ClickStartTime;
-                if (m_ClickDuringTime >= GameData.m_flLongPressBuffer)
+                if (m_ClickDuringTime >= Game17Constant.m_flLongPressBuffer)
                 {
                     m_ClickStartTime = -1;
-                    m_ClickDuringTime = GameData.m_flLongPressBuffer;
+                    m_ClickDuringTime = Game17Constant.m_flLongPressBuffer;
                     OnButtonLongClick();
                 }
 
@@ -156,7 +156,7 @@ namespace Evrolia
             if (m_enClickStatus == EnClickStatus.LongStatus &&
                 m_enButtonStatus == EnButtonStatus.Defalut)
             return;
-             LMMonoSingleton<SoundManager>.GetInstance().PlayEffectByFinalName(LMMonoSingleton<LocManager>.GetInstance().GetEffectAudioResPath(EnAudio.FIVEDRAGON_CLICK_SPIN));
+             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_CLICK_SPIN));
             if (m_game17Root != null)
             {
                 m_game17Root.DoButtonLogic();
@@ -168,7 +168,7 @@ namespace Evrolia
         /// </summary>
         private void OnButtonLongClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectByFinalName(LMMonoSingleton<LocManager>.GetInstance().GetEffectAudioResPath(EnAudio.FIVEDRAGON_CLICK_SPIN));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_CLICK_SPIN));
             if (m_enClickStatus == EnClickStatus.SortStatus)
             {
                 m_enClickStatus = EnClickStatus.LongStatus;

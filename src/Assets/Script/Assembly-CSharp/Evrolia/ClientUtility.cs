@@ -1,0 +1,40 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+// Amounts as text (thousands with commas) and their count-up tweens.
+internal static class ClientUtility
+{
+    internal static string FormatMoney(long amount)
+    {
+        return amount.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    // An amount with two decimals kept as whole hundredths.
+    internal static long DoubleToLongWithDecimal(double amount)
+    {
+        return (long)System.Math.Round(amount * 100d);
+    }
+
+    // The text counts from one amount to the other.
+    internal static Tweener UpdateTextToValue(Text text, long from, long to)
+    {
+        return DOTween.To(value => text.text = FormatMoney((long)value), from, to, 0.5f);
+    }
+
+    // The same; with the effect, the text grows while it counts.
+    internal static Tweener UpdateTextToValueAndAddEffect(Text text, long from, long to, bool effect)
+    {
+        if (effect)
+        {
+            PlayTextScaleEffect(text, 1.2f);
+        }
+        return UpdateTextToValue(text, from, to);
+    }
+
+    // The text grows and comes back.
+    internal static Tweener PlayTextScaleEffect(Text text, float scale)
+    {
+        return text.transform.DOScale(scale, 0.15f).SetLoops(2, LoopType.Yoyo);
+    }
+}
