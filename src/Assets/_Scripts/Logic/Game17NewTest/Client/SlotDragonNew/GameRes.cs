@@ -8,6 +8,12 @@ internal class GameRes : LMMonoSingleton<GameRes>
 {
     private readonly Dictionary<Type, object> _tables = new Dictionary<Type, object>();
 
+    // The tables load from Resources when a game asks for them: before the games start there is only the instance to make.
+    internal static void Init()
+    {
+        GetInstance();
+    }
+
     // Load the table at path into its items (kept by item type).
     internal void tg<TTable, TItem>(string path, bool a, bool b) where TItem : new()
     {
