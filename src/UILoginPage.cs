@@ -74,7 +74,7 @@ public class UILoginPage : MonoBehaviour
 
         if (mLoginButton != null)
         {
-            mLoginButton.onClick.RemoveListener(onClickLoginBtn);
+            mLoginButton.onClick.RemoveListener(OnBtnLogin);
         }
     }
 
@@ -92,25 +92,31 @@ public class UILoginPage : MonoBehaviour
 
     }
 
+    public void SetAccountField(string u, string p)
+    {
+        mUserNameInputField.text = u;
+        mPasswordInputField.text = p;
+    }
+
     public void InitLoginPage(string u, string p)
     {
         mUserNameInputField.text = u;
         mPasswordInputField.text = p;
-        CUICommonSystem.AppearUIWithOutSound(CUICommonSystem.LoginBg, false);
+        UIManager.OpenPage(UIManager.S_NETTIPSPAGE_DUOMINO, false);
         StartCoroutine(LoginWithDelay(0f));
     }
 
-    void onClickLoginBtn()
+    public void OnBtnLogin()
     {
         ForceUpdateUserName();
         if (Network.GetConnectState() != enConnectStatus.enConnectStatus_Connected)
         {
-            CUICommonSystem.AppearUIWithOutSound(CUICommonSystem.LoginReconnect, false);
+            UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
             Network.TryToReconnect();
             return;
         }
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(Constants.UI_BTN_SELECT);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(sound_path.COMMON_BTN);
         string boxname = "NOTICE";
         string noticeStr = string.Empty;
 
@@ -163,7 +169,7 @@ public class UILoginPage : MonoBehaviour
         }
         if (LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason != string.Empty && LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason != null)
         {
-            var obj = CUICommonSystem.AppearUIWithOutSound(CUICommonSystem.GetRootCanvas(), false);
+            var obj = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
             if (obj != null)
             {
                 UIMessageBoxPage messagebox = obj.GetComponent<UIMessageBoxPage>();
@@ -229,13 +235,13 @@ public class UILoginPage : MonoBehaviour
 
         if (mLoginButton != null)
         {
-            mLoginButton.onClick.AddListener(onClickLoginBtn);
+            mLoginButton.onClick.AddListener(OnBtnLogin);
         }
     }
 
-    void CreateMessageBox(enMessageBoxType type, string title, string content, CUIEvent.uiEventCallback callback)
+    void CreateMessageBox(MessageBoxType type, string title, string content, MessageBoxCallback callback)
     {
-        var go = CUICommonSystem.AppearUIWithOutSound(CUICommonSystem.GetRootCanvas(), false);
+        var go = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (go != null)
         {
             UIMessageBoxPage messageBoxPage = go.GetComponent<UIMessageBoxPage>();
@@ -260,15 +266,15 @@ public class UILoginPage : MonoBehaviour
     {
         if (Network.GetConnectState() != enConnectStatus.enConnectStatus_Connected)
         {
-            CUICommonSystem.AppearUIWithOutSound(CUICommonSystem.LoginReconnect, false);
+            UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
             Network.TryToReconnect();
             return;
         }
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(Constants.UI_BTN_SELECT);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(sound_path.COMMON_BTN);
         if (mRegisterPage == null)
         {
-            var go = CUICommonSystem.AppearUIWithOutSound(CUICommonSystem.UIRegisterPage, false);
+            var go = UIManager.OpenPage(UIManager.S_REGISTERPAGE_GARTARO, false);
             if (go != null)
             {
                 UIRegisterPage registerPage = go.GetComponent<UIRegisterPage>();
@@ -294,13 +300,13 @@ public class UILoginPage : MonoBehaviour
 
     void OnClickConnectOK(MessageBoxResult result)
     {
-        CUICommonSystem.DelUIWithOutSound(CUICommonSystem.GetRootCanvas());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
     }
 
     IEnumerator LoginWithDelay(float waittime)
     {
         yield return new WaitForSeconds(waittime);
-        CUICommonSystem.DelUIWithOutSound(CUICommonSystem.LoginBg);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
         LMMonoSingleton<LoginManager>.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, true);
     }
 
@@ -317,7 +323,7 @@ public class UILoginPage : MonoBehaviour
         }
         if (result == MessageBoxResult.CANCEL)
         {
-            CUICommonSystem.DelUIWithOutSound(CUICommonSystem.GetRootCanvas());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
         }
     }
 
@@ -331,7 +337,7 @@ public class UILoginPage : MonoBehaviour
             }
             else
             {
-                mEscapeMessageBox = CUICommonSystem.AppearUIWithOutSound(CUICommonSystem.GetRootCanvas(), false);
+                mEscapeMessageBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                 UIMessageBoxPage messageBoxPage = mEscapeMessageBox.GetComponent<UIMessageBoxPage>();
                 if (messageBoxPage != null)
                 {

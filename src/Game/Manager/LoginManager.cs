@@ -399,6 +399,17 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_GET_URL_AD, new Network.ProcessMsgHandle( OnUrlADresult ) );
     }
 
+    // 登录场景给了皇冠音乐时，背景音乐用它
+    internal bool isJpType()
+    {
+        return MusicAudioClip != null;
+    }
+
+    internal AudioClip getCrownClip()
+    {
+        return MusicAudioClip;
+    }
+
     public void SetAudioClip( AudioClip musicAudioClip, AudioClip effectAudioClip )
     {
         MusicAudioClip = musicAudioClip;
@@ -478,8 +489,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                 UIManager.RemovePageByName( UIManager.S_REGISTERPAGE_GARTARO );
                 PlayerPrefs.SetString( StrKey.STR_ACCOUNT_ID, m_account );
                 PlayerPrefs.SetString( StrKey.STR_ACCOUNT_PASSWORD, m_password );
-                UILoginPage.Instance.SetAccountField( m_account, m_password );
-                UILoginPage.Instance.OnBtnLogin();
+                UILoginPage.GetInstance().SetAccountField( m_account, m_password );
+                UILoginPage.GetInstance().OnBtnLogin();
             } else
             {
                 GameManager.Show_Msg( registerRes.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty );
