@@ -17,7 +17,7 @@ public class UINetworkPage : MonoBehaviour {
 		if (Time.time - mLastTime > 3.0f)
 		{
 			UnityEngine.Debug.LogError("abc");
-			HallAPIProxy.ConnectGate(HallAPIProxy.IpAddr);
+			Network.TryToReconnect();
 		}
 	}
 
@@ -47,7 +47,7 @@ public class UINetworkPage : MonoBehaviour {
 		if (Time.time - mLastTime > 3.0f)
 		{
 			UnityEngine.Debug.LogError("abc");
-			HallAPIProxy.ConnectGate(HallAPIProxy.IpAddr);
+			Network.TryToReconnect();
 		}
 	}
 
