@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// A button's script, handed to the handler the button calls.
+/// </summary>
+public class ButtonScript : MonoBehaviour
+{
+}
