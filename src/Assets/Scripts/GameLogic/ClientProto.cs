@@ -18,6 +18,22 @@ namespace ClientProto
 	}
 
 	[Serializable]
+	public class SC_CMD_RECONNECT_LOGIN
+	{
+		public int cmd;
+		public SC_CMD_RECONNECT_LOGIN_body body;
+	}
+
+	[Serializable]
+	public class SC_CMD_RECONNECT_LOGIN_body
+	{
+		public bool result;
+		public string errmsg;
+		public string gameid;
+		public bool isInRoom;
+	}
+
+	[Serializable]
 	public class CS_CMD_RECONNECT_LOGIN_body
 	{
 		public string gameid;

@@ -102,6 +102,25 @@ public static partial class Network
 				Network.stringMsgHandler = new GoogleMLKitTranslate.OnTranslateSuccessCallback(Network.bzc);
 			}
 			GoogleMLKitTranslate.TranslateSuccess += Network.stringMsgHandler;
+			Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_HEARTBEAT, msg => Network.bzf());
+			Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_RECONNECT_LOGIN, Network.OnReconnectLoginAck);
+		}
+	}
+
+	// The answer to the reconnect login: the wait ends, and the game hears of the reconnect; refused, back to the login.
+	private static void OnReconnectLoginAck(SocketPackage msg)
+	{
+		Network.byq();
+		SC_CMD_RECONNECT_LOGIN ack = msg.Parse<SC_CMD_RECONNECT_LOGIN>();
+		if (ack.body != null && ack.body.result)
+		{
+			LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, ack);
+		}
+		else if (CoreEntry.GetCurStateName() != "CStateLogin")
+		{
+			UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
+			LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = ack.body != null ? ack.body.errmsg : string.Empty;
+			CoreEntry.ChangeState("CStateLogin", false);
 		}
 	}
 
