@@ -31,7 +31,7 @@ sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHandler
         if (eventData.pointerEnter != null)
         {
             var timeText = this.gameObject.transform.parent.Find("time").GetComponent<Text>().text;
-            SoundManager.GetInstance().PlaySoundEffect(eSoundEffect.UI_ClickConfirm);
+            SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 
             timeText = timeText.Split(' ')[0];
             switch (waterType)

@@ -110,7 +110,7 @@ public class UIBankGartaroPage : MonoBehaviour
         mHistoryRefreshBtn.onClick.AddListener(OnHistoryRefreshBtnClick);
         mWithdrawAmount.transform.parent.GetComponent<Button>().onClick.AddListener(this.OnWithdrawAmountEditBox);
         mWithdrawSubmit.onClick.AddListener(this.OnWithdrawAmountSubmitClick);
-        LobbyManager.GetInstance().SendEnableWeChat(2, isLobby, tbcode);
+        LobbyManager.GetInstance().SendSS_CMD_QUERY_BANK(2, isLobby, tbcode);
         mInputNumPage.Init();
     }
 
@@ -156,36 +156,36 @@ public class UIBankGartaroPage : MonoBehaviour
     //处理银行申请提现响应.
     protected virtual void HandleWithdrawBankResp(int res, object data)
     {
-        CommonFunction.CloseLoadingTipsDlg(CommonFunction.enLoadingTipsType_SendServer);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 
-        GE_WithdrawBankResp resp = (GE_WithdrawBankResp)data;
+        BankResultEventData resp = (BankResultEventData)data;
         string tipMessage = string.Empty;
-        Debug.LogError("insertBack:" + resp.trans_id + ":" + resp.responseQueryBank + ":" + resp.responseWithdraw);
-        if (resp.responseWithdraw != null)
+        Debug.LogError("insertBack:" + resp.insertBankMsg + ":" + resp.depositMsg + ":" + resp.withdrawMsg);
+        if (resp.withdrawMsg != null)
         {
-            if (resp.responseWithdraw.body.result)
+            if (resp.withdrawMsg.body.result)
             {
-                tipMessage = LocManager.GetInstance().GetText(Key.KEY_BANK_DOING_WITHDRAW_OK);
+                tipMessage = LocManager.GetInstance().GetText(LocKey.KEY_BANK_DOING_WITHDRAW_OK);
                 OnBankTapClick(mBankTapArray[1].gameObject, null);
             }
             else
             {
                 tipMessage = string.Empty;
-                GameManager.Show_Msg(resp.responseWithdraw.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
+                GameManager.Show_Msg(resp.withdrawMsg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
             }
         }
 
         if (!string.IsNullOrEmpty(tipMessage))
         {
-            GameObject messageBox = CommonFunction.OpenDialogPage(CanvasType.Sys_Top_UI_Canvas, false);
+            GameObject messageBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
             if (messageBox != null)
             {
                 UIMessageBoxPage messageBoxPage = messageBox.GetComponent<UIMessageBoxPage>();
                 if (messageBoxPage != null)
                 {
-                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
+                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
                     {
-                        CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
+                        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                     });
                 }
             }
@@ -195,28 +195,28 @@ public class UIBankGartaroPage : MonoBehaviour
     //处理银行查询响应.
     protected void HandleQueryBankResp(int res, object data)
     {
-        CommonFunction.CloseLoadingTipsDlg(CommonFunction.enLoadingTipsType_SendServer);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 
-        GE_QueryBankResp resp = (GE_QueryBankResp)data;
-        Debug.LogError("handQueryBankEvent" + (resp.responseQuery != null) + ":" + (resp.responseQueryAwardStatus != null) + ":" + (resp.responseWithdraw != null) + ":" + (resp.responseWithdrawStatus != null) + ":" + (resp.responseInsertAward != null));
-        if (resp.responseWithdraw != null)
+        BankQueryEventData resp = (BankQueryEventData)data;
+        Debug.LogError("handQueryBankEvent" + (resp.bonusMsg != null) + ":" + (resp.depositMsg != null) + ":" + (resp.withdrawMsg != null) + ":" + (resp.statusMsg != null) + ":" + (resp.bankMsg != null));
+        if (resp.withdrawMsg != null)
         {
-            ShowWithdrawPage(resp.responseWithdraw);
+            ShowWithdrawPage(resp.withdrawMsg);
         }
-        else if (resp.responseWithdrawStatus != null)
+        else if (resp.statusMsg != null)
         {
-            ShowHistoryPage(resp.responseWithdrawStatus);
+            ShowHistoryPage(resp.statusMsg);
         }
-        else if (resp.responseInsertAward != null)
+        else if (resp.bankMsg != null)
         {
-            QueryBankResult(resp.responseInsertAward);
+            QueryBankResult(resp.bankMsg);
         }
     }
     void QueryBankResult(SC_CMD_QUERY_BANK res)
     {
         if (res.body.result == false)
         {
-            CommonFunction.CloseLoadingTipsDlg(CommonFunction.enLoadingTipsType_SendServer);
+            UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
             GameManager.Show_Msg(res.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
         }
         else
@@ -233,7 +233,7 @@ public class UIBankGartaroPage : MonoBehaviour
     {
         if (res.body.result == false)
         {
-            CommonFunction.CloseLoadingTipsDlg(CommonFunction.enLoadingTipsType_SendServer);
+            UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 
             GameManager.Show_Msg(res.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
         }
@@ -248,8 +248,8 @@ public class UIBankGartaroPage : MonoBehaviour
 
     private void ShowMessageBox(string message)
     {
-        string title = LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE);
-        GameObject messageBox = CommonFunction.OpenDialogPage(CanvasType.Sys_Top_UI_Canvas, false);
+        string title = LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
+        GameObject messageBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (messageBox != null)
         {
             UIMessageBoxPage messageBoxPage = messageBox.GetComponent<UIMessageBoxPage>();
@@ -257,7 +257,7 @@ public class UIBankGartaroPage : MonoBehaviour
             {
                 messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, title, message, delegate (GameObject go)
                 {
-                    CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
+                    UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 });
             }
         }
@@ -292,36 +292,36 @@ public class UIBankGartaroPage : MonoBehaviour
     #region Status Hook Callback
     protected virtual void HandleInsertBankResp(int res, object data)
     {
-        CommonFunction.CloseLoadingTipsDlg(CommonFunction.enLoadingTipsType_SendServer);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 
-        GE_WithdrawBankResp resp = (GE_WithdrawBankResp)data;
+        BankResultEventData resp = (BankResultEventData)data;
         string tipMessage = string.Empty;
-        Debug.LogError("insertBack:" + resp.trans_id + ":" + resp.responseQueryBank + ":" + resp.responseWithdraw);
-        if (resp.responseWithdraw != null)
+        Debug.LogError("insertBack:" + resp.insertBankMsg + ":" + resp.depositMsg + ":" + resp.withdrawMsg);
+        if (resp.withdrawMsg != null)
         {
-            if (resp.responseWithdraw.body.result)
+            if (resp.withdrawMsg.body.result)
             {
-                tipMessage = LocManager.GetInstance().GetText(Key.KEY_BANK_DOING_WITHDRAW_OK);
+                tipMessage = LocManager.GetInstance().GetText(LocKey.KEY_BANK_DOING_WITHDRAW_OK);
                 OnBankTapClick(mBankTapArray[1].gameObject, null);
             }
             else
             {
                 tipMessage = string.Empty;
-                GameManager.Show_Msg(resp.responseWithdraw.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
+                GameManager.Show_Msg(resp.withdrawMsg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box);
             }
         }
 
         if (!string.IsNullOrEmpty(tipMessage))
         {
-            GameObject messageBox = CommonFunction.OpenDialogPage(CanvasType.Sys_Top_UI_Canvas, false);
+            GameObject messageBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
             if (messageBox != null)
             {
                 UIMessageBoxPage messageBoxPage = messageBox.GetComponent<UIMessageBoxPage>();
                 if (messageBoxPage != null)
                 {
-                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetText(Key.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
+                    messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), tipMessage, delegate (GameObject go)
                     {
-                        CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
+                        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                     });
                 }
             }
@@ -378,7 +378,7 @@ public class UIBankGartaroPage : MonoBehaviour
         ResetWdPageData();
 
         mQueryWithdrawCache = res;
-        mWithdrawBalance.text = MoneyFormatUtil.GetFormatNumStrEx(res.body.balance);
+        mWithdrawBalance.text = StringUtils.FormatBalanceStr(res.body.balance);
         mWithdrawPassword.text = string.Empty;
         mWithdrawAmount.text = string.Empty;
 
@@ -389,10 +389,10 @@ public class UIBankGartaroPage : MonoBehaviour
     private void OnCloseClick()
     {
         Debug.Log("关闭银行");
-        SoundManager.GetInstance().PlayButtonSound(SoundManager.AudioClip.Back);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
 
-        ChangePageManager.CloseCurPage();
-        LobbyManager.GetInstance().ShowLobbyUI();
+        UIManager.GetInstance().PopPage();
+        LobbyManager.GetInstance().ResetNum();
     }
     private void OnBankTapClick(GameObject go, UnityEngine.EventSystems.PointerEventData pData)
     {
@@ -435,18 +435,18 @@ public class UIBankGartaroPage : MonoBehaviour
         }
 
         //开启或者关闭支付界面.
-        LobbyManager.GetInstance().SendEnableWeChat(index + 1, isLobby, tbcode);
+        LobbyManager.GetInstance().SendSS_CMD_QUERY_BANK(index + 1, isLobby, tbcode);
     }
 
     private void OnWithdrawAmountEditBox()
     {
         mInputNumPage.onInputOk = OnWithdrawAmountChanged;
-        mInputNumPage.OnLoadKeyBoard();
+        mInputNumPage.OnNumButtonClick();
         mInputNumPage.gameObject.SetActive(true);
     }
     private void OnWithdrawAmountChanged(long value)
     {
-        mWithdrawAmount.text = MoneyFormatUtil.GetFormatNumStrEx(value);
+        mWithdrawAmount.text = StringUtils.FormatBalanceStr(value);
     }
 
     //申请界面确定按钮点击.
@@ -459,11 +459,11 @@ public class UIBankGartaroPage : MonoBehaviour
         string tip = null;
         if (!IsValidString(mWithdrawAmount.text))
         {
-            tip = LocManager.GetInstance().GetText(Key.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LocManager.GetInstance().GetText(Key.KEY_CHECK_STRING_NOT_NULL);
+            tip = LocManager.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LocManager.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL);
         }
         else if (StrToLong(mWithdrawAmount.text) < 0)
         {
-            tip = LocManager.GetInstance().GetText(Key.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LocManager.GetInstance().GetText(Key.KEY_CHECK_STRING_MUST_NUMBER);
+            tip = LocManager.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + LocManager.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER);
         }
 
         if (tip == null)
@@ -471,23 +471,23 @@ public class UIBankGartaroPage : MonoBehaviour
             long withdrawNum = StrToLong(mWithdrawAmount.text);
             if (withdrawNum > mQueryWithdrawCache.body.balance)
             {
-                tip = LocManager.GetInstance().GetText(Key.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LocManager.GetInstance().GetText(Key.KEY_BANK_WITHDRAW_BALANCE);
+                tip = LocManager.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LocManager.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_BALANCE);
             }
             else
             {
-                LobbyManager.GetInstance().SendTaskTransfer(withdrawNum);
+                LobbyManager.GetInstance().SendSS_CMD_DOING_WITHDRAW(withdrawNum);
             }
         }
 
         if (tip != null)
         {
-            GameObject tipsDlg = CommonFunction.OpenDialogPage(CanvasType.Dialog_UI_Canvas_2, false);
+            GameObject tipsDlg = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (tipsDlg != null)
             {
                 UITipsPage tipsPage = tipsDlg.GetComponent<UITipsPage>();
                 if (tipsPage != null)
                 {
-                    tipsPage.ShowTips(tip, 1.0f);
+                    tipsPage.OpenTipsPage(tip, 1.0f);
                 }
             }
         }
@@ -507,13 +507,13 @@ public class UIBankGartaroPage : MonoBehaviour
         }
 
         string message = "The interval between two clicks of the button is one minute.";
-        GameObject okCancelDlg = CommonFunction.OpenDialogPage(CanvasType.Sys_Top_UI_Canvas, false);
+        GameObject okCancelDlg = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (okCancelDlg)
         {
             UIMessageBoxPage messageBoxPage = okCancelDlg.GetComponent<UIMessageBoxPage>();
             messageBoxPage.OpenMessageBox(UIMessageBoxPage.enMessageBoxType_OK, "Please wait", message, delegate (GameObject gameObj)
             {
-                CommonFunction.CloseDialogPage(CanvasType.Sys_Top_UI_Canvas);
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
             });
         }
         return false;

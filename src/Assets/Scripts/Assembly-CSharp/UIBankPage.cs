@@ -163,8 +163,8 @@ public class UIBankPage : MonoBehaviour
 
 	private void OnWithdrawAmount()
 	{
-		mInputNumPage.onInputOk = new UITakeCoinInputNumPage.InputOkHandler(OnWithdrawMoneyPageOK);
-		mInputNumPage.Open();
+		mInputNumPage.onInputOk = new UITakeCoinInputNumPage.HandleOnInputOk(OnWithdrawMoneyPageOK);
+		mInputNumPage.OnNumButtonClick();
 		mInputNumPage.gameObject.SetActive(true);
 	}
 
@@ -231,13 +231,13 @@ public class UIBankPage : MonoBehaviour
 		}
 		else
 		{
-			GameObject gameObject = PageManager.ShowCommonPage(PageManager.TipsPageId(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null)
 			{
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null)
 				{
-					component.SetText(text, 1f);
+					component.OpenTipsPage(text, 1f);
 				}
 			}
 		}
@@ -245,12 +245,12 @@ public class UIBankPage : MonoBehaviour
 
 	private void OnWithdrawMoneyPageOK(long num)
 	{
-		mWithdrawAmount.text = TempUtils.FormatGoldNumberSimple(num);
+		mWithdrawAmount.text = StringUtils.FormatBalanceStr(num);
 	}
 
 	private void OnDepositMoneyPageOK(long num)
 	{
-		mDepositAmount.text = TempUtils.FormatGoldNumberSimple(num);
+		mDepositAmount.text = StringUtils.FormatBalanceStr(num);
 	}
 
 	public void OpenBankPage(bool a_bIsFromGameIn, bool islobby = true, string code = "")
@@ -296,7 +296,7 @@ public class UIBankPage : MonoBehaviour
 		mWithdrawBankName.text = msg.body.bank.bankName;
 		mWithdrawAccountNumber.text = msg.body.bank.accNumber;
 		mWithdrawAccountName.text = msg.body.bank.accName;
-		mWithdrawBalance.text = TempUtils.FormatGoldNumberSimple(msg.body.balance);
+		mWithdrawBalance.text = StringUtils.FormatBalanceStr(msg.body.balance);
 		mWithdrawPassword.text = string.Empty;
 		mWithdrawAmount.text = string.Empty;
 		mWithdrawPage.gameObject.SetActive(value: true);
@@ -332,7 +332,7 @@ public class UIBankPage : MonoBehaviour
 			return true;
 		}
 		string text = "The interval between two clicks of the button is one minute.";
-		GameObject gameObject = PageManager.ShowCommonPage(PageManager.MessageBoxPageId(), false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if (gameObject != null)
 		{
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
@@ -350,8 +350,8 @@ public class UIBankPage : MonoBehaviour
 
 	private void OnDepositAmount()
 	{
-		mInputNumPage.onInputOk = new UITakeCoinInputNumPage.InputOkHandler(OnDepositMoneyPageOK);
-		mInputNumPage.Open();
+		mInputNumPage.onInputOk = new UITakeCoinInputNumPage.HandleOnInputOk(OnDepositMoneyPageOK);
+		mInputNumPage.OnNumButtonClick();
 		mInputNumPage.gameObject.SetActive(true);
 	}
 
@@ -359,24 +359,24 @@ public class UIBankPage : MonoBehaviour
 	{
 		if (!msg.body.result)
 		{
-			PageManager.ClosePage(PageManager.BankPageId());
+			UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
 			GameManager.Show_Msg(msg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			return;
 		}
-		PageManager.ClosePage(PageManager.WaitingPageId);
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 		if (msg.body.bank == null)
 		{
-			PageManager.ClosePage(PageManager.BankPageId());
+			UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
 			GameManager.Show_Msg("Something Error", GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			return;
 		}
 		_bankNameAndLengthInfo = msg.body.bank;
-		mInsertBankName.ClearDropDown();
+		mInsertBankName.ClearValues();
 		for (int i = 0; i < _bankNameAndLengthInfo.Length; i++)
 		{
 			if (!string.IsNullOrEmpty(_bankNameAndLengthInfo[i].bankName))
 			{
-				mInsertBankName.AddDropDown(_bankNameAndLengthInfo[i].bankName);
+				mInsertBankName.AddValue(_bankNameAndLengthInfo[i].bankName);
 			}
 		}
 	}
@@ -394,7 +394,7 @@ public class UIBankPage : MonoBehaviour
 	private void ShowInfoBox(string strContent)
 	{
 		string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
-		GameObject gameObject = PageManager.ShowCommonPage(PageManager.MessageBoxPageId(), false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if (gameObject != null)
 		{
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
@@ -417,7 +417,7 @@ public class UIBankPage : MonoBehaviour
 
 	private void OnHandleInsertBankEvent(int id, object param)
 	{
-		PageManager.ClosePage(PageManager.WaitingPageId);
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 		BankResultEventData eventData = (BankResultEventData)param;
 		string strContent = string.Empty;
 		UnityEngine.Debug.LogError("insertBack:" + eventData.insertBankMsg + ":" + eventData.depositMsg + ":" + eventData.withdrawMsg);
@@ -466,7 +466,7 @@ public class UIBankPage : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = PageManager.ShowCommonPage(PageManager.MessageBoxPageId(), false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if (!(gameObject != null))
 		{
 			return;
@@ -512,7 +512,7 @@ public class UIBankPage : MonoBehaviour
 	{
 		if (!msg.body.result)
 		{
-			PageManager.ClosePage(PageManager.WaitingPageId);
+			UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 			GameManager.Show_Msg(msg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		}
 		else if (msg.body.isShowInsertBank)
@@ -571,7 +571,7 @@ public class UIBankPage : MonoBehaviour
 	{
 		UnityEngine.Debug.LogError("inserBanskcallBack:");
 		mInsertBankPage.gameObject.SetActive(value: false);
-		PageManager.ClosePage(PageManager.MessageBoxPageId());
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1, isLobby, tbcode);
 	}
 
@@ -652,13 +652,13 @@ public class UIBankPage : MonoBehaviour
 			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_DEPOSIT(ConvStr2Num(mDepositAmount.text), mDepositDate.GetDate().ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
 			return;
 		}
-		GameObject gameObject = PageManager.ShowCommonPage(PageManager.TipsPageId(), false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 		if (gameObject != null)
 		{
 			UITipsPage component = gameObject.GetComponent<UITipsPage>();
 			if (component != null)
 			{
-				component.SetText(text, 1f);
+				component.OpenTipsPage(text, 1f);
 			}
 		}
 	}
@@ -691,14 +691,14 @@ public class UIBankPage : MonoBehaviour
 	private void CloseBank()
 	{
 		UnityEngine.Debug.Log("关闭银行");
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySe(SoundId.CloseBtn);
-		PageManager.ClosePage(PageManager.BankPageId());
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
+		UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
 		LMMonoSingleton<LobbyManager>.GetInstance().ResetNum();
 	}
 
 	private void OnHandleQueryBankEvent(int id, object param)
 	{
-		PageManager.ClosePage(PageManager.WaitingPageId);
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 		BankQueryEventData eventData = (BankQueryEventData)param;
 		UnityEngine.Debug.LogError("handQueryBankEvent" + (eventData.bonusMsg != null) + ":" + (eventData.depositMsg != null) + ":" + (eventData.withdrawMsg != null) + ":" + (eventData.statusMsg != null) + ":" + (eventData.bankMsg != null));
 		if (eventData.bonusMsg != null)
@@ -729,7 +729,7 @@ public class UIBankPage : MonoBehaviour
 
 	private static void OnMessageBoxOKCallBack(MessageBoxCallbackData callbackData)
 	{
-		PageManager.ClosePage(PageManager.MessageBoxPageId());
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
 
 	private void OnDepositBonusClose()
@@ -766,13 +766,13 @@ public class UIBankPage : MonoBehaviour
 		}
 		if (text != null)
 		{
-			GameObject gameObject = PageManager.ShowCommonPage(PageManager.TipsPageId(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null)
 			{
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null)
 				{
-					component.SetText(text, 1f);
+					component.OpenTipsPage(text, 1f);
 				}
 			}
 		}
@@ -802,6 +802,6 @@ public class UIBankPage : MonoBehaviour
 
 	private void OnCommonMessageBoxOKCallback(MessageBoxCallbackData callbackData)
 	{
-		PageManager.ClosePage(PageManager.MessageBoxPageId());
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
 }

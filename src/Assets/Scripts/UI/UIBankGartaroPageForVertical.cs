@@ -23,7 +23,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 	[SerializeField] private GameObject mHistoryItemContentV;
 	[SerializeField] private Button mHistoryRefreshBtnV;
 
-	protected override void blbb()
+	protected void blbb()
 	{
 		mHistoryRefreshBtn.onClick.AddListener(RefreshHistory);
 		mHistoryRefreshBtnV.onClick.AddListener(RefreshHistory);
@@ -34,7 +34,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		mWithdrawSubmit.onClick.AddListener(OnWithdrawSubmit);
 		mWithdrawSubmitV.onClick.AddListener(OnWithdrawSubmit);
 
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(2, isLobby, tbcode);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(2, isLobby, tbcode);
 		mInputNumPage.Init();
 	}
 
@@ -52,7 +52,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		}
 
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(20, HandleQueryBankEvent);
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(21, lwa);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(21, HandleWithdrawBankResp);
 
 		if (isAllowBack)
 		{
@@ -63,7 +63,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		}
 	}
 
-	public override void blbg(bool isAllowBack, bool IsCalledByFriend = true, string code = "")
+	public void blbg(bool isAllowBack, bool IsCalledByFriend = true, string code = "")
 	{
 		isLobby = IsCalledByFriend;
 		tbcode = code;
@@ -77,7 +77,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		}
 
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(20, HandleQueryBankEvent);
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(21, lwa);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(21, HandleWithdrawBankResp);
 
 		if (isAllowBack)
 		{
@@ -97,33 +97,33 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		mWithdrawAmountV.gameObject.transform.parent.GetComponent<Button>().onClick.AddListener(OpenInputNumPage);
 		mWithdrawSubmit.onClick.AddListener(OnWithdrawSubmit);
 		mWithdrawSubmitV.onClick.AddListener(OnWithdrawSubmit);
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(2, isLobby, tbcode);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(2, isLobby, tbcode);
 		mInputNumPage.Init();
 	}
 
-	protected override void blbs(int thd, object the)
+	protected override void HandleInsertBankResp(int thd, object the)
 	{
-		base.lwa(thd, the);
+		base.HandleWithdrawBankResp(thd, the);
 
-		gi ConvertedEvent = (gi)the;
-		if (ConvertedEvent.pv != null && ConvertedEvent.pv.body.result)
+		BankResultEventData ConvertedEvent = (BankResultEventData)the;
+		if (ConvertedEvent.withdrawMsg != null && ConvertedEvent.withdrawMsg.body.result)
 		{
 			OnBankTabClick(mBankTapArrayV[1].gameObject, null);
 		}
 	}
 
-	protected override void lwa(int thd, object the)
+	protected override void HandleWithdrawBankResp(int thd, object the)
 	{
-		base.lwa(thd, the);
+		base.HandleWithdrawBankResp(thd, the);
 
-		gi ConvertedEvent = (gi)the;
-		if (ConvertedEvent.pv != null && ConvertedEvent.pv.body.result)
+		BankResultEventData ConvertedEvent = (BankResultEventData)the;
+		if (ConvertedEvent.withdrawMsg != null && ConvertedEvent.withdrawMsg.body.result)
 		{
 			OnBankTabClick(mBankTapArrayV[1].gameObject, null);
 		}
 	}
 
-	protected override void blbe()
+	protected void blbe()
 	{
 		Transform parent = this.transform.parent;
 		while (parent != null)
@@ -137,8 +137,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		Debug.LogError("addClick");
 		for (int i = 0; i < mBankTapArray.Length; i++)
 		{
-			EventTriggerListener.sx(mBankTapArray[i].gameObject).onClick += OnBankTabClick;
-			EventTriggerListener.sx(mBankTapArrayV[i].gameObject).onClick += OnBankTabClick;
+			EventTriggerListener.Get(mBankTapArray[i].gameObject).onClick += OnBankTabClick;
+			EventTriggerListener.Get(mBankTapArrayV[i].gameObject).onClick += OnBankTabClick;
 		}
 	}
 
@@ -172,17 +172,17 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		SelectTab(mBankTapArray[select].gameObject);
 		SelectTab(mBankTapArrayV[select].gameObject);
 
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(1 + bankIndex, isLobby, tbcode);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1 + bankIndex, isLobby, tbcode);
 	}
 
-	protected override void blbd()
+	protected void blbd()
 	{
 		mBackButton = null;
 		mBackButtonV = null;
 		mBankTapArray = null;
 		mBankTapArrayV = null;
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(20, HandleQueryBankEvent);
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(21, lwa);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(21, HandleWithdrawBankResp);
 	}
 
 	protected override void OnDestroy()
@@ -192,18 +192,18 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		mBankTapArray = null;
 		mBankTapArrayV = null;
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(20, HandleQueryBankEvent);
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(21, lwa);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(21, HandleWithdrawBankResp);
 	}
 
-	protected override void blbf()
+	protected void blbf()
 	{
 		Debug.LogError("removeClick");
 		mBackButton.onClick.RemoveListener(CloseBank);
 		mBackButtonV.onClick.RemoveListener(CloseBank);
 		for (int i = 0; i < mBankTapArray.Length; i++)
 		{
-			EventTriggerListener.sx(mBankTapArray[i].gameObject).onClick -= OnBankTabClick;
-			EventTriggerListener.sx(mBankTapArrayV[i].gameObject).onClick -= OnBankTabClick;
+			EventTriggerListener.Get(mBankTapArray[i].gameObject).onClick -= OnBankTabClick;
+			EventTriggerListener.Get(mBankTapArrayV[i].gameObject).onClick -= OnBankTabClick;
 		}
 	}
 
@@ -214,8 +214,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		mBackButtonV.onClick.RemoveListener(CloseBank);
 		for (int i = 0; i < mBankTapArray.Length; i++)
 		{
-			EventTriggerListener.sx(mBankTapArray[i].gameObject).onClick -= OnBankTabClick;
-			EventTriggerListener.sx(mBankTapArrayV[i].gameObject).onClick -= OnBankTabClick;
+			EventTriggerListener.Get(mBankTapArray[i].gameObject).onClick -= OnBankTabClick;
+			EventTriggerListener.Get(mBankTapArrayV[i].gameObject).onClick -= OnBankTabClick;
 		}
 	}
 
@@ -233,17 +233,17 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		Debug.LogError("addClick");
 		for (int i = 0; i < mBankTapArray.Length; i++)
 		{
-			EventTriggerListener.sx(mBankTapArray[i].gameObject).onClick += OnBankTabClick;
-			EventTriggerListener.sx(mBankTapArrayV[i].gameObject).onClick += OnBankTabClick;
+			EventTriggerListener.Get(mBankTapArray[i].gameObject).onClick += OnBankTabClick;
+			EventTriggerListener.Get(mBankTapArrayV[i].gameObject).onClick += OnBankTabClick;
 		}
 	}
 
 	private void CloseBank()
 	{
 		Debug.Log("关闭银行");
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-		UIManager.RemovePageByName(mn.bae());
-		LMMonoSingleton<LobbyManager>.GetInstance().bou();
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
+		UIManager.RemovePageByName(UIManager.S_BANK);
+		LMMonoSingleton<LobbyManager>.GetInstance().ResetNum();
 	}
 
 	private void SelectTab(GameObject gameObject)
@@ -288,22 +288,22 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 
 	protected void HandleQueryBankEvent(int eventId, object eventData)
 	{
-		UIManager.RemovePageByName(mn.sn);
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 
-		gh ConvertedEvent = (gh)eventData;
+		BankQueryEventData ConvertedEvent = (BankQueryEventData)eventData;
 
-		Debug.LogError("handQueryBankEvent" + (ConvertedEvent.px != null) + ":" + (ConvertedEvent.pu != null) + ":" + (ConvertedEvent.pv != null) + ":" + (ConvertedEvent.pw != null) + ":" + (ConvertedEvent.pt != null));
-		if (ConvertedEvent.pv != null)
+		Debug.LogError("handQueryBankEvent" + (ConvertedEvent.bonusMsg != null) + ":" + (ConvertedEvent.depositMsg != null) + ":" + (ConvertedEvent.withdrawMsg != null) + ":" + (ConvertedEvent.statusMsg != null) + ":" + (ConvertedEvent.bankMsg != null));
+		if (ConvertedEvent.withdrawMsg != null)
 		{
-			ShowWithdrawPage(ConvertedEvent.pv);
+			ShowWithdrawPage(ConvertedEvent.withdrawMsg);
 		}
-		else if (ConvertedEvent.pw != null)
+		else if (ConvertedEvent.statusMsg != null)
 		{
-			ShowHistoryPage(ConvertedEvent.pw);
+			ShowHistoryPage(ConvertedEvent.statusMsg);
 		}
-		else if (ConvertedEvent.pt != null)
+		else if (ConvertedEvent.bankMsg != null)
 		{
-			HandleQueryBank(ConvertedEvent.pt);
+			HandleQueryBank(ConvertedEvent.bankMsg);
 		}
 	}
 
@@ -312,8 +312,8 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		ClearWithdrawInputs();
 
 		mQueryWithdrawCache = withdrawInfo;
-		mWithdrawBalance.text = mp.bds(withdrawInfo.body.balance);
-		mWithdrawBalanceV.text = mp.bds(withdrawInfo.body.balance);
+		mWithdrawBalance.text = StringUtils.FormatBalanceStr(withdrawInfo.body.balance);
+		mWithdrawBalanceV.text = StringUtils.FormatBalanceStr(withdrawInfo.body.balance);
 
 		mWithdrawPassword.text = string.Empty;
 		mWithdrawPasswordV.text = string.Empty;
@@ -376,7 +376,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 	{
 		if (!queryBank.body.result)
 		{
-			UIManager.RemovePageByName(mn.sn);
+			UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 			GameManager.Show_Msg(queryBank.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		}
 	}
@@ -434,7 +434,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 			}
 			else
 			{
-				LMMonoSingleton<LobbyManager>.GetInstance().bpg(convertedAmount);
+				LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_WITHDRAW(convertedAmount);
 			}
 		}
 
@@ -465,7 +465,7 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		}
 
 		string tip = "The interval between two clicks of the button is one minute.";
-		GameObject page = UIManager.OpenPage(mn.zt(), false);
+		GameObject page = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if (page)
 		{
 			UIMessageBoxPage component = page.GetComponent<UIMessageBoxPage>();
@@ -476,20 +476,20 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 
 	private static void OnWaitTipClosed(ng result)
 	{
-		UIManager.RemovePageByName(mn.zt());
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
 
 	private void OpenInputNumPage()
 	{
 		mInputNumPage.onInputOk = OnInputNumOk;
-		mInputNumPage.cdw();
+		mInputNumPage.OnNumButtonClick();
 		mInputNumPage.gameObject.SetActive(true);
 	}
 
 	private void OnInputNumOk(long amount)
 	{
-		mWithdrawAmount.text = mp.bds(amount);
-		mWithdrawAmountV.text = mp.bds(amount);
+		mWithdrawAmount.text = StringUtils.FormatBalanceStr(amount);
+		mWithdrawAmountV.text = StringUtils.FormatBalanceStr(amount);
 	}
 
 	private bool IsNotEmpty(string text)

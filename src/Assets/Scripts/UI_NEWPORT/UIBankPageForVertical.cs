@@ -237,8 +237,7 @@ public class UIBankPageForVertical : MonoBehaviour
 			text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DEPOSIT_DEPOSITAMOUNT) + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER));
 		}
 		if (text == null) {
-			LMMonoSingleton<LobbyManager>.GetInstance().bpf(this.ParseAmount(this.m_DepositAmountH.text), this.ConvertDate(this.mDepositDateH.cr().ToString("yyyy-MM-dd")));
-			LMMonoSingleton<LobbyManager>.GetInstance().bpf(this.ParseAmount(this.m_DepositAmountV.text), this.ConvertDate(this.mDepositDateV.cr().ToString("yyyy-MM-dd")));
+			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_DEPOSIT(this.ParseAmount(this.m_DepositAmountH.text), this.ConvertDate(this.mDepositDateH.GetDate().ToString("yyyy-MM-dd")));
 		} else {
 			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null) {
@@ -298,8 +297,8 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_WithdrawSubmitV.onClick.AddListener(new UnityAction(this.OnWithdrawSubmit));
 
 		this.mInputNumPage.Init();
-		this.m_InsertBankNameH.onValueChange = new UIDropDown.b(this.OnBankNameHChanged);
-		this.m_InsertBankNameV.onValueChange = new UIDropDown.b(this.OnBankNameVChanged);
+		this.m_InsertBankNameH.onValueChange = new UIDropDown.OnValueChange(this.OnBankNameHChanged);
+		this.m_InsertBankNameV.onValueChange = new UIDropDown.OnValueChange(this.OnBankNameVChanged);
 		
 		this.m_InsertAccountNumberH.onValueChanged.AddListener(new UnityAction<string>(this.OnAccountNumberHChanged));
 		this.m_InsertAccountNumberV.onValueChanged.AddListener(new UnityAction<string>(this.OnAccountNumberVChanged));
@@ -315,8 +314,8 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OnWithdrawAmountInput(long amount) {
-		this.m_WithdrawAmountH.text = mp.bds(amount);
-		this.m_WithdrawAmountV.text = mp.bds(amount);
+		this.m_WithdrawAmountH.text = StringUtils.FormatBalanceStr(amount);
+		this.m_WithdrawAmountV.text = StringUtils.FormatBalanceStr(amount);
 	}
 
 	private void ClearDepositPage() {
@@ -332,8 +331,8 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_DepositTransToAccountNumberV.text = string.Empty;
 		this.m_DepositTransToAccountNameH.text = string.Empty;
 		this.m_DepositTransToAccountNameV.text = string.Empty;
-		this.mDepositDateH.cs(DateTime.Today);
-		this.mDepositDateV.cs(DateTime.Today);
+		this.mDepositDateH.SetDate(DateTime.Today);
+		this.mDepositDateV.SetDate(DateTime.Today);
 		this.m_DepositAmountH.text = string.Empty;
 		this.m_DepositAmountV.text = string.Empty;
 	}
@@ -387,7 +386,7 @@ public class UIBankPageForVertical : MonoBehaviour
 				component2.color = Color.white;
 			}
 		}
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(1 + num, this.isLobby, this.tbcode);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1 + num, this.isLobby, this.tbcode);
 	}
 
 	private void OnEnable() {
@@ -406,57 +405,57 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_BackButtonV.onClick.AddListener(new UnityAction(this.OnBackClick));
 		Debug.LogError("addClick");
 		for (int i = 0; i < this.m_BankTapArrayH.Length; i++) {
-			EventTriggerListener eventTriggerListener = EventTriggerListener.sx(this.m_BankTapArrayH[i].gameObject);
-			eventTriggerListener.onClick = (EventTriggerListener.a)Delegate.Combine(eventTriggerListener.onClick, new EventTriggerListener.a(this.OnBankTabClick));
-			EventTriggerListener eventTriggerListener2 = EventTriggerListener.sx(this.m_BankTapArrayV[i].gameObject);
-			eventTriggerListener2.onClick = (EventTriggerListener.a)Delegate.Combine(eventTriggerListener2.onClick, new EventTriggerListener.a(this.OnBankTabClick));
+			EventTriggerListener eventTriggerListener = EventTriggerListener.Get(this.m_BankTapArrayH[i].gameObject);
+			eventTriggerListener.onClick = (EventTriggerListener.PointerHandler)Delegate.Combine(eventTriggerListener.onClick, new EventTriggerListener.PointerHandler(this.OnBankTabClick));
+			EventTriggerListener eventTriggerListener2 = EventTriggerListener.Get(this.m_BankTapArrayV[i].gameObject);
+			eventTriggerListener2.onClick = (EventTriggerListener.PointerHandler)Delegate.Combine(eventTriggerListener2.onClick, new EventTriggerListener.PointerHandler(this.OnBankTabClick));
 		}
 	}
 
 	private void OnQueryBankEvent(int eventId, object eventArgs) {
-		UIManager.RemovePageByName(mn.sn);
-		gh query = (gh)eventArgs;
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
+		BankQueryEventData query = (BankQueryEventData)eventArgs;
 		Debug.LogError(string.Concat(new object[]
 		{
 			"handQueryBankEvent",
-			query.px != null,
+			query.bonusMsg != null,
 			":",
-			query.pu != null,
+			query.depositMsg != null,
 			":",
-			query.pv != null,
+			query.withdrawMsg != null,
 			":",
-			query.pw != null,
+			query.statusMsg != null,
 			":",
-			query.pt != null
+			query.bankMsg != null
 		}));
-		if (query.px != null) {
-			this.ShowBonus(query.px);
-		} else if (query.pu != null) {
-			this.ShowDeposit(query.pu);
-		} else if (query.pv != null) {
-			this.ShowWithdraw(query.pv);
-		} else if (query.pw != null) {
-			this.ShowHistory(query.pw);
-		} else if (query.pt != null) {
-			this.OnQueryBank(query.pt);
-		} else if (query.py != null) {
-			this.OnQueryBankNameLength(query.py);
+		if (query.bonusMsg != null) {
+			this.ShowBonus(query.bonusMsg);
+		} else if (query.depositMsg != null) {
+			this.ShowDeposit(query.depositMsg);
+		} else if (query.withdrawMsg != null) {
+			this.ShowWithdraw(query.withdrawMsg);
+		} else if (query.statusMsg != null) {
+			this.ShowHistory(query.statusMsg);
+		} else if (query.bankMsg != null) {
+			this.OnQueryBank(query.bankMsg);
+		} else if (query.nameLengthMsg != null) {
+			this.OnQueryBankNameLength(query.nameLengthMsg);
 		}
 	}
 
 	private void OnDepositAmountInput(long amount) {
-		this.m_DepositAmountH.text = mp.bds(amount);
-		this.m_DepositAmountV.text = mp.bds(amount);
+		this.m_DepositAmountH.text = StringUtils.FormatBalanceStr(amount);
+		this.m_DepositAmountV.text = StringUtils.FormatBalanceStr(amount);
 	}
 
 	private void OnQueryBank(SC_CMD_QUERY_BANK response) {
 		if (!response.body.result) {
-			UIManager.RemovePageByName(mn.sn);
+			UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 			GameManager.Show_Msg(response.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		} else if (response.body.isShowInsertBank) {
 			this.m_InsertBankPageH.gameObject.SetActive(true);
 			this.m_InsertBankPageV.gameObject.SetActive(true);
-			LMMonoSingleton<LobbyManager>.GetInstance().boz();
+			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK_NAME_LENGTH();
 		}
 	}
 
@@ -465,8 +464,8 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OpenDepositAmountInput() {
-		this.mInputNumPage.onInputOk = new UITakeCoinInputNumPage.a(this.OnDepositAmountInput);
-		this.mInputNumPage.cdw();
+		this.mInputNumPage.onInputOk = new UITakeCoinInputNumPage.HandleOnInputOk(this.OnDepositAmountInput);
+		this.mInputNumPage.OnNumButtonClick();
         this.mInputNumPage.gameObject.SetActive(true);
 	}
 
@@ -522,10 +521,10 @@ public class UIBankPageForVertical : MonoBehaviour
 			return true;
 		}
 		string message = "The interval between two clicks of the button is one minute.";
-		GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if (gameObject) {
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
-			component.ccp(nf.enMessageBoxType_OK, "Please wait", message, timerHandle => UIManager.RemovePageByName(mn.zt()));
+			component.ccp(nf.enMessageBoxType_OK, "Please wait", message, timerHandle => UIManager.RemovePageByName(UIManager.S_MESSAGEBOX));
 		}
 		return false;
 	}
@@ -544,21 +543,21 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OnBankRuleEvent(int eventId, object eventArgs) {
-		gm bankRule = (gm)eventArgs;
-		if (bankRule.qe.body.result) {
+		BankRuleEventData bankRule = (BankRuleEventData)eventArgs;
+		if (bankRule.ruleMsg.body.result) {
             m_BankRootH.SetActive(true);
             if (this._mustVertical) {
                 m_BankRootV.SetActive(this._mustVertical);
             } else {
                 m_BankRootV.SetActive(LoginManager.IsVerticalMode);
             }
-			if (string.IsNullOrEmpty(bankRule.qe.body.content)) {
-				LMMonoSingleton<LobbyManager>.GetInstance().boy(1, this.isLobby, this.tbcode);
+			if (string.IsNullOrEmpty(bankRule.ruleMsg.body.content)) {
+				LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1, this.isLobby, this.tbcode);
 			} else {
-				this.ShowAnnounce(bankRule.qe.body.content);
+				this.ShowAnnounce(bankRule.ruleMsg.body.content);
 			}
 		} else {
-			GameManager.Show_Msg(bankRule.qe.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
+			GameManager.Show_Msg(bankRule.ruleMsg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		}
 	}
 
@@ -663,7 +662,7 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OnMessageBoxClose(ng timerHandle) {
-		UIManager.RemovePageByName(mn.zt());
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
 
 	private void OnWithdrawPasswordHChanged(string password) {
@@ -671,8 +670,8 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OpenWithdrawAmountInput() {
-		this.mInputNumPage.onInputOk = new UITakeCoinInputNumPage.a(this.OnWithdrawAmountInput);
-		this.mInputNumPage.cdw();
+		this.mInputNumPage.onInputOk = new UITakeCoinInputNumPage.HandleOnInputOk(this.OnWithdrawAmountInput);
+		this.mInputNumPage.OnNumButtonClick();
         this.mInputNumPage.gameObject.SetActive(true);
 	}
 
@@ -690,8 +689,8 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_DepositTransToAccountNumberV.text = deposit.body.transToBan.accNumber;
 		this.m_DepositTransToAccountNameH.text = deposit.body.transToBan.accName;
 		this.m_DepositTransToAccountNameV.text = deposit.body.transToBan.accName;
-		this.mDepositDateH.cs(DateTime.Parse(deposit.body.date));
-		this.mDepositDateV.cs(DateTime.Parse(deposit.body.date));
+		this.mDepositDateH.SetDate(DateTime.Parse(deposit.body.date));
+		this.mDepositDateV.SetDate(DateTime.Parse(deposit.body.date));
 		this.m_DepositAmountH.text = deposit.body.depositAmount.ToString().ToString();
 		this.m_DepositAmountV.text = deposit.body.depositAmount.ToString().ToString();
 		this.m_WithdrawPageH.gameObject.SetActive(false);
@@ -731,7 +730,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_AccounceScrollRectH.onValueChanged.RemoveAllListeners();
 		this.m_AccounceScrollRectV.onValueChanged.RemoveAllListeners();
 		if (openFirstTab) {
-			LMMonoSingleton<LobbyManager>.GetInstance().boy(1, this.isLobby, this.tbcode);
+			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1, this.isLobby, this.tbcode);
 		}
 	}
 
@@ -801,7 +800,7 @@ public class UIBankPageForVertical : MonoBehaviour
 			if (num > this.mQueryWithdrawCache.body.balance) {
 				text = (LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_BALANCE));
 			} else {
-				LMMonoSingleton<LobbyManager>.GetInstance().bpg(num);
+				LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_WITHDRAW(num);
 			}
 		}
 		if (text != null) {
@@ -835,7 +834,7 @@ public class UIBankPageForVertical : MonoBehaviour
 	public string ConvertDate(string value) {
 		DateTime dateTime;
 		if (DateTime.TryParse(value, out dateTime)) {
-			string pattern = "(\\d{1,2})/(\\d{1,2})/(\\d{4})";
+			string pattern = "(\\d{4})-(\\d{1,2})-(\\d{1,2})";
 			Regex regex = new Regex(pattern);
 			if (regex.IsMatch(value)) {
 				return dateTime.ToString("yyyy-MM-dd");
@@ -854,8 +853,8 @@ public class UIBankPageForVertical : MonoBehaviour
 		Debug.LogError("inserBanskcallBack:");
 		this.m_InsertBankPageH.gameObject.SetActive(false);
 		this.m_InsertBankPageV.gameObject.SetActive(false);
-		UIManager.RemovePageByName(mn.zt());
-		LMMonoSingleton<LobbyManager>.GetInstance().boy(1, this.isLobby, this.tbcode);
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1, this.isLobby, this.tbcode);
 	}
 
 	private void OnAccountNameVEndEdit(string accountName) {
@@ -900,7 +899,7 @@ public class UIBankPageForVertical : MonoBehaviour
 			bankInfo.bankName = this.m_InsertBankNameH.mCurText.text;
 			bankInfo.accNumber = this.m_InsertAccountNumberH.text.Trim();
 			bankInfo.accName = this.m_InsertAccountNameH.text;
-			LMMonoSingleton<LobbyManager>.GetInstance().bpe(bankInfo);
+			LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_INSERT_BANK(bankInfo);
 		} else {
 			GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 			if (gameObject != null) {
@@ -913,10 +912,10 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OnBackClick() {
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-		UIManager.RemovePageByName(mn.baf());
-		UIManager.RemovePageByName(mn.ta);
-		LMMonoSingleton<LobbyManager>.GetInstance().bou();
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
+		UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
+		UIManager.RemovePageByName(UIManager.S_BANK_VERTICAL);
+		LMMonoSingleton<LobbyManager>.GetInstance().ResetNum();
 	}
 
 	private void ShowBonus(SC_CMD_QUERY_BANK_BONUS response) {
@@ -944,21 +943,21 @@ public class UIBankPageForVertical : MonoBehaviour
 
 	private void OnQueryBankNameLength(SC_CMD_QUERY_BANK_NAME_LENGTH response) {
 		if (!response.body.result) {
-			UIManager.RemovePageByName(mn.baf());
+			UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
 			GameManager.Show_Msg(response.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		} else {
-			UIManager.RemovePageByName(mn.sn);
+			UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 			if (response.body.bank == null) {
-				UIManager.RemovePageByName(mn.baf());
+				UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
 				GameManager.Show_Msg("Something Error", GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			} else {
 				this._bankNameAndLengthInfo = response.body.bank;
-				this.m_InsertBankNameH.cca();
-				this.m_InsertBankNameV.cca();
+				this.m_InsertBankNameH.ClearValues();
+				this.m_InsertBankNameV.ClearValues();
 				for (int i = 0; i < this._bankNameAndLengthInfo.Length; i++) {
 					if (!string.IsNullOrEmpty(this._bankNameAndLengthInfo[i].bankName)) {
-						this.m_InsertBankNameH.cbz(this._bankNameAndLengthInfo[i].bankName);
-						this.m_InsertBankNameV.cbz(this._bankNameAndLengthInfo[i].bankName);
+						this.m_InsertBankNameH.AddValue(this._bankNameAndLengthInfo[i].bankName);
+						this.m_InsertBankNameV.AddValue(this._bankNameAndLengthInfo[i].bankName);
 					}
 				}
 			}
@@ -974,8 +973,8 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_WithdrawAccountNumberV.text = withdraw.body.bank.accNumber;
 		this.m_WithdrawAccountNameH.text = withdraw.body.bank.accName;
 		this.m_WithdrawAccountNameV.text = withdraw.body.bank.accName;
-		this.m_WithdrawBalanceH.text = mp.bds(withdraw.body.balance);
-		this.m_WithdrawBalanceV.text = mp.bds(withdraw.body.balance);
+		this.m_WithdrawBalanceH.text = StringUtils.FormatBalanceStr(withdraw.body.balance);
+		this.m_WithdrawBalanceV.text = StringUtils.FormatBalanceStr(withdraw.body.balance);
 		this.m_WithdrawPasswordH.text = string.Empty;
 		this.m_WithdrawPasswordV.text = string.Empty;
 		this.m_WithdrawAmountH.text = string.Empty;
@@ -1001,10 +1000,10 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_BackButtonH.onClick.RemoveListener(new UnityAction(this.OnBackClick));
 		this.m_BackButtonV.onClick.RemoveListener(new UnityAction(this.OnBackClick));
 		for (int i = 0; i < this.m_BankTapArrayH.Length; i++) {
-			EventTriggerListener eventTriggerListener = EventTriggerListener.sx(this.m_BankTapArrayH[i].gameObject);
-			eventTriggerListener.onClick = (EventTriggerListener.a)Delegate.Remove(eventTriggerListener.onClick, new EventTriggerListener.a(this.OnBankTabClick));
-			EventTriggerListener eventTriggerListener2 = EventTriggerListener.sx(this.m_BankTapArrayV[i].gameObject);
-			eventTriggerListener2.onClick = (EventTriggerListener.a)Delegate.Remove(eventTriggerListener2.onClick, new EventTriggerListener.a(this.OnBankTabClick));
+			EventTriggerListener eventTriggerListener = EventTriggerListener.Get(this.m_BankTapArrayH[i].gameObject);
+			eventTriggerListener.onClick = (EventTriggerListener.PointerHandler)Delegate.Remove(eventTriggerListener.onClick, new EventTriggerListener.PointerHandler(this.OnBankTabClick));
+			EventTriggerListener eventTriggerListener2 = EventTriggerListener.Get(this.m_BankTapArrayV[i].gameObject);
+			eventTriggerListener2.onClick = (EventTriggerListener.PointerHandler)Delegate.Remove(eventTriggerListener2.onClick, new EventTriggerListener.PointerHandler(this.OnBankTabClick));
 		}
 	}
 
@@ -1019,49 +1018,49 @@ public class UIBankPageForVertical : MonoBehaviour
 	}
 
 	private void OnBankSubmitEvent(int eventId, object eventArgs) {
-		UIManager.RemovePageByName(mn.sn);
-		gi submit = (gi)eventArgs;
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
+		BankResultEventData submit = (BankResultEventData)eventArgs;
 		string text = string.Empty;
 		Debug.LogError(string.Concat(new object[]
 		{
 			"insertBack:",
-			submit.pz,
+			submit.insertBankMsg,
 			":",
-			submit.pu,
+			submit.depositMsg,
 			":",
-			submit.pv
+			submit.withdrawMsg
 		}));
 		bool isInsertBankOk = false;
-		if (submit.pz != null) {
-			Debug.LogError("inserBansk:" + submit.pz.body.result);
-			if (submit.pz.body.result) {
+		if (submit.insertBankMsg != null) {
+			Debug.LogError("inserBansk:" + submit.insertBankMsg.body.result);
+			if (submit.insertBankMsg.body.result) {
 				isInsertBankOk = true;
 				text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_INSERT_BANK_OK);
 			} else {
 				text = string.Empty;
-				GameManager.Show_Msg(submit.pz.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
+				GameManager.Show_Msg(submit.insertBankMsg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
-		} else if (submit.pu != null) {
-			if (submit.pu.body.result) {
+		} else if (submit.depositMsg != null) {
+			if (submit.depositMsg.body.result) {
 				text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DOING_DEPOSIT_OK);
 				this.OnBankTabClick(this.m_BankTapArrayH[2].gameObject, null);
 				this.OnBankTabClick(this.m_BankTapArrayV[2].gameObject, null);
 			} else {
 				text = string.Empty;
-				GameManager.Show_Msg(submit.pu.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
+				GameManager.Show_Msg(submit.depositMsg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
-		} else if (submit.pv != null) {
-			if (submit.pv.body.result) {
+		} else if (submit.withdrawMsg != null) {
+			if (submit.withdrawMsg.body.result) {
 				text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DOING_WITHDRAW_OK);
 				this.OnBankTabClick(this.m_BankTapArrayH[2].gameObject, null);
 				this.OnBankTabClick(this.m_BankTapArrayV[2].gameObject, null);
 			} else {
 				text = string.Empty;
-				GameManager.Show_Msg(submit.pv.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
+				GameManager.Show_Msg(submit.withdrawMsg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			}
 		}
 		if (!string.IsNullOrEmpty(text)) {
-			GameObject gameObject = UIManager.OpenPage(mn.zt(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 			if (gameObject != null) {
 				UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
 				if (component != null) {

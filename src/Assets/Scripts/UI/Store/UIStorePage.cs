@@ -162,7 +162,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
         }
         UnityPurchasing.Initialize(this, builder);
         Debug.Log("start initiialize now");
-        GlobalEventNotify.GetInstanceWithoutCreate().AddEventListener((int)EGlobalEvent.PurchaseFinish, OnResponseOnPurchaseFinish);
+        GlobalEventNotify.GetInstanceWithoutCreate().AddEventListener((int)GlobalEventNotify.enNotify.PurchaseFinish, OnResponseOnPurchaseFinish);
     }
 
 
@@ -204,7 +204,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
 
     private static void OnOpenNetCall(MessageBoxEvent cb)
     {
-        UtilityMisc.CloseCurrentAvailableMessageBoxPage(UtilityMisc.GetHighestWindowsCanvas());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 
     }
 
@@ -233,7 +233,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
 
     private void OpenMessageBox(EMsgBoxBtn type, string title, string content, MessageBoxEvent handler)
     {
-        GameObject go = UtilityMisc.OpenPage(UtilityMisc.GetHighestWindowsCanvas(), false);
+        GameObject go = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (go)
         {
             UIMessageBoxPage page = go.GetComponent<UIMessageBoxPage>();
@@ -246,15 +246,15 @@ public class UIStorePage : MonoBehaviour,IStoreListener
 
     private static void OnOpenAPPLoginTimeout(MessageBoxEvent cb)
     {
-        UtilityMisc.CloseCurrentAvailableMessageBoxPage(UtilityMisc.GetHighestWindowsCanvas());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 
     }
 
 
     private static void OnMessageWaitServerCallback(MessageBoxEvent cb)
     {
-        GlobalEventNotify.GetInstance().NotifyEvent((int)EGlobalEvent.RefreshPlayerInfo, null);
-        UtilityMisc.CloseCurrentAvailableMessageBoxPage(UtilityMisc.GetHighestWindowsCanvas());
+        GlobalEventNotify.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.RefreshPlayerInfo, null);
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
     }
 
     /// <summary>
@@ -317,7 +317,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
         }
         OpenMessageBox(EMsgBoxBtn.enMessageBoxType_OK_CACNEL, "BUY", string.Format("Do you want to buy {0} chips ?", showProducts), (cb) =>
         {
-            UtilityMisc.CloseCurrentAvailableMessageBoxPage(UtilityMisc.GetHighestWindowsCanvas());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
             switch (cb)
             {
                 case MessageBoxEvent.OK:
@@ -355,7 +355,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
             newItem.SetActive(true);
 
             UIStorePageItem item = newItem.GetComponent<UIStorePageItem>();
-            item.SetData(_realProductNamesForShow[i], products[i], PurchaseButtonClick, m_ChipsImageSprites[i < m_ChipsImageSprites.Length ? i : m_ChipsImageSprites.Length - 1]);
+            item.Init(_realProductNamesForShow[i], products[i], PurchaseButtonClick, m_ChipsImageSprites[i < m_ChipsImageSprites.Length ? i : m_ChipsImageSprites.Length - 1]);
             m_ProductItemsDic[products[i].definition.id] = item;
         }
     }
@@ -377,7 +377,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
     {
         _realProductNamesForShow = null;
         m_Controller = null;
-        GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EGlobalEvent.PurchaseFinish, OnResponseOnPurchaseFinish);
+        GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.PurchaseFinish, OnResponseOnPurchaseFinish);
     }
 
     private void LogProductDefinitions()
@@ -395,13 +395,13 @@ public class UIStorePage : MonoBehaviour,IStoreListener
 
     private void ShowTipsPage(string tips)
     {
-        GameObject go = UtilityMisc.OpenPage(UtilityMisc.GetTipsWindowsCanvas(), false);
+        GameObject go = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
         if (go)
         {
             UITipsPage page = go.GetComponent<UITipsPage>();
             if (page != null)
             {
-                page.OpenPopup(tips, 1f);
+                page.OpenTipsPage(tips, 1f);
             }
         }
     }
@@ -457,7 +457,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
                 rsp.addCoin = rsp.addCoin / 100;
             }
         }
-        OpenMessageBox(EMsgBoxBtn.enMessageBoxType_OK, "Purchase Success", string.Format("Purchase {0} success.", NumberFormatFactory.NumberToString(rsp.addCoin)), OnMessageWaitServerCallback);
+        OpenMessageBox(EMsgBoxBtn.enMessageBoxType_OK, "Purchase Success", string.Format("Purchase {0} success.", StringUtils.FormatBalanceStr(rsp.addCoin)), OnMessageWaitServerCallback);
         // confirm result
         m_Controller.ConfirmPendingPurchase(m_ProductWaitServer);
         m_ProductWaitServer = null;

@@ -68,7 +68,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
     /// <param name="target"></param>
     private void OnNumberButtonClick(GameObject target, UnityEngine.EventSystems.PointerEventData data)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(defines.UI_DIANJI1);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         if (mNumText.text.Length < 18)
         {
             System.Int32 number = int.Parse(target.name.ToString());
@@ -81,7 +81,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
     /// </summary>
     private void OnOkBtnClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(defines.UI_DIANJI1);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         gameObject.SetActive(false);
         if(onInputOk != null)
         {
@@ -94,7 +94,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
     /// </summary>
     private void OnCloseBtnClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(defines.UI_BACK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
         gameObject.SetActive(false);
     }
 
@@ -103,7 +103,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
     /// </summary>
     private void OnDeleteBtnClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(defines.UI_DIANJI1);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         mNowNum = mNowNum / 10;
         SetNowNumText();
     }

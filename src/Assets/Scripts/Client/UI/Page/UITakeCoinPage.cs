@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using ClientProto;
-using CustomLitJson;
 public class UITakeCoinPage : MonoBehaviour
 {
     public const int OPENTYPE_ENTER_ROOM = 0;
@@ -159,7 +158,7 @@ public class UITakeCoinPage : MonoBehaviour
     }
     void HandleBuyEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(defines.UI_DIANJI1);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         //买入改为可点击，点击则弹出银行页面
         if (mIsBuyNow)
         {
@@ -167,7 +166,7 @@ public class UITakeCoinPage : MonoBehaviour
             {
                 if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
                 {
-                    GameObject bank = UIManager.Instance.LoadWindow(WindowType.BANK_PAGE, false);
+                    GameObject bank = UIManager.OpenPage(UIManager.S_NEWTAKECOINPATH, false);
                     if (bank != null)
                     {
                         if (LoginManager.IsBankRequireRule)
@@ -195,13 +194,13 @@ public class UITakeCoinPage : MonoBehaviour
             if (UIGame4Root.GetInstance() != null && UIGame4Root.GetInstance().IsAlreadyHaveSeat(mChairId))
             {
                 UIGame4Root.GetInstance().ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
-                UIManager.Instance.PopPage();
+                UIManager.GetInstance().PopPage();
                 return;
             }
             if (UIGame5Root.GetInstance() != null && UIGame5Root.GetInstance().IsAlreadyHaveSeat(mChairId))
             {
                 UIGame5Root.GetInstance().ShowTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
-                UIManager.Instance.PopPage();
+                UIManager.GetInstance().PopPage();
                 return;
             }
             if (mOpenType == 1)
@@ -228,14 +227,14 @@ public class UITakeCoinPage : MonoBehaviour
             {
                 LMMonoSingleton<LobbyManager>.GetInstance().SendTakeCoinConfirm(mGameId, mTakeMoney);
             }
-            UIManager.Instance.PopPage();
+            UIManager.GetInstance().PopPage();
         }
     }
 
     void HandCloseEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(defines.UI_BACK);
-        UIManager.Instance.PopPage();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
+        UIManager.GetInstance().PopPage();
     }
 
     /// <summary>
@@ -365,7 +364,7 @@ public class UITakeCoinPage : MonoBehaviour
         mAddSubFrameCount = Time.frameCount;
         if (mMaxMoney <= mMinMoney)
         {
-            UIManager.Instance.PopPage();
+            UIManager.GetInstance().PopPage();
             return;
         }
         SetNowScorllMarkLengthEventNotChange();
@@ -381,7 +380,7 @@ public class UITakeCoinPage : MonoBehaviour
 
     private void OnShowBtnClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(defines.UI_DIANJI1);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         mInputNumPage.OnNumButtonClick();
         mInputNumPage.gameObject.SetActive(true);
     }

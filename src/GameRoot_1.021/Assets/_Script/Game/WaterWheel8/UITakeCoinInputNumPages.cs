@@ -47,7 +47,7 @@ public class UITakeCoinInputNumPages : MonoBehaviour
     //响应数字键的按下
     private void OnClickNumber(GameObject target, PointerEventData data)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(Assets.Scripts.Game.EffectType.AS_MenuButton);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         
         if (mNumText.text.Length < 18)
         {
@@ -62,7 +62,7 @@ public class UITakeCoinInputNumPages : MonoBehaviour
     //响应删除键的按下
     private void OnClickDeleteButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(Assets.Scripts.Game.EffectType.AS_MenuButton);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         //游戏币每次向左移动一位并显示在界面上
         mNowNum = mNowNum / 10;
         RefreshShowText();
@@ -70,13 +70,13 @@ public class UITakeCoinInputNumPages : MonoBehaviour
     //响应关闭键的按下
     private void OnClickCloseButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(Assets.Scripts.Game.EffectType.AS_MenuBack);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
         gameObject.SetActive(false);
     }
     //响应确认键的按下
     private void OnClickOkButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(Assets.Scripts.Game.EffectType.AS_MenuButton);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         gameObject.SetActive(false);
         if (onInputOk != null)
             onInputOk.Invoke(mNowNum);
@@ -87,7 +87,7 @@ public class UITakeCoinInputNumPages : MonoBehaviour
         if (mNowNum == 0)
             mNumText.text = string.Empty;
         else
-            mNumText.text = Tools.getCoinTextByNumber(mNowNum);
+            mNumText.text = StringUtils.FormatBalanceStr(mNowNum);
     }
 
     public void ResetNum()
