@@ -336,6 +336,9 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     internal bool IsSendLogin;
 
+    // 是否在线检查版本（配置的 build_mode）
+    public bool bOnline;
+
     public string mBackLoginReason = string.Empty;
 
     public static int version = 218;
@@ -442,7 +445,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         loginReq.body.password = password;
         loginReq.body.version = version;
         loginReq.body.isLoginTwice = isLoginTwice;
-        loginReq.body.deviceToken = Boot.GetInstance().GetAppsFlyerId();
+        loginReq.body.deviceToken = Boot.GetInstance().deviceToken;
         loginReq.body.appId = ( Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : Application.identifier);
         loginReq.body.website = isDownLoadFromWebSite;
         loginReq.body.media = "android";
@@ -520,10 +523,10 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                             // 提示更新
                             Debug.LogError( "loginRes.body.updateUrl:" + loginRes.body.updateUrl );
                             NEW_UPDATE_WEB_URL = loginRes.body.updateUrl;
-                            page.SetContent( UIMessageBoxPage.EnumMessageBoxType.enMessageBoxType_OK,
+                            page.Init( MessageBoxType.enMessageBoxType_OK,
                                 LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_NOTICE_TITLE ),
                                 LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_VERSION_IS_OLD ),
-                                new UIMessageBoxPage.OnCallBack_OK( OnDownload ) );
+                                new MessageBoxCallback( OnDownload ) );
                         } else
                         {
                             UIManager.RemovePageByName( UIManager.S_MESSAGEBOX );
@@ -634,7 +637,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
             UIAnnouncementPage page = obj.GetComponent<UIAnnouncementPage>();
             if ( page != null )
             {
-                page.SetContent( strAnnouncement ); 
+                page.InitWithNoQuery( strAnnouncement ); 
             }
         }
     }
@@ -682,7 +685,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                 GameObject obj = UIManager.OpenPage( UIManager.S_ADSPAGE_GARTARO, false );
                 if ( obj != null )
                 {
-                    obj.GetComponent<UIUrlAds>().updateAnnouncement( gameADResult.url );
+                    obj.GetComponent<UIUrlAds>().Init( gameADResult.url );
                 }
             }
         }
@@ -738,7 +741,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     public void EnterCStateHome()
     {
         LMMonoSingleton<GameManager>.GetInstance().SetOldPageState( true );
-        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage( EnumFunction.enFunc_Default );
+        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage( GameManager.EnumFunction.enFunc_Default );
         CoreEntry.ChangeState( "CStateHome", false );
         LMMonoSingleton<LoginManager>.GetInstance().RequestGameListData( "4" );
     }

@@ -336,7 +336,7 @@ public class UIBankPage : MonoBehaviour
 		if (gameObject != null)
 		{
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
-			component.ShowMsgBox(MessageBoxType.enMessageBoxType_OK, "Please wait", text, new MessageBoxCallback(OnMessageBoxOKCallBack));
+			component.Init(MessageBoxType.enMessageBoxType_OK, "Please wait", text, new MessageBoxCallback(OnMessageBoxOKCallBack));
 		}
 		return false;
 	}
@@ -400,7 +400,7 @@ public class UIBankPage : MonoBehaviour
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
 			if (component != null)
 			{
-				component.ShowMsgBox(MessageBoxType.enMessageBoxType_OK, text, strContent, new MessageBoxCallback(OnCommonMessageBoxOKCallback));
+				component.Init(MessageBoxType.enMessageBoxType_OK, text, strContent, new MessageBoxCallback(OnCommonMessageBoxOKCallback));
 			}
 		}
 	}
@@ -478,11 +478,11 @@ public class UIBankPage : MonoBehaviour
 		}
 		if (result)
 		{
-			component.ShowMsgBox(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, new MessageBoxCallback(InserBanskcallBack));
+			component.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, new MessageBoxCallback(InserBanskcallBack));
 		}
 		else
 		{
-			component.ShowMsgBox(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, new MessageBoxCallback(OnCommonMessageBoxOKCallback));
+			component.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, new MessageBoxCallback(OnCommonMessageBoxOKCallback));
 		}
 	}
 
@@ -567,7 +567,7 @@ public class UIBankPage : MonoBehaviour
 		mHistoryPage.gameObject.SetActive(value: true);
 	}
 
-	private void InserBanskcallBack(MessageBoxCallbackData callbackData)
+	private void InserBanskcallBack(MessageBoxResult callbackData)
 	{
 		UnityEngine.Debug.LogError("inserBanskcallBack:");
 		mInsertBankPage.gameObject.SetActive(value: false);
@@ -727,7 +727,7 @@ public class UIBankPage : MonoBehaviour
 		}
 	}
 
-	private static void OnMessageBoxOKCallBack(MessageBoxCallbackData callbackData)
+	private static void OnMessageBoxOKCallBack(MessageBoxResult callbackData)
 	{
 		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
@@ -800,7 +800,7 @@ public class UIBankPage : MonoBehaviour
 		}
 	}
 
-	private void OnCommonMessageBoxOKCallback(MessageBoxCallbackData callbackData)
+	private void OnCommonMessageBoxOKCallback(MessageBoxResult callbackData)
 	{
 		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}

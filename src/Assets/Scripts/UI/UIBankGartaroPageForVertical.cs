@@ -469,12 +469,12 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		if (page)
 		{
 			UIMessageBoxPage component = page.GetComponent<UIMessageBoxPage>();
-			component.ccp(nf.enMessageBoxType_OK, "Please wait", tip, OnWaitTipClosed);
+			component.Init(MessageBoxType.enMessageBoxType_OK, "Please wait", tip, OnWaitTipClosed);
 		}
 		return false;
 	}
 
-	private static void OnWaitTipClosed(ng result)
+	private static void OnWaitTipClosed(MessageBoxResult result)
 	{
 		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}

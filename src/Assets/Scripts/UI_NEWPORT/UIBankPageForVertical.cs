@@ -524,7 +524,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if (gameObject) {
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
-			component.ccp(nf.enMessageBoxType_OK, "Please wait", message, timerHandle => UIManager.RemovePageByName(UIManager.S_MESSAGEBOX));
+			component.Init(MessageBoxType.enMessageBoxType_OK, "Please wait", message, timerHandle => UIManager.RemovePageByName(UIManager.S_MESSAGEBOX));
 		}
 		return false;
 	}
@@ -661,7 +661,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		return regex.IsMatch(strNum);
 	}
 
-	private void OnMessageBoxClose(ng timerHandle) {
+	private void OnMessageBoxClose(MessageBoxResult timerHandle) {
 		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
 
@@ -849,7 +849,7 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_InsertAccountNumberV.text = accountNumber;
 	}
 
-	private void OnInsertBankOkClose(ng timerHandle) {
+	private void OnInsertBankOkClose(MessageBoxResult timerHandle) {
 		Debug.LogError("inserBanskcallBack:");
 		this.m_InsertBankPageH.gameObject.SetActive(false);
 		this.m_InsertBankPageV.gameObject.SetActive(false);
@@ -1065,9 +1065,9 @@ public class UIBankPageForVertical : MonoBehaviour
 				UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
 				if (component != null) {
 					if (isInsertBankOk) {
-						component.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new nh(this.OnInsertBankOkClose));
+						component.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new MessageBoxCallback(this.OnInsertBankOkClose));
 					} else {
-						component.ccp(nf.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new nh(this.OnMessageBoxClose));
+						component.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), text, new MessageBoxCallback(this.OnMessageBoxClose));
 					}
 				}
 			}

@@ -139,7 +139,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             UIMessageBoxPage _uiBox = _BoxObj.GetComponent<UIMessageBoxPage>();
             if (_uiBox != null)
             {
-                _uiBox.Show(MessageBoxType.OK, strTitle, strContent, OnClickMessageBoxTest);
+                _uiBox.Init(MessageBoxType.enMessageBoxType_OK, strTitle, strContent, OnClickMessageBoxTest);
             }
         }
     }
@@ -257,6 +257,49 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     {
         //获取对应的资源ID
         mCfg_select = cfg[index];
+    }
+
+    public void ConfigDataAnalysis(JosnConfigData config)
+    {
+        mConfig = config;
+        LMMonoSingleton<LoginManager>.GetInstance().bOnline = config.build_mode == "online";
+    }
+
+    public JosnConfigData ReadConfigJsonData()
+    {
+        TextAsset config = Resources.Load(HotScriptOption.LOCAL_CONFIG) as TextAsset;
+        return config == null ? null : JsonUtility.FromJson<JosnConfigData>(config.text);
+    }
+
+    internal string[] OnGetRoomCleanIdArry()
+    {
+        return mCleanIdArr;
+    }
+
+    /// <summary>
+    /// The lobby page to show when the player comes back from a game.
+    /// </summary>
+    public enum EnumFunction
+    {
+        enFunc_Default,
+        enFunc_SevenPage,
+        enFunc_Lottery,
+        enFunc_DominoPage,
+        enFunc_SuperDragon,
+        enFunc_NumbergamePage,
+    }
+
+    private bool mOldPageState;
+    private EnumFunction mLoadingPage = EnumFunction.enFunc_Default;
+
+    public void SetOldPageState(bool oldPageState)
+    {
+        mOldPageState = oldPageState;
+    }
+
+    public void SetLoadingPage(EnumFunction loadingPage)
+    {
+        mLoadingPage = loadingPage;
     }
 
     private AssetBundleJson mBundle_;
