@@ -163,8 +163,8 @@ public class UIBankPage : MonoBehaviour
 
 	private void OnWithdrawAmount()
 	{
-		mInputNumPage.onInputOk = new UITakeCoinInputNumPage.InputOkHandler(OnWithdrawMoneyPageOK);
-		mInputNumPage.Open();
+		mInputNumPage.onInputOk = new UITakeCoinInputNumPage.HandleOnInputOk(OnWithdrawMoneyPageOK);
+		mInputNumPage.OnNumButtonClick();
 		mInputNumPage.gameObject.SetActive(true);
 	}
 
@@ -237,7 +237,7 @@ public class UIBankPage : MonoBehaviour
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null)
 				{
-					component.SetText(text, 1f);
+					component.OpenTipsPage(text, 1f);
 				}
 			}
 		}
@@ -245,12 +245,12 @@ public class UIBankPage : MonoBehaviour
 
 	private void OnWithdrawMoneyPageOK(long num)
 	{
-		mWithdrawAmount.text = TempUtils.FormatGoldNumberSimple(num);
+		mWithdrawAmount.text = StringUtils.FormatBalanceStr(num);
 	}
 
 	private void OnDepositMoneyPageOK(long num)
 	{
-		mDepositAmount.text = TempUtils.FormatGoldNumberSimple(num);
+		mDepositAmount.text = StringUtils.FormatBalanceStr(num);
 	}
 
 	public void OpenBankPage(bool a_bIsFromGameIn, bool islobby = true, string code = "")
@@ -296,7 +296,7 @@ public class UIBankPage : MonoBehaviour
 		mWithdrawBankName.text = msg.body.bank.bankName;
 		mWithdrawAccountNumber.text = msg.body.bank.accNumber;
 		mWithdrawAccountName.text = msg.body.bank.accName;
-		mWithdrawBalance.text = TempUtils.FormatGoldNumberSimple(msg.body.balance);
+		mWithdrawBalance.text = StringUtils.FormatBalanceStr(msg.body.balance);
 		mWithdrawPassword.text = string.Empty;
 		mWithdrawAmount.text = string.Empty;
 		mWithdrawPage.gameObject.SetActive(value: true);
@@ -336,7 +336,7 @@ public class UIBankPage : MonoBehaviour
 		if (gameObject != null)
 		{
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
-			component.ShowMsgBox(MessageBoxType.enMessageBoxType_OK, "Please wait", text, new MessageBoxCallback(OnMessageBoxOKCallBack));
+			component.Init(MessageBoxType.enMessageBoxType_OK, "Please wait", text, new MessageBoxCallback(OnMessageBoxOKCallBack));
 		}
 		return false;
 	}
@@ -350,8 +350,8 @@ public class UIBankPage : MonoBehaviour
 
 	private void OnDepositAmount()
 	{
-		mInputNumPage.onInputOk = new UITakeCoinInputNumPage.InputOkHandler(OnDepositMoneyPageOK);
-		mInputNumPage.Open();
+		mInputNumPage.onInputOk = new UITakeCoinInputNumPage.HandleOnInputOk(OnDepositMoneyPageOK);
+		mInputNumPage.OnNumButtonClick();
 		mInputNumPage.gameObject.SetActive(true);
 	}
 
@@ -359,24 +359,24 @@ public class UIBankPage : MonoBehaviour
 	{
 		if (!msg.body.result)
 		{
-			UIManager.RemovePageByName(UIManager.S_BANK);
+			UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
 			GameManager.Show_Msg(msg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			return;
 		}
-		UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 		if (msg.body.bank == null)
 		{
-			UIManager.RemovePageByName(UIManager.S_BANK);
+			UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
 			GameManager.Show_Msg("Something Error", GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			return;
 		}
 		_bankNameAndLengthInfo = msg.body.bank;
-		mInsertBankName.ClearDropDown();
+		mInsertBankName.ClearValues();
 		for (int i = 0; i < _bankNameAndLengthInfo.Length; i++)
 		{
 			if (!string.IsNullOrEmpty(_bankNameAndLengthInfo[i].bankName))
 			{
-				mInsertBankName.AddDropDown(_bankNameAndLengthInfo[i].bankName);
+				mInsertBankName.AddValue(_bankNameAndLengthInfo[i].bankName);
 			}
 		}
 	}
@@ -400,7 +400,7 @@ public class UIBankPage : MonoBehaviour
 			UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
 			if (component != null)
 			{
-				component.ShowMsgBox(MessageBoxType.enMessageBoxType_OK, text, strContent, new MessageBoxCallback(OnCommonMessageBoxOKCallback));
+				component.Init(MessageBoxType.enMessageBoxType_OK, text, strContent, new MessageBoxCallback(OnCommonMessageBoxOKCallback));
 			}
 		}
 	}
@@ -417,7 +417,7 @@ public class UIBankPage : MonoBehaviour
 
 	private void OnHandleInsertBankEvent(int id, object param)
 	{
-		UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 		BankResultEventData eventData = (BankResultEventData)param;
 		string strContent = string.Empty;
 		UnityEngine.Debug.LogError("insertBack:" + eventData.insertBankMsg + ":" + eventData.depositMsg + ":" + eventData.withdrawMsg);
@@ -478,11 +478,11 @@ public class UIBankPage : MonoBehaviour
 		}
 		if (result)
 		{
-			component.ShowMsgBox(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, new MessageBoxCallback(InserBanskcallBack));
+			component.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, new MessageBoxCallback(InserBanskcallBack));
 		}
 		else
 		{
-			component.ShowMsgBox(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, new MessageBoxCallback(OnCommonMessageBoxOKCallback));
+			component.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, new MessageBoxCallback(OnCommonMessageBoxOKCallback));
 		}
 	}
 
@@ -512,7 +512,7 @@ public class UIBankPage : MonoBehaviour
 	{
 		if (!msg.body.result)
 		{
-			UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
+			UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 			GameManager.Show_Msg(msg.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 		}
 		else if (msg.body.isShowInsertBank)
@@ -567,7 +567,7 @@ public class UIBankPage : MonoBehaviour
 		mHistoryPage.gameObject.SetActive(value: true);
 	}
 
-	private void InserBanskcallBack(MessageBoxCallbackData callbackData)
+	private void InserBanskcallBack(MessageBoxResult callbackData)
 	{
 		UnityEngine.Debug.LogError("inserBanskcallBack:");
 		mInsertBankPage.gameObject.SetActive(value: false);
@@ -658,7 +658,7 @@ public class UIBankPage : MonoBehaviour
 			UITipsPage component = gameObject.GetComponent<UITipsPage>();
 			if (component != null)
 			{
-				component.SetText(text, 1f);
+				component.OpenTipsPage(text, 1f);
 			}
 		}
 	}
@@ -691,14 +691,14 @@ public class UIBankPage : MonoBehaviour
 	private void CloseBank()
 	{
 		UnityEngine.Debug.Log("关闭银行");
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySe(SoundId.CloseBtn);
-		UIManager.RemovePageByName(UIManager.S_BANK);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
+		UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
 		LMMonoSingleton<LobbyManager>.GetInstance().ResetNum();
 	}
 
 	private void OnHandleQueryBankEvent(int id, object param)
 	{
-		UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 		BankQueryEventData eventData = (BankQueryEventData)param;
 		UnityEngine.Debug.LogError("handQueryBankEvent" + (eventData.bonusMsg != null) + ":" + (eventData.depositMsg != null) + ":" + (eventData.withdrawMsg != null) + ":" + (eventData.statusMsg != null) + ":" + (eventData.bankMsg != null));
 		if (eventData.bonusMsg != null)
@@ -727,7 +727,7 @@ public class UIBankPage : MonoBehaviour
 		}
 	}
 
-	private static void OnMessageBoxOKCallBack(MessageBoxCallbackData callbackData)
+	private static void OnMessageBoxOKCallBack(MessageBoxResult callbackData)
 	{
 		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}
@@ -772,7 +772,7 @@ public class UIBankPage : MonoBehaviour
 				UITipsPage component = gameObject.GetComponent<UITipsPage>();
 				if (component != null)
 				{
-					component.SetText(text, 1f);
+					component.OpenTipsPage(text, 1f);
 				}
 			}
 		}
@@ -800,7 +800,7 @@ public class UIBankPage : MonoBehaviour
 		}
 	}
 
-	private void OnCommonMessageBoxOKCallback(MessageBoxCallbackData callbackData)
+	private void OnCommonMessageBoxOKCallback(MessageBoxResult callbackData)
 	{
 		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 	}

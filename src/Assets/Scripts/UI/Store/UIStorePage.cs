@@ -162,7 +162,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
         }
         UnityPurchasing.Initialize(this, builder);
         Debug.Log("start initiialize now");
-        GlobalEventNotify.GetInstanceWithoutCreate().AddEventListener((int)EGlobalEvent.PurchaseFinish, OnResponseOnPurchaseFinish);
+        GlobalEventNotify.GetInstanceWithoutCreate().AddEventListener((int)GlobalEventNotify.enNotify.PurchaseFinish, OnResponseOnPurchaseFinish);
     }
 
 
@@ -202,9 +202,9 @@ public class UIStorePage : MonoBehaviour,IStoreListener
         m_ProductWaitServer = null;
     }
 
-    private static void OnOpenNetCall(MessageBoxEvent cb)
+    private static void OnOpenNetCall(MessageBoxResult cb)
     {
-        UtilityMisc.CloseCurrentAvailableMessageBoxPage(UtilityMisc.GetHighestWindowsCanvas());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 
     }
 
@@ -231,30 +231,30 @@ public class UIStorePage : MonoBehaviour,IStoreListener
         m_ProductWaitServer = null;
     }
 
-    private void OpenMessageBox(EMsgBoxBtn type, string title, string content, MessageBoxEvent handler)
+    private void OpenMessageBox(MessageBoxType type, string title, string content, MessageBoxCallback handler)
     {
-        GameObject go = UtilityMisc.OpenPage(UtilityMisc.GetHighestWindowsCanvas(), false);
+        GameObject go = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (go)
         {
             UIMessageBoxPage page = go.GetComponent<UIMessageBoxPage>();
             if (page != null)
             {
-                page.SetData(type, title, content, handler);
+                page.Init(type, title, content, handler);
             }
         }
     }
 
-    private static void OnOpenAPPLoginTimeout(MessageBoxEvent cb)
+    private static void OnOpenAPPLoginTimeout(MessageBoxResult cb)
     {
-        UtilityMisc.CloseCurrentAvailableMessageBoxPage(UtilityMisc.GetHighestWindowsCanvas());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 
     }
 
 
-    private static void OnMessageWaitServerCallback(MessageBoxEvent cb)
+    private static void OnMessageWaitServerCallback(MessageBoxResult cb)
     {
-        GlobalEventNotify.GetInstance().NotifyEvent((int)EGlobalEvent.RefreshPlayerInfo, null);
-        UtilityMisc.CloseCurrentAvailableMessageBoxPage(UtilityMisc.GetHighestWindowsCanvas());
+        GlobalEventNotify.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.RefreshPlayerInfo, null);
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
     }
 
     /// <summary>
@@ -271,7 +271,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
                 m_TransactionHistoryExtensions.GetLastPurchaseFailureDescription().message);
         }
 
-        OpenMessageBox(EMsgBoxBtn.enMessageBoxType_OK, "Purchase Failed", string.Format("Purchase failed"), OnOpenAPPLoginTimeout);
+        OpenMessageBox(MessageBoxType.enMessageBoxType_OK, "Purchase Failed", string.Format("Purchase failed"), OnOpenAPPLoginTimeout);
 
         m_PurchaseInProgress = false;
         m_ProductWaitServer = null;
@@ -281,7 +281,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
     {
         if (m_ProductWaitServer != null)
         {
-            OpenMessageBox(EMsgBoxBtn.enMessageBoxType_OK, "Purchasing", string.Format("Please wait. Purchasing is in progress."), OnOpenNetCall);
+            OpenMessageBox(MessageBoxType.enMessageBoxType_OK, "Purchasing", string.Format("Please wait. Purchasing is in progress."), OnOpenNetCall);
             return;
         }
 
@@ -315,16 +315,16 @@ public class UIStorePage : MonoBehaviour,IStoreListener
                 showProducts = _realProductNamesForShow[i];
             }
         }
-        OpenMessageBox(EMsgBoxBtn.enMessageBoxType_OK_CACNEL, "BUY", string.Format("Do you want to buy {0} chips ?", showProducts), (cb) =>
+        OpenMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, "BUY", string.Format("Do you want to buy {0} chips ?", showProducts), (cb) =>
         {
-            UtilityMisc.CloseCurrentAvailableMessageBoxPage(UtilityMisc.GetHighestWindowsCanvas());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
             switch (cb)
             {
-                case MessageBoxEvent.OK:
+                case MessageBoxResult.OK:
                     m_PurchaseInProgress = true;
                     m_Controller.InitiatePurchase(m_Controller.products.WithID(productId), "developerPayload");
                     break;
-                case MessageBoxEvent.CANCEL:
+                case MessageBoxResult.CANCEL:
                     break;
             }
         });
@@ -355,7 +355,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
             newItem.SetActive(true);
 
             UIStorePageItem item = newItem.GetComponent<UIStorePageItem>();
-            item.SetData(_realProductNamesForShow[i], products[i], PurchaseButtonClick, m_ChipsImageSprites[i < m_ChipsImageSprites.Length ? i : m_ChipsImageSprites.Length - 1]);
+            item.Init(_realProductNamesForShow[i], products[i], PurchaseButtonClick, m_ChipsImageSprites[i < m_ChipsImageSprites.Length ? i : m_ChipsImageSprites.Length - 1]);
             m_ProductItemsDic[products[i].definition.id] = item;
         }
     }
@@ -377,7 +377,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
     {
         _realProductNamesForShow = null;
         m_Controller = null;
-        GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EGlobalEvent.PurchaseFinish, OnResponseOnPurchaseFinish);
+        GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.PurchaseFinish, OnResponseOnPurchaseFinish);
     }
 
     private void LogProductDefinitions()
@@ -395,13 +395,13 @@ public class UIStorePage : MonoBehaviour,IStoreListener
 
     private void ShowTipsPage(string tips)
     {
-        GameObject go = UtilityMisc.OpenPage(UtilityMisc.GetTipsWindowsCanvas(), false);
+        GameObject go = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
         if (go)
         {
             UITipsPage page = go.GetComponent<UITipsPage>();
             if (page != null)
             {
-                page.OpenPopup(tips, 1f);
+                page.OpenTipsPage(tips, 1f);
             }
         }
     }
@@ -457,7 +457,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
                 rsp.addCoin = rsp.addCoin / 100;
             }
         }
-        OpenMessageBox(EMsgBoxBtn.enMessageBoxType_OK, "Purchase Success", string.Format("Purchase {0} success.", NumberFormatFactory.NumberToString(rsp.addCoin)), OnMessageWaitServerCallback);
+        OpenMessageBox(MessageBoxType.enMessageBoxType_OK, "Purchase Success", string.Format("Purchase {0} success.", StringUtils.FormatBalanceStr(rsp.addCoin)), OnMessageWaitServerCallback);
         // confirm result
         m_Controller.ConfirmPendingPurchase(m_ProductWaitServer);
         m_ProductWaitServer = null;
