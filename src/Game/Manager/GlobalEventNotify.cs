@@ -15,6 +15,8 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
         enGameNotify_GameMsg = 9,
         enGameNotify_ReConnect = 14,
         enGameNotify_LogicSeq = 15,
+        PurchaseFinish = 70,
+        RefreshPlayerInfo = 71,
     }
 
     private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();
