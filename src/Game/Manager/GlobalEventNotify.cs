@@ -19,6 +19,8 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
         enLobbyNotify_QuickSeatInfo = 61,
         enLobbyNotify_JackpotWinList = 62,
         enLobbyNotify_SlotGameInfo = 63,
+        PurchaseFinish = 70,
+        RefreshPlayerInfo = 71,
     }
 
     private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();

@@ -38,6 +38,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_SLOT_GAME_INFO, new Network.ProcessMsgHandle(OnMsgSlotGameInfo));
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_BROADCAST, new Network.ProcessMsgHandle(OnMsgBroadcast));
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_GAME_MESSAGE, new Network.ProcessMsgHandle(OnMsgGameMessage));
+        InitBank();
     }
 
     public SC_CMD_ROOM_ENTER_body GetRoomEnterBody()
