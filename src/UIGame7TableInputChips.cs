@@ -31,7 +31,7 @@ namespace Game7
 
 		private void HandDeleteEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(LMMonoSingleton<LocManager>.GetInstance().GetLocalSoundName(SoundKey.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_CLICK2);
 			mNowNum /= 10L;
 			SetNumShow();
 		}
@@ -82,7 +82,7 @@ namespace Game7
 
 		private void HandOKEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(LMMonoSingleton<LocManager>.GetInstance().GetLocalSoundName(SoundKey.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_CLICK2);
 			if (mNowNum > 0)
 			{
 				gameObject.SetActive(false);
@@ -93,13 +93,13 @@ namespace Game7
 			}
 			else
 			{
-				UIGame7Root.Instance.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalKey.KEY_GAME7_INPUT_ERROR), 2f);
+				UIGame7Root.Instance.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_INPUT_ERROR), 2f);
 			}
 		}
 
 		private void HandCloseEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(LMMonoSingleton<LocManager>.GetInstance().GetLocalSoundName(SoundKey.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_CLICK2);
 			gameObject.SetActive(false);
 			if (onInputClose != null)
 			{
@@ -109,7 +109,7 @@ namespace Game7
 
 		private void HandNumberEvent(GameObject go, PointerEventData eventData)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(LMMonoSingleton<LocManager>.GetInstance().GetLocalSoundName(SoundKey.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_CLICK2);
 			if (mNumText.text.Length < 18)
 			{
 				int num = int.Parse(go.name);
@@ -126,7 +126,7 @@ namespace Game7
 			}
 			else
 			{
-				mNumText.text = StringUtil.StringFromIntWithComma(mNowNum);
+				mNumText.text = StringUtils.FormatBalanceStr(mNowNum);
 			}
 		}
 

@@ -215,7 +215,7 @@ namespace Game7
         }
         public void OpenDefaultPage()
         {
-            if (CurShowingPage == null && UIGame7Root.Instance.GetCurScenceStatus() == UIGame7Root.enScenceStatus.Idle)
+            if (CurShowingPage == null && UIGame7Root.Instance.GetCurScenceStatus() == enSceneStatus.HorizontalScreen)
             {
                 CurShowingPage = mDataPayout;
                 CurShowingPage.Show();
@@ -223,7 +223,7 @@ namespace Game7
         }
         public void ShowDefaultPage()
         {
-            if (CurShowingPage == null && UIGame7Root.Instance.GetCurScenceStatus() == UIGame7Root.enScenceStatus.Idle)
+            if (CurShowingPage == null && UIGame7Root.Instance.GetCurScenceStatus() == enSceneStatus.HorizontalScreen)
             {
                 CurShowingPage = mDataPayout;
                 CurShowingPage.Show();

@@ -79,8 +79,8 @@ namespace Game7
                     item.GetComponentsInChildren<Text>()[0].text = c.game;
                     item.GetComponentsInChildren<Text>()[1].text = c.periode;
                     item.GetComponentsInChildren<Text>()[2].text = c.type;
-                    item.GetComponentsInChildren<Text>()[3].text = mp.bds(c.amount);
-                    item.GetComponentsInChildren<Text>()[4].text = mp.bds(c.balance);
+                    item.GetComponentsInChildren<Text>()[3].text = StringUtils.FormatBalanceStr(c.amount);
+                    item.GetComponentsInChildren<Text>()[4].text = StringUtils.FormatBalanceStr(c.balance);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[3], 18);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[4], 18);
                     item.transform.name = c.roomId.ToString();

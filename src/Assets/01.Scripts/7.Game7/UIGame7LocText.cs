@@ -6,7 +6,7 @@ public class UIGame7LocText : MonoBehaviour
 {
 	public int locID;
 
-	public GameLocType locType;
+	public LocKey locType;
 
 	public void PropSetPushLoc(int slocid)
 	{
@@ -14,7 +14,7 @@ public class UIGame7LocText : MonoBehaviour
 		this.Refresh();
 	}
 
-	public void ApplyLocType(GameLocType type)
+	public void ApplyLocType(LocKey type)
 	{
 		this.locID = (int)type;
 		this.Refresh();
@@ -26,7 +26,7 @@ public class UIGame7LocText : MonoBehaviour
 		this.Refresh();
 	}
 
-	public void PropSetPushLoc(GameLocType A_1)
+	public void PropSetPushLoc(LocKey A_1)
 	{
 		this.locID = (int)A_1;
 		this.Refresh();
@@ -42,11 +42,11 @@ public class UIGame7LocText : MonoBehaviour
 		string text = string.Empty;
 		if (this.locID > 0)
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().Find_Game7_Loc((GameLocType)this.locID);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)this.locID);
 		}
 		else
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().Find_Game7_Loc(this.locType);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
 		}
 		if (text != null && text.Length > 0)
 		{
@@ -68,11 +68,11 @@ public class UIGame7LocText : MonoBehaviour
 		string text = string.Empty;
 		if (this.locID > 0)
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().Find_Game7_Loc((GameLocType)this.locID);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)this.locID);
 		}
 		else
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().Find_Game7_Loc(this.locType);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
 		}
 		if (text != null && text.Length > 0)
 		{

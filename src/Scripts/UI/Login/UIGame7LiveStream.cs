@@ -60,8 +60,8 @@ public class UIGame7LiveStream : MonoBehaviour
 
     void VideoButtonClick()
     {
-        SoundManager.GetInstance().PlayeShort(LocManager.GetInstance().Getbt(bt.ROULETTE_CLICK2));
-        if (m_UMPPlayer.isPlaying())
+        SoundManager.GetInstance().PlayEffect(Game7.LocalSound.ROULETTE_CLICK2);
+        if (m_UMPPlayer.IsPlaying())
         {
             m_UMPPlayer.Stop(false);
             m_RawImage.texture = null;
@@ -78,7 +78,7 @@ public class UIGame7LiveStream : MonoBehaviour
 
     void RefreshClickBtn()
     {
-        SoundManager.GetInstance().PlayeShort(LocManager.GetInstance().Getbt(bt.ROULETTE_CLICK2));
+        SoundManager.GetInstance().PlayEffect(Game7.LocalSound.ROULETTE_CLICK2);
         ShowNetTipsCorF();
         m_UMPPlayer.Stop();
         m_UMPPlayer.Play();
@@ -168,12 +168,12 @@ public class UIGame7LiveStream : MonoBehaviour
         }
         if (m_UMPPlayer != null && m_LiveOffInfoGo != null)
         {
-            if ((m_UMPPlayer.isPlaying() && IsShowLiveOffText) || (IsShowLiveOffText && IsShowWaiteTexture))
+            if ((m_UMPPlayer.IsPlaying() && IsShowLiveOffText) || (IsShowLiveOffText && IsShowWaiteTexture))
             {
                 m_LiveOffInfoGo.SetActive(false);
                 IsShowLiveOffText = false;
             }
-            else if ((!m_UMPPlayer.isPlaying() && !IsShowLiveOffText) && !IsShowWaiteTexture)
+            else if ((!m_UMPPlayer.IsPlaying() && !IsShowLiveOffText) && !IsShowWaiteTexture)
             {
                 m_LiveOffInfoGo.SetActive(true);
                 IsShowLiveOffText = true;

@@ -90,7 +90,7 @@ namespace Game7
 
 		private void PlayClickAndHide()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundType.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_CLICK2);
 			base.gameObject.SetActive(false);
 		}
 

@@ -183,7 +183,7 @@ namespace Game7
 			{
 				return value.ToString();
 			}
-			return DataChange.ConvertNumSymbol(value / 1000L) + "k";
+			return StringUtils.FormatBalanceStr(value / 1000L) + "k";
 		}
 
 		public static int GetDozenIndex(enTableType tableType, int number)
@@ -309,7 +309,7 @@ namespace Game7
 			else
 			{
 				value /= 1000L;
-				text = DataChange.ConvertNumSymbol(value) + "k";
+				text = StringUtils.FormatBalanceStr(value) + "k";
 			}
 			return text;
 		}

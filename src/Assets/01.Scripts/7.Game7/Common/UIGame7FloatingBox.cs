@@ -27,11 +27,11 @@ namespace Game7
 			this._rectTF.localRotation = Quaternion.Euler(0f, 0f, a_isVertical ? 90f : 0f);
 			if (this.m_MinbetValue)
 			{
-				this.m_MinbetValue.text = DataChange.ConvertNumSymbol(a_minBet);
+				this.m_MinbetValue.text = StringUtils.FormatBalanceStr(a_minBet);
 			}
 			if (this.m_MaxbetValue)
 			{
-				this.m_MaxbetValue.text = DataChange.ConvertNumSymbol(a_maxBet);
+				this.m_MaxbetValue.text = StringUtils.FormatBalanceStr(a_maxBet);
 			}
 			if (this.m_ODDSValue)
 			{
@@ -76,11 +76,11 @@ namespace Game7
 			this._rectTF.localRotation = Quaternion.Euler(0f, 0f, isVertical ? 90f : 0f);
 			if (this.m_MinbetValue)
 			{
-				this.m_MinbetValue.text = DataChange.ConvertNumSymbol(minBet);
+				this.m_MinbetValue.text = StringUtils.FormatBalanceStr(minBet);
 			}
 			if (this.m_MaxbetValue)
 			{
-				this.m_MaxbetValue.text = DataChange.ConvertNumSymbol(maxBet);
+				this.m_MaxbetValue.text = StringUtils.FormatBalanceStr(maxBet);
 			}
 			if (this.m_ODDSValue)
 			{

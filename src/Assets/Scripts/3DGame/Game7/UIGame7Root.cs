@@ -88,23 +88,24 @@ namespace Game7
             mDataBaseScp.MyStart();
             mTableButtonsScp.MyStart();
             m_LiveStream.MyStart();
-            LMMonoSingleton<SoundManager>.GetInstance().PlayBackgroundAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_BG), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(LocalSound.ROULETTE_BG);
             if (LMMonoSingleton<GameManager>.GetInstance().GetPosMode())
             {
                 HandleSpecialOpen();
             }
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)OPERATE_TYPE.OT_GAME_MESSAGE, HandleGameMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)OPERATE_TYPE.OT_ROOM_REVERT, HandleRoomRevertEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, HandleGameMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, HandleRoomRevertEvent);
             CurErrorOddsIndex = -1;
             IsFirst = true;
             UpdateRoom();
-            LMMonoSingleton<LobbyManager>.GetInstance().GetCachedMessages().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
             mHistoryDetail.Init();
+            ServerMsgData.Register();
         }
 
         private void UpdateRoom()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body _baseData = LMMonoSingleton<LobbyManager>.GetInstance().currentBaseData;
+            ClientProto.SC_CMD_ROOM_ENTER_body _baseData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if(_baseData == null)
             {
                 return;
@@ -346,7 +347,7 @@ namespace Game7
                 SetGameStatus(status2, curRoomInfo.gameStatus.curOpAllSce, curRoomInfo.gameStatus.curOpRemainSec, false);
             }
             // 设置画面状态
-            m_LiveStream.PlayVedio(curRoomInfo.gameStatus.vedioAddress, true);
+            m_LiveStream.UTAGE_OnLiveStreamName(curRoomInfo.gameStatus.vedioAddress, true);
         }
 
         /////
@@ -489,9 +490,10 @@ namespace Game7
         {
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)OPERATE_TYPE.OT_GAME_MESSAGE, HandleGameMessageEvent);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)OPERATE_TYPE.OT_ROOM_REVERT, HandleRoomRevertEvent);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, HandleGameMessageEvent);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, HandleRoomRevertEvent);
             }
+            ServerMsgData.Unregister();
             _instance = null;
 
             mTextInfoScp = null;
@@ -517,7 +519,7 @@ namespace Game7
 
         void HandleRoomRevertEvent(int type, object data)
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body _baseData = LMMonoSingleton<LobbyManager>.GetInstance().currentBaseData;
+            ClientProto.SC_CMD_ROOM_ENTER_body _baseData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (_baseData == null)
             {
                 return;
@@ -525,7 +527,7 @@ namespace Game7
             if (_baseData.isReconnect)
             {
                 ClientProto.FixRoomInfo _roomInfo = _baseData.roomInfo;
-                Poker7Proto.PveRoomPoker7Info curRoomInfo = JsonUtility.FromJson<Poker7Proto.PveRoomPoker7Info>(_roomInfo.fixRoomPrivate);
+                PveRoomRouletteInfo curRoomInfo = JsonUtility.FromJson<PveRoomRouletteInfo>(_roomInfo.fixRoomPrivate);
                 if (curRoomInfo.gameStatus.logicSeq != 0 && curRoomInfo.gameStatus.logicSeq == this.LogicSeq)
                 {
                     return;
@@ -589,7 +591,7 @@ namespace Game7
                 betCount = CurOneChips
             };
             string json = JsonUtility.ToJson(send);
-            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 1, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 1, json);
         }
 
         public void SendExternClickBet(int abc)
@@ -625,7 +627,7 @@ namespace Game7
                 betCount = CurOneChips
             };
             string json = JsonUtility.ToJson(send);
-            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 1, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 1, json);
         }
 
         /// <summary>
@@ -648,7 +650,7 @@ namespace Game7
             // bet按钮
             mTableButtonsScp.SetMidBetButtonShow();
             // 音效
-            LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_CHIPADDON));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_CHIPADDON);
             // 越界
             if (CurErrorOddsIndex != -1)
             {
@@ -702,7 +704,7 @@ namespace Game7
             {
                 SC_SUBS_SEND_BET_CONFIRM send = new SC_SUBS_SEND_BET_CONFIRM();
                 string json = JsonUtility.ToJson(send);
-                ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 2, json);
+                UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 2, json);
             }
             else
             {
@@ -745,7 +747,7 @@ namespace Game7
             ShowTips(mArtFontBetConfirmSpt, 2f);
 
             // 声音
-            LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_BETCONFIRM));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_BETCONFIRM);
             // 更新历史
             if (mDataBaseScp.CurPageIsHistory)
             {
@@ -759,7 +761,7 @@ namespace Game7
         {
             SC_SUBS_SEND_SAME_GAME dummy = new SC_SUBS_SEND_SAME_GAME();
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 5, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 5, json);
         }
         /// <summary>
         /// 处理玩家重复下注
@@ -787,7 +789,7 @@ namespace Game7
                     CurUnConfirmChips += w.newBetLists[i].betCount;
                     SaveBetDicFormOneBet(true, w.newBetLists[i]);
                 }
-                LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_CHIPADDON));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_CHIPADDON);
                 mTableButtonsScp.SetMidBetButtonShow();
             }
             mTextInfoScp.SetTotalBetText(CurUnConfirmChips, true);
@@ -809,7 +811,7 @@ namespace Game7
             }
             SC_SUBS_SEND_BET_2X dummy = new SC_SUBS_SEND_BET_2X();
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 6, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 6, json);
         }
         /// <summary>
         /// 处理玩家2倍下注
@@ -839,7 +841,7 @@ namespace Game7
                 }
                 mTextInfoScp.SetTotalBetText(CurUnConfirmChips, true);
             }
-            LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_CHIPADDON));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_CHIPADDON);
         }
         /// <summary>
         /// 处理玩家撤销下注
@@ -864,7 +866,7 @@ namespace Game7
                 SaveBetDicFormOneBet(true, bet);
             }
             mTextInfoScp.SetTotalBetText(CurUnConfirmChips, true);
-            LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_CHIPADDON));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_CHIPADDON);
             if (mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
             {
                 mTableButtonsScp.SetStartBetButtonShow();
@@ -944,14 +946,14 @@ namespace Game7
             Debug.Log("cur waite time is " + w.waitTime);
             SetGameStatus(enGameStatus.enGameState_bet, w.waitTime, w.waitTime);
             ShowTips(mArtFontPlaceBetsSpt, 2.0f);
-            LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_PLACEYOURBETS));
-            m_LiveStream.PlayVedio(w.vedioAddress, true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_PLACEYOURBETS);
+            m_LiveStream.UTAGE_OnLiveStreamName(w.vedioAddress, true);
         }
 
         public void ShowTipsWithTime0()
         {
             mTableTipsScp.Show(mArtFontChipsBugouSpt, 2f);
-            LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_NOMOREBET));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_NOMOREBET);
         }
         /// <summary>
         /// 处理玩家停止下注
@@ -1014,7 +1016,7 @@ namespace Game7
 
             // 根据球号播放声音
             int indexSound = 11 + ((w.ball == 0 ? 50 : (int)w.ball) - 1);
-            LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText((LocalSound)indexSound));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect((LocalSound)indexSound);
 
 
             // 获得赢钱
@@ -1037,14 +1039,14 @@ namespace Game7
                     {
                         if (CurTenWinType.Contains(w.winBet[i].betType))
                         {
-                            LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_LUCKYWIN));
+                            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_LUCKYWIN);
                             winJack = true;
                             break;
                         }
                     }
                     if (!winJack)
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_BETWIN));
+                        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_BETWIN);
                     }
                 }
 
@@ -1076,13 +1078,13 @@ namespace Game7
         {
             SC_SUBS_SEND_BET_CLEAR dummy = new SC_SUBS_SEND_BET_CLEAR();
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 4, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 4, json);
         }
         public void SendUndoBet()
         {
             SC_SUBS_SEND_BET_UNDO dummy = new SC_SUBS_SEND_BET_UNDO();
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 3, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 3, json);
         }
         /// <summary>
         /// 清除选择
@@ -1152,7 +1154,7 @@ namespace Game7
                 case "历史":
                     SC_SUBS_QUERY_ROW_HISTORY dummy = new SC_SUBS_QUERY_ROW_HISTORY();
                     string json = JsonUtility.ToJson(dummy);
-                    ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 14, json);
+                    UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 14, json);
                     break;
             }
             if (needChange)
@@ -1251,7 +1253,7 @@ namespace Game7
                     mResultScp.Hide();
                     mTableChipsScp.HideTableMask();
                     ShowTips(mArtFontStartdealingSpt, 2f);
-                    LMMonoSingleton<SoundManager>.GetInstance().Play3DAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioText(LocalSound.ROULETTE_STARTDEALING));
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LocalSound.ROULETTE_STARTDEALING);
                     break;
                 case enGameStatus.enGameState_result:
                     mTableChipsScp.TableTo3D(true, hasAnim);
@@ -1374,11 +1376,11 @@ namespace Game7
                     }
                     else if (w.his[i].gameId.Equals("12"))
                     {
-                        data.game = LMMonoSingleton<LocManager>.GetInstance().GetText(Game12LocalString.KEY_GAME12_TITLE);
+                        data.game = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME12_TITLE);
                     }
                     else if (w.his[i].gameId.Equals("13"))
                     {
-                        data.game = LMMonoSingleton<LocManager>.GetInstance().GetText(Game13LocalString.KEY_GAME13_TITLE);
+                        data.game = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_TITLE);
                     }
                     mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.History, data);
                 }
@@ -1423,7 +1425,7 @@ namespace Game7
             CS_SUBS_QUERY_HISTORY_DETAIL dummy = new CS_SUBS_QUERY_HISTORY_DETAIL();
             dummy.historyUniqueId = historyId;
             string json = JsonUtility.ToJson(dummy);
-            ClientSender.SendGameMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 15, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, CurGameId, 15, json);
         }
         public void SendLeaveRequest()
         {
@@ -1434,9 +1436,8 @@ namespace Game7
         }
         void HandleLeaveRequest()
         {
-            LMMonoSingleton<GameManager>.GetInstance().IntoGameFunc(enFunc.enFunc_NumbergamePage);
+            LMMonoSingleton<GameManager>.GetInstance().ChangeFunction(enFunc.enFunc_NumbergamePage);
             LMMonoSingleton<GameManager>.GetInstance().ReqGameID = CurGameId;
-            ClientSender.SendGameMessage(ClientSender.CS_ROOM_BACKLOBBY, false);
 
             ClientProto.CS_CMD_ROOM_BACKLOBBY dummy = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
             dummy.cmd = 32;
@@ -1454,25 +1455,25 @@ namespace Game7
             {
                 if (w.jetton > -999999999)
                 {
-                    LMMonoSingleton<LoginManager>.GetInstance().CurCoin = w.jetton;
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(w.jetton);
                 }
-                if (Main.getStateName() == "CStateGame")
+                if (CoreEntry.GetCurStateName() == "CStateGame")
                 {
-                    Main.setState("CStateHome", false);
-                    LMMonoSingleton<LobbyManager>.GetInstance().backReason = string.Empty;
+                    CoreEntry.ChangeState("CStateHome", false);
+                    LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                     if (!string.IsNullOrEmpty(w.reason) && w.reason != "0")
                     {
                         int id = 0;
                         if(int.TryParse(w.reason,out id))
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().backReason = LMMonoSingleton<LocManager>.GetInstance().GetText((LocalServerString)id);
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(w.reason));
                         }
                         else
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().backReason = w.reason;
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(w.reason);
                         }
                     }
-                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().backReason + ":");
+                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason() + ":");
                     /*
                      *  外部条件 
                      *  自身游戏最近状态 

@@ -32,7 +32,7 @@ namespace Game7
 
             CurSceneStaus = b;
 
-            int iIndex = CurSceneStaus == enSceneStatus.Horizon ? 0 : 1;
+            int iIndex = CurSceneStaus == enSceneStatus.HorizontalScreen ? 0 : 1;
 
 
 
@@ -81,7 +81,7 @@ namespace Game7
         void TestClick()
         {
       
-            CurSceneStaus = CurSceneStaus == enSceneStatus.Horizon ? enSceneStatus.Vertical : enSceneStatus.Horizon;
+            CurSceneStaus = CurSceneStaus == enSceneStatus.HorizontalScreen ? enSceneStatus.VerticalScreen : enSceneStatus.HorizontalScreen;
 
             DoWhirl();
         }
@@ -105,7 +105,7 @@ namespace Game7
             a = a == -1 ? WhirlTime : a;
             StopAllTween();
 
-            int iIndex = CurSceneStaus == enSceneStatus.Horizon ? 0 : 1;
+            int iIndex = CurSceneStaus == enSceneStatus.HorizontalScreen ? 0 : 1;
 
 
 

@@ -289,9 +289,9 @@ namespace Game7
                     aPress = mTableNumberChipsBtnHorizontal[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
 
-                aPress.SetIndex(index);
-                aPress.SetIsExternal(false);
-                aPress.SetIsVertical(false);
+                aPress.Index = index;
+                aPress.FirstOption = false;
+                aPress.SecondOption = false;
                 aPress.onTableChipsPress = HandleNumberButtonPress;
                 aPress.onTableChipsExit = HandleNumberButtonExit;
             }
@@ -306,9 +306,9 @@ namespace Game7
                     aPress = mTableNumberChipsBtnVertical[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
 
-                aPress.SetIndex(index);
-                aPress.SetIsExternal(false);
-                aPress.SetIsVertical(true);
+                aPress.Index = index;
+                aPress.FirstOption = false;
+                aPress.SecondOption = true;
                 aPress.onTableChipsPress = HandleNumberButtonPress;
                 aPress.onTableChipsExit = HandleNumberButtonExit;
             }
@@ -329,9 +329,9 @@ namespace Game7
                     aPress = mTableExternalBtnHorizontal[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
 
-                aPress.SetIndex(index);
-                aPress.SetIsExternal(true);
-                aPress.SetIsVertical(false);
+                aPress.Index = index;
+                aPress.FirstOption = true;
+                aPress.SecondOption = false;
                 aPress.onTableChipsPress = HandleExternalButtonPress;
                 aPress.onTableChipsExit = HandleExternalButtonExit;
             }
@@ -352,9 +352,9 @@ namespace Game7
                     aPress = mTableExternalBtnVertical[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
 
-                aPress.SetIndex(index);
-                aPress.SetIsExternal(true);
-                aPress.SetIsVertical(true);
+                aPress.Index = index;
+                aPress.FirstOption = true;
+                aPress.SecondOption = true;
                 aPress.onTableChipsPress = HandleExternalButtonPress;
                 aPress.onTableChipsExit = HandleExternalButtonExit;
             }

@@ -148,7 +148,7 @@ namespace Game7
                         num = int.Parse(icon);
                     }
                 }
-                Sprite icon2 = UICommonSprite.GetIcon(num);
+                Sprite icon2 = UIManager.GetImageSpriteByAtlas(num);
                 mPlayerHeadImage.sprite = icon2;
             }
             if (mDaojishiRightImg)
@@ -245,8 +245,8 @@ namespace Game7
                 }
                 else
                 {
-                    mConfirmBetTextH.text = NumberMaker.GetNumberWithCommas(a);
-                    mConfirmBetTextV.text = NumberMaker.GetNumberWithCommas(a);
+                    mConfirmBetTextH.text = StringUtils.FormatBalanceStr(a);
+                    mConfirmBetTextV.text = StringUtils.FormatBalanceStr(a);
                 }
             }
         }
@@ -277,7 +277,7 @@ namespace Game7
             CountForDealingSHow = Time.realtimeSinceStartup + StartDealingShowTextTime;
         }
 
-        public void SetPlayerInfoText(string a, long b, bool c, float d)
+        public void SetPlayerInfoText(string a, long b, bool c, float d = 0f)
         {
             if (mPlayerInfoTextH)
             {
@@ -290,7 +290,7 @@ namespace Game7
                     }
                     else
                     {
-                        mPlayerNumbTextH.text = NumberMaker.GetNumberWithCommas(b);
+                        mPlayerNumbTextH.text = StringUtils.FormatBalanceStr(b);
                     }
                 }
             }
@@ -305,7 +305,7 @@ namespace Game7
                     }
                     else
                     {
-                        mPlayerNumbTextV.text = NumberMaker.GetNumberWithCommas(b);
+                        mPlayerNumbTextV.text = StringUtils.FormatBalanceStr(b);
                     }
                 }
             }
@@ -318,7 +318,7 @@ namespace Game7
 
         public void SetWinLose(long a = 0L)
         {
-            mWinLoseText.text = NumberMaker.GetNumberWithCommas(a);
+            mWinLoseText.text = StringUtils.FormatBalanceStr(a);
             if (a >= 0L)
             {
                 mWinLoseText.color = Color.green;
@@ -329,7 +329,7 @@ namespace Game7
             }
         }
 
-        public void SetTotalBetText(long a, bool b, float c)
+        public void SetTotalBetText(long a, bool b, float c = 0f)
         {
             if (mTotalChipsTextH && mTotalChipsTextV)
             {
@@ -340,8 +340,8 @@ namespace Game7
                 }
                 else
                 {
-                    mTotalChipsTextH.text = NumberMaker.GetNumberWithCommas(a);
-                    mTotalChipsTextV.text = NumberMaker.GetNumberWithCommas(a);
+                    mTotalChipsTextH.text = StringUtils.FormatBalanceStr(a);
+                    mTotalChipsTextV.text = StringUtils.FormatBalanceStr(a);
                 }
             }
         }
@@ -365,10 +365,10 @@ namespace Game7
                 {
                     long num2 = (long)val;
                     long result = num2;
-                    target.text = NumberMaker.GetNumberWithCommas(result);
+                    target.text = StringUtils.FormatBalanceStr(result);
                 }, (float)num, (float)endCount, jumpTime).SetDelay(delay).OnComplete(delegate
                 {
-                    target.text = NumberMaker.GetNumberWithCommas(endCount);
+                    target.text = StringUtils.FormatBalanceStr(endCount);
                 });
                 TweenerLst.Add(tweener);
                 return tweener;
@@ -482,7 +482,7 @@ namespace Game7
                     IsRecetCount = false;
                     if (1f <= CurTimeCount && CurTimeCount <= 11f && IsTick)
                     {
-                        SoundManager.GetInstance().PlaySE(LocManager.GetInstance().GetAudioClip(AudioKey.ROULETTE_TICK));
+                        SoundManager.GetInstance().PlayEffect(LocalSound.ROULETTE_TICK);
                     }
                     else
                     {

@@ -1,4 +1,3 @@
-using U3D_Render;
 using UnityEngine;
 using UnityEngine.UI;
 using System;
@@ -43,7 +42,7 @@ namespace Game7
             mItemPrefabV = null;
         }
 
-        public override void SetData(object data)
+        public void SetData(object data)
         {
             PayoutData payoutData = (PayoutData)data;
             ClearAllChild();
@@ -60,7 +59,7 @@ namespace Game7
             switch (CurType)
             {
                 case PayoutOrLimit.Payout:
-                    str = LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_VALUE);
+                    str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_VALUE);
                     str = str.Replace(STR_TYPE_LEFT, data[0] + string.Empty);
                     str = str.Replace(STR_TYPE_RIGHT, data[1] + string.Empty);
                     break;
@@ -90,44 +89,44 @@ namespace Game7
             //直選單押
             if (data.straight != null && data.straight.Length == 2 && data.straight[1] != 0)
             {
-                CreateItem(data.straight, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
+                CreateItem(data.straight, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
             }
             //紅黑
             if (data.redblack != null && data.redblack.Length == 2 && data.redblack[1] != 0)
             {
-                CreateItem(data.redblack, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
+                CreateItem(data.redblack, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
             }
             //大小
             if (data.smallbig != null && data.smallbig.Length == 2 && data.smallbig[1] != 0)
             {
-                CreateItem(data.smallbig, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
+                CreateItem(data.smallbig, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
             }
             //單雙
             if (data.evenodd != null && data.evenodd.Length == 2 && data.evenodd[1] != 0)
             {
-                CreateItem(data.evenodd, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_EVENODD));
+                CreateItem(data.evenodd, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_EVENODD));
             }
             //打帶
             if (data.dozen != null && data.dozen.Length == 2 && data.dozen[1] != 0)
             {
-                CreateItem(data.dozen, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_DOZEN));
+                CreateItem(data.dozen, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_DOZEN));
             }
             //頭
             if (data.head != null && data.head.Length == 2 && data.head[1] != 0)
             {
-                CreateItem(data.head, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_HEAD));
+                CreateItem(data.head, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_HEAD));
             }
 
             //大雙
             if (data.evenoddbig != null && data.evenoddbig.Length == 2 && data.evenoddbig[1] != 0)
             {
-                CreateItem(data.evenoddbig, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
+                CreateItem(data.evenoddbig, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
             }
 
             //小單
             if (data.evenoddsmall != null && data.evenoddsmall.Length == 2 && data.evenoddsmall[1] != 0)
             {
-                CreateItem(data.evenoddsmall, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
+                CreateItem(data.evenoddsmall, parent, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
             }
         }
     }
