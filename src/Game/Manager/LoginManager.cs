@@ -336,6 +336,9 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     internal bool IsSendLogin;
 
+    // 是否在线检查版本（配置的 build_mode）
+    public bool bOnline;
+
     public string mBackLoginReason = string.Empty;
 
     public static int version = 218;
@@ -396,6 +399,17 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_GET_URL_AD, new Network.ProcessMsgHandle( OnUrlADresult ) );
     }
 
+    // 登录场景给了皇冠音乐时，背景音乐用它
+    internal bool isJpType()
+    {
+        return MusicAudioClip != null;
+    }
+
+    internal AudioClip getCrownClip()
+    {
+        return MusicAudioClip;
+    }
+
     public void SetAudioClip( AudioClip musicAudioClip, AudioClip effectAudioClip )
     {
         MusicAudioClip = musicAudioClip;
@@ -442,7 +456,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         loginReq.body.password = password;
         loginReq.body.version = version;
         loginReq.body.isLoginTwice = isLoginTwice;
-        loginReq.body.deviceToken = Boot.GetInstance().GetAppsFlyerId();
+        loginReq.body.deviceToken = Boot.GetInstance().deviceToken;
         loginReq.body.appId = ( Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : Application.identifier);
         loginReq.body.website = isDownLoadFromWebSite;
         loginReq.body.media = "android";
@@ -475,8 +489,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                 UIManager.RemovePageByName( UIManager.S_REGISTERPAGE_GARTARO );
                 PlayerPrefs.SetString( StrKey.STR_ACCOUNT_ID, m_account );
                 PlayerPrefs.SetString( StrKey.STR_ACCOUNT_PASSWORD, m_password );
-                UILoginPage.Instance.SetAccountField( m_account, m_password );
-                UILoginPage.Instance.OnBtnLogin();
+                UILoginPage.GetInstance().SetAccountField( m_account, m_password );
+                UILoginPage.GetInstance().OnBtnLogin();
             } else
             {
                 GameManager.Show_Msg( registerRes.body.errmsg, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty );
@@ -520,10 +534,10 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                             // 提示更新
                             Debug.LogError( "loginRes.body.updateUrl:" + loginRes.body.updateUrl );
                             NEW_UPDATE_WEB_URL = loginRes.body.updateUrl;
-                            page.SetContent( UIMessageBoxPage.EnumMessageBoxType.enMessageBoxType_OK,
+                            page.Init( MessageBoxType.enMessageBoxType_OK,
                                 LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_NOTICE_TITLE ),
                                 LMMonoSingleton<LocManager>.GetInstance().GetText( LocKey.KEY_VERSION_IS_OLD ),
-                                new UIMessageBoxPage.OnCallBack_OK( OnDownload ) );
+                                new MessageBoxCallback( OnDownload ) );
                         } else
                         {
                             UIManager.RemovePageByName( UIManager.S_MESSAGEBOX );
@@ -634,7 +648,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
             UIAnnouncementPage page = obj.GetComponent<UIAnnouncementPage>();
             if ( page != null )
             {
-                page.SetContent( strAnnouncement ); 
+                page.InitWithNoQuery( strAnnouncement ); 
             }
         }
     }
@@ -682,7 +696,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                 GameObject obj = UIManager.OpenPage( UIManager.S_ADSPAGE_GARTARO, false );
                 if ( obj != null )
                 {
-                    obj.GetComponent<UIUrlAds>().updateAnnouncement( gameADResult.url );
+                    obj.GetComponent<UIUrlAds>().Init( gameADResult.url );
                 }
             }
         }
@@ -738,7 +752,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     public void EnterCStateHome()
     {
         LMMonoSingleton<GameManager>.GetInstance().SetOldPageState( true );
-        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage( EnumFunction.enFunc_Default );
+        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage( GameManager.EnumFunction.enFunc_Default );
         CoreEntry.ChangeState( "CStateHome", false );
         LMMonoSingleton<LoginManager>.GetInstance().RequestGameListData( "4" );
     }

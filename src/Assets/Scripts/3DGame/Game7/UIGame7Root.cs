@@ -1436,7 +1436,7 @@ namespace Game7
         }
         void HandleLeaveRequest()
         {
-            LMMonoSingleton<GameManager>.GetInstance().ChangeFunction(enFunc.enFunc_NumbergamePage);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_NumbergamePage);
             LMMonoSingleton<GameManager>.GetInstance().ReqGameID = CurGameId;
 
             ClientProto.CS_CMD_ROOM_BACKLOBBY dummy = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
