@@ -29,9 +29,26 @@ namespace UMP
             mIsPlaying = Source.Length > 0;
         }
 
-        public void Stop()
+        public void Stop(bool resetTexture = true)
         {
             mIsPlaying = false;
+        }
+
+        // The live-stream additions (UTAGE): the stream's name, and opening it with the screen's orientation.
+        public string UTAGE_GetStreamName()
+        {
+            return Source;
+        }
+
+        public void UTAGE_SetStreamName(string streamName)
+        {
+            Source = streamName ?? string.Empty;
+        }
+
+        public void UTAGE_OnArgs(string streamName, bool isLandscape)
+        {
+            Source = streamName ?? string.Empty;
+            mIsPlaying = Source.Length > 0;
         }
     }
 }
