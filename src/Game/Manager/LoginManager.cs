@@ -399,6 +399,22 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         Network.RegisterMsgReceiver( S2C_MSG_CMD.CMD_GET_URL_AD, new Network.ProcessMsgHandle( OnUrlADresult ) );
     }
 
+    // 换皮包在商店买筹码，正常包用银行页；23号唤呗用第二版商店，11号唤呗复制包（可恢复购买）用第三版
+    internal bool isNewTakeCoinPage()
+    {
+        return IsHuanpi;
+    }
+
+    internal bool isStorePage2()
+    {
+        return isGame23Huanpi();
+    }
+
+    internal bool isStorePage3
+    {
+        get { return IsRestorePurchase; }
+    }
+
     // 登录场景给了皇冠音乐时，背景音乐用它
     internal bool isJpType()
     {
