@@ -21,6 +21,11 @@ public static class GameDefine
         return int.TryParse(gameid, out id) ? GetGameName(id) : gameid;
     }
 
+    public static string LogText(int level, string text)
+    {
+        return "[" + level + "] " + text;
+    }
+
     public static string GetGameName(int gameid)
     {
         return Enum.IsDefined(typeof(EnumGameId), gameid) ? ((EnumGameId)gameid).ToString() : gameid.ToString();

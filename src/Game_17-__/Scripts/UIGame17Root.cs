@@ -705,7 +705,7 @@ namespace Evrolia
             {
                 _bIsAuto = true;
                 _iAutoTimes = times;
-                Debug.Log(mr.bed(4, "change auto bool to true" + _iAutoTimes));
+                Debug.Log(GameDefine.LogText(4, "change auto bool to true" + _iAutoTimes));
             }
         }
 

@@ -302,6 +302,14 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         mLoadingPage = loadingPage;
     }
 
+    // 从游戏回大厅时回到的游戏
+    private string mCurGameId = string.Empty;
+
+    public void SetCurGameId(string gameId)
+    {
+        mCurGameId = gameId;
+    }
+
     private AssetBundleJson mBundle_;
     private JosnConfigData mConfig_;
 

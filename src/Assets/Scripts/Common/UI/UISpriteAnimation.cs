@@ -244,6 +244,11 @@ public class UISpriteAnimation : MonoBehaviour
         }
     }
 
+    public void SetLoop(bool loop)
+    {
+        Loop = loop;
+    }
+
     public void Pause()
     {
         IsPlaying = false;

@@ -326,7 +326,7 @@ namespace Game21
       }
       else
       {
-        Debug.Log(mr.bed(4, "on point down  but can't do"));
+        Debug.Log(GameDefine.LogText(4, "on point down  but can't do"));
       }
     }
 
