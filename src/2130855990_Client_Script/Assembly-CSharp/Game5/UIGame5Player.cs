@@ -252,7 +252,7 @@ namespace Game5
 
 		private void OnClickSitdownButton()
 		{
-			SC_CMD_ROOM_ENTER_body enter_body = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomData();
+			SC_CMD_ROOM_ENTER_body enter_body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 			FixRoomTexasInfo fix_room_data = JsonUtility.FromJson<FixRoomTexasInfo>(enter_body.roomInfo.fixRoomPrivate);
 			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fix_room_data.minGold)
 			{
@@ -330,11 +330,11 @@ namespace Game5
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ClosePoker();
+				mUIGame4PlayerPokerWatch.InitPlayer();
 			}
 			if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
 			{
-				mUIGame4PlayerPokerGame.ClosePoker();
+				mUIGame4PlayerPokerGame.InitPlayer();
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
@@ -417,7 +417,7 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.StartGame();
+					mUIGame4PlayerPokerGame.InitPlayer();
 					IsPlayerFold = true;
 				}
 			}
@@ -425,7 +425,7 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.StartGame();
+					mUIGame4PlayerPokerWatch.InitPlayer();
 					IsPlayerFold = true;
 				}
 			}
@@ -436,11 +436,11 @@ namespace Game5
 			ClearPlayerChip();
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.ClosePoker();
+				mUIGame4PlayerPokerGame.InitPlayer();
 			}
 			if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ClosePoker();
+				mUIGame4PlayerPokerWatch.InitPlayer();
 			}
 			if (mPlayerMoveCor != null)
 			{
@@ -454,11 +454,11 @@ namespace Game5
 			ClearPlayerChip();
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.ClosePoker();
+				mUIGame4PlayerPokerGame.InitPlayer();
 			}
 			if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ClosePoker();
+				mUIGame4PlayerPokerWatch.InitPlayer();
 			}
 			if (mPlayerMoveCor != null)
 			{
@@ -481,7 +481,7 @@ namespace Game5
 		{
 			if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
-				mUIGame4PlayerPokerWatch.ShowBuyTxt(buyMoney);
+				mUIGame4PlayerPokerWatch.SetLastNum(buyMoney);
 			}
 		}
 
@@ -556,7 +556,7 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.CancelTimerRun(true);
+					mUIGame4PlayerPokerGame.HideTimer();
 					IsPlayerFold = true;
 				}
 			}
@@ -564,7 +564,7 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.CancelTimerRun(true);
+					mUIGame4PlayerPokerWatch.HideTimer();
 					IsPlayerFold = true;
 				}
 			}
@@ -736,11 +736,11 @@ namespace Game5
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ClosePoker();
+				mUIGame4PlayerPokerWatch.InitPlayer();
 			}
 			if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
 			{
-				mUIGame4PlayerPokerGame.ClosePoker();
+				mUIGame4PlayerPokerGame.InitPlayer();
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
@@ -854,7 +854,7 @@ namespace Game5
 		{
 			if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
-				mUIGame4PlayerPokerWatch.ShowBuyTxt(buyMoney);
+				mUIGame4PlayerPokerWatch.SetLastNum(buyMoney);
 			}
 		}
 
@@ -1971,7 +1971,7 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.StartGame();
+					mUIGame4PlayerPokerGame.InitPlayer();
 					IsPlayerFold = true;
 				}
 			}
@@ -1979,7 +1979,7 @@ namespace Game5
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.StartGame();
+					mUIGame4PlayerPokerWatch.InitPlayer();
 					IsPlayerFold = true;
 				}
 			}
@@ -2013,14 +2013,14 @@ namespace Game5
 				case enPlayerMode.enPlayerMode_Game:
 					if (mUIGame4PlayerPokerGame != null)
 					{
-						mUIGame4PlayerPokerGame.CancelTimerRun(true);
+						mUIGame4PlayerPokerGame.HideTimer();
 						IsPlayerFold = true;
 					}
 					break;
 				case enPlayerMode.enPlayerMode_Watch:
 					if (mUIGame4PlayerPokerWatch != null)
 					{
-						mUIGame4PlayerPokerWatch.CancelTimerRun(true);
+						mUIGame4PlayerPokerWatch.HideTimer();
 						IsPlayerFold = true;
 					}
 					break;
@@ -2169,5 +2169,110 @@ namespace Game5
 		{
 			return mTurnAllChip;
 		}
+	
+		public bool IsBanker()
+		{
+			return UIGame5Root.GetInstance() != null && UIGame5Root.GetInstance().IsZhuangJia(mChairID);
+		}
+
+		private UIGame5PlayerPoker GetCurPoker()
+		{
+			return mMode == enPlayerMode.enPlayerMode_Game ? mUIGame4PlayerPokerGame : mUIGame4PlayerPokerWatch;
+		}
+
+		public GameObject GetImmediatePlayerIcon()
+		{
+			return mPokerRootObj;
+		}
+
+		public GameObject GetImmediatePlayerMoneyText()
+		{
+			UIGame5PlayerPoker poker = GetCurPoker();
+			return poker != null ? poker.gameObject : null;
+		}
+
+		public void HideGuideAni()
+		{
+			if (mInviteRootObj != null)
+			{
+				mInviteRootObj.SetActive(false);
+			}
+		}
+
+		// A free seat offers sitting down for a while (seconds), then goes back to the invite.
+		public void StartFreeSeatTimeCount(float seconds)
+		{
+			if (!string.IsNullOrEmpty(mID))
+			{
+				return;
+			}
+			SetSitdownShow(true);
+			DOTween.To(delegate(float t0) { }, 0f, 1f, seconds).OnComplete(delegate
+			{
+				if (this != null && string.IsNullOrEmpty(mID))
+				{
+					SetSitdownShow(false);
+				}
+			});
+		}
+
+		public void HidePlayerSelectAndCheck()
+		{
+			UIGame5PlayerPoker poker = GetCurPoker();
+			if (poker != null)
+			{
+				poker.MarkWait(false);
+			}
+		}
+
+		public void ShowPlayerSelectAndCheck()
+		{
+			UIGame5PlayerPoker poker = GetCurPoker();
+			if (poker != null && mIsPlaying)
+			{
+				poker.MarkWait(true);
+			}
+		}
+
+		// The player's bet of the round moves to the pot; then onMoved.
+		public void PlayerChipMove(System.Action onMoved, bool keepChip)
+		{
+			if (mPlayerStartUpChip == null || mTurnAllChip <= 0)
+			{
+				if (onMoved != null)
+				{
+					onMoved();
+				}
+				return;
+			}
+			mPlayerStartUpChip.SetPaoAniCallBack(false, mTurnAllChip, delegate
+			{
+				if (onMoved != null)
+				{
+					onMoved();
+				}
+			}, true);
+			if (!keepChip)
+			{
+				mTurnAllChip = 0L;
+			}
+		}
+
+		// The table's total after the bets moved in: the sequence pulses the text, which shows the new total.
+		public void SetTableJackPotText(Text jackPotText, long addNum, Sequence sequence)
+		{
+			// every player's move calls it with the same sequence: the total grows once.
+			if (sequence == null || sequence == sLastJackPotSequence)
+			{
+				return;
+			}
+			sLastJackPotSequence = sequence;
+			long total = 0L;
+			long.TryParse(jackPotText.text.Replace(",", string.Empty), out total);
+			jackPotText.text = GameDrawGold.NumToStrWithComma(total + addNum);
+			sequence.Play();
+		}
+
+		private static Sequence sLastJackPotSequence;
 	}
 }

@@ -11,7 +11,7 @@ public partial class UIGame5Root : MonoBehaviour
 {
 	private void HandleSelfEnterEvent()
 	{
-		ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomData();
+		ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 		if (sC_CMD_ROOM_ENTER_body != null)
 		{
 			if (!string.IsNullOrEmpty(PlayerWinHisStr))
@@ -30,7 +30,7 @@ public partial class UIGame5Root : MonoBehaviour
 					{
 						break;
 					}
-					uIGame5Player.SetPlayerInfo(num, -1);
+					uIGame5Player.SetPlayerPosition(num, -1);
 					num++;
 					num = ((num <= mMaxTableCapatily - 1) ? num : 0);
 				}
@@ -40,7 +40,7 @@ public partial class UIGame5Root : MonoBehaviour
 					{
 						break;
 					}
-					mGame4PlayerArray[i].InitSitDownStatusToHide();
+					mGame4PlayerArray[i].SetSitdownShow(false);
 				}
 			}
 			else
@@ -51,7 +51,7 @@ public partial class UIGame5Root : MonoBehaviour
 					{
 						break;
 					}
-					mGame4PlayerArray[i].InitSitDownStatusToShow();
+					mGame4PlayerArray[i].SetSitdownShow(true);
 				}
 				_InitTableStatus(sC_CMD_ROOM_ENTER_body.roomInfo.maxmember);
 				_UpdatePlayerChairs();
@@ -107,18 +107,18 @@ public partial class UIGame5Root : MonoBehaviour
 					}
 				}
 			}
-			LayerManager.CloseAllWindowForType(LayerManager.UIType.UT_Win);
-			LayerManager.CloseAllWindowForType(LayerManager.UIType.UT_Tips);
-			LayerManager.CloseAllWindowForType(LayerManager.UIType.UT_Other);
+			UIManager.CloseAllWindowForType(UIManager.UIType.UT_Win);
+			UIManager.CloseAllWindowForType(UIManager.UIType.UT_Tips);
+			UIManager.CloseAllWindowForType(UIManager.UIType.UT_Other);
 			if (sC_CMD_ROOM_ENTER_body.isReconnect)
 			{
-				GameObject gameObject = LayerManager.GetGameObject(E_UIWIN.WIN_TIPS_PAGE, false);
+				GameObject gameObject = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 				if (gameObject != null)
 				{
 					UITipsPage component = gameObject.GetComponent<UITipsPage>();
 					if (component != null)
 					{
-						component.ShowShortMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_GAME5_REVERT_OVER), 1f);
+						component.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_REVERT_OVER), 1f);
 					}
 				}
 			}
@@ -153,8 +153,8 @@ public partial class UIGame5Root : MonoBehaviour
 			{
 				empty = num2.ToString();
 			}
-			mTypeText.text = GetRoomType((enumRoomType)roomInfo.roomtype) + " " + empty;
-			mChipsText.text = Utility.FormatChipsShow(fixRoomTexasInfo.smallStake);
+			mTypeText.text = GetRoomType((RoomType)roomInfo.roomtype) + " " + empty;
+			mChipsText.text = GameDrawGold.NumToStrWithComma(fixRoomTexasInfo.smallStake);
 			mSmallBlind = fixRoomTexasInfo.smallStake;
 			mMaxPlayer = roomInfo.maxmember;
 			mGameID = sC_CMD_ROOM_ENTER_body.gameid;
@@ -175,7 +175,7 @@ public partial class UIGame5Root : MonoBehaviour
 			{
 				if (mSetOpenSet[mMaxPlayer, k] == 1)
 				{
-					mGame4PlayerArray[k].UpdateMode(PlayerMode.enPlayerMode_Default, false);
+					mGame4PlayerArray[k].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Default, false);
 				}
 			}
 			mLogicSeq = fixRoomTexasInfo.gameStatus.logicSeq;
@@ -252,7 +252,7 @@ public partial class UIGame5Root : MonoBehaviour
 				PlayAllinChipMoveAnimation(dominoData.potShow[i], mGame5AllinChipsRoot[i], false, 0f, false);
 				AddModifyChipsText(dominoData.potShow[i], mGame5AllinChipsText[i], false, true, delegate(long a)
 				{
-					mGame5AllinChipsText[potIndex].text = Utility.FormatChipsShow(a);
+					mGame5AllinChipsText[potIndex].text = GameDrawGold.NumToStrWithComma(a);
 				}, 0.5f);
 			}
 		}
@@ -283,7 +283,7 @@ public partial class UIGame5Root : MonoBehaviour
 	public void ShowJackPotWin(DominoProto.JackpotRes msg)
 	{
 		Debug.LogError("showJackPotWin");
-		GameObject gameObject = LayerManager.GetGameObject(E_UIWIN.WIN_GAME5_WIN_JACKPOT, false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_WINJACKPOT_GAME5, false);
 		if (gameObject != null)
 		{
 			UIGame5WinJackpotPage component = gameObject.GetComponent<UIGame5WinJackpotPage>();
@@ -317,7 +317,7 @@ public partial class UIGame5Root : MonoBehaviour
 				if (uIGame5Player != null)
 				{
 					Debug.LogError("SetFinaleJetton:" + cmpPlayerArray[i].playerid + ":" + cmpPlayerArray[i].totalJetton);
-					uIGame5Player.SetFinaleJetton(cmpPlayerArray[i].totalJetton);
+					uIGame5Player.SetPlayerCoinInfo(cmpPlayerArray[i].totalJetton);
 				}
 			}
 		}
@@ -325,7 +325,7 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private void AddMoveHistorySitDown(string name)
 	{
-		string text = LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_GAME5_MOVEHISTORY_SITDOWN);
+		string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_SITDOWN);
 		text = text.Replace("{NAME}", name);
 		AddMoveHistory(text);
 	}
@@ -338,15 +338,15 @@ public partial class UIGame5Root : MonoBehaviour
 		{
 			Debug.LogError("1.后台数据错误！！！");
 		}
-		LayerManager.CloseAllWindowForType(LayerManager.UIType.UT_Scoket);
+		UIManager.CloseAllWindowForType(UIManager.UIType.UT_Scoket);
 		mIsGameStart = false;
 		_UpdateBtns();
 		_ResetData();
 		SetCountDownStart(false);
 		for (int i = 0; i < mGamePlayerList.Count; i++)
 		{
-			mGamePlayerList[i].ResetForShowPK();
-			mGamePlayerList[i].MoveAllChipToPondAll();
+			mGamePlayerList[i].ClearShow();
+			mGamePlayerList[i].ClearTurnChip();
 		}
 		if (mUserBar != null)
 		{
@@ -356,7 +356,7 @@ public partial class UIGame5Root : MonoBehaviour
 		{
 			mTurnBar.FadeOutImmediately();
 		}
-		int charID = LMMonoSingleton<LobbyManager>.GetInstance().GetCharID();
+		int charID = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
 		DominoProto.PotCmpRes[] gameResult = dominoData.GameResult;
 		if (gameResult == null)
 		{
@@ -389,8 +389,8 @@ public partial class UIGame5Root : MonoBehaviour
 		{
 			yield return null;
 		}
-		GameObject gameObject = LayerManager.GetGameObject(E_UIWIN.WIN_GAME5_REPORT, false);
-		LayerManager.GetGameObject(E_UIWIN.WIN_GAME5_MOVEHIS, false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_HISTORYPAGE_GAME5, false);
+		UIManager.OpenPage(UIManager.S_FIVEDRAGONS_CHAT, false);
 		if (gameObject != null)
 		{
 			UIGame5HistoryPage component = gameObject.GetComponent<UIGame5HistoryPage>();
@@ -401,25 +401,25 @@ public partial class UIGame5Root : MonoBehaviour
 		}
 	}
 
-	private string GetRoomType(enumRoomType eType)
+	private string GetRoomType(RoomType eType)
 	{
 		string empty = string.Empty;
 		switch (eType)
 		{
-		case enumRoomType.enRoomType_Smallest:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_SAMLLEST);
+		case RoomType.enRoomType_Smallest:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLLEST);
 			break;
-		case enumRoomType.enRoomType_Small:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_SAMLL);
+		case RoomType.enRoomType_Small:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLL);
 			break;
-		case enumRoomType.enRoomType_Medium:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_MEDIUM);
+		case RoomType.enRoomType_Medium:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_MEDIUM);
 			break;
-		case enumRoomType.enRoomType_Large:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_LARGE);
+		case RoomType.enRoomType_Large:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_LARGE);
 			break;
-		case enumRoomType.enRoomType_VIP:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_VIP);
+		case RoomType.enRoomType_VIP:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_VIP);
 			break;
 		}
 		return empty;
@@ -447,9 +447,9 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private void GetZhuangJia()
 	{
-		if (LMMonoSingleton<LobbyManager>.GetInstance().GetSitChair() < 0)
+		if (LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId() < 0)
 		{
-			int maxmember = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomData().roomInfo.maxmember;
+			int maxmember = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.maxmember;
 			int num = 0;
 			LMMonoSingleton<LobbyManager>.GetInstance().SetZhuangjiaChair(0);
 			for (int i = 0; i < mSetOpenSet.GetLength(1); i++)
@@ -506,30 +506,30 @@ public partial class UIGame5Root : MonoBehaviour
 		PlayAllinChipMoveAnimation(tempNum, numShowText.transform.parent.gameObject, true, 0.1f, false);
 		AddModifyChipsText(tempNum, numShowText, false, true, delegate(long a)
 		{
-			numShowText.text = Utility.FormatChipsShow(a);
+			numShowText.text = GameDrawGold.NumToStrWithComma(a);
 		}, 0.5f);
 		AddModifyChipsText(mAllGameChip, mTableJackPotText, true, false, null, 0.5f);
 	}
 
-	private string GetRoomTypeText(enumRoomType eType)
+	private string GetRoomTypeText(RoomType eType)
 	{
 		string empty = string.Empty;
 		switch (eType)
 		{
-		case enumRoomType.enRoomType_Smallest:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_SAMLLEST);
+		case RoomType.enRoomType_Smallest:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLLEST);
 			break;
-		case enumRoomType.enRoomType_Small:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_SAMLL);
+		case RoomType.enRoomType_Small:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLL);
 			break;
-		case enumRoomType.enRoomType_Medium:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_MEDIUM);
+		case RoomType.enRoomType_Medium:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_MEDIUM);
 			break;
-		case enumRoomType.enRoomType_Large:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_LARGE);
+		case RoomType.enRoomType_Large:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_LARGE);
 			break;
-		case enumRoomType.enRoomType_VIP:
-			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LobbyLocKey.KEY_ROOMLIST_TAP_VIP);
+		case RoomType.enRoomType_VIP:
+			empty = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_VIP);
 			break;
 		}
 		return empty;
@@ -548,15 +548,15 @@ public partial class UIGame5Root : MonoBehaviour
 		string text = string.Empty;
 		if (bShowCheck)
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_GAME5_TIPS_NOTE_2);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_2);
 		}
 		if (num > 0)
 		{
-			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_GAME5_TIPS_NOTE_1), num);
+			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_1), num);
 		}
 		if (num2 > 0)
 		{
-			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_GAME5_TIPS_NOTE_0), num2);
+			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_0), num2);
 		}
 		return text;
 	}
@@ -564,24 +564,24 @@ public partial class UIGame5Root : MonoBehaviour
 	private void HandleUpdateStandUpEvent(int eventID, object param)
 	{
 		UnityEngine.Debug.Log(" ========================== HandleUpdateStandUpEvent ==========================");
-		int charID = LMMonoSingleton<LobbyManager>.GetInstance().GetCharID();
+		int charID = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
 		StandNtfInfo standNtfInfo = (StandNtfInfo)param;
-		if (MoveChipEventNeedRevertGame(standNtfInfo.standData.logicSeq))
+		if (ProcessNeedRevertGame(standNtfInfo.standData.logicSeq))
 		{
 			return;
 		}
 		int clientChair = standNtfInfo.clientChair;
-		AddMoveHistoryStandUp(mGamePlayerList[clientChair].GetPlayerName());
-		long currentChip = mGamePlayerList[clientChair].GetCurrentChip();
-		if (mGamePlayerList[clientChair].IsSelf())
+		AddMoveHistoryStandUp(mGamePlayerList[clientChair].GetUserName());
+		long currentChip = mGamePlayerList[clientChair].GetPlayerMoney();
+		if (mGamePlayerList[clientChair].IsSelfPlayer)
 		{
-			mGamePlayerList[clientChair].UpdateMode(PlayerMode.enPlayerMode_Watch, true);
+			mGamePlayerList[clientChair].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
 			CloseAllWinWindow();
 			mAddChipsButton.gameObject.SetActive(false);
 		}
-		ClientProto.SC_CMD_ROOM_ENTER_body enterRoomData = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomData();
+		ClientProto.SC_CMD_ROOM_ENTER_body enterRoomData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 		ClientProto.RoomMember[] memberlist = enterRoomData.memberlist;
-		mGamePlayerList[clientChair].UpdateChipToServerLast(currentChip);
+		mGamePlayerList[clientChair].SetPlayerTotalMoney(currentChip);
 		for (int i = 0; i < memberlist.Length; i++)
 		{
 			if (memberlist[i].chair == clientChair)
@@ -639,10 +639,10 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private void OnEnable()
 	{
-		mBackButton.onClick.AddListener(OnBackBtnClick);
+		mBackButton.onClick.AddListener(OpenBackPage);
 		mChatButton.onClick.AddListener(OnChatBtnClick);
 		mJackpotButton.onClick.AddListener(OnJackpotBtnClick);
-		mHistoryButton.onClick.AddListener(OnHistoryBtnClick);
+		mHistoryButton.onClick.AddListener(OpenHistoryPage);
 		mAddChipsButton.onClick.AddListener(OnAddChipsBtnClick);
 		mGame4ChipsText.text = "0";
 		curChipsLevel = 0;
@@ -656,15 +656,15 @@ public partial class UIGame5Root : MonoBehaviour
 		string text = string.Empty;
 		if (bShowCheck)
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_GAME5_TIPS_NOTE_2);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_2);
 		}
 		if (num > 0)
 		{
-			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_GAME5_TIPS_NOTE_1), num);
+			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_1), num);
 		}
 		if (num2 > 0)
 		{
-			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_GAME5_TIPS_NOTE_0), num2);
+			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_0), num2);
 		}
 		return text;
 	}
@@ -688,28 +688,28 @@ public partial class UIGame5Root : MonoBehaviour
 		switch (pBEvent.type)
 		{
 		case 14:
-			flag = MoveChipEventNeedRevertGame(pBEvent.LastHaichiData.logicSeq);
+			flag = ProcessNeedRevertGame(pBEvent.LastHaichiData.logicSeq);
 			break;
 		case 7:
-			flag = MoveChipEventNeedRevertGame(pBEvent.StartCmdResultData.logicSeq);
+			flag = ProcessNeedRevertGame(pBEvent.StartCmdResultData.logicSeq);
 			break;
 		case 1:
-			flag = MoveChipEventNeedRevertGame(pBEvent.CallPlayerData.logicSeq);
+			flag = ProcessNeedRevertGame(pBEvent.CallPlayerData.logicSeq);
 			break;
 		case 2:
-			flag = MoveChipEventNeedRevertGame(pBEvent.CheckPlayerData.logicSeq);
+			flag = ProcessNeedRevertGame(pBEvent.CheckPlayerData.logicSeq);
 			break;
 		case 3:
-			flag = MoveChipEventNeedRevertGame(pBEvent.FoldPlayerData.logicSeq);
+			flag = ProcessNeedRevertGame(pBEvent.FoldPlayerData.logicSeq);
 			break;
 		case 4:
-			flag = MoveChipEventNeedRevertGame(pBEvent.GameTurnData.logicSeq);
+			flag = ProcessNeedRevertGame(pBEvent.GameTurnData.logicSeq);
 			break;
 		case 5:
-			flag = MoveChipEventNeedRevertGame(pBEvent.PotListData.logicSeq);
+			flag = ProcessNeedRevertGame(pBEvent.PotListData.logicSeq);
 			break;
 		case 12:
-			flag = MoveChipEventNeedRevertGame(pBEvent.CompCardsResultData.logicSeq);
+			flag = ProcessNeedRevertGame(pBEvent.CompCardsResultData.logicSeq);
 			break;
 		}
 		if (flag)
@@ -787,11 +787,11 @@ public partial class UIGame5Root : MonoBehaviour
 		Debug.Log("openhistory:" + Time.realtimeSinceStartup);
 		if (mOpenHistoryPageTimes == 0)
 		{
-			GameNetCmd.SndCmdQueryReport();
+			SndCmdQueryReport();
 		}
 		mOpenHistoryPageTimes++;
-		GameObject gameObject = LayerManager.GetGameObject(E_UIWIN.WIN_GAME5_REPORT, false);
-		LayerManager.GetGameObject(E_UIWIN.WIN_GAME5_MOVEHIS, false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_HISTORYPAGE_GAME5, false);
+		UIManager.OpenPage(UIManager.S_FIVEDRAGONS_CHAT, false);
 		if (gameObject != null)
 		{
 			UIGame5HistoryPage component = gameObject.GetComponent<UIGame5HistoryPage>();
@@ -812,7 +812,7 @@ public partial class UIGame5Root : MonoBehaviour
 				i = 0;
 				while (i < mGame4PlayerArray.Length)
 				{
-					if (mGame4PlayerArray[i].GetClientChair() == mCurSitNum)
+					if (mGame4PlayerArray[i].ChairID == mCurSitNum)
 					{
 						int index = (i + 1) % mGame4PlayerArray.Length;
 						if (mGame4PlayerArray[index].GetImmediatePlayerIcon() != null)
@@ -843,7 +843,7 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private void AddMoveHistoryStandUp(string name)
 	{
-		string text = LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_GAME5_MOVEHISTORY_STANDUP);
+		string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_STANDUP);
 		text = text.Replace("{NAME}", name);
 		AddMoveHistory(text);
 	}
@@ -864,7 +864,7 @@ public partial class UIGame5Root : MonoBehaviour
 		{
 			mBackAnimator.Play("ui_quan", 0, 0f);
 		}
-		GameObject gameObject = LayerManager.GetGameObject(E_UIWIN.WIN_GAME5_BACK, false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_FIVEDRAGONS_BACK, false);
 		if (gameObject != null)
 		{
 			UIGame5BackPage[] componentsInChildren = gameObject.GetComponentsInChildren<UIGame5BackPage>();

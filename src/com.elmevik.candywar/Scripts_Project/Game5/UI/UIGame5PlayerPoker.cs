@@ -281,9 +281,9 @@ namespace Game5
             mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(headId);
             if (mZhangJiaImage != null)
             {
-                bool mBClick = UIGame5Root.GetInstance().GetIsClickZhuang(mRoomMember.chair);
+                bool mBClick = UIGame5Root.GetInstance().IsZhuangJia(mRoomMember.chair);
             }
-            Sprite defaultSpt = UIGame5Root.GetInstance().GetCardSptByIndex(0);
+            Sprite defaultSpt = UIGame5Root.GetInstance().GetCardSprite(0);
             for (int i = 0; i < mOpenPokerArray.Length; i++)
             {
                 mOpenPokerArray[i].sprite = defaultSpt;
@@ -576,7 +576,7 @@ namespace Game5
             }
 
             mFourthCardCount = -1;
-            Sprite spriteDefault = UIGame5Root.GetInstance().GetCardSptByIndex(0);
+            Sprite spriteDefault = UIGame5Root.GetInstance().GetCardSprite(0);
 
             for (int i = 0; i < mOpenPokerArray.Length; i++)
             {
@@ -742,7 +742,7 @@ namespace Game5
             }
 
             if (mOpenPokerArray.Length == 4 && null != mOpenPokerArray[3]
-                && mOpenPokerArray[3].sprite != UIGame5Root.GetInstance().GetCardSptByIndex(0))
+                && mOpenPokerArray[3].sprite != UIGame5Root.GetInstance().GetCardSprite(0))
             {
                 mOpenPokerArray[3].gameObject.SetActive(true);
             }
@@ -1590,12 +1590,12 @@ namespace Game5
 
             int gePoint = point % 10;
             int shiPoint = (point / 10) % 10;
-            image.sprite = UIGame5Root.GetInstance().GetCardSptByIndex(1);
+            image.sprite = UIGame5Root.GetInstance().GetCardSprite(1);
 
             if (shiPoint > 0)
             {
                 image.gameObject.transform.Find("PokerUp").GetComponent<Image>().enabled = true;
-                image.gameObject.transform.Find("PokerUp").GetComponent<Image>().sprite = UIGame5Root.GetInstance().GetCardSptByIndex(shiPoint + 1);
+                image.gameObject.transform.Find("PokerUp").GetComponent<Image>().sprite = UIGame5Root.GetInstance().GetCardSprite(shiPoint + 1);
             }
             else
             {
@@ -1605,7 +1605,7 @@ namespace Game5
             if (gePoint > 0)
             {
                 image.gameObject.transform.Find("PokerDown").GetComponent<Image>().enabled = true;
-                image.gameObject.transform.Find("PokerDown").GetComponent<Image>().sprite = UIGame5Root.GetInstance().GetCardSptByIndex(gePoint + 1);
+                image.gameObject.transform.Find("PokerDown").GetComponent<Image>().sprite = UIGame5Root.GetInstance().GetCardSprite(gePoint + 1);
             }
             else
             {
@@ -1961,6 +1961,105 @@ namespace Game5
             tempNum2 = tempNum2 % 10;
             mNewPoint[0] = tempNum1;
             mNewPoint[1] = tempNum2;
+        }
+    
+        private const int TURN_TIME = 15;
+
+        public void ShowTimeClock()
+        {
+            ShowTimer(TURN_TIME, TURN_TIME);
+        }
+
+        // The countdown of a turn that started pushTime seconds ago (checkString: the state shown, as the wait mark).
+        public void SetTimerCount(string checkString, float pushTime)
+        {
+            int remain = pushTime < 0 ? TURN_TIME : Mathf.Max(0, TURN_TIME - (int)pushTime);
+            if (remain > 0)
+            {
+                ShowTimer(TURN_TIME, remain);
+            }
+            else
+            {
+                HideTimer();
+            }
+            MarkWait(!string.IsNullOrEmpty(checkString));
+        }
+
+        // Back from "all in" to the chips left.
+        public void CancelAllIn()
+        {
+            SetLastNum(GetChips(), false);
+        }
+
+        public void CancelChipDelay()
+        {
+            DOTween.Kill(mChipsText);
+        }
+
+        public void ClearShow()
+        {
+            HideLoseText();
+            if (mPlayerResult != null)
+            {
+                mPlayerResult.Hide();
+            }
+            mCardTypeAndFee.text = string.Empty;
+        }
+
+        public void CloseHis()
+        {
+            for (int i = 0; i < mOpenPokerMaskArray.Length; i++)
+            {
+                mOpenPokerMaskArray[i].gameObject.SetActive(false);
+            }
+        }
+
+        public Transform GetPokerTransform()
+        {
+            return mHandCardRoot.transform;
+        }
+
+        public void SetFinallyTotalMoney(UIGame5PlayerChip.enFinallyType type, bool ignoreImg)
+        {
+            mPlayerChip.SetFinallyMoney(false, 0L, type, ignoreImg);
+        }
+
+        // The seat's layout at a 5 or 7 seat table: the chip spot and the surprise card's spot.
+        public void SetPositionData(int roomCount, bool isPlaying)
+        {
+            mPlayerChip.Replay(roomCount);
+            Transform surprise = roomCount == 7 ? mSurpriseCardPtn7 : mSurpriseCardPtn5;
+            if (mSurpriseCardImg != null && surprise != null)
+            {
+                mSurpriseCardImg.transform.position = surprise.position;
+            }
+            MarkGray(!isPlaying && mRoomMember != null);
+        }
+
+        // The card points under the hand (the two pairs' points) shown or hidden.
+        public void SetTexasTypeForShow(bool show)
+        {
+            for (int i = 0; i < mCardPointText.Length; i++)
+            {
+                mCardPointText[i].gameObject.SetActive(show);
+            }
+        }
+
+        // A chat emote (index) from the player: the bubble of the seat shows it.
+        public void ShowTalk(int index, int type)
+        {
+            UIGame5Player player = GetComponentInParent<UIGame5Player>();
+            if (player != null)
+            {
+                player.SetTalk(type == 0, index.ToString(), null);
+            }
+        }
+
+        // Whether this hand is the player's own (squeezable) one, and the seat's turn index for the deal.
+        public void UpdateGamePlayer(bool isGamePlayer, int turn)
+        {
+            mIsPlayer = isGamePlayer;
+            mFourthCardCount = turn;
         }
     }
 }

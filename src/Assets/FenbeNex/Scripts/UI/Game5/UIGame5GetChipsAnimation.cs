@@ -29,7 +29,7 @@ namespace Game5
         public void Play(long data,long returnData,UIGame5PlayerPoker userId)
         {
 
-            mPlayerId= userId.SeatPlayerId;
+            mPlayerId= userId.GetDBID();
             if (!transform.IsChildOf(mFather))
             {
                 transform.SetParent(mFather);
@@ -40,7 +40,7 @@ namespace Game5
             }
 
             mRootImage.transform.position = mTargetTrans.position;
-            mChipsText.text = UnitUtils.FormatChip(data);
+            mChipsText.text = GameDrawGold.NumToStrWithComma(data);
             UpdateRectTranformWidth();
             mRootImage.gameObject.SetActive(true);
             mRootImage.rectTransform.DOMove(mInitPos, 1.5f).SetEase(Ease.OutQuad)
@@ -49,9 +49,9 @@ namespace Game5
               {
                     mRootImage.gameObject.SetActive(false);
                     mRootImage.transform.position = mInitPos;
-                  if (userId.SeatPlayerId == this.mPlayerId)
+                  if (userId.GetDBID() == this.mPlayerId)
                     {
-                        userId.UpdatePlayerxtMoney(returnData, false);
+                        userId.SetLastNum(returnData, false);
                     }
               }
               );
@@ -77,7 +77,7 @@ namespace Game5
         /// <param name="userId">玩家Id</param>
         public void PlayGetChips(long data, long returnData, UIGame5PlayerPoker userId)
         {
-            mPlayerId = userId.SeatPlayerId;
+            mPlayerId = userId.GetDBID();
             if (!transform.IsChildOf(mFather))
             {
                 transform.SetParent(mFather);
@@ -88,7 +88,7 @@ namespace Game5
             }
 
             mRootImage.transform.position = mTargetTrans.position;
-            mChipsText.text = UnitUtils.FormatChip(data);
+            mChipsText.text = GameDrawGold.NumToStrWithComma(data);
             UpdateRectTranformWidth();
             mRootImage.gameObject.SetActive(true);
             mRootImage.rectTransform.DOMove(mInitPos, 1.5f).SetEase(Ease.OutQuad)
@@ -97,9 +97,9 @@ namespace Game5
                 {
                     mRootImage.gameObject.SetActive(false);
                     mRootImage.transform.position = mInitPos;
-                    if (userId.SeatPlayerId == this.mPlayerId)
+                    if (userId.GetDBID() == this.mPlayerId)
                     {
-                        userId.UpdatePlayerxtMoney(returnData, false);
+                        userId.SetLastNum(returnData, false);
                     }
                 }
             );
