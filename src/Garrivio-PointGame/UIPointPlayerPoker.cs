@@ -1301,7 +1301,7 @@ namespace PointGame
 
         private void OnClickPlayerInfo()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConst.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             // 单人测试
             if (MiscHelper.GetCurPlayUserId().Equals(LMMonoSingleton<UGUIHelper>.GetInstance().UITips().name))
             {
@@ -1725,7 +1725,7 @@ namespace PointGame
         /// <param name="FourCardCount">最后一张牌</param>
         IEnumerator PlayPaizhuoziCor(bool IsDropDelay, int FourCardCount)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConst.DOMINO_THROW_CARD));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_THROW_CARD);
             if (mPsRootGo != null)
             {
                 mPsRootGo.SetActive(false);

@@ -880,7 +880,7 @@ namespace PointGame
 				return;
 			}
 			Debug.Log("坐下:" + mChairID);
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
 			long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 			GameObject gameObject = UIManager.OpenPage(mn.bac(), false);
 			if (gameObject != null)
@@ -899,7 +899,7 @@ namespace PointGame
 
 		private void OnInviteClick()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
 			Debug.Log("邀请好友");
 		}
 	}

@@ -48,7 +48,7 @@ public partial class RootForPointGame : MonoBehaviour
 		var potChipRoot = GetMainPotChipRoot(addChipCount != 0);
 		if (addChipCount != 0)
 		{
-            SoundManager.GetInstance().PlayOneShot(LocManager.GetInstance().GetText(LocalSoundKey.DOMINO_ADD_CHIPS));
+            SoundManager.GetInstance().PlayEffect(AudioId.DOMINO_ADD_CHIPS);
 		}
 
 		for (int i = 0; i < mGamePlayerList.Count; ++i)

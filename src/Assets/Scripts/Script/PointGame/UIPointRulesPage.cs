@@ -32,7 +32,7 @@ namespace PointGame
         //////////////////////////////////////////////////////////////////////////////////
         private void OnPage1RightBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundGivenClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(BundlePath.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             SetPageStatus(false, true, false, false);
             if (mAnotherRulePageForVertical != null)
             {
@@ -42,7 +42,7 @@ namespace PointGame
         //////////////////////////////////////////////////////////////////////////////////
         private void OnPage2LeftBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundGivenClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(BundlePath.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             SetPageStatus(true, false, false, false);
             if (mAnotherRulePageForVertical != null)
             {
@@ -52,7 +52,7 @@ namespace PointGame
         //////////////////////////////////////////////////////////////////////////////////
         private void OnPage2RightBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundGivenClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(BundlePath.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             SetPageStatus(false, false, true, false);
             if (mAnotherRulePageForVertical != null)
             {
@@ -62,7 +62,7 @@ namespace PointGame
         //////////////////////////////////////////////////////////////////////////////////
         private void OnPage3LeftBtn()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundGivenClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(BundlePath.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             SetPageStatus(false, true, false, false);
             if (mAnotherRulePageForVertical != null)
             {
@@ -72,7 +72,7 @@ namespace PointGame
         //////////////////////////////////////////////////////////////////////////////////
         private void OnPage3RightBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundGivenClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(BundlePath.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             SetPageStatus(false, false, false, true);
             if (mAnotherRulePageForVertical != null)
             {
@@ -82,7 +82,7 @@ namespace PointGame
         //////////////////////////////////////////////////////////////////////////////////
         private void OnPage4LeftBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundGivenClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(BundlePath.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             SetPageStatus(false, false, true, false);
             if (mAnotherRulePageForVertical != null)
             {
@@ -111,8 +111,8 @@ namespace PointGame
         //////////////////////////////////////////////////////////////////////////////
         void OnCloseBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundGivenClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(BundlePath.DOMINO_CLICK));
-            UGUIHelper.HideUIRules(LMMonoSingleton<UGUIHelper>.GetInstance().GetCommonBackgroundLayer());
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
+            UIManager.RemovePageByName(UIManager.GetCurTopPageName());
         }
     }
 }

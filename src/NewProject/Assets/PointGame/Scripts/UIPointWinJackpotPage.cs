@@ -48,7 +48,7 @@ namespace PointGame
         IEnumerator GetWinCoin(float time)
         {
             yield return new WaitForSeconds(time);
-            GameMain.RemoveJackpotTimer(GameMain.instance);
+            UIManager.RemovePageByName(UIManager.GetCurTopPageName());
         }
         //////////////////////////////////////////////////////////////////////////////
         public void OnShowJackpotPage(int showMoney, float endTime)

@@ -7,4 +7,7 @@ public enum AudioId
     DOMINO_SEND_CARD,
     DOMINO_THROW_CARD,
     DOMINO_PEEP_CARD,
+    DOMINO_TIME_OUT,
+    DOMINO_CLOSE,
+    DOMINO_TRUN_ON,
 }

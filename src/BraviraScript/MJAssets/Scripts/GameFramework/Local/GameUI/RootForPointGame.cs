@@ -818,7 +818,7 @@ public partial class RootForPointGame : MonoBehaviour
                 SetTextProperty(mAllGameChip, mTableJackPotText, true, false, null, 0.5f);
 
                 //胜利金币增加音效
-                LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().GetClipByType(BinaryID.DOMINO_GET_CHIPS));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_GET_CHIPS);
                 m_3DController.WinChip(vMyPlayer.GetChair(), gold, total, cmpPlayerList[j].feeJetton, true);
             }
         }
@@ -956,7 +956,7 @@ public partial class RootForPointGame : MonoBehaviour
     /// </summary>
     void __AddChips()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().GetClipByType(BinaryID.DOMINO_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
         long vCoin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
         SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().RoomEnterData();
         FixRoomTexasInfo vRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(vEnterData.roomInfo.fixRoomPrivate);

@@ -71,7 +71,7 @@ public partial class RootForPointGame : MonoBehaviour
             var jackpotWIn = objToggle.GetComponent<UIPointWinJackpotPage>();
             if (jackpotWIn != null)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSoundFileByKey(BaseSoundFile.DOMINO_JACKPOT));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_JACKPOT);
                 jackpotWIn.ShowWinJackpot(vo9.winJetton, 3f);
             }
         }
@@ -206,7 +206,7 @@ public partial class RootForPointGame : MonoBehaviour
 
     void HandleBackButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSoundFileByKey(BaseSoundFile.DOMINO_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
         if (mBackAnimator != null)
         {
             mBackAnimator.Play("ui_quan", 0, 0f);
@@ -255,7 +255,7 @@ public partial class RootForPointGame : MonoBehaviour
 			var effect_winjackpot = objToggle.GetComponent<UIPointWinJackpotPage> ();
 			if (effect_winjackpot != null) 
 			{
-                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSoundFileByKey(BaseSoundFile.DOMINO_JACKPOT));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_JACKPOT);
                 effect_winjackpot.ShowWinJackpot( msg.winJetton, 3f);
 			}
 		}
@@ -662,7 +662,7 @@ public partial class RootForPointGame : MonoBehaviour
             {
                 long betJetton = mGamePlayerList[chairId].GetBetJetton();
                 long jetton = mGamePlayerList[chairId].GetJetton();
-                LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetSoundFileByKey(BaseSoundFile.DOMINO_TRUN_ON));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_TRUN_ON);
                 mTurnBar.ShowTurn(msg, betJetton, jetton);
             }
         }

@@ -3,9 +3,9 @@ namespace PointGame
     using UnityEngine;
     using System;
     using UnityEngine.UI;
-    using Common;
+    using ClientProto;
     using DG.Tweening;
-    using Protocol;
+    using DominoProto;
 
     public class UIGamePointBuyJackpot : MonoBehaviour
     {
@@ -72,7 +72,7 @@ namespace PointGame
 
         void OnDisable()
         {
-            MsgDispatcher.UnRegisterMsgHandler("5", SUB_CMD_BUY_JACKPOT, OnSCResultBuyJackpotMsg);
+            Network.byy("5", SUB_CMD_BUY_JACKPOT, OnSCResultBuyJackpotMsg);
 
             m500Button.onClick.RemoveListener(OnClickBuy1Btn);
             m1000Button.onClick.RemoveListener(OnClickBuy2Btn);
@@ -119,12 +119,12 @@ namespace PointGame
         private void CS_SendBuy1Msg(int buySum)
         {
             string json = JsonUtility.ToJson(new DominoProto.CS_SUBS_BUY_JACKPOT{jackpotVal = buySum});
-            NetworkManager.SendMessage(S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, SUB_CMD_BUY_JACKPOT, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, SUB_CMD_BUY_JACKPOT, json);
         }
 
         private void OnClickBuy1Btn()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AudioKeyDef.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             var myInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 
             if(myInfo != null)
@@ -143,7 +143,7 @@ namespace PointGame
 
         private void OnClickBuy2Btn()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AudioKeyDef.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             var myInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 
             if(myInfo != null)
@@ -162,7 +162,7 @@ namespace PointGame
 
         private void OnClickBuy3Btn()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AudioKeyDef.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             var myInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 
             if(myInfo != null)
@@ -206,7 +206,7 @@ namespace PointGame
 
         void OnEnable()
         {
-            MsgDispatcher.RegisterMsgHandler("5", SUB_CMD_BUY_JACKPOT, OnSCResultBuyJackpotMsg);
+            Network.byx("5", SUB_CMD_BUY_JACKPOT, OnSCResultBuyJackpotMsg);
 
             m500Button.onClick.AddListener(OnClickBuy1Btn);
             m1000Button.onClick.AddListener(OnClickBuy2Btn);
@@ -246,9 +246,9 @@ namespace PointGame
             mBuyJackpotMoney1 = buyJackpotMoney;
             mBuyJackpotMoney2 = buyJackpotMoney2;
             mBuyJackpotMoney3 = buyJackpotMoney3;
-            m500Text.text = DMoneyConvertNewHelper.ConvertMoney(buyJackpotMoney, 1);
-            m1000Text.text = DMoneyConvertNewHelper.ConvertMoney(buyJackpotMoney2, 1);
-            m2000Text.text = DMoneyConvertNewHelper.ConvertMoney(buyJackpotMoney3, 1);
+            m500Text.text = GameDrawGold.NumToStrWithComma(buyJackpotMoney);
+            m1000Text.text = GameDrawGold.NumToStrWithComma(buyJackpotMoney2);
+            m2000Text.text = GameDrawGold.NumToStrWithComma(buyJackpotMoney3);
 
             if(buyJackpotMoney <= 0)
             {

@@ -1,4 +1,4 @@
-using Protocol;
+using DominoProto;
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -166,7 +166,7 @@ public class UIPointDragCard : MonoBehaviour, UnityEngine.EventSystems.IDragHand
         this.mIsCardBack = false;
         this.mIsBackStart = true;
         this.mCardGo.transform.localPosition = this.m_CardStartTf.localPosition;
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByKey(AudioKeyDef.DOMINO_PEEP_CARD));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_PEEP_CARD);
     }
 
     public void OpenCard()

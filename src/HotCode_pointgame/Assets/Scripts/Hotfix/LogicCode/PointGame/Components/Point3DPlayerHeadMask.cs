@@ -59,7 +59,7 @@ namespace PointGame
                     RefreshMaskColor();
                     if (mIsPlayrLastThreeSound == false && mTotalTime - (Time.realtimeSinceStartup - mStartChangeTime) <= 3)
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_TIME_OUT));
+                        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_TIME_OUT);
                         mIsPlayrLastThreeSound = true;
                     }
                 }

@@ -217,7 +217,7 @@ namespace PointGame
 
         private void ShowPlayerDetail()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             var topGo = LMMonoSingleton<UGUIHelper>.GetInstance().paj();
             if (UIManager.GetCurTopPageName().Equals(topGo.name))
             {
@@ -468,7 +468,7 @@ namespace PointGame
                 return;
             }
             Debug.Log("坐下:" + _chairId);
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             var cur = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 
             GameObject runningPage = UIManager.OpenPage(mn.bac(), false);
@@ -625,7 +625,7 @@ namespace PointGame
 
         private void InviteFriend()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bun(bp.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             Debug.Log("邀请好友");
         }
 

@@ -67,7 +67,7 @@ namespace PointGame
             {
                 num = int.Parse(member.icon);
             }
-            this.mHeadIconImage.sprite = HeadIconUtil.GetHeadIcon(num);
+            this.mHeadIconImage.sprite = UIManager.GetImageSpriteByAtlas(num);
             if (member.id != LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id)
             {
                 this.mChipsAll.transform.parent.gameObject.SetActive(false);
@@ -75,10 +75,10 @@ namespace PointGame
             else
             {
                 this.mChipsAll.transform.parent.gameObject.SetActive(true);
-                this.mChipsAll.text = NumberFormatUtil.FormatChips(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - member.jetton);
+                this.mChipsAll.text = GameDrawGold.NumToStrWithComma(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - member.jetton);
                 this.ResizeChipsText(this.mChipsAll);
             }
-            this.mChips.text = NumberFormatUtil.FormatChips(member.jetton);
+            this.mChips.text = GameDrawGold.NumToStrWithComma(member.jetton);
             this.ResizeChipsText(this.mChips);
             this.mNameText.text = member.name;
             Tweener tweener = TweenSettingsExtensions.SetEase<Tweener>(TweenSettingsExtensions.SetDelay<Tweener>(ShortcutExtensions46.DOAnchorPosX(this.mRootImage.rectTransform, 0f, 0.4f, false), 0.1f), Ease.OutQuad);
@@ -101,13 +101,13 @@ namespace PointGame
 
         private void OnCloseClicked()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundPath(SoundKeys.DOMINO_CLOSE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLOSE);
             this.Hide();
         }
 
         private static void OnHideComplete()
         {
-            UGUIHelper.CloseWindow(LMMonoSingleton<UGUIHelper>.GetInstance().GetTopWindow());
+            UIManager.RemovePageByName(UIManager.GetCurTopPageName());
         }
 
         private static void OnShowComplete()
