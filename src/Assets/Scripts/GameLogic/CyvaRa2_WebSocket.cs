@@ -247,9 +247,9 @@ public static partial class Network
 		{
 			num = UIGame4Root.GetInstance().GetLogicSeq();
 		}
-		else if (UIGame5Root.gdn() != null)
+		else if (UIGame5Root.GetInstance() != null)
 		{
-			num = UIGame5Root.gdn().gek();
+			num = UIGame5Root.GetInstance().GetLogicSeq();
 		}
 		else if (UIGame6Root.GetInstance() != null)
 		{
