@@ -1,4 +1,3 @@
-using Assets.Scripts.Model;
 using LotteryProto;
 using System.Collections;
 using System.Collections.Generic;
@@ -112,7 +111,7 @@ public class Game13Item : MonoBehaviour
 
     private void IniBottomBtn(Transform pData, int currentId)
     {
-        UIGame40Root.GetObject().btnData = UIGame40Root.BtnData.num;
+        UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.num;
         ShowPointer(pData);
         index = currentId;
         curBtn = pData.gameObject;
@@ -166,7 +165,7 @@ public class Game13Item : MonoBehaviour
     public void setOddsN(int pData)
     {
         oddsN = pData / 10000f;
-        WriteAllCoinData.WriteBetData(txtOdds, pData);
+        WriteAllCoinData.WriteNoColorMoney(txtOdds, pData);
     }
 
     public int getState()
@@ -223,11 +222,11 @@ public class Game13Item : MonoBehaviour
                 curBet = curBet.Substring(0, curBet.Length - 1);
             }
         }
-        else if (curBet == string.Empty && pData != 0 && curBet.Length < UIGame40Root.GetObject().betCount)
+        else if (curBet == string.Empty && pData != 0 && curBet.Length < UIGame40Root.GetInstance().betCount)
         {
             curBet += pData;
         }
-        else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetObject().betCount)
+        else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetInstance().betCount)
         {
             curBet += pData;
         }
@@ -326,15 +325,15 @@ public class Game13Item : MonoBehaviour
 
         if (oddsN >= 0)
         {
-            txtDiscount.text = mp.wip((long)(tmpOriNum * (pDataDis / 10000f)));
-            txtSubtotal.text = mp.wip((long)(tmpOriNum - (tmpOriNum * (pDataDis / 10000f))));
+            txtDiscount.text = MathUtil.GetNumberString((long)(tmpOriNum * (pDataDis / 10000f)));
+            txtSubtotal.text = MathUtil.GetNumberString((long)(tmpOriNum - (tmpOriNum * (pDataDis / 10000f))));
             discN = (tmpOriNum * (pDataDis / 10000f));
             subtoN = tmpOriNum - (tmpOriNum * (pDataDis / 10000f));
         }
         else
         {
-            txtDiscount.text = mp.wip((long)(((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
-            txtSubtotal.text = mp.wip((long)(tmpOriNum * (oddsN * -1f) + tmpOriNum - ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
+            txtDiscount.text = MathUtil.GetNumberString((long)(((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
+            txtSubtotal.text = MathUtil.GetNumberString((long)(tmpOriNum * (oddsN * -1f) + tmpOriNum - ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
             Debug.Log("当前的ODDS: " + oddsN + " 当前的discount：" + curDisNum);
 
             discN = ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f));
@@ -384,15 +383,15 @@ public class Game13Item : MonoBehaviour
     public oneBet GetBetData()
     {
         oneBet tmpReturn = new oneBet();
-        tmpReturn.countryType = UIGame40Root.GetObject().curCountryId;
+        tmpReturn.countryType = UIGame40Root.GetInstance().curCountryId;
 
-        if (UIGame40Root.GetObject().curGameId >= 4)
+        if (UIGame40Root.GetInstance().curGameId >= 4)
         {
-            tmpReturn.roomType = UIGame40Root.GetObject().curGameId;
+            tmpReturn.roomType = UIGame40Root.GetInstance().curGameId;
         }
         else
         {
-            tmpReturn.roomType = UIGame40Root.GetObject().speace4D;
+            tmpReturn.roomType = UIGame40Root.GetInstance().speace4D;
         }
 
         tmpReturn.betType = numType;
@@ -481,11 +480,11 @@ public class Game13Item : MonoBehaviour
     {
         if (numBet[0] == -1 || numBet[1] == -1)
         {
-            UIGame40Root.GetObject().SetRed(false);
+            UIGame40Root.GetInstance().SetOddsState(false);
         }
         else
         {
-            UIGame40Root.GetObject().SetRed(true);
+            UIGame40Root.GetInstance().SetOddsState(true);
         }
     }
 
@@ -501,7 +500,7 @@ public class Game13Item : MonoBehaviour
 
     void ClickBetNum(Transform thisTran, int pData)
     {
-        UIGame40Root.GetObject().btnData = UIGame40Root.BtnData.num;
+        UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.num;
         ShowPointer(thisTran);
         index = pData;
         curBtn = thisTran.gameObject;
@@ -520,9 +519,9 @@ public class Game13Item : MonoBehaviour
     void ShowPointer(Transform thisTran)
     {
         StopCoroutine("LoopFlash");
-        UIGame40Root.GetObject().ResetPointerLine();
-        UIGame40Root.GetObject().ResetGame13Animation();
-        UIGame40Root.GetObject().SetRoomNum(curItemId);
+        UIGame40Root.GetInstance().CloseAllBetBg();
+        UIGame40Root.GetInstance().ClearAllUsedBtn();
+        UIGame40Root.GetInstance().SureColBtn(curItemId);
         thisTran.Find("ImageBg").gameObject.SetActive(true);
         thisTran.Find("Texth").gameObject.SetActive(false);
 
@@ -579,15 +578,15 @@ public class Game13Item : MonoBehaviour
     {
         LotteryProto.oneBet tmpReturn = new LotteryProto.oneBet();
 
-        tmpReturn.countryType = UIGame40Root.GetObject().curCountryId;
+        tmpReturn.countryType = UIGame40Root.GetInstance().curCountryId;
 
-        if (UIGame40Root.GetObject().curGameId >= 4)
+        if (UIGame40Root.GetInstance().curGameId >= 4)
         {
-            tmpReturn.roomType = UIGame40Root.GetObject().curGameId;
+            tmpReturn.roomType = UIGame40Root.GetInstance().curGameId;
         }
         else
         {
-            tmpReturn.roomType = UIGame40Root.GetObject().speace4D;
+            tmpReturn.roomType = UIGame40Root.GetInstance().speace4D;
         }
         tmpReturn.betType = numType;
         tmpReturn.betNumber = "0";
@@ -624,7 +623,7 @@ public class Game13Item : MonoBehaviour
     public void setRoomOdds(int pData)
     {
         oddsN = pData / 10000f;
-        WriteAllCoinData.WriteBetData(txtOdds, pData);
+        WriteAllCoinData.WriteNoColorMoney(txtOdds, pData);
     }
 
     public void ClearData0()
@@ -641,7 +640,7 @@ public class Game13Item : MonoBehaviour
 
     void ClickUiType0(Transform thisTran)
     {
-        UIGame40Root.GetObject().btnData = UIGame40Root.BtnData.bet;
+        UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.bet;
         ShowPointer(thisTran);
         curBtn = thisTran.gameObject;
         if (curBet != string.Empty)
@@ -670,11 +669,11 @@ public class Game13Item : MonoBehaviour
                 curBet = curBet.Substring(0, curBet.Length - 1);
             }
         }
-        else if (curBet == string.Empty && pData != 0 && curBet.Length < UIGame40Root.GetObject().betCount)
+        else if (curBet == string.Empty && pData != 0 && curBet.Length < UIGame40Root.GetInstance().betCount)
         {
             curBet += pData;
         }
-        else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetObject().betCount)
+        else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetInstance().betCount)
         {
             curBet += pData;
         }
@@ -770,15 +769,15 @@ public class Game13Item : MonoBehaviour
 
         if (oddsN >= 0)
         {
-            txtDiscount.text = mp.wip((long)(tmpOriNum * (pDataDis / 10000f)));
-            txtSubtotal.text = mp.wip((long)(tmpOriNum - (tmpOriNum * (pDataDis / 10000f))));
+            txtDiscount.text = MathUtil.GetNumberString((long)(tmpOriNum * (pDataDis / 10000f)));
+            txtSubtotal.text = MathUtil.GetNumberString((long)(tmpOriNum - (tmpOriNum * (pDataDis / 10000f))));
             discN = (tmpOriNum * (pDataDis / 10000f));
             subtoN = tmpOriNum - (tmpOriNum * (pDataDis / 10000f));
         }
         else
         {
-            txtDiscount.text = mp.wip((long)(((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
-            txtSubtotal.text = mp.wip((long)(tmpOriNum * (oddsN * -1f) + tmpOriNum - ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
+            txtDiscount.text = MathUtil.GetNumberString((long)(((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
+            txtSubtotal.text = MathUtil.GetNumberString((long)(tmpOriNum * (oddsN * -1f) + tmpOriNum - ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
             Debug.Log("当前的ODDS: " + oddsN + " 当前的discount：" + curDisNum);
 
             discN = ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f));

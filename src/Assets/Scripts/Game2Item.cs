@@ -50,7 +50,7 @@ public class Game2Item : MonoBehaviour {
     /// </summary>
     /// <param name="a"></param>
     private void NumsButtonEvent (Transform a, int k) {
-        UIGame40Root.Instance.btnData = UIGame40Root.BtnEventState.num;
+        UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.num;
         OnButton(a);
         index = k;
         curBtn = a.gameObject;
@@ -69,7 +69,7 @@ public class Game2Item : MonoBehaviour {
     /// 金币按钮事件
     /// </summary>
     private void OnCoinBtnEvnet () {
-        UIGame40Root.Instance.btnData = UIGame40Root.BtnEventState.bet;
+        UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.bet;
         OnButton(payBet.transform);
         curBtn = payBet.gameObject;
         if (curBet != string.Empty) {
@@ -95,9 +95,9 @@ public class Game2Item : MonoBehaviour {
     /// <param name="a">按钮上面的数字</param>
     private void OnButton (Transform a) {
         StopCoroutine("LoopFlash");
-        UIGame40Root.Instance.SetAllItemBtnFlashOrFallColor();
-        UIGame40Root.Instance.SetShowBotNumText();
-        UIGame40Root.Instance.CloseBtnSprite(curItemId);
+        UIGame40Root.GetInstance().CloseAllBetBg();
+        UIGame40Root.GetInstance().ClearAllUsedBtn();
+        UIGame40Root.GetInstance().SureColBtn(curItemId);
         a.Find("ImageBg").gameObject.SetActive(true);
         a.Find("Texth").gameObject.SetActive(false);
         if (curBtn != a.gameObject&&curBtn!=null) {
@@ -129,10 +129,10 @@ public class Game2Item : MonoBehaviour {
                 curBet = curBet.Substring(0, curBet.Length - 1);
             }
         }
-        else if (curBet == string.Empty && b != 0 && curBet.Length < UIGame40Root.Instance.betCount) {//为空时不能以0开头
+        else if (curBet == string.Empty && b != 0 && curBet.Length < UIGame40Root.GetInstance().betCount) {//为空时不能以0开头
             curBet += b;
         }
-        else if (curBet != string.Empty && curBet.Length < UIGame40Root.Instance.betCount) {
+        else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetInstance().betCount) {
             curBet += b;
         }
 
@@ -157,13 +157,13 @@ public class Game2Item : MonoBehaviour {
     public void setType (int type, int b) {//设置赔率
         switch (b) {
             case 1:
-                WriteAllCoinData.SetText(txtOdds, type);
+                WriteAllCoinData.WriteNoColorMoney(txtOdds, type);
                 break;
             case 2:
-                WriteAllCoinData.SetText(txtOdds.transform.Find("TextOdds2").GetComponent<Text>(), type);
+                WriteAllCoinData.WriteNoColorMoney(txtOdds.transform.Find("TextOdds2").GetComponent<Text>(), type);
                 break;
             case 3:
-                WriteAllCoinData.SetText(txtOdds.transform.Find("TextOdds3").GetComponent<Text>(), type);
+                WriteAllCoinData.WriteNoColorMoney(txtOdds.transform.Find("TextOdds3").GetComponent<Text>(), type);
                 break;
         }
     }
@@ -173,16 +173,16 @@ public class Game2Item : MonoBehaviour {
     public void setOdds (roomOdds odds) {//设置赔率
         isBlock = false;
         txtOdds.GetComponent<Text>().enabled = true;
-        WriteAllCoinData.SetText(txtOdds, odds.odds);
+        WriteAllCoinData.WriteNoColorMoney(txtOdds, odds.odds);
         txtOdds.transform.Find("Texth").gameObject.SetActive(false);
-        int temp = UIGame40Root.Instance.speace4D != 2 ? 0 : 20;
+        int temp = UIGame40Root.GetInstance().speace4D != 2 ? 0 : 20;
         if (odds.betType >= 1 + temp && odds.betType <= 2 + temp && temp == 20) {
             txtOdds.transform.localPosition = new Vector3(-33, 20, 0);
             txtOdds.transform.Find("Texth").localPosition = new Vector3(0, -3, 0);
             txtOdds.transform.Find("TextOdds2").gameObject.SetActive(true);
             txtOdds.transform.Find("TextOdds3").gameObject.SetActive(true);
-            WriteAllCoinData.SetText(txtOdds.transform.Find("TextOdds2").GetComponent<Text>(), odds.odds_1);
-            WriteAllCoinData.SetText(txtOdds.transform.Find("TextOdds3").GetComponent<Text>(), odds.odds_2);
+            WriteAllCoinData.WriteNoColorMoney(txtOdds.transform.Find("TextOdds2").GetComponent<Text>(), odds.odds_1);
+            WriteAllCoinData.WriteNoColorMoney(txtOdds.transform.Find("TextOdds3").GetComponent<Text>(), odds.odds_2);
         }
         else {
             txtOdds.transform.localPosition = new Vector3(-33, 0, 0);
@@ -258,7 +258,7 @@ public class Game2Item : MonoBehaviour {
         string speaceType = "N/A";
         numType = 0;
         curDisNum = 0;
-        UIGame40Root.Instance.SetOddsState(true);
+        UIGame40Root.GetInstance().SetOddsState(true);
         if (numBet[3] != -1 && numBet[2] != -1 && numBet[1] != -1 && numBet[0] != -1) {
             speaceType = "4D";
             numType = 1;
@@ -270,17 +270,17 @@ public class Game2Item : MonoBehaviour {
             curDisNum = discT.disc_3d;
         }
         else if (numBet[3] != -1 && numBet[2] != -1 && numBet[1] == -1 && numBet[0] == -1) {
-            speaceType = LMMonoSingleton<LocManager>.GetInstance().GetSpeaceType(LocManager.KEY_GAMETYPE_2DREAR);
+            speaceType = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyName.KEY_GAMETYPE_2DREAR);
             numType = 5;
             curDisNum = discT.disc_2d;
         }
         else if (numBet[3] == -1 && numBet[2] != -1 && numBet[1] != -1 && numBet[0] == -1) {
-            speaceType = LMMonoSingleton<LocManager>.GetInstance().GetSpeaceType(LocManager.KEY_GAMETYPE_2DMIDDLE);
+            speaceType = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyName.KEY_GAMETYPE_2DMIDDLE);
             numType = 4;
             curDisNum = discT.disc_2d;
         }
         else if (numBet[3] == -1 && numBet[2] == -1 && numBet[1] != -1 && numBet[0] != -1) {
-            speaceType = LMMonoSingleton<LocManager>.GetInstance().GetSpeaceType(LocManager.KEY_GAMETYPE_2DFRONT);
+            speaceType = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyName.KEY_GAMETYPE_2DFRONT);
             numType = 3;
             curDisNum = discT.disc_2d;
         }
@@ -290,7 +290,7 @@ public class Game2Item : MonoBehaviour {
             return;
         }
         else {
-            UIGame40Root.Instance.SetOddsState(false);
+            UIGame40Root.GetInstance().SetOddsState(false);
         }
 
         if (speaceType == "N/A") {
@@ -318,8 +318,8 @@ public class Game2Item : MonoBehaviour {
     /// <param name="a">折扣</param>
     /// <param name="b">初始钱数</param>
     private void UpdateSubtotalAndDiscountState (float a, long b) {
-        txtSubtotal.text = RandomNumList.GetProportionText((long)(b * 1000 - b * 1000 * (a / 10000))); //小计
-        txtDiscount.text = RandomNumList.GetProportionText((long)(b * 1000 * (a / 10000))); //扣减
+        txtSubtotal.text = MathUtil.GetNumberString((long)(b * 1000 - b * 1000 * (a / 10000))); //小计
+        txtDiscount.text = MathUtil.GetNumberString((long)(b * 1000 * (a / 10000))); //扣减
         if (b <= 0) {//钱数小于0则不显示折扣和小计
             transform.Find("TextDis").GetComponent<Text>().enabled = false;
             transform.Find("TextSubtotal").GetComponent<Text>().enabled = false;
@@ -468,7 +468,7 @@ public class Game2Item : MonoBehaviour {
     }
 
     public int GetBetInt () {
-        return UIGame40Root.Instance.speace4D == 1 ? numType : numType + 20;
+        return UIGame40Root.GetInstance().speace4D == 1 ? numType : numType + 20;
     }
 
     /// <summary>
@@ -477,14 +477,14 @@ public class Game2Item : MonoBehaviour {
     /// <returns></returns>
     public oneBet GetFinalBet () {
         oneBet oneBet = new oneBet();
-        oneBet.countryType = UIGame40Root.Instance.curCountryId;
-        if (UIGame40Root.Instance.curGameId >= 4) {
-            oneBet.roomType = UIGame40Root.Instance.curGameId;
+        oneBet.countryType = UIGame40Root.GetInstance().curCountryId;
+        if (UIGame40Root.GetInstance().curGameId >= 4) {
+            oneBet.roomType = UIGame40Root.GetInstance().curGameId;
         }
         else {
-            oneBet.roomType = UIGame40Root.Instance.speace4D;
+            oneBet.roomType = UIGame40Root.GetInstance().speace4D;
         }
-        if (UIGame40Root.Instance.speace4D == 1) {
+        if (UIGame40Root.GetInstance().speace4D == 1) {
             oneBet.betType = numType;
         }
         else {
@@ -511,6 +511,22 @@ public class Game2Item : MonoBehaviour {
     /// </summary>
     public void SetDisc (roomDisc a) {
         discT = a;
+    }
+
+    /// <summary>
+    /// 设置赔率（不含第二、第三赔率）
+    /// </summary>
+    public void SetOddsValue (int odds) {
+        txtOdds.GetComponent<Text>().enabled = true;
+        txtOdds.transform.Find("Texth").gameObject.SetActive(false);
+        WriteAllCoinData.WriteNoColorMoney(txtOdds, odds);
+    }
+
+    /// <summary>
+    /// 获取4位竞投数字，-1为未选
+    /// </summary>
+    public int[] GetNumBets () {
+        return numBet;
     }
 
     #region 设置选中的号码

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using LitJson;
 
 /// <summary>
 /// 游戏特殊玩法
@@ -32,34 +31,34 @@ public class Game1 : GameIDManager
     [SerializeField]
     private Transform objAllMoney;
 
-    public override void bdhc()
+    public void bdhc()
     {
         bets.Clear();
         for (int i = 0; i < objItem.Length; i++)
         {
-            if (objItem[i].GetComponent<Game1Item>().had() > 0 ||
-                 objItem[i].GetComponent<Game1Item>().hae() > 0)
+            if (objItem[i].GetComponent<Game2Item>().GetNumBet() > 0 ||
+                 objItem[i].GetComponent<Game2Item>().GetBetInt() > 0)
             {
-                int type = objItem[i].GetComponent<Game1Item>().hae();
+                int type = objItem[i].GetComponent<Game2Item>().GetBetInt();
                 if (type <= 0)
                 {
                     string errTips = "Line " + (i + 1) + " has the wrong type";
 
-                    UIGame40Root.hjm().hko(errTips);
+                    UIGame40Root.GetInstance().ShowErrorMsg(errTips);
                     return;
                 }
 
-                Debug.Log("当前为第 ：" + (i + 1) + "行  钱数为" + objItem[i].GetComponent<Game1Item>().had());
-                if (objItem[i].GetComponent<Game1Item>().had() >= (minCoin) &&
-                    objItem[i].GetComponent<Game1Item>().had() <= maxCoin)
+                Debug.Log("当前为第 ：" + (i + 1) + "行  钱数为" + objItem[i].GetComponent<Game2Item>().GetNumBet());
+                if (objItem[i].GetComponent<Game2Item>().GetNumBet() >= (minCoin) &&
+                    objItem[i].GetComponent<Game2Item>().GetNumBet() <= maxCoin)
                 {
-                    bets.Add(objItem[i].GetComponent<Game1Item>().hag());
+                    bets.Add(objItem[i].GetComponent<Game2Item>().GetFinalBet());
                 }
                 else
                 {
                    
                     string errTips = "The bet Number must be >= " + minCoin + " and <= " + maxCoin + "in row" + (i + 1);
-                    UIGame40Root.hjm().hko(errTips);
+                    UIGame40Root.GetInstance().ShowErrorMsg(errTips);
                     return;
                 }
             }
@@ -73,7 +72,7 @@ public class Game1 : GameIDManager
                 UIMessageBoxPage msg = nor.GetComponent<UIMessageBoxPage>();
                 if (msg != null)
                 {
-                    msg.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText,
+                    msg.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.GetInstance().sendText,
                         OnConfirmBet);
                 }
             }
@@ -85,7 +84,7 @@ public class Game1 : GameIDManager
             string str = ",";
             for (int i = 0; i < illegalItem.Count; i++)
             {
-                if (objItem[illegalItem[i]].GetComponent<Game1Item>().had() > 0)
+                if (objItem[illegalItem[i]].GetComponent<Game2Item>().GetNumBet() > 0)
                 {
                     str += (illegalItem[i] + 1);
                 }
@@ -107,19 +106,19 @@ public class Game1 : GameIDManager
         }
     }
 
-    public override void bdhd()
+    public void bdhd()
     {
-        objItem[ItemId].GetComponent<Game1Item>().hac();
+        objItem[ItemId].GetComponent<Game2Item>().StopItem();
     }
 
 
     private void AddMaskListener()
     {
-        mask.onClick.AddListener(gkr);
+        mask.onClick.AddListener(OnResetBetBtn);
     }
     private void RemoveMaskListener()
     {
-        mask.onClick.RemoveListener(gkr);
+        mask.onClick.RemoveListener(OnResetBetBtn);
     }
 
 
@@ -127,21 +126,21 @@ public class Game1 : GameIDManager
     {
         for (int i = 0; i < objItem.Length; i++)
         {
-            objItem[i].GetComponent<Game1Item>().gzn(i);
+            objItem[i].GetComponent<Game2Item>().BindData(i);
         }
     }
 
-    public override void bdgy(int type)
+    public void bdgy(int type)
     {
-        objItem[ItemId].GetComponent<Game1Item>().gzw(type);
-        int index = objItem[ItemId].GetComponent<Game1Item>().hae();
+        objItem[ItemId].GetComponent<Game2Item>().SetRandomNum(type);
+        int index = objItem[ItemId].GetComponent<Game2Item>().GetBetInt();
 
-        int[] value = objItem[ItemId].GetComponent<Game1Item>().haf();
+        int[] value = objItem[ItemId].GetComponent<Game2Item>().GetNumBets();
         string data = String.Empty;
 
         if (index == 0)
         {
-            objItem[ItemId].GetComponent<Game1Item>().gzr();
+            objItem[ItemId].GetComponent<Game2Item>().CloseOddsAndTotal();
             return;
         }
 
@@ -153,12 +152,12 @@ public class Game1 : GameIDManager
 
         Debug.Log("当前的押注数字为: " + data);
 
-        objItem[ItemId].GetComponent<Game1Item>().gzp(curRoomList.disc);
+        objItem[ItemId].GetComponent<Game2Item>().SetDisc(curRoomList.disc);
         for (int i = 0; i < curRoomList.odds.Length; i++)
         {
             if (index == curRoomList.odds[i].betType)
             {
-                objItem[ItemId].GetComponent<Game1Item>().gzo(curRoomList.odds[i].odds / 10000);
+                objItem[ItemId].GetComponent<Game2Item>().SetOddsValue(curRoomList.odds[i].odds / 10000);
                 break;
             }
         }
@@ -170,7 +169,7 @@ public class Game1 : GameIDManager
                 {
                     if (curRoomList.specailOdds[i].detail[l].specalNum == data)
                     {
-                        objItem[ItemId].GetComponent<Game1Item>().gzo(curRoomList.specailOdds[i].detail[l].odds);
+                        objItem[ItemId].GetComponent<Game2Item>().SetOddsValue(curRoomList.specailOdds[i].detail[l].odds);
                         return;
                     }
                 }
@@ -179,30 +178,30 @@ public class Game1 : GameIDManager
         }
     }
 
-    public override void bdgz(int _value)
+    public void bdgz(int _value)
     {
-        objItem[ItemId].GetComponent<Game1Item>().gzy(_value);
+        objItem[ItemId].GetComponent<Game2Item>().DeleteNum(_value);
         long allMoney = 0;
         for (int i = 0; i < objItem.Length; i++)
         {
-            if (objItem[i].GetComponent<Game1Item>().had() > 0)
+            if (objItem[i].GetComponent<Game2Item>().GetNumBet() > 0)
             {
-                allMoney += objItem[i].GetComponent<Game1Item>().had();
+                allMoney += objItem[i].GetComponent<Game2Item>().GetNumBet();
             }
         }
     }
 
-    public override void bdha(int index)
+    public void bdha(int index)
     {
         if (ItemId != index)
         {
-            objItem[ItemId].GetComponent<Game1Item>().haa();
+            objItem[ItemId].GetComponent<Game2Item>().CloseTF();
             ItemId = index;
         }
         Debug.Log("当前点击的item为" + index);
 
     }
-    public override void bdhb(bool type)
+    public void bdhb(bool type)
     {
         if (illegalItem.Contains(ItemId))
         {
@@ -219,26 +218,26 @@ public class Game1 : GameIDManager
             }
         }
     }
-    public override void bdhe(int index)
+    public void bdhe(int index)
     {
 
-        objItem[ItemId].GetComponent<Game1Item>().gzx(index);
+        objItem[ItemId].GetComponent<Game2Item>().RollToNum(index);
     }
-    public override void bdhf()
+    public void bdhf()
     {
-        UIGame40Root.hjm().hjp();
-        objItem[ItemId].GetComponent<Game1Item>().haa();
+        UIGame40Root.GetInstance().OnClickKeYDown();
+        objItem[ItemId].GetComponent<Game2Item>().CloseTF();
     }
-    public override void bdhg()
+    public void bdhg()
     {
-        objItem[ItemId].GetComponent<Game1Item>().hah();
+        objItem[ItemId].GetComponent<Game2Item>().ResetData();
     }
     #region 外部调用
-    public override void gks()
+    public override void OnClearBetNums()
     {
-        objItem[ItemId].GetComponent<Game1Item>().hah();
+        objItem[ItemId].GetComponent<Game2Item>().ResetData();
     }
-    public override void gkt(LotteryProto.oneRoom _value)
+    public override void OnStartBet(LotteryProto.oneRoom _value)
     {
         curRoomList = _value;
         txtMultiple.text = "(x" + _value.multiple.ToString() + ")";
@@ -246,10 +245,10 @@ public class Game1 : GameIDManager
         maxCoin = _value.maxBet;
         for (int i = 0; i < objItem.Length; i++)
         {
-            objItem[i].GetComponent<Game1Item>().gzm(_value.multiple);
+            objItem[i].GetComponent<Game2Item>().SetMultiple(_value.multiple);
         }
     }
-    public override void bdhi(LotteryProto.oneRoom room)
+    public void bdhi(LotteryProto.oneRoom room)
     {
         curRoomList = room;
         txtMultiple.text = "(x" + room.multiple.ToString() + ")";
@@ -257,7 +256,7 @@ public class Game1 : GameIDManager
         maxCoin = room.maxBet;
         for (int i = 0; i < objItem.Length; i++)
         {
-            objItem[i].GetComponent<Game1Item>().gzm(room.multiple);
+            objItem[i].GetComponent<Game2Item>().SetMultiple(room.multiple);
         }
     }
     private void OnConfirmBet(MessageBoxResult state){
@@ -284,7 +283,7 @@ public class Game1 : GameIDManager
             UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
         }
     }
-    public override void gkm(bool type)
+    public override void OnShowBetView(bool type)
     {
         if (illegalItem.Contains(ItemId))
         {
@@ -301,37 +300,37 @@ public class Game1 : GameIDManager
             }
         }
     }
-    public override void gkn(int _value)
+    public override void ClickRandomNote(int _value)
     {
-        objItem[ItemId].GetComponent<Game1Item>().gzx(_value);
+        objItem[ItemId].GetComponent<Game2Item>().RollToNum(_value);
     }
-    public override void gkk(int _value)
+    public override void OnClickBetItem(int _value)
     {
-        objItem[ItemId].GetComponent<Game1Item>().gzy(_value);
+        objItem[ItemId].GetComponent<Game2Item>().DeleteNum(_value);
         long allMoney = 0;
         for (int i = 0; i < objItem.Length; i++)
         {
-            if (objItem[i].GetComponent<Game1Item>().had() > 0)
+            if (objItem[i].GetComponent<Game2Item>().GetNumBet() > 0)
             {
-                allMoney += objItem[i].GetComponent<Game1Item>().had();
+                allMoney += objItem[i].GetComponent<Game2Item>().GetNumBet();
             }
         }
     }
     ///34设置押注數值
-    public override void gkj(int _value)
+    public override void ClickHorNumber(int _value)
     {
 
-        objItem[ItemId].GetComponent<Game1Item>().gzw(_value);
+        objItem[ItemId].GetComponent<Game2Item>().SetRandomNum(_value);
 
-        int index = objItem[ItemId].GetComponent<Game1Item>().hae();
+        int index = objItem[ItemId].GetComponent<Game2Item>().GetBetInt();
 
-        int[] value = objItem[ItemId].GetComponent<Game1Item>().haf();
+        int[] value = objItem[ItemId].GetComponent<Game2Item>().GetNumBets();
         String data = String.Empty;
 
         if (index == 0)
         {
 
-            objItem[ItemId].GetComponent<Game1Item>().gzr();
+            objItem[ItemId].GetComponent<Game2Item>().CloseOddsAndTotal();
             return;
         }
 
@@ -342,12 +341,12 @@ public class Game1 : GameIDManager
         }
 
         Debug.Log("当前的押注数字为: " + data);
-        objItem[ItemId].GetComponent<Game1Item>().gzp(curRoomList.disc);
+        objItem[ItemId].GetComponent<Game2Item>().SetDisc(curRoomList.disc);
         for (int i = 0; i < curRoomList.odds.Length; i++)
         {
             if (index == curRoomList.odds[i].betType)
             {
-                objItem[ItemId].GetComponent<Game1Item>().gzo(curRoomList.odds[i].odds / 10000);
+                objItem[ItemId].GetComponent<Game2Item>().SetOddsValue(curRoomList.odds[i].odds / 10000);
                 break;
             }
         }
@@ -359,7 +358,7 @@ public class Game1 : GameIDManager
                 {
                     if (curRoomList.specailOdds[i].detail[l].specalNum == data)
                     {
-                        objItem[ItemId].GetComponent<Game1Item>().gzo(curRoomList.specailOdds[i].detail[l].odds);
+                        objItem[ItemId].GetComponent<Game2Item>().SetOddsValue(curRoomList.specailOdds[i].detail[l].odds);
                         return;
                     }
                 }
@@ -367,47 +366,47 @@ public class Game1 : GameIDManager
             }
         }
     }
-    public override void gkl(int _value)
+    public override void OnClickCoinItem(int _value)
     {
         if (ItemId != _value)
         {
-            objItem[ItemId].GetComponent<Game1Item>().haa();
+            objItem[ItemId].GetComponent<Game2Item>().CloseTF();
             ItemId = _value;
         }
         Debug.Log("当前点击的item为" + _value);
     }
-    public override void gko()
+    public override void ClickHorKeySure()
     {
-        objItem[ItemId].GetComponent<Game1Item>().hac();
+        objItem[ItemId].GetComponent<Game2Item>().StopItem();
     }
-    public override void gkq()
+    public override void OnBet()
     {
 
         bets.Clear();
         for (int i = 0; i < objItem.Length; i++)
         {
-            if (objItem[i].GetComponent<Game1Item>().had() > 0 ||
-                 objItem[i].GetComponent<Game1Item>().hae() > 0)
+            if (objItem[i].GetComponent<Game2Item>().GetNumBet() > 0 ||
+                 objItem[i].GetComponent<Game2Item>().GetBetInt() > 0)
             {
 
-                int type = objItem[i].GetComponent<Game1Item>().hae();
+                int type = objItem[i].GetComponent<Game2Item>().GetBetInt();
                 if (type <= 0)
                 {
                     string errTips = "Line " + (i + 1) + " has the wrong type";
-                    UIGame40Root.hjm().hko(errTips);
+                    UIGame40Root.GetInstance().ShowErrorMsg(errTips);
                     return;
                 }
 
-                Debug.Log("当前为第 ：" + (i + 1) + "行  钱数为" + objItem[i].GetComponent<Game1Item>().had());
-                if (objItem[i].GetComponent<Game1Item>().had() >= minCoin &&
-                    objItem[i].GetComponent<Game1Item>().had() <= maxCoin)
+                Debug.Log("当前为第 ：" + (i + 1) + "行  钱数为" + objItem[i].GetComponent<Game2Item>().GetNumBet());
+                if (objItem[i].GetComponent<Game2Item>().GetNumBet() >= minCoin &&
+                    objItem[i].GetComponent<Game2Item>().GetNumBet() <= maxCoin)
                 {
-                    bets.Add(objItem[i].GetComponent<Game1Item>().hag());
+                    bets.Add(objItem[i].GetComponent<Game2Item>().GetFinalBet());
                 }
                 else
                 {
                     string errTips = "The bet Number must be >= " + minCoin + " and <= " + maxCoin + "in row" + (i + 1);
-                    UIGame40Root.hjm().hko(errTips);
+                    UIGame40Root.GetInstance().ShowErrorMsg(errTips);
                     return;
                 }
             }
@@ -421,7 +420,7 @@ public class Game1 : GameIDManager
                 UIMessageBoxPage msg = nor.GetComponent<UIMessageBoxPage>();
                 if (msg != null)
                 {
-                    msg.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText,
+                    msg.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.GetInstance().sendText,
                         OnConfirmBet);
                 }
             }
@@ -433,7 +432,7 @@ public class Game1 : GameIDManager
             string str = ",";
             for (int i = 0; i < illegalItem.Count; i++)
             {
-                if (objItem[illegalItem[i]].GetComponent<Game1Item>().had() > 0)
+                if (objItem[illegalItem[i]].GetComponent<Game2Item>().GetNumBet() > 0)
                 {
                     str += (illegalItem[i] + 1);
                 }
@@ -458,20 +457,20 @@ public class Game1 : GameIDManager
 
 
 
-    public override void gkr()
+    public override void OnResetBetBtn()
     {
-        UIGame40Root.hjm().hjp();
-        objItem[ItemId].GetComponent<Game1Item>().haa();
+        UIGame40Root.GetInstance().OnClickKeYDown();
+        objItem[ItemId].GetComponent<Game2Item>().CloseTF();
     }
 
-    public override void bdhh(int type, string title, string content)
+    public void bdhh(int type, string title, string content)
     {
-        base.gkx(type, title, content);
+        base.ChangeIndex(type, title, content);
     }
 
-    public override void gkx(int type, string title, string content)
+    public override void ChangeIndex(int type, string title, string content)
     {
-        base.gkx(type, title, content);
+        base.ChangeIndex(type, title, content);
     }
     #endregion
 
@@ -481,7 +480,7 @@ public class Game1 : GameIDManager
     {
         for (int i = 0; i < objItem.Length; i++)
         {
-            objItem[i].GetComponent<Game1Item>().gzn(i);
+            objItem[i].GetComponent<Game2Item>().BindData(i);
         }
     }
     private void SetupItems()
@@ -490,8 +489,9 @@ public class Game1 : GameIDManager
     }
     void SendBetInfo()
     {
-        SoundManager.GetInstance().cbb(LocManager.GetInstance().buu(bi.BANDERADuQ_UICLICK));
+        SoundManager.GetInstance().PlayEffect(SoundKey.BANDERADuQ_UICLICK);
         LotteryProto.CS_SUBS_SEND_BET _send = new LotteryProto.CS_SUBS_SEND_BET();
+        _send.betLists = new LotteryProto.oneBet[bets.Count];
 
         for (int i = 0; i < bets.Count; i++)
         {
@@ -501,12 +501,13 @@ public class Game1 : GameIDManager
         }
         string json = JsonUtility.ToJson(_send);
         UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
-        mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE,  "40", 1, json);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE,  "40", 1, json);
     }
     private void SendBetList()
     {
-        SoundManager.GetInstance().cbb(LocManager.GetInstance().buu(bi.BANDERADuQ_UICLICK));
+        SoundManager.GetInstance().PlayEffect(SoundKey.BANDERADuQ_UICLICK);
         LotteryProto.CS_SUBS_SEND_BET _send = new LotteryProto.CS_SUBS_SEND_BET();
+        _send.betLists = new LotteryProto.oneBet[bets.Count];
 
         for (int i = 0; i < bets.Count; i++)
         {
@@ -514,7 +515,7 @@ public class Game1 : GameIDManager
         }
         string json = JsonUtility.ToJson(_send);
         UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
-        mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, json);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, json);
     }
 
     #endregion
@@ -527,7 +528,7 @@ public class Game1 : GameIDManager
     }
     private void OnEnable()
     {
-        mask.onClick.AddListener(gkr);
+        mask.onClick.AddListener(OnResetBetBtn);
     }
 
     // Update is called once per frame
@@ -539,7 +540,7 @@ public class Game1 : GameIDManager
 
     private void OnDisable()
     {
-        mask.onClick.RemoveListener(gkr);
+        mask.onClick.RemoveListener(OnResetBetBtn);
     }
     #endregion
 }

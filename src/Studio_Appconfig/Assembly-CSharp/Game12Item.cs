@@ -52,16 +52,16 @@ public class Game12Item : MonoBehaviour
 		switch (type)
 		{
 			case 0:
-				ss = LMMonoSingleton<LocManager>.GetInstance().GetTextColor(KeyName.KEY_GAMETYPE_Big);
+				ss = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyName.KEY_GAMETYPE_Big);
 				break;
 			case 1:
-				ss = LMMonoSingleton<LocManager>.GetInstance().GetTextColor(KeyName.KEY_GAMETYPE_Small);
+				ss = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyName.KEY_GAMETYPE_Small);
 				break;
 			case 2:
-				ss = LMMonoSingleton<LocManager>.GetInstance().GetTextColor(KeyName.KEY_GAMETYPE_ODD);
+				ss = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyName.KEY_GAMETYPE_ODD);
 				break;
 			case 3:
-				ss = LMMonoSingleton<LocManager>.GetInstance().GetTextColor(KeyName.KEY_GAMETYPE_Even);
+				ss = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyName.KEY_GAMETYPE_Even);
 				break;
 		}
 		return ss;
@@ -151,12 +151,12 @@ public class Game12Item : MonoBehaviour
 						if (info[i].betType == 803)//大单
 						{
 							oddsN = info[i].odds / 10000f;
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 						}
 						else if (info[i].betType == 804)//大双
 						{
 							oddsO = info[i].odds / 10000f;
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 						}
 					}
 				}
@@ -167,12 +167,12 @@ public class Game12Item : MonoBehaviour
 						if (info[i].betType == 801)//小单
 						{
 							oddsN = info[i].odds / 10000f;
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 						}
 						else if (info[i].betType == 802)//小双
 						{
 							oddsO = info[i].odds / 10000f;
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 						}
 					}
 				}
@@ -184,12 +184,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 807)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 808)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -200,12 +200,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 805)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 806)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -218,12 +218,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 811)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 812)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -234,12 +234,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 809)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 810)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -252,12 +252,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 815)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 816)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -268,12 +268,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 813)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 814)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -407,11 +407,11 @@ public class Game12Item : MonoBehaviour
 		}
 		else
 		{
-			if (curBet == string.Empty && id != 0 && curBet.Length < UIGame40Root.Instance.betCount)
+			if (curBet == string.Empty && id != 0 && curBet.Length < UIGame40Root.GetInstance().betCount)
 			{
 				curBet += (id);
 			}
-			else if (curBet != string.Empty && curBet.Length < UIGame40Root.Instance.betCount)
+			else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetInstance().betCount)
 			{
 				curBet += (id);
 			}
@@ -569,11 +569,11 @@ public class Game12Item : MonoBehaviour
 		}
 		else
 		{
-			if (curBet == string.Empty && id != 0 && curBet.Length < UIGame40Root.Instance.betCount)
+			if (curBet == string.Empty && id != 0 && curBet.Length < UIGame40Root.GetInstance().betCount)
 			{
 				curBet += (id);
 			}
-			else if (curBet != string.Empty && curBet.Length < UIGame40Root.Instance.betCount)
+			else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetInstance().betCount)
 			{
 				curBet += (id);
 			}
@@ -624,8 +624,8 @@ public class Game12Item : MonoBehaviour
 				subtoN = total - discN;
 			}
 		}
-		txtSubtotal.text = ToolManager.FormatLevelValueToString((System.Int64)(subtoN));
-		txtDiscount.text = ToolManager.FormatLevelValueToString((System.Int64)(discN));
+		txtSubtotal.text = MathUtil.GetNumberString((System.Int64)(subtoN));
+		txtDiscount.text = MathUtil.GetNumberString((System.Int64)(discN));
 		if (typeLast == -1 || totalBet == 0)
 		{
 			transform.Find("TextDis").GetComponent<Text>().enabled = false;
@@ -667,12 +667,12 @@ public class Game12Item : MonoBehaviour
 						if (info[i].betType == 803)//大单
 						{
 							oddsN = info[i].odds / 10000f;
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 						}
 						else if (info[i].betType == 804)//大双
 						{
 							oddsO = info[i].odds / 10000f;
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 						}
 					}
 				}
@@ -683,12 +683,12 @@ public class Game12Item : MonoBehaviour
 						if (info[i].betType == 801)//小单
 						{
 							oddsN = info[i].odds / 10000f;
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 						}
 						else if (info[i].betType == 802)//小双
 						{
 							oddsO = info[i].odds / 10000f;
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 						}
 					}
 				}
@@ -700,12 +700,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 807)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 808)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -716,12 +716,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 805)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 806)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -734,12 +734,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 811)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 812)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -750,12 +750,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 809)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 810)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -768,12 +768,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 815)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 816)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -784,12 +784,12 @@ public class Game12Item : MonoBehaviour
 					{
 						if (info[i].betType == 813)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[0], info[i].odds);
 							oddsN = info[i].odds / 10000f;
 						}
 						else if (info[i].betType == 814)
 						{
-							WriteAllCoinData.SetUIDoubleInfo(txtOdds[1], info[i].odds);
+							WriteAllCoinData.WriteNoColorMoney(txtOdds[1], info[i].odds);
 							oddsO = info[i].odds / 10000f;
 						}
 					}
@@ -819,8 +819,8 @@ public class Game12Item : MonoBehaviour
 			transform.Find("TextType").gameObject.SetActive(isShow);
 
 			txtDiscount.text = disc + "%";
-			int odds = UIGame40Root.Instance.GetTypeItemById(GetTypeNumber(), 10).odds;
-			WriteAllCoinData.SetUIDoubleInfo(txtOdds[0], odds);
+			int odds = UIGame40Root.GetInstance().GetRoomInfoRateOdds(GetTypeNumber(), 10).odds;
+			WriteAllCoinData.WriteNoColorMoney(txtOdds[0], odds);
 			transform.Find("TextType").GetComponent<Text>().text = GetTypeNme(((typeNum - 801) <= 0 ? 0 : typeNum - 801) % 4);
 
 
@@ -883,17 +883,17 @@ public class Game12Item : MonoBehaviour
 	{
 		StopCoroutine("LoopFlash");
 		payBet.transform.Find("TextS").gameObject.SetActive(false);
-		UIGame40Root.Instance.EventCancelBet();
-		UIGame40Root.Instance.EventSelectBet(curItemId);
+		UIGame40Root.GetInstance().CloseAllBetBg();
+		UIGame40Root.GetInstance().SureColBtn(curItemId);
 		if (btn != null && btn.name == "ButtonBet")
 		{
-			UIGame40Root.Instance.EventEndCancelBet();
+			UIGame40Root.GetInstance().CloseCoinBGs();
 			btn.Find("ImageBg").gameObject.SetActive(true);
 			btn.Find("Texth").gameObject.SetActive(false);
 		}
 		else
 		{
-			UIGame40Root.Instance.EventNormalBet();
+			UIGame40Root.GetInstance().OpenCoinBGs();
 			payBet.transform.Find("ImageBg").gameObject.SetActive(false);
 			if (curBet == string.Empty)
 			{
@@ -955,7 +955,7 @@ public class Game12Item : MonoBehaviour
 
 	void Click(Transform btn)
 	{
-		UIGame40Root.Instance.btnData = UIGame40Root.enBtnData.bet;//下注数据类型
+		UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.bet;//下注数据类型
 		UpdateBtnShowData(btn);
 		curBtn = btn.gameObject;
 		if (curBet != string.Empty)
@@ -999,14 +999,14 @@ public class Game12Item : MonoBehaviour
 	public LotteryProto.oneBet GetBetOneInfo()
 	{
 		LotteryProto.oneBet bet = new LotteryProto.oneBet();
-		bet.countryType = UIGame40Root.Instance.curCountryId;
-		if (UIGame40Root.Instance.curGameId >= 4)
+		bet.countryType = UIGame40Root.GetInstance().curCountryId;
+		if (UIGame40Root.GetInstance().curGameId >= 4)
 		{
-			bet.roomType = UIGame40Root.Instance.curGameId;
+			bet.roomType = UIGame40Root.GetInstance().curGameId;
 		}
 		else
 		{
-			bet.roomType = UIGame40Root.Instance.speace4D;
+			bet.roomType = UIGame40Root.GetInstance().speace4D;
 		}
 		bet.betType = GetTypeNumber();
 		bet.betNumber = "0";
@@ -1018,14 +1018,14 @@ public class Game12Item : MonoBehaviour
 	public LotteryProto.oneBet GetBetInfo()
 	{
 		LotteryProto.oneBet bet = new LotteryProto.oneBet();
-		bet.countryType = UIGame40Root.Instance.curCountryId;
-		if (UIGame40Root.Instance.curGameId >= 4)
+		bet.countryType = UIGame40Root.GetInstance().curCountryId;
+		if (UIGame40Root.GetInstance().curGameId >= 4)
 		{
-			bet.roomType = UIGame40Root.Instance.curGameId;
+			bet.roomType = UIGame40Root.GetInstance().curGameId;
 		}
 		else
 		{
-			bet.roomType = UIGame40Root.Instance.speace4D;
+			bet.roomType = UIGame40Root.GetInstance().speace4D;
 		}
 		bet.betType = GetTypeNumber();
 		bet.betNumber = "0";

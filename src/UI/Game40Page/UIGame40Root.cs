@@ -210,7 +210,7 @@ public class UIGame40Root : MonoBehaviour
             gameItem.SetActive(false);
             if (gameItem.GetComponent<GameIDManager>() != null)
             {
-                gameItem.GetComponent<GameIDManager>().SetUI(record[i] <= 2 ? speace4D : record[i]);
+                gameItem.GetComponent<GameIDManager>().OnSetGameID(record[i] <= 2 ? speace4D : record[i]);
             }
         }
     }
@@ -234,14 +234,14 @@ public class UIGame40Root : MonoBehaviour
             gameItem.SetActive(false);
             if (gameItem.GetComponent<GameIDManager>() != null)
             {
-                gameItem.GetComponent<GameIDManager>().SetUI(record[i] <= 2 ? speace4D : record[i]);
+                gameItem.GetComponent<GameIDManager>().OnSetGameID(record[i] <= 2 ? speace4D : record[i]);
             }
         }
     }
 
     void SetMultiple(int type, object data)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetLastEnter();
+        ClientProto.SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (enter == null)
         {
             return;
@@ -264,7 +264,7 @@ public class UIGame40Root : MonoBehaviour
     {
         imageMask.SetActive(false);
         imageMaskS.SetActive(false);
-        allGame[currentItem].GetComponent<GameIDManager>().CloseHorNote();
+        allGame[currentItem].GetComponent<GameIDManager>().OnResetBetBtn();
     }
 
     public void ClickHorBackKeys()
@@ -277,11 +277,11 @@ public class UIGame40Root : MonoBehaviour
         imageMaskS.SetActive(false);
         if (btnData == ButtonPosition.num)
         {
-            allGame[currentItem].GetComponent<GameIDManager>().CloseHorNote();
+            allGame[currentItem].GetComponent<GameIDManager>().OnResetBetBtn();
         }
         else
         {
-            allGame[currentItem].GetComponent<GameIDManager>().CloseTraNote();
+            allGame[currentItem].GetComponent<GameIDManager>().OnResetBetBtn();
         }
     }
 
@@ -306,10 +306,10 @@ public class UIGame40Root : MonoBehaviour
     /// </summary>
     void OnClickReturnFrist()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaybackKeyTones(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
 
         allGame[currentItem].SetActive(false);
-        allGame[currentItem].GetComponent<GameIDManager>().ClickHobBack();
+        allGame[currentItem].GetComponent<GameIDManager>().OnClearBetNums();
         keyData = KeyPosition.down;
         keysObj.GetComponent<RectTransform>().anchoredPosition = new Vector2(keysObj.GetComponent<RectTransform>().anchoredPosition.x, -195f);
         keysObjS.GetComponent<RectTransform>().anchoredPosition = new Vector2(keysObj.GetComponent<RectTransform>().anchoredPosition.x, -251);
@@ -326,8 +326,8 @@ public class UIGame40Root : MonoBehaviour
     /// </summary>
     void GetRoomInfos()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetLastEnter();
-        UIManager.CloseUI(UIManager.LoadingBet);
+        ClientProto.SC_CMD_ROOM_ENTER_body enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
         if (enter == null)
         {
             return;
@@ -341,7 +341,7 @@ public class UIGame40Root : MonoBehaviour
         //提示重连
         if (enter.isReconnect)
         {
-            GameObject tip = UIManager.ShowUI(UIManager.GetTipsPage(), false);
+            GameObject tip = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (tip != null)
             {
                 UITipsPage showTip = tip.GetComponent<UITipsPage>();
@@ -393,8 +393,8 @@ public class UIGame40Root : MonoBehaviour
         }
         mLogicSeq = gameStatus.logicSeq;
         curCountryId = gameStatus.countryType;
-        myCoin.text = CoinFormat.Format((enter.memberlist[0].jetton));
-        myCoinS.text = CoinFormat.Format((enter.memberlist[0].jetton));
+        myCoin.text = MathUtil.GetNumberString((enter.memberlist[0].jetton));
+        myCoinS.text = MathUtil.GetNumberString((enter.memberlist[0].jetton));
         myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
         myNameS.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
         int index = 0;
@@ -407,7 +407,7 @@ public class UIGame40Root : MonoBehaviour
         {
             index = int.Parse(icon);
         }
-        Sprite texture = UIManager.GetHeadSprite(index);
+        Sprite texture = UIManager.GetImageSpriteByAtlas(index);
         if (texture != null)
         {
             myHead.sprite = texture;
@@ -453,11 +453,11 @@ public class UIGame40Root : MonoBehaviour
             {
                 if (allGame[i].GetComponent<GameIDManager>().curRoomType == gameStatus.roomLists[j].roomType)
                 {
-                    allGame[i].GetComponent<GameIDManager>().InitData(gameStatus.roomLists[j]);
+                    allGame[i].GetComponent<GameIDManager>().OnStartBet(gameStatus.roomLists[j]);
                     //添加到quickBet
                     if (gameStatus.roomLists[j].roomType == 10 || gameStatus.roomLists[j].roomType == 8 || gameStatus.roomLists[j].roomType == 9 || gameStatus.roomLists[j].roomType == 11 || gameStatus.roomLists[j].roomType == 12)
                     {
-                        allGame[0].GetComponent<GameIDManager>().InitData(gameStatus.roomLists[j]);
+                        allGame[0].GetComponent<GameIDManager>().OnStartBet(gameStatus.roomLists[j]);
                         quickBet.Add(gameStatus.roomLists[j].roomType);
                     }
                     break;
@@ -483,7 +483,8 @@ public class UIGame40Root : MonoBehaviour
 
     public void OnClcikBtnNum(int num)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaybackKeyTones(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
+        RecordBetKey(num);
 
         if (btnData == ButtonPosition.num)
         {
@@ -491,7 +492,7 @@ public class UIGame40Root : MonoBehaviour
         }
         else
         {
-            allGame[currentItem].GetComponent<GameIDManager>().ClickTraNum(num);
+            allGame[currentItem].GetComponent<GameIDManager>().OnClickBetItem(num);
         }
     }
 
@@ -527,7 +528,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void OnClcikKeyNotes(bool kind)
     {
-        allGame[currentItem].GetComponent<GameIDManager>().ClickHorHiddenKeys(kind);
+        allGame[currentItem].GetComponent<GameIDManager>().OnShowBetView(kind);
     }
 
     public void ClcikTraNote(bool kind)
@@ -537,7 +538,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void OnClickBtnDelete()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaybackKeyTones(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
 
         imageMask.SetActive(true);
         imageMaskS.SetActive(true);
@@ -553,7 +554,7 @@ public class UIGame40Root : MonoBehaviour
     /// </summary>
     public void OnClickReset()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaybackKeyTones(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
 
         imageMask.SetActive(true);
         imageMaskS.SetActive(true);
@@ -566,9 +567,9 @@ public class UIGame40Root : MonoBehaviour
 
     public void OnClickClear()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaybackKeyTones(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_CLICK));
-        keysObj.GetComponent<UIGame40Keys>().ClearNumbers();
-        keysObjS.GetComponent<UIGame40Keys>().ClearNumbers();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
+        keysObj.GetComponent<UIGame40Keys>().ClearClick();
+        keysObjS.GetComponent<UIGame40Keys>().ClearClick();
     }
 
     public void ClickTraClear()
@@ -675,7 +676,7 @@ public class UIGame40Root : MonoBehaviour
                 if (curGameId != record[dropDown.value] || curGameId == speace4D)
                 {
                     allGame[currentItem].SetActive(false);
-                    allGame[currentItem].GetComponent<GameIDManager>().ClickHobBack();
+                    allGame[currentItem].GetComponent<GameIDManager>().OnClearBetNums();
                     OnClickKeYDown();
                 }
                 if (curGameId != speace4D || curGameId == 2 || curGameId == 1)
@@ -699,7 +700,7 @@ public class UIGame40Root : MonoBehaviour
                 if (curGameId != record[dropDownS.value] || curGameId == speace4D)
                 {
                     allGame[currentItem].SetActive(false);
-                    allGame[currentItem].GetComponent<GameIDManager>().ClickHobBack();
+                    allGame[currentItem].GetComponent<GameIDManager>().OnClearBetNums();
                     OnClickKeYDown();
                 }
                 if (curGameId != speace4D || curGameId == 1 || curGameId == 2)
@@ -729,14 +730,14 @@ public class UIGame40Root : MonoBehaviour
             if (currentItem == 0)
             {
                 imgMask.gameObject.SetActive(true);
-                keysObj.GetComponent<UIGame40Keys>().ClickSetDownsNum(true);
+                keysObj.GetComponent<UIGame40Keys>().ChangeInValidPay(true);
                 imgMaskS.gameObject.SetActive(true);
-                keysObjS.GetComponent<UIGame40Keys>().ClickSetDownsNum(true);
+                keysObjS.GetComponent<UIGame40Keys>().ChangeInValidPay(true);
             }
             else
             {
-                keysObj.GetComponent<UIGame40Keys>().ClickSetDownsNum(false);
-                keysObjS.GetComponent<UIGame40Keys>().ClickSetDownsNum(false);
+                keysObj.GetComponent<UIGame40Keys>().ChangeInValidPay(false);
+                keysObjS.GetComponent<UIGame40Keys>().ChangeInValidPay(false);
             }
         }
     }
@@ -771,7 +772,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void OnClickHorNote(int num)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaybackKeyTones(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         allGame[currentItem].GetComponent<GameIDManager>().ClickKeyNote(num);
     }
 
@@ -797,9 +798,10 @@ public class UIGame40Root : MonoBehaviour
     /// </summary>
     public void OnClickConfim()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaybackKeyTones(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         Debug.Log("提交 所有押注：" + Time.realtimeSinceStartup);
-        allGame[currentItem].GetComponent<GameIDManager>().BuyColoksTotals();
+        lastBetKeys = curBetKeys;
+        allGame[currentItem].GetComponent<GameIDManager>().OnBet();
     }
 
     public void ClickHorKeyCombine()
@@ -853,11 +855,11 @@ public class UIGame40Root : MonoBehaviour
 
     public void OnClickRef()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaybackKeyTones(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_CLICK));
-        UIManager.ShowUI(UIManager.LoadingRefresh, false);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
+        UIManager.OpenPage(UIManager.S_NETTIPSPAGE_DUOMINO, false);
         SC_SUBS_REFRESH_BALANCE getbase = new SC_SUBS_REFRESH_BALANCE();
         string baseJson = JsonUtility.ToJson(getbase);
-        UIManager.SendGameMessage(GameCmd.CMD_GAME_MESSAGE, "40", 14, baseJson);
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 14, baseJson);
     }
 
     //refersh数量
@@ -920,6 +922,7 @@ public class UIGame40Root : MonoBehaviour
             LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(9, DataUpdate);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(14, SetMultiple);
         }
+        GameMessageInfo.Unregister();
         imageMask.GetComponent<Button>().onClick.RemoveListener(OnClickImageMasklKeyUp);
         imageMaskS.GetComponent<Button>().onClick.RemoveListener(OnClickImageMaskKeyBottom);
         m_LiveStream = null;
@@ -936,20 +939,20 @@ public class UIGame40Root : MonoBehaviour
             return;
         }
         Debug.Log("接收到押注信息,开始等待三秒显示转盘：" + Time.realtimeSinceStartup);
-        UIManager.CloseUI(UIManager.LoadingBet);
+        UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
         if (data.isOk)
         {
             rotary.SetActive(true);
-            rotary.GetComponent<UISpriteAnimation>().QuanjuPlay(true);
+            rotary.GetComponent<UISpriteAnimation>().PlayFromStartToEnd(true);
             rotaryS.SetActive(true);
-            rotaryS.GetComponent<UISpriteAnimation>().QuanjuPlay(true);
+            rotaryS.GetComponent<UISpriteAnimation>().PlayFromStartToEnd(true);
             imageMask.gameObject.SetActive(true);
             imageMaskS.gameObject.SetActive(true);
             //键盘隐藏
             OnClickKeYDown();
             StartCoroutine(ITimeUtil(data));
-            myCoin.text = CoinFormat.Format(data.totalJetton);
-            myCoinS.text = CoinFormat.Format(data.totalJetton);
+            myCoin.text = MathUtil.GetNumberString(data.totalJetton);
+            myCoinS.text = MathUtil.GetNumberString(data.totalJetton);
         }
         else
         {
@@ -967,8 +970,8 @@ public class UIGame40Root : MonoBehaviour
         rotary.GetComponent<UISpriteAnimation>().Stop();
         rotaryS.SetActive(false);
         rotaryS.GetComponent<UISpriteAnimation>().Stop();
-        allGame[currentItem].GetComponent<GameIDManager>().ClickHobBack();
-        GameObject details = UIManager.ShowUIOnLayer(UIManager.LotteryDetails, UILayer.Top);
+        allGame[currentItem].GetComponent<GameIDManager>().OnClearBetNums();
+        GameObject details = UIManager.OpenPage(UIManager.S_LOTTERY_SENDBET, false);
         if (details != null)
         {
             UILotteryDetailsPage detailsPage = details.GetComponent<UILotteryDetailsPage>();
@@ -985,7 +988,7 @@ public class UIGame40Root : MonoBehaviour
         {
             Debug.LogError("当前无法退出退出房间" + data);
         }
-        else if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo(data.levelPlayerId) == 0)
+        else if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id.CompareTo(data.levelPlayerId) == 0)
         {
             if (data.jetton > -999999999L)
             {
@@ -1009,13 +1012,13 @@ public class UIGame40Root : MonoBehaviour
                 }
                 Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason() + ":");
             }
-            LMMonoSingleton<SoundManager>.GetInstance().PlaybackKeyTones(LMMonoSingleton<LocManager>.GetInstance().GetGameSound(GameSoundKey.SevenPoker_GAME_OUT));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("SevenPoker_GAME_OUT");
         }
     }
 
     public void ShowErrorMsg(string msg)
     {
-        GameObject tip = UIManager.ShowUI(UIManager.GetTipsPage(), false);
+        GameObject tip = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
         if (tip != null)
         {
             UITipsPage showTip = tip.GetComponent<UITipsPage>();
@@ -1034,14 +1037,15 @@ public class UIGame40Root : MonoBehaviour
     public void MyStart()
     {
         //获取全局的备注信息
-        string note = LMMonoSingleton<LocManager>.GetInstance().GetNoteText(NoteKey.KEY_SENDBETTITLE_);
+        string note = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyName.KEY_SENDBETTITLE_);
         sendText = note.Replace("{CM}", ",");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayLoopMusic(LMMonoSingleton<LocManager>.GetInstance().LocByKey(SoundKey.Lottery_LOST_BG), true);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(SoundKey.Lottery_LOST_BG.ToString());
         imageMask.GetComponent<Button>().onClick.AddListener(OnClickImageMasklKeyUp);//横屏透明 备注 弹出的确认键盘隐藏
         imageMaskS.GetComponent<Button>().onClick.AddListener(OnClickImageMaskKeyBottom);//竖屏透明 备注 弹出的确认键盘隐藏
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(6, UpdateData);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, DataUpdate);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, SetMultiple);
+        GameMessageInfo.Register();
         btnReturnScend.gameObject.SetActive(false);
         btnReturnScendS.gameObject.SetActive(false);
         GetRoomInfos();
@@ -1054,9 +1058,9 @@ public class UIGame40Root : MonoBehaviour
 
     private void FinishedRefresh(SC_SUBS_REFRESH_BALANCE data)
     {
-        UIManager.CloseUI(UIManager.LoadingRefresh);
-        myCoin.text = CoinFormat.Format(data.allPacketJetton);
-        myCoinS.text = CoinFormat.Format(data.allPacketJetton);
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
+        myCoin.text = MathUtil.GetNumberString(data.allPacketJetton);
+        myCoinS.text = MathUtil.GetNumberString(data.allPacketJetton);
     }
     #endregion
 
@@ -1163,7 +1167,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void OnClcikStateS(bool kind)
     {
-        keysObjS.GetComponent<UIGame40Keys>().SetState(kind);
+        keysObjS.GetComponent<UIGame40Keys>().CanStartBet(kind);
     }
 
     public void ClickTraState(bool kind)
@@ -1173,7 +1177,7 @@ public class UIGame40Root : MonoBehaviour
 
     public void OnClcikKeyNotesS(bool kind)
     {
-        keysObjS.GetComponent<UIGame40Keys>().SetNotes(kind);
+        keysObjS.GetComponent<UIGame40Keys>().CanBetAgain(kind);
     }
 
     public void ClickTraKeyNotes(bool kind)
@@ -1365,9 +1369,9 @@ public class UIGame40Root : MonoBehaviour
             }
         }
         bet.SetActive(true);
-        bet.transform.Find("TextNum").GetComponent<Text>().text = CoinFormat.Format(coins);
-        bet.transform.Find("TextDis").GetComponent<Text>().text = CoinFormat.Format(coins - subCoins);//优惠
-        bet.transform.Find("TextSubtotal").GetComponent<Text>().text = CoinFormat.Format(subCoins);//小记
+        bet.transform.Find("TextNum").GetComponent<Text>().text = MathUtil.GetNumberString(coins);
+        bet.transform.Find("TextDis").GetComponent<Text>().text = MathUtil.GetNumberString(coins - subCoins);//优惠
+        bet.transform.Find("TextSubtotal").GetComponent<Text>().text = MathUtil.GetNumberString(subCoins);//小记
         JudgeMoney(bet.transform.Find("TextNum").GetComponent<Text>(), coins);
         JudgeMoney(bet.transform.Find("TextDis").GetComponent<Text>(), coins);
         JudgeMoney(bet.transform.Find("TextSubtotal").GetComponent<Text>(), coins);
@@ -1454,6 +1458,123 @@ public class UIGame40Root : MonoBehaviour
     {
         return GetRoomInfoRATE(room, number, setValue, type, type_2);
     }
+
+    #region 投注行和键盘的状态
+
+    //本次输入的押注金额键，上一次确认押注的金额键（重复上次押注）
+    private string curBetKeys = string.Empty;
+    private string lastBetKeys = string.Empty;
+
+    private void RecordBetKey(int num)
+    {
+        if (btnData != ButtonPosition.bet)
+        {
+            return;
+        }
+        if (num == -1)
+        {
+            if (curBetKeys.Length > 0)
+            {
+                curBetKeys = curBetKeys.Substring(0, curBetKeys.Length - 1);
+            }
+        }
+        else if (curBetKeys.Length < betCount)
+        {
+            curBetKeys += num;
+        }
+    }
+
+    /// <summary>
+    /// 重复上次确认的押注金额
+    /// </summary>
+    public void LastRebet()
+    {
+        string keys = lastBetKeys;
+        btnData = ButtonPosition.bet;
+        for (int i = 0; i < curBetKeys.Length; i++)
+        {
+            OnClcikBtnNum(-1);
+        }
+        for (int i = 0; i < keys.Length; i++)
+        {
+            OnClcikBtnNum(keys[i] - '0');
+        }
+    }
+
+    /// <summary>
+    /// 选中当前玩法的第 id 行并弹出键盘
+    /// </summary>
+    public void SureColBtn(int id)
+    {
+        if (allGame.Count > currentItem && allGame[currentItem].GetComponent<GameIDManager>() != null)
+        {
+            allGame[currentItem].GetComponent<GameIDManager>().OnClickCoinItem(id);
+        }
+        OnClickKeYUp();
+    }
+
+    /// <summary>
+    /// 取消当前行所有按钮的选中背景
+    /// </summary>
+    public void CloseAllBetBg()
+    {
+        if (allGame.Count > currentItem && allGame[currentItem].GetComponent<GameIDManager>() != null)
+        {
+            allGame[currentItem].GetComponent<GameIDManager>().OnResetBetBtn();
+        }
+    }
+
+    /// <summary>
+    /// 按当前输入的是号码还是金额刷新键盘按钮
+    /// </summary>
+    public void ClearAllUsedBtn()
+    {
+        keysObj.GetComponent<UIGame40Keys>().UpdateStartBetTip();
+        keysObjS.GetComponent<UIGame40Keys>().UpdateStartBetTip();
+    }
+
+    //输入金额：可以重复上次的金额
+    public void CloseCoinBGs()
+    {
+        keysObj.GetComponent<UIGame40Keys>().CanBetAgain(lastBetKeys.Length > 0);
+        keysObjS.GetComponent<UIGame40Keys>().CanBetAgain(lastBetKeys.Length > 0);
+    }
+
+    //输入号码：不能重复上次的金额
+    public void OpenCoinBGs()
+    {
+        keysObj.GetComponent<UIGame40Keys>().CanBetAgain(false);
+        keysObjS.GetComponent<UIGame40Keys>().CanBetAgain(false);
+    }
+
+    /// <summary>
+    /// 当前行的号码是否完整有效：可以加入注单
+    /// </summary>
+    public void SetOddsState(bool valid)
+    {
+        keysObj.GetComponent<UIGame40Keys>().CanStartBet(valid);
+        keysObjS.GetComponent<UIGame40Keys>().CanStartBet(valid);
+    }
+
+    public void SetSureBtnUnable()
+    {
+        SetOddsState(false);
+    }
+
+    //快速投注：取消选择时隐藏支付栏，选中时显示
+    public void ClearGb()
+    {
+        keysObj.GetComponent<UIGame40Keys>().ChangeInValidPay(false);
+        keysObjS.GetComponent<UIGame40Keys>().ChangeInValidPay(false);
+    }
+
+    public void ShowTotalJetton()
+    {
+        keysObj.GetComponent<UIGame40Keys>().ChangeInValidPay(true);
+        keysObjS.GetComponent<UIGame40Keys>().ChangeInValidPay(true);
+    }
+
+    #endregion
 
     #region 公共方法
     public static UIGame40Root GetInstance()

@@ -128,14 +128,14 @@ public class UIGame40RootV : MonoBehaviour {
     private void ImageMaskClick()
     {
         imageMask.SetActive(false);
-        allGame[currentItem].GetComponent<GameIDManager>().ReSetImg();
+        allGame[currentItem].GetComponent<GameIDManager>().OnResetBetBtn();
     }
 
 
     private void backToSmallGame()
     {
         allGame[currentItem].SetActive(false);
-        allGame[currentItem].GetComponent<GameIDManager>().ClearAllData();
+        allGame[currentItem].GetComponent<GameIDManager>().OnClearBetNums();
         betKeysIsShow();
         smallGamePage.gameObject.SetActive(true);
         gamePage.SetActive(false);
@@ -158,13 +158,13 @@ public class UIGame40RootV : MonoBehaviour {
 
     private void HandleEvent(int eventID, object param)
     {
-        GameMsgInfo info = (GameMsgInfo)param;
+        GameMessageInfo info = (GameMessageInfo)param;
         bool IsSeqError = false;
         Debug.Log("显示当前的CMD" + info.cmd);
         switch (info.cmd)
         {
             case (int)LotteryProto.CMD_SC.CMD_SC_SENDBET_LOTTERY_ACK:
-                IsSeqError = processSeq(info.betAck.logicSeq);
+                IsSeqError = processSeq(info.sendBet.logicSeq);
                 break;
             case (int)LotteryProto.CMD_SC.CMD_SC_ROOM_BACKLOBBY_ACK:
                 break;
@@ -178,7 +178,7 @@ public class UIGame40RootV : MonoBehaviour {
         switch (info.cmd)
         {
             case (int)LotteryProto.CMD_SC.CMD_SC_SENDBET_LOTTERY_ACK:
-                OnPlayerBetAck(info.betAck);
+                OnPlayerBetAck(info.sendBet);
                 break;
             case (int)LotteryProto.CMD_SC.CMD_SC_ROOM_BACKLOBBY_ACK:
                 OnPlayerLeave(info.backLobby);
@@ -209,7 +209,7 @@ public class UIGame40RootV : MonoBehaviour {
     public void CommentAllCtrl()
     {
         Debug.Log("提交 所有押注");
-        allGame[currentItem].GetComponent<GameIDManager>().commentAllCtrl();
+        allGame[currentItem].GetComponent<GameIDManager>().OnBet();
     }
 
     // 根据赔率，押注值，加价幅度计算出成本
@@ -235,13 +235,13 @@ public class UIGame40RootV : MonoBehaviour {
     // 调整加炒        
     public void OnPricingSubSelect(bool isOpen)
     {
-        allGame[currentItem].GetComponent<GameIDManager>().updatePricingSub(isOpen);
+        allGame[currentItem].GetComponent<GameIDManager>().OnShowBetView(isOpen);
     }
 
     //金额输入接口
     public void cosunCash(int x)
     {
-        allGame[currentItem].GetComponent<GameIDManager>().commentAllMoney(x);
+        allGame[currentItem].GetComponent<GameIDManager>().ClickKeyNote(x);
     }
 
     // 键盘输入
@@ -249,17 +249,17 @@ public class UIGame40RootV : MonoBehaviour {
     {
         if (btnData == InputMode.num)
         {
-            allGame[currentItem].GetComponent<GameIDManager>().inputNum(key);
+            allGame[currentItem].GetComponent<GameIDManager>().ClickHorNumber(key);
         }
         else
         {
-            allGame[currentItem].GetComponent<GameIDManager>().inputBet(key);
+            allGame[currentItem].GetComponent<GameIDManager>().OnClickBetItem(key);
         }
     }
 
     public void ClearInput()
     {
-        allGame[currentItem].GetComponent<GameIDManager>().clearInput();
+        allGame[currentItem].GetComponent<GameIDManager>().ClickHorKeySure();
     }
 
     private void onMoneyChange(int index)
@@ -352,7 +352,7 @@ public class UIGame40RootV : MonoBehaviour {
         int seed = BitConverter.ToInt32(bytes, 0);
         System.Random s = new System.Random(seed);
         seed = s.Next(0, 9);
-        allGame[currentItem].GetComponent<GameIDManager>().AllImgShow(seed);
+        allGame[currentItem].GetComponent<GameIDManager>().ClickRandomNote(seed);
     }
 
     void Update()
@@ -362,7 +362,7 @@ public class UIGame40RootV : MonoBehaviour {
             if (curGameId != record[dropDown.value] || curGameId == speace4D)
             {
                 allGame[currentItem].SetActive(false);
-                allGame[currentItem].GetComponent<GameIDManager>().ClearAllData();
+                allGame[currentItem].GetComponent<GameIDManager>().OnClearBetNums();
                 betKeysIsShow();
             }
 
@@ -376,7 +376,7 @@ public class UIGame40RootV : MonoBehaviour {
     // 初始化显示区数据
     public void initShowData()
     {
-        keysObj.GetComponent<UIGame40Keys>().initData();
+        keysObj.GetComponent<UIGame40Keys>().UpdateStartBetTip();
     }
 
     private void ChangePlayMethod()
@@ -453,11 +453,11 @@ public class UIGame40RootV : MonoBehaviour {
             if (currentItem == 0)
             {
                 imgMask.gameObject.SetActive(true);
-                keysObj.GetComponent<UIGame40Keys>().ChangeAlpha(true);
+                keysObj.GetComponent<UIGame40Keys>().ChangeInValidPay(true);
             }
             else
             {
-                keysObj.GetComponent<UIGame40Keys>().ChangeAlpha(false);
+                keysObj.GetComponent<UIGame40Keys>().ChangeInValidPay(false);
             }
             
         }
@@ -475,7 +475,7 @@ public class UIGame40RootV : MonoBehaviour {
 
     public void ReGainKeysBtn()
     {
-        keysObj.GetComponent<UIGame40Keys>().initData();
+        keysObj.GetComponent<UIGame40Keys>().UpdateStartBetTip();
     }
 
     private void OnDisable()
@@ -492,7 +492,7 @@ public class UIGame40RootV : MonoBehaviour {
     private void btnBackClick()
     {
         allGame[currentItem].SetActive(false);
-        allGame[currentItem].GetComponent<GameIDManager>().ClearAllData();
+        allGame[currentItem].GetComponent<GameIDManager>().OnClearBetNums();
         betKeysIsShow();
         smallGamePage.gameObject.SetActive(true);
         gamePage.SetActive(false);
@@ -501,7 +501,7 @@ public class UIGame40RootV : MonoBehaviour {
     // 设置下注勾选框数值
     public void updatePricingSub(bool pricingSubOpened)
     {
-        allGame[currentItem].GetComponent<GameIDManager>().updatePricingSub(pricingSubOpened);
+        allGame[currentItem].GetComponent<GameIDManager>().OnShowBetView(pricingSubOpened);
     }
 
     // 显示指定的游戏
@@ -537,10 +537,10 @@ public class UIGame40RootV : MonoBehaviour {
         LotteryProto.CS_SUBS_SEND_BET m = new LotteryProto.CS_SUBS_SEND_BET();
         string json = JsonUtility.ToJson(m);
 
-        PopupGameUI.GetFrontManager().ShowPopUI(PopupGameUI.PopUI.popLoadingUI, false);
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 
-        LMMonoSingleton<appMain>.GetInstance().Request(
-            ClientProto.CMD_MSG.CMD_GAME_MESSAGE,
+        UIManager.SendToServerCommonEvent(
+            S2C_MSG_CMD.CMD_GAME_MESSAGE,
             "40",
             (int)LotteryProto.CMD_CS.CMD_CS_SENDBET_LOTTERY_REQ,
             json);
@@ -551,8 +551,8 @@ public class UIGame40RootV : MonoBehaviour {
     {
         if (subs_body.isOk)
         {
-            allGame[currentItem].GetComponent<GameIDManager>().ClearAllData();
-            UnityEngine.GameObject obj = PopupGameUI.GetFrontManager().AddComonPopUI(PopupGameUI.PopUI.popDetailsUI, DialogTableConfig.PopMode.NoMask);
+            allGame[currentItem].GetComponent<GameIDManager>().OnClearBetNums();
+            UnityEngine.GameObject obj = UIManager.OpenPage(UIManager.S_LOTTERY_SENDBET, false);
             if (obj != null)
             {
                 UILotteryDetailsPage detailsPage = obj.GetComponent<UILotteryDetailsPage>();
@@ -565,14 +565,14 @@ public class UIGame40RootV : MonoBehaviour {
         else
         {
             Debug.LogError("当前接收的错误信息为：" + subs_body.error);
-            UIGame40Root.getInstance().cShowTip(subs_body.error);
+            UIGame40Root.GetInstance().ShowErrorMsg(subs_body.error);
         }
 
     }
 
     private void onGameStatusOK(int eventID, object param)
     {
-        var roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetCurRoomEnter();
+        var roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (roomEnterBody == null) return;
         ClientProto.FixRoomInfo info = roomEnterBody.roomInfo;
         gameStatus = JsonUtility.FromJson<LotteryProto.SC_SUBS_GAME_STATUS>(info.fixRoomPrivate);
@@ -587,18 +587,18 @@ public class UIGame40RootV : MonoBehaviour {
 
     private void reInitData()
     {
-        var roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetCurRoomEnter();
+        var roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         if (roomEnterBody != null)
         {
             if (roomEnterBody.isReconnect)
             {
-                GameObject obj = PopupGameUI.GetFrontManager().ShowPopUI(PopupGameUI.PopUI.popTipsUI, false);
+                GameObject obj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
                 if (obj != null)
                 {
                     UITipsPage tipsPage = obj.GetComponent<UITipsPage>();
                     if (tipsPage != null)
                     {
-                        tipsPage.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1.0f);
+                        tipsPage.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1.0f);
                     }
                 }
             }
@@ -608,7 +608,7 @@ public class UIGame40RootV : MonoBehaviour {
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
 
-            myCoin.text = BalanceUtil.FormatGoldNumber(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
+            myCoin.text = MathUtil.GetNumberString(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
             myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
 
             // 初始化下拉框
@@ -626,13 +626,13 @@ public class UIGame40RootV : MonoBehaviour {
             for (int j = 0; j < allGame.Count; j++)
             {
                 // 初始化各个项目的数据
-                allGame[j].GetComponent<GameIDManager>().initGame(gameStatus.countryType, gameStatus.gameUniqueId, gameStatus.dateStr);
+                allGame[j].GetComponent<GameIDManager>().ChangeIndex(gameStatus.countryType, gameStatus.gameUniqueId, gameStatus.dateStr);
 
                 for (int i = 0; i < gameStatus.roomLists.Length; i++)
                 {
                     if (allGame[j].GetComponent<GameIDManager>().curRoomType == gameStatus.roomLists[i].roomType)
                     {
-                        allGame[j].GetComponent<GameIDManager>().initGameCfg(gameStatus.roomLists[i]);
+                        allGame[j].GetComponent<GameIDManager>().OnStartBet(gameStatus.roomLists[i]);
                         if (gameStatus.roomLists[i].roomType == (int)LotteryProto.BetType.fifty_fifty
                             || gameStatus.roomLists[i].roomType == (int)LotteryProto.BetType.andatenTengahTepi
                             || gameStatus.roomLists[i].roomType == (int)LotteryProto.BetType.dasar
@@ -640,7 +640,7 @@ public class UIGame40RootV : MonoBehaviour {
                             || gameStatus.roomLists[i].roomType == (int)LotteryProto.BetType.kembangKempis
                             )
                         {
-                            allGame[0].GetComponent<GameIDManager>().initGameCfg(gameStatus.roomLists[i]);
+                            allGame[0].GetComponent<GameIDManager>().OnStartBet(gameStatus.roomLists[i]);
                         }
                         break;
                     }
@@ -668,7 +668,7 @@ public class UIGame40RootV : MonoBehaviour {
             gameItem.SetActive(false);
             if (gameItem.GetComponent<GameIDManager>() != null)
             {
-                gameItem.GetComponent<GameIDManager>().setRoomType(record[i]);
+                gameItem.GetComponent<GameIDManager>().OnSetGameID(record[i]);
             }
         }
     }
@@ -716,22 +716,22 @@ public class UIGame40RootV : MonoBehaviour {
                 //如果是通知回大厅，则发送大厅状态， 如果不是由态线游戏界面在切换
                 if (CoreEntry.GetCurStateName() == "CStateGame")
                 {
-                    LMMonoSingleton<GameStateManager>.GetInstance().ChangeStateTo("CStateHome", false);
-                    LMMonoSingleton<LobbyManager>.GetInstance().mBackReason = string.Empty;
+                    CoreEntry.ChangeState("CStateHome", false);
+                    LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                     if (!string.IsNullOrEmpty(sub.reason) && sub.reason != "0")
                     {
                         int reasonInt = 0;
                         if (int.TryParse(sub.reason, out reasonInt))
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().mBackReason =
-                                LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)reasonInt);
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(
+                                LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)reasonInt));
                         }
                         else
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().mBackReason = sub.reason;
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(sub.reason);
                         }
                     }
-                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().mBackReason + ":");
+                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason() + ":");
                 }
             }
         }
@@ -739,13 +739,13 @@ public class UIGame40RootV : MonoBehaviour {
 
     public void popTipWord(string word)
     {
-        GameObject obj = PopupGameUI.GetFrontManager().ShowPopUI(PopupGameUI.PopUI.popTipsUI, false);
+        GameObject obj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
         if (obj != null)
         {
             UITipsPage tipsPage = obj.GetComponent<UITipsPage>();
             if (tipsPage != null)
             {
-                tipsPage.ShowTips(word, 1.0f);
+                tipsPage.OpenTipsPage(word, 1.0f);
             }
         }
     }
@@ -762,8 +762,8 @@ public class UIGame40RootV : MonoBehaviour {
         {
             Debug.LogError("ProcessNeedRevertGame:" + iseq + ":" + mLogicSeq);
             mLogicSeq = -1;
-            LMMonoSingleton<GameManager>.GetInstance().StartCheckReconnect(Time.realtimeSinceStartup + 2.0f);
-            LMMonoSingleton<GameManager>.GetInstance().RequestReconnect();
+            Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2.0f);
+            Network.RequestRevertGame();
             return true;
         }
         mLogicSeq = iseq;

@@ -24,7 +24,7 @@ public class Game4DDCOMBINATIONS : GameIDManager
 
 	public override void OnBet()
 	{
-		GameObject page = UIManager.OpenPage(UIManager.GetMessageBoxPageName(), false);
+		GameObject page = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		UnityEngine.Debug.Log("没有不合法的 押注");
 		if (page != null)
 		{
@@ -38,7 +38,7 @@ public class Game4DDCOMBINATIONS : GameIDManager
 
 	private void OnConfirmBet(MessageBoxResult result)
 	{
-		UIManager.ClosePage(UIManager.GetMessageBoxPageName());
+		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 		if (result == MessageBoxResult.OK)
 		{
 			UnityEngine.Debug.Log("向服务器发送 赌注信息");
@@ -48,7 +48,7 @@ public class Game4DDCOMBINATIONS : GameIDManager
 
 	private void SendBet()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(AUDIO_TYPE.BANDERADuQ_UICLICK));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.BANDERADuQ_UICLICK);
 		CS_SUBS_SEND_BET cs_SUBS_SEND_BET = new CS_SUBS_SEND_BET();
 		this.onebtes.Clear();
 		for (int i = 0; i < this.myNumsBet.Count; i++)
@@ -65,8 +65,8 @@ public class Game4DDCOMBINATIONS : GameIDManager
 		}
 		cs_SUBS_SEND_BET.betLists = this.onebtes.ToArray();
 		string message = JsonUtility.ToJson(cs_SUBS_SEND_BET);
-		UIManager.OpenPage(UIManager.LoadingPage, false);
-		UIManager.SendGameMessage(CommandID.CMD_GAME_MESSAGE, "40", 1, message);
+		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
+		UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, message);
 	}
 
 	public override void OnClearBetNums()
@@ -104,7 +104,7 @@ public class Game4DDCOMBINATIONS : GameIDManager
 	{
 	}
 
-	public override void OnReturnHall()
+	public override void ClickHorKeySure()
 	{
 	}
 
@@ -116,11 +116,11 @@ public class Game4DDCOMBINATIONS : GameIDManager
 	{
 	}
 
-	public override void OnChooseBetType(int id)
+	public override void ClickHorNumber(int id)
 	{
 	}
 
-	public override void OnSetBetTimes(int times)
+	public override void ClickRandomNote(int times)
 	{
 	}
 
@@ -352,12 +352,12 @@ public class Game4DDCOMBINATIONS : GameIDManager
 		this.returnBtn.gameObject.SetActive(true);
 		if (this.typeLast == -1 || this.curBetNum == string.Empty)
 		{
-			UIGame40Root.GetInstance().ShowErrorInfo(str);
+			UIGame40Root.GetInstance().ShowErrorMsg(str);
 			return;
 		}
 		if ((int.Parse(this.curBetNum) * this.multiple < this.minCoin) || (int.Parse(this.curBetNum) * this.multiple > this.maxCoin))
 		{
-			UIGame40Root.GetInstance().ShowErrorInfo(str);
+			UIGame40Root.GetInstance().ShowErrorMsg(str);
 			return;
 		}
 		this.ShowButton(true);
@@ -402,7 +402,7 @@ public class Game4DDCOMBINATIONS : GameIDManager
 
 	private void ClickBetNums()
 	{
-		UIGame40Root.GetInstance().btnData = UIGame40Root.BetBtnType.Bet;
+		UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.bet;
 		this.ShowButtonBgImage(this.betNums.transform);
 		if (this.curBetNum != string.Empty)
 		{
@@ -515,9 +515,9 @@ public class Game4DDCOMBINATIONS : GameIDManager
 		this.allMoney.transform.SetParent(this.mContent.transform);
 		this.allMoney.SetActive(true);
 		this.allMoney.transform.localPosition = new Vector2(529f, (float)(-this.myNumsBet.Count * 80 - 60));
-		this.allMoney.transform.Find("TextBet").GetComponent<Text>().text = NumberConvert.GetMoneyToDou(long.Parse(this.curBetNum) * (long)this.multiple * (long)this.myNumsBet.Count);
-		this.allMoney.transform.Find("TextDis").GetComponent<Text>().text = NumberConvert.GetMoneyToDou((long)(long.Parse(this.curBetNum) * this.multiple * ((float)this.curRoomList.disc.disc_2d / 10000f)) * this.myNumsBet.Count);
-		this.allMoney.transform.Find("TextSub").GetComponent<Text>().text = NumberConvert.GetMoneyToDou((long)(int.Parse(this.curBetNum) * this.multiple * (1f - (float)this.curRoomList.disc.disc_2d / 10000f) * this.myNumsBet.Count));
+		this.allMoney.transform.Find("TextBet").GetComponent<Text>().text = MathUtil.GetNumberString(long.Parse(this.curBetNum) * (long)this.multiple * (long)this.myNumsBet.Count);
+		this.allMoney.transform.Find("TextDis").GetComponent<Text>().text = MathUtil.GetNumberString((long)(long.Parse(this.curBetNum) * this.multiple * ((float)this.curRoomList.disc.disc_2d / 10000f)) * this.myNumsBet.Count);
+		this.allMoney.transform.Find("TextSub").GetComponent<Text>().text = MathUtil.GetNumberString((long)(int.Parse(this.curBetNum) * this.multiple * (1f - (float)this.curRoomList.disc.disc_2d / 10000f) * this.myNumsBet.Count));
 	}
 
 	private void UpdateDown()
@@ -545,9 +545,9 @@ public class Game4DDCOMBINATIONS : GameIDManager
 		this.allMoney.transform.SetParent(this.mContent.transform);
 		this.allMoney.SetActive(true);
 		this.allMoney.transform.localPosition = new Vector2(571.5f, (float)(-this.myNumsBet.Count * 163 - 80));
-		this.allMoney.transform.Find("TextBet").GetComponent<Text>().text = NumberConvert.GetMoneyToDou(long.Parse(this.curBetNum) * (long)this.multiple * (long)this.myNumsBet.Count);
-		this.allMoney.transform.Find("TextDis").GetComponent<Text>().text = NumberConvert.GetMoneyToDou((long)(long.Parse(this.curBetNum) * this.multiple * ((float)this.curRoomList.disc.disc_2d / 10000f)) * this.myNumsBet.Count);
-		this.allMoney.transform.Find("TextSub").GetComponent<Text>().text = NumberConvert.GetMoneyToDou((long)(int.Parse(this.curBetNum) * this.multiple * (1f - (float)this.curRoomList.disc.disc_2d / 10000f) * this.myNumsBet.Count));
+		this.allMoney.transform.Find("TextBet").GetComponent<Text>().text = MathUtil.GetNumberString(long.Parse(this.curBetNum) * (long)this.multiple * (long)this.myNumsBet.Count);
+		this.allMoney.transform.Find("TextDis").GetComponent<Text>().text = MathUtil.GetNumberString((long)(long.Parse(this.curBetNum) * this.multiple * ((float)this.curRoomList.disc.disc_2d / 10000f)) * this.myNumsBet.Count);
+		this.allMoney.transform.Find("TextSub").GetComponent<Text>().text = MathUtil.GetNumberString((long)(int.Parse(this.curBetNum) * this.multiple * (1f - (float)this.curRoomList.disc.disc_2d / 10000f) * this.myNumsBet.Count));
 	}
 
 	private void ShowList(Game4Item itemTemp, int value, string bet, int itemX)

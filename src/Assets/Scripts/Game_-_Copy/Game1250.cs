@@ -32,14 +32,14 @@ public class Game1250 : GameIDManager
 	private int maxCoin;
 
 	private int ItemId = 0;
-	public override void gko()
+	public override void ClickHorKeySure()
 	{
 	}
-	public override void gkl(int a)
+	public override void OnClickCoinItem(int a)
 	{
 		if (this.ItemId != a)
 		{
-			this.objItem[this.ItemId].GetComponent<Game12Item>().gts();
+			this.objItem[this.ItemId].GetComponent<Game12Item>().TouchItemButton();
 			this.ItemId = a;
 		}
 		UnityEngine.Debug.Log("当前点击的item为" + a);
@@ -54,16 +54,16 @@ public class Game1250 : GameIDManager
 		long num3 = 0L;
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			if (this.objItem[i].GetComponent<Game12Item>().gue() > 0 && this.objItem[i].GetComponent<Game12Item>().gtw() > 0)
+			if (this.objItem[i].GetComponent<Game12Item>().GetTotalBet() > 0 && this.objItem[i].GetComponent<Game12Item>().GetTypeNumber() > 0)
 			{
-				num += this.objItem[i].GetComponent<Game12Item>().gue();
-				num2 += this.objItem[i].GetComponent<Game12Item>().gug();
-				num3 += this.objItem[i].GetComponent<Game12Item>().guf();
+				num += this.objItem[i].GetComponent<Game12Item>().GetTotalBet();
+				num2 += this.objItem[i].GetComponent<Game12Item>().GetDiscount();
+				num3 += this.objItem[i].GetComponent<Game12Item>().GetSubTotal();
 			}
 		}
 		if (num > 0)
 		{
-			((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = mp.bdr((long)num);
+			((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = MathUtil.GetNumberString((long)num);
 		}
 		else
 		{
@@ -72,16 +72,16 @@ public class Game1250 : GameIDManager
 			((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = "-";
 			return;
 		}
-		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = mp.bds(num2);
-		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = mp.bds(num3);
+		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = MathUtil.GetNumberString(num2);
+		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = MathUtil.GetNumberString(num3);
 	}
 
-	public override void bdlt(int ops)
+	public void bdlt(int ops)
 	{
 	}
 	private LotteryProto.oneRoom curRoomList = new LotteryProto.oneRoom();
 
-	public override void bdmc(LotteryProto.oneRoom opx)
+	public void bdmc(LotteryProto.oneRoom opx)
 	{
 		this.InitItems();
 		this.curRoomList = opx;
@@ -90,70 +90,70 @@ public class Game1250 : GameIDManager
 		this.maxCoin = opx.maxBet;
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			this.objItem[i].GetComponent<Game12Item>().gtv(opx.multiple);
-			this.objItem[i].GetComponent<Game12Item>().gtt(this.curRoomList.odds);
+			this.objItem[i].GetComponent<Game12Item>().SetMultiple(opx.multiple);
+			this.objItem[i].GetComponent<Game12Item>().GetWriteOdds(this.curRoomList.odds);
 		}
 	}
 	private void RemoveMaskListener()
 	{
-		((UnityEvent)this.maskObj.onClick).RemoveListener(new UnityAction(this.gkr));
+		((UnityEvent)this.maskObj.onClick).RemoveListener(new UnityAction(this.OnResetBetBtn));
 	}
 
 	private void ResetItems()
 	{
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			this.objItem[i].GetComponent<Game12Item>().gtn(i);
-			this.objItem[i].GetComponent<Game12Item>().writeOdds += new Game12Item.a(this.OnOddsWritten);
+			this.objItem[i].GetComponent<Game12Item>().SetItemId(i);
+			this.objItem[i].GetComponent<Game12Item>().writeOdds += new Game12Item.WriteOddsHandler(this.OnOddsWritten);
 		}
 		((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = "-";
 		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = "-";
 		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = "-";
 	}
 
-	public override void gkk(int a)
+	public override void OnClickBetItem(int a)
 	{
-		this.objItem[this.ItemId].GetComponent<Game12Item>().gtu(this.curRoomList.disc);
-		this.objItem[this.ItemId].GetComponent<Game12Item>().gtr(a);
+		this.objItem[this.ItemId].GetComponent<Game12Item>().GetDisNum(this.curRoomList.disc);
+		this.objItem[this.ItemId].GetComponent<Game12Item>().GetChip(a);
 		this.UpdateTotals();
 	}
 
 	private void OnEnable()
 	{
-		((UnityEvent)this.maskObj.onClick).AddListener(new UnityAction(this.gkr));
+		((UnityEvent)this.maskObj.onClick).AddListener(new UnityAction(this.OnResetBetBtn));
 	}
 
-	public override void gkn(int a)
+	public override void ClickRandomNote(int a)
 	{
 	}
-	public override void bdma()
+	public void bdma()
 	{
-		UIGame40Root.hjm().hjp();
-		this.objItem[ItemId].GetComponent<Game12Item>().gts();
+		UIGame40Root.GetInstance().OnClickKeYDown();
+		this.objItem[ItemId].GetComponent<Game12Item>().TouchItemButton();
 	}
 
-	public override void bdlu(int opt)
+	public void bdlu(int opt)
 	{
-		this.objItem[ItemId].GetComponent<Game12Item>().gtu(this.curRoomList.disc);
-		this.objItem[this.ItemId].GetComponent<Game12Item>().gtr(opt);
+		this.objItem[ItemId].GetComponent<Game12Item>().GetDisNum(this.curRoomList.disc);
+		this.objItem[this.ItemId].GetComponent<Game12Item>().GetChip(opt);
 		this.UpdateTotals();
 	}
 	private void OnOddsWritten()
 	{
-		bool flag = this.objItem[this.ItemId].GetComponent<Game12Item>().gtw() <= 0;
+		bool flag = this.objItem[this.ItemId].GetComponent<Game12Item>().GetTypeNumber() <= 0;
 		if (flag)
 		{
-			this.objItem[this.ItemId].GetComponent<Game12Item>().guc();
+			this.objItem[this.ItemId].GetComponent<Game12Item>().WriteBlankInfo();
 			this.UpdateTotals();
 		}
 		else
 		{
 			for (int i = 0; i < this.curRoomList.odds.Length; i++)
 			{
-				bool flag2 = this.curRoomList.odds[i].betType == this.objItem[this.ItemId].GetComponent<Game12Item>().gtw();
+				bool flag2 = this.curRoomList.odds[i].betType == this.objItem[this.ItemId].GetComponent<Game12Item>().GetTypeNumber();
 				if (flag2)
 				{
-					this.objItem[this.ItemId].GetComponent<Game12Item>().gty();
+					this.objItem[this.ItemId].GetComponent<Game12Item>().RefreshDiscount();
 					break;
 				}
 			}
@@ -161,40 +161,40 @@ public class Game1250 : GameIDManager
 		}
 	}
 
-	public override void gks()
+	public override void OnClearBetNums()
 	{
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			this.objItem[i].GetComponent<Game12Item>().gui();
+			this.objItem[i].GetComponent<Game12Item>().ClearAllState();
 		}
 		((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = "-";
 		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = "-";
 		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = "-";
 	}
 
-	public override void gkr()
+	public override void OnResetBetBtn()
 	{
-		UIGame40Root.hjm().hjp();
-		this.objItem[ItemId].GetComponent<Game12Item>().gts();
+		UIGame40Root.GetInstance().OnClickKeYDown();
+		this.objItem[ItemId].GetComponent<Game12Item>().TouchItemButton();
 	}
 
 	private void Start()
 	{
 	}
 
-	public override void bdlv(int opu)
+	public void bdlv(int opu)
 	{
 		bool flag = this.ItemId != opu;
 		if (flag)
 		{
-			this.objItem[this.ItemId].GetComponent<Game12Item>().gts();
+			this.objItem[this.ItemId].GetComponent<Game12Item>().TouchItemButton();
 			this.ItemId = opu;
 		}
 		UnityEngine.Debug.Log("当前点击的item为" + opu);
 	}
 	private void OnDisable()
 	{
-		((UnityEvent)this.maskObj.onClick).RemoveListener(new UnityAction(this.gkr));
+		((UnityEvent)this.maskObj.onClick).RemoveListener(new UnityAction(this.OnResetBetBtn));
 	}
 	private void UpdateTotals()
 	{
@@ -203,16 +203,16 @@ public class Game1250 : GameIDManager
 		long num3 = 0L;
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			if (this.objItem[i].GetComponent<Game12Item>().gue() > 0 && this.objItem[i].GetComponent<Game12Item>().gtw() > 0)
+			if (this.objItem[i].GetComponent<Game12Item>().GetTotalBet() > 0 && this.objItem[i].GetComponent<Game12Item>().GetTypeNumber() > 0)
 			{
-				num += this.objItem[i].GetComponent<Game12Item>().gue();
-				num2 += this.objItem[i].GetComponent<Game12Item>().gug();
-				num3 += this.objItem[i].GetComponent<Game12Item>().guf();
+				num += this.objItem[i].GetComponent<Game12Item>().GetTotalBet();
+				num2 += this.objItem[i].GetComponent<Game12Item>().GetDiscount();
+				num3 += this.objItem[i].GetComponent<Game12Item>().GetSubTotal();
 			}
 		}
 		if (num > 0)
 		{
-			((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = mp.bdr((long)num);
+			((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = MathUtil.GetNumberString((long)num);
 		}
 		else
 		{
@@ -221,19 +221,19 @@ public class Game1250 : GameIDManager
 			((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = "-";
 			return;
 		}
-		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = mp.bds(num2);
-		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = mp.bds(num3);
+		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = MathUtil.GetNumberString(num2);
+		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = MathUtil.GetNumberString(num3);
 	}
 	private void AddMaskListener()
 	{
-		((UnityEvent)this.maskObj.onClick).AddListener(new UnityAction(this.gkr));
+		((UnityEvent)this.maskObj.onClick).AddListener(new UnityAction(this.OnResetBetBtn));
 	}
 
-	public override void bdlw(bool opv)
+	public void bdlw(bool opv)
 	{
 	}
 
-	public override void bdlx(int opw)
+	public void bdlx(int opw)
 	{
 	}
 	private System.Collections.Generic.List<LotteryProto.oneBet> bets = new System.Collections.Generic.List<LotteryProto.oneBet>();
@@ -248,10 +248,10 @@ public class Game1250 : GameIDManager
 	private void StartSpin()
 	{
 	}
-	public override void gkj(int a)
+	public override void ClickHorNumber(int a)
 	{
 	}
-	public override void gkm(bool a)
+	public override void OnShowBetView(bool a)
 	{
 	}
 
@@ -268,14 +268,14 @@ public class Game1250 : GameIDManager
 
 	private void SendBets()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buu(bi.BANDERADuQ_UICLICK));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.BANDERADuQ_UICLICK);
 		LotteryProto.CS_SUBS_SEND_BET cs_SUBS_SEND_BET = new LotteryProto.CS_SUBS_SEND_BET();
 		cs_SUBS_SEND_BET.betLists = this.bets.ToArray();
 		string content = JsonUtility.ToJson(cs_SUBS_SEND_BET);
 		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
-		mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, content);
+		UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, content);
 	}
-	public override void bdlz()
+	public void bdlz()
 	{
 		this.bets.Clear();
 		for (int i = 0; i < this.objItem.Length; i++)
@@ -285,18 +285,18 @@ public class Game1250 : GameIDManager
 				"当前第",
 				i + 1,
 				"行：钱数为",
-				this.objItem[i].GetComponent<Game12Item>().gue(),
+				this.objItem[i].GetComponent<Game12Item>().GetTotalBet(),
 				" 类型为：",
-				this.objItem[i].GetComponent<Game12Item>().gtw()
+				this.objItem[i].GetComponent<Game12Item>().GetTypeNumber()
 			}));
-			bool flag = this.objItem[i].GetComponent<Game12Item>().gue() <= 0 && this.objItem[i].GetComponent<Game12Item>().gtw() <= 0;
+			bool flag = this.objItem[i].GetComponent<Game12Item>().GetTotalBet() <= 0 && this.objItem[i].GetComponent<Game12Item>().GetTypeNumber() <= 0;
 			if (!flag)
 			{
-				bool flag2 = this.objItem[i].GetComponent<Game12Item>().gtw() <= 0;
+				bool flag2 = this.objItem[i].GetComponent<Game12Item>().GetTypeNumber() <= 0;
 				if (flag2)
 				{
 					string text = "Line " + (i + 1) + " has the wrong type";
-					UIGame40Root.hjm().hko(text);
+					UIGame40Root.GetInstance().ShowErrorMsg(text);
 					return;
 				}
 				UnityEngine.Debug.Log(string.Concat(new object[]
@@ -304,12 +304,12 @@ public class Game1250 : GameIDManager
 					"当前为第 ：",
 					i + 1,
 					"行  钱数为",
-					this.objItem[i].GetComponent<Game12Item>().gue()
+					this.objItem[i].GetComponent<Game12Item>().GetTotalBet()
 				}));
-				bool flag3 = this.objItem[i].GetComponent<Game12Item>().gue() >= this.minCoin && this.objItem[i].GetComponent<Game12Item>().gue() <= this.maxCoin;
+				bool flag3 = this.objItem[i].GetComponent<Game12Item>().GetTotalBet() >= this.minCoin && this.objItem[i].GetComponent<Game12Item>().GetTotalBet() <= this.maxCoin;
 				if (flag3)
 				{
-					this.bets.Add(this.objItem[i].GetComponent<Game12Item>().guh());
+					this.bets.Add(this.objItem[i].GetComponent<Game12Item>().GetBetInfo());
 				}
 				else
 				{
@@ -323,7 +323,7 @@ public class Game1250 : GameIDManager
 						" in row",
 						num
 					});
-					UIGame40Root.hjm().hko(text);
+					UIGame40Root.GetInstance().ShowErrorMsg(text);
 					return;
 				}
 			}
@@ -340,7 +340,7 @@ public class Game1250 : GameIDManager
 				bool flag6 = component != null;
 				if (flag6)
 				{
-					component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText, new MessageBoxCallback(this.OnConfirmResult));
+					component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.GetInstance().sendText, new MessageBoxCallback(this.OnConfirmResult));
 				}
 			}
 		}
@@ -371,23 +371,23 @@ public class Game1250 : GameIDManager
 		}
 	}
 
-	public override void bdly()
+	public void bdly()
 	{
 	}
 
 	private void Prepare()
 	{
 	}
-	public override void bdls(int opr)
+	public void bdls(int opr)
 	{
 		curRoomType = opr;
 	}
 
-	public override void bdmb()
+	public void bdmb()
 	{
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			this.objItem[i].GetComponent<Game12Item>().gui();
+			this.objItem[i].GetComponent<Game12Item>().ClearAllState();
 		}
 		((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = "-";
 		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = "-";
@@ -398,15 +398,15 @@ public class Game1250 : GameIDManager
 	{
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			this.objItem[i].GetComponent<Game12Item>().gtn(i);
-			this.objItem[i].GetComponent<Game12Item>().writeOdds += new Game12Item.a(this.OnOddsWritten);
+			this.objItem[i].GetComponent<Game12Item>().SetItemId(i);
+			this.objItem[i].GetComponent<Game12Item>().writeOdds += new Game12Item.WriteOddsHandler(this.OnOddsWritten);
 		}
 		((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = "-";
 		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = "-";
 		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = "-";
 	}
 
-	public override void gkq()
+	public override void OnBet()
 	{
 		bool flag = this.bets.Count > 0;
 		if (flag)
@@ -420,18 +420,18 @@ public class Game1250 : GameIDManager
 				"当前第",
 				i + 1,
 				"行：钱数为",
-				this.objItem[i].GetComponent<Game12Item>().gue(),
+				this.objItem[i].GetComponent<Game12Item>().GetTotalBet(),
 				" 类型为：",
-				this.objItem[i].GetComponent<Game12Item>().gtw()
+				this.objItem[i].GetComponent<Game12Item>().GetTypeNumber()
 			}));
-			bool flag2 = this.objItem[i].GetComponent<Game12Item>().gue() <= 0 && this.objItem[i].GetComponent<Game12Item>().gtw() <= 0;
+			bool flag2 = this.objItem[i].GetComponent<Game12Item>().GetTotalBet() <= 0 && this.objItem[i].GetComponent<Game12Item>().GetTypeNumber() <= 0;
 			if (!flag2)
 			{
-				bool flag3 = this.objItem[i].GetComponent<Game12Item>().gtw() <= 0;
+				bool flag3 = this.objItem[i].GetComponent<Game12Item>().GetTypeNumber() <= 0;
 				if (flag3)
 				{
 					string text = "Line " + (i + 1) + " has the wrong type";
-					UIGame40Root.hjm().hko(text);
+					UIGame40Root.GetInstance().ShowErrorMsg(text);
 					return;
 				}
 				UnityEngine.Debug.Log(string.Concat(new object[]
@@ -439,12 +439,12 @@ public class Game1250 : GameIDManager
 					"当前为第 ：",
 					i + 1,
 					"行  钱数为",
-					this.objItem[i].GetComponent<Game12Item>().gue()
+					this.objItem[i].GetComponent<Game12Item>().GetTotalBet()
 				}));
-				bool flag4 = this.objItem[i].GetComponent<Game12Item>().gue() >= this.minCoin && this.objItem[i].GetComponent<Game12Item>().gue() <= this.maxCoin;
+				bool flag4 = this.objItem[i].GetComponent<Game12Item>().GetTotalBet() >= this.minCoin && this.objItem[i].GetComponent<Game12Item>().GetTotalBet() <= this.maxCoin;
 				if (flag4)
 				{
-					this.bets.Add(this.objItem[i].GetComponent<Game12Item>().guh());
+					this.bets.Add(this.objItem[i].GetComponent<Game12Item>().GetBetInfo());
 				}
 				else
 				{
@@ -458,7 +458,7 @@ public class Game1250 : GameIDManager
 						" in row",
 						num
 					});
-					UIGame40Root.hjm().hko(text);
+					UIGame40Root.GetInstance().ShowErrorMsg(text);
 					return;
 				}
 			}
@@ -475,7 +475,7 @@ public class Game1250 : GameIDManager
 				bool flag7 = component != null;
 				if (flag7)
 				{
-					component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.hjm().sendText, new MessageBoxCallback(this.OnConfirmResult));
+					component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, "Confirm", UIGame40Root.GetInstance().sendText, new MessageBoxCallback(this.OnConfirmResult));
 				}
 			}
 		}
@@ -497,20 +497,20 @@ public class Game1250 : GameIDManager
 	}
 	private void CheckOdds()
 	{
-		bool flag = this.objItem[this.ItemId].GetComponent<Game12Item>().gtw() <= 0;
+		bool flag = this.objItem[this.ItemId].GetComponent<Game12Item>().GetTypeNumber() <= 0;
 		if (flag)
 		{
-			this.objItem[this.ItemId].GetComponent<Game12Item>().guc();
+			this.objItem[this.ItemId].GetComponent<Game12Item>().WriteBlankInfo();
 			this.UpdateTotals();
 		}
 		else
 		{
 			for (int i = 0; i < this.curRoomList.odds.Length; i++)
 			{
-				bool flag2 = this.curRoomList.odds[i].betType == this.objItem[this.ItemId].GetComponent<Game12Item>().gtw();
+				bool flag2 = this.curRoomList.odds[i].betType == this.objItem[this.ItemId].GetComponent<Game12Item>().GetTypeNumber();
 				if (flag2)
 				{
-					this.objItem[this.ItemId].GetComponent<Game12Item>().gty();
+					this.objItem[this.ItemId].GetComponent<Game12Item>().RefreshDiscount();
 					break;
 				}
 			}
@@ -525,7 +525,7 @@ public class Game1250 : GameIDManager
 		}
 	}
 
-	public override void gkt(LotteryProto.oneRoom a)
+	public override void OnStartBet(LotteryProto.oneRoom a)
 	{
 		this.InitItems();
 		this.curRoomList = a;
@@ -534,21 +534,21 @@ public class Game1250 : GameIDManager
 		this.maxCoin = a.maxBet;
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			this.objItem[i].GetComponent<Game12Item>().gtv(a.multiple);
-			this.objItem[i].GetComponent<Game12Item>().gtt(this.curRoomList.odds);
+			this.objItem[i].GetComponent<Game12Item>().SetMultiple(a.multiple);
+			this.objItem[i].GetComponent<Game12Item>().GetWriteOdds(this.curRoomList.odds);
 		}
 	}
-	public override void gku(int a)
+	public override void OnSetGameID(int a)
 	{
 		curRoomType = a;
 	}
 	private void SubmitBets()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buu(bi.BANDERADuQ_UICLICK));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.BANDERADuQ_UICLICK);
 		LotteryProto.CS_SUBS_SEND_BET cs_SUBS_SEND_BET = new LotteryProto.CS_SUBS_SEND_BET();
 		cs_SUBS_SEND_BET.betLists = this.bets.ToArray();
 		string content = JsonUtility.ToJson(cs_SUBS_SEND_BET);
 		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
-		mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, content);
+		UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, content);
 	}
 }

@@ -50,10 +50,10 @@ public class Game16Item2 : MonoBehaviour, BetItemInter
 
 		public void SetOdds(oneRoom room)
 		{
-			WriteAllCoinData.WriteNoColorMoney(oddsT[2], UIGame40Root.GetInstance().GetPvOddByType(701, 9).odds);
-			WriteAllCoinData.WriteNoColorMoney(oddsT[3], UIGame40Root.GetInstance().GetPvOddByType(702, 9).odds);
-			WriteAllCoinData.WriteNoColorMoney(oddsT[0], UIGame40Root.GetInstance().GetPvOddByType(703, 9).odds);
-			WriteAllCoinData.WriteNoColorMoney(oddsT[1], UIGame40Root.GetInstance().GetPvOddByType(704, 9).odds);
+			WriteAllCoinData.WriteNoColorMoney(oddsT[2], UIGame40Root.GetInstance().GetRoomInfoRateOdds(701, 9).odds);
+			WriteAllCoinData.WriteNoColorMoney(oddsT[3], UIGame40Root.GetInstance().GetRoomInfoRateOdds(702, 9).odds);
+			WriteAllCoinData.WriteNoColorMoney(oddsT[0], UIGame40Root.GetInstance().GetRoomInfoRateOdds(703, 9).odds);
+			WriteAllCoinData.WriteNoColorMoney(oddsT[1], UIGame40Root.GetInstance().GetRoomInfoRateOdds(704, 9).odds);
 		}
 
 		private void Start()
@@ -91,10 +91,10 @@ public class Game16Item2 : MonoBehaviour, BetItemInter
 
 		public void UpdateOddsUI(oneRoom room)
 		{
-			WriteAllCoinData.WriteNoColorMoney(oddsT[2], UIGame40Root.GetInstance().GetPvOddByType(701, 9).odds);
-			WriteAllCoinData.WriteNoColorMoney(oddsT[3], UIGame40Root.GetInstance().GetPvOddByType(702, 9).odds);
-			WriteAllCoinData.WriteNoColorMoney(oddsT[0], UIGame40Root.GetInstance().GetPvOddByType(703, 9).odds);
-			WriteAllCoinData.WriteNoColorMoney(oddsT[1], UIGame40Root.GetInstance().GetPvOddByType(704, 9).odds);
+			WriteAllCoinData.WriteNoColorMoney(oddsT[2], UIGame40Root.GetInstance().GetRoomInfoRateOdds(701, 9).odds);
+			WriteAllCoinData.WriteNoColorMoney(oddsT[3], UIGame40Root.GetInstance().GetRoomInfoRateOdds(702, 9).odds);
+			WriteAllCoinData.WriteNoColorMoney(oddsT[0], UIGame40Root.GetInstance().GetRoomInfoRateOdds(703, 9).odds);
+			WriteAllCoinData.WriteNoColorMoney(oddsT[1], UIGame40Root.GetInstance().GetRoomInfoRateOdds(704, 9).odds);
 		}
 
 		private void OnToggleChanged()
@@ -128,8 +128,8 @@ public class Game16Item2 : MonoBehaviour, BetItemInter
 						toogleType[index].transform.Find("Image").gameObject.SetActive(true);
 						curBtn = toogleType[index].gameObject;
 						odds = float.Parse(oddsT[index].text.Substring(0, oddsT[index].text.Length));
-						UIGame40Root.GetInstance().ClearNowGb();
-						UIGame40Root.GetInstance().ShowGb(curItemId);
+						UIGame40Root.GetInstance().ClearAllUsedBtn();
+						UIGame40Root.GetInstance().SureColBtn(curItemId);
 						UIGame40Root.GetInstance().ShowTotalJetton();
 						switch (index)
 						{
@@ -198,8 +198,8 @@ public class Game16Item2 : MonoBehaviour, BetItemInter
 						toogleType[index].transform.Find("Image").gameObject.SetActive(true);
 						curBtn = toogleType[index].gameObject;
 						odds = float.Parse(oddsT[index].text.Substring(0, oddsT[index].text.Length));
-						UIGame40Root.GetInstance().ClearNowGb();
-						UIGame40Root.GetInstance().ShowGb(curItemId);
+						UIGame40Root.GetInstance().ClearAllUsedBtn();
+						UIGame40Root.GetInstance().SureColBtn(curItemId);
 						UIGame40Root.GetInstance().ShowTotalJetton();
 						switch (index)
 						{

@@ -30,9 +30,9 @@ public class Game16Item3 : MonoBehaviour, BetItemInter
 
 		public void UpdateOddsUI(oneRoom room)
 		{
-			int odds = UIGame40Root.GetInstance().GetPvOddByType(601, 8).odds;
+			int odds = UIGame40Root.GetInstance().GetRoomInfoRateOdds(601, 8).odds;
 			WriteAllCoinData.WriteNoColorMoney(oddsT[0], odds);
-			odds = (UIGame40Root.GetInstance().GetPvOddByType(602, 8).odds);
+			odds = (UIGame40Root.GetInstance().GetRoomInfoRateOdds(602, 8).odds);
 			WriteAllCoinData.WriteNoColorMoney(oddsT[1], odds);
 		}
 
@@ -57,8 +57,8 @@ public class Game16Item3 : MonoBehaviour, BetItemInter
 						curBtn = toogleType[index].gameObject;
 						betType = 601 + typeLast;
 						odds = float.Parse(oddsT[index].text.Substring(0, oddsT[index].text.Length));
-						UIGame40Root.GetInstance().ClearNowGb();
-						UIGame40Root.GetInstance().ShowGb(curItemId);
+						UIGame40Root.GetInstance().ClearAllUsedBtn();
+						UIGame40Root.GetInstance().SureColBtn(curItemId);
 						UIGame40Root.GetInstance().ShowTotalJetton();
 					}
 				}
@@ -130,9 +130,9 @@ public class Game16Item3 : MonoBehaviour, BetItemInter
 
 		public void SetOdds(oneRoom room)
 		{
-			int odds = UIGame40Root.GetInstance().GetPvOddByType(601, 8).odds;
+			int odds = UIGame40Root.GetInstance().GetRoomInfoRateOdds(601, 8).odds;
 			WriteAllCoinData.WriteNoColorMoney(oddsT[0], odds);
-			odds = (UIGame40Root.GetInstance().GetPvOddByType(602, 8).odds);
+			odds = (UIGame40Root.GetInstance().GetRoomInfoRateOdds(602, 8).odds);
 			WriteAllCoinData.WriteNoColorMoney(oddsT[1], odds);
 		}
 
@@ -180,8 +180,8 @@ public class Game16Item3 : MonoBehaviour, BetItemInter
 						curBtn = toogleType[index].gameObject;
 						betType = 601 + typeLast;
 						odds = float.Parse(oddsT[index].text.Substring(0, oddsT[index].text.Length));
-						UIGame40Root.GetInstance().ClearNowGb();
-						UIGame40Root.GetInstance().ShowGb(curItemId);
+						UIGame40Root.GetInstance().ClearAllUsedBtn();
+						UIGame40Root.GetInstance().SureColBtn(curItemId);
 						UIGame40Root.GetInstance().ShowTotalJetton();
 					}
 				}

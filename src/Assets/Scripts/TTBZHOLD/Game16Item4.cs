@@ -25,9 +25,9 @@ public class Game16Item4 : MonoBehaviour, BetItemInter
 		public void InitOdds(List<roomOdds> roomOddsList, int id)
 		{
 			itemId = id;
-			int odds = UIGame40Root.GetInstance().GetPvOddByType(id * 2 + 901, 11).odds;
+			int odds = UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 2 + 901, 11).odds;
 			WriteAllCoinData.WriteNoColorMoney(oddsT[0], odds);
-			odds = (UIGame40Root.GetInstance().GetPvOddByType(id * 2 + 902, 11).odds);
+			odds = (UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 2 + 902, 11).odds);
 			WriteAllCoinData.WriteNoColorMoney(oddsT[1], odds);
 		}
 
@@ -100,8 +100,8 @@ public class Game16Item4 : MonoBehaviour, BetItemInter
 						curBtn = toogleType[index].gameObject;
 						betType = itemId * 2 + (901 + typeLast);
 						odds = float.Parse(oddsT[index].text.Substring(0, oddsT[index].text.Length));
-						UIGame40Root.GetInstance().ClearNowGb();
-						UIGame40Root.GetInstance().ShowGb(curItemId);
+						UIGame40Root.GetInstance().ClearAllUsedBtn();
+						UIGame40Root.GetInstance().SureColBtn(curItemId);
 						UIGame40Root.GetInstance().ShowTotalJetton();
 					}
 				}
@@ -119,9 +119,9 @@ public class Game16Item4 : MonoBehaviour, BetItemInter
 		public void SetOdds(List<roomOdds> roomOddsList, int id)
 		{
 			itemId = id;
-			int odds = UIGame40Root.GetInstance().GetPvOddByType(id * 2 + 901, 11).odds;
+			int odds = UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 2 + 901, 11).odds;
 			WriteAllCoinData.WriteNoColorMoney(oddsT[0], odds);
-			odds = (UIGame40Root.GetInstance().GetPvOddByType(id * 2 + 902, 11).odds);
+			odds = (UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 2 + 902, 11).odds);
 			WriteAllCoinData.WriteNoColorMoney(oddsT[1], odds);
 		}
 
@@ -218,8 +218,8 @@ public class Game16Item4 : MonoBehaviour, BetItemInter
 						curBtn = toogleType[index].gameObject;
 						betType = itemId * 2 + (901 + typeLast);
 						odds = float.Parse(oddsT[index].text.Substring(0, oddsT[index].text.Length));
-						UIGame40Root.GetInstance().ClearNowGb();
-						UIGame40Root.GetInstance().ShowGb(curItemId);
+						UIGame40Root.GetInstance().ClearAllUsedBtn();
+						UIGame40Root.GetInstance().SureColBtn(curItemId);
 						UIGame40Root.GetInstance().ShowTotalJetton();
 					}
 				}

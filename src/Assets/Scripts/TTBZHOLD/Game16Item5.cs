@@ -122,8 +122,8 @@ public class Game16Item5 : MonoBehaviour, BetItemInter
 						curBtn = toogleType[index].gameObject;
 						betType = itemId * 3 + (1001 + typeLast);
 						odds = float.Parse(oddsT[index].text.Substring(0, oddsT[index].text.Length));
-						UIGame40Root.GetInstance().ClearNowGb();
-						UIGame40Root.GetInstance().ShowGb(curItemId);
+						UIGame40Root.GetInstance().ClearAllUsedBtn();
+						UIGame40Root.GetInstance().SureColBtn(curItemId);
 						UIGame40Root.GetInstance().ShowTotalJetton();
 					}
 				}
@@ -160,8 +160,8 @@ public class Game16Item5 : MonoBehaviour, BetItemInter
 						curBtn = toogleType[index].gameObject;
 						betType = itemId * 3 + (1001 + typeLast);
 						odds = float.Parse(oddsT[index].text.Substring(0, oddsT[index].text.Length));
-						UIGame40Root.GetInstance().ClearNowGb();
-						UIGame40Root.GetInstance().ShowGb(curItemId);
+						UIGame40Root.GetInstance().ClearAllUsedBtn();
+						UIGame40Root.GetInstance().SureColBtn(curItemId);
 						UIGame40Root.GetInstance().ShowTotalJetton();
 					}
 				}
@@ -180,11 +180,11 @@ public class Game16Item5 : MonoBehaviour, BetItemInter
 		public void SetOdds(List<roomOdds> roomOddsList, int id)
 		{
 			itemId = id;
-			int odds = UIGame40Root.GetInstance().GetPvOddByType(id * 3 + 1001, 12).odds;
+			int odds = UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 3 + 1001, 12).odds;
 			WriteAllCoinData.WriteNoColorMoney(oddsT[0], odds);
-			odds = (UIGame40Root.GetInstance().GetPvOddByType(id * 3 + 1002, 12).odds);
+			odds = (UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 3 + 1002, 12).odds);
 			WriteAllCoinData.WriteNoColorMoney(oddsT[1], odds);
-			odds = (UIGame40Root.GetInstance().GetPvOddByType(id * 3 + 1003, 12).odds);
+			odds = (UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 3 + 1003, 12).odds);
 			WriteAllCoinData.WriteNoColorMoney(oddsT[2], odds);
 		}
 
@@ -202,11 +202,11 @@ public class Game16Item5 : MonoBehaviour, BetItemInter
 		public void InitOdds(List<roomOdds> roomOddsList, int id)
 		{
 			itemId = id;
-			int odds = UIGame40Root.GetInstance().GetPvOddByType(id * 3 + 1001, 12).odds;
+			int odds = UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 3 + 1001, 12).odds;
 			WriteAllCoinData.WriteNoColorMoney(oddsT[0], odds);
-			odds = (UIGame40Root.GetInstance().GetPvOddByType(id * 3 + 1002, 12).odds);
+			odds = (UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 3 + 1002, 12).odds);
 			WriteAllCoinData.WriteNoColorMoney(oddsT[1], odds);
-			odds = (UIGame40Root.GetInstance().GetPvOddByType(id * 3 + 1003, 12).odds);
+			odds = (UIGame40Root.GetInstance().GetRoomInfoRateOdds(id * 3 + 1003, 12).odds);
 			WriteAllCoinData.WriteNoColorMoney(oddsT[2], odds);
 		}
 

@@ -37,12 +37,12 @@ public class UIGame40Keys : MonoBehaviour
     
     private void LastAmountClick()
     {
-        UIGame40Root.Instance.LastRebet();
+        UIGame40Root.GetInstance().LastRebet();
     }
 
     public void CanBetAgain(bool isCan)
     {
-        if (UIGame40Root.Instance.btnData == UIGame40Root.BtnData.bet && isCan)
+        if (UIGame40Root.GetInstance().btnData == UIGame40Root.ButtonPosition.bet && isCan)
         {
             LastAmount.GetComponent<Image>().color = new Color(1, 1, 1, 1f);
             LastAmount.transform.Find("Text").GetComponent<Text>().color = new Color(1, 1, 1, 1f);
@@ -58,23 +58,23 @@ public class UIGame40Keys : MonoBehaviour
 
     void AddSlipClick()
     {
-        UIGame40Root.Instance.OpenSlip();
+        UIGame40Root.GetInstance().OnClickSure();
     }
 
     void RandClick()
     {
-        UIGame40Root.Instance.RandomNumber();
+        UIGame40Root.GetInstance().OnClickReset();
     }
 
     private void PointUp(PointerEventData eventData)
     {
         Debug.Log("退出长按 隐藏图片");
         clickD = false;
-        if (UIGame40Root.Instance.curGameId == 14)
+        if (UIGame40Root.GetInstance().curGameId == 14)
         {
-            UIGame40Root.Instance.btnData = UIGame40Root.BtnData.bet;
+            UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.bet;
         }
-        UIGame40Root.Instance.UIGame40KeysNum(int.Parse(eventData.pointerPress.name));
+        UIGame40Root.GetInstance().OnClcikBtnNum(int.Parse(eventData.pointerPress.name));
         if (curImage != null)
         {
             curImage.SetActive(false);
@@ -105,12 +105,12 @@ public class UIGame40Keys : MonoBehaviour
 
     private void BetClick()
     {
-        UIGame40Root.Instance.BetNum();
+        UIGame40Root.GetInstance().OnClickConfim();
     }
 
-    void ClearClick()
+    public void ClearClick()
     {
-        UIGame40Root.Instance.UIGame40KeysNum(-1);
+        UIGame40Root.GetInstance().OnClcikBtnNum(-1);
     }
 
     private void OnDisable()
@@ -123,10 +123,10 @@ public class UIGame40Keys : MonoBehaviour
 
     public void UpdateStartBetTip()
     {
-        Debug.Log("当前游戏的ID为：" + UIGame40Root.Instance.curGameId + "当前的DrowRowpID为：" +
-                  UIGame40Root.Instance.currentItem);
-        if (UIGame40Root.Instance.btnData == default(UIGame40Root.BtnData) && UIGame40Root.Instance.currentItem != 2 &&
-            UIGame40Root.Instance.currentItem != 3)
+        Debug.Log("当前游戏的ID为：" + UIGame40Root.GetInstance().curGameId + "当前的DrowRowpID为：" +
+                  UIGame40Root.GetInstance().currentItem);
+        if (UIGame40Root.GetInstance().btnData == default(UIGame40Root.ButtonPosition) && UIGame40Root.GetInstance().currentItem != 2 &&
+            UIGame40Root.GetInstance().currentItem != 3)
         {
             luckly.GetComponent<Image>().color = new Color(1, 1, 1, 1f);
             luckly.transform.Find("Text").GetComponent<Text>().color = new Color(1, 1, 1, 1f);
@@ -142,10 +142,10 @@ public class UIGame40Keys : MonoBehaviour
 
     public void UpdatePlaceBetTip()
     {
-        Debug.Log("当前游戏的ID为：" + UIGame40Root.Instance.curGameId + "当前的DrowRowpID为：" +
-                  UIGame40Root.Instance.currentItem);
-        if (UIGame40Root.Instance.btnData == default(UIGame40Root.BtnData) && UIGame40Root.Instance.currentItem != 2 &&
-            UIGame40Root.Instance.currentItem != 3)
+        Debug.Log("当前游戏的ID为：" + UIGame40Root.GetInstance().curGameId + "当前的DrowRowpID为：" +
+                  UIGame40Root.GetInstance().currentItem);
+        if (UIGame40Root.GetInstance().btnData == default(UIGame40Root.ButtonPosition) && UIGame40Root.GetInstance().currentItem != 2 &&
+            UIGame40Root.GetInstance().currentItem != 3)
         {
             luckly.GetComponent<Image>().color = new Color(1, 1, 1, 1f);
             luckly.transform.Find("Text").GetComponent<Text>().color = new Color(1, 1, 1, 1f);
@@ -170,7 +170,7 @@ public class UIGame40Keys : MonoBehaviour
 
     public void RefreshBetAgain(bool isCan)
     {
-        if (UIGame40Root.Instance.btnData == UIGame40Root.BtnData.bet && isCan)
+        if (UIGame40Root.GetInstance().btnData == UIGame40Root.ButtonPosition.bet && isCan)
         {
             LastAmount.GetComponent<Image>().color = new Color(1, 1, 1, 1f);
             LastAmount.transform.Find("Text").GetComponent<Text>().color = new Color(1, 1, 1, 1f);

@@ -91,7 +91,7 @@ public class Game15Item : MonoBehaviour {
 
     private void OnClickBet(Transform trans) {
 
-        UIGame40Root.GetInstance().SetCurItem();
+        UIGame40Root.GetInstance().CloseAllBetBg();
         UIGame40Root.GetInstance().ClearAllUsedBtn();
         UIGame40Root.GetInstance().SureColBtn(curItemId);
 
@@ -180,8 +180,8 @@ public class Game15Item : MonoBehaviour {
     }
 
     private void SetDisCountInfo(float disNum, int bet) {
-        txtSubtotal.text = MoneyTools.FormatMoney((int)(bet * 1000 - bet * 1000 * (disNum / 10000f)));
-        txtDiscount.text = MoneyTools.FormatMoney((int)(bet * 1000 * (disNum / 10000f)));
+        txtSubtotal.text = MathUtil.GetNumberString((int)(bet * 1000 - bet * 1000 * (disNum / 10000f)));
+        txtDiscount.text = MathUtil.GetNumberString((int)(bet * 1000 * (disNum / 10000f)));
         if (bet == 0 || disNum == 0f) {
             transform.Find("TextDis").GetComponent<Text>().enabled = false;
             transform.Find("TextSubtotal").GetComponent<Text>().enabled = false;
@@ -209,7 +209,7 @@ public class Game15Item : MonoBehaviour {
     }
 
     public void SetOdds(int odds) {
-        WriteAllCoinData.SetText(txtOdds, odds);
+        WriteAllCoinData.WriteNoColorMoney(txtOdds, odds);
         txtOdds.fontSize = 25;
     }
 
@@ -268,7 +268,7 @@ public class Game15Item : MonoBehaviour {
     }
 
     private void OnHighLightBet(Transform trans) {
-        UIGame40Root.GetInstance().btnData = UIGame40Root.BtnType.bet;
+        UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.bet;
         OnClickBet(trans);
         curBtn = trans.gameObject;
         if (curBet != string.Empty) {

@@ -41,9 +41,9 @@ public class Game9Item : MonoBehaviour
 					UpdateAmounts(curDisNum, int.Parse(curBet));
 				}
 			}
-			UIGame40Root.hjm().hjp();
+			UIGame40Root.GetInstance().OnClickKeYDown();
 			Debug.Log("当前预制体为：" + curItemId + " 当前类型为:" + numType);
-			UIGame40Root.hjm().hjr(curItemId);
+			UIGame40Root.GetInstance().SureColBtn(curItemId);
 			if (writeOdds != null)
 			{
 				writeOdds();
@@ -78,7 +78,7 @@ public class Game9Item : MonoBehaviour
 
 	public void SetOdds(int odds)
 	{
-		WriteAllCoinData.gmc(txtOdds, odds);
+		WriteAllCoinData.WriteNoColorMoney(txtOdds, odds);
 		((Component)((Component)txtOdds).transform.Find("Texth")).gameObject.SetActive(false);
 		txtOdds.enabled = true;
 	}
@@ -97,8 +97,8 @@ public class Game9Item : MonoBehaviour
 		{
 			int shioIndex = shio - 501;
 			optionIndex++;
-			type.options[optionIndex].text = LMMonoSingleton<LocManager>.GetInstance().bum((o)(shioIndex + 43));
-			type.options[optionIndex].image = UIGame40Root.hjm().shioName[shioIndex];
+			type.options[optionIndex].text = LMMonoSingleton<LocManager>.GetInstance().GetText((KeyName)(shioIndex + KeyName.KEY_SHIO_1));
+			type.options[optionIndex].image = UIGame40Root.GetInstance().shioName[shioIndex];
 			shioBt.Add(shio);
 		}
 	}
@@ -130,8 +130,8 @@ public class Game9Item : MonoBehaviour
 
 	private void UpdateAmounts(float discount, int bet)
 	{
-		txtSubtotal.text = mp.bdr((int)(bet * multiple - bet * multiple * (discount / 10000f)));
-		txtDiscount.text = mp.bdr((int)(bet * multiple * (discount / 10000f)));
+		txtSubtotal.text = MathUtil.GetNumberString((int)(bet * multiple - bet * multiple * (discount / 10000f)));
+		txtDiscount.text = MathUtil.GetNumberString((int)(bet * multiple * (discount / 10000f)));
 		if (numType == 0 || bet == 0)
 		{
 			((Component)transform.Find("TextDis")).GetComponent<Text>().enabled = false;
@@ -151,14 +151,14 @@ public class Game9Item : MonoBehaviour
 	public oneBet CreateBet()
 	{
 		oneBet bet = new oneBet();
-		bet.countryType = UIGame40Root.hjm().curCountryId;
-		if (UIGame40Root.hjm().curGameId >= 4)
+		bet.countryType = UIGame40Root.GetInstance().curCountryId;
+		if (UIGame40Root.GetInstance().curGameId >= 4)
 		{
-			bet.roomType = UIGame40Root.hjm().curGameId;
+			bet.roomType = UIGame40Root.GetInstance().curGameId;
 		}
 		else
 		{
-			bet.roomType = UIGame40Root.hjm().speace4D;
+			bet.roomType = UIGame40Root.GetInstance().speace4D;
 		}
 		bet.betType = numType;
 		bet.betNumber = "0";
@@ -176,11 +176,11 @@ public class Game9Item : MonoBehaviour
 				curBet = curBet.Substring(0, curBet.Length - 1);
 			}
 		}
-		else if (curBet == string.Empty && a != 0 && curBet.Length < UIGame40Root.hjm().betCount)
+		else if (curBet == string.Empty && a != 0 && curBet.Length < UIGame40Root.GetInstance().betCount)
 		{
 			curBet += a;
 		}
-		else if (curBet != string.Empty && curBet.Length < UIGame40Root.hjm().betCount)
+		else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetInstance().betCount)
 		{
 			curBet += a;
 		}
@@ -234,10 +234,10 @@ public class Game9Item : MonoBehaviour
 
 	private void OnPayBetClicked()
 	{
-		UIGame40Root.hjm().btnData = UIGame40Root.b.bet;
-		UIGame40Root.hjm().hjo();
-		UIGame40Root.hjm().hjx();
-		UIGame40Root.hjm().hjr(curItemId);
+		UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.bet;
+		UIGame40Root.GetInstance().CloseAllBetBg();
+		UIGame40Root.GetInstance().ClearAllUsedBtn();
+		UIGame40Root.GetInstance().SureColBtn(curItemId);
 		((Component)((Component)payBet).transform.Find("ImageBg")).gameObject.SetActive(true);
 		((Component)((Component)payBet).transform.Find("Texth")).gameObject.SetActive(false);
 		if (curBet != string.Empty)

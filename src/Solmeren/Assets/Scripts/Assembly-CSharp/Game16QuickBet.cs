@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class Game16QuickBet : GameIDManager
 {
-	public void gzj()
+	public void InitSprite()
 	{
 		this.obj50.SetActive(false);
 		this.objDasar.SetActive(false);
@@ -21,26 +21,26 @@ public class Game16QuickBet : GameIDManager
 	{
 		if (PlayerPrefs.GetInt("Screen") == 1)
 		{
-			this.payBtn = UIGame40Root.hjm().transform.Find("RootH/Game/KeyS/GameObjectPay/ButtonBet").gameObject;
-			this.pay = UIGame40Root.hjm().transform.Find("RootH/Game/KeyS/GameObjectPay/TextPay").GetComponent<Text>();
-			this.payOut = UIGame40Root.hjm().transform.Find("RootH/Game/KeyS/GameObjectPay/TextPayOut").GetComponent<Text>();
+			this.payBtn = UIGame40Root.GetInstance().transform.Find("RootH/Game/KeyS/GameObjectPay/ButtonBet").gameObject;
+			this.pay = UIGame40Root.GetInstance().transform.Find("RootH/Game/KeyS/GameObjectPay/TextPay").GetComponent<Text>();
+			this.payOut = UIGame40Root.GetInstance().transform.Find("RootH/Game/KeyS/GameObjectPay/TextPayOut").GetComponent<Text>();
 		}
 		else
 		{
-			this.payBtn = UIGame40Root.hjm().transform.Find("RootV/GamePage/KeyS/GameObjectPay/ButtonBet").gameObject;
-			this.pay = UIGame40Root.hjm().transform.Find("RootV/GamePage/KeyS/GameObjectPay/TextPay").GetComponent<Text>();
-			this.payOut = UIGame40Root.hjm().transform.Find("RootV/GamePage/KeyS/GameObjectPay/TextPayOut").GetComponent<Text>();
+			this.payBtn = UIGame40Root.GetInstance().transform.Find("RootV/GamePage/KeyS/GameObjectPay/ButtonBet").gameObject;
+			this.pay = UIGame40Root.GetInstance().transform.Find("RootV/GamePage/KeyS/GameObjectPay/TextPay").GetComponent<Text>();
+			this.payOut = UIGame40Root.GetInstance().transform.Find("RootV/GamePage/KeyS/GameObjectPay/TextPayOut").GetComponent<Text>();
 		}
 		this.pay.text = string.Empty;
 		this.payOut.text = string.Empty;
 	}
 
-	public override void gku(int roomType)
+	public override void OnSetGameID(int roomType)
 	{
 		this.curRoomType = roomType;
 	}
 
-	public override void gkm(bool value)
+	public override void OnShowBetView(bool value)
 	{
 	}
 
@@ -53,7 +53,7 @@ public class Game16QuickBet : GameIDManager
 		}
 		for (int j = 9; j < 12; j++)
 		{
-			this.objItem[j].GetComponent<Game16Item5>().gyy(list, j - 9);
+			this.objItem[j].GetComponent<Game16Item5>().SetOdds(list, j - 9);
 		}
 		this.objKK.transform.Find("ImageNmaeKK/TextSubtotal").GetComponent<Text>().text = "KEMBANG KEMPIS(Disc " + room.disc.disc_normal / 100 + "%)";
 	}
@@ -69,7 +69,7 @@ public class Game16QuickBet : GameIDManager
 		this.contenHeightVer = 0;
 	}
 
-	public override void gkl(int itemId)
+	public override void OnClickCoinItem(int itemId)
 	{
 		if (this.ItemId != itemId)
 		{
@@ -77,17 +77,17 @@ public class Game16QuickBet : GameIDManager
 			{
 				this.ItemId = 0;
 			}
-			this.objItem[this.ItemId].GetComponent<od>().gyk();
+			this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
 			this.ItemId = itemId;
 		}
 		this.gzh();
 		Debug.Log("当前点击的item为" + itemId);
 	}
 
-	public override void bdxp()
+	public void bdxp()
 	{
 		this.maskObj.gameObject.SetActive(false);
-		this.objItem[this.ItemId].GetComponent<od>().gyk();
+		this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
 		this.pay.text = string.Empty;
 		this.payOut.text = string.Empty;
 		this.curBet = string.Empty;
@@ -96,7 +96,7 @@ public class Game16QuickBet : GameIDManager
 		base.StartCoroutine("LoopFlash");
 	}
 
-	public void gzi(int roomType)
+	public void InitQuickBet(int roomType)
 	{
 		switch (roomType)
 		{
@@ -132,7 +132,7 @@ public class Game16QuickBet : GameIDManager
 
 	private void SetupDasar(LotteryProto.oneRoom room)
 	{
-		this.objItem[4].GetComponent<Game16Item2>().gyg(room);
+		this.objItem[4].GetComponent<Game16Item2>().SetOdds(room);
 		this.objDasar.transform.Find("ImageNmaeDasar/TextSubtotal").GetComponent<Text>().text = "Dasar(Disc " + room.disc.disc_normal / 100 + "%)";
 	}
 
@@ -173,11 +173,11 @@ public class Game16QuickBet : GameIDManager
 		}
 	}
 
-	public override void gks()
+	public override void OnClearBetNums()
 	{
 		if (this.ItemId != -1)
 		{
-			this.objItem[this.ItemId].GetComponent<od>().gyk();
+			this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
 		}
 	}
 
@@ -185,7 +185,7 @@ public class Game16QuickBet : GameIDManager
 	{
 	}
 
-	public override void gkt(LotteryProto.oneRoom room)
+	public override void OnStartBet(LotteryProto.oneRoom room)
 	{
 		this.allRoomList.Add(room);
 		Debug.Log("走了热几次 " + room.roomType);
@@ -219,7 +219,7 @@ public class Game16QuickBet : GameIDManager
 		}
 		for (int j = 0; j < 4; j++)
 		{
-			this.objItem[j].GetComponent<Game16Item1>().gyh(list, j);
+			this.objItem[j].GetComponent<Game16Item1>().SetOdds(list, j);
 		}
 		this.obj50.transform.Find("ImageNmae50/TextSubtotal").GetComponent<Text>().text = "50-50(Disc " + room.disc.disc_normal / 100 + "%)";
 	}
@@ -260,11 +260,11 @@ public class Game16QuickBet : GameIDManager
 
 	private void SetupTengahTepi(LotteryProto.oneRoom room)
 	{
-		this.objItem[5].GetComponent<Game16Item3>().gyg(room);
+		this.objItem[5].GetComponent<Game16Item3>().SetOdds(room);
 		this.objTT.transform.Find("ImageNmaeTT/TextSubtotal").GetComponent<Text>().text = "TENGAH TEPI(Disc " + room.disc.disc_normal / 100 + "%)";
 	}
 
-	public override void gkn(int value)
+	public override void ClickRandomNote(int value)
 	{
 	}
 
@@ -277,7 +277,7 @@ public class Game16QuickBet : GameIDManager
 		}
 		for (int j = 6; j < 9; j++)
 		{
-			this.objItem[j].GetComponent<Game16Item4>().gyu(list, j - 6);
+			this.objItem[j].GetComponent<Game16Item4>().SetOdds(list, j - 6);
 		}
 		this.objSH.transform.Find("ImageNmaeSH/TextSubtotal").GetComponent<Text>().text = "SILANG HOMO(Disc " + room.disc.disc_normal / 100 + "%)";
 	}
@@ -289,33 +289,33 @@ public class Game16QuickBet : GameIDManager
 		if (this.curBet == string.Empty || int.Parse(this.curBet) * this.curRoomOne.multiple < this.curRoomOne.minBet || int.Parse(this.curBet) * this.curRoomOne.multiple > this.curRoomOne.maxBet)
 		{
 			string tip = "The bet Number must be >= " + this.curRoomOne.minBet + " and <= " + this.curRoomOne.maxBet;
-			UIGame40Root.hjm().hko(tip);
+			UIGame40Root.GetInstance().ShowErrorMsg(tip);
 			return;
 		}
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buu(bi.BANDERADuQ_UICLICK));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.BANDERADuQ_UICLICK);
 		LotteryProto.CS_SUBS_SEND_BET request = new LotteryProto.CS_SUBS_SEND_BET();
 		LotteryProto.oneBet oneBet = new LotteryProto.oneBet();
-		oneBet.countryType = UIGame40Root.hjm().curCountryId;
+		oneBet.countryType = UIGame40Root.GetInstance().curCountryId;
 		oneBet.roomType = this.gameType;
-		oneBet.betType = this.objItem[this.ItemId].GetComponent<od>().gyi();
+		oneBet.betType = this.objItem[this.ItemId].GetComponent<BetItemInter>().GetBetType();
 		oneBet.betJetton = long.Parse(this.curBet) * this.curRoomOne.multiple;
 		oneBet.betNumber = "0";
 		this.bets.Add(oneBet);
 		request.betLists = this.bets.ToArray();
 		string json = JsonUtility.ToJson(request);
 		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
-		mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, json);
+		UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "40", 1, json);
 	}
 
-	public override void gkq()
+	public override void OnBet()
 	{
 		this.SendBet();
 	}
 
-	public override void gkr()
+	public override void OnResetBetBtn()
 	{
 		this.maskObj.gameObject.SetActive(false);
-		this.objItem[this.ItemId].GetComponent<od>().gyk();
+		this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
 		this.pay.text = string.Empty;
 		this.payOut.text = string.Empty;
 		this.curBet = string.Empty;
@@ -328,7 +328,7 @@ public class Game16QuickBet : GameIDManager
 	{
 	}
 
-	public override void bdxk(int itemId)
+	public void bdxk(int itemId)
 	{
 		if (this.ItemId != itemId)
 		{
@@ -336,27 +336,27 @@ public class Game16QuickBet : GameIDManager
 			{
 				this.ItemId = 0;
 			}
-			this.objItem[this.ItemId].GetComponent<od>().gyk();
+			this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
 			this.ItemId = itemId;
 		}
 		this.gzh();
 		Debug.Log("当前点击的item为" + itemId);
 	}
 
-	public override void bdxl(bool value)
+	public void bdxl(bool value)
 	{
 	}
 
-	public override void gko()
+	public override void ClickHorKeySure()
 	{
 	}
 
-	public override void bdxh(int roomType)
+	public void bdxh(int roomType)
 	{
 		this.curRoomType = roomType;
 	}
 
-	public override void gkk(int key)
+	public override void OnClickBetItem(int key)
 	{
 		if (key == -1)
 		{
@@ -365,11 +365,11 @@ public class Game16QuickBet : GameIDManager
 				this.curBet = this.curBet.Substring(0, this.curBet.Length - 1);
 			}
 		}
-		else if (this.curBet == string.Empty && key != 0 && this.curBet.Length < UIGame40Root.hjm().betCount)
+		else if (this.curBet == string.Empty && key != 0 && this.curBet.Length < UIGame40Root.GetInstance().betCount)
 		{
 			this.curBet += key;
 		}
-		else if (this.curBet != string.Empty && this.curBet.Length < UIGame40Root.hjm().betCount)
+		else if (this.curBet != string.Empty && this.curBet.Length < UIGame40Root.GetInstance().betCount)
 		{
 			this.curBet += key;
 		}
@@ -379,7 +379,7 @@ public class Game16QuickBet : GameIDManager
 			this.payBtn.transform.Find("TextNum").GetComponent<Text>().text = this.curBet;
 			this.payBtn.transform.Find("TextNum").gameObject.SetActive(true);
 			this.payBtn.transform.Find("TextS").gameObject.SetActive(false);
-			float rate = this.objItem[this.ItemId].GetComponent<od>().gyj();
+			float rate = this.objItem[this.ItemId].GetComponent<BetItemInter>().GetLostOdds();
 			int multiple = this.curRoomOne.multiple;
 			Debug.Log(string.Concat(new object[]
 			{
@@ -395,9 +395,9 @@ public class Game16QuickBet : GameIDManager
 				return;
 			}
 			long payAmount = (long)((int)((float)(int.Parse(this.curBet) * multiple) * (1f - (float)this.curRoomOne.disc.disc_normal / 10000f)));
-			this.pay.text = mp.bds(payAmount);
+			this.pay.text = MathUtil.GetNumberString(payAmount);
 			string winText = ((int)((float)(int.Parse(this.curBet) * multiple) * rate)).ToString();
-			this.payOut.text = mp.bds((long)int.Parse(winText) + payAmount);
+			this.payOut.text = MathUtil.GetNumberString((long)int.Parse(winText) + payAmount);
 		}
 		else
 		{
@@ -410,7 +410,7 @@ public class Game16QuickBet : GameIDManager
 
 	private void OnDisable()
 	{
-		this.maskObj.onClick.RemoveListener(new UnityAction(this.gkr));
+		this.maskObj.onClick.RemoveListener(new UnityAction(this.OnResetBetBtn));
 	}
 
 	private IEnumerator LoopFlash()
@@ -423,23 +423,23 @@ public class Game16QuickBet : GameIDManager
 		yield break;
 	}
 
-	public override void bdxi(int value)
+	public void bdxi(int value)
 	{
 	}
 
-	public override void bdxm(int value)
+	public void bdxm(int value)
 	{
 	}
 
-	public override void bdxq()
+	public void bdxq()
 	{
 		if (this.ItemId != -1)
 		{
-			this.objItem[this.ItemId].GetComponent<od>().gyk();
+			this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
 		}
 	}
 
-	public override void bdxr(LotteryProto.oneRoom room)
+	public void bdxr(LotteryProto.oneRoom room)
 	{
 		this.allRoomList.Add(room);
 		Debug.Log("走了热几次 " + room.roomType);
@@ -464,7 +464,7 @@ public class Game16QuickBet : GameIDManager
 		this.InitItemIndexes();
 	}
 
-	public override void bdxj(int key)
+	public void bdxj(int key)
 	{
 		if (key == -1)
 		{
@@ -473,11 +473,11 @@ public class Game16QuickBet : GameIDManager
 				this.curBet = this.curBet.Substring(0, this.curBet.Length - 1);
 			}
 		}
-		else if (this.curBet == string.Empty && key != 0 && this.curBet.Length < UIGame40Root.hjm().betCount)
+		else if (this.curBet == string.Empty && key != 0 && this.curBet.Length < UIGame40Root.GetInstance().betCount)
 		{
 			this.curBet += key;
 		}
-		else if (this.curBet != string.Empty && this.curBet.Length < UIGame40Root.hjm().betCount)
+		else if (this.curBet != string.Empty && this.curBet.Length < UIGame40Root.GetInstance().betCount)
 		{
 			this.curBet += key;
 		}
@@ -487,7 +487,7 @@ public class Game16QuickBet : GameIDManager
 			this.payBtn.transform.Find("TextNum").GetComponent<Text>().text = this.curBet;
 			this.payBtn.transform.Find("TextNum").gameObject.SetActive(true);
 			this.payBtn.transform.Find("TextS").gameObject.SetActive(false);
-			float rate = this.objItem[this.ItemId].GetComponent<od>().gyj();
+			float rate = this.objItem[this.ItemId].GetComponent<BetItemInter>().GetLostOdds();
 			int multiple = this.curRoomOne.multiple;
 			Debug.Log(string.Concat(new object[]
 			{
@@ -503,9 +503,9 @@ public class Game16QuickBet : GameIDManager
 				return;
 			}
 			long payAmount = (long)((int)((float)(int.Parse(this.curBet) * multiple) * (1f - (float)this.curRoomOne.disc.disc_normal / 10000f)));
-			this.pay.text = mp.bds(payAmount);
+			this.pay.text = MathUtil.GetNumberString(payAmount);
 			string winText = ((int)((float)(int.Parse(this.curBet) * multiple) * rate)).ToString();
-			this.payOut.text = mp.bds((long)int.Parse(winText) + payAmount);
+			this.payOut.text = MathUtil.GetNumberString((long)int.Parse(winText) + payAmount);
 		}
 		else
 		{
@@ -518,18 +518,18 @@ public class Game16QuickBet : GameIDManager
 
 	private void InitItemIndexes()
 	{
-		UIGame40Root.hjm().btnData = UIGame40Root.b.bet;
+		UIGame40Root.GetInstance().btnData = UIGame40Root.ButtonPosition.bet;
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			this.objItem[i].GetComponent<od>().gyd(i);
+			this.objItem[i].GetComponent<BetItemInter>().SetCurId(i);
 		}
 	}
 
-	public override void bdxn()
+	public void bdxn()
 	{
 	}
 
-	public override void gkj(int value)
+	public override void ClickHorNumber(int value)
 	{
 	}
 
@@ -537,15 +537,15 @@ public class Game16QuickBet : GameIDManager
 	{
 		if (PlayerPrefs.GetInt("Screen") == 1)
 		{
-			this.maskObj = UIGame40Root.hjm().transform.Find("RootH/Game/ImageMask").GetComponent<Button>();
+			this.maskObj = UIGame40Root.GetInstance().transform.Find("RootH/Game/ImageMask").GetComponent<Button>();
 			this.content.GetComponent<RectTransform>().sizeDelta = new Vector2(1077f, (float)(this.contenHeightHor + 100));
 		}
 		else
 		{
-			this.maskObj = UIGame40Root.hjm().transform.Find("RootV/GamePage/ImageMask").GetComponent<Button>();
+			this.maskObj = UIGame40Root.GetInstance().transform.Find("RootV/GamePage/ImageMask").GetComponent<Button>();
 			this.content.GetComponent<RectTransform>().sizeDelta = new Vector2(1077f, (float)(this.contenHeightVer + 100));
 		}
-		this.maskObj.onClick.AddListener(new UnityAction(this.gkr));
+		this.maskObj.onClick.AddListener(new UnityAction(this.OnResetBetBtn));
 		base.StopCoroutine("LoopFlash");
 	}
 
@@ -586,7 +586,7 @@ public class Game16QuickBet : GameIDManager
 		}
 	}
 
-	public override void bdxo()
+	public void bdxo()
 	{
 		this.SendBet();
 	}
