@@ -175,7 +175,7 @@ public class Game13Item : MonoBehaviour
 
     public void changeOppenState()
     {
-        curBtn.transform.Find("GameObject").GetComponent<CalendarAni>().SetMouthActive();
+        curBtn.transform.Find("GameObject").GetComponent<CalendarAni>().Stop();
     }
 
     public void setIndex(int pData)
@@ -257,7 +257,7 @@ public class Game13Item : MonoBehaviour
 
     public void SetActiveMouth()
     {
-        curBtn.transform.Find("GameObject").GetComponent<CalendarAni>().SetMouthActive();
+        curBtn.transform.Find("GameObject").GetComponent<CalendarAni>().Stop();
     }
 
     public long getSubtotal()

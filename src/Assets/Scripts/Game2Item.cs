@@ -548,7 +548,7 @@ public class Game2Item : MonoBehaviour {
                 a += 1;
             }
         }
-        curBtn.transform.Find("GameObject").GetComponent<CalendarAni>().Stop2(temp, a);
+        curBtn.transform.Find("GameObject").GetComponent<CalendarAni>().LotteryNum(temp, a);
         stopLucklyNum = a; //设置滚动完成后显示的数字
     }
     #endregion

@@ -558,7 +558,7 @@ public class UIGame40RootV : MonoBehaviour {
                 UILotteryDetailsPage detailsPage = obj.GetComponent<UILotteryDetailsPage>();
                 if (detailsPage != null)
                 {
-                    detailsPage.BindingData(subs_body);
+                    detailsPage.SetBetData(subs_body);
                 }
             }
         }
