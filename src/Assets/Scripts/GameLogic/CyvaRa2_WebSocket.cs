@@ -333,9 +333,9 @@ public static partial class Network
 		}
 
 
-		else if (UIGame40Root.hjm() != null)
+		else if (UIGame40Root.GetInstance() != null)
 		{
-			num = UIGame40Root.hjm().hkg();
+			num = UIGame40Root.GetInstance().GetLogicSeq();
 		}
 
 
