@@ -336,6 +336,9 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     internal bool IsSendLogin;
 
+    // 是否在线检查版本（配置的 build_mode）
+    public bool bOnline;
+
     public string mBackLoginReason = string.Empty;
 
     public static int version = 218;
@@ -738,7 +741,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     public void EnterCStateHome()
     {
         LMMonoSingleton<GameManager>.GetInstance().SetOldPageState( true );
-        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage( EnumFunction.enFunc_Default );
+        LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage( GameManager.EnumFunction.enFunc_Default );
         CoreEntry.ChangeState( "CStateHome", false );
         LMMonoSingleton<LoginManager>.GetInstance().RequestGameListData( "4" );
     }
