@@ -64,9 +64,9 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
             transform.GetComponent<Image>().sprite = btnList[1];
         }
 
-        mBounderText.text = MoneyDataManager.GetMoneyStr(info.bounderInning);
-        mMinText.text = MoneyDataManager.GetMoneyK( info.minCarryNum);
-        mMaxText.text = MoneyDataManager.GetMoneyK(info.maxCarryNum);
+        mBounderText.text = StringUtils.FormatBalanceStr(info.bounderInning);
+        mMinText.text = StringUtils.ShortFormatMoneyStr(info.minCarryNum, 1);
+        mMaxText.text = StringUtils.ShortFormatMoneyStr(info.maxCarryNum, 1);
         if (info.bounderInning > 10000000)
         {
             mMinText.fontSize = 14;
@@ -108,9 +108,9 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
             transform.GetComponent<Image>().sprite = btnList[1];
         }
 
-        mBounderText.text = MoneyDataManager.GetMoneyStr(info.bounderInning);
-        mMinText.text = MoneyDataManager.GetMoneyK(info.minCarryNum);
-        mMaxText.text = MoneyDataManager.GetMoneyK(info.maxCarryNum);
+        mBounderText.text = StringUtils.FormatBalanceStr(info.bounderInning);
+        mMinText.text = StringUtils.ShortFormatMoneyStr(info.minCarryNum, 1);
+        mMaxText.text = StringUtils.ShortFormatMoneyStr(info.maxCarryNum, 1);
         if (info.bounderInning > 10000000)
         {
             mMinText.fontSize = 14;
@@ -168,7 +168,7 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
     private void OnPlayButtonClickHandler()
     {
         //播放点击音效
-        SoundManager.GetInstance().PlayEffect(BanderSaKongSound.BANDERSK_ROOM_CONFIRM);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         //发送连接房间通知
         LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1);
 
@@ -180,7 +180,7 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
     void OnButtonClick()
     {
         //播放点击音效
-        SoundManager.GetInstance().PlayEffect(BanderSaKongSound.BANDERSK_ROOM_CONFIRM);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1);
     }
     private void OnDisable()

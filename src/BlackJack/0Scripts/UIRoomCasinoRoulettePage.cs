@@ -278,7 +278,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickTableItem(Game7.enTableType enType)
     {
-        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         if (RoomItemDataDic.ContainsKey(enType))
         {
             var lst = RoomItemDataDic[enType];
@@ -291,7 +291,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         if (nIndex < dataLst.Count)
         {
             print("enter room : " + this.name);
-            SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
+            SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
             LobbyManager.GetInstance().EnterGame(GameID, dataLst[nIndex].roomId.ToString(), -1);
         }
     }
@@ -311,24 +311,24 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         {
             case Game7.enTableType.T24:
                 {
-                    mTitleText.text = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_TABLE_TITLE_24);
-                    mTitleTextV.text = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_TABLE_TITLE_24);
+                    mTitleText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24);
+                    mTitleTextV.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24);
                     mPlayerNumText.text = CurTable24AllPlayerCount + "";
                     mPlayerNumTextV.text = CurTable24AllPlayerCount + "";
                 }
                 break;
             case Game7.enTableType.T36:
                 {
-                    mTitleText.text = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_TABLE_TITLE_36);
-                    mTitleTextV.text = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_TABLE_TITLE_36);
+                    mTitleText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36);
+                    mTitleTextV.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36);
                     mPlayerNumText.text = CurTable36AllPlayerCount + "";
                     mPlayerNumTextV.text = CurTable36AllPlayerCount + "";
                 }
                 break;
             case Game7.enTableType.T50:
                 {
-                    mTitleText.text = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_TABLE_TITLE_50);
-                    mTitleTextV.text = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_TABLE_TITLE_50);
+                    mTitleText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50);
+                    mTitleTextV.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50);
                     mPlayerNumText.text = CurTable50AllPlayerCount + "";
                     mPlayerNumTextV.text = CurTable50AllPlayerCount + "";
                 }
@@ -377,7 +377,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickTransfrom()
     {
-        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 
         UnityEngine.Debug.Log("银行存取记录");
 
@@ -394,7 +394,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickCashier()
     {
-        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
             var bank = UIManager.GetInstance().OpenPanel(UIConfig.UIBankPage);
@@ -431,7 +431,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private void ClickBtkImgBlank()
     {
-        SoundManager.GetInstance().PlayEffect(SoundManager.SoundFile.FX_BTNCLICK);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         mButtonRoot.SetActive(false);
         mButtonRootV.SetActive(false);
         ClearBkImgBlankEvent();
@@ -462,7 +462,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
             int  intMessage = 0;
             string strContent = string.Empty;
             if (int.TryParse(objChange.willShowMessage , out intMessage)){
-                strContent = LocManager.GetInstance().v((ScriptTerms)intMessage);
+                strContent = LocManager.GetInstance().GetText((LocKey)intMessage);
             }else{
                 strContent = objChange.willShowMessage;
             }
@@ -474,7 +474,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                     UIMessageBoxPage mbj_mbp = mbj.GetComponent<UIMessageBoxPage>();
                     if (mbj_mbp != null)
                     {
-                        mbj_mbp.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().v(ScriptTerms.KEY_NOTICE_TITLE), strContent, (x) =>
+                        mbj_mbp.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, (x) =>
                         {
                             UIManager.GetInstance().ClosePanel(UIConfig.UIMessageBoxPage);
                         });
@@ -502,7 +502,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                     UIMessageBoxPage mbj_mbp = mbj.GetComponent<UIMessageBoxPage>();
                     if (mbj_mbp != null)
                     {
-                        mbj_mbp.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().v(ScriptTerms.KEY_NOTICE_TITLE), LocManager.GetInstance().v(ScriptTerms.KEY_GAME4_QUERY_FIXROOM_GAME_IS_CLOSE), (x) =>
+                        mbj_mbp.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LocManager.GetInstance().GetText(LocKey.KEY_GAME4_QUERY_FIXROOM_GAME_IS_CLOSE), (x) =>
                         {
                             UIManager.GetInstance().ClosePanel(UIConfig.UIMessageBoxPage);
                         });
@@ -661,7 +661,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
             var uiTips = UIManager.GetInstance().OpenPanel(UIConfig.UITipsPage);
             if (uiTips)
             {
-                string message = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_LEAVE_ERROR);
+                string message = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_LEAVE_ERROR);
                 message = message.Replace("{ROOMID}", objChange.inRoomId.ToString());
                 message = message.Replace("{BLINDMIN}", Game7.UIGame7Config.GetKg(objChange.blindMin));
                 message = message.Replace("{BLINDMAX}", Game7.UIGame7Config.GetKg(objChange.blindMax));
@@ -669,13 +669,13 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                 switch (objChange.roomType)
                 {
                     case 2:
-                        roomName = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_TABLE_TITLE_24);
+                        roomName = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24);
                         break;
                     case 3:
-                        roomName = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_TABLE_TITLE_36);
+                        roomName = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36);
                         break;
                     case 4:
-                        roomName = LocManager.GetInstance().v(k.KEY_GAME7_LOBBY_TABLE_TITLE_50);
+                        roomName = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50);
                         break;
                     default:
                         break;
@@ -685,7 +685,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                 switch (objChange.inGameId)
                 {
                     case "7":
-                        gameName = LocManager.GetInstance().v(k.KEY_GAME7_GAME_NAME) + " : ";
+                        gameName = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_GAME_NAME) + " : ";
                         message = message.Replace("{ROOMTYPE}", roomName);
                         break;
                     default:

@@ -12,13 +12,19 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 {
     public enum enNotify
     {
+        enLobbyNotify_AccountInfo = 3,
         enGameNotify_GameMsg = 9,
+        enLobbyNotify_GameHistory = 11,
         enGameNotify_ReConnect = 14,
         enGameNotify_LogicSeq = 15,
         enLobbyNotify_RoomList = 60,
         enLobbyNotify_QuickSeatInfo = 61,
         enLobbyNotify_JackpotWinList = 62,
         enLobbyNotify_SlotGameInfo = 63,
+        enLobbyNotify_ChipsChanged = 64,
+        enLobbyNotify_LeaveNumberGameLobby = 65,
+        enLobbyNotify_ShowRoomType = 18,
+        enLobbyNotify_RemoveOtherTypeInfo = 66,
     }
 
     private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();

@@ -710,6 +710,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     {
         Debug.LogError( "SetAllCoin:" + coin );
         mAccountBaseInfo.coin = coin;
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, coin);
     }
 
     public void SendLanguageChoose()

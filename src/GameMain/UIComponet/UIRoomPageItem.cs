@@ -16,7 +16,7 @@ public class UIRoomPageItem : MonoBehaviour {
 	private GameObject mFastImg;
 	private string mGameID = string.Empty;
 	private string mRoomID = string.Empty;
-	private iq mRoomtype = iq.enRoomType_Smallest;
+	private RoomType mRoomtype = RoomType.enRoomType_Smallest;
 	//球局信息
 	public UIRoomPage.a mFixRoomInfo;
 	void Start ()
@@ -31,7 +31,7 @@ public class UIRoomPageItem : MonoBehaviour {
 
 	void OnRoomPageItemButtonButtonClick ()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
@@ -56,7 +56,7 @@ public class UIRoomPageItem : MonoBehaviour {
 		this.mFixRoomInfo = mFixRoomInfo;
 		this.mGameID = id;
 		this.mRoomID = mFixRoomInfo.roomId;
-		this.mRoomtype = (iq)mFixRoomInfo.bkh;
+		this.mRoomtype = (RoomType)mFixRoomInfo.bkh;
 		int roomId = int.Parse (this.mRoomID);
 		string ShowRoomId = string.Empty;
 		if (roomId < 10) {
@@ -69,10 +69,10 @@ public class UIRoomPageItem : MonoBehaviour {
 		mIndexText.text = ShowRoomId;
 
 		mTableMemberCountText.text = mFixRoomInfo.bkj+"/"+mFixRoomInfo.bki;
-        mBlindText.text = "Blind:"+mp.bdu(mFixRoomInfo.btb, 1) + "/" + mp.bdu(mFixRoomInfo.btc, 1);
+        mBlindText.text = "Blind:"+StringUtils.ShortFormatMoneyStr(mFixRoomInfo.btb, 1) + "/" + StringUtils.ShortFormatMoneyStr(mFixRoomInfo.btc, 1);
 		long min = mFixRoomInfo.minCoin;
 		long max = mFixRoomInfo.bta;
-		mMinMaxText.text = "Min/Max:" + mp.bdu(min, 1) + "/" + mp.bdu(max, 1);
+		mMinMaxText.text = "Min/Max:" + StringUtils.ShortFormatMoneyStr(min, 1) + "/" + StringUtils.ShortFormatMoneyStr(max, 1);
 		if(mFixRoomInfo.bsz){
 			mFastImg.gameObject.SetActive(true);
 		}else{

@@ -28,7 +28,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
     private GameObject mTableMemberFull;
     string mGameID = String.Empty;
     string mRoomID = String.Empty;
-    GAME_ROOM_TYPE mRoomtype = GAME_ROOM_TYPE.enRoomType_Smallest;
+    RoomType mRoomtype = RoomType.enRoomType_Smallest;
 
     public UIBig2RoomPage.RoomInfo mFixRoomInfo;
 
@@ -107,7 +107,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
 
     void HandleRoomPageItemEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(CasinoSFXType.BigTwo_Click);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1);
     }
 
@@ -126,7 +126,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
         mFixRoomInfo = roomInfo;
         mGameID = gameId;
         mRoomID = roomInfo.roomId.ToString();
-        mRoomtype = (GAME_ROOM_TYPE)roomInfo.roomType;
+        mRoomtype = (RoomType)roomInfo.roomType;
 
         int roomIndex = int.Parse(mRoomID);
         string boaderLine = String.Empty;
@@ -179,7 +179,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
         mFixRoomInfo = roomInfo;
         mGameID = gameId;
         mRoomID = roomInfo.roomId.ToString();
-        mRoomtype = (GAME_ROOM_TYPE)roomInfo.roomType;
+        mRoomtype = (RoomType)roomInfo.roomType;
 
         int roomIndex = int.Parse(mRoomID);
         string boaderLine = String.Empty;

@@ -47,8 +47,8 @@ public class UIJackpotPage : MonoBehaviour
 
     private void Awake()
     {
-        mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_TITLE);
-        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_TITLE);
+        mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TITLE);
+        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TITLE);
 
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_JackpotWinList, HandleQueryJackpotWinList);
 
@@ -91,22 +91,22 @@ public class UIJackpotPage : MonoBehaviour
         switch (mENCurGame)
         {
             case CurGame.TEXAS:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_4KIND);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_FULL_HOUSE);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_4KIND);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_FULL_HOUSE);
                 break;
             case CurGame.DOMINO:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_GAME5_WIN_TYPE_SIX_GOD);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_GAME5_WIN_TYPE_BIG_SERIES);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(DKEY.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SIX_GOD);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_BIG_SERIES);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
                 break;
             default:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_4KIND);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME4_CARDTYPE_FULL_HOUSE);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_4KIND);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_FULL_HOUSE);
                 break;
         }
     }
@@ -216,7 +216,7 @@ public class UIJackpotPage : MonoBehaviour
 
     private void texasItemButton_Click_Oper(GameObject oper)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(Audio.sound_button_click);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         GameItemButton_Click_Oper(oper);
         mWaitCircle.gameObject.SetActive(true);
         mENCurGame = CurGame.TEXAS;
@@ -225,7 +225,7 @@ public class UIJackpotPage : MonoBehaviour
 
     private void duominoButton_Click_Oper(GameObject oper)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(Audio.sound_button_click);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         GameItemButton_Click_Oper(oper);
         mWaitCircle.gameObject.SetActive(true);
         mENCurGame = CurGame.DOMINO;
@@ -253,7 +253,7 @@ public class UIJackpotPage : MonoBehaviour
     private void PopPage_OnClick()
     {
         Debug.Log("关闭 Jackpot");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(Audio.sound_button_back);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
         PageManager.GotoMainPage(PageManager.UIM_LOBBY);
         
 

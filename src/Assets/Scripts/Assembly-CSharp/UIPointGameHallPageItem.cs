@@ -9,7 +9,7 @@ public class UIPointGameHallPageItem : MonoBehaviour
 
 	private string mRoomID = string.Empty;
 
-	private PointGameRoomType mRoomtype = PointGameRoomType.enRoomType_Smallest;
+	private RoomType mRoomtype = RoomType.enRoomType_Smallest;
 
 	[SerializeField]
 	private Button mRoomPageItemButton;
@@ -64,7 +64,7 @@ public class UIPointGameHallPageItem : MonoBehaviour
 
 	private void onRoomPageItemButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundData.eSoundKind.UI);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
@@ -88,7 +88,7 @@ public class UIPointGameHallPageItem : MonoBehaviour
 
 	private void OnClickRoomPageItemButton()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundData.eSoundKind.UI);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
@@ -97,16 +97,16 @@ public class UIPointGameHallPageItem : MonoBehaviour
 		mFixRoomInfo = fixRoomInfo;
 		mGameID = gameID;
 		mRoomID = fixRoomInfo.roomId;
-		mRoomtype = (PointGameRoomType)fixRoomInfo.iRoomType;
+		mRoomtype = (RoomType)fixRoomInfo.iRoomType;
 		int num = int.Parse(mRoomID);
 		string empty = string.Empty;
 		empty = ((num >= 10) ? ((num >= 100) ? num.ToString() : ("0" + num)) : ("00" + num));
 		mIndexText.text = empty;
 		mTableMemberCountText.text = fixRoomInfo.iCurNumber + "/" + fixRoomInfo.iMaxNumber;
-		mBlindText.text = UIPointGameTools.FormatCoinNum(fixRoomInfo.mFee, 1);
+		mBlindText.text = StringUtils.ShortFormatMoneyStr(fixRoomInfo.mFee, 1);
 		long num2 = fixRoomInfo.minCoin;
 		long num3 = fixRoomInfo.maxCoin;
-		mMinMaxText.text = UIPointGameTools.FormatCoinNum(num2, 1) + "/" + UIPointGameTools.FormatCoinNum(num3, 1);
+		mMinMaxText.text = StringUtils.ShortFormatMoneyStr(num2, 1) + "/" + StringUtils.ShortFormatMoneyStr(num3, 1);
 		if (fixRoomInfo.IsFast)
 		{
 			mFastImg.gameObject.SetActive(value: true);
@@ -127,16 +127,16 @@ public class UIPointGameHallPageItem : MonoBehaviour
 		mFixRoomInfo = roomInfo;
 		mGameID = gameID;
 		mRoomID = roomInfo.roomId;
-		mRoomtype = (PointGameRoomType)roomInfo.iRoomType;
+		mRoomtype = (RoomType)roomInfo.iRoomType;
 		int roomNumber = int.Parse(mRoomID);
 		string indexText = string.Empty;
 		indexText = ((roomNumber >= 10) ? ((roomNumber >= 100) ? roomNumber.ToString() : ("0" + roomNumber)) : ("00" + roomNumber));
 		mIndexText.text = indexText;
 		mTableMemberCountText.text = roomInfo.iCurNumber + "/" + roomInfo.iMaxNumber;
-		mBlindText.text = UIPointGameTools.FormatCoinNum(roomInfo.mFee, 1);
+		mBlindText.text = StringUtils.ShortFormatMoneyStr(roomInfo.mFee, 1);
 		long minCoin = roomInfo.minCoin;
 		long maxCoin = roomInfo.maxCoin;
-		mMinMaxText.text = UIPointGameTools.FormatCoinNum(minCoin, 1) + "/" + UIPointGameTools.FormatCoinNum(maxCoin, 1);
+		mMinMaxText.text = StringUtils.ShortFormatMoneyStr(minCoin, 1) + "/" + StringUtils.ShortFormatMoneyStr(maxCoin, 1);
 		mFastImg.gameObject.SetActive(roomInfo.IsFast);
 	}
 }

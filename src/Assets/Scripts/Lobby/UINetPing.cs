@@ -54,7 +54,7 @@ public class UINetPing : MonoBehaviour
 
     void OnEnable()
     {
-        JosnConfigData jsonConfigData = GameManager.GetInstance().LoadJosnConfigFromLocal();
+        JosnConfigData jsonConfigData = GameManager.GetInstance().ReadConfigJsonData();
         if (jsonConfigData != null)
         {
             List<IPData> ipdataList = jsonConfigData.ip_data;
@@ -88,7 +88,7 @@ public class UINetPing : MonoBehaviour
 
     void UpdatePingIp()
     {
-        JosnConfigData jsonConfigData = GameManager.GetInstance().LoadJosnConfigFromLocal();
+        JosnConfigData jsonConfigData = GameManager.GetInstance().ReadConfigJsonData();
         if (jsonConfigData != null)
         {
             List<IPData> ipdataList = jsonConfigData.ip_data;

@@ -18,8 +18,8 @@ public class UIPlayerInfo : MonoBehaviour
     void OnHeadButton()
     {
         Debug.Log("弹出用户详情");
-        SoundManager.GetInstance().PlayEffect(SoundEffectPath.CLICK_COMMON);
-        var profilePage = PageManager.pageProxy.Open(Pageid.ProfilePage);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
+        var profilePage = UIManager.OpenPage(UIManager.S_PROFILE, false);
         if (profilePage != null)
         {
             var page = profilePage.GetComponent<UIProfilePage>();
@@ -33,8 +33,8 @@ public class UIPlayerInfo : MonoBehaviour
     void UpHeadButton()
     {
         Debug.Log("弹出用户详情");
-        SoundManager.GetInstance().PlayEffect(SoundEffectPath.CLICK_COMMON);
-        var profilePage = PageManager.pageProxy.Open(Pageid.ProfilePage);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
+        var profilePage = UIManager.OpenPage(UIManager.S_PROFILE, false);
         if (profilePage != null)
         {
             var page = profilePage.GetComponent<UIProfilePage>();
@@ -56,7 +56,7 @@ public class UIPlayerInfo : MonoBehaviour
     void HeadImgCallBack(int a, object b)
     {
         int headIndex = 0;
-        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().loginHall;
+        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (mAccountBaseInfo != null)
         {
             string headStr = mAccountBaseInfo.icon;
@@ -69,7 +69,7 @@ public class UIPlayerInfo : MonoBehaviour
                 headIndex = int.Parse(headStr);
             }
         }
-        var headSprite = TableManager.Instance.GetUserIconThumbnail(headIndex);
+        var headSprite = UIManager.GetImageSpriteByAtlas(headIndex);
         if (headSprite != null && mHeadImage != null)
         {
             mHeadImage.sprite = headSprite;
@@ -84,15 +84,15 @@ public class UIPlayerInfo : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(EventKeyDefine.RefreshUGS, HeadImgCallBack);
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_AccountInfo, HeadImgCallBack);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, userChipsChangedFunction);
         }
         mHeadButton.onClick.RemoveListener(UpHeadButton);
     }
 
     void Start()
     {
-        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().loginHall;
+        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (mAccountBaseInfo != null)
         {
             string name = mAccountBaseInfo.name;
@@ -102,7 +102,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 chips = chips / 100;
             }
-            mChipsText.text = CommonTools.GetMonNumString(chips);
+            mChipsText.text = StringUtils.FormatBalanceStr(chips);
             //头像
             int headIndex = 0;
             string headStr = mAccountBaseInfo.icon;
@@ -114,7 +114,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 headIndex = int.Parse(headStr);
             }
-            var headSprite = TableManager.Instance.GetUserIconThumbnail(headIndex);
+            var headSprite = UIManager.GetImageSpriteByAtlas(headIndex);
             if (headSprite != null)
             {
                 mHeadImage.sprite = headSprite;
@@ -124,21 +124,21 @@ public class UIPlayerInfo : MonoBehaviour
 
     void OnEnable()
     {
-        GlobalEventNotify.GetInstance().AddEventListener(EventKeyDefine.RefreshUGS, HeadImgCallBack);
-        GlobalEventNotify.GetInstance().AddEventListener(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_AccountInfo, HeadImgCallBack);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, userChipsChangedFunction);
         mHeadButton.onClick.AddListener(UpHeadButton);
     }
 
     void ExyeFinalAwake()
     {
-        GlobalEventNotify.GetInstance().AddEventListener(EventKeyDefine.RefreshUGS, HeadImgCallBack);
-        GlobalEventNotify.GetInstance().AddEventListener(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_AccountInfo, HeadImgCallBack);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, userChipsChangedFunction);
         mHeadButton.onClick.AddListener(UpHeadButton);
     }
 
     void FinalUserChipsChanged(int a, object b)
     {
-        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().loginHall;
+        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (mAccountBaseInfo != null)
         {
             long chips = mAccountBaseInfo.coin;
@@ -146,14 +146,14 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 chips = chips / 100;
             }
-            mChipsText.text = CommonTools.GetMonNumString(chips);
+            mChipsText.text = StringUtils.FormatBalanceStr(chips);
         }
     }
 
     void ExyeFinalHeadImgCallBack(int a, object b)
     {
         int headIndex = 0;
-        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().loginHall;
+        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (mAccountBaseInfo != null)
         {
             string headStr = mAccountBaseInfo.icon;
@@ -166,7 +166,7 @@ public class UIPlayerInfo : MonoBehaviour
                 headIndex = int.Parse(headStr);
             }
         }
-        var headSprite = TableManager.Instance.GetUserIconThumbnail(headIndex);
+        var headSprite = UIManager.GetImageSpriteByAtlas(headIndex);
         if (headSprite != null && mHeadImage != null)
         {
             mHeadImage.sprite = headSprite;
@@ -187,7 +187,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     void userChipsChangedFunction(int a, object b)
     {
-        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().loginHall;
+        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (mAccountBaseInfo != null)
         {
             long chips = mAccountBaseInfo.coin;
@@ -195,7 +195,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 chips = chips / 100;
             }
-            mChipsText.text = CommonTools.GetMonNumString(chips);
+            mChipsText.text = StringUtils.FormatBalanceStr(chips);
         }
     }
 
@@ -203,15 +203,15 @@ public class UIPlayerInfo : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(EventKeyDefine.RefreshUGS, HeadImgCallBack);
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(EventKeyDefine.ChipsChangedEvent, userChipsChangedFunction);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_AccountInfo, HeadImgCallBack);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, userChipsChangedFunction);
         }
         mHeadButton.onClick.RemoveListener(UpHeadButton);
     }
 
     void ExDesStart()
     {
-        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().loginHall;
+        ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (mAccountBaseInfo != null)
         {
             string name = mAccountBaseInfo.name;
@@ -221,7 +221,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 chips = chips / 100;
             }
-            mChipsText.text = CommonTools.GetMonNumString(chips);
+            mChipsText.text = StringUtils.FormatBalanceStr(chips);
             //头像
             int headIndex = 0;
             string headStr = mAccountBaseInfo.icon;
@@ -233,7 +233,7 @@ public class UIPlayerInfo : MonoBehaviour
             {
                 headIndex = int.Parse(headStr);
             }
-            var headSprite = TableManager.Instance.GetUserIconThumbnail(headIndex);
+            var headSprite = UIManager.GetImageSpriteByAtlas(headIndex);
             if (headSprite != null)
             {
                 mHeadImage.sprite = headSprite;

@@ -25,7 +25,7 @@ public class UIHistoryPage : MonoBehaviour
     {
 
         Debug.Log("关闭历史");
-        SoundManager.GetInstance().PlayEffect(SoundData.ButtonClickUp);
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         GlobalPageManager.ClosePage(GlobalPageManager.UI_HISTORY);
     }
     #endregion
@@ -110,19 +110,19 @@ public class UIHistoryPage : MonoBehaviour
         switch (roomType)
         {
             case RoomType.enRoomType_Smallest:
-                str = LocManager.GetInstance().GetText(LocDefine.KEY_ROOMLIST_TAP_SAMLLEST);
+                str = LocManager.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLLEST);
                 break;
             case RoomType.enRoomType_Small:
-                str = LocManager.GetInstance().GetText(LocDefine.KEY_ROOMLIST_TAP_SAMLL);
+                str = LocManager.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLL);
                 break;
             case RoomType.enRoomType_Medium:
-                str = LocManager.GetInstance().GetText(LocDefine.KEY_ROOMLIST_TAP_MEDIUM);
+                str = LocManager.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_MEDIUM);
                 break;
             case RoomType.enRoomType_Large:
-                str = LocManager.GetInstance().GetText(LocDefine.KEY_ROOMLIST_TAP_LARGE);
+                str = LocManager.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_LARGE);
                 break;
             case RoomType.enRoomType_VIP:
-                str = LocManager.GetInstance().GetText(LocDefine.KEY_ROOMLIST_TAP_VIP);
+                str = LocManager.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_VIP);
                 break;
         }
         return str;        
@@ -141,7 +141,7 @@ public class UIHistoryPage : MonoBehaviour
     }
     void ShowHistoryData(TexaspokerProto.GameHistory historyInfo)
     {
-        mGameUniqueId.text = LocManager.GetInstance().GetText(LocDefine.KEY_GAME4_HISTORY_ROOMID_PRE) + historyInfo.uniqueId;
+        mGameUniqueId.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME4_HISTORY_ROOMID_PRE) + historyInfo.uniqueId;
         int roomId = historyInfo.roomId;
         int roomType = historyInfo.roomType;
         int mxPlayer = historyInfo.mxPlayer;
@@ -159,7 +159,7 @@ public class UIHistoryPage : MonoBehaviour
         {
             destNum = num.ToString();
         }
-        mRoomInfoIDText.text = LocManager.GetInstance().GetText(LocDefine.KEY_GAME4_TABLE) + GetRoomName((RoomType)roomType) + " " + destNum;
+        mRoomInfoIDText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME4_TABLE) + GetRoomName((RoomType)roomType) + " " + destNum;
         mRoomInfoValueText.text = GetChipShowInfo(historyInfo.smallBlindCount) + "/" +   GetChipShowInfo(historyInfo.bigBlindCount);
         if (historyInfo.JackPot > 0)
         {

@@ -51,7 +51,7 @@ internal static class Utils
         float num = (!d) ? Utils.TweenShortDuration : Utils.TweenLongDuration;
         DG.Tweening.Tweener t = DG.Tweening.DOTween.To(() => b, delegate (long x)
         {
-            a.text = mp.bds(x);
+            a.text = StringUtils.FormatBalanceStr(x);
         }, c, num);
         return t;
     }

@@ -29,7 +29,7 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
 
 	private string mGameID = string.Empty;
 	private string mRoomID = string.Empty;
-	private enRoomType mRoomtype = enRoomType.enRoomType_Smallest;
+	private RoomType mRoomtype = RoomType.enRoomType_Smallest;
 
 	private void OnEnable()
 	{
@@ -38,7 +38,7 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
 
 	private void _onPlayItemButtonClick()
 	{
-		SoundManager.GetInstance().PlayEffect(ConstantSound.BTN_ROOM);
+		SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 		LobbyManager.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
@@ -57,7 +57,7 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
 		mFixRoomInfo = fix;
 		mGameID = gameId;
 		mRoomID = fix.roomId;
-		mRoomtype = (enRoomType)fix.type;
+		mRoomtype = (RoomType)fix.type;
 		int roomID = int.Parse(mRoomID.Substring(2));
         string table = string.Empty;
 		table = mRoomID.ToString();
@@ -74,11 +74,11 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
 		mTableText.text = table;
 		mTableMemberCountText.text = fix.memberCnt + "/" +
 									 fix.maxMemberCnt;
-		mBounderText.text = TChip.IntToString(fix.bounder);
+		mBounderText.text = StringUtils.FormatBalanceStr(fix.bounder);
 
-		mMinText.text = TChip.IntToString(fix.minBuyCoins);
+		mMinText.text = StringUtils.FormatBalanceStr(fix.minBuyCoins);
 
-		mMaxText.text =TChip.IntToString(fix.maxBuyCoins);
+		mMaxText.text =StringUtils.FormatBalanceStr(fix.maxBuyCoins);
 		if (fix.minBuyCoins > 1000000 || fix.maxBuyCoins > 1000000 || fix.bounder > 1000000)
 		{
 			mMinText.fontSize = 18;

@@ -43,19 +43,19 @@ public class UIRoomFivePageItem : MonoBehaviour
         mNoText.text = singleRoomData.roomId.ToString();
         if (string.IsNullOrEmpty(singleRoomData.ownerName))
         {
-            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game30Constant.KEY_GAME6_PLAY);
+            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_PLAY);
             mJoinButton.GetComponent<Image>().sprite = mBtnRedSprite;
 
             this.mNameText.text = string.Empty;
         }
         else
         {
-            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game30Constant.KEY_GAME6_VIEW);
+            mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_VIEW);
             mJoinButton.GetComponent<Image>().sprite = mBtnGraySprite;
 
             mNameText.text = singleRoomData.ownerName;
         }
-        mMoneyText.text = GameTools.GetPresentString(singleRoomData.bet);
+        mMoneyText.text = StringUtils.FormatBalanceStr(singleRoomData.bet);
         string s = string.Empty;
         string textRed = string.Empty;
         string textBlack = string.Empty;
@@ -137,13 +137,13 @@ public class UIRoomFivePageItem : MonoBehaviour
     void RoomButtonOnClick()
     {
         print("enter room : " + this.name);
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByID(Game30Constant.AudioID.SevenPoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameId.ToString(), mRoomId.ToString(), -1);
     }
 
     void ShowRoomHistory()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByID(Game30Constant.AudioID.SevenPoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         GameObject go = GameManager.LoadPrefabs(GameManager.S_SEVENTPOKER, GameManager.S_GAME30_HISTORYPAGE);
         GameManager.SetPageVisible(GameManager.PageStep.SDPage, false);
         if (go != null)

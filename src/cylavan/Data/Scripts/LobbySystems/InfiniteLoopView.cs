@@ -546,7 +546,7 @@ internal class InfiniteLoopView : MonoBehaviour {
         if (m_bIsTweenNow)
             return;
 
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundData.BaseClick);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         //是否有停手
         if (false == CheckCurrentGames(name))
         {
@@ -568,7 +568,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 		bool result = true;
 		if (!string.IsNullOrEmpty(LMMonoSingleton<LobbyManager>.GetInstance().GetLeaveBeforeGameId()) && strID.CompareTo(LMMonoSingleton<LobbyManager>.GetInstance().GetLeaveBeforeGameId()) != 0)//id不為空前往其他game才要detection
 		{
-			string format = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyData.KEY_STILL_AT_GAME);
+			string format = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_STILL_AT_GAME);
 			format = format.Replace("{GAMENAME}", NameData.GetLobbyName(LMMonoSingleton<LobbyManager>.GetInstance().GetLeaveBeforeGameId()));
 			GameManager.Show_Msg(format, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			result = false;

@@ -9,7 +9,7 @@ public class UIBonusPage : MonoBehaviour {
 
     #region Private API
     void HandleClickShareButtonEvent () {
-        SoundManager.GetInstance ().PlayEffect (SoundData.ButtonClick);
+        SoundManager.GetInstance ().PlayEffect (SoundId.UI_NORMAL_BTN_CLICK);
         Debug.Log ("分享");
     }
     #endregion
@@ -31,7 +31,7 @@ public class UIBonusPage : MonoBehaviour {
 
     void HandleClickBackButtonEvent () {
         Debug.Log ("关闭Bonus");
-        SoundManager.GetInstance ().PlayEffect (SoundData.ButtonClickUp);
+        SoundManager.GetInstance ().PlayEffect (SoundId.UI_NORMAL_BTN_CLICK);
         GlobalPageManager.ClosePage (GlobalPageManager.UI_BONUS);
     }
 

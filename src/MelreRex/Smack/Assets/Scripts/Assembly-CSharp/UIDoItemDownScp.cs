@@ -66,12 +66,12 @@ internal sealed partial class UIDoItemDownScp : MonoBehaviour
 
         if (_enCurItemStatus == DownStatus.NeedDownload)
         {
-            GameObject rGo = UIPageUtil.OpenPage(UIPageUtil.GetMessageBoxPageName(), false);
+            GameObject rGo = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
             if (rGo != null)
             {
                 UIMessageBoxPage rPage = rGo.GetComponent<UIMessageBoxPage>();
                 _tryDownloadCallback = callback;
-                rPage.ShowMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetText(LocKey.KEY_DOWNLOAD_PROMPT_TITLE), message, new MessageBoxCallback(this.try_download));
+                rPage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetText(LocKey.KEY_DOWNLOAD_PROMPT_TITLE), message, new MessageBoxCallback(this.try_download));
             }
 
             return true;

@@ -163,7 +163,7 @@ public class UIRoomSevenPage : MonoBehaviour
             string str_willShowMessage = string.Empty;
             if (int.TryParse(pbData.willShowMessage, out i_willShowMessage))
             {
-                str_willShowMessage = LMMonoSingleton<LocManager>.GetInstance().GetText((ErrorCode)i_willShowMessage);
+                str_willShowMessage = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)i_willShowMessage);
             }
             else
             {
@@ -177,7 +177,7 @@ public class UIRoomSevenPage : MonoBehaviour
                     UIMessageBoxPage messageBoxPage = goMessageBox.GetComponent<UIMessageBoxPage>();
                     if (messageBoxPage != null)
                     {
-                        messageBoxPage.ShowPage(eMSG_BOX_TYPE.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(ErrorCode.KEY_NOTICE_TITLE), str_willShowMessage, CloseEnterRoomFailConfirm);
+                        messageBoxPage.ShowPage(eMSG_BOX_TYPE.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), str_willShowMessage, CloseEnterRoomFailConfirm);
                     }
                 }
             }
@@ -232,7 +232,7 @@ public class UIRoomSevenPage : MonoBehaviour
     void OnTyprButtonClicked(Button input, int i)
     {
         CurRoomIndex = i;
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundDefine.BtnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         UpdateTypeShow(input.name);
         LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(mGameId.ToString(), i + 2);
     }
@@ -243,7 +243,7 @@ public class UIRoomSevenPage : MonoBehaviour
     /// <param name="input"></param>
     void OnSortButtonClicked(Button input)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundDefine.BtnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 
         UpdateSortShow(input.name);
     }
@@ -569,7 +569,7 @@ public class UIRoomSevenPage : MonoBehaviour
     void onClickHomeBtn()
     {
         Debug.Log("返回主界面");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundDefine.BtnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
             LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
@@ -586,7 +586,7 @@ public class UIRoomSevenPage : MonoBehaviour
 
     void ClickCashierButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundDefine.BtnClick);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         if(Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
             GameObject goBankPage = GUIManager.LoadPageGo(GUIManager.GetBankPopupName(), false);

@@ -56,7 +56,7 @@ namespace Game17New
         private void OnClickPlayButton()
         {
             print("enter room : " + name);
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().buo(bh.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
             LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(UIRoomSlotMachine.GameDragonId, _roomId.ToString(), -1L);
         }
 
@@ -132,8 +132,8 @@ namespace Game17New
             m_BkgImage.enabled = (a % 2 == 0);
             m_NumText.text = b.roomId.ToString();
             m_NickNameText.text = b.bzg;
-            m_MinorText.text = mp.bds(b.bzh);
-            m_MiniText.text = mp.bds(b.bzi);
+            m_MinorText.text = StringUtils.FormatBalanceStr(b.bzh);
+            m_MiniText.text = StringUtils.FormatBalanceStr(b.bzi);
             SetPlayMode(string.IsNullOrEmpty(b.bzg));
             _roomId = b.roomId;
             _index = a;

@@ -131,7 +131,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         RefreshUI();
 
         //设置游戏状态
-        GameManager.GetInstance().SetCurrFunc(GameFunc.enFunc_SlotMachine);
+        GameManager.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SlotMachine);
         _enCurGameStatus = EnGameStatus.None;
 
         
@@ -170,28 +170,28 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
         }
 
-        GameFunc curFunc = GameManager.GetInstance().GetCurrFunc();
-        if (curFunc == GameFunc.enFunc_FiveDragon)
+        GameManager.EnumFunction curFunc = GameManager.GetInstance().GetLoadingPage();
+        if (curFunc == GameManager.EnumFunction.enFunc_FiveDragon)
         {
             EnterDragonPage();
         }
-        else if (curFunc == GameFunc.enFunc_CashCove)
+        else if (curFunc == GameManager.EnumFunction.enFunc_CashCove)
         {
             EnterCashCovePage();
         }
-        else if (curFunc == GameFunc.enFunc_SDDeluxe)
+        else if (curFunc == GameManager.EnumFunction.enFunc_SDDeluxe)
         {
             EnterSDDeluxe();
         }
-        else if (curFunc == GameFunc.enFunc_SuperDragon)
+        else if (curFunc == GameManager.EnumFunction.enFunc_SuperDragon)
         {
             EnterSuperDragonPage();
         }
-        else if (curFunc == GameFunc.enFunc_BirdParty)
+        else if (curFunc == GameManager.EnumFunction.enFunc_BirdParty)
         {
             EnterBirdParty();
         }
-        else if (curFunc == GameFunc.enFunc_NostrumGems)
+        else if (curFunc == GameManager.EnumFunction.enFunc_NostrumGems)
         {
             EnterNostrumGemsPage();
         }
@@ -201,14 +201,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            GameObject tipsPageGo = GUIManager.ShowUI(GUIManager.GetUITipsPage(), false);
+            GameObject tipsPageGo = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (tipsPageGo != null)
             {
                 UITipsPage tipsPage = tipsPageGo.GetComponent<UITipsPage>();
                 if (tipsPage != null)
                 {
-                    string tips = string.Format(LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_OPEN_ROOM_TIPS), _showTipsLeft, _showTipsRight);
-                    tipsPage.ShowTips(tips, 2f);
+                    string tips = string.Format(LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), _showTipsLeft, _showTipsRight);
+                    tipsPage.OpenTipsPage(tips, 2f);
                 }
             }
         }
@@ -221,13 +221,13 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         TGetSoltGamesRsp rspd = (TGetSoltGamesRsp)data;
 
 
-        if (LoginManager.GetInstance().GetLocalRoles() != null && LoginManager.GetInstance().GetLocalRoles().Length != 0)
+        if (LoginManager.GetInstance().GameId != null && LoginManager.GetInstance().GameId.Length != 0)
         {
             if (tempCurGameIdFromServer.Count == 0)
             {
-                for (int i = 0; i < LoginManager.GetInstance().GetLocalRoles().Length; i++)
+                for (int i = 0; i < LoginManager.GetInstance().GameId.Length; i++)
                 {
-                    tempCurGameIdFromServer.Add(LoginManager.GetInstance().GetLocalRoles()[i].ToString());
+                    tempCurGameIdFromServer.Add(LoginManager.GetInstance().GameId[i].ToString());
                 }
             }
         }
@@ -274,7 +274,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     void Start()
     {
         SoundManager.GetInstance().StopSoundLoopEffect();
-        SoundManager.GetInstance().PlayBgm(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_BG_LOBBY), true);
+        SoundManager.GetInstance().PlayBgm(LobbySound.SlotHallBgm, true);
 
         if (m_CloseButton != null)
         {
@@ -314,9 +314,9 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         List<UIRoomSlotMachineItem> list = new List<UIRoomSlotMachineItem>(sourceArray);
 
-        HideOrShowModule.EnModule[] hsModuleArray = new HideOrShowModule.EnModule[] { HideOrShowModule.EnModule.SlotMachine, HideOrShowModule.EnModule.FiveDragonNew };
+        GameDefine.EnumGameId[] hsModuleArray = new GameDefine.EnumGameId[] { GameDefine.EnumGameId.SlotMachine, GameDefine.EnumGameId.FiveDragonNew };
         bool[] isShowArray = new bool[] { !HideOrShowModule.HideFiveDragon, HideOrShowModule.HideFiveDragon };
-        HideOrShowModule.EnModule[] hsModuleArray2 = new HideOrShowModule.EnModule[] { HideOrShowModule.EnModule.CashCove, HideOrShowModule.EnModule.CashCoveNew };
+        GameDefine.EnumGameId[] hsModuleArray2 = new GameDefine.EnumGameId[] { GameDefine.EnumGameId.CashCove, GameDefine.EnumGameId.CashCoveNew };
         bool[] isShowArray2 = new bool[] { !HideOrShowModule.HideCashCove, HideOrShowModule.HideCashCove };
         for (int i = 0; i < list.Count; i++)
         {
@@ -338,7 +338,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         return list.ToArray();
     }
 
-    UIRoomSlotMachineItem ShuffleItems(UIRoomSlotMachineItem sourceItem, HideOrShowModule.EnModule[] hsModuleArray, bool[] isShowArray)
+    UIRoomSlotMachineItem ShuffleItems(UIRoomSlotMachineItem sourceItem, GameDefine.EnumGameId[] hsModuleArray, bool[] isShowArray)
     {
         for (int i = hsModuleArray.Length - 1; i >= 0; i--)
         {
@@ -393,7 +393,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
         if (SoundManager.GetInstanceWithoutCreate() != null)
         {
-            SoundManager.GetInstanceWithoutCreate().PlayBgm(SoundConfig.BG_Game17MinigameHall, true);
+            SoundManager.GetInstanceWithoutCreate().PlayBgm(LobbySound.LobbyBgm, true);
         }
     }
 
@@ -403,7 +403,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterDragonPage()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.FiveDragonName, LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT_5DRAGON),
+        if (IsDownloadDLL(HideOrShowModule.FiveDragonName, LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT_5DRAGON),
             GetDragonGoByGameID("17")))
         {
             return false;
@@ -416,7 +416,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
             else
             {
-                _dragonPageGo = GUIManager.ShowUI(GUIManager.NewUIDragonLobby, HideOrShowModule.FiveDragonName);
+                _dragonPageGo = UIManager.OpenPage(UIManager.S_FIVE_DRAGON_ROOM_VERTICAL, false);
             }
         }
 
@@ -429,7 +429,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterCashCovePage()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.EnModule.CashCove.ToString(), LocManager.GetInstance().GetText(CashCoveResourceKeyEnum.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(GameDefine.EnumGameId.CashCove.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("18")))
         {
             return false;
@@ -442,7 +442,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
             else
             {
-                _cashcovePageGo = GUIManager.ShowUI(GUIManager.NewUICashCoveLobby, HideOrShowModule.EnModule.CashCove.ToString());
+                _cashcovePageGo = UIManager.OpenPage(UIManager.S_CASH_COVE_ROOM_VERTICAL, false);
             }
         }
         return _cashcovePageGo != null && _cashcovePageGo.activeSelf == result;
@@ -454,7 +454,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterNostrumGemsPage()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.NostrumGemsName, LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(HideOrShowModule.NostrumGemsName, LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("25")))
         {
             return false;
@@ -467,7 +467,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
             else
             {
-                _NostrumGemsPageGo = GUIManager.ShowUI(GUIManager.NewUINostrumGemsLobby, HideOrShowModule.EnModule.NostrumGems.ToString());
+                _NostrumGemsPageGo = UIManager.OpenPage(UIManager.S_GAME25_PAGE, false);
             }
         }
         return _NostrumGemsPageGo != null && _NostrumGemsPageGo.activeSelf == result;
@@ -479,7 +479,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterSuperDragonPage()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.EnModule.SuperDragon.ToString(), LocManager.GetInstance().GetText(Game19ResourceKeyEnum.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(GameDefine.EnumGameId.SuperDragon.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("19")))
         {
             return false;
@@ -492,7 +492,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
             else
             {
-                _superDragonPageGo = GUIManager.ShowUI(GUIManager.NewUIGolden5GameLobby, HideOrShowModule.EnModule.SuperDragon.ToString());
+                _superDragonPageGo = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_ROOM_VERTICAL, false);
             }
         }
         return _superDragonPageGo != null && _superDragonPageGo.activeSelf == result;
@@ -504,7 +504,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterSDDeluxe()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.EnModule.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(SDDeluxeResourceKeyEnum.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(GameDefine.EnumGameId.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("20")))
         {
             return false;
@@ -517,7 +517,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
             else
             {
-                _sdDeluxePageGo = GUIManager.ShowUI(GUIManager.NewUISDDeluxeLobby, HideOrShowModule.EnModule.SuperDragonDeluxe.ToString());
+                _sdDeluxePageGo = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_DELUXE_ROOM_VERTICAL, false);
             }
         }
         return _sdDeluxePageGo != null && _sdDeluxePageGo.activeSelf == result;
@@ -529,7 +529,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     bool EnterBirdParty()
     {
         bool result = true;
-        if (IsDownloadDLL(HideOrShowModule.EnModule.BirdsParty.ToString(), LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
+        if (IsDownloadDLL(GameDefine.EnumGameId.BirdsParty.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
             GetDragonGoByGameID("21")))
         {
             return false;
@@ -542,7 +542,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
             else
             {
-                _birdpartyPageGo = GUIManager.ShowUI(GUIManager.NewUIBirdPartyLobby, HideOrShowModule.EnModule.BirdsParty.ToString());
+                _birdpartyPageGo = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_ROOM_VERTICAL, false);
             }
         }
         return _birdpartyPageGo != null && _birdpartyPageGo.activeSelf == result;
@@ -556,7 +556,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         int gameId = 0;
         if (int.TryParse(gameIdStr, out gameId))
         {
-            string pagePath = GUIManager.GetPagePath(gameId, GUIManager.EnPageType.RoomPage, 0);
+            string pagePath = UIManager.GetPagePath(gameId, UIManager.EnumPageDir.RoomPage, 0);
             if (_pageOpenByGameIDStr == pagePath)
             {
                 return true;
@@ -564,16 +564,16 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
             if (!string.IsNullOrEmpty(_pageOpenByGameIDStr))
             {
-                GUIManager.CloseUI(_pageOpenByGameIDStr);
+                UIManager.RemovePageByName(_pageOpenByGameIDStr);
             }
 
-            if (IsDownloadDLL(((HideOrShowModule.EnModule)gameId).ToString(), LocManager.GetInstance().GetText(Game17ResourceKeyEnum.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
+            if (IsDownloadDLL(((GameDefine.EnumGameId)gameId).ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
                 GetDragonGoByGameID(gameIdStr)))
             {
                 return false;
             }
 
-            GameObject pageGo = GUIManager.ShowUI(pagePath, ((HideOrShowModule.EnModule)gameId).ToString());
+            GameObject pageGo = UIManager.OpenPage(pagePath, false);
             if (pageGo != null && pageGo.activeSelf)
             {
                 _pageOpenByGameIDStr = pagePath;
@@ -586,12 +586,12 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     internal void OnClose()
     {
-        SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_CLICK));
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 
         //关闭界面
-        if (UILobbyForVerticalReal.GetInstance() != null)
+        if (UILobby.GetInstance() != null)
 
-            UILobbyForVerticalReal.GetInstance().CloseSlotGameListPage();
+            UILobby.GetInstance().CloseSlotGameListPage();
     }
 
     internal void OnItemClick(int index)
@@ -698,44 +698,44 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         if (_dragonPageGo != null)
         {
-            GUIManager.CloseUI(GUIManager.NewUIDragonLobby);
+            UIManager.RemovePageByName(UIManager.S_FIVE_DRAGON_ROOM_VERTICAL);
             _dragonPageGo = null;
         }
 
         if (_cashcovePageGo != null)
         {
-            GUIManager.CloseUI(GUIManager.NewUICashCoveLobby);
+            UIManager.RemovePageByName(UIManager.S_CASH_COVE_ROOM_VERTICAL);
             _cashcovePageGo = null;
         }
 
         if (_sdDeluxePageGo != null)
         {
-            GUIManager.CloseUI(GUIManager.NewUISDDeluxeLobby);
+            UIManager.RemovePageByName(UIManager.S_SUPER_DRAGON_DELUXE_ROOM_VERTICAL);
             _sdDeluxePageGo = null;
         }
 
         if (_superDragonPageGo != null)
         {
-            GUIManager.CloseUI(GUIManager.NewUIGolden5GameLobby);
+            UIManager.RemovePageByName(UIManager.S_SUPER_DRAGON_ROOM_VERTICAL);
             _superDragonPageGo = null;
         }
 
         if (_birdpartyPageGo != null)
         {
-            GUIManager.CloseUI(GUIManager.NewUIBirdPartyLobby);
+            UIManager.RemovePageByName(UIManager.S_BIRDS_PARTY_ROOM_VERTICAL);
             _birdpartyPageGo = null;
         }
 
 
         if (_NostrumGemsPageGo != null)
         {
-            GUIManager.CloseUI(GUIManager.NewUINostrumGemsLobby);
+            UIManager.RemovePageByName(UIManager.S_GAME25_PAGE);
             _NostrumGemsPageGo = null;
         }
 
         if (_pageOpenByGameIDStr != null)
         {
-            GUIManager.CloseUI(_pageOpenByGameIDStr);
+            UIManager.RemovePageByName(_pageOpenByGameIDStr);
             _pageOpenByGameIDStr = null;
         }
     }
@@ -745,22 +745,22 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     /// </summary>
     internal void OpenBankPage()
     {
-        SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_CLICK));
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 
-        BankController.OpenBankPage(false);
+        Utils.OpenBankPage(false);
     }
 
     internal void OpenBankRecord()
     {
-        SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioClipByID(AudioIDEnum.FIVEDRAGON_CLICK));
+        SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 
-        GameObject uiBankRecordPageGo = GUIManager.ShowUI(GUIManager.GetUIBankRecordPage(), false);
+        GameObject uiBankRecordPageGo = UIManager.OpenPage(UIManager.S_BANKRECVORD, false);
         if (uiBankRecordPageGo != null)
         {
             UIBankRecordPage uiBankRecordPage = uiBankRecordPageGo.GetComponent<UIBankRecordPage>();
             if (uiBankRecordPage != null)
             {
-                uiBankRecordPage.SetOpenPath(UIBankRecordPageWlClick.EnOpenWlPath.Lobby);
+                uiBankRecordPage.SetOpenPath(UIBankRecordPageWlClick.eWaterType.Lobby);
             }
         }
     }
@@ -781,7 +781,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     void OnEnable()
     {
-        GUIManager.CloseUI(GUIManager.UISlotMachineRoom);
+        UIManager.RemovePageByName(UIManager.S_SLOT_MACHINE_ROOM_IN_LOBBY);
 
         _slotGameList.Clear();
         RefreshUI();
