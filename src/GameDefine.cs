@@ -7,12 +7,14 @@ public static class GameDefine
 {
     public enum EnumGameId
     {
+        SlotMachine = 17,
         CashCove = 18,
         SuperDragon = 19,
         SuperDragonDeluxe = 20,
         BirdsParty = 21,
         NostrumGems = 25,
         FiveDragonNew = 1017,
+        CashCoveNew = 1018,
     }
 
     public static string GetGameName(string gameid)

@@ -1,5 +1,5 @@
 using Game7;
-using I2.Loc;
+
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -40,9 +40,9 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
     private string GameID = string.Empty;
     
-    private System.Collections.Generic.Dictionary<Game7.enTableType, System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.RoomDataItem>> RoomItemDataDic;
+    private System.Collections.Generic.Dictionary<Game7.enTableType, System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.Data>> RoomItemDataDic;
 
-    private System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.RoomDataItem> dataLst;
+    private System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.Data> dataLst;
 
     private long CurTable24MinBlind = -1;
     private long CurTable24MaxBlind = -1;
@@ -80,8 +80,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, SC_ROULETTE_QUERY_ROOMLIST);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_LeaveNumberGameLobby, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
         }
 
         mHomeBtn.onClick.RemoveAllListeners();
@@ -104,8 +104,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, SC_ROULETTE_QUERY_ROOMLIST);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_LeaveNumberGameLobby, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
         }
 
         mHomeBtn = null;
@@ -244,10 +244,10 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         mButtonRootV.SetActive(false);
         GameID = gameID;
 
-        GlobalEventNotify.GetInstance().RemoveEventListener((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
-        GlobalEventNotify.GetInstance().AddEventListener((int)EventType.SC_ROULETTE_QUERY_ROOMLIST, SC_ROULETTE_QUERY_ROOMLIST);
-        GlobalEventNotify.GetInstance().RemoveEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
-        GlobalEventNotify.GetInstance().AddEventListener((int)EventType.SC_SUBS_LEAVE_NUMBERGAME_LOBBY, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, SC_ROULETTE_QUERY_ROOMLIST);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, SC_ROULETTE_QUERY_ROOMLIST);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_LeaveNumberGameLobby, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_LeaveNumberGameLobby, SC_SUBS_LEAVE_NUMBERGAME_LOBBY);
 
         LobbyManager.GetInstance().EnterRoom(gameID, -10);
         _nextRequireTime = Time.time + _waitServerTime;
@@ -255,13 +255,13 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
         if (!string.IsNullOrEmpty(LobbyManager.GetInstance().GetTableOpenMessage()))
         {
-            var mbj = UIManager.GetInstance().OpenPanel(UIConfig.UITipsPage);
+            var mbj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (mbj != null)
             {
                 var tipsPage = mbj.GetComponent<UITipsPage>();
                 if (tipsPage != null)
                 {
-                    tipsPage.ShowUIPanel(LobbyManager.GetInstance().GetTableOpenMessage(), 2);
+                    tipsPage.OpenTipsPage(LobbyManager.GetInstance().GetTableOpenMessage(), 2);
                 }
             }
         }
@@ -298,7 +298,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
    
 
-    private void ReFreshPanelUI(System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.RoomDataItem> lst, Game7.enTableType type)
+    private void ReFreshPanelUI(System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.Data> lst, Game7.enTableType type)
     {
         if (!RoomItemDataDic.ContainsKey(type))
         {
@@ -348,12 +348,12 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         {
             if(i < mTableIDRText.Length)
             {
-                mTableIDRText[i].text = dataLst[i].limitBet;
+                mTableIDRText[i].text = dataLst[i].IDR;
                 Game7.UIGame7Config.AutoFixTextSize(mTableIDRText[i], 31);
             }
             if (i < mTableIDRTextV.Length)
             {
-                mTableIDRTextV[i].text = dataLst[i].limitBet;
+                mTableIDRTextV[i].text = dataLst[i].IDR;
                 Game7.UIGame7Config.AutoFixTextSize(mTableIDRTextV[i], 31);
             }
 
@@ -381,13 +381,13 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
         UnityEngine.Debug.Log("银行存取记录");
 
-        var bankRecord = UIManager.GetInstance().OpenPanel(UIConfig.UIBankRecordPage);
+        var bankRecord = UIManager.OpenPage(UIManager.S_BANKRECVORD, false);
         if (bankRecord != null)
         {
             var comp = bankRecord.GetComponent<UIBankRecordPage>();
             if (comp != null)
             {
-                comp.OpenBankRecordPageWithType(UIBankRecordPage.UIBankRecordPageWlClick.NumberGame);
+                comp.SetOpenPath(UIBankRecordPageWlClick.eWaterType.NumberGame);
             }
         }
     }
@@ -397,7 +397,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            var bank = UIManager.GetInstance().OpenPanel(UIConfig.UIBankPage);
+            var bank = UIManager.OpenPage(UIManager.S_NEWTAKECOINPATH, false);
             if (bank != null)
             {
                 var bankComp = bank.GetComponent<UIBankPage>();
@@ -417,7 +417,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         }
         else
         {
-            var bank = UIManager.GetInstance().OpenPanel(UIConfig.UIGartaroBankPage);
+            var bank = UIManager.OpenPage(UIManager.S_BANK, false);
             if (bank != null)
             {
                 var bankComp = bank.GetComponent<UIBankGartaroPage>();
@@ -455,8 +455,8 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
     private void SC_ROULETTE_QUERY_ROOMLIST(int nCmd, object objMsg)
     {
         _nextRequireTime = Time.time + _requireClipTime;
-        MessageRoulette.MsgStc objTemp = (MessageRoulette.MsgStc)objMsg;
-        RouletteProto.SC_SUBS_QUERY_ROOMLIST objChange = objTemp.pq;
+        SocketPackage objTemp = (SocketPackage)objMsg;
+        RouletteProto.SC_SUBS_QUERY_ROOMLIST objChange = objTemp.Parse<ClientProto.SC_ROULETTE_QUERY_ROOMLIST>().body;
         if (objChange.willShowMessage != null && objChange.willShowMessage.Length > 0)
         {
             int  intMessage = 0;
@@ -468,7 +468,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
             }
             if (strContent != null && strContent != string.Empty)
             {
-                var mbj = UIManager.GetInstance().OpenPanel(UIConfig.UIMessageBoxPage);
+                var mbj = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                 if (mbj != null)
                 {
                     UIMessageBoxPage mbj_mbp = mbj.GetComponent<UIMessageBoxPage>();
@@ -476,7 +476,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                     {
                         mbj_mbp.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), strContent, (x) =>
                         {
-                            UIManager.GetInstance().ClosePanel(UIConfig.UIMessageBoxPage);
+                            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                         });
                     }
                 }
@@ -484,7 +484,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         }
 
 
-        UIManager.GetInstance().ClosePanel(UIConfig.UITipsPage);
+        UIManager.RemovePageByName(UIManager.S_BIRDS_PARTY_RULE);
         mTable24Item.gameObject.SetActive(false);
         mTable24ItemV.gameObject.SetActive(false);
         mTable36Item.gameObject.SetActive(false);
@@ -496,7 +496,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         {         
             if (string.IsNullOrEmpty(objChange.willShowMessage))
             {
-                var mbj = UIManager.GetInstance().OpenPanel(UIConfig.UIMessageBoxPage);
+                var mbj = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                 if (mbj != null)
                 {
                     UIMessageBoxPage mbj_mbp = mbj.GetComponent<UIMessageBoxPage>();
@@ -504,7 +504,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                     {
                         mbj_mbp.Init(MessageBoxType.enMessageBoxType_OK, LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LocManager.GetInstance().GetText(LocKey.KEY_GAME4_QUERY_FIXROOM_GAME_IS_CLOSE), (x) =>
                         {
-                            UIManager.GetInstance().ClosePanel(UIConfig.UIMessageBoxPage);
+                            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                         });
                     }
                 }
@@ -514,10 +514,10 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         }
 
 
-        RoomItemDataDic = new System.Collections.Generic.Dictionary<Game7.enTableType, System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.RoomDataItem>>();
-        RoomItemDataDic.Add(Game7.enTableType.T24, new System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.RoomDataItem>());
-        RoomItemDataDic.Add(Game7.enTableType.T36, new System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.RoomDataItem>());
-        RoomItemDataDic.Add(Game7.enTableType.T50, new System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.RoomDataItem>());
+        RoomItemDataDic = new System.Collections.Generic.Dictionary<Game7.enTableType, System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.Data>>();
+        RoomItemDataDic.Add(Game7.enTableType.T24, new System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.Data>());
+        RoomItemDataDic.Add(Game7.enTableType.T36, new System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.Data>());
+        RoomItemDataDic.Add(Game7.enTableType.T50, new System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.Data>());
         CurTable24AllPlayerCount = 0;
         CurTable36AllPlayerCount = 0;
         CurTable50AllPlayerCount = 0;
@@ -526,12 +526,12 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         {
             if (one.roomType == (int)enTableType.T24)
             {
-                var temp = new UIRoomCasinoRoulettePageItem.RoomDataItem()
+                var temp = new UIRoomCasinoRoulettePageItem.Data()
                 {
-                    limitBet = Game7.UIGame7Config.GetKg(one.blindMin) + "-" + Game7.UIGame7Config.GetKg(one.blindMax),
-                    playerCount = one.playerCount,
+                    IDR = Game7.UIGame7Config.GetKg(one.blindMin) + "-" + Game7.UIGame7Config.GetKg(one.blindMax),
+                    userNum = one.playerCount,
                     roomId = one.roomId,
-                    ballPers = one.balls,
+                    mHistoryResult = one.balls,
                 };
                 RoomItemDataDic[Game7.enTableType.T24].Add(temp);
 
@@ -553,12 +553,12 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
             }
             else if (one.roomType == (int)enTableType.T36)
             {
-                var temp = new UIRoomCasinoRoulettePageItem.RoomDataItem()
+                var temp = new UIRoomCasinoRoulettePageItem.Data()
                 {
-                    limitBet = Game7.UIGame7Config.GetKg(one.blindMin) + "-" + Game7.UIGame7Config.GetKg(one.blindMax),
-                    playerCount = one.playerCount,
+                    IDR = Game7.UIGame7Config.GetKg(one.blindMin) + "-" + Game7.UIGame7Config.GetKg(one.blindMax),
+                    userNum = one.playerCount,
                     roomId = one.roomId,
-                    ballPers = one.balls,
+                    mHistoryResult = one.balls,
                 };
                 RoomItemDataDic[Game7.enTableType.T36].Add(temp);
 
@@ -582,13 +582,13 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
             }
             else if (one.roomType == (int)enTableType.T50)
             {
-                RoomItemDataDic[Game7.enTableType.T50] = RoomItemDataDic[Game7.enTableType.T50] ?? new System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.RoomDataItem>();
-                var temp = new UIRoomCasinoRoulettePageItem.RoomDataItem()
+                RoomItemDataDic[Game7.enTableType.T50] = RoomItemDataDic[Game7.enTableType.T50] ?? new System.Collections.Generic.List<UIRoomCasinoRoulettePageItem.Data>();
+                var temp = new UIRoomCasinoRoulettePageItem.Data()
                 {
-                    limitBet = Game7.UIGame7Config.GetKg(one.blindMin) + "-" + Game7.UIGame7Config.GetKg(one.blindMax),
-                    playerCount = one.playerCount,
+                    IDR = Game7.UIGame7Config.GetKg(one.blindMin) + "-" + Game7.UIGame7Config.GetKg(one.blindMax),
+                    userNum = one.playerCount,
                     roomId = one.roomId,
-                    ballPers = one.balls,
+                    mHistoryResult = one.balls,
                 };
                 RoomItemDataDic[Game7.enTableType.T50].Add(temp);
 
@@ -614,51 +614,51 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
 
         if(RoomItemDataDic[enTableType.T24].Count > 0)
         {
-            mTable24Item.Refresh(Game7.UIGame7Config.GetKg(CurTable24MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable24MaxBlind), CurTable24AllPlayerCount, RoomItemDataDic[Game7.enTableType.T24][0].ballPers);
+            mTable24Item.Set(Game7.UIGame7Config.GetKg(CurTable24MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable24MaxBlind), CurTable24AllPlayerCount, RoomItemDataDic[Game7.enTableType.T24][0].mHistoryResult);
             mTable24Item.gameObject.SetActive(true);
             
-            mTable24ItemV.Refresh(Game7.UIGame7Config.GetKg(CurTable24MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable24MaxBlind), CurTable24AllPlayerCount, RoomItemDataDic[Game7.enTableType.T24][0].ballPers);
+            mTable24ItemV.Set(Game7.UIGame7Config.GetKg(CurTable24MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable24MaxBlind), CurTable24AllPlayerCount, RoomItemDataDic[Game7.enTableType.T24][0].mHistoryResult);
             mTable24ItemV.gameObject.SetActive(true);
         }
 
         if (RoomItemDataDic[enTableType.T36].Count > 0)
         {
-            mTable36Item.Refresh(Game7.UIGame7Config.GetKg(CurTable36MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable36MaxBlind), CurTable36AllPlayerCount, RoomItemDataDic[Game7.enTableType.T36][0].ballPers);
+            mTable36Item.Set(Game7.UIGame7Config.GetKg(CurTable36MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable36MaxBlind), CurTable36AllPlayerCount, RoomItemDataDic[Game7.enTableType.T36][0].mHistoryResult);
             mTable36Item.gameObject.SetActive(true);
             
             
-            mTable36ItemV.Refresh(Game7.UIGame7Config.GetKg(CurTable36MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable36MaxBlind), CurTable36AllPlayerCount, RoomItemDataDic[Game7.enTableType.T36][0].ballPers);
+            mTable36ItemV.Set(Game7.UIGame7Config.GetKg(CurTable36MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable36MaxBlind), CurTable36AllPlayerCount, RoomItemDataDic[Game7.enTableType.T36][0].mHistoryResult);
             mTable36ItemV.gameObject.SetActive(true);
         }
 
         if (RoomItemDataDic[enTableType.T50].Count > 0)
         {
-            mTable50Item.Refresh(Game7.UIGame7Config.GetKg(CurTable50MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable50MaxBlind), CurTable50AllPlayerCount, RoomItemDataDic[Game7.enTableType.T50][0].ballPers);
+            mTable50Item.Set(Game7.UIGame7Config.GetKg(CurTable50MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable50MaxBlind), CurTable50AllPlayerCount, RoomItemDataDic[Game7.enTableType.T50][0].mHistoryResult);
             mTable50Item.gameObject.SetActive(true);
             
-            mTable50ItemV.Refresh(Game7.UIGame7Config.GetKg(CurTable50MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable50MaxBlind), CurTable50AllPlayerCount, RoomItemDataDic[Game7.enTableType.T50][0].ballPers);
+            mTable50ItemV.Set(Game7.UIGame7Config.GetKg(CurTable50MinBlind) + "-" + Game7.UIGame7Config.GetKg(CurTable50MaxBlind), CurTable50AllPlayerCount, RoomItemDataDic[Game7.enTableType.T50][0].mHistoryResult);
             mTable50ItemV.gameObject.SetActive(true);
         }
     }
 
     private void SC_SUBS_LEAVE_NUMBERGAME_LOBBY(int nCmd, object objMsg)
     {
-        MessageChangeCoin.MsgStc objTemp = (MessageChangeCoin.MsgStc)objMsg;
+        SocketPackage objTemp = (SocketPackage)objMsg;
 
-        ClientProto.SC_SUBS_LEAVE_NUMBERGAME_LOBBY objChange = objTemp.qc;
+        ClientProto.SC_SUBS_LEAVE_NUMBERGAME_LOBBY objChange = objTemp.Parse<ClientProto.SC_SUBS_LEAVE_NUMBERGAME_LOBBY>();
         if (objChange.isOk)
         {
             if(UILobby.GetInstance() != null)
             {
                 UILobby.GetInstance().OpenLobbyPage();
-            }else if(UILobbyForVerticalReal.GetInstance() != null)
+            }else if(UILobby.GetInstance() != null)
             {
-                UILobbyForVerticalReal.GetInstance().UILobbyForVerticalRealBackToHall();
+                UILobby.GetInstance().OpenLobbyPage();
             }
         }
         else
         {
-            var uiTips = UIManager.GetInstance().OpenPanel(UIConfig.UITipsPage);
+            var uiTips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (uiTips)
             {
                 string message = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_LEAVE_ERROR);
@@ -693,7 +693,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                 }
                 message = gameName + message;
                 var tipsPage = uiTips.GetComponent<UITipsPage>();
-                tipsPage.ShowUIPanel(message, 2f);
+                tipsPage.OpenTipsPage(message, 2f);
             }
         }
     }

@@ -38,6 +38,9 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_SLOT_GAME_INFO, new Network.ProcessMsgHandle(OnMsgSlotGameInfo));
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_BROADCAST, new Network.ProcessMsgHandle(OnMsgBroadcast));
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_GAME_MESSAGE, new Network.ProcessMsgHandle(OnMsgGameMessage));
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_LEAVE_NUMBERGAME_LOBBY, new Network.ProcessMsgHandle(OnMsgLeaveNumberGameLobby));
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_LOBBY_WORD_7POKER, new Network.ProcessMsgHandle(OnMsgLobbyWord7Poker));
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CS_CMD_QUERY_GAMEHISTORY, new Network.ProcessMsgHandle(OnMsgQueryGameHistory));
     }
 
     public SC_CMD_ROOM_ENTER_body GetRoomEnterBody()

@@ -176,4 +176,56 @@ namespace ClientProto
 		public int cmd;
 		public string content;
 	}
+
+	// the answer of cmd 91 (leave the number-game lobby): isOk, or the room the player is still in
+	[Serializable]
+	public class SC_SUBS_LEAVE_NUMBERGAME_LOBBY
+	{
+		public int cmd;
+		public bool isOk;
+		public int inRoomId;
+		public string inGameId;
+		public int roomType;
+		public long blindMin;
+		public long blindMax;
+	}
+
+	// the room list of the roulette (game 7), as CMD_QUERY_ROOMLIST answers it
+	[Serializable]
+	public class SC_ROULETTE_QUERY_ROOMLIST
+	{
+		public int cmd;
+		public RouletteProto.SC_SUBS_QUERY_ROOMLIST body;
+	}
+
+	// the room list of the seven poker (game 6), as CMD_QUERY_ROOMLIST answers it
+	[Serializable]
+	public class SC_7POKER_QUERY_ROOMLIST
+	{
+		public int cmd;
+		public Poker7Proto.SC_SUBS_QUERY_ROOMLIST body;
+	}
+
+	// the answer of cmd 93: the text about the other room types (none: empty)
+	[Serializable]
+	public class SC_SUBS_LOBBY_WORD_7POKER
+	{
+		public int cmd;
+		public string content;
+	}
+
+	// the answer of CS_CMD_QUERY_GAMEHISTORY: the player's last hands, each a GameHistory as JSON
+	[Serializable]
+	public class SC_CMD_QUERY_GAMEHISTORY_body
+	{
+		public string gameid;
+		public string[] histories;
+	}
+
+	[Serializable]
+	public class SC_CMD_QUERY_GAMEHISTORY
+	{
+		public int cmd;
+		public SC_CMD_QUERY_GAMEHISTORY_body body;
+	}
 }

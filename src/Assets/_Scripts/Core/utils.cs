@@ -87,7 +87,7 @@ internal static class Utils
     {
         if (Application.identifier == LoginManager.NORMAL_APP_LIVE_ID && Application.platform != RuntimePlatform.WindowsPlayer)
         {
-            GameObject gameObject = UIManager.OpenPage(mn.bae(), false);
+            GameObject gameObject = UIManager.OpenPage(UIManager.S_BANK, false);
             if (gameObject != null)
             {
                 UIBankGartaroPage component = gameObject.GetComponent<UIBankGartaroPage>();
@@ -99,7 +99,7 @@ internal static class Utils
         }
         else
         {
-            GameObject gameObject2 = UIManager.OpenPage(mn.baf(), false);
+            GameObject gameObject2 = UIManager.OpenPage(UIManager.S_BANK_VERTICAL, false);
             if (gameObject2 != null)
             {
                 UIBankPageForVertical component2 = gameObject2.GetComponent<UIBankPageForVertical>();

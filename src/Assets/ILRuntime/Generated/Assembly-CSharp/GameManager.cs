@@ -287,6 +287,12 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         enFunc_DominoPage,
         enFunc_SuperDragon,
         enFunc_NumbergamePage,
+        enFunc_SlotMachine,
+        enFunc_FiveDragon,
+        enFunc_CashCove,
+        enFunc_SDDeluxe,
+        enFunc_BirdParty,
+        enFunc_NostrumGems,
     }
 
     private bool mOldPageState;

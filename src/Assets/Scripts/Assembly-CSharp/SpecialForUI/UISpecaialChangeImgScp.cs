@@ -31,7 +31,7 @@ public sealed class UISpecialChangeImgScp : MonoBehaviour
             m_GameId = SceneManager.GetActiveScene().name;
         }
 
-        if (LMMonoSingleton<LoginManager>.GetInstance().IsNewSkin())
+        if (LMMonoSingleton<LoginManager>.GetInstance().IsHuanpi)
         {
             ChangeSkin();
         }
@@ -44,7 +44,7 @@ public sealed class UISpecialChangeImgScp : MonoBehaviour
             m_GameId = SceneManager.GetActiveScene().name;
         }
 
-        if (LMMonoSingleton<LoginManager>.GetInstance().IsNewSkin())
+        if (LMMonoSingleton<LoginManager>.GetInstance().IsHuanpi)
         {
             ChangeSkin();
         }
@@ -52,7 +52,7 @@ public sealed class UISpecialChangeImgScp : MonoBehaviour
 
     void ChangeSkin()
     {
-        var lst = LMMonoSingleton<Boot>.GetInstance().GetNewGameSpt(m_GameId);
+        var lst = LMMonoSingleton<Boot>.GetInstance().GetHuanpiImage(m_GameId);
         if (m_ChangeBgImg != null && lst[0] != null)
         {
             m_ChangeBgImg.sprite = lst[0];
@@ -77,7 +77,7 @@ public sealed class UISpecialChangeImgScp : MonoBehaviour
 
     void ApplySkin()
     {
-        var lst = LMMonoSingleton<Boot>.GetInstance().GetNewGameSpt(m_GameId);
+        var lst = LMMonoSingleton<Boot>.GetInstance().GetHuanpiImage(m_GameId);
         if (m_ChangeBgImg != null && lst[0] != null)
         {
             m_ChangeBgImg.sprite = lst[0];

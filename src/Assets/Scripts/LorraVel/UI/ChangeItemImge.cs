@@ -60,7 +60,7 @@ public class ChangeItemImge : MonoBehaviour
     /// <summary>
     /// 横向滑动脚本
     /// </summary>
-    [SerializeField] CenterView mCV;
+    [SerializeField] InfiniteLoopView mCV;
 
     private RectTransform  mCurCenterTF = null;
 

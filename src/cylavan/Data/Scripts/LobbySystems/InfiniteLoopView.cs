@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
 using UnityEngine.EventSystems;
-using BRALALIN_MIRACLE.Core.Sound;
 
 internal class InfiniteLoopView : MonoBehaviour {
 
@@ -13,7 +12,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 	/// </summary>
 	private void DynamicRemoveItem()
 	{
-		if (LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable() == null || LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable().Length == 0)
+		if (LMMonoSingleton<LoginManager>.GetInstance().GameId == null || LMMonoSingleton<LoginManager>.GetInstance().GameId.Length == 0)
 		{
 			return;
 		}
@@ -26,13 +25,13 @@ internal class InfiniteLoopView : MonoBehaviour {
 				if (resultLst[i].gameObject.name == "17")
 				{
 					lobbyFlag = false;
-					for (int j = 0; j < LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable().Length; j++)
+					for (int j = 0; j < LMMonoSingleton<LoginManager>.GetInstance().GameId.Length; j++)
 					{
-						if (LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable()[j] == 17 ||
-							LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable()[j] == 18 ||
-							LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable()[j] == 19 ||
-							LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable()[j] == 20 ||
-							LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable()[j] == 21)
+						if (LMMonoSingleton<LoginManager>.GetInstance().GameId[j] == 17 ||
+							LMMonoSingleton<LoginManager>.GetInstance().GameId[j] == 18 ||
+							LMMonoSingleton<LoginManager>.GetInstance().GameId[j] == 19 ||
+							LMMonoSingleton<LoginManager>.GetInstance().GameId[j] == 20 ||
+							LMMonoSingleton<LoginManager>.GetInstance().GameId[j] == 21)
                         {
 							lobbyFlag = true;
 							break;
@@ -46,9 +45,9 @@ internal class InfiniteLoopView : MonoBehaviour {
 						 false == resultLst[i].gameObject.name.EndsWith("_dontdestroy"))
 				{
 					lobbyFlag = false;
-					for (int j = 0; j < LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable().Length; j++)
+					for (int j = 0; j < LMMonoSingleton<LoginManager>.GetInstance().GameId.Length; j++)
 					{
-						if (LMMonoSingleton<LoginManager>.GetInstance().GetListLobbyDisable()[j].ToString().Equals(resultLst[i].gameObject.name))
+						if (LMMonoSingleton<LoginManager>.GetInstance().GameId[j].ToString().Equals(resultLst[i].gameObject.name))
 						{
 							lobbyFlag = true;
 							break;
@@ -516,11 +515,11 @@ internal class InfiniteLoopView : MonoBehaviour {
 	{
 		m_ItemLst.ForEach(p => p.SetPermissionState(false));
 
-		if (LMMonoSingleton<LoginManager>.GetInstance().GetPermissions() != null)
+		if (LMMonoSingleton<LoginManager>.GetInstance().GameId != null)
 		{
-			for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().GetPermissions().Length; i++)
+			for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().GameId.Length; i++)
 			{
-				string lobbyID = LMMonoSingleton<LoginManager>.GetInstance().GetPermissions()[i].ToString();
+				string lobbyID = LMMonoSingleton<LoginManager>.GetInstance().GameId[i].ToString();
 				System.Predicate<InfiniteLoopViewItem> predicate = (InfiniteLoopViewItem item) => item.gameObject.name.CompareTo(lobbyID) == 0;
 				InfiniteLoopViewItem resultList = m_ItemLst.Find(predicate);
 				if(resultList != null)
@@ -529,7 +528,7 @@ internal class InfiniteLoopView : MonoBehaviour {
 				}
 			}
 		}
-		string defaultID = LMMonoSingleton<LoginManager>.GetInstance().GetDefaultLobbyId().ToString();
+		string defaultID = LMMonoSingleton<LoginManager>.GetInstance().CenterGameId.ToString();
 		System.Predicate<InfiniteLoopViewItem> predicateDefault = (InfiniteLoopViewItem item) => item.name.CompareTo(defaultID) == 0;
 		m_iStartIndex = m_ItemLst.FindIndex(predicateDefault);
 	}
@@ -553,10 +552,10 @@ internal class InfiniteLoopView : MonoBehaviour {
             return;
         }
 
-        if (UILobby.Instance() != null)
-            UILobby.Instance().ClickLoopItem(name);
-		else if (UILobbyForVerticalReal.GetInstance() != null)
-			UILobbyForVerticalReal.GetInstance().OnClickLoopItem(name);
+        if (UILobby.GetInstance() != null)
+            UILobby.GetInstance().ClickLoopItem(name);
+		else if (UILobby.GetInstance() != null)
+			UILobby.GetInstance().ClickLoopItem(name);
 	}
 
 	/// <summary>
@@ -569,11 +568,17 @@ internal class InfiniteLoopView : MonoBehaviour {
 		if (!string.IsNullOrEmpty(LMMonoSingleton<LobbyManager>.GetInstance().GetLeaveBeforeGameId()) && strID.CompareTo(LMMonoSingleton<LobbyManager>.GetInstance().GetLeaveBeforeGameId()) != 0)//id不為空前往其他game才要detection
 		{
 			string format = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_STILL_AT_GAME);
-			format = format.Replace("{GAMENAME}", NameData.GetLobbyName(LMMonoSingleton<LobbyManager>.GetInstance().GetLeaveBeforeGameId()));
+			format = format.Replace("{GAMENAME}", GameDefine.GetGameName(LMMonoSingleton<LobbyManager>.GetInstance().GetLeaveBeforeGameId()));
 			GameManager.Show_Msg(format, GameManager.ENUM_SHOW_TYPE.enType_Box, string.Empty);
 			result = false;
 		}
 		return result;
+	}
+
+	// the tile in the centre (ChangeItemImge highlights it); null before the carousel is laid out
+	internal RectTransform TryGetCenterTurn()
+	{
+		return _curItem != null ? _curItem.transform as RectTransform : null;
 	}
 
 	//set the interval slider over

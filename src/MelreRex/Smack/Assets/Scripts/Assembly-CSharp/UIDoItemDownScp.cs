@@ -12,7 +12,7 @@ internal sealed partial class UIDoItemDownScp : MonoBehaviour
 
     //专属编号
     [SerializeField]
-    private ENUM_GameName m_EnGameName = ENUM_GameName.Null;
+    private GameDefine.EnumGameId m_EnGameName = default(GameDefine.EnumGameId);
 
     //节点跟Root
     [SerializeField]
@@ -88,21 +88,21 @@ internal sealed partial class UIDoItemDownScp : MonoBehaviour
     {
         _enCurItemStatus = DownStatus.NeedDownload;
 
-        if (m_EnGameName == ENUM_GameName.Null)
+        if (m_EnGameName == default(GameDefine.EnumGameId))
         {
             int nEnumValue = 1019;
             int.TryParse(this.gameObject.name, out nEnumValue);
             if ((int)m_EnGameName < nEnumValue && nEnumValue < 1019)
             {
-                m_EnGameName = (ENUM_GameName)nEnumValue;
+                m_EnGameName = (GameDefine.EnumGameId)nEnumValue;
             }
             else
             {
-                m_EnGameName = ENUM_GameName.End;
+                m_EnGameName = (GameDefine.EnumGameId)1019;
             }
         }
 
-        if (m_EnGameName == ENUM_GameName.End)
+        if (m_EnGameName == (GameDefine.EnumGameId)1019)
         {
             if (m_DownloadUIRootGo != null)
             {

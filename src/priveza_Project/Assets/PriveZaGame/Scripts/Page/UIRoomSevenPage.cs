@@ -154,8 +154,8 @@ public class UIRoomSevenPage : MonoBehaviour
 
     private void OnEvent_HandleRoomType(int id, object data)
     {
-        var da = (DataRoom)data;
-        Protocol.SC_SUBS_QUERY_ROOMLIST pbData = da.queryRoomList;
+        var da = (SocketPackage)data;
+        Protocol.SC_SUBS_QUERY_ROOMLIST pbData = da.Parse<ClientProto.SC_7POKER_QUERY_ROOMLIST>().body;
 
         if (pbData.willShowMessage != null && pbData.willShowMessage.Length > 0)
         {
@@ -171,13 +171,13 @@ public class UIRoomSevenPage : MonoBehaviour
             }
             if (str_willShowMessage != null && str_willShowMessage != string.Empty)
             {
-                GameObject goMessageBox = GUIManager.LoadPageGo(GUIManager.GetMessageBoxOkPopupName(), false);
+                GameObject goMessageBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                 if (goMessageBox != null)
                 {
                     UIMessageBoxPage messageBoxPage = goMessageBox.GetComponent<UIMessageBoxPage>();
                     if (messageBoxPage != null)
                     {
-                        messageBoxPage.ShowPage(eMSG_BOX_TYPE.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), str_willShowMessage, CloseEnterRoomFailConfirm);
+                        messageBoxPage.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), str_willShowMessage, CloseEnterRoomFailConfirm);
                     }
                 }
             }
@@ -188,12 +188,12 @@ public class UIRoomSevenPage : MonoBehaviour
         UpdateSortShow();
         UpdateTypeShow((pbData.roomType-2).ToString());
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(GlobalNotify.OnShowRoomTypeEvent, null);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.enLobbyNotify_ShowRoomType, null);
     }
 
-    private void CloseEnterRoomFailConfirm(eMSG_BOX_RESULT result)
+    private void CloseEnterRoomFailConfirm(MessageBoxResult result)
     {
-        GUIManager.ClosePopupGo(GUIManager.GetMessageBoxOkPopupName());
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
     }
 
     void OnEvent_RemoveOtherTypeInfo(int id, object data)
@@ -206,22 +206,22 @@ public class UIRoomSevenPage : MonoBehaviour
             Debug.Log("********************竖版 不弹出****************");
             return;
         }
-        GameObject msg = GUIManager.LoadPageGo(GUIManager.GetMessageBoxOkPopupName(), false);
+        GameObject msg = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (msg)
         {
             UIMessageBoxPage page = msg.GetComponent<UIMessageBoxPage>();
             if (page != null)
             {
-                page.ShowPage(eMSG_BOX_TYPE.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_LOBBY_BOX_TITLE), str, OnCloseOtherTypeInfoBox);
+                page.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_LOBBY_BOX_TITLE), str, OnCloseOtherTypeInfoBox);
             }
         }
     }
 
-    private static void OnCloseOtherTypeInfoBox(eMSG_BOX_RESULT result)
+    private static void OnCloseOtherTypeInfoBox(MessageBoxResult result)
     {
-        if (result == eMSG_BOX_RESULT.enMessageBoxResult_OK)
+        if (result == MessageBoxResult.OK)
         {
-            GUIManager.ClosePopupGo(GUIManager.GetMessageBoxOkPopupName());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
         }
     }
 
@@ -281,23 +281,23 @@ public class UIRoomSevenPage : MonoBehaviour
         }
         ShowElementText();
         mGameId = int.Parse(gameID);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnRemoveOtherTypeInfoEvent, OnEvent_RemoveOtherTypeInfo);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(GlobalNotify.OnRemoveOtherTypeInfoEvent, OnEvent_RemoveOtherTypeInfo);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnEvent_HandleRoomType);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnEvent_HandleRoomType);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RemoveOtherTypeInfo, OnEvent_RemoveOtherTypeInfo);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RemoveOtherTypeInfo, OnEvent_RemoveOtherTypeInfo);
         if (needRequest)
         {
             EnterRoom(gameID, -10);
         }
         if (!LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore() || !LoginManager.IsSkin6 && !LoginManager.IsSkin7())
         {
-            GameObject goTips = GUIManager.LoadPageGo(GUIManager.GetTipsPopupName(), false);
+            GameObject goTips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (goTips != null)
             {
                 UITipsPage tipsPage = goTips.GetComponent<UITipsPage>();
                 if (tipsPage != null)
                 {
-                    tipsPage.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_ENTER_LOBBY), 2f);
+                    tipsPage.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_ENTER_LOBBY), 2f);
                 }
             }
         }
@@ -308,8 +308,8 @@ public class UIRoomSevenPage : MonoBehaviour
         Debug.LogError("Destory:" + (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) + ":" + gameObject.name);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnRemoveOtherTypeInfoEvent, OnEvent_RemoveOtherTypeInfo);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnEvent_HandleRoomType);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RemoveOtherTypeInfo, OnEvent_RemoveOtherTypeInfo);
         }
     }
 
@@ -572,15 +572,15 @@ public class UIRoomSevenPage : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(GlobalNotify.OnQueryRoomListEvent, OnEvent_HandleRoomType);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnEvent_HandleRoomType);
         }
         if (UILobby.GetInstance() != null)
         {
-            UILobby.GetInstance().ReturnLobby();
+            UILobby.GetInstance().OpenLobbyPage();
         }
-        if (UILobbyForVerticalReal.GetInstance() != null)
+        if (UILobby.GetInstance() != null)
         {
-            UILobbyForVerticalReal.GetInstance().ReturnLobby();
+            UILobby.GetInstance().OpenLobbyPage();
         }
     }
 
@@ -589,7 +589,7 @@ public class UIRoomSevenPage : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         if(Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            GameObject goBankPage = GUIManager.LoadPageGo(GUIManager.GetBankPopupName(), false);
+            GameObject goBankPage = UIManager.OpenPage(UIManager.S_BANK_VERTICAL, false);
             if(goBankPage != null)
             {
                 if(LoginManager.IsBankRequireRule)
@@ -612,7 +612,7 @@ public class UIRoomSevenPage : MonoBehaviour
         }
         else
         {
-            GameObject goBankPage = GUIManager.LoadPageGo(GUIManager.GetBankGartaroPopupName(), false);
+            GameObject goBankPage = UIManager.OpenPage(UIManager.S_BANK, false);
             if(goBankPage != null)
             {
                 UIBankGartaroPage bankPage = goBankPage.GetComponent<UIBankGartaroPage>();

@@ -591,7 +591,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         //关闭界面
         if (UILobby.GetInstance() != null)
 
-            UILobby.GetInstance().CloseSlotGameListPage();
+            UILobby.GetInstance().OpenLobbyPage();
     }
 
     internal void OnItemClick(int index)

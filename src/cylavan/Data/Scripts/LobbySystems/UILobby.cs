@@ -1,0 +1,102 @@
+using UnityEngine;
+
+/// <summary>
+/// The lobby root (UIManager.S_LOBBY, opened by CStateHome): the player bar, the game carousel and the marquee.
+/// A carousel tile opens its game's lobby page over it; the game pages come back here.
+/// </summary>
+public class UILobby : MonoBehaviour
+{
+    private static UILobby _instance;
+
+    // the carousel, the player bar and the marquee: hidden while a game's lobby page is open
+    [SerializeField]
+    private GameObject mLobbyRoot;
+
+    // the game lobby page opened from the carousel
+    private string mOpenGamePage = string.Empty;
+
+    public static UILobby GetInstance()
+    {
+        return _instance;
+    }
+
+    void Awake()
+    {
+        _instance = this;
+    }
+
+    void Start()
+    {
+        // why the player came back from a game
+        string reason = LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason();
+        if (!string.IsNullOrEmpty(reason))
+        {
+            GameManager.Show_Msg(reason, GameManager.ENUM_SHOW_TYPE.enType_Box);
+            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
+        }
+    }
+
+    void OnDestroy()
+    {
+        if (_instance == this)
+        {
+            _instance = null;
+        }
+    }
+
+    // a carousel tile: the game's lobby page (seven poker, roulette, slot hall) or its room list
+    public void ClickLoopItem(string gameId)
+    {
+        string path;
+        switch (gameId)
+        {
+            case "6": path = UIManager.S_SEVENPOKER_ROOM; break;
+            case "7": path = UIManager.S_ROULETTE_LOBBY; break;
+            case "17": path = UIManager.S_SLOT_MACHINE_ROOM_IN_LOBBY; break;
+            case "8": path = UIManager.S_BANDAR_ROOM; break;
+            case "9": path = UIManager.S_BANDARQ_ROOM; break;
+            case "10": path = UIManager.S_BANDARADUQ_ROOM; break;
+            case "11": path = UIManager.S_SAKONG_ROOM; break;
+            case "14": path = UIManager.S_BIG2_ROOM; break;
+            case "30": path = UIManager.S_FIVE_JOKER_ROOM_PAGE_VERTICAL; break;
+            default: path = UIManager.S_ROOMPAGE_DUOMINO; break;
+        }
+        GameObject page = UIManager.OpenPage(path, false);
+        if (page == null)
+        {
+            return;
+        }
+        mOpenGamePage = path;
+        mLobbyRoot.SetActive(false);
+        UIRoomSevenPage sevenPage = page.GetComponent<UIRoomSevenPage>();
+        UIRoomCasinoRoulettePage roulettePage = page.GetComponent<UIRoomCasinoRoulettePage>();
+        UIRoomSlotMachine slotPage = page.GetComponent<UIRoomSlotMachine>();
+        if (gameId == "6" && sevenPage != null)
+        {
+            sevenPage.OpenRoomPage(gameId);
+        }
+        else if (gameId == "7" && roulettePage != null)
+        {
+            roulettePage.InitByID(gameId);
+        }
+        else if (gameId == "17" && slotPage != null)
+        {
+            slotPage.OpenPage();
+        }
+        else
+        {
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(gameId, -1);
+        }
+    }
+
+    // back from a game's lobby page to the carousel
+    public void OpenLobbyPage()
+    {
+        if (!string.IsNullOrEmpty(mOpenGamePage))
+        {
+            UIManager.RemovePageByName(mOpenGamePage);
+            mOpenGamePage = string.Empty;
+        }
+        mLobbyRoot.SetActive(true);
+    }
+}
