@@ -187,7 +187,7 @@ public class UIQuickSeatPage : MonoBehaviour {
     private void OnCloseClicked()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
-        PageManager.GoBackToPage(PageManager.CurrentPage);
+        UIManager.GetInstance().PopPage();
     }
 
     private void SetSpeedLimitTapColor()

@@ -18,7 +18,7 @@ public class UIRoomPageItem : MonoBehaviour {
 	private string mRoomID = string.Empty;
 	private RoomType mRoomtype = RoomType.enRoomType_Smallest;
 	//球局信息
-	public UIRoomPage.a mFixRoomInfo;
+	public ClientProto.FixRoomInfo mFixRoomInfo;
 	void Start ()
 	{
 
@@ -50,13 +50,13 @@ public class UIRoomPageItem : MonoBehaviour {
 	}
 
 	//显示信息
-	public void FloatInfo(string id,UIRoomPage.a mFixRoomInfo)
+	public void FloatInfo(string id,ClientProto.FixRoomInfo mFixRoomInfo)
 	{
 	
 		this.mFixRoomInfo = mFixRoomInfo;
 		this.mGameID = id;
 		this.mRoomID = mFixRoomInfo.roomId;
-		this.mRoomtype = (RoomType)mFixRoomInfo.bkh;
+		this.mRoomtype = (RoomType)mFixRoomInfo.roomtype;
 		int roomId = int.Parse (this.mRoomID);
 		string ShowRoomId = string.Empty;
 		if (roomId < 10) {
@@ -68,12 +68,12 @@ public class UIRoomPageItem : MonoBehaviour {
 		}
 		mIndexText.text = ShowRoomId;
 
-		mTableMemberCountText.text = mFixRoomInfo.bkj+"/"+mFixRoomInfo.bki;
-        mBlindText.text = "Blind:"+StringUtils.ShortFormatMoneyStr(mFixRoomInfo.btb, 1) + "/" + StringUtils.ShortFormatMoneyStr(mFixRoomInfo.btc, 1);
+		mTableMemberCountText.text = mFixRoomInfo.iCurNumber+"/"+mFixRoomInfo.iMaxNumber;
+        mBlindText.text = "Blind:"+StringUtils.ShortFormatMoneyStr(mFixRoomInfo.smallBlind, 1) + "/" + StringUtils.ShortFormatMoneyStr(mFixRoomInfo.bigBlind, 1);
 		long min = mFixRoomInfo.minCoin;
-		long max = mFixRoomInfo.bta;
+		long max = mFixRoomInfo.maxCoin;
 		mMinMaxText.text = "Min/Max:" + StringUtils.ShortFormatMoneyStr(min, 1) + "/" + StringUtils.ShortFormatMoneyStr(max, 1);
-		if(mFixRoomInfo.bsz){
+		if(mFixRoomInfo.IsFast){
 			mFastImg.gameObject.SetActive(true);
 		}else{
 			mFastImg.gameObject.SetActive(false);
@@ -85,7 +85,7 @@ public class UIRoomPageItem : MonoBehaviour {
 	public void RefreshRoomPersonCount()
 	{
 		if (this.mFixRoomInfo != null) {
-			mTableMemberCountText.text = mFixRoomInfo.bkj+"/"+mFixRoomInfo.bki;
+			mTableMemberCountText.text = mFixRoomInfo.iCurNumber+"/"+mFixRoomInfo.iMaxNumber;
 		}
 	}
 

@@ -254,7 +254,7 @@ public class UIJackpotPage : MonoBehaviour
     {
         Debug.Log("关闭 Jackpot");
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
-        PageManager.GotoMainPage(PageManager.UIM_LOBBY);
+        UIManager.RemovePageByName(UIManager.S_JACKPOTPAGE_FINALGAME4);
         
 
     }

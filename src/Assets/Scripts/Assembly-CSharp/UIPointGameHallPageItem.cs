@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class UIPointGameHallPageItem : MonoBehaviour
 {
-	public UIPointGameHallPage.FixRoomInfo mFixRoomInfo;
+	public ClientProto.FixRoomInfo mFixRoomInfo;
 
 	private string mGameID = string.Empty;
 
@@ -92,7 +92,7 @@ public class UIPointGameHallPageItem : MonoBehaviour
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
-	public void UpdateUI(string gameID, UIPointGameHallPage.FixRoomInfo fixRoomInfo)
+	public void UpdateUI(string gameID, ClientProto.FixRoomInfo fixRoomInfo)
 	{
 		mFixRoomInfo = fixRoomInfo;
 		mGameID = gameID;
@@ -122,7 +122,7 @@ public class UIPointGameHallPageItem : MonoBehaviour
 		mRoomPageItemButton.onClick.AddListener(OnClickRoomPageItemButton);
 	}
 
-	public void ApplyRoomInfo(string gameID, UIPointGameHallPage.FixRoomInfo roomInfo)
+	public void ApplyRoomInfo(string gameID, ClientProto.FixRoomInfo roomInfo)
 	{
 		mFixRoomInfo = roomInfo;
 		mGameID = gameID;

@@ -422,6 +422,8 @@ namespace ClientProto
 		public int iMaxNumber;
 		public int iRoomType;
 		public long mFee;
+		public long smallBlind;
+		public long bigBlind;
 	}
 
 	[Serializable]

@@ -26,7 +26,7 @@ public class UIHistoryPage : MonoBehaviour
 
         Debug.Log("关闭历史");
         SoundManager.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
-        GlobalPageManager.ClosePage(GlobalPageManager.UI_HISTORY);
+        UIManager.RemovePageByName(UIManager.S_HISTORYPAGE_DUOMINO);
     }
     #endregion
 
@@ -39,7 +39,7 @@ public class UIHistoryPage : MonoBehaviour
         mRightRoot.SetActive(false);
         GlobalEventNotify.GetInstance().RemoveEventListener(11, HandleQueryHistoryEvent);
         GlobalEventNotify.GetInstance().AddEventListener(11, HandleQueryHistoryEvent);
-        GlobalPageManager.ShowPage(GlobalPageManager.UI_LOADING, false);
+        UIManager.OpenPage(UIManager.S_NETTIPSPAGE_DUOMINO, false);
 
         //获取历史
         string jsonHistoryInfo = JsonUtility.ToJson(new ClientProto.CS_CMD_QUERY_GAMEHISTORY()

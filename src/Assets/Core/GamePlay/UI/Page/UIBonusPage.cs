@@ -32,7 +32,7 @@ public class UIBonusPage : MonoBehaviour {
     void HandleClickBackButtonEvent () {
         Debug.Log ("关闭Bonus");
         SoundManager.GetInstance ().PlayEffect (SoundId.UI_NORMAL_BTN_CLICK);
-        GlobalPageManager.ClosePage (GlobalPageManager.UI_BONUS);
+        UIManager.RemovePageByName (UIManager.S_BONUSPAGE_DUOMINO);
     }
 
     private void Start () { }

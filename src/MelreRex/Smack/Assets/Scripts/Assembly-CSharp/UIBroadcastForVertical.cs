@@ -84,7 +84,7 @@ public class UIBroadcastForVertical : MonoBehaviour
         {
             if (content.StartsWith("24"))
             {
-                if (Game7.UIGame7Root.Instance.CurTableType != Game7.enTableType.T10)
+                if (Game7.UIGame7Root.Instance.CurTableType != Game7.enTableType.T24)
                 {
                     content = null;
                     bValid = false;
