@@ -12,7 +12,6 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 {
     public enum enNotify
     {
-        enLobbyNotify_AccountInfo = 3,
         enGameNotify_GameMsg = 9,
         enLobbyNotify_GameHistory = 11,
         enGameNotify_ReConnect = 14,
@@ -25,6 +24,8 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
         enLobbyNotify_LeaveNumberGameLobby = 65,
         enLobbyNotify_ShowRoomType = 18,
         enLobbyNotify_RemoveOtherTypeInfo = 66,
+        PurchaseFinish = 70,
+        RefreshPlayerInfo = 71,
     }
 
     private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();

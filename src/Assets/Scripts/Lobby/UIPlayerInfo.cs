@@ -84,7 +84,7 @@ public class UIPlayerInfo : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_AccountInfo, HeadImgCallBack);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.RefreshPlayerInfo, HeadImgCallBack);
             GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, userChipsChangedFunction);
         }
         mHeadButton.onClick.RemoveListener(UpHeadButton);
@@ -124,14 +124,14 @@ public class UIPlayerInfo : MonoBehaviour
 
     void OnEnable()
     {
-        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_AccountInfo, HeadImgCallBack);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.RefreshPlayerInfo, HeadImgCallBack);
         GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, userChipsChangedFunction);
         mHeadButton.onClick.AddListener(UpHeadButton);
     }
 
     void ExyeFinalAwake()
     {
-        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_AccountInfo, HeadImgCallBack);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.RefreshPlayerInfo, HeadImgCallBack);
         GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, userChipsChangedFunction);
         mHeadButton.onClick.AddListener(UpHeadButton);
     }
@@ -203,7 +203,7 @@ public class UIPlayerInfo : MonoBehaviour
     {
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_AccountInfo, HeadImgCallBack);
+            GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.RefreshPlayerInfo, HeadImgCallBack);
             GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, userChipsChangedFunction);
         }
         mHeadButton.onClick.RemoveListener(UpHeadButton);
