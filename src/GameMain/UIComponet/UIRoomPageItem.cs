@@ -16,9 +16,9 @@ public class UIRoomPageItem : MonoBehaviour {
 	private GameObject mFastImg;
 	private string mGameID = string.Empty;
 	private string mRoomID = string.Empty;
-	private iq mRoomtype = iq.enRoomType_Smallest;
+	private RoomType mRoomtype = RoomType.enRoomType_Smallest;
 	//球局信息
-	public UIRoomPage.a mFixRoomInfo;
+	public ClientProto.FixRoomInfo mFixRoomInfo;
 	void Start ()
 	{
 
@@ -31,7 +31,7 @@ public class UIRoomPageItem : MonoBehaviour {
 
 	void OnRoomPageItemButtonButtonClick ()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameID, mRoomID, -1L);
 	}
 
@@ -50,13 +50,13 @@ public class UIRoomPageItem : MonoBehaviour {
 	}
 
 	//显示信息
-	public void FloatInfo(string id,UIRoomPage.a mFixRoomInfo)
+	public void FloatInfo(string id,ClientProto.FixRoomInfo mFixRoomInfo)
 	{
 	
 		this.mFixRoomInfo = mFixRoomInfo;
 		this.mGameID = id;
 		this.mRoomID = mFixRoomInfo.roomId;
-		this.mRoomtype = (iq)mFixRoomInfo.bkh;
+		this.mRoomtype = (RoomType)mFixRoomInfo.roomtype;
 		int roomId = int.Parse (this.mRoomID);
 		string ShowRoomId = string.Empty;
 		if (roomId < 10) {
@@ -68,12 +68,12 @@ public class UIRoomPageItem : MonoBehaviour {
 		}
 		mIndexText.text = ShowRoomId;
 
-		mTableMemberCountText.text = mFixRoomInfo.bkj+"/"+mFixRoomInfo.bki;
-        mBlindText.text = "Blind:"+mp.bdu(mFixRoomInfo.btb, 1) + "/" + mp.bdu(mFixRoomInfo.btc, 1);
+		mTableMemberCountText.text = mFixRoomInfo.iCurNumber+"/"+mFixRoomInfo.iMaxNumber;
+        mBlindText.text = "Blind:"+StringUtils.ShortFormatMoneyStr(mFixRoomInfo.smallBlind, 1) + "/" + StringUtils.ShortFormatMoneyStr(mFixRoomInfo.bigBlind, 1);
 		long min = mFixRoomInfo.minCoin;
-		long max = mFixRoomInfo.bta;
-		mMinMaxText.text = "Min/Max:" + mp.bdu(min, 1) + "/" + mp.bdu(max, 1);
-		if(mFixRoomInfo.bsz){
+		long max = mFixRoomInfo.maxCoin;
+		mMinMaxText.text = "Min/Max:" + StringUtils.ShortFormatMoneyStr(min, 1) + "/" + StringUtils.ShortFormatMoneyStr(max, 1);
+		if(mFixRoomInfo.IsFast){
 			mFastImg.gameObject.SetActive(true);
 		}else{
 			mFastImg.gameObject.SetActive(false);
@@ -85,7 +85,7 @@ public class UIRoomPageItem : MonoBehaviour {
 	public void RefreshRoomPersonCount()
 	{
 		if (this.mFixRoomInfo != null) {
-			mTableMemberCountText.text = mFixRoomInfo.bkj+"/"+mFixRoomInfo.bki;
+			mTableMemberCountText.text = mFixRoomInfo.iCurNumber+"/"+mFixRoomInfo.iMaxNumber;
 		}
 	}
 

@@ -9,7 +9,7 @@ public class UIBonusPage : MonoBehaviour {
 
     #region Private API
     void HandleClickShareButtonEvent () {
-        SoundManager.GetInstance ().PlayEffect (SoundData.ButtonClick);
+        SoundManager.GetInstance ().PlayEffect (SoundId.UI_NORMAL_BTN_CLICK);
         Debug.Log ("分享");
     }
     #endregion
@@ -31,8 +31,8 @@ public class UIBonusPage : MonoBehaviour {
 
     void HandleClickBackButtonEvent () {
         Debug.Log ("关闭Bonus");
-        SoundManager.GetInstance ().PlayEffect (SoundData.ButtonClickUp);
-        GlobalPageManager.ClosePage (GlobalPageManager.UI_BONUS);
+        SoundManager.GetInstance ().PlayEffect (SoundId.UI_NORMAL_BTN_CLICK);
+        UIManager.RemovePageByName (UIManager.S_BONUSPAGE_DUOMINO);
     }
 
     private void Start () { }

@@ -12,7 +12,7 @@ internal sealed partial class UIDoItemDownScp : MonoBehaviour
 
     //专属编号
     [SerializeField]
-    private ENUM_GameName m_EnGameName = ENUM_GameName.Null;
+    private GameDefine.EnumGameId m_EnGameName = default(GameDefine.EnumGameId);
 
     //节点跟Root
     [SerializeField]
@@ -66,12 +66,12 @@ internal sealed partial class UIDoItemDownScp : MonoBehaviour
 
         if (_enCurItemStatus == DownStatus.NeedDownload)
         {
-            GameObject rGo = UIPageUtil.OpenPage(UIPageUtil.GetMessageBoxPageName(), false);
+            GameObject rGo = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
             if (rGo != null)
             {
                 UIMessageBoxPage rPage = rGo.GetComponent<UIMessageBoxPage>();
                 _tryDownloadCallback = callback;
-                rPage.ShowMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetText(LocKey.KEY_DOWNLOAD_PROMPT_TITLE), message, new MessageBoxCallback(this.try_download));
+                rPage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LocManager.GetInstance().GetText(LocKey.KEY_DOWNLOAD_PROMPT_TITLE), message, new MessageBoxCallback(this.try_download));
             }
 
             return true;
@@ -88,21 +88,21 @@ internal sealed partial class UIDoItemDownScp : MonoBehaviour
     {
         _enCurItemStatus = DownStatus.NeedDownload;
 
-        if (m_EnGameName == ENUM_GameName.Null)
+        if (m_EnGameName == default(GameDefine.EnumGameId))
         {
             int nEnumValue = 1019;
             int.TryParse(this.gameObject.name, out nEnumValue);
             if ((int)m_EnGameName < nEnumValue && nEnumValue < 1019)
             {
-                m_EnGameName = (ENUM_GameName)nEnumValue;
+                m_EnGameName = (GameDefine.EnumGameId)nEnumValue;
             }
             else
             {
-                m_EnGameName = ENUM_GameName.End;
+                m_EnGameName = (GameDefine.EnumGameId)1019;
             }
         }
 
-        if (m_EnGameName == ENUM_GameName.End)
+        if (m_EnGameName == (GameDefine.EnumGameId)1019)
         {
             if (m_DownloadUIRootGo != null)
             {
