@@ -82,12 +82,12 @@ public class UILoginPage : MonoBehaviour
     {
         if (mRegisterPage != null)
         {
-            mRegisterPage.OnClickCloseBtn();
+            mRegisterPage.CloseOnClick();
         }
 
         if (mRegisterPageOtherFace != null)
         {
-            mRegisterPageOtherFace.OnClickCloseBtn();
+            mRegisterPageOtherFace.CloseOnClick();
         }
 
     }
@@ -138,11 +138,11 @@ public class UILoginPage : MonoBehaviour
 
         if (mRemembermeToggle.isOn)
         {
-            PlayerPrefs.SetString(LocalStore.USER_PW_KEY1, mUserNameInputField.text);
-            PlayerPrefs.SetString(LocalStore.USER_PW_KEY2, mPasswordInputField.text);
+            PlayerPrefs.SetString(LocalStore.STR_ACCOUNT_ID, mUserNameInputField.text);
+            PlayerPrefs.SetString(LocalStore.STR_ACCOUNT_PASSWORD, mPasswordInputField.text);
         }
 
-        LMMonoSingleton<LoginManager>.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, false);
+        LMMonoSingleton<LoginManager>.GetInstance().RequestServerforLogin(mUserNameInputField.text, mPasswordInputField.text, false);
     }
 
     void OnDestroy()
@@ -164,8 +164,8 @@ public class UILoginPage : MonoBehaviour
         mUserNameInputField.onValueChanged.AddListener(OnUserNameChanged);
         if (mRemembermeToggle.isOn)
         {
-            mUserNameInputField.text = PlayerPrefs.GetString(LocalStore.USER_PW_KEY1, string.Empty);
-            mPasswordInputField.text = PlayerPrefs.GetString(LocalStore.USER_PW_KEY2, string.Empty);
+            mUserNameInputField.text = PlayerPrefs.GetString(LocalStore.STR_ACCOUNT_ID, string.Empty);
+            mPasswordInputField.text = PlayerPrefs.GetString(LocalStore.STR_ACCOUNT_PASSWORD, string.Empty);
         }
         if (LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason != string.Empty && LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason != null)
         {
@@ -190,13 +190,13 @@ public class UILoginPage : MonoBehaviour
 
     public void InitSettingDropdown()
     {
-        string curLanguage = UIDropDown.GetCurLanguage();
+        string curLanguage = UIDropDown.GetLocal();
 
         List<LocalizationItem> localization = LMMonoSingleton<LocManager>.GetInstance().GetLocalization();
         mSettingDropdown.onItemEvent = OnChangeLocalizationLanguage;
         for (int i = 0; i < localization.Count; i++)
         {
-            mSettingDropdown.AddItem(localization[i].mLanguageDes);
+            mSettingDropdown.AddValue(localization[i].mLanguageDes);
 
             if (curLanguage.Equals(localization[i].mLanguage))
             {
@@ -220,12 +220,12 @@ public class UILoginPage : MonoBehaviour
             locText.LocText();
         }
         //update server string;
-        LMMonoSingleton<LoginManager>.GetInstance().ParseServerList();
+        LMMonoSingleton<LoginManager>.GetInstance().SendLanguageChoose();
     }
 
     void OnEnable()
     {
-        string curLanguage = UIDropDown.GetCurLanguage();
+        string curLanguage = UIDropDown.GetLocal();
         mSettingDropdown.mCurText.text = curLanguage;
 
         if (mRegisterButton != null)
@@ -307,7 +307,7 @@ public class UILoginPage : MonoBehaviour
     {
         yield return new WaitForSeconds(waittime);
         UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
-        LMMonoSingleton<LoginManager>.GetInstance().SendLogin(mUserNameInputField.text, mPasswordInputField.text, true);
+        LMMonoSingleton<LoginManager>.GetInstance().RequestServerforLogin(mUserNameInputField.text, mPasswordInputField.text, true);
     }
 
     public static UILoginPage GetInstance()

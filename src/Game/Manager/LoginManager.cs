@@ -487,8 +487,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                 }
 
                 UIManager.RemovePageByName( UIManager.S_REGISTERPAGE_GARTARO );
-                PlayerPrefs.SetString( StrKey.STR_ACCOUNT_ID, m_account );
-                PlayerPrefs.SetString( StrKey.STR_ACCOUNT_PASSWORD, m_password );
+                PlayerPrefs.SetString( LocalStore.STR_ACCOUNT_ID, m_account );
+                PlayerPrefs.SetString( LocalStore.STR_ACCOUNT_PASSWORD, m_password );
                 UILoginPage.GetInstance().SetAccountField( m_account, m_password );
                 UILoginPage.GetInstance().OnBtnLogin();
             } else
@@ -519,8 +519,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
                 NewIconGameId = loginRes.body.newIconGameId;
                 CenterGameId = loginRes.body.centerGameId;
 
-                PlayerPrefs.SetString( StrKey.STR_LOGINURL, loginRes.body.logoUrl );
-                PlayerPrefs.SetInt( StrKey.STR_LOGINURL_TYPE, IsChips?StrKey.STR_LOGINURL_HUANPI:StrKey.STR_LOGINURL_FORMALPACK);
+                PlayerPrefs.SetString( LocalStore.STR_LOGINURL, loginRes.body.logoUrl );
+                PlayerPrefs.SetInt( LocalStore.STR_LOGINURL_TYPE, IsChips?LocalStore.STR_LOGINURL_HUANPI:LocalStore.STR_LOGINURL_FORMALPACK);
             } else
             {
                 UIManager.RemovePageByName( UIManager.S_NETTIPSPAGE_DUOMINO );
@@ -574,7 +574,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         return isShowChatGame5;
     }
 
-    private void OnDownload( UIMessageBoxPage.EnumMessageBoxClickEvent eventId )
+    private void OnDownload( MessageBoxResult eventId )
     {
         UIManager.RemovePageByName( UIManager.S_MESSAGEBOX );
         Application.OpenURL( NEW_UPDATE_WEB_URL );

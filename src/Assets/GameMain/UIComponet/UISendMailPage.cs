@@ -44,8 +44,8 @@ public class UISendMailPage : MonoBehaviour {
 	void BackButtonClick()
 	{
 		Debug.Log("关闭发送邮件");
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-		UIManager.RemovePageByName(mn.baa());
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+		UIManager.RemovePageByName(UIManager.S_SENDMAILPAGE_VERTICAL);
 	}
 	//填入发送项
 	public void SelectOneMailTitle(string title)
@@ -55,7 +55,7 @@ public class UISendMailPage : MonoBehaviour {
 	//发送服务器
 	void SendButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
 		string errorString = null;
 		//检查title是否为空
 		if(!CheckIsOnlyTrim(mTitleInputField.text))
@@ -71,7 +71,7 @@ public class UISendMailPage : MonoBehaviour {
 		if(errorString == null)
 		{
 			//发送服务器发送信息
-			LMMonoSingleton<LobbyManager>.GetInstance().bow(mTitleInputField.text.Trim(), mContentField.text.Trim());
+			LMMonoSingleton<LobbyManager>.GetInstance().SendMail(mTitleInputField.text.Trim(), mContentField.text.Trim());
 		}
 		//如果有错误信息
 		else
@@ -82,7 +82,7 @@ public class UISendMailPage : MonoBehaviour {
 				UITipsPage tipsPage = tipsObj.GetComponent<UITipsPage>();
 				if(tipsPage != null)
 				{
-					tipsPage.ceo (errorString, 1f);
+					tipsPage.OpenTipsPage (errorString, 1f);
 				}
 			}
 		}

@@ -98,7 +98,7 @@ public class UISettingPage : MonoBehaviour {
 	void LogoutButtonClick()
 	{
 		Debug.Log("退出登录");
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
 		GameObject tipsObj = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if(tipsObj != null)
 		{
@@ -112,12 +112,12 @@ public class UISettingPage : MonoBehaviour {
 	//绑定语言;
 	public void BindLanguage()
 	{
-		string language = UIDropDown.ccf ();
+		string language = UIDropDown.GetLocal ();
 		var languages = LMMonoSingleton<LocManager>.GetInstance ().GetLocalization ();
 		//选食语言
 		mSettingDropdown.onItemEvent = ClickRole;
 		for (int i = 0; i < languages.Count; i++) {
-			mSettingDropdown.cbz (languages [i].mLanguageDes);
+			mSettingDropdown.AddValue (languages [i].mLanguageDes);
 
 			if (language.Equals (languages [i].mLanguage)) {
 				mSettingDropdown.mCurText.text = languages[i].mLanguageDes;
@@ -136,7 +136,7 @@ public class UISettingPage : MonoBehaviour {
 			loc.LocText ();
 		}
 		//重新刷新大厅
-		LMMonoSingleton<LoginManager>.GetInstance().bxs();
+		LMMonoSingleton<LoginManager>.GetInstance().SendLanguageChoose();
 	}
 
 	void RefreshLanguage(int eventType,object pParam)
@@ -179,13 +179,13 @@ public class UISettingPage : MonoBehaviour {
 		if (musicState > 0) {
 			PlayerPrefs.SetInt (OptionPref.S_Bgm, 0);
 			mMusicImage.sprite = mOpenSprite;
-			LMMonoSingleton<SoundManager>.GetInstance().cau(mt.xt, false);
+			LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(sound_path.LOGIN_BGM, false);
 		} else {
 			PlayerPrefs.SetInt (OptionPref.S_Bgm, 1);
 			mMusicImage.sprite = mCloseSprite;
-			LMMonoSingleton<SoundManager>.GetInstance().cav();
+			LMMonoSingleton<SoundManager>.GetInstance().StopBGM();
 		}
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
 
 	}
 
@@ -201,24 +201,24 @@ public class UISettingPage : MonoBehaviour {
 			PlayerPrefs.SetInt (OptionPref.S_Effect, 1);
 			mSoundImage.sprite = mCloseSprite;
 		}
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
 	}
 	//关闭
 	void BackButtonClick()
 	{
 		Debug.Log("关闭设置页面");
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
 		if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate () != null) {
 			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(NotifyEvent_LanguageChange, RefreshLanguage);
 		}
-		UIManager.RemovePageByName(mn.zy());
+		UIManager.RemovePageByName(UIManager.S_BIRDS_PARTY_SETTING);
 	}
 	//退出游戏回调
 	void DialogSignOutCallback(MessageBoxResult btnType)
 	{
 		//退出
 		if (btnType == MessageBoxResult.OK) {
-			LMMonoSingleton<LobbyManager>.GetInstance().bov();
+			LMMonoSingleton<LobbyManager>.GetInstance().SignOut();
 			CoreEntry.ChangeState("CStateLogin", false);
 		}
 		//隐藏退出窗口

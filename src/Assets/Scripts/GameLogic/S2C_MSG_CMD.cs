@@ -16,4 +16,9 @@ public enum S2C_MSG_CMD
 	CMD_QUERY_RULES_NEWS = 66,
 	CMD_GET_URL_AD = 83,
 	UnityBuyCoinReq = 120,
+	// the account's: mail list 38 and send mail 39 (numbers chosen: the code names none), read mail 40, nickname 92
+	CMD_QUERY_MAIL = 38,
+	CMD_SEND_MAIL = 39,
+	CMD_READ_MAIL = 40,
+	CMD_CHANGE_NAME = 92,
 }

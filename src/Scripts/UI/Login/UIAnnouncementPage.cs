@@ -74,19 +74,19 @@ public class UIAnnouncementPage : MonoBehaviour
 	private void OnCloseClick()
 	{
 		Debug.Log ("关闭公告");
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
 		UIManager.RemovePageByName(UIManager.S_ANNOUNCEMENTPAGE_DUOMINO);
 	}
 	private void OnYesClick()
 	{
 		Debug.Log ("关闭公告");
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
 		UIManager.RemovePageByName(UIManager.S_ANNOUNCEMENTPAGE_DUOMINO);
 		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
-		if (LMMonoSingleton<LobbyManager>.GetInstance ().GetCurrentHall () != null) {
-			GameStateMgr.ChangeState ("CStateGame", false);
+		if (LMMonoSingleton<LobbyManager>.GetInstance ().GetRoomEnterBody () != null) {
+			CoreEntry.ChangeState ("CStateGame", false);
 		} else {
-            LMMonoSingleton<LoginManager>.GetInstance ().HandleAllHall();
+            LMMonoSingleton<LoginManager>.GetInstance ().EnterCStateHome();
 		}
 	}
 

@@ -48,20 +48,20 @@ public class UIInputNamePage : MonoBehaviour
     }
     
     private void OnNameAccepted() {
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) {
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(3,
                 new GlobalEventCallback(this.OnAccountInfoChanged));
         }
 
-        if (!LMMonoSingleton<LoginManager>.GetInstance().bws()) {
+        if (!LMMonoSingleton<LoginManager>.GetInstance().IsRestorePurchase) {
             CS_SUBS_QUERY_MAIL_ISREAD cs_SUBS_QUERY_MAIL_ISREAD = new CS_SUBS_QUERY_MAIL_ISREAD {
                 cmd = 92
             };
             string text = JsonUtility.ToJson(cs_SUBS_QUERY_MAIL_ISREAD);
             Network.SendDataToNetwork(text, false);
         }
-        UIManager.RemovePageByName(mn.sl);
+        UIManager.RemovePageByName(UIManager.S_INPUTNAMEPAGE_DUOMINO);
     }
     
     public void bkls() {
@@ -77,21 +77,21 @@ public class UIInputNamePage : MonoBehaviour
     
     private void OnHeadItemSelected(UIProfilePageItem item) {
         for (int i = 0; i < this.mRootObject.transform.childCount; i++) {
-            this.mRootObject.transform.GetChild(i).GetComponent<UIProfilePageItem>().mbd();
+            this.mRootObject.transform.GetChild(i).GetComponent<UIProfilePageItem>().SetUnSelected();
         }
-        item.mbe();
-        LMMonoSingleton<LobbyManager>.GetInstance().bpj(item.mbb().ToString());
+        item.SetSelected();
+        LMMonoSingleton<LobbyManager>.GetInstance().SendChangeIcon(item.GetIndex().ToString());
     }
     
     private void OnSubmitButtonClicked() {
         this.ForceLowerCaseName();
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
         Debug.Log("提交");
         string text = string.Empty;
         if (this.mNameInputField.text != null && this.mNameInputField.text.Length > 0) {
             if (this.mNameInputField.text != null && 
                 this.mNameInputField.text.Length < 13 && this.mNameInputField.text.Length >= 3) {
-                LMMonoSingleton<LobbyManager>.GetInstance().bpk(this.mNameInputField.text);
+                LMMonoSingleton<LobbyManager>.GetInstance().SendChangeName(this.mNameInputField.text);
                 return;
             }
             if (this.mNameInputField.text.Length >= 13) {
@@ -123,11 +123,11 @@ public class UIInputNamePage : MonoBehaviour
                 num = int.Parse(icon);
             }
         }
-        Sprite sprite = mn.baz(num);
+        Sprite sprite = UIManager.GetImageSpriteByAtlas(num);
         if (sprite != null) {
             this.mHeadImage.sprite = sprite;
         }
-        Sprite[] array = mn.bba();
+        Sprite[] array = UIManager.getAvatarSprite();
         for (int j = 0; j < array.Length; j++) {
             Sprite sprite2 = array[j];
             GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.mHeadItemPrefab);
@@ -138,11 +138,11 @@ public class UIInputNamePage : MonoBehaviour
                 gameObject.transform.localPosition = Vector3.zero;
                 UIProfilePageItem component = gameObject.GetComponent<UIProfilePageItem>();
                 if (component != null) {
-                    component.mbc(sprite2, j, new UIProfilePageItem.a(this.OnHeadItemSelected));
+                    component.SetData(sprite2, j, new UIProfilePageItem.OnItemEvent(this.OnHeadItemSelected));
                     if (num == j) {
-                        component.mbe();
+                        component.SetSelected();
                     } else {
-                        component.mbd();
+                        component.SetUnSelected();
                     }
                 }
             }
@@ -177,7 +177,7 @@ public class UIInputNamePage : MonoBehaviour
                 return;
             }
         }
-        Sprite sprite = mn.baz(num);
+        Sprite sprite = UIManager.GetImageSpriteByAtlas(num);
         if (sprite != null && this.mHeadImage != null) {
             this.mHeadImage.sprite = sprite;
         }

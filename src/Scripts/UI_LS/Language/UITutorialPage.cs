@@ -15,14 +15,14 @@ public class UITutorialPage : MonoBehaviour
 
 	private void OnPlayClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_BTN);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
 		Debug.Log ("打开教程链接");
 		Application.OpenURL("https://youtu.be/FEnRBKoZjcc");
 	}
 	private void OnBackClick()
 	{
 		Debug.Log ("关闭邮件");
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound_path.COMMON_CLOSE);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
 		UIManager.RemovePageByName(UIManager.S_TUTORIALPAGE_DUOMINO);
 	}
 	private void OnDisable()
@@ -39,7 +39,7 @@ public class UITutorialPage : MonoBehaviour
 
 	public void Init_new()
 	{
-		ClientProto.SC_CMD_GAMELIST_body gamelist = LMMonoSingleton<LoginManager>.GetInstance ().GetGameListBody ();
+		ClientProto.SC_CMD_GAMELIST_body gamelist = LMMonoSingleton<LoginManager>.GetInstance ().GetGamelistBody ();
 		if (gamelist != null && gamelist.gamelist != null) {
 			for (int i = 0; i < gamelist.gamelist.Length; i++) {
 				ClientProto.GameDefineInfo one = gamelist.gamelist [i];

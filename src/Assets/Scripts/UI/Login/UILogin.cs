@@ -14,12 +14,12 @@ public class UILogin : MonoBehaviour
 	void Start () 
 	{
 
-		LMMonoSingleton<LoginManager>.GetInstance ().Init (mLobbyBGMClip,mGameBGMClip);
+		LMMonoSingleton<LoginManager>.GetInstance ().SetAudioClip (mLobbyBGMClip,mGameBGMClip);
 		
-		int bgmValue = PlayerPrefs.GetInt(PlayerpPrefsKey.BG_MUSIC_KEY, 0);
+		int bgmValue = PlayerPrefs.GetInt(OptionPref.S_Bgm, 0);
 		if(bgmValue == 0)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayBGM(sound_path.LOGIN_BGM, false);
+			LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(sound_path.LOGIN_BGM, false);
 		}
 
 		LoadTestIP ();
@@ -39,9 +39,9 @@ public class UILogin : MonoBehaviour
 				}
 				UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
 				if (id.ip == null || id.ip == string.Empty) {
-					NetHelper.Connect ();
+					LMMonoSingleton<Boot>.GetInstance ().CheckUpdate ();
 				} else {
-					LMMonoSingleton<Boot>.GetInstance ().SetTestEnv (id.ip, id.port);
+					LMMonoSingleton<Boot>.GetInstance ().Connect (id.ip, id.port);
 				}
 			}
 		}

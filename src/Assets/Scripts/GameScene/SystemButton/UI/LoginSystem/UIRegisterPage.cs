@@ -43,9 +43,9 @@ public class UIRegisterPage : MonoBehaviour {
     /// 点击msg框
     /// </summary>
     /// <param name="btn"></param>
-    void OnMessageBox(EnMessageBoxBtn btn)
+    void OnMessageBox(MessageBoxResult btn)
     {
-        Framework.CloseWindow(Framework.UIConstDefineMessageBoxID);
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
     }
     int mValueChangeFrameCount = -1;
     void OnUserNameValueChange(string str)
@@ -58,7 +58,7 @@ public class UIRegisterPage : MonoBehaviour {
     void OnCreateButtonClick()
     {
         CheckUserNameInput();
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(Audio.UIResourceButton);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
         string sTitle = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
         string sText = string.Empty;
 
@@ -117,20 +117,20 @@ public class UIRegisterPage : MonoBehaviour {
                       OnMessageBox);
             return;
         }
-        LMMonoSingleton<LoginManager>.GetInstance().DoCreateLogin(mUserNameInputField.text, 
+        LMMonoSingleton<LoginManager>.GetInstance().RequestServerforRegister(mUserNameInputField.text, 
             mPasswordInputField.text,
             mEmailInputField.text,
             mPhoneInputField.text);
     }
     void OnCancelButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(Audio.UICancel);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
         CloseOnClick();
     }
 
     void OnCloseButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(Audio.UICancel);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
         CloseOnClick();
         if (eventClose != null) eventClose();
     }
@@ -183,7 +183,7 @@ public class UIRegisterPage : MonoBehaviour {
         mConfirmPasswordInputField.text = string.Empty;
         mEnterTheCodeShowInputField.text = string.Empty;
         this.gameObject.SetActive(false);
-        Framework.CloseWindow(Framework.UIConstDefineRegisterPage);
+        UIManager.RemovePageByName(UIManager.S_REGISTERPAGE_GARTARO);
     }
 
     void OnDisable()
@@ -212,15 +212,15 @@ public class UIRegisterPage : MonoBehaviour {
         mUserNameInputField.onValueChanged.AddListener(OnUserNameValueChange);
     }
 
-    void ShowMessageBox(EnMessageBoxType type, string sTitle, string sCaption, OnMessageBoxClose onClose)
+    void ShowMessageBox(MessageBoxType type, string sTitle, string sCaption, MessageBoxCallback onClose)
     {
-        GameObject messageBoxObject = Framework.ShowUIFront(Framework.UIConstDefineMessageBoxID, false);
+        GameObject messageBoxObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (messageBoxObject != null)
         {
             UIMessageBoxPage message = messageBoxObject.GetComponent<UIMessageBoxPage>();
             if (message != null)
             {
-                message.SetMessage(type, sTitle, sCaption, onClose);
+                message.Init(type, sTitle, sCaption, onClose);
             }
         }
     }

@@ -39,7 +39,7 @@ public class UIUrlAds : MonoBehaviour {
     }
     private void OnCLoseBtn()
     {
-        Framework.CloseWindow(Framework.UIConstDefineUrlAdsID);
+        UIManager.RemovePageByName(UIManager.S_ADSPAGE_GARTARO);
     }
 
 
