@@ -45,4 +45,9 @@ public enum S2C_MSG_CMD
 	CMD_TAKE_COIN_CONFIRM = 160,
 	CMD_LEAVE_NUMBERGAME_LOBBY = 91,
 	CMD_LOBBY_WORD_7POKER = 93,
+	// the account's: mail list 38 and send mail 39 (numbers chosen: the code names none), read mail 40, nickname 92
+	CMD_QUERY_MAIL = 38,
+	CMD_SEND_MAIL = 39,
+	CMD_READ_MAIL = 40,
+	CMD_CHANGE_NAME = 92,
 }
