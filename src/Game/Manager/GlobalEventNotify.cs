@@ -25,7 +25,7 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
         enLobbyNotify_ShowRoomType = 18,
         enLobbyNotify_RemoveOtherTypeInfo = 66,
         PurchaseFinish = 70,
-        RefreshPlayerInfo = 71,
+        RefreshPlayerInfo = 3,
     }
 
     private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();

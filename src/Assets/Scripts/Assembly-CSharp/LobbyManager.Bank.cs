@@ -83,7 +83,7 @@ public partial class LobbyManager
 	/// After the bank closes: the money shown is asked to refresh.
 	public void ResetNum()
 	{
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.RefreshPlayerInfo, null);
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, null);
 	}
 
 	/// The take-coin page's confirm of more coins for the table the player sits at in the game.

@@ -253,7 +253,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
 
     private static void OnMessageWaitServerCallback(MessageBoxResult cb)
     {
-        GlobalEventNotify.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.RefreshPlayerInfo, null);
+        GlobalEventNotify.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.enLobbyNotify_ChipsChanged, null);
         UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
     }
 
