@@ -116,7 +116,7 @@ public class UILoginPage : MonoBehaviour
             return;
         }
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(sound_path.COMMON_BTN);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(SoundId.UI_NORMAL_BTN_CLICK);
         string boxname = "NOTICE";
         string noticeStr = string.Empty;
 
@@ -271,7 +271,7 @@ public class UILoginPage : MonoBehaviour
             return;
         }
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(sound_path.COMMON_BTN);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(SoundId.UI_NORMAL_BTN_CLICK);
         if (mRegisterPage == null)
         {
             var go = UIManager.OpenPage(UIManager.S_REGISTERPAGE_GARTARO, false);

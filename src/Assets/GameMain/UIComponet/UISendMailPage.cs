@@ -44,7 +44,7 @@ public class UISendMailPage : MonoBehaviour {
 	void BackButtonClick()
 	{
 		Debug.Log("关闭发送邮件");
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
 		UIManager.RemovePageByName(UIManager.S_SENDMAILPAGE_VERTICAL);
 	}
 	//填入发送项
@@ -55,7 +55,7 @@ public class UISendMailPage : MonoBehaviour {
 	//发送服务器
 	void SendButtonClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 		string errorString = null;
 		//检查title是否为空
 		if(!CheckIsOnlyTrim(mTitleInputField.text))

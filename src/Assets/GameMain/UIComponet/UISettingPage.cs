@@ -98,7 +98,7 @@ public class UISettingPage : MonoBehaviour {
 	void LogoutButtonClick()
 	{
 		Debug.Log("退出登录");
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 		GameObject tipsObj = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		if(tipsObj != null)
 		{
@@ -179,13 +179,13 @@ public class UISettingPage : MonoBehaviour {
 		if (musicState > 0) {
 			PlayerPrefs.SetInt (OptionPref.S_Bgm, 0);
 			mMusicImage.sprite = mOpenSprite;
-			LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(sound_path.LOGIN_BGM, false);
+			LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(SoundId.LOGIN_BGM, false);
 		} else {
 			PlayerPrefs.SetInt (OptionPref.S_Bgm, 1);
 			mMusicImage.sprite = mCloseSprite;
 			LMMonoSingleton<SoundManager>.GetInstance().StopBGM();
 		}
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 
 	}
 
@@ -201,13 +201,13 @@ public class UISettingPage : MonoBehaviour {
 			PlayerPrefs.SetInt (OptionPref.S_Effect, 1);
 			mSoundImage.sprite = mCloseSprite;
 		}
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 	}
 	//关闭
 	void BackButtonClick()
 	{
 		Debug.Log("关闭设置页面");
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
 		if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate () != null) {
 			LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(NotifyEvent_LanguageChange, RefreshLanguage);
 		}

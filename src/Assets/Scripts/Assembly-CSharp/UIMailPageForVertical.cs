@@ -109,13 +109,13 @@ public class UIMailPageForVertical : MonoBehaviour
 
     void OnBackClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
         UIManager.RemovePageByName(UIManager.S_MAIlPAGE_VERTICAL);
     }
 
     void OnWriteClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         UIManager.OpenPage(UIManager.S_SENDMAILPAGE_VERTICAL, false);
     }
 

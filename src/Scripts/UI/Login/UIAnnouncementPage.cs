@@ -74,13 +74,13 @@ public class UIAnnouncementPage : MonoBehaviour
 	private void OnCloseClick()
 	{
 		Debug.Log ("关闭公告");
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
 		UIManager.RemovePageByName(UIManager.S_ANNOUNCEMENTPAGE_DUOMINO);
 	}
 	private void OnYesClick()
 	{
 		Debug.Log ("关闭公告");
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
 		UIManager.RemovePageByName(UIManager.S_ANNOUNCEMENTPAGE_DUOMINO);
 		UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 		if (LMMonoSingleton<LobbyManager>.GetInstance ().GetRoomEnterBody () != null) {

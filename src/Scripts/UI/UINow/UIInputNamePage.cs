@@ -48,7 +48,7 @@ public class UIInputNamePage : MonoBehaviour
     }
     
     private void OnNameAccepted() {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null) {
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(3,
                 new GlobalEventCallback(this.OnAccountInfoChanged));
@@ -85,7 +85,7 @@ public class UIInputNamePage : MonoBehaviour
     
     private void OnSubmitButtonClicked() {
         this.ForceLowerCaseName();
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         Debug.Log("提交");
         string text = string.Empty;
         if (this.mNameInputField.text != null && this.mNameInputField.text.Length > 0) {

@@ -15,14 +15,14 @@ public class UITutorialPage : MonoBehaviour
 
 	private void OnPlayClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
 		Debug.Log ("打开教程链接");
 		Application.OpenURL("https://youtu.be/FEnRBKoZjcc");
 	}
 	private void OnBackClick()
 	{
 		Debug.Log ("关闭邮件");
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
 		UIManager.RemovePageByName(UIManager.S_TUTORIALPAGE_DUOMINO);
 	}
 	private void OnDisable()

@@ -19,7 +19,7 @@ public class UILogin : MonoBehaviour
 		int bgmValue = PlayerPrefs.GetInt(OptionPref.S_Bgm, 0);
 		if(bgmValue == 0)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(sound_path.LOGIN_BGM, false);
+			LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(SoundId.LOGIN_BGM, false);
 		}
 
 		LoadTestIP ();

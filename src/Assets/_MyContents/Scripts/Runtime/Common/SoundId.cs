@@ -4,4 +4,6 @@ public static class SoundId
     public const string UI_NORMAL_BTN_CLICK = "ui_btn_click";
 
     public const string UI_NORMAL_BTN_CLOSE = "ui_btn_close";
+
+    public const string LOGIN_BGM = "login_bgm";
 }

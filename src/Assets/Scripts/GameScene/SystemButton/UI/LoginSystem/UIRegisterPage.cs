@@ -58,7 +58,7 @@ public class UIRegisterPage : MonoBehaviour {
     void OnCreateButtonClick()
     {
         CheckUserNameInput();
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_BTN);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         string sTitle = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
         string sText = string.Empty;
 
@@ -124,13 +124,13 @@ public class UIRegisterPage : MonoBehaviour {
     }
     void OnCancelButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
         CloseOnClick();
     }
 
     void OnCloseButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
         CloseOnClick();
         if (eventClose != null) eventClose();
     }
