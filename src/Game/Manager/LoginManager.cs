@@ -415,6 +415,12 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         get { return IsRestorePurchase; }
     }
 
+    // 是否走 LANVEDOR 渠道登录：本包没有该渠道的登录，只有账号登录
+    public bool isLANVEDORLogin()
+    {
+        return false;
+    }
+
     // 登录场景给了皇冠音乐时，背景音乐用它
     internal bool isJpType()
     {
