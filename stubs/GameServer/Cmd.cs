@@ -22,4 +22,29 @@ public static class Cmd
     public const int CMD_GET_URL_AD = 83;
     public const int CMD_CHANGE_NAME = 92;
     public const int CMD_LANGUAGE_CHOOSE = 102;
+    // The lobby's (issue 5) and the bank's and store's (issue 6).
+    public const int CMD_ROOM_SITDOWN = 29;
+    public const int CMD_ROOM_BACKLOBBY = 32;
+    public const int CMD_OPEN_INPUT_MONEY = 87;
+    public const int CMD_BANK_RULE = 98;
+    public const int UnityBuyCoinReq = 120;
+    public const int CMD_ROOM_INTERACTIVE = 140;
+    public const int CMD_QUERY_BANK = 150;
+    public const int CMD_QUERY_BANK_DEPOSIT = 151;
+    public const int CMD_QUERY_BANK_WITHDRAW = 152;
+    public const int CMD_QUERY_BANK_STATUS = 153;
+    public const int CMD_QUERY_BANK_BONUS = 154;
+    public const int CMD_QUERY_BANK_NAME_LENGTH = 155;
+    public const int CMD_INSERT_BANK = 156;
+    public const int CMD_DOING_DEPOSIT = 157;
+    public const int CMD_DOING_WITHDRAW = 158;
+    public const int CMD_QUERY_DETAIL_RECORD = 159;
+    public const int CMD_TAKE_COIN_CONFIRM = 160;
+    public const int CMD_ROOM_ENTER = 210;
+    public const int CMD_QUERY_ROOMLIST = 211;
+    public const int CMD_QUICKSEAT_INFO = 212;
+    public const int CMD_QUICKSEAT = 213;
+    public const int CMD_QUERY_JACKPOT_WINLIST = 214;
+    public const int CMD_SLOT_GAME_INFO = 215;
+    public const int CMD_BROADCAST = 216;
 }

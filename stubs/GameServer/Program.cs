@@ -13,6 +13,8 @@ Server.Port = port;
 // Each area adds its handlers in its own file; add its Register() call here.
 StartArea.Register();
 AccountArea.Register();
+LobbyArea.Register();
+BankArea.Register();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();

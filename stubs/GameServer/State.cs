@@ -18,6 +18,14 @@ public class Player
     public string RoomId;
     public int Seat = -1;
     public Dictionary<string, long> Bets = new Dictionary<string, long>();
+    // The chips the player took to the table (room enter, sit down, take-coin confirm), counted in Coin.
+    public long Jetton;
+    // The bank account the player registered (BankName null: none), its deposits and withdrawals, the store purchases credited.
+    public string BankName;
+    public string BankAccNumber;
+    public string BankAccName;
+    public List<BankTrans> BankTrans = new List<BankTrans>();
+    public HashSet<string> Purchases = new HashSet<string>();
     public List<Mail> Mails = new List<Mail>();
     public List<Mail> SentMails = new List<Mail>();
 }
@@ -30,4 +38,13 @@ public class Mail
     public string content;
     public string date;
     public bool isReaded;
+}
+
+// Named as the client's bankTransInfo reads it.
+public class BankTrans
+{
+    public string time;
+    public string ket;
+    public string nominal;
+    public string status;
 }
