@@ -267,17 +267,19 @@ public static class LobbyArea
         if (room != null) ToTable(room, null, Msg(Cmd.CMD_ROOM_SITDOWN, new { reason = "", memberlist = MemberList(room) }));
     }
 
-    // One room of a room list: the room's fields under the names the games' room pages read.
-    static object RoomRow(Room r)
+    // One room of a room list: the room's fields under the names the games' room pages read (a dictionary: "roomtype" and
+    // "roomType" both stand in it).
+    static Dictionary<string, object> RoomRow(Room r)
     {
         var members = Members(r).ToList();
-        return new
+        string first = members.Count > 0 ? members[0].Name : "";
+        return new Dictionary<string, object>
         {
-            roomId = r.RoomId, roomtype = r.Type, roomType = r.Type, maxmember = r.MaxMember, minCoin = r.MinCoin, maxCoin = r.MaxCoin, IsFast = r.IsFast,
-            iCurNumber = members.Count, iMaxNumber = r.MaxMember, iRoomType = r.Type, mFee = r.Stake / 10,
-            blindMin = r.Stake, blindMax = r.Stake * 100, playerCount = members.Count, balls = new int[0],
-            playerName = members.Count > 0 ? members[0].Name : "", bIsCanPlay = members.Count < r.MaxMember,
-            nowName = members.Count > 0 ? members[0].Name : "", royal = 0.0, k5 = 0.0, str = 0.0, k4 = 0.0, hisToday = new int[0], hisYesterday = new int[0],
+            ["roomId"] = r.RoomId, ["roomtype"] = r.Type, ["roomType"] = r.Type, ["maxmember"] = r.MaxMember, ["minCoin"] = r.MinCoin, ["maxCoin"] = r.MaxCoin,
+            ["IsFast"] = r.IsFast, ["iCurNumber"] = members.Count, ["iMaxNumber"] = r.MaxMember, ["iRoomType"] = r.Type, ["mFee"] = r.Stake / 10,
+            ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 100, ["playerCount"] = members.Count, ["balls"] = new int[0],
+            ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember,
+            ["nowName"] = first, ["royal"] = 0.0, ["k5"] = 0.0, ["str"] = 0.0, ["k4"] = 0.0, ["hisToday"] = new int[0], ["hisYesterday"] = new int[0],
         };
     }
 
