@@ -24,6 +24,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager> {
             }
         }
         _AudioSources = GetComponentsInParent<AudioSource>();
+        LoadSoundMaps();
     }
 
     public void LoadSoundMaps() {
