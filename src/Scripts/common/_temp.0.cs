@@ -295,12 +295,33 @@ public class CStateLogin : ml
     }
 }
 
-/// <summary>The lobby.</summary>
+/// <summary>The lobby: its page, and why the player came back from a game, when there is a reason.</summary>
 public class CStateHome : ml
 {
+    public override void OnStateEnter()
+    {
+        base.OnStateEnter();
+        UIManager.OpenPage(UIManager.S_LOBBY);
+        string backReason = LMMonoSingleton<LobbyManager>.GetInstance().GetBackReason();
+        if (!string.IsNullOrEmpty(backReason))
+        {
+            GameManager.Show_Msg(backReason, GameManager.ENUM_SHOW_TYPE.enType_Box);
+            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
+        }
+    }
+
+    public override void yd()
+    {
+        UIManager.RemovePageByName(UIManager.S_LOBBY);
+    }
 }
 
-/// <summary>A game's table.</summary>
+/// <summary>A game's table: the game's scene, named by the game id; the host puts the game's root in it.</summary>
 public class CStateGame : ml
 {
+    public override void OnStateEnter()
+    {
+        base.OnStateEnter();
+        UnityEngine.SceneManagement.SceneManager.LoadScene(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().gameid);
+    }
 }
