@@ -111,7 +111,7 @@ public class UILoginPage : MonoBehaviour
         ForceUpdateUserName();
         if (Network.GetConnectState() != enConnectStatus.enConnectStatus_Connected)
         {
-            UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
+            UIManager.OpenPage(UIManager.S_NETWORKPAGE, false);
             Network.TryToReconnect();
             return;
         }
@@ -266,7 +266,7 @@ public class UILoginPage : MonoBehaviour
     {
         if (Network.GetConnectState() != enConnectStatus.enConnectStatus_Connected)
         {
-            UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
+            UIManager.OpenPage(UIManager.S_NETWORKPAGE, false);
             Network.TryToReconnect();
             return;
         }

@@ -305,6 +305,7 @@ public partial class UIManager
         }
     }
     public static string S_LOGINPAGE = "Prefabs/UI/LoginPage";
+    public static string S_NETWORKPAGE = "Prefabs/UI/NetworkPage";
 
     private static UIManager s_instance = new UIManager();
 
