@@ -13,6 +13,11 @@ Server.Port = port;
 // Each area adds its handlers in its own file; add its Register() call here.
 StartArea.Register();
 AccountArea.Register();
+Game4Area.Register();
+Game6Area.Register();
+Game7Area.Register();
+Games8to14Area.Register();
+Game17Area.Register();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();

@@ -91,6 +91,46 @@ public static class Server
 
     public static bool Bool(JsonNode node) => node != null && node.GetValueKind() == JsonValueKind.True;
 
+    // Room hooks per game (gameid -> hook), filled by the games' areas and called by the lobby's room answers:
+    // RoomPrivates(session, roomid): the room's fixRoomPrivate JSON for room enter (210, 213);
+    // RoomSats(session, chair): the game's part after the sit-down answer (29), e.g. game 4 deals a hand;
+    // RoomLefts(session): the game's own answer to leaving (32), called before the player's room is cleared.
+    public static readonly Dictionary<string, Func<Session, string, string>> RoomPrivates = new Dictionary<string, Func<Session, string, string>>();
+    public static readonly Dictionary<string, Action<Session, int>> RoomSats = new Dictionary<string, Action<Session, int>>();
+    public static readonly Dictionary<string, Action<Session>> RoomLefts = new Dictionary<string, Action<Session>>();
+
+    public static string RoomPrivate(Session session, string gameid, string roomid) =>
+        gameid != null && RoomPrivates.TryGetValue(gameid, out var hook) ? hook(session, roomid) : "{}";
+
+    public static void RoomSat(Session session, string gameid, int chair)
+    {
+        if (gameid != null && RoomSats.TryGetValue(gameid, out var hook)) hook(session, chair);
+    }
+
+    public static void RoomLeft(Session session, string gameid)
+    {
+        if (gameid != null && RoomLefts.TryGetValue(gameid, out var hook)) hook(session);
+    }
+
+    // The sessions of the players in a room.
+    public static Session[] InRoom(string gameid, string roomid) =>
+        Sessions.Where(x => x.Player != null && x.Player.RoomGameId == gameid && x.Player.RoomId == roomid).ToArray();
+
+    // Runs action (under Sync) after ms milliseconds: the games' timed pushes.
+    public static void After(int ms, Action action) => Task.Delay(ms).ContinueWith(_ =>
+    {
+        try { lock (Sync) action(); }
+        catch (Exception e) { Log("   timer failed: " + e); }
+    });
+
+    // A game message whose privatedata is the JSON of body: {"cmd":31,"gameid","subcmd","body":{"privatedata":"<json>"}}.
+    public static object GameData(string gameid, int subcmd, object body) =>
+        GameMsg(gameid, subcmd, new { privatedata = Json(body) });
+
+    public static string Json(object value) => JsonSerializer.Serialize(value, JsonOptions);
+
+    public static readonly JsonSerializerOptions JsonOptions = new JsonSerializerOptions { IncludeFields = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
+
     public static void Log(string line) => Console.WriteLine(DateTime.Now.ToString("HH:mm:ss.fff ") + line);
 
     // A 1x1 PNG for the URL ad.

@@ -1,0 +1,239 @@
+// Stands in for game 4 (Texas hold'em, issue 7): one table per room. A hand starts when a player sits (29) and
+// goes on while one sits; a computer player fills the table to two. Cards 0..51 dealt at random, the betting
+// rounds taken in seat order (each player acts once a round), the winner and hand types drawn at random.
+// Game messages {"cmd":31,"gameid":"4","subcmd":N,"body":{"privatedata":"<json>"}}, logicSeq +1 per message.
+using System.Text.Json.Nodes;
+using static GameServer.Server;
+
+namespace GameServer;
+
+public static class Game4Area
+{
+    const string Id = "4";
+    const int SmallStake = 100, TurnMs = 15000, BotMs = 1000, NextHandMs = 6000, Chairs = 5;
+
+    class Hand
+    {
+        public int Chair;
+        public Player P;        // null: a computer player
+        public string PlayerId, Name;
+        public long BotChips = 100000;
+        public int[] Cards;
+        public long RoundBet;
+        public bool Folded, Acted;
+        public long Chips { get => P != null ? P.Coin : BotChips; set { if (P != null) P.Coin = value; else BotChips = value; } }
+    }
+
+    class Table
+    {
+        public string Room;
+        public int Seq, Banker = -1, Turn, Street, Token;
+        public bool Playing;
+        public List<Hand> Hands = new List<Hand>();
+        public List<int> Deck = new List<int>(), Board = new List<int>();
+        public long Pot, RoundBet;
+    }
+
+    static readonly Dictionary<string, Table> tables = new Dictionary<string, Table>();
+
+    static Table Get(string room)
+    {
+        if (!tables.TryGetValue(room ?? "", out Table t)) tables[room ?? ""] = t = new Table { Room = room ?? "" };
+        return t;
+    }
+
+    public static void Register()
+    {
+        // Room enter: FixRoomTexasInfo {smallStake, minGold, maxGold, gameStatus{logicSeq, gamePlayingStatus, bankerChair, publicCards, potList}}.
+        RoomPrivates[Id] = (s, room) => RoomPrivate(room);
+        // A seat taken (29): a hand starts if none is on.
+        RoomSats[Id] = (s, chair) =>
+        {
+            s.Player.Seat = chair;
+            Table t = Get(s.Player.RoomId);
+            if (!t.Playing) { t.Playing = true; After(1000, () => Start(t)); }
+        };
+        // Leaving (32): the player's hand is folded.
+        RoomLefts[Id] = s => StandUp(s, "");
+
+        // subcmd 1 CS_SUBS_BET {betState 4 check, 5 call, 7 raise, 8 all-in, 9 fold; betJetton} -> 6 BET_RES to the table.
+        OnGame(Id, 1, (s, req) =>
+        {
+            JsonNode data = PrivateData(req);
+            Table t = Get(s.Player?.RoomId);
+            Hand h = t.Playing && t.Turn < t.Hands.Count ? t.Hands[t.Turn] : null;
+            if (h == null || h.P != s.Player || h.Acted) return;
+            Act(t, h, Int(data["betState"]), Long(data["betJetton"]));
+        });
+        // subcmd 2 CS_SUBS_STANDUP {} -> 10 SC_SUBS_STANDUP {iChair, reason} to the table.
+        OnGame(Id, 2, (s, req) => StandUp(s, ""));
+    }
+
+    public static string RoomPrivate(string room)
+    {
+        Table t = Get(room);
+        return Json(new
+        {
+            smallStake = SmallStake,
+            minGold = SmallStake * 40L,
+            maxGold = SmallStake * 2000L,
+            gameStatus = new { logicSeq = t.Seq, gamePlayingStatus = t.Playing ? 1 : 0, bankerChair = t.Banker, publicCards = t.Board.ToArray(), potList = new[] { t.Pot } },
+        });
+    }
+
+    static void Send(Table t, int subcmd, Func<Session, object> body)
+    {
+        t.Seq++;
+        foreach (Session x in InRoom(Id, t.Room)) x.Send(GameData(Id, subcmd, body(x)));
+    }
+
+    static void Send(Table t, int subcmd, object body) => Send(t, subcmd, x => body);
+
+    static void Start(Table t)
+    {
+        var seated = InRoom(Id, t.Room).Select(x => x.Player).Where(p => p.Seat >= 0).Distinct().ToList();
+        if (seated.Count == 0) { t.Playing = false; return; }
+        t.Hands = seated.Select(p => new Hand { Chair = p.Seat, P = p, PlayerId = p.Id, Name = p.Name }).ToList();
+        for (int c = 0; t.Hands.Count < 2 && c < Chairs; c++)
+            if (!t.Hands.Any(h => h.Chair == c)) t.Hands.Add(new Hand { Chair = c, PlayerId = "bot" + c, Name = "Bot " + c });
+        t.Hands = t.Hands.OrderBy(h => h.Chair).ToList();
+        t.Deck = Enumerable.Range(0, 52).OrderBy(_ => Rng.Next()).ToList();
+        t.Board.Clear();
+        t.Pot = 0;
+        t.Street = 0;
+        int bankerIndex = (t.Hands.FindIndex(h => h.Chair > t.Banker) + t.Hands.Count) % t.Hands.Count;
+        t.Banker = t.Hands[bankerIndex].Chair;
+        foreach (Hand h in t.Hands) h.Cards = new[] { Draw(t), Draw(t) };
+        // 3 GAME_START {bankerChair, playChairs}; the blinds (6 BET_RES, states 1 and 2); 4 SEND_HAND_CARD (each its own cards).
+        Send(t, 3, new { logicSeq = t.Seq + 1, bankerChair = t.Banker, playChairs = t.Hands.Select(h => h.Chair).ToArray() });
+        t.RoundBet = 0;
+        foreach (Hand h in t.Hands) { h.RoundBet = 0; h.Folded = false; h.Acted = false; }
+        for (int i = 1; i <= 2; i++)
+        {
+            Hand blind = t.Hands[(bankerIndex + i) % t.Hands.Count];
+            long amount = Math.Min(blind.Chips, SmallStake * i);
+            Put(t, blind, amount);
+            Send(t, 6, new { logicSeq = t.Seq + 1, iChair = blind.Chair, betState = i, betJetton = amount, leftJetton = blind.Chips });
+        }
+        if (t.Hands.Any(h => h.P != null)) SendCoins(t);
+        Send(t, 4, x => new { logicSeq = t.Seq, cardList = t.Hands.FirstOrDefault(h => h.P == x.Player)?.Cards ?? new int[0] });
+        t.Turn = (bankerIndex + 3) % t.Hands.Count;
+        Notice(t);
+    }
+
+    static int Draw(Table t) { int c = t.Deck[0]; t.Deck.RemoveAt(0); return c; }
+
+    static void Put(Table t, Hand h, long amount)
+    {
+        amount = Math.Max(0, Math.Min(amount, h.Chips));
+        h.Chips -= amount;
+        h.RoundBet += amount;
+        t.Pot += amount;
+        t.RoundBet = Math.Max(t.RoundBet, h.RoundBet);
+    }
+
+    // The next player who has not acted this round gets its turn (5 NOTICE_BET); a round done goes on to the next street.
+    static void Notice(Table t)
+    {
+        if (t.Hands.Count(h => !h.Folded) <= 1) { Finish(t); return; }
+        for (int i = 0; i < t.Hands.Count; i++)
+        {
+            int index = (t.Turn + i) % t.Hands.Count;
+            Hand h = t.Hands[index];
+            if (h.Folded || h.Acted) continue;
+            t.Turn = index;
+            int token = ++t.Token;
+            long call = t.RoundBet - h.RoundBet;
+            Send(t, 5, new { logicSeq = t.Seq + 1, iCharId = h.Chair, iChair = h.Chair, remaindSec = TurnMs / 1000, bShowCheck = call == 0, callValue = call, minRaise = Math.Max(call * 2, SmallStake * 2), iAllInVal = h.Chips });
+            if (h.P == null) After(BotMs, () => { if (t.Token == token) Act(t, h, call == 0 ? 4 : 5, call); });
+            else After(TurnMs, () => { if (t.Token == token) Act(t, h, call == 0 ? 4 : 9, 0); });
+            return;
+        }
+        NextStreet(t);
+    }
+
+    static void Act(Table t, Hand h, int state, long jetton)
+    {
+        t.Token++;
+        long call = t.RoundBet - h.RoundBet;
+        long amount = state switch { 5 => call, 7 => Math.Max(jetton, call), 8 => h.Chips, _ => 0 };
+        if (state == 4 && call > 0) state = 9;
+        if (state == 9) h.Folded = true;
+        bool raised = amount > call;
+        Put(t, h, amount);
+        h.Acted = true;
+        if (raised) foreach (Hand o in t.Hands) if (o != h) o.Acted = false;
+        Send(t, 6, new { logicSeq = t.Seq + 1, iChair = h.Chair, betState = state, betJetton = amount, leftJetton = h.Chips });
+        if (h.P != null) SendCoin(h.P);
+        t.Turn = (t.Turn + 1) % t.Hands.Count;
+        Notice(t);
+    }
+
+    // 8 UPDATE_POTLIST, then 7 SEND_PUBLIC_CARD (3, 4, 5 cards), or the result after the fourth round.
+    static void NextStreet(Table t)
+    {
+        Send(t, 8, new { logicSeq = t.Seq + 1, potList = new[] { t.Pot } });
+        t.Street++;
+        if (t.Street == 4) { Finish(t); return; }
+        t.Board.AddRange(Enumerable.Range(0, t.Street == 1 ? 3 : 1).Select(_ => Draw(t)));
+        Send(t, 7, new { logicSeq = t.Seq + 1, cardList = t.Board.ToArray() });
+        t.RoundBet = 0;
+        foreach (Hand h in t.Hands) { h.RoundBet = 0; h.Acted = h.Chips == 0; }
+        t.Turn = (t.Hands.FindIndex(h => h.Chair == t.Banker) + 1) % t.Hands.Count;
+        Notice(t);
+    }
+
+    // 9 COMP_CARDS_RES: a winner drawn among those who did not fold takes the pot; hand types at random.
+    static void Finish(Table t)
+    {
+        t.Token++;
+        while (t.Board.Count < 5) t.Board.Add(Draw(t));
+        var live = t.Hands.Where(h => !h.Folded).ToList();
+        if (live.Count == 0) live = t.Hands.ToList();
+        Hand winner = live[Rng.Next(live.Count)];
+        winner.Chips += t.Pot;
+        var cmp = live.Select(h => new
+        {
+            CharId = h.Chair,
+            playerid = h.PlayerId,
+            holeCards = h.Cards,
+            cardList = h.Cards.Concat(t.Board).OrderBy(_ => Rng.Next()).Take(5).ToArray(),
+            cardType = h == winner ? Rng.Next(2, 11) : Rng.Next(1, 6),
+            winJetton = h == winner ? t.Pot : 0,
+            totalJetton = h.Chips,
+            feeJetton = 0L,
+        }).ToArray();
+        Send(t, 9, new
+        {
+            logicSeq = t.Seq + 1,
+            AllPlayerCmpRes = cmp,
+            GameResult = new[] { new { CmpPlayerList = cmp, WinnerList = new[] { winner.Chair }, potJetton = t.Pot, winNoticeType = 1 } },
+            AllJackpotWinRes = new object[0],
+        });
+        SendCoins(t);
+        t.Pot = 0;
+        After(NextHandMs, () => Start(t));
+    }
+
+    static void SendCoins(Table t)
+    {
+        foreach (Hand h in t.Hands) if (h.P != null) SendCoin(h.P);
+    }
+
+    // The player stands up (or leaves): its hand folds, 10 STANDUP {iChair, reason} to the table.
+    static void StandUp(Session s, string reason)
+    {
+        Player p = s.Player;
+        if (p == null || p.Seat < 0) return;
+        Table t = Get(p.RoomId);
+        int chair = p.Seat;
+        Send(t, 10, new { logicSeq = t.Seq + 1, iChair = chair, reason });
+        p.Seat = -1;
+        Hand h = t.Hands.FirstOrDefault(x => x.P == p);
+        if (h == null || !t.Playing || h.Folded) return;
+        h.Folded = true;
+        h.Acted = true;
+        if (t.Hands.IndexOf(h) == t.Turn) { t.Token++; t.Turn = (t.Turn + 1) % t.Hands.Count; Notice(t); }
+        else if (t.Hands.Count(x => !x.Folded) <= 1) Finish(t);
+    }
+}
