@@ -15,7 +15,7 @@ public static class Game17Area
 
     class Machine
     {
-        public int Seq, Bet = 10, Lines = Game17Area.Lines, AutoTimes, FreeLeft, FreeTotal, Status = 1, State = 2;
+        public int Seq, Bet = 10 /* tenths, as the client reads iBet, betCnt and bet */, Lines = Game17Area.Lines, AutoTimes, FreeLeft, FreeTotal, Status = 1, State = 2;
         public long Periode = 1, Win, Gamble, FreeWin;
         public bool Jackpot;
         public int[] Dragons = new int[12];
@@ -63,14 +63,14 @@ public static class Game17Area
             Send(s, id, m, 8, "ot", new { levelPlayerId = s.Player.Id, result = !free, jetton = s.Player.Coin, reason = free ? "Free games in play" : "", bMustOut = false }, false);
         };
 
-        // 1 spin {LineCount, iBet (bet x 10), bIsAuto} -> nv.
+        // 1 spin {LineCount, iBet (tenths per line), bIsAuto} -> nv; costs iBet / 10 x LineCount.
         OnGame(id, 1, (s, req) =>
         {
             Machine m = Get(s.Player);
             JsonNode data = PrivateData(req);
             m.Lines = Math.Clamp(Int(data["LineCount"]), 1, Lines);
-            m.Bet = Math.Max(1, Int(data["iBet"]) / 10);
-            long cost = (long)m.Bet * m.Lines;
+            m.Bet = Math.Max(1, Int(data["iBet"]));
+            long cost = (long)m.Bet * m.Lines / 10;
             if (cost > s.Player.Coin || m.Status != 1) { Send(s, id, m, 18, "nt", new { allPacketJetton = s.Player.Coin }, false); return; }
             s.Player.Coin -= cost;
             grand += cost / 100; major += cost / 200; minor += cost / 500; mini += cost / 1000;
@@ -84,7 +84,7 @@ public static class Game17Area
             if (m.AutoTimes > 0 && m.AutoTimes < 999) m.AutoTimes--;
             Send(s, id, m, 1, "nv", new
             {
-                logicSeq = m.Seq + 1, curJetton = s.Player.Coin, timestamp = DateTimeOffset.Now.ToUnixTimeMilliseconds(), iBet = m.Bet * 10, iLineCnt = m.Lines,
+                logicSeq = m.Seq + 1, curJetton = s.Player.Coin, timestamp = DateTimeOffset.Now.ToUnixTimeMilliseconds(), iBet = m.Bet, iLineCnt = m.Lines,
                 iTotalWinScore = win, GrandScore = grand, MajorScore = major, MinorScore = minor, MiniScore = mini,
                 iLineBolck = block, winPayLineInfo = lines, bHaveJackPot = jackpot, bHaveSmallGame = small,
                 autoTimes = m.AutoTimes, periode = m.Periode, bOpenGamble = win > 0,
@@ -164,12 +164,12 @@ public static class Game17Area
             m.Status = 2;
             Send(s, id, m, 6, "pg", new
             {
-                logicSeq = m.Seq + 1, SelectWildName = m.Dragon, PayLineNum = m.Lines, rmaindSelectDragonTimes = 0, iBet = m.Bet * 10,
+                logicSeq = m.Seq + 1, SelectWildName = m.Dragon, PayLineNum = m.Lines, rmaindSelectDragonTimes = 0, iBet = m.Bet,
                 GrandScore = grand, MajorScore = major, MinorScore = minor, MiniScore = mini,
                 curFreeTimes = m.FreeTotal - m.FreeLeft, curTotalFreeTimes = m.FreeTotal, bOpenGamble = false,
             });
         });
-        // 10 bet {bet} -> ph {bet}.
+        // 10 bet {bet (tenths)} -> ph {bet}.
         OnGame(id, 10, (s, req) =>
         {
             Machine m = Get(s.Player);
@@ -250,7 +250,7 @@ public static class Game17Area
         if (Rng.Next(3) == 0)
             for (int i = 0, n = Rng.Next(1, 4); i < n; i++)
             {
-                int line = Rng.Next(1, m.Lines + 1), score = m.Bet * Rng.Next(2, 20);
+                int line = Rng.Next(1, m.Lines + 1), score = Math.Max(1, m.Bet / 10) * Rng.Next(2, 20);
                 lines.Add(new { iLineNum = line, WinSymbol = block[Rng.Next(3)].Symbol[0], winScore = score, SelectMultiplier = 1 });
                 win += score;
             }

@@ -28,7 +28,7 @@ public static class Game4Area
     {
         public string Room;
         public int Seq, Banker = -1, Turn, Street, Token;
-        public bool Playing;
+        public bool Playing, InHand;   // Playing: hands follow one another; InHand: a hand is being played
         public List<Hand> Hands = new List<Hand>();
         public List<int> Deck = new List<int>(), Board = new List<int>();
         public long Pot, RoundBet;
@@ -61,7 +61,7 @@ public static class Game4Area
         {
             JsonNode data = PrivateData(req);
             Table t = Get(s.Player?.RoomId);
-            Hand h = t.Playing && t.Turn < t.Hands.Count ? t.Hands[t.Turn] : null;
+            Hand h = t.InHand && t.Turn < t.Hands.Count ? t.Hands[t.Turn] : null;
             if (h == null || h.P != s.Player || h.Acted) return;
             Act(t, h, Int(data["betState"]), Long(data["betJetton"]));
         });
@@ -77,7 +77,7 @@ public static class Game4Area
             smallStake = SmallStake,
             minGold = SmallStake * 40L,
             maxGold = SmallStake * 2000L,
-            gameStatus = new { logicSeq = t.Seq, gamePlayingStatus = t.Playing ? 1 : 0, bankerChair = t.Banker, publicCards = t.Board.ToArray(), potList = new[] { t.Pot } },
+            gameStatus = new { logicSeq = t.Seq, gamePlayingStatus = t.InHand ? 1 : 0, bankerChair = t.Banker, publicCards = t.Board.ToArray(), potList = new[] { t.Pot } },
         });
     }
 
@@ -97,6 +97,7 @@ public static class Game4Area
         for (int c = 0; t.Hands.Count < 2 && c < Chairs; c++)
             if (!t.Hands.Any(h => h.Chair == c)) t.Hands.Add(new Hand { Chair = c, PlayerId = "bot" + c, Name = "Bot " + c });
         t.Hands = t.Hands.OrderBy(h => h.Chair).ToList();
+        t.InHand = true;
         t.Deck = Enumerable.Range(0, 52).OrderBy(_ => Rng.Next()).ToList();
         t.Board.Clear();
         t.Pot = 0;
@@ -187,6 +188,7 @@ public static class Game4Area
     static void Finish(Table t)
     {
         t.Token++;
+        t.InHand = false;
         while (t.Board.Count < 5) t.Board.Add(Draw(t));
         var live = t.Hands.Where(h => !h.Folded).ToList();
         if (live.Count == 0) live = t.Hands.ToList();
@@ -230,7 +232,7 @@ public static class Game4Area
         Send(t, 10, new { logicSeq = t.Seq + 1, iChair = chair, reason });
         p.Seat = -1;
         Hand h = t.Hands.FirstOrDefault(x => x.P == p);
-        if (h == null || !t.Playing || h.Folded) return;
+        if (h == null || !t.InHand || h.Folded) return;
         h.Folded = true;
         h.Acted = true;
         if (t.Hands.IndexOf(h) == t.Turn) { t.Token++; t.Turn = (t.Turn + 1) % t.Hands.Count; Notice(t); }

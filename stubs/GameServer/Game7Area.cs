@@ -72,7 +72,7 @@ public static class Game7Area
         RoomPrivates[id] = (s, room) =>
         {
             Table t = Get(id, room);
-            if (!t.Running) { t.Running = true; Phase(t, 1); }
+            if (!t.Running) { t.Running = true; After(500, () => Phase(t, 1)); }   // after the enter answer
             return RoomPrivate(t, s.Player);
         };
         // Leaving (32): the unconfirmed bets drop; 12 {levelPlayerId, result, jetton, reason} to the player.
