@@ -128,6 +128,7 @@ public static class LobbyArea
         On(Cmd.CMD_ROOM_BACKLOBBY, (s, req) =>
         {
             gameLeave?.Invoke(s, req);
+            RoomLeft(s, s.Player?.RoomGameId);
             Leave(s.Player);
         });
 
@@ -148,6 +149,7 @@ public static class LobbyArea
             p.Seat = chair;
             p.Jetton = take;
             ToTable(room, null, Msg(Cmd.CMD_ROOM_SITDOWN, new { reason = "", memberlist = MemberList(room) }));
+            RoomSat(s, room.GameId, chair);
         });
 
         // {"cmd":87,"gameid","sitNum"} (the buy-in page opened for that seat) -> {"cmd":87,"body":{"result","gameid","sitNum","coin"}}
@@ -245,7 +247,7 @@ public static class LobbyArea
                 isCountDownStart = false,
                 roomInfo = new
                 {
-                    roomId = room.RoomId, roomtype = room.Type, maxmember = room.MaxMember, fixRoomPrivate = FixRoomPrivate(room, p),
+                    roomId = room.RoomId, roomtype = room.Type, maxmember = room.MaxMember, fixRoomPrivate = FixRoomPrivate(room, p, s),
                     minCoin = room.MinCoin, maxCoin = room.MaxCoin, IsFast = room.IsFast, iCurNumber = Members(room).Count(), iMaxNumber = room.MaxMember,
                     iRoomType = room.Type, mFee = room.Stake / 10,
                 },
@@ -285,56 +287,14 @@ public static class LobbyArea
 
     // The room's fixRoomPrivate (a JSON text) as each game's room entry reads it (/work/notes/server/game*.md); a game without
     // notes gets "{}" (roomInfo fields only).
-    static string FixRoomPrivate(Room r, Player p)
+    static string FixRoomPrivate(Room r, Player p, Session s)
     {
+        if (RoomPrivates.ContainsKey(r.GameId)) return RoomPrivate(s, r.GameId, r.RoomId);
         object info;
         switch (r.GameId)
         {
-            case "4":
             case "5":
                 info = new { smallStake = r.Stake, minGold = r.MinCoin, maxGold = r.MaxCoin, gameStatus = new { logicSeq = 0, gamePlayingStatus = 0, bankerChair = -1, publicCards = new int[0], potList = new long[0] } };
-                break;
-            case "6":
-                var nobody = new { playerid = (string)null, playerNickName = "", holeCards = new int[0], totalJetton = 0L, allPacketJetton = p.Coin, fullSet = 0, betLists = new int[0], winJetton = 0L, jpWin = 0L, fullWin = 0L, murniWin = 0L, shadowWin = 0L };
-                info = new
-                {
-                    blind = r.Stake, coinToCash = 1, callInCoin = r.Stake * 10,
-                    gameStatus = new
-                    {
-                        logicSeq = 0, gameStatus = 0, gameUniqueId = 0, nowPlayer = nobody, mWinGet = new int[11], bBet = new int[10], fullSet = 0,
-                        gameResult = new { logicSeq = 0, nowPlayer = nobody, cardList = new int[0], ShowKeyCard = new int[0], cardType = 0, jPCardType = 0 },
-                    },
-                };
-                break;
-            case "7":
-            case "12":
-                int balls = r.GameId == "12" ? 36 : new[] { 24, 36, 50 }[Math.Clamp(r.Type, 0, 2)];
-                var ballList = new { balls = new int[0], evenLists = new int[2], bigLists = new int[2] };
-                var me = new { playerid = p.Id, playerNickName = p.Name, jetton = p.Coin, notSureBetList = new object[0], confirmBetLists = new object[0] };
-                info = new
-                {
-                    blindMin = r.Stake, blindMax = r.Stake * 100, blindShow = new[] { r.Stake, r.Stake * 5, r.Stake * 10, r.Stake * 50 },
-                    blindMinLists = Enumerable.Repeat(r.Stake, 9).ToArray(), blindMaxLists = Enumerable.Repeat(r.Stake * 100, 9).ToArray(),
-                    odds = new float[] { balls - 1, 1, 1, 1, 2, 2, 5, 3, 3 },
-                    gameStatus = new
-                    {
-                        gameStatus = 0, logicSeq = 0, gameUniqueId = "", nowPlayer = me, allConfirmBetLists = new object[0], bigBallList = ballList,
-                        lastResult = new { logicSeq = 0, ball = 0, nowPlayer = new { playerid = p.Id, nickName = p.Name, confirmBet = 0L, bet = 0L, totalJetton = p.Coin, winLose = 0L }, winBet = new object[0], bigBallList = ballList },
-                        curOpAllSce = 0, curOpRemainSec = 0, vedioAddress = "",
-                    },
-                };
-                break;
-            case "14":
-                info = new { smallStake = r.Stake, gameStatus = new { } };
-                break;
-            case "17":
-            case "1017":
-                info = new
-                {
-                    logicSeq = 0, roomType = r.Type, lineCnt = 25, betCnt = 5, betArry = new[] { 1, 2, 5, 10, 20 }.Select(b => b * (int)r.Stake / 100).ToArray(), bOpenGamble = true,
-                    curTimestamp = DateTimeOffset.Now.ToUnixTimeMilliseconds(), GrandScore = 800000000L, MajorScore = 50000000L, MinorScore = 1000000L, MiniScore = 100000L,
-                    gameUniqueId = 0L, gameStatus = 1, playerState = 2, sceneInfo = "", lastSubMessage = "",
-                };
                 break;
             default:
                 info = new { };

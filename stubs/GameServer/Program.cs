@@ -15,6 +15,11 @@ StartArea.Register();
 AccountArea.Register();
 LobbyArea.Register();
 BankArea.Register();
+Game4Area.Register();
+Game6Area.Register();
+Game7Area.Register();
+Games8to14Area.Register();
+Game17Area.Register();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();
