@@ -1,5 +1,5 @@
 // Stands in for games 8 to 14 (issue 10): the Bandar games 8-11 and Sic Bo 13 (their roots read no game
-// message), Big Two 14 (the room's stakes and the table chat); roulette 12's bets and rounds are Game7Area's.
+// message), Big Two 14 (the room's stakes; its table chat is the lobby's); roulette 12's bets and rounds are Game7Area's.
 using static GameServer.Server;
 
 namespace GameServer;
@@ -14,14 +14,5 @@ public static class Games8to14Area
         // Room enter: the Bandar games and Sic Bo {smallStake, gameStatus}; game 14 Big2Proto.FixRoomBig2Info {smallStake, gameStatus}.
         foreach (string id in new[] { "8", "9", "10", "11", "13", "14" })
             RoomPrivates[id] = (s, room) => Json(new { smallStake = SmallStake, gameStatus = new { logicSeq = 0 } });
-
-        // cmd 140 {body:{isText, content}} -> {cmd:140, body:{playerid, chair, isText, content}} to everyone in the room.
-        On(140, (s, req) =>
-        {
-            Player p = s.Player;
-            if (p?.RoomId == null) return;
-            var body = new { playerid = p.Id, chair = p.Seat, isText = Bool(req["body"]?["isText"]), content = Str(req["body"]?["content"]) ?? "" };
-            foreach (Session x in InRoom(p.RoomGameId, p.RoomId)) x.Send(Msg(140, body));
-        });
     }
 }
