@@ -26,8 +26,8 @@ public partial class RootForPointGame : MonoBehaviour
 				int value = 0;
 				if (int.TryParse(mGame5AllinChipsText[i].text.Replace(",", string.Empty), out value) && value != par.potShow[i])
 				{
-					EnableGame5AllinChip(par.potShow[i], mGame5AllinChipsRoot[i], false, 0f, false);
-					StartTextFloatAni(par.potShow[i], mGame5AllinChipsText[i], false, true, (bool reset) => {
+					DeductChipsToPot(par.potShow[i], mGame5AllinChipsRoot[i], false, 0f, false);
+					StartTextFloatAni(par.potShow[i], mGame5AllinChipsText[i], false, true, () => {
 					}, 0.5f);
 				}
 
@@ -45,7 +45,7 @@ public partial class RootForPointGame : MonoBehaviour
 		}
 		long addChipCount = sideChip - mAllGameChip;
 		mAllGameChip = sideChip;
-		var potChipRoot = GetMainPotChipRoot(addChipCount != 0);
+		var potChipRoot = GetAllinChipsText(addChipCount != 0);
 		if (addChipCount != 0)
 		{
             SoundManager.GetInstance().PlayEffect(AudioId.DOMINO_ADD_CHIPS);
@@ -79,9 +79,9 @@ public partial class RootForPointGame : MonoBehaviour
 				long value = 0;
 				if (long.TryParse(mGame5AllinChipsText[i].text.Replace(",", string.Empty), out value) && value != 0)
 				{
-					EnableGame5AllinChip(value, mGame5AllinChipsRoot[i], false, 0f, false);
-					EnableGame5AllinChip(par.posChip[i], mGame5AllinChipsRoot[i]);
-					StartTextFloatAni(par.posChip[i], mGame5AllinChipsText[i], false, true, (bool reset) => { }, 0.5f);
+					DeductChipsToPot(value, mGame5AllinChipsRoot[i], false, 0f, false);
+					DeductChipsToPot(par.posChip[i], mGame5AllinChipsRoot[i]);
+					StartTextFloatAni(par.posChip[i], mGame5AllinChipsText[i], false, true, () => { }, 0.5f);
 				}
 			}
 		});
@@ -97,7 +97,7 @@ public partial class RootForPointGame : MonoBehaviour
 			return false;
 		}
 		for (int i = 0; i < mGamePlayerList.Count; i++) {
-			if (mGamePlayerList [i].GetChair() == idx && !string.IsNullOrEmpty (mGamePlayerList [i].GetCardPanelData ())) {
+			if (mGamePlayerList [i].ChairID == idx && !string.IsNullOrEmpty (mGamePlayerList [i].GetID ())) {
 				return true;
 			}
 		}
@@ -135,7 +135,7 @@ public partial class RootForPointGame : MonoBehaviour
 		if (par.AllPlayerCmpRes != null) {
 			for (int i = 0; i < par.AllPlayerCmpRes.Length; i++) {
 				if (par.AllPlayerCmpRes [i].CharId == myCharId) {
-					LoginManager.GetInstance ().SetBaoxiangNum(par.AllPlayerCmpRes [i].allPacketJetton);
+					LoginManager.GetInstance ().SetAllCoin(par.AllPlayerCmpRes [i].allPacketJetton);
 				}
 			}
 		}
@@ -159,19 +159,19 @@ public partial class RootForPointGame : MonoBehaviour
 		if (isCheck)
 		{
 			// Check
-			str = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_TIPS_NOTE_2);			
+			str = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_2);			
 		}
 
 		if (betNum > 0)
 		{		
 			// Call
-			str = string.Format(LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_TIPS_NOTE_1), betNum);
+			str = string.Format(LocManager.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_1), betNum);
 		}
 
 		if (allin > 0)
 		{
 			// AllIn
-			str = string.Format(LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_TIPS_NOTE_0), allin);
+			str = string.Format(LocManager.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_0), allin);
 		}
 		return str;
 	}
@@ -192,10 +192,10 @@ public partial class RootForPointGame : MonoBehaviour
 
 	private void ShowGameStartMove(int gameNum)
 	{
-		string moveHisString = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_MOVEHISTORY_GAME_START);
+		string moveHisString = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_GAME_START);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_GAMENUM, gameNum.ToString());
 		moveHisString += "\n";
-		ShowGameMessage(moveHisString);
+		AddMoveHistory(moveHisString);
 	}
 
 	private void SetTable3DActive(bool active)
@@ -222,7 +222,7 @@ public partial class RootForPointGame : MonoBehaviour
 			return false;
 		}
 		for (int i = 0; i < mGamePlayerList.Count; i++) {
-			if (mGamePlayerList [i].GetChair() == chair && !string.IsNullOrEmpty (mGamePlayerList [i].GetCardPanelData ())) {
+			if (mGamePlayerList [i].ChairID == chair && !string.IsNullOrEmpty (mGamePlayerList [i].GetID ())) {
 				return true;
 			}
 		}
@@ -231,7 +231,7 @@ public partial class RootForPointGame : MonoBehaviour
 
 	private void ClickBuyJPBtn(int module, object param)
 	{
-		ShowCommonTipsUI(LocManager.GetInstance().GetText(LocalTextKey.KEY_GAME4_BUY_JACKPOT_TIPS_3));
+		ShowCommonTipsUI(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_BUY_JACKPOT_TIPS_3));
 	}
 
 	void Clean(int module, object param)
@@ -294,23 +294,23 @@ public partial class RootForPointGame : MonoBehaviour
 
 		int myCharId = LobbyManager.GetInstance().GetLocalChairId();
 
-		var user = (StandupNotifyParam)_Param;
-		if (SetInterruptId(user.standupBody.logicSeq))
+		var user = (StandNtfInfo)_Param;
+		if (ProcessNeedRevertGame(user.standData.logicSeq))
 		{
 			return;
 		}
 
-		int chair = user.chair;
+		int chair = user.clientChair;
 
-		PlayerStandupMove(mGamePlayerList[chair].GetPlayerName());		
+		PlayerStandupMove(mGamePlayerList[chair].GetName());		
 
 		// clear player item from room
-		long playerGlod = mGamePlayerList[chair].GetPlayerGlod();
-		if (mGamePlayerList[chair].IsMePlayerGame())
+		long playerGlod = mGamePlayerList[chair].GetCoin();
+		if (mGamePlayerList[chair].IsSelf)
 		{
-			mGamePlayerList[chair].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
-			m_3DController.SwitchPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch);
-			SetWatchingUI();
+			mGamePlayerList[chair].SetMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
+			m_3DController.RefreshPlayerHistory(DominoProto.enPlayerMode.enPlayerMode_Watch);
+			RefreshSeatButtons();
 
 			SetActiveSafe(mAddChipsButton, false);
 		}
@@ -340,19 +340,19 @@ public partial class RootForPointGame : MonoBehaviour
 		{
 			mUserBar.OnUserNextRound();
 		}
-		mGamePlayerList[chair].SetPlayerGlod(playerGlod);
-		m_3DController.UpdatePlayerGlod(chair, playerGlod);
+		mGamePlayerList[chair].SetCoin(playerGlod);
+		m_3DController.SetPlayerTableChip(chair, playerGlod);
 		PrintOnLookerInfo();
-		if (user.standupBody.reason != null)
+		if (user.standData.reason != null)
 		{
-			if ((user.standupBody.reason).Length > 0)
+			if ((user.standData.reason).Length > 0)
 			{
-				if (user.standupBody.chair == myCharId)
+				if (user.standData.chair == myCharId)
 				{
-					var quitReason = int.Parse(user.standupBody.reason);
+					var quitReason = int.Parse(user.standData.reason);
 					if (quitReason > 0)
 					{
-						GameManager.UIEffect(user.standupBody.reason, GameManager.MsgBoxType.enType_Tip, string.Empty);
+						GameManager.Show_Msg(user.standData.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
 					}
 				}
 			}
@@ -362,7 +362,7 @@ public partial class RootForPointGame : MonoBehaviour
 	void DeductChipsToPot(long num, GameObject _obj = null, bool isStartUI = false, float delayTime=0.1f, bool allin=false)
 	{	
 		if (_obj == null) {
-			_obj = GetMainPotChipRoot(false).transform.parent.gameObject;
+			_obj = GetAllinChipsText(false).transform.parent.gameObject;
 		}
 		if (_obj.GetComponent<RectTransform>().localScale == new Vector3(1,0,1)) {
 			_obj.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);				
@@ -390,27 +390,27 @@ public partial class RootForPointGame : MonoBehaviour
 				tailScore = tailScore % 10;
 			}
 			strBetInfo = "<color=#ffffff>  " + tips + " : </color>"+ headScore+"/"+tailScore;
-			ShowGameMessage(strBetInfo);
+			AddMoveHistory(strBetInfo);
 		} else {
 			strBetInfo = "<color=#ffffff>  " + tips + " : </color>";
 			switch (huType) {
 			case 2:
-				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_BIG_SERIES);
+				strBetInfo += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_BIG_SERIES);
 				break;
 			case 5:
-				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_SIX_GOD);
+				strBetInfo += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SIX_GOD);
 				break;
 			case 3:
-				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
+				strBetInfo += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
 				break;
 			case 4:
-				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
+				strBetInfo += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
 				break;
 			}
 
 			if (huType != 0)
 			{
-				ShowGameMessage(strBetInfo);
+				AddMoveHistory(strBetInfo);
 			}
 		}				
 
@@ -420,17 +420,17 @@ public partial class RootForPointGame : MonoBehaviour
 	{
 		UnityEngine.Debug.LogError("===============ProcessPlayerLayout=============");
 		// 自己为旁观的情况
-		if (WhetherIsOnlookers())
+		if (IsSpectator())
 		{
 			for (int index = 0; index < mGame4PlayerArray.Length; index++)
 			{
 				if (mSetOpenSet[mMaxPlayer, index] == 1)
 				{
-					mGame4PlayerArray[index].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
+					mGame4PlayerArray[index].SetMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
 				}
 			}
-			m_3DController.SwitchPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch);
-			SetPlayGameUI();
+			m_3DController.RefreshPlayerHistory(DominoProto.enPlayerMode.enPlayerMode_Watch);
+			RefreshSeatButtons();
 		}
 		else
 		{
@@ -438,11 +438,11 @@ public partial class RootForPointGame : MonoBehaviour
 			{
 				if (mSetOpenSet[mMaxPlayer, index] == 1)
 				{
-					mGame4PlayerArray[index].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Game, true);
+					mGame4PlayerArray[index].SetMode(DominoProto.enPlayerMode.enPlayerMode_Game, true);
 				}
 			}
-			m_3DController.SwitchPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Game);
-			SetPlayGameUI();
+			m_3DController.RefreshPlayerHistory(DominoProto.enPlayerMode.enPlayerMode_Game);
+			RefreshSeatButtons();
 		}
 	}
 
@@ -472,7 +472,7 @@ public partial class RootForPointGame : MonoBehaviour
 		{
 			if (mCheckCardEndTime > Time.realtimeSinceStartup && (mCheckCardEndTime - Time.realtimeSinceStartup - mCountSubTime <= mCountAllTime))
 			{
-				var cardCountdown = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_CHECK_CARD_TIME);
+				var cardCountdown = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_CHECK_CARD_TIME);
 				mCheckCardTimeText.text = cardCountdown.Replace(CHECK_CARD_KEY_TIME, Mathf.Ceil(mCheckCardEndTime - Time.realtimeSinceStartup).ToString());
 			}
 			else
@@ -484,16 +484,16 @@ public partial class RootForPointGame : MonoBehaviour
 
 	private void ShowStandupMoveHistory(string playerName)
 	{
-		string moveHisString = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_MOVEHISTORY_STANDUP);
+		string moveHisString = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_STANDUP);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, playerName);
-		ShowGameMessage(moveHisString);
+		AddMoveHistory(moveHisString);
 	}
 
 	private void PlayerStandupMove(string playerName)
 	{
-		string moveHisString = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_MOVEHISTORY_STANDUP);
+		string moveHisString = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_STANDUP);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, playerName);
-		ShowGameMessage(moveHisString);
+		AddMoveHistory(moveHisString);
 	}
 		
 
@@ -504,11 +504,11 @@ public partial class RootForPointGame : MonoBehaviour
 			UIPointPlayer player = null;
 			for (int i = 0; i < playerList.Length; ++i)
 			{
-				player = FindPlayerByID(playerList[i].playerid);
+				player = GetPointPlayerByPlayerId(playerList[i].playerid);
 				if (player != null)
 				{
-					player.SetGlod(playerList[i].totalJetton);
-					m_3DController.SetPlayerGlod(player.GetChair(), playerList[i].totalJetton);
+					player.SetCoin(playerList[i].totalJetton);
+					m_3DController.SetPlayerTableChip(player.ChairID, playerList[i].totalJetton);
 				}
 			}
 		}
@@ -522,39 +522,39 @@ public partial class RootForPointGame : MonoBehaviour
 
 	void ProcessNotify(int moduleId, object param)
 	{
-		var info = (GameNotifyParam)param;
+		var info = (PBEvent)param;
 		bool flag = false;
-		switch (info.cmdId){
+		switch (info.type){
 		case 14:{
-				flag = (this.SetInterruptId(info.roomEnter.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.LastHaichiData.logicSeq));
 			}
 			break;
 		case 7:{
-				flag = (this.SetInterruptId(info.potListInfo.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.StartCmdResultData.logicSeq));
 			}
 			break;
 		case 1:{
-				flag = (this.SetInterruptId(info.gameStart.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.CallPlayerData.logicSeq));
 			}
 			break;
 		case 2:{
-				flag = (this.SetInterruptId(info.seatSit.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.CheckPlayerData.logicSeq));
 			}
 			break;
 		case 3:{
-				flag = (this.SetInterruptId(info.playEvent.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.FoldPlayerData.logicSeq));
 			}
 			break;
 		case 4:{
-				flag = (this.SetInterruptId(info.potUpdate.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.GameTurnData.logicSeq));
 			}
 			break;
 		case 5:{
-				flag = (this.SetInterruptId(info.gameResult.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.PotListData.logicSeq));
 			}
 			break;
 		case 12:{
-				flag = (this.SetInterruptId(info.potList.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.CompCardsResultData.logicSeq));
 			}
 			break;
 		}
@@ -562,44 +562,41 @@ public partial class RootForPointGame : MonoBehaviour
 		{
 			return;
 		}
-		switch (info.cmdId){
+		switch (info.type){
 		case 14:{
-				this.ProcessGameStart(info.roomEnter);
+				this.HandleSCSUBSSENDHANDCARD(info.LastHaichiData);
 			}
 			break;
 		case 7:{
-				this.RcvWardSuccMessage(info.potListInfo);
+				this.ProcessGameStart(info.StartCmdResultData);
 			}
 			break;
 		case 1:{
-				this.ProcessGameStart(info.gameStart);
+				this.ProcessPlayerBetType(info.CallPlayerData);
 			}
 			break;
+		case 2:
 		case 3:{
-				this.ProcessPlayerBetType(info.playEvent);
+				this.ProcessPlayerBetType(info.type == 2 ? info.CheckPlayerData : info.FoldPlayerData);
 			}
 			break;
 		case 4:{
-				this.ProcessPotUpate(info.potUpdate, true);
+				this.HandleSCSUBSNOTICEBET(info.GameTurnData);
 			}
 			break;
 		case 5:{
-				this.ProcessGameResult(info.gameResult);
+				this.GameMessageHandler(info.PotListData);
 			}
 			break;
 		case 12:{
-				this.GameMessageHandler(info.potList);
+				this.ProcessCompCardsRes(info.CompCardsResultData);
 			}
 			break;
 		case 16:{
-				this.ProcessShowHandCardsRes(info.poolDivide);
+				this.RcvWardSuccMessage(info.ShowCardsData);
 			}
 			break;
 		}
-	}
-
-	public void SetChatPageIsChat(bool state) {
-		mChatPageIsChat = state;
 	}
 
 	public Sprite GetPokerPhotoPath(int data)
@@ -610,34 +607,34 @@ public partial class RootForPointGame : MonoBehaviour
 	//显示移动历史，可以用来为定制化添加色彩信息
 	void ShowBetTypeTips(string pName, int betType, long num)
 	{
-		LocalString.ID localName;
+		LocKey localName;
 		if (betType == 1)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_FORD;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_FORD;
 		}
 		else if (betType == 2)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_CHECK;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_CHECK;
 		}
 		else if (betType == 3)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_ALLIN;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_ALLIN;
 		}
 		else if (betType == 4)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_CALL;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_CALL;
 		}
 		else if (betType == 8)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_RAISE;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_RAISE;
 		}
 		else if (betType == 5)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_BET;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_BET;
 		}
 		else if (betType == 7)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_BLIND;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_BLIND;
 		} else {
 			UnityEngine.Debug.LogError("Wrong!!! no BetType:" + betType);
 			return;
@@ -646,6 +643,6 @@ public partial class RootForPointGame : MonoBehaviour
         string moveHisString = LocManager.GetInstance().GetText(localName);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, pName);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_MONEY, num.ToString());
-		ShowGameMessage(moveHisString);
+		AddMoveHistory(moveHisString);
 	}
 }

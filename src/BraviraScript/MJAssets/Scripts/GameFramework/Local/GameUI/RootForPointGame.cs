@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DominoProto;
-using FenbeNexCommon.CommonData;
+using System.Collections;
 using ClientProto;
 using DG.Tweening;
 using UnityEngine;
@@ -234,7 +234,7 @@ public partial class RootForPointGame : MonoBehaviour
     /// 跑马灯
     /// </summary>
     [SerializeField]
-    UIBroadcast mBroadcast;
+    UIBroadcastForVertical mBroadcast;
 
     /// <summary>
     /// 购买第一回合的检查结束后弹出游标框
@@ -309,13 +309,13 @@ public partial class RootForPointGame : MonoBehaviour
     void RemoveButtonListener()
     {
         // 返回
-        mBackButton.onClick.RemoveListener(__Back);
+        mBackButton.onClick.RemoveListener(HandleBackButtonClick);
         // 聊天
-        mChatButton.onClick.RemoveListener(__Chat);
+        mChatButton.onClick.RemoveListener(HandleChatButtonClick);
         // 奖池
-        mJackpotButton.onClick.RemoveListener(__Jackpot);
+        mJackpotButton.onClick.RemoveListener(HandleJackpotButtonClick);
         // 走势历史
-        mHistoryButton.onClick.RemoveListener(__History);
+        mHistoryButton.onClick.RemoveListener(HandleHistoryButtonClick);
         // 加码
         mAddChipsButton.onClick.RemoveListener(__AddChips);
     }
@@ -451,10 +451,10 @@ public partial class RootForPointGame : MonoBehaviour
 
     void OnEnable()
     {
-        mBackButton.onClick.AddListener(__Back);
-        mChatButton.onClick.AddListener(__Chat);
-        mJackpotButton.onClick.AddListener(__Jackpot);
-        mHistoryButton.onClick.AddListener(__History);
+        mBackButton.onClick.AddListener(HandleBackButtonClick);
+        mChatButton.onClick.AddListener(HandleChatButtonClick);
+        mJackpotButton.onClick.AddListener(HandleJackpotButtonClick);
+        mHistoryButton.onClick.AddListener(HandleHistoryButtonClick);
         mAddChipsButton.onClick.AddListener(__AddChips);
         mGame4ChipsText.text = "0";
         curChipsLevel = 0;
@@ -462,10 +462,10 @@ public partial class RootForPointGame : MonoBehaviour
 
     void OnDisable()
     {
-        mBackButton.onClick.RemoveListener(__Back);
-        mChatButton.onClick.RemoveListener(__Chat);
-        mJackpotButton.onClick.RemoveListener(__Jackpot);
-        mHistoryButton.onClick.RemoveListener(__History);
+        mBackButton.onClick.RemoveListener(HandleBackButtonClick);
+        mChatButton.onClick.RemoveListener(HandleChatButtonClick);
+        mJackpotButton.onClick.RemoveListener(HandleJackpotButtonClick);
+        mHistoryButton.onClick.RemoveListener(HandleHistoryButtonClick);
         mAddChipsButton.onClick.RemoveListener(__AddChips);
     }
 
@@ -523,32 +523,32 @@ public partial class RootForPointGame : MonoBehaviour
     {
         int vMyChair = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
         int i = GetMaxTablePostion(vMyChair);
-        m_3DController.SetSelfPos(i);
+        m_3DController.RotateChairMap(i);
 
         InitPlayers();
         mGamePlayerList.Clear();
 
         for (int j = i; j < mMaxPlayer; j++)
         {
-            mGamePlayerList.Add(GetPointUIPlayerByIndex(j));
+            mGamePlayerList.Add(GetBaseShowPlayer(j));
         }
         for (int j = 0; j < i; j++)
         {
-            mGamePlayerList.Add(GetPointUIPlayerByIndex(j));
+            mGamePlayerList.Add(GetBaseShowPlayer(j));
         }
 
         for (int j = 0; j < mGamePlayerList.Count; j++)
         {
-            m_3DController.SetPlayerData(j);
-            mGamePlayerList[j].InitDataFirst(null, j, mRoomID);
+            m_3DController.ClearSeat(j);
+            mGamePlayerList[j].SetMember(null, j, mRoomID);
         }
         SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
 
         RoomMember[] vGroup = vEnterData.memberlist;
         for (int j = 0; j < vGroup.Length; j++)
         {
-            mGamePlayerList[vGroup[j].chair].InitDataFirst(vGroup[j], vGroup[j].chair, mRoomID);
-            m_3DController.SetPlayerBtn(vGroup[j]);
+            mGamePlayerList[vGroup[j].chair].SetMember(vGroup[j], vGroup[j].chair, mRoomID);
+            m_3DController.SetRoomMember(vGroup[j]);
         }
     }
 
@@ -574,7 +574,7 @@ public partial class RootForPointGame : MonoBehaviour
     {
         for (int i = 0; i < mGame4PlayerArray.Length; i++)
         {
-            mGame4PlayerArray[i].SetShow(false);
+            mGame4PlayerArray[i].SetMode(mGame4PlayerArray[i].IsSelf ? enPlayerMode.enPlayerMode_Game : enPlayerMode.enPlayerMode_Watch, false);
         }
     }
 
@@ -587,16 +587,16 @@ public partial class RootForPointGame : MonoBehaviour
         List<int> vtvalue = new List<int>();
         for (int i = mZhuangJiaChair + 1; i < mGamePlayerList.Count; i++)
         {
-            if (mGamePlayerList[i].GetIsSeating() && !mGamePlayerList[i].GetIsBrokeCoin())
+            if (mGamePlayerList[i].IsInGame() && !mGamePlayerList[i].IsPlayerFold)
             {
-                vtvalue.Add(mGamePlayerList[i].GetChair());
+                vtvalue.Add(mGamePlayerList[i].ChairID);
             }
         }
         for (int i = 0; i < mZhuangJiaChair + 1; i++)
         {
-            if (mGamePlayerList[i].GetIsSeating() && !mGamePlayerList[i].GetIsBrokeCoin())
+            if (mGamePlayerList[i].IsInGame() && !mGamePlayerList[i].IsPlayerFold)
             {
-                vtvalue.Add(mGamePlayerList[i].GetChair());
+                vtvalue.Add(mGamePlayerList[i].ChairID);
             }
         }
         int moveTime;
@@ -622,7 +622,7 @@ public partial class RootForPointGame : MonoBehaviour
         if (c)
             mCheckCardEndTime = -1f;
         int waitTime = moveTime - vmoney;
-        m_3DController.DealCard(vtvalue.ToArray(), a, value, space, waitTime, c);
+        m_3DController.DealCards(vtvalue.ToArray(), a, value, space, waitTime, c);
     }
 
     /// <summary>
@@ -694,13 +694,13 @@ public partial class RootForPointGame : MonoBehaviour
 
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
-            mGamePlayerList[i].ResetCompareCard();
+            mGamePlayerList[i].ClearPokerState();
         }
         for (int i = 0; i < tmpPlayerList.Length; i++)
         {
             if (vUserAccountId != tmpPlayerList[i].CharId)
             {
-                m_3DController.SetCardValue(tmpPlayerList[i].CharId, tmpPlayerList[i].holeCards, true);
+                m_3DController.SetHandCards(tmpPlayerList[i].CharId, tmpPlayerList[i].holeCards, true);
 
             }
         }
@@ -796,18 +796,18 @@ public partial class RootForPointGame : MonoBehaviour
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
             //集体摘牌  重置
-            m_3DController.ResetHoleCardAction(i);
-            mGamePlayerList[i].HoleCardReset();
+            m_3DController.MoveCardToMid(i);
+            mGamePlayerList[i].ResetPokers();
 
         }
 
         UIPointPlayer vMyPlayer = null;
         for (int j = 0; j < cmpPlayerList.Length; j++)
         {
-            vMyPlayer = GetPlayerById(cmpPlayerList[j].playerid);
+            vMyPlayer = GetPointPlayerByPlayerId(cmpPlayerList[j].playerid);
             if (vMyPlayer != null)
             {
-                vMyPlayer.ActionAfterPot(a);
+                vMyPlayer.ShowPotResult(a);
                 long gold = cmpPlayerList[j].winJetton;
                 long total = cmpPlayerList[j].totalJetton;
 
@@ -815,11 +815,11 @@ public partial class RootForPointGame : MonoBehaviour
 
                 if (mAllGameChip < 0)
                     mAllGameChip = 0;
-                SetTextProperty(mAllGameChip, mTableJackPotText, true, false, null, 0.5f);
+                StartTextFloatAni(mAllGameChip, mTableJackPotText, true, false, null, 0.5f);
 
                 //胜利金币增加音效
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_GET_CHIPS);
-                m_3DController.WinChip(vMyPlayer.GetChair(), gold, total, cmpPlayerList[j].feeJetton, true);
+                m_3DController.WinChips(vMyPlayer.ChairID, gold, total, cmpPlayerList[j].feeJetton, true);
             }
         }
 
@@ -858,14 +858,14 @@ public partial class RootForPointGame : MonoBehaviour
 
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
-            mGamePlayerList[i].RemoveWaitTime();
+            mGamePlayerList[i].SetPokerFlag(false);
         }
         for (int i = 0; i < cmpPlayerList.Length; i++)
         {
-            vMyPlayer = GetPlayerById(cmpPlayerList[i].playerid);
+            vMyPlayer = GetPointPlayerByPlayerId(cmpPlayerList[i].playerid);
             if (vMyPlayer != null)
             {
-                vMyPlayer.EndResultOne(cmpPlayerList[i], vAllKeyCard);
+                vMyPlayer.ShowCompare(cmpPlayerList[i], vAllKeyCard);
             }
         }
     }
@@ -878,8 +878,8 @@ public partial class RootForPointGame : MonoBehaviour
         if (mIsStartPlayResult)
         {
             mGameResultControl.Stop();
-            ResetResultShow();
-            m_3DController.ShowResult(false);
+            CleanUpTableResult();
+            m_3DController.Check_ShowResultEffect(false);
             m_3DController.ResetTable(true);
         }
     }
@@ -891,21 +891,21 @@ public partial class RootForPointGame : MonoBehaviour
     {
         int vChair = vAddChips.iCharId;
         int vMyId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
-        AddChipsHistory(mGamePlayerList[vChair].GetPlayerName(), vAddChips.addToJetton);
+        AddChipsMoveHistory(mGamePlayerList[vChair].GetName(), vAddChips.addToJetton);
         RefreshAddChipsButton(false);
-        m_3DController.ResetHoleCardAction(vChair);
+        m_3DController.MoveCardToMid(vChair);
         if (vMyId == vChair)
         {
             FixRoomTexasInfo vRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
             if (vRoomInfo.maxGold <= vAddChips.addToJetton)
             {
-                SetButtonEnable(mAddChipsButton, false);
-                UIPageMgr.ClosePage(UIPageMgr.TakeCoinPage());
+                SetActiveSafe(mAddChipsButton, false);
+                UIManager.RemovePageByName(UIManager.S_TAKE_COIN);
             }
             LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(vAddChips.allPacketJetton);
         }
-        mGamePlayerList[vChair].SetJetton(vAddChips.addToJetton, false);
-        m_3DController.RefreshCarry(vChair, vAddChips.allPacketJetton);
+        mGamePlayerList[vChair].SetCoin(vAddChips.addToJetton, false);
+        m_3DController.SetPlayerTableChip(vChair, vAddChips.allPacketJetton);
     }
 
     /// <summary>
@@ -946,9 +946,9 @@ public partial class RootForPointGame : MonoBehaviour
         return GetAllinChipsText(vNew);
     }
 
-    void UserBeamOnHandle(NormalResult a)
+    void UserBeamOnHandle(SocketPackage a)
     {
-        UIPageMgr.ClosePage(UIPageMgr.SeatPage());
+        UIManager.RemovePageByName(UIManager.S_TAKE_COIN);
     }
 
     /// <summary>
@@ -965,14 +965,14 @@ public partial class RootForPointGame : MonoBehaviour
         {
             return;
         }
-        long vJetton = mGamePlayerList[vMyId].GetJetton();
-        GameObject vPage = UIPageMgr.OpenPage(UIPageMgr.TakeCoinPage(), false);
+        long vJetton = mGamePlayerList[vMyId].GetCoin();
+        GameObject vPage = UIManager.OpenPage(UIManager.S_TAKE_COIN, false);
         if (vPage != null)
         {
             UITakeCoinPage vTakeCoin = vPage.GetComponent<UITakeCoinPage>();
             if (vTakeCoin != null)
             {
-                vTakeCoin.InitData(vCoin, vRoomInfo.minGold, vRoomInfo.maxGold, vEnterData.gameid, mRoomID, 2, -1, false, vJetton);
+                vTakeCoin.InitTakeCoinPage(vCoin, vRoomInfo.minGold, vRoomInfo.maxGold, vEnterData.gameid, mRoomID, 2, -1, false, vJetton);
             }
         }
     }

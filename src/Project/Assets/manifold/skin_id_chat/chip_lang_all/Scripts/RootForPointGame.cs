@@ -16,16 +16,16 @@ public partial class RootForPointGame : MonoBehaviour
         var locallst = new List<int>();
         for (int i = mZhuangJiaChair + 1; i < mGamePlayerList.Count; i++)
         {
-            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsFolded())
+            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsPlayerFold)
             {
-                locallst.Add(mGamePlayerList[i].GetPlayerChairId());
+                locallst.Add(mGamePlayerList[i].ChairID);
             }
         }
         for (int i = 0; i < mZhuangJiaChair + 1; i++)
         {
-            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsFolded())
+            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsPlayerFold)
             {
-                locallst.Add(mGamePlayerList[i].GetPlayerChairId());
+                locallst.Add(mGamePlayerList[i].ChairID);
             }
         }
 
@@ -58,21 +58,21 @@ public partial class RootForPointGame : MonoBehaviour
 
         int lastpostindex = countstarttime - delaytime;
 
-        m_3DController.Check_ShowHandCards(locallst.ToArray(), cardsList, countsttime, delaytiem1, lastpostindex,
+        m_3DController.DealCards(locallst.ToArray(), cardsList, countsttime, delaytiem1, lastpostindex,
             isreconnect);
     }
     
     public void OnResultShowJackPotWin(DominoProto.JackpotRes vo9)
     {
         Debug.LogError("showJackPotWin");
-        GameObject objToggle = UIManager.OpenPage(PageManager.WinJackpotPage, false);
+        GameObject objToggle = UIManager.OpenPage(UIManager.S_POINT_WINJACKPOT, false);
         if (objToggle != null)
         {
             var jackpotWIn = objToggle.GetComponent<UIPointWinJackpotPage>();
             if (jackpotWIn != null)
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_JACKPOT);
-                jackpotWIn.ShowWinJackpot(vo9.winJetton, 3f);
+                jackpotWIn.OnShowJackpotPage(vo9.winJetton, 3f);
             }
         }
     }
@@ -83,7 +83,7 @@ public partial class RootForPointGame : MonoBehaviour
         {
             if (mEscapeMessageBox == null)
             {
-                javaShowAlert();
+                EscapeExitMessageBox();
             }
         }
         if (Time.time > mNextQueryJeackPotTime)
@@ -100,7 +100,7 @@ public partial class RootForPointGame : MonoBehaviour
             if (mCheckCardEndTime > Time.realtimeSinceStartup &&
                 (mCheckCardEndTime - Time.realtimeSinceStartup) - mCountSubTime <= mCountAllTime)
             {
-                string loctext = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(Utils.KEY_GAME5_CHECK_CARD_TIME);
+                string loctext = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_CHECK_CARD_TIME);
                 mCheckCardTimeText.text = loctext.Replace(CHECK_CARD_KEY_TIME,
                     Mathf.Ceil(mCheckCardEndTime - Time.realtimeSinceStartup).ToString());
             }
@@ -115,7 +115,7 @@ public partial class RootForPointGame : MonoBehaviour
     {
         for (int i = 0; i < mGamePlayerList.Count; ++i)
         {
-            if (mGamePlayerList[i].gameObject.activeSelf && mGamePlayerList[i].GetPlayerId() == playerId)
+            if (mGamePlayerList[i].gameObject.activeSelf && mGamePlayerList[i].GetID() == playerId)
             {
                 return mGamePlayerList[i];
             }
@@ -136,13 +136,13 @@ public partial class RootForPointGame : MonoBehaviour
         int mLocalChairId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
-            mGamePlayerList[i].CleanUpOthersPoker();
+            mGamePlayerList[i].ClearPokerState();
         }
         for (int i = 0; i < CmpArray.Length; i++)
         {
             if (mLocalChairId != CmpArray[i].CharId)
             {
-                m_3DController.Check_UpdateOtherPokers(CmpArray[i].CharId, CmpArray[i].holeCards, true);
+                m_3DController.SetHandCards(CmpArray[i].CharId, CmpArray[i].holeCards, true);
             }
         }
     }
@@ -190,7 +190,7 @@ public partial class RootForPointGame : MonoBehaviour
             mGameResultControl.Stop();
             CleanUpTableResult();
             m_3DController.Check_ShowResultEffect(false);
-            m_3DController.Check_ResetTable(true);
+            m_3DController.ResetTable(true);
         }
     }
 
@@ -211,7 +211,7 @@ public partial class RootForPointGame : MonoBehaviour
         {
             mBackAnimator.Play("ui_quan", 0, 0f);
         }
-        GameObject backPageGo = UGUIHelper.OpenPage(LMMonoSingleton<UGUIHelper>.GetInstance().GetBackPage());
+        GameObject backPageGo = UIManager.OpenPage(UIManager.S_POINT_BACK, false);
         if (backPageGo != null)
         {
             var backPage = backPageGo.GetComponent<UIPointBackPage>();
@@ -228,19 +228,19 @@ public partial class RootForPointGame : MonoBehaviour
         switch (roomType)
         {
             case RoomType.enRoomType_Smallest:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_SAMLLEST);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLLEST);
                 break;
             case RoomType.enRoomType_Small:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_SAMLL);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLL);
                 break;
             case RoomType.enRoomType_Medium:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_MEDIUM);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_MEDIUM);
                 break;
             case RoomType.enRoomType_Large:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_LARGE);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_LARGE);
                 break;
             case RoomType.enRoomType_VIP:
-                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_ROOMLIST_TAP_VIP);
+                name = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_VIP);
                 break;
         }
         return name;
@@ -249,14 +249,14 @@ public partial class RootForPointGame : MonoBehaviour
     public void HandleSCSUBJACKPOTWIN(DominoProto.JackpotRes msg)
 	{
 		Debug.LogError ("showJackPotWin");
-		GameObject objToggle = UIManager.OpenPage(PageManager.WinJackpotPage, false);
+		GameObject objToggle = UIManager.OpenPage(UIManager.S_POINT_WINJACKPOT, false);
 		if (objToggle != null)
 		{
 			var effect_winjackpot = objToggle.GetComponent<UIPointWinJackpotPage> ();
 			if (effect_winjackpot != null) 
 			{
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_JACKPOT);
-                effect_winjackpot.ShowWinJackpot( msg.winJetton, 3f);
+                effect_winjackpot.OnShowJackpotPage( msg.winJetton, 3f);
 			}
 		}
 	}
@@ -284,19 +284,19 @@ public partial class RootForPointGame : MonoBehaviour
                 {
                     if (msg.gamePlayingStatus == 2)
                     {
-                        m_3DController.Check_SetOtherPokersState(msg.chairStatusList[i].charId, null, 3);
+                        m_3DController.SetCardShow(msg.chairStatusList[i].charId, null, 3);
                     }
                     else if (msg.gamePlayingStatus == 3)
                     {
-                        m_3DController.Check_SetOtherPokersState(msg.chairStatusList[i].charId, null, 3);
+                        m_3DController.SetCardShow(msg.chairStatusList[i].charId, null, 3);
                     }
                     else if (msg.gamePlayingStatus == 4)
                     {
-                        m_3DController.Check_SetOtherPokersState(msg.chairStatusList[i].charId, null, 4);
+                        m_3DController.SetCardShow(msg.chairStatusList[i].charId, null, 4);
                     }
                     else if(msg.gamePlayingStatus == 9)
                     {
-                        m_3DController.Check_SetOtherPokersState(msg.chairStatusList[i].charId, null, 4);
+                        m_3DController.SetCardShow(msg.chairStatusList[i].charId, null, 4);
                     }
                 }
             }
@@ -305,7 +305,7 @@ public partial class RootForPointGame : MonoBehaviour
 
     void javaMsg_onJackpot(int code, object msg)
     {
-        javaShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKeys.KEY_GAME4_BUY_JACKPOT_TIPS_3));
+        ShowCommonTipsUI(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_BUY_JACKPOT_TIPS_3));
     }
     
     void IsOpenLight(bool vqd)
@@ -352,7 +352,7 @@ public partial class RootForPointGame : MonoBehaviour
     {
         for (int i = 0; i < mGame4PlayerArray.Length; i++)
         {
-            mGame4PlayerArray[i].CleanUpPlayerWin();
+            mGame4PlayerArray[i].ResetPokers();
         }
     }
 
@@ -361,28 +361,14 @@ public partial class RootForPointGame : MonoBehaviour
         return mLogicSeq;
     }
 
-    public bool IsZhuangJia(int result)
-    {
-        if (result < 0)
-        {
-            return false;
-        }
-        if (result == mZhuangJiaChair)
-        {
-            return true;
-        }
-
-        return false;
-    }
-
     void OnBackLobbyMessageBoxResult(MessageBoxResult result)
     {
         UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
         if (result == MessageBoxResult.OK)
         {
             LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_DominoPage);
-            LMMonoSingleton<GameManager>.GetInstance().SetLastGameId(mGameID);
-            UIManager.OpenPage(PageManager.LobbyLoadingPage, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetCurGameId(mGameID);
+            UIManager.OpenPage(UIManager.S_NETTIPSPAGE_DUOMINO, false);
             string json = JsonUtility.ToJson(new CS_CMD_ROOM_BACKLOBBY { cmd = 32 });
             Network.SendDataToNetwork(json, false);
         }
@@ -392,9 +378,9 @@ public partial class RootForPointGame : MonoBehaviour
     {
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
-            if (mGamePlayerList[i].gameObject.activeSelf && mGamePlayerList[i].GetPlayerId() == msg.body.playerId)
+            if (mGamePlayerList[i].gameObject.activeSelf && mGamePlayerList[i].GetID() == msg.body.playerId)
             {
-                mGamePlayerList[i].ShowChat(msg.body.content.type == 3, msg.body.content.tent, mEmojAllSpriteLists);
+                mGamePlayerList[i].ShowTalk(msg.body.content.type == 3, msg.body.content.tent, mEmojAllSpriteLists);
             }
         }
     }
@@ -446,33 +432,33 @@ public partial class RootForPointGame : MonoBehaviour
             int seatIndex = mCurSitNum;
             for (int i = 0; i < mGame4PlayerArray.Length && mCurSitNum != -1; i++)
             {
-                mGame4PlayerArray[i].SetSeatIndex(seatIndex, -1);
+                mGame4PlayerArray[i].UpdatePosition(seatIndex, -1);
                 seatIndex++;
                 seatIndex = seatIndex > mMaxTableCapatily - 1 ? 0 : seatIndex;
             }
             for (int i = 0; i < mMaxTableCapatily && mCurSitNum != -1; i++)
             {
-                mGame4PlayerArray[i].RefreshSeat();
+                mGame4PlayerArray[i].Refresh();
             }
         }
         else
         {
             for (int i = 0; i < mMaxTableCapatily && mCurSitNum != -1; i++)
             {
-                mGame4PlayerArray[i].ResetSeat();
+                mGame4PlayerArray[i].UpdatePosition();
             }
-            SetTablePlayerCount(enterBody.roomInfo.maxmember);
-            InitSeats();
+            InitTableCapacity(enterBody.roomInfo.maxmember);
+            Test5MList();
         }
         if (mTurnBar != null)
         {
-            mTurnBar.ResetBar();
+            mTurnBar.HideTurn();
         }
         if (mUserBar != null)
         {
-            mUserBar.ResetBar();
+            mUserBar.OnUserNextRound();
         }
-        StopCountDown();
+        SetCountDownStart(false);
         if (mCheckCardCor != null)
         {
             StopCoroutine(mCheckCardCor);
@@ -513,12 +499,12 @@ public partial class RootForPointGame : MonoBehaviour
                 }
             }
         }
-        UIManager.RemovePageByName(PageManager.RoomLoadingPage);
-        UGUIHelper.ClosePage(LMMonoSingleton<UGUIHelper>.GetInstance().GetChatPage());
-        UGUIHelper.ClosePage(LMMonoSingleton<UGUIHelper>.GetInstance().GetJackpotPage());
+        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
+        UIManager.RemovePageByName(UIManager.S_POINT_CHAT);
+        UIManager.RemovePageByName(UIManager.S_POINT_JACKPOT);
         if (enterBody.isReconnect)
         {
-            javaShowTip(LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(Utils.KEY_GAME5_REVERT_OVER));
+            ShowCommonTipsUI(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_REVERT_OVER));
         }
 
         FixRoomInfo roomInfo = enterBody.roomInfo;
@@ -554,29 +540,29 @@ public partial class RootForPointGame : MonoBehaviour
             roomIdText = roomId.ToString();
         }
         mTypeText.text = GetRoomTypeName((RoomType)roomInfo.roomtype) + " " + roomIdText;
-        mChipsText.text = NumberFormatter.FormatChips(texasInfo.smallStake);
+        mChipsText.text = GameDrawGold.NumToStrWithComma(texasInfo.smallStake);
         mSmallBlind = texasInfo.smallStake;
         mMaxPlayer = roomInfo.maxmember;
         mGameID = enterBody.gameid;
         mRoomID = enterBody.roomid;
         if (mGame4BuyJackpot != null)
         {
-            mGame4BuyJackpot.SetBuyJackpotValues(texasInfo.buyjackpot1, texasInfo.buyjackpot2, texasInfo.buyjackpot3);
+            mGame4BuyJackpot.SetBuyJackpotMoney(texasInfo.buyjackpot1, texasInfo.buyjackpot2, texasInfo.buyjackpot3);
         }
         SetCountDownStart(enterBody.isCountDownStart);
         for (int i = 0; i < mGame4PlayerArray.Length; i++)
         {
             if (mSetOpenSet[mMaxPlayer, i] == 1)
             {
-                mGame4PlayerArray[i].SetPlayerMode(PlayerMode.enPlayerMode_Default, false);
+                mGame4PlayerArray[i].SetMode(DominoProto.enPlayerMode.enPlayerMode_Default, false);
             }
         }
-        m_3DController.Check_SetPlayerMode(PlayerMode.enPlayerMode_Default);
+        m_3DController.RefreshPlayerHistory(DominoProto.enPlayerMode.enPlayerMode_Default);
         mLogicSeq = texasInfo.gameStatus.logicSeq;
-        InitRoomMembers(enterBody);
+        ProcessLayOut(enterBody);
         Debug.LogError("isContDownStart:" + enterBody.isCountDownStart);
         RestoreGameStatus(texasInfo.gameStatus, enterBody.isCountDownStart);
-        RefreshTableChips();
+        SetTablePotValue(mAllGameChip);
     }
 
     void CloseSeatPageIfSeated()
@@ -584,7 +570,7 @@ public partial class RootForPointGame : MonoBehaviour
         int localChairId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
         if (localChairId >= 0)
         {
-            UIManager.RemovePageByName(PageManager.GetSeatPage());
+            UIManager.RemovePageByName(UIManager.S_TAKE_COIN);
         }
     }
 
@@ -636,9 +622,9 @@ public partial class RootForPointGame : MonoBehaviour
 
     void HandleSCSUBSNOTICEBET(DominoProto.SC_SUBS_NOTICE_BET msg)
     {
-        StopCountDown();
+        SetCountDownStart(false);
         m_3DController.Check_StopAllTimers();
-        mGame4PlayerArray[0].HideOperateTip();
+        mGame4PlayerArray[0].ShowMessage(string.Empty);
         int chairId = msg.iCharId;
         int remainSec = msg.remaindSec;
         int localChairId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
@@ -646,11 +632,11 @@ public partial class RootForPointGame : MonoBehaviour
         mCheckCardEndTime = Time.realtimeSinceStartup - 1f;
         if (localChairId == chairId)
         {
-            javaShowTip(GetNoticeBetTip(msg));
+            ShowCommonTipsUI(GetBetTypeName(msg));
         }
         if (remainSec > 0)
         {
-            m_3DController.Check_StartTimer(chairId, remainSec, remainSec);
+            m_3DController.UpdatePlayerBet(chairId, remainSec, remainSec);
         }
         if (localChairId == chairId)
         {
@@ -660,8 +646,8 @@ public partial class RootForPointGame : MonoBehaviour
             }
             if (mTurnBar != null)
             {
-                long betJetton = mGamePlayerList[chairId].GetBetJetton();
-                long jetton = mGamePlayerList[chairId].GetJetton();
+                long betJetton = mGamePlayerList[chairId].GetTurnChip();
+                long jetton = mGamePlayerList[chairId].GetCoin();
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_TRUN_ON);
                 mTurnBar.ShowTurn(msg, betJetton, jetton);
             }
@@ -692,21 +678,21 @@ public partial class RootForPointGame : MonoBehaviour
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(6, OnRoomInfoNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, OnGoldChangeNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, ProcessNotify);
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(10, OnChatNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(12, OnJackpotNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(13, OnSeatChangeNotify);
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, OnPauseNotify);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(12, javaMsg_onJackpot);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(13, ProcessStandupUpdate);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, Clean);
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(4, OnNetErrorNotify);
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(16, OnNetErrorNotify);
         }
         if (mGameResultControl != null)
         {
-            mGameResultControl.OnShowPlayerCard -= OnResultShowPlayerCard;
-            mGameResultControl.OnShowPot -= OnResultShowPot;
+            mGameResultControl.OnShowPlayerCard -= HandleSCSUBSCOMPCARDSRES;
+            mGameResultControl.OnShowPot -= Pot;
             mGameResultControl.OnEnd -= OnResultEnd;
             mGameResultControl.OnShowJackPotWin -= OnResultShowJackPotWin;
-            mGameResultControl.OnSetFinalJetton -= SetResultFinalJetton;
+            mGameResultControl.OnSetFinalJetton -= SC_SetPlayerGold;
         }
         mPlayerFivePtn = null;
         mPlayerSevenPtn = null;
@@ -797,14 +783,6 @@ public partial class RootForPointGame : MonoBehaviour
         return false;
     }
 
-    void AddChipsMoveHistory(string playerName, long money)
-    {
-        string history = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(Utils.KEY_GAME5_MOVEHISTORY_ADDCHIPS);
-        history = history.Replace(MOVEHIS_KEY_NAME, playerName);
-        history = history.Replace(MOVEHIS_KEY_MONEY, money.ToString());
-        AddMoveHistory(history);
-    }
-
     static void OnDealerMoveAnimEnd()
     {
         print("-----------D切换位置动画播放完毕-----------");
@@ -812,7 +790,7 @@ public partial class RootForPointGame : MonoBehaviour
 
     void HandleSCSUBSSENDHANDCARD(DominoProto.SC_SUBS_SEND_HAND_CARD msg)
     {
-        StopCountDown();
+        SetCountDownStart(false);
         if (msg.isFirstTurn)
         {
             SetCountDownStart(false);
@@ -821,16 +799,16 @@ public partial class RootForPointGame : MonoBehaviour
         var locallst = new List<int>();
         for (int i = mZhuangJiaChair + 1; i < mGamePlayerList.Count; i++)
         {
-            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsFolded())
+            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsPlayerFold)
             {
-                locallst.Add(mGamePlayerList[i].GetPlayerChairId());
+                locallst.Add(mGamePlayerList[i].ChairID);
             }
         }
         for (int i = 0; i < mZhuangJiaChair + 1; i++)
         {
-            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsFolded())
+            if (mGamePlayerList[i].IsPlaying() && !mGamePlayerList[i].IsPlayerFold)
             {
-                locallst.Add(mGamePlayerList[i].GetPlayerChairId());
+                locallst.Add(mGamePlayerList[i].ChairID);
             }
         }
         int startIndex;
@@ -845,7 +823,7 @@ public partial class RootForPointGame : MonoBehaviour
             startIndex = 3;
             delay = 1;
         }
-        m_3DController.Check_ShowHandCards(locallst.ToArray(), msg.cardList, startIndex, delay, 0, msg.isFirstTurn);
+        m_3DController.DealCards(locallst.ToArray(), msg.cardList, startIndex, delay, 0, msg.isFirstTurn);
     }
 
     public void SetChatPageIsChat(bool isChat)
