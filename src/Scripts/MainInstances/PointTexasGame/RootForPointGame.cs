@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using DominoProto;
@@ -32,7 +33,7 @@ public partial class RootForPointGame : MonoBehaviour
 				}
 
 				// 更新边池3D
-				m_3DController.UpdateSidePotAmount(i, par.potShow[i]);
+				m_3DController.SetPoolChips(i, par.potShow[i]);
 			}
 		}
 
@@ -72,7 +73,7 @@ public partial class RootForPointGame : MonoBehaviour
 			}, false);
 		}
 
-		m_3DController.StartSidePotAmount(_mainPotIndex, par.potShow[_mainPotIndex], true, delegate() {
+		m_3DController.CollectToPool(_mainPotIndex, par.potShow[_mainPotIndex], true, delegate() {
 			// 添加新增筹码作为边池的动画
 			for (int i = 0; i < par.potList.Length; ++i)
 			{
@@ -644,5 +645,123 @@ public partial class RootForPointGame : MonoBehaviour
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, pName);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_MONEY, num.ToString());
 		AddMoveHistory(moveHisString);
+	}
+
+	/// <summary>
+	/// 数字滚动到目标值（setText 为 true 时直接设值）
+	/// </summary>
+	public void StartTextFloatAni(long value, Text text, bool setText, bool animate, Action onFinish, float duration)
+	{
+		if (text == null)
+		{
+			return;
+		}
+		long from = 0;
+		long.TryParse(text.text.Replace(",", string.Empty), out from);
+		if (setText || !animate || duration <= 0f)
+		{
+			text.text = GameDrawGold.NumToStrWithComma(value);
+			if (onFinish != null)
+			{
+				onFinish();
+			}
+			return;
+		}
+		DOTween.To(() => (float)from, v => text.text = GameDrawGold.NumToStrWithComma((long)v), value, duration)
+			.OnComplete(() => {
+				text.text = GameDrawGold.NumToStrWithComma(value);
+				if (onFinish != null)
+				{
+					onFinish();
+				}
+			});
+	}
+
+	/// <summary>
+	/// 玩家面前的下注筹码
+	/// </summary>
+	void EnableGame5PlayerChip(long value, bool show, bool animate, Text potText)
+	{
+		if (potText == null)
+		{
+			return;
+		}
+		potText.transform.parent.gameObject.SetActive(show && value > 0);
+		StartTextFloatAni(value, potText, !animate, animate, null, 0.5f);
+	}
+
+	/// <summary>
+	/// 有边池时显示对应的下注框
+	/// </summary>
+	void CheckShowTwoSidePot()
+	{
+		for (int i = 0; i < mGame5AllinChipsRoot.Length && i < mGame5AllinChipsText.Length; i++)
+		{
+			long value = 0;
+			long.TryParse(mGame5AllinChipsText[i].text.Replace(",", string.Empty), out value);
+			mGame5AllinChipsRoot[i].SetActive(value > 0);
+		}
+	}
+
+	/// <summary>
+	/// 刷新每个玩家的牌点面板
+	/// </summary>
+	void RefreshPotScorePanel()
+	{
+		for (int i = 0; i < mGamePlayerList.Count; i++)
+		{
+			if (mGamePlayerList[i].IsInGame())
+			{
+				mGamePlayerList[i].RefreshPoker();
+			}
+		}
+	}
+
+	/// <summary>
+	/// 结算：比牌、分池、筹码飞向赢家、更新余额
+	/// </summary>
+	IEnumerator _DoSettlementCoroutine(DominoProto.SC_SUBS_COMP_CARDS_RES par)
+	{
+		SetActiveSafe(mTablePKGo.GetComponent<Button>(), true);
+		yield return new WaitForSeconds(0.5f);
+		if (mGameResultControl != null)
+		{
+			mGameResultControl.Play(par);
+		}
+		pkCoroutine = null;
+	}
+
+	/// <summary>
+	/// 金额对应显示几摞筹码（0..7）
+	/// </summary>
+	int GetPosIndex(long num)
+	{
+		int index = 0;
+		long step = mSmallBlind > 0 ? mSmallBlind : 1;
+		while (index < 7 && num > step)
+		{
+			step *= 4;
+			index++;
+		}
+		return index;
+	}
+
+	IEnumerator _ChipsAnimation(int posIndex, bool show, GameObject root, long num, float delayTime, bool allin)
+	{
+		yield return new WaitForSeconds(delayTime);
+		Transform chips = root.transform.Find("Chips");
+		chips.GetComponent<Image>().sprite = GetChipsSprite(allin ? 5 : 1);
+		chips.gameObject.SetActive(show);
+		for (int i = 1; i <= 7; i++)
+		{
+			root.transform.Find("Chips (" + i + ")").gameObject.SetActive(show && i <= posIndex);
+		}
+		chipsCoroutine = null;
+	}
+
+	void PrintOnLookerInfo()
+	{
+		ClientProto.SC_CMD_ROOM_ENTER_body roomInit = LobbyManager.GetInstance().GetRoomEnterBody();
+		UnityEngine.Debug.Log("onlookers: " + (IsSpectator() ? "me, " : string.Empty) + "seated " + (roomInit != null && roomInit.memberlist != null ? roomInit.memberlist.Length : 0));
 	}
 }

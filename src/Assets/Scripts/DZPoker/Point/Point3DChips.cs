@@ -266,7 +266,7 @@ namespace PointGame
 
             long[] outChipsValue = null;
             Mesh[][] outChipsMesh = null;
-            var topIndex = _3DCtr.GetChipsInfo(tempVal, out outChipsValue, out outChipsMesh);
+            var topIndex = _3DCtr.CalcChipHeaps(tempVal, out outChipsValue, out outChipsMesh);
 
             if (isFly)
             {
@@ -377,12 +377,12 @@ namespace PointGame
                 else
                 {
                     m_UIChipsRootGo.SetActive(true);
-                    m_UIChipsText.text = MoneyUtil.MoneyFormat(chipsCount);
+                    m_UIChipsText.text = GameDrawGold.NumToStrWithComma(chipsCount);
                 }
             }
 
             Mesh[][] outChipsMesh = null;
-            var topIndex = _3DCtr.GetChipsInfo(chipsCount, out _chipsValAry, out outChipsMesh);
+            var topIndex = _3DCtr.CalcChipHeaps(chipsCount, out _chipsValAry, out outChipsMesh);
 
             if (topIndex <= 0)
             {
@@ -458,7 +458,7 @@ namespace PointGame
                 GameObject curGo = null;
                 long[] tempChipsAry = null;
                 Mesh[][] tempChipsMesh = null;
-                var topIndex = _3DCtr.GetChipsInfo(cChipsCount, out tempChipsAry, out tempChipsMesh);
+                var topIndex = _3DCtr.CalcChipHeaps(cChipsCount, out tempChipsAry, out tempChipsMesh);
                 UpdateChipsGos(tempChipsMesh, _chipsGoForFlyLst);
 
                 UpdateChipsStatue(_curTotalChipsCount);

@@ -949,6 +949,23 @@ public partial class RootForPointGame : MonoBehaviour
     void UserBeamOnHandle(SocketPackage a)
     {
         UIManager.RemovePageByName(UIManager.S_TAKE_COIN);
+        SC_CMD_ROOM_SITDOWN vSitDown = a.Parse<SC_CMD_ROOM_SITDOWN>();
+        if (vSitDown == null || vSitDown.body == null)
+        {
+            return;
+        }
+        if (!string.IsNullOrEmpty(vSitDown.body.reason) && vSitDown.body.reason != "0")
+        {
+            GameManager.Show_Msg(vSitDown.body.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip);
+            return;
+        }
+        SC_CMD_ROOM_ENTER_body vEnterData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        if (vEnterData != null)
+        {
+            vEnterData.memberlist = vSitDown.body.memberlist;
+            mIsSitDown = !IsSpectator();
+            ProcessRoomEnter();
+        }
     }
 
     /// <summary>
@@ -1003,5 +1020,67 @@ public partial class RootForPointGame : MonoBehaviour
     public int GetPreSelectIndex()
     {
         return mPreSelectIndex;
+    }
+
+    /// <summary>
+    /// 按座位号排好的玩家
+    /// </summary>
+    List<UIPointPlayer> mGamePlayerList = new List<UIPointPlayer>();
+
+    /// <summary>
+    /// 庄家座位号
+    /// </summary>
+    int mZhuangJiaChair = -1;
+
+    int mMaxTableCapatily = 5;
+
+    int mMaxTableNum;
+
+    /// <summary>
+    /// 查牌时长（秒）
+    /// </summary>
+    float mCountTableTime = 5f;
+
+    int mPreSelectIndex;
+
+    /// <summary>
+    /// 走势记录，第0条为是否已读的标记
+    /// </summary>
+    List<string> moveHistory = new List<string> { UIPointChatPage.eMoveHistoryType.Done.ToString() };
+
+    int curHistoryStrHeadIndex = 1;
+
+    bool mChatPageIsChat;
+
+    /// <summary>
+    /// 点了坐下的座位号
+    /// </summary>
+    public int mCurSitNum = -1;
+
+    float mJumpTime = 0.3f;
+
+    List<Tween> mJumpTweenerLst = new List<Tween>();
+
+    List<int> mPublicPokerList = new List<int>();
+
+    string PlayerWinHisStr;
+
+    int GetMaxTablePostion(int vChair)
+    {
+        return vChair < 0 || vChair >= mMaxPlayer ? 0 : vChair;
+    }
+
+    void RefreshAddChipsButton(bool vShow)
+    {
+        int vMyId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
+        SetActiveSafe(mAddChipsButton, vShow || (vMyId >= 0 && vMyId < mGamePlayerList.Count && mGamePlayerList[vMyId].GetCoin() < mMaxGold));
+    }
+
+    void SetActiveSafe(Button vButton, bool vActive)
+    {
+        if (vButton != null)
+        {
+            vButton.gameObject.SetActive(vActive);
+        }
     }
 }

@@ -675,6 +675,15 @@ public partial class RootForPointGame : MonoBehaviour
 
     void OnDestroy()
     {
+        for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
+        {
+            Network.byy(mGameID, HANDLED_SUBCMDS[i], OnGameMessage);
+        }
+        Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, UserBeamOnHandle);
+        if (_instance == this)
+        {
+            _instance = null;
+        }
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
             LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(6, OnRoomInfoNotify);
@@ -837,5 +846,338 @@ public partial class RootForPointGame : MonoBehaviour
         {
             mIsSitDown = value;
         }
+    }
+
+    /// <summary>
+    /// 本桌处理的游戏消息（DominoProto.SUB_CMD）
+    /// </summary>
+    static readonly int[] HANDLED_SUBCMDS = { 1, 2, 3, 4, 5, 6, 7, 9, 10, 11, 12, 13, 14, 15, 16, 17 };
+
+    void Awake()
+    {
+        InitInstance();
+        SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        if (enterBody != null)
+        {
+            mGameID = enterBody.gameid;
+        }
+        for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
+        {
+            Network.byx(mGameID, HANDLED_SUBCMDS[i], OnGameMessage);
+        }
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, UserBeamOnHandle);
+        GlobalEventNotify notify = LMMonoSingleton<GlobalEventNotify>.GetInstance();
+        notify.AddEventListener(6, OnRoomInfoNotify);
+        notify.AddEventListener(9, ProcessNotify);
+        notify.AddEventListener(10, OnChatNotify);
+        notify.AddEventListener(12, javaMsg_onJackpot);
+        notify.AddEventListener(13, ProcessStandupUpdate);
+        notify.AddEventListener(14, Clean);
+        notify.AddEventListener(4, OnNetErrorNotify);
+        notify.AddEventListener(16, OnNetErrorNotify);
+        if (mGameResultControl != null)
+        {
+            mGameResultControl.OnShowPlayerCard += HandleSCSUBSCOMPCARDSRES;
+            mGameResultControl.OnShowPot += Pot;
+            mGameResultControl.OnEnd += OnResultEnd;
+            mGameResultControl.OnShowJackPotWin += OnResultShowJackPotWin;
+            mGameResultControl.OnSetFinalJetton += SC_SetPlayerGold;
+        }
+    }
+
+    void Start()
+    {
+        ProcessRoomEnter();
+    }
+
+    /// <summary>
+    /// 游戏消息：按局序号的消息经 9 号事件交给 ProcessNotify，其余直接处理
+    /// </summary>
+    void OnGameMessage(SocketPackage msg)
+    {
+        SC_CMD_GAME_MESSAGE head = msg.Parse<SC_CMD_GAME_MESSAGE>();
+        string data = head.body != null ? head.body.privatedata : null;
+        if (string.IsNullOrEmpty(data))
+        {
+            return;
+        }
+        PBEvent pBEvent = new PBEvent();
+        pBEvent.type = head.subcmd;
+        switch ((DominoProto.SUB_CMD)head.subcmd)
+        {
+            case DominoProto.SUB_CMD.SC_SUBS_CALL:
+                pBEvent.CallPlayerData = JsonUtility.FromJson<DominoProto.SC_SUBS_BET_RES>(data);
+                break;
+            case DominoProto.SUB_CMD.SC_SUBS_CHECK:
+                pBEvent.CheckPlayerData = JsonUtility.FromJson<DominoProto.SC_SUBS_BET_RES>(data);
+                break;
+            case DominoProto.SUB_CMD.SC_SUBS_FOLD:
+                pBEvent.FoldPlayerData = JsonUtility.FromJson<DominoProto.SC_SUBS_BET_RES>(data);
+                break;
+            case DominoProto.SUB_CMD.SC_SUBS_NOTICE_BET:
+                pBEvent.GameTurnData = JsonUtility.FromJson<DominoProto.SC_SUBS_NOTICE_BET>(data);
+                break;
+            case DominoProto.SUB_CMD.SC_SUBS_UPDATE_POTLIST:
+                pBEvent.PotListData = JsonUtility.FromJson<DominoProto.SC_SUBS_UPDATE_POTLIST>(data);
+                break;
+            case DominoProto.SUB_CMD.SC_SUBS_GAME_START:
+                pBEvent.StartCmdResultData = JsonUtility.FromJson<DominoProto.SC_SUBS_GAME_START>(data);
+                break;
+            case DominoProto.SUB_CMD.SC_SUBS_COMP_CARDS_RES:
+                pBEvent.CompCardsResultData = JsonUtility.FromJson<DominoProto.SC_SUBS_COMP_CARDS_RES>(data);
+                break;
+            case DominoProto.SUB_CMD.SC_SUBS_SEND_HAND_CARD:
+                pBEvent.LastHaichiData = JsonUtility.FromJson<DominoProto.SC_SUBS_SEND_HAND_CARD>(data);
+                break;
+            case DominoProto.SUB_CMD.SC_SUBS_SHOW_LAST_CARD:
+                pBEvent.ShowCardsData = JsonUtility.FromJson<DominoProto.SC_SUBS_SHOW_LAST_CARD>(data);
+                break;
+            case DominoProto.SUB_CMD.SC_SUBS_PRE_SELECTION:
+                PreSelectionHandler(JsonUtility.FromJson<DominoProto.SC_SUBS_PRE_SELECTION>(data));
+                return;
+            case DominoProto.SUB_CMD.SC_SUBS_BUY_JACKPOT:
+                ShowCommonTipsUI(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_BUY_JACKPOT_TIPS_3));
+                return;
+            case DominoProto.SUB_CMD.SC_SUBS_JACKPOT_WIN:
+                HandleSCSUBJACKPOTWIN(JsonUtility.FromJson<DominoProto.JackpotRes>(data));
+                return;
+            case DominoProto.SUB_CMD.SC_SUBS_ADD_CHIPS:
+                OnAddChips(JsonUtility.FromJson<DominoProto.SC_SUBS_ADD_CHIPS>(data));
+                return;
+            case DominoProto.SUB_CMD.SC_SUBS_STANDUP:
+                StandNtfInfo standNtfInfo = new StandNtfInfo();
+                standNtfInfo.standData = JsonUtility.FromJson<DominoProto.SC_SUBS_STANDUP>(data);
+                standNtfInfo.clientChair = standNtfInfo.standData.chair;
+                LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(13, standNtfInfo);
+                return;
+            case DominoProto.SUB_CMD.SC_SUBS_CHAT:
+                DominoProto.SC_SUBS_CHAT chat = JsonUtility.FromJson<DominoProto.SC_SUBS_CHAT>(data);
+                if (chat.iCharId >= 0 && chat.iCharId < mGamePlayerList.Count)
+                {
+                    mGamePlayerList[chat.iCharId].ShowTalk(chat.type == 0, chat.content, mEmojAllSpriteLists);
+                }
+                return;
+            default:
+                return;
+        }
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(9, pBEvent);
+    }
+
+    /// <summary>
+    /// 房间数据重载（重连、坐下后）
+    /// </summary>
+    void OnRoomInfoNotify(int vNotifyId, object vParam)
+    {
+        ProcessRoomEnter();
+    }
+
+    /// <summary>
+    /// 聊天（数据为 SC_CMD_CHAT）
+    /// </summary>
+    void OnChatNotify(int vNotifyId, object vParam)
+    {
+        SC_CMD_CHAT chat = vParam as SC_CMD_CHAT;
+        if (chat != null && chat.body != null)
+        {
+            HandleSCCMDCHAT(chat);
+        }
+    }
+
+    void OnNetErrorNotify(int vNotifyId, object vParam)
+    {
+        StopPlayResult();
+        SetCountDownStart(false);
+        m_3DController.Check_StopAllTimers();
+    }
+
+    /// <summary>
+    /// 开局：庄家、参与的玩家、洗牌
+    /// </summary>
+    void ProcessGameStart(DominoProto.SC_SUBS_GAME_START msg)
+    {
+        mIsGameStart = true;
+        mIsStartPlayResult = false;
+        mZhuangJiaChair = msg.bankerChair;
+        SetCountDownStart(false);
+        m_3DController.ResetTable(true);
+        m_3DController.ShowDAnim(mZhuangJiaChair, true);
+        for (int i = 0; i < mGamePlayerList.Count; i++)
+        {
+            mGamePlayerList[i].ResetPlayer();
+            mGamePlayerList[i].SetPlaying(false);
+            mGamePlayerList[i].IsPlayerFold = false;
+        }
+        if (msg.chairStatusList != null)
+        {
+            for (int i = 0; i < msg.chairStatusList.Length; i++)
+            {
+                DominoProto.ChairStatus status = msg.chairStatusList[i];
+                if (status.charId >= 0 && status.charId < mGamePlayerList.Count)
+                {
+                    mGamePlayerList[status.charId].SetPlaying(status.isPlaying);
+                    mGamePlayerList[status.charId].SetCoin(status.totalJetton);
+                    m_3DController.UpdateChairStatus(status.charId, status);
+                }
+            }
+        }
+        AddMoveHistory(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_GAME_START).Replace(MOVEHIS_KEY_GAMENUM, msg.logicSeq.ToString()));
+    }
+
+    /// <summary>
+    /// 玩家下注（跟、看、弃、加、全下）
+    /// </summary>
+    void ProcessPlayerBetType(DominoProto.SC_SUBS_BET_RES msg)
+    {
+        if (msg.iCharId < 0 || msg.iCharId >= mGamePlayerList.Count)
+        {
+            return;
+        }
+        UIPointPlayer player = mGamePlayerList[msg.iCharId];
+        m_3DController.Check_StopAllTimers();
+        if (msg.betState == (int)DominoProto.enBetState.enTPBetState_FOLD)
+        {
+            player.ShowFold();
+            m_3DController.MoveCardToMid(msg.iCharId, true);
+        }
+        else
+        {
+            player.AddBet((DominoProto.enBetState)msg.betState, msg.betJetton, true);
+            m_3DController.SendChips((DominoProto.enBetState)msg.betState, msg.iCharId, msg.totalJetton, player.GetTurnChip(), true);
+        }
+        player.SetCoin(msg.totalJetton);
+        ShowBetTypeTips(player.GetName(), msg.betState == (int)DominoProto.enBetState.enTPBetState_FOLD ? 1 : msg.betState == (int)DominoProto.enBetState.enTPBetState_CHECK ? 2 : msg.betState == (int)DominoProto.enBetState.enTPBetState_ALLIN ? 3 : msg.betState == (int)DominoProto.enBetState.enTPBetState_RAISE ? 8 : 4, msg.betJetton);
+    }
+
+    /// <summary>
+    /// 亮第四张牌
+    /// </summary>
+    void RcvWardSuccMessage(DominoProto.SC_SUBS_SHOW_LAST_CARD msg)
+    {
+        if (msg.cardList != null)
+        {
+            m_3DController.ShowChairCards(msg.iCharId, msg.cardList, msg.cardList.Length);
+        }
+    }
+
+    /// <summary>
+    /// 进房或重连时恢复牌局
+    /// </summary>
+    void RestoreGameStatus(DominoProto.SC_SUBS_GAME_STATUS gameStatus, bool isCountDownStart)
+    {
+        if (gameStatus == null)
+        {
+            return;
+        }
+        mZhuangJiaChair = gameStatus.bankerChair;
+        mIsGameStart = gameStatus.gamePlayingStatus > 0;
+        if (gameStatus.chairStatusList != null)
+        {
+            for (int i = 0; i < gameStatus.chairStatusList.Length; i++)
+            {
+                DominoProto.ChairStatus status = gameStatus.chairStatusList[i];
+                if (status.charId >= 0 && status.charId < mGamePlayerList.Count)
+                {
+                    mGamePlayerList[status.charId].SetPlaying(status.isPlaying);
+                    if (status.betType == (int)DominoProto.enBetState.enTPBetState_FOLD)
+                    {
+                        mGamePlayerList[status.charId].MarkFold();
+                    }
+                }
+            }
+        }
+        mAllGameChip = 0;
+        if (gameStatus.potList != null)
+        {
+            for (int i = 0; i < gameStatus.potList.Length; i++)
+            {
+                mAllGameChip += gameStatus.potList[i];
+            }
+        }
+        SuperwiseGameStatus(gameStatus);
+        SetCountDownStart(isCountDownStart);
+    }
+
+    /// <summary>
+    /// 开局倒计时
+    /// </summary>
+    void SetCountDownStart(bool vStart)
+    {
+        if (mGame4CutdownRoot != null)
+        {
+            mGame4CutdownRoot.SetActive(vStart);
+        }
+    }
+
+    void SetTablePotValue(long vValue)
+    {
+        mTableJackPotText.text = vValue.ToString().PadLeft(9, '0');
+        m_3DController.UpdataTableChipPool(vValue);
+    }
+
+    void HandleChatButtonClick()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
+        OpenChatPage(true);
+    }
+
+    void HandleHistoryButtonClick()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
+        mOpenHistoryPageTimes++;
+        OpenChatPage(false);
+    }
+
+    void OpenChatPage(bool isChat)
+    {
+        SetChatPageIsChat(isChat);
+        GameObject page = UIManager.OpenPage(UIManager.S_POINT_CHAT, false);
+        UIPointChatPage chatPage = page != null ? page.GetComponent<UIPointChatPage>() : null;
+        if (chatPage != null)
+        {
+            chatPage.SetMoveHistory(moveHistory, mChatPageIsChat);
+        }
+    }
+
+    void HandleJackpotButtonClick()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
+        if (mJackpotAnimator != null)
+        {
+            mJackpotAnimator.Play("ui_quan", 0, 0f);
+        }
+        UIManager.OpenPage(UIManager.S_POINT_JACKPOT, false);
+    }
+
+    /// <summary>
+    /// 返回大厅的确认框（cmd 32）
+    /// </summary>
+    void EscapeExitMessageBox()
+    {
+        mEscapeMessageBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
+        UIMessageBoxPage box = mEscapeMessageBox != null ? mEscapeMessageBox.GetComponent<UIMessageBoxPage>() : null;
+        if (box != null)
+        {
+            box.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, string.Empty, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), OnBackLobbyMessageBoxResult);
+        }
+    }
+
+    public void ShowCommonTipsUI(string text)
+    {
+        GameObject page = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
+        UITipsPage tips = page != null ? page.GetComponent<UITipsPage>() : null;
+        if (tips != null)
+        {
+            tips.OpenTipsPage(text);
+        }
+    }
+
+    void DimissTip()
+    {
+        UIManager.RemovePageByName(UIManager.S_BIRDS_PARTY_RULE);
+    }
+
+    void OnClickCloseUserInfo()
+    {
+        UIManager.RemovePageByName(UIManager.S_POINT_PROFILE);
     }
 }

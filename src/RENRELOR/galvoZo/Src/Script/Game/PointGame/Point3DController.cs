@@ -1,6 +1,6 @@
 using DominoProto;
 using DG.Tweening;
-using ny;
+using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -90,8 +90,8 @@ namespace PointGame
             {
                 return;
             }
-            _playerCardByChairId[chair].oqi(0, cardValue.Length, false);
-            _playerCardByChairId[chair].oqg(cardValue, bygame);
+            _playerCardByChairId[chair].SetCardsActive(0, cardValue.Length, false);
+            _playerCardByChairId[chair].SetCardValues(cardValue, bygame);
         }
         internal void SetHandCards(int chair, int[] cardValue, bool bygame = false)
         {
@@ -99,8 +99,8 @@ namespace PointGame
             {
                 return;
             }
-            _playerCardByChairId[chair].oqi(0, cardValue.Length, false);
-            _playerCardByChairId[chair].oqg(cardValue, bygame);
+            _playerCardByChairId[chair].SetCardsActive(0, cardValue.Length, false);
+            _playerCardByChairId[chair].SetCardValues(cardValue, bygame);
         }
         internal void SetCardShow(int iplace, int[] arrValues, int isExistAni)
         {
@@ -108,20 +108,20 @@ namespace PointGame
             {
                 return;
             }
-            _playerCardByChairId[iplace].oqe(arrValues, isExistAni);
+            _playerCardByChairId[iplace].ShowCards(arrValues, isExistAni);
         }
         internal void ClearPlayerInfoItems()
         {
             for (int i = 0; i < m_PlayerInfoItems.Length; i++)
             {
-                m_PlayerInfoItems[i].oub();
+                m_PlayerInfoItems[i].ClearPlayerInfo();
             }
         }
         internal void ResetAllPlayerInfo()
         {
             for (int i = 0; i < m_PlayerInfoItems.Length; i++)
             {
-                m_PlayerInfoItems[i].oub();
+                m_PlayerInfoItems[i].ClearPlayerInfo();
             }
         }
 
@@ -130,7 +130,7 @@ namespace PointGame
             ResetAllChips();
             for (int i = 0; i < _playerChips.Length; i++)
             {
-                _playerChips[i].m_SendChip.oqz();
+                _playerChips[i].m_SendChip.HideAllChips();
             }
         }
         internal void InitTable(int playerNum)
@@ -166,7 +166,7 @@ namespace PointGame
                 {   //当前桌面玩家数
                     _playerCardByChairId[curDataIndex] = m_CardItems[i];
                     _playerCardByChairId[curDataIndex].Init(curDataIndex, this);
-                    _playerCardByChairId[curDataIndex].ops();
+                    _playerCardByChairId[curDataIndex].Show();
 
                     _chair2ItemMap[curDataIndex] = curDataIndex;
 
@@ -179,10 +179,10 @@ namespace PointGame
                 else
                 {
                     //不显示的对应的物体
-                    m_CardItems[i].opt();
-                    m_PlayerInfoItems[i].otw();
-                    m_PlayerChipsItems[i].oqx();
-                    m_SendChipsItems[i].oqx();
+                    m_CardItems[i].Hide();
+                    m_PlayerInfoItems[i].Hide();
+                    m_PlayerChipsItems[i].RecycleChips();
+                    m_SendChipsItems[i].RecycleChips();
                 }
             }
             _tableChips = new Point3DChips[m_PoolChipsItems.Length];//包含桌面上每一个玩家的筹码显示管理
@@ -227,7 +227,7 @@ namespace PointGame
                 {   //当前桌面玩家数
                     _playerCardByChairId[curDataIndex] = m_CardItems[i];
                     _playerCardByChairId[curDataIndex].Init(curDataIndex, this);
-                    _playerCardByChairId[curDataIndex].ops();
+                    _playerCardByChairId[curDataIndex].Show();
 
                     _chair2ItemMap[curDataIndex] = curDataIndex;
 
@@ -240,10 +240,10 @@ namespace PointGame
                 else
                 {
                     //不显示的对应的物体
-                    m_CardItems[i].opt();
-                    m_PlayerInfoItems[i].otw();
-                    m_PlayerChipsItems[i].oqx();
-                    m_SendChipsItems[i].oqx();
+                    m_CardItems[i].Hide();
+                    m_PlayerInfoItems[i].Hide();
+                    m_PlayerChipsItems[i].RecycleChips();
+                    m_SendChipsItems[i].RecycleChips();
                 }
             }
             _tableChips = new Point3DChips[m_PoolChipsItems.Length];//包含桌面上每一个玩家的筹码显示管理
@@ -278,27 +278,27 @@ namespace PointGame
                 {   //当前桌面玩家数
                     _playerCardByChairId[curDataIndex] = m_CardItems[i];
                     _playerCardByChairId[curDataIndex].Init(curDataIndex, this);
-                    _playerCardByChairId[curDataIndex].opp(curDataIndex);
-                    _playerCardByChairId[curDataIndex].ops();
+                    _playerCardByChairId[curDataIndex].SetChairIndex(curDataIndex);
+                    _playerCardByChairId[curDataIndex].Show();
 
                     _chair2ItemMap[curDataIndex] = curDataIndex;
 
                     _playerInfo[curDataIndex] = m_PlayerInfoItems[i];
-                    _playerInfo[curDataIndex].otx();
+                    _playerInfo[curDataIndex].Show();
                     _playerChips[curDataIndex].m_SelfChip = m_PlayerChipsItems[i];
-                    _playerChips[curDataIndex].m_SelfChip.oqy();
+                    _playerChips[curDataIndex].m_SelfChip.ShowChipsGameObject();
                     _playerChips[curDataIndex].m_SendChip = m_SendChipsItems[i];
-                    _playerChips[curDataIndex].m_SendChip.oqy();
+                    _playerChips[curDataIndex].m_SendChip.ShowChipsGameObject();
                     _playerChips[curDataIndex].Init(this);
                     curDataIndex++;
                 }
                 else
                 {
                     //不显示的对应的物体
-                    m_CardItems[i].opt();
-                    m_PlayerInfoItems[i].otw();
-                    m_PlayerChipsItems[i].oqx();
-                    m_SendChipsItems[i].oqx();
+                    m_CardItems[i].Hide();
+                    m_PlayerInfoItems[i].Hide();
+                    m_PlayerChipsItems[i].RecycleChips();
+                    m_SendChipsItems[i].RecycleChips();
                 }
             }
 
@@ -414,7 +414,7 @@ namespace PointGame
                 int standCount = Mathf.CeilToInt(delayExit / (float)arrValue.Length);
                 for (int i = 0; i < tempExitCount; i++)
                 {
-                    _playerCardByChairId[arrValue[i]].opz(ihavemove, iseatnumber, standCount, false, 0, 0, false, false);
+                    _playerCardByChairId[arrValue[i]].DealCards(ihavemove, iseatnumber, standCount, false, 0, 0, false, false);
                 }
                 iseatnumber += standCount;
                 imover1 -= standCount;
@@ -425,7 +425,7 @@ namespace PointGame
                 for (int i = 0; i < arrValue.Length; i++)
                 {
                     start_x = _CARD_INTERVALS_ * i;
-                    _playerCardByChairId[arrValue[i]].opz(ihavemove, iseatnumber, imover1, true,
+                    _playerCardByChairId[arrValue[i]].DealCards(ihavemove, iseatnumber, imover1, true,
                         start_x, start_y, _playerCardByChairId[arrValue[i]] == m_CardItems[0] && lineIndex != null && lineIndex.Length > 0, containSelf);
                 }
             }
@@ -435,7 +435,7 @@ namespace PointGame
             }
             if (lineIndex != null)
             {
-                m_CardItems[0].oqa(lineIndex);
+                m_CardItems[0].SetSelfCardValues(lineIndex);
             }
         }
         internal void DealCardsToChairs(int[] arrValue, int[] lineIndex, int iseatnumber, int imover1, int delayExit, bool ihavemove)
@@ -453,9 +453,9 @@ namespace PointGame
                 return;
             }
             ClearPlayerChips(card);
-            _playerChips[card].m_SelfChip.oqz();
-            _playerChips[card].m_SelfChip.ora(vq.NONE, jettonValue);
-            _playerInfo[card].oud(jettonValue);
+            _playerChips[card].m_SelfChip.HideAllChips();
+            _playerChips[card].m_SelfChip.ResetChips(ActionType.NONE, jettonValue);
+            _playerInfo[card].SetChip(jettonValue);
         }
         internal void SetPlayerTableChip(int card, long jettonValue)
         {
@@ -465,13 +465,13 @@ namespace PointGame
         {
             if (!TryMapChair(ref card))
                 return;
-            _playerCardByChairId[card].oqe(tmpCardList, cardValue);
+            _playerCardByChairId[card].ShowCards(tmpCardList, cardValue);
         }
 
         internal void SendShowLastCard()
         {
             string activeShowlast = JsonUtility.ToJson(new DominoProto.CS_SUBS_SHOW_LAST_CARD());
-            mn.bbb((UInt32)S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.oll().mGameID, 16, activeShowlast);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, activeShowlast);
         }
         internal void RequestShowLastCard()
         {
@@ -486,7 +486,7 @@ namespace PointGame
             CollectTableChips();
             for (int i = 0; i < _playerInfo.Length; i++)
             {
-                _playerInfo[i].ouk(false);
+                _playerInfo[i].SetBlackMask(false);
             }
         }
         internal void CollectCardsToMid()
@@ -494,7 +494,7 @@ namespace PointGame
             for (int i = 0; i < _playerCardByChairId.Length; i++)
             {
                 int newMidCardIndex = GetMidCardIndex(i);
-                if (_playerCardByChairId[i].opy(newMidCardIndex, m_MidCardTF.position))
+                if (_playerCardByChairId[i].CollectToMid(newMidCardIndex, m_MidCardTF.position))
                 {
                     ReleaseMidCardIndex(i);
                 }
@@ -510,7 +510,7 @@ namespace PointGame
             {
                 return;
             }
-            _playerInfo[seatNumber].ouc(status);
+            _playerInfo[seatNumber].SetChairStatus(status);
         }
         internal void SetChairStatus(int seatNumber, ChairStatus status)
         {
@@ -522,17 +522,17 @@ namespace PointGame
 
             for (int i = 0; i < _playerCardByChairId.Length; i++)
             {
-                _playerCardByChairId[i].opw();
+                _playerCardByChairId[i].ClearCards();
             }
         }
-        internal void RefreshPlayerHistory(vp userinfo)
+        internal void RefreshPlayerHistory(enPlayerMode userinfo)
         {
             for (int i = 0; i < _playerInfo.Length; i++)
             {
-                _playerInfo[i].oty(userinfo);
+                _playerInfo[i].SetPlayerMode(userinfo);
             }
         }
-        internal void UpdateHistoryInfo(vp userinfo)
+        internal void UpdateHistoryInfo(enPlayerMode userinfo)
         {
             RefreshPlayerHistory(userinfo);
         }
@@ -542,7 +542,7 @@ namespace PointGame
             {
                 return;
             }
-            _playerInfo[seatNumber].oug();
+            _playerInfo[seatNumber].StopHeadMask();
         }
         internal void RefreshPlayerAt(int seatNumber)
         {
@@ -553,7 +553,7 @@ namespace PointGame
         {
             for (int i = 0; i < _tableChips.Length; i++)
             {
-                _tableChips[i].orn();
+                _tableChips[i].RejectFly();
             }
             for (int i = 0; i < _playerChips.Length; i++)
             {
@@ -569,7 +569,7 @@ namespace PointGame
             CollectTableChips();
             for (int i = 0; i < _playerInfo.Length; i++)
             {
-                _playerInfo[i].ouk(false);
+                _playerInfo[i].SetBlackMask(false);
             }
         }
 
@@ -581,7 +581,7 @@ namespace PointGame
                 for (int i = 0; i < _playerCardByChairId.Length; i++)
                 {
                     newMidCardIndex = GetMidCardIndex(i);
-                    _playerCardByChairId[i].oqb(newMidCardIndex, m_MidCardTF.position, hasAnim);
+                    _playerCardByChairId[i].ResetToMid(newMidCardIndex, m_MidCardTF.position, hasAnim);
                 }
             }
         }
@@ -618,8 +618,8 @@ namespace PointGame
                 return;
             }
             int newMidCardIndex = GetMidCardIndex(seatnumber);
-            _playerCardByChairId[seatnumber].oqb(newMidCardIndex, m_MidCardTF.position, hasAnim);
-            _playerInfo[seatnumber].ouk(true);
+            _playerCardByChairId[seatnumber].ResetToMid(newMidCardIndex, m_MidCardTF.position, hasAnim);
+            _playerInfo[seatnumber].SetBlackMask(true);
         }
         internal void ShowCardInMid(int seatnumber, bool hasAnim = false)
         {
@@ -639,9 +639,9 @@ namespace PointGame
                 return;
             }
             ClearPlayerChips(iseatnum);
-            _playerChips[iseatnum].m_SelfChip.oqz();
-            _playerChips[iseatnum].m_SelfChip.ora(vq.NONE, member.jetton);
-            _playerInfo[iseatnum].otz(member);
+            _playerChips[iseatnum].m_SelfChip.HideAllChips();
+            _playerChips[iseatnum].m_SelfChip.ResetChips(ActionType.NONE, member.jetton);
+            _playerInfo[iseatnum].SetPlayerInfo(member);
         }
         internal void SetRoomMember(ClientProto.RoomMember member)
         {
@@ -656,14 +656,14 @@ namespace PointGame
             {
                 return;
             }
-            _playerInfo[iseatnum].oua(member);
+            _playerInfo[iseatnum].SetHistoryMember(member);
             if (member.handCards == null || member.handCards.Length == 0 || member.betState == 1)
             {
-                _playerCardByChairId[iseatnum].oqb(GetMidCardIndex(iseatnum), m_MidCardTF.position, false);
+                _playerCardByChairId[iseatnum].ResetToMid(GetMidCardIndex(iseatnum), m_MidCardTF.position, false);
             }
             else
             {
-                _playerCardByChairId[iseatnum].oqe(member.handCards, member.handCards.Length);
+                _playerCardByChairId[iseatnum].ShowCards(member.handCards, member.handCards.Length);
             }
         }
         internal void RestoreMemberInfo(DominoProto.hisMemberInfo member)
@@ -687,11 +687,11 @@ namespace PointGame
             if (!TryMapChair(ref iloca))
                 return;
             _playerInfo[iloca].Init(ieatnum);
-            _playerChips[iloca].m_SelfChip.oqz();
-            _playerChips[iloca].m_SendChip.oqz();
+            _playerChips[iloca].m_SelfChip.HideAllChips();
+            _playerChips[iloca].m_SendChip.HideAllChips();
 
             int newMidCardIndex = GetMidCardIndex(iloca);
-            _playerCardByChairId[iloca].oqb(newMidCardIndex, m_MidCardTF.position, false);
+            _playerCardByChairId[iloca].ResetToMid(newMidCardIndex, m_MidCardTF.position, false);
         }
         internal void ClearChair(int iloca)
         {
@@ -703,7 +703,7 @@ namespace PointGame
             {
                 return;
             }
-            _playerInfo[iseatnum].ouf(imallin, ibetvalue);
+            _playerInfo[iseatnum].StartCountdown(imallin, ibetvalue);
         }
         internal void SetPlayerBet(int iseatnum, int imallin, int ibetvalue)
         {
@@ -713,14 +713,14 @@ namespace PointGame
         internal void ResetPlayerSeat(int iseatnum, long v)
         {
             int tempIseat = iseatnum;
-            SetSendChips(vq.NONE, iseatnum, v);
+            SetSendChips(ActionType.NONE, iseatnum, v);
             if (!TryMapChair(ref iseatnum))
                 return;
 
-            _playerCardByChairId[iseatnum].oqb(GetMidCardIndex(iseatnum), m_MidCardTF.position, false);
-            _playerChips[iseatnum].m_SelfChip.oqz();
+            _playerCardByChairId[iseatnum].ResetToMid(GetMidCardIndex(iseatnum), m_MidCardTF.position, false);
+            _playerChips[iseatnum].m_SelfChip.HideAllChips();
             _playerInfo[iseatnum].Init(tempIseat);
-            _playerInfo[iseatnum].ouh();
+            _playerInfo[iseatnum].ClearHistoryResult();
         }
         private void ReleaseMidCardIndex(int tmpHashCode)
         {
@@ -747,7 +747,7 @@ namespace PointGame
             {
                 return;
             }
-            _playerCardByChairId[iseatnum].oqf(showCardCount, hasAnim, isClick, clickEffect);
+            _playerCardByChairId[iseatnum].ShowCardCount(showCardCount, hasAnim, isClick, clickEffect);
 
         }
         internal void ShowCardCount(int iseatnum, int showCardCount, bool hasAnim = false, bool isClick = false, bool clickEffect = false)
@@ -759,8 +759,8 @@ namespace PointGame
         {
             for (int i = 0; i < _tableMaxCapacity; i++)
             {
-                _playerChips[i].m_SelfChip.oqz();
-                _playerChips[i].m_SendChip.oqz();
+                _playerChips[i].m_SelfChip.HideAllChips();
+                _playerChips[i].m_SendChip.HideAllChips();
             }
         }
         internal void ClearAllChips()
@@ -845,52 +845,52 @@ namespace PointGame
             return CalcChipHeaps(value, out heaps, out heapMeshes);
         }
 
-        private vq ToJettonType(ja betState)
+        private ActionType ToJettonType(enBetState betState)
         {
-            vq type = vq.BIG_BLIND;
+            ActionType type = ActionType.BIG_BLIND;
             switch (betState)
             {
-                case ja.enTPBetState_ALLIN:
-                case ja.enTPBetState_BET:
-                case ja.enTPBetState_RAISE:
-                    type = vq.RIASE;
+                case enBetState.enTPBetState_ALLIN:
+                case enBetState.enTPBetState_BET:
+                case enBetState.enTPBetState_RAISE:
+                    type = ActionType.RIASE;
                     break;
-                case ja.enTPBetState_BIGBLIND:
-                    type = vq.BIG_BLIND;
+                case enBetState.enTPBetState_BIGBLIND:
+                    type = ActionType.BIG_BLIND;
                     break;
-                case ja.enTPBetState_SMALLBLIND:
-                    type = vq.MIN_BLIND;
+                case enBetState.enTPBetState_SMALLBLIND:
+                    type = ActionType.MIN_BLIND;
                     break;
-                case ja.enTPBetState_CHECK:
-                    type = vq.CHECK;
+                case enBetState.enTPBetState_CHECK:
+                    type = ActionType.CHECK;
                     break;
-                case ja.enTPBetState_CALL:
-                    type = vq.CALL;
+                case enBetState.enTPBetState_CALL:
+                    type = ActionType.CALL;
                     break;
-                case ja.enTPBetState_FOLD:
-                    type = vq.FOLD;
+                case enBetState.enTPBetState_FOLD:
+                    type = ActionType.FOLD;
                     break;
             }
             return type;
         }
-        internal void SetBetChips(ja betState, int card, long chips)
+        internal void SetBetChips(enBetState betState, int card, long chips)
         {
             SetSendChips(ToJettonType(betState), card, chips);
         }
-        internal void SetBetStateChips(ja betState, int card, long chips)
+        internal void SetBetStateChips(enBetState betState, int card, long chips)
         {
             SetSendChips(ToJettonType(betState), card, chips);
         }
-        internal void SetSendChips(vq type, int card, long chips)
+        internal void SetSendChips(ActionType type, int card, long chips)
         {
             if (!TryMapChair(ref card))
             {
                 return;
             }
             ClearPlayerChips(card);
-            _playerChips[card].m_SendChip.ora(type, chips);
+            _playerChips[card].m_SendChip.ResetChips(type, chips);
         }
-        internal void SetSendChipsByType(vq type, int card, long chips)
+        internal void SetSendChipsByType(ActionType type, int card, long chips)
         {
             SetSendChips(type, card, chips);
         }
@@ -901,7 +901,7 @@ namespace PointGame
                 return;
             }
             ClearPlayerChips(poolIndex);
-            _tableChips[poolIndex].ora(vq.NONE, chips);
+            _tableChips[poolIndex].ResetChips(ActionType.NONE, chips);
         }
         internal void SetTablePoolChips(int poolIndex, long chips)
         {
@@ -917,12 +917,12 @@ namespace PointGame
             bool collected = false;
             for (int i = 0; i < _playerChips.Length; i++)
             {
-                _playerChips[i].m_SendChip.ord(hasAnim, _tableChips[poolIndex].orf(_CHIPS_HEAP_CLIP_.Length),
-                    new Point3DChips.a(delegate (bool isok)
+                _playerChips[i].m_SendChip.VictoryChipsFly(hasAnim, _tableChips[poolIndex].GetTopLevelPosition(_CHIPS_HEAP_CLIP_.Length),
+                    new Point3DChips.FlyCallback(delegate (bool isok)
                     {
                         if (isok && !collected)
                         {
-                            _tableChips[poolIndex].orb(chips);
+                            _tableChips[poolIndex].AcceptChipsCount(chips);
                             collected = true;
                             if (onComplete != null)
                             {
@@ -945,16 +945,16 @@ namespace PointGame
             CollectTableChips();
             for (int i = 0; i < _tableChips.Length; i++)
             {
-                _tableChips[i].ord(hasAnim, _playerChips[card].m_SelfChip.orf(_CHIPS_HEAP_CLIP_.Length),
-                    new Point3DChips.a(delegate (bool isok)
+                _tableChips[i].VictoryChipsFly(hasAnim, _playerChips[card].m_SelfChip.GetTopLevelPosition(_CHIPS_HEAP_CLIP_.Length),
+                    new Point3DChips.FlyCallback(delegate (bool isok)
                     {
-                        _playerChips[card].m_SelfChip.orb(jettonValue);
-                        _playerInfo[card].oue(jettonValue, remainValue, selfChip);
+                        _playerChips[card].m_SelfChip.AcceptChipsCount(jettonValue);
+                        _playerInfo[card].SetSettleChip(jettonValue, remainValue, selfChip);
                         UpdataTableChipPool(0);
                     }));
             }
         }
-        internal void SendChips(ja betState, int card, long chips, long sendChips, bool hasAnim)
+        internal void SendChips(enBetState betState, int card, long chips, long sendChips, bool hasAnim)
         {
             if (!TryMapChair(ref card))
                 return;
@@ -962,20 +962,20 @@ namespace PointGame
             ClearPlayerChips(card);
             if (sendChips > 0)
             {
-                _playerChips[card].m_SelfChip.orc(chips, hasAnim,
-                _playerChips[card].m_SendChip.orf(_CHIPS_HEAP_CLIP_.Length), new Point3DChips.a(delegate (bool isok)
+                _playerChips[card].m_SelfChip.OperationChips(chips, hasAnim,
+                _playerChips[card].m_SendChip.GetTopLevelPosition(_CHIPS_HEAP_CLIP_.Length), new Point3DChips.FlyCallback(delegate (bool isok)
                 {
-                    _playerInfo[card].oud(chips);
-                    _playerChips[card].m_SendChip.orb(sendChips);
+                    _playerInfo[card].SetChip(chips);
+                    _playerChips[card].m_SendChip.AcceptChipsCount(sendChips);
                 }));
             }
             else
             {
-                _playerChips[card].m_SendChip.ora(ToJettonType(betState), sendChips);
-                _playerInfo[card].oud(chips);
+                _playerChips[card].m_SendChip.ResetChips(ToJettonType(betState), sendChips);
+                _playerInfo[card].SetChip(chips);
             }
         }
-        internal void SendBetChips(ja betState, int card, long chips, long sendChips, bool hasAnim)
+        internal void SendBetChips(enBetState betState, int card, long chips, long sendChips, bool hasAnim)
         {
             SendChips(betState, card, chips, sendChips, hasAnim);
         }
@@ -986,11 +986,11 @@ namespace PointGame
             CollectTableChips();
             for (int i = 0; i < _tableChips.Length; i++)
             {
-                _tableChips[i].ord(hasAnim, _playerChips[card].m_SelfChip.orf(_CHIPS_HEAP_CLIP_.Length),
-                    new Point3DChips.a(delegate (bool isok)
+                _tableChips[i].VictoryChipsFly(hasAnim, _playerChips[card].m_SelfChip.GetTopLevelPosition(_CHIPS_HEAP_CLIP_.Length),
+                    new Point3DChips.FlyCallback(delegate (bool isok)
                     {
-                        _playerChips[card].m_SelfChip.orb(chips);
-                        _playerInfo[card].oue(chips, remainValue, selfChip);
+                        _playerChips[card].m_SelfChip.AcceptChipsCount(chips);
+                        _playerInfo[card].SetSettleChip(chips, remainValue, selfChip);
                         UpdataTableChipPool(0);
                     }));
             }
@@ -1008,7 +1008,7 @@ namespace PointGame
             {
                 _dFlyTw.Kill(false);
             }
-            Vector3 imDestinatin = _playerInfo[card].ouj();
+            Vector3 imDestinatin = _playerInfo[card].GetDealerPosition();
             if (isHold)
             {
                 _dFlyTw = m_DGo.transform.DOMove(imDestinatin, 0.5f)
@@ -1038,7 +1038,7 @@ namespace PointGame
             {
                 _dFlyTw.Kill(false);
             }
-            Vector3 imDestinatin = _playerInfo[card].ouj();
+            Vector3 imDestinatin = _playerInfo[card].GetDealerPosition();
             if (isHold)
             {
                 _dFlyTw = m_DGo.transform.DOMove(imDestinatin, 0.5f)
@@ -1067,14 +1067,14 @@ namespace PointGame
             ResetAllChips();
             for (int i = 0; i < _playerChips.Length; i++)
             {
-                _playerChips[i].m_SendChip.oqz();
+                _playerChips[i].m_SendChip.HideAllChips();
             }
         }
 
         void ClearPlayerChips(int tindex)
         {
-            _playerChips[tindex].m_SelfChip.orn();
-            _playerChips[tindex].m_SendChip.orn();
+            _playerChips[tindex].m_SelfChip.RejectFly();
+            _playerChips[tindex].m_SendChip.RejectFly();
         }
         internal void UpdataTableChipPool(long v)
         {
@@ -1118,7 +1118,7 @@ namespace PointGame
 
             for (int i = 0; i < _playerCardByChairId.Length; i++)
             {
-                _playerCardByChairId[i].opw();
+                _playerCardByChairId[i].ClearCards();
             }
         }
         internal void ShowFakeCards(int count)
@@ -1159,5 +1159,62 @@ namespace PointGame
             _curFakeCardInMidShowCount = begIndex;
         }
 
-    }
+    
+        [Header("Lights")]
+        [SerializeField]
+        GameObject[] m_Lights;
+
+        internal void Check_StopAllTimers()
+        {
+            if (_playerInfo == null)
+                return;
+            for (int i = 0; i < _playerInfo.Length; i++)
+            {
+                _playerInfo[i].StopHeadMask();
+            }
+        }
+
+        internal void Check_AllLightOpen()
+        {
+            SetLights(true);
+        }
+
+        internal void Check_AllLightClose()
+        {
+            SetLights(false);
+        }
+
+        void SetLights(bool on)
+        {
+            if (m_Lights == null)
+                return;
+            for (int i = 0; i < m_Lights.Length; i++)
+            {
+                m_Lights[i].SetActive(on);
+            }
+        }
+
+        /// <summary>
+        /// 结算表现：结束时收起各座位的结果
+        /// </summary>
+        internal void Check_ShowResultEffect(bool show)
+        {
+            if (_playerInfo == null || show)
+                return;
+            for (int i = 0; i < _playerInfo.Length; i++)
+            {
+                _playerInfo[i].ClearHistoryResult();
+            }
+        }
+
+        internal void ShowTable()
+        {
+            gameObject.SetActive(true);
+        }
+
+        internal void HideTable()
+        {
+            gameObject.SetActive(false);
+        }
+}
 }
