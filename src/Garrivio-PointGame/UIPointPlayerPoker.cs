@@ -256,7 +256,7 @@ namespace PointGame
                 print("--------------------------游戏结束--------------");
                 mPlayerChip.SetBetChip(true, betJetton, new UIPointPlayerChip.ChipPosSetListener(delegate { SetChipsValue(actualJetton, true); }), true);
             }
-            SetCardTypeAndFee(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalConst.KEY_GAME5_FEE).Replace("{MONEY}", commissionJetton.ToString()), 1.5f);
+            SetCardTypeAndFee(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", commissionJetton.ToString()), 1.5f);
         }
 
         private string mCardTypeAndFeeShowStr = string.Empty;
@@ -338,7 +338,7 @@ namespace PointGame
             }
             mFourthCardCount = -1;
 
-            Sprite targetSprite = RootForPointGame.GetInstance().GetPointGameSprite(0);
+            Sprite targetSprite = RootForPointGame.GetInstance().GetPokerPhotoPath(0);
             for (int i = 0; i < mOpenPokerArray.Length; i++)
             {
                 mOpenPokerArray[i].sprite = targetSprite;
@@ -504,7 +504,7 @@ namespace PointGame
                     DominoProto.CS_SUBS_SHOW_LAST_CARD tCpsc = new DominoProto.CS_SUBS_SHOW_LAST_CARD();
                     string tCpscJson = JsonUtility.ToJson(tCpsc);
                     print("send message :" + tCpscJson);
-                    MiscHelper.SendGameMessage(CMD_GAME.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, tCpscJson);
+                    UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, tCpscJson);
                 }
             }
             else if (enCurHandleType == HandleType.paizhuozi)
@@ -512,7 +512,7 @@ namespace PointGame
                 DominoProto.CS_SUBS_SHOW_LAST_CARD tCpsc = new DominoProto.CS_SUBS_SHOW_LAST_CARD();
                 string tCpscJson = JsonUtility.ToJson(tCpsc);
                 print("send message :" + tCpscJson);
-                MiscHelper.SendGameMessage(CMD_GAME.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, tCpscJson);
+                UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, tCpscJson);
             }
             mOnclickTimeFirst = mOnclickTimeSecond;
         }
@@ -562,11 +562,11 @@ namespace PointGame
                 SetHandCardImage(mCuopai2D.transform.Find("Card").GetComponent<Image>(), mFourthCardCount);
 
                 // 第一下 没有掉落动画
-                mBigCardGo.GetComponent<UIPointDragCard>().SetToHandCard();
+                mBigCardGo.GetComponent<UIPointDragCard>().ResetCard();
 
                 yield return new WaitForSeconds(mWaitCuopaiTime - 1);
 
-                mBigCardGo.GetComponent<UIPointDragCard>().DropHandCard();
+                mBigCardGo.GetComponent<UIPointDragCard>().OpenCard();
 
                 // 等1秒掉牌
                 yield return new WaitForSeconds(1f);
@@ -668,7 +668,7 @@ namespace PointGame
                 mBigCardGo.SetActive(false);
             }
 
-            mSpecialWinText = DominoHelper.GetPointMeaning(mHandCardFromServer.ToArray());
+            mSpecialWinText = PokerUtil.GetPointMeaning(mHandCardFromServer.ToArray());
             SetCardTypeAndFee(mSpecialWinText, 2f);
             PlayCardSortAnimation();
 
@@ -826,7 +826,7 @@ namespace PointGame
         {
             if (b == false)
             {
-                string formattedProceeds = MoneyFormatHelper.GetFormattedCoinString(a);
+                string formattedProceeds = GameDrawGold.NumToStrWithComma(a);
                 mChipsText.text = formattedProceeds;
                 dominoSetChipsSizeFunc();
             }
@@ -836,11 +836,11 @@ namespace PointGame
                 // 需要父节点来播动画
                 if (a != 0)
                 {
-                    RootForPointGame.GetInstance().PlayGetDominoChips(a, mChipsText, false, true, OnDominoChipsShow, 0.5f);
+                    RootForPointGame.GetInstance().StartTextFloatAni(a, mChipsText, false, true, OnDominoChipsShow, 0.5f);
                 }
                 else
                 {
-                    mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalConst.KEY_GAME5_USER_GOLD_ALLIN);
+                    mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_USER_GOLD_ALLIN);
                 }
             }
         }
@@ -888,14 +888,14 @@ namespace PointGame
             {
                 newIcon = int.Parse(userChairId.icon);
             }
-            mHeadImage.sprite = MiscHelper.GetHeadIcon(newIcon);
+            mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(newIcon);
             if (mZhangJiaImage != null)
             {
-                bool iszhuang = RootForPointGame.GetInstance().IsBanker(mRoomMember.chair);
+                bool iszhuang = RootForPointGame.GetInstance().IsZhuangJia(mRoomMember.chair);
             }
 
             // 界面重置
-            Sprite targetSprite = RootForPointGame.GetInstance().GetPointGameSprite(0);
+            Sprite targetSprite = RootForPointGame.GetInstance().GetPokerPhotoPath(0);
             for (int i = 0; i < mOpenPokerArray.Length; i++)
             {
                 mOpenPokerArray[i].sprite = targetSprite;
@@ -1128,7 +1128,7 @@ namespace PointGame
 
                 if (isWin == true && vChip == 0)
                 {
-                    mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalConst.KEY_GAME5_USER_GOLD_ALLIN);
+                    mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_USER_GOLD_ALLIN);
                     dominoSetChipsSizeFunc();
                     mHeadImage.transform.Find("touxiang").gameObject.SetActive(true);
                 }
@@ -1168,11 +1168,11 @@ namespace PointGame
                 SetCardTypeAndFee(string.Empty, -1f);
                 if (cmpPlayer.feeJetton > 0L )
                 {
-                    SetCardTypeAndFee(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalConst.KEY_GAME5_FEE).Replace("{MONEY}", cmpPlayer.feeJetton.ToString()), -1f);
+                    SetCardTypeAndFee(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", cmpPlayer.feeJetton.ToString()), -1f);
                 }
                 if(isShowResult == true)
                 {
-                    string tHandCardPoint = DominoHelper.GetPointMeaning(mCards);
+                    string tHandCardPoint = PokerUtil.GetPointMeaning(mCards);
                     mPlayerResult.SetResult(mWinPoint > 0L && !(cmpPlayer.betState == 1), tHandCardPoint);
                 }
                 int newIcon = 0;
@@ -1184,7 +1184,7 @@ namespace PointGame
                 {
                     newIcon = int.Parse(mHeadIcon);
                 }
-                mHeadImage.sprite = MiscHelper.GetHeadIcon(newIcon);
+                mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(newIcon);
                 if (mZhangJiaImage != null)
                 {
                     if (isBanker == true)
@@ -1210,7 +1210,7 @@ namespace PointGame
                     SetHeadGray(true);
                     if(mPlayerChip != null)
                     {
-                        mPlayerChip.SetOPerationView(OPerationType.FOLD);
+                        mPlayerChip.SetOPerationView(ActionType.FOLD);
                     }
                 }
                 else if (mIsPlay)
@@ -1252,11 +1252,11 @@ namespace PointGame
             }
             int nameNum = card % 10;
             int cardNum = (card / 10) % 10;
-            cardImage.sprite = RootForPointGame.GetInstance().GetPointGameSprite(1);
+            cardImage.sprite = RootForPointGame.GetInstance().GetPokerPhotoPath(1);
             if (cardNum > 0)
             {
                 cardImage.gameObject.transform.Find("PokerUp").GetComponent<Image>().enabled = true;
-                cardImage.gameObject.transform.Find("PokerUp").GetComponent<Image>().sprite = RootForPointGame.GetInstance().GetPointGameSprite(cardNum + 1);
+                cardImage.gameObject.transform.Find("PokerUp").GetComponent<Image>().sprite = RootForPointGame.GetInstance().GetPokerPhotoPath(cardNum + 1);
             }
             else
             {
@@ -1265,7 +1265,7 @@ namespace PointGame
             if (nameNum > 0)
             {
                 cardImage.gameObject.transform.Find("PokerDown").GetComponent<Image>().enabled = true;
-                cardImage.gameObject.transform.Find("PokerDown").GetComponent<Image>().sprite = RootForPointGame.GetInstance().GetPointGameSprite(nameNum + 1);
+                cardImage.gameObject.transform.Find("PokerDown").GetComponent<Image>().sprite = RootForPointGame.GetInstance().GetPokerPhotoPath(nameNum + 1);
             }
             else
             {
@@ -1283,19 +1283,19 @@ namespace PointGame
             int cardNum = (card / 10) % 10;
             if (cardNum > 0)
             {
-                cardGo.transform.GetChild(0).GetComponent<Renderer>().materials[0].mainTexture = RootForPointGame.GetInstance().GetPointGameTexture(cardNum + 1);
+                cardGo.transform.GetChild(0).GetComponent<Renderer>().materials[0].mainTexture = RootForPointGame.GetInstance().GetTexture(cardNum + 1);
             }
             else
             {
-                cardGo.transform.GetChild(0).GetComponent<Renderer>().materials[0].mainTexture = RootForPointGame.GetInstance().GetPointGameTexture(8);
+                cardGo.transform.GetChild(0).GetComponent<Renderer>().materials[0].mainTexture = RootForPointGame.GetInstance().GetTexture(8);
             }
             if (nameNum > 0)
             {
-                cardGo.transform.GetChild(1).GetComponent<Renderer>().materials[0].mainTexture = RootForPointGame.GetInstance().GetPointGameTexture(nameNum + 1);
+                cardGo.transform.GetChild(1).GetComponent<Renderer>().materials[0].mainTexture = RootForPointGame.GetInstance().GetTexture(nameNum + 1);
             }
             else
             {
-                cardGo.transform.GetChild(1).GetComponent<Renderer>().materials[0].mainTexture = RootForPointGame.GetInstance().GetPointGameTexture(8);
+                cardGo.transform.GetChild(1).GetComponent<Renderer>().materials[0].mainTexture = RootForPointGame.GetInstance().GetTexture(8);
             }
         }
 
@@ -1303,33 +1303,33 @@ namespace PointGame
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             // 单人测试
-            if (MiscHelper.GetCurPlayUserId().Equals(LMMonoSingleton<UGUIHelper>.GetInstance().UITips().name))
+            if (UIManager.GetCurTopPageName().Equals(UIManager.S_POINT_PROFILE))
             {
                 // 弹出玩家信息
-                GameObject go = MiscHelper.GetInfoCanvas();
+                GameObject go = UIManager.GetCurTopPage();
                 if (go != null)
                 {
-                    InfoDetailForPointGame tInfo = go.GetComponent<InfoDetailForPointGame>();
+                    UIPointProfilePage tInfo = go.GetComponent<UIPointProfilePage>();
                     if (tInfo != null)
                     {
-                        tInfo.OnClickHeadButton();
+                        tInfo.Hide();
                     }
                 }
             }
             else
             {
                 // 好友或排行榜
-                GameObject curGoForBoard = UGUIHelper.GetGameObjectBy(LMMonoSingleton<UGUIHelper>.GetInstance().UITips());
+                GameObject curGoForBoard = UIManager.OpenPage(UIManager.S_POINT_PROFILE, false);
                 if (curGoForBoard != null)
                 {
-                    InfoDetailForPointGame[] tInfo = curGoForBoard.GetComponentsInChildren<InfoDetailForPointGame>();
+                    UIPointProfilePage[] tInfo = curGoForBoard.GetComponentsInChildren<UIPointProfilePage>();
                     if (tInfo != null)
                     {
                         foreach (var ChairInfo in tInfo)
                         {
                             if (ChairInfo != null)
                             {
-                                ChairInfo.OnClickHeadButton(mRoomMember);
+                                ChairInfo.Show(mRoomMember);
                             }
                         }
                     }
@@ -1493,7 +1493,7 @@ namespace PointGame
         /// <summary>
         /// 飞筹码
         /// </summary>
-        public void FlyChipsToWinner(ChipsFlyTarget player, long money, bool isGrail = false)
+        public void FlyChipsToWinner(UIPointPlayerChip.ChipData player, long money, bool isGrail = false)
         {
         }
 
@@ -1690,7 +1690,7 @@ namespace PointGame
                 }
 
 
-                if (mOpenPokerArray.Length == 4 && mOpenPokerArray[3] != null && mOpenPokerArray[3].sprite != RootForPointGame.GetInstance().GetPointGameSprite(0))
+                if (mOpenPokerArray.Length == 4 && mOpenPokerArray[3] != null && mOpenPokerArray[3].sprite != RootForPointGame.GetInstance().GetPokerPhotoPath(0))
                 {
                     mOpenPokerArray[3].gameObject.SetActive(true);
                 }
@@ -1790,7 +1790,7 @@ namespace PointGame
                 }
                 mSurpriseCardImg.gameObject.SetActive(false);
                 mUnOpenPokerArray[3].gameObject.SetActive(true);
-                mSpecialWinText = DominoHelper.GetPointMeaning(mHandCardFromServer.ToArray());
+                mSpecialWinText = PokerUtil.GetPointMeaning(mHandCardFromServer.ToArray());
                 SetCardTypeAndFee(mSpecialWinText, 2f);
                 PlayCardSortAnimation();
                 yield return new WaitForSeconds(3f);
@@ -1823,5 +1823,13 @@ namespace PointGame
         }
         #endregion
 
-    }
+    
+        /// <summary>
+        /// 本轮下注筹码
+        /// </summary>
+        public void SetBetChip(DominoProto.enBetState betState, long chip, bool animate)
+        {
+            mPlayerChip.SetBetChip(chip > 0, chip, null, animate);
+        }
+}
 }

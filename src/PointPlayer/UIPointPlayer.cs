@@ -43,7 +43,7 @@ namespace PointGame
 		private UIPointPlayerChip mPlayerStartUpChip;
 
 		[SerializeField]
-		private vp mMode;
+		private enPlayerMode mMode;
 
 		private string mRoomID;
 
@@ -81,7 +81,7 @@ namespace PointGame
 
 		public void UpdatePosition(int position = -1, int roomCount = -1)
 		{
-			mCurRoomCount = ((roomCount == -1) ? RootForPointGame.oll().olj() : roomCount);
+			mCurRoomCount = ((roomCount == -1) ? RootForPointGame.GetInstance().MaxTableCapatily : roomCount);
 			mCurPosition = position;
 			switch (mCurRoomCount)
 			{
@@ -92,7 +92,7 @@ namespace PointGame
 				}
 				else
 				{
-					base.transform.position = ((position == -1) ? playerFivePosition.position : RootForPointGame.oll().olp(position).transform.position);
+					base.transform.position = ((position == -1) ? playerFivePosition.position : RootForPointGame.GetInstance().GetPlayerFivePtn(position).transform.position);
 				}
 				break;
 			case 7:
@@ -102,7 +102,7 @@ namespace PointGame
 				}
 				else
 				{
-					base.transform.position = ((position == -1) ? playerSevenPosition.position : RootForPointGame.oll().olq(position).transform.position);
+					base.transform.position = ((position == -1) ? playerSevenPosition.position : RootForPointGame.GetInstance().GetPlayerSevenPtn(position).transform.position);
 				}
 				break;
 			default:
@@ -115,11 +115,11 @@ namespace PointGame
 			}
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.oii(mCurRoomCount, mIsPlaying);
+				mUIGame4PlayerPokerGame.SetHandCardFourType(mCurRoomCount, mIsPlaying);
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.oii(mCurRoomCount, mIsPlaying);
+				mUIGame4PlayerPokerWatch.SetHandCardFourType(mCurRoomCount, mIsPlaying);
 			}
 		}
 
@@ -145,7 +145,7 @@ namespace PointGame
 			{
 				mPokerRootObj.gameObject.SetActive(false);
 			}
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mInviteRootObj != null)
 				{
@@ -156,7 +156,7 @@ namespace PointGame
 					mSitdownRootObj.gameObject.SetActive(false);
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mInviteRootObj != null)
 				{
@@ -172,11 +172,11 @@ namespace PointGame
 			Debug.LogError("iTurnJetton:" + turnChip);
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.oim();
+				mUIGame4PlayerPokerWatch.ResetPlayerChip();
 			}
 			if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch)
 			{
-				mUIGame4PlayerPokerGame.oim();
+				mUIGame4PlayerPokerGame.ResetPlayerChip();
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
@@ -191,7 +191,7 @@ namespace PointGame
 				return;
 			}
 			mSitdownRootObj.gameObject.SetActive(true);
-			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < RootForPointGame.oll().omh() * 2)
+			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < RootForPointGame.GetInstance().GetSmallBlind() * 2)
 			{
 				mSitdownButton.enabled = true;
 			}
@@ -209,11 +209,11 @@ namespace PointGame
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.oil();
+				mUIGame4PlayerPokerGame.StopCuopai();
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.oil();
+				mUIGame4PlayerPokerWatch.StopCuopai();
 			}
 		}
 
@@ -222,11 +222,11 @@ namespace PointGame
 			ResetActions();
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.oim();
+				mUIGame4PlayerPokerGame.ResetPlayerChip();
 			}
 			if (mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.oim();
+				mUIGame4PlayerPokerWatch.ResetPlayerChip();
 			}
 			if (mPlayerMoveCor != null)
 			{
@@ -235,7 +235,7 @@ namespace PointGame
 			ClearPokerState();
 		}
 
-		public void SetMode(vp mode, bool active)
+		public void SetMode(enPlayerMode mode, bool active)
 		{
 			ClearInfo();
 			mMode = mode;
@@ -315,31 +315,31 @@ namespace PointGame
 
 		public void RefreshPokerEffect()
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.ojx();
+					mUIGame4PlayerPokerGame.ShowCardPoints();
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ojx();
+				mUIGame4PlayerPokerWatch.ShowCardPoints();
 			}
 		}
 
 		public UIPointSendCardAnimation GetSendCardAnimation()
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					return mUIGame4PlayerPokerGame.ojn();
+					return mUIGame4PlayerPokerGame.GetSendCardAnimation();
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				return mUIGame4PlayerPokerWatch.ojn();
+				return mUIGame4PlayerPokerWatch.GetSendCardAnimation();
 			}
 			return null;
 		}
@@ -351,18 +351,18 @@ namespace PointGame
 
 		public long GetCoin()
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					return mUIGame4PlayerPokerGame.oiz();
+					return mUIGame4PlayerPokerGame.GetPlayerChips();
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					return mUIGame4PlayerPokerWatch.oiz();
+					return mUIGame4PlayerPokerWatch.GetPlayerChips();
 				}
 			}
 			return 0L;
@@ -388,7 +388,7 @@ namespace PointGame
 			mIsPlaying = playing;
 		}
 
-		public void MoveChipsTo(UIPointPlayerChip.a target, bool animate = false)
+		public void MoveChipsTo(UIPointPlayerChip.ChipData target, bool animate = false)
 		{
 		}
 
@@ -397,7 +397,7 @@ namespace PointGame
 			UIPointSendCardAnimation uIPointSendCardAnimation = GetSendCardAnimation();
 			if (uIPointSendCardAnimation != null)
 			{
-				uIPointSendCardAnimation.odc();
+				uIPointSendCardAnimation.ShowSendCard();
 			}
 		}
 
@@ -406,11 +406,11 @@ namespace PointGame
 			UIPointSendCardAnimation uIPointSendCardAnimation = GetSendCardAnimation();
 			if (uIPointSendCardAnimation != null)
 			{
-				uIPointSendCardAnimation.odd();
+				uIPointSendCardAnimation.HideSendCard();
 			}
 		}
 
-		public void CollectChips(UIPointPlayerChip.a target)
+		public void CollectChips(UIPointPlayerChip.ChipData target)
 		{
 			if (mTurnAllChip != 0)
 			{
@@ -434,47 +434,47 @@ namespace PointGame
 
 		public Transform GetPokerAnchor()
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					return mUIGame4PlayerPokerGame.ojv();
+					return mUIGame4PlayerPokerGame.getCurZhaungJiaTransform();
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				return mUIGame4PlayerPokerWatch.ojv();
+				return mUIGame4PlayerPokerWatch.getCurZhaungJiaTransform();
 			}
 			return null;
 		}
 
 		public void ShowPotResult(PotCmpRes result)
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.ojt(result);
+					mUIGame4PlayerPokerGame.SetResultSpecialPoint(result);
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ojt(result);
+				mUIGame4PlayerPokerWatch.SetResultSpecialPoint(result);
 			}
 		}
 
 		public void ShowCompare(CmpPlayer player, int[] cards)
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.ojy(player, cards);
+					mUIGame4PlayerPokerGame.SetAlivePlayerCards(player, cards);
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ojy(player, cards);
+				mUIGame4PlayerPokerWatch.SetAlivePlayerCards(player, cards);
 			}
 		}
 
@@ -482,11 +482,11 @@ namespace PointGame
 		{
 			if (mUIGame4PlayerPokerGame != null)
 			{
-				mUIGame4PlayerPokerGame.oju();
+				mUIGame4PlayerPokerGame.ResetPokerInfo();
 			}
 			if (mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.oju();
+				mUIGame4PlayerPokerWatch.ResetPokerInfo();
 			}
 		}
 
@@ -496,7 +496,7 @@ namespace PointGame
 
 		public void ShowTalk(bool isText, string content, Sprite[] sprites)
 		{
-			mTalk.oks(isText, content, sprites);
+			mTalk.SetTalk(isText, content, sprites);
 		}
 
 		public bool IsPlayerFold
@@ -513,9 +513,9 @@ namespace PointGame
 
 		public void ShowMessage(string message, float duration = -1f)
 		{
-			if (!(mUIGame4PlayerPokerGame == mUIGame4PlayerPokerWatch) && mMode == vp.enPlayerMode_Game)
+			if (!(mUIGame4PlayerPokerGame == mUIGame4PlayerPokerWatch) && mMode == enPlayerMode.enPlayerMode_Game)
 			{
-				mUIGame4PlayerPokerGame.ojb(message, duration);
+				mUIGame4PlayerPokerGame.SetCardTypeAndFee(message, duration);
 			}
 		}
 
@@ -531,7 +531,7 @@ namespace PointGame
 		{
 			if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf && IsSelf)
 			{
-				mUIGame4PlayerPokerGame.oiu();
+				mUIGame4PlayerPokerGame.ShowCardPoints();
 			}
 		}
 
@@ -539,7 +539,7 @@ namespace PointGame
 		{
 			get
 			{
-				return mMode == vp.enPlayerMode_Game && base.gameObject.name == "PlayerInfo_0 (0)";
+				return mMode == enPlayerMode.enPlayerMode_Game && base.gameObject.name == "PlayerInfo_0 (0)";
 			}
 		}
 
@@ -554,33 +554,33 @@ namespace PointGame
 
 		public void RefreshPoker()
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.ojo();
+					mUIGame4PlayerPokerGame.ShowCardPoints();
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ojo();
+				mUIGame4PlayerPokerWatch.ShowCardPoints();
 			}
 		}
 
-		public void AddBet(ja betState, long chip, bool animate = false)
+		public void AddBet(enBetState betState, long chip, bool animate = false)
 		{
 			mTurnAllChip += chip;
 			mBetState = (int)betState;
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.ojq(betState, mTurnAllChip, animate);
+					mUIGame4PlayerPokerGame.SetBetChip(betState, mTurnAllChip, animate);
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ojq(betState, mTurnAllChip, animate);
+				mUIGame4PlayerPokerWatch.SetBetChip(betState, mTurnAllChip, animate);
 			}
 		}
 
@@ -588,27 +588,27 @@ namespace PointGame
 		{
 			if (show)
 			{
-				if (mMode == vp.enPlayerMode_Game)
+				if (mMode == enPlayerMode.enPlayerMode_Game)
 				{
 					if (mUIGame4PlayerPokerGame != null)
 					{
-						return mUIGame4PlayerPokerGame.ojw(true, target, instant);
+						return mUIGame4PlayerPokerGame.SetZhuangjia(true, target, instant);
 					}
 				}
-				else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+				else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 				{
-					return mUIGame4PlayerPokerWatch.ojw(true, target, instant);
+					return mUIGame4PlayerPokerWatch.SetZhuangjia(true, target, instant);
 				}
 			}
 			else
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.ojw(false, null, false);
+					mUIGame4PlayerPokerGame.SetZhuangjia(false, null, false);
 				}
 				if (mUIGame4PlayerPokerWatch != null)
 				{
-					mUIGame4PlayerPokerWatch.ojw(false, null, false);
+					mUIGame4PlayerPokerWatch.SetZhuangjia(false, null, false);
 				}
 			}
 			return null;
@@ -635,7 +635,7 @@ namespace PointGame
 				{
 					mSitdownRootObj.gameObject.SetActive(false);
 				}
-				if (mMode == vp.enPlayerMode_Game)
+				if (mMode == enPlayerMode.enPlayerMode_Game)
 				{
 					if (mUIGame4PlayerPokerWatch != null)
 					{
@@ -644,11 +644,11 @@ namespace PointGame
 					if (mUIGame4PlayerPokerGame != null)
 					{
 						mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-						mUIGame4PlayerPokerGame.oiq(member);
+						mUIGame4PlayerPokerGame.SetHandCardInfo(member);
 						IsPlayerFold = false;
 					}
 				}
-				else if (mMode == vp.enPlayerMode_Watch)
+				else if (mMode == enPlayerMode.enPlayerMode_Watch)
 				{
 					if (mUIGame4PlayerPokerGame != null)
 					{
@@ -657,7 +657,7 @@ namespace PointGame
 					if (mUIGame4PlayerPokerWatch != null)
 					{
 						mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-						mUIGame4PlayerPokerWatch.oiq(member);
+						mUIGame4PlayerPokerWatch.SetHandCardInfo(member);
 					}
 				}
 				return;
@@ -674,7 +674,7 @@ namespace PointGame
 			{
 				mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
 			}
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mInviteRootObj != null)
 				{
@@ -685,7 +685,7 @@ namespace PointGame
 					mSitdownRootObj.gameObject.SetActive(false);
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch)
 			{
 				if (mInviteRootObj != null)
 				{
@@ -722,7 +722,7 @@ namespace PointGame
 				{
 					mSitdownRootObj.gameObject.SetActive(false);
 				}
-				mUIGame4PlayerPokerGame.oip(member, showCards, showResult);
+				mUIGame4PlayerPokerGame.SetHistoryPlayerCards(member, showCards, showResult);
 			}
 			else
 			{
@@ -738,67 +738,67 @@ namespace PointGame
 				{
 					mSitdownRootObj.gameObject.SetActive(false);
 				}
-				mUIGame4PlayerPokerGame.oio();
+				mUIGame4PlayerPokerGame.HidePlayerResult();
 			}
 		}
 
 		public void UpdateCoin(long coin)
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.oik(coin, true);
+					mUIGame4PlayerPokerGame.SetChipsValue(coin, true);
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.oik(coin, true);
+				mUIGame4PlayerPokerWatch.SetChipsValue(coin, true);
 			}
 		}
 
 		public void SetCoin(long coin, bool animate = false)
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.oin(coin, mIsPlaying, animate);
+					mUIGame4PlayerPokerGame.SetPlayerChip(coin, mIsPlaying, animate);
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.oin(coin, mIsPlaying, animate);
+				mUIGame4PlayerPokerWatch.SetPlayerChip(coin, mIsPlaying, animate);
 			}
 		}
 
 		public void SetPokerFlag(bool flag)
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.oiy(flag);
+					mUIGame4PlayerPokerGame.ShowWaitText(flag);
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.oiy(flag);
+				mUIGame4PlayerPokerWatch.ShowWaitText(flag);
 			}
 		}
 
 		public void SetCardInfo(int first, int second)
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.ojm(first, second);
+					mUIGame4PlayerPokerGame.OnStartMovie(first, second);
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.ojm(first, second);
+				mUIGame4PlayerPokerWatch.OnStartMovie(first, second);
 			}
 		}
 
@@ -806,24 +806,24 @@ namespace PointGame
 		{
 			if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
 			{
-				mUIGame4PlayerPokerGame.okc(IsSelf, count);
+				mUIGame4PlayerPokerGame.PlayPaiZhuoZi(IsSelf, count);
 			}
 			else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
 			{
-				mUIGame4PlayerPokerWatch.okc(false, count);
+				mUIGame4PlayerPokerWatch.PlayPaiZhuoZi(false, count);
 			}
 		}
 
 		public void MarkFold()
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
 					IsPlayerFold = true;
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
 				IsPlayerFold = true;
 			}
@@ -831,17 +831,17 @@ namespace PointGame
 
 		public void ShowFold()
 		{
-			if (mMode == vp.enPlayerMode_Game)
+			if (mMode == enPlayerMode.enPlayerMode_Game)
 			{
 				if (mUIGame4PlayerPokerGame != null)
 				{
-					mUIGame4PlayerPokerGame.oiw(true);
+					mUIGame4PlayerPokerGame.SetPlayerIconEnabled(true);
 					IsPlayerFold = true;
 				}
 			}
-			else if (mMode == vp.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
+			else if (mMode == enPlayerMode.enPlayerMode_Watch && mUIGame4PlayerPokerWatch != null)
 			{
-				mUIGame4PlayerPokerWatch.oiw(true);
+				mUIGame4PlayerPokerWatch.SetPlayerIconEnabled(true);
 				IsPlayerFold = true;
 			}
 		}
@@ -876,24 +876,24 @@ namespace PointGame
 			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fixRoomTexasInfo.minGold)
 			{
 				LocManager instance = LMMonoSingleton<LocManager>.GetInstance();
-				RootForPointGame.oll().ooj(instance.btv(l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+				RootForPointGame.GetInstance().ShowCommonTipsUI(instance.GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
 				return;
 			}
 			Debug.Log("坐下:" + mChairID);
 			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
 			long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
-			GameObject gameObject = UIManager.OpenPage(mn.bac(), false);
+			GameObject gameObject = UIManager.OpenPage(UIManager.S_TAKE_COIN, false);
 			if (gameObject != null)
 			{
 				UITakeCoinPage component = gameObject.GetComponent<UITakeCoinPage>();
 				if (component != null)
 				{
-					component.cef(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, sC_CMD_ROOM_ENTER_body.gameid, mRoomID, 1L, mChairID, true, 0L);
+					component.InitTakeCoinPage(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, sC_CMD_ROOM_ENTER_body.gameid, mRoomID, 1, mChairID, true, 0L);
 				}
 			}
-			if (int.TryParse(base.gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForPointGame.oll().mCurSitNum))
+			if (int.TryParse(base.gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForPointGame.GetInstance().mCurSitNum))
 			{
-				print("cur Click is " + RootForPointGame.oll().mCurSitNum);
+				print("cur Click is " + RootForPointGame.GetInstance().mCurSitNum);
 			}
 		}
 
@@ -902,5 +902,28 @@ namespace PointGame
 			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
 			Debug.Log("邀请好友");
 		}
-	}
+	
+		/// <summary>
+		/// 取玩家面前的下注筹码（底池更新时）
+		/// </summary>
+		public void SetPlayerAddChip(Action<UIPointPlayerChip.ChipData> onChip, bool animate)
+		{
+			if (mPlayerStartUpChip != null && onChip != null)
+			{
+				onChip(mPlayerStartUpChip.GetChipData());
+			}
+		}
+
+		/// <summary>
+		/// 下注筹码并入底池后清零
+		/// </summary>
+		public void SetAddChip(UIPointPlayerChip.ChipData data, bool toPot)
+		{
+			if (toPot)
+			{
+				mTurnAllChip = 0L;
+				mPlayerStartUpChip.ResetChip();
+			}
+		}
+}
 }

@@ -43,4 +43,6 @@ public enum S2C_MSG_CMD
 	CMD_DOING_WITHDRAW = 158,
 	CMD_QUERY_DETAIL_RECORD = 159,
 	CMD_TAKE_COIN_CONFIRM = 160,
+	// the Point game's jackpot pool query (number chosen)
+	CMD_QUERY_JACKPOT = 217,
 }

@@ -124,7 +124,7 @@ public partial class RootForPointGame : MonoBehaviour
 		}
 		if (mTurnBar != null)
 		{
-			mTurnBar.StopCountdown();
+			mTurnBar.HideTurn();
 		}
 		int myCharId = LobbyManager.GetInstance().GetLocalChairId();
 		DominoProto.PotCmpRes[] pots = par.GameResult;

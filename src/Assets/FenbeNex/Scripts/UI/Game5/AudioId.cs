@@ -10,4 +10,5 @@ public enum AudioId
     DOMINO_TIME_OUT,
     DOMINO_CLOSE,
     DOMINO_TRUN_ON,
+    DOMINO_GET_CHIPS,
 }

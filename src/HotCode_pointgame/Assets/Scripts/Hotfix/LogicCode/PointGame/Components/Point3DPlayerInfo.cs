@@ -56,10 +56,10 @@ namespace PointGame
         /// <summary>
         /// 玩家模式
         /// </summary>
-        vp _playerMode;
+        DominoProto.enPlayerMode _playerMode;
         ClientProto.RoomMember _playerInfo;
         
-        internal void SetPlayerMode(vp mode)
+        internal void SetPlayerMode(DominoProto.enPlayerMode mode)
         {
             _playerMode = mode;
             SetPlayerInfo(_playerInfo);
@@ -90,14 +90,14 @@ namespace PointGame
             }
             else
             {
-                if (_playerMode == vp.enPlayerMode_Game)
+                if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Game)
                 {
                     if (m_InviteGo != null)
                     {
                         m_InviteGo.SetActive(true);
                     }
                 }
-                else if (_playerMode == vp.enPlayerMode_Watch)
+                else if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Watch)
                 {
                     if (m_SitdownGo != null)
                     {
@@ -128,7 +128,7 @@ namespace PointGame
 
             if (m_ChipText != null)
             {
-                m_ChipText.text = status.bIsSet ? mp.bds(status.totalJetton) : "-";
+                m_ChipText.text = status.bIsSet ? GameDrawGold.NumToStrWithComma(status.totalJetton) : "-";
             }
 
             if (status.bIsSet)
@@ -140,7 +140,7 @@ namespace PointGame
         {
             if (m_ChipText != null)
             {
-                m_ChipText.text = mp.bds(chip);
+                m_ChipText.text = GameDrawGold.NumToStrWithComma(chip);
             }
         }
 
@@ -156,14 +156,14 @@ namespace PointGame
                 m_ChairText.text = (chairId+1).ToString();
             }
 
-            if (_playerMode == vp.enPlayerMode_Game)
+            if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Game)
             {
                 if (m_InviteGo != null)
                 {
                     m_InviteGo.SetActive(true);
                 }
             }
-            else if (_playerMode == vp.enPlayerMode_Watch)
+            else if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Watch)
             {
                 if (m_SitdownGo != null)
                 {
@@ -188,7 +188,7 @@ namespace PointGame
             }
             else
             {
-                if (_playerMode == vp.enPlayerMode_Game)
+                if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Game)
                 {
                     InviteFriend();
                 }
@@ -203,7 +203,7 @@ namespace PointGame
         {
             if (m_SpecialForHisResult != null)
             {
-                m_SpecialForHisResult.okj();
+                m_SpecialForHisResult.Hide();
             }
         }
 
@@ -211,41 +211,41 @@ namespace PointGame
         {
             if (m_ChipText != null)
             {
-                m_ChipText.text = mp.bds(chip);
+                m_ChipText.text = GameDrawGold.NumToStrWithComma(chip);
             }
         }
 
         private void ShowPlayerDetail()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
-            var topGo = LMMonoSingleton<UGUIHelper>.GetInstance().paj();
-            if (UIManager.GetCurTopPageName().Equals(topGo.name))
+            var topGo = UIManager.S_POINT_PROFILE;
+            if (UIManager.GetCurTopPageName().Equals(topGo))
             {
-                GameObject panelGo = mn.bav();
+                GameObject panelGo = UIManager.GetCurTopPage();
                 if (panelGo != null)
                 {
-                    InfoDetailForPointGame infoDetailForDominoGame = panelGo.GetComponent<InfoDetailForPointGame>();
+                    UIPointProfilePage infoDetailForDominoGame = panelGo.GetComponent<UIPointProfilePage>();
                     if (infoDetailForDominoGame != null)
                     {
-                        infoDetailForDominoGame.occ();
+                        infoDetailForDominoGame.Hide();
                     }
                 }
             }
             else
             {
-                var selectedPlayerInfoGo = LMMonoSingleton<UGUIHelper>.GetInstance().paj();
-                GameObject panelGo = UGUIHelper.pam(selectedPlayerInfoGo);
+                var selectedPlayerInfoGo = UIManager.S_POINT_PROFILE;
+                GameObject panelGo = UIManager.OpenPage(selectedPlayerInfoGo, false);
 
                 if (panelGo != null)
                 {
-                    InfoDetailForPointGame[] infoDetailForDominoGameArr = panelGo.GetComponentsInChildren<InfoDetailForPointGame>();
+                    UIPointProfilePage[] infoDetailForDominoGameArr = panelGo.GetComponentsInChildren<UIPointProfilePage>();
                     if (infoDetailForDominoGameArr != null)
                     {
-                        foreach (InfoDetailForPointGame t in infoDetailForDominoGameArr)
+                        foreach (UIPointProfilePage t in infoDetailForDominoGameArr)
                         {
                             if (t != null)
                             {
-                                t.ocb(_playerInfo);
+                                t.Show(_playerInfo);
                             }
                         }
                     }
@@ -292,13 +292,13 @@ namespace PointGame
             if (m_ChipText != null)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(mp.bds(total));
+                sb.Append(GameDrawGold.NumToStrWithComma(total));
                 sb.Append("\n");
                 sb.Append("+");
-                sb.Append(mp.bds(win));
+                sb.Append(GameDrawGold.NumToStrWithComma(win));
                 sb.Append("\n");
-                string str = mp.bds(fee);
-                sb.Append(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_FEE).Replace("{MONEY}", str));
+                string str = GameDrawGold.NumToStrWithComma(fee);
+                sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", str));
                 m_ChipText.text = sb.ToString();
             }
         }
@@ -345,7 +345,7 @@ namespace PointGame
         }
         Texture GetHeadTexture(string icon)
         {
-            return RootForPointGame.oll().olk(icon);
+            return RootForPointGame.GetInstance().GetHeadTexture(icon);
         }
 
         internal void ClearPlayerInfo()
@@ -414,11 +414,11 @@ namespace PointGame
                 if (m_ChipText != null)
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(mp.bds(member.winJetton));
+                    sb.Append(GameDrawGold.NumToStrWithComma(member.winJetton));
                     if (member.feeJetton> 0)
                     {
                         sb.Append("\n");
-                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_FEE).Replace("{MONEY}",member.feeJetton.ToString()));
+                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}",member.feeJetton.ToString()));
                     }
 
                     m_ChipText.text = sb.ToString();
@@ -438,8 +438,8 @@ namespace PointGame
                 {
                     if (member.winJetton > 0)
                     {
-                        string type = vr.ovj(member.handCards);
-                        m_SpecialForHisResult.okl(true,type);
+                        string type = PokerUtil.GetPointMeaning(member.handCards);
+                        m_SpecialForHisResult.SetResult(true,type);
                     }
                 }
             }
@@ -464,26 +464,26 @@ namespace PointGame
 
             if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < info.minGold)
             {
-                RootForPointGame.oll().ooj(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForPointGame.GetInstance().ShowCommonTipsUI(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
             Debug.Log("坐下:" + _chairId);
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioId.DOMINO_CLICK);
             var cur = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 
-            GameObject runningPage = UIManager.OpenPage(mn.bac(), false);
+            GameObject runningPage = UIManager.OpenPage(UIManager.S_TAKE_COIN, false);
             if (runningPage != null)
             {
                 UITakeCoinPage takeCoinPage = runningPage.GetComponent<UITakeCoinPage>();
                 if (takeCoinPage != null)
                 {
-                    takeCoinPage.cef(cur, info.minGold, info.maxGold, lobbyInfo.gameid,
-                        RootForPointGame.oll().oli(), 1, _chairId, true, 0L);
+                    takeCoinPage.InitTakeCoinPage(cur, info.minGold, info.maxGold, lobbyInfo.gameid,
+                        RootForPointGame.GetInstance().RoomID, 1, _chairId, true, 0L);
                 }
             }
-            if (int.TryParse(gameObject.name, out RootForPointGame.oll().mCurSitNum))
+            if (int.TryParse(gameObject.name, out RootForPointGame.GetInstance().mCurSitNum))
             {
-                print("cur Click is " + RootForPointGame.oll().mCurSitNum);
+                print("cur Click is " + RootForPointGame.GetInstance().mCurSitNum);
             }
         }
         internal void StartCountdown(int remainingMs, int totalMs)
@@ -513,14 +513,14 @@ namespace PointGame
                 m_ChairText.text = (chairId+1).ToString();
             }
 
-            if (_playerMode == vp.enPlayerMode_Game)
+            if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Game)
             {
                 if (m_InviteGo != null)
                 {
                     m_InviteGo.SetActive(true);
                 }
             }
-            else if (_playerMode == vp.enPlayerMode_Watch)
+            else if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Watch)
             {
                 if (m_SitdownGo != null)
                 {
@@ -533,7 +533,7 @@ namespace PointGame
         {
             if (m_SpecialForHisResult != null)
             {
-                m_SpecialForHisResult.okj();
+                m_SpecialForHisResult.Hide();
             }
         }
 
@@ -592,11 +592,11 @@ namespace PointGame
                 if (m_ChipText != null)
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(mp.bds(member.winJetton));
+                    sb.Append(GameDrawGold.NumToStrWithComma(member.winJetton));
                     if (member.feeJetton > 0)
                     {
                         sb.Append("\n");
-                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_FEE).Replace("{MONEY}", member.feeJetton.ToString()));
+                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", member.feeJetton.ToString()));
                     }
 
                     m_ChipText.text = sb.ToString();
@@ -616,8 +616,8 @@ namespace PointGame
                 {
                     if (member.winJetton > 0)
                     {
-                        string type = vr.ovj(member.handCards);
-                        m_SpecialForHisResult.okl(true, type);
+                        string type = PokerUtil.GetPointMeaning(member.handCards);
+                        m_SpecialForHisResult.SetResult(true, type);
                     }
                 }
             }
@@ -633,7 +633,7 @@ namespace PointGame
         {
         }
 
-        internal void ChangePlayerMode(vp mode)
+        internal void ChangePlayerMode(DominoProto.enPlayerMode mode)
         {
             _playerMode = mode;
             SetPlayerInfo(_playerInfo);
@@ -662,7 +662,7 @@ namespace PointGame
             }
             else
             {
-                if (_playerMode == vp.enPlayerMode_Game)
+                if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Game)
                 {
                     InviteFriend();
                 }
@@ -687,7 +687,7 @@ namespace PointGame
 
             if (m_ChipText != null)
             {
-                m_ChipText.text = status.bIsSet ? mp.bds(status.totalJetton) : "-";
+                m_ChipText.text = status.bIsSet ? GameDrawGold.NumToStrWithComma(status.totalJetton) : "-";
             }
 
             if (status.bIsSet)
@@ -701,13 +701,13 @@ namespace PointGame
             if (m_ChipText != null)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(mp.bds(total));
+                sb.Append(GameDrawGold.NumToStrWithComma(total));
                 sb.Append("\n");
                 sb.Append("+");
-                sb.Append(mp.bds(win));
+                sb.Append(GameDrawGold.NumToStrWithComma(win));
                 sb.Append("\n");
-                string str = mp.bds(fee);
-                sb.Append(LMMonoSingleton<LocManager>.GetInstance().btv(l.KEY_GAME5_FEE).Replace("{MONEY}", str));
+                string str = GameDrawGold.NumToStrWithComma(fee);
+                sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", str));
                 m_ChipText.text = sb.ToString();
             }
         }
@@ -737,14 +737,14 @@ namespace PointGame
             }
             else
             {
-                if (_playerMode == vp.enPlayerMode_Game)
+                if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Game)
                 {
                     if (m_InviteGo != null)
                     {
                         m_InviteGo.SetActive(true);
                     }
                 }
-                else if (_playerMode == vp.enPlayerMode_Watch)
+                else if (_playerMode == DominoProto.enPlayerMode.enPlayerMode_Watch)
                 {
                     if (m_SitdownGo != null)
                     {
