@@ -328,7 +328,7 @@ public partial class RootForPointGame : MonoBehaviour
         mChatButton.onClick.AddListener(HandleChatButtonClick);
         mJackpotButton.onClick.AddListener(HandleJackpotButtonClick);
         mHistoryButton.onClick.AddListener(HandleHistoryButtonClick);
-        mAddChipsButton.onClick.AddListener(HandleAddChipsBtnClick);
+        mAddChipsButton.onClick.AddListener(__AddChips);
 
         mGame4ChipsText.text = "0";
         curChipsLevel = 0;
