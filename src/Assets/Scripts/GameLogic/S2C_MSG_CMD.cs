@@ -50,4 +50,6 @@ public enum S2C_MSG_CMD
 	CMD_SEND_MAIL = 39,
 	CMD_READ_MAIL = 40,
 	CMD_CHANGE_NAME = 92,
+	// the Point game's jackpot pool query (number chosen)
+	CMD_QUERY_JACKPOT = 217,
 }

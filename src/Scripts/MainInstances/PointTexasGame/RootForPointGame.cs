@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using DominoProto;
@@ -26,13 +27,13 @@ public partial class RootForPointGame : MonoBehaviour
 				int value = 0;
 				if (int.TryParse(mGame5AllinChipsText[i].text.Replace(",", string.Empty), out value) && value != par.potShow[i])
 				{
-					EnableGame5AllinChip(par.potShow[i], mGame5AllinChipsRoot[i], false, 0f, false);
-					StartTextFloatAni(par.potShow[i], mGame5AllinChipsText[i], false, true, (bool reset) => {
+					DeductChipsToPot(par.potShow[i], mGame5AllinChipsRoot[i], false, 0f, false);
+					StartTextFloatAni(par.potShow[i], mGame5AllinChipsText[i], false, true, () => {
 					}, 0.5f);
 				}
 
 				// 更新边池3D
-				m_3DController.UpdateSidePotAmount(i, par.potShow[i]);
+				m_3DController.SetPoolChips(i, par.potShow[i]);
 			}
 		}
 
@@ -45,7 +46,7 @@ public partial class RootForPointGame : MonoBehaviour
 		}
 		long addChipCount = sideChip - mAllGameChip;
 		mAllGameChip = sideChip;
-		var potChipRoot = GetMainPotChipRoot(addChipCount != 0);
+		var potChipRoot = GetAllinChipsText(addChipCount != 0);
 		if (addChipCount != 0)
 		{
             SoundManager.GetInstance().PlayEffect(AudioId.DOMINO_ADD_CHIPS);
@@ -72,16 +73,16 @@ public partial class RootForPointGame : MonoBehaviour
 			}, false);
 		}
 
-		m_3DController.StartSidePotAmount(_mainPotIndex, par.potShow[_mainPotIndex], true, delegate() {
+		m_3DController.CollectToPool(_mainPotIndex, par.potShow[_mainPotIndex], true, delegate() {
 			// 添加新增筹码作为边池的动画
 			for (int i = 0; i < par.potList.Length; ++i)
 			{
 				long value = 0;
 				if (long.TryParse(mGame5AllinChipsText[i].text.Replace(",", string.Empty), out value) && value != 0)
 				{
-					EnableGame5AllinChip(value, mGame5AllinChipsRoot[i], false, 0f, false);
-					EnableGame5AllinChip(par.posChip[i], mGame5AllinChipsRoot[i]);
-					StartTextFloatAni(par.posChip[i], mGame5AllinChipsText[i], false, true, (bool reset) => { }, 0.5f);
+					DeductChipsToPot(value, mGame5AllinChipsRoot[i], false, 0f, false);
+					DeductChipsToPot(par.posChip[i], mGame5AllinChipsRoot[i]);
+					StartTextFloatAni(par.posChip[i], mGame5AllinChipsText[i], false, true, () => { }, 0.5f);
 				}
 			}
 		});
@@ -97,7 +98,7 @@ public partial class RootForPointGame : MonoBehaviour
 			return false;
 		}
 		for (int i = 0; i < mGamePlayerList.Count; i++) {
-			if (mGamePlayerList [i].GetChair() == idx && !string.IsNullOrEmpty (mGamePlayerList [i].GetCardPanelData ())) {
+			if (mGamePlayerList [i].ChairID == idx && !string.IsNullOrEmpty (mGamePlayerList [i].GetID ())) {
 				return true;
 			}
 		}
@@ -123,7 +124,7 @@ public partial class RootForPointGame : MonoBehaviour
 		}
 		if (mTurnBar != null)
 		{
-			mTurnBar.StopCountdown();
+			mTurnBar.HideTurn();
 		}
 		int myCharId = LobbyManager.GetInstance().GetLocalChairId();
 		DominoProto.PotCmpRes[] pots = par.GameResult;
@@ -135,7 +136,7 @@ public partial class RootForPointGame : MonoBehaviour
 		if (par.AllPlayerCmpRes != null) {
 			for (int i = 0; i < par.AllPlayerCmpRes.Length; i++) {
 				if (par.AllPlayerCmpRes [i].CharId == myCharId) {
-					LoginManager.GetInstance ().SetBaoxiangNum(par.AllPlayerCmpRes [i].allPacketJetton);
+					LoginManager.GetInstance ().SetAllCoin(par.AllPlayerCmpRes [i].allPacketJetton);
 				}
 			}
 		}
@@ -159,19 +160,19 @@ public partial class RootForPointGame : MonoBehaviour
 		if (isCheck)
 		{
 			// Check
-			str = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_TIPS_NOTE_2);			
+			str = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_2);			
 		}
 
 		if (betNum > 0)
 		{		
 			// Call
-			str = string.Format(LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_TIPS_NOTE_1), betNum);
+			str = string.Format(LocManager.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_1), betNum);
 		}
 
 		if (allin > 0)
 		{
 			// AllIn
-			str = string.Format(LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_TIPS_NOTE_0), allin);
+			str = string.Format(LocManager.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_0), allin);
 		}
 		return str;
 	}
@@ -192,10 +193,10 @@ public partial class RootForPointGame : MonoBehaviour
 
 	private void ShowGameStartMove(int gameNum)
 	{
-		string moveHisString = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_MOVEHISTORY_GAME_START);
+		string moveHisString = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_GAME_START);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_GAMENUM, gameNum.ToString());
 		moveHisString += "\n";
-		ShowGameMessage(moveHisString);
+		AddMoveHistory(moveHisString);
 	}
 
 	private void SetTable3DActive(bool active)
@@ -222,7 +223,7 @@ public partial class RootForPointGame : MonoBehaviour
 			return false;
 		}
 		for (int i = 0; i < mGamePlayerList.Count; i++) {
-			if (mGamePlayerList [i].GetChair() == chair && !string.IsNullOrEmpty (mGamePlayerList [i].GetCardPanelData ())) {
+			if (mGamePlayerList [i].ChairID == chair && !string.IsNullOrEmpty (mGamePlayerList [i].GetID ())) {
 				return true;
 			}
 		}
@@ -231,7 +232,7 @@ public partial class RootForPointGame : MonoBehaviour
 
 	private void ClickBuyJPBtn(int module, object param)
 	{
-		ShowCommonTipsUI(LocManager.GetInstance().GetText(LocalTextKey.KEY_GAME4_BUY_JACKPOT_TIPS_3));
+		ShowCommonTipsUI(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_BUY_JACKPOT_TIPS_3));
 	}
 
 	void Clean(int module, object param)
@@ -294,23 +295,23 @@ public partial class RootForPointGame : MonoBehaviour
 
 		int myCharId = LobbyManager.GetInstance().GetLocalChairId();
 
-		var user = (StandupNotifyParam)_Param;
-		if (SetInterruptId(user.standupBody.logicSeq))
+		var user = (StandNtfInfo)_Param;
+		if (ProcessNeedRevertGame(user.standData.logicSeq))
 		{
 			return;
 		}
 
-		int chair = user.chair;
+		int chair = user.clientChair;
 
-		PlayerStandupMove(mGamePlayerList[chair].GetPlayerName());		
+		PlayerStandupMove(mGamePlayerList[chair].GetName());		
 
 		// clear player item from room
-		long playerGlod = mGamePlayerList[chair].GetPlayerGlod();
-		if (mGamePlayerList[chair].IsMePlayerGame())
+		long playerGlod = mGamePlayerList[chair].GetCoin();
+		if (mGamePlayerList[chair].IsSelf)
 		{
-			mGamePlayerList[chair].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
-			m_3DController.SwitchPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch);
-			SetWatchingUI();
+			mGamePlayerList[chair].SetMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
+			m_3DController.RefreshPlayerHistory(DominoProto.enPlayerMode.enPlayerMode_Watch);
+			RefreshSeatButtons();
 
 			SetActiveSafe(mAddChipsButton, false);
 		}
@@ -340,19 +341,19 @@ public partial class RootForPointGame : MonoBehaviour
 		{
 			mUserBar.OnUserNextRound();
 		}
-		mGamePlayerList[chair].SetPlayerGlod(playerGlod);
-		m_3DController.UpdatePlayerGlod(chair, playerGlod);
+		mGamePlayerList[chair].SetCoin(playerGlod);
+		m_3DController.SetPlayerTableChip(chair, playerGlod);
 		PrintOnLookerInfo();
-		if (user.standupBody.reason != null)
+		if (user.standData.reason != null)
 		{
-			if ((user.standupBody.reason).Length > 0)
+			if ((user.standData.reason).Length > 0)
 			{
-				if (user.standupBody.chair == myCharId)
+				if (user.standData.chair == myCharId)
 				{
-					var quitReason = int.Parse(user.standupBody.reason);
+					var quitReason = int.Parse(user.standData.reason);
 					if (quitReason > 0)
 					{
-						GameManager.UIEffect(user.standupBody.reason, GameManager.MsgBoxType.enType_Tip, string.Empty);
+						GameManager.Show_Msg(user.standData.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, string.Empty);
 					}
 				}
 			}
@@ -362,7 +363,7 @@ public partial class RootForPointGame : MonoBehaviour
 	void DeductChipsToPot(long num, GameObject _obj = null, bool isStartUI = false, float delayTime=0.1f, bool allin=false)
 	{	
 		if (_obj == null) {
-			_obj = GetMainPotChipRoot(false).transform.parent.gameObject;
+			_obj = GetAllinChipsText(false).transform.parent.gameObject;
 		}
 		if (_obj.GetComponent<RectTransform>().localScale == new Vector3(1,0,1)) {
 			_obj.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);				
@@ -390,27 +391,27 @@ public partial class RootForPointGame : MonoBehaviour
 				tailScore = tailScore % 10;
 			}
 			strBetInfo = "<color=#ffffff>  " + tips + " : </color>"+ headScore+"/"+tailScore;
-			ShowGameMessage(strBetInfo);
+			AddMoveHistory(strBetInfo);
 		} else {
 			strBetInfo = "<color=#ffffff>  " + tips + " : </color>";
 			switch (huType) {
 			case 2:
-				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_BIG_SERIES);
+				strBetInfo += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_BIG_SERIES);
 				break;
 			case 5:
-				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_SIX_GOD);
+				strBetInfo += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SIX_GOD);
 				break;
 			case 3:
-				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
+				strBetInfo += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
 				break;
 			case 4:
-				strBetInfo += LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
+				strBetInfo += LocManager.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
 				break;
 			}
 
 			if (huType != 0)
 			{
-				ShowGameMessage(strBetInfo);
+				AddMoveHistory(strBetInfo);
 			}
 		}				
 
@@ -420,17 +421,17 @@ public partial class RootForPointGame : MonoBehaviour
 	{
 		UnityEngine.Debug.LogError("===============ProcessPlayerLayout=============");
 		// 自己为旁观的情况
-		if (WhetherIsOnlookers())
+		if (IsSpectator())
 		{
 			for (int index = 0; index < mGame4PlayerArray.Length; index++)
 			{
 				if (mSetOpenSet[mMaxPlayer, index] == 1)
 				{
-					mGame4PlayerArray[index].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
+					mGame4PlayerArray[index].SetMode(DominoProto.enPlayerMode.enPlayerMode_Watch, true);
 				}
 			}
-			m_3DController.SwitchPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Watch);
-			SetPlayGameUI();
+			m_3DController.RefreshPlayerHistory(DominoProto.enPlayerMode.enPlayerMode_Watch);
+			RefreshSeatButtons();
 		}
 		else
 		{
@@ -438,11 +439,11 @@ public partial class RootForPointGame : MonoBehaviour
 			{
 				if (mSetOpenSet[mMaxPlayer, index] == 1)
 				{
-					mGame4PlayerArray[index].SetPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Game, true);
+					mGame4PlayerArray[index].SetMode(DominoProto.enPlayerMode.enPlayerMode_Game, true);
 				}
 			}
-			m_3DController.SwitchPlayerMode(DominoProto.enPlayerMode.enPlayerMode_Game);
-			SetPlayGameUI();
+			m_3DController.RefreshPlayerHistory(DominoProto.enPlayerMode.enPlayerMode_Game);
+			RefreshSeatButtons();
 		}
 	}
 
@@ -472,7 +473,7 @@ public partial class RootForPointGame : MonoBehaviour
 		{
 			if (mCheckCardEndTime > Time.realtimeSinceStartup && (mCheckCardEndTime - Time.realtimeSinceStartup - mCountSubTime <= mCountAllTime))
 			{
-				var cardCountdown = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_CHECK_CARD_TIME);
+				var cardCountdown = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_CHECK_CARD_TIME);
 				mCheckCardTimeText.text = cardCountdown.Replace(CHECK_CARD_KEY_TIME, Mathf.Ceil(mCheckCardEndTime - Time.realtimeSinceStartup).ToString());
 			}
 			else
@@ -484,16 +485,16 @@ public partial class RootForPointGame : MonoBehaviour
 
 	private void ShowStandupMoveHistory(string playerName)
 	{
-		string moveHisString = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_MOVEHISTORY_STANDUP);
+		string moveHisString = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_STANDUP);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, playerName);
-		ShowGameMessage(moveHisString);
+		AddMoveHistory(moveHisString);
 	}
 
 	private void PlayerStandupMove(string playerName)
 	{
-		string moveHisString = LocManager.GetInstance().GetText(LocalString.ID.KEY_GAME5_MOVEHISTORY_STANDUP);
+		string moveHisString = LocManager.GetInstance().GetText(LocKey.KEY_GAME5_MOVEHISTORY_STANDUP);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, playerName);
-		ShowGameMessage(moveHisString);
+		AddMoveHistory(moveHisString);
 	}
 		
 
@@ -504,11 +505,11 @@ public partial class RootForPointGame : MonoBehaviour
 			UIPointPlayer player = null;
 			for (int i = 0; i < playerList.Length; ++i)
 			{
-				player = FindPlayerByID(playerList[i].playerid);
+				player = GetPointPlayerByPlayerId(playerList[i].playerid);
 				if (player != null)
 				{
-					player.SetGlod(playerList[i].totalJetton);
-					m_3DController.SetPlayerGlod(player.GetChair(), playerList[i].totalJetton);
+					player.SetCoin(playerList[i].totalJetton);
+					m_3DController.SetPlayerTableChip(player.ChairID, playerList[i].totalJetton);
 				}
 			}
 		}
@@ -522,39 +523,39 @@ public partial class RootForPointGame : MonoBehaviour
 
 	void ProcessNotify(int moduleId, object param)
 	{
-		var info = (GameNotifyParam)param;
+		var info = (PBEvent)param;
 		bool flag = false;
-		switch (info.cmdId){
+		switch (info.type){
 		case 14:{
-				flag = (this.SetInterruptId(info.roomEnter.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.LastHaichiData.logicSeq));
 			}
 			break;
 		case 7:{
-				flag = (this.SetInterruptId(info.potListInfo.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.StartCmdResultData.logicSeq));
 			}
 			break;
 		case 1:{
-				flag = (this.SetInterruptId(info.gameStart.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.CallPlayerData.logicSeq));
 			}
 			break;
 		case 2:{
-				flag = (this.SetInterruptId(info.seatSit.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.CheckPlayerData.logicSeq));
 			}
 			break;
 		case 3:{
-				flag = (this.SetInterruptId(info.playEvent.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.FoldPlayerData.logicSeq));
 			}
 			break;
 		case 4:{
-				flag = (this.SetInterruptId(info.potUpdate.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.GameTurnData.logicSeq));
 			}
 			break;
 		case 5:{
-				flag = (this.SetInterruptId(info.gameResult.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.PotListData.logicSeq));
 			}
 			break;
 		case 12:{
-				flag = (this.SetInterruptId(info.potList.logicSeq));
+				flag = (this.ProcessNeedRevertGame(info.CompCardsResultData.logicSeq));
 			}
 			break;
 		}
@@ -562,44 +563,41 @@ public partial class RootForPointGame : MonoBehaviour
 		{
 			return;
 		}
-		switch (info.cmdId){
+		switch (info.type){
 		case 14:{
-				this.ProcessGameStart(info.roomEnter);
+				this.HandleSCSUBSSENDHANDCARD(info.LastHaichiData);
 			}
 			break;
 		case 7:{
-				this.RcvWardSuccMessage(info.potListInfo);
+				this.ProcessGameStart(info.StartCmdResultData);
 			}
 			break;
 		case 1:{
-				this.ProcessGameStart(info.gameStart);
+				this.ProcessPlayerBetType(info.CallPlayerData);
 			}
 			break;
+		case 2:
 		case 3:{
-				this.ProcessPlayerBetType(info.playEvent);
+				this.ProcessPlayerBetType(info.type == 2 ? info.CheckPlayerData : info.FoldPlayerData);
 			}
 			break;
 		case 4:{
-				this.ProcessPotUpate(info.potUpdate, true);
+				this.HandleSCSUBSNOTICEBET(info.GameTurnData);
 			}
 			break;
 		case 5:{
-				this.ProcessGameResult(info.gameResult);
+				this.GameMessageHandler(info.PotListData);
 			}
 			break;
 		case 12:{
-				this.GameMessageHandler(info.potList);
+				this.ProcessCompCardsRes(info.CompCardsResultData);
 			}
 			break;
 		case 16:{
-				this.ProcessShowHandCardsRes(info.poolDivide);
+				this.RcvWardSuccMessage(info.ShowCardsData);
 			}
 			break;
 		}
-	}
-
-	public void SetChatPageIsChat(bool state) {
-		mChatPageIsChat = state;
 	}
 
 	public Sprite GetPokerPhotoPath(int data)
@@ -610,34 +608,34 @@ public partial class RootForPointGame : MonoBehaviour
 	//显示移动历史，可以用来为定制化添加色彩信息
 	void ShowBetTypeTips(string pName, int betType, long num)
 	{
-		LocalString.ID localName;
+		LocKey localName;
 		if (betType == 1)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_FORD;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_FORD;
 		}
 		else if (betType == 2)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_CHECK;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_CHECK;
 		}
 		else if (betType == 3)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_ALLIN;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_ALLIN;
 		}
 		else if (betType == 4)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_CALL;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_CALL;
 		}
 		else if (betType == 8)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_RAISE;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_RAISE;
 		}
 		else if (betType == 5)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_BET;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_BET;
 		}
 		else if (betType == 7)
 		{
-			localName = LocalString.ID.KEY_GAME5_MOVEHISTORY_BLIND;
+			localName = LocKey.KEY_GAME5_MOVEHISTORY_BLIND;
 		} else {
 			UnityEngine.Debug.LogError("Wrong!!! no BetType:" + betType);
 			return;
@@ -646,6 +644,124 @@ public partial class RootForPointGame : MonoBehaviour
         string moveHisString = LocManager.GetInstance().GetText(localName);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_NAME, pName);
 		moveHisString = moveHisString.Replace(MOVEHIS_KEY_MONEY, num.ToString());
-		ShowGameMessage(moveHisString);
+		AddMoveHistory(moveHisString);
+	}
+
+	/// <summary>
+	/// 数字滚动到目标值（setText 为 true 时直接设值）
+	/// </summary>
+	public void StartTextFloatAni(long value, Text text, bool setText, bool animate, Action onFinish, float duration)
+	{
+		if (text == null)
+		{
+			return;
+		}
+		long from = 0;
+		long.TryParse(text.text.Replace(",", string.Empty), out from);
+		if (setText || !animate || duration <= 0f)
+		{
+			text.text = GameDrawGold.NumToStrWithComma(value);
+			if (onFinish != null)
+			{
+				onFinish();
+			}
+			return;
+		}
+		DOTween.To(() => (float)from, v => text.text = GameDrawGold.NumToStrWithComma((long)v), value, duration)
+			.OnComplete(() => {
+				text.text = GameDrawGold.NumToStrWithComma(value);
+				if (onFinish != null)
+				{
+					onFinish();
+				}
+			});
+	}
+
+	/// <summary>
+	/// 玩家面前的下注筹码
+	/// </summary>
+	void EnableGame5PlayerChip(long value, bool show, bool animate, Text potText)
+	{
+		if (potText == null)
+		{
+			return;
+		}
+		potText.transform.parent.gameObject.SetActive(show && value > 0);
+		StartTextFloatAni(value, potText, !animate, animate, null, 0.5f);
+	}
+
+	/// <summary>
+	/// 有边池时显示对应的下注框
+	/// </summary>
+	void CheckShowTwoSidePot()
+	{
+		for (int i = 0; i < mGame5AllinChipsRoot.Length && i < mGame5AllinChipsText.Length; i++)
+		{
+			long value = 0;
+			long.TryParse(mGame5AllinChipsText[i].text.Replace(",", string.Empty), out value);
+			mGame5AllinChipsRoot[i].SetActive(value > 0);
+		}
+	}
+
+	/// <summary>
+	/// 刷新每个玩家的牌点面板
+	/// </summary>
+	void RefreshPotScorePanel()
+	{
+		for (int i = 0; i < mGamePlayerList.Count; i++)
+		{
+			if (mGamePlayerList[i].IsInGame())
+			{
+				mGamePlayerList[i].RefreshPoker();
+			}
+		}
+	}
+
+	/// <summary>
+	/// 结算：比牌、分池、筹码飞向赢家、更新余额
+	/// </summary>
+	IEnumerator _DoSettlementCoroutine(DominoProto.SC_SUBS_COMP_CARDS_RES par)
+	{
+		SetActiveSafe(mTablePKGo.GetComponent<Button>(), true);
+		yield return new WaitForSeconds(0.5f);
+		if (mGameResultControl != null)
+		{
+			mGameResultControl.Play(par);
+		}
+		pkCoroutine = null;
+	}
+
+	/// <summary>
+	/// 金额对应显示几摞筹码（0..7）
+	/// </summary>
+	int GetPosIndex(long num)
+	{
+		int index = 0;
+		long step = mSmallBlind > 0 ? mSmallBlind : 1;
+		while (index < 7 && num > step)
+		{
+			step *= 4;
+			index++;
+		}
+		return index;
+	}
+
+	IEnumerator _ChipsAnimation(int posIndex, bool show, GameObject root, long num, float delayTime, bool allin)
+	{
+		yield return new WaitForSeconds(delayTime);
+		Transform chips = root.transform.Find("Chips");
+		chips.GetComponent<Image>().sprite = GetChipsSprite(allin ? 5 : 1);
+		chips.gameObject.SetActive(show);
+		for (int i = 1; i <= 7; i++)
+		{
+			root.transform.Find("Chips (" + i + ")").gameObject.SetActive(show && i <= posIndex);
+		}
+		chipsCoroutine = null;
+	}
+
+	void PrintOnLookerInfo()
+	{
+		ClientProto.SC_CMD_ROOM_ENTER_body roomInit = LobbyManager.GetInstance().GetRoomEnterBody();
+		UnityEngine.Debug.Log("onlookers: " + (IsSpectator() ? "me, " : string.Empty) + "seated " + (roomInit != null && roomInit.memberlist != null ? roomInit.memberlist.Length : 0));
 	}
 }
