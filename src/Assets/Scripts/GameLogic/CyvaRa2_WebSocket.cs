@@ -339,9 +339,9 @@ public static partial class Network
 		}
 
 
-		else if (RootForPointGame.oll() != null)
+		else if (RootForPointGame.GetInstance() != null)
 		{
-			num = RootForPointGame.oll().omi();
+			num = RootForPointGame.GetInstance().GetLogicSeq();
 		}
 		else if (Network.getCurLogicSeq != null)
 		{
