@@ -230,6 +230,7 @@ namespace Evrolia
 
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, idu);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, idy);
+            Dragons5Proto.fk.Register("17");
 
             igx();
             ids();
@@ -615,6 +616,7 @@ namespace Evrolia
             {
                 LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, idu);
                 LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, idy);
+                Dragons5Proto.fk.Unregister("17");
             }
 
             _gTuichuBox = null;
@@ -773,6 +775,7 @@ namespace Evrolia
 
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, idu);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, idy);
+            Dragons5Proto.fk.Register("17");
 
             igx();
             ids();

@@ -17,6 +17,28 @@ public class fk {
     public SC_SUBS_GAMBLE_SELECT pj;
     public SC_SUBS_SET_AUTO_TIMES pk;
     public SC_SUBS_REFRESH_BALANCE nt;
+
+    private const int SUBCMD_MAX = 19;
+
+    // The game's messages come as this packet's JSON in privatedata: each is handed to the table as event 9.
+    public static void Register(string gameId)
+    {
+        for (int i = 1; i <= SUBCMD_MAX; i++)
+            Network.byx(gameId, i, Receive);
+    }
+
+    public static void Unregister(string gameId)
+    {
+        for (int i = 1; i <= SUBCMD_MAX; i++)
+            Network.byy(gameId, i, Receive);
+    }
+
+    static void Receive(SocketPackage package)
+    {
+        ClientProto.SC_CMD_GAME_MESSAGE msg = package.Parse<ClientProto.SC_CMD_GAME_MESSAGE>();
+        fk data = UnityEngine.JsonUtility.FromJson<fk>(msg.body.privatedata);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, data);
+    }
 }
 
 [Serializable]

@@ -1363,6 +1363,7 @@ namespace Game17New
 
 			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, iyx);
 			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, bgtr);
+			Dragons5Proto.fk.Register("1017");
 
 			m_GameTextScp.jfl(string.Empty);
 			bgtl();
@@ -1379,6 +1380,7 @@ namespace Game17New
 			{
 				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, iyx);
 				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, bgtr);
+				Dragons5Proto.fk.Unregister("1017");
 			}
 			if (m_ScrollWhirlScp != null)
 			{
