@@ -244,11 +244,11 @@ namespace Game20
                 if (l_record.te > 0)
                 {
                     int l_bei2 = l_record.te / l_bei;
-                    l_sb.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(Game20LocKey.KEY_GAME20_RECORDS_BASEGAME_WIN), new object[] { l_bei, l_bei2, l_record.te }));
+                    l_sb.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME20_RECORDS_BASEGAME_WIN), new object[] { l_bei, l_bei2, l_record.te }));
                 }
                 else
                 {
-                    l_sb.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(Game18LocKey.KEY_GAME18_RECORDS_BASEGAME_LOSS), new object[] { 0 }));
+                    l_sb.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME18_RECORDS_BASEGAME_LOSS), new object[] { 0 }));
                 }
                 l_score = l_sb.ToString();
                 if (m_GameWinText != null)

@@ -966,7 +966,7 @@ namespace Game18
         /// <param name="a"></param>
         private void OnChangeBet(CashCoveProto.SC_SUBS_BROAD_CHANGE_BET a)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_BET_CHANGE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_BET_CHANGE);
             _iBetCount = a.bet / 10.0f;
             m_GameTextScp.kbs(_iBetCount, _iLineCount);
             m_GameTextScp.kbn(System.Convert.ToInt64(_iBetCount * _iLineCount));
@@ -1048,11 +1048,11 @@ namespace Game18
         {
             if (b)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().cbe(LMMonoSingleton<LocManager>.GetInstance().buy(a));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(a);
             }
             else
             {
-                 LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(a));
+                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(a);
             }
         }
 
@@ -1064,7 +1064,7 @@ namespace Game18
         /// <param name="b"></param>
         internal void StopSound(bo a, bool b)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbc(LMMonoSingleton<LocManager>.GetInstance().buy(a));
+            LMMonoSingleton<SoundManager>.GetInstance().StopSound(a);
         }
 
 
@@ -1075,7 +1075,7 @@ namespace Game18
         {
             if (IsMyPlayNow && CurGameStatus == ii.enGameState_In_SmallGame)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
             }
             else
             {
@@ -1126,12 +1126,12 @@ namespace Game18
             {
                 if (m_GameButtonScp != null)
                 {
-                    m_GameButtonScp.jsj(!LMMonoSingleton<SoundManager>.GetInstance().cax());
+                    m_GameButtonScp.jsj(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
                 }
             }
             else if (a == UIWhirlScp.a.Vertical && m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsj(!LMMonoSingleton<SoundManager>.GetInstance().cax());
+                m_GameButtonScpV.jsj(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
             }
         }
 
@@ -1162,7 +1162,7 @@ namespace Game18
         /// <param name="b"></param>
         private void OnReconnectGameServer(int a, object b)
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body cMD_ROOM_ENTER_Body = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body cMD_ROOM_ENTER_Body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (cMD_ROOM_ENTER_Body == null)
             {
                 return;
@@ -1358,7 +1358,7 @@ namespace Game18
 
             if (m_FreeGameTriggerRoot != null)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_FREE_TRIGER));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_FREE_TRIGER);
 
                 if (m_FreeGameTriggerRoot != null)
                 {
@@ -1553,7 +1553,7 @@ namespace Game18
             }
 
 
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_FREE_OVER));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_FREE_OVER);
 
             if (_freeGameLst == null)
             {
@@ -1686,7 +1686,7 @@ namespace Game18
         internal void BackToLobby()
         {
             //退出场景
-            LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_CashCove);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_CashCove);
             //退出到大厅
             UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
             //发送退出请求包
@@ -1924,7 +1924,7 @@ namespace Game18
                 case ii.enGameState_Init:
                 case ii.enGameState_In_CommonGame:
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().cbj(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_BG_DRAGON));
+                        LMMonoSingleton<SoundManager>.GetInstance().ChangeBgm(bo.CASHCOVE_BG_DRAGON);
 
                         m_MainGameRoot.SetActive(true);
                         m_MainGameRoot.transform.parent.gameObject.SetActive(true);
@@ -1967,7 +1967,7 @@ namespace Game18
                     break;
                 case ii.enGameState_In_SmallGame:
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().cbj(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_BG_FREEGAME));
+                        LMMonoSingleton<SoundManager>.GetInstance().ChangeBgm(bo.CASHCOVE_BG_FREEGAME);
 
                         m_FreeGameRoot.SetActive(true);
                         m_FreeGameRoot.transform.parent.gameObject.SetActive(true);
@@ -2022,7 +2022,7 @@ namespace Game18
         /// </summary>
         private void InitRoom()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body cMD_ROOM_ENTER_Body = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+            ClientProto.SC_CMD_ROOM_ENTER_body cMD_ROOM_ENTER_Body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (cMD_ROOM_ENTER_Body == null)
             {
                 return;
@@ -2112,7 +2112,7 @@ namespace Game18
                 UITipsPage vt3 = gP.GetComponent<UITipsPage>();
                 if (vt3 != null)
                 {
-                    string prUrl = string.Format(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomType);
+                    string prUrl = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomType);
                     vt3.OpenTipsPage(prUrl, 2);
                 }
             }
@@ -2126,7 +2126,7 @@ namespace Game18
             if (CoreEntry.GetCurStateName() == "CStateGame")
             {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.getTitleStr(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }
         }
         /// <summary>
@@ -2235,7 +2235,7 @@ namespace Game18
         /// </summary>
         internal void MyStart()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cau(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_BG_DRAGON), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(bo.CASHCOVE_BG_DRAGON);
 
             _bKnickFromServerForGetoutAfterScroll = false;
 
@@ -2274,7 +2274,7 @@ namespace Game18
             GameId = "18";
 
 
-            LMMonoSingleton<LobbyManager>.GetInstance().bkh().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
 
 
             //注册监听函数
@@ -2419,7 +2419,7 @@ namespace Game18
             };
 
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2454,7 +2454,7 @@ namespace Game18
                 bet = _iBetAray[a]
             };
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2473,7 +2473,7 @@ namespace Game18
                 autoTimes = a
             };
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_SET_AUTO_TIMES, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_SET_AUTO_TIMES, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2604,7 +2604,7 @@ namespace Game18
                 }
                 else
                 {
-                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 }
                 return false;
             }
@@ -2616,7 +2616,7 @@ namespace Game18
                 bIsAuto = _bIsAuto
             };
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_START, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_START, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
 
@@ -2650,7 +2650,7 @@ namespace Game18
             }
             CashCoveProto.CS_SUBS_GAME_START up = new CashCoveProto.CS_SUBS_GAME_START();
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_SMALLGAME_START, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_SMALLGAME_START, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
             _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + oj.bvc;
@@ -2663,7 +2663,7 @@ namespace Game18
             CashCoveProto.SC_SUBS_REFRESH_BALANCE up = new CashCoveProto.SC_SUBS_REFRESH_BALANCE();
             string data = JsonUtility.ToJson(up);
             int subCmd = 17;
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
         }
         /// <summary>
         /// 通知服务器停止滚动
@@ -2673,7 +2673,7 @@ namespace Game18
             CashCoveProto.CS_SUBS_SET_AUTO_TIMES up = new CashCoveProto.CS_SUBS_SET_AUTO_TIMES();
             string data = JsonUtility.ToJson(up);
             int subCmd = 18;
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
         }
         /// <summary>
         /// Spin按钮点击处理
@@ -2777,7 +2777,7 @@ namespace Game18
                 return;
             }
 
-            m_RuleRoot = mn.baw(mn.vg, GameDefine.EnumGameId.CashCove.ToString());
+            m_RuleRoot = UIManager.OpenPage(UIManager.S_CASH_COVE_RULE_VERTICAL, false);
         }
         /// <summary>
         /// 关闭规则界面
@@ -2786,7 +2786,7 @@ namespace Game18
         {
             if (m_RuleRoot != null)
             {
-                UIManager.RemovePageByName(mn.vg);
+                UIManager.RemovePageByName(UIManager.S_CASH_COVE_RULE_VERTICAL);
                 m_RuleRoot = null;
             }
         }
@@ -2799,7 +2799,7 @@ namespace Game18
 
             if (int.TryParse(rfj, out ixIndex) && 0 <= ixIndex && ixIndex <= 4)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_WIN_MASSIVE));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_WIN_MASSIVE);
             }
         }
         /// <summary>

@@ -344,7 +344,7 @@ namespace Game19
                 }
                 else
                 {
-                    ShowLeftTipsText(LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                    ShowLeftTipsText(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 }
                 return false;
             }
@@ -355,7 +355,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(startCmd);
             int nSubCmd = (int)SuperDragonSubCmd.SUBS_GAME_START;
 
-            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             IncLogicSeq();
@@ -391,7 +391,7 @@ namespace Game19
         {
             if (m_RuleRoot != null)
             {
-                NetManager.ClosePage(NetManager.RulePage);
+                UIManager.RemovePageByName(UIManager.S_SUPER_DRAGON_RULE_VERTICAL);
                 m_RuleRoot = null;
             }
         }
@@ -399,10 +399,10 @@ namespace Game19
         /// <summary>关闭游戏完整请求</summary>
         private void CheckForGameOverSelfEvent()
         {
-            if (GameStateMachine.GetCurStateName() == "CStateGame")
+            if (CoreEntry.GetCurStateName() == "CStateGame")
             {
-                GameStateMachine.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().BackToLobby(GameManager.getTitleStr(_sKnickReason));
+                CoreEntry.ChangeState("CStateHome", false);
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }
         }
 
@@ -676,7 +676,7 @@ namespace Game19
 
         private void ProcessSC_SUBS_BROAD_CHANGE_BET(SuperDragonProto.SC_SUBS_BROAD_CHANGE_BET changeBet)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetEffectPath(SoundEffectType.SUPERDRAGON_BETCHANGE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundEffectType.SUPERDRAGON_BETCHANGE);
             _iBetCount = changeBet.bet / 10f;
             m_GameTextScp.SetBetAndLine(_iBetCount, _iLineCount);
             m_GameTextScp.SetCostCoin(System.Convert.ToInt64(_iBetCount * _iLineCount));
@@ -713,11 +713,11 @@ namespace Game19
                 return;
             }
 
-            NetManager.ClosePage(NetManager.MessageBoxPage());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 
             _gTuichuBox = null;
 
-            NetManager.ClosePage(NetManager.LoadingPage);
+            UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 
             if (leave.result)
             {
@@ -794,17 +794,17 @@ namespace Game19
         {
             if (bIsLoop)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoop(LMMonoSingleton<LocManager>.GetInstance().GetEffectPath(sound));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(sound);
             }
             else
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetEffectPath(sound));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound);
             }
         }
 
         internal void OnStopScrollSoundEvent(SoundEffectType sound, bool bIsLoop)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().StopEffect(LMMonoSingleton<LocManager>.GetInstance().GetEffectPath(sound));
+            LMMonoSingleton<SoundManager>.GetInstance().StopSound(sound);
         }
 
         /// <summary> 显示退出确认框 </summary>
@@ -812,18 +812,18 @@ namespace Game19
         {
             if (_gTuichuBox != null)
             {
-                NetManager.ClosePage(NetManager.MessageBoxPage());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             }
             else
             {
-                _gTuichuBox = NetManager.OpenPage(NetManager.MessageBoxPage(), false);
+                _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                 UIMessageBoxPage page = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if (page != null)
                 {
                     page.Init(MessageBoxType.enMessageBoxType_OK_CACNEL,
-                        LMMonoSingleton<LocManager>.GetInstance().GetText(CommonLocKey.KEY_NOTICE_TITLE),
-                        LMMonoSingleton<LocManager>.GetInstance().GetText(CommonLocKey.KEY_BACKPAGE_BACK_MAKESURE),
+                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                         new MessageBoxCallback(OnLeaveMessageBoxResult));
                 }
             }
@@ -831,13 +831,13 @@ namespace Game19
 
         private void ShowLeftTipsText(string tips)
         {
-            GameObject obj = NetManager.OpenPage(NetManager.TipsPage(), false);
+            GameObject obj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (obj != null)
             {
                 UITipsPage page = obj.GetComponent<UITipsPage>();
                 if (page != null)
                 {
-                    page.Init(tips, 1f);
+                    page.OpenTipsPage(tips, 1f);
                 }
             }
         }
@@ -881,7 +881,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = (int)SuperDragonSubCmd.SUBS_BROAD_CHANGE_BET;
 
-            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             IncLogicSeq();
@@ -907,7 +907,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = (int)SuperDragonSubCmd.SUBS_BROAD_CHANGE_BET;
 
-            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             IncLogicSeq();
@@ -1171,7 +1171,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = 18;
 
-            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
         }
 
@@ -1234,7 +1234,7 @@ namespace Game19
                 m_RuleRoot.SetActive(true);
                 return;
             }
-            m_RuleRoot = NetManager.OpenPageWithParam(NetManager.RulePage, GameTools.GameName.SuperDragon.ToString());
+            m_RuleRoot = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_RULE_VERTICAL, false);
             if (m_RuleRoot != null)
             {
                 UIGame19RulePage page = m_RuleRoot.GetComponent<UIGame19RulePage>();
@@ -1258,7 +1258,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = 19;
 
-            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             bIsSucc = true;
@@ -1329,9 +1329,9 @@ namespace Game19
         internal void LogoutToHallForPlayer()
         {
             LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SuperDragon);
-            NetManager.OpenPage(NetManager.LoadingPage, false);
+            UIManager.OpenPage(UIManager.S_NETTIPSPAGE_DUOMINO, false);
             string cmdjson = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
-            AgentManager.SendRoomMsg(cmdjson, false);
+            Network.SendDataToNetwork(cmdjson, false);
         }
 
         private void ProcessSC_SUBS_REFRESH_BALANCE(SuperDragonProto.SC_SUBS_REFRESH_BALANCE a)
@@ -1398,7 +1398,7 @@ namespace Game19
 
         internal void MyStart()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayMusic(LMMonoSingleton<LocManager>.GetInstance().GetEffectPath(SoundEffectType.SUPERDRAGON_BGINGAME), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(SoundEffectType.SUPERDRAGON_BGINGAME);
             _bKnickFromServerForGetoutAfterScroll = false;
             m_GameButtonScp.MyStart();
             if (m_GameButtonScpV != null)
@@ -1429,7 +1429,7 @@ namespace Game19
                 m_ScrollWhirlScp.onBigWinAniStop += new System.Action(StopBigWinAni);
             }
             SetCurGameId("19");
-            LMMonoSingleton<LobbyManager>.GetInstance().GetBulletMsgQueue().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, new GlobalEventCallback(OnGameMessageEvent));  // 游戏消息
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, new GlobalEventCallback(OnReconnectHallEvent));
             DeleteRuleView();
@@ -1457,7 +1457,7 @@ namespace Game19
             }
             if (winMoney > 0L)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetEffectPath(SoundEffectType.SUPERDRAGON_WINCHANGE));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundEffectType.SUPERDRAGON_WINCHANGE);
             }
             m_GameTextScp.ShowWinMoney(ConstDefineSD.ShowForCoinMoney(winMoney / GetRoomType()), 0f, false);
             SetStartGame(false);
@@ -1497,7 +1497,7 @@ namespace Game19
             string cmdjson = JsonUtility.ToJson(cmd);
             int nSubCmd = (int)SuperDragonSubCmd.SUBS_SET_AUTO_TIMES;
 
-            NetManager.SendGameMsg(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetCurGameId(),
                 nSubCmd, cmdjson);
 
             IncLogicSeq();
@@ -1512,9 +1512,9 @@ namespace Game19
                 Debug.LogError("ProcessNeedRevertGame:" + serverSeqIndex + ":" + GetLogicSeq());
                 SetLogicSeq(-1);
                 // 客户端请求断线重连
-                AgentManager.ReconnectAt(Time.realtimeSinceStartup + 2f);
+                Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
                 // 清空消息队列
-                AgentManager.ClearAgentQueue();
+                Network.RequestRevertGame();
                 return true;
             }
 
@@ -1609,14 +1609,14 @@ namespace Game19
             m_GameTextScp.SetBetAndLine(_iBetCount, _iLineCount);
             SetPlayerStatus((PlayerState)tableInfo.playerState, tableInfo.sceneInfo);
             ProcessCurReceiveMessage(tableInfo.lastSubMessage);
-            GameObject tipsObj = NetManager.OpenPage(NetManager.TipsPage(), false);
+            GameObject tipsObj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (tipsObj != null)
             {
                 UITipsPage page = tipsObj.GetComponent<UITipsPage>();
                 if (page != null)
                 {
-                    string tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(GameLocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, GetRoomType());
-                    page.Init(tips, 2f);
+                    string tips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, GetRoomType());
+                    page.OpenTipsPage(tips, 2f);
                 }
             }
         }
@@ -1626,7 +1626,7 @@ namespace Game19
             int iIndex = -1;
             if (int.TryParse(index, out iIndex) && 0 <= iIndex && iIndex <= 4)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetEffectPath(SoundEffectType.SUPERDRAGON_WINBIG));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundEffectType.SUPERDRAGON_WINBIG);
             }
         }
 
@@ -1699,7 +1699,7 @@ namespace Game19
             }
             else
             {
-                NetManager.ClosePage(NetManager.MessageBoxPage());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             }
         }

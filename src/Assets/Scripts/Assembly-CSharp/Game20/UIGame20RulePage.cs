@@ -36,13 +36,13 @@ namespace Game20
 
 		private void Click_CloseRule()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buz(bu.SDDELUXE_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bu.SDDELUXE_CLICK);
 			UIGame20Root.kuw().kxh();
 		}
 
 		private void CloseRuleWithSound()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buz(bu.SDDELUXE_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bu.SDDELUXE_CLICK);
 			UIGame20Root.kuw().kxh();
 		}
 
@@ -78,7 +78,7 @@ namespace Game20
 		{
 			try
 			{
-				string text = LMMonoSingleton<LocManager>.GetInstance().buh(q.KEY_GAME20_RULE_ODDS);
+				string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME20_RULE_ODDS);
 				for (int i = 0; i < oddsUnits.Length; i++)
 				{
 					if (this.m_OddsText[oddsUnits[i].type] != null)
@@ -144,7 +144,7 @@ namespace Game20
 		{
 			try
 			{
-				string text = LMMonoSingleton<LocManager>.GetInstance().buh(q.KEY_GAME20_RULE_ODDS);
+				string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME20_RULE_ODDS);
 				for (int i = 0; i < oddsUnits.Length; i++)
 				{
 					if (this.m_OddsText[oddsUnits[i].type] != null)

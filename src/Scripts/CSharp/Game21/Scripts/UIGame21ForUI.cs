@@ -442,8 +442,8 @@ namespace Game21
         }
         private void OnRuleClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bvd(bn.BIRDSPARTY_BUTTON_CLICL));
-            mn.baw(mn.vp, GameDefine.EnumGameId.BirdsParty.ToString());
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bn.BIRDSPARTY_BUTTON_CLICL);
+            UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE_VERTICAL, false);
         }
 
         internal void SetPlayerMode(bool isPlayer)

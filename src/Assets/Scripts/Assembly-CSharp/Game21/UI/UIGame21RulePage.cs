@@ -37,8 +37,8 @@ namespace Game21
 
     void OnClickRuleCloseButton()
     {
-      LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bvd(bn.BIRDSPARTY_BUTTON_CLICL));
-      UIManager.RemovePageByName(mn.vp);
+      LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bn.BIRDSPARTY_BUTTON_CLICL);
+      UIManager.RemovePageByName(UIManager.S_BIRDS_PARTY_RULE_VERTICAL);
     }
 
     void OnWhirlScrollChange(UIWhirlScp.a direction)

@@ -130,7 +130,7 @@ namespace Game20{
             ProcessGameMessageNtfCommand(dataPack, false);
         }
         void OnEnterNoticeMessage(int count, object obj0) {
-            ClientProto.SC_CMD_ROOM_ENTER_body enterInfo = LobbyManager.GetInstance().GetRoomBodyParam();
+            ClientProto.SC_CMD_ROOM_ENTER_body enterInfo = LobbyManager.GetInstance().GetRoomEnterBody();
             if (enterInfo == null) {
                 return;
             }
@@ -148,7 +148,7 @@ namespace Game20{
 
         #region Code code protocol processing start!!!!
         internal void MyStart() {
-            LMMonoSingleton<SoundManager>.GetInstance().BGPlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_BG_GAME), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(EnumSoundType.SDDELUXE_BG_GAME);
             _bKnickFromServerForGetoutAfterScroll = false;//服务器踢人出局的话，需要等滚动动画完事儿，获取金钱动画播放完毕才能出局
             m_GameButtonScp.MyStart();
             if (m_GameButtonScpV != null) {
@@ -180,8 +180,8 @@ namespace Game20{
             LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
 
             //监听服务器消息
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(PanelNotifyType.OnGameMessage, OnGameMessageNtf);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(PanelNotifyType.OnEnterNoticeMessage, OnEnterNoticeMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnGameMessageNtf);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnEnterNoticeMessage);
 
             _ClearRuleText();
 
@@ -316,7 +316,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_GAME_START;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             _AddLogSeq();
             if (!_bIsAuto) {
@@ -340,7 +340,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_HOLD_REEL;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             bCanSend = true;
             return bCanSend;
@@ -362,7 +362,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_BROAD_CHANGE_BET;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             _AddLogSeq();
         }
@@ -394,7 +394,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_BROAD_CHANGE_BET;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             _AddLogSeq();
             bResult = true;
@@ -425,7 +425,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_SET_AUTO_TIMES;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             _AddLogSeq();
         }
@@ -439,7 +439,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_REFRESH_BALANCE;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
         }
 
         internal void SetAutoStop() {
@@ -625,11 +625,11 @@ namespace Game20{
         }
 
         internal void GameAlert(string _sMsg) {
-            GameObject _gTipsBox = CommonTool.AddSysPanel(CommonTool.GetTipsPage(), false);
+            GameObject _gTipsBox = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (_gTipsBox != null) {
                 UITipsPage _tips = _gTipsBox.GetComponent<UITipsPage>();
                 if (_tips != null) {
-                    _tips.ShowTips(_sMsg, 1f);
+                    _tips.OpenTipsPage(_sMsg, 1f);
                 }
             }
         }
@@ -637,7 +637,7 @@ namespace Game20{
 
         #region 各个game msg.
         private void _GameScenceInit() {
-            SC_CMD_ROOM_ENTER_body enterInfo = LobbyManager.GetInstance().GetRoomBodyParam();
+            SC_CMD_ROOM_ENTER_body enterInfo = LobbyManager.GetInstance().GetRoomEnterBody();
             if (enterInfo == null) {
                 return;
             }
@@ -702,12 +702,12 @@ namespace Game20{
 
             _LastReconnect(_gameScence.lastSubMessage);
 
-            GameObject _gTipsBox = CommonTool.AddSysPanel(CommonTool.GetTipsPage(), false);
+            GameObject _gTipsBox = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (_gTipsBox != null) {
                 UITipsPage _tips = _gTipsBox.GetComponent<UITipsPage>();
                 if (_tips != null) {
                     var str = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, GetRoomRate());
-                    _tips.ShowTips(str, 2f);
+                    _tips.OpenTipsPage(str, 2f);
                 }
             }
         }
@@ -789,8 +789,8 @@ namespace Game20{
                 m_WhrilScp.m_RemoveToggleChange(OnToggleButtonClickedEvent);
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate()) {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(PanelNotifyType.OnGameMessage, OnGameMessageNtf);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(PanelNotifyType.OnEnterNoticeMessage, OnEnterNoticeMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnGameMessageNtf);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnEnterNoticeMessage);
             }
             _gTuichuBox = null;
             _instance = null;
@@ -911,7 +911,7 @@ namespace Game20{
 
             if (_lWonJettonPerLine > 0)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_BET_WIN));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_BET_WIN);
             }
 
             m_GameTextScp.DoNumberChange(JaltaRoToolBase.DealScoreToThousandth(_winJettone / GetRoomRate()), 0f, false);
@@ -980,25 +980,25 @@ namespace Game20{
 
         internal void OnPlaySoundEvent(EnumSoundType _enebelID, bool _bLoop) {
             if (_bLoop) {
-                LMMonoSingleton<SoundManager>.GetInstance().SoundLoop(LMMonoSingleton<LocManager>.GetInstance().GetString(_enebelID));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(_enebelID);
             } else {
-                LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(_enebelID));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(_enebelID);
             }
 
         }
         internal void onStopSoundEvent(EnumSoundType _soundID, bool _bLoop) {
-            LMMonoSingleton<SoundManager>.GetInstance().StopPlay(LMMonoSingleton<LocManager>.GetInstance().GetString(_soundID));
+            LMMonoSingleton<SoundManager>.GetInstance().StopSound(_soundID);
         }
 
         internal void PlayWildSound(string _sIndex) {
             int _iIndex = -1;
             if (int.TryParse(_sIndex, out _iIndex) && 0 <= _iIndex && _iIndex <= 4) {
-                LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_WIN_WILD));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_WIN_WILD);
             }
         }
 
         private void _StopCoinFlySound() {
-            LMMonoSingleton<SoundManager>.GetInstance().StopPlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_WIN_COIN_FLY));
+            LMMonoSingleton<SoundManager>.GetInstance().StopSound(EnumSoundType.SDDELUXE_WIN_COIN_FLY);
             if (m_FrameAniScp != null) {
                 m_FrameAniScp.ShowFrameAni();
             }
@@ -1038,16 +1038,16 @@ namespace Game20{
         /////////////////////////////////////////////////////////////////////////////////////////////
         ///////////////////////  Knick logic  ///////////////////////  
         internal void OnBackButtonClick() {
-            LMMonoSingleton<GameManager>.GetInstance().DeleteGameEnv(EGameType.enFunc_SDDeluxe);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SDDeluxe);
             CommonTool.AddSysPanel(CommonTool.KickBoxGameReconnect, false);
             string _sO2MSg = JsonUtility.ToJson(new CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
             Network.SendDataToNetwork(_sO2MSg, false);
         }
 
         void _OverOneRound() {
-            if (CGlobal.GetCurrentStateName() == "CStateGame") {
-                CGlobal.ChangeCurrentGameState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetAutoReplyFollowingMessageAfterHome(GameManager.getTitleStr(_sKnickReason));
+            if (CoreEntry.GetCurStateName() == "CStateGame") {
+                CoreEntry.ChangeState("CStateHome", false);
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }
         }
 
@@ -1136,7 +1136,7 @@ namespace Game20{
         }
 
         private void OnChangeBroadBet(SC_SUBS_BROAD_CHANGE_BET _SUBS_Bet) {
-            LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_BET_CHANGE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_BET_CHANGE);
             _iBetCount = _SUBS_Bet.bet / 10f;
             m_GameTextScp.SetBetAndLinesText(_iBetCount, _iLineCount);
             m_GameTextScp.SetTotalBetValue(System.Convert.ToInt64(_iBetCount * _iLineCount));
@@ -1197,7 +1197,7 @@ namespace Game20{
         }
 
         IEnumerator _PlayWinCoinFly() {
-            LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_WIN_COIN_FLY));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_WIN_COIN_FLY);
             yield return new WaitForSeconds(0.5f);
             if (m_FrameAniScp != null) {
                 m_FrameAniScp.PlayAllFrameAni();
@@ -1233,7 +1233,7 @@ namespace Game20{
                 m_RuleRoot.SetActive(true);
                 return;
             }
-            m_RuleRoot = CommonTool.AddPagePanel(CommonTool.PanelGame20Rule, JaltaRoTool.GameType.SuperDragonDeluxe.ToString());
+            m_RuleRoot = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_DELUXE_RULE_VERTICAL, false);
             if (m_RuleRoot != null) {
                 UIGame20RulePage _rulePage = m_RuleRoot.GetComponent<UIGame20RulePage>();
                 if (_rulePage != null) {
@@ -1305,8 +1305,8 @@ namespace Game20{
             }
         }
 
-        void _DoQuitButtonEventCallback(EMessageBoxResult _result) {
-            if (EMessageBoxResult.MessageBoxResult_OK == _result) {
+        void _DoQuitButtonEventCallback(MessageBoxResult _result) {
+            if (MessageBoxResult.OK == _result) {
                 OnBackButtonClick();
             } else {
                 CommonTool.CloseSysPanel(CommonTool.GetMessageBoxPage());

@@ -142,7 +142,7 @@ namespace Game19
 
         private void OnCloseClick()
         {
-            UIManager.RemovePageByName(mn.vk);
+            UIManager.RemovePageByName(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL);
         }
 
         private void OnRecordInfo(int eventId, object data)
@@ -297,11 +297,11 @@ namespace Game19
                 if (subRecord.te > 0)
                 {
                     int win = subRecord.te / bet;
-                    builder.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().bui(s.KEY_GAME19_RECORDS_BASEGAME_WIN), bet, win, subRecord.te));
+                    builder.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME19_RECORDS_BASEGAME_WIN), bet, win, subRecord.te));
                 }
                 else
                 {
-                    builder.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().bug(j.KEY_GAME18_RECORDS_BASEGAME_LOSS), 0));
+                    builder.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME18_RECORDS_BASEGAME_LOSS), 0));
                 }
                 text = builder.ToString();
                 if (this.m_GameWinText != null) {

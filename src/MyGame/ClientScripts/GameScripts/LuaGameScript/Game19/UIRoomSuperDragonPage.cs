@@ -83,7 +83,7 @@ namespace Game19
 
         protected override void jrj()
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().box(UIRoomSlotMachine.GameSuperDragonId, _iRoomTypeIndex);
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(UIRoomSlotMachine.GameSuperDragonId, _iRoomTypeIndex);
         }
 
         protected override void bivb()
@@ -98,17 +98,17 @@ namespace Game19
 
         protected override void biuz()
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().box(UIRoomSlotMachine.GameSuperDragonId, _iRoomTypeIndex);
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(UIRoomSlotMachine.GameSuperDragonId, _iRoomTypeIndex);
         }
 
         protected override void biva(int roomId)
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().bpm(UIRoomSlotMachine.GameSuperDragonId, roomId.ToString(), -1L);
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(UIRoomSlotMachine.GameSuperDragonId, roomId.ToString(), -1L);
         }
 
         protected override void jrk(int roomId)
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().bpm(UIRoomSlotMachine.GameSuperDragonId, roomId.ToString(), -1L);
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(UIRoomSlotMachine.GameSuperDragonId, roomId.ToString(), -1L);
         }
 
         protected override void jrl()

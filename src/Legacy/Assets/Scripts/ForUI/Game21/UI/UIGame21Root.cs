@@ -164,14 +164,14 @@ namespace Game21
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
 
             GameObject objectInstantiate = null;
-            objectInstantiate = GameHelper.GetDialog(GameHelper.GetTipsPageName(), false);
+            objectInstantiate = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (null != objectInstantiate)
             {
                 UITipsPage tipPag = objectInstantiate.GetComponent<UITipsPage>();
                 if (null != tipPag)
                 {
-                    string strShow = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(Bj21Definition.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomScore);
-                    tipPag.Show(strShow, 2f);
+                    string strShow = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomScore);
+                    tipPag.OpenTipsPage(strShow, 2f);
                 }
             }
 
@@ -321,9 +321,9 @@ namespace Game21
             }
             else
             {
-                GameHelper.DestroyDialog(GameHelper.GetBackPageBoxName());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
-                GameHelper.DestroyDialog(GameHelper.Page_GAMEPREPARE);
+                UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
                 if (info.result)
                 {
@@ -366,7 +366,7 @@ namespace Game21
         }
         private void ProcessChangeBetValue(BirdsPartyProto.SC_SUBS_BROAD_CHANGE_BET info)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BET));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BET);
             _curBetCount = info.bet;
             m_UIScp.SetBetScore(_curBetCount);
             m_UIScp.InitButtonState();
@@ -580,7 +580,7 @@ namespace Game21
                 {
                     if(StartGame())
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BUTTON_SPIN));
+                        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BUTTON_SPIN);
                         m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);                                                
                         m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
                     }
@@ -635,7 +635,7 @@ namespace Game21
             m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
             m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
             yield return new WaitForSeconds(GameGlobalConfig.fLevelShowTime);
-            LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_LEVEL_CHANGE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_LEVEL_CHANGE);
             
             float fSpiderSize = m_MidSpriteScp.GetCurrentSpriteWidth();
             fSpiderSize = (GameGlobalConfig.GetLevelColumnCount(_curGameLevel) * fSpiderSize); 
@@ -739,7 +739,7 @@ namespace Game21
 
             yield return new WaitForSeconds(GameGlobalConfig.fLevelShowTime);
             
-            LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_WIN_FREE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_WIN_FREE);
             Tuple<Vector3, Vector3> position = m_MidSpriteScp.GetFirstAndLastSpriteWorldPosition();
 
             yield return m_UIScp.ShowGetFreeGame(_freeGameOverride, position.Item1, position.Item2);
@@ -764,7 +764,7 @@ namespace Game21
         {
             yield return new WaitForSeconds(GameGlobalConfig.fLevelShowTime);
 
-            LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_COIN_RAINING));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_COIN_RAINING);
             yield return m_UIScp.Show21EffectGold(_curTotalWin);
 
 
@@ -777,7 +777,7 @@ namespace Game21
             m_PlayerInfoScp.SetScoreWinSwitchVisible(true);
             if (_curTotalWin > 0)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BET_ADD));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BET_ADD);
             }
 
             calculateLevelcount(ref _willGameLevel, ref _willGameSymbolCount, _willGameSymbolTotal);
@@ -866,38 +866,38 @@ namespace Game21
         {
             if (_bIsPlayByMyself && _curGameStatus == enGameState.enGameState_In_SmallGame)
             {
-                string strTips = LMMonoSingleton<LocManager>.GetInstance().GetText(Bj21Definition.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT);
+                string strTips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT);
                 UI_ShowGameTipsPrefab(strTips);
                 return;
             }
             if (_gTuichuBox != null)
             {
-                GameHelper.DestroyDialog(GameHelper.GetBackPageBoxName());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
                 return;
             }
-            _gTuichuBox = GameHelper.GetDialog(GameHelper.GetBackPageBoxName(), false);
+            _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
             UIMessageBoxPage backMessage = _gTuichuBox.GetComponent<UIMessageBoxPage>();
             if (backMessage != null)
             {
                 backMessage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL,
-                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(bj21_Common.KEY_NOTICE_TITLE),
-                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(bj21_Common.KEY_BACKPAGE_BACK_MAKESURE),
+                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                                                                   new MessageBoxCallback(TryOutRoomResult));
             }
         }
         /// <summary>
         /// Back Root Room Result ;
         /// </summary>
-        private void TryOutRoomResult(enMessageBoxResultType enResult)
+        private void TryOutRoomResult(MessageBoxResult enResult)
         {
-            if (enResult == enMessageBoxResultType.enMessageBoxFunResult_Ok)
+            if (enResult == MessageBoxResult.OK)
             {
                 BackLobby();
             }
             else
             {
-                GameHelper.DestroyDialog(GameHelper.GetBackPageBoxName());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             }
         }
@@ -924,7 +924,7 @@ namespace Game21
 
             int subcmd = 1;
             String strGameInfo = JsonUtility.ToJson(start);
-            GameHelper.SendGameMessage(enMainCmdType.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
 
             UpdateSeq();
             _fAutoNextTime = -1;
@@ -943,7 +943,7 @@ namespace Game21
 
             String strGameInfo = JsonUtility.ToJson(start);
             int subcmd = 10;
-            GameHelper.SendGameMessage(enMainCmdType.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
 
             UpdateSeq();
         }
@@ -963,7 +963,7 @@ namespace Game21
 
             int subcmd = 2;
             String strGameInfo = JsonUtility.ToJson(start);
-            GameHelper.SendGameMessage(enMainCmdType.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
 
             UpdateSeq();
         }
@@ -973,17 +973,17 @@ namespace Game21
             if(CoreEntry.GetCurStateName() == "CStateGame")
             {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().onFlushLobbyData(GameManager.getTitleStr(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }          
         }
 
         internal void BackLobby()
         {
-            LMMonoSingleton<GameManager>.GetInstance().Set_CurrentGameStatus(EnumCtrlId.enFunc_BirdParty);
-            GameHelper.GetDialog(GameHelper.Page_GAMEPREPARE, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_BirdParty);
+            UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 
             string jsonString = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
-            ModulesManager.CreateRequestWithJsonStr(jsonString, false);
+            Network.SendDataToNetwork(jsonString, false);
         }
         #endregion
 
@@ -1033,13 +1033,13 @@ namespace Game21
             {
                 m_SpinButtonScp.gameObject.SetActive(false);
                 m_SpinButtonScpV.gameObject.SetActive(false);
-                LMMonoSingleton<SoundManager>.GetInstance().BgAudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BG_FREE),true);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(AudioBundleName.BIRDSPARTY_BG_FREE);
             }
             else
             {
                 m_SpinButtonScp.gameObject.SetActive(_bIsPlayByMyself);
                 m_SpinButtonScpV.gameObject.SetActive(_bIsPlayByMyself);
-                LMMonoSingleton<SoundManager>.GetInstance().BgAudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName((AudioBundleName)_curGameLevel), true);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayBgm((AudioBundleName)_curGameLevel);
             }
         }
         #endregion
@@ -1077,8 +1077,8 @@ namespace Game21
             {
                 Debug.LogError("ProcessNeedRevertGame:" + iSeq + ":" + LogicSeq);
                 LogicSeq = -1;
-                ModulesManager.SyncApiCall(Time.realtimeSinceStartup + 2.0f);
-                ModulesManager.OnEventGameNetworkBroken();
+                Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2.0f);
+                Network.RequestRevertGame();
                 return true;
             }
             else
@@ -1100,7 +1100,7 @@ namespace Game21
                 m_PlayerInfoScp.SetScoreWinSwitchVisible(true);
                 if (_curTotalWin > 0)
                 {
-                    LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BET_ADD));
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BET_ADD);
                 }
                 //掉落并计算剩余局后  是否满足小游戏 满足则进入小游戏中
                 //服务器让退出
@@ -1270,7 +1270,7 @@ namespace Game21
             m_UIScp.onBetChangeBySideBtnEvent += ButtonChangeBetValueFromSideBtn;
 
             GameId = "21";
-            LMMonoSingleton<LobbyManager>.GetInstance().GetLobbyReq4RoomsList().Clear();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, UIGame21_StartGame_PanelOver);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, UIGame21_OpenRoom_PanelOver);
 
@@ -1342,13 +1342,13 @@ namespace Game21
         internal void UI_ShowGameTipsPrefab(string tips)
         {
 
-            GameObject obj = GameHelper.GetDialog(GameHelper.GetTipsPageName(), false);
+            GameObject obj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (null != obj)
             {
                 UITipsPage tipPag = obj.GetComponent<UITipsPage>();
                 if (null != tipPag)
                 {
-                    tipPag.Show(tips, 1f);
+                    tipPag.OpenTipsPage(tips, 1f);
                 }
             }
         }
