@@ -169,7 +169,7 @@ namespace Game20
                 m_UniqueIdTextV.text = _endTime.ToString();
             }
 
-            string _roomStatus = LanguageManager.TransGameRoomName(_recode.gi);
+            string _roomStatus = GameDefine.GetGameName(_recode.gi);
 
             if (m_GameIdText != null)
             {
@@ -201,7 +201,7 @@ namespace Game20
                 m_EndBalanceTextV.text = _endBalance.ToString();
             }
 
-            string l_score = TransferScoreDataHelp.ChangeScoreTo2(_recode.we) + " coin";
+            string l_score = ClientUtility.FormatMoney(_recode.we) + " coin";
             if (m_WinScoreText != null)
             {
                 m_WinScoreText.text = l_score;
@@ -280,7 +280,7 @@ namespace Game20
 
         private void OnClose()
         {
-            PageManager.RemovePage(PageManager.UIPAGE_GAME20RECORD_INI);
+            UIManager.RemovePageByName(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL);
         }
 
         private void OnDestroy()
@@ -304,11 +304,11 @@ namespace Game20
 
         private void OnMsg(int eventid, object pakcet)
         {
-            if (pakcet.GetType() != typeof(Net_HandleData))
+            if (pakcet.GetType() != typeof(DataPackOneNtf))
                 return;
 
-            Net_HandleData l_data = (Net_HandleData)pakcet;
-            if (l_data.subMsgId == 17)
+            DataPackOneNtf l_data = (DataPackOneNtf)pakcet;
+            if (l_data.enMT == 17)
             {
                 OnShowGameData(l_data.s_cs.body.roomId, l_data.s_cs.body.periode, l_data.s_cs.body.recode);
             }

@@ -4,13 +4,13 @@ using UnityEngine.UI;
 namespace Game19 {
 	public class UGUIGame19LocText : MonoBehaviour {
 		public int locID;
-		public s locType;
+		public LocKey locType;
 
 		void Start() {
 
 		}
 
-		public void SetLoc(s id) {
+		public void SetLoc(LocKey id) {
 			this.locID = (int)id;
 			this.RefreshByUpdate();
 		}
@@ -32,9 +32,9 @@ namespace Game19 {
 		public void RefreshByLocChange() {
 			string text = string.Empty;
 			if (locID > 0) {
-				text = Game19.LMMonoSingleton<LocManager>.GetInstance().GetText((s)locID);
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
 			} else {
-				text = Game19.LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
 			}
 			if (text != null && text.Length > 0) {
 				text = text.Replace("<br>", "\n");
@@ -60,9 +60,9 @@ namespace Game19 {
 		public void RefreshByUpdate() {
 			string text = string.Empty;
 			if (locID > 0)  {
-				text = Game19.LMMonoSingleton<LocManager>.GetInstance().GetText((s)locID);
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
 			} else {
-				text = Game19.LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
+				text = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
 			}
 			if (text != null && text.Length > 0) {
 				text = text.Replace("<br>", "\n");
@@ -77,7 +77,7 @@ namespace Game19 {
 			}
 		}
 
-		public void SetLocKey(s newId) {
+		public void SetLocKey(LocKey newId) {
 			this.locID = (int)newId;
 			this.RefreshByUpdate();
 		}

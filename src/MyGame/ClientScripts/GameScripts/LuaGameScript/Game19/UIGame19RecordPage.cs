@@ -147,14 +147,14 @@ namespace Game19
 
         private void OnRecordInfo(int eventId, object data)
         {
-            if (data.GetType() != typeof(fm))
+            if (data.GetType() != typeof(SuperDragonMessage))
             {
                 return;
             }
-            fm net = (fm)data;
-            if (net.nc == 17)
+            SuperDragonMessage net = (SuperDragonMessage)data;
+            if (net.subCmd == 17)
             {
-                this.ShowRecord(net.pl.body.roomId, net.pl.body.periode, net.pl.body.recode);
+                this.ShowRecord(net.queryRoomHistroyDetail.body.roomId, net.queryRoomHistroyDetail.body.periode, net.queryRoomHistroyDetail.body.recode);
             }
         }
 
@@ -267,7 +267,7 @@ namespace Game19
             if (this.m_EndBalanceTextV != null) {
                 m_EndBalanceTextV.text = endBalance.ToString();
             }
-            text = mp.bdr(record.we) + " coin";
+            text = ClientUtility.FormatMoney(record.we) + " coin";
             if (this.m_WinScoreText != null) {
                 m_WinScoreText.text = text;
             }
