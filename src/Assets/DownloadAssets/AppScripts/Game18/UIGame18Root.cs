@@ -533,7 +533,7 @@ namespace Game18
         {
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.mnn(OnWhirlSpinSoundStatus);
+                m_WhrilScp.RemoveModeListener(OnWhirlSpinSoundStatus);
 
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
@@ -1120,16 +1120,16 @@ namespace Game18
         /// 轮盘声音状态改变
         /// </summary>
         /// <param name="a"></param>
-        private void OnWhirlSpinSoundStatus(UIWhirlScp.a a)
+        private void OnWhirlSpinSoundStatus(UIWhirlScp.WhirlMode a)
         {
-            if (a == UIWhirlScp.a.Horizontal)
+            if (a == UIWhirlScp.WhirlMode.Horizontal)
             {
                 if (m_GameButtonScp != null)
                 {
                     m_GameButtonScp.jsj(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
                 }
             }
-            else if (a == UIWhirlScp.a.Vertical && m_GameButtonScpV != null)
+            else if (a == UIWhirlScp.WhirlMode.Vertical && m_GameButtonScpV != null)
             {
                 m_GameButtonScpV.jsj(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
             }
@@ -2296,7 +2296,7 @@ namespace Game18
             m_GameTextScp.kbt(string.Empty);
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.mnm(OnWhirlSpinSoundStatus);
+                m_WhrilScp.AddModeListener(OnWhirlSpinSoundStatus);
 
             }
         }

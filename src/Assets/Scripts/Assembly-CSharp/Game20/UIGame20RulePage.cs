@@ -70,7 +70,7 @@ namespace Game20
 			}
 			if (this.m_whirlScp != null)
 			{
-                this.m_whirlScp.mnm(new UIWhirlScp.d(this.OnWhirlEvent));
+                this.m_whirlScp.AddModeListener(new UIWhirlScp.WhirlModeHandler(this.OnWhirlEvent));
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace Game20
 			}
 		}
 
-		private void OnWhirlStateChanged(UIWhirlScp.a whirlEvent)
+		private void OnWhirlStateChanged(UIWhirlScp.WhirlMode whirlEvent)
 		{
 		}
 
@@ -132,11 +132,11 @@ namespace Game20
 			}
 			if (this.m_whirlScp != null)
 			{
-                this.m_whirlScp.mnm(new UIWhirlScp.d(this.OnWhirlEvent));
+                this.m_whirlScp.AddModeListener(new UIWhirlScp.WhirlModeHandler(this.OnWhirlEvent));
 			}
 		}
 
-        private void OnWhirlEvent(UIWhirlScp.a whirlEvent)
+        private void OnWhirlEvent(UIWhirlScp.WhirlMode whirlEvent)
 		{
 		}
 

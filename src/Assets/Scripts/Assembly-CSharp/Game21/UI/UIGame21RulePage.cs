@@ -41,13 +41,13 @@ namespace Game21
       UIManager.RemovePageByName(UIManager.S_BIRDS_PARTY_RULE_VERTICAL);
     }
 
-    void OnWhirlScrollChange(UIWhirlScp.a direction)
+    void OnWhirlScrollChange(UIWhirlScp.WhirlMode direction)
     {
-      if (UIWhirlScp.a.Horizontal == direction)
+      if (UIWhirlScp.WhirlMode.Horizontal == direction)
       {
         m_ViewForDragon.lgf(m_ViewForDragonV.lgg());
       }
-      else if(UIWhirlScp.a.Vertical == direction)
+      else if(UIWhirlScp.WhirlMode.Vertical == direction)
       {
         m_ViewForDragonV.lgf(m_ViewForDragon.lgg());
       }
@@ -75,7 +75,7 @@ namespace Game21
       }
       if (m_whirlScp!=null)
       {
-        m_whirlScp.mnm(OnWhirlScrollChange);
+        m_whirlScp.AddModeListener(OnWhirlScrollChange);
       }
     }
   }

@@ -190,7 +190,7 @@ namespace Game20{
             m_GameTextScp.SetFreeGameAddText(string.Empty);
 
             if (m_WhrilScp != null) {
-                m_WhrilScp.m_OnClickToggle(OnToggleButtonClickedEvent);
+                m_WhrilScp.AddModeListener(OnToggleButtonClickedEvent);
             }
         }
 
@@ -786,7 +786,7 @@ namespace Game20{
 
         private void OnDestroy() {
             if (m_WhrilScp != null) {
-                m_WhrilScp.m_RemoveToggleChange(OnToggleButtonClickedEvent);
+                m_WhrilScp.RemoveModeListener(OnToggleButtonClickedEvent);
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate()) {
                 LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnGameMessageNtf);
@@ -849,12 +849,12 @@ namespace Game20{
             return _local;
         }
 
-        void OnToggleButtonClickedEvent(UIWhirlScp.ToggleType _type) {
-            if (_type == UIWhirlScp.ToggleType.Horizontal) {
+        void OnToggleButtonClickedEvent(UIWhirlScp.WhirlMode _type) {
+            if (_type == UIWhirlScp.WhirlMode.Horizontal) {
                 if (m_GameButtonScp != null) {
                     m_GameButtonScp.SetInputEvent(!JaltaRoToolBase.IsOpenTouchControl());
                 }
-            } else if (_type == UIWhirlScp.ToggleType.Vertical) {
+            } else if (_type == UIWhirlScp.WhirlMode.Vertical) {
                 if (m_GameButtonScpV != null) {
                     m_GameButtonScpV.SetInputEvent(!JaltaRoToolBase.IsOpenTouchControl());
                 }

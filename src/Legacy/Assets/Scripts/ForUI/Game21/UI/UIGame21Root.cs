@@ -1056,13 +1056,13 @@ namespace Game21
         #endregion
 
 
-         void HandleButtonRightTitanPress(UIWhirlScp.enWhirlRoundDirection value)
+         void HandleButtonRightTitanPress(UIWhirlScp.WhirlMode value)
         {
             switch (value)
             {
-                case UIWhirlScp.enWhirlRoundDirection.Horizontal:
+                case UIWhirlScp.WhirlMode.Horizontal:
                     break;
-                case UIWhirlScp.enWhirlRoundDirection.Vertical:
+                case UIWhirlScp.WhirlMode.Vertical:
                     break;
             }
         }
@@ -1241,7 +1241,7 @@ namespace Game21
             }
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.RemoveEvent_ButtonHandle(HandleButtonRightTitanPress);
+                m_WhrilScp.RemoveModeListener(HandleButtonRightTitanPress);
             }
 
         }
@@ -1277,7 +1277,7 @@ namespace Game21
             InitGameRoom();
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.AddEvent_ButtonHandle(HandleButtonRightTitanPress);
+                m_WhrilScp.AddModeListener(HandleButtonRightTitanPress);
             }
 
         }

@@ -1,0 +1,93 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game18
+{
+    // Game 18's texts: periode, room, total bet, win, free times, bet and lines, the win history.
+    internal sealed class UIGame18Text : MonoBehaviour
+    {
+        [SerializeField] private Text m_PeriodeText;
+        [SerializeField] private Text m_RoomIdText;
+        [SerializeField] private Text m_WinTypeText;
+        [SerializeField] private Text m_TotalBetText;
+        [SerializeField] private Text m_WinText;
+        [SerializeField] private UIGame18ImageNumberText m_OneWinText;
+        [SerializeField] private Text m_FreeTimesText;
+        [SerializeField] private Text m_BetText;
+        [SerializeField] private Text m_LineText;
+        [SerializeField] private Text m_HistoryText;
+
+        // Hides the win of the last spin.
+        internal void kbj()
+        {
+            if (m_OneWinText != null)
+            {
+                m_OneWinText.gameObject.SetActive(false);
+            }
+        }
+
+        internal void kbk(string periode)
+        {
+            SetText(m_PeriodeText, periode);
+        }
+
+        internal void kbl(string roomId)
+        {
+            SetText(m_RoomIdText, roomId);
+        }
+
+        // The win type shown (1: the common game).
+        internal void kbm(int winType)
+        {
+            SetText(m_WinTypeText, winType.ToString());
+        }
+
+        internal void kbn(long totalBet)
+        {
+            SetText(m_TotalBetText, ClientUtility.FormatMoney(totalBet));
+        }
+
+        internal void kbo(long win)
+        {
+            SetText(m_WinText, ClientUtility.FormatMoney(win));
+        }
+
+        // The win of one spin (hidden when show is true: the free games start from nothing).
+        internal void kbp(long win, float delay, bool hide)
+        {
+            if (m_OneWinText != null)
+            {
+                m_OneWinText.gameObject.SetActive(!hide && win > 0);
+                m_OneWinText.text = win.ToString();
+            }
+            if (!hide && win > 0)
+            {
+                kbo(win);
+            }
+        }
+
+        internal void kbq(int curFreeTimes, int totalFreeTimes)
+        {
+            SetText(m_FreeTimesText, curFreeTimes + "/" + totalFreeTimes);
+        }
+
+        internal void kbs(float bet, int lines)
+        {
+            SetText(m_BetText, bet.ToString());
+            SetText(m_LineText, lines.ToString());
+        }
+
+        internal void kbt(string history)
+        {
+            SetText(m_HistoryText, history);
+        }
+
+        private static void SetText(Text text, string value)
+        {
+            if (text != null)
+            {
+                text.text = value;
+            }
+        }
+    }
+}
