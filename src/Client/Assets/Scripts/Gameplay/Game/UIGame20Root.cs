@@ -1030,7 +1030,7 @@ namespace Game20{
             } else {
                 _bIsAuto = true;
                 _iAutoTimes = at;
-                Debug.Log(JaltaRoTool.PrintGameLog(4, "change auto bool to true" + _iAutoTimes.ToString()));
+                Debug.Log(GameTools.FormatLog(4, "change auto bool to true" + _iAutoTimes.ToString()));
             }
         }
         #endregion

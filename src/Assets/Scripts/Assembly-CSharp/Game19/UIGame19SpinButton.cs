@@ -1,0 +1,122 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+namespace Game19
+{
+    // The spin button: a click spins, stops or skips; a long press switches auto spin on and off.
+    internal sealed class UIGame19SpinButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    {
+        internal enum ButtonStatus
+        {
+            None,
+            Defalut,
+            StopScroll,
+            StopSettlement,
+            CanNotClick,
+        }
+
+        internal enum PressStatus
+        {
+            SortStatus,
+            LongStatus,
+        }
+
+        [SerializeField] private Image m_ButtonClickImage;
+        [SerializeField] private Image m_ButtonMaskImage;
+        [SerializeField] private Text m_TopDesText;
+        [SerializeField] private Text m_BotDesText;
+        [SerializeField] private float m_LongPressTime = 1f;
+
+        private UIGame19Root _root;
+        private ButtonStatus _status = ButtonStatus.None;
+        private PressStatus _pressStatus = PressStatus.SortStatus;
+        private float _pressStart = -1;
+        private bool _longDone;
+
+        internal void Init(UIGame19Root root)
+        {
+            _root = root;
+            _pressStatus = PressStatus.SortStatus;
+            SetStatus(ButtonStatus.Defalut);
+        }
+
+        internal ButtonStatus GetBtnStatus()
+        {
+            return _status;
+        }
+
+        internal PressStatus GetPressStatus()
+        {
+            return _pressStatus;
+        }
+
+        // A button that could not be clicked can be again.
+        internal void CanActiveIt()
+        {
+            if (_status == ButtonStatus.CanNotClick)
+            {
+                SetStatus(ButtonStatus.Defalut);
+            }
+        }
+
+        internal void SetStatus(ButtonStatus status)
+        {
+            _status = status;
+            LocManager loc = LMMonoSingleton<LocManager>.GetInstance();
+            bool stop = status == ButtonStatus.StopScroll || status == ButtonStatus.StopSettlement;
+            if (m_TopDesText != null)
+            {
+                m_TopDesText.text = loc.GetText(stop ? LocKey.KEY_EVROLIA_BUTTON_STOP : LocKey.KEY_EVROLIA_BUTTON_SPIN);
+            }
+            if (m_BotDesText != null)
+            {
+                m_BotDesText.text = loc.GetText(_pressStatus == PressStatus.SortStatus
+                    ? (stop ? LocKey.KEY_EVROLIA_BUTTON_STOP_SORT : LocKey.KEY_EVROLIA_BUTTON_SPIN_SORT)
+                    : (stop ? LocKey.KEY_EVROLIA_BUTTON_STOP_LONG : LocKey.KEY_EVROLIA_BUTTON_SPIN_LONG));
+            }
+            if (m_ButtonClickImage != null)
+            {
+                m_ButtonClickImage.enabled = stop;
+            }
+            if (m_ButtonMaskImage != null)
+            {
+                m_ButtonMaskImage.enabled = status == ButtonStatus.CanNotClick;
+            }
+        }
+
+        internal void SetSpinStatus(PressStatus status)
+        {
+            _pressStatus = status;
+            SetStatus(_status);
+        }
+
+        public void OnPointerDown(PointerEventData eventData)
+        {
+            _pressStart = Time.time;
+            _longDone = false;
+        }
+
+        public void OnPointerUp(PointerEventData eventData)
+        {
+            _pressStart = -1;
+            if (!_longDone && _root != null)
+            {
+                _root.OnClickSpin();
+            }
+        }
+
+        private void Update()
+        {
+            if (_pressStart != -1 && !_longDone && Time.time - _pressStart >= m_LongPressTime)
+            {
+                _longDone = true;
+                _pressStart = -1;
+                if (_root != null)
+                {
+                    _root.OnSpinStatus(_pressStatus == PressStatus.SortStatus ? PressStatus.LongStatus : PressStatus.SortStatus);
+                }
+            }
+        }
+    }
+}
