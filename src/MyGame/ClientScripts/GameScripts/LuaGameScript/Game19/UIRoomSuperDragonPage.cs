@@ -9,7 +9,7 @@ namespace Game19
         protected override void jrh(int eventId, object data)
         {
             gc net = (gc)data;
-            SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.pq;
+            SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.body;
             this.ldu();
             this._iRoomTypeIndex = rsp.roomType;
             if (rsp.roomTypeList != null)
@@ -19,7 +19,7 @@ namespace Game19
             this.ldy();
             this.ldv(string.Empty);
             this.SetRoomItems(rsp.roomList);
-            this.ldw(net.pq.showJetton);
+            this.ldw(net.body.showJetton);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {
@@ -129,7 +129,7 @@ namespace Game19
         protected override void biux(int eventId, object data)
         {
             gc net = (gc)data;
-            SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.pq;
+            SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.body;
             this.ldu();
             _iRoomTypeIndex = rsp.roomType;
             if (rsp.roomTypeList != null)
@@ -139,7 +139,7 @@ namespace Game19
             this.ldy();
             this.ldv(string.Empty);
             SetRoomItems(rsp.roomList);
-            ldw(net.pq.showJetton);
+            ldw(net.body.showJetton);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {

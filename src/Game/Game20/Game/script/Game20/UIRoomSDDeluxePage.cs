@@ -1,0 +1,225 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game20
+{
+    // The Super Dragon (Deluxe) room page: asks the rooms (cmd 109), lists them by room type, enters the one clicked.
+    internal class UIRoomSDDeluxePage : MonoBehaviour
+    {
+        // A room shown: its id, the player in it and whether it can be played.
+        internal class a
+        {
+            public int roomId;
+            public string bzg;
+            public bool bzl;
+        }
+
+        [SerializeField] protected UIRoomSDDeluxePageItem[] m_DataItems;
+        [SerializeField] protected UIRoomSDDeluxePageItem[] m_DataItemsV;
+        [SerializeField] private Button[] m_RoomTypeButtons;
+        [SerializeField] private Text[] m_RoomTypeTexts;
+        [SerializeField] private Text m_TipsText;
+        [SerializeField] private Text m_JettonText;
+        [SerializeField] private Button m_CloseButton;
+
+        protected int _iRoomTypeIndex;
+        protected List<a> _roomInfoShowLst;
+        protected List<a> _roomInfobothLst;
+        protected List<UIRoomSDDeluxePageItem> _roomInfoItemLst;
+        protected List<UIRoomSDDeluxePageItem> _roomInfoItemLstV;
+        private int[] _roomTypeList;
+
+        protected virtual void Start()
+        {
+            Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_LOBBY_WORD_GAME, OnRoomListMsg);
+            AddItemClicks(m_DataItems);
+            AddItemClicks(m_DataItemsV);
+            if (m_RoomTypeButtons != null)
+            {
+                for (int i = 0; i < m_RoomTypeButtons.Length; i++)
+                {
+                    int index = i;
+                    if (m_RoomTypeButtons[i] != null)
+                    {
+                        m_RoomTypeButtons[i].onClick.AddListener(() => OnRoomTypeClick(index));
+                    }
+                }
+            }
+            if (m_CloseButton != null)
+            {
+                m_CloseButton.onClick.AddListener(() => Destroy(gameObject));
+            }
+            jrl();
+        }
+
+        protected virtual void OnDestroy()
+        {
+            Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_LOBBY_WORD_GAME, OnRoomListMsg);
+        }
+
+        private void OnRoomListMsg(SocketPackage msg)
+        {
+            jrh((int)msg.nc, msg.Parse<gc>());
+        }
+
+        private void AddItemClicks(UIRoomSDDeluxePageItem[] items)
+        {
+            if (items == null)
+            {
+                return;
+            }
+            for (int i = 0; i < items.Length; i++)
+            {
+                int index = i;
+                if (items[i] != null && items[i].m_EnterButton != null)
+                {
+                    items[i].m_EnterButton.onClick.AddListener(() => OnItemClick(index));
+                }
+            }
+        }
+
+        private void OnItemClick(int index)
+        {
+            if (_roomInfoShowLst != null && index < _roomInfoShowLst.Count && _roomInfoShowLst[index].bzl)
+            {
+                jrk(_roomInfoShowLst[index].roomId);
+            }
+        }
+
+        private void OnRoomTypeClick(int index)
+        {
+            if (_roomTypeList == null || index >= _roomTypeList.Length)
+            {
+                return;
+            }
+            _iRoomTypeIndex = _roomTypeList[index];
+            ldy();
+            jrj();
+        }
+
+        // The room list arrived (the game's page reads it).
+        protected virtual void jrh(int eventId, object data)
+        {
+        }
+
+        protected virtual void biux(int eventId, object data)
+        {
+        }
+
+        // Asks the rooms of the room type chosen.
+        protected virtual void jrj()
+        {
+        }
+
+        protected virtual void biuz()
+        {
+        }
+
+        // Asks the room list (cmd 109).
+        protected virtual void jrl()
+        {
+        }
+
+        protected virtual void bivb()
+        {
+        }
+
+        // Enters a room.
+        protected virtual void jrk(int roomId)
+        {
+        }
+
+        protected virtual void biva(int roomId)
+        {
+        }
+
+        // The rooms shown fill the items; the items left over hide.
+        protected void ldq()
+        {
+            ShowItems(_roomInfoItemLst);
+            ShowItems(_roomInfoItemLstV);
+        }
+
+        private void ShowItems(List<UIRoomSDDeluxePageItem> items)
+        {
+            if (items == null)
+            {
+                return;
+            }
+            for (int i = 0; i < items.Count; i++)
+            {
+                if (items[i] == null)
+                {
+                    continue;
+                }
+                bool show = _roomInfoShowLst != null && i < _roomInfoShowLst.Count;
+                items[i].gameObject.SetActive(show);
+                if (show)
+                {
+                    items[i].kqw(i, _roomInfoShowLst[i].roomId, _roomInfoShowLst[i].bzg);
+                }
+            }
+        }
+
+        // Clears the rooms shown.
+        protected void ldu()
+        {
+            if (_roomInfoShowLst != null)
+            {
+                _roomInfoShowLst.Clear();
+            }
+            ldq();
+        }
+
+        protected void ldv(string tips)
+        {
+            if (m_TipsText != null)
+            {
+                m_TipsText.text = tips;
+            }
+        }
+
+        protected void ldw(long jetton)
+        {
+            if (m_JettonText != null)
+            {
+                m_JettonText.text = ClientUtility.FormatMoney(jetton);
+            }
+        }
+
+        // The room type buttons: the chosen one can't be clicked.
+        protected void ldy()
+        {
+            if (m_RoomTypeButtons == null || _roomTypeList == null)
+            {
+                return;
+            }
+            for (int i = 0; i < m_RoomTypeButtons.Length; i++)
+            {
+                if (m_RoomTypeButtons[i] == null)
+                {
+                    continue;
+                }
+                m_RoomTypeButtons[i].gameObject.SetActive(i < _roomTypeList.Length);
+                m_RoomTypeButtons[i].interactable = i < _roomTypeList.Length && _roomTypeList[i] != _iRoomTypeIndex;
+            }
+        }
+
+        protected void lea(int[] roomTypeList)
+        {
+            _roomTypeList = roomTypeList;
+            if (m_RoomTypeTexts == null)
+            {
+                return;
+            }
+            for (int i = 0; i < m_RoomTypeTexts.Length && i < roomTypeList.Length; i++)
+            {
+                if (m_RoomTypeTexts[i] != null)
+                {
+                    m_RoomTypeTexts[i].text = roomTypeList[i].ToString();
+                }
+            }
+        }
+    }
+}
