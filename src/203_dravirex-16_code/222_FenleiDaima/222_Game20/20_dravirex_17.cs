@@ -10,21 +10,21 @@ namespace Game20
 {
     internal sealed class UIGame20ScrollWhirlScp : MonoBehaviour
     {
-        internal enum a
+        internal enum ScrollStatus
         {
-            None = 0,
+            Init = 0,
             Scrolling = 1,
             ScrollEnd = 2,
             Settlement = 3,
         }
 
-        internal delegate void b(UIGame20ScrollWhirlScp.a status);
+        internal delegate void b(UIGame20ScrollWhirlScp.ScrollStatus status);
 
         internal delegate void c(long curWin, long totalWin);
 
-        internal delegate bool d(int index, UIGame20FrameAnimation.a aniType);
+        internal delegate bool d(int index, UIGame20FrameAnimation.FrameAniData aniType);
 
-        internal delegate void e(bu sound, bool loop = false);
+        internal delegate void e(EnumSoundType sound, bool loop = false);
 
         [Header("Config")]
         [SerializeField] private float m_ItemScale = 1f;
@@ -65,7 +65,7 @@ namespace Game20
         private int[] _curWinPayLineInfo;
         private long _lCurTotalWin;
         private int _iCurWinType;
-        private UIGame20ScrollWhirlScp.a[] _enCurWhirlStatus = new UIGame20ScrollWhirlScp.a[3];
+        private UIGame20ScrollWhirlScp.ScrollStatus[] _enCurWhirlStatus = new UIGame20ScrollWhirlScp.ScrollStatus[3];
         public float v1;
         public float v2;
         public float v3;
@@ -124,9 +124,9 @@ namespace Game20
             yield return new WaitForSeconds(this._eachScrollStopClipTime);
             for (int i = 0; i < 3; i++)
             {
-                if (this._enCurWhirlStatus[i] == UIGame20ScrollWhirlScp.a.Scrolling)
+                if (this._enCurWhirlStatus[i] == UIGame20ScrollWhirlScp.ScrollStatus.Scrolling)
                 {
-                    UIGame20Root.kuw().kwr(i, false);
+                    UIGame20Root.S()._SendGameHoldReelNtf(i, false);
                     break;
                 }
             }
@@ -134,7 +134,7 @@ namespace Game20
             yield break;
         }
 
-        internal void kzi()
+        internal void ResetScroll()
         {
             this.kzh();
             this.ResetScrollView();
@@ -144,25 +144,25 @@ namespace Game20
         {
         }
 
-        internal void kze(long startTime)
+        internal void SetStartRollTime(long startTime)
         {
-            long now = ((UIGame20Root.kuw().kus()));
+            long now = ((UIGame20Root.S().GetLastServerTimestamp()));
             float elapsed = (float)(now - startTime);
             if (this.onPlaySound != null)
             {
-                this.onPlaySound(bu.SDDELUXE_WHIRL_START, true);
+                this.onPlaySound(EnumSoundType.SDDELUXE_WHIRL_START, true);
             }
             this.lal();
             this._iWindCount = 0;
             this.m_NewAniForScroll2.kyh(elapsed);
             for (int i = 0; i < this._enCurWhirlStatus.Length; i++)
             {
-                this._enCurWhirlStatus[i] = UIGame20ScrollWhirlScp.a.Scrolling;
+                this._enCurWhirlStatus[i] = UIGame20ScrollWhirlScp.ScrollStatus.Scrolling;
             }
             this._curStopScrollCount = 0;
             if (this.onScrollStatusChangeEvent != null)
             {
-                this.onScrollStatusChangeEvent((this.kzc()));
+                this.onScrollStatusChangeEvent((this.GetScrollStatus()));
             }
         }
 
@@ -170,11 +170,11 @@ namespace Game20
         {
             if (this.onStopSound != null)
             {
-                this.onStopSound(bu.SDDELUXE_WHIRL_START, false);
-                this.onStopSound(bu.SDDELUXE_WHIRL_END, false);
-                this.onStopSound(bu.SDDELUXE_WIN_WILD, false);
-                this.onStopSound(bu.SDDELUXE_WIN_LINE, false);
-                this.onStopSound(bu.SDDELUXE_WIN_COIN_FLY, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WHIRL_START, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WHIRL_END, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WIN_WILD, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WIN_LINE, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WIN_COIN_FLY, false);
             }
             if (this._tweenerForScrollLst != null)
             {
@@ -229,7 +229,7 @@ namespace Game20
 
         private void SkipWinShow()
         {
-            this.kzi();
+            this.ResetScroll();
             this.FinishSettlement();
         }
 
@@ -266,7 +266,7 @@ namespace Game20
             this.m_Scroll[scrollIndex].verticalNormalizedPosition = ((this._scrollStartValue[scrollIndex]));
         }
 
-        internal void kzl()
+        internal void ReadyToStopRuningCoroutineForBigWinAni()
         {
             this.SkipWinShow();
         }
@@ -276,7 +276,7 @@ namespace Game20
             this.SkipWinShow();
         }
 
-        internal void kzj(params int[] scrollIndex)
+        internal void StopGetJettonAni(params int[] scrollIndex)
         {
             if (scrollIndex == null)
             {
@@ -291,7 +291,7 @@ namespace Game20
             for (int i = 0; i < scrollIndex.Length; i++)
             {
                 index = scrollIndex[i];
-                if (this._enCurWhirlStatus[index] == UIGame20ScrollWhirlScp.a.Scrolling)
+                if (this._enCurWhirlStatus[index] == UIGame20ScrollWhirlScp.ScrollStatus.Scrolling)
                 {
                     List<Tweener> scrollTweeners = this._tweenerForScrollLst[index];
                     if ((object)_killStopTweenAction == null)
@@ -375,9 +375,9 @@ namespace Game20
         {
         }
 
-        internal UIGame20ScrollWhirlScp.a bjfb()
+        internal UIGame20ScrollWhirlScp.ScrollStatus bjfb()
         {
-            return ((UIGame20ScrollWhirlScp.a)(((Mathf.Max(new int[]
+            return ((UIGame20ScrollWhirlScp.ScrollStatus)(((Mathf.Max(new int[]
             {
                      (int)((this._enCurWhirlStatus[0])),
                      (int)((this._enCurWhirlStatus[1])),
@@ -385,9 +385,9 @@ namespace Game20
             })))));
         }
 
-        internal UIGame20ScrollWhirlScp.a kzc()
+        internal UIGame20ScrollWhirlScp.ScrollStatus GetScrollStatus()
         {
-            return ((UIGame20ScrollWhirlScp.a)(((Mathf.Max(new int[]
+            return ((UIGame20ScrollWhirlScp.ScrollStatus)(((Mathf.Max(new int[]
             {
                      (int)((this._enCurWhirlStatus[0])),
                      (int)((this._enCurWhirlStatus[1])),
@@ -410,7 +410,7 @@ namespace Game20
             for (int i = 0; i < scrollIndex.Length; i++)
             {
                 index = scrollIndex[i];
-                if (this._enCurWhirlStatus[index] == UIGame20ScrollWhirlScp.a.Scrolling)
+                if (this._enCurWhirlStatus[index] == UIGame20ScrollWhirlScp.ScrollStatus.Scrolling)
                 {
                     List<Tweener> scrollTweeners = this._tweenerForScrollLst[index];
                     if ((object)_killStopTweenAction == null)
@@ -439,12 +439,12 @@ namespace Game20
 
         internal void bjfh(long startTime)
         {
-            this.kze(startTime);
+            this.SetStartRollTime(startTime);
         }
 
         internal void bjfi(int[][] winSymbol)
         {
-            this.kzf(winSymbol);
+            this.SetScrollItems(winSymbol);
         }
 
         internal void lan(long pay, int extraMultiple, int multiple)
@@ -480,11 +480,11 @@ namespace Game20
         {
             if (this.onStopSound != null)
             {
-                this.onStopSound(bu.SDDELUXE_WHIRL_START, false);
-                this.onStopSound(bu.SDDELUXE_WHIRL_END, false);
-                this.onStopSound(bu.SDDELUXE_WIN_WILD, false);
-                this.onStopSound(bu.SDDELUXE_WIN_LINE, false);
-                this.onStopSound(bu.SDDELUXE_WIN_COIN_FLY, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WHIRL_START, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WHIRL_END, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WIN_WILD, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WIN_LINE, false);
+                this.onStopSound(EnumSoundType.SDDELUXE_WIN_COIN_FLY, false);
             }
             if (this._tweenerForScrollLst != null)
             {
@@ -530,7 +530,7 @@ namespace Game20
         {
         }
 
-        internal void kzg(int[] payLineInfo, long totalWin, int winType)
+        internal void SetWinAllData(int[] payLineInfo, long totalWin, int winType)
         {
             this._curWinPayLineInfo = payLineInfo;
             this._lCurTotalWin = totalWin;
@@ -548,14 +548,14 @@ namespace Game20
                 }
                 if (this.onPlaySound != null)
                 {
-                    this.onPlaySound(bu.SDDELUXE_WIN_WILD, false);
+                    this.onPlaySound(EnumSoundType.SDDELUXE_WIN_WILD, false);
                 }
             }
             else
             {
                 if (this.onPlaySound != null)
                 {
-                    this.onPlaySound(bu.SDDELUXE_WIN_LINE, false);
+                    this.onPlaySound(EnumSoundType.SDDELUXE_WIN_LINE, false);
                 }
             }
             yield return new WaitForSeconds(0.5f);
@@ -579,13 +579,13 @@ namespace Game20
 
             if (this.m_WinText != null)
             {
-                long winShow = ol.ksy(this._lCurTotalWin / UIGame20Root.kuw().kuu());
-                this._curTweenerList.Add((ol.ksu(this.m_WinText, 0L, (winShow), ol.bwr)));
+                long winShow = JaltaRoToolBase.DealScoreToThousandth(this._lCurTotalWin / UIGame20Root.S().GetRoomRate());
+                this._curTweenerList.Add((JaltaRoToolBase.ksu(this.m_WinText, 0L, (winShow), JaltaRoToolBase.bwr)));
                 if (this.m_WinTextV != null)
                 {
-                    this._curTweenerList.Add((ol.ksu(this.m_WinTextV, 0L, (winShow), ol.bwr)));
+                    this._curTweenerList.Add((JaltaRoToolBase.ksu(this.m_WinTextV, 0L, (winShow), JaltaRoToolBase.bwr)));
                 }
-                remainTime = (remainTime + ol.bwr);
+                remainTime = (remainTime + JaltaRoToolBase.bwr);
             }
             GameObject[][] winItems = this.m_NewAniForScroll2.kyj();
             for (int flickerIndex = 0; flickerIndex < this._cubeFlickerTimes; flickerIndex++)
@@ -624,7 +624,7 @@ namespace Game20
                 yield return new WaitForSeconds(remainTime);
             }
             this.FinishSettlement();
-            yield return new WaitForSeconds(ol.bwr);
+            yield return new WaitForSeconds(JaltaRoToolBase.bwr);
             if (this.m_WinText != null)
             {
                 this.m_WinText.text = ("0");
@@ -648,7 +648,7 @@ namespace Game20
         {
             for (int i = 0; i < this._enCurWhirlStatus.Length; i++)
             {
-                this._enCurWhirlStatus[i] = UIGame20ScrollWhirlScp.a.None;
+                this._enCurWhirlStatus[i] = UIGame20ScrollWhirlScp.ScrollStatus.Init;
             }
             this._tweenerForScrollLst = new List<Tweener>[] {
                         new List<Tweener>(),
@@ -714,16 +714,16 @@ namespace Game20
 
         private void FinishSettlement()
         {
-            this.onStopSound(bu.SDDELUXE_WHIRL_START, false);
-            this.onStopSound(bu.SDDELUXE_WHIRL_END, false);
+            this.onStopSound(EnumSoundType.SDDELUXE_WHIRL_START, false);
+            this.onStopSound(EnumSoundType.SDDELUXE_WHIRL_END, false);
             this.lam();
             for (int i = 0; i < this._enCurWhirlStatus.Length; i++)
             {
-                this._enCurWhirlStatus[i] = UIGame20ScrollWhirlScp.a.None;
+                this._enCurWhirlStatus[i] = UIGame20ScrollWhirlScp.ScrollStatus.Init;
             }
             if (this.onScrollStatusChangeEvent != null)
             {
-                this.onScrollStatusChangeEvent((this.kzc()));
+                this.onScrollStatusChangeEvent((this.GetScrollStatus()));
             }
             if (this.onScrollWinEvent != null)
             {
@@ -767,17 +767,17 @@ namespace Game20
                     {
                         if (this.onPlaySound != null)
                         {
-                            this.onPlaySound(bu.SDDELUXE_WHIRL_END, false);
+                            this.onPlaySound(EnumSoundType.SDDELUXE_WHIRL_END, false);
                         }
                         if ((this._curStopScrollCount >= 2 && this.onStopSound != null))
                         {
-                            this.onStopSound(bu.SDDELUXE_WHIRL_START, false);
+                            this.onStopSound(EnumSoundType.SDDELUXE_WHIRL_START, false);
                         }
                         break;
                     }
                 case UIGame20ScrollReal.a.ScrollEnd:
                     {
-                        this._enCurWhirlStatus[((scrollIndex))] = UIGame20ScrollWhirlScp.a.ScrollEnd;
+                        this._enCurWhirlStatus[((scrollIndex))] = UIGame20ScrollWhirlScp.ScrollStatus.ScrollEnd;
                         this._curStopScrollCount++;
                         if ((this._curStopScrollCount >= 3))
                         {
@@ -798,11 +798,11 @@ namespace Game20
             {
                 for (int i = 0; i < this._enCurWhirlStatus.Length; i++)
                 {
-                    this._enCurWhirlStatus[i] = UIGame20ScrollWhirlScp.a.Settlement;
+                    this._enCurWhirlStatus[i] = UIGame20ScrollWhirlScp.ScrollStatus.Settlement;
                 }
                 if (this.onScrollStatusChangeEvent != null)
                 {
-                    this.onScrollStatusChangeEvent((this.kzc()));
+                    this.onScrollStatusChangeEvent((this.GetScrollStatus()));
                 }
                 if (this._curWinPayLineInfo == null || ((this._curWinPayLineInfo.Length == 0)))
                 {
@@ -852,7 +852,7 @@ namespace Game20
             return tweener;
         }
 
-        internal void kzf(int[][] winSymbol)
+        internal void SetScrollItems(int[][] winSymbol)
         {
             this._curWinSymbol = winSymbol;
             if ((this.m_NewAniForScroll2 != null))

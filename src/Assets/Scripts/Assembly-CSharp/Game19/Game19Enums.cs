@@ -24,7 +24,7 @@ namespace Game19
         enPlayerState_Init = 1,
         enPlayerState_Sit = 2,
         enPlayerState_Playing_CommonGame_Show = 3,
-        enPlayerState_OffLine = 7,
+        enPlayerState_OffLine = 4,
     }
 
     // A cell's dragon.

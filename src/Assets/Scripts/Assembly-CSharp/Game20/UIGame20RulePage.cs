@@ -36,14 +36,14 @@ namespace Game20
 
 		private void Click_CloseRule()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bu.SDDELUXE_CLICK);
-			UIGame20Root.kuw().kxh();
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_CLICK);
+			UIGame20Root.S()._ClearRuleText();
 		}
 
 		private void CloseRuleWithSound()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bu.SDDELUXE_CLICK);
-			UIGame20Root.kuw().kxh();
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_CLICK);
+			UIGame20Root.S()._ClearRuleText();
 		}
 
 		private void OnDisable()

@@ -1039,7 +1039,7 @@ namespace Game20{
         ///////////////////////  Knick logic  ///////////////////////  
         internal void OnBackButtonClick() {
             LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SDDeluxe);
-            CommonTool.AddSysPanel(CommonTool.KickBoxGameReconnect, false);
+            UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
             string _sO2MSg = JsonUtility.ToJson(new CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
             Network.SendDataToNetwork(_sO2MSg, false);
         }
@@ -1058,9 +1058,9 @@ namespace Game20{
                 m_GameTextScp.SetTotalBetValue((long)0);
                 _UpdateUIGameButtonState(true);
             } else {
-                CommonTool.CloseSysPanel(CommonTool.GetMessageBoxPage());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
-                CommonTool.CloseSysPanel(CommonTool.KickBoxGameReconnect);
+                UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
                 if (_SUBS_LEAVE.result) {
                     if (_SUBS_LEAVE.jetton > (long)-999999999) {
@@ -1223,7 +1223,7 @@ namespace Game20{
 
         internal void _ClearRuleText() {
             if (m_RuleRoot != null) {
-                CommonTool.CloseSysPanel(CommonTool.PanelGame20Rule);
+                UIManager.RemovePageByName(UIManager.S_SUPER_DRAGON_DELUXE_RULE_VERTICAL);
                 m_RuleRoot = null;
             }
         }
@@ -1237,7 +1237,7 @@ namespace Game20{
             if (m_RuleRoot != null) {
                 UIGame20RulePage _rulePage = m_RuleRoot.GetComponent<UIGame20RulePage>();
                 if (_rulePage != null) {
-                    _rulePage.SetRuleData(_oddsCache);
+                    _rulePage.SetOdds(_oddsCache);
                 }
             }
         }
@@ -1294,10 +1294,10 @@ namespace Game20{
 
         internal void _DoQuitButtonEvent() {
             if (_gTuichuBox != null) {
-                CommonTool.CloseSysPanel(CommonTool.GetMessageBoxPage());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             } else {
-                _gTuichuBox = CommonTool.AddSysPanel(CommonTool.GetMessageBoxPage(), false);
+                _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                 UIMessageBoxPage _msg_box = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if (_msg_box != null) {
                     _msg_box.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), _DoQuitButtonEventCallback);
@@ -1309,7 +1309,7 @@ namespace Game20{
             if (MessageBoxResult.OK == _result) {
                 OnBackButtonClick();
             } else {
-                CommonTool.CloseSysPanel(CommonTool.GetMessageBoxPage());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             }
         }
