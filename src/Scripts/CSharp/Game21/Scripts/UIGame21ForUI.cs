@@ -183,7 +183,7 @@ namespace Game21
         {
             SetWinText(0);
             // 初始化 音效icon
-            SetMusicIcon(!oi.jjj());
+            SetMusicIcon(!GameGlobalConfig.jjj());
 
 
             m_LevelEliminateAni.gameObject.SetActive(false);
@@ -208,7 +208,7 @@ namespace Game21
         {
             SetWinText(0);
             // 初始化 音效icon
-            SetMusicIcon(!oi.jjj());
+            SetMusicIcon(!GameGlobalConfig.jjj());
 
 
             m_LevelEliminateAni.gameObject.SetActive(false);
@@ -281,7 +281,7 @@ namespace Game21
             m_RoomIdText.text = "Room: " + roomId; m_RoomIdTextV.text = m_RoomIdText.text;
         }
 
-        internal void ApplyGameState(ie state, int level)
+        internal void ApplyGameState(BirdsPartyProto.enGameState state, int level)
         {
             SetGameState(state, level);
         }
@@ -378,7 +378,7 @@ namespace Game21
             _aniTwLst.AddRange(m_ImageForLevelV[fromLevel - 1].TweenColor(m_BGShowCol, m_BGHideCol));
             _aniTwLst.AddRange(m_ImageForLevel[toLevel - 1].TweenColor(m_BGHideCol, m_BGShowCol));
             _aniTwLst.AddRange(m_ImageForLevelV[toLevel - 1].TweenColor(m_BGHideCol, m_BGShowCol));
-            yield return new WaitForSeconds(oi.cam);
+            yield return new WaitForSeconds(GameGlobalConfig.cam);
             _aniTwLst.Clear();
         }
 
@@ -403,8 +403,8 @@ namespace Game21
             m_FreeGameWinTextV.gameObject.SetActive(true);
             m_FreeGameWinText.text = 0.ToString();
             m_FreeGameWinTextV.text = 0.ToString();
-            _aniTwLst.Add(oi.jjd(m_FreeGameWinText, 0, win, _freeWinTextJumpTime));
-            _aniTwLst.Add(oi.jjd(m_FreeGameWinTextV, 0, win, _freeWinTextJumpTime));
+            _aniTwLst.Add(GameGlobalConfig.jjd(m_FreeGameWinText, 0, win, _freeWinTextJumpTime));
+            _aniTwLst.Add(GameGlobalConfig.jjd(m_FreeGameWinTextV, 0, win, _freeWinTextJumpTime));
             yield return new WaitForSeconds(_freeWinTextJumpTime);
 
             _aniTwLst.Clear();
@@ -442,7 +442,7 @@ namespace Game21
         }
         private void OnRuleClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bn.BIRDSPARTY_BUTTON_CLICL);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BUTTON_CLICL);
             UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE_VERTICAL, false);
         }
 
@@ -472,7 +472,7 @@ namespace Game21
             SetPlayerMode(isPlayer);
         }
 
-        internal void SetGameState(ie state, int level)
+        internal void SetGameState(BirdsPartyProto.enGameState state, int level)
         {
             m_ImageForLevel.ForEach(HideLevel);
             m_ImageForLevelV.ForEach(HideLevelV);
@@ -495,15 +495,15 @@ namespace Game21
 
             switch (state)
             {
-                case ie.enGameState_Init:
-                case ie.enGameState_In_CommonGame:
+                case BirdsPartyProto.enGameState.enGameState_Init:
+                case BirdsPartyProto.enGameState.enGameState_In_CommonGame:
                     m_ImageForLevel[level - 1].SetColor(m_BGShowCol);
                     m_ImageForLevelV[level - 1].SetColor(m_BGShowCol);
                     SetBetControlsInteractable(true);
                     break;
-                case ie.enGameState_In_SmallGame:
-                    m_ImageForLevel[oi.cah].SetColor(m_BGShowCol);
-                    m_ImageForLevelV[oi.cah].SetColor(m_BGShowCol);
+                case BirdsPartyProto.enGameState.enGameState_In_SmallGame:
+                    m_ImageForLevel[GameGlobalConfig.cah].SetColor(m_BGShowCol);
+                    m_ImageForLevelV[GameGlobalConfig.cah].SetColor(m_BGShowCol);
                     SetBetControlsInteractable(false);
                     m_RootForFreeGame.SetActive(true);
                     m_RootForFreeGameV.SetActive(true);
@@ -709,9 +709,9 @@ namespace Game21
             m_FreeTriggerMoveRt.gameObject.SetActive(false);
             m_FreeTriggerMoveRtV.gameObject.SetActive(false);
             m_FreeTriggerAni.gameObject.SetActive(true);
-            m_FreeTriggerAni.cdf(true);
+            m_FreeTriggerAni.PlayFromStartToEnd(true);
             m_FreeTriggerAniV.gameObject.SetActive(true);
-            m_FreeTriggerAniV.cdf(true);
+            m_FreeTriggerAniV.PlayFromStartToEnd(true);
 
             m_FreeTriggerText.text = multi.ToString(); m_FreeTriggerTextV.text = m_FreeTriggerText.text;
             m_FreeTriggerText.gameObject.SetActive(true);
@@ -732,25 +732,25 @@ namespace Game21
             _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOLocalRotate(new Vector3(0f, 0f, 180), duration, RotateMode.Fast));
             _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOLocalRotate(new Vector3(0f, 0f, 180), duration, RotateMode.Fast));
 
-            _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOScale(_lightMaxBig, oi.cak));
-            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOScale(_lightMaxBig, oi.cak));
-            _aniTwLst.Add(m_ImageForLevel[level].m_LevelSpriteGo.transform.DOScale(_lightMaxBig, oi.cak));
-            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelSpriteGo.transform.DOScale(_lightMaxBig, oi.cak));
-            remaining -= oi.cak;
-            yield return new WaitForSeconds(oi.cak);
+            _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.cak));
+            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.cak));
+            _aniTwLst.Add(m_ImageForLevel[level].m_LevelSpriteGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.cak));
+            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelSpriteGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.cak));
+            remaining -= GameGlobalConfig.cak;
+            yield return new WaitForSeconds(GameGlobalConfig.cak);
 
-            remaining -= oi.cal;
-            yield return new WaitForSeconds(oi.cal);
+            remaining -= GameGlobalConfig.cal;
+            yield return new WaitForSeconds(GameGlobalConfig.cal);
 
-            _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOScale(Vector3.zero, oi.cak));
-            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOScale(Vector3.zero, oi.cak));
-            _aniTwLst.Add(m_ImageForLevel[level].m_LevelSpriteGo.transform.DOScale(Vector3.zero, oi.cak));
-            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelSpriteGo.transform.DOScale(Vector3.zero, oi.cak));
+            _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOScale(Vector3.zero, GameGlobalConfig.cak));
+            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOScale(Vector3.zero, GameGlobalConfig.cak));
+            _aniTwLst.Add(m_ImageForLevel[level].m_LevelSpriteGo.transform.DOScale(Vector3.zero, GameGlobalConfig.cak));
+            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelSpriteGo.transform.DOScale(Vector3.zero, GameGlobalConfig.cak));
 
             m_LevelEliminateAni.gameObject.SetActive(true);
             m_LevelEliminateAniV.gameObject.SetActive(true);
-            m_LevelEliminateAni.cdf(true);
-            m_LevelEliminateAniV.cdf(true);
+            m_LevelEliminateAni.PlayFromStartToEnd(true);
+            m_LevelEliminateAniV.PlayFromStartToEnd(true);
             yield return new WaitForSeconds(remaining);
             m_LevelEliminateAni.Stop();
             m_LevelEliminateAniV.Stop();
@@ -795,9 +795,9 @@ namespace Game21
             m_FreeTriggerMoveRt.gameObject.SetActive(false);
             m_FreeTriggerMoveRtV.gameObject.SetActive(false);
             m_FreeTriggerAni.gameObject.SetActive(true);
-            m_FreeTriggerAni.cdf(true);
+            m_FreeTriggerAni.PlayFromStartToEnd(true);
             m_FreeTriggerAniV.gameObject.SetActive(true);
-            m_FreeTriggerAniV.cdf(true);
+            m_FreeTriggerAniV.PlayFromStartToEnd(true);
 
             m_FreeTriggerText.text = multi.ToString(); m_FreeTriggerTextV.text = m_FreeTriggerText.text;
             m_FreeTriggerText.gameObject.SetActive(true);
@@ -837,14 +837,14 @@ namespace Game21
 
         private void OnMusicClick()
         {
-            if (oi.jjj())
+            if (GameGlobalConfig.jjj())
             {
-                oi.jjk(true);
+                GameGlobalConfig.jjk(true);
                 SetMusicIcon(true);
             }
             else
             {
-                oi.jjk(false);
+                GameGlobalConfig.jjk(false);
                 SetMusicIcon(false);
             }
         }
@@ -880,7 +880,7 @@ namespace Game21
 
         private void OnWinTextTweenUpdate(float value)
         {
-            SetWinText((long)oi.jjf(value));
+            SetWinText((long)GameGlobalConfig.jjf(value));
         }
 
         internal void SetPeriodeId(long periodeId)
@@ -912,7 +912,7 @@ namespace Game21
             current.Replace(",", string.Empty);
             long from = 0;
             long.TryParse(current.ToString(), out from);
-            _winTextTw = DOTween.To(OnWinTextTweenUpdate, from, win, oi.bwr).OnKill(OnWinTextTweenKill);
+            _winTextTw = DOTween.To(OnWinTextTweenUpdate, from, win, GameGlobalConfig.bwr).OnKill(OnWinTextTweenKill);
         }
 
         private void OnWinTextTweenKill()
@@ -988,7 +988,7 @@ namespace Game21
                 for (int i = 0; i < m_BgImg.Count; i++)
                 {
                     m_BgImg[i].color = from;
-                    tweeners[i] = m_BgImg[i].DOColor(to, oi.cam);
+                    tweeners[i] = m_BgImg[i].DOColor(to, GameGlobalConfig.cam);
                 }
                 return tweeners;
             }
@@ -1009,7 +1009,7 @@ namespace Game21
             _aniTwLst.AddRange(m_ImageForLevelV[fromLevel].TweenColor(m_BGShowCol, m_BGHideCol));
             _aniTwLst.AddRange(m_ImageForLevel[toLevel].TweenColor(m_BGHideCol, m_BGShowCol));
             _aniTwLst.AddRange(m_ImageForLevelV[toLevel].TweenColor(m_BGHideCol, m_BGShowCol));
-            yield return new WaitForSeconds(oi.cam);
+            yield return new WaitForSeconds(GameGlobalConfig.cam);
             _aniTwLst.Clear();
         }
 
@@ -1034,8 +1034,8 @@ namespace Game21
             m_FreeGameWinTextV.gameObject.SetActive(true);
             m_FreeGameWinText.text = 0.ToString();
             m_FreeGameWinTextV.text = 0.ToString();
-            _aniTwLst.Add(oi.jjd(m_FreeGameWinText, 0, win, _freeWinTextJumpTime));
-            _aniTwLst.Add(oi.jjd(m_FreeGameWinTextV, 0, win, _freeWinTextJumpTime));
+            _aniTwLst.Add(GameGlobalConfig.jjd(m_FreeGameWinText, 0, win, _freeWinTextJumpTime));
+            _aniTwLst.Add(GameGlobalConfig.jjd(m_FreeGameWinTextV, 0, win, _freeWinTextJumpTime));
             yield return new WaitForSeconds(_freeWinTextJumpTime);
 
             _aniTwLst.Clear();

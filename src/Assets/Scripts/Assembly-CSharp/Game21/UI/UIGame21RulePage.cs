@@ -37,7 +37,7 @@ namespace Game21
 
     void OnClickRuleCloseButton()
     {
-      LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bn.BIRDSPARTY_BUTTON_CLICL);
+      LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BUTTON_CLICL);
       UIManager.RemovePageByName(UIManager.S_BIRDS_PARTY_RULE_VERTICAL);
     }
 
@@ -45,11 +45,11 @@ namespace Game21
     {
       if (UIWhirlScp.WhirlMode.Horizontal == direction)
       {
-        m_ViewForDragon.lgf(m_ViewForDragonV.lgg());
+        m_ViewForDragon.JumpToPage(m_ViewForDragonV.GetCurIndex());
       }
       else if(UIWhirlScp.WhirlMode.Vertical == direction)
       {
-        m_ViewForDragonV.lgf(m_ViewForDragon.lgg());
+        m_ViewForDragonV.JumpToPage(m_ViewForDragon.GetCurIndex());
       }
     }
 
@@ -66,12 +66,12 @@ namespace Game21
       if (m_ViewForDragon != null)
       {
         m_ViewForDragon.MyStart();
-        m_ViewForDragon.lgf(0);
+        m_ViewForDragon.JumpToPage(0);
       }
       if (m_ViewForDragonV != null)
       {
         m_ViewForDragonV.MyStart();
-        m_ViewForDragonV.lgf(0);
+        m_ViewForDragonV.JumpToPage(0);
       }
       if (m_whirlScp!=null)
       {

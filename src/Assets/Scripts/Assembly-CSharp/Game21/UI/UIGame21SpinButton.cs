@@ -162,10 +162,10 @@ namespace Game21
       if (_clickStartTime != -1f)
       {
         _clickDuringTime = UnityEngine.Time.time - _clickStartTime;
-        if (_clickDuringTime >= oi.bww)
+        if (_clickDuringTime >= GameGlobalConfig.bww)
         {
           _clickStartTime = -1f;
-          _clickDuringTime = oi.bww;
+          _clickDuringTime = GameGlobalConfig.bww;
           _HandleClickLongCircle();
         }
       }
@@ -189,7 +189,7 @@ namespace Game21
     {
       _clickStartTime = -1f;
 
-      if (_clickDuringTime >= oi.bww)
+      if (_clickDuringTime >= GameGlobalConfig.bww)
       {
         _clickDuringTime = -1f;
       }
@@ -326,7 +326,7 @@ namespace Game21
       }
       else
       {
-        Debug.Log(mr.bed(4, "on point down  but can't do"));
+        Debug.Log(GameTools.FormatLog(4, "on point down  but can't do"));
       }
     }
 

@@ -148,17 +148,17 @@ namespace Game21
 
             UpdatePlayerMode(_bIsPlayByMyself);
 
-            m_UIScp.SetGameUniqueId(tableInfo.gameUniqueId);
+            m_UIScp.SetPeriodeId(tableInfo.gameUniqueId);
             m_UIScp.SetRoomId(roomInfo.roomId);
-            m_UIScp.SetBetScore(_curBetCount);
-            m_UIScp.SetWinScore(0);
-            m_UIScp.InitButtonState();
-            m_UIScp.SetBets(tableInfo.betArry);
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetBet(_curBetCount);
+            m_UIScp.SetWin(0);
+            m_UIScp.HideBetMenu();
+            m_UIScp.CreateBetMenuButtons(tableInfo.betArry);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
 
             UpdatePlayerState((PlayerState)tableInfo.playerState, tableInfo.sceneInfo);
-            m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
-            m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
+            m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
+            m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
             CallLastCommand(tableInfo.lastSubMessage);
 
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
@@ -273,12 +273,12 @@ namespace Game21
             _freeGameOverride = info.freeGameOverride;
 
             StopAllActions();
-            m_UIScp.SetWinScore(0);
+            m_UIScp.SetWin(0);
             UpdateGameStatus(enGameState.enGameState_In_CommonGame);
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
-            m_UIScp.SetBetScore(info.iBet);
-            m_UIScp.SetGameUniqueId(info.periode);
-            m_UIScp.SetFreeGameOverride(info.freeGameOverride);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetBet(info.iBet);
+            m_UIScp.SetPeriodeId(info.periode);
+            m_UIScp.SetFreeMulti(info.freeGameOverride);
             m_PlayerInfoScp.SetJetton(info.curJetton);
             m_PlayerInfoScp.SetScoreWin(_curBetCount * RoomScore);//显示当局赢取情况
             m_MidSpriteScp.Init_Sprite_Content(SplitArray(info.allSymbol));
@@ -300,10 +300,10 @@ namespace Game21
             StopAllActions();
             UpdateGameStatus(enGameState.enGameState_In_SmallGame);
             m_PlayerInfoScp.SetJetton(info.curJetton);
-            m_UIScp.SetBetScore(_curBetCount);
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
-            m_UIScp.SetFreeGame(info.curUseFreeTimes, info.curTotalFreeTimes);
-            m_UIScp.SetFreeGameOverride(info.freeGameOverride);
+            m_UIScp.SetBet(_curBetCount);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetFreeGameCount(info.curUseFreeTimes, info.curTotalFreeTimes);
+            m_UIScp.SetFreeMulti(info.freeGameOverride);
             m_MidSpriteScp.Init_Sprite_Content(SplitArray(info.allSymbol));
             SymbolInfoScoreMultiple(info.delInfo);
             m_MidSpriteScp.BeginWithShowCurrentContents(info.delInfo, info.iTotalWinScore, _curGameSymbol, _curTotalWin,_curBetCount);
@@ -315,8 +315,8 @@ namespace Game21
             if (info.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 UpdatePlayerState(PlayerState.enPlayerState_Init, string.Empty);
-                m_UIScp.SetWinScore(0);
-                m_UIScp.SetBetScore(_curBetCount);
+                m_UIScp.SetWin(0);
+                m_UIScp.SetBet(_curBetCount);
                 UpdatePlayerMode(true);
             }
             else
@@ -368,8 +368,8 @@ namespace Game21
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BET);
             _curBetCount = info.bet;
-            m_UIScp.SetBetScore(_curBetCount);
-            m_UIScp.InitButtonState();
+            m_UIScp.SetBet(_curBetCount);
+            m_UIScp.HideBetMenu();
         }
         private void ProcessRefreshJetton(BirdsPartyProto.SC_SUBS_REFRESH_BALANCE info)
         {
@@ -415,7 +415,7 @@ namespace Game21
                         break;
                     case enSubGameCMD.SUBS_GAME_SMALLGAME_START:    //小游戏开始
                         gameProto.smallGameStart = JsonUtility.FromJson<BirdsPartyProto.SC_SUBS_GAME_SMALLGAME_START>(scMessage.body.privatedata);
-                        m_UIScp.SetWinScore(gameProto.smallGameStart.iTotalWinScore);
+                        m_UIScp.SetWin(gameProto.smallGameStart.iTotalWinScore);
                         if (gameProto.smallGameStart.curUseFreeTimes - gameProto.smallGameStart.curTotalFreeTimes >= 0)
                         {
                             gameProto.smallGameStart = null;
@@ -434,7 +434,7 @@ namespace Game21
                                     _curTotalWin -= gameProto.smallGameStart.delInfo[i].winScore;
                                 }
                             }
-                            m_UIScp.SetWinScore(_curTotalWin);
+                            m_UIScp.SetWin(_curTotalWin);
                         }
 
                         break;
@@ -576,24 +576,24 @@ namespace Game21
         {
             if ((m_MidSpriteScp.GetContentCurrentStatus() == UIGame21MidSprite.enContentStatus.Default) && (_curGameStatus != enGameState.enGameState_In_SmallGame))
             {
-                if (m_SpinButtonScp.GetCurrentState() != UIGame21SpinButton.enButtonState.CanNotClick)
+                if (m_SpinButtonScp.ButtonStatus != UIGame21SpinButton.EnButtonStatus.CanNotClick)
                 {
                     if(StartGame())
                     {
                         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BUTTON_SPIN);
-                        m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);                                                
-                        m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
+                        m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);                                                
+                        m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
                     }
                     
                 }
             }
         }
 
-        private void ButtonClickForLongPress(UIGame21SpinButton.enButtonPressState status)
+        private void ButtonClickForLongPress(UIGame21SpinButton.EnClickStatus status)
         {
             if (_curGameStatus != enGameState.enGameState_In_SmallGame)
             {
-                if (status == UIGame21SpinButton.enButtonPressState.LongStatus)
+                if (status == UIGame21SpinButton.EnClickStatus.LongStatus)
                 {
                     StartGame();
                 }
@@ -632,22 +632,22 @@ namespace Game21
         /// </summary>
         private IEnumerator LevelChangeCo()
         {
-            m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
-            m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
+            m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
+            m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
             yield return new WaitForSeconds(GameGlobalConfig.fLevelShowTime);
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_LEVEL_CHANGE);
             
             float fSpiderSize = m_MidSpriteScp.GetCurrentSpriteWidth();
             fSpiderSize = (GameGlobalConfig.GetLevelColumnCount(_curGameLevel) * fSpiderSize); 
                 
-            yield return m_UIScp.DestroyLevelChange(_curGameLevel, fSpiderSize);
+            yield return m_UIScp.PlayLevelEliminate(_curGameLevel, fSpiderSize);
 
-            yield return m_UIScp.ShowLevelChange(_curGameLevel, _willGameLevel);
+            yield return m_UIScp.PlaySwitchLevel(_curGameLevel, _willGameLevel);
 
             UpdateShowUIAfterOneRound();
             UpdateGameStatus(_curGameStatus);
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
             
             if(_willGameLevel == 1)
             {
@@ -663,15 +663,15 @@ namespace Game21
         {
             if (_curGameStatus!=enGameState.enGameState_In_SmallGame)
             {
-                if(m_SpinButtonScp.GetCurrentPressState()== UIGame21SpinButton.enButtonPressState.LongStatus)
+                if(m_SpinButtonScp.ClickStatus== UIGame21SpinButton.EnClickStatus.LongStatus)
                 {
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
                 }
                 else
                 {
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
                     return;
                 }
             }
@@ -732,7 +732,7 @@ namespace Game21
         IEnumerator DestroyToFreeGameCoroutine()
         {
             m_PlayerInfoScp.SetScoreWinSwitchVisible(true);
-            m_UIScp.UpdateWinScore(0);
+            m_UIScp.TweenWin(0);
 
             m_SpinButtonScp.gameObject.SetActive(false);
             m_SpinButtonScpV.gameObject.SetActive(false);
@@ -742,15 +742,15 @@ namespace Game21
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_WIN_FREE);
             Tuple<Vector3, Vector3> position = m_MidSpriteScp.GetFirstAndLastSpriteWorldPosition();
 
-            yield return m_UIScp.ShowGetFreeGame(_freeGameOverride, position.Item1, position.Item2);
+            yield return m_UIScp.PlayFreeTrigger(_freeGameOverride, position.Item1, position.Item2);
             m_MidSpriteScp.DestroyAllSprites();
-            yield return m_UIScp.ShowLevelChange(_curGameLevel, (GameGlobalConfig.TOP_LEVEL_COUNT + 1));
+            yield return m_UIScp.PlaySwitchLevel(_curGameLevel, (GameGlobalConfig.TOP_LEVEL_COUNT + 1));
             UpdateShowUIAfterOneRound();
             UpdateGameStatus(enGameState.enGameState_In_SmallGame);
             //显示当前轮盘到第六帧
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
             //显示FreeGame界面
-            m_UIScp.SetFreeGame(0, 10);
+            m_UIScp.SetFreeGameCount(0, 10);
             _curTotalWin = 0;
             UpdateSpinButtonStatus(false);
         }
@@ -765,11 +765,11 @@ namespace Game21
             yield return new WaitForSeconds(GameGlobalConfig.fLevelShowTime);
 
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_COIN_RAINING);
-            yield return m_UIScp.Show21EffectGold(_curTotalWin);
+            yield return m_UIScp.PlayFreeGameWin(_curTotalWin);
 
 
             calculateLevelcount(ref _willGameLevel, ref _willGameSymbolCount, _willGameSymbolTotal);
-            yield return m_UIScp.ShowLevelChange((GameGlobalConfig.TOP_LEVEL_COUNT + 1), _curGameLevel);
+            yield return m_UIScp.PlaySwitchLevel((GameGlobalConfig.TOP_LEVEL_COUNT + 1), _curGameLevel);
 
             UpdateGameStatus(enGameState.enGameState_In_CommonGame);        
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
@@ -790,7 +790,7 @@ namespace Game21
             {
                 UpdateShowUIAfterOneRound();
                 UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
-                m_UIScp.SetMulti(_willGameSymbolCount,_willGameSymbolTotal);
+                m_UIScp.SetLevelInfo(_willGameSymbolCount,_willGameSymbolTotal);
                 UpdateSpinButtonStatus(false);
 
             }
@@ -802,7 +802,7 @@ namespace Game21
         private void StopAllActions()
         {
             m_MidSpriteScp.ClearSprites();
-            m_UIScp.ResetAllInfosAndUIStates();
+            m_UIScp.ResetAnimations();
             if (_freeGameCor != null)
             {
                 StopCoroutine(_freeGameCor);
@@ -992,7 +992,7 @@ namespace Game21
         private void UpdatePlayerMode(bool isPlayByMyself)
         {
             _bIsPlayByMyself = isPlayByMyself;
-            m_UIScp.EnterShowReadyMode(isPlayByMyself);
+            m_UIScp.SetPlayerMode(isPlayByMyself);
             m_PlayerInfoScp.SetInfoPlayByMyself(isPlayByMyself);
         }
 
@@ -1028,7 +1028,7 @@ namespace Game21
         private void UpdateGameStatus(enGameState iNewState)
         {
             _curGameStatus = iNewState;
-            m_UIScp.SetGameStatus(iNewState, _curGameLevel);
+            m_UIScp.SetGameState(iNewState, _curGameLevel);
             if (iNewState == enGameState.enGameState_In_SmallGame)
             {
                 m_SpinButtonScp.gameObject.SetActive(false);
@@ -1049,8 +1049,8 @@ namespace Game21
         {
             
             BirdsPartyProto.FreeGame_Scene freeGameScene = JsonUtility.FromJson<BirdsPartyProto.FreeGame_Scene>(result);
-            m_UIScp.SetWinScore(freeGameScene.totalWin);
-            m_UIScp.SetFreeGame(freeGameScene.curFreeTimes, freeGameScene.TotalFreeTimes);
+            m_UIScp.SetWin(freeGameScene.totalWin);
+            m_UIScp.SetFreeGameCount(freeGameScene.curFreeTimes, freeGameScene.TotalFreeTimes);
 
         }
         #endregion
@@ -1094,7 +1094,7 @@ namespace Game21
         {
             StopAllActions();
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
-            m_UIScp.UpdateWinScore(_curTotalWin);
+            m_UIScp.TweenWin(_curTotalWin);
             if (_curGameStatus == enGameState.enGameState_Init || _curGameStatus == enGameState.enGameState_In_CommonGame)
             {
                 m_PlayerInfoScp.SetScoreWinSwitchVisible(true);
@@ -1143,7 +1143,7 @@ namespace Game21
 
         void ContentSprite_EventCallFeedBackForBomb(long iDelscore, int iOutPut, int iShowCount)
         {
-            m_UIScp.UpdateWinScore(iDelscore);
+            m_UIScp.TweenWin(iDelscore);
             if (iOutPut <= 5)
             {
                 return;
@@ -1163,7 +1163,7 @@ namespace Game21
                 }
             }
             _curGameSymbolCount += iShowCount;
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
         }
 
         void MidContents_OnDropStatusChange(UIGame21MidSprite.enContentStatus status)
@@ -1171,21 +1171,21 @@ namespace Game21
             switch (status)
             {
                 case UIGame21MidSprite.enContentStatus.Default:
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
                     break;
                 case UIGame21MidSprite.enContentStatus.Drop:
                 case UIGame21MidSprite.enContentStatus.Explosion:
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.StopScroll);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.StopScroll);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.StopScroll);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.StopScroll);
                     break;
                 case UIGame21MidSprite.enContentStatus.Settlement:
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.StopSettlement);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.StopSettlement);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.StopSettlement);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.StopSettlement);
                     break;
                 default:
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
                     break;
             }
         }
@@ -1202,7 +1202,7 @@ namespace Game21
                 {
                     ChangeGameStatus();
                 }
-                else if (m_SpinButtonScp.GetCurrentPressState() == UIGame21SpinButton.enButtonPressState.LongStatus)
+                else if (m_SpinButtonScp.ClickStatus == UIGame21SpinButton.EnClickStatus.LongStatus)
                 {
                     StartGame();
                 }
