@@ -158,7 +158,7 @@ public class UIGame25Rule : MonoBehaviour
     /// </summary>
     private void OnBackBtnClickHandler()
     {
-        AudioManager.PlayAudioFx(AudioManager.Btn);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(UIGame25Root.S_SOUND_BUTTON);
     }
 
     /// <summary>
