@@ -2076,7 +2076,7 @@ namespace Game18
             m_GameTextScp.kbn(tscore);
             m_GameTextScp.kbo(0);
             //当前滚动状态赋值
-            SetGameStatus(fip1.gameStatus);
+            SetGameStatus((ii)fip1.gameStatus);
 
             //设置自动，押注横向按钮状态 
             m_GameButtonScp.jsh(true);
@@ -2280,6 +2280,7 @@ namespace Game18
             //注册监听函数
 
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnSubGameMessage);
+            SlotGameMessage.Register();
 
             //进入房间协议返回监听
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectGameServer);

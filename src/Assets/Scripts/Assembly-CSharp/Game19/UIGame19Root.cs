@@ -1431,6 +1431,7 @@ namespace Game19
             SetCurGameId("19");
             LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, new GlobalEventCallback(OnGameMessageEvent));  // 游戏消息
+            SlotGameMessage.Register();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, new GlobalEventCallback(OnReconnectHallEvent));
             DeleteRuleView();
             InitRoomInfo();

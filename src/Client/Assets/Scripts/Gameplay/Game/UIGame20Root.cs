@@ -181,6 +181,7 @@ namespace Game20{
 
             //监听服务器消息
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnGameMessageNtf);
+            SlotGameMessage.Register();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnEnterNoticeMessage);
 
             _ClearRuleText();

@@ -1272,6 +1272,7 @@ namespace Game21
             GameId = "21";
             LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, UIGame21_StartGame_PanelOver);
+            SlotGameMessage.Register();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, UIGame21_OpenRoom_PanelOver);
 
             InitGameRoom();
