@@ -78,11 +78,3 @@ namespace Game19
     }
 }
 
-// Log lines of a game with their level (games 19 and 20).
-internal static class GameTools
-{
-    internal static string FormatLog(int level, string message)
-    {
-        return "[" + level + "] " + message;
-    }
-}

@@ -925,7 +925,7 @@ namespace Game19
             {
                 _bIsAuto = true;
                 _iAutoTimes = times;
-                Debug.Log(GameTools.FormatLog(4, "change auto bool to true" + _iAutoTimes.ToString()));
+                Debug.Log(GameDefine.LogText(4, "change auto bool to true" + _iAutoTimes.ToString()));
             }
         }
 

@@ -1031,7 +1031,7 @@ namespace Game20{
             } else {
                 _bIsAuto = true;
                 _iAutoTimes = at;
-                Debug.Log(GameTools.FormatLog(4, "change auto bool to true" + _iAutoTimes.ToString()));
+                Debug.Log(GameDefine.LogText(4, "change auto bool to true" + _iAutoTimes.ToString()));
             }
         }
         #endregion
