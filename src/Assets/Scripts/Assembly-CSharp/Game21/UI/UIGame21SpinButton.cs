@@ -98,13 +98,13 @@ namespace Game21
 
     internal void Init()
     {
-      _spinTopDes = LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_BUTTON_SPIN);
-      _spinBotSortDes = LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_BUTTON_SPIN_SORT);
-      _spinBotLongDes = LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_BUTTON_SPIN_LONG);
+      _spinTopDes = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_SPIN);
+      _spinBotSortDes = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_SPIN_SORT);
+      _spinBotLongDes = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_SPIN_LONG);
 
-      _stopTopDes = LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_BUTTON_STOP);
-      _stopBotSortDes = LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_BUTTON_STOP_SORT);
-      _stopBotLongDes = LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_BUTTON_STOP_LONG);
+      _stopTopDes = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_STOP);
+      _stopBotSortDes = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_STOP_SORT);
+      _stopBotLongDes = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_BUTTON_STOP_LONG);
 
       _enClickStatus = EnClickStatus.SortStatus;
       SetButtonStatus(EnButtonStatus.Defalut);
@@ -162,10 +162,10 @@ namespace Game21
       if (_clickStartTime != -1f)
       {
         _clickDuringTime = UnityEngine.Time.time - _clickStartTime;
-        if (_clickDuringTime >= oi.bww)
+        if (_clickDuringTime >= GameGlobalConfig.bww)
         {
           _clickStartTime = -1f;
-          _clickDuringTime = oi.bww;
+          _clickDuringTime = GameGlobalConfig.bww;
           _HandleClickLongCircle();
         }
       }
@@ -189,7 +189,7 @@ namespace Game21
     {
       _clickStartTime = -1f;
 
-      if (_clickDuringTime >= oi.bww)
+      if (_clickDuringTime >= GameGlobalConfig.bww)
       {
         _clickDuringTime = -1f;
       }
