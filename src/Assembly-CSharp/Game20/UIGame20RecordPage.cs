@@ -169,7 +169,7 @@ namespace Game20
                 m_UniqueIdTextV.text = _endTime.ToString();
             }
 
-            string _roomStatus = LanguageManager.TransGameRoomName(_recode.gi);
+            string _roomStatus = GameDefine.GetGameName(_recode.gi);
 
             if (m_GameIdText != null)
             {
@@ -201,7 +201,7 @@ namespace Game20
                 m_EndBalanceTextV.text = _endBalance.ToString();
             }
 
-            string l_score = TransferScoreDataHelp.ChangeScoreTo2(_recode.we) + " coin";
+            string l_score = ClientUtility.FormatMoney(_recode.we) + " coin";
             if (m_WinScoreText != null)
             {
                 m_WinScoreText.text = l_score;
@@ -244,11 +244,11 @@ namespace Game20
                 if (l_record.te > 0)
                 {
                     int l_bei2 = l_record.te / l_bei;
-                    l_sb.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(Game20LocKey.KEY_GAME20_RECORDS_BASEGAME_WIN), new object[] { l_bei, l_bei2, l_record.te }));
+                    l_sb.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME20_RECORDS_BASEGAME_WIN), new object[] { l_bei, l_bei2, l_record.te }));
                 }
                 else
                 {
-                    l_sb.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(Game18LocKey.KEY_GAME18_RECORDS_BASEGAME_LOSS), new object[] { 0 }));
+                    l_sb.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME18_RECORDS_BASEGAME_LOSS), new object[] { 0 }));
                 }
                 l_score = l_sb.ToString();
                 if (m_GameWinText != null)
@@ -280,7 +280,7 @@ namespace Game20
 
         private void OnClose()
         {
-            PageManager.RemovePage(PageManager.UIPAGE_GAME20RECORD_INI);
+            UIManager.RemovePageByName(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL);
         }
 
         private void OnDestroy()
@@ -304,11 +304,11 @@ namespace Game20
 
         private void OnMsg(int eventid, object pakcet)
         {
-            if (pakcet.GetType() != typeof(Net_HandleData))
+            if (pakcet.GetType() != typeof(DataPackOneNtf))
                 return;
 
-            Net_HandleData l_data = (Net_HandleData)pakcet;
-            if (l_data.subMsgId == 17)
+            DataPackOneNtf l_data = (DataPackOneNtf)pakcet;
+            if (l_data.enMT == 17)
             {
                 OnShowGameData(l_data.s_cs.body.roomId, l_data.s_cs.body.periode, l_data.s_cs.body.recode);
             }

@@ -52,4 +52,6 @@ public enum S2C_MSG_CMD
 	CMD_CHANGE_NAME = 92,
 	// the Point game's jackpot pool query (number chosen)
 	CMD_QUERY_JACKPOT = 217,
+	CMD_LOBBY_WORD_GAME = 109,
+	CMD_SINGLG_GAME_GLOBAL_MSG = 302,
 }

@@ -533,7 +533,7 @@ namespace Game18
         {
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.mnn(OnWhirlSpinSoundStatus);
+                m_WhrilScp.RemoveModeListener(OnWhirlSpinSoundStatus);
 
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
@@ -966,7 +966,7 @@ namespace Game18
         /// <param name="a"></param>
         private void OnChangeBet(CashCoveProto.SC_SUBS_BROAD_CHANGE_BET a)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_BET_CHANGE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_BET_CHANGE);
             _iBetCount = a.bet / 10.0f;
             m_GameTextScp.kbs(_iBetCount, _iLineCount);
             m_GameTextScp.kbn(System.Convert.ToInt64(_iBetCount * _iLineCount));
@@ -1048,11 +1048,11 @@ namespace Game18
         {
             if (b)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().cbe(LMMonoSingleton<LocManager>.GetInstance().buy(a));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(a);
             }
             else
             {
-                 LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(a));
+                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(a);
             }
         }
 
@@ -1064,7 +1064,7 @@ namespace Game18
         /// <param name="b"></param>
         internal void StopSound(bo a, bool b)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbc(LMMonoSingleton<LocManager>.GetInstance().buy(a));
+            LMMonoSingleton<SoundManager>.GetInstance().StopSound(a);
         }
 
 
@@ -1075,7 +1075,7 @@ namespace Game18
         {
             if (IsMyPlayNow && CurGameStatus == ii.enGameState_In_SmallGame)
             {
-                ShowTips(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
             }
             else
             {
@@ -1120,18 +1120,18 @@ namespace Game18
         /// 轮盘声音状态改变
         /// </summary>
         /// <param name="a"></param>
-        private void OnWhirlSpinSoundStatus(UIWhirlScp.a a)
+        private void OnWhirlSpinSoundStatus(UIWhirlScp.WhirlMode a)
         {
-            if (a == UIWhirlScp.a.Horizontal)
+            if (a == UIWhirlScp.WhirlMode.Horizontal)
             {
                 if (m_GameButtonScp != null)
                 {
-                    m_GameButtonScp.jsj(!LMMonoSingleton<SoundManager>.GetInstance().cax());
+                    m_GameButtonScp.jsj(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
                 }
             }
-            else if (a == UIWhirlScp.a.Vertical && m_GameButtonScpV != null)
+            else if (a == UIWhirlScp.WhirlMode.Vertical && m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsj(!LMMonoSingleton<SoundManager>.GetInstance().cax());
+                m_GameButtonScpV.jsj(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
             }
         }
 
@@ -1358,7 +1358,7 @@ namespace Game18
 
             if (m_FreeGameTriggerRoot != null)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_FREE_TRIGER));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_FREE_TRIGER);
 
                 if (m_FreeGameTriggerRoot != null)
                 {
@@ -1553,7 +1553,7 @@ namespace Game18
             }
 
 
-            LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_FREE_OVER));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_FREE_OVER);
 
             if (_freeGameLst == null)
             {
@@ -1686,7 +1686,7 @@ namespace Game18
         internal void BackToLobby()
         {
             //退出场景
-            LMMonoSingleton<GameManager>.GetInstance().bfo(mw.enFunc_CashCove);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_CashCove);
             //退出到大厅
             UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
             //发送退出请求包
@@ -1924,7 +1924,7 @@ namespace Game18
                 case ii.enGameState_Init:
                 case ii.enGameState_In_CommonGame:
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().cbj(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_BG_DRAGON));
+                        LMMonoSingleton<SoundManager>.GetInstance().ChangeBgm(bo.CASHCOVE_BG_DRAGON);
 
                         m_MainGameRoot.SetActive(true);
                         m_MainGameRoot.transform.parent.gameObject.SetActive(true);
@@ -1967,7 +1967,7 @@ namespace Game18
                     break;
                 case ii.enGameState_In_SmallGame:
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().cbj(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_BG_FREEGAME));
+                        LMMonoSingleton<SoundManager>.GetInstance().ChangeBgm(bo.CASHCOVE_BG_FREEGAME);
 
                         m_FreeGameRoot.SetActive(true);
                         m_FreeGameRoot.transform.parent.gameObject.SetActive(true);
@@ -2076,7 +2076,7 @@ namespace Game18
             m_GameTextScp.kbn(tscore);
             m_GameTextScp.kbo(0);
             //当前滚动状态赋值
-            SetGameStatus(fip1.gameStatus);
+            SetGameStatus((ii)fip1.gameStatus);
 
             //设置自动，押注横向按钮状态 
             m_GameButtonScp.jsh(true);
@@ -2112,7 +2112,7 @@ namespace Game18
                 UITipsPage vt3 = gP.GetComponent<UITipsPage>();
                 if (vt3 != null)
                 {
-                    string prUrl = string.Format(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomType);
+                    string prUrl = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomType);
                     vt3.OpenTipsPage(prUrl, 2);
                 }
             }
@@ -2235,7 +2235,7 @@ namespace Game18
         /// </summary>
         internal void MyStart()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cau(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_BG_DRAGON), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(bo.CASHCOVE_BG_DRAGON);
 
             _bKnickFromServerForGetoutAfterScroll = false;
 
@@ -2280,6 +2280,7 @@ namespace Game18
             //注册监听函数
 
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnSubGameMessage);
+            SlotGameMessage.Register();
 
             //进入房间协议返回监听
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectGameServer);
@@ -2296,7 +2297,7 @@ namespace Game18
             m_GameTextScp.kbt(string.Empty);
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.mnm(OnWhirlSpinSoundStatus);
+                m_WhrilScp.AddModeListener(OnWhirlSpinSoundStatus);
 
             }
         }
@@ -2419,7 +2420,7 @@ namespace Game18
             };
 
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2454,7 +2455,7 @@ namespace Game18
                 bet = _iBetAray[a]
             };
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2473,7 +2474,7 @@ namespace Game18
                 autoTimes = a
             };
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_SET_AUTO_TIMES, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_SET_AUTO_TIMES, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2604,7 +2605,7 @@ namespace Game18
                 }
                 else
                 {
-                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().buf(m.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 }
                 return false;
             }
@@ -2616,7 +2617,7 @@ namespace Game18
                 bIsAuto = _bIsAuto
             };
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_START, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_START, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
 
@@ -2650,7 +2651,7 @@ namespace Game18
             }
             CashCoveProto.CS_SUBS_GAME_START up = new CashCoveProto.CS_SUBS_GAME_START();
             string data = JsonUtility.ToJson(up);
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_SMALLGAME_START, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_SMALLGAME_START, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
             _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + oj.bvc;
@@ -2663,7 +2664,7 @@ namespace Game18
             CashCoveProto.SC_SUBS_REFRESH_BALANCE up = new CashCoveProto.SC_SUBS_REFRESH_BALANCE();
             string data = JsonUtility.ToJson(up);
             int subCmd = 17;
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
         }
         /// <summary>
         /// 通知服务器停止滚动
@@ -2673,7 +2674,7 @@ namespace Game18
             CashCoveProto.CS_SUBS_SET_AUTO_TIMES up = new CashCoveProto.CS_SUBS_SET_AUTO_TIMES();
             string data = JsonUtility.ToJson(up);
             int subCmd = 18;
-            mn.bbb(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subCmd, data);
         }
         /// <summary>
         /// Spin按钮点击处理
@@ -2777,7 +2778,7 @@ namespace Game18
                 return;
             }
 
-            m_RuleRoot = mn.baw(mn.vg, GameDefine.EnumGameId.CashCove.ToString());
+            m_RuleRoot = UIManager.OpenPage(UIManager.S_CASH_COVE_RULE_VERTICAL, false);
         }
         /// <summary>
         /// 关闭规则界面
@@ -2786,7 +2787,7 @@ namespace Game18
         {
             if (m_RuleRoot != null)
             {
-                UIManager.RemovePageByName(mn.vg);
+                UIManager.RemovePageByName(UIManager.S_CASH_COVE_RULE_VERTICAL);
                 m_RuleRoot = null;
             }
         }
@@ -2799,7 +2800,7 @@ namespace Game18
 
             if (int.TryParse(rfj, out ixIndex) && 0 <= ixIndex && ixIndex <= 4)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buy(bo.CASHCOVE_WIN_MASSIVE));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_WIN_MASSIVE);
             }
         }
         /// <summary>

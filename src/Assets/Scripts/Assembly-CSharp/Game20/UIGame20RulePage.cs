@@ -36,14 +36,14 @@ namespace Game20
 
 		private void Click_CloseRule()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buz(bu.SDDELUXE_CLICK));
-			UIGame20Root.kuw().kxh();
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_CLICK);
+			UIGame20Root.S()._ClearRuleText();
 		}
 
 		private void CloseRuleWithSound()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buz(bu.SDDELUXE_CLICK));
-			UIGame20Root.kuw().kxh();
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_CLICK);
+			UIGame20Root.S()._ClearRuleText();
 		}
 
 		private void OnDisable()
@@ -70,7 +70,7 @@ namespace Game20
 			}
 			if (this.m_whirlScp != null)
 			{
-                this.m_whirlScp.mnm(new UIWhirlScp.d(this.OnWhirlEvent));
+                this.m_whirlScp.AddModeListener(new UIWhirlScp.WhirlModeHandler(this.OnWhirlEvent));
 			}
 		}
 
@@ -78,7 +78,7 @@ namespace Game20
 		{
 			try
 			{
-				string text = LMMonoSingleton<LocManager>.GetInstance().buh(q.KEY_GAME20_RULE_ODDS);
+				string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME20_RULE_ODDS);
 				for (int i = 0; i < oddsUnits.Length; i++)
 				{
 					if (this.m_OddsText[oddsUnits[i].type] != null)
@@ -116,7 +116,7 @@ namespace Game20
 			}
 		}
 
-		private void OnWhirlStateChanged(UIWhirlScp.a whirlEvent)
+		private void OnWhirlStateChanged(UIWhirlScp.WhirlMode whirlEvent)
 		{
 		}
 
@@ -132,11 +132,11 @@ namespace Game20
 			}
 			if (this.m_whirlScp != null)
 			{
-                this.m_whirlScp.mnm(new UIWhirlScp.d(this.OnWhirlEvent));
+                this.m_whirlScp.AddModeListener(new UIWhirlScp.WhirlModeHandler(this.OnWhirlEvent));
 			}
 		}
 
-        private void OnWhirlEvent(UIWhirlScp.a whirlEvent)
+        private void OnWhirlEvent(UIWhirlScp.WhirlMode whirlEvent)
 		{
 		}
 
@@ -144,7 +144,7 @@ namespace Game20
 		{
 			try
 			{
-				string text = LMMonoSingleton<LocManager>.GetInstance().buh(q.KEY_GAME20_RULE_ODDS);
+				string text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME20_RULE_ODDS);
 				for (int i = 0; i < oddsUnits.Length; i++)
 				{
 					if (this.m_OddsText[oddsUnits[i].type] != null)

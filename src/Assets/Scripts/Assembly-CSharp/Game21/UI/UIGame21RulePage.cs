@@ -37,19 +37,19 @@ namespace Game21
 
     void OnClickRuleCloseButton()
     {
-      LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bvd(bn.BIRDSPARTY_BUTTON_CLICL));
-      UIManager.RemovePageByName(mn.vp);
+      LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BUTTON_CLICL);
+      UIManager.RemovePageByName(UIManager.S_BIRDS_PARTY_RULE_VERTICAL);
     }
 
-    void OnWhirlScrollChange(UIWhirlScp.a direction)
+    void OnWhirlScrollChange(UIWhirlScp.WhirlMode direction)
     {
-      if (UIWhirlScp.a.Horizontal == direction)
+      if (UIWhirlScp.WhirlMode.Horizontal == direction)
       {
-        m_ViewForDragon.lgf(m_ViewForDragonV.lgg());
+        m_ViewForDragon.JumpToPage(m_ViewForDragonV.GetCurIndex());
       }
-      else if(UIWhirlScp.a.Vertical == direction)
+      else if(UIWhirlScp.WhirlMode.Vertical == direction)
       {
-        m_ViewForDragonV.lgf(m_ViewForDragon.lgg());
+        m_ViewForDragonV.JumpToPage(m_ViewForDragon.GetCurIndex());
       }
     }
 
@@ -66,16 +66,16 @@ namespace Game21
       if (m_ViewForDragon != null)
       {
         m_ViewForDragon.MyStart();
-        m_ViewForDragon.lgf(0);
+        m_ViewForDragon.JumpToPage(0);
       }
       if (m_ViewForDragonV != null)
       {
         m_ViewForDragonV.MyStart();
-        m_ViewForDragonV.lgf(0);
+        m_ViewForDragonV.JumpToPage(0);
       }
       if (m_whirlScp!=null)
       {
-        m_whirlScp.mnm(OnWhirlScrollChange);
+        m_whirlScp.AddModeListener(OnWhirlScrollChange);
       }
     }
   }

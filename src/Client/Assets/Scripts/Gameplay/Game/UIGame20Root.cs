@@ -148,7 +148,7 @@ namespace Game20{
 
         #region Code code protocol processing start!!!!
         internal void MyStart() {
-            LMMonoSingleton<SoundManager>.GetInstance().BGPlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_BG_GAME), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(EnumSoundType.SDDELUXE_BG_GAME);
             _bKnickFromServerForGetoutAfterScroll = false;//服务器踢人出局的话，需要等滚动动画完事儿，获取金钱动画播放完毕才能出局
             m_GameButtonScp.MyStart();
             if (m_GameButtonScpV != null) {
@@ -180,8 +180,9 @@ namespace Game20{
             LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
 
             //监听服务器消息
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(PanelNotifyType.OnGameMessage, OnGameMessageNtf);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(PanelNotifyType.OnEnterNoticeMessage, OnEnterNoticeMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnGameMessageNtf);
+            SlotGameMessage.Register();
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnEnterNoticeMessage);
 
             _ClearRuleText();
 
@@ -190,7 +191,7 @@ namespace Game20{
             m_GameTextScp.SetFreeGameAddText(string.Empty);
 
             if (m_WhrilScp != null) {
-                m_WhrilScp.m_OnClickToggle(OnToggleButtonClickedEvent);
+                m_WhrilScp.AddModeListener(OnToggleButtonClickedEvent);
             }
         }
 
@@ -316,7 +317,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_GAME_START;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             _AddLogSeq();
             if (!_bIsAuto) {
@@ -340,7 +341,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_HOLD_REEL;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             bCanSend = true;
             return bCanSend;
@@ -362,7 +363,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_BROAD_CHANGE_BET;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             _AddLogSeq();
         }
@@ -394,7 +395,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_BROAD_CHANGE_BET;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             _AddLogSeq();
             bResult = true;
@@ -425,7 +426,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_SET_AUTO_TIMES;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
 
             _AddLogSeq();
         }
@@ -439,7 +440,7 @@ namespace Game20{
 
             string privateData = JsonUtility.ToJson(subData);
             int enSubs = (int)EnSuperDragonDeluxeSubs.SUBS_REFRESH_BALANCE;
-            CommonTool.S_SendUniMessage(MesType.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameID(), enSubs, privateData);
         }
 
         internal void SetAutoStop() {
@@ -625,11 +626,11 @@ namespace Game20{
         }
 
         internal void GameAlert(string _sMsg) {
-            GameObject _gTipsBox = CommonTool.AddSysPanel(CommonTool.GetTipsPage(), false);
+            GameObject _gTipsBox = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (_gTipsBox != null) {
                 UITipsPage _tips = _gTipsBox.GetComponent<UITipsPage>();
                 if (_tips != null) {
-                    _tips.ShowTips(_sMsg, 1f);
+                    _tips.OpenTipsPage(_sMsg, 1f);
                 }
             }
         }
@@ -702,12 +703,12 @@ namespace Game20{
 
             _LastReconnect(_gameScence.lastSubMessage);
 
-            GameObject _gTipsBox = CommonTool.AddSysPanel(CommonTool.GetTipsPage(), false);
+            GameObject _gTipsBox = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (_gTipsBox != null) {
                 UITipsPage _tips = _gTipsBox.GetComponent<UITipsPage>();
                 if (_tips != null) {
                     var str = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, GetRoomRate());
-                    _tips.ShowTips(str, 2f);
+                    _tips.OpenTipsPage(str, 2f);
                 }
             }
         }
@@ -786,11 +787,11 @@ namespace Game20{
 
         private void OnDestroy() {
             if (m_WhrilScp != null) {
-                m_WhrilScp.m_RemoveToggleChange(OnToggleButtonClickedEvent);
+                m_WhrilScp.RemoveModeListener(OnToggleButtonClickedEvent);
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate()) {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(PanelNotifyType.OnGameMessage, OnGameMessageNtf);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(PanelNotifyType.OnEnterNoticeMessage, OnEnterNoticeMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnGameMessageNtf);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnEnterNoticeMessage);
             }
             _gTuichuBox = null;
             _instance = null;
@@ -849,12 +850,12 @@ namespace Game20{
             return _local;
         }
 
-        void OnToggleButtonClickedEvent(UIWhirlScp.ToggleType _type) {
-            if (_type == UIWhirlScp.ToggleType.Horizontal) {
+        void OnToggleButtonClickedEvent(UIWhirlScp.WhirlMode _type) {
+            if (_type == UIWhirlScp.WhirlMode.Horizontal) {
                 if (m_GameButtonScp != null) {
                     m_GameButtonScp.SetInputEvent(!JaltaRoToolBase.IsOpenTouchControl());
                 }
-            } else if (_type == UIWhirlScp.ToggleType.Vertical) {
+            } else if (_type == UIWhirlScp.WhirlMode.Vertical) {
                 if (m_GameButtonScpV != null) {
                     m_GameButtonScpV.SetInputEvent(!JaltaRoToolBase.IsOpenTouchControl());
                 }
@@ -911,7 +912,7 @@ namespace Game20{
 
             if (_lWonJettonPerLine > 0)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_BET_WIN));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_BET_WIN);
             }
 
             m_GameTextScp.DoNumberChange(JaltaRoToolBase.DealScoreToThousandth(_winJettone / GetRoomRate()), 0f, false);
@@ -980,25 +981,25 @@ namespace Game20{
 
         internal void OnPlaySoundEvent(EnumSoundType _enebelID, bool _bLoop) {
             if (_bLoop) {
-                LMMonoSingleton<SoundManager>.GetInstance().SoundLoop(LMMonoSingleton<LocManager>.GetInstance().GetString(_enebelID));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(_enebelID);
             } else {
-                LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(_enebelID));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(_enebelID);
             }
 
         }
         internal void onStopSoundEvent(EnumSoundType _soundID, bool _bLoop) {
-            LMMonoSingleton<SoundManager>.GetInstance().StopPlay(LMMonoSingleton<LocManager>.GetInstance().GetString(_soundID));
+            LMMonoSingleton<SoundManager>.GetInstance().StopSound(_soundID);
         }
 
         internal void PlayWildSound(string _sIndex) {
             int _iIndex = -1;
             if (int.TryParse(_sIndex, out _iIndex) && 0 <= _iIndex && _iIndex <= 4) {
-                LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_WIN_WILD));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_WIN_WILD);
             }
         }
 
         private void _StopCoinFlySound() {
-            LMMonoSingleton<SoundManager>.GetInstance().StopPlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_WIN_COIN_FLY));
+            LMMonoSingleton<SoundManager>.GetInstance().StopSound(EnumSoundType.SDDELUXE_WIN_COIN_FLY);
             if (m_FrameAniScp != null) {
                 m_FrameAniScp.ShowFrameAni();
             }
@@ -1030,7 +1031,7 @@ namespace Game20{
             } else {
                 _bIsAuto = true;
                 _iAutoTimes = at;
-                Debug.Log(JaltaRoTool.PrintGameLog(4, "change auto bool to true" + _iAutoTimes.ToString()));
+                Debug.Log(GameDefine.LogText(4, "change auto bool to true" + _iAutoTimes.ToString()));
             }
         }
         #endregion
@@ -1038,15 +1039,15 @@ namespace Game20{
         /////////////////////////////////////////////////////////////////////////////////////////////
         ///////////////////////  Knick logic  ///////////////////////  
         internal void OnBackButtonClick() {
-            LMMonoSingleton<GameManager>.GetInstance().DeleteGameEnv(EGameType.enFunc_SDDeluxe);
-            CommonTool.AddSysPanel(CommonTool.KickBoxGameReconnect, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SDDeluxe);
+            UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
             string _sO2MSg = JsonUtility.ToJson(new CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
             Network.SendDataToNetwork(_sO2MSg, false);
         }
 
         void _OverOneRound() {
-            if (CGlobal.GetCurrentStateName() == "CStateGame") {
-                CGlobal.ChangeCurrentGameState("CStateHome", false);
+            if (CoreEntry.GetCurStateName() == "CStateGame") {
+                CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }
         }
@@ -1058,9 +1059,9 @@ namespace Game20{
                 m_GameTextScp.SetTotalBetValue((long)0);
                 _UpdateUIGameButtonState(true);
             } else {
-                CommonTool.CloseSysPanel(CommonTool.GetMessageBoxPage());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
-                CommonTool.CloseSysPanel(CommonTool.KickBoxGameReconnect);
+                UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
                 if (_SUBS_LEAVE.result) {
                     if (_SUBS_LEAVE.jetton > (long)-999999999) {
@@ -1136,7 +1137,7 @@ namespace Game20{
         }
 
         private void OnChangeBroadBet(SC_SUBS_BROAD_CHANGE_BET _SUBS_Bet) {
-            LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_BET_CHANGE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_BET_CHANGE);
             _iBetCount = _SUBS_Bet.bet / 10f;
             m_GameTextScp.SetBetAndLinesText(_iBetCount, _iLineCount);
             m_GameTextScp.SetTotalBetValue(System.Convert.ToInt64(_iBetCount * _iLineCount));
@@ -1197,7 +1198,7 @@ namespace Game20{
         }
 
         IEnumerator _PlayWinCoinFly() {
-            LMMonoSingleton<SoundManager>.GetInstance().BattlePlay(LMMonoSingleton<LocManager>.GetInstance().GetString(EnumSoundType.SDDELUXE_WIN_COIN_FLY));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(EnumSoundType.SDDELUXE_WIN_COIN_FLY);
             yield return new WaitForSeconds(0.5f);
             if (m_FrameAniScp != null) {
                 m_FrameAniScp.PlayAllFrameAni();
@@ -1223,7 +1224,7 @@ namespace Game20{
 
         internal void _ClearRuleText() {
             if (m_RuleRoot != null) {
-                CommonTool.CloseSysPanel(CommonTool.PanelGame20Rule);
+                UIManager.RemovePageByName(UIManager.S_SUPER_DRAGON_DELUXE_RULE_VERTICAL);
                 m_RuleRoot = null;
             }
         }
@@ -1233,11 +1234,11 @@ namespace Game20{
                 m_RuleRoot.SetActive(true);
                 return;
             }
-            m_RuleRoot = CommonTool.AddPagePanel(CommonTool.PanelGame20Rule, JaltaRoTool.GameType.SuperDragonDeluxe.ToString());
+            m_RuleRoot = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_DELUXE_RULE_VERTICAL, false);
             if (m_RuleRoot != null) {
                 UIGame20RulePage _rulePage = m_RuleRoot.GetComponent<UIGame20RulePage>();
                 if (_rulePage != null) {
-                    _rulePage.SetRuleData(_oddsCache);
+                    _rulePage.SetOdds(_oddsCache);
                 }
             }
         }
@@ -1294,10 +1295,10 @@ namespace Game20{
 
         internal void _DoQuitButtonEvent() {
             if (_gTuichuBox != null) {
-                CommonTool.CloseSysPanel(CommonTool.GetMessageBoxPage());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             } else {
-                _gTuichuBox = CommonTool.AddSysPanel(CommonTool.GetMessageBoxPage(), false);
+                _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
                 UIMessageBoxPage _msg_box = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if (_msg_box != null) {
                     _msg_box.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), _DoQuitButtonEventCallback);
@@ -1305,11 +1306,11 @@ namespace Game20{
             }
         }
 
-        void _DoQuitButtonEventCallback(EMessageBoxResult _result) {
-            if (EMessageBoxResult.MessageBoxResult_OK == _result) {
+        void _DoQuitButtonEventCallback(MessageBoxResult _result) {
+            if (MessageBoxResult.OK == _result) {
                 OnBackButtonClick();
             } else {
-                CommonTool.CloseSysPanel(CommonTool.GetMessageBoxPage());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             }
         }

@@ -142,19 +142,19 @@ namespace Game19
 
         private void OnCloseClick()
         {
-            UIManager.RemovePageByName(mn.vk);
+            UIManager.RemovePageByName(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL);
         }
 
         private void OnRecordInfo(int eventId, object data)
         {
-            if (data.GetType() != typeof(fm))
+            if (data.GetType() != typeof(SuperDragonMessage))
             {
                 return;
             }
-            fm net = (fm)data;
-            if (net.nc == 17)
+            SuperDragonMessage net = (SuperDragonMessage)data;
+            if (net.subCmd == 17)
             {
-                this.ShowRecord(net.pl.body.roomId, net.pl.body.periode, net.pl.body.recode);
+                this.ShowRecord(net.queryRoomHistroyDetail.body.roomId, net.queryRoomHistroyDetail.body.periode, net.queryRoomHistroyDetail.body.recode);
             }
         }
 
@@ -267,7 +267,7 @@ namespace Game19
             if (this.m_EndBalanceTextV != null) {
                 m_EndBalanceTextV.text = endBalance.ToString();
             }
-            text = mp.bdr(record.we) + " coin";
+            text = ClientUtility.FormatMoney(record.we) + " coin";
             if (this.m_WinScoreText != null) {
                 m_WinScoreText.text = text;
             }
@@ -297,11 +297,11 @@ namespace Game19
                 if (subRecord.te > 0)
                 {
                     int win = subRecord.te / bet;
-                    builder.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().bui(s.KEY_GAME19_RECORDS_BASEGAME_WIN), bet, win, subRecord.te));
+                    builder.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME19_RECORDS_BASEGAME_WIN), bet, win, subRecord.te));
                 }
                 else
                 {
-                    builder.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().bug(j.KEY_GAME18_RECORDS_BASEGAME_LOSS), 0));
+                    builder.Append(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME18_RECORDS_BASEGAME_LOSS), 0));
                 }
                 text = builder.ToString();
                 if (this.m_GameWinText != null) {

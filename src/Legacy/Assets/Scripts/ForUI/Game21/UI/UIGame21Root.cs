@@ -148,30 +148,30 @@ namespace Game21
 
             UpdatePlayerMode(_bIsPlayByMyself);
 
-            m_UIScp.SetGameUniqueId(tableInfo.gameUniqueId);
+            m_UIScp.SetPeriodeId(tableInfo.gameUniqueId);
             m_UIScp.SetRoomId(roomInfo.roomId);
-            m_UIScp.SetBetScore(_curBetCount);
-            m_UIScp.SetWinScore(0);
-            m_UIScp.InitButtonState();
-            m_UIScp.SetBets(tableInfo.betArry);
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetBet(_curBetCount);
+            m_UIScp.SetWin(0);
+            m_UIScp.HideBetMenu();
+            m_UIScp.CreateBetMenuButtons(tableInfo.betArry);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
 
             UpdatePlayerState((PlayerState)tableInfo.playerState, tableInfo.sceneInfo);
-            m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
-            m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
+            m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
+            m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
             CallLastCommand(tableInfo.lastSubMessage);
 
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
 
             GameObject objectInstantiate = null;
-            objectInstantiate = GameHelper.GetDialog(GameHelper.GetTipsPageName(), false);
+            objectInstantiate = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (null != objectInstantiate)
             {
                 UITipsPage tipPag = objectInstantiate.GetComponent<UITipsPage>();
                 if (null != tipPag)
                 {
-                    string strShow = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(Bj21Definition.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomScore);
-                    tipPag.Show(strShow, 2f);
+                    string strShow = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomScore);
+                    tipPag.OpenTipsPage(strShow, 2f);
                 }
             }
 
@@ -273,12 +273,12 @@ namespace Game21
             _freeGameOverride = info.freeGameOverride;
 
             StopAllActions();
-            m_UIScp.SetWinScore(0);
+            m_UIScp.SetWin(0);
             UpdateGameStatus(enGameState.enGameState_In_CommonGame);
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
-            m_UIScp.SetBetScore(info.iBet);
-            m_UIScp.SetGameUniqueId(info.periode);
-            m_UIScp.SetFreeGameOverride(info.freeGameOverride);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetBet(info.iBet);
+            m_UIScp.SetPeriodeId(info.periode);
+            m_UIScp.SetFreeMulti(info.freeGameOverride);
             m_PlayerInfoScp.SetJetton(info.curJetton);
             m_PlayerInfoScp.SetScoreWin(_curBetCount * RoomScore);//显示当局赢取情况
             m_MidSpriteScp.Init_Sprite_Content(SplitArray(info.allSymbol));
@@ -300,10 +300,10 @@ namespace Game21
             StopAllActions();
             UpdateGameStatus(enGameState.enGameState_In_SmallGame);
             m_PlayerInfoScp.SetJetton(info.curJetton);
-            m_UIScp.SetBetScore(_curBetCount);
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
-            m_UIScp.SetFreeGame(info.curUseFreeTimes, info.curTotalFreeTimes);
-            m_UIScp.SetFreeGameOverride(info.freeGameOverride);
+            m_UIScp.SetBet(_curBetCount);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetFreeGameCount(info.curUseFreeTimes, info.curTotalFreeTimes);
+            m_UIScp.SetFreeMulti(info.freeGameOverride);
             m_MidSpriteScp.Init_Sprite_Content(SplitArray(info.allSymbol));
             SymbolInfoScoreMultiple(info.delInfo);
             m_MidSpriteScp.BeginWithShowCurrentContents(info.delInfo, info.iTotalWinScore, _curGameSymbol, _curTotalWin,_curBetCount);
@@ -315,15 +315,15 @@ namespace Game21
             if (info.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 UpdatePlayerState(PlayerState.enPlayerState_Init, string.Empty);
-                m_UIScp.SetWinScore(0);
-                m_UIScp.SetBetScore(_curBetCount);
+                m_UIScp.SetWin(0);
+                m_UIScp.SetBet(_curBetCount);
                 UpdatePlayerMode(true);
             }
             else
             {
-                GameHelper.DestroyDialog(GameHelper.GetBackPageBoxName());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
-                GameHelper.DestroyDialog(GameHelper.Page_GAMEPREPARE);
+                UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
                 if (info.result)
                 {
@@ -366,10 +366,10 @@ namespace Game21
         }
         private void ProcessChangeBetValue(BirdsPartyProto.SC_SUBS_BROAD_CHANGE_BET info)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BET));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BET);
             _curBetCount = info.bet;
-            m_UIScp.SetBetScore(_curBetCount);
-            m_UIScp.InitButtonState();
+            m_UIScp.SetBet(_curBetCount);
+            m_UIScp.HideBetMenu();
         }
         private void ProcessRefreshJetton(BirdsPartyProto.SC_SUBS_REFRESH_BALANCE info)
         {
@@ -415,7 +415,7 @@ namespace Game21
                         break;
                     case enSubGameCMD.SUBS_GAME_SMALLGAME_START:    //小游戏开始
                         gameProto.smallGameStart = JsonUtility.FromJson<BirdsPartyProto.SC_SUBS_GAME_SMALLGAME_START>(scMessage.body.privatedata);
-                        m_UIScp.SetWinScore(gameProto.smallGameStart.iTotalWinScore);
+                        m_UIScp.SetWin(gameProto.smallGameStart.iTotalWinScore);
                         if (gameProto.smallGameStart.curUseFreeTimes - gameProto.smallGameStart.curTotalFreeTimes >= 0)
                         {
                             gameProto.smallGameStart = null;
@@ -434,7 +434,7 @@ namespace Game21
                                     _curTotalWin -= gameProto.smallGameStart.delInfo[i].winScore;
                                 }
                             }
-                            m_UIScp.SetWinScore(_curTotalWin);
+                            m_UIScp.SetWin(_curTotalWin);
                         }
 
                         break;
@@ -576,24 +576,24 @@ namespace Game21
         {
             if ((m_MidSpriteScp.GetContentCurrentStatus() == UIGame21MidSprite.enContentStatus.Default) && (_curGameStatus != enGameState.enGameState_In_SmallGame))
             {
-                if (m_SpinButtonScp.GetCurrentState() != UIGame21SpinButton.enButtonState.CanNotClick)
+                if (m_SpinButtonScp.ButtonStatus != UIGame21SpinButton.EnButtonStatus.CanNotClick)
                 {
                     if(StartGame())
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BUTTON_SPIN));
-                        m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);                                                
-                        m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
+                        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BUTTON_SPIN);
+                        m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);                                                
+                        m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
                     }
                     
                 }
             }
         }
 
-        private void ButtonClickForLongPress(UIGame21SpinButton.enButtonPressState status)
+        private void ButtonClickForLongPress(UIGame21SpinButton.EnClickStatus status)
         {
             if (_curGameStatus != enGameState.enGameState_In_SmallGame)
             {
-                if (status == UIGame21SpinButton.enButtonPressState.LongStatus)
+                if (status == UIGame21SpinButton.EnClickStatus.LongStatus)
                 {
                     StartGame();
                 }
@@ -632,22 +632,22 @@ namespace Game21
         /// </summary>
         private IEnumerator LevelChangeCo()
         {
-            m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
-            m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
+            m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
+            m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
             yield return new WaitForSeconds(GameGlobalConfig.fLevelShowTime);
-            LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_LEVEL_CHANGE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_LEVEL_CHANGE);
             
             float fSpiderSize = m_MidSpriteScp.GetCurrentSpriteWidth();
             fSpiderSize = (GameGlobalConfig.GetLevelColumnCount(_curGameLevel) * fSpiderSize); 
                 
-            yield return m_UIScp.DestroyLevelChange(_curGameLevel, fSpiderSize);
+            yield return m_UIScp.PlayLevelEliminate(_curGameLevel, fSpiderSize);
 
-            yield return m_UIScp.ShowLevelChange(_curGameLevel, _willGameLevel);
+            yield return m_UIScp.PlaySwitchLevel(_curGameLevel, _willGameLevel);
 
             UpdateShowUIAfterOneRound();
             UpdateGameStatus(_curGameStatus);
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
             
             if(_willGameLevel == 1)
             {
@@ -663,15 +663,15 @@ namespace Game21
         {
             if (_curGameStatus!=enGameState.enGameState_In_SmallGame)
             {
-                if(m_SpinButtonScp.GetCurrentPressState()== UIGame21SpinButton.enButtonPressState.LongStatus)
+                if(m_SpinButtonScp.ClickStatus== UIGame21SpinButton.EnClickStatus.LongStatus)
                 {
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.CanNotClick);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.CanNotClick);
                 }
                 else
                 {
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
                     return;
                 }
             }
@@ -732,25 +732,25 @@ namespace Game21
         IEnumerator DestroyToFreeGameCoroutine()
         {
             m_PlayerInfoScp.SetScoreWinSwitchVisible(true);
-            m_UIScp.UpdateWinScore(0);
+            m_UIScp.TweenWin(0);
 
             m_SpinButtonScp.gameObject.SetActive(false);
             m_SpinButtonScpV.gameObject.SetActive(false);
 
             yield return new WaitForSeconds(GameGlobalConfig.fLevelShowTime);
             
-            LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_WIN_FREE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_WIN_FREE);
             Tuple<Vector3, Vector3> position = m_MidSpriteScp.GetFirstAndLastSpriteWorldPosition();
 
-            yield return m_UIScp.ShowGetFreeGame(_freeGameOverride, position.Item1, position.Item2);
+            yield return m_UIScp.PlayFreeTrigger(_freeGameOverride, position.Item1, position.Item2);
             m_MidSpriteScp.DestroyAllSprites();
-            yield return m_UIScp.ShowLevelChange(_curGameLevel, (GameGlobalConfig.TOP_LEVEL_COUNT + 1));
+            yield return m_UIScp.PlaySwitchLevel(_curGameLevel, (GameGlobalConfig.TOP_LEVEL_COUNT + 1));
             UpdateShowUIAfterOneRound();
             UpdateGameStatus(enGameState.enGameState_In_SmallGame);
             //显示当前轮盘到第六帧
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
             //显示FreeGame界面
-            m_UIScp.SetFreeGame(0, 10);
+            m_UIScp.SetFreeGameCount(0, 10);
             _curTotalWin = 0;
             UpdateSpinButtonStatus(false);
         }
@@ -764,12 +764,12 @@ namespace Game21
         {
             yield return new WaitForSeconds(GameGlobalConfig.fLevelShowTime);
 
-            LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_COIN_RAINING));
-            yield return m_UIScp.Show21EffectGold(_curTotalWin);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_COIN_RAINING);
+            yield return m_UIScp.PlayFreeGameWin(_curTotalWin);
 
 
             calculateLevelcount(ref _willGameLevel, ref _willGameSymbolCount, _willGameSymbolTotal);
-            yield return m_UIScp.ShowLevelChange((GameGlobalConfig.TOP_LEVEL_COUNT + 1), _curGameLevel);
+            yield return m_UIScp.PlaySwitchLevel((GameGlobalConfig.TOP_LEVEL_COUNT + 1), _curGameLevel);
 
             UpdateGameStatus(enGameState.enGameState_In_CommonGame);        
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
@@ -777,7 +777,7 @@ namespace Game21
             m_PlayerInfoScp.SetScoreWinSwitchVisible(true);
             if (_curTotalWin > 0)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BET_ADD));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BET_ADD);
             }
 
             calculateLevelcount(ref _willGameLevel, ref _willGameSymbolCount, _willGameSymbolTotal);
@@ -790,7 +790,7 @@ namespace Game21
             {
                 UpdateShowUIAfterOneRound();
                 UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
-                m_UIScp.SetMulti(_willGameSymbolCount,_willGameSymbolTotal);
+                m_UIScp.SetLevelInfo(_willGameSymbolCount,_willGameSymbolTotal);
                 UpdateSpinButtonStatus(false);
 
             }
@@ -802,7 +802,7 @@ namespace Game21
         private void StopAllActions()
         {
             m_MidSpriteScp.ClearSprites();
-            m_UIScp.ResetAllInfosAndUIStates();
+            m_UIScp.ResetAnimations();
             if (_freeGameCor != null)
             {
                 StopCoroutine(_freeGameCor);
@@ -866,38 +866,38 @@ namespace Game21
         {
             if (_bIsPlayByMyself && _curGameStatus == enGameState.enGameState_In_SmallGame)
             {
-                string strTips = LMMonoSingleton<LocManager>.GetInstance().GetText(Bj21Definition.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT);
+                string strTips = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT);
                 UI_ShowGameTipsPrefab(strTips);
                 return;
             }
             if (_gTuichuBox != null)
             {
-                GameHelper.DestroyDialog(GameHelper.GetBackPageBoxName());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
                 return;
             }
-            _gTuichuBox = GameHelper.GetDialog(GameHelper.GetBackPageBoxName(), false);
+            _gTuichuBox = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
             UIMessageBoxPage backMessage = _gTuichuBox.GetComponent<UIMessageBoxPage>();
             if (backMessage != null)
             {
                 backMessage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL,
-                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(bj21_Common.KEY_NOTICE_TITLE),
-                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(bj21_Common.KEY_BACKPAGE_BACK_MAKESURE),
+                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                                                                  LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                                                                   new MessageBoxCallback(TryOutRoomResult));
             }
         }
         /// <summary>
         /// Back Root Room Result ;
         /// </summary>
-        private void TryOutRoomResult(enMessageBoxResultType enResult)
+        private void TryOutRoomResult(MessageBoxResult enResult)
         {
-            if (enResult == enMessageBoxResultType.enMessageBoxFunResult_Ok)
+            if (enResult == MessageBoxResult.OK)
             {
                 BackLobby();
             }
             else
             {
-                GameHelper.DestroyDialog(GameHelper.GetBackPageBoxName());
+                UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
                 _gTuichuBox = null;
             }
         }
@@ -924,7 +924,7 @@ namespace Game21
 
             int subcmd = 1;
             String strGameInfo = JsonUtility.ToJson(start);
-            GameHelper.SendGameMessage(enMainCmdType.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
 
             UpdateSeq();
             _fAutoNextTime = -1;
@@ -943,7 +943,7 @@ namespace Game21
 
             String strGameInfo = JsonUtility.ToJson(start);
             int subcmd = 10;
-            GameHelper.SendGameMessage(enMainCmdType.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
 
             UpdateSeq();
         }
@@ -963,7 +963,7 @@ namespace Game21
 
             int subcmd = 2;
             String strGameInfo = JsonUtility.ToJson(start);
-            GameHelper.SendGameMessage(enMainCmdType.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, subcmd, strGameInfo);
 
             UpdateSeq();
         }
@@ -979,11 +979,11 @@ namespace Game21
 
         internal void BackLobby()
         {
-            LMMonoSingleton<GameManager>.GetInstance().Set_CurrentGameStatus(EnumCtrlId.enFunc_BirdParty);
-            GameHelper.GetDialog(GameHelper.Page_GAMEPREPARE, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_BirdParty);
+            UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
 
             string jsonString = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
-            ModulesManager.CreateRequestWithJsonStr(jsonString, false);
+            Network.SendDataToNetwork(jsonString, false);
         }
         #endregion
 
@@ -992,7 +992,7 @@ namespace Game21
         private void UpdatePlayerMode(bool isPlayByMyself)
         {
             _bIsPlayByMyself = isPlayByMyself;
-            m_UIScp.EnterShowReadyMode(isPlayByMyself);
+            m_UIScp.SetPlayerMode(isPlayByMyself);
             m_PlayerInfoScp.SetInfoPlayByMyself(isPlayByMyself);
         }
 
@@ -1028,18 +1028,18 @@ namespace Game21
         private void UpdateGameStatus(enGameState iNewState)
         {
             _curGameStatus = iNewState;
-            m_UIScp.SetGameStatus(iNewState, _curGameLevel);
+            m_UIScp.SetGameState(iNewState, _curGameLevel);
             if (iNewState == enGameState.enGameState_In_SmallGame)
             {
                 m_SpinButtonScp.gameObject.SetActive(false);
                 m_SpinButtonScpV.gameObject.SetActive(false);
-                LMMonoSingleton<SoundManager>.GetInstance().BgAudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BG_FREE),true);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(AudioBundleName.BIRDSPARTY_BG_FREE);
             }
             else
             {
                 m_SpinButtonScp.gameObject.SetActive(_bIsPlayByMyself);
                 m_SpinButtonScpV.gameObject.SetActive(_bIsPlayByMyself);
-                LMMonoSingleton<SoundManager>.GetInstance().BgAudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName((AudioBundleName)_curGameLevel), true);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayBgm((AudioBundleName)_curGameLevel);
             }
         }
         #endregion
@@ -1049,20 +1049,20 @@ namespace Game21
         {
             
             BirdsPartyProto.FreeGame_Scene freeGameScene = JsonUtility.FromJson<BirdsPartyProto.FreeGame_Scene>(result);
-            m_UIScp.SetWinScore(freeGameScene.totalWin);
-            m_UIScp.SetFreeGame(freeGameScene.curFreeTimes, freeGameScene.TotalFreeTimes);
+            m_UIScp.SetWin(freeGameScene.totalWin);
+            m_UIScp.SetFreeGameCount(freeGameScene.curFreeTimes, freeGameScene.TotalFreeTimes);
 
         }
         #endregion
 
 
-         void HandleButtonRightTitanPress(UIWhirlScp.enWhirlRoundDirection value)
+         void HandleButtonRightTitanPress(UIWhirlScp.WhirlMode value)
         {
             switch (value)
             {
-                case UIWhirlScp.enWhirlRoundDirection.Horizontal:
+                case UIWhirlScp.WhirlMode.Horizontal:
                     break;
-                case UIWhirlScp.enWhirlRoundDirection.Vertical:
+                case UIWhirlScp.WhirlMode.Vertical:
                     break;
             }
         }
@@ -1077,8 +1077,8 @@ namespace Game21
             {
                 Debug.LogError("ProcessNeedRevertGame:" + iSeq + ":" + LogicSeq);
                 LogicSeq = -1;
-                ModulesManager.SyncApiCall(Time.realtimeSinceStartup + 2.0f);
-                ModulesManager.OnEventGameNetworkBroken();
+                Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2.0f);
+                Network.RequestRevertGame();
                 return true;
             }
             else
@@ -1094,13 +1094,13 @@ namespace Game21
         {
             StopAllActions();
             UpdateShowUIBg(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
-            m_UIScp.UpdateWinScore(_curTotalWin);
+            m_UIScp.TweenWin(_curTotalWin);
             if (_curGameStatus == enGameState.enGameState_Init || _curGameStatus == enGameState.enGameState_In_CommonGame)
             {
                 m_PlayerInfoScp.SetScoreWinSwitchVisible(true);
                 if (_curTotalWin > 0)
                 {
-                    LMMonoSingleton<SoundManager>.GetInstance().AudioPlay(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByName(AudioBundleName.BIRDSPARTY_BET_ADD));
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioBundleName.BIRDSPARTY_BET_ADD);
                 }
                 //掉落并计算剩余局后  是否满足小游戏 满足则进入小游戏中
                 //服务器让退出
@@ -1143,7 +1143,7 @@ namespace Game21
 
         void ContentSprite_EventCallFeedBackForBomb(long iDelscore, int iOutPut, int iShowCount)
         {
-            m_UIScp.UpdateWinScore(iDelscore);
+            m_UIScp.TweenWin(iDelscore);
             if (iOutPut <= 5)
             {
                 return;
@@ -1163,7 +1163,7 @@ namespace Game21
                 }
             }
             _curGameSymbolCount += iShowCount;
-            m_UIScp.SetMulti(_curGameSymbolCount,_curGameSymbolTotal);
+            m_UIScp.SetLevelInfo(_curGameSymbolCount,_curGameSymbolTotal);
         }
 
         void MidContents_OnDropStatusChange(UIGame21MidSprite.enContentStatus status)
@@ -1171,21 +1171,21 @@ namespace Game21
             switch (status)
             {
                 case UIGame21MidSprite.enContentStatus.Default:
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
                     break;
                 case UIGame21MidSprite.enContentStatus.Drop:
                 case UIGame21MidSprite.enContentStatus.Explosion:
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.StopScroll);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.StopScroll);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.StopScroll);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.StopScroll);
                     break;
                 case UIGame21MidSprite.enContentStatus.Settlement:
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.StopSettlement);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.StopSettlement);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.StopSettlement);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.StopSettlement);
                     break;
                 default:
-                    m_SpinButtonScp.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
-                    m_SpinButtonScpV.SetSpinButtonState(UIGame21SpinButton.enButtonState.Defalut);
+                    m_SpinButtonScp.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
+                    m_SpinButtonScpV.SetButtonStatus(UIGame21SpinButton.EnButtonStatus.Defalut);
                     break;
             }
         }
@@ -1202,7 +1202,7 @@ namespace Game21
                 {
                     ChangeGameStatus();
                 }
-                else if (m_SpinButtonScp.GetCurrentPressState() == UIGame21SpinButton.enButtonPressState.LongStatus)
+                else if (m_SpinButtonScp.ClickStatus == UIGame21SpinButton.EnClickStatus.LongStatus)
                 {
                     StartGame();
                 }
@@ -1241,7 +1241,7 @@ namespace Game21
             }
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.RemoveEvent_ButtonHandle(HandleButtonRightTitanPress);
+                m_WhrilScp.RemoveModeListener(HandleButtonRightTitanPress);
             }
 
         }
@@ -1272,12 +1272,13 @@ namespace Game21
             GameId = "21";
             LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, UIGame21_StartGame_PanelOver);
+            SlotGameMessage.Register();
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, UIGame21_OpenRoom_PanelOver);
 
             InitGameRoom();
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.AddEvent_ButtonHandle(HandleButtonRightTitanPress);
+                m_WhrilScp.AddModeListener(HandleButtonRightTitanPress);
             }
 
         }
@@ -1342,13 +1343,13 @@ namespace Game21
         internal void UI_ShowGameTipsPrefab(string tips)
         {
 
-            GameObject obj = GameHelper.GetDialog(GameHelper.GetTipsPageName(), false);
+            GameObject obj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (null != obj)
             {
                 UITipsPage tipPag = obj.GetComponent<UITipsPage>();
                 if (null != tipPag)
                 {
-                    tipPag.Show(tips, 1f);
+                    tipPag.OpenTipsPage(tips, 1f);
                 }
             }
         }
