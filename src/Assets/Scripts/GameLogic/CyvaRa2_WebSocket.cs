@@ -302,29 +302,29 @@ public static partial class Network
 			num = Evrolia.UIGame17Root.idm().icy();
 		}
 
-		else if (Game18.UIGame18Root.jvi() != null)
+		else if (Game18.UIGame18Root.Instance != null)
 		{
-			num = Game18.UIGame18Root.jvi().juw();
+			num = Game18.UIGame18Root.Instance.LogicSeq;
 		}
 
-		else if (Game19.UIGame19Root.kiy() != null)
+		else if (Game19.UIGame19Root.GetInstance() != null)
 		{
-			num = Game19.UIGame19Root.kiy().kin();
+			num = Game19.UIGame19Root.GetInstance().GetLogicSeq();
 		}
 
-		else if (Game20.UIGame20Root.kuw() != null)
+		else if (Game20.UIGame20Root.S() != null)
 		{
-			num = Game20.UIGame20Root.kuw().kul();
+			num = Game20.UIGame20Root.S().GetLogSeq();
 		}
 
-		else if (Game21.UIGame21Root.jon() != null)
+		else if (Game21.UIGame21Root.Instance != null)
 		{
-			num = Game21.UIGame21Root.jon().jop();
+			num = Game21.UIGame21Root.Instance.LogicSeq;
 		}
 
-		else if (UIGame25Root.hrs() != null)
+		else if (UIGame25Root.Instance() != null)
 		{
-			num = UIGame25Root.hrs().hsi();
+			num = UIGame25Root.Instance().hsi();
 		}
 
 		else if (UIGame30Root.ciw() != null)
