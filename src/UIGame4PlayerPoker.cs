@@ -919,7 +919,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     /// <param name="chips"></param>
     public void UpdateTexasChips(long chips)
     {
-        string chipsString = GameDrawGold.NumToStrWithComma(chips);
+        string chipsString = StringUtils.FormatBalanceStr(chips);
         mChipsText.text = chipsString;
         AdjustChipsLayout();
     }
@@ -1094,7 +1094,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     public void SetChips(long chips)
     {
-		mChipsText.text = GameDrawGold.NumToStrWithComma(chips);
+		mChipsText.text = StringUtils.FormatBalanceStr(chips);
         AdjustChipsLayout();
     }
 

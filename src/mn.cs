@@ -399,7 +399,7 @@ public partial class UIManager
         {
             return null;
         }
-        return ShowPage(path, _Gameid.ToString());
+        return OpenPage(path, false);
     }
     internal static GameObject ShowPage(int _Gameid, EnumPageDir _pageDir, int _offset = 0)
     {

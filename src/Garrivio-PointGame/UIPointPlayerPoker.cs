@@ -826,7 +826,7 @@ namespace PointGame
         {
             if (b == false)
             {
-                string formattedProceeds = GameDrawGold.NumToStrWithComma(a);
+                string formattedProceeds = StringUtils.FormatBalanceStr(a);
                 mChipsText.text = formattedProceeds;
                 dominoSetChipsSizeFunc();
             }

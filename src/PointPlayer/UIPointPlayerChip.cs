@@ -56,7 +56,7 @@ namespace PointGame
 		{
 			mData.chips = chips;
 			mChipRoot.SetActive(show);
-			mChipText.text = GameDrawGold.NumToStrWithComma(chips);
+			mChipText.text = StringUtils.FormatBalanceStr(chips);
 			if (listener != null)
 			{
 				listener();

@@ -325,15 +325,15 @@ public class Game13Item : MonoBehaviour
 
         if (oddsN >= 0)
         {
-            txtDiscount.text = MathUtil.GetNumberString((long)(tmpOriNum * (pDataDis / 10000f)));
-            txtSubtotal.text = MathUtil.GetNumberString((long)(tmpOriNum - (tmpOriNum * (pDataDis / 10000f))));
+            txtDiscount.text = StringUtils.FormatBalanceStr((long)(tmpOriNum * (pDataDis / 10000f)));
+            txtSubtotal.text = StringUtils.FormatBalanceStr((long)(tmpOriNum - (tmpOriNum * (pDataDis / 10000f))));
             discN = (tmpOriNum * (pDataDis / 10000f));
             subtoN = tmpOriNum - (tmpOriNum * (pDataDis / 10000f));
         }
         else
         {
-            txtDiscount.text = MathUtil.GetNumberString((long)(((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
-            txtSubtotal.text = MathUtil.GetNumberString((long)(tmpOriNum * (oddsN * -1f) + tmpOriNum - ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
+            txtDiscount.text = StringUtils.FormatBalanceStr((long)(((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
+            txtSubtotal.text = StringUtils.FormatBalanceStr((long)(tmpOriNum * (oddsN * -1f) + tmpOriNum - ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
             Debug.Log("当前的ODDS: " + oddsN + " 当前的discount：" + curDisNum);
 
             discN = ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f));
@@ -769,15 +769,15 @@ public class Game13Item : MonoBehaviour
 
         if (oddsN >= 0)
         {
-            txtDiscount.text = MathUtil.GetNumberString((long)(tmpOriNum * (pDataDis / 10000f)));
-            txtSubtotal.text = MathUtil.GetNumberString((long)(tmpOriNum - (tmpOriNum * (pDataDis / 10000f))));
+            txtDiscount.text = StringUtils.FormatBalanceStr((long)(tmpOriNum * (pDataDis / 10000f)));
+            txtSubtotal.text = StringUtils.FormatBalanceStr((long)(tmpOriNum - (tmpOriNum * (pDataDis / 10000f))));
             discN = (tmpOriNum * (pDataDis / 10000f));
             subtoN = tmpOriNum - (tmpOriNum * (pDataDis / 10000f));
         }
         else
         {
-            txtDiscount.text = MathUtil.GetNumberString((long)(((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
-            txtSubtotal.text = MathUtil.GetNumberString((long)(tmpOriNum * (oddsN * -1f) + tmpOriNum - ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
+            txtDiscount.text = StringUtils.FormatBalanceStr((long)(((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
+            txtSubtotal.text = StringUtils.FormatBalanceStr((long)(tmpOriNum * (oddsN * -1f) + tmpOriNum - ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f))));
             Debug.Log("当前的ODDS: " + oddsN + " 当前的discount：" + curDisNum);
 
             discN = ((tmpOriNum * (oddsN * -1f) + tmpOriNum) * (pDataDis / 10000f));

@@ -12,6 +12,9 @@ namespace DG.Tweening
         public static Tweener To(Action<float> setter, float startValue, float endValue, float duration)
             => new Tweener(() => e => setter(e == 1f ? endValue : startValue + (endValue - startValue) * e), duration, null);
 
+        public static Tweener To(Func<float> getter, Action<float> setter, float endValue, float duration)
+            => Tweener.Make(getter, setter, endValue, duration, Mathf.LerpUnclamped, null);
+
         public static Tweener To(Func<long> getter, Action<long> setter, long endValue, float duration)
             => Tweener.Make(getter, setter, endValue, duration, (a, b, e) => (long)Math.Round(a + (double)(b - a) * e), null);
 

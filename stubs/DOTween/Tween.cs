@@ -24,7 +24,8 @@ namespace DG.Tweening
     {
         const double Eps = 1e-5;
         public float timeScale = 1f;
-        internal object id, target;
+        public object id;
+        internal object target;
         internal float delay, duration;
         internal int loops = 1;
         internal LoopType loopType;

@@ -201,7 +201,7 @@ namespace Game20
                 m_EndBalanceTextV.text = _endBalance.ToString();
             }
 
-            string l_score = ClientUtility.FormatMoney(_recode.we) + " coin";
+            string l_score = StringUtils.FormatBalanceStr(_recode.we) + " coin";
             if (m_WinScoreText != null)
             {
                 m_WinScoreText.text = l_score;

@@ -318,8 +318,8 @@ public class Game2Item : MonoBehaviour {
     /// <param name="a">折扣</param>
     /// <param name="b">初始钱数</param>
     private void UpdateSubtotalAndDiscountState (float a, long b) {
-        txtSubtotal.text = MathUtil.GetNumberString((long)(b * 1000 - b * 1000 * (a / 10000))); //小计
-        txtDiscount.text = MathUtil.GetNumberString((long)(b * 1000 * (a / 10000))); //扣减
+        txtSubtotal.text = StringUtils.FormatBalanceStr((long)(b * 1000 - b * 1000 * (a / 10000))); //小计
+        txtDiscount.text = StringUtils.FormatBalanceStr((long)(b * 1000 * (a / 10000))); //扣减
         if (b <= 0) {//钱数小于0则不显示折扣和小计
             transform.Find("TextDis").GetComponent<Text>().enabled = false;
             transform.Find("TextSubtotal").GetComponent<Text>().enabled = false;

@@ -24,7 +24,7 @@ namespace Evrolia
         internal void icc(long coin)
         {
             _coin = coin;
-            m_CoinText.text = ClientUtility.FormatMoney(coin);
+            m_CoinText.text = StringUtils.FormatBalanceStr(coin);
             if (m_PlayingRoot.activeSelf)
             {
                 LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(coin);
@@ -33,7 +33,7 @@ namespace Evrolia
 
         internal void ici(long bet)
         {
-            m_BetText.text = ClientUtility.FormatMoney(bet);
+            m_BetText.text = StringUtils.FormatBalanceStr(bet);
         }
 
         // The win effect on the coins.

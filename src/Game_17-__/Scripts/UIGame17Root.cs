@@ -239,7 +239,7 @@ namespace Evrolia
 
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.mnm(idn);
+                m_WhrilScp.AddModeListener(idn);
             }
         }
 
@@ -609,7 +609,7 @@ namespace Evrolia
         {
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.mnn(idn);
+                m_WhrilScp.RemoveModeListener(idn);
             }
 
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
@@ -784,7 +784,7 @@ namespace Evrolia
 
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.mnm(idn);
+                m_WhrilScp.AddModeListener(idn);
             }
         }
 
@@ -1069,7 +1069,7 @@ namespace Evrolia
             return _iBetCount;
         }
 
-        private void idn(UIWhirlScp.a direction)
+        private void idn(UIWhirlScp.WhirlMode direction)
         {
             SetMyPlayNow(_bIsMyPlayNow);
         }
@@ -1117,7 +1117,7 @@ namespace Evrolia
             if (CoreEntry.GetCurStateName() == "CStateGame")
             {
                 CoreEntry.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().bkb(GameManager.getTitleStr(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(_sKnickReason));
             }
         }
 

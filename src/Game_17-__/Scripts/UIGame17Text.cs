@@ -17,12 +17,12 @@ namespace Evrolia
 
         internal void ile(long win)
         {
-            m_WinText.text = ClientUtility.FormatMoney(win);
+            m_WinText.text = StringUtils.FormatBalanceStr(win);
         }
 
         internal void ilc(long bet)
         {
-            m_BetText.text = ClientUtility.FormatMoney(bet);
+            m_BetText.text = StringUtils.FormatBalanceStr(bet);
         }
 
         internal void iky(string periode)
@@ -45,7 +45,7 @@ namespace Evrolia
             long[] pools = { grand, major, minor, mini };
             for (int i = 0; m_PoolTexts != null && i < m_PoolTexts.Length && i < pools.Length; i++)
             {
-                m_PoolTexts[i].text = ClientUtility.FormatMoney(pools[i]);
+                m_PoolTexts[i].text = StringUtils.FormatBalanceStr(pools[i]);
             }
         }
 

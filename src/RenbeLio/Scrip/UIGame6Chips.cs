@@ -159,16 +159,16 @@ namespace Game6
         /// </summary>
         private void SetJappyText(int[] a)
         {
-            mJappyValueTexts[0].text = MathUtil.GetNumberString(a[10]);
-            mJappyValueTexts[1].text = MathUtil.GetNumberString(a[9]);
-            mJappyValueTexts[2].text = MathUtil.GetNumberString(a[8]);
-            mJappyValueTexts[3].text = MathUtil.GetNumberString(a[7]);
-            mJappyValueTexts[4].text = MathUtil.GetNumberString(a[6]);
-            mJappyValueTexts[5].text = MathUtil.GetNumberString(a[5]);
-            mJappyValueTexts[6].text = MathUtil.GetNumberString(a[4]);
-            mJappyValueTexts[7].text = MathUtil.GetNumberString(a[3]);
-            mJappyValueTexts[8].text = MathUtil.GetNumberString(a[2]);
-            mJappyValueTexts[9].text = MathUtil.GetNumberString(a[1]);
+            mJappyValueTexts[0].text = StringUtils.FormatBalanceStr(a[10]);
+            mJappyValueTexts[1].text = StringUtils.FormatBalanceStr(a[9]);
+            mJappyValueTexts[2].text = StringUtils.FormatBalanceStr(a[8]);
+            mJappyValueTexts[3].text = StringUtils.FormatBalanceStr(a[7]);
+            mJappyValueTexts[4].text = StringUtils.FormatBalanceStr(a[6]);
+            mJappyValueTexts[5].text = StringUtils.FormatBalanceStr(a[5]);
+            mJappyValueTexts[6].text = StringUtils.FormatBalanceStr(a[4]);
+            mJappyValueTexts[7].text = StringUtils.FormatBalanceStr(a[3]);
+            mJappyValueTexts[8].text = StringUtils.FormatBalanceStr(a[2]);
+            mJappyValueTexts[9].text = StringUtils.FormatBalanceStr(a[1]);
 
             for (int i = 0; i < mJappyValueTexts.Length; i++)
             {
@@ -466,7 +466,7 @@ namespace Game6
             if (isJump)
                 LetNumberJump(count, mCashText, true, false, null, 0, -1);
             else
-                mCashText.text = "CASH: " + MathUtil.GetNumberString(count);
+                mCashText.text = "CASH: " + StringUtils.FormatBalanceStr(count);
         }
         private void SetTargetTextLetfValue(string[] letStr, Text letText, string rightStr)
         {
@@ -490,7 +490,7 @@ namespace Game6
             if (showEmptyZero)
                 str = count.ToString().PadLeft(9, '0');
             else if (showComma)
-                str = MathUtil.GetNumberString(count);
+                str = StringUtils.FormatBalanceStr(count);
             else
                 str = count.ToString();
             if (strs != null && strs.Length != 0)

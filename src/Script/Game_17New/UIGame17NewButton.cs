@@ -796,9 +796,9 @@ namespace Game17New
         private void RefreshBankButton()
         {
             m_BankButtonH.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore());
-            m_BankButtonH.gameObject.SetActive(!LMMonoSingleton<LoginManager>.GetInstance().bws());
+            m_BankButtonH.gameObject.SetActive(!LMMonoSingleton<LoginManager>.GetInstance().IsRestorePurchase);
             m_BankButtonV.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore());
-            m_BankButtonV.gameObject.SetActive(!LMMonoSingleton<LoginManager>.GetInstance().bws());
+            m_BankButtonV.gameObject.SetActive(!LMMonoSingleton<LoginManager>.GetInstance().IsRestorePurchase);
         }
 
         private void UpdateSpinButton(bool canSpin, bool isSpinning, bool isTurbo, bool isAuto, int autoTimes, bool rotateStop)

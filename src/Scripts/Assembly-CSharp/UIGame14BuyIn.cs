@@ -129,7 +129,7 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             mCurMoney = myCoin;
         }
-        curMoney.text = TempUtils.FormatGoldNumberSimple(mCurMoney);
+        curMoney.text = StringUtils.FormatBalanceStr(mCurMoney);
     }
 
     void ValChange(float value)
@@ -151,7 +151,7 @@ public class UIGame14BuyIn : MonoBehaviour
                 long step = mStepMinMoney > 0 ? mStepMinMoney : 1;
                 money = (long)(value * (myCoin - minCoin)) / step * step + minCoin;
             }
-            curMoney.text = TempUtils.FormatGoldNumberSimple(money);
+            curMoney.text = StringUtils.FormatBalanceStr(money);
             mCurMoney = money;
         }
         isTrue = false;
@@ -173,7 +173,7 @@ public class UIGame14BuyIn : MonoBehaviour
         float value =  (float)curVal / (float)myCoin;
         mCurMoney = curVal;
         mScrollbar.value = value;
-        curMoney.text = TempUtils.FormatGoldNumberSimple(curVal);
+        curMoney.text = StringUtils.FormatBalanceStr(curVal);
     }
 
     public void SetInputValue(long val)
@@ -206,7 +206,7 @@ public class UIGame14BuyIn : MonoBehaviour
                 long step = mStepMinMoney > 0 ? mStepMinMoney : 1;
                 money = (long)(value * (myCoin - minCoin)) / step * step + minCoin;
             }
-            curMoney.text = TempUtils.FormatGoldNumberSimple(money);
+            curMoney.text = StringUtils.FormatBalanceStr(money);
             mCurMoney = money;
         }
         isTrue = false;
@@ -220,7 +220,7 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             mCurMoney = minCoin;
         }
-        curMoney.text = TempUtils.FormatGoldNumberSimple(mCurMoney);
+        curMoney.text = StringUtils.FormatBalanceStr(mCurMoney);
     }
 
     void DesSubEvent()
@@ -231,7 +231,7 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             mCurMoney = minCoin;
         }
-        curMoney.text = TempUtils.FormatGoldNumberSimple(mCurMoney);
+        curMoney.text = StringUtils.FormatBalanceStr(mCurMoney);
     }
 
     private void Update()
@@ -251,13 +251,13 @@ public class UIGame14BuyIn : MonoBehaviour
     void ScendBringMoney()
     {
         mStepMinMoney = myCoin / 2000;
-        curMoney.text = TempUtils.FormatGoldNumberSimple(myCoin);
+        curMoney.text = StringUtils.FormatBalanceStr(myCoin);
     }
 
     void ResetStepMoney()
     {
         mStepMinMoney = myCoin / 2000;
-        curMoney.text = TempUtils.FormatGoldNumberSimple(myCoin);
+        curMoney.text = StringUtils.FormatBalanceStr(myCoin);
     }
 
     private void HandleShowInputEvent()
@@ -293,14 +293,14 @@ public class UIGame14BuyIn : MonoBehaviour
         }
 
         string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME14_MinBuyIn);
-        showCoin = showCoin.Replace("{FEE}", TempUtils.FormatGoldNumberSimple(minCoin));
+        showCoin = showCoin.Replace("{FEE}", StringUtils.FormatBalanceStr(minCoin));
         Debug.Log(showCoin);
         curMinCoin.GetComponent<Text>().text = showCoin;
         mRoomId = _roomId;
         mChairId = _chairId;
         isScend = _isScend;
-        curMoney.text = TempUtils.FormatGoldNumberSimple(_myCoin);
-        curMyMoney.text = TempUtils.FormatGoldNumberSimple(_myCoin);
+        curMoney.text = StringUtils.FormatBalanceStr(_myCoin);
+        curMyMoney.text = StringUtils.FormatBalanceStr(_myCoin);
     }
 
     private void HandleCloseEvent026()
@@ -325,14 +325,14 @@ public class UIGame14BuyIn : MonoBehaviour
 
 
         string showCoin = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME14_MinBuyIn);
-        showCoin = showCoin.Replace("{FEE}", TempUtils.FormatGoldNumberSimple(minCoin));
+        showCoin = showCoin.Replace("{FEE}", StringUtils.FormatBalanceStr(minCoin));
         Debug.Log(showCoin);
         curMinCoin.GetComponent<Text>().text = showCoin;
         mRoomId = _roomId;
         mChairId = _chairId;
         isScend = _isScend;
-        curMoney.text = TempUtils.FormatGoldNumberSimple(_myCoin);
-        curMyMoney.text = TempUtils.FormatGoldNumberSimple(_myCoin);
+        curMoney.text = StringUtils.FormatBalanceStr(_myCoin);
+        curMyMoney.text = StringUtils.FormatBalanceStr(_myCoin);
     }
 
     void AutoSetDefaultsMyMoney()
@@ -376,7 +376,7 @@ public class UIGame14BuyIn : MonoBehaviour
         {
             mCurMoney = myCoin;
         }
-        curMoney.text = TempUtils.FormatGoldNumberSimple(mCurMoney);
+        curMoney.text = StringUtils.FormatBalanceStr(mCurMoney);
     }
 
     void UpdateBigMySecVal()

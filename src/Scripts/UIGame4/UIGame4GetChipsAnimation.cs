@@ -18,7 +18,7 @@ public class UIGame4GetChipsAnimation : MonoBehaviour
         mPoker = poker;
         mTargetChips = targetChips;
         mFromChips = targetChips - chips;
-        mChipsText.text = "+" + GameDrawGold.NumToStrWithComma(chips);
+        mChipsText.text = "+" + StringUtils.FormatBalanceStr(chips);
         gameObject.SetActive(true);
         mStartTime = Time.time;
     }

@@ -47,7 +47,7 @@ public class UIGame4ProfilePage : MonoBehaviour
         int.TryParse(icon, out headIndex);
         mHeadImage.sprite = UIManager.GetImageSpriteByAtlas(headIndex);
         mNameText.text = name;
-        mCoinText.text = GameDrawGold.NumToStrWithComma(coin);
+        mCoinText.text = StringUtils.FormatBalanceStr(coin);
         gameObject.SetActive(true);
     }
 

@@ -624,8 +624,8 @@ public class Game12Item : MonoBehaviour
 				subtoN = total - discN;
 			}
 		}
-		txtSubtotal.text = MathUtil.GetNumberString((System.Int64)(subtoN));
-		txtDiscount.text = MathUtil.GetNumberString((System.Int64)(discN));
+		txtSubtotal.text = StringUtils.FormatBalanceStr((System.Int64)(subtoN));
+		txtDiscount.text = StringUtils.FormatBalanceStr((System.Int64)(discN));
 		if (typeLast == -1 || totalBet == 0)
 		{
 			transform.Find("TextDis").GetComponent<Text>().enabled = false;

@@ -393,8 +393,8 @@ public class UIGame40Root : MonoBehaviour
         }
         mLogicSeq = gameStatus.logicSeq;
         curCountryId = gameStatus.countryType;
-        myCoin.text = MathUtil.GetNumberString((enter.memberlist[0].jetton));
-        myCoinS.text = MathUtil.GetNumberString((enter.memberlist[0].jetton));
+        myCoin.text = StringUtils.FormatBalanceStr((enter.memberlist[0].jetton));
+        myCoinS.text = StringUtils.FormatBalanceStr((enter.memberlist[0].jetton));
         myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
         myNameS.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
         int index = 0;
@@ -951,8 +951,8 @@ public class UIGame40Root : MonoBehaviour
             //键盘隐藏
             OnClickKeYDown();
             StartCoroutine(ITimeUtil(data));
-            myCoin.text = MathUtil.GetNumberString(data.totalJetton);
-            myCoinS.text = MathUtil.GetNumberString(data.totalJetton);
+            myCoin.text = StringUtils.FormatBalanceStr(data.totalJetton);
+            myCoinS.text = StringUtils.FormatBalanceStr(data.totalJetton);
         }
         else
         {
@@ -1059,8 +1059,8 @@ public class UIGame40Root : MonoBehaviour
     private void FinishedRefresh(SC_SUBS_REFRESH_BALANCE data)
     {
         UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
-        myCoin.text = MathUtil.GetNumberString(data.allPacketJetton);
-        myCoinS.text = MathUtil.GetNumberString(data.allPacketJetton);
+        myCoin.text = StringUtils.FormatBalanceStr(data.allPacketJetton);
+        myCoinS.text = StringUtils.FormatBalanceStr(data.allPacketJetton);
     }
     #endregion
 
@@ -1369,9 +1369,9 @@ public class UIGame40Root : MonoBehaviour
             }
         }
         bet.SetActive(true);
-        bet.transform.Find("TextNum").GetComponent<Text>().text = MathUtil.GetNumberString(coins);
-        bet.transform.Find("TextDis").GetComponent<Text>().text = MathUtil.GetNumberString(coins - subCoins);//优惠
-        bet.transform.Find("TextSubtotal").GetComponent<Text>().text = MathUtil.GetNumberString(subCoins);//小记
+        bet.transform.Find("TextNum").GetComponent<Text>().text = StringUtils.FormatBalanceStr(coins);
+        bet.transform.Find("TextDis").GetComponent<Text>().text = StringUtils.FormatBalanceStr(coins - subCoins);//优惠
+        bet.transform.Find("TextSubtotal").GetComponent<Text>().text = StringUtils.FormatBalanceStr(subCoins);//小记
         JudgeMoney(bet.transform.Find("TextNum").GetComponent<Text>(), coins);
         JudgeMoney(bet.transform.Find("TextDis").GetComponent<Text>(), coins);
         JudgeMoney(bet.transform.Find("TextSubtotal").GetComponent<Text>(), coins);

@@ -18,7 +18,7 @@ public class UILotteryDetailsPage : MonoBehaviour
     public void SetBetData(SC_SUBS_SEND_BET data)
     {
         betData = data;
-        txtBalance.text = MathUtil.GetNumberString(data.totalJetton);
+        txtBalance.text = StringUtils.FormatBalanceStr(data.totalJetton);
     }
 
     public SC_SUBS_SEND_BET GetBetData()

@@ -608,7 +608,7 @@ public class UIGame40RootV : MonoBehaviour {
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
 
-            myCoin.text = MathUtil.GetNumberString(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
+            myCoin.text = StringUtils.FormatBalanceStr(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
             myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
 
             // 初始化下拉框

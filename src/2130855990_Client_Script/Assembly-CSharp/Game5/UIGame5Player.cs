@@ -2269,7 +2269,7 @@ namespace Game5
 			sLastJackPotSequence = sequence;
 			long total = 0L;
 			long.TryParse(jackPotText.text.Replace(",", string.Empty), out total);
-			jackPotText.text = GameDrawGold.NumToStrWithComma(total + addNum);
+			jackPotText.text = StringUtils.FormatBalanceStr(total + addNum);
 			sequence.Play();
 		}
 

@@ -155,7 +155,7 @@ namespace Game6
 
         private void SetCashText(long value)
         {
-            this.mCashText.text = this.countText + MathUtil.GetNumberString(value);
+            this.mCashText.text = this.countText + StringUtils.FormatBalanceStr(value);
         }
 
         private void Start()

@@ -16,6 +16,6 @@ public class Chips : MonoBehaviour
 
     public void ValueImmediateChange()
     {
-        mText.text = GameDrawGold.NumToStrWithComma(mValue);
+        mText.text = StringUtils.FormatBalanceStr(mValue);
     }
 }

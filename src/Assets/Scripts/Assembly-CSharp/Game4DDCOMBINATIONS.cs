@@ -515,9 +515,9 @@ public class Game4DDCOMBINATIONS : GameIDManager
 		this.allMoney.transform.SetParent(this.mContent.transform);
 		this.allMoney.SetActive(true);
 		this.allMoney.transform.localPosition = new Vector2(529f, (float)(-this.myNumsBet.Count * 80 - 60));
-		this.allMoney.transform.Find("TextBet").GetComponent<Text>().text = MathUtil.GetNumberString(long.Parse(this.curBetNum) * (long)this.multiple * (long)this.myNumsBet.Count);
-		this.allMoney.transform.Find("TextDis").GetComponent<Text>().text = MathUtil.GetNumberString((long)(long.Parse(this.curBetNum) * this.multiple * ((float)this.curRoomList.disc.disc_2d / 10000f)) * this.myNumsBet.Count);
-		this.allMoney.transform.Find("TextSub").GetComponent<Text>().text = MathUtil.GetNumberString((long)(int.Parse(this.curBetNum) * this.multiple * (1f - (float)this.curRoomList.disc.disc_2d / 10000f) * this.myNumsBet.Count));
+		this.allMoney.transform.Find("TextBet").GetComponent<Text>().text = StringUtils.FormatBalanceStr(long.Parse(this.curBetNum) * (long)this.multiple * (long)this.myNumsBet.Count);
+		this.allMoney.transform.Find("TextDis").GetComponent<Text>().text = StringUtils.FormatBalanceStr((long)(long.Parse(this.curBetNum) * this.multiple * ((float)this.curRoomList.disc.disc_2d / 10000f)) * this.myNumsBet.Count);
+		this.allMoney.transform.Find("TextSub").GetComponent<Text>().text = StringUtils.FormatBalanceStr((long)(int.Parse(this.curBetNum) * this.multiple * (1f - (float)this.curRoomList.disc.disc_2d / 10000f) * this.myNumsBet.Count));
 	}
 
 	private void UpdateDown()
@@ -545,9 +545,9 @@ public class Game4DDCOMBINATIONS : GameIDManager
 		this.allMoney.transform.SetParent(this.mContent.transform);
 		this.allMoney.SetActive(true);
 		this.allMoney.transform.localPosition = new Vector2(571.5f, (float)(-this.myNumsBet.Count * 163 - 80));
-		this.allMoney.transform.Find("TextBet").GetComponent<Text>().text = MathUtil.GetNumberString(long.Parse(this.curBetNum) * (long)this.multiple * (long)this.myNumsBet.Count);
-		this.allMoney.transform.Find("TextDis").GetComponent<Text>().text = MathUtil.GetNumberString((long)(long.Parse(this.curBetNum) * this.multiple * ((float)this.curRoomList.disc.disc_2d / 10000f)) * this.myNumsBet.Count);
-		this.allMoney.transform.Find("TextSub").GetComponent<Text>().text = MathUtil.GetNumberString((long)(int.Parse(this.curBetNum) * this.multiple * (1f - (float)this.curRoomList.disc.disc_2d / 10000f) * this.myNumsBet.Count));
+		this.allMoney.transform.Find("TextBet").GetComponent<Text>().text = StringUtils.FormatBalanceStr(long.Parse(this.curBetNum) * (long)this.multiple * (long)this.myNumsBet.Count);
+		this.allMoney.transform.Find("TextDis").GetComponent<Text>().text = StringUtils.FormatBalanceStr((long)(long.Parse(this.curBetNum) * this.multiple * ((float)this.curRoomList.disc.disc_2d / 10000f)) * this.myNumsBet.Count);
+		this.allMoney.transform.Find("TextSub").GetComponent<Text>().text = StringUtils.FormatBalanceStr((long)(int.Parse(this.curBetNum) * this.multiple * (1f - (float)this.curRoomList.disc.disc_2d / 10000f) * this.myNumsBet.Count));
 	}
 
 	private void ShowList(Game4Item itemTemp, int value, string bet, int itemX)

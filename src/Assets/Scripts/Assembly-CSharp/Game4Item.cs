@@ -37,9 +37,9 @@ public class Game4Item : MonoBehaviour
 		long bet = long.Parse(betNum) * room.multiple;
 		long disc = (long)(bet * (room.disc.disc_2d / 10000f));
 		txtNum.text = num;
-		txtBet.text = MathUtil.GetNumberString(bet);
-		txtDiscount.text = MathUtil.GetNumberString(disc);
-		txtSubtotal.text = MathUtil.GetNumberString(bet - disc);
+		txtBet.text = StringUtils.FormatBalanceStr(bet);
+		txtDiscount.text = StringUtils.FormatBalanceStr(disc);
+		txtSubtotal.text = StringUtils.FormatBalanceStr(bet - disc);
 	}
 
 	private void OnEnable()

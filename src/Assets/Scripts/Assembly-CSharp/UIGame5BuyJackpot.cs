@@ -30,7 +30,7 @@ public class UIGame5BuyJackpot : MonoBehaviour
         for (int i = 0; i < mBuyButtons.Length && i < mValues.Length; i++)
         {
             mBuyButtons[i].gameObject.SetActive(mValues[i] > 0);
-            mBuyTexts[i].text = GameDrawGold.NumToStrWithComma(mValues[i]);
+            mBuyTexts[i].text = StringUtils.FormatBalanceStr(mValues[i]);
         }
         SetSelected(0);
     }

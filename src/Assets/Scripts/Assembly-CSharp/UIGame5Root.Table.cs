@@ -480,7 +480,7 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private void InitTotalChipsText()
 	{
-		mTableJackPotText.text = GameDrawGold.NumToStrWithComma(mAllGameChip);
+		mTableJackPotText.text = StringUtils.FormatBalanceStr(mAllGameChip);
 	}
 
 	private void _ResetData()
@@ -567,7 +567,7 @@ public partial class UIGame5Root : MonoBehaviour
 		long.TryParse(text.text.Replace(",", string.Empty), out from);
 		Action<long> show = onStep ?? delegate(long a)
 		{
-			text.text = GameDrawGold.NumToStrWithComma(a);
+			text.text = StringUtils.FormatBalanceStr(a);
 		};
 		if (!animate || duration <= 0f)
 		{
@@ -851,7 +851,7 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private string GetBetHistoryText(string name, enBetState betState, long jetton)
 	{
-		return name + " " + betState.ToString().Replace("enTPBetState_", string.Empty) + (jetton > 0 ? " " + GameDrawGold.NumToStrWithComma(jetton) : string.Empty);
+		return name + " " + betState.ToString().Replace("enTPBetState_", string.Empty) + (jetton > 0 ? " " + StringUtils.FormatBalanceStr(jetton) : string.Empty);
 	}
 
 	public List<string> GetMoveHistory()

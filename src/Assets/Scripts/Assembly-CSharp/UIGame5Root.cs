@@ -154,7 +154,7 @@ public partial class UIGame5Root : MonoBehaviour
 				empty = num2.ToString();
 			}
 			mTypeText.text = GetRoomType((RoomType)roomInfo.roomtype) + " " + empty;
-			mChipsText.text = GameDrawGold.NumToStrWithComma(fixRoomTexasInfo.smallStake);
+			mChipsText.text = StringUtils.FormatBalanceStr(fixRoomTexasInfo.smallStake);
 			mSmallBlind = fixRoomTexasInfo.smallStake;
 			mMaxPlayer = roomInfo.maxmember;
 			mGameID = sC_CMD_ROOM_ENTER_body.gameid;
@@ -252,7 +252,7 @@ public partial class UIGame5Root : MonoBehaviour
 				PlayAllinChipMoveAnimation(dominoData.potShow[i], mGame5AllinChipsRoot[i], false, 0f, false);
 				AddModifyChipsText(dominoData.potShow[i], mGame5AllinChipsText[i], false, true, delegate(long a)
 				{
-					mGame5AllinChipsText[potIndex].text = GameDrawGold.NumToStrWithComma(a);
+					mGame5AllinChipsText[potIndex].text = StringUtils.FormatBalanceStr(a);
 				}, 0.5f);
 			}
 		}
@@ -506,7 +506,7 @@ public partial class UIGame5Root : MonoBehaviour
 		PlayAllinChipMoveAnimation(tempNum, numShowText.transform.parent.gameObject, true, 0.1f, false);
 		AddModifyChipsText(tempNum, numShowText, false, true, delegate(long a)
 		{
-			numShowText.text = GameDrawGold.NumToStrWithComma(a);
+			numShowText.text = StringUtils.FormatBalanceStr(a);
 		}, 0.5f);
 		AddModifyChipsText(mAllGameChip, mTableJackPotText, true, false, null, 0.5f);
 	}

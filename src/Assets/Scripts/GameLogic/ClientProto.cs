@@ -327,14 +327,6 @@ namespace ClientProto
 	}
 
 	[Serializable]
-	public class CS_CMD_QUERY_GAMEHISTORY_POKER7
-	{
-		public int cmd;
-		public string gameid;
-		public int roomid;
-	}
-
-	[Serializable]
 	public class CS_CMD_READ_MAIL_body
 	{
 		public string mailId;

@@ -63,7 +63,7 @@ public class Game1250 : GameIDManager
 		}
 		if (num > 0)
 		{
-			((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = MathUtil.GetNumberString((long)num);
+			((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = StringUtils.FormatBalanceStr((long)num);
 		}
 		else
 		{
@@ -72,8 +72,8 @@ public class Game1250 : GameIDManager
 			((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = "-";
 			return;
 		}
-		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = MathUtil.GetNumberString(num2);
-		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = MathUtil.GetNumberString(num3);
+		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = StringUtils.FormatBalanceStr(num2);
+		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = StringUtils.FormatBalanceStr(num3);
 	}
 
 	public void bdlt(int ops)
@@ -212,7 +212,7 @@ public class Game1250 : GameIDManager
 		}
 		if (num > 0)
 		{
-			((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = MathUtil.GetNumberString((long)num);
+			((Component)this.objAllMoney.Find("TextNum")).GetComponent<Text>().text = StringUtils.FormatBalanceStr((long)num);
 		}
 		else
 		{
@@ -221,8 +221,8 @@ public class Game1250 : GameIDManager
 			((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = "-";
 			return;
 		}
-		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = MathUtil.GetNumberString(num2);
-		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = MathUtil.GetNumberString(num3);
+		((Component)this.objAllMoney.Find("TextDis")).GetComponent<Text>().text = StringUtils.FormatBalanceStr(num2);
+		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = StringUtils.FormatBalanceStr(num3);
 	}
 	private void AddMaskListener()
 	{

@@ -151,7 +151,7 @@ public class UIGame14Root : MonoBehaviour
     {
         if (baseInfo != null)
         {
-            mMyCoinText.text = TempUtils.FormatGoldNumberSimple(baseInfo.coin);
+            mMyCoinText.text = StringUtils.FormatBalanceStr(baseInfo.coin);
         }
     }
 
@@ -175,7 +175,7 @@ public class UIGame14Root : MonoBehaviour
         DOTween.To(() => start, x =>
         {
             start = x;
-            string number = formatted ? TempUtils.FormatGoldNumberSimple(x) : x.ToString();
+            string number = formatted ? StringUtils.FormatBalanceStr(x) : x.ToString();
             text.text = withSign && x > 0 ? "+" + number : number;
         }, value, duration).SetDelay(delay).OnComplete(onComplete);
     }

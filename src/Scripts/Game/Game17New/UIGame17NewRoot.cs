@@ -113,7 +113,7 @@ namespace Game17New
 
 
 		}
-		private void bgtf(UIWhirlScp.a state)
+		private void bgtf(UIWhirlScp.WhirlMode state)
 		{
 		}
 

@@ -660,16 +660,16 @@ public partial class RootForPointGame : MonoBehaviour
 		long.TryParse(text.text.Replace(",", string.Empty), out from);
 		if (setText || !animate || duration <= 0f)
 		{
-			text.text = GameDrawGold.NumToStrWithComma(value);
+			text.text = StringUtils.FormatBalanceStr(value);
 			if (onFinish != null)
 			{
 				onFinish();
 			}
 			return;
 		}
-		DOTween.To(() => (float)from, v => text.text = GameDrawGold.NumToStrWithComma((long)v), value, duration)
+		DOTween.To(() => (float)from, v => text.text = StringUtils.FormatBalanceStr((long)v), value, duration)
 			.OnComplete(() => {
-				text.text = GameDrawGold.NumToStrWithComma(value);
+				text.text = StringUtils.FormatBalanceStr(value);
 				if (onFinish != null)
 				{
 					onFinish();

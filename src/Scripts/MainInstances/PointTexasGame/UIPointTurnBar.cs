@@ -41,7 +41,7 @@ namespace PointGame
 			mCheckButton.gameObject.SetActive(notice.bShowCheck);
 			mCallButton.gameObject.SetActive(notice.callValue > 0 && notice.callValue < jetton);
 			mAllinButton.gameObject.SetActive(notice.iAllInVal > 0);
-			mCallText.text = GameDrawGold.NumToStrWithComma(notice.callValue);
+			mCallText.text = StringUtils.FormatBalanceStr(notice.callValue);
 		}
 
 		public void HideTurn()

@@ -288,7 +288,7 @@ namespace Game14
             yield return new WaitForSeconds(.1f);
             ImgCoin.SetActive(isBeting);
             myBet.transform.localPosition = new Vector3(0, 0, 0);
-            myBet.text = TempUtils.FormatGoldNumberSimple(bet);
+            myBet.text = StringUtils.FormatBalanceStr(bet);
             float lenth = myBet.preferredWidth;
             myBet.transform.localPosition = new Vector3(myBet.transform.localPosition.x + 20, myBet.transform.localPosition.y, 0);
             ImgCoin.GetComponent<RectTransform>().sizeDelta = new Vector2(lenth + 60, 25);
@@ -306,7 +306,7 @@ namespace Game14
             yield return new WaitForSeconds(.1f);
             ImgCoin.SetActive(isBeting);
             myBet.transform.localPosition = new Vector3(0, 0, 0);
-            myBet.text = TempUtils.FormatGoldNumberSimple(bet);
+            myBet.text = StringUtils.FormatBalanceStr(bet);
             float lenth = myBet.preferredWidth;
             myBet.transform.localPosition = new Vector3(myBet.transform.localPosition.x + 20, myBet.transform.localPosition.y, 0);
             ImgCoin.GetComponent<RectTransform>().sizeDelta = new Vector2(lenth + 60, 25);
@@ -1167,7 +1167,7 @@ namespace Game14
             mRoomMember.icon = roommem.icon;
             mRoomMember.jetton = roommem.jetton;
             mCurMoney = roommem.jetton;
-            coin.text = TempUtils.FormatGoldNumberSimple(roommem.jetton);
+            coin.text = StringUtils.FormatBalanceStr(roommem.jetton);
             InitPlayerObj(true);
             sitTableNum.transform.parent.gameObject.SetActive(false);
             ShowWaitImg(isCloseSeat);
@@ -1189,7 +1189,7 @@ namespace Game14
             mRoomMember.icon = roommem.icon;
             mRoomMember.jetton = roommem.jetton;
             mCurMoney = roommem.jetton;
-            coin.text = TempUtils.FormatGoldNumberSimple(roommem.jetton);
+            coin.text = StringUtils.FormatBalanceStr(roommem.jetton);
             InitPlayerObj(true);
             sitTableNum.transform.parent.gameObject.SetActive(false);
             ShowWaitImg(isCloseSeat);
@@ -1489,10 +1489,10 @@ namespace Game14
         {
             playerName.text = name;
             head.sprite = UIManager.GetImageSpriteByAtlas(headId);
-            myBet.text = TempUtils.FormatGoldNumberSimple(bet);
+            myBet.text = StringUtils.FormatBalanceStr(bet);
             ImgCoin.transform.localPosition = new Vector3(0, 35, 0);
             ImgCoin.SetActive(true);
-            coin.text = TempUtils.FormatGoldNumberSimple(allChips);
+            coin.text = StringUtils.FormatBalanceStr(allChips);
             if (bet >= 0)
             {
                 Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
@@ -1512,10 +1512,10 @@ namespace Game14
         {
             playerName.text = name;
             head.sprite = UIManager.GetImageSpriteByAtlas(headId);
-            myBet.text = TempUtils.FormatGoldNumberSimple(bet);
+            myBet.text = StringUtils.FormatBalanceStr(bet);
             ImgCoin.transform.localPosition = new Vector3(0, 35, 0);
             ImgCoin.SetActive(true);
-            coin.text = TempUtils.FormatGoldNumberSimple(allChips);
+            coin.text = StringUtils.FormatBalanceStr(allChips);
             if (bet >= 0)
             {
                 Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];

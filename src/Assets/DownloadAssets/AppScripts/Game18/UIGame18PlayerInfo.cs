@@ -126,7 +126,7 @@ namespace Game18
         {
             if (m_BalanceText != null)
             {
-                m_BalanceText.text = ClientUtility.FormatMoney(ShownBalance);
+                m_BalanceText.text = StringUtils.FormatBalanceStr(ShownBalance);
             }
         }
     }

@@ -143,7 +143,7 @@ namespace Game18
             }
             if (m_FreeWinText != null)
             {
-                m_FreeWinText.text = ClientUtility.FormatMoney(totalWin);
+                m_FreeWinText.text = StringUtils.FormatBalanceStr(totalWin);
             }
         }
 

@@ -44,12 +44,12 @@ namespace Game18
 
         internal void kbn(long totalBet)
         {
-            SetText(m_TotalBetText, ClientUtility.FormatMoney(totalBet));
+            SetText(m_TotalBetText, StringUtils.FormatBalanceStr(totalBet));
         }
 
         internal void kbo(long win)
         {
-            SetText(m_WinText, ClientUtility.FormatMoney(win));
+            SetText(m_WinText, StringUtils.FormatBalanceStr(win));
         }
 
         // The win of one spin (hidden when show is true: the free games start from nothing).

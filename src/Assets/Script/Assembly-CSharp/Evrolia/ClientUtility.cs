@@ -2,13 +2,9 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
-// Amounts as text (thousands with commas) and their count-up tweens.
+// Amounts' count-up tweens (the text by StringUtils.FormatBalanceStr).
 internal static class ClientUtility
 {
-    internal static string FormatMoney(long amount)
-    {
-        return amount.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
-    }
 
     // An amount with two decimals kept as whole hundredths.
     internal static long DoubleToLongWithDecimal(double amount)
@@ -19,7 +15,7 @@ internal static class ClientUtility
     // The text counts from one amount to the other.
     internal static Tweener UpdateTextToValue(Text text, long from, long to)
     {
-        return DOTween.To(value => text.text = FormatMoney((long)value), from, to, 0.5f);
+        return DOTween.To(value => text.text = StringUtils.FormatBalanceStr((long)value), from, to, 0.5f);
     }
 
     // The same; with the effect, the text grows while it counts.

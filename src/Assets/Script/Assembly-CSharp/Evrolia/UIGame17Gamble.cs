@@ -426,11 +426,11 @@ namespace Evrolia
         {
             if (m_GambleAmountText != null)
             {
-                m_GambleAmountText.text = ClientUtility.FormatMoney(_HaveAmount);
+                m_GambleAmountText.text = StringUtils.FormatBalanceStr(_HaveAmount);
             }
             if (m_GambleAmountTextV != null)
             {
-                m_GambleAmountTextV.text = ClientUtility.FormatMoney(_HaveAmount);
+                m_GambleAmountTextV.text = StringUtils.FormatBalanceStr(_HaveAmount);
             }
         }
 
@@ -438,11 +438,11 @@ namespace Evrolia
         {
             if (m_GambleSuitToWinText != null)
             {
-                m_GambleSuitToWinText.text = ClientUtility.FormatMoney(_WinAmount);
+                m_GambleSuitToWinText.text = StringUtils.FormatBalanceStr(_WinAmount);
             }
             if (m_GambleSuitToWinTextV != null)
             {
-                m_GambleSuitToWinTextV.text = ClientUtility.FormatMoney(_WinAmount);
+                m_GambleSuitToWinTextV.text = StringUtils.FormatBalanceStr(_WinAmount);
             }
         }
 
@@ -450,11 +450,11 @@ namespace Evrolia
         {
             if (m_GambleColorToWinText != null)
             {
-                m_GambleColorToWinText.text = ClientUtility.FormatMoney(_WinAmount);
+                m_GambleColorToWinText.text = StringUtils.FormatBalanceStr(_WinAmount);
             }
             if (m_GambleColorToWinTextV != null)
             {
-                m_GambleColorToWinTextV.text = ClientUtility.FormatMoney(_WinAmount);
+                m_GambleColorToWinTextV.text = StringUtils.FormatBalanceStr(_WinAmount);
             }
         }
 
@@ -462,11 +462,11 @@ namespace Evrolia
         {
             if (m_GambleLeaveWinText != null)
             {
-                m_GambleLeaveWinText.text = ClientUtility.FormatMoney(_CurWinAmount);
+                m_GambleLeaveWinText.text = StringUtils.FormatBalanceStr(_CurWinAmount);
             }
             if (m_GambleLeaveWinTextV != null)
             {
-                m_GambleLeaveWinTextV.text = ClientUtility.FormatMoney(_CurWinAmount);
+                m_GambleLeaveWinTextV.text = StringUtils.FormatBalanceStr(_CurWinAmount);
             }
         }
 
@@ -591,7 +591,7 @@ namespace Evrolia
                 Tweener _scaleTweener = null;
                 _tweener = ClientUtility.UpdateTextToValue(m_GambleLeaveWinText, 0L, _CurWinAmount).OnComplete(delegate
                 {
-                    m_GambleLeaveWinText.text = ClientUtility.FormatMoney(_CurWinAmount);
+                    m_GambleLeaveWinText.text = StringUtils.FormatBalanceStr(_CurWinAmount);
                     _scaleTweener = ClientUtility.PlayTextScaleEffect(m_GambleLeaveWinText, 1.5f).OnComplete(delegate
                     {
                         if (_tweenerLst.Contains(_tweener))
@@ -614,7 +614,7 @@ namespace Evrolia
                 Tweener _scaleTweener = null;
                 _tweener = ClientUtility.UpdateTextToValue(m_GambleLeaveWinTextV, 0L, _CurWinAmount).OnComplete(delegate
                 {
-                    m_GambleLeaveWinTextV.text = ClientUtility.FormatMoney(_CurWinAmount);
+                    m_GambleLeaveWinTextV.text = StringUtils.FormatBalanceStr(_CurWinAmount);
                     _scaleTweener = ClientUtility.PlayTextScaleEffect(m_GambleLeaveWinTextV, 1.5f).OnComplete(delegate
                     {
                         if (_tweenerLst.Contains(_tweener))
@@ -647,7 +647,7 @@ namespace Evrolia
                         _tweenerLst.Remove(_tweener);
                     }
                     _tweener = null;
-                    m_GambleAmountText.text = ClientUtility.FormatMoney(_HaveAmount);
+                    m_GambleAmountText.text = StringUtils.FormatBalanceStr(_HaveAmount);
                 }).SetDelay(Game17Constant.FLY_SHOW_TIME);
                 _tweenerLst.Add(_tweener);
             }
@@ -663,7 +663,7 @@ namespace Evrolia
                         _tweenerLst.Remove(_tweener);
                     }
                     _tweener = null;
-                    m_GambleAmountTextV.text = ClientUtility.FormatMoney(_HaveAmount);
+                    m_GambleAmountTextV.text = StringUtils.FormatBalanceStr(_HaveAmount);
                 }).SetDelay(Game17Constant.FLY_SHOW_TIME);
                 _tweenerLst.Add(_tweener);
             }
@@ -683,7 +683,7 @@ namespace Evrolia
                         _tweenerLst.Remove(_tweener);
                     }
                     _tweener = null;
-                    m_GambleSuitToWinText.text = ClientUtility.FormatMoney(_WinAmount);
+                    m_GambleSuitToWinText.text = StringUtils.FormatBalanceStr(_WinAmount);
                 }).SetDelay(Game17Constant.FLY_SHOW_TIME);
                 _tweenerLst.Add(_tweener);
             }
@@ -699,7 +699,7 @@ namespace Evrolia
                         _tweenerLst.Remove(_tweener);
                     }
                     _tweener = null;
-                    m_GambleSuitToWinTextV.text = ClientUtility.FormatMoney(_WinAmount);
+                    m_GambleSuitToWinTextV.text = StringUtils.FormatBalanceStr(_WinAmount);
                 }).SetDelay(Game17Constant.FLY_SHOW_TIME);
                 _tweenerLst.Add(_tweener);
             }
@@ -719,7 +719,7 @@ namespace Evrolia
                         _tweenerLst.Remove(_tweener);
                     }
                     _tweener = null;
-                    m_GambleColorToWinText.text = ClientUtility.FormatMoney(_WinAmount);
+                    m_GambleColorToWinText.text = StringUtils.FormatBalanceStr(_WinAmount);
                 }).SetDelay(Game17Constant.FLY_SHOW_TIME);
                 _tweenerLst.Add(_tweener);
             }
@@ -735,7 +735,7 @@ namespace Evrolia
                         _tweenerLst.Remove(_tweener);
                     }
                     _tweener = null;
-                    m_GambleColorToWinTextV.text = ClientUtility.FormatMoney(_WinAmount);
+                    m_GambleColorToWinTextV.text = StringUtils.FormatBalanceStr(_WinAmount);
                 }).SetDelay(Game17Constant.FLY_SHOW_TIME);
                 _tweenerLst.Add(_tweener);
             }

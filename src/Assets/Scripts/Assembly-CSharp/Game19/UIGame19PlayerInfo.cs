@@ -105,7 +105,7 @@ namespace Game19
         {
             if (m_MoneyText != null)
             {
-                m_MoneyText.text = ClientUtility.FormatMoney(ShownMoney);
+                m_MoneyText.text = StringUtils.FormatBalanceStr(ShownMoney);
             }
         }
     }

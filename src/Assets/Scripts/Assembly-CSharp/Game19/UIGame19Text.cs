@@ -46,13 +46,13 @@ namespace Game19
 
         internal void SetCostCoin(long cost)
         {
-            SetText(m_CostCoinText, ClientUtility.FormatMoney(cost));
+            SetText(m_CostCoinText, StringUtils.FormatBalanceStr(cost));
         }
 
         internal void SetWinMoney(long win)
         {
             _winMoney = win;
-            SetText(m_WinMoneyText, ClientUtility.FormatMoney(win));
+            SetText(m_WinMoneyText, StringUtils.FormatBalanceStr(win));
         }
 
         // The win counts up after a delay (or shows at once).

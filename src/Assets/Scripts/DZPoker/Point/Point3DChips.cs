@@ -377,7 +377,7 @@ namespace PointGame
                 else
                 {
                     m_UIChipsRootGo.SetActive(true);
-                    m_UIChipsText.text = GameDrawGold.NumToStrWithComma(chipsCount);
+                    m_UIChipsText.text = StringUtils.FormatBalanceStr(chipsCount);
                 }
             }
 

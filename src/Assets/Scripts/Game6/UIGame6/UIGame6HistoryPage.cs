@@ -231,8 +231,8 @@ namespace Game6
                 mPeriodeText.text = UIGame6Config.GetPeriodeStr(item.Periode);
             }
             mPlayerText.text = item.PlayerName;
-            mBetText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_BET) + MathUtil.GetNumberString(item.Bet);
-            mScoreText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_SCORE) + MathUtil.GetNumberString(item.Score);
+            mBetText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_BET) + StringUtils.FormatBalanceStr(item.Bet);
+            mScoreText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_SCORE) + StringUtils.FormatBalanceStr(item.Score);
             mDateText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_DATE) + item.Date;
             mPlayerText.GetComponent<RectTransform>().sizeDelta = new Vector2(mPlayerText.preferredWidth, mPlayerText.GetComponent<RectTransform>().sizeDelta.y);
             if (item.Tipe.CompareTo("m4K") != 0 && item.Tipe.CompareTo("m4Kf") != 0 &&

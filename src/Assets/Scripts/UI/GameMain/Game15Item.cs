@@ -180,8 +180,8 @@ public class Game15Item : MonoBehaviour {
     }
 
     private void SetDisCountInfo(float disNum, int bet) {
-        txtSubtotal.text = MathUtil.GetNumberString((int)(bet * 1000 - bet * 1000 * (disNum / 10000f)));
-        txtDiscount.text = MathUtil.GetNumberString((int)(bet * 1000 * (disNum / 10000f)));
+        txtSubtotal.text = StringUtils.FormatBalanceStr((int)(bet * 1000 - bet * 1000 * (disNum / 10000f)));
+        txtDiscount.text = StringUtils.FormatBalanceStr((int)(bet * 1000 * (disNum / 10000f)));
         if (bet == 0 || disNum == 0f) {
             transform.Find("TextDis").GetComponent<Text>().enabled = false;
             transform.Find("TextSubtotal").GetComponent<Text>().enabled = false;

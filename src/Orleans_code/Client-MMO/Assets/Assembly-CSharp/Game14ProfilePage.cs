@@ -108,21 +108,21 @@ public class Game14ProfilePage : MonoBehaviour {
 			this.mChipsAll.transform.parent.gameObject.SetActive(true);
 			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
-			this.mChipsAll.text = TempUtils.FormatGoldNumberSimple(allcoin);
+			this.mChipsAll.text = StringUtils.FormatBalanceStr(allcoin);
 
 			this.mChipsAllS.transform.parent.gameObject.SetActive(true);
 			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
-			this.mChipsAllS.text = TempUtils.FormatGoldNumberSimple(allcoin);
+			this.mChipsAllS.text = StringUtils.FormatBalanceStr(allcoin);
 		}
 		else
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(false);
 			this.mChipsAllS.transform.parent.gameObject.SetActive(false);
 		}
-		this.mChips.text = TempUtils.FormatGoldNumberSimple(mem.jetton);
+		this.mChips.text = StringUtils.FormatBalanceStr(mem.jetton);
 
-		this.mChipsS.text = TempUtils.FormatGoldNumberSimple(mem.jetton);
+		this.mChipsS.text = StringUtils.FormatBalanceStr(mem.jetton);
 
 		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetAccountBaseInfo().coin - mem.jetton));
 		this.mNameText.text = mem.name;
@@ -239,20 +239,20 @@ public class Game14ProfilePage : MonoBehaviour {
 			this.mChipsAll.transform.parent.gameObject.SetActive(true);
 			this.mChipsAll.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
-			this.mChipsAll.text = TempUtils.FormatGoldNumberSimple(allcoin);
+			this.mChipsAll.text = StringUtils.FormatBalanceStr(allcoin);
 
 			this.mChipsAllS.transform.parent.gameObject.SetActive(true);
 			this.mChipsAllS.transform.parent.GetComponent<Text>().text = LocManager.GetInstance().GetText(
 				LocKey.KEY_GAME4_PROFILE_ALLMONEY_PRE);
-			this.mChipsAllS.text = TempUtils.FormatGoldNumberSimple(allcoin);
+			this.mChipsAllS.text = StringUtils.FormatBalanceStr(allcoin);
 		}
 		else
 		{
 			this.mChipsAll.transform.parent.gameObject.SetActive(false);
 			this.mChipsAllS.transform.parent.gameObject.SetActive(false);
 		}
-		this.mChips.text = TempUtils.FormatGoldNumberSimple(mem.jetton);
-		this.mChipsS.text = TempUtils.FormatGoldNumberSimple(mem.jetton);
+		this.mChips.text = StringUtils.FormatBalanceStr(mem.jetton);
+		this.mChipsS.text = StringUtils.FormatBalanceStr(mem.jetton);
 
 		Debug.Log("当前我拿上桌子的钱为" + mem.jetton + "   当前我还剩下" + (LoginManager.GetInstance().GetAccountBaseInfo().coin - mem.jetton));
 		this.mNameText.text = mem.name;

@@ -60,7 +60,7 @@ public class HistoryMy : MonoBehaviour {
 		}
 
 		jetton.transform.Find("TextBet").localPosition = new Vector3(0, 0, 0);
-		jetton.transform.Find("TextBet").GetComponent<Text>().text = TempUtils.FormatGoldNumberSimple(coin);
+		jetton.transform.Find("TextBet").GetComponent<Text>().text = StringUtils.FormatBalanceStr(coin);
 
 		float textwitch = jetton.transform.Find("TextBet").GetComponent<Text>().preferredWidth;
 		jetton.transform.Find("TextBet").localPosition = new Vector3(jetton.transform.Find("TextBet").localPosition.x + 20, jetton.transform.Find("TextBet").localPosition.y, 0);
@@ -68,7 +68,7 @@ public class HistoryMy : MonoBehaviour {
 		jetton.transform.Find("Image").localPosition = new Vector3(-(textwitch/2 - 4), 0, 0);
 		jetton.transform.Find("ImgArrow").localPosition = new Vector3(-(textwitch/2 + 20), 0, 0);
 
-		myCoin.text = TempUtils.FormatGoldNumberSimple(allmy);
+		myCoin.text = StringUtils.FormatBalanceStr(allmy);
 		myName.text = name;
 		head.sprite = UIManager.GetImageSpriteByAtlas(icon);
 		Debug.Log("我的座位是+++++++++++" + seartNum);
@@ -374,14 +374,14 @@ public class HistoryMy : MonoBehaviour {
 			Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
 		}
 		jetton.transform.Find("TextBet").localPosition = new Vector3(0, 0, 0);
-		jetton.transform.Find("TextBet").GetComponent<Text>().text = TempUtils.FormatGoldNumberSimple(coin);
+		jetton.transform.Find("TextBet").GetComponent<Text>().text = StringUtils.FormatBalanceStr(coin);
 		
 		float textwitch = jetton.transform.Find("TextBet").GetComponent<Text>().preferredWidth;
 		jetton.transform.Find("TextBet").localPosition = new Vector3(jetton.transform.Find("TextBet").localPosition.x + 20, jetton.transform.Find("TextBet").localPosition.y, 0);
 		jetton.GetComponent<RectTransform> ().sizeDelta = new Vector2 (textwitch + 60, 25);
 		jetton.transform.Find("Image").localPosition = new Vector3(-(textwitch/2 - 4), 0, 0);
 		jetton.transform.Find("ImgArrow").localPosition = new Vector3(-(textwitch/2 + 20), 0, 0);
-		myCoin.text = TempUtils.FormatGoldNumberSimple(allmy);
+		myCoin.text = StringUtils.FormatBalanceStr(allmy);
 		myName.text = name;
 		head.sprite = UIManager.GetImageSpriteByAtlas(icon);
 		Debug.Log("我的座位是+++++++++++" + seartNum);

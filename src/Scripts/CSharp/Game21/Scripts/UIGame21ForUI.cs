@@ -669,7 +669,7 @@ namespace Game21
 
         internal void SetWin(long win)
         {
-            m_WinText.text = "WIN " + ClientUtility.FormatMoney(win); m_WinTextV.text = m_WinText.text;
+            m_WinText.text = "WIN " + StringUtils.FormatBalanceStr(win); m_WinTextV.text = m_WinText.text;
         }
 
         internal void TweenWin(long win)
@@ -900,7 +900,7 @@ namespace Game21
 
         internal void SetWinText(long win)
         {
-            m_WinText.text = "WIN " + ClientUtility.FormatMoney(win); m_WinTextV.text = m_WinText.text;
+            m_WinText.text = "WIN " + StringUtils.FormatBalanceStr(win); m_WinTextV.text = m_WinText.text;
         }
 
         internal void TweenWinText(long win)

@@ -130,8 +130,8 @@ public class Game9Item : MonoBehaviour
 
 	private void UpdateAmounts(float discount, int bet)
 	{
-		txtSubtotal.text = MathUtil.GetNumberString((int)(bet * multiple - bet * multiple * (discount / 10000f)));
-		txtDiscount.text = MathUtil.GetNumberString((int)(bet * multiple * (discount / 10000f)));
+		txtSubtotal.text = StringUtils.FormatBalanceStr((int)(bet * multiple - bet * multiple * (discount / 10000f)));
+		txtDiscount.text = StringUtils.FormatBalanceStr((int)(bet * multiple * (discount / 10000f)));
 		if (numType == 0 || bet == 0)
 		{
 			((Component)transform.Find("TextDis")).GetComponent<Text>().enabled = false;

@@ -395,9 +395,9 @@ public class Game16QuickBet : GameIDManager
 				return;
 			}
 			long payAmount = (long)((int)((float)(int.Parse(this.curBet) * multiple) * (1f - (float)this.curRoomOne.disc.disc_normal / 10000f)));
-			this.pay.text = MathUtil.GetNumberString(payAmount);
+			this.pay.text = StringUtils.FormatBalanceStr(payAmount);
 			string winText = ((int)((float)(int.Parse(this.curBet) * multiple) * rate)).ToString();
-			this.payOut.text = MathUtil.GetNumberString((long)int.Parse(winText) + payAmount);
+			this.payOut.text = StringUtils.FormatBalanceStr((long)int.Parse(winText) + payAmount);
 		}
 		else
 		{
@@ -503,9 +503,9 @@ public class Game16QuickBet : GameIDManager
 				return;
 			}
 			long payAmount = (long)((int)((float)(int.Parse(this.curBet) * multiple) * (1f - (float)this.curRoomOne.disc.disc_normal / 10000f)));
-			this.pay.text = MathUtil.GetNumberString(payAmount);
+			this.pay.text = StringUtils.FormatBalanceStr(payAmount);
 			string winText = ((int)((float)(int.Parse(this.curBet) * multiple) * rate)).ToString();
-			this.payOut.text = MathUtil.GetNumberString((long)int.Parse(winText) + payAmount);
+			this.payOut.text = StringUtils.FormatBalanceStr((long)int.Parse(winText) + payAmount);
 		}
 		else
 		{

@@ -37,7 +37,7 @@ namespace Game13
 			}
 			else
 			{
-				mNumText.text = TempUtils.FormatGoldNumberSimple(mNowNum);
+				mNumText.text = StringUtils.FormatBalanceStr(mNowNum);
 			}
 		}
 

@@ -1776,7 +1776,7 @@ namespace Game5
         {
             if (!flyIn)
             {
-                string lastStr = GameDrawGold.NumToStrWithComma(chips);
+                string lastStr = StringUtils.FormatBalanceStr(chips);
                 mChipsText.text = lastStr;
                 ChangeTextBgAndpos();
             }

@@ -30,7 +30,7 @@ namespace Game5
         public void UpdateItems(ChatCommonItem item)
         {
             mChatCommonItem = item;
-            string tempString = LocManager.GetInstance().GetText(mChatCommonItem.mLocID);
+            string tempString = LocManager.GetInstance().GetText((LocKey)mChatCommonItem.mLocID);
             mItemText.text = tempString;
         }
         void OnEnable()
@@ -45,7 +45,7 @@ namespace Game5
         public void UpdateItem(ChatCommonItem item)
         {
             mChatCommonItem = item;
-            string tempString = LocManager.GetInstance().GetText(mChatCommonItem.mLocID);
+            string tempString = LocManager.GetInstance().GetText((LocKey)mChatCommonItem.mLocID);
             mItemText.text = tempString;
         }
     }

@@ -40,7 +40,7 @@ namespace Game5
             }
 
             mRootImage.transform.position = mTargetTrans.position;
-            mChipsText.text = GameDrawGold.NumToStrWithComma(data);
+            mChipsText.text = StringUtils.FormatBalanceStr(data);
             UpdateRectTranformWidth();
             mRootImage.gameObject.SetActive(true);
             mRootImage.rectTransform.DOMove(mInitPos, 1.5f).SetEase(Ease.OutQuad)
@@ -88,7 +88,7 @@ namespace Game5
             }
 
             mRootImage.transform.position = mTargetTrans.position;
-            mChipsText.text = GameDrawGold.NumToStrWithComma(data);
+            mChipsText.text = StringUtils.FormatBalanceStr(data);
             UpdateRectTranformWidth();
             mRootImage.gameObject.SetActive(true);
             mRootImage.rectTransform.DOMove(mInitPos, 1.5f).SetEase(Ease.OutQuad)

@@ -57,7 +57,7 @@ namespace Game5
                 {
                     text.Append(string.Join(",", info.handCards)).Append(' ');
                 }
-                text.AppendLine(GameDrawGold.NumToStrWithComma(info.winJetton - info.feeJetton));
+                text.AppendLine(StringUtils.FormatBalanceStr(info.winJetton - info.feeJetton));
             }
             mReportText.text = text.ToString();
         }

@@ -72,7 +72,7 @@ namespace Game5
         {
             SaveOrigin();
             mChips = chips;
-            mChipText.text = GameDrawGold.NumToStrWithComma(chips);
+            mChipText.text = StringUtils.FormatBalanceStr(chips);
             mChipObj.SetActive(chips > 0);
             SetPaoAniState(op);
             if (flyIn && chips > 0)
@@ -109,7 +109,7 @@ namespace Game5
             SaveOrigin();
             if (chips > 0)
             {
-                mChipText.text = GameDrawGold.NumToStrWithComma(chips);
+                mChipText.text = StringUtils.FormatBalanceStr(chips);
             }
             if (!play)
             {
@@ -145,7 +145,7 @@ namespace Game5
             mChipObj.SetActive(show || type == enFinallyType.Win && money > 0);
             if (money > 0)
             {
-                mChipText.text = GameDrawGold.NumToStrWithComma(money);
+                mChipText.text = StringUtils.FormatBalanceStr(money);
             }
             if (!ignoreImg)
             {

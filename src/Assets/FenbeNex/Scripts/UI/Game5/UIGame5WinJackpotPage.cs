@@ -18,7 +18,7 @@ namespace Game5
             DOTween.To(() => shown, delegate(long x)
             {
                 shown = x;
-                mWinText.text = GameDrawGold.NumToStrWithComma(x);
+                mWinText.text = StringUtils.FormatBalanceStr(x);
             }, winJetton, showTime * 0.5f);
             DOTween.To(delegate(float t0) { }, 0f, 1f, showTime).OnComplete(delegate
             {

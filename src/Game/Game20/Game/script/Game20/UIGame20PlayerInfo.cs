@@ -105,7 +105,7 @@ namespace Game20
         {
             if (m_BalanceText != null)
             {
-                m_BalanceText.text = ClientUtility.FormatMoney(ShownBalance);
+                m_BalanceText.text = StringUtils.FormatBalanceStr(ShownBalance);
             }
         }
     }

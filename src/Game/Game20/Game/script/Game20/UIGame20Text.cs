@@ -46,13 +46,13 @@ namespace Game20
 
         internal void SetTotalBetValue(long total)
         {
-            SetText(m_TotalBetText, ClientUtility.FormatMoney(total));
+            SetText(m_TotalBetText, StringUtils.FormatBalanceStr(total));
         }
 
         internal void SetWonValue(long won)
         {
             _won = won;
-            SetText(m_WonText, ClientUtility.FormatMoney(won));
+            SetText(m_WonText, StringUtils.FormatBalanceStr(won));
         }
 
         // The win of the spin shows (keep: added to what is shown).

@@ -184,7 +184,7 @@ namespace Game20
         {
             if (m_JettonText != null)
             {
-                m_JettonText.text = ClientUtility.FormatMoney(jetton);
+                m_JettonText.text = StringUtils.FormatBalanceStr(jetton);
             }
         }
 

@@ -267,7 +267,7 @@ namespace Game19
             if (this.m_EndBalanceTextV != null) {
                 m_EndBalanceTextV.text = endBalance.ToString();
             }
-            text = ClientUtility.FormatMoney(record.we) + " coin";
+            text = StringUtils.FormatBalanceStr(record.we) + " coin";
             if (this.m_WinScoreText != null) {
                 m_WinScoreText.text = text;
             }

@@ -131,7 +131,7 @@ public class UIGame4PlayerChip : MonoBehaviour
         {
             mValueText.gameObject.SetActive(true);
         }
-        mValueText.text = GameDrawGold.NumToStrWithComma(b);
+        mValueText.text = StringUtils.FormatBalanceStr(b);
         this.gameObject.SetActive(true);
         ComputeTextBackSize();
         if (b == 0)
@@ -180,7 +180,7 @@ public class UIGame4PlayerChip : MonoBehaviour
         {
             mValueText.gameObject.SetActive(true);
         }
-        mValueText.text = GameDrawGold.NumToStrWithComma(b);
+        mValueText.text = StringUtils.FormatBalanceStr(b);
         this.gameObject.SetActive(true);
         ComputeTextBackSize();
         if (b == 0)

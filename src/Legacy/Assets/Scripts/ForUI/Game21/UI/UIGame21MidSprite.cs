@@ -258,12 +258,12 @@ namespace Game21
             return new Tuple<Vector3, Vector3>(first, last);
         }
 
-        // The level's background cells all show again.
-        internal void ResetAllSpritesUIStatus()
+        // The level's background cells all show again (the root waits on it in its cascade).
+        internal System.Collections.IEnumerator ResetAllSpritesUIStatus()
         {
             if (m_ContentCells == null)
             {
-                return;
+                yield break;
             }
             for (int i = 0; i < m_ContentCells.Length; i++)
             {

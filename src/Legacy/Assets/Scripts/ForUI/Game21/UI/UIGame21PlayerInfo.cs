@@ -52,7 +52,7 @@ namespace Game21
             _jetton = jetton;
             if (m_JettonText != null)
             {
-                m_JettonText.text = ClientUtility.FormatMoney(jetton);
+                m_JettonText.text = StringUtils.FormatBalanceStr(jetton);
             }
         }
 
@@ -60,7 +60,7 @@ namespace Game21
         {
             if (m_BetText != null)
             {
-                m_BetText.text = ClientUtility.FormatMoney(bet);
+                m_BetText.text = StringUtils.FormatBalanceStr(bet);
             }
         }
 
@@ -69,7 +69,7 @@ namespace Game21
             _scoreWin = win;
             if (m_ScoreWinText != null)
             {
-                m_ScoreWinText.text = ClientUtility.FormatMoney(win);
+                m_ScoreWinText.text = StringUtils.FormatBalanceStr(win);
             }
         }
 

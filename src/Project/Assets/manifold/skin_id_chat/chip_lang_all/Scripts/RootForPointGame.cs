@@ -540,7 +540,7 @@ public partial class RootForPointGame : MonoBehaviour
             roomIdText = roomId.ToString();
         }
         mTypeText.text = GetRoomTypeName((RoomType)roomInfo.roomtype) + " " + roomIdText;
-        mChipsText.text = GameDrawGold.NumToStrWithComma(texasInfo.smallStake);
+        mChipsText.text = StringUtils.FormatBalanceStr(texasInfo.smallStake);
         mSmallBlind = texasInfo.smallStake;
         mMaxPlayer = roomInfo.maxmember;
         mGameID = enterBody.gameid;

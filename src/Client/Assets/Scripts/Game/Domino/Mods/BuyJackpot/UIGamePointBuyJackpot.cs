@@ -246,9 +246,9 @@ namespace PointGame
             mBuyJackpotMoney1 = buyJackpotMoney;
             mBuyJackpotMoney2 = buyJackpotMoney2;
             mBuyJackpotMoney3 = buyJackpotMoney3;
-            m500Text.text = GameDrawGold.NumToStrWithComma(buyJackpotMoney);
-            m1000Text.text = GameDrawGold.NumToStrWithComma(buyJackpotMoney2);
-            m2000Text.text = GameDrawGold.NumToStrWithComma(buyJackpotMoney3);
+            m500Text.text = StringUtils.FormatBalanceStr(buyJackpotMoney);
+            m1000Text.text = StringUtils.FormatBalanceStr(buyJackpotMoney2);
+            m2000Text.text = StringUtils.FormatBalanceStr(buyJackpotMoney3);
 
             if(buyJackpotMoney <= 0)
             {

@@ -128,7 +128,7 @@ namespace PointGame
 
             if (m_ChipText != null)
             {
-                m_ChipText.text = status.bIsSet ? GameDrawGold.NumToStrWithComma(status.totalJetton) : "-";
+                m_ChipText.text = status.bIsSet ? StringUtils.FormatBalanceStr(status.totalJetton) : "-";
             }
 
             if (status.bIsSet)
@@ -140,7 +140,7 @@ namespace PointGame
         {
             if (m_ChipText != null)
             {
-                m_ChipText.text = GameDrawGold.NumToStrWithComma(chip);
+                m_ChipText.text = StringUtils.FormatBalanceStr(chip);
             }
         }
 
@@ -211,7 +211,7 @@ namespace PointGame
         {
             if (m_ChipText != null)
             {
-                m_ChipText.text = GameDrawGold.NumToStrWithComma(chip);
+                m_ChipText.text = StringUtils.FormatBalanceStr(chip);
             }
         }
 
@@ -292,12 +292,12 @@ namespace PointGame
             if (m_ChipText != null)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(GameDrawGold.NumToStrWithComma(total));
+                sb.Append(StringUtils.FormatBalanceStr(total));
                 sb.Append("\n");
                 sb.Append("+");
-                sb.Append(GameDrawGold.NumToStrWithComma(win));
+                sb.Append(StringUtils.FormatBalanceStr(win));
                 sb.Append("\n");
-                string str = GameDrawGold.NumToStrWithComma(fee);
+                string str = StringUtils.FormatBalanceStr(fee);
                 sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", str));
                 m_ChipText.text = sb.ToString();
             }
@@ -414,7 +414,7 @@ namespace PointGame
                 if (m_ChipText != null)
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(GameDrawGold.NumToStrWithComma(member.winJetton));
+                    sb.Append(StringUtils.FormatBalanceStr(member.winJetton));
                     if (member.feeJetton> 0)
                     {
                         sb.Append("\n");
@@ -592,7 +592,7 @@ namespace PointGame
                 if (m_ChipText != null)
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(GameDrawGold.NumToStrWithComma(member.winJetton));
+                    sb.Append(StringUtils.FormatBalanceStr(member.winJetton));
                     if (member.feeJetton > 0)
                     {
                         sb.Append("\n");
@@ -687,7 +687,7 @@ namespace PointGame
 
             if (m_ChipText != null)
             {
-                m_ChipText.text = status.bIsSet ? GameDrawGold.NumToStrWithComma(status.totalJetton) : "-";
+                m_ChipText.text = status.bIsSet ? StringUtils.FormatBalanceStr(status.totalJetton) : "-";
             }
 
             if (status.bIsSet)
@@ -701,12 +701,12 @@ namespace PointGame
             if (m_ChipText != null)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(GameDrawGold.NumToStrWithComma(total));
+                sb.Append(StringUtils.FormatBalanceStr(total));
                 sb.Append("\n");
                 sb.Append("+");
-                sb.Append(GameDrawGold.NumToStrWithComma(win));
+                sb.Append(StringUtils.FormatBalanceStr(win));
                 sb.Append("\n");
-                string str = GameDrawGold.NumToStrWithComma(fee);
+                string str = StringUtils.FormatBalanceStr(fee);
                 sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", str));
                 m_ChipText.text = sb.ToString();
             }

@@ -60,7 +60,7 @@ namespace Game12
             chip.gameObject.SetActive(all > 0 || isError);
             Image image = chip.GetComponent<Image>();
             image.sprite = GetComponentInParent<UIGame12TableChips>().ezi(myBet, extraBet, image, isError);
-            chip.Find("Text").GetComponent<Text>().text = TempUtils.FormatGoldNumberSimple(all);
+            chip.Find("Text").GetComponent<Text>().text = StringUtils.FormatBalanceStr(all);
         }
 
         /// <summary>

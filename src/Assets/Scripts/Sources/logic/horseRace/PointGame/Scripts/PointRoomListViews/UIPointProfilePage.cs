@@ -75,10 +75,10 @@ namespace PointGame
             else
             {
                 this.mChipsAll.transform.parent.gameObject.SetActive(true);
-                this.mChipsAll.text = GameDrawGold.NumToStrWithComma(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - member.jetton);
+                this.mChipsAll.text = StringUtils.FormatBalanceStr(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - member.jetton);
                 this.ResizeChipsText(this.mChipsAll);
             }
-            this.mChips.text = GameDrawGold.NumToStrWithComma(member.jetton);
+            this.mChips.text = StringUtils.FormatBalanceStr(member.jetton);
             this.ResizeChipsText(this.mChips);
             this.mNameText.text = member.name;
             Tweener tweener = TweenSettingsExtensions.SetEase<Tweener>(TweenSettingsExtensions.SetDelay<Tweener>(ShortcutExtensions46.DOAnchorPosX(this.mRootImage.rectTransform, 0f, 0.4f, false), 0.1f), Ease.OutQuad);
