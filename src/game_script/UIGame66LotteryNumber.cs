@@ -36,9 +36,9 @@ public class UIGame40LotteryNumber : MonoBehaviour {
         tableTxt.text = "1/1";
         tableTxtS.text = "1/1";
         showIt(false);
-        mMoon.startUI(mString.Wait, false);
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
         ClientProto.CS_WIN_NUMBER_LOTTERY ls = new ClientProto.CS_WIN_NUMBER_LOTTERY();
-        ls.cmd = 107;
+        ls.cmd = (int)S2C_MSG_CMD.CMD_WIN_NUMBER_LOTTERY;
         if (needSend) {
             dropdown.gameObject.SetActive(false);
             dropdownS.gameObject.SetActive(false);
@@ -48,7 +48,7 @@ public class UIGame40LotteryNumber : MonoBehaviour {
             ls.countryType = curCountr;
         }
         string data = JsonUtility.ToJson(ls);
-        dat.send_gameData(data, false);
+        Network.SendDataToNetwork(data, false);
         GlobalEventNotify.GetInstance().RemoveEventListener(43, OnSc);
         GlobalEventNotify.GetInstance().AddEventListener(43, OnSc);
     }
@@ -58,9 +58,9 @@ public class UIGame40LotteryNumber : MonoBehaviour {
         tableTxt.text = "1/1";
         tableTxtS.text = "1/1";
         showIt(false);
-        mMoon.startUI(mString.Wait, false);
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
         ClientProto.CS_WIN_NUMBER_LOTTERY ls = new ClientProto.CS_WIN_NUMBER_LOTTERY();
-        ls.cmd = 107;
+        ls.cmd = (int)S2C_MSG_CMD.CMD_WIN_NUMBER_LOTTERY;
         if (needSend) {
             dropdown.gameObject.SetActive(false);
             dropdownS.gameObject.SetActive(false);
@@ -70,7 +70,7 @@ public class UIGame40LotteryNumber : MonoBehaviour {
             ls.countryType = curCountr;
         }
         string data = JsonUtility.ToJson(ls);
-        dat.send_gameData(data, false);
+        Network.SendDataToNetwork(data, false);
         GlobalEventNotify.GetInstance().RemoveEventListener(43, OnSc);
         GlobalEventNotify.GetInstance().AddEventListener(43, OnSc);
     }
@@ -180,7 +180,7 @@ public class UIGame40LotteryNumber : MonoBehaviour {
     }
 
     void CloaseBtn() {
-        mMoon.destoryUI(mString.LotteryNumber);
+        UIManager.RemovePageByName(UIManager.s_LOTTERY_NUMBAR_PAGE);
     }
 
     public void BindCase(Dictionary<int, string> dic = null) {

@@ -78,8 +78,8 @@ public class UIGame40LotteryNumberData : MonoBehaviour {
     }
 
     private void cloase() {
-        SoundManager.GetInstance().playSoundEx(LocManager.GetInstance().GetText(LocalKeyConst.Lottery_CLICK));
-        mMoon.destoryUI(mString.LotteryNumberData);
+        SoundManager.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
+        UIManager.RemovePageByName(UIManager.s_LOTTERY_NUMBAR_DATA_PAGE);
     }
 
     void OnDisable() {

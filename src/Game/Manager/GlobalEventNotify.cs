@@ -21,6 +21,9 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
         enLobbyNotify_SlotGameInfo = 63,
         PurchaseFinish = 70,
         RefreshPlayerInfo = 71,
+        enLotteryNotify_LobbyWord = 26,
+        enLotteryNotify_WinNumber = 43,
+        enLotteryNotify_History = 44,
     }
 
     private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();

@@ -14,4 +14,5 @@ public enum KeyName
     KEY_GAMETYPE_EKOR = 4010,
     KEY_GAMETYPE_AS = 4009,
     KEY_SHIO_1 = 4020,
+    KEY_CNTYPETYPEB = 4040,
 }

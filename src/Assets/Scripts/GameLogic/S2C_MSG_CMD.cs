@@ -43,4 +43,8 @@ public enum S2C_MSG_CMD
 	CMD_DOING_WITHDRAW = 158,
 	CMD_QUERY_DETAIL_RECORD = 159,
 	CMD_TAKE_COIN_CONFIRM = 160,
+	// game 40 (4D lottery), in the lobby: winning numbers 107 (the code), the bet/transaction history (chosen), the game's lobby box text 109 (the code)
+	CMD_WIN_NUMBER_LOTTERY = 107,
+	CS_SUBS_QUERY_LOTTERY_HISTORY = 108,
+	CMD_LOBBY_WORD_GAME = 109,
 }

@@ -3,7 +3,7 @@ using ClientProto;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using LM;
+using LotteryProto;
 
 public class UIGame40HisTrans : MonoBehaviour {
 
@@ -22,16 +22,16 @@ public class UIGame40HisTrans : MonoBehaviour {
     
     public void ShowPanel()
     {
-        UIManager.instance.ShowUIForms(FormConst.SUB_LOADING);
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
         string log = JsonUtility.ToJson(new CS_SUBS_QUERY_LOTTERY_HISTORY
         {
-            cmd = (int)CMDDefine.CS_SUBS_QUERY_LOTTERY_HISTORY,
+            cmd = (int)S2C_MSG_CMD.CS_SUBS_QUERY_LOTTERY_HISTORY,
             countryType = 0,
             isBetList = false,
         });
-        NetProxyOBTANO.SendLotteryMsg(log);
-        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobaEventDefineName.GetHis, OnGetHis);
-        GlobalEventNotify.GetInstance().AddEventListener((int)GlobaEventDefineName.GetHis, OnGetHis);
+        Network.SendDataToNetwork(log, false);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLotteryNotify_History, OnGetHis);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLotteryNotify_History, OnGetHis);
     }
 
     private void Start() {
@@ -69,13 +69,13 @@ public class UIGame40HisTrans : MonoBehaviour {
     }
 
     private void OnDestroy() {
-        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobaEventDefineName.GetHis, OnGetHis);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLotteryNotify_History, OnGetHis);
     }
 
     private void Colse()
     {
-        SoundManager.GetInstance().PlayMusicControlSound(LocManager.GetInstance().GetValue(SoundConst.Lottery_CLICK));
-        UIManager.instance.CloseUIForms(FormConst.GAME40_HIS_TRANS);
+        SoundManager.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
+        UIManager.RemovePageByName(UIManager.s_LOTTERY_TRANSCTION_PAGE);
     }
 
     void OnEnable(){
@@ -90,7 +90,7 @@ public class UIGame40HisTrans : MonoBehaviour {
     
     void LastTab()
     {
-        SoundManager.GetInstance().PlayMusicControlSound(LocManager.GetInstance().GetValue(SoundConst.Lottery_CLICK));
+        SoundManager.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         if (curTab > 1)
         {
             curTab--;
@@ -102,7 +102,7 @@ public class UIGame40HisTrans : MonoBehaviour {
 
     void NextTab()
     {
-        SoundManager.GetInstance().PlayMusicControlSound(LocManager.GetInstance().GetValue(SoundConst.Lottery_CLICK));
+        SoundManager.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         if (curTab < allTab)
         {
             curTab++;
@@ -156,16 +156,16 @@ public class UIGame40HisTrans : MonoBehaviour {
 
     public void ReqHis()
     {
-        UIManager.instance.ShowUIForms(FormConst.SUB_LOADING);
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
         string log = JsonUtility.ToJson(new CS_SUBS_QUERY_LOTTERY_HISTORY
         {
-            cmd = (int)CMDDefine.CS_SUBS_QUERY_LOTTERY_HISTORY,
+            cmd = (int)S2C_MSG_CMD.CS_SUBS_QUERY_LOTTERY_HISTORY,
             countryType = 0,
             isBetList = false,
         });
-        NetProxyOBTANO.SendLotteryMsg(log);
-        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobaEventDefineName.GetHis, OnGetHis);
-        GlobalEventNotify.GetInstance().AddEventListener((int)GlobaEventDefineName.GetHis, OnGetHis);
+        Network.SendDataToNetwork(log, false);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLotteryNotify_History, OnGetHis);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLotteryNotify_History, OnGetHis);
     }
     
     

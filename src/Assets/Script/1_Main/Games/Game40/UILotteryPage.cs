@@ -145,6 +145,7 @@ public class UILotteryPage : MonoBehaviour
     public void InitPage(string gameId)
     {
         mGameID = gameId;
+        GameMessageInfo.Register();
         LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(COUNTRY_LIST_EVENT, NotifyHandLottery);
         LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(gameId, -8);
@@ -154,9 +155,9 @@ public class UILotteryPage : MonoBehaviour
     }
     void OnReturnClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         Debug.Log("返回主界面");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SceneType.xs);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
         UILobbyForVerticalReal.GetInstance().OpenLobbyPageForVertical();
     }
 
@@ -164,7 +165,7 @@ public class UILotteryPage : MonoBehaviour
     {
         mNextQueryJeackPotTime = Time.time + QUERY_JEACK_POT_INTERVAL;
         openLeftSecond.Clear();
-        UIManager.GetInstance().ClosePanel(UIWindowNames.UIGame4DLoading);
+        UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
         if (msg.haveCountryTypes.Length > 0)
         {
             for (int i = 0; i < msg.haveCountryTypes.Length; i++)
@@ -231,7 +232,7 @@ public class UILotteryPage : MonoBehaviour
         int m = 0;
         if (!msg.result)
         {
-            GameObject oPanel = UIManager.GetInstance().OpenPanel(UIWindowNames.UITipsPage, false);
+            GameObject oPanel = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (oPanel != null)
             {
                 UITipsPage oTipsPage = oPanel.GetComponent<UITipsPage>();
@@ -239,11 +240,11 @@ public class UILotteryPage : MonoBehaviour
                 {
                     if (int.TryParse(msg.reason, out m))
                     {
-                        oTipsPage.Show(LMMonoSingleton<LocManager>.GetInstance().GetText((LocalKey)int.Parse(msg.reason)), 1.0f);
+                        oTipsPage.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)int.Parse(msg.reason)), 1.0f);
                     }
                     else
                     {
-                        oTipsPage.Show(msg.reason, 1.0f);
+                        oTipsPage.OpenTipsPage(msg.reason, 1.0f);
                     }
                 }
             }
@@ -267,14 +268,14 @@ public class UILotteryPage : MonoBehaviour
     }
     void OnClickCloseChoose()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         choosePage.SetActive(false);
 		choosePageS.SetActive(false);
     }
 
     void NotifyHandLottery(int msgType, object message)
     {
-        LotteryNotifyMsg ShowMsg = (LotteryNotifyMsg)message;
+        GameMessageInfo ShowMsg = (GameMessageInfo)message;
         Debug.Log("显示当前的CMD" + ShowMsg.cmd);
         int sendCmd = ShowMsg.cmd;
         switch (sendCmd)
@@ -288,12 +289,12 @@ public class UILotteryPage : MonoBehaviour
 
     void OnPrizeNumClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
-        GameObject oPrizeNumRP100x = UIManager.GetInstance().OpenPanel(UIWindowNames.UIGame40LotteryNumber, false);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
+        GameObject oPrizeNumRP100x = UIManager.OpenPage(UIManager.s_LOTTERY_NUMBAR_PAGE, false);
         if (oPrizeNumRP100x != null)
         {
-            oPrizeNumRP100x.GetComponent<UIGame40LotteryNumber>().setGameNumber(countryName);
-            oPrizeNumRP100x.GetComponent<UIGame40LotteryNumber>().queryGame(0, false);
+            oPrizeNumRP100x.GetComponent<UIGame40LotteryNumber>().BindCase(countryName);
+            oPrizeNumRP100x.GetComponent<UIGame40LotteryNumber>().SendGameData(0, false);
         }
 
     }
@@ -323,13 +324,13 @@ public class UILotteryPage : MonoBehaviour
     void OnCountryBtnClick(int cttype)
     {
         mCountyrID = cttype;
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         if (gameList[cttype] != null && gameList[cttype].Length > 0)
         {
             ArrayList arr = new ArrayList(gameList[cttype]);
             if (arr.Contains(1) && arr.Contains(2))
             {
-                string content = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalData.KEY_CNTYPETYPEB);
+                string content = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyName.KEY_CNTYPETYPEB);
                 content = content.Replace("{CM}", ",");
                 typeB.transform.Find("Text").GetComponent<Text>().text = content;
 				typeBS.transform.Find("Text").GetComponent<Text>().text = content;
@@ -349,7 +350,7 @@ public class UILotteryPage : MonoBehaviour
                 }
                 else
                     speace4D = -1;
-				UIManager.GetInstance().OpenPanel(UIWindowNames.UIGame4DLoading, false);
+				UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
             }
         }
         LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(mGameID, mCountyrID.ToString(), speace4D == -1 ? 0 : speace4D - 1);
@@ -358,10 +359,10 @@ public class UILotteryPage : MonoBehaviour
 
     void OnCashierClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID||Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            GameObject oPanel = UIManager.GetInstance().OpenPanel(UIWindowNames.UIBankPageForVertical, false);
+            GameObject oPanel = UIManager.OpenPage(UIManager.S_BANK_VERTICAL, false);
             if (oPanel != null)
             {
                 UIBankPageForVertical oBankRP100x = oPanel.GetComponent<UIBankPageForVertical>();
@@ -373,7 +374,7 @@ public class UILotteryPage : MonoBehaviour
         }
         else
         {
-            GameObject oPanel = UIManager.GetInstance().OpenPanel(UIWindowNames.UIBankGartaroPage, false);
+            GameObject oPanel = UIManager.OpenPage(UIManager.S_BANK, false);
             if (oPanel != null)
             {
                 UIBankGartaroPage oBankRP100x = oPanel.GetComponent<UIBankGartaroPage>();
@@ -386,29 +387,29 @@ public class UILotteryPage : MonoBehaviour
     }
     void OnClickTypeA()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));        
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);        
         speace4D = 1;
 		PlayerPrefs.SetInt("Special4D",speace4D);
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(mGameID, mCountyrID.ToString(),speace4D-1);
     }
     void OnClickTypeB()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         speace4D = 2;
 		PlayerPrefs.SetInt("Special4D",speace4D);
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(mGameID, mCountyrID.ToString(), speace4D - 1);
     }
     void OnRulesClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
-        UIManager.GetInstance().OpenPanel(UIWindowNames.UIGame40HowToPlay, false);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
+        UIManager.OpenPage(UIManager.S_LOTTERY_GAMEGUIDE, false);
     }
     void OnBetListClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
 
-        UIManager.GetInstance().OpenPanel(UIWindowNames.UIGame4DLoading, false);
-        GameObject oPanelRP100x = UIManager.GetInstance().OpenPanel(UIWindowNames.UIGame40HisBetList, false);
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
+        GameObject oPanelRP100x = UIManager.OpenPage(UIManager.S_LOTTERY_BETLIST, false);
         if (oPanelRP100x != null)
         {
             oPanelRP100x.GetComponent<UIGame40HisBetList>().SetGameNumber(countryName);
@@ -417,9 +418,9 @@ public class UILotteryPage : MonoBehaviour
     }
     void OnTransactionsClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
 		Debug.Log("银行存取记录");
-        GameObject oBankRecordPage = UIManager.GetInstance().OpenPanel(UIWindowNames.UIBankRecordPage, false);
+        GameObject oBankRecordPage = UIManager.OpenPage(UIManager.S_BANKRECVORD, false);
         if (oBankRecordPage != null)
         {
             UIBankRecordPage oBankRecordRP09x=oBankRecordPage.GetComponent<UIBankRecordPage>();
@@ -428,17 +429,17 @@ public class UILotteryPage : MonoBehaviour
             {
                 GameObject.Destroy(oBankRecordPage.GetComponent<UIWhirlScp>());
             }
-            oBankRecordPage.AddComponent<UIWhirlSet>();
+            oBankRecordPage.AddComponent<UIWhirlScp>();
             if (oBankRecordRP09x != null)
             {
-                oBankRecordRP09x.OpenBankRecordPage(UIBankRecordPageWlClick.eEnterType.Lobby);
+                oBankRecordRP09x.OpenBankRecordPage(UIBankRecordPageWlClick.eWaterType.Lobby);
             }
         }
     }
     void OnMailClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
-        GameObject oMailRP200x = UIManager.GetInstance().OpenPanel(UIWindowNames.UIMailPageForVertical, false);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
+        GameObject oMailRP200x = UIManager.OpenPage(UIManager.S_MAIlPAGE_VERTICAL, false);
         if (oMailRP200x != null)
         {
             UIMailPageForVertical oMailRP09X = oMailRP200x.GetComponent<UIMailPageForVertical>();
@@ -447,7 +448,7 @@ public class UILotteryPage : MonoBehaviour
             {
                 GameObject.Destroy(oMailRP200x.GetComponent<UIWhirlScp>());
             }
-            oMailRP200x.AddComponent<UIWhirlSet>();
+            oMailRP200x.AddComponent<UIWhirlScp>();
             if (oMailRP09X != null)
             {
                 oMailRP09X.ShowMailPage();
@@ -457,16 +458,16 @@ public class UILotteryPage : MonoBehaviour
 
     void OnSettingClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         if (PlayerPrefs.GetInt("Screen") == 1)
         {
             PlayerPrefs.SetInt("Screen", 2);
-            GetComponent<UIWhirlSet>().ToggleWindow(false);
+            GetComponent<UIWhirlScp>().SetMode(UIWhirlScp.WhirlMode.Vertical);
         }
         else
         {
             PlayerPrefs.SetInt("Screen", 1);
-            GetComponent<UIWhirlSet>().ToggleWindow(true);
+            GetComponent<UIWhirlScp>().SetMode(UIWhirlScp.WhirlMode.Horizontal);
         }
     }
 
@@ -497,7 +498,7 @@ public class UILotteryPage : MonoBehaviour
     }
     void Start()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayBg(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByType(OggType.Lottery_LOST_BG), true);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(SoundKey.Lottery_LOST_BG.ToString());
     }
     void OnDestroy()
     {
@@ -666,7 +667,7 @@ public class UILotteryPage : MonoBehaviour
     {
         Debug.Log("发送盒子信息");
         CS_CMD_LOBBY_WORD_GAME temp = new CS_CMD_LOBBY_WORD_GAME();
-        temp.cmd = 109;
+        temp.cmd = (int)S2C_MSG_CMD.CMD_LOBBY_WORD_GAME;
         temp.body = new CS_CMD_LOBBY_WORD_GAME_body();
         temp.body.gameId = "40";
         string tempJson = JsonUtility.ToJson(temp);
@@ -680,14 +681,14 @@ public class UILotteryPage : MonoBehaviour
         string str = msg.word;
         if (string.IsNullOrEmpty(str))
             return;
-        GameObject panel = UIManager.GetInstance().OpenPanel(UIWindowNames.UIMessageBoxPage, false);
+        GameObject panel = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
         if (panel)
         {
             UIMessageBoxPage tempo = panel.GetComponent<UIMessageBoxPage>();
             if (tempo != null)
             {
                 tempo.SetModel(VerticalWrapMode.Overflow);
-                tempo.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocalKey.KEY_GAME6_LOBBY_BOX_TITLE), str, delegate(MessageBoxResult result) { if(result==MessageBoxResult.OK){ UIManager.GetInstance().ClosePanel(UIWindowNames.UIMessageBoxPage); }});
+                tempo.Init(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_LOBBY_BOX_TITLE), str, delegate(MessageBoxResult result) { if(result==MessageBoxResult.OK){ UIManager.RemovePageByName(UIManager.S_MESSAGEBOX); }});
             }
         }
     }
