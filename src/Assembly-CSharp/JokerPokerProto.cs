@@ -7,6 +7,12 @@ public class TableInfo {
     public TableGameStatus gameStatus;
     public string sceneInfo;
     public int gameUniqueId;
+    public int[] betList;
+    public GameOddsUnit[] oddsList;
+    public int iBet;
+    public int[] cardList;
+    public int commonJp;
+    public int commonOnlineJp;
 }
 
 [Serializable]
@@ -31,6 +37,7 @@ public class CS_SUBS_HOLD_CARD {
 
 [Serializable]
 public class SC_SUBS_HOLD_CARD {
+    public int logicSeq;
     public long allPacketJetton;
     public int[] clientHoldSeq;
     public int iBet;
@@ -38,6 +45,64 @@ public class SC_SUBS_HOLD_CARD {
     public int[] cardList;
     public long iWinScore;
     public int winCardType;
+}
+
+// sub 1: the five cards dealt for the bet
+[Serializable]
+public class SC_SUBS_GAME_START {
+    public int logicSeq;
+    public int iBet;
+    public long allPacketJetton;
+    public int[] cardList;
+}
+
+// sub 8: the jackpot values (asked every 10 s); jpType 1 or 2 when the player's last hand won a jackpot
+[Serializable]
+public class SC_SUBS_FLUSH_RESULT {
+    public int commonJp;
+    public int commonOnlineJp;
+    public int jpType;
+    public long addScore;
+    public long mul;
+    public long cardType;
+}
+
+// sub 12: the gamble starts: the dealer's card and the amount at stake
+[Serializable]
+public class SC_SUBS_DEALER_SEND_CARD {
+    public int logicSeq;
+    public int dealerCard;
+    public long gambleAmount;
+}
+
+// sub 13: the gamble's result: the player's card, won or lost, the new stake and balance
+[Serializable]
+public class SC_SUBS_GAMBLE_RESULT {
+    public int logicSeq;
+    public int playerCard;
+    public bool isWin;
+    public long gambleAmount;
+    public long allPacketJetton;
+}
+
+// sub 16: the exchange (win to balance) starts
+[Serializable]
+public class SC_SUBS_START_SWAP {
+    public long swapAmount;
+}
+
+// sub 18: the exchange is done: the new balance
+[Serializable]
+public class SC_SUBS_EXCHANGE {
+    public int logicSeq;
+    public long exchangeJetton;
+    public long allPacketJetton;
+}
+
+// sub 19: the exchange was refused
+[Serializable]
+public class SC_SUBS_CANCEL_EXCHANGE {
+    public string reason;
 }
 
 [Serializable]

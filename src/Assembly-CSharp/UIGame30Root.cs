@@ -108,11 +108,12 @@ public partial class UIGame30Root : MonoBehaviour
 	public void MyStart()
 	{
 		this.IsPlayBGEffectSound = true;
-		LMMonoSingleton<SoundManager>.GetInstance().PlayBGAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_BG), true);
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_GAME_IN));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(AudioPath.FivePoker_BG.ToString());
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_GAME_IN);
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(6, new GlobalEventCallback(this.OnNetMessage));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, new GlobalEventCallback(this.OnReconnected));
-		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, new GlobalEventCallback(this.OnTimeout));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, new GlobalEventCallback(this.OnGameMessage));
+		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, new GlobalEventCallback(this.OnReconnected));
+		CommonProtocol.Register();
 		this.InitHorizontalView();
 		this.InitVerticalView();
 		base.InvokeRepeating("SendJokerpotScore", 10f, 10f);
@@ -121,7 +122,7 @@ public partial class UIGame30Root : MonoBehaviour
 
 	private void SelectOdds(int i)
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_GAME_coinend));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_GAME_coinend);
 		this.myOdds = this.betArry[i];
 		this.changeOdds.transform.parent.Find("TextNum").GetComponent<Text>().text = this.myOdds.ToString();
 		this.changeOddsS.transform.parent.Find("TextNum").GetComponent<Text>().text = this.myOdds.ToString();
@@ -184,14 +185,14 @@ public partial class UIGame30Root : MonoBehaviour
 		this.oddsScrollS.SetActive(false);
 	}
 
-	private void OnWhirl(UIWhirlScp.WhirlDirr n)
+	private void OnWhirl(UIWhirlScp.WhirlMode n)
 	{
-		if (n == UIWhirlScp.WhirlDirr.Horizonta)
+		if (n == UIWhirlScp.WhirlMode.Horizontal)
 		{
 			this.SwitchToHorizontal();
 			return;
 		}
-		if (n == UIWhirlScp.WhirlDirr.Vertical)
+		if (n == UIWhirlScp.WhirlMode.Vertical)
 		{
 			this.SwitchToVertical();
 		}
@@ -226,11 +227,11 @@ public partial class UIGame30Root : MonoBehaviour
 
 	private void ShowBackConfirm()
 	{
-		GameObject gameObject = QiPaiHelper.CreateWindow(QiPaiHelper.GetMessageBoxWindow(), false);
+		GameObject gameObject = UIManager.OpenPage(UIManager.S_MESSAGEBOX, false);
 		UIMessageBoxPage component = gameObject.GetComponent<UIMessageBoxPage>();
 		if (component != null)
 		{
-			component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), new MessageBoxRespHandler(this.OnBackConfirm));
+			component.Init(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), new MessageBoxCallback(this.OnBackConfirm));
 		}
 	}
 
@@ -253,7 +254,7 @@ public partial class UIGame30Root : MonoBehaviour
 	private void OnGambleClose()
 	{
 		Debug.Log("接收Gamble关闭+++++++++++++");
-		QiPaiHelper.CloseWindow(QiPaiHelper.GambleWindowIndex);
+		UIManager.RemovePageByName(UIManager.S_FIVE_JOKER_GAMBLE_PAGE_VERTICAL);
 	}
 
 	private void OnGameMessage(int e, object args)
@@ -288,7 +289,7 @@ public partial class UIGame30Root : MonoBehaviour
 			this.ProcessBetResult(message.scBetResult);
 			return;
 		case 2:
-			this.ProcessHoldCardResult(message.scHoldCardResult);
+			this.OnHoldCardResult(message.scHoldCardResult);
 			return;
 		case 8:
 			this.ProcessFlushResult(message.scFlushResult);
@@ -353,8 +354,8 @@ public partial class UIGame30Root : MonoBehaviour
 		if (body.memberlist.Length > 0)
 		{
 			this.textNameS.text = body.memberlist[0].name;
-			this.textMoneyS.text = MoneyFormat.FormatJetton(body.memberlist[0].jetton);
-			this.headImgS.sprite = QiPaiHelper.GetHeadSprite(int.Parse(this.myPlayer.headId));
+			this.textMoneyS.text = GameDrawGold.NumToStrWithComma(body.memberlist[0].jetton);
+			this.headImgS.sprite = UIManager.GetImageSpriteByAtlas(int.Parse(this.myPlayer.headId));
 		}
 		this.SetCardMaskS(false);
 		this.SetHoldButtonsS(false);
@@ -381,12 +382,12 @@ public partial class UIGame30Root : MonoBehaviour
 
 	private void EnterGamble()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_CLICK));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_CLICK);
 		JokerPokerProto.CS_SUBS_GAME_START cS_SUBS_GAME_START = new JokerPokerProto.CS_SUBS_GAME_START();
 		cS_SUBS_GAME_START.iBet = (int)this.myWinCoin;
 		Debug.Log("进入GAMBLE 发送的钱为:" + this.myWinCoin);
 		string msg = JsonUtility.ToJson(cS_SUBS_GAME_START);
-		QiPaiHelper.SendGameMessage(GameCommand.CMD_GAME_MESSAGE, "30", 12, msg);
+		UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "30", 12, msg);
 	}
 
 	private void HideTestPanel()
@@ -417,13 +418,13 @@ public partial class UIGame30Root : MonoBehaviour
 
 	private void OnExchangeClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_CLICK));
-		QiPaiHelper.CreateWindow(QiPaiHelper.ExchangeWindow, false);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_CLICK);
+		UIManager.OpenPage(UIManager.S_FIVE_JOKER_EXCHANGE_PAGE_VERTICAL, false);
 		JokerPokerProto.CS_SUBS_GAME_START cS_SUBS_GAME_START = new JokerPokerProto.CS_SUBS_GAME_START();
 		cS_SUBS_GAME_START.iBet = (int)this.myWinCoin;
 		Debug.Log("发送刷新钱币的消息");
 		string msg = JsonUtility.ToJson(cS_SUBS_GAME_START);
-		QiPaiHelper.SendGameMessage(GameCommand.CMD_GAME_MESSAGE, "30", 18, msg);
+		UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "30", 18, msg);
 	}
 
 	private void OnSwitchHorizontal()
@@ -436,7 +437,7 @@ public partial class UIGame30Root : MonoBehaviour
 	{
 		if (!this.isDeal && this.myMoney < this.myOdds)
 		{
-			string noMoneyTip = LMMonoSingleton<LocManager>.GetInstance().GetBundleName(BundleKey.KEY_GAME5POKER_BALANCENT);
+			string noMoneyTip = LMMonoSingleton<LocManager>.GetInstance().GetText(Game30LocKey.KEY_GAME5POKER_BALANCENT);
 			this.ShowTip(noMoneyTip);
 			return;
 		}
@@ -451,15 +452,15 @@ public partial class UIGame30Root : MonoBehaviour
 				(this.oddsScroll.transform as RectTransform).DOSizeDelta(new Vector2(143f, 0f), 0.2f, false);
 				this.openOdd = false;
 			}
-			LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_GAME_START));
-			LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_GAME_BET));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_GAME_START);
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_GAME_BET);
 			JokerPokerProto.CS_SUBS_GAME_START gmSpPk = new JokerPokerProto.CS_SUBS_GAME_START();
 			gmSpPk.iBet = this.myOdds;
 			string msg = JsonUtility.ToJson(gmSpPk);
-			QiPaiHelper.SendGameMessage(GameCommand.CMD_GAME_MESSAGE, "30", 1, msg);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "30", 1, msg);
 			return;
 		}
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_CLICK));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_CLICK);
 		JokerPokerProto.CS_SUBS_HOLD_CARD spPk = new JokerPokerProto.CS_SUBS_HOLD_CARD();
 		spPk.holdCardIndexList = this.myCard.ToArray();
 		for (int i = 0; i < this.myCard.Count; i++)
@@ -468,7 +469,7 @@ public partial class UIGame30Root : MonoBehaviour
 		}
 		Debug.Log("一共Hold了" + this.myCard.Count);
 		string msg2 = JsonUtility.ToJson(spPk);
-		QiPaiHelper.SendGameMessage(GameCommand.CMD_GAME_MESSAGE, "30", 2, msg2);
+		UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "30", 2, msg2);
 	}
 
 	private void OnTestCardClick(int value)
@@ -520,8 +521,8 @@ public partial class UIGame30Root : MonoBehaviour
 				this.mLogicSeq
 			}));
 			this.mLogicSeq = -1;
-			ServerLogic.SetRevertTime(Time.realtimeSinceStartup + 2f);
-			ServerLogic.StartRevert();
+			Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+			Network.RequestRevertGame();
 			return true;
 		}
 		this.mLogicSeq = logicSeq;
@@ -547,8 +548,8 @@ public partial class UIGame30Root : MonoBehaviour
 				this.mLogicSeq
 			}));
 			this.mLogicSeq = -1;
-			ServerLogic.SetRevertTime(Time.realtimeSinceStartup + 2f);
-			ServerLogic.StartRevert();
+			Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
+			Network.RequestRevertGame();
 			return true;
 		}
 		this.mLogicSeq = logicSeq;
@@ -578,12 +579,12 @@ public partial class UIGame30Root : MonoBehaviour
 		switch (jpType)
 		{
 		case 1:
-			LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_Fulsh));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_Fulsh);
 			base.StartCoroutine(this.winBigBouns.ShowBouns(addScore.ToString()));
 			base.StartCoroutine(this.winBigBounsS.ShowBouns(addScore.ToString()));
 			break;
 		case 2:
-			LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_Bouns));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_Bouns);
 			base.StartCoroutine(this.winBigBouns.ShowBouns(addScore.ToString()));
 			base.StartCoroutine(this.winBigBounsS.ShowBouns(addScore.ToString()));
 			break;
@@ -598,11 +599,11 @@ public partial class UIGame30Root : MonoBehaviour
 		if (open && this.state == UIGame30Root.State.none)
 		{
 			this.changeOddsS.onClick.AddListener(new UnityAction(this.ToggleOddsScrollS));
-			this.maxOddsS.onClick.AddListener(new UnityAction(this.OnMaxOddsClickS));
+			this.maxOddsS.onClick.AddListener(new UnityAction(this.SelectMaxOdds));
 			return;
 		}
 		this.changeOddsS.onClick.RemoveListener(new UnityAction(this.ToggleOddsScrollS));
-		this.maxOddsS.onClick.RemoveListener(new UnityAction(this.OnMaxOddsClickS));
+		this.maxOddsS.onClick.RemoveListener(new UnityAction(this.SelectMaxOdds));
 	}
 
 	internal void PlayCardTypeAudio(int a)
@@ -636,7 +637,7 @@ public partial class UIGame30Root : MonoBehaviour
 
 	private void ToggleOddsScroll()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_CLICK));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_CLICK);
 		if (!this.openOdd)
 		{
 			this.oddsScroll.SetActive(true);
@@ -661,19 +662,19 @@ public partial class UIGame30Root : MonoBehaviour
 		{
 			if (this.mEffectAudioSource.isPlaying)
 			{
-				if (LMMonoSingleton<SoundManager>.GetInstance().EffectIsPlaying())
+				if (LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm())
 				{
-					LMMonoSingleton<SoundManager>.GetInstance().StopBGAudioEffect();
+					LMMonoSingleton<SoundManager>.GetInstance().PauseBgm();
 				}
 			}
-			else if (!LMMonoSingleton<SoundManager>.GetInstance().EffectIsPlaying())
+			else if (!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm())
 			{
-				LMMonoSingleton<SoundManager>.GetInstance().PlayBGAudioEffect();
+				LMMonoSingleton<SoundManager>.GetInstance().ResumeBgm();
 			}
 		}
-		else if (!LMMonoSingleton<SoundManager>.GetInstance().EffectIsPlaying())
+		else if (!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm())
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayBGAudioEffect();
+			LMMonoSingleton<SoundManager>.GetInstance().ResumeBgm();
 		}
 	}
 
@@ -698,7 +699,7 @@ public partial class UIGame30Root : MonoBehaviour
 
 	private void SelectMaxOdds()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlayEffectAudioClip(LMMonoSingleton<LocManager>.GetInstance().GetAudioClipByPath(AudioPath.FivePoker_GAME_coinend));
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioPath.FivePoker_GAME_coinend);
 		this.SelectOddsS(this.betArry.Count - 1);
 		this.SelectOdds(this.betArry.Count - 1);
 		this.openOdd = true;

@@ -24,6 +24,7 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
         enLotteryNotify_LobbyWord = 26,
         enLotteryNotify_WinNumber = 43,
         enLotteryNotify_History = 44,
+        Gaming30HitoryDetail = 45,
     }
 
     private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();

@@ -89,7 +89,7 @@ public class UIGame30HistoryPage : MonoBehaviour
 
     private void OnDestroy()
     {
-        GlobalEventNotify.GetInstance().RemoveEventListener((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.Gaming30HitoryDetail, OnReceiveHistroyData);
     }
 
     private void Update()
@@ -108,7 +108,7 @@ public class UIGame30HistoryPage : MonoBehaviour
     private void OnCloseButtonClicked()
     {
         Debug.Log("退出页面");
-        UIManager.Instance.CloseUI(UINameConst.UIGame30HistoryPage);
+        UIManager.RemovePageByName(UIManager.s_UIGame30RecordPage_Path);
     }
     private void OnLeftButtonClicked(int i)
     {
@@ -166,8 +166,8 @@ public class UIGame30HistoryPage : MonoBehaviour
 
         mPlayerNameText.text = his.PlayerName;
         mTypeText.text = "Tipe: " + cardType[his.type-6];
-        mBetText.text = "Bet: " + Global.GetMethodGlobal().GetStringLan(his.bet);
-        mScoreText.text = "Score: " + Global.GetMethodGlobal().GetStringLan(his.Score);
+        mBetText.text = "Bet: " + GameDrawGold.NumToStrWithComma(his.bet);
+        mScoreText.text = "Score: " + GameDrawGold.NumToStrWithComma(his.Score);
         mDateText.text = "Date: " + his.Date;
         mPeriodeText.text = "P: " + his.periode;
         mPeriodeText.gameObject.SetActive(his.periode==0 ? false : true);
@@ -183,9 +183,9 @@ public class UIGame30HistoryPage : MonoBehaviour
 
     public void ReqHistoryData(int roomId)
     {
-        UIManager.Instance.OpenUI(UINameConst.UILoadAnim, false);
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
         ClientProto.CS_CMD_SINGLG_GAME_GLOBAL_MSG data = new ClientProto.CS_CMD_SINGLG_GAME_GLOBAL_MSG();
-        data.cmd = 302;
+        data.cmd = (int)S2C_MSG_CMD.CMD_SINGLG_GAME_GLOBAL_MSG;
         data.body = new ClientProto.
             CS_CMD_SINGLG_GAME_GLOBAL_MSG_body();
         data.body.gameId = "30";
@@ -199,14 +199,14 @@ public class UIGame30HistoryPage : MonoBehaviour
 
         Network.SendDataToNetwork(json, false);
 
-        GlobalEventNotify.GetInstance().RemoveEventListener((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
-        GlobalEventNotify.GetInstance().AddEventListener((int)NotifyType.Gaming30HitoryDetail, OnReceiveHistroyData);
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.Gaming30HitoryDetail, OnReceiveHistroyData);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.Gaming30HitoryDetail, OnReceiveHistroyData);
     }
 
 
     private void OnReceiveHistroyData(int type, object e)
     {
-        UIManager.Instance.CloseUI(UINameConst.UILoadAnim);
+        UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
         JokerPokerProto.SC_SUBS_QUERY_ROOM_HISTROY_DETAIL gameDate = (JokerPokerProto.SC_SUBS_QUERY_ROOM_HISTROY_DETAIL)e;
 

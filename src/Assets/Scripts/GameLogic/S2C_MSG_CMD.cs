@@ -47,4 +47,6 @@ public enum S2C_MSG_CMD
 	CMD_WIN_NUMBER_LOTTERY = 107,
 	CS_SUBS_QUERY_LOTTERY_HISTORY = 108,
 	CMD_LOBBY_WORD_GAME = 109,
+	// game 30 (Joker poker): the room's big-win history is asked and answered as a single-game global message (the code)
+	CMD_SINGLG_GAME_GLOBAL_MSG = 302,
 }
