@@ -26,6 +26,10 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
         enLobbyNotify_RemoveOtherTypeInfo = 66,
         PurchaseFinish = 70,
         RefreshPlayerInfo = 3,
+        enLotteryNotify_LobbyWord = 26,
+        enLotteryNotify_WinNumber = 43,
+        enLotteryNotify_History = 44,
+        Gaming30HitoryDetail = 45,
     }
 
     private Dictionary<int, GlobalEventCallback> mListeners = new Dictionary<int, GlobalEventCallback>();

@@ -53,5 +53,9 @@ public enum S2C_MSG_CMD
 	// the Point game's jackpot pool query (number chosen)
 	CMD_QUERY_JACKPOT = 217,
 	CMD_LOBBY_WORD_GAME = 109,
+	// game 40 (4D lottery), in the lobby: winning numbers 107 (the code), the bet/transaction history (chosen), the game's lobby box text 109 (the code)
+	CMD_WIN_NUMBER_LOTTERY = 107,
+	CS_SUBS_QUERY_LOTTERY_HISTORY = 108,
+	// game 30 (Joker poker): the room's big-win history is asked and answered as a single-game global message (the code)
 	CMD_SINGLG_GAME_GLOBAL_MSG = 302,
 }
