@@ -11,11 +11,11 @@ public class UIGame30JokerpotBouns : MonoBehaviour
 
     public void SetLocalBounsText(int value)
     {
-        localText.text = GameDrawGold.NumToStrWithComma(value);
+        localText.text = StringUtils.FormatBalanceStr(value);
     }
 
     public void SetOnlineBounsText(int value)
     {
-        onlineText.text = GameDrawGold.NumToStrWithComma(value);
+        onlineText.text = StringUtils.FormatBalanceStr(value);
     }
 }

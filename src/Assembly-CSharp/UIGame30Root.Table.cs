@@ -221,7 +221,7 @@ public partial class UIGame30Root
 		{
 			SetRatio(tableInfo.oddsList);
 		}
-		textMoney.text = GameDrawGold.NumToStrWithComma(myMoney);
+		textMoney.text = StringUtils.FormatBalanceStr(myMoney);
 		changeOdds.transform.parent.Find("TextNum").GetComponent<Text>().text = myOdds.ToString();
 		for (int i = 0; i < cardTypeOdds.Length && i < Ratio.Length; i++)
 		{
@@ -386,7 +386,7 @@ public partial class UIGame30Root
 		myPlayer.gambleAmount = data.gambleAmount;
 		myWinCoin = data.gambleAmount;
 		myPlayer.allPacketJetton = data.allPacketJetton;
-		textWin.text = GameDrawGold.NumToStrWithComma(myWinCoin);
+		textWin.text = StringUtils.FormatBalanceStr(myWinCoin);
 		textWinS.text = textWin.text;
 		if (!data.isWin)
 		{
@@ -553,7 +553,7 @@ public partial class UIGame30Root
 			myMoney = target;
 		}
 		long shown = from;
-		DOTween.To(() => shown, v => { shown = v; text.text = GameDrawGold.NumToStrWithComma(v); }, target, duration < 0f ? (isWin ? 1.5f : 0.5f) : duration).SetDelay(delay);
+		DOTween.To(() => shown, v => { shown = v; text.text = StringUtils.FormatBalanceStr(v); }, target, duration < 0f ? (isWin ? 1.5f : 0.5f) : duration).SetDelay(delay);
 	}
 
 	private void PlayWinAudio(AudioClip clip)
@@ -637,7 +637,7 @@ public partial class UIGame30Root
 	// the vertical layout shows the table as the server holds it (the cards dealt and waiting for the draw)
 	private void RestoreTableS(JokerPokerProto.TableInfo tableInfo, TableGameStatus gameStatus)
 	{
-		textMoneyS.text = GameDrawGold.NumToStrWithComma(myMoney);
+		textMoneyS.text = StringUtils.FormatBalanceStr(myMoney);
 		if (gameStatus == TableGameStatus.WaitHold && tableInfo.cardList != null)
 		{
 			ShowCards(fiveHoldS, tableInfo.cardList);

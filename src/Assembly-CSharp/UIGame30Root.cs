@@ -354,7 +354,7 @@ public partial class UIGame30Root : MonoBehaviour
 		if (body.memberlist.Length > 0)
 		{
 			this.textNameS.text = body.memberlist[0].name;
-			this.textMoneyS.text = GameDrawGold.NumToStrWithComma(body.memberlist[0].jetton);
+			this.textMoneyS.text = StringUtils.FormatBalanceStr(body.memberlist[0].jetton);
 			this.headImgS.sprite = UIManager.GetImageSpriteByAtlas(int.Parse(this.myPlayer.headId));
 		}
 		this.SetCardMaskS(false);

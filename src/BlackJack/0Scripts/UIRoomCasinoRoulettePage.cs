@@ -387,7 +387,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
             var comp = bankRecord.GetComponent<UIBankRecordPage>();
             if (comp != null)
             {
-                comp.SetOpenPath(UIBankRecordPageWlClick.eWaterType.NumberGame);
+                comp.OpenBankRecordPage(UIBankRecordPageWlClick.eWaterType.NumberGame);
             }
         }
     }

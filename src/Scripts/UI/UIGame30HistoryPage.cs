@@ -166,8 +166,8 @@ public class UIGame30HistoryPage : MonoBehaviour
 
         mPlayerNameText.text = his.PlayerName;
         mTypeText.text = "Tipe: " + cardType[his.type-6];
-        mBetText.text = "Bet: " + GameDrawGold.NumToStrWithComma(his.bet);
-        mScoreText.text = "Score: " + GameDrawGold.NumToStrWithComma(his.Score);
+        mBetText.text = "Bet: " + StringUtils.FormatBalanceStr(his.bet);
+        mScoreText.text = "Score: " + StringUtils.FormatBalanceStr(his.Score);
         mDateText.text = "Date: " + his.Date;
         mPeriodeText.text = "P: " + his.periode;
         mPeriodeText.gameObject.SetActive(his.periode==0 ? false : true);

@@ -17,8 +17,8 @@ public class UIGame40HisTransItem : MonoBehaviour {
         txtDate.text = item.dateStr;
         txtCountry.text = item.countryName;
         txtNumber.text = item.betNumber;
-        txtBet.text = GameDrawGold.NumToStrWithComma(item.betJetton);
-        txtWin.text = GameDrawGold.NumToStrWithComma(item.winJetton);
+        txtBet.text = StringUtils.FormatBalanceStr(item.betJetton);
+        txtWin.text = StringUtils.FormatBalanceStr(item.winJetton);
         txtStatus.text = item.status;
     }
 }

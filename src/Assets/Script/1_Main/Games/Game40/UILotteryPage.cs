@@ -157,8 +157,8 @@ public class UILotteryPage : MonoBehaviour
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
         Debug.Log("返回主界面");
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound_path.COMMON_CLOSE);
-        UILobbyForVerticalReal.GetInstance().OpenLobbyPageForVertical();
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLOSE);
+        UILobby.GetInstance().OpenLobbyPage();
     }
 
     void DealQueryCountryListMsg(SC_SUBS_QUERY_COUNTRYLIST msg)

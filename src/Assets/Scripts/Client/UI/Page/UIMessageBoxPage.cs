@@ -46,6 +46,11 @@ public class UIMessageBoxPage : MonoBehaviour
         mCallback = callback;
     }
 
+    public void SetModel(VerticalWrapMode contentOverflow)
+    {
+        mContentText.verticalOverflow = contentOverflow;
+    }
+
     void OnClickOk()
     {
         if (mCallback != null)

@@ -760,7 +760,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             UIBankRecordPage uiBankRecordPage = uiBankRecordPageGo.GetComponent<UIBankRecordPage>();
             if (uiBankRecordPage != null)
             {
-                uiBankRecordPage.SetOpenPath(UIBankRecordPageWlClick.eWaterType.Lobby);
+                uiBankRecordPage.OpenBankRecordPage(UIBankRecordPageWlClick.eWaterType.Lobby);
             }
         }
     }
