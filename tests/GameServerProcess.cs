@@ -4,16 +4,21 @@ using System.IO;
 using System.Net.Http;
 using System.Threading;
 
-/// The game-server stand-in as a process on this machine; the program finds it through PROGRAM_SERVER_URL.
+/// The game-server stand-in as a process on this machine, on one port for the whole test run (the program keeps the
+/// first address it is given); PROGRAM_SERVER_URL points the program at it.
 public sealed class GameServerProcess : IDisposable
 {
-    static int nextPort = 18090 + Environment.ProcessId % 500 * 10;
-    readonly Process process;
-    public int Port { get; }
+    public static readonly int Port = 18090 + Environment.ProcessId % 500 * 10;
+    Process process;
 
     public GameServerProcess()
     {
-        Port = Interlocked.Increment(ref nextPort);
+        Environment.SetEnvironmentVariable("PROGRAM_SERVER_URL", $"http://127.0.0.1:{Port}/server.dat");
+        Start();
+    }
+
+    public void Start()
+    {
         string root = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
         string dll = Path.Combine(root, "stubs/GameServer/bin/Debug/net10.0/GameServer.dll");
         process = Process.Start(new ProcessStartInfo("dotnet", $"\"{dll}\" {Port}")
@@ -22,10 +27,9 @@ public sealed class GameServerProcess : IDisposable
             RedirectStandardError = true,
             UseShellExecute = false,
         });
-        process.OutputDataReceived += (s, e) => { if (e.Data != null) Console.WriteLine("[server] " + e.Data); };
+        process.OutputDataReceived += (s, e) => { };
         process.BeginOutputReadLine();
         process.BeginErrorReadLine();
-        Environment.SetEnvironmentVariable("PROGRAM_SERVER_URL", $"http://127.0.0.1:{Port}/server.dat");
         using var http = new HttpClient();
         for (int i = 0; i < 100; i++)
         {
@@ -35,9 +39,12 @@ public sealed class GameServerProcess : IDisposable
         throw new InvalidOperationException("the game-server stand-in did not start");
     }
 
-    public void Dispose()
+    public void Stop()
     {
         if (!process.HasExited) process.Kill(true);
+        process.WaitForExit();
         process.Dispose();
     }
+
+    public void Dispose() => Stop();
 }

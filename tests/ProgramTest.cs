@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[CollectionDefinition("program")]
+public class ProgramCollection : ICollectionFixture<GameServerProcess> { }
+
+/// A test of the program from its start: the scene objects the host makes, Boot, and frames with the server stand-in.
+[Collection("program")]
+public abstract class ProgramTest : SceneTest
+{
+    readonly List<string> log = new List<string>();
+
+    protected ProgramTest()
+    {
+        Network.byn();
+        Network.bfo = false;
+        Network.byq();
+        Application.logMessageReceived += OnLog;
+    }
+
+    public override void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        base.Dispose();
+    }
+
+    void OnLog(string text, string stack, LogType type)
+    {
+        lock (log) log.Add(text);
+    }
+
+    protected int Logged(string part)
+    {
+        lock (log) return log.FindAll(l => l.Contains(part)).Count;
+    }
+
+    protected int LogIndex(string part)
+    {
+        lock (log) return log.FindIndex(l => l.Contains(part));
+    }
+
+    /// The host's part: the scene objects the code finds by name, and Boot.
+    protected static Boot StartProgram()
+    {
+        var singletonRoot = new GameObject("MonoSingletonRoot");
+        for (int i = 0; i < 3; i++) singletonRoot.AddComponent<AudioSource>();
+        new GameObject("DyUIRoot");
+        new GameObject("Camera").AddComponent<Camera>();
+        return new GameObject("Boot").AddComponent<Boot>();
+    }
+
+    /// Frames until the condition holds, the server's answers arriving meanwhile; false when the seconds run out.
+    protected static bool Until(Func<bool> condition, float seconds)
+    {
+        float end = Time.time + seconds;
+        while (!condition())
+        {
+            if (Time.time >= end) return false;
+            EngineLoop.Step();
+            Thread.Sleep(3);
+        }
+        return true;
+    }
+
+    protected static void Wait(float seconds) => Until(() => false, seconds);
+
+    protected static bool TopPageIs(string path) => UIManager.GetCurTopPageName() == path;
+}
