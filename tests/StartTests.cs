@@ -1,0 +1,138 @@
+using System.Reflection;
+using Firebase.Messaging;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class StartTests : ProgramTest
+{
+    readonly GameServerProcess server;
+
+    public StartTests(GameServerProcess server) { this.server = server; }
+
+    static Text Child(GameObject page, string name) => page.transform.Find(name).GetComponent<Text>();
+
+    [Fact]
+    public void StartGoesThroughItsStatesToTheLoginPageAndKeepsTheHeartbeat()
+    {
+        StartProgram();
+        Assert.True(Until(() => TopPageIs(UIManager.S_LOGINPAGE), 30f));
+        Assert.True(LogIndex("Enter state CStateLogo") < LogIndex("Enter state CStateDownload"));
+        Assert.True(LogIndex("Enter state CStateDownload") < LogIndex("Enter state CStateLogin"));
+        Assert.Equal("1.0.218p", Child(UIManager.GetCurTopPage(), "mVersionText").text);
+        int heartbeats = Logged("\"cmd\":50");
+        Wait(10f);
+        Assert.InRange(Logged("\"cmd\":50") - heartbeats, 3, 5);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    void LogIn()
+    {
+        Assert.True(Until(() => TopPageIs(UIManager.S_LOGINPAGE), 30f));
+        GameObject page = UIManager.GetCurTopPage();
+        page.transform.Find("mUserNameInputField").GetComponent<InputField>().text = "test01";
+        page.transform.Find("mPasswordInputField").GetComponent<InputField>().text = "123456";
+        page.transform.Find("mLoginButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+
+    [Fact]
+    public void ALostServerIsTriedAgainEveryThreeSecondsAndTheReconnectLogsIn()
+    {
+        StartProgram();
+        LogIn();
+        server.Stop();
+        try
+        {
+            Assert.True(Until(() => TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
+            int tries = Logged("strUrl:");
+            Wait(6.5f);
+            Assert.InRange(Logged("strUrl:") - tries, 2, 3);
+        }
+        finally
+        {
+            server.Start();
+        }
+        Assert.True(Until(() => Logged("\"cmd\":52") > 0, 10f));
+    }
+
+    [Fact]
+    public void ThreeFailedTriesGoBackToTheLoginWithTheReason()
+    {
+        StartProgram();
+        LogIn();
+        server.Stop();
+        try
+        {
+            Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateLogin", 30f));
+            Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE), LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason);
+            Assert.Equal(4, Logged("strUrl:"));
+        }
+        finally
+        {
+            server.Start();
+        }
+    }
+
+    [Fact]
+    public void APushMessageOpensTheNotificationPage()
+    {
+        StartProgram();
+        Frames(2);
+        FirebaseMessaging.RaiseMessageReceived("/topics/alluser", "Double coins tonight");
+        Assert.True(TopPageIs(UIManager.S_FULLSCREENMSG_BURMESE));
+        Assert.Equal("Double coins tonight", Child(UIManager.GetCurTopPage(), "mContentText").text);
+    }
+
+    [Fact]
+    public void TipsWaitAndMessageBoxPagesShowTheirTextAndClose()
+    {
+        StartProgram();
+        Assert.True(Until(() => TopPageIs(UIManager.S_LOGINPAGE), 30f));
+        GameManager.Show_Msg("Saved", GameManager.ENUM_SHOW_TYPE.enType_Box);
+        GameObject box = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
+        Assert.Equal("Saved", Child(box, "mContentText").text);
+        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Frames(1);
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+
+        GameManager.Show_Msg("Welcome", GameManager.ENUM_SHOW_TYPE.enType_Tip);
+        Assert.Equal("Welcome", Child(UIManager.GetCurTopPage(), "mContentText").text);
+        EngineLoop.Run(1.2f);
+        Assert.True(TopPageIs(UIManager.S_LOGINPAGE));
+
+        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
+        EngineLoop.Run(7.5f);
+        Assert.True(TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO));
+        EngineLoop.Run(1f);
+        Assert.True(TopPageIs(UIManager.S_LOGINPAGE));
+    }
+}
+
+public class DispatcherTests : ProgramTest
+{
+    static void Receive(string json) =>
+        typeof(Network).GetMethod("bzc", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { json });
+
+    [Fact]
+    public void EachCmdGoesToItsHandlerAndGameMessagesByGameAndSubcmd()
+    {
+        string got = null;
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_QUERY_RULES_NEWS, m => got = "rules " + m.msg);
+        Network.byx("7", 10, m => got = "game7/10");
+        Receive("{\"cmd\":66,\"body\":{\"content\":\"x\"}}");
+        Assert.Equal("rules {\"cmd\":66,\"body\":{\"content\":\"x\"}}", got);
+        Receive("{\"cmd\":31,\"gameid\":\"7\",\"subcmd\":10,\"body\":{\"privatedata\":\"{}\"}}");
+        Assert.Equal("game7/10", got);
+        got = null;
+        Receive("{\"cmd\":31,\"gameid\":\"7\",\"subcmd\":11,\"body\":{\"privatedata\":\"{}\"}}");
+        Receive("{\"cmd\":999}");
+        Assert.Null(got);
+        Network.byp();
+        Receive("{\"cmd\":66,\"body\":{}}");
+        Network.byp();
+        Assert.Null(got);
+        Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_QUERY_RULES_NEWS, null);
+    }
+}
