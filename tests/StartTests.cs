@@ -36,18 +36,32 @@ public class StartTests : ProgramTest
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
 
+    int failedConnects;
+
+    void CountFailedConnect(string error)
+    {
+        if (!string.IsNullOrEmpty(error)) failedConnects++;
+    }
+
+    public override void Dispose()
+    {
+        GoogleMLKitTranslate.DownloadSuccess -= CountFailedConnect;
+        base.Dispose();
+    }
+
     [Fact]
     public void ALostServerIsTriedAgainEveryThreeSecondsAndTheReconnectLogsIn()
     {
         StartProgram();
         LogIn();
+        GoogleMLKitTranslate.DownloadSuccess += CountFailedConnect;
         server.Stop();
         try
         {
             Assert.True(Until(() => TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
-            int tries = Logged("strUrl:");
+            Assert.True(Until(() => failedConnects == 1, 2f));
             Wait(6.5f);
-            Assert.InRange(Logged("strUrl:") - tries, 2, 3);
+            Assert.Equal(3, failedConnects);
         }
         finally
         {
@@ -61,12 +75,13 @@ public class StartTests : ProgramTest
     {
         StartProgram();
         LogIn();
+        GoogleMLKitTranslate.DownloadSuccess += CountFailedConnect;
         server.Stop();
         try
         {
             Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateLogin", 30f));
             Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE), LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason);
-            Assert.Equal(4, Logged("strUrl:"));
+            Assert.Equal(3, failedConnects);
         }
         finally
         {
