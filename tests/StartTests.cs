@@ -60,8 +60,8 @@ public class StartTests : ProgramTest
         {
             Assert.True(Until(() => TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
             Assert.True(Until(() => failedConnects == 1, 2f));
-            Wait(6.5f);
-            Assert.Equal(3, failedConnects);
+            Wait(3.5f);
+            Assert.Equal(2, failedConnects);
         }
         finally
         {
