@@ -180,7 +180,7 @@ public class UIHistoryPage : MonoBehaviour
         for (int i = 0; i < tmpPokerList.Length; i++)
         {
             mPublicPokerArray[i].gameObject.SetActive(true);
-            mPublicPokerArray[i].sprite = TexasPokerData.GetTexasPokerSpByIndex(tmpPokerList[i]);
+            mPublicPokerArray[i].sprite = CardSpriteManager.getSpriteByIndex(tmpPokerList[i]);
         }
         List < UIGame4Player > iGame4PlayersList = new List<UIGame4Player>();
         int iFirstSeatRelative = DradevikIFirstRelative(historyInfo.selfChair, mxPlayer);
@@ -233,7 +233,7 @@ public class UIHistoryPage : MonoBehaviour
             {
                 Debug.LogError("memList:" + i + ":" + memList[i].iChairId + ":" + iGame4PlayersList.Count);
                 Debug.LogError("memList:" + iGame4PlayersList[memList[i].iChairId] + ":" + memList.Length);
-                iGame4PlayersList[memList[i].iChairId].ShowPlayerInfoByHHistory(memList[i], (memList[i].iChairId == historyInfo.Button));
+                iGame4PlayersList[memList[i].iChairId].ShowHandCards(memList[i], (memList[i].iChairId == historyInfo.Button));
             }
         }        
     }

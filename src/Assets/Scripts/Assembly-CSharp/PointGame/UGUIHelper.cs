@@ -57,12 +57,12 @@ namespace PointGame
 
 		public static void CloseParenPage(GameObject callPage)
 		{
-			UGUIPopUpManager.Remove(callPage.name);
+			UIManager.RemovePageByName(callPage.name);
 		}
 
 		public static void CloseAndActiveParenPage(GameObject callPage)
 		{
-			UGUIPopUpManager.Remove(callPage.name);
+			UIManager.RemovePageByName(callPage.name);
 		}
 
 		public GameObject GetTopTipPagePrefab()
@@ -77,7 +77,7 @@ namespace PointGame
 
 		public static GameObject ShowPrefab(GameObject prefab)
 		{
-			return UGUIPopUpManager.Show(prefab);
+			return UIManager.ShowPageByObj(prefab);
 		}
 
 		public GameObject GetRulePagePrefab()
@@ -107,7 +107,7 @@ namespace PointGame
 
 		public static GameObject ShowPopUpPrefab(GameObject prefab)
 		{
-			return UGUIPopUpManager.Show(prefab);
+			return UIManager.ShowPageByObj(prefab);
 		}
 
 		public GameObject GetConfirmPrefab()

@@ -137,9 +137,9 @@ public class UIBroadcastForVertical : MonoBehaviour
             string[] strGames = content.Split('`');
             if (strGames.Length > 1)
             {
-                if (Evrolia.UIGame17Root.GetInstance() != null)
+                if (Evrolia.UIGame17Root.idm() != null)
                 {
-                    Evrolia.UIGame17Root.GetInstance().SetCB(strGames[0]);
+                    Evrolia.UIGame17Root.idm().SetCB(strGames[0]);
                 }
                 content = strGames[1];
             }
