@@ -31,7 +31,7 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
     private string mRoomID = string.Empty;
 
     private RoomType mRoomtype = RoomType.enRoomType_Smallest;
-    public UIRoomBanderSaKongPage.FixRoomInfo mFixRoomInfo;
+    public ClientProto.FixRoomInfo mFixRoomInfo;
     private int mCurId = 0;
     private void Start()
     {
@@ -42,19 +42,19 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
     /// </summary>
     /// <param name="gameID">游戏ID</param>
     /// <param name="info">协议数据</param>
-    public void InitRoom(string gameID, UIRoomBanderSaKongPage.FixRoomInfo info, int tableid)
+    public void InitRoom(string gameID, ClientProto.FixRoomInfo info, int tableid)
     {
         
         mFixRoomInfo = info;
         mGameID = gameID;
         mRoomID = info.roomId;
-        mRoomtype = (RoomType)info.roomLevel;
+        mRoomtype = (RoomType)info.roomtype;
         this.gameObject.transform.localScale = new Vector3(1, 1, 1);
         int roomNo = int.Parse(mRoomID.Substring(2));
         string roomNoStr = string.Empty;
         roomNoStr = mRoomID;
         mTableText.text = roomNoStr;
-        mTableMemberCountText.text = info.curPlaryNum + "/" + info.maxPlayerNum;
+        mTableMemberCountText.text = info.iCurNumber + "/" + info.iMaxNumber;
         if (tableid % 2 == 0)
         {
             transform.GetComponent<Image>().sprite = btnList[0];
@@ -64,16 +64,16 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
             transform.GetComponent<Image>().sprite = btnList[1];
         }
 
-        mBounderText.text = StringUtils.FormatBalanceStr(info.bounderInning);
-        mMinText.text = StringUtils.ShortFormatMoneyStr(info.minCarryNum, 1);
-        mMaxText.text = StringUtils.ShortFormatMoneyStr(info.maxCarryNum, 1);
-        if (info.bounderInning > 10000000)
+        mBounderText.text = StringUtils.FormatBalanceStr(info.bounder);
+        mMinText.text = StringUtils.ShortFormatMoneyStr(info.minCoin, 1);
+        mMaxText.text = StringUtils.ShortFormatMoneyStr(info.maxCoin, 1);
+        if (info.bounder > 10000000)
         {
             mMinText.fontSize = 14;
             mMaxText.fontSize = 14;
             mBounderText.fontSize = 14;
         }
-        else if (info.minCarryNum > 1000000 || info.maxCarryNum > 1000000 || info.bounderInning > 1000000)
+        else if (info.minCoin > 1000000 || info.maxCoin > 1000000 || info.bounder > 1000000)
         {
             mMinText.fontSize = 16;
             mMaxText.fontSize = 16;
@@ -87,18 +87,18 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
         }
     }
 
-    public void InitMyRoom(string gameID, UIRoomBanderSaKongPage.FixRoomInfo info, int tableid )
+    public void InitMyRoom(string gameID, ClientProto.FixRoomInfo info, int tableid )
     {
         mFixRoomInfo = info;
         mGameID = gameID;
         mRoomID = info.roomId;
-        mRoomtype = (RoomType)info.roomLevel;
+        mRoomtype = (RoomType)info.roomtype;
         this.gameObject.transform.localScale = new Vector3(1, 1, 1);
         int roomNo = int.Parse(mRoomID.Substring(2));
         string roomNoStr = string.Empty;
         roomNoStr = mRoomID;
         mTableText.text = roomNoStr;
-        mTableMemberCountText.text = info.curPlaryNum + "/" + info.maxPlayerNum;
+        mTableMemberCountText.text = info.iCurNumber + "/" + info.iMaxNumber;
         if (tableid % 2 == 0)
         {
             transform.GetComponent<Image>().sprite = btnList[0];
@@ -108,16 +108,16 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
             transform.GetComponent<Image>().sprite = btnList[1];
         }
 
-        mBounderText.text = StringUtils.FormatBalanceStr(info.bounderInning);
-        mMinText.text = StringUtils.ShortFormatMoneyStr(info.minCarryNum, 1);
-        mMaxText.text = StringUtils.ShortFormatMoneyStr(info.maxCarryNum, 1);
-        if (info.bounderInning > 10000000)
+        mBounderText.text = StringUtils.FormatBalanceStr(info.bounder);
+        mMinText.text = StringUtils.ShortFormatMoneyStr(info.minCoin, 1);
+        mMaxText.text = StringUtils.ShortFormatMoneyStr(info.maxCoin, 1);
+        if (info.bounder > 10000000)
         {
             mMinText.fontSize = 14;
             mMaxText.fontSize = 14;
             mBounderText.fontSize = 14;
         }
-        else if (info.minCarryNum > 1000000 || info.maxCarryNum > 1000000 || info.bounderInning > 1000000)
+        else if (info.minCoin > 1000000 || info.maxCoin > 1000000 || info.bounder > 1000000)
         {
             mMinText.fontSize = 16;
             mMaxText.fontSize = 16;
@@ -144,7 +144,7 @@ public class UIRoomBanderSaKongPageItem : MonoBehaviour
     {
         if (mFixRoomInfo != null)
         {
-            mTableMemberCountText.text = mFixRoomInfo.curPlaryNum + "/" + mFixRoomInfo.maxPlayerNum;
+            mTableMemberCountText.text = mFixRoomInfo.iCurNumber + "/" + mFixRoomInfo.iMaxNumber;
         }
     }
 

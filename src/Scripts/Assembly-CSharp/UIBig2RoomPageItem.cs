@@ -83,7 +83,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
             if (roomInfo.chairGender[i] >= 0)
             {
                 mTableMemberCount[i].gameObject.SetActive(true);
-                mTableMemberCount[i].Find("People").GetComponent<Image>().sprite = UIRoot.GetUserHead(roomInfo.chairGender[i]);
+                mTableMemberCount[i].Find("People").GetComponent<Image>().sprite = UIManager.GetImageSpriteByAtlas(roomInfo.chairGender[i]);
                 mTableMemberCount[i].Find("People/Text").GetComponent<Text>().text = roomInfo.chairName[i];
 
                 float textWidth = mTableMemberCount[i].Find("People/Text").GetComponent<Text>().preferredWidth;
@@ -152,7 +152,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
             if (roomInfo.chairGender[i] >= 0)
             {
                 mTableMemberCount[i].gameObject.SetActive(true);
-                mTableMemberCount[i].Find("People").GetComponent<Image>().sprite = UIRoot.GetUserHead(roomInfo.chairGender[i]);
+                mTableMemberCount[i].Find("People").GetComponent<Image>().sprite = UIManager.GetImageSpriteByAtlas(roomInfo.chairGender[i]);
                 mTableMemberCount[i].Find("People/Text").GetComponent<Text>().text = roomInfo.chairName[i];
 
                 float textWidth = mTableMemberCount[i].Find("People/Text").GetComponent<Text>().preferredWidth;
@@ -169,7 +169,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
             mTableMemberFull.GetComponent<Image>().sprite = mTableFullImg[1];
         }
 
-        mBlindText.text = roomInfo.Blind.FormatFullNumToRefNum(1);
+        mBlindText.text = StringUtils.ShortFormatMoneyStr(roomInfo.Blind, 1);
 
         mFastImg.gameObject.SetActive(roomInfo.isFast);
     }
@@ -204,7 +204,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
             if (roomInfo.chairGender[i] >= 0)
             {
                 mTableMemberCount[i].gameObject.SetActive(true);
-                mTableMemberCount[i].Find("People").GetComponent<Image>().sprite = UIRoot.GetUserHead(roomInfo.chairGender[i]);
+                mTableMemberCount[i].Find("People").GetComponent<Image>().sprite = UIManager.GetImageSpriteByAtlas(roomInfo.chairGender[i]);
                 mTableMemberCount[i].Find("People/Text").GetComponent<Text>().text = roomInfo.chairName[i];
 
                 float textWidth = mTableMemberCount[i].Find("People/Text").GetComponent<Text>().preferredWidth;
@@ -221,7 +221,7 @@ public class UIBig2RoomPageItem: MonoBehaviour
             mTableMemberFull.GetComponent<Image>().sprite = mTableFullImg[1];
         }
 
-        mBlindText.text = roomInfo.Blind.FormatFullNumToRefNum(1);
+        mBlindText.text = StringUtils.ShortFormatMoneyStr(roomInfo.Blind, 1);
 
         mFastImg.gameObject.SetActive(roomInfo.isFast);
     }

@@ -163,6 +163,14 @@ namespace ClientProto
 		public string privateData;
 	}
 
+	// the five-dragon slot's privateData in a SoltUnitInfo: its two top jackpots
+	[Serializable]
+	public class Dragon5SoltInfo
+	{
+		public long grandJackpot;
+		public long majorJackPot;
+	}
+
 	[Serializable]
 	public class TGetSoltGamesRsp
 	{

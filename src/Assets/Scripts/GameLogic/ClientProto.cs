@@ -442,6 +442,7 @@ namespace ClientProto
 		public long mFee;
 		public long smallBlind;
 		public long bigBlind;
+		public long bounder;	// the Bandar games' bounder shown on their room rows
 	}
 
 	[Serializable]

@@ -25,7 +25,7 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
 	[SerializeField]
 	private Sprite[] btnList;
 
-	public UIRoomBanderDaDuPage.RoomInfo mFixRoomInfo;
+	public ClientProto.FixRoomInfo mFixRoomInfo;
 
 	private string mGameID = string.Empty;
 	private string mRoomID = string.Empty;
@@ -49,15 +49,15 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
 	public void UpdateRoomPeopleCount()
 	{
 		if(mFixRoomInfo != null)
-			mTableMemberCountText.text = mFixRoomInfo.memberCnt + "/" +
-									 mFixRoomInfo.maxMemberCnt;				
+			mTableMemberCountText.text = mFixRoomInfo.iCurNumber + "/" +
+									 mFixRoomInfo.iMaxNumber;				
 	}
-	public void _fillInfo(string gameId,UIRoomBanderDaDuPage.RoomInfo fix)
+	public void _fillInfo(string gameId,ClientProto.FixRoomInfo fix)
 	{
 		mFixRoomInfo = fix;
 		mGameID = gameId;
 		mRoomID = fix.roomId;
-		mRoomtype = (RoomType)fix.type;
+		mRoomtype = (RoomType)fix.roomtype;
 		int roomID = int.Parse(mRoomID.Substring(2));
         string table = string.Empty;
 		table = mRoomID.ToString();
@@ -72,14 +72,14 @@ public class UIRoomBanderDaDuPageItem : MonoBehaviour
         }
         
 		mTableText.text = table;
-		mTableMemberCountText.text = fix.memberCnt + "/" +
-									 fix.maxMemberCnt;
+		mTableMemberCountText.text = fix.iCurNumber + "/" +
+									 fix.iMaxNumber;
 		mBounderText.text = StringUtils.FormatBalanceStr(fix.bounder);
 
-		mMinText.text = StringUtils.FormatBalanceStr(fix.minBuyCoins);
+		mMinText.text = StringUtils.FormatBalanceStr(fix.minCoin);
 
-		mMaxText.text =StringUtils.FormatBalanceStr(fix.maxBuyCoins);
-		if (fix.minBuyCoins > 1000000 || fix.maxBuyCoins > 1000000 || fix.bounder > 1000000)
+		mMaxText.text =StringUtils.FormatBalanceStr(fix.maxCoin);
+		if (fix.minCoin > 1000000 || fix.maxCoin > 1000000 || fix.bounder > 1000000)
 		{
 			mMinText.fontSize = 18;
 			mMaxText.fontSize = 18;

@@ -144,7 +144,7 @@ public class UIRoomFivePageItem : MonoBehaviour
     void ShowRoomHistory()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
-        GameObject go = GameManager.LoadPrefabs(GameManager.S_SEVENTPOKER, GameManager.S_GAME30_HISTORYPAGE);
+        GameObject go = UIManager.OpenPage(UIManager.S_FIVE_JOKER_RECORD_PAGE_VERTICAL, false);
         GameManager.SetPageVisible(GameManager.PageStep.SDPage, false);
         if (go != null)
         {

@@ -120,7 +120,7 @@ namespace Game17New
             }
         }
 
-        internal bool SetData(int a, UIRoomDragonNewPage.a b)
+        internal bool SetData(int a, UIRoomDragonNewPage.RoomInfo b)
         {
             gameObject.SetActive(true);
             if (gameObject.name.CompareTo(a.ToString()) == 0)
@@ -131,10 +131,10 @@ namespace Game17New
             name = a.ToString();
             m_BkgImage.enabled = (a % 2 == 0);
             m_NumText.text = b.roomId.ToString();
-            m_NickNameText.text = b.bzg;
-            m_MinorText.text = StringUtils.FormatBalanceStr(b.bzh);
-            m_MiniText.text = StringUtils.FormatBalanceStr(b.bzi);
-            SetPlayMode(string.IsNullOrEmpty(b.bzg));
+            m_NickNameText.text = b.playerName;
+            m_MinorText.text = StringUtils.FormatBalanceStr(b.MinorScore);
+            m_MiniText.text = StringUtils.FormatBalanceStr(b.MiniScore);
+            SetPlayMode(string.IsNullOrEmpty(b.playerName));
             _roomId = b.roomId;
             _index = a;
             return true;

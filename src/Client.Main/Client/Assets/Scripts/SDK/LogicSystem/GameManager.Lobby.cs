@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// The slot hall's state: which lobby page the player is on, the game whose room page to reopen, and the games
@@ -32,5 +33,21 @@ public partial class GameManager
             result.Add(((int)id).ToString());
         }
         return result;
+    }
+
+    // a game lobby's page that a page opened on top of it hides (SDPage: game 30's room page, UIRoomFivePage)
+    public enum PageStep
+    {
+        SDPage,
+    }
+
+    public static void SetPageVisible(PageStep step, bool visible)
+    {
+        GameObject root = GameObject.Find("DyUIRoot");
+        Transform page = root != null ? root.transform.Find(UIManager.S_FIVE_JOKER_ROOM_PAGE_VERTICAL) : null;
+        if (page != null)
+        {
+            page.gameObject.SetActive(visible);
+        }
     }
 }

@@ -20,9 +20,9 @@ namespace Evrolia
         [SerializeField] GameObject m_HaveGamePSRootGo;
 
         //img_奖池第二名图片
-        [SerializeField] UIGame17ImageNumberText m_TopImgText;
+        [SerializeField] Game17New.UIGame17NewImageNumberText m_TopImgText;
         //img_奖池第三名图片
-        [SerializeField] UIGame17ImageNumberText m_BotImgText;
+        [SerializeField] Game17New.UIGame17NewImageNumberText m_BotImgText;
         //Text_游戏在线人数
         [SerializeField] Text m_TotalPlayerText;
         //是否需要假数据??
@@ -122,7 +122,7 @@ namespace Evrolia
         }
 
         //数字缓动效果
-        void NumberCountUp(UIGame17ImageNumberText target, long value, Tweener cacheTweener)
+        void NumberCountUp(Game17New.UIGame17NewImageNumberText target, long value, Tweener cacheTweener)
         {
             if (cacheTweener != null)
             {
@@ -162,7 +162,7 @@ namespace Evrolia
         }
 
         //数字缓冲 相当于动画
-        void NumberFach(UIGame17ImageNumberText num, int aimNum)
+        void NumberFach(Game17New.UIGame17NewImageNumberText num, int aimNum)
         {
             if (_countJumpTweenLst == null)
             {

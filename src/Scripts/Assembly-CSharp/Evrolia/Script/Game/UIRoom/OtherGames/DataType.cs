@@ -1,0 +1,3 @@
+// The DataType namespace imported by UIRoomSlotMachineItem; none of its types is used.
+namespace DataType {
+}
