@@ -144,14 +144,14 @@ public class UIRoomFivePageItem : MonoBehaviour
     void ShowRoomHistory()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
-        GameObject go = UIManager.OpenPage(UIManager.S_FIVE_JOKER_RECORD_PAGE_VERTICAL, false);
+        GameObject go = UIManager.OpenPage(UIManager.s_UIGame30RecordPage_Path, false);
         GameManager.SetPageVisible(GameManager.PageStep.SDPage, false);
         if (go != null)
         {
             UIGame30HistoryPage gameHistoryPage = go.GetComponent<UIGame30HistoryPage>();
             if (gameHistoryPage != null)
             {
-                gameHistoryPage.ShowRoomHistory(mRoomId);
+                gameHistoryPage.ReqHistoryData(mRoomId);
             }
         }
     }
