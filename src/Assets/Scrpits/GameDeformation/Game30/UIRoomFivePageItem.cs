@@ -144,14 +144,14 @@ public class UIRoomFivePageItem : MonoBehaviour
     void ShowRoomHistory()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
-        GameObject go = GameManager.LoadPrefabs(GameManager.S_SEVENTPOKER, GameManager.S_GAME30_HISTORYPAGE);
+        GameObject go = UIManager.OpenPage(UIManager.s_UIGame30RecordPage_Path, false);
         GameManager.SetPageVisible(GameManager.PageStep.SDPage, false);
         if (go != null)
         {
             UIGame30HistoryPage gameHistoryPage = go.GetComponent<UIGame30HistoryPage>();
             if (gameHistoryPage != null)
             {
-                gameHistoryPage.ShowRoomHistory(mRoomId);
+                gameHistoryPage.ReqHistoryData(mRoomId);
             }
         }
     }
