@@ -285,13 +285,24 @@ public class CStateDownload : ml
     }
 }
 
-/// <summary>Fetches the server's address and connects; Boot opens the login page once connected.</summary>
+/// <summary>The login page when connected; else it connects (the server's address first, when there is none yet), and Boot opens the page once connected.</summary>
 public class CStateLogin : ml
 {
     public override void OnStateEnter()
     {
         base.OnStateEnter();
-        Boot.Instance().CheckUpdate();
+        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected)
+        {
+            UIManager.OpenPage(UIManager.S_LOGINPAGE);
+        }
+        else if (string.IsNullOrEmpty(Network.bfp))
+        {
+            Boot.Instance().CheckUpdate();
+        }
+        else if (Network.GetConnectState() == enConnectStatus.enConnectStatus_DisConnected)
+        {
+            Network.TryToReconnect();
+        }
     }
 }
 
