@@ -15,6 +15,9 @@ public abstract class ProgramTest : SceneTest
 
     protected ProgramTest()
     {
+        // what a run keeps in statics, as after the app starts: no state, no connection
+        CoreEntry.ExitAllStates();
+        CoreEntry.RemoveAllStates();
         Network.byn();
         Network.bfo = false;
         Network.byq();

@@ -28,8 +28,8 @@ public class StartTests : ProgramTest
 
     void LogIn()
     {
-        Assert.True(Until(() => TopPageIs(UIManager.S_LOGINPAGE), 30f));
-        GameObject page = UIManager.GetCurTopPage();
+        Assert.True(Until(() => UILoginPage.GetInstance() != null, 30f));
+        GameObject page = UILoginPage.GetInstance().gameObject;
         page.transform.Find("mUserNameInputField").GetComponent<InputField>().text = "test01";
         page.transform.Find("mPasswordInputField").GetComponent<InputField>().text = "123456";
         page.transform.Find("mLoginButton").GetComponent<Button>().onClick.Invoke();
@@ -58,8 +58,7 @@ public class StartTests : ProgramTest
         server.Stop();
         try
         {
-            Assert.True(Until(() => TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
-            Assert.True(Until(() => failedConnects == 1, 2f));
+            Assert.True(Until(() => failedConnects == 1, 10f));
             Wait(3.5f);
             Assert.Equal(2, failedConnects);
         }
@@ -67,7 +66,22 @@ public class StartTests : ProgramTest
         {
             server.Start();
         }
-        Assert.True(Until(() => Logged("\"cmd\":52") > 0, 10f));
+        // the reconnect login (cmd 52) goes out; the restarted server knows no token, so the answer leads to the login
+        Assert.True(Until(() => Logged("SendReconnectLogin") > 0, 10f));
+    }
+
+    [Fact]
+    public void AServerThatFallsSilentOpensTheWaitPageAndIsReconnected()
+    {
+        StartProgram();
+        LogIn();
+        float silentFrom = Time.realtimeSinceStartup;
+        Network.byp();
+        Assert.True(Until(() => TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
+        Assert.True(Time.realtimeSinceStartup - silentFrom >= 5f);
+        Assert.True(Until(() => Logged("SendReconnectLogin") > 0, 10f));
+        Assert.True(Until(() => !TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 5f));
+        Assert.Equal("CStateHome", CoreEntry.GetCurStateName());
     }
 
     [Fact]

@@ -61,7 +61,7 @@ namespace UnityEngine
         /// Runs an action on the frame loop (from another thread).
         public static void Post(Action action) { lock (mainThread) mainThread.Enqueue(action); }
 
-        /// Destroys the whole scene and resets time: a fresh start for the next test.
+        /// Destroys the whole scene: a fresh start for the next test (time runs on, as Unity's clocks do).
         public static void Reset()
         {
             foreach (var r in roots.ToArray()) DestroyNow(r);
@@ -69,7 +69,6 @@ namespace UnityEngine
             lock (mainThread) mainThread.Clear();
             Coroutines.Clear(); Invokes.Clear(); Errors.Clear();
             Resources.Clear();
-            Time.Reset();
             ResetHooks?.Invoke();
         }
         internal static event Action ResetHooks;
