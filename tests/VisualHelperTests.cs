@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine.UI;
@@ -110,5 +111,57 @@ public class TextHelperTests : SceneTest
         Frames(8);
         Assert.False(left.gameObject.activeSelf);
         Assert.False(right.gameObject.activeSelf);
+    }
+}
+
+public class SpriteAnimationTests : SceneTest
+{
+    static List<Sprite> Frames3() => new List<Sprite> { new Sprite { name = "f0" }, new Sprite { name = "f1" }, new Sprite { name = "f2" } };
+
+    [Fact]
+    public void StepsItsFramesAndStopsOrLoopsAsSet()
+    {
+        var once = new GameObject("once").AddComponent<UISpriteAnimation>();
+        var shown = new List<int>();
+        once.SpriteFrames = Frames3();
+        once.FPS = 10;
+        once.curDelegete = shown.Add;
+        Frames(1);
+        once.PlayFromStart();
+        EngineLoop.Run(0.15f);
+        Assert.Equal(new[] { 0, 1 }, shown);
+        EngineLoop.Run(1f);
+        Assert.Equal(new[] { 0, 1, 2 }, shown);
+        Assert.False(once.IsPlaying);
+        Assert.Equal("f2", once.GetComponent<Image>().sprite.name);
+
+        var looping = new GameObject("loop").AddComponent<UISpriteAnimation>();
+        var looped = new List<int>();
+        looping.SpriteFrames = Frames3();
+        looping.FPS = 10;
+        looping.Loop = true;
+        looping.curDelegete = looped.Add;
+        Frames(1);
+        looping.PlayFromStart();
+        EngineLoop.Run(0.5f);
+        Assert.Equal(new[] { 0, 1, 2, 0 }, looped.GetRange(0, 4));
+        Assert.True(looping.IsPlaying);
+        looping.Stop();
+        Assert.False(looping.IsPlaying);
+    }
+
+    [Fact]
+    public void ProGoesBackAndForthWhenYoyo()
+    {
+        var yoyo = new GameObject("yoyo").AddComponent<UISpriteAnimationPro>();
+        var shown = new List<int>();
+        yoyo.SpriteFrames = Frames3();
+        yoyo.FPS = 10;
+        yoyo.Yoyo = true;
+        yoyo.curDelegete = shown.Add;
+        Frames(1);
+        yoyo.PlayFromStart();
+        EngineLoop.Run(0.75f);
+        Assert.Equal(new[] { 0, 1, 2, 1, 0, 1 }, shown.GetRange(0, 6));
     }
 }
