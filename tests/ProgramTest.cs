@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [CollectionDefinition("program")]
@@ -71,4 +72,15 @@ public abstract class ProgramTest : SceneTest
     protected static void Wait(float seconds) => Until(() => false, seconds);
 
     protected static bool TopPageIs(string path) => UIManager.GetCurTopPageName() == path;
+
+    /// Logs in as the stand-in's test01 on the login page, up to the lobby.
+    protected static void LogIn()
+    {
+        Assert.True(Until(() => UILoginPage.GetInstance() != null, 30f));
+        GameObject page = UILoginPage.GetInstance().gameObject;
+        page.transform.Find("mUserNameInputField").GetComponent<InputField>().text = "test01";
+        page.transform.Find("mPasswordInputField").GetComponent<InputField>().text = "123456";
+        page.transform.Find("mLoginButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
 }

@@ -26,16 +26,6 @@ public class StartTests : ProgramTest
         Assert.Empty(EngineLoop.Errors);
     }
 
-    void LogIn()
-    {
-        Assert.True(Until(() => UILoginPage.GetInstance() != null, 30f));
-        GameObject page = UILoginPage.GetInstance().gameObject;
-        page.transform.Find("mUserNameInputField").GetComponent<InputField>().text = "test01";
-        page.transform.Find("mPasswordInputField").GetComponent<InputField>().text = "123456";
-        page.transform.Find("mLoginButton").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
-    }
-
     int failedConnects;
 
     void CountFailedConnect(string error)
