@@ -1,6 +1,7 @@
 // Stands in for game 17 (five dragons slots, issue 11; "17" the old root, "1017" the new): one machine per player.
 // The reels, the win lines, the free games and the jackpot are drawn at random; the coins are the player's.
 // Every answer is a game message whose subcmd is the sub and whose privatedata is the packet fk {"nc":sub,"<field>":{...}}.
+// A test may fix the draw of the spins from then on (subcmd 99: "lose", "win", "free" or "jackpot"; "" at random again).
 using System.Text.Json.Nodes;
 using static GameServer.Server;
 
@@ -22,6 +23,7 @@ public static class Game17Area
         public List<int> Turned = new List<int>(), Cards = new List<int>();
         public string Dragon = "";
         public string Last = "";
+        public string Rigged = "";   // a test's draw for the spins: "lose", "win", "free" or "jackpot"; "" at random
     }
 
     static readonly Dictionary<Player, Machine> machines = new Dictionary<Player, Machine>();
@@ -52,7 +54,7 @@ public static class Game17Area
                 sceneInfo = m.Status == 2 || m.Status == 3 ? Json(new { totalWin = m.FreeWin, curFreeTimes = m.FreeTotal - m.FreeLeft, TotalFreeTimes = m.FreeTotal, rmaindSelectDragonTimes = m.Status == 3 ? 1 : 0, selectDragonName = m.Dragon })
                     : m.Status == 4 ? Json(new { totalWin = 0, haveTurnOver = m.Turned.Select(x => new { posX = x, Dragon = m.Dragons[x] }).ToArray() })
                     : m.Status == 5 ? Json(new { GambleAmount = m.Gamble, cardHistory = m.Cards.ToArray() }) : "{}",
-                lastSubMessage = m.Last,
+                lastSubMessage = m.Status == 1 ? "" : m.Last,   // a round left unfinished is replayed; a finished spin is not spun again
             });
         };
         // Leaving (32): nc 8 ot {levelPlayerId, result, jetton, reason, bMustOut}; blocked during the free games.
@@ -60,7 +62,7 @@ public static class Game17Area
         {
             Machine m = Get(s.Player);
             bool free = m.Status == 2 || m.Status == 3;
-            Send(s, id, m, 8, "ot", new { levelPlayerId = s.Player.Id, result = !free, jetton = s.Player.Coin, reason = free ? "Free games in play" : "", bMustOut = false }, false);
+            Send(s, id, m, 8, "ot", new { levelPlayerId = s.Player.Id, result = !free, jetton = s.Player.Coin, reason = free ? "Free games in play" : "", bMustOut = !free }, false);
         };
 
         // 1 spin {LineCount, iBet (tenths per line), bIsAuto} -> nv; costs iBet / 10 x LineCount.
@@ -74,11 +76,12 @@ public static class Game17Area
             if (cost > s.Player.Coin || m.Status != 1) { Send(s, id, m, 18, "nt", new { allPacketJetton = s.Player.Coin }, false); return; }
             s.Player.Coin -= cost;
             grand += cost / 100; major += cost / 200; minor += cost / 500; mini += cost / 1000;
-            var (block, lines, win) = Spin(m);
+            string rig = m.Rigged;
+            var (block, lines, win) = Spin(m, rig);
             m.Periode++;
             m.Win = win;
             s.Player.Coin += win;
-            bool small = Rng.Next(20) == 0, jackpot = !small && Rng.Next(40) == 0;
+            bool small = rig == "free" || rig == "" && Rng.Next(20) == 0, jackpot = rig == "jackpot" || rig == "" && !small && Rng.Next(40) == 0;
             if (small) { m.Status = 3; m.State = 4; m.FreeTotal = FreeGames; m.FreeLeft = FreeGames; m.FreeWin = 0; }
             m.Jackpot = jackpot;
             if (m.AutoTimes > 0 && m.AutoTimes < 999) m.AutoTimes--;
@@ -96,7 +99,7 @@ public static class Game17Area
         {
             Machine m = Get(s.Player);
             if (m.Status != 2 || m.FreeLeft <= 0) return;
-            var (block, lines, win) = Spin(m);
+            var (block, lines, win) = Spin(m, m.Rigged);
             win *= 2;
             m.FreeLeft--;
             m.FreeWin += win;
@@ -114,8 +117,8 @@ public static class Game17Area
             });
             SendCoin(s.Player);
         });
-        // 3 the pools -> pd.
-        OnGame(id, 3, (s, req) => Send(s, id, Get(s.Player), 3, "pd", new { logicSeq = Get(s.Player).Seq, GrandScore = grand, MajorScore = major, MinorScore = minor, MiniScore = mini }, false));
+        // 3 the pools -> pd (the client counts the poll in its logic sequence).
+        OnGame(id, 3, (s, req) => Send(s, id, Get(s.Player), 3, "pd", new { logicSeq = Get(s.Player).Seq + 1, GrandScore = grand, MajorScore = major, MinorScore = minor, MiniScore = mini }));
         // 4 jackpot start -> pe {showDragonSeq[12]}: three of one dragon (0 Grand .. 3 Mini) among the twelve cards.
         OnGame(id, 4, (s, req) =>
         {
@@ -222,6 +225,8 @@ public static class Game17Area
         });
         // 18 refresh -> nt {allPacketJetton}.
         OnGame(id, 18, (s, req) => Send(s, id, Get(s.Player), 18, "nt", new { allPacketJetton = s.Player.Coin }, false));
+        // 99 (tests only, no answer) {rig}: the draw of the player's spins from then on.
+        OnGame(id, 99, (s, req) => Get(s.Player).Rigged = Str(PrivateData(req)["rig"]) ?? "");
         // 19 stop the reels: no answer; the same nc 19 to the others watching the room.
         OnGame(id, 19, (s, req) =>
         {
@@ -241,13 +246,13 @@ public static class Game17Area
         foreach (Session x in to) x.Send(GameMsg(id, nc, new { privatedata = json }));
     }
 
-    // Three rows of five symbols; each line wins at random (about one spin in three has wins).
-    static (object[] block, object[] lines, long win) Spin(Machine m)
+    // Three rows of five symbols; each line wins at random (about one spin in three has wins; every one or none when a test fixed it).
+    static (object[] block, object[] lines, long win) Spin(Machine m, string rig)
     {
         var block = Enumerable.Range(0, 3).Select(row => new { Symbol = Enumerable.Range(0, 5).Select(_ => symbols[Rng.Next(2, symbols.Length)]).ToArray(), row }).ToArray();
         var lines = new List<object>();
         long win = 0;
-        if (Rng.Next(3) == 0)
+        if (rig == "win" || rig == "" && Rng.Next(3) == 0)
             for (int i = 0, n = Rng.Next(1, 4); i < n; i++)
             {
                 int line = Rng.Next(1, m.Lines + 1), score = Math.Max(1, m.Bet / 10) * Rng.Next(2, 20);

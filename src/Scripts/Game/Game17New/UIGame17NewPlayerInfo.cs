@@ -32,7 +32,7 @@ namespace Game17New
         {
             Coin = jetton;
             m_CoinText.text = jetton.ToString();
-            if (m_PlayingRoot.activeSelf)
+            if (UIGame17NewRoot.bgtc() != null && UIGame17NewRoot.bgtc().ixa())
             {
                 LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(jetton);
             }

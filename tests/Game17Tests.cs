@@ -1,0 +1,202 @@
+using System.Collections.Generic;
+using Dragons5Proto;
+using Game17New;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// Game 17, the five-dragon slots: the new root (1017) and the old one (17), from the lobby through the server stand-in.
+public class Game17Tests : ProgramTest
+{
+    readonly List<fk> got = new List<fk>();
+    GameObject go;
+
+    /// From the program's start into a room of the game (the lobby's room enter, CStateGame); then the host's part: the root.
+    GameObject Enter(string gameId, string roomId, string root)
+    {
+        StartProgram();
+        LogIn();
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(gameId, roomId, -1);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => got.Add((fk)data));
+        Rig(gameId, "lose");
+        go = Object.Instantiate(Resources.Load<GameObject>("Game17/" + root));
+        Assert.True(Until(() => got.Exists(p => p.nc == 3) || gameId == "17", 5f));
+        return go;
+    }
+
+    UIGame17NewRoot EnterNew() => Enter("1017", "101701", "UIGame17NewRoot").GetComponent<UIGame17NewRoot>();
+
+    fk Next(int nc, float seconds = 5f)
+    {
+        int from = got.Count;
+        Assert.True(Until(() => got.FindIndex(from, p => p.nc == nc) >= 0, seconds), "no answer " + nc);
+        return got.Find(p => got.IndexOf(p) >= from && p.nc == nc);
+    }
+
+    string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
+    void Click(string path) => go.transform.Find(path).GetComponent<Button>().onClick.Invoke();
+
+    /// The stand-in's draw of the spins from now on (a test's lever on what the real server decides).
+    static void Rig(string gameId, string draw) =>
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, gameId, 99, "{\"rig\":\"" + draw + "\"}");
+
+    static TableInfo Table() => JsonUtility.FromJson<TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
+
+    [Fact]
+    public void EnteringTheNewRoomShowsItsBetLinesAndPools()
+    {
+        UIGame17NewRoot root = EnterNew();
+        TableInfo table = Table();
+        Assert.Equal((table.betCnt / 10 * table.lineCnt).ToString(), Text("m_GameTextScp/m_BetText"));
+        Assert.Equal("25", Text("m_GameTextScp/m_LineText"));
+        fk pools = got.Find(p => p.nc == 3);
+        Assert.Equal(new[] { pools.pd.GrandScore, pools.pd.MajorScore, pools.pd.MinorScore, pools.pd.MiniScore }, go.transform.Find("m_GameTextScp").GetComponent<UIGame17NewText>().Pools);
+        Assert.Equal(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name, Text("m_PlayerInfoScp/m_NameText"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ASpinRunsTheReelsToTheDrawnSymbolsAndAStopCutsTheScroll()
+    {
+        UIGame17NewRoot root = EnterNew();
+        Click("m_GameButtonScp/m_SpinButtonH");
+        fk spin = Next(1);
+        var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<UIGame17NewScrollWhirlScp>();
+        Assert.Equal(UIGame17NewScrollWhirlScp.a.Scrolling, reels.jcj());
+        Click("m_GameButtonScp/m_SpinButtonH");
+        Assert.Equal(UIGame17NewScrollWhirlScp.a.ScrollEnd, reels.jcj());
+        Assert.True(Logged("\"subcmd\":19") > 0);
+        Click("m_GameButtonScp/m_SpinButtonH");
+        Assert.Equal(UIGame17NewScrollWhirlScp.a.Settlement, reels.jcj());
+        Click("m_GameButtonScp/m_SpinButtonH");
+        Assert.Equal(UIGame17NewScrollWhirlScp.a.Normal, reels.jcj());
+        Assert.Equal(spin.nv.periode.ToString(), Text("m_GameTextScp/m_PeriodeText"));
+        Assert.Equal(spin.nv.curJetton.ToString(), Text("m_PlayerInfoScp/m_CoinText"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    UIGame17NewScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<UIGame17NewScrollWhirlScp>();
+
+    /// One spin (the spin button), its reels stopped and its settlement skipped with the same button.
+    fk Spin()
+    {
+        Click("m_GameButtonScp/m_SpinButtonH");
+        fk spin = Next(1);
+        for (int i = 0; i < 3 && Reels.jcj() != UIGame17NewScrollWhirlScp.a.Normal; i++) Click("m_GameButtonScp/m_SpinButtonH");
+        Frames(1);
+        return spin;
+    }
+
+    [Fact]
+    public void BetUpDownAndTheBetMenuChangeTheBetThroughTheServer()
+    {
+        UIGame17NewRoot root = EnterNew();
+        int[] bets = Table().betArry;
+        Click("m_GameButtonScp/m_BetAddButtonH");
+        Assert.Equal(bets[1], Next(10).ph.bet);
+        Assert.Equal((bets[1] / 10 * 25).ToString(), Text("m_GameTextScp/m_BetText"));
+        Click("m_GameButtonScp/m_BetCutButtonH");
+        Assert.Equal(bets[0], Next(10).ph.bet);
+        Click("m_GameButtonScp/m_BetCutButtonH");
+        Assert.Equal(bets[bets.Length - 1], Next(10).ph.bet);   // below the lowest: the highest
+        root.jaa(3);
+        Assert.Equal(bets[3], Next(10).ph.bet);
+        Assert.Equal(bets[3], Spin().nv.iBet);
+    }
+
+    [Fact]
+    public void AutoSpinsFromTheListCountDownAndCancelAndTurboShortensTheReels()
+    {
+        UIGame17NewRoot root = EnterNew();
+        Click("m_GameButtonScp/m_TurboH");
+        Click("m_GameButtonScp/m_AutoButtonH");
+        Transform list = go.transform.Find("m_GameButtonScp/m_AutoSelectRootGoH");
+        Assert.True(list.gameObject.activeSelf);
+        list.GetChild(4).GetComponent<Button>().onClick.Invoke();   // 50
+        Assert.True(Until(() => got.FindAll(p => p.nc == 1).Count == 2, 10f));
+        Assert.Equal("48", Text("m_GameButtonScp/m_AutoTimesTxtH"));
+        Click("m_GameButtonScp/m_AutoButtonH");
+        Assert.False(go.transform.Find("m_GameButtonScp/m_AutoTimesTxtH").gameObject.activeSelf);
+        int spins = got.FindAll(p => p.nc == 1).Count;
+        Wait(4f);
+        Assert.InRange(got.FindAll(p => p.nc == 1).Count, spins, spins + 1);
+    }
+
+    [Fact]
+    public void AWinShowsItsLinesAndTheBalanceFollowsTheServer()
+    {
+        UIGame17NewRoot root = EnterNew();
+        Rig("1017", "win");
+        long before = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        fk spin = Spin();
+        Assert.True(spin.nv.iTotalWinScore > 0);
+        Assert.Equal(before - spin.nv.iBet / 10 * spin.nv.iLineCnt + spin.nv.iTotalWinScore, spin.nv.curJetton);
+        Assert.Equal(spin.nv.iTotalWinScore.ToString(), Text("m_GameTextScp/m_WinText"));
+        Assert.StartsWith(spin.nv.winPayLineInfo[0].iLineNum + ":" + spin.nv.winPayLineInfo[0].WinSymbol, Text("m_ScrollWhirlScp/m_WinLineText"));
+        Assert.Equal(spin.nv.curJetton.ToString(), Text("m_PlayerInfoScp/m_CoinText"));
+        Assert.Equal(spin.nv.curJetton, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
+        Assert.True(go.transform.Find("m_GameButtonScp/m_GambleButtonH").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheJackpotTurnsCardsToItsPoolAndThePoolIsPolled()
+    {
+        UIGame17NewRoot root = EnterNew();
+        Rig("1017", "jackpot");
+        Spin();
+        int[] cards = Next(4).pe.showDragonSeq;
+        Assert.Equal(jj.enGameState_In_TURNOVER_DRAGON, root.ixh());
+        Next(3, 6f);   // the cards turned between two polls of the pool
+        fk turned = null;
+        for (int i = 0; i < 12 && (turned == null || !turned.pf.bAward); i++)
+        {
+            Assert.True(root.izw(i + 1, i));
+            turned = Next(5);
+        }
+        Assert.True(turned.pf.bAward);
+        Assert.Equal(cards[turned.pf.posX], turned.pf.JackPotDragon);
+        Assert.True(Until(() => root.ixh() == jj.enGameState_In_CommonGame, 10f));
+        Assert.Equal(turned.pf.curJetton.ToString(), Text("m_PlayerInfoScp/m_CoinText"));
+    }
+
+    [Fact]
+    public void GambleRedOrBlackDoublesOrLosesAndCollectPaysOut()
+    {
+        UIGame17NewRoot root = EnterNew();
+        Rig("1017", "win");
+        long win = Spin().nv.iTotalWinScore;
+        Click("m_GameButtonScp/m_GambleButtonH");
+        Assert.Equal(win, Next(12).pi.GambleAmount);
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.Equal(win.ToString(), page.transform.Find("m_GambleAmountText").GetComponent<Text>().text);
+        Assert.Equal((win * 4).ToString(), page.transform.Find("m_GambleSuitToWinText").GetComponent<Text>().text);
+        page.transform.Find("m_GambleRedButton").GetComponent<Button>().onClick.Invoke();
+        fk pick = Next(13);
+        bool red = (pick.pj.cardValue - 1) / 13 == 1 || (pick.pj.cardValue - 1) / 13 == 3;
+        Assert.Equal(red ? win * 2 : 0, pick.pj.GambleAmount);
+        if (red)
+        {
+            page.transform.Find("m_GambleLeaveButton").GetComponent<Button>().onClick.Invoke();
+            Next(14);
+        }
+        Assert.True(Until(() => root.ixh() == jj.enGameState_In_CommonGame, 5f));
+        root.jaf();
+        Assert.Equal(got.FindLast(p => p.nc == 1).nv.curJetton + (red ? win : -win), Next(18).nt.allPacketJetton);
+    }
+
+    [Fact]
+    public void RefreshRulesAndLeavingWhichTheFreeGamesBlock()
+    {
+        UIGame17NewRoot root = EnterNew();
+        root.jaf();
+        Assert.Equal(Next(18).nt.allPacketJetton.ToString(), Text("m_PlayerInfoScp/m_CoinText"));
+        Click("m_GameButtonScp/m_RuleBtnH");
+        Assert.Equal("UIGame17NewRulePage", UIManager.GetCurTopPageName());
+        Click("m_GameButtonScp/m_LeaveButtonH");
+        Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Next(8).ot.result);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+}
