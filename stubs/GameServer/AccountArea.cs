@@ -13,6 +13,7 @@ public static class AccountArea
     public static void Register()
     {
         NewPlayer("test01", "123456", "tester01");
+        NewPlayer("test02", "123456", "tester02").IsChips = false;
 
         // {"cmd":1,"body":{"account","password","version","isLoginTwice","deviceToken","appId","website","media","language"}}
         // -> {"cmd":1,"body":{"result","errmsg","updateUrl","gameDownloadUrlBase","data":{"id","account","name","coin","token","icon"},
@@ -44,7 +45,7 @@ public static class AccountArea
                 isShowChat = true,
                 isShowChat_game5 = true,
                 gameId = StartArea.GameIds,
-                isChips = true,
+                isChips = p.IsChips,
                 newIconGameId = new int[0],
                 centerGameId = 4,
                 logoUrl = "",

@@ -13,6 +13,8 @@ public class Player
     public string Email = "";
     public string Phone = "";
     public string Language = "en";
+    // A chips-package account goes from the login to the lobby; a formal-package one through the announcement.
+    public bool IsChips = true;
     // The room the player sits in (null: none), its seat and its bets (area -> amount).
     public string RoomGameId;
     public string RoomId;

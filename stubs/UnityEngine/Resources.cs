@@ -1,7 +1,8 @@
 // Stand-in for Unity's Resources (loading by path from the program's Resources folder) and JsonUtility (handing on
 // to System.Text.Json with Unity's rules: public and [SerializeField] fields, no properties).
 // A GameObject that has no prefab file is a blank placeholder; a file "<path>.prefab" (JSON) may give its root
-// components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}}.
+// components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}}; a file
+// "<path>.spriteatlas" ({"spriteCount":N}) is a sprite atlas.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,6 +29,12 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             if (type == typeof(TextAsset)) return LoadText(path);
+            var atlas = type == typeof(Object) || type == typeof(U2D.SpriteAtlas) ? FindFile(path, new[] { ".spriteatlas" }) : null;
+            if (atlas != null)
+            {
+                using var doc = JsonDocument.Parse(File.ReadAllText(atlas));
+                return new U2D.SpriteAtlas { name = Path.GetFileName(path), count = doc.RootElement.GetProperty("spriteCount").GetInt32() };
+            }
             if (type == typeof(GameObject) || type == typeof(Object))
             {
                 if (type == typeof(Object) && FindFile(path, textEndings.Where(e => e != "").ToArray()) != null) return LoadText(path);
