@@ -369,6 +369,11 @@ public class UILoginPage : MonoBehaviour
     private IEnumerator GetURLLogo()
     {
         string url = "http://localhost:3000/ServerList/logo.png";
+        string serverUrl = Environment.GetEnvironmentVariable("PROGRAM_SERVER_URL");
+        if (!string.IsNullOrEmpty(serverUrl))
+        {
+            url = new Uri(new Uri(serverUrl), "/ServerList/logo.png").ToString();
+        }
         using (WWW www = new WWW(url))
         {
             yield return www;

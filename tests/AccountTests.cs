@@ -46,6 +46,7 @@ public class AccountTests : ProgramTest
     {
         StartProgram();
         GameObject page = LoginPage();
+        Assert.True(Until(() => Find<Image>(page, "m_URLLogo").sprite != null, 5f));
         Find<Toggle>(page, "mRemembermeToggle").isOn = true;
         ClickLogin(page, "TEST01", "123456");
         Assert.True(InState("CStateHome"));

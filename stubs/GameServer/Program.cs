@@ -31,6 +31,8 @@ app.UseWebSockets();
 app.MapGet("/server.dat", () => { Server.Log("HTTP GET /server.dat"); return Results.Text($"127.0.0.1:{port}"); });
 // The image the URL ad (cmd 83) points at.
 app.MapGet("/ad.png", () => Results.File(Server.AdPng, "image/png"));
+// The logo the login page shows.
+app.MapGet("/ServerList/logo.png", () => Results.File(Server.AdPng, "image/png"));
 app.Map("/", async (HttpContext context) =>
 {
     if (!context.WebSockets.IsWebSocketRequest) { context.Response.StatusCode = 400; return; }
