@@ -17,7 +17,7 @@ public partial class UIManager
     {
         if (atlas == null)
         {
-            UnityEngine.Object temp = Resources.Load<SpriteAtlas>("SpriteAtlas/headAtlas");
+            UnityEngine.Object temp = Resources.Load("SpriteAtlas/headAtlas");
             atlas = temp as SpriteAtlas;
         }
 

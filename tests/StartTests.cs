@@ -65,10 +65,12 @@ public class StartTests : ProgramTest
     {
         StartProgram();
         LogIn();
+        Assert.True(Until(() => !TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
         float silentFrom = Time.realtimeSinceStartup;
         Network.byp();
         Assert.True(Until(() => TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
-        Assert.True(Time.realtimeSinceStartup - silentFrom >= 5f);
+        // 5 s after the last answer, which came at most one heartbeat (2.5 s) before the pause
+        Assert.True(Time.realtimeSinceStartup - silentFrom >= 2.5f);
         Assert.True(Until(() => Logged("SendReconnectLogin") > 0, 10f));
         Assert.True(Until(() => !TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 5f));
         Assert.Equal("CStateHome", CoreEntry.GetCurStateName());
