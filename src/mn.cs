@@ -17,7 +17,7 @@ public partial class UIManager
     {
         if (atlas == null)
         {
-            UnityEngine.Object temp = Resources.Load("SpriteAtlas/headAtlas");
+            UnityEngine.Object temp = Resources.Load("SpriteAtlas/headAtlas", typeof(SpriteAtlas));
             atlas = temp as SpriteAtlas;
         }
 

@@ -50,7 +50,7 @@ public static class LobbyArea
             Enter(s, Rooms.FirstOrDefault(r => r.GameId == gameid && r.RoomId == roomid), gameid, Long(body?["takeCoin"]));
         });
 
-        // {"cmd":211,"body":{"gameid","roomType"}} (roomType < 0: all the game's rooms) -> {"cmd":211,"body":{"gameid","roomType",
+        // {"cmd":211,"body":{"gameid","roomType"}} (roomType < 0: all the game's rooms, answered as its first type) -> {"cmd":211,"body":{"gameid","roomType",
         //   "willShowMessage","roomTypeList":[],"showJetton","roomList":[room row]}}, a row carrying the fields the games' room pages read.
         On(Cmd.CMD_QUERY_ROOMLIST, (s, req) =>
         {
@@ -60,7 +60,7 @@ public static class LobbyArea
             s.Send(Msg(Cmd.CMD_QUERY_ROOMLIST, new
             {
                 gameid,
-                roomType,
+                roomType = roomType < 0 ? Rooms.Where(r => r.GameId == gameid).Select(r => r.Type).DefaultIfEmpty(roomType).Min() : roomType,
                 willShowMessage = "",
                 roomTypeList = Rooms.Where(r => r.GameId == gameid).Select(r => r.Type).Distinct().ToArray(),
                 showJetton = s.Player?.Coin ?? 0,
@@ -171,7 +171,13 @@ public static class LobbyArea
             ToTable(room, null, Msg(Cmd.CMD_ROOM_INTERACTIVE, new { playerid = p.Id, chair = p.Seat, isText = Bool(req["body"]?["isText"]), content = Str(req["body"]?["content"]) ?? "" }));
         });
 
-        // {"cmd":216,"content":"<gameid or 0><text>"} pushed to every logged-in player each 45 s.
+        // {"cmd":216,"content":"<gameid or 0><text>"}: the welcome line to a player who logs in, then one to every logged-in player each 45 s.
+        Handlers.TryGetValue(Cmd.CMD_LOGIN, out Handler login);
+        On(Cmd.CMD_LOGIN, (s, req) =>
+        {
+            login?.Invoke(s, req);
+            if (s.Player != null) s.Send(new { cmd = Cmd.CMD_BROADCAST, content = news[0] });
+        });
         broadcastTimer = new Timer(_ => Broadcast(), null, TimeSpan.FromSeconds(45), TimeSpan.FromSeconds(45));
     }
 

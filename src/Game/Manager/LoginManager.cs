@@ -693,6 +693,8 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     // 通用资产更新
     private void OnMsgServerAssetChangeAck( SocketPackage socketPackage )
     {
+        SC_CMD_ASSET_CHG msg = socketPackage.Parse<SC_CMD_ASSET_CHG>();
+        if ( msg != null && msg.body != null && mAccountBaseInfo != null ) SetAllCoin( msg.body.coin );
     }
 
     public void RequestAnnouncementData()

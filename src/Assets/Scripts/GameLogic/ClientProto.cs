@@ -79,6 +79,14 @@ namespace ClientProto
 		public string token;
 	}
 
+	// the coins changed (cmd 5): body {coin}
+	[Serializable]
+	public class SC_CMD_ASSET_CHG
+	{
+		public int cmd;
+		public AccountBaseInfo body;
+	}
+
 	[Serializable]
 	public class SC_CMD_LOGIN_body
 	{

@@ -62,7 +62,10 @@ public class UINetPing : MonoBehaviour
             {
                 IPData curIpData = ipdataList[0];
                 mCurIp = curIpData.ip;
-                mPing = new Ping(curIpData.ip);
+                // PROGRAM_SERVER_URL (the program's server setting) points the ping at that server's machine
+                string serverUrl = System.Environment.GetEnvironmentVariable("PROGRAM_SERVER_URL");
+                if (!string.IsNullOrEmpty(serverUrl)) mCurIp = new System.Uri(serverUrl).Host;
+                mPing = new Ping(mCurIp);
                 StartCoroutine(DoPingProcess());
             }
         }

@@ -68,20 +68,17 @@ public class UILobby : MonoBehaviour
         }
         mOpenGamePage = path;
         mLobbyRoot.SetActive(false);
-        UIRoomSevenPage sevenPage = page.GetComponent<UIRoomSevenPage>();
-        UIRoomCasinoRoulettePage roulettePage = page.GetComponent<UIRoomCasinoRoulettePage>();
-        UIRoomSlotMachine slotPage = page.GetComponent<UIRoomSlotMachine>();
-        if (gameId == "6" && sevenPage != null)
+        if (gameId == "6" && page.GetComponent<UIRoomSevenPage>() != null)
         {
-            sevenPage.OpenRoomPage(gameId);
+            page.GetComponent<UIRoomSevenPage>().OpenRoomPage(gameId);
         }
-        else if (gameId == "7" && roulettePage != null)
+        else if (gameId == "7" && page.GetComponent<UIRoomCasinoRoulettePage>() != null)
         {
-            roulettePage.InitByID(gameId);
+            page.GetComponent<UIRoomCasinoRoulettePage>().InitByID(gameId);
         }
-        else if (gameId == "17" && slotPage != null)
+        else if (gameId == "17" && page.GetComponent<UIRoomSlotMachine>() != null)
         {
-            slotPage.OpenPage();
+            page.GetComponent<UIRoomSlotMachine>().OpenPage();
         }
         else
         {
