@@ -26,6 +26,7 @@ public static class Cmd
     public const int CMD_ROOM_SITDOWN = 29;
     public const int CMD_ROOM_BACKLOBBY = 32;
     public const int CMD_OPEN_INPUT_MONEY = 87;
+    public const int CMD_LEAVE_NUMBERGAME_LOBBY = 91;
     public const int CMD_BANK_RULE = 98;
     public const int UnityBuyCoinReq = 120;
     public const int CMD_ROOM_INTERACTIVE = 140;

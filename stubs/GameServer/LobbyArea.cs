@@ -171,6 +171,15 @@ public static class LobbyArea
             ToTable(room, null, Msg(Cmd.CMD_ROOM_INTERACTIVE, new { playerid = p.Id, chair = p.Seat, isText = Bool(req["body"]?["isText"]), content = Str(req["body"]?["content"]) ?? "" }));
         });
 
+        // {"cmd":91} (leaving the roulette lobby) -> {"cmd":91,"isOk","inRoomId","inGameId","roomType","blindMin","blindMax"}: refused, with the
+        // room, while the player is still in a room.
+        On(Cmd.CMD_LEAVE_NUMBERGAME_LOBBY, (s, req) =>
+        {
+            Room r = RoomOf(s.Player);
+            s.Send(new { cmd = Cmd.CMD_LEAVE_NUMBERGAME_LOBBY, isOk = r == null, inRoomId = r == null ? 0 : int.Parse(r.RoomId), inGameId = r?.GameId ?? "",
+                roomType = r?.Type ?? 0, blindMin = r?.Stake ?? 0, blindMax = (r?.Stake ?? 0) * 100 });
+        });
+
         // {"cmd":216,"content":"<gameid or 0><text>"}: the welcome line to a player who logs in, then one to every logged-in player each 45 s.
         Handlers.TryGetValue(Cmd.CMD_LOGIN, out Handler login);
         On(Cmd.CMD_LOGIN, (s, req) =>
