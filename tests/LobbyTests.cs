@@ -168,4 +168,31 @@ public class LobbyTests : ProgramTest
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
         Assert.Equal("712", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
     }
+
+    [Fact]
+    public void QuickSeatOffersTheOpenTableKindsAndSearchSeatsThePlayer()
+    {
+        StartProgram();
+        LogIn();
+        // the host's part: the prefab's tab buttons are named by their index
+        var asset = Resources.Load<GameObject>(UIManager.S_QUICKSEAT_FINALGAME4).GetComponent<UIQuickSeatPage>();
+        foreach (string bar in new[] { "mTableLimitTapBar", "mPlayerLimitTapBar", "mSpeedLimitTapBar" })
+        {
+            Button[] tabs = Field<Button[]>(asset, bar);
+            for (int i = 0; i < tabs.Length; i++) tabs[i].name = i.ToString();
+        }
+        var page = UIManager.OpenPage(UIManager.S_QUICKSEAT_FINALGAME4, false).GetComponent<UIQuickSeatPage>();
+        page.OpenQuickSeatPage("4");
+        Button[] players = Field<Button[]>(page, "mPlayerLimitTapBar");
+        // the stand-in's game 4 has 5- and 9-seat tables of the first kind: those two player tabs are offered
+        Assert.True(Until(() => players.Count(p => p.gameObject.activeSelf) == 2, 5f));
+        Assert.True(players[3].gameObject.activeSelf && players[7].gameObject.activeSelf);
+        Field<Button[]>(page, "mTableLimitTapBar")[0].onClick.Invoke();
+        players[7].onClick.Invoke();
+        Field<Button[]>(page, "mSpeedLimitTapBar")[1].onClick.Invoke();
+        page.transform.Find("mSearchBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
+        // the fast 9-seat table of the first kind (type 2): room 423
+        Assert.Equal("423", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
+    }
 }
