@@ -68,7 +68,7 @@ public class StartTests : ProgramTest
         float silentFrom = Time.realtimeSinceStartup;
         Network.byp();
         Assert.True(Until(() => TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
-        Assert.True(Time.realtimeSinceStartup - silentFrom >= 5f);
+        Assert.True(Time.realtimeSinceStartup - silentFrom >= 4.9f); // 5 s after the last message, which came a frame or two before
         Assert.True(Until(() => Logged("SendReconnectLogin") > 0, 10f));
         Assert.True(Until(() => !TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 5f));
         Assert.Equal("CStateHome", CoreEntry.GetCurStateName());

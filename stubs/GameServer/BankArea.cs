@@ -12,6 +12,9 @@ public static class BankArea
     // The banks a player can register, with the length of their account numbers; the casino's own account.
     static readonly (string name, int length)[] banks = { ("BCA", 10), ("BNI", 10), ("BRI", 15), ("MANDIRI", 13) };
     static readonly object casinoBank = new { bankName = "BCA", accNumber = "8880012345", accName = "Casino Payment" };
+    // The bank's rules, announced to each player once.
+    public const string Rules = "Transfer the amount to the casino's account, then submit the deposit with the transfer's date.";
+    static readonly HashSet<Player> ruleAnnounced = new HashSet<Player>();
 
     public static void Register()
     {
@@ -87,9 +90,14 @@ public static class BankArea
             s.Send(Msg(Cmd.CMD_DOING_WITHDRAW, new { result = error == null, errmsg = error ?? "" }));
         });
 
-        // {"cmd":98,"body":{"ruleType"}} -> {"cmd":98,"body":{"result","content","errmsg"}}: empty content, the bank page goes straight on.
+        // {"cmd":98,"body":{"ruleType"}} -> {"cmd":98,"body":{"result","content","errmsg"}}: the rules the first time a player
+        // opens the bank; after that empty content, and the bank page goes straight on.
         On(Cmd.CMD_BANK_RULE, (s, req) =>
-            s.Send(Msg(Cmd.CMD_BANK_RULE, new { result = s.Player != null, content = "", errmsg = s.Player != null ? "" : "Not logged in" })));
+        {
+            bool firstTime;
+            lock (ruleAnnounced) firstTime = s.Player != null && ruleAnnounced.Add(s.Player);
+            s.Send(Msg(Cmd.CMD_BANK_RULE, new { result = s.Player != null, content = firstTime ? Rules : "", errmsg = s.Player != null ? "" : "Not logged in" }));
+        });
 
         // {"cmd":120,"productId":"….<N>gold","receipt","transactionID"} -> {"cmd":120,"GoldNum","addCoin"} (flat); each transactionID credited once.
         On(Cmd.UnityBuyCoinReq, (s, req) =>
