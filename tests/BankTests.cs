@@ -3,6 +3,7 @@ using System.Reflection;
 using ClientProto;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -336,5 +337,68 @@ public class BankTests : ProgramTest
         EnterAmount(bank, "mDepositAmount", "90");
         Assert.Equal("90", Get<Text>(bank, "mDepositAmount").text);
         Assert.Equal("90", Get<Text>(pad, "mNumText").text);
+    }
+
+    static void AnswerBox() => Click(UIManager.GetCurTopPage().GetComponent<UIMessageBoxPage>(), "mOkButton");
+
+    [Fact]
+    public void TheStoreListsItsProductsAnUnpaidPurchaseFailsAndAPaidOneCreditsTheCoins()
+    {
+        StartProgram();
+        LogInNewPlayer();
+        // the store page of the reskinned apps (their S_NEWTAKECOINPATH)
+        var store = UIManager.OpenPage("Prefabs/Special/StorePage", false).GetComponent<UIStorePage>();
+        Transform products = Get<GameObject>(store, "m_ProductContent").transform;
+        Assert.True(Until(() => products.childCount == 6, 5f));
+        UIStorePageItem first = products.GetChild(0).GetComponent<UIStorePageItem>();
+        Assert.Equal("100,000", Get<Text>(first, "m_ChipsValueText").text);
+        Assert.Equal("8,000,000", Get<Text>(products.GetChild(5).GetComponent<UIStorePageItem>(), "m_ChipsValueText").text);
+
+        Click(first, "m_BuyButton");
+        Assert.Equal("Do you want to buy 100,000 chips ?", TopText());
+        AnswerBox();
+        Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
+        Assert.Equal("Purchase failed", TopText());
+        AnswerBox();
+        Assert.Equal(0, Logged("\"cmd\":120"));
+
+        StandInStore.PurchasesSucceed = true;
+        Click(first, "m_BuyButton");
+        AnswerBox();
+        Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
+        Assert.Equal("Purchase 10,000 success.", TopText());
+        Assert.Equal(1, Logged("\"productId\":\"com.alsatro.chi.new.10000gold\""));
+        Assert.Equal(1010000, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
+    }
+
+    [Fact]
+    public void ARecordRowsClickAsksForThatDaysDetailRecord()
+    {
+        StartProgram();
+        LogInNewPlayer();
+        RegisterAccount();
+        AwaitBankResult(() => LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_DEPOSIT(5000, "2026-01-02"));
+        var records = new System.Collections.Generic.List<SC_CMD_QUERY_DETAIL_RECORD>();
+        GlobalEventCallback got = (id, data) => records.Add((SC_CMD_QUERY_DETAIL_RECORD)data);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(41, got);
+
+        var page = UIManager.OpenPage(UIManager.S_BANKRECVORD, false).GetComponent<UIBankRecordPage>();
+        var row = new GameObject("row");
+        row.transform.SetParent(page.transform);
+        var time = new GameObject("time").AddComponent<Text>();
+        time.transform.SetParent(row.transform);
+        time.text = "2025-12-31 09:30:00";
+        var detail = new GameObject("detail").AddComponent<UIBankRecordPageWlClick>();
+        detail.transform.SetParent(row.transform);
+        page.OpenBankRecordPage(UIBankRecordPageWlClick.eWaterType.NumberGame);
+        Assert.True(Until(() => records.Count == 1, 5f));
+        Assert.Single(records[0].body.trans);
+        Assert.Equal("5000", records[0].body.trans[0].nominal);
+
+        detail.OnPointerClick(new PointerEventData(null) { pointerEnter = detail.gameObject });
+        Assert.True(Until(() => records.Count == 2, 5f));
+        Assert.Equal("2025-12-31", records[1].body.date);
+        Assert.Empty(records[1].body.trans);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(41, got);
     }
 }

@@ -162,7 +162,7 @@ public class UIStorePage : MonoBehaviour,IStoreListener
         }
         UnityPurchasing.Initialize(this, builder);
         Debug.Log("start initiialize now");
-        GlobalEventNotify.GetInstanceWithoutCreate().AddEventListener((int)GlobalEventNotify.enNotify.PurchaseFinish, OnResponseOnPurchaseFinish);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.PurchaseFinish, OnResponseOnPurchaseFinish);
     }
 
 
