@@ -401,4 +401,47 @@ public class BankTests : ProgramTest
         Assert.Empty(records[1].body.trans);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(41, got);
     }
+
+    [Fact]
+    public void TakingCoinsBeforeSittingSitsDownWithTheAmountOrOpensTheBankForMoreThanTheWallet()
+    {
+        StartProgram();
+        LogInNewPlayer();
+        RegisterAccount();
+        AwaitBankResult(() => LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_WITHDRAW(850000));
+        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(150000);
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("4", "431", 0);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        // a Texas seat's sit-down button (UIGame4Player) opens the page with the room's limits
+        SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        var limits = JsonUtility.FromJson<TexaspokerProto.FixRoomTexasInfo>(room.roomInfo.fixRoomPrivate);
+        var take = UIManager.OpenPage(UIManager.S_TAKE_COIN, false).GetComponent<UITakeCoinPage>();
+        AsThePrefab(take, new string[0]);
+        take.InitTakeCoinPage(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin, limits.minGold, limits.maxGold, room.gameid, "431", UITakeCoinPage.OPENTYPE_SITDOWN, 3);
+        Assert.Equal(1, Logged("{\"cmd\":87,\"gameid\":\"4\",\"sitNum\":3}"));
+        Assert.Equal("150,000", Get<Text>(take, "mTakeMoneyText").text);
+        Frames(1);
+
+        Click(take, "mAddBtn");
+        Assert.Equal("151,000", Get<Text>(take, "mTakeMoneyText").text);
+        Assert.Equal(Loc(LocKey.KEY_TAKECOIN_BTN_BUY), Get<Text>(take, "mBuyBtnText").text);
+        Click(take, "mBuyBtn");
+        Assert.True(TopPageIs(UIManager.S_NEWTAKECOINPATH));
+        Assert.Equal(1, Logged("\"cmd\":98"));
+        UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
+        Click(take, "mSubBtn");
+        Click(take, "mSubBtn");
+        Assert.Equal("149,000", Get<Text>(take, "mTakeMoneyText").text);
+        Assert.Equal(Loc(LocKey.KEY_TAKECOIN_BTN_ADD), Get<Text>(take, "mBuyBtnText").text);
+
+        Click(take, "mShowInputBtn");
+        UITakeCoinInputNumPage pad = Get<UITakeCoinInputNumPage>(take, "mInputNumPage");
+        foreach (char d in "30000") Tap(pad.transform.Find(d.ToString()).gameObject);
+        Click(pad, "mOkBtn");
+        Assert.Equal("30,000", Get<Text>(take, "mTakeMoneyText").text);
+        Click(take, "mBuyBtn");
+        Assert.Equal(1, Logged("{\"cmd\":29,\"body\":{\"chair\":3,\"roomid\":\"431\",\"takeInJetton\":30000}}"));
+        Frames(1);
+        Assert.False(take);
+    }
 }
