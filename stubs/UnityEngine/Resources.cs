@@ -1,7 +1,8 @@
 // Stand-in for Unity's Resources (loading by path from the program's Resources folder) and JsonUtility (handing on
 // to System.Text.Json with Unity's rules: public and [SerializeField] fields, no properties).
 // A GameObject that has no prefab file is a blank placeholder; a file "<path>.prefab" (JSON) may give its root
-// components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}}.
+// components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}} (and of the arrays of
+// a component a root field holds: "mTableChips.mChipsSprite").
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -90,10 +91,14 @@ namespace UnityEngine
         }
 
         // Arrays and lists named in the prefab file get that many blank elements.
+        // A name "field.array" sizes an array of the component that the root's field holds.
         static void Size(Component comp, JsonElement sizes)
         {
             foreach (var f in Placeholders.SerializedFields(comp.GetType()))
             {
+                if (f.GetValue(comp) is Component held && held != comp)
+                    foreach (var p in sizes.EnumerateObject())
+                        if (p.Name.StartsWith(f.Name + ".")) Size(held, JsonDocument.Parse("{\"" + p.Name.Substring(f.Name.Length + 1) + "\":" + p.Value.GetRawText() + "}").RootElement);
                 if (!sizes.TryGetProperty(f.Name, out var n)) continue;
                 var ft = f.FieldType;
                 var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments().FirstOrDefault();
