@@ -6,6 +6,17 @@ using Xunit;
 /// Games 8 to 14 from the lobby: the Bandar games' quick seat, peeking cards, the rules, roulette 12, Sic Bo and Big Two.
 public class Games8to14Tests : ProgramTest
 {
+    /// The server keeps the player in his room across the tests: he leaves it (the next login would go back in).
+    public override void Dispose()
+    {
+        if (CoreEntry.GetCurStateName() == "CStateGame")
+        {
+            Network.SendDataToNetwork(JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = 32 }), false);
+            System.Threading.Thread.Sleep(200);
+        }
+        base.Dispose();
+    }
+
     static LobbyManager Lobby => LMMonoSingleton<LobbyManager>.GetInstance();
 
     /// From the lobby into a room of the game; the program goes to the game's state.
@@ -20,6 +31,65 @@ public class Games8to14Tests : ProgramTest
     /// The host's part where Unity loads the game's scene: the game's root from its prefab.
     static T PutRoot<T>(string path) where T : Component =>
         Object.Instantiate(Resources.Load<GameObject>(path)).GetComponent<T>();
+
+    /// The quick seat page from the lobby, its tabs named by their index as in the prefab.
+    static GameObject OpenSeatPage(string path)
+    {
+        StartProgram();
+        LogIn();
+        GameObject page = UIManager.OpenPage(path, false);
+        foreach (Transform tab in page.transform)
+            if (tab.name.Contains("TapBar")) tab.name = tab.name.Substring(tab.name.Length - 1);
+        return page;
+    }
+
+    static bool Chosen(Transform tab) => tab.Find("Image").gameObject.activeSelf && tab.Find("Text").GetComponent<Text>().color == Color.black;
+
+    [Fact]
+    public void BandarDaDuQuickSeatSearchesATableOfTheLimitsChosenAndItsLiveVideoPlaysAndStops()
+    {
+        GameObject page = OpenSeatPage(UIManager.S_BANDAR_SEAT);
+        page.GetComponent<UIBdDaDuSeatPage>().OpenQuickSeatPage("8");
+        var tabs = page.GetComponentsInChildren<Button>().Where(b => b.name.Length == 1).ToArray();
+        tabs[1].onClick.Invoke();                               // table limit 1: room type 3
+        tabs[4].onClick.Invoke();                               // 8 players
+        Assert.True(Chosen(tabs[1].transform) && !Chosen(tabs[0].transform) && Chosen(tabs[4].transform));
+        Assert.Equal(1, UIBdDaDuSeatPage.sTableLimitIndex);
+        page.transform.Find("mSearchBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        Assert.Equal(3, Lobby.GetRoomEnterBody().roomInfo.roomtype);
+        Assert.Equal(8, Lobby.GetRoomEnterBody().roomInfo.maxmember);
+
+        var root = PutRoot<UIGame8Root>("Game8/UIGame8Root");
+        Frames(2);
+        var video = root.GetComponentInChildren<UMP.UniversalMediaPlayer>();
+        Assert.True(video.IsPlaying());
+        Assert.EndsWith("/live/8-" + Lobby.GetRoomEnterBody().roomid, video.Source);
+        var light = root.transform.Find("TurnLight").gameObject.AddComponent<TurnLight>();
+        Frames(31);
+        Assert.Equal(15.5f, light.transform.localEulerAngles.z, 0);
+        video.transform.Find("m_VedioPlayButton").GetComponent<Button>().onClick.Invoke();
+        Frames(2);
+        Assert.False(video.IsPlaying());
+        Assert.False(video.gameObject.activeSelf);              // the live-off panel: the video hides
+    }
+
+    [Fact]
+    public void BandarSakongQuickSeatFindsASixPlayerTableAndItsLightTurns()
+    {
+        GameObject page = OpenSeatPage(UIManager.S_SAKONG_SEAT);
+        page.GetComponent<UIBdSKSeatPage>().OpenQuickSeatPage("11");
+        var tabs = page.GetComponentsInChildren<Button>().Where(b => b.name.Length == 1).ToArray();
+        tabs[2].onClick.Invoke();
+        Assert.True(Chosen(tabs[2].transform) && !Chosen(tabs[0].transform));
+        page.transform.Find("mSearchBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        Assert.Equal(4, Lobby.GetRoomEnterBody().roomInfo.roomtype);
+        Assert.Equal(6, Lobby.GetRoomEnterBody().roomInfo.maxmember);
+        var light = new GameObject("light").AddComponent<TurnLightBDSK>();
+        Frames(16);
+        Assert.Equal(7.75f, light.transform.localEulerAngles.z, 0);
+    }
 
     [Fact]
     public void Game12TapASpotBetsTheChipInHandWhichTheChipSpriteFollowsAndTheTableTilts()
@@ -60,5 +130,55 @@ public class Games8to14Tests : ProgramTest
         chips.ezl(false, false);
         Assert.Equal(Vector3.one, item.faj().localScale);
         Assert.Equal(Quaternion.identity, chip.localRotation);
+    }
+
+    [Fact]
+    public void Game13LongPressInfoCustomChipAndTheRoadMapsFromTheRoom()
+    {
+        EnterRoom("13", "1321");
+        var root = PutRoot<Game13.UIGame13Root>("Game13/UIGame13Root");
+        // the prefab's grids: 16 columns of 6 cells under each of the four road-map roots
+        var record = root.GetComponentInChildren<Game13.UIGame13DataRecord>(true);
+        foreach (string grid in new[] { "mKuangkuangRoot", "mKuangkuangRootV", "mQuanQuanRoot", "mQuanQuanRootV" })
+            for (int i = 0; i < 96; i++) record.transform.Find(grid).Find("cell" + i);
+        var keypad = root.GetComponentInChildren<Game13.UIGame13TableInputChips>(true);
+        foreach (Transform key in keypad.transform)
+            if (key.name.StartsWith("mNumberButton")) key.name = key.name.Substring(13);
+        Frames(2);
+
+        var spot = root.transform.Find("Table/Spot4").gameObject.AddComponent<UIGame13TableChipsPress>();
+        spot.ChipIndex = 1;
+        GameObject info = root.transform.Find("mInfoBox").gameObject;
+        spot.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(10, 20) });
+        Assert.True(info.activeSelf);
+        Assert.Equal("1:0", root.transform.Find("mInfoText").GetComponent<Text>().text);
+        spot.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        Assert.False(info.activeSelf);
+
+        root.transform.Find("mInputChipsButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(keypad.gameObject.activeSelf);
+        Button ok = keypad.transform.Find("mOkBtn").GetComponent<Button>();
+        ok.onClick.Invoke();                                            // zero: the error tip
+        Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_PROMPT_INPUT_ERROR),
+            UIManager.GetCurTopPage().transform.Find("mContentText").GetComponent<Text>().text);
+        foreach (string digit in new[] { "2", "5", "0", "7" })
+            EventTriggerListener.Get(keypad.transform.Find(digit).gameObject).OnPointerClick(null);
+        keypad.transform.Find("mDeleteBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("250", keypad.transform.Find("mNumText").GetComponent<Text>().text);
+        ok.onClick.Invoke();
+        Assert.False(keypad.gameObject.activeSelf);
+
+        root.transform.Find("mRoadMapButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(record.gameObject.activeSelf);
+        Transform oddEven = record.transform.Find("mKuangkuangRoot"), bigSmall = record.transform.Find("mQuanQuanRoot");
+        Transform first = oddEven.GetChild(0);
+        Assert.True(first.gameObject.activeSelf);
+        int ball = int.Parse(first.GetComponentInChildren<Text>().text);
+        Assert.InRange(ball, 3, 18);
+        Assert.Equal(ball % 2 == 0 ? "mKuangKuangBlue" : "mKuangKuangRed", first.GetComponentInChildren<Image>().sprite.name);
+        Assert.Equal(ball < 11 ? "mQuanQuanRed" : "mQuanQuanBlue", bigSmall.GetChild(0).GetComponentInChildren<Image>().sprite.name);
+        Assert.InRange(Enumerable.Range(0, 96).Count(i => oddEven.GetChild(i).gameObject.activeSelf), 1, 20);
+        record.transform.Find("m_close").GetComponent<Button>().onClick.Invoke();
+        Assert.False(record.gameObject.activeSelf);
     }
 }

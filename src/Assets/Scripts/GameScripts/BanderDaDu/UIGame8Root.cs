@@ -30,6 +30,13 @@ public class UIGame8Root : MonoBehaviour
     private void Start()
     {
         mLiveStream.MyStart();
+        // the table's live video, named in the room's status as on the live roulette table
+        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        RouletteProto.PveRoomRouletteInfo info = body != null && body.roomInfo != null && !string.IsNullOrEmpty(body.roomInfo.fixRoomPrivate) ? JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(body.roomInfo.fixRoomPrivate) : null;
+        if (info != null && info.gameStatus != null && !string.IsNullOrEmpty(info.gameStatus.vedioAddress))
+        {
+            mLiveStream.PlayVedio(info.gameStatus.vedioAddress, true);
+        }
     }
 
     private void OnDestroy()

@@ -85,6 +85,12 @@ namespace Game13
             mDataRecord.Init();
             mDataRecord.gameObject.SetActive(false);
             mRoadMapButton.onClick.AddListener(OnClickRoadMap);
+            // the table's road maps as the room's status carries them
+            ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+            if (body != null && body.roomInfo != null && !string.IsNullOrEmpty(body.roomInfo.fixRoomPrivate))
+            {
+                SetRoadMap(JsonUtility.FromJson<nt>(body.roomInfo.fixRoomPrivate));
+            }
         }
 
         private void OnDestroy()
