@@ -181,4 +181,75 @@ public class Games8to14Tests : ProgramTest
         record.transform.Find("m_close").GetComponent<Button>().onClick.Invoke();
         Assert.False(record.gameObject.activeSelf);
     }
+
+    static UnityEngine.EventSystems.PointerEventData Pointer(GameObject card, float x, float y) =>
+        new UnityEngine.EventSystems.PointerEventData(null) { pointerDrag = card, position = new Vector2(x, y) };
+
+    [Fact]
+    public void Game9DraggingTheSecondCardPastTheThresholdRevealsItAndTheFlipButtonTurnsTheFirst()
+    {
+        EnterRoom("9", "921");
+        var root = PutRoot<UIGame9Root>("Game9/UIGame9Root");
+        var cards = root.transform.Find("Cards").gameObject.AddComponent<UIGame9DragCards>();
+        Frames(1);
+        cards.SetCardNumbers(new[] { 5, 40 });
+        Image first = cards.transform.Find("mCard").GetComponent<Image>(), second = cards.transform.Find("mCard2").GetComponent<Image>();
+        Assert.Equal("mCardSprites5", first.sprite.name);
+        second.gameObject.SetActive(false);
+        cards.OnBeginDrag(Pointer(cards.gameObject, 0, 0));
+        cards.OnDrag(Pointer(cards.gameObject, 0, -20));                // a peek: not yet past the threshold
+        Assert.False(second.gameObject.activeSelf);
+        cards.OnDrag(Pointer(cards.gameObject, 0, -400));
+        Assert.True(second.gameObject.activeSelf);
+        Assert.Equal("mCardSprites40", second.sprite.name);
+        Assert.False(cards.transform.Find("rotateCard").gameObject.activeSelf);
+
+        cards.transform.Find("rotateCard").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("mCardSprites40", first.sprite.name);
+        cards.transform.Find("rotateCard").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("mCardSprites5", first.sprite.name);
+    }
+
+    [Fact]
+    public void Game10TheSecondCardIsRevealedPastTheThreshold()
+    {
+        EnterRoom("10", "1021");
+        var root = PutRoot<UIGame10Root>("Game10/UIGame10Root");
+        var cards = root.transform.Find("Cards").gameObject.AddComponent<UIGame10DragCards>();
+        Frames(1);
+        cards.CardChange(new[] { 12, 34 });
+        Image second = cards.transform.Find("mCard2").GetComponent<Image>();
+        second.gameObject.SetActive(false);
+        cards.OnBeginDrag(Pointer(cards.gameObject, 0, 0));
+        cards.OnDrag(Pointer(cards.gameObject, 0, -400));
+        Assert.True(second.gameObject.activeSelf);
+        Assert.Equal("mCardSprites34", second.sprite.name);
+        // another object's drag moves nothing
+        cards.PlayerDrag();
+        second.gameObject.SetActive(false);
+        cards.OnDrag(Pointer(new GameObject("other"), 0, -400));
+        Assert.False(second.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Game11RulesPageShowsItsFourTitlesAndClosesByItsButton()
+    {
+        EnterRoom("11", "1121");
+        PutRoot<UIGame11Root>("Game11/UIGame11Root");
+        GameObject page = UIManager.OpenPage(UIManager.S_SAKONG_RULES, false);
+        Frames(1);
+        var loc = LMMonoSingleton<LocManager>.GetInstance();
+        var keys = new[] { LocKey.Key_GAME11BDSK_RULE_TITLE1, LocKey.Key_GAME11BDSK_RULE_TITLE2, LocKey.Key_GAME11BDSK_RULE_TITLE3, LocKey.Key_GAME11BDSK_RULE_TITLE4 };
+        for (int i = 0; i < 4; i++)
+        {
+            string title = page.transform.Find("title" + (i + 1)).GetComponent<Text>().text;
+            Assert.False(string.IsNullOrEmpty(title));
+            Assert.Equal(loc.GetText(keys[i]).Replace("{CM}", ","), title);
+            Assert.DoesNotContain("{CM}", title);
+        }
+        page.transform.Find("close").GetComponent<Button>().onClick.Invoke();
+        Frames(1);
+        Assert.False(TopPageIs(UIManager.S_SAKONG_RULES));
+        Assert.True(page == null);
+    }
 }
