@@ -252,4 +252,26 @@ public class Games8to14Tests : ProgramTest
         Assert.False(TopPageIs(UIManager.S_SAKONG_RULES));
         Assert.True(page == null);
     }
+
+    [Fact]
+    public void Game14SitAndBuyInSeatsThePlayerWithTheAmount()
+    {
+        EnterRoom("14", "1421");
+        var root = PutRoot<UIGame14Root>("Game14/UIGame14Root");
+        var seat = root.transform.Find("Seat2").gameObject.AddComponent<Game14.UIGame14Player>();
+        seat.SetPlayerSit(2);
+        string sat = null;
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, m => sat = m.msg);
+        Frames(1);
+        seat.transform.Find("sit").GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_GAME14_BUY));
+        Assert.Equal(1, Logged("\"cmd\":87"));
+        Frames(1);
+        UIManager.GetCurTopPage().transform.Find("mBuyBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(root.mIsSitDown);
+        Assert.True(Until(() => sat != null, 10f));
+        Assert.Contains("\"chair\":2", sat);
+        Assert.Contains("\"reason\":\"\"", sat);
+        Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, null);
+    }
 }
