@@ -179,6 +179,11 @@ public partial class UIGame30Root
 		return mLogicSeq;
 	}
 
+	private void Start()
+	{
+		MyStart();
+	}
+
 	private void Update()
 	{
 		CheckBGEffect();

@@ -47,4 +47,5 @@ public static class Cmd
     public const int CMD_QUERY_JACKPOT_WINLIST = 214;
     public const int CMD_SLOT_GAME_INFO = 215;
     public const int CMD_BROADCAST = 216;
+    public const int CMD_SINGLG_GAME_GLOBAL_MSG = 302;
 }

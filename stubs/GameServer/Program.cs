@@ -20,6 +20,7 @@ Game6Area.Register();
 Game7Area.Register();
 Games8to14Area.Register();
 Game17Area.Register();
+Game30Area.Register();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();
