@@ -7,16 +7,6 @@ using Xunit;
 public class Games8to14Tests : ProgramTest
 {
     /// The server keeps the player in his room across the tests: he leaves it (the next login would go back in).
-    public override void Dispose()
-    {
-        if (CoreEntry.GetCurStateName() == "CStateGame")
-        {
-            Network.SendDataToNetwork(JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = 32 }), false);
-            System.Threading.Thread.Sleep(200);
-        }
-        base.Dispose();
-    }
-
     static LobbyManager Lobby => LMMonoSingleton<LobbyManager>.GetInstance();
 
     /// From the lobby into a room of the game; the program goes to the game's state.

@@ -102,17 +102,6 @@ public class LobbyTests : ProgramTest
     static Text TextOf(Component c, string path) => c.transform.Find(path).GetComponent<Text>();
 
     /// Leaves the room the test entered (cmd 32), so that the account is in no room for the next test.
-    public override void Dispose()
-    {
-        if (LobbyManager.GetInstance().GetRoomEnterBody() != null)
-        {
-            Network.SendDataToNetwork("{\"cmd\":32}", false);
-            Wait(1f);
-            System.Threading.Thread.Sleep(300);
-        }
-        base.Dispose();
-    }
-
     /// The host's part: the seven-poker page's prefab holds a label with a sort icon in each sort button and a
     /// marker image in each room-type button.
     static void SevenPokerPrefab()

@@ -27,6 +27,12 @@ public abstract class ProgramTest : SceneTest
 
     public override void Dispose()
     {
+        // the stand-in keeps the player in the room it entered (as a real server does for a rejoin): the test leaves it
+        if (LobbyManager.GetInstance().GetRoomEnterBody() != null)
+        {
+            Network.SendDataToNetwork("{\"cmd\":32}", false);
+            Thread.Sleep(300);
+        }
         Application.logMessageReceived -= OnLog;
         base.Dispose();
     }
