@@ -47,7 +47,7 @@ public static class Game6Area
             SendCoin(s.Player);
         };
 
-        // 1 call in / 2 call out {nowCoin, callCoinCount} -> the same subcmd {nowCoin: credit, allPacketJetton: wallet};
+        // 1 call in / 2 call out {nowCoin, callCoinCount: call-in units of callInCoin credits / credits out} -> the same subcmd {nowCoin: credit, allPacketJetton: wallet};
         // a call in on a free machine starts a round (9 GAME_START).
         OnGame(Id, 1, (s, req) => Call(s, req, 1));
         OnGame(Id, 2, (s, req) => Call(s, req, 2));
@@ -152,7 +152,7 @@ public static class Game6Area
         Machine m = Get(p.RoomId);
         if (m.P != null && m.P != p) return;
         long count = Math.Max(1, Int(PrivateData(req)["callCoinCount"]));
-        long credit = count * CallInCoin;
+        long credit = subcmd == 1 ? count * CallInCoin : count; // a call out counts credits
         if (subcmd == 1)
         {
             credit = Math.Min(credit, p.Coin / CoinToCash / CallInCoin * CallInCoin);

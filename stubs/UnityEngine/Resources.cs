@@ -89,12 +89,15 @@ namespace UnityEngine
             return go;
         }
 
-        // Arrays and lists named in the prefab file get that many blank elements.
-        static void Size(Component comp, JsonElement sizes)
+        // Arrays and lists named in the prefab file get that many blank elements; "field.array" names an array of the
+        // component that a serialized field holds (a placeholder child's).
+        static void Size(Component comp, JsonElement sizes, string prefix = "")
         {
             foreach (var f in Placeholders.SerializedFields(comp.GetType()))
             {
-                if (!sizes.TryGetProperty(f.Name, out var n)) continue;
+                if (f.GetValue(comp) is Component inner && sizes.EnumerateObject().Any(p => p.Name.StartsWith(prefix + f.Name + ".")))
+                    Size(inner, sizes, prefix + f.Name + ".");
+                if (!sizes.TryGetProperty(prefix + f.Name, out var n)) continue;
                 var ft = f.FieldType;
                 var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments().FirstOrDefault();
                 if (et == null) continue;

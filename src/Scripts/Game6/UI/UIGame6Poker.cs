@@ -12,11 +12,9 @@ namespace Game6
     public class UIGame6Poker : MonoBehaviour
     {
         [SerializeField]
-        private bool mIsSport;
-
-        [SerializeField]
         private Image[] mCardImages;
 
+        // the sport row's numbers (the card row has none)
         [SerializeField]
         private Image[] mNumImages;
 
@@ -161,7 +159,7 @@ namespace Game6
                     continue;
 
                 mCardImages[i].color = Color.white;
-                if (mIsSport)
+                if (mNumImages.Length > 0)
                 {
                     Sprite man, num;
                     Color color;

@@ -225,6 +225,11 @@ public class UIGame6Root : MonoBehaviour
 
     enGameType CurGameType;
 
+    private void Start()
+    {
+        MyStart();
+    }
+
     public void MyStart()
     {
         IsPlayBGEffectSound = true;
