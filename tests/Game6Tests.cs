@@ -1,15 +1,24 @@
+using System;
 using System.Linq;
+using System.Net.WebSockets;
+using System.Reflection;
+using System.Text;
+using System.Threading;
 using Game6;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
+/// Game 6, the Seven Poker machine (issue 8): from the lobby into a machine's room, the host's part (the game's
+/// scene with its root), then the machine through the server stand-in.
 public class Game6Tests : ProgramTest
 {
     UIGame6Root root;
+    OtherPlayer other;
 
     /// From the lobby into a seven-poker room; then the host's part: the game's scene with its root.
-    void EnterMachine(string roomId = "621")
+    void EnterMachine(string roomId)
     {
         StartProgram();
         LogIn();
@@ -18,12 +27,13 @@ public class Game6Tests : ProgramTest
         GameObject scene = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game6/Game6Root"));
         root = scene.GetComponent<UIGame6Root>();
         // what the scene holds beside the arrays: the paytable's ten rows (name, value, mask), the values beside
-        // the labels and the buttons' icons
+        // the labels, the buttons' icons and the vertical layout's places
         Transform t = scene.transform;
         for (int i = 0; i < 10; i++)
         {
             t.Find($"mGameChips/mJackPotRoot/{i}/Value").GetComponent<Text>();
             t.Find($"mGameChips/mJackPotRoot/{i}/Mask").GetComponent<Image>();
+            t.Find($"Mid/BetAndJackpotText/JackpotText/{i}");
         }
         foreach (string label in new[] { "mTFCrditText", "mTFBetText" }) t.Find($"mGameChips/{label}/Value").GetComponent<Text>();
         foreach (string button in new[] { "mSprotButton", "mWinEffectButton" })
@@ -31,7 +41,22 @@ public class Game6Tests : ProgramTest
             t.Find(button).GetComponent<Image>();
             t.Find(button + "/Icon").GetComponent<Image>();
         }
+        foreach (int[] part in new[] { new[] { 0, 2 }, new[] { 1, 3 }, new[] { 2, 8 } })
+            for (int i = 0; i < part[1]; i++) t.Find($"mVerticalTf/{part[0]}/{i}");
         Frames(2);
+    }
+
+    /// Enters, then buys 100 credits through the buy page.
+    void EnterAndCallIn(string roomId)
+    {
+        EnterMachine(roomId);
+        Click("mUserBar/mConvertButton");
+        GameObject page = Page(UIGame6Config.S_GAME6_CHIPSPAGE);
+        Frames(1);
+        PageClick(page, "mAddOneButton");
+        PageClick(page, "mConfirmButton");
+        Assert.True(Until(() => root.PlayerTokenScore == 100, 5f));
+        Wait(0.5f);
     }
 
     public override void Dispose()
@@ -41,31 +66,94 @@ public class Game6Tests : ProgramTest
             Network.SendDataToNetwork("{\"cmd\":32}", false);
             Until(() => CoreEntry.GetCurStateName() == "CStateHome", 5f);
         }
+        other?.Dispose();
         base.Dispose();
     }
 
-    Button Click(string path)
-    {
-        Button b = root.transform.Find(path).GetComponent<Button>();
-        b.onClick.Invoke();
-        return b;
-    }
+    void Click(string path) => root.transform.Find(path).GetComponent<Button>().onClick.Invoke();
+
+    static void PageClick(GameObject page, string path) => page.transform.Find(path).GetComponent<Button>().onClick.Invoke();
 
     static GameObject Page(string path) => UIManager.GetCurTopPageName() == path ? UIManager.GetCurTopPage() : null;
 
     string Text(string path) => root.transform.Find(path).GetComponent<Text>().text;
 
+    bool Active(string path) => root.transform.Find(path).gameObject.activeSelf;
+
+    static string Loc(LocKey key) => LMMonoSingleton<LocManager>.GetInstance().GetText(key);
+
+    static string CardName(int card) => $"{(card - 1) % 16 + 1}{"DHCS"[(card - 1) / 16]}";
+
+    Image[] Row(string poker, string images = "mCardImages") =>
+        Enumerable.Range(0, 7).Select(i => root.transform.Find($"{poker}/{images}{i}").GetComponent<Image>()).ToArray();
+
+    /// A message from the server, as the network receives it.
+    static void Receive(int subcmd, string privatedata) =>
+        typeof(Network).GetMethod("bzc", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] {
+            "{\"cmd\":31,\"gameid\":\"6\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + System.Text.Json.JsonSerializer.Serialize(privatedata) + "}}" });
+
+    /// Another player on its own connection to the stand-in.
+    sealed class OtherPlayer : IDisposable
+    {
+        readonly ClientWebSocket socket = new ClientWebSocket();
+
+        public OtherPlayer(string account)
+        {
+            socket.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), CancellationToken.None).Wait();
+            Send("{\"cmd\":2,\"body\":{\"account\":\"" + account + "\",\"password\":\"654321\"}}");
+            Send("{\"cmd\":1,\"body\":{\"account\":\"" + account + "\",\"password\":\"654321\",\"version\":218}}");
+            Send("{\"cmd\":92,\"body\":{\"name\":\"" + account + "\"}}");
+        }
+
+        public void Send(string json) =>
+            socket.SendAsync(Encoding.UTF8.GetBytes(json), WebSocketMessageType.Text, true, CancellationToken.None).Wait();
+
+        public void Game(int subcmd, string privatedata) =>
+            Send("{\"cmd\":31,\"gameid\":\"6\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + System.Text.Json.JsonSerializer.Serialize(privatedata) + "}}");
+
+        public void Dispose()
+        {
+            Send("{\"cmd\":32}");
+            Thread.Sleep(200);
+            socket.Abort();
+        }
+    }
+
+    [Fact]
+    public void AWatcherEntersAMachineInPlayAndSeesThePlayersGame()
+    {
+        other = new OtherPlayer("g6player");
+        other.Send("{\"cmd\":210,\"body\":{\"gameid\":\"6\",\"roomid\":\"623\",\"takeCoin\":-1}}");
+        other.Game(1, "{\"callCoinCount\":2}");
+        Thread.Sleep(300);
+        EnterMachine("623");
+        Assert.Equal(UIGame6Root.enGameState.Watcher, root.mCurGameState);
+        Assert.True(Active("mViewModeText"));
+        Assert.Equal(Loc(LocKey.KEY_GAME6_INFO_ROOM) + " 623", Text("mRoomIdText"));
+        Assert.Equal("g6player", Text("mPlayerNameText"));
+        Assert.Equal(200, root.PlayerTokenScore);
+        Assert.False(Active("mUserBar/mBetButton"));
+
+        other.Game(4, "{\"betType\":5}");
+        Assert.True(Until(() => root.CurCard != null && root.CurCard.Length == 3, 5f));
+        Assert.Equal(190, root.PlayerTokenScore);
+        Wait(1f);
+        Assert.Equal(root.CurCard.Select(CardName), Row("mCardPoker").Take(3).Select(c => c.sprite.name));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
     [Fact]
     public void BuyCreditsAndCashOut()
     {
-        EnterMachine();
-        long wallet = LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin;
+        EnterMachine("621");
+        Assert.Equal(UIGame6Root.enGameState.NoPlayer, root.mCurGameState);
+        long wallet = root.PlayerCash;
         Click("mUserBar/mConvertButton");
         GameObject page = Page(UIGame6Config.S_GAME6_CHIPSPAGE);
-        Assert.NotNull(page);
         Frames(1);
-        page.transform.Find("mAddOneButton").GetComponent<Button>().onClick.Invoke();
-        page.transform.Find("mConfirmButton").GetComponent<Button>().onClick.Invoke();
+        PageClick(page, "mAddOneButton");
+        Assert.Equal("100", page.transform.Find("mBuyCountText").GetComponent<Text>().text);
+        PageClick(page, "mConfirmButton");
         Assert.True(Until(() => root.PlayerTokenScore == 100, 5f));
         Wait(1f);
         Assert.Equal("100", Text("mGameChips/mTFCrditText/Value"));
@@ -76,65 +164,177 @@ public class Game6Tests : ProgramTest
         Click("mUserBar/mCoinOutButton");
         page = Page(UIGame6Config.S_GAME6_CHIPSPAGE);
         Frames(1);
-        page.transform.Find("mAddOneButton").GetComponent<Button>().onClick.Invoke();
-        page.transform.Find("mConfirmButton").GetComponent<Button>().onClick.Invoke();
+        PageClick(page, "mAddOneButton");
+        PageClick(page, "mConfirmButton");
         Assert.True(Until(() => root.PlayerTokenScore == 0, 5f));
         Assert.Equal(wallet, root.PlayerCash);
         Assert.Empty(EngineLoop.Errors);
     }
 
-    /// Enters, then buys 100 credits through the buy page.
-    void EnterAndCallIn(string roomId = "621")
+    [Fact]
+    public void WithoutCreditABetShowsNoChipsThenABetTakesTheBlindAndAFoldEndsTheRound()
     {
-        EnterMachine(roomId);
+        EnterMachine("622");
+        Click("mUserBar/mLogoAsBetButton");
+        GameObject tips = Page(UIGame6Config.S_GAME6_TIPSPAGE);
+        Assert.Equal(Loc(LocKey.KEY_GAME6_INFO_NOCHIPS), tips.transform.Find("mContentText").GetComponent<Text>().text);
+        Assert.Equal(0, Logged("\"subcmd\":4"));
+        UIManager.RemovePageByName(UIGame6Config.S_GAME6_TIPSPAGE);
+
         Click("mUserBar/mConvertButton");
         GameObject page = Page(UIGame6Config.S_GAME6_CHIPSPAGE);
         Frames(1);
-        page.transform.Find("mAddOneButton").GetComponent<Button>().onClick.Invoke();
-        page.transform.Find("mConfirmButton").GetComponent<Button>().onClick.Invoke();
+        PageClick(page, "mAddOneButton");
+        PageClick(page, "mConfirmButton");
         Assert.True(Until(() => root.PlayerTokenScore == 100, 5f));
         Wait(0.5f);
-    }
-
-    static string CardName(int card) => $"{(card - 1) % 16 + 1}{"DHCS"[(card - 1) / 16]}";
-
-    Image[] Row(string poker, string images = "mCardImages") =>
-        Enumerable.Range(0, 7).Select(i => root.transform.Find($"{poker}/{images}{i}").GetComponent<Image>()).ToArray();
-
-    [Fact]
-    public void ABetDealsCardsShownOnTheRowAndAFoldEndsTheRound()
-    {
-        EnterAndCallIn();
         Click("mUserBar/mBetButton");
         Assert.True(Until(() => root.CurCard != null && root.CurCard.Length == 3, 5f));
         Assert.Equal(90, root.PlayerTokenScore);
+        Wait(1.5f);
+        Click("mUserBar/mFoldButton");
+        Assert.True(Until(() => root.CurCard.Length == 0, 5f));
+        Assert.Equal(90, root.PlayerTokenScore);
+        Assert.True(Active("mCardPoker/mLogoObj"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void CardsDealtAreShownOnTheCardRowAndTheSportView()
+    {
+        EnterAndCallIn("631");
+        Click("mUserBar/mBetButton");
+        Assert.True(Until(() => root.CurCard != null && root.CurCard.Length == 3, 5f));
         Wait(1f);
         Image[] cards = Row("mCardPoker");
         Assert.Equal(root.CurCard.Select(CardName), cards.Take(3).Select(c => c.sprite.name));
         Assert.True(cards.Take(3).All(c => c.gameObject.activeSelf) && cards.Skip(3).All(c => !c.gameObject.activeSelf));
 
-        // sport view: the sport man and number of each card
-        Assert.True(root.transform.Find("mCardPokerRoot").gameObject.activeSelf);
+        Assert.True(Active("mCardPokerRoot"));
         Click("mSprotButton");
-        Assert.True(root.transform.Find("mSprotPokerRoot").gameObject.activeSelf);
-        Assert.False(root.transform.Find("mCardPokerRoot").gameObject.activeSelf);
+        Assert.True(Active("mSprotPokerRoot") && !Active("mCardPokerRoot"));
         int first = root.CurCard[0];
         Assert.Equal($"mLYMManAry{new[] { 2, 4, 1, 3 }[(first - 1) / 16]}", Row("mSprotPoker")[0].sprite.name);
         Assert.Equal($"mLYMNumAry{(first - 1) % 16 + 1}", Row("mSprotPoker", "mNumImages")[0].sprite.name);
-
-        Click("mUserBar/mFoldButton");
-        Assert.True(Until(() => root.CurCard.Length == 0, 5f));
-        Assert.Equal(90, root.PlayerTokenScore);
-        Assert.True(root.transform.Find("mCardPoker/mLogoObj").gameObject.activeSelf);
+        Click("mSprotButton");
+        Assert.True(Active("mCardPokerRoot") && !Active("mSprotPokerRoot"));
         Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
-    public void EnterTheMachine()
+    public void TheFulCardIsSetOnItsPage()
     {
-        EnterMachine();
-        Assert.Equal(10, root.Blind);
-        Assert.Equal(UIGame6Root.enGameState.NoPlayer, root.mCurGameState);
+        EnterAndCallIn("632");
+        Assert.Equal(Loc(LocKey.KEY_GAME6_TEXT_FUL) + " A", Text("mGameChips/mTFFULText"));
+        foreach (var (button, shown) in new[] { (4, "5"), (11, "Q"), (12, "K") })
+        {
+            Click("mUserBar/mFullHouseBtn");
+            GameObject page = Page(UIGame6Config.S_GAME6_EDITFULPAGE);
+            for (int i = 0; i < 13; i++) page.transform.Find("mSelectButton" + i).name = (i + 1).ToString(); // the prefab's names
+            Frames(1);
+            PageClick(page, (button + 1).ToString());
+            PageClick(page, "mConfirmButton");
+            Assert.True(Until(() => Text("mGameChips/mTFFULText") == Loc(LocKey.KEY_GAME6_TEXT_FUL) + " " + shown, 5f));
+        }
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void FourBetsBringTheResultAndStopWinTakesItToTheCredit()
+    {
+        EnterAndCallIn("633");
+        Game6MessageData end = null;
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) =>
+        {
+            if (((Game6MessageData)data).msgType == 8) end = (Game6MessageData)data;
+        });
+        for (int n = 1; n <= 4; n++)
+        {
+            Click("mUserBar/mBetButton");
+            Assert.True(Until(() => root.CurCard != null && root.CurCard.Length == 2 + n, 5f), "bet " + n + " " + root.CurCard?.Length);
+            Wait(1.2f);
+        }
+        Assert.True(Until(() => end != null, 600f)); // the stand-in's six seconds (its clock runs on real time)
+        var me = end.compCardsEnd.nowPlayer;
+        long win = me.jpWin + me.fullWin + me.murniWin + me.shadowWin + me.winJetton;
+        Assert.Equal(60, me.totalJetton);
+        Assert.Equal(7, root.CurCard.Length);
+        Assert.True(Active("mStopWinButoon"));
+        Click("mStopWinButoon");
+        Assert.True(Until(() => root.CurCard.Length == 0, 5f));
+        Assert.Equal(60 + win, root.PlayerTokenScore);
+
+        // the round in the history (nothing in the program opens the page: the test does)
+        GameObject history = UIManager.OpenPage(UIGame6Config.S_GAME6_HISTORYPAGE, false);
+        for (int i = 0; i < 10; i++) history.transform.Find($"mLeftButtonArray{i}/Mark").GetComponent<Image>();
+        history.GetComponent<UIGame6HistoryPage>().OpenHistoryPage(6, 633);
+        Assert.True(Until(() => history.transform.Find("mLeftRootObj").gameObject.activeSelf, 5f), history.name + string.Join("\n", EngineLoop.Errors));
+        Assert.Equal("633", history.transform.Find("mHistoryIdText").GetComponent<Text>().text);
+        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_BET) + "40", history.transform.Find("mBetText").GetComponent<Text>().text);
+        Assert.Equal(end.compCardsEnd.cardList.Select(CardName), Enumerable.Range(0, 7).Select(i => history.transform.Find("mCardImage" + i).GetComponent<Image>().sprite.name));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ThePaytableShowsTheMultiplesAndTheBalanceIsRefreshed()
+    {
+        EnterAndCallIn("641");
+        // royal flush first: 500 times the bet, ace pair last: twice
+        Assert.Equal("500", Text("mGameChips/mJappyValueTexts0"));
+        Assert.Equal("2", Text("mGameChips/mJappyValueTexts9"));
+        Assert.Equal("5000", Text("mGameChips/mChipsCountTexts0"));
+        Click("mUserBar/mBetButton");
+        Assert.True(Until(() => root.CurCard != null && root.CurCard.Length == 3, 5f));
+        Wait(1f);
+        Assert.Equal("5,000", Text("mGameChips/mJappyValueTexts0"));
+
+        long wallet = root.PlayerCash;
+        root.transform.Find("mGameChips/mCashText").GetComponent<Text>().text = "";
+        Click("mUserBar/mCashRefreshButton");
+        Assert.True(Until(() => Text("mGameChips/mCashText") != "", 5f));
+        Assert.Equal("CASH: " + StringUtils.FormatBalanceStr(wallet), Text("mGameChips/mCashText"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheRulesAndTheCashierPagesOpen()
+    {
+        EnterAndCallIn("642");
+        Click("mRulerButton");
+        GameObject rules = Page(UIGame6Config.S_GAME6_RULERPAGE);
+        Frames(1);
+        PageClick(rules, "mPage1RightBtn");
+        Assert.True(rules.transform.Find("mPg2").gameObject.activeSelf && !rules.transform.Find("mPg1").gameObject.activeSelf);
+        PageClick(rules, "mCloseButton");
+        Frames(1);
+        Assert.Null(Page(UIGame6Config.S_GAME6_RULERPAGE));
+
+
+        Click("mCashierButton");
+        Assert.Equal(UIManager.S_NEWTAKECOINPATH, UIManager.GetCurTopPageName());
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheScreenTurnsAndLeavingAsksFirst()
+    {
+        EnterMachine("643");
+        UIGame6PositionChange turn = root.GetComponent<UIGame6PositionChange>();
+        Click("mExitButton");
+        GameObject confirm = Page(UIGame6Config.S_GAME6_TISHIPAGE);
+        Frames(1);
+        root.transform.Find("mVerticalTf/0/0").position = new Vector3(5f, 7f, 0f);
+        root.transform.Find("mChangeButton").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(UIGame6PositionChange.enPositionType.VerticalScreen, turn.CurPositionType);
+        Wait(1f);
+        Assert.Equal(90f, confirm.transform.Find("Root").localEulerAngles.z, 1);
+        Assert.Equal(root.transform.Find("mVerticalTf/0/0").position, root.transform.Find("Top").position);
+
+        PageClick(confirm, "mCancelButton");
+        Assert.Equal("CStateGame", CoreEntry.GetCurStateName());
+        Click("mExitButton");
+        PageClick(Page(UIGame6Config.S_GAME6_TISHIPAGE), "mOkButton");
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 5f));
         Assert.Empty(EngineLoop.Errors);
     }
 }

@@ -11,8 +11,9 @@ public static class Game6Area
 {
     const string Id = "6";
     const int Blind = 10, CoinToCash = 100, CallInCoin = 100;
-    // The paytable shown on the machine (bBet 10, mWinGet 11, murniWinGet per bet 10): multiples of the bet.
-    static readonly int[] pays = { 500, 250, 100, 50, 25, 10, 6, 4, 3, 2 };
+    // The paytable shown on the machine (bBet 10, mWinGet 11, murniWinGet per bet 10): multiples of the bet, by card
+    // type 1 (ace pair) to 10 (royal flush), as the client reads them (its row = 10 - card type).
+    static readonly int[] pays = { 2, 3, 4, 6, 10, 25, 50, 100, 250, 500 };
 
     class Machine
     {
@@ -139,7 +140,7 @@ public static class Game6Area
         gameStatus = m.State,
         gameUniqueId = m.UniqueId,
         nowPlayer = NowPlayer(m),
-        mWinGet = pays.Take(10).Select(x => x * Blind).Prepend(pays[0] * Blind * 4).ToArray(),
+        mWinGet = pays.Prepend(pays[9] * 4).ToArray(),
         bBet = pays.Select(x => x * Blind).ToArray(),
         fullSet = m.Ful,
         gameResult = m.LastResult ?? new { nowPlayer = NowPlayer(m), cardList = new int[0], ShowKeyCard = new int[0] },
@@ -192,10 +193,10 @@ public static class Game6Area
         long bet = m.Bets.Sum();
         int cardType = Rng.Next(1, 11);
         bool won = Rng.Next(3) == 0;
-        long winJetton = won ? bet * pays[Math.Min(9, 10 - cardType)] / 2 : 0;
+        long winJetton = won ? bet * pays[cardType - 1] / 2 : 0;
         long jpWin = won && cardType >= 8 && Rng.Next(4) == 0 ? bet * 50 : 0;
         long fullWin = won && cardType == m.Ful % 10 + 1 ? bet * 5 : 0;
-        long murniWin = won && Rng.Next(3) == 0 ? Murni(m)[Math.Min(9, 10 - cardType)] : 0;
+        long murniWin = won && Rng.Next(3) == 0 ? Murni(m)[cardType - 1] : 0;
         long shadowWin = won && Rng.Next(5) == 0 ? bet : 0;
         m.Win = winJetton + jpWin + fullWin + murniWin + shadowWin;
         m.State = 10;
