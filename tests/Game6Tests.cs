@@ -26,13 +26,15 @@ public class Game6Tests : ProgramTest
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
         GameObject scene = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game6/Game6Root"));
         root = scene.GetComponent<UIGame6Root>();
-        // what the scene holds beside the arrays: the paytable's ten rows (name, value, mask), the values beside
+        // what the scene holds beside the arrays: the paytable's ten rows (name, its value, mask), the values beside
         // the labels, the buttons' icons and the vertical layout's places
         Transform t = scene.transform;
         for (int i = 0; i < 10; i++)
         {
-            t.Find($"mGameChips/mJackPotRoot/{i}/Value").GetComponent<Text>();
-            t.Find($"mGameChips/mJackPotRoot/{i}/Mask").GetComponent<Image>();
+            Transform row = t.Find($"mGameChips/mJackPotRoot/{i}");
+            row.GetComponent<Text>();
+            t.Find($"mGameChips/mJappyValueTexts{i}").SetParent(row, false);
+            row.Find("Mask").GetComponent<Image>();
             t.Find($"Mid/BetAndJackpotText/JackpotText/{i}");
         }
         foreach (string label in new[] { "mTFCrditText", "mTFBetText" }) t.Find($"mGameChips/{label}/Value").GetComponent<Text>();
@@ -280,13 +282,13 @@ public class Game6Tests : ProgramTest
     {
         EnterAndCallIn("641");
         // royal flush first: 500 times the bet, ace pair last: twice
-        Assert.Equal("500", Text("mGameChips/mJappyValueTexts0"));
-        Assert.Equal("2", Text("mGameChips/mJappyValueTexts9"));
+        Assert.Equal("500", Text("mGameChips/mJackPotRoot/0/mJappyValueTexts0"));
+        Assert.Equal("2", Text("mGameChips/mJackPotRoot/9/mJappyValueTexts9"));
         Assert.Equal("5000", Text("mGameChips/mChipsCountTexts0"));
         Click("mUserBar/mBetButton");
         Assert.True(Until(() => root.CurCard != null && root.CurCard.Length == 3, 5f));
         Wait(1f);
-        Assert.Equal("5,000", Text("mGameChips/mJappyValueTexts0"));
+        Assert.Equal("5,000", Text("mGameChips/mJackPotRoot/0/mJappyValueTexts0"));
 
         long wallet = root.PlayerCash;
         root.transform.Find("mGameChips/mCashText").GetComponent<Text>().text = "";
@@ -335,6 +337,65 @@ public class Game6Tests : ProgramTest
         Click("mExitButton");
         PageClick(Page(UIGame6Config.S_GAME6_TISHIPAGE), "mOkButton");
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 5f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    static string Result(int seq, long jp, long ful, long murni, long shadow, long win) =>
+        $"{{\"logicSeq\":{seq},\"cardType\":8,\"jPCardType\":10,\"cardList\":[1,2,3,4,5,17,33],\"ShowKeyCard\":[1,2,3,4,5]," +
+        $"\"nowPlayer\":{{\"totalJetton\":60,\"jpWin\":{jp},\"fullWin\":{ful},\"murniWin\":{murni},\"shadowWin\":{shadow},\"winJetton\":{win}}}}}";
+
+    [Fact]
+    public void TheResultStepsThroughItsWinsInOrderAndOnlyAWinOffersTheSave()
+    {
+        EnterAndCallIn("621");
+        string bet = Loc(LocKey.KEY_GAME6_BUTTON_BET), save = Loc(LocKey.KEY_GAME6_BUTTON_SAVE);
+        Receive(7, Result(root.GetCurrentLogic() + 1, 0, 0, 0, 0, 0));
+        Wait(5f);
+        Assert.Equal(bet, Text("mUserBar/mBetButton"));
+        Assert.False(Active("mCardPoker/mFulWinObj") || Active("mCardPoker/mWinImgObj"));
+
+        Receive(7, Result(root.GetCurrentLogic() + 1, 500, 50, 100, 10, 200));
+        Assert.True(Until(() => Active("mCardPoker/mFulWinObj"), 5f));
+        Assert.Equal("", Text("mGameChips/mBonusShadowText"));
+        Assert.True(Until(() => Text("mGameChips/mBonusShadowText") == "10", 5f));
+        // the jackpot's bonus animation runs through the paytable to the jackpot's row, then offers the save
+        Assert.True(Until(() => Text("mUserBar/mBetButton") == save, 15f));
+        Wait(1f);
+        Assert.Equal(Color.red, root.transform.Find("mGameChips/mJackPotRoot/2/mJappyValueTexts2").GetComponent<Text>().color);
+        Assert.Equal("700", Text("mGameChips/mJackPotRoot/2/mJappyValueTexts2"));
+        Click("mUserBar/mBetButton");
+        Assert.Equal(1, Logged("\"subcmd\":8"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void AMessageOutOfSequenceIsNotShownAndTheGameIsAskedAgain()
+    {
+        EnterMachine("622");
+        int seq = root.GetCurrentLogic();
+        Receive(6, $"{{\"logicSeq\":{seq + 3},\"cardList\":[1,2,3]}}");
+        Assert.Empty(root.CurCard);
+        Assert.Equal(-1, root.GetCurrentLogic());
+        Assert.Equal(1, Logged("\"cmd\":51"));
+    }
+
+    [Fact]
+    public void TheBuyPageCountsInStepsOfTheCallInCoinAndSendsNothingForNone()
+    {
+        EnterMachine("631");
+        Click("mUserBar/mConvertButton");
+        GameObject page = Page(UIGame6Config.S_GAME6_CHIPSPAGE);
+        Frames(1);
+        Text count = page.transform.Find("mBuyCountText").GetComponent<Text>();
+        PageClick(page, "mAddTenButton");
+        PageClick(page, "mAddOneButton");
+        Assert.Equal("1100", count.text);
+        PageClick(page, "mReduceTenButton");
+        PageClick(page, "mReduceTenButton");
+        Assert.Equal("0", count.text);
+        PageClick(page, "mConfirmButton");
+        Assert.Equal(page, Page(UIGame6Config.S_GAME6_CHIPSPAGE));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
         Assert.Empty(EngineLoop.Errors);
     }
 }
