@@ -253,7 +253,7 @@ public class Game6Tests : ProgramTest
         for (int n = 1; n <= 4; n++)
         {
             Click("mUserBar/mBetButton");
-            Assert.True(Until(() => root.CurCard != null && root.CurCard.Length == 2 + n, 5f), "bet " + n + " " + root.CurCard?.Length);
+            Assert.True(Until(() => root.CurCard != null && root.CurCard.Length == 2 + n, 5f));
             Wait(1.2f);
         }
         Assert.True(Until(() => end != null, 600f)); // the stand-in's six seconds (its clock runs on real time)
@@ -270,7 +270,7 @@ public class Game6Tests : ProgramTest
         GameObject history = UIManager.OpenPage(UIGame6Config.S_GAME6_HISTORYPAGE, false);
         for (int i = 0; i < 10; i++) history.transform.Find($"mLeftButtonArray{i}/Mark").GetComponent<Image>();
         history.GetComponent<UIGame6HistoryPage>().OpenHistoryPage(6, 633);
-        Assert.True(Until(() => history.transform.Find("mLeftRootObj").gameObject.activeSelf, 5f), history.name + string.Join("\n", EngineLoop.Errors));
+        Assert.True(Until(() => history.transform.Find("mLeftRootObj").gameObject.activeSelf, 5f));
         Assert.Equal("633", history.transform.Find("mHistoryIdText").GetComponent<Text>().text);
         Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_BET) + "40", history.transform.Find("mBetText").GetComponent<Text>().text);
         Assert.Equal(end.compCardsEnd.cardList.Select(CardName), Enumerable.Range(0, 7).Select(i => history.transform.Find("mCardImage" + i).GetComponent<Image>().sprite.name));
