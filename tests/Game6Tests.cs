@@ -63,11 +63,6 @@ public class Game6Tests : ProgramTest
 
     public override void Dispose()
     {
-        if (CoreEntry.GetCurStateName() == "CStateGame")
-        {
-            Network.SendDataToNetwork("{\"cmd\":32}", false);
-            Until(() => CoreEntry.GetCurStateName() == "CStateHome", 5f);
-        }
         other?.Dispose();
         base.Dispose();
     }
