@@ -73,8 +73,11 @@ public class Game30Tests : ProgramTest
         EnterTable();
         Text jackpot = root.transform.Find("JokerpotBoun/onlineText").GetComponent<Text>();
         string shown = jackpot.text;
-        PlayHand();
+        Click("dealOrDrw");
         Assert.True(Until(() => jackpot.text != shown, 15f));
+        Assert.True(Until(() => !root.transform.Find("animMask").gameObject.activeSelf, 10f));
+        Click("dealOrDrw");
+        Assert.True(Until(() => Logged("接收第二次卡牌") > 0, 10f));
 
         // the room row's history button: the room's big wins (cmd 302, sub 15)
         var row = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game30/RoomItem")).AddComponent<UIRoomFivePageItem>();

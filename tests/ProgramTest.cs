@@ -62,20 +62,25 @@ public abstract class ProgramTest : SceneTest
         return new GameObject("Boot").AddComponent<Boot>();
     }
 
-    /// Frames until the condition holds, the server's answers arriving meanwhile; false when the seconds run out.
-    protected static bool Until(Func<bool> condition, float seconds)
+    /// Frames until the condition holds, the server's answers arriving meanwhile; false when the seconds run out,
+    /// of the program's time and, as the server answers in real time, of real time too.
+    protected static bool Until(Func<bool> condition, float seconds) => RunFrames(condition, seconds, true);
+
+    /// Frames for the seconds of the program's time.
+    protected static void Wait(float seconds) => RunFrames(() => false, seconds, false);
+
+    static bool RunFrames(Func<bool> condition, float seconds, bool realTimeToo)
     {
         float end = Time.time + seconds;
+        var real = System.Diagnostics.Stopwatch.StartNew();
         while (!condition())
         {
-            if (Time.time >= end) return false;
+            if (Time.time >= end && (!realTimeToo || real.Elapsed.TotalSeconds >= seconds)) return false;
             EngineLoop.Step();
             Thread.Sleep(3);
         }
         return true;
     }
-
-    protected static void Wait(float seconds) => Until(() => false, seconds);
 
     protected static bool TopPageIs(string path) => UIManager.GetCurTopPageName() == path;
 
