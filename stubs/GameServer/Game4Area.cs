@@ -35,6 +35,8 @@ public static class Game4Area
     }
 
     static readonly Dictionary<string, Table> tables = new Dictionary<string, Table>();
+    // The players who took their seat through 29 (and have not stood up): the others watch.
+    static readonly HashSet<Player> sat = new HashSet<Player>();
 
     static Table Get(string room)
     {
@@ -45,11 +47,13 @@ public static class Game4Area
     public static void Register()
     {
         // Room enter: FixRoomTexasInfo {smallStake, minGold, maxGold, gameStatus{logicSeq, gamePlayingStatus, bankerChair, publicCards, potList}}.
-        RoomPrivates[Id] = (s, room) => RoomPrivate(room);
+        // A player enters watching: the seat the lobby gave is taken back unless taken through 29 before (a reconnect).
+        RoomPrivates[Id] = (s, room) => { if (!sat.Contains(s.Player)) s.Player.Seat = -1; return RoomPrivate(room); };
         // A seat taken (29): a hand starts if none is on.
         RoomSats[Id] = (s, chair) =>
         {
             s.Player.Seat = chair;
+            sat.Add(s.Player);
             Table t = Get(s.Player.RoomId);
             if (!t.Playing) { t.Playing = true; After(1000, () => Start(t)); }
         };
@@ -97,6 +101,9 @@ public static class Game4Area
         for (int c = 0; t.Hands.Count < 2 && c < Chairs; c++)
             if (!t.Hands.Any(h => h.Chair == c)) t.Hands.Add(new Hand { Chair = c, PlayerId = "bot" + c, Name = "Bot " + c });
         t.Hands = t.Hands.OrderBy(h => h.Chair).ToList();
+        // the computer player shows at its seat: the seats to the table (29) with it
+        var members = t.Hands.Select(h => new { id = h.PlayerId, name = h.Name, icon = "0", jetton = h.Chips, chair = h.Chair, bIsSet = true }).ToArray();
+        if (t.Hands.Any(h => h.P == null)) foreach (Session x in InRoom(Id, t.Room)) x.Send(Msg(Cmd.CMD_ROOM_SITDOWN, new { reason = "", memberlist = members }));
         t.InHand = true;
         t.Deck = Enumerable.Range(0, 52).OrderBy(_ => Rng.Next()).ToList();
         t.Board.Clear();
@@ -231,6 +238,7 @@ public static class Game4Area
         int chair = p.Seat;
         Send(t, 10, new { logicSeq = t.Seq + 1, iChair = chair, reason });
         p.Seat = -1;
+        sat.Remove(p);
         Hand h = t.Hands.FirstOrDefault(x => x.P == p);
         if (h == null || !t.InHand || h.Folded) return;
         h.Folded = true;

@@ -81,6 +81,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool placeholder;   // made from a prefab that is not written: answers Find and GetComponent as its prefab would
         internal bool asset;         // a loaded prefab, not in the scene
+        internal Dictionary<string, int> sizes;   // the array sizes its prefab file gives, for the components of the whole tree
         internal bool activeSelfField = true;
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";

@@ -14,7 +14,7 @@ namespace UnityEngine
 
         internal static GameObject Child(GameObject parent, string name)
         {
-            var go = new GameObject(name, parent.asset) { placeholder = true };
+            var go = new GameObject(name, parent.asset) { placeholder = true, sizes = parent.sizes };
             go.transform.SetParent(parent.transform, false);
             return go;
         }
@@ -49,8 +49,19 @@ namespace UnityEngine
         internal static object Blank(Type ft, GameObject owner, string name)
         {
             if (ft == typeof(string)) return "";
-            if (ft.IsArray) return Array.CreateInstance(ft.GetElementType(), 0);
-            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(ft);
+            int n = owner.sizes != null && owner.sizes.TryGetValue(name, out int size) ? size : 0;
+            if (ft.IsArray)
+            {
+                var a = Array.CreateInstance(ft.GetElementType(), n);
+                for (int i = 0; i < n; i++) a.SetValue(Blank(ft.GetElementType(), owner, name + i), i);
+                return a;
+            }
+            if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var l = (IList)Activator.CreateInstance(ft);
+                for (int i = 0; i < n; i++) l.Add(Blank(ft.GetGenericArguments()[0], owner, name + i));
+                return l;
+            }
             if (ft == typeof(GameObject)) return Child(owner, name);
             if (typeof(Component).IsAssignableFrom(ft))
             {
@@ -112,7 +123,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name, true) { placeholder = src.placeholder, tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name, true) { placeholder = src.placeholder, sizes = src.sizes, tag = src.tag, layer = src.layer };
             go.activeSelfField = src.activeSelfField;
             map[src] = go;
             map[src.transform] = go.transform;

@@ -1,7 +1,8 @@
 // Stand-in for Unity's Resources (loading by path from the program's Resources folder) and JsonUtility (handing on
 // to System.Text.Json with Unity's rules: public and [SerializeField] fields, no properties).
 // A GameObject that has no prefab file is a blank placeholder; a file "<path>.prefab" (JSON) may give its root
-// components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}}.
+// components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}} (by field name, for the
+// components of the root and of its blank children).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -77,6 +78,7 @@ namespace UnityEngine
             {
                 using var doc = JsonDocument.Parse(File.ReadAllText(file));
                 var sizes = doc.RootElement.TryGetProperty("sizes", out var s) ? s : default;
+                if (sizes.ValueKind == JsonValueKind.Object) go.sizes = sizes.EnumerateObject().ToDictionary(p => p.Name, p => p.Value.GetInt32());
                 if (doc.RootElement.TryGetProperty("components", out var comps))
                     foreach (var c in comps.EnumerateArray())
                     {
@@ -94,7 +96,7 @@ namespace UnityEngine
         {
             foreach (var f in Placeholders.SerializedFields(comp.GetType()))
             {
-                if (!sizes.TryGetProperty(f.Name, out var n)) continue;
+                if (!sizes.TryGetProperty(f.Name, out var n) || f.GetValue(comp) is ICollection filled && filled.Count == n.GetInt32()) continue;
                 var ft = f.FieldType;
                 var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments().FirstOrDefault();
                 if (et == null) continue;
