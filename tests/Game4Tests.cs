@@ -16,11 +16,13 @@ public class Game4Tests : ProgramTest
     static AccountBaseInfo Me => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
     Button RootButton(string name) => F<Button>(root, name);
 
-    void EnterTable()
+    // each test its own room: a table's next hand follows the last one's by seconds. The server's timers run in real time, the
+    // frames faster (a game second is some 0.15 s here): the waits for the server are long in game seconds.
+    void EnterTable(string room)
     {
         StartProgram();
         LogIn();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("4", "421", -1);
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("4", room, -1);
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
         root = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game4/UIGame4Root")).GetComponent<UIGame4Root>();
         Frames(2);
@@ -47,7 +49,7 @@ public class Game4Tests : ProgramTest
     [Fact]
     public void AWatcherSeesTheRoomTheBlindsAndTheOpenSeats()
     {
-        EnterTable();
+        EnterTable("421");
         Assert.Equal("421", F<Text>(root, "mRoomText").text);
         Assert.Equal("100/200", F<Text>(root, "mBlindText").text);
         for (int i = 0; i < 9; i++)
@@ -62,7 +64,7 @@ public class Game4Tests : ProgramTest
     [Fact]
     public void TooFewCoinsShowTheHintElseTheTakeCoinPageSeatsThePlayer()
     {
-        EnterTable();
+        EnterTable("423");
         long coin = Me.coin;
         Me.coin = 100;
         F<Button>(Seat(3), "mSitdownButton").onClick.Invoke();
@@ -76,5 +78,66 @@ public class Game4Tests : ProgramTest
         Assert.Equal(3, Seat(0).GetChairID());
         Assert.True(root.IsAlreadyHaveSeat(3));
         Assert.False(F<GameObject>(Seat(1), "mSitdownRootObj").activeSelf);
+    }
+
+    [Fact]
+    public void DealtCardsShowTheirFacesToThePlayerAndTheirBacksAtTheOtherSeat()
+    {
+        EnterTable("431");
+        SitDown(2);
+        Assert.True(Until(() => Poker(Seat(0)).GetSendCardAnimation() != null && F<Image[]>(Poker(Seat(0)), "mOpenPokerArray")[0].sprite?.name is string n && n != "" && n != "card_back", 30f));
+        UIGame4Player bot = Seat(7);   // chair 0: the computer player
+        Assert.True(bot.IsPlaying());
+        Assert.Equal("card_back", F<Image[]>(WatchPoker(bot), "mOpenPokerArray")[1].sprite.name);
+        Image dealt = F<Image[]>(Poker(Seat(0)).GetSendCardAnimation(), "mPokerImage")[1];
+        Wait(1f);
+        Assert.True(dealt.gameObject.activeSelf);
+        Assert.Equal(Vector3.one, dealt.transform.localScale);
+    }
+
+    [Fact]
+    public void OnItsTurnThePlayerCallsAndChecksWithItsCountdownAndTheChipsGoToThePot()
+    {
+        EnterTable("433");
+        SitDown(2);
+        Assert.True(Until(MyTurn, 30f));   // the small blind speaks first
+        Assert.True(RootButton("mCallButton").gameObject.activeSelf);
+        Assert.False(RootButton("mCheckButton").gameObject.activeSelf);
+        UIGame4PlayerTimeCutdown countdown = F<UIGame4PlayerTimeCutdown>(Poker(Seat(0)), "mTimeCutdown");
+        Wait(2f);
+        Assert.Equal("13", F<Text>(countdown, "mTimeText").text);
+        RootButton("mCallButton").onClick.Invoke();
+        Assert.Equal(1, Logged("betState\\u0022:5,\\u0022betJetton\\u0022:100"));
+        Assert.False(MyTurn());
+        Assert.True(Until(() => F<Text>(root, "mPotText").text == "400", 30f));   // the blinds and the call
+        Assert.True(Until(MyTurn, 30f));
+        Assert.True(RootButton("mCheckButton").gameObject.activeSelf);
+        RootButton("mCheckButton").onClick.Invoke();
+        Assert.Equal(1, Logged("betState\\u0022:4"));
+        Assert.True(Until(MyTurn, 30f));
+        RootButton("mRaiseButton").onClick.Invoke();
+        Assert.Equal(1, Logged("betState\\u0022:7,\\u0022betJetton\\u0022:200"));
+    }
+
+    [Fact]
+    public void AtTheResultTheHandTypesShowAndTheBalancesAreUpdated()
+    {
+        EnterTable("441");
+        long start = Me.coin;
+        SitDown(2);
+        Text handType = F<Text>(Poker(Seat(0)), "mCardTypeAndFee");
+        // check or call on each street, the computer player too: the hands are compared
+        Assert.True(Until(() =>
+        {
+            if (MyTurn()) RootButton(RootButton("mCheckButton").gameObject.activeSelf ? "mCheckButton" : "mCallButton").onClick.Invoke();
+            return handType.text != "";
+        }, 120f));
+        string[] types = new string[10];
+        for (int i = 0; i < 10; i++) types[i] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_0 + i + 1);
+        Assert.Contains(handType.text, types);
+        Assert.NotEqual("", F<Text>(WatchPoker(Seat(7)), "mCardTypeAndFee").text);
+        // the pot of 400 paid to the winner: it or the computer player (100000 chips a hand) has 200 more
+        Assert.True(Until(() => F<Text>(Poker(Seat(0)), "mChipsText").text == StringUtils.FormatBalanceStr(start + 200)
+            || F<Text>(WatchPoker(Seat(7)), "mChipsText").text == StringUtils.FormatBalanceStr(100200), 60f));
     }
 }
