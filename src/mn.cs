@@ -17,7 +17,7 @@ public partial class UIManager
     {
         if (atlas == null)
         {
-            UnityEngine.Object temp = Resources.Load<SpriteAtlas>("SpriteAtlas/headAtlas");
+            UnityEngine.Object temp = Resources.Load("SpriteAtlas/headAtlas");
             atlas = temp as SpriteAtlas;
         }
 
@@ -30,7 +30,7 @@ public partial class UIManager
     {
         if (atlas == null)
         {
-            atlas = Resources.Load<SpriteAtlas>("SpriteAtlas/headAtlas");
+            atlas = Resources.Load("SpriteAtlas/headAtlas") as SpriteAtlas;
         }
         List<Sprite> res = new List<Sprite>();
         Sprite sprite = null;

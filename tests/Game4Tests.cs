@@ -42,7 +42,7 @@ public class Game4Tests : ProgramTest
     public override void Dispose()
     {
         if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected && root != null) RootButton("mBackButton").onClick.Invoke();
-        Wait(0.3f);
+        Wait(3f);   // the leave (cmd 32) reaches the server before the connection closes
         base.Dispose();
     }
 
