@@ -98,16 +98,15 @@ namespace UnityEngine
             return go;
         }
 
-        // Arrays and lists named in the prefab file get that many blank elements.
-        // A name "field.array" sizes an array of the component that the root's field holds.
-        static void Size(Component comp, JsonElement sizes)
+        // Arrays and lists named in the prefab file get that many blank elements; "field.array" names an array of the
+        // component that a serialized field holds (a placeholder child's).
+        static void Size(Component comp, JsonElement sizes, string prefix = "")
         {
             foreach (var f in Placeholders.SerializedFields(comp.GetType()))
             {
-                if (f.GetValue(comp) is Component held && held != comp)
-                    foreach (var p in sizes.EnumerateObject())
-                        if (p.Name.StartsWith(f.Name + ".")) Size(held, JsonDocument.Parse("{\"" + p.Name.Substring(f.Name.Length + 1) + "\":" + p.Value.GetRawText() + "}").RootElement);
-                if (!sizes.TryGetProperty(f.Name, out var n) || f.GetValue(comp) is ICollection filled && filled.Count == n.GetInt32()) continue;
+                if (f.GetValue(comp) is Component inner && sizes.EnumerateObject().Any(p => p.Name.StartsWith(prefix + f.Name + ".")))
+                    Size(inner, sizes, prefix + f.Name + ".");
+                if (!sizes.TryGetProperty(prefix + f.Name, out var n) || f.GetValue(comp) is ICollection filled && filled.Count == n.GetInt32()) continue;
                 var ft = f.FieldType;
                 var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments().FirstOrDefault();
                 if (et == null) continue;
