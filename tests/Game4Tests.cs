@@ -1,0 +1,143 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using ClientProto;
+using Xunit;
+
+/// Game 4 (Texas hold'em) from the lobby: the room enter, then the table's root where Unity would load its scene.
+public class Game4Tests : ProgramTest
+{
+    UIGame4Root root;
+
+    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+    UIGame4Player Seat(int i) => F<UIGame4Player[]>(root, "mPlayerArray")[i];
+    static UIGame4PlayerPoker Poker(UIGame4Player p) => F<UIGame4PlayerPoker>(p, "mUIGame4PlayerPokerGame");
+    static UIGame4PlayerPoker WatchPoker(UIGame4Player p) => F<UIGame4PlayerPoker>(p, "mUIGame4PlayerPokerWatch");
+    static AccountBaseInfo Me => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+    Button RootButton(string name) => F<Button>(root, name);
+
+    // each test its own room: a table's next hand follows the last one's by seconds. The server's timers run in real time, the
+    // frames faster (a game second is some 0.15 s here): the waits for the server are long in game seconds.
+    void EnterTable(string room)
+    {
+        StartProgram();
+        LogIn();
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("4", room, -1);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        root = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game4/UIGame4Root")).GetComponent<UIGame4Root>();
+        Frames(2);
+    }
+
+    // The seat's sit button, then the take-coin page's button: cmd 29; the player sits at seat 0 (the table turns).
+    void SitDown(int seat)
+    {
+        F<Button>(Seat(seat), "mSitdownButton").onClick.Invoke();
+        Frames(1);
+        F<Button>(UIManager.GetCurTopPage().GetComponent<UITakeCoinPage>(), "mBuyBtn").onClick.Invoke();
+        Assert.True(Until(() => Seat(0).GetPlayerId() == Me.id, 5f));
+    }
+
+    bool MyTurn() => F<GameObject>(root, "mTurnBar").activeSelf;
+
+    public override void Dispose()
+    {
+        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected && root != null) RootButton("mBackButton").onClick.Invoke();
+        Wait(3f);   // the leave (cmd 32) reaches the server before the connection closes
+        base.Dispose();
+    }
+
+    [Fact]
+    public void AWatcherSeesTheRoomTheBlindsAndTheOpenSeats()
+    {
+        EnterTable("421");
+        Assert.Equal("421", F<Text>(root, "mRoomText").text);
+        Assert.Equal("100/200", F<Text>(root, "mBlindText").text);
+        for (int i = 0; i < 9; i++)
+        {
+            Assert.True(F<GameObject>(Seat(i), "mSitdownRootObj").activeSelf);
+            Assert.Equal(i, Seat(i).GetChairID());
+        }
+        Assert.False(root.IsAlreadyHaveSeat(3));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TooFewCoinsShowTheHintElseTheTakeCoinPageSeatsThePlayer()
+    {
+        EnterTable("423");
+        long coin = Me.coin;
+        Me.coin = 100;
+        F<Button>(Seat(3), "mSitdownButton").onClick.Invoke();
+        Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH), F<Text>(UIManager.GetCurTopPage().GetComponent<UITipsPage>(), "mContentText").text);
+        Me.coin = coin;
+        F<Button>(Seat(3), "mSitdownButton").onClick.Invoke();
+        Assert.Contains("TakeCoinPage", UIManager.GetCurTopPageName());
+        Frames(1);
+        F<Button>(UIManager.GetCurTopPage().GetComponent<UITakeCoinPage>(), "mBuyBtn").onClick.Invoke();
+        Assert.True(Until(() => Seat(0).GetPlayerId() == Me.id, 5f));
+        Assert.Equal(3, Seat(0).GetChairID());
+        Assert.True(root.IsAlreadyHaveSeat(3));
+        Assert.False(F<GameObject>(Seat(1), "mSitdownRootObj").activeSelf);
+    }
+
+    [Fact]
+    public void DealtCardsShowTheirFacesToThePlayerAndTheirBacksAtTheOtherSeat()
+    {
+        EnterTable("431");
+        SitDown(2);
+        Assert.True(Until(() => Poker(Seat(0)).GetSendCardAnimation() != null && F<Image[]>(Poker(Seat(0)), "mOpenPokerArray")[0].sprite?.name is string n && n != "" && n != "card_back", 30f));
+        UIGame4Player bot = Seat(7);   // chair 0: the computer player
+        Assert.True(bot.IsPlaying());
+        Assert.Equal("card_back", F<Image[]>(WatchPoker(bot), "mOpenPokerArray")[1].sprite.name);
+        Image dealt = F<Image[]>(Poker(Seat(0)).GetSendCardAnimation(), "mPokerImage")[1];
+        Wait(1f);
+        Assert.True(dealt.gameObject.activeSelf);
+        Assert.Equal(Vector3.one, dealt.transform.localScale);
+    }
+
+    [Fact]
+    public void OnItsTurnThePlayerCallsAndChecksWithItsCountdownAndTheChipsGoToThePot()
+    {
+        EnterTable("433");
+        SitDown(2);
+        Assert.True(Until(MyTurn, 30f));   // the small blind speaks first
+        Assert.True(RootButton("mCallButton").gameObject.activeSelf);
+        Assert.False(RootButton("mCheckButton").gameObject.activeSelf);
+        UIGame4PlayerTimeCutdown countdown = F<UIGame4PlayerTimeCutdown>(Poker(Seat(0)), "mTimeCutdown");
+        Wait(2f);
+        Assert.Equal("13", F<Text>(countdown, "mTimeText").text);
+        RootButton("mCallButton").onClick.Invoke();
+        Assert.Equal(1, Logged("betState\\u0022:5,\\u0022betJetton\\u0022:100"));
+        Assert.False(MyTurn());
+        Assert.True(Until(() => F<Text>(root, "mPotText").text == "400", 30f));   // the blinds and the call
+        Assert.True(Until(MyTurn, 30f));
+        Assert.True(RootButton("mCheckButton").gameObject.activeSelf);
+        RootButton("mCheckButton").onClick.Invoke();
+        Assert.Equal(1, Logged("betState\\u0022:4"));
+        Assert.True(Until(MyTurn, 30f));
+        RootButton("mRaiseButton").onClick.Invoke();
+        Assert.Equal(1, Logged("betState\\u0022:7,\\u0022betJetton\\u0022:200"));
+    }
+
+    [Fact]
+    public void AtTheResultTheHandTypesShowAndTheBalancesAreUpdated()
+    {
+        EnterTable("441");
+        long start = Me.coin;
+        SitDown(2);
+        Text handType = F<Text>(Poker(Seat(0)), "mCardTypeAndFee");
+        // check or call on each street, the computer player too: the hands are compared
+        Assert.True(Until(() =>
+        {
+            if (MyTurn()) RootButton(RootButton("mCheckButton").gameObject.activeSelf ? "mCheckButton" : "mCallButton").onClick.Invoke();
+            return handType.text != "";
+        }, 120f));
+        string[] types = new string[10];
+        for (int i = 0; i < 10; i++) types[i] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_0 + i + 1);
+        Assert.Contains(handType.text, types);
+        Assert.NotEqual("", F<Text>(WatchPoker(Seat(7)), "mCardTypeAndFee").text);
+        // the pot of 400 paid to the winner: it or the computer player (100000 chips a hand) has 200 more
+        Assert.True(Until(() => F<Text>(Poker(Seat(0)), "mChipsText").text == StringUtils.FormatBalanceStr(start + 200)
+            || F<Text>(WatchPoker(Seat(7)), "mChipsText").text == StringUtils.FormatBalanceStr(100200), 60f));
+    }
+}
