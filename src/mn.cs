@@ -17,8 +17,7 @@ public partial class UIManager
     {
         if (atlas == null)
         {
-            UnityEngine.Object temp = Resources.Load("SpriteAtlas/headAtlas");
-            atlas = temp as SpriteAtlas;
+            atlas = Resources.Load<SpriteAtlas>("SpriteAtlas/headAtlas");
         }
 
         Sprite res = atlas.GetSprite("actor_head_" + _actorImage);

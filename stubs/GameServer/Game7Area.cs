@@ -50,9 +50,9 @@ public static class Game7Area
     static readonly Dictionary<Player, List<Record>> history = new Dictionary<Player, List<Record>>();
     static int nextRecord = 1;
 
-    // The room type of a game-7 room (0 24 balls, 1 36, 2 50): rooms 1, 2, 3, 4 ... take 24, 36, 50, 24 ... (game 12: 36).
+    // The room type of a game-7 room (0 24 balls, 1 36, 2 50): the lobby's room type (game 12: 36).
     public static int RoomType(string gameid, string roomid) =>
-        gameid == "12" ? 1 : int.TryParse(roomid, out int r) && r > 0 ? (r - 1) % 3 : 0;
+        gameid == "12" ? 1 : LobbyArea.Rooms.FirstOrDefault(r => r.GameId == gameid && r.RoomId == roomid)?.Type ?? 0;
 
     static Table Get(string game, string room)
     {
