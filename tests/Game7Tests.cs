@@ -53,6 +53,7 @@ public class Game7Tests : ProgramTest
         var input = Get<UIGame7TableInputChips>(buttons, "mInputChips");
         Set(input, "mNumberButton", Children<Button>(input, 10, i => i.ToString()));
         var chips = Get<UIGame7TableChips>(root, "mTableChipsScp");
+        Child(Get<GameObject>(chips, "mHighLightGo").transform, "ShanShuo").GetComponent<Image>();
         Set(chips, "mChipsSprite", Enumerable.Range(0, 6).Select(i => Resources.Load<Sprite>("chip" + i)).ToArray());
         foreach (int balls in new[] { 24, 36, 50 })
         {
@@ -113,9 +114,10 @@ public class Game7Tests : ProgramTest
     UIGame7Prompt Tips => Get<UIGame7Prompt>(root, "mTableTipsScp");
     string TipText => Tips.gameObject.activeSelf ? Get<Text>(Tips, "mText").text : "";
     static string Text(int i, Button spot) => spot.GetComponentsInChildren<Text>()[i].text;
+    static bool Flashes(Transform spot) => Enumerable.Range(0, spot.childCount).Any(i => spot.GetChild(i).name == "ShanShuo");
     static string Loc(LocKey key) => LMMonoSingleton<LocManager>.GetInstance().GetText(key);
 
-    bool BetsOpen() => Until(() => Get<bool>(Table, "IsCanClick"), 60f);
+    bool BetsOpen() => Until(() => Get<bool>(Table, "IsCanClick"), 600f);
 
     // a click and the answer it waits for
     static void Click(Button button, System.Func<bool> answered)
@@ -144,7 +146,7 @@ public class Game7Tests : ProgramTest
     [Fact]
     public void AChipOrAKeyedInAmountIsWhatEachBetPuts()
     {
-        EnterTable("702");
+        EnterTable("701");
         Assert.Equal(100, root.CurOneChips);
         Chip(2).onClick.Invoke();
         Assert.Equal(1000, root.CurOneChips);
@@ -161,7 +163,7 @@ public class Game7Tests : ProgramTest
     [Fact]
     public void ABetOnANumberOrAnOutsideSpotShowsItsChipAndTheTotals()
     {
-        EnterTable("703");
+        EnterTable("702");
         Assert.True(BetsOpen());
         long coins = root.CurTotalJotten;
         Click(Number(7), () => root.CurUnConfirmChips == 100);
@@ -173,5 +175,163 @@ public class Game7Tests : ProgramTest
         Assert.Equal("600", Get<Text>(Get<UIGame7TextInfo>(root, "mTextInfoScp"), "mTotalChipsTextH").text);
         Assert.Equal(coins, root.CurTotalJotten);
         Assert.True(TableButton("mConfirmButton").interactable);
+    }
+
+    [Fact]
+    public void LongPressingASpotShowsItsLimitsAndOddsInTheFloatingBox()
+    {
+        EnterTable("711");
+        Assert.True(BetsOpen());
+        var box = Get<UIGame7FloatingBox>(root, "m_FloatingBox");
+        var press = Outside(enExternalType.FirstTwelve).GetComponent<UIGame7TableChipsPress>();
+        press.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(100, 50) });
+        Assert.True(box.gameObject.activeSelf);
+        Assert.Equal(new[] { "500", "500,000", "x 2" }, new[] { "m_MinbetValue", "m_MaxbetValue", "m_ODDSValue" }.Select(f => Get<Text>(box, f).text));
+        press.OnPointerUp(null);
+        Assert.False(box.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ConfirmUndoClearAndDoubleGoThroughTheServer()
+    {
+        EnterTable("712");
+        Assert.True(BetsOpen());
+        long coins = root.CurTotalJotten;
+        Click(Number(7), () => root.CurUnConfirmChips == 100);
+        Click(Number(8), () => root.CurUnConfirmChips == 200);
+        Click(TableButton("mUndoButton"), () => root.CurUnConfirmChips == 100);
+        Assert.Equal("", Text(1, Number(8)));
+        Click(TableButton("mDoubleButton"), () => root.CurUnConfirmChips == 200);
+        Assert.Equal("200", Text(1, Number(7)));
+        Click(TableButton("mClearButton"), () => root.CurUnConfirmChips == 0);
+        Assert.Equal("", Text(1, Number(7)));
+        Click(Number(9), () => root.CurUnConfirmChips == 100);
+        Click(TableButton("mConfirmButton"), () => root.CurConfirmBetChips == 100);
+        Assert.Equal(0, root.CurUnConfirmChips);
+        Assert.Equal(coins - 100, root.CurTotalJotten);
+        Assert.Equal("100", Text(2, Number(9)));
+        Assert.False(TableButton("mConfirmButton").interactable);
+    }
+
+    [Fact]
+    public void TheCountdownRunsToNoMoreBetsAndTheServersStopClosesTheTable()
+    {
+        EnterTable("713");
+        Assert.True(BetsOpen());
+        var info = Get<UIGame7TextInfo>(root, "mTextInfoScp");
+        Assert.True(Until(() => Get<Text>(info, "mDaojishiNumTextH").text == "15", 10f));
+        var tipImage = Get<Image>(Tips, "mImage");
+        Assert.True(Until(() => Tips.gameObject.activeSelf && tipImage.sprite == Get<Sprite>(root, "mArtFontChipsBugouSpt"), 20f));
+        Assert.Equal("0", Get<Text>(info, "mDaojishiNumTextH").text);
+        Assert.True(Until(() => !Get<bool>(Table, "IsCanClick"), 300f));
+        Assert.Equal(Loc(LocKey.KEY_GAME7_TIME_STOP), Get<Text>(info, "mDaojishiStopTextH").text);
+        EngineLoop.Run(1f);
+        Assert.False(Get<RectTransform>(Get<UIGame7TableButtons>(root, "mTableButtonsScp"), "mBetButtonsRoot").gameObject.activeSelf);
+    }
+
+    // bets 500 on the spot and plays the round out: the ball drawn
+    int PlayARoundOn(enExternalType spot)
+    {
+        Assert.True(BetsOpen());
+        Chip(1).onClick.Invoke();
+        Click(Outside(spot), () => root.CurUnConfirmChips == 500);
+        Click(TableButton("mConfirmButton"), () => root.CurConfirmBetChips == 500);
+        var result = Get<UIGame7Resulet>(root, "mResultScp");
+        Assert.True(Until(() => result.gameObject.activeSelf, 600f));
+        return int.Parse(Get<Text>(result, "mBallText").text);
+    }
+
+    [Fact]
+    public void TheResultShowsTheBallTheWinningsAndTheWinningSpotsAndTheNextRoundRepeatsTheBets()
+    {
+        EnterTable("703");
+        long coins = root.CurTotalJotten;
+        int ball = PlayARoundOn(enExternalType.Red);
+        bool red = UIGame7Config.GetNumberColor(enTableType.T24, ball) == Color.red;
+        Assert.Equal(coins - 500 + (red ? 1000 : 0), root.CurTotalJotten);
+        var result = Get<UIGame7Resulet>(root, "mResultScp");
+        Assert.Equal(red ? "+500" : "-500", Get<Text>(result, "mWinLoseText").text);
+        Assert.Equal(red, Get<GameObject>(result, "mWinGo").activeSelf);
+        EngineLoop.Run(1f);
+        var lights = Get<Transform[]>(Table, "mTableNumberChipsBtnHorizontalForLighting");
+        Assert.True(Flashes(lights[ball - 1]));
+        Assert.False(Flashes(lights[ball % 24]));
+
+        Assert.True(BetsOpen());
+        Assert.False(result.gameObject.activeSelf);
+        Click(TableButton("mRepeatButton"), () => root.CurUnConfirmChips == 500);
+        Assert.Equal("500", Text(1, Outside(enExternalType.Red)));
+    }
+
+    static string[] Row(Transform content, int i) => content.GetChild(i).GetComponentsInChildren<Text>().Select(t => t.text).ToArray();
+
+    [Fact]
+    public void PayoutLimitStatisticsAndHistoryPagesWithAHandsDetail()
+    {
+        EnterTable("721");
+        var data = Get<UIGame7DataBase>(root, "mDataBaseScp");
+        var payout = Get<UIGame7DataPayout>(data, "mDataPayout");
+        Assert.True(payout.gameObject.activeSelf);
+        Transform rows = Get<GameObject>(payout, "mContentH").transform;
+        Assert.Equal(6, rows.childCount);
+        Assert.Equal(new[] { Loc(LocKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE), Loc(LocKey.KEY_GAME7_PAYOUT_TYPE_VALUE).Replace("{0}", "1").Replace("{1}", "48") }, Row(rows, 0));
+        TableButton("mLimitButton").onClick.Invoke();
+        var limit = Get<UIGame7DataPayout>(data, "mDataLimit");
+        Assert.True(limit.gameObject.activeSelf && !payout.gameObject.activeSelf);
+        Assert.Equal("100 - 50k", Row(Get<GameObject>(limit, "mContentH").transform, 0)[1]);
+
+        int ball = PlayARoundOn(enExternalType.Big);
+        TableButton("mStatisticButton").onClick.Invoke();
+        var statistic = Get<UIGame7DataStatistic>(data, "mDataStatistic");
+        Assert.True(statistic.gameObject.activeSelf);
+        Assert.Equal((ball % 50).ToString(), Get<GameObject>(statistic, "mContentH").transform.GetChild(0).GetComponentInChildren<Text>().text);
+        Assert.Equal(ball % 2 == 0 ? "100% : 0%" : "0% : 100%", Get<Text>(statistic, "mEvenOddTextH").text);
+
+        var history = Get<UIGame7DataHistory>(data, "mDataHistory");
+        Transform historyRows = Get<GameObject>(history, "mContentH").transform;
+        Click(TableButton("mHistoryButton"), () => historyRows.childCount > 0);
+        // the player's rows of all tables, newest first; this hand's bet
+        int mine = Enumerable.Range(0, historyRows.childCount).First(i => Row(historyRows, i)[1] == root.CurUniqueId && Row(historyRows, i)[2] == "BET");
+        Assert.Equal(new[] { Loc(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_50), "500" }, new[] { Row(historyRows, mine)[0], Row(historyRows, mine)[3] });
+        var detail = Get<Game12.UIGame12DataHistroyItem>(root, "mHistoryDetail");
+        Transform detailRows = Get<GameObject>(detail, "mContent").transform;
+        Click(historyRows.GetChild(mine).GetComponent<Button>(), () => detailRows.childCount == 1);
+        Assert.True(detail.gameObject.activeSelf);
+        Assert.Equal(ball.ToString(), Get<Text>(detail, "mBallText").text);
+        Assert.Equal(new[] { Loc(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG) + " " + UIGame7Config.BET_START_BIG_50, "500", "0" }, Row(detailRows, 0));
+    }
+
+    [Fact]
+    public void TheVideoPlaysStopsAndRefreshesTheTableTurnsAndLeavingAsksFirst()
+    {
+        EnterTable("722");
+        var live = Get<UIGame7LiveStream>(root, "m_LiveStream");
+        var video = live.GetComponent<UMP.UniversalMediaPlayer>();
+        Get<Button>(live, "m_VedioPlayButton").onClick.Invoke();
+        Assert.False(video.IsPlaying());
+        Frames(1);
+        Assert.True(Get<GameObject>(live, "m_LiveOffInfoGo").activeSelf);
+        Get<Button>(live, "m_VedioPlayButton").onClick.Invoke();
+        Assert.True(video.IsPlaying());
+        Assert.True(Get<GameObject>(live, "m_NetTipsRootGo").activeSelf);
+        Get<Button>(live, "m_VedioRefreshButton").onClick.Invoke();
+        Assert.True(video.IsPlaying());
+
+        Input.PressKey(KeyCode.Q);
+        Frames(2);
+        Assert.Equal(enSceneStatus.VerticalScreen, root.GetCurScenceStatus());
+        var data = Get<UIGame7DataBase>(root, "mDataBaseScp");
+        Assert.False(Get<UIGame7DataPayout>(data, "mDataPayout").gameObject.activeSelf);
+        Input.PressKey(KeyCode.W);
+        Frames(2);
+        Assert.Equal(enSceneStatus.HorizontalScreen, root.GetCurScenceStatus());
+        Assert.True(Get<UIGame7DataPayout>(data, "mDataPayout").gameObject.activeSelf);
+
+        TableButton("mLeaveButton").onClick.Invoke();
+        var box = Get<UIGame7Box>(root, "mBoxInfoScp");
+        Assert.True(box.IsOpen);
+        Assert.Equal(Loc(LocKey.KEY_GAME7_BOX_TITLE_LEAVE), Get<Text>(box, "mTitleText").text);
+        Get<Button>(box, "mButtonOk").onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
 }
