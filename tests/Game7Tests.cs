@@ -334,4 +334,73 @@ public class Game7Tests : ProgramTest
         Get<Button>(box, "mButtonOk").onClick.Invoke();
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
+
+    [Fact]
+    public void BetsOutOfTheSpotsRangeOrOverTheBalanceStayHomeAndTheServersRefusalShows()
+    {
+        EnterTable("723");
+        Assert.True(BetsOpen());
+        int sent = Logged("\"subcmd\":1,");
+        Outside(enExternalType.Big).onClick.Invoke();
+        Assert.Equal(string.Format(Loc(LocKey.KEY_GAME7_CONFIRM_ERROR), "500", "500k"), TipText);
+        root.SetOneChips(root.CurTotalJotten + 1);
+        Number(7).onClick.Invoke();
+        Assert.Equal(Loc(LocKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT), TipText);
+        Assert.Equal(sent, Logged("\"subcmd\":1,"));
+        // the 50-ball table has no red: the server refuses, the client shows why
+        root.SetOneChips(500);
+        Click(Outside(enExternalType.Red), () => TipText == "Bet not allowed");
+        Assert.Equal(0, root.CurUnConfirmChips);
+    }
+
+    [Fact]
+    public void TheFiftyBallTablesFirstSpotIsNumberFiftyAndTheOthersTheirPlace()
+    {
+        EnterTable("723");
+        Assert.True(BetsOpen());
+        var first = Get<Button[]>(Table, "mTableNumberChipsBtnHorizontal")[0];
+        Click(first, () => root.CurUnConfirmChips == 100);
+        Assert.Equal(1, Logged("betStart\\u0022:50,"));
+        Assert.Equal("100", Text(1, first));
+        // and the spots after it are 1, 2, 3 ...
+        var seventh = Get<Button[]>(Table, "mTableNumberChipsBtnHorizontal")[7];
+        Click(seventh, () => root.CurUnConfirmChips == 200);
+        Assert.Equal(1, Logged("betStart\\u0022:7,"));
+        Assert.Equal("100", Text(1, seventh));
+    }
+
+    [Fact]
+    public void WithNoBetsUndoClearRepeatAndDoubleSayThereIsNothingTo()
+    {
+        EnterTable("723");
+        Assert.True(BetsOpen());
+        Click(TableButton("mUndoButton"), () => TipText == Loc(LocKey.KEY_GAME7_PROMPT_BET_UNDO));
+        Click(TableButton("mClearButton"), () => TipText == Loc(LocKey.KEY_GAME7_PROMPT_BET_CLEAR));
+        Click(TableButton("mRepeatButton"), () => TipText == Loc(LocKey.KEY_GAME7_PROMPT_BET_SAME));
+        Click(TableButton("mDoubleButton"), () => TipText == Loc(LocKey.KEY_GAME7_PROMPT_BET_2XBET));
+    }
+
+    [Fact]
+    public void TheKeypadRefusesNoAmountAndDeletesItsLastDigitAndTheLeaveBoxCancels()
+    {
+        EnterTable("701");
+        TableButton("mInputChipsButton").onClick.Invoke();
+        var keypad = Get<UIGame7TableInputChips>(Get<UIGame7TableButtons>(root, "mTableButtonsScp"), "mInputChips");
+        Get<Button>(keypad, "mOkBtn").onClick.Invoke();
+        Assert.Equal(Loc(LocKey.KEY_GAME7_INPUT_ERROR), TipText);
+        Assert.True(keypad.gameObject.activeSelf);
+        foreach (int key in new[] { 4, 2 })
+            EventTriggerListener.Get(Get<Button[]>(keypad, "mNumberButton")[key].gameObject).OnPointerClick(null);
+        Get<Button>(keypad, "mDeleteBtn").onClick.Invoke();
+        Get<Button>(keypad, "mOkBtn").onClick.Invoke();
+        Assert.Equal(4, root.CurOneChips);
+
+        TableButton("mLeaveButton").onClick.Invoke();
+        var box = Get<UIGame7Box>(root, "mBoxInfoScp");
+        Get<Button>(box, "mBuutonCancle").onClick.Invoke();
+        Assert.False(box.IsOpen);
+        Frames(5);
+        Assert.Equal(0, Logged("\"cmd\":32"));
+        Assert.Equal("CStateGame", CoreEntry.GetCurStateName());
+    }
 }

@@ -79,7 +79,7 @@ public static class Game7Area
         RoomLefts[id] = s =>
         {
             Table t = Get(id, s.Player.RoomId);
-            if (t.Seats.TryGetValue(s.Player, out Seat seat)) seat.NotSure.Clear();
+            if (t.Seats.TryGetValue(s.Player, out Seat seat)) { seat.NotSure.Clear(); seat.Added.Clear(); }
             s.Send(GameData(id, 12, new { levelPlayerId = s.Player.Id, result = true, jetton = s.Player.Coin, reason = "0" }));
         };
 
