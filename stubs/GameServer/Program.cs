@@ -20,6 +20,7 @@ Game6Area.Register();
 Game7Area.Register();
 Games8to14Area.Register();
 Game17Area.Register();
+Game30Area.Register();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();
@@ -31,6 +32,8 @@ app.UseWebSockets();
 app.MapGet("/server.dat", () => { Server.Log("HTTP GET /server.dat"); return Results.Text($"127.0.0.1:{port}"); });
 // The image the URL ad (cmd 83) points at.
 app.MapGet("/ad.png", () => Results.File(Server.AdPng, "image/png"));
+// The logo the login page shows.
+app.MapGet("/ServerList/logo.png", () => Results.File(Server.AdPng, "image/png"));
 app.Map("/", async (HttpContext context) =>
 {
     if (!context.WebSockets.IsWebSocketRequest) { context.Response.StatusCode = 400; return; }
