@@ -17,7 +17,8 @@ public partial class UIManager
     {
         if (atlas == null)
         {
-            atlas = Resources.Load<SpriteAtlas>("SpriteAtlas/headAtlas");
+            UnityEngine.Object temp = Resources.Load("SpriteAtlas/headAtlas");
+            atlas = temp as SpriteAtlas;
         }
 
         Sprite res = atlas.GetSprite("actor_head_" + _actorImage);
