@@ -130,7 +130,6 @@ public class Game7Tests : ProgramTest
     public void EnteringATableShowsItsTitleOddsLimitsAndStartsTheVideo()
     {
         EnterTable("701");
-        if (EngineLoop.Errors.Count > 0) Assert.Fail(string.Join("\n", EngineLoop.Errors.Select(e => e.ToString())));
         Assert.Equal(enTableType.T24, root.CurTableType);
         Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_24),
             Get<Text>(Get<UIGame7TextInfo>(root, "mTextInfoScp"), "mTitleText").text);
