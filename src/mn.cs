@@ -30,7 +30,7 @@ public partial class UIManager
     {
         if (atlas == null)
         {
-            atlas = Resources.Load("SpriteAtlas/headAtlas") as SpriteAtlas;
+            atlas = Resources.Load<SpriteAtlas>("SpriteAtlas/headAtlas");
         }
         List<Sprite> res = new List<Sprite>();
         Sprite sprite = null;

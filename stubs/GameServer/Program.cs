@@ -20,6 +20,7 @@ Game6Area.Register();
 Game7Area.Register();
 Games8to14Area.Register();
 Game17Area.Register();
+SlotsArea.Register();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();

@@ -487,6 +487,7 @@ namespace Game18
         {
             _instance = this;
         }
+        private void Start() { MyStart(); }
         private void Update()
         {
             //自动玩处理

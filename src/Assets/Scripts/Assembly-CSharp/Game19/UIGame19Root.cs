@@ -977,6 +977,7 @@ namespace Game19
         {
             _instance = this;
         }
+        private void Start() { MyStart(); }
 
         internal bool OnPlayScrollAniEvent(int index, UIGame19FrameAnimation.AnimType aniType)
         {

@@ -252,6 +252,7 @@ namespace Game20{
         private void Awake() {
             _instance = this;
         }
+        private void Start() { MyStart(); }
 
 
         internal static UIGame20Root S() {

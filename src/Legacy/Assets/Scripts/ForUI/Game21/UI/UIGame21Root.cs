@@ -1219,6 +1219,7 @@ namespace Game21
         {
             Instance = this;
         }
+        private void Start() { MyStart(); }
         private void OnDestroy()
         {
             m_MidSpriteScp.onDropOver -= ContentSprite_EventCallFeedBackForDorp;

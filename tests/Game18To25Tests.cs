@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// The slot games 18 to 21 from the lobby through the server stand-in: each test enters a room, puts the game's root
+/// on a GameObject (the host's part) and drives it. T is the game's packet of event 9.
+public abstract class SlotTest<T> : ProgramTest where T : class
+{
+    protected readonly List<T> got = new List<T>();
+    protected GameObject go;
+
+    protected GameObject Enter(string gameId, string root)
+    {
+        StartProgram();
+        LogIn();
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(gameId, gameId + "01", -1);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => { if (data is T p) got.Add(p); });
+        go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Game" + gameId + "/" + root));
+        Frames(2);
+        return go;
+    }
+
+    /// The next packet (from now) that matches.
+    protected T Next(Func<T, bool> match, float seconds = 5f)
+    {
+        int from = got.Count;
+        Assert.True(Until(() => got.FindIndex(from, p => match(p)) >= 0, seconds), "no answer");
+        return got[got.FindIndex(from, p => match(p))];
+    }
+
+    protected static long Coin => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+    protected string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
+}
+
+public class Game18Tests : SlotTest<fl>
+{
+    Game18.UIGame18Root Enter() => Enter("18", "UIGame18Root").GetComponent<Game18.UIGame18Root>();
+
+    [Fact]
+    public void ASpinRunsTheReelsToTheDrawnSymbolsAndTheBalanceFollows()
+    {
+        Game18.UIGame18Root root = Enter();
+        long before = Coin;
+        root.OnSpinButtonClick();
+        fl spin = Next(p => p.nc == 1);
+        Assert.Equal(before - spin.nv.iBet / 10 + spin.nv.iTotalWinScore, spin.nv.curJetton);
+        var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
+        Assert.Equal(spin.nv.iLineBolck[4].Symbol, reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
+        Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
+        Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        Assert.Empty(EngineLoop.Errors);
+    }
+}
