@@ -54,3 +54,43 @@ public class Game18Tests : SlotTest<fl>
         Assert.Empty(EngineLoop.Errors);
     }
 }
+
+public class Game19Tests : SlotTest<SuperDragonMessage>
+{
+    Game19.UIGame19Root Enter() => Enter("19", "UIGame19Root").GetComponent<Game19.UIGame19Root>();
+    Game19.UIGame19ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game19.UIGame19ScrollWhirlScp>();
+
+    [Fact]
+    public void ASpinStopsTheReelsOnTheDrawnDragonsAndTheBalanceFollows()
+    {
+        Game19.UIGame19Root root = Enter();
+        long before = go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money;
+        root.OnClickSpin();
+        SuperDragonMessage spin = Next(p => p.subCmd == 1);
+        Assert.Equal(before - spin.gameStart.iBet / 10 + spin.gameStart.iTotalWinScore, spin.gameStart.curJetton);
+        Assert.Equal(spin.gameStart.iLineBolck[1].Symbol[2], Reels.GetSymbol(2, 1));
+        Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Stop, 10f));
+        Assert.Equal(spin.gameStart.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money);
+        Assert.Empty(EngineLoop.Errors);
+    }
+}
+
+public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
+{
+    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root").GetComponent<Game20.UIGame20Root>();
+    Game20.UIGame20ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game20.UIGame20ScrollWhirlScp>();
+    long Balance => go.transform.Find("m_PlayerInfoScp").GetComponent<Game20.UIGame20PlayerInfo>().Balance;
+
+    [Fact]
+    public void ASpinStopsTheReelsOnTheDrawnDragonsAndTheBalanceFollows()
+    {
+        Game20.UIGame20Root root = Enter();
+        long before = Balance;
+        root.CanDoStart();
+        var spin = Next(p => p.enMT == 1)._t_S_Start;
+        Assert.Equal(before - spin.iBet / 10 + spin.iTotalWinScore, spin.curJetton);
+        Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        Assert.Equal(spin.curJetton, Balance);
+        Assert.Empty(EngineLoop.Errors);
+    }
+}

@@ -18,7 +18,7 @@ public static class SlotsArea
     {
         public int Seq, Bet = 10 /* tenths */, AutoTimes, FreeLeft, FreeTotal, Status = 1, Stage = 1, StageCnt;
         public long Periode = 1, FreeWin;
-        public int[] Hold = new int[3];
+        public List<int> Hold = new List<int>();
         public int[][] Rows = { new int[3], new int[3], new int[3] };
         public readonly Dictionary<long, object> Records = new Dictionary<long, object>();
     }
@@ -62,6 +62,7 @@ public static class SlotsArea
         {
             Machine m = Get(s, id);
             m.AutoTimes = Math.Max(0, Int(PrivateData(req)["autoTimes"]));
+            m.Seq++;   // the client counts its auto request in the logic sequence
             Send(s, id, 15, new { autoTimes = m.AutoTimes });
         });
         OnGame(id, refresh, (s, req) => Send(s, id, refresh, new { logicSeq = Get(s, id).Seq, allPacketJetton = s.Player.Coin }, false));
@@ -168,7 +169,7 @@ public static class SlotsArea
 
     // Games 19 and 20: 3 reels x 3 rows of dragons (1 blue, 2 black, 3 red, 20 also 4 gold; 0 none); the middle row wins:
     // three alike its colour (gold: 5), three dragons of mixed colours "any" (4; 20 with gold among them: 6), at odds x bet / 10.
-    // A held reel (19) keeps its symbols for the next spin; the holds clear after it.
+    // Holding a reel (19) stops it in the round's scroll: the held reels are listed (haveHoldReel) until the next spin.
     static void RegisterDragon(string id)
     {
         int[] odds = id == "19" ? odds19 : odds20;
@@ -178,7 +179,7 @@ public static class SlotsArea
             return Json(new
             {
                 logicSeq = m.Seq, roomType = 1, betCnt = m.Bet, betArry, curTimestamp = Now, gameUniqueId = m.Periode,
-                gameOddsList = odds.Select((o, i) => new { type = i + 1, odds = o }).ToArray(), haveHoldReelList = m.Hold,
+                gameOddsList = odds.Select((o, i) => new { type = i + 1, odds = o }).ToArray(), haveHoldReelList = m.Hold.ToArray(),
                 playerState = 2, sceneInfo = "{}", lastSubMessage = "",
             });
         };
@@ -191,13 +192,12 @@ public static class SlotsArea
             if (!Pay(s, m.Bet / 10)) { Send(s, id, 18, new { allPacketJetton = s.Player.Coin }, false); return; }
             int top = id == "19" ? 4 : 5;
             for (int reel = 0; reel < 3; reel++)
-                if (m.Hold[reel] == 0)
-                    for (int row = 0; row < 3; row++) m.Rows[row][reel] = Rng.Next(0, top);
+                for (int row = 0; row < 3; row++) m.Rows[row][reel] = Rng.Next(0, top);
             int[] mid = m.Rows[1];
             int winType = mid.Contains(0) ? 0 : mid.Distinct().Count() == 1 ? (mid[0] == 4 ? 5 : mid[0]) : mid.Contains(4) ? 6 : 4;
             long win = winType == 0 ? 0 : (long)odds[winType - 1] * m.Bet / 10;
             s.Player.Coin += win;
-            m.Hold = new int[3];
+            m.Hold.Clear();
             if (m.AutoTimes > 0 && m.AutoTimes < 999) m.AutoTimes--;
             long periode = m.Periode++;
             m.Records[periode] = new { be = Json(new { lb = m.Rows.Select(r => string.Join(",", r)).ToArray(), bet = m.Bet, te = winType }), pe = periode.ToString(), gi = int.Parse(id), we = win, tp = winType };
@@ -209,14 +209,14 @@ public static class SlotsArea
             });
             SendCoin(s.Player);
         });
-        // 19 hold a reel {reel} (0..2; a second hold lets it go).
+        // 19 hold (stop) a reel {reel} (0..2).
         OnGame(id, 19, (s, req) =>
         {
             Machine m = Get(s, id);
             int reel = Int(PrivateData(req)["reel"]);
             if (reel < 0 || reel > 2) return;
-            m.Hold[reel] = 1 - m.Hold[reel];
-            Send(s, id, 19, new { logicSeq = ++m.Seq, haveHoldReel = m.Hold });
+            if (!m.Hold.Contains(reel)) m.Hold.Add(reel);
+            Send(s, id, 19, new { logicSeq = ++m.Seq, haveHoldReel = m.Hold.ToArray() });
         });
         // Records: subMsg {roomId, periode} (or {body:{...}}) -> {body:{roomId, periode, recode}}.
         GlobalMsgs[id] = (s, body) =>
