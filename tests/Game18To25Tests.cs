@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -11,7 +12,7 @@ public abstract class SlotTest<T> : ProgramTest where T : class
     protected readonly List<T> got = new List<T>();
     protected GameObject go;
 
-    protected GameObject Enter(string gameId, string root)
+    protected GameObject Enter(string gameId, string root, Action prefab = null)
     {
         StartProgram();
         LogIn();
@@ -19,8 +20,41 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => { if (data is T p) got.Add(p); });
         go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Game" + gameId + "/" + root));
+        // what the scene's prefab holds below the root: a frame in each sprite animation
+        foreach (var ani in go.GetComponentsInChildren<UISpriteAnimation>(true))
+            if (ani.SpriteFrames.Count == 0) ani.SpriteFrames.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
+        prefab?.Invoke();
         Frames(2);
         return go;
+    }
+
+    /// What the scene's prefab gives below the root (a prefab file sizes the root's own arrays only):
+    /// n elements in the array or list `field` of the component at `path`.
+    protected void Give(string path, string field, int n)
+    {
+        foreach (var c in go.transform.Find(path).GetComponents<MonoBehaviour>())
+        {
+            FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f == null) continue;
+            Type t = f.FieldType, et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+            Array items = Array.CreateInstance(et, n);
+            for (int i = 0; i < n; i++) items.SetValue(Element(et, c.gameObject, field + i), i);
+            f.SetValue(c, t.IsArray ? items : Activator.CreateInstance(t, items));
+            return;
+        }
+        throw new ArgumentException(path + "." + field);
+    }
+
+    static object Element(Type et, GameObject owner, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(owner.transform);
+        if (et == typeof(GameObject)) return child;
+        if (typeof(Component).IsAssignableFrom(et)) return child.GetComponent(et) ?? child.AddComponent(et);
+        object o = Activator.CreateInstance(et);
+        foreach (FieldInfo f in et.GetFields())
+            if (f.GetValue(o) == null && f.FieldType.IsGenericType) f.SetValue(o, Activator.CreateInstance(f.FieldType));
+        return o;
     }
 
     /// The next packet (from now) that matches.
@@ -91,6 +125,38 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
         Assert.Equal(before - spin.iBet / 10 + spin.iTotalWinScore, spin.curJetton);
         Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
         Assert.Equal(spin.curJetton, Balance);
+        Assert.Empty(EngineLoop.Errors);
+    }
+}
+
+public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
+{
+    Game21.UIGame21Root Enter() => Enter("21", "UIGame21Root", () =>
+    {
+        Give("m_UIScp", "m_ImageForLevel", 5);
+        Give("m_UIScp", "m_ImageForLevelV", 5);
+    }).GetComponent<Game21.UIGame21Root>();
+    Game21.UIGame21MidSprite Grid => go.transform.Find("m_MidSpriteScp").GetComponent<Game21.UIGame21MidSprite>();
+
+    void ClickSpin()
+    {
+        var button = go.transform.Find("m_SpinButtonScp").GetComponent<Game21.UIGame21SpinButton>();
+        button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+    }
+
+    [Fact]
+    public void ASpinDropsTheDrawnBirdsExplodesTheWinsAndTheBalanceFollows()
+    {
+        Enter();
+        long before = go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton;
+        ClickSpin();
+        var spin = Next(p => p.subcmd == 1).gameStart;
+        Assert.Equal(before - spin.iBet + spin.iTotalWinScore, spin.curJetton);
+        var cell = spin.allSymbol[4];
+        Assert.Equal(cell.symbol, Grid.GetSymbol(cell.posx, cell.posy));
+        Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
+        Assert.Equal(spin.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton);
         Assert.Empty(EngineLoop.Errors);
     }
 }
