@@ -111,7 +111,14 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
 
 public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
 {
-    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root").GetComponent<Game20.UIGame20Root>();
+    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root", () =>
+    {
+        Give("m_ScrollWhirlScp", "m_Scroll", 3);
+        Give("m_ScrollWhirlScp", "m_ScrollV", 3);
+        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollTarget", 3);
+        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollImg", 9);
+        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollImgV", 9);
+    }).GetComponent<Game20.UIGame20Root>();
     Game20.UIGame20ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game20.UIGame20ScrollWhirlScp>();
     long Balance => go.transform.Find("m_PlayerInfoScp").GetComponent<Game20.UIGame20PlayerInfo>().Balance;
 
