@@ -87,6 +87,56 @@ public class Game18Tests : SlotTest<fl>
         Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
         Assert.Empty(EngineLoop.Errors);
     }
+    static CashCoveProto.TableInfo Table() => JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
+
+    [Fact]
+    public void BetStepsWrapAroundTheListAndTheNextSpinCostsTheChosenBet()
+    {
+        Game18.UIGame18Root root = Enter();
+        int[] bets = Table().betArry;
+        root.ChangeBetStep(1);
+        Assert.Equal(bets[1], Next(p => p.nc == 10).ph.bet);
+        Assert.Equal((bets[1] / 10f).ToString(), Text("m_GameTextScp/m_BetText"));
+        root.ChangeBetStep(-1);
+        Next(p => p.nc == 10);
+        root.ChangeBetStep(-1);
+        Assert.Equal(bets[bets.Length - 1], Next(p => p.nc == 10).ph.bet);   // below the lowest: the highest
+        root.ChangeBetByIndex(2);
+        Assert.Equal(bets[2], Next(p => p.nc == 10).ph.bet);
+        root.OnSpinButtonClick();
+        Assert.Equal(bets[2], Next(p => p.nc == 1).nv.iBet);
+    }
+
+    [Fact]
+    public void AutoSpinsCountDownOnTheServerAndACancelStopsThem()
+    {
+        Game18.UIGame18Root root = Enter();
+        root.SendAutoTimes(3);
+        Assert.Equal(3, Next(p => p.nc == 15).pk.autoTimes);
+        Assert.Equal(2, Next(p => p.nc == 1, 10f).nv.autoTimes);
+        Assert.Equal(1, Next(p => p.nc == 1, 10f).nv.autoTimes);
+        root.CancelAuto();
+        Assert.Equal(0, Next(p => p.nc == 15).pk.autoTimes);
+        int spins = got.FindAll(p => p.nc == 1).Count;
+        Wait(5f);
+        Assert.InRange(got.FindAll(p => p.nc == 1).Count, spins, spins + 1);   // a spin already asked for may still come
+    }
+
+    [Fact]
+    public void RefreshRulesAndLeavingToTheLobby()
+    {
+        Game18.UIGame18Root root = Enter();
+        root.RequestRefreshBalance();
+        Assert.Equal(Next(p => p.nc == 17).nt.allPacketJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        root.OpenRule();
+        Assert.True(TopPageIs(UIManager.S_CASH_COVE_RULE_VERTICAL));
+        root.CloseRule();
+        root.OnBackButton();
+        Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Next(p => p.nc == 8).ot.result);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
 }
 
 public class Game19Tests : SlotTest<SuperDragonMessage>

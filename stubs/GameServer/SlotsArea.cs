@@ -70,7 +70,7 @@ public static class SlotsArea
         {
             Machine m = Get(s, id);
             bool free = m.Status == 2;
-            Send(s, id, 8, new { levelPlayerId = s.Player.Id, result = !free, jetton = s.Player.Coin, reason = free ? "Free games in play" : "", bMustOut = false });
+            Send(s, id, 8, new { levelPlayerId = s.Player.Id, result = !free, jetton = s.Player.Coin, reason = free ? "Free games in play" : "", bMustOut = !free });   // the player's own leave takes it out
         };
     }
 
