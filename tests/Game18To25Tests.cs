@@ -17,7 +17,8 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         StartProgram();
         LogIn();
         LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(gameId, gameId + "01", -1);
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        // (a player still in another room from before is first taken back there)
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.gameid == gameId, 10f));
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => { if (data is T p) got.Add(p); });
         go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Game" + gameId + "/" + root));
         // what the scene's prefab holds below the root: a frame in each sprite animation
@@ -26,6 +27,13 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         prefab?.Invoke();
         Frames(2);
         return go;
+    }
+
+    /// The player leaves its room (cmd 32), as the game's leave does, so that the next test's login is not taken back into it.
+    public override void Dispose()
+    {
+        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected) { Network.SendDataToNetwork("{\"cmd\":32}", false); Wait(0.3f); }
+        base.Dispose();
     }
 
     /// What the scene's prefab gives below the root (a prefab file sizes the root's own arrays only):
@@ -151,11 +159,64 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
         long before = go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money;
         root.OnClickSpin();
         SuperDragonMessage spin = Next(p => p.subCmd == 1);
-        Assert.Equal(before - spin.gameStart.iBet / 10 + spin.gameStart.iTotalWinScore, spin.gameStart.curJetton);
+        Assert.True(before - spin.gameStart.iBet / 10 + spin.gameStart.iTotalWinScore == spin.gameStart.curJetton, before + " " + spin.gameStart.iBet + " " + spin.gameStart.iTotalWinScore + " " + spin.gameStart.curJetton);
         Assert.Equal(spin.gameStart.iLineBolck[1].Symbol[2], Reels.GetSymbol(2, 1));
         Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Stop, 10f));
         Assert.Equal(spin.gameStart.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money);
         Assert.Empty(EngineLoop.Errors);
+    }
+    static SuperDragonProto.TableInfo Table() => JsonUtility.FromJson<SuperDragonProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
+
+    [Fact]
+    public void HoldingAReelStopsItWhileTheOthersRoll()
+    {
+        Game19.UIGame19Root root = Enter();
+        root.OnClickSpin();
+        Next(p => p.subCmd == 1);
+        Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
+        root.OnClickReel(1);
+        Assert.Equal(new[] { 1 }, Next(p => p.subCmd == 19).holdReel.haveHoldReel);
+        Assert.True(Reels.IsReelStopped(1));
+        Assert.False(Reels.IsReelStopped(0));
+    }
+
+    [Fact]
+    public void BetStepsAndAutoSpinsCountedDownAndStopped()
+    {
+        Game19.UIGame19Root root = Enter();
+        int[] bets = Table().betArry;
+        root.NextBetCountForMyseflPlay(-1);
+        Assert.Equal(bets[bets.Length - 1], Next(p => p.subCmd == 10).changeBet.bet);   // below the lowest: the highest
+        root.SetBetByIndex(1);
+        Assert.Equal(bets[1], Next(p => p.subCmd == 10).changeBet.bet);
+        root.SendAutoTimes(3);
+        Assert.Equal(3, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
+        var spin = Next(p => p.subCmd == 1, 10f).gameStart;
+        Assert.Equal(2, spin.autoTimes);
+        Assert.Equal(bets[1], spin.iBet);
+        root.StopAutoGame();
+        Assert.Equal(0, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
+        int spins = got.FindAll(p => p.subCmd == 1).Count;
+        Wait(5f);
+        Assert.InRange(got.FindAll(p => p.subCmd == 1).Count, spins, spins + 1);
+    }
+
+    [Fact]
+    public void TheRulesShowTheRoomsOddsAndARecordShowsASpinsDragonsBetAndWin()
+    {
+        Game19.UIGame19Root root = Enter();
+        root.ShowRuleView();
+        Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_RULE_VERTICAL));
+        Assert.Contains(Table().gameOddsList[2].odds.ToString(), UIManager.GetCurTopPage().transform.Find("m_OddsText2").GetComponent<Text>().text);
+        root.OnClickSpin();
+        var spin = Next(p => p.subCmd == 1).gameStart;
+        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL, false);
+        page.GetComponent<Game19.UIGame19RecordPage>().kql("1901", spin.periode.ToString());
+        Assert.Equal(spin.periode, Next(p => p.subCmd == 17).queryRoomHistroyDetail.body.periode);
+        Assert.Equal(spin.periode.ToString(), page.transform.Find("m_UniqueIdText").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.FormatBalanceStr(spin.iTotalWinScore) + " coin", page.transform.Find("m_WinScoreText").GetComponent<Text>().text);
+        Assert.Equal(spin.iBet / 10 + " coin", page.transform.Find("m_TotalBetText").GetComponent<Text>().text);
+        Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.transform.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // the middle row, third reel
     }
 }
 
@@ -211,7 +272,8 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         var spin = Next(p => p.subcmd == 1).gameStart;
         Assert.Equal(before - spin.iBet + spin.iTotalWinScore, spin.curJetton);
         var cell = spin.allSymbol[4];
-        Assert.Equal(cell.symbol, Grid.GetSymbol(cell.posx, cell.posy));
+        int size = spin.lastStage + 2;   // the grid of the level played; the top level's columns are turned by one
+        Assert.Equal(cell.symbol, Grid.GetSymbol(spin.lastStage == 4 ? (cell.posx + size - 1) % size : cell.posx, cell.posy));
         Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
         Assert.Equal(spin.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton);
         Assert.Empty(EngineLoop.Errors);

@@ -81,6 +81,13 @@ public static class SlotsArea
         foreach (Session x in to) x.Send(GameData(id, sub, body));
     }
 
+    // The win goes to the coins; the room's member jetton (room enter) follows them.
+    static void Win(Player p, long win)
+    {
+        p.Coin += win;
+        p.Jetton = p.Coin;
+    }
+
     // Takes the cost of a spin; false when the coins are short.
     static bool Pay(Session s, long cost)
     {
@@ -116,7 +123,7 @@ public static class SlotsArea
             bool small = Rng.Next(20) == 0;
             if (small) { m.Status = 2; m.FreeTotal = m.FreeLeft = 8; m.FreeWin = 0; }
             if (m.AutoTimes > 0 && m.AutoTimes < 999) m.AutoTimes--;
-            s.Player.Coin += win;
+            Win(s.Player, win);
             Send(s, id, 1, new
             {
                 logicSeq = ++m.Seq, curJetton = s.Player.Coin, timestamp = Now, iBet = m.Bet, iTotalWinScore = win, iLineBolck = block,
@@ -133,7 +140,7 @@ public static class SlotsArea
             var (block, lines, win) = Spin18(m, times);
             m.FreeLeft--;
             m.FreeWin += win;
-            s.Player.Coin += win;
+            Win(s.Player, win);
             bool more = Rng.Next(15) == 0;
             if (more) { m.FreeLeft += 8; m.FreeTotal += 8; }
             if (m.FreeLeft == 0) m.Status = 1;
@@ -196,11 +203,12 @@ public static class SlotsArea
             int[] mid = m.Rows[1];
             int winType = mid.Contains(0) ? 0 : mid.Distinct().Count() == 1 ? (mid[0] == 4 ? 5 : mid[0]) : mid.Contains(4) ? 6 : 4;
             long win = winType == 0 ? 0 : (long)odds[winType - 1] * m.Bet / 10;
-            s.Player.Coin += win;
+            Win(s.Player, win);
             m.Hold.Clear();
             if (m.AutoTimes > 0 && m.AutoTimes < 999) m.AutoTimes--;
             long periode = m.Periode++;
-            m.Records[periode] = new { be = Json(new { lb = m.Rows.Select(r => string.Join(",", r)).ToArray(), bet = m.Bet, te = winType }), pe = periode.ToString(), gi = int.Parse(id), we = win, tp = winType };
+            // the record: be {lb rows "a-b-c", bet (tenths), te the win}, pe the player's name, gi the game, we the win, tp its time (s)
+            m.Records[periode] = new { be = Json(new { lb = m.Rows.Select(r => string.Join("-", r)).ToArray(), bet = m.Bet, te = win }), pe = s.Player.Name, gi = int.Parse(id), we = win, tp = DateTimeOffset.Now.ToUnixTimeSeconds() };
             Send(s, id, 1, new
             {
                 logicSeq = ++m.Seq, curJetton = s.Player.Coin, timestamp = Now, iBet = m.Bet, iTotalWinScore = win,
@@ -260,7 +268,7 @@ public static class SlotsArea
             if (m.StageCnt >= 15) { m.StageCnt = 0; m.Stage++; }
             bool small = m.Stage > 4;
             if (small) { m.Stage = 1; m.Status = 2; m.FreeTotal = m.FreeLeft = 5; m.FreeWin = 0; }
-            s.Player.Coin += win;
+            Win(s.Player, win);
             Send(s, id, 1, new
             {
                 logicSeq = ++m.Seq, curJetton = s.Player.Coin, iBet = m.Bet, iTotalWinScore = win, bHaveSmallGame = small, curStage = m.Stage, lastStage = last,
@@ -278,7 +286,7 @@ public static class SlotsArea
             win *= times;
             m.FreeLeft--;
             m.FreeWin += win;
-            s.Player.Coin += win;
+            Win(s.Player, win);
             if (m.FreeLeft == 0) m.Status = 1;
             Send(s, id, 2, new
             {
