@@ -245,6 +245,30 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
         Assert.Equal(spin.curJetton, Balance);
         Assert.Empty(EngineLoop.Errors);
     }
+    [Fact]
+    public void HoldingAReelWhileTheReelsRollIsAnsweredWithTheHeldReels()
+    {
+        Game20.UIGame20Root root = Enter();
+        root.CanDoToggleChange(0);   // still: a spin
+        Next(p => p.enMT == 1);
+        Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
+        root.CanDoToggleChange(2);
+        Assert.Equal(new[] { 2 }, Next(p => p.enMT == 19)._t_S_HoldReel.haveHoldReel);
+        Assert.Equal(Game20.UIGame20ScrollWhirlScp.ScrollStatus.Scrolling, Reels.GetScrollStatus());
+    }
+
+    [Fact]
+    public void ARecordShowsTheSpinsPeriodeBetAndWin()
+    {
+        Game20.UIGame20Root root = Enter();
+        root.CanDoStart();
+        var spin = Next(p => p.enMT == 1)._t_S_Start;
+        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL, false);
+        page.GetComponent<Game20.UIGame20RecordPage>().InitRecordDetail("2001", spin.periode.ToString());
+        Assert.Equal(spin.periode, Next(p => p.enMT == 17).s_cs.body.periode);
+        Assert.Equal(spin.periode.ToString(), page.transform.Find("m_UniqueIdText").GetComponent<Text>().text);
+        Assert.Contains(StringUtils.FormatBalanceStr(spin.iTotalWinScore), page.transform.Find("m_WinScoreText").GetComponent<Text>().text);
+    }
 }
 
 public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
