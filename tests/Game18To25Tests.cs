@@ -218,6 +218,18 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
         Assert.Equal(spin.iBet / 10 + " coin", page.transform.Find("m_TotalBetText").GetComponent<Text>().text);
         Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.transform.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // the middle row, third reel
     }
+    [Fact]
+    public void TheRoomPageListsTheRoomsAndEntersTheOneClicked()
+    {
+        StartProgram();
+        LogIn();
+        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_ROOM_VERTICAL, false);
+        var item = page.transform.Find("m_DataItems1").GetComponent<Game20.UIRoomSDDeluxePageItem>();
+        Assert.True(Until(() => item.Number != 0, 5f));
+        Assert.Equal(1902, item.Number);
+        item.m_EnterButton.onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid == "1902", 10f), CoreEntry.GetCurStateName() + " " + LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid);
+    }
 }
 
 public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>

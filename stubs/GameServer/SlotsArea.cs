@@ -10,6 +10,7 @@ namespace GameServer;
 public static class SlotsArea
 {
     const int GlobalMsg = 302; // CMD_SINGLG_GAME_GLOBAL_MSG
+    const int RoomListCmd = 109; // CMD_LOBBY_WORD_GAME
     static readonly int[] betArry = { 10, 20, 50, 100, 200, 500 };
     static readonly string[] symbols18 = { "WILD", "SCATTER", "PEARL", "SHELL", "FISH", "A", "K", "Q", "J" };
     static readonly int[] odds19 = { 10, 20, 50, 5 }, odds20 = { 10, 20, 50, 5, 100, 30 };
@@ -39,6 +40,25 @@ public static class SlotsArea
         Register18();
         foreach (string id in new[] { "19", "20" }) RegisterDragon(id);
         Register21();
+        // The Super Dragon room page (109) {gameId} -> {cmd 109, body {roomType, roomTypeList, roomList [{roomId, playerName, bIsCanPlay}], showJetton}}:
+        // the game's rooms of the lowest type, each with the player in it (a room in play by another cannot be played).
+        On(RoomListCmd, (s, req) =>
+        {
+            string gameId = Str(req["body"]?["gameId"]) ?? "19";
+            var rooms = LobbyArea.Rooms.Where(r => r.GameId == gameId).ToList();
+            int type = rooms.Count == 0 ? 0 : rooms.Min(r => r.Type);
+            s.Send(Msg(RoomListCmd, new
+            {
+                roomType = type,
+                roomTypeList = rooms.Select(r => r.Type).Distinct().OrderBy(t => t).ToArray(),
+                roomList = rooms.Where(r => r.Type == type).Select(r =>
+                {
+                    Player p = LobbyArea.Members(r).FirstOrDefault();
+                    return new { roomId = int.Parse(r.RoomId), playerName = p?.Name ?? "", bIsCanPlay = p == null || p == s.Player };
+                }).ToArray(),
+                showJetton = s.Player?.Coin ?? 0, willShowMessage = "",
+            }));
+        });
         On(GlobalMsg, (s, req) =>
         {
             string id = Str(req["body"]?["gameId"]);
