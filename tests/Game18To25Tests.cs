@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -299,6 +300,35 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
     }
 
+    Game21.UIGame21SpinButton SpinButton => go.transform.Find("m_SpinButtonScp").GetComponent<Game21.UIGame21SpinButton>();
+
+    /// A press held past the long-press time: it turns the long (repeating) spins on or off.
+    void LongPress()
+    {
+        SpinButton.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        Wait(1.2f);
+        SpinButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+    }
+
+    [Fact]
+    public void TheBetFromTheMenuAndALongPressSpinsOnUntilPressedAgain()
+    {
+        Game21.UIGame21Root root = Enter();
+        int[] bets = JsonUtility.FromJson<BirdsPartyProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
+        root.ChangeCoinValueForGame(2);
+        Assert.Equal(bets[2], Next(p => p.subcmd == 10).changeBet.bet);
+        LongPress();
+        Assert.Equal(Game21.UIGame21SpinButton.EnClickStatus.LongStatus, SpinButton.ClickStatus);
+        Assert.Equal(bets[2], Next(p => p.subcmd == 1).gameStart.iBet);
+        Next(p => p.subcmd == 1, 15f);   // and again, by itself
+        LongPress();
+        Assert.Equal(Game21.UIGame21SpinButton.EnClickStatus.SortStatus, SpinButton.ClickStatus);
+        Wait(3f);
+        int spins = got.FindAll(p => p.subcmd == 1).Count;
+        Wait(5f);
+        Assert.Equal(spins, got.FindAll(p => p.subcmd == 1).Count);
+    }
+
     [Fact]
     public void ASpinDropsTheDrawnBirdsExplodesTheWinsAndTheBalanceFollows()
     {
@@ -307,9 +337,15 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         ClickSpin();
         var spin = Next(p => p.subcmd == 1).gameStart;
         Assert.Equal(before - spin.iBet + spin.iTotalWinScore, spin.curJetton);
-        var cell = spin.allSymbol[4];
         int size = spin.lastStage + 2;   // the grid of the level played; the top level's columns are turned by one
-        Assert.Equal(cell.symbol, Grid.GetSymbol(spin.lastStage == 4 ? (cell.posx + size - 1) % size : cell.posx, cell.posy));
+        Assert.Equal(size, Grid.ColumnCount);
+        var hit = new HashSet<int>(Array.ConvertAll(spin.delInfo, d => d.allPoint).SelectMany(p => p).Select(p => p.posx));
+        foreach (var cell in spin.allSymbol)
+        {
+            int column = spin.lastStage == 4 ? (cell.posx + size - 1) % size : cell.posx;
+            if (!hit.Contains(column))   // a column without explosions keeps its birds (the root has turned the explosions' columns too)
+                Assert.Equal(cell.symbol, Grid.GetSymbol(column, cell.posy));
+        }
         Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
         Assert.Equal(spin.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton);
         Assert.Empty(EngineLoop.Errors);
