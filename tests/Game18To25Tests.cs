@@ -282,6 +282,24 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
         Assert.Equal(spin.periode.ToString(), page.transform.Find("m_UniqueIdText").GetComponent<Text>().text);
         Assert.Contains(StringUtils.FormatBalanceStr(spin.iTotalWinScore), page.transform.Find("m_WinScoreText").GetComponent<Text>().text);
     }
+    [Fact]
+    public void BetStepsAutoSpinsAndARefresh()
+    {
+        Game20.UIGame20Root root = Enter();
+        int[] bets = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
+        root._SendGameBroadChangBetNtf(3);
+        Assert.Equal(bets[3], Next(p => p.enMT == 10)._t_S_ChangeBroadBet.bet);
+        root._SendGameAutoTimesNtf(3);
+        Assert.Equal(3, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
+        var spin = Next(p => p.enMT == 1, 10f)._t_S_Start;
+        Assert.Equal(2, spin.autoTimes);
+        Assert.Equal(bets[3], spin.iBet);
+        root.SetAutoStop();
+        Assert.Equal(0, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
+        Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        root._SendRefreshBalance();
+        Assert.Equal(Next(p => p.enMT == 18)._t_S_RefreshBalance.allPacketJetton, Balance);
+    }
 }
 
 public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
