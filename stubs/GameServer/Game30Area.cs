@@ -98,15 +98,13 @@ public static class Game30Area
             SendCoin(s.Player);
         });
         // 302 {gameId:"30", subMsgId:15, subMsg:{roomId}}: the big wins -> the same shape, subMsg {roomId, histroyList}.
-        On(Cmd.CMD_SINGLG_GAME_GLOBAL_MSG, (s, req) =>
+        GlobalMsgs[Id] = (s, body) =>
         {
-            var body = req["body"];
-            if (Str(body?["gameId"]) != Id || Int(body?["subMsgId"]) != 15) return;
+            if (Int(body?["subMsgId"]) != 15) return;
             int roomId = Int(JsonNode.Parse(Str(body["subMsg"]) ?? "{}")?["roomId"]);
             s.Send(Msg(Cmd.CMD_SINGLG_GAME_GLOBAL_MSG, new { gameId = Id, subMsgId = 15, subMsg = Json(new { roomId, histroyList = bigWins.ToArray() }) }));
-        });
+        };
     }
-
 
     // count cards from the 53 not in kept
     static int[] Deal(int count, int[] kept)

@@ -22,6 +22,7 @@ Game7Area.Register();
 Games8to14Area.Register();
 Game17Area.Register();
 Game30Area.Register();
+SlotsArea.Register();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();

@@ -46,6 +46,12 @@ public static class Server
             what += $" gameid {gameid} subcmd {subcmd}";
             if (gameid != null && GameHandlers.TryGetValue(gameid, out var subs)) subs.TryGetValue(subcmd, out handler);
         }
+        else if (cmd == Cmd.CMD_SINGLG_GAME_GLOBAL_MSG)
+        {
+            string gameid = Str(request["body"]?["gameId"]);
+            what += $" gameId {gameid}";
+            if (gameid != null && GlobalMsgs.TryGetValue(gameid, out var hook)) handler = (s, req) => hook(s, req["body"]);
+        }
         else
         {
             Handlers.TryGetValue(cmd, out handler);
@@ -98,6 +104,9 @@ public static class Server
     public static readonly Dictionary<string, Func<Session, string, string>> RoomPrivates = new Dictionary<string, Func<Session, string, string>>();
     public static readonly Dictionary<string, Action<Session, int>> RoomSats = new Dictionary<string, Action<Session, int>>();
     public static readonly Dictionary<string, Action<Session>> RoomLefts = new Dictionary<string, Action<Session>>();
+
+    // A single game's global message (cmd 302 {gameId, subMsgId, subMsg}) by game id: the records, the big wins.
+    public static readonly Dictionary<string, Action<Session, JsonNode>> GlobalMsgs = new Dictionary<string, Action<Session, JsonNode>>();
 
     public static string RoomPrivate(Session session, string gameid, string roomid) =>
         gameid != null && RoomPrivates.TryGetValue(gameid, out var hook) ? hook(session, roomid) : "{}";

@@ -1,0 +1,371 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// The slot games 18 to 21 from the lobby through the server stand-in: each test enters a room, puts the game's root
+/// on a GameObject (the host's part) and drives it. T is the game's packet of event 9.
+public abstract class SlotTest<T> : ProgramTest where T : class
+{
+    protected readonly List<T> got = new List<T>();
+    protected GameObject go;
+
+    protected GameObject Enter(string gameId, string root, Action prefab = null)
+    {
+        StartProgram();
+        LogIn();
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(gameId, gameId + "01", -1);
+        // (a player still in another room from before is first taken back there)
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.gameid == gameId, 10f));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => { if (data is T p) got.Add(p); });
+        go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Game" + gameId + "/" + root));
+        // what the scene's prefab holds below the root: a frame in each sprite animation
+        foreach (var ani in go.GetComponentsInChildren<UISpriteAnimation>(true))
+            if (ani.SpriteFrames.Count == 0) ani.SpriteFrames.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
+        prefab?.Invoke();
+        Frames(2);
+        return go;
+    }
+
+    /// The player leaves its room (cmd 32), as the game's leave does, so that the next test's login is not taken back into it.
+    public override void Dispose()
+    {
+        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected) { Network.SendDataToNetwork("{\"cmd\":32}", false); Wait(0.3f); }
+        base.Dispose();
+    }
+
+    /// What the scene's prefab gives below the root (a prefab file sizes the root's own arrays only):
+    /// n elements in the array or list `field` of the component at `path`.
+    protected void Give(string path, string field, int n)
+    {
+        foreach (var c in go.transform.Find(path).GetComponents<MonoBehaviour>())
+        {
+            FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (f == null) continue;
+            Type t = f.FieldType, et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+            Array items = Array.CreateInstance(et, n);
+            for (int i = 0; i < n; i++) items.SetValue(Element(et, c.gameObject, field + i), i);
+            f.SetValue(c, t.IsArray ? items : Activator.CreateInstance(t, items));
+            return;
+        }
+        throw new ArgumentException(path + "." + field);
+    }
+
+    static object Element(Type et, GameObject owner, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(owner.transform);
+        if (et == typeof(GameObject)) return child;
+        if (typeof(Component).IsAssignableFrom(et)) return child.GetComponent(et) ?? child.AddComponent(et);
+        object o = Activator.CreateInstance(et);
+        foreach (FieldInfo f in et.GetFields())
+            if (f.GetValue(o) == null && f.FieldType.IsGenericType) f.SetValue(o, Activator.CreateInstance(f.FieldType));
+        return o;
+    }
+
+    /// The next packet (from now) that matches.
+    protected T Next(Func<T, bool> match, float seconds = 5f)
+    {
+        int from = got.Count;
+        Assert.True(Until(() => got.FindIndex(from, p => match(p)) >= 0, seconds), "no answer");
+        return got[got.FindIndex(from, p => match(p))];
+    }
+
+    protected static long Coin => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+    protected string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
+}
+
+public class Game18Tests : SlotTest<fl>
+{
+    Game18.UIGame18Root Enter() => Enter("18", "UIGame18Root").GetComponent<Game18.UIGame18Root>();
+
+    [Fact]
+    public void ASpinRunsTheReelsToTheDrawnSymbolsAndTheBalanceFollows()
+    {
+        Game18.UIGame18Root root = Enter();
+        long before = Coin;
+        root.OnSpinButtonClick();
+        fl spin = Next(p => p.nc == 1);
+        Assert.Equal(before - spin.nv.iBet / 10 + spin.nv.iTotalWinScore, spin.nv.curJetton);
+        var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
+        Assert.Equal(spin.nv.iLineBolck[4].Symbol, reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
+        Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
+        Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        Assert.Empty(EngineLoop.Errors);
+    }
+    static CashCoveProto.TableInfo Table() => JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
+
+    [Fact]
+    public void BetStepsWrapAroundTheListAndTheNextSpinCostsTheChosenBet()
+    {
+        Game18.UIGame18Root root = Enter();
+        int[] bets = Table().betArry;
+        root.ChangeBetStep(1);
+        Assert.Equal(bets[1], Next(p => p.nc == 10).ph.bet);
+        Assert.Equal((bets[1] / 10f).ToString(), Text("m_GameTextScp/m_BetText"));
+        root.ChangeBetStep(-1);
+        Next(p => p.nc == 10);
+        root.ChangeBetStep(-1);
+        Assert.Equal(bets[bets.Length - 1], Next(p => p.nc == 10).ph.bet);   // below the lowest: the highest
+        root.ChangeBetByIndex(2);
+        Assert.Equal(bets[2], Next(p => p.nc == 10).ph.bet);
+        root.OnSpinButtonClick();
+        Assert.Equal(bets[2], Next(p => p.nc == 1).nv.iBet);
+    }
+
+    [Fact]
+    public void AutoSpinsCountDownOnTheServerAndACancelStopsThem()
+    {
+        Game18.UIGame18Root root = Enter();
+        root.SendAutoTimes(3);
+        Assert.Equal(3, Next(p => p.nc == 15).pk.autoTimes);
+        Assert.Equal(2, Next(p => p.nc == 1, 10f).nv.autoTimes);
+        Assert.Equal(1, Next(p => p.nc == 1, 10f).nv.autoTimes);
+        root.CancelAuto();
+        Assert.Equal(0, Next(p => p.nc == 15).pk.autoTimes);
+        int spins = got.FindAll(p => p.nc == 1).Count;
+        Wait(5f);
+        Assert.InRange(got.FindAll(p => p.nc == 1).Count, spins, spins + 1);   // a spin already asked for may still come
+    }
+
+    [Fact]
+    public void RefreshRulesAndLeavingToTheLobby()
+    {
+        Game18.UIGame18Root root = Enter();
+        root.RequestRefreshBalance();
+        Assert.Equal(Next(p => p.nc == 17).nt.allPacketJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        root.OpenRule();
+        Assert.True(TopPageIs(UIManager.S_CASH_COVE_RULE_VERTICAL));
+        root.CloseRule();
+        root.OnBackButton();
+        Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Next(p => p.nc == 8).ot.result);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+}
+
+public class Game19Tests : SlotTest<SuperDragonMessage>
+{
+    Game19.UIGame19Root Enter() => Enter("19", "UIGame19Root").GetComponent<Game19.UIGame19Root>();
+    Game19.UIGame19ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game19.UIGame19ScrollWhirlScp>();
+
+    [Fact]
+    public void ASpinStopsTheReelsOnTheDrawnDragonsAndTheBalanceFollows()
+    {
+        Game19.UIGame19Root root = Enter();
+        long before = go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money;
+        root.OnClickSpin();
+        SuperDragonMessage spin = Next(p => p.subCmd == 1);
+        Assert.True(before - spin.gameStart.iBet / 10 + spin.gameStart.iTotalWinScore == spin.gameStart.curJetton, before + " " + spin.gameStart.iBet + " " + spin.gameStart.iTotalWinScore + " " + spin.gameStart.curJetton);
+        Assert.Equal(spin.gameStart.iLineBolck[1].Symbol[2], Reels.GetSymbol(2, 1));
+        Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Stop, 10f));
+        Assert.Equal(spin.gameStart.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money);
+        Assert.Empty(EngineLoop.Errors);
+    }
+    static SuperDragonProto.TableInfo Table() => JsonUtility.FromJson<SuperDragonProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
+
+    [Fact]
+    public void HoldingAReelStopsItWhileTheOthersRoll()
+    {
+        Game19.UIGame19Root root = Enter();
+        root.OnClickSpin();
+        Next(p => p.subCmd == 1);
+        Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
+        root.OnClickReel(1);
+        Assert.Equal(new[] { 1 }, Next(p => p.subCmd == 19).holdReel.haveHoldReel);
+        Assert.True(Reels.IsReelStopped(1));
+        Assert.False(Reels.IsReelStopped(0));
+    }
+
+    [Fact]
+    public void BetStepsAndAutoSpinsCountedDownAndStopped()
+    {
+        Game19.UIGame19Root root = Enter();
+        int[] bets = Table().betArry;
+        root.NextBetCountForMyseflPlay(-1);
+        Assert.Equal(bets[bets.Length - 1], Next(p => p.subCmd == 10).changeBet.bet);   // below the lowest: the highest
+        root.SetBetByIndex(1);
+        Assert.Equal(bets[1], Next(p => p.subCmd == 10).changeBet.bet);
+        root.SendAutoTimes(3);
+        Assert.Equal(3, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
+        var spin = Next(p => p.subCmd == 1, 10f).gameStart;
+        Assert.Equal(2, spin.autoTimes);
+        Assert.Equal(bets[1], spin.iBet);
+        root.StopAutoGame();
+        Assert.Equal(0, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
+        int spins = got.FindAll(p => p.subCmd == 1).Count;
+        Wait(5f);
+        Assert.InRange(got.FindAll(p => p.subCmd == 1).Count, spins, spins + 1);
+    }
+
+    [Fact]
+    public void TheRulesShowTheRoomsOddsAndARecordShowsASpinsDragonsBetAndWin()
+    {
+        Game19.UIGame19Root root = Enter();
+        root.ShowRuleView();
+        Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_RULE_VERTICAL));
+        Assert.Contains(Table().gameOddsList[2].odds.ToString(), UIManager.GetCurTopPage().transform.Find("m_OddsText2").GetComponent<Text>().text);
+        root.OnClickSpin();
+        var spin = Next(p => p.subCmd == 1).gameStart;
+        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL, false);
+        page.GetComponent<Game19.UIGame19RecordPage>().kql("1901", spin.periode.ToString());
+        Assert.Equal(spin.periode, Next(p => p.subCmd == 17).queryRoomHistroyDetail.body.periode);
+        Assert.Equal(spin.periode.ToString(), page.transform.Find("m_UniqueIdText").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.FormatBalanceStr(spin.iTotalWinScore) + " coin", page.transform.Find("m_WinScoreText").GetComponent<Text>().text);
+        Assert.Equal(spin.iBet / 10 + " coin", page.transform.Find("m_TotalBetText").GetComponent<Text>().text);
+        Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.transform.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // the middle row, third reel
+    }
+    [Fact]
+    public void TheRoomPageListsTheRoomsAndEntersTheOneClicked()
+    {
+        StartProgram();
+        LogIn();
+        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_ROOM_VERTICAL, false);
+        var item = page.transform.Find("m_DataItems1").GetComponent<Game20.UIRoomSDDeluxePageItem>();
+        Assert.True(Until(() => item.Number != 0, 5f));
+        Assert.Equal(1902, item.Number);
+        item.m_EnterButton.onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid == "1902", 10f), CoreEntry.GetCurStateName() + " " + LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid);
+    }
+}
+
+public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
+{
+    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root", () =>
+    {
+        Give("m_ScrollWhirlScp", "m_Scroll", 3);
+        Give("m_ScrollWhirlScp", "m_ScrollV", 3);
+        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollTarget", 3);
+        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollImg", 9);
+        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollImgV", 9);
+    }).GetComponent<Game20.UIGame20Root>();
+    Game20.UIGame20ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game20.UIGame20ScrollWhirlScp>();
+    long Balance => go.transform.Find("m_PlayerInfoScp").GetComponent<Game20.UIGame20PlayerInfo>().Balance;
+
+    [Fact]
+    public void ASpinStopsTheReelsOnTheDrawnDragonsAndTheBalanceFollows()
+    {
+        Game20.UIGame20Root root = Enter();
+        long before = Balance;
+        root.CanDoStart();
+        var spin = Next(p => p.enMT == 1)._t_S_Start;
+        Assert.Equal(before - spin.iBet / 10 + spin.iTotalWinScore, spin.curJetton);
+        Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        Assert.Equal(spin.curJetton, Balance);
+        Assert.Empty(EngineLoop.Errors);
+    }
+    [Fact]
+    public void HoldingAReelWhileTheReelsRollIsAnsweredWithTheHeldReels()
+    {
+        Game20.UIGame20Root root = Enter();
+        root.CanDoToggleChange(0);   // still: a spin
+        Next(p => p.enMT == 1);
+        Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
+        root.CanDoToggleChange(2);
+        Assert.Equal(new[] { 2 }, Next(p => p.enMT == 19)._t_S_HoldReel.haveHoldReel);
+        Assert.Equal(Game20.UIGame20ScrollWhirlScp.ScrollStatus.Scrolling, Reels.GetScrollStatus());
+    }
+
+    [Fact]
+    public void ARecordShowsTheSpinsPeriodeBetAndWin()
+    {
+        Game20.UIGame20Root root = Enter();
+        root.CanDoStart();
+        var spin = Next(p => p.enMT == 1)._t_S_Start;
+        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL, false);
+        page.GetComponent<Game20.UIGame20RecordPage>().InitRecordDetail("2001", spin.periode.ToString());
+        Assert.Equal(spin.periode, Next(p => p.enMT == 17).s_cs.body.periode);
+        Assert.Equal(spin.periode.ToString(), page.transform.Find("m_UniqueIdText").GetComponent<Text>().text);
+        Assert.Contains(StringUtils.FormatBalanceStr(spin.iTotalWinScore), page.transform.Find("m_WinScoreText").GetComponent<Text>().text);
+    }
+    [Fact]
+    public void BetStepsAutoSpinsAndARefresh()
+    {
+        Game20.UIGame20Root root = Enter();
+        int[] bets = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
+        root._SendGameBroadChangBetNtf(3);
+        Assert.Equal(bets[3], Next(p => p.enMT == 10)._t_S_ChangeBroadBet.bet);
+        root._SendGameAutoTimesNtf(3);
+        Assert.Equal(3, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
+        var spin = Next(p => p.enMT == 1, 10f)._t_S_Start;
+        Assert.Equal(2, spin.autoTimes);
+        Assert.Equal(bets[3], spin.iBet);
+        root.SetAutoStop();
+        Assert.Equal(0, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
+        Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        root._SendRefreshBalance();
+        Assert.Equal(Next(p => p.enMT == 18)._t_S_RefreshBalance.allPacketJetton, Balance);
+    }
+}
+
+public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
+{
+    Game21.UIGame21Root Enter() => Enter("21", "UIGame21Root", () =>
+    {
+        Give("m_UIScp", "m_ImageForLevel", 5);
+        Give("m_UIScp", "m_ImageForLevelV", 5);
+    }).GetComponent<Game21.UIGame21Root>();
+    Game21.UIGame21MidSprite Grid => go.transform.Find("m_MidSpriteScp").GetComponent<Game21.UIGame21MidSprite>();
+
+    void ClickSpin()
+    {
+        var button = go.transform.Find("m_SpinButtonScp").GetComponent<Game21.UIGame21SpinButton>();
+        button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+    }
+
+    Game21.UIGame21SpinButton SpinButton => go.transform.Find("m_SpinButtonScp").GetComponent<Game21.UIGame21SpinButton>();
+
+    /// A press held past the long-press time: it turns the long (repeating) spins on or off.
+    void LongPress()
+    {
+        SpinButton.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        Wait(1.2f);
+        SpinButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+    }
+
+    [Fact]
+    public void TheBetFromTheMenuAndALongPressSpinsOnUntilPressedAgain()
+    {
+        Game21.UIGame21Root root = Enter();
+        int[] bets = JsonUtility.FromJson<BirdsPartyProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
+        root.ChangeCoinValueForGame(2);
+        Assert.Equal(bets[2], Next(p => p.subcmd == 10).changeBet.bet);
+        LongPress();
+        Assert.Equal(Game21.UIGame21SpinButton.EnClickStatus.LongStatus, SpinButton.ClickStatus);
+        Assert.Equal(bets[2], Next(p => p.subcmd == 1).gameStart.iBet);
+        Next(p => p.subcmd == 1, 15f);   // and again, by itself
+        LongPress();
+        Assert.Equal(Game21.UIGame21SpinButton.EnClickStatus.SortStatus, SpinButton.ClickStatus);
+        Wait(3f);
+        int spins = got.FindAll(p => p.subcmd == 1).Count;
+        Wait(5f);
+        Assert.Equal(spins, got.FindAll(p => p.subcmd == 1).Count);
+    }
+
+    [Fact]
+    public void ASpinDropsTheDrawnBirdsExplodesTheWinsAndTheBalanceFollows()
+    {
+        Enter();
+        long before = go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton;
+        ClickSpin();
+        var spin = Next(p => p.subcmd == 1).gameStart;
+        Assert.Equal(before - spin.iBet + spin.iTotalWinScore, spin.curJetton);
+        int size = spin.lastStage + 2;   // the grid of the level played; the top level's columns are turned by one
+        Assert.Equal(size, Grid.ColumnCount);
+        var hit = new HashSet<int>(Array.ConvertAll(spin.delInfo, d => d.allPoint).SelectMany(p => p).Select(p => p.posx));
+        foreach (var cell in spin.allSymbol)
+        {
+            int column = spin.lastStage == 4 ? (cell.posx + size - 1) % size : cell.posx;
+            if (!hit.Contains(column))   // a column without explosions keeps its birds (the root has turned the explosions' columns too)
+                Assert.Equal(cell.symbol, Grid.GetSymbol(column, cell.posy));
+        }
+        Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
+        Assert.Equal(spin.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton);
+        Assert.Empty(EngineLoop.Errors);
+    }
+}
