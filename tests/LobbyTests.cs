@@ -184,4 +184,239 @@ public class LobbyTests : ProgramTest
         // the fast 9-seat table of the first kind (type 2): room 423
         Assert.Equal("423", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
     }
+
+    /// The host's part: the slot hall's items are named by their game id (17 and one the server does not list), each a page of
+    /// its pager's content (the vertical twin's pager holds one blank page); a pager's point button holds its dot.
+    static void SlotHallPrefab()
+    {
+        var asset = Resources.Load<GameObject>(UIManager.S_SLOT_MACHINE_ROOM_IN_LOBBY).GetComponent<UIRoomSlotMachine>();
+        RectTransform content = null;
+        foreach (string twin in new[] { "m_DragonScrollV", "m_DragonScroll" })
+        {
+            var pager = Field<Evrolia.ViewForDragons>(asset, twin);
+            content = (RectTransform)pager.transform.Find("Content");
+            pager.GetComponent<ScrollRect>().content = content;
+            Field<GameObject>(pager, "m_PointBtnPrefab").transform.Find("Dot");
+            if (twin == "m_DragonScrollV") content.Find("Page").gameObject.AddComponent<Evrolia.ViewForDragonsItem>();
+        }
+        var assetItems = Field<Evrolia.UIRoomSlotMachineItem[]>(asset, "m_SlotMachineItemArray");
+        for (int i = 0; i < assetItems.Length; i++)
+        {
+            assetItems[i].name = new[] { "17", "99" }[i];
+            assetItems[i].transform.SetParent(content);
+            assetItems[i].gameObject.AddComponent<Evrolia.ViewForDragonsItem>();
+        }
+    }
+
+    [Fact]
+    public void SlotHallShowsItsGamesPlayersAndItsFiveDragonMachineEntersTheGame()
+    {
+        SlotHallPrefab();
+        StartProgram();
+        LogIn();
+        UILobby.GetInstance().ClickLoopItem("17");
+        var hall = UnityEngine.Object.FindObjectOfType<UIRoomSlotMachine>();
+        var items = Field<Evrolia.UIRoomSlotMachineItem[]>(hall, "m_SlotMachineItemArray");
+        // the server's slot games (cmd 215): the five dragons with its players; a game it does not list stays hidden
+        Text players = Field<Text>(items[0], "m_TotalPlayerText");
+        Assert.True(Until(() => int.TryParse(players.text, out int n) && n >= 5, 5f));
+        Assert.True(Field<GameObject>(items[0], "m_HaveGameAndShowRoot").activeSelf);
+        Assert.False(Field<GameObject>(items[1], "m_HaveGameAndShowRoot").activeSelf);
+        // the item's button: the pager goes to it, a second click opens its machines (the new five dragons' room page)
+        Button button = Field<Button>(items[0].GetComponent<Evrolia.ViewForDragonsItem>(), "m_Button");
+        button.onClick.Invoke();
+        button.onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.GetPagePath(1017, UIManager.EnumPageDir.RoomPage)));
+        var machine = UIManager.GetCurTopPage().GetComponent<Game17New.UIRoomDragonNewPageItem>();
+        machine.SetData(0, new Game17New.UIRoomDragonNewPage.RoomInfo { roomId = 1701, playerName = "" });
+        Frames(1);
+        Field<Button>(machine, "m_PlayButton").onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
+        Assert.Equal("1701", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
+    }
+
+    [Fact]
+    public void JackpotWinnersListTheChosenHandTypesWinners()
+    {
+        StartProgram();
+        LogIn();
+        var page = UIManager.OpenPage(UIManager.S_JACKPOTPAGE_FINALGAME4, false).GetComponent<UIJackpotPage>();
+        page.ShowPage();
+        Transform[] rows = Field<Transform[]>(page, "mContent");
+        Transform[] tabs = Field<Transform[]>(page, "mTapBar");
+        // the royal flush's winners (cmd 214), newest first
+        Assert.True(Until(() => rows[0].gameObject.activeSelf, 5f));
+        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_10), rows[0].Find("prize").GetComponent<Text>().text);
+        Assert.StartsWith("player", rows[0].Find("name").GetComponent<Text>().text);
+        tabs[3].GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_7), rows[0].Find("prize").GetComponent<Text>().text);
+        Assert.True(tabs[3].Find("Image").gameObject.activeSelf);
+        Assert.False(tabs[0].Find("Image").gameObject.activeSelf);
+        // back: the page closes (its OnDestroy while the scene still stands)
+        Field<Button>(page, "mBackButton").onClick.Invoke();
+        Frames(1);
+        Assert.False(page);
+    }
+
+    [Fact]
+    public void HandHistoryListsTheDatesAndShowsTheChosenHandsBoardAndSeats()
+    {
+        // the host's part: the history rows are named by their index
+        var asset = Resources.Load<GameObject>(UIManager.S_HISTORYPAGE_DUOMINO).GetComponent<UIHistoryPage>();
+        var assetRows = Field<UIHistoryPageItem[]>(asset, "mHistoryPageItemArray");
+        for (int i = 0; i < assetRows.Length; i++) assetRows[i].name = i.ToString();
+        StartProgram();
+        LogIn();
+        var page = UIManager.OpenPage(UIManager.S_HISTORYPAGE_DUOMINO, false).GetComponent<UIHistoryPage>();
+        page.OpenHistoryPage();
+        // the server's last hands (cmd 60), the newest first
+        Assert.True(Until(() => Field<GameObject>(page, "mLeftRoot").activeSelf, 5f));
+        var rows = Field<UIHistoryPageItem[]>(page, "mHistoryPageItemArray");
+        Assert.Matches(@"^\d{4}-\d{2}-\d{2}  \d{2}:\d{2}$", Field<Text>(rows[0], "mDateText").text);
+        Assert.All(Field<Image[]>(page, "mPublicPokerArray"), card => Assert.True(card.gameObject.activeSelf));
+        // the seats of the hand's table (5 or 9 players), numbered
+        int seats = Field<UIGame4Player[]>(page, "mGame4PlayerAray").Count(p => p.gameObject.activeSelf);
+        Assert.Contains(seats, new[] { 5, 9 });
+        Assert.Equal(seats, Field<Text[]>(page, "mTableNum").Count(t => t.gameObject.activeSelf));
+        string firstHand = Field<Text>(page, "mGameUniqueId").text;
+        EventTriggerListener.Get(rows[2].gameObject).OnPointerClick(new PointerEventData(EventSystem.current));
+        Assert.True(Field<Image>(rows[2], "mSelectImage").gameObject.activeSelf);
+        Assert.False(Field<Image>(rows[0], "mSelectImage").gameObject.activeSelf);
+        Assert.NotEqual(firstHand, Field<Text>(page, "mGameUniqueId").text);
+    }
+
+    [Serializable] class RoomListBody { public FixRoomInfo[] roomList; }
+    [Serializable] class RoomList { public RoomListBody body; }
+
+    /// The host's part of a game's room page: its room list (cmd 211) as the stand-in answers it.
+    static FixRoomInfo[] RoomsOf(string gameId)
+    {
+        FixRoomInfo[] rooms = null;
+        GlobalEventCallback got = (id, data) => rooms = ((SocketPackage)data).Parse<RoomList>().body.roomList;
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, got);
+        LobbyManager.GetInstance().EnterRoom(gameId, -1);
+        Assert.True(Until(() => rooms != null, 5f));
+        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, got);
+        return rooms;
+    }
+
+    /// A row of a game's room page (the page's placeholder holds it).
+    static T Row<T>(string pagePath) where T : Component =>
+        UnityEngine.Object.Instantiate(Resources.Load<GameObject>(pagePath)).transform.Find("Row").GetComponent<T>();
+
+    [Fact]
+    public void RoomRowsShowTheirRoomsAndAClickEntersIt()
+    {
+        StartProgram();
+        LogIn();
+        FixRoomInfo texas = RoomsOf("4").First(r => r.IsFast), domino = RoomsOf("5")[0], dadu = RoomsOf("8")[1], sakong = RoomsOf("11")[2];
+        var texasRow = Row<UIRoomPageItem>(UIManager.S_ROOMPAGE_DUOMINO);
+        texasRow.FloatInfo("4", texas);
+        Assert.Equal(texas.roomId, Field<Text>(texasRow, "mIndexText").text);
+        Assert.Equal("0/" + texas.iMaxNumber, Field<Text>(texasRow, "mTableMemberCountText").text);
+        Assert.Equal("Blind:" + StringUtils.ShortFormatMoneyStr(texas.smallBlind, 1) + "/" + StringUtils.ShortFormatMoneyStr(texas.bigBlind, 1), Field<Text>(texasRow, "mBlindText").text);
+        Assert.True(Field<GameObject>(texasRow, "mFastImg").activeSelf);
+        var dominoRow = Row<UIPointGameHallPageItem>(UIManager.S_ROOMPAGE_POINT_GAME);
+        dominoRow.UpdateUI("5", domino);
+        Assert.Equal(domino.roomId, Field<Text>(dominoRow, "mIndexText").text);
+        Assert.Equal(StringUtils.ShortFormatMoneyStr(domino.minCoin, 1) + "/" + StringUtils.ShortFormatMoneyStr(domino.maxCoin, 1), Field<Text>(dominoRow, "mMinMaxText").text);
+        Assert.False(Field<GameObject>(dominoRow, "mFastImg").activeSelf);
+        // the Bandar rows' two backgrounds
+        var daduRow = Row<UIRoomBanderDaDuPageItem>(UIManager.S_BANDAR_ROOM);
+        var sakongRow = Row<UIRoomBanderSaKongPageItem>(UIManager.S_SAKONG_ROOM);
+        foreach (Component row in new Component[] { daduRow, sakongRow })
+            row.GetType().GetField("btnList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public)
+                .SetValue(row, new[] { Sprite.Create(null, default, default), Sprite.Create(null, default, default) });
+        daduRow._fillInfo("8", dadu);
+        Assert.Equal(dadu.roomId, Field<Text>(daduRow, "mTableText").text);
+        Assert.Equal(StringUtils.FormatBalanceStr(dadu.bounder), Field<Text>(daduRow, "mBounderText").text);
+        sakongRow.InitRoom("11", sakong, 1);
+        Assert.Equal(sakong.roomId, Field<Text>(sakongRow, "mTableText").text);
+        Assert.Equal(StringUtils.ShortFormatMoneyStr(sakong.maxCoin, 1), Field<Text>(sakongRow, "mMaxText").text);
+        Frames(1);
+        // a click enters the row's room: the Bandar Sakong table
+        Field<Button>(sakongRow, "mPlayItemButton").onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
+        Assert.Equal(sakong.roomId, LobbyManager.GetInstance().GetRoomEnterBody().roomid);
+        Assert.Equal("11", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void BonusPageClosesByItsBackAndTheSlotHallsBankButtonOpensTheBank()
+    {
+        SlotHallPrefab();
+        StartProgram();
+        LogIn();
+        var bonus = UIManager.OpenPage(UIManager.S_BONUSPAGE_DUOMINO, false).GetComponent<UIBonusPage>();
+        Field<Button>(bonus, "mBackButton").onClick.Invoke();
+        Frames(1);
+        Assert.False(bonus);
+        UILobby.GetInstance().ClickLoopItem("17");
+        var hall = UnityEngine.Object.FindObjectOfType<UIRoomSlotMachine>();
+        Frames(1);
+        // this app (not the live one) banks on the vertical bank page, which asks the server for the bank's rule (cmd 98)
+        Field<Button>(hall, "m_BankButton").onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_BANK_VERTICAL));
+        Assert.True(Until(() => Logged("\"cmd\":98") == 1, 5f));
+        UIManager.RemovePageByName(UIManager.S_BANK_VERTICAL);
+        Frames(1);
+    }
+
+    /// The account on another device (a WebSocket of its own to the stand-in) sits at a table of game 4 meanwhile; disposed: it leaves.
+    sealed class OtherDevice : IDisposable
+    {
+        readonly System.Net.WebSockets.ClientWebSocket ws = new System.Net.WebSockets.ClientWebSocket();
+        public OtherDevice(string roomId)
+        {
+            ws.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+            Send("{\"cmd\":1,\"body\":{\"account\":\"test01\",\"password\":\"123456\",\"version\":218}}");
+            Send("{\"cmd\":210,\"body\":{\"gameid\":\"4\",\"roomid\":\"" + roomId + "\",\"takeCoin\":-1}}");
+        }
+        void Send(string json)
+        {
+            ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+            System.Threading.Thread.Sleep(300);
+        }
+        public void Dispose() { Send("{\"cmd\":32}"); ws.Dispose(); }
+    }
+
+    [Fact]
+    public void WhileTheAccountSitsAtAnotherGamesTableItsRoomsAndTheRouletteHomeAreRefused()
+    {
+        StartProgram();
+        LogIn();
+        FixRoomInfo dadu = RoomsOf("8")[0];
+        using (new OtherDevice("421"))
+        {
+            // the roulette lobby's Home (cmd 91): refused, with the table the account is at
+            UILobby.GetInstance().ClickLoopItem("7");
+            var roulette = UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>();
+            roulette.transform.Find("mHomeBtn").GetComponent<Button>().onClick.Invoke();
+            Assert.True(Until(() => TopPageIs(UIManager.S_BIRDS_PARTY_RULE), 5f));
+            string refused = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_LEAVE_ERROR).Replace("{ROOMID}", "421");
+            Assert.StartsWith(refused.Substring(0, refused.IndexOf("421") + 3), TextOf(UIManager.GetCurTopPage(), "mContentText").text);
+            Assert.True(roulette);
+            UILobby.GetInstance().OpenLobbyPage();
+            // a Bandar DaDu room: the server names the game the account is in; then the carousel holds back the other games
+            var row = Row<UIRoomBanderDaDuPageItem>(UIManager.S_BANDAR_ROOM);
+            row.GetType().GetField("btnList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(row, new[] { Sprite.Create(null, default, default), Sprite.Create(null, default, default) });
+            row._fillInfo("8", dadu);
+            Frames(1);
+            Field<Button>(row, "mPlayItemButton").onClick.Invoke();
+            Assert.True(Until(() => LobbyManager.GetInstance().GetLeaveBeforeGameId() == "4", 5f));
+            Assert.Equal("CStateHome", CoreEntry.GetCurStateName());
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+            var carousel = Lobby.GetComponent<InfiniteLoopView>();
+            carousel.ClickItemEvent("6");
+            Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
+            Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_STILL_AT_GAME).Replace("{GAMENAME}", GameDefine.GetGameName("4")),
+                TextOf(UIManager.GetCurTopPage(), "mContentText").text);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>());
+            // its own game opens
+            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+            carousel.ClickItemEvent("4");
+            Assert.True(TopPageIs(UIManager.S_ROOMPAGE_DUOMINO));
+        }
+    }
 }

@@ -25,6 +25,7 @@ public static class Cmd
     // The lobby's (issue 5) and the bank's and store's (issue 6).
     public const int CMD_ROOM_SITDOWN = 29;
     public const int CMD_ROOM_BACKLOBBY = 32;
+    public const int CMD_QUERY_GAMEHISTORY = 60;
     public const int CMD_OPEN_INPUT_MONEY = 87;
     public const int CMD_LEAVE_NUMBERGAME_LOBBY = 91;
     public const int CMD_BANK_RULE = 98;

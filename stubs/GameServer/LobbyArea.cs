@@ -122,6 +122,32 @@ public static class LobbyArea
                 }).ToArray(),
             }));
 
+        // {"cmd":60,"gameid":"4"} -> {"cmd":60,"body":{"gameid","histories":[GameHistory as JSON]}}: the player's last Texas hands (the
+        // stand-in draws three, at rooms of the game: board, the player at its chair and one other).
+        On(Cmd.CMD_QUERY_GAMEHISTORY, (s, req) =>
+        {
+            string gameid = Str(req["gameid"]) ?? "4";
+            var rooms = Rooms.Where(r => r.GameId == gameid && r.MaxMember > 1).ToList();
+            var histories = Enumerable.Range(0, 3).Select(i =>
+            {
+                Room r = rooms[Rng.Next(rooms.Count)];
+                int[] cards = Enumerable.Range(0, 52).OrderBy(_ => Rng.Next()).Take(9).ToArray();
+                int self = Rng.Next(r.MaxMember), other = (self + 1) % r.MaxMember;
+                return JsonSerializer.Serialize(new
+                {
+                    uniqueId = 100000 + Rng.Next(900000), roomId = int.Parse(r.RoomId) % 100, roomType = r.Type, mxPlayer = r.MaxMember,
+                    smallBlindCount = (int)r.Stake, bigBlindCount = (int)r.Stake * 2, JackPot = 0L, publicCardList = cards.Take(5).ToArray(), selfChair = self,
+                    memList = new[] { (self, s.Player?.Name ?? "", cards.Skip(5).Take(2)), (other, "player" + Rng.Next(100, 1000), cards.Skip(7).Take(2)) }.Select(m => new
+                    {
+                        iChairId = m.Item1, name = m.Item2, icon = "0", bIsSet = true, bIsPlay = true, betState = 0, handCards = m.Item3.ToArray(),
+                        winJetton = m.Item1 == self ? r.Stake * 4 : 0L, feeJetton = 0L,
+                    }).ToArray(),
+                    Button = self, time = (int)DateTimeOffset.UtcNow.AddHours(-i - 1).ToUnixTimeSeconds(),
+                });
+            });
+            s.Send(Msg(Cmd.CMD_QUERY_GAMEHISTORY, new { gameid, histories = histories.ToArray() }));
+        });
+
         // {"cmd":32} -> leaves the room: the others at the table get the sit-down answer (cmd 29) with the seats left; the game's own
         // leave message belongs to the game's area (a handler that area registered for cmd 32 before this one still runs first).
         Handlers.TryGetValue(Cmd.CMD_ROOM_BACKLOBBY, out Handler gameLeave);
@@ -294,6 +320,7 @@ public static class LobbyArea
         {
             ["roomId"] = r.RoomId, ["roomtype"] = r.Type, ["roomType"] = r.Type, ["maxmember"] = r.MaxMember, ["minCoin"] = r.MinCoin, ["maxCoin"] = r.MaxCoin,
             ["IsFast"] = r.IsFast, ["iCurNumber"] = members.Count, ["iMaxNumber"] = r.MaxMember, ["iRoomType"] = r.Type, ["mFee"] = r.Stake / 10,
+            ["smallBlind"] = r.Stake, ["bigBlind"] = r.Stake * 2, ["bounder"] = r.Stake * 100,
             ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 100, ["playerCount"] = members.Count, ["balls"] = new int[0],
             ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember,
             ["nowName"] = first, ["royal"] = 0.0, ["k5"] = 0.0, ["str"] = 0.0, ["k4"] = 0.0, ["hisToday"] = new int[0], ["hisYesterday"] = new int[0],

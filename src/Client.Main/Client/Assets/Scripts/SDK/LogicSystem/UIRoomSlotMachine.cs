@@ -273,6 +273,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     void Start()
     {
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_SlotGameInfo, OnRevMsgHandler);
         SoundManager.GetInstance().StopSoundLoopEffect();
         SoundManager.GetInstance().PlayBgm(LobbySound.SlotHallBgm, true);
 
