@@ -419,4 +419,63 @@ public class LobbyTests : ProgramTest
             Assert.True(TopPageIs(UIManager.S_ROOMPAGE_DUOMINO));
         }
     }
+
+    [Fact]
+    public void SevenPokerSortsByAColumnBothWaysSearchesTheRoomIdAndItsTypeTabAndRefreshAskTheServer()
+    {
+        StartProgram();
+        LogIn();
+        SevenPokerPrefab();
+        UILobby.GetInstance().ClickLoopItem("6");
+        var page = UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>();
+        var rows = Field<UIRoomSevenPageItem[]>(page, "mItemCatch");
+        Func<string[]> shown = () => rows.Where(r => r.gameObject.activeSelf).Select(r => TextOf(r, "mRoomIdText").text).ToArray();
+        Assert.True(Until(() => shown().Length == 9, 5f));
+        // the room column: the highest first, then the other way
+        Button roomColumn = Field<Button[]>(page, "mSortButton")[0];
+        roomColumn.onClick.Invoke();
+        Frames(2);
+        string[] once = shown();
+        Assert.Equal(once.OrderByDescending(int.Parse), once);
+        roomColumn.onClick.Invoke();
+        Frames(2);
+        Assert.Equal(once.Reverse(), shown());
+        // the room-id search keeps the rooms whose id ends so
+        Field<InputField>(page, "mSearchInput").text = "2";
+        Frames(2);
+        Assert.Equal(once.Where(id => id.EndsWith("2")).Reverse(), shown());
+        // the second type tab asks for its rooms (cmd 211, type 3), and refresh asks again
+        Field<Button[]>(page, "mRoomTypeButton")[1].onClick.Invoke();
+        Assert.True(Until(() => shown().Length == 3 && shown().All(id => id.StartsWith("63")), 5f));
+        Assert.Equal(1, Logged("\"roomType\":3"));
+        Field<Button>(page, "mRefreshButton").onClick.Invoke();
+        Assert.True(Until(() => Logged("\"roomType\":3") == 2, 5f));
+    }
+
+    [Fact]
+    public void PingSignalHasFourLevelsBy110MsSteps()
+    {
+        StartProgram();
+        LogIn();
+        var ping = Lobby.GetComponent<UINetPing>();
+        Image icon = Lobby.transform.Find("mNetImage").GetComponent<Image>();
+        foreach (var (ms, level) in new[] { (110, 4), (111, 3), (220, 3), (221, 2), (330, 2), (331, 1) })
+        {
+            ping.UpdatePingImage(ms);
+            Assert.Equal("mSpriteArray" + level, icon.sprite.name);
+        }
+    }
+
+    [Fact]
+    public void ChipSwapShowsItsChangedBackgroundForTheOriginalChipsSettingAndItsNormalOneOtherwise()
+    {
+        foreach (var (setting, sprite) in new[] { (DefConst.CHIP_ORIGIN, "m_ChangeBGImgSpt"), (DefConst.CHIP_ORIGIN + 1, "m_NormalBGImgSpt") })
+        {
+            PlayerPrefs.SetInt(DefConst.CHIP_OPEN_CLOSE, setting);
+            var swap = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/ChipsBackground")).AddComponent<SpecialForUI.UISpecialChangeBGScp>();
+            // three frames after its start
+            Frames(5);
+            Assert.Equal(sprite, Field<Image>(swap, "m_TargetImg").sprite.name);
+        }
+    }
 }
