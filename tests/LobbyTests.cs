@@ -285,14 +285,15 @@ public class LobbyTests : ProgramTest
         Assert.NotEqual(firstHand, Field<Text>(page, "mGameUniqueId").text);
     }
 
-    [Serializable] class RoomListBody { public FixRoomInfo[] roomList; }
-    [Serializable] class RoomList { public RoomListBody body; }
+    [Serializable] class RoomListBody<T> { public T[] roomList; }
+    [Serializable] class RoomList<T> { public RoomListBody<T> body; }
 
     /// The host's part of a game's room page: its room list (cmd 211) as the stand-in answers it.
-    static FixRoomInfo[] RoomsOf(string gameId)
+    static FixRoomInfo[] RoomsOf(string gameId) => RoomsOf<FixRoomInfo>(gameId);
+    static T[] RoomsOf<T>(string gameId)
     {
-        FixRoomInfo[] rooms = null;
-        GlobalEventCallback got = (id, data) => rooms = ((SocketPackage)data).Parse<RoomList>().body.roomList;
+        T[] rooms = null;
+        GlobalEventCallback got = (id, data) => rooms = ((SocketPackage)data).Parse<RoomList<T>>().body.roomList;
         GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, got);
         LobbyManager.GetInstance().EnterRoom(gameId, -1);
         Assert.True(Until(() => rooms != null, 5f));
@@ -378,6 +379,30 @@ public class LobbyTests : ProgramTest
             System.Threading.Thread.Sleep(300);
         }
         public void Dispose() { Send("{\"cmd\":32}"); ws.Dispose(); }
+    }
+
+    [Fact]
+    public void BigTwoRowShowsTheSeatedPlayersAndEntersItsTable()
+    {
+        StartProgram();
+        LogIn();
+        UIBig2RoomPage.RoomInfo room = RoomsOf<UIBig2RoomPage.RoomInfo>("14")[0];
+        // the host's part: the row's four seats and its two table images
+        var row = Row<UIBig2RoomPageItem>(UIManager.S_BIG2_ROOM);
+        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+        typeof(UIBig2RoomPageItem).GetField("mTableMemberCount", flags).SetValue(row, Enumerable.Range(0, 4).Select(i => row.transform.Find("Seat" + i)).ToArray());
+        typeof(UIBig2RoomPageItem).GetField("mTableFullImg", flags).SetValue(row, new[] { Sprite.Create(null, default, default), Sprite.Create(null, default, default) });
+        row.SetItemDataAndShow("14", room);
+        Assert.Equal(room.roomId, Field<Text>(row, "mIndexText").text);
+        Assert.Equal(StringUtils.ShortFormatMoneyStr(room.Blind, 1), Field<Text>(row, "mBlindText").text);
+        Assert.All(Field<Transform[]>(row, "mTableMemberCount"), seat => Assert.False(seat.gameObject.activeSelf));
+        Frames(1);
+        Field<Button>(row, "mRoomPageItemButton").onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
+        // seated now: the table's row shows the player at the first seat
+        row.RefreshMemberHead(RoomsOf<UIBig2RoomPage.RoomInfo>("14")[0]);
+        Assert.True(Field<Transform[]>(row, "mTableMemberCount")[0].gameObject.activeSelf);
+        Assert.Equal(Me.name, Field<Transform[]>(row, "mTableMemberCount")[0].Find("People/Text").GetComponent<Text>().text);
     }
 
     [Fact]

@@ -323,6 +323,9 @@ public static class LobbyArea
             ["smallBlind"] = r.Stake, ["bigBlind"] = r.Stake * 2, ["bounder"] = r.Stake * 100,
             ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 100, ["playerCount"] = members.Count, ["balls"] = new int[0],
             ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember,
+            ["Blind"] = r.Stake, ["isFast"] = r.IsFast, ["ChairCount"] = members.Count(m => m.Seat >= 0),
+            ["chairGender"] = Enumerable.Range(0, r.MaxMember).Select(c => members.FirstOrDefault(m => m.Seat == c) is Player m ? (int.TryParse(m.Icon, out int i) ? i : 0) : -1).ToArray(),
+            ["chairName"] = Enumerable.Range(0, r.MaxMember).Select(c => members.FirstOrDefault(m => m.Seat == c)?.Name ?? "").ToArray(),
             ["nowName"] = first, ["royal"] = 0.0, ["k5"] = 0.0, ["str"] = 0.0, ["k4"] = 0.0, ["hisToday"] = new int[0], ["hisYesterday"] = new int[0],
         };
     }
