@@ -64,7 +64,8 @@ namespace UnityEngine
         /// Destroys the whole scene: a fresh start for the next test (time runs on, as Unity's clocks do).
         public static void Reset()
         {
-            foreach (var r in roots.ToArray()) DestroyNow(r);
+            // an OnDestroy may make an object (a singleton's GetInstance): that goes too
+            for (int pass = 0; pass < 4 && roots.Count > 0; pass++) foreach (var r in roots.ToArray()) DestroyNow(r);
             roots.Clear(); behaviours.Clear(); awoken.Clear(); started.Clear(); pendingDestroy.Clear();
             lock (mainThread) mainThread.Clear();
             Coroutines.Clear(); Invokes.Clear(); Errors.Clear();
