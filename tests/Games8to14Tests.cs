@@ -264,4 +264,39 @@ public class Games8to14Tests : ProgramTest
         Assert.Contains("\"reason\":\"\"", sat);
         Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, null);
     }
+
+    /// In a Big Two room, the four seats of the table at chairs 0-3; the player sits at chair 2 with the buy-in and is dealt a hand.
+    static UIGame14Root SitAtBigTwo()
+    {
+        EnterRoom("14", "1421");
+        var root = PutRoot<UIGame14Root>("Game14/UIGame14Root");
+        for (int i = 0; i < 4; i++) root.mGame14PlayerArray[i].SetPlayerSit(i);
+        Frames(1);
+        root.mGame14PlayerArray[2].transform.Find("sit").GetComponent<Button>().onClick.Invoke();
+        Frames(1);
+        UIManager.GetCurTopPage().transform.Find("mBuyBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CardDataManager.Instance().CardCount == 13, 10f));
+        return root;
+    }
+
+    /// The server's number of the card shown at a sprite named after its index in the root's array ("mLargerCards17": 17).
+    static int CardOf(Image image, string array) => int.Parse(image.sprite.name.Substring(array.Length));
+
+    /// Big Two's order of a server's card: 3 lowest, then to K, A, 2; suits as the client ranks them (0, 32, 16, 48).
+    static int Big2Order(int card) => (card % 16 + 10) % 13 * 4 + new[] { 0, 2, 1, 3 }[card / 16];
+
+    static Image HandCard(UIGame14Root root, int i) => root.transform.Find("mCardDataManager/cardNormal/" + i).GetComponent<Image>();
+
+    [Fact]
+    public void Game14DealShowsMyHandSortedAndTheOthersCardCounts()
+    {
+        var root = SitAtBigTwo();
+        Assert.Equal(2, root.mCurSitNum);
+        int[] shown = Enumerable.Range(1, 13).Select(i => CardOf(HandCard(root, i), "mLargerCards")).ToArray();
+        Assert.Equal(13, shown.Distinct().Count());
+        Assert.All(shown, c => Assert.InRange(c % 16, 1, 13));
+        int[] ranks = shown.Select(c => Big2Order(c) / 4).ToArray();
+        Assert.Equal(ranks.OrderBy(r => r), ranks);
+        Assert.All(root.mGame14PlayerArray, p => Assert.Equal(13, p.myCardNum));
+    }
 }

@@ -114,6 +114,8 @@ namespace UnityEngine
                     var a = Array.CreateInstance(et, items.Count);
                     for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
                     f.SetValue(comp, a);
+                    // "field.array" also names an array of each component that the sized array holds
+                    foreach (var x in items) if (x is Component held && sizes.EnumerateObject().Any(p => p.Name.StartsWith(prefix + f.Name + "."))) Size(held, sizes, prefix + f.Name + ".");
                 }
                 else
                 {

@@ -83,7 +83,12 @@ namespace UnityEngine
         public Transform parent { get => parentField; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parentField != null) t = t.parentField; return t; } }
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        public Transform GetChild(int index)
+        {
+            // a placeholder's blank children answer by index too, as its prefab would have held them
+            while (index >= children.Count && gameObject.placeholder) Placeholders.Child(gameObject, children.Count.ToString());
+            return children[index];
+        }
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
 

@@ -56,7 +56,26 @@ public class UIGame14Root : MonoBehaviour
     [SerializeField]
     private Text mMyCoinText;
 
+    [SerializeField]
+    private CardDataManager mCardDataManager;
+
+    [SerializeField]
+    private Button mPlayBtn;
+
+    [SerializeField]
+    private Button mPassBtn;
+
     private bool mIsChatTap;
+
+    private const string GAME_ID = "14";
+
+    // Game messages: 1 the deal, 2 a play or a pass, 4 the result.
+    private static readonly int[] HANDLED_SUBCMDS = { 1, 2, 4 };
+
+    // What my play must beat (none: I lead).
+    private int[] mLastCards = new int[0];
+
+    private cardType mLastType;
 
     private int mLogicSeq;
 
@@ -74,15 +93,105 @@ public class UIGame14Root : MonoBehaviour
     {
         sInstance = this;
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_INTERACTIVE, OnInteractive);
+        for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
+        {
+            Network.byx(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
+        }
+        mPlayBtn.onClick.AddListener(PlayCards);
+        mPassBtn.onClick.AddListener(PassCards);
     }
 
     private void OnDestroy()
     {
         Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_INTERACTIVE, OnInteractive);
+        for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
+        {
+            Network.byy(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
+        }
         if (sInstance == this)
         {
             sInstance = null;
         }
+    }
+
+    /// <summary>
+    /// The deal (my hand sorted into my seat), a chair's play or pass (mine leaves my hand), the result page.
+    /// </summary>
+    private void OnGameMessage(SocketPackage msg)
+    {
+        ClientProto.SC_CMD_GAME_MESSAGE head = msg.Parse<ClientProto.SC_CMD_GAME_MESSAGE>();
+        string data = head.body != null ? head.body.privatedata : null;
+        if (string.IsNullOrEmpty(data))
+        {
+            return;
+        }
+        switch (head.subcmd)
+        {
+            case 1:
+                Big2Proto.SC_SUBS_SEND_CARD deal = JsonUtility.FromJson<Big2Proto.SC_SUBS_SEND_CARD>(data);
+                mCurSitNum = deal.chair;
+                mLastCards = new int[0];
+                mLastType = cardType.zero;
+                CardDataManager.Instance().ReceiveCard(new System.Collections.Generic.List<int>(deal.handCards));
+                CardDataManager.Instance().ListSort();
+                for (int i = 0; i < mGame14PlayerArray.Length; i++)
+                {
+                    mGame14PlayerArray[i].SetMyCardNum(deal.handCards.Length);
+                }
+                break;
+            case 2:
+                Big2Proto.SC_SUBS_PLAY_CARD play = JsonUtility.FromJson<Big2Proto.SC_SUBS_PLAY_CARD>(data);
+                mLastCards = play.lastCards;
+                mLastType = (cardType)play.lastType;
+                if (play.chair == mCurSitNum && play.status.playCardList.Length > 0)
+                {
+                    CardDataManager.Instance().OutCard(play.status.playCardList);
+                }
+                for (int i = 0; i < mGame14PlayerArray.Length; i++)
+                {
+                    if (mGame14PlayerArray[i].selfSit == play.chair)
+                    {
+                        mGame14PlayerArray[i].SetChairStatus(play.status);
+                    }
+                }
+                break;
+            case 4:
+                Big2Proto.SC_SUBS_GAME_RESULT result = JsonUtility.FromJson<Big2Proto.SC_SUBS_GAME_RESULT>(data);
+                GameObject page = UIManager.OpenPage(UIManager.S_GAME14_RESULT, false);
+                page.GetComponent<UIGame14Result>().init(result.playerList, LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody(), result.lastRoundWinCharId, result.jackpotID);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// The play button: the cards raised are sent when they beat the last play (CardDataManager's rules).
+    /// </summary>
+    public void PlayCards()
+    {
+        CardDataManager cards = CardDataManager.Instance();
+        cards.CheckOutCard(mLastType, new System.Collections.Generic.List<int>(mLastCards));
+        System.Collections.Generic.List<int> selected = cards.GetSelectCard();
+        if (!cards.isOutOfLastCard || selected == null)
+        {
+            return;
+        }
+        Big2Proto.CS_SUBS_PLAY_CARD request = new Big2Proto.CS_SUBS_PLAY_CARD();
+        request.cards = new int[selected.Count];
+        for (int i = 0; i < selected.Count; i++)
+        {
+            // back to the server's number: suit 1, 3, 2, 4 of SwitchReceiveData is 0, 16, 32, 48
+            request.cards[i] = selected[i] % 100 + new[] { 0, 0, 32, 16, 48 }[selected[i] / 100];
+        }
+        request.cardType = (int)cards.handCType;
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GAME_ID, 2, JsonUtility.ToJson(request));
+    }
+
+    /// <summary>
+    /// The pass button.
+    /// </summary>
+    public void PassCards()
+    {
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GAME_ID, 3, "{}");
     }
 
     /// <summary>
