@@ -299,4 +299,72 @@ public class Games8to14Tests : ProgramTest
         Assert.Equal(ranks.OrderBy(r => r), ranks);
         Assert.All(root.mGame14PlayerArray, p => Assert.Equal(13, p.myCardNum));
     }
+
+    [Fact]
+    public void Game14APlayIsSentOnlyWhenItBeatsTheLastAndTheOthersPlaysAndPassesShow()
+    {
+        var root = SitAtBigTwo();
+        foreach (var p in root.mGame14PlayerArray) p.transform.Find("pass").gameObject.SetActive(false);
+        CardDataManager cards = CardDataManager.Instance();
+        int lowest = CardOf(HandCard(root, 1), "mLargerCards");
+        cards.listChange(new System.Collections.Generic.List<int> { 0, 12 });   // two ranks: no hand
+        root.transform.Find("mPlayBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(0, Logged("\"subcmd\":2"));
+        cards.listChange(new System.Collections.Generic.List<int> { 0 });       // my lowest card leads
+        root.transform.Find("mPlayBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(1, Logged("\"subcmd\":2"));
+        Assert.Equal(1, Logged("\\u0022cards\\u0022:[" + lowest + "]"));
+        Assert.True(Until(() => cards.CardCount == 12, 10f));
+        Wait(0.5f);
+        int last = lowest;
+        foreach (int chair in new[] { 3, 0, 1 })
+        {
+            var seat = root.mGame14PlayerArray[chair];
+            Image played = seat.transform.Find("fiveCard").GetChild(0).GetComponent<Image>();
+            if (played.sprite != null)
+            {
+                int card = CardOf(played, "mCardIcons");
+                Assert.True(Big2Order(card) > Big2Order(last));
+                last = card;
+                Assert.Equal(12, seat.myCardNum);
+                Assert.False(seat.transform.Find("pass").gameObject.activeSelf);
+            }
+            else
+            {
+                Assert.Equal(13, seat.myCardNum);
+                Assert.True(seat.transform.Find("pass").gameObject.activeSelf);
+            }
+        }
+    }
+
+    [Fact]
+    public void Game14TheHandPlayedOutEndsInTheResultThatRanksThePlayersAndReturnsToTheLobby()
+    {
+        var root = SitAtBigTwo();
+        CardDataManager cards = CardDataManager.Instance();
+        Button play = root.transform.Find("mPlayBtn").GetComponent<Button>(), pass = root.transform.Find("mPassBtn").GetComponent<Button>();
+        for (int turn = 0; turn < 60 && !TopPageIs(UIManager.S_GAME14_RESULT); turn++)
+        {
+            int count = cards.CardCount, i = 0;                     // my lowest single that beats the last play, else a pass
+            for (; i < count; i++)
+            {
+                cards.listChange(new System.Collections.Generic.List<int> { i });
+                play.onClick.Invoke();
+                if (cards.isOutOfLastCard) break;
+            }
+            if (i == count) pass.onClick.Invoke();
+            Until(() => cards.CardCount < count || TopPageIs(UIManager.S_GAME14_RESULT), 0.5f);
+            Wait(0.3f);
+        }
+        Assert.True(TopPageIs(UIManager.S_GAME14_RESULT));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Wait(1.5f);
+        Transform winner = page.Find("people0");
+        Assert.True(winner.Find("ImageCrown").gameObject.activeSelf);
+        Assert.False(page.Find("people3").Find("ImageCrown").gameObject.activeSelf);
+        Assert.StartsWith("-", page.Find("people3/Coin/Text").GetComponent<Text>().text);
+        Assert.DoesNotContain("-", winner.Find("Coin/Text").GetComponent<Text>().text);
+        page.Find("okBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
 }
