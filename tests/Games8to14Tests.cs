@@ -367,4 +367,57 @@ public class Games8to14Tests : ProgramTest
         page.Find("okBtn").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
+
+    /// CardDataManager's check of a play against the last one: the cards held (the server's numbers: rank 1-13, A = 1,
+    /// suits +0 < +32 < +16 < +48), all selected, then checked against the last play's type and cards.
+    static bool Beats(int[] mine, cardType lastType, int[] last, int mustCard = 0)
+    {
+        PutRoot<UIGame14Root>("Game14/UIGame14Root");
+        CardDataManager cards = CardDataManager.Instance();
+        cards.ReceiveCard(mine.ToList());
+        cards.listChange(Enumerable.Range(0, mine.Length).ToList());
+        cards.CheckOutCard(lastType, last.ToList(), mustCard);
+        return cards.isOutOfLastCard;
+    }
+
+    [Theory]
+    [InlineData(new[] { 5 }, new[] { 4 }, true)]               // a higher rank beats
+    [InlineData(new[] { 4 }, new[] { 5 }, false)]              // a lower one does not
+    [InlineData(new[] { 55 }, new[] { 7 }, true)]              // the same rank in a higher suit beats
+    [InlineData(new[] { 7 }, new[] { 55 }, false)]             // in a lower suit it does not
+    [InlineData(new[] { 2 }, new[] { 49 }, true)]              // a 2 beats the highest ace
+    [InlineData(new[] { 9, 25 }, new[] { 8, 56 }, true)]       // pairs by their first card
+    public void Game14ASingleOrPairBeatsTheLastOfItsKindByRankThenSuit(int[] mine, int[] last, bool beats)
+    {
+        Assert.Equal(beats, Beats(mine, last.Length == 1 ? cardType.single : cardType.pair, last));
+    }
+
+    [Theory]
+    [InlineData(new[] { 3, 5, 7, 9, 11 }, cardType.straight, new[] { 4, 21, 38, 55, 8 }, true)]     // a flush beats a straight
+    [InlineData(new[] { 4, 21, 38, 55, 8 }, cardType.flush, new[] { 3, 5, 7, 9, 11 }, false)]      // a straight does not beat a flush
+    [InlineData(new[] { 5, 22, 39, 56, 9 }, cardType.straight, new[] { 4, 21, 38, 55, 8 }, true)]   // a straight to a higher card
+    [InlineData(new[] { 3, 4, 5, 6, 55 }, cardType.straight, new[] { 19, 20, 21, 22, 7 }, true)]   // to the same rank in a higher suit
+    [InlineData(new[] { 9, 25, 41, 4, 20 }, cardType.fullHouse, new[] { 8, 24, 40, 13, 29 }, true)] // a full house by its triple
+    [InlineData(new[] { 8, 24, 40, 4, 20 }, cardType.fullHouse, new[] { 9, 25, 41, 13, 29 }, false)]
+    public void Game14AFiveCardHandBeatsALowerKindOrTheSameKindByItsRankingCard(int[] mine, cardType lastType, int[] last, bool beats)
+    {
+        Assert.Equal(beats, Beats(mine, lastType, last));
+    }
+
+    [Theory]
+    [InlineData(new[] { 3 }, 0, true)]            // any hand leads
+    [InlineData(new[] { 3, 9 }, 0, false)]        // two ranks are no hand
+    [InlineData(new[] { 6, 22 }, 0, true)]
+    [InlineData(new[] { 4 }, 103, false)]         // the first lead must hold the lowest 3
+    [InlineData(new[] { 3, 19 }, 103, true)]
+    public void Game14ALeadIsAnyHandHoldingTheCardItMust(int[] mine, int mustCard, bool beats)
+    {
+        Assert.Equal(beats, Beats(mine, cardType.zero, new int[0], mustCard));
+    }
+
+    [Fact]
+    public void Game14AHandOfAnotherKindDoesNotBeatTheLast()
+    {
+        Assert.False(Beats(new[] { 6, 22 }, cardType.single, new[] { 5 }));
+    }
 }
