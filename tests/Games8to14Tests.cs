@@ -301,6 +301,64 @@ public class Games8to14Tests : ProgramTest
     }
 
     [Fact]
+    public void Game14TwoCardsOfARankGroupIntoAPairBesideTheHand()
+    {
+        var root = SitAtBigTwo();
+        Transform manager = root.transform.Find("mCardDataManager");
+        int[] hand = Enumerable.Range(1, 13).Select(i => CardOf(HandCard(root, i), "mLargerCards")).ToArray();
+        manager.Find("cardNormal").name = "CardNormal";                       // as the prefab names it, its groups hidden
+        for (int g = 1; g <= 6; g++) manager.Find("groupCard/" + g).gameObject.SetActive(false);
+        int first = Enumerable.Range(0, 12).First(i => hand[i] % 16 == hand[i + 1] % 16);   // sorted: a pair sits side by side
+        CardDataManager.Instance().listChange(new System.Collections.Generic.List<int> { first, first + 1 });
+        Button group = manager.Find("groupBtn").GetComponent<Button>();
+        Assert.True(group.gameObject.activeSelf);
+        group.onClick.Invoke();
+        Transform pair = manager.Find("groupCard/1");
+        Assert.True(pair.gameObject.activeSelf);
+        Assert.Equal(new[] { hand[first], hand[first + 1] }.OrderBy(c => c), new[] { 1, 2 }.Select(i => CardOf(pair.Find("Image" + i).GetComponent<Image>(), "mLargerCards")).OrderBy(c => c));
+        Assert.False(pair.Find("Image3").gameObject.activeSelf);
+        Assert.Equal(11, CardDataManager.Instance().CardCount);
+    }
+
+    [Fact]
+    public void Game14AChatLineSentFromTheChatPageShowsInMySeatsBubble()
+    {
+        var root = SitAtBigTwo();
+        root.transform.Find("mChatBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_GAME14_CHAT));
+        GameObject page = UIManager.GetCurTopPage();
+        page.transform.Find("mTapBarChat").GetComponent<Button>().onClick.Invoke();
+        Assert.True(page.transform.Find("mChatTransFather").gameObject.activeSelf);
+        var line = page.GetComponentsInChildren<UIGame14ChatShortMsgItem>().First();
+        string text = line.transform.Find("mItemText").GetComponent<Text>().text;
+        Assert.False(string.IsNullOrEmpty(text));
+        line.transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
+        Text bubble = root.mGame14PlayerArray[2].transform.Find("mTalk/mText").GetComponent<Text>();
+        Assert.True(Until(() => bubble.text == text, 10f));
+        Assert.True(bubble.transform.parent.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Game14TheGameMovesListMyPlayAndTheOthersMoves()
+    {
+        var root = SitAtBigTwo();
+        int lowest = CardOf(HandCard(root, 1), "mLargerCards");
+        CardDataManager.Instance().listChange(new System.Collections.Generic.List<int> { 0 });
+        root.transform.Find("mPlayBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CardDataManager.Instance().CardCount == 12, 10f));
+        Wait(0.5f);
+        root.transform.Find("mChatBtn").GetComponent<Button>().onClick.Invoke();
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.True(page.transform.Find("mGameMoveTransFather").gameObject.activeSelf);
+        Frames(10);
+        var moves = page.GetComponentsInChildren<UIBig2CardItem>().Where(m => m.gameObject.activeSelf).Select(m => m.mCurNum)
+            .Concat(page.GetComponentsInChildren<UIBig2GameMoveItem>().Where(m => m.gameObject.activeSelf).Select(m => m.mCurNum)).Distinct();
+        Assert.Equal(new[] { 0, 1, 2, 3 }, moves.OrderBy(n => n));
+        var mine = page.GetComponentsInChildren<UIBig2CardItem>().First(m => m.gameObject.activeSelf && m.mCurNum == 0);
+        Assert.Equal(lowest, CardOf(mine.transform.GetChild(0).GetComponent<Image>(), "mTableCards"));
+    }
+
+    [Fact]
     public void Game14APlayIsSentOnlyWhenItBeatsTheLastAndTheOthersPlaysAndPassesShow()
     {
         var root = SitAtBigTwo();

@@ -74,6 +74,8 @@ public class CardDataManager : MonoBehaviour
     private void Awake()
     {
         _instence = this;
+        groupBtn.onClick.AddListener(GroupBtnClick);
+        groupBtnS.onClick.AddListener(GroupBtnClick);
     }
     static CardDataManager _instence;
     public static CardDataManager Instance()

@@ -65,7 +65,13 @@ public class UIGame14Root : MonoBehaviour
     [SerializeField]
     private Button mPassBtn;
 
+    [SerializeField]
+    private Button mChatBtn;
+
     private bool mIsChatTap;
+
+    // The game moves the chat page lists: a play as its cards ("17?33?"), a pass as "PASS".
+    private System.Collections.Generic.Queue<string> mGameMoveList = new System.Collections.Generic.Queue<string>();
 
     private const string GAME_ID = "14";
 
@@ -99,6 +105,7 @@ public class UIGame14Root : MonoBehaviour
         }
         mPlayBtn.onClick.AddListener(PlayCards);
         mPassBtn.onClick.AddListener(PassCards);
+        mChatBtn.onClick.AddListener(OpenChat);
     }
 
     private void OnDestroy()
@@ -143,6 +150,7 @@ public class UIGame14Root : MonoBehaviour
                 Big2Proto.SC_SUBS_PLAY_CARD play = JsonUtility.FromJson<Big2Proto.SC_SUBS_PLAY_CARD>(data);
                 mLastCards = play.lastCards;
                 mLastType = (cardType)play.lastType;
+                mGameMoveList.Enqueue(play.status.playCardList.Length > 0 ? string.Join("", System.Array.ConvertAll(play.status.playCardList, c => c + "?")) : "PASS");
                 if (play.chair == mCurSitNum && play.status.playCardList.Length > 0)
                 {
                     CardDataManager.Instance().OutCard(play.status.playCardList);
@@ -184,6 +192,15 @@ public class UIGame14Root : MonoBehaviour
         }
         request.cardType = (int)cards.handCType;
         UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GAME_ID, 2, JsonUtility.ToJson(request));
+    }
+
+    /// <summary>
+    /// The chat button: the chat page on the tab last chosen, with the game moves.
+    /// </summary>
+    private void OpenChat()
+    {
+        GameObject page = UIManager.OpenPage(UIManager.S_GAME14_CHAT, false);
+        page.GetComponent<UIGame14ChatPage>().InitInfoUI(mGameMoveList, mIsChatTap);
     }
 
     /// <summary>
