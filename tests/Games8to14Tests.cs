@@ -270,6 +270,8 @@ public class Games8to14Tests : ProgramTest
     {
         EnterRoom("14", "1421");
         var root = PutRoot<UIGame14Root>("Game14/UIGame14Root");
+        foreach (var seat in root.mGame14PlayerArray)                          // the seat number on its own plate, as in the prefab
+            seat.transform.Find("sitTableNum").SetParent(seat.transform.Find("sitPlate"), false);
         for (int i = 0; i < 4; i++) root.mGame14PlayerArray[i].SetPlayerSit(i);
         Frames(1);
         root.mGame14PlayerArray[2].transform.Find("sit").GetComponent<Button>().onClick.Invoke();
@@ -356,6 +358,37 @@ public class Games8to14Tests : ProgramTest
         Assert.Equal(new[] { 0, 1, 2, 3 }, moves.OrderBy(n => n));
         var mine = page.GetComponentsInChildren<UIBig2CardItem>().First(m => m.gameObject.activeSelf && m.mCurNum == 0);
         Assert.Equal(lowest, CardOf(mine.transform.GetChild(0).GetComponent<Image>(), "mTableCards"));
+    }
+
+    [Fact]
+    public void Game14ASeatedPlayersHeadOpensHisProfileWithHisNameAndChips()
+    {
+        var root = SitAtBigTwo();
+        var seat = root.mGame14PlayerArray[2];
+        string name = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
+        Assert.Equal(name, seat.transform.Find("playerName").GetComponent<Text>().text);
+        seat.transform.Find("mHeadButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_GAME14_PROFILE));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Assert.Equal(name, page.Find("mNameText").GetComponent<Text>().text);
+        string chips = seat.transform.Find("coin").GetComponent<Text>().text;
+        Assert.NotEqual("0", chips);
+        Assert.Equal(chips, page.Find("mChips").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void Game14TheRulesPageOpensFromTheTableAndCloses()
+    {
+        EnterRoom("14", "1421");
+        var root = PutRoot<UIGame14Root>("Game14/UIGame14Root");
+        root.transform.Find("mRuleBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_GAME14_RULE));
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.NotNull(page.GetComponent<UIBig2RulePage>());
+        page.transform.Find("btnClose").GetComponent<Button>().onClick.Invoke();
+        Frames(1);
+        Assert.False(TopPageIs(UIManager.S_GAME14_RULE));
+        Assert.True(page == null);
     }
 
     [Fact]

@@ -68,6 +68,9 @@ public class UIGame14Root : MonoBehaviour
     [SerializeField]
     private Button mChatBtn;
 
+    [SerializeField]
+    private Button mRuleBtn;
+
     private bool mIsChatTap;
 
     // The game moves the chat page lists: a play as its cards ("17?33?"), a pass as "PASS".
@@ -99,6 +102,7 @@ public class UIGame14Root : MonoBehaviour
     {
         sInstance = this;
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_INTERACTIVE, OnInteractive);
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, OnSitDown);
         for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
         {
             Network.byx(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
@@ -106,11 +110,13 @@ public class UIGame14Root : MonoBehaviour
         mPlayBtn.onClick.AddListener(PlayCards);
         mPassBtn.onClick.AddListener(PassCards);
         mChatBtn.onClick.AddListener(OpenChat);
+        mRuleBtn.onClick.AddListener(OpenRule);
     }
 
     private void OnDestroy()
     {
         Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_INTERACTIVE, OnInteractive);
+        Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, OnSitDown);
         for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
         {
             Network.byy(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
@@ -118,6 +124,28 @@ public class UIGame14Root : MonoBehaviour
         if (sInstance == this)
         {
             sInstance = null;
+        }
+    }
+
+    /// <summary>
+    /// A sit-down at the table: each seated member's head, name and chips on his seat.
+    /// </summary>
+    private void OnSitDown(SocketPackage msg)
+    {
+        ClientProto.SC_CMD_ROOM_SITDOWN data = msg.Parse<ClientProto.SC_CMD_ROOM_SITDOWN>();
+        if (data == null || data.body == null || data.body.memberlist == null)
+        {
+            return;
+        }
+        foreach (ClientProto.RoomMember member in data.body.memberlist)
+        {
+            for (int i = 0; i < mGame14PlayerArray.Length; i++)
+            {
+                if (mGame14PlayerArray[i].selfSit == member.chair)
+                {
+                    mGame14PlayerArray[i].GetPlayerInfo(member, false);
+                }
+            }
         }
     }
 
@@ -201,6 +229,14 @@ public class UIGame14Root : MonoBehaviour
     {
         GameObject page = UIManager.OpenPage(UIManager.S_GAME14_CHAT, false);
         page.GetComponent<UIGame14ChatPage>().InitInfoUI(mGameMoveList, mIsChatTap);
+    }
+
+    /// <summary>
+    /// The rules button.
+    /// </summary>
+    private void OpenRule()
+    {
+        UIManager.OpenPage(UIManager.S_GAME14_RULE, false);
     }
 
     /// <summary>
