@@ -56,7 +56,35 @@ public class UIGame14Root : MonoBehaviour
     [SerializeField]
     private Text mMyCoinText;
 
+    [SerializeField]
+    private CardDataManager mCardDataManager;
+
+    [SerializeField]
+    private Button mPlayBtn;
+
+    [SerializeField]
+    private Button mPassBtn;
+
+    [SerializeField]
+    private Button mChatBtn;
+
+    [SerializeField]
+    private Button mRuleBtn;
+
     private bool mIsChatTap;
+
+    // The game moves the chat page lists: a play as its cards ("17?33?"), a pass as "PASS".
+    private System.Collections.Generic.Queue<string> mGameMoveList = new System.Collections.Generic.Queue<string>();
+
+    private const string GAME_ID = "14";
+
+    // Game messages: 1 the deal, 2 a play or a pass, 4 the result.
+    private static readonly int[] HANDLED_SUBCMDS = { 1, 2, 4 };
+
+    // What my play must beat (none: I lead).
+    private int[] mLastCards = new int[0];
+
+    private cardType mLastType;
 
     private int mLogicSeq;
 
@@ -74,15 +102,149 @@ public class UIGame14Root : MonoBehaviour
     {
         sInstance = this;
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_INTERACTIVE, OnInteractive);
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, OnSitDown);
+        for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
+        {
+            Network.byx(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
+        }
+        mPlayBtn.onClick.AddListener(PlayCards);
+        mPassBtn.onClick.AddListener(PassCards);
+        mChatBtn.onClick.AddListener(OpenChat);
+        mRuleBtn.onClick.AddListener(OpenRule);
     }
 
     private void OnDestroy()
     {
         Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_INTERACTIVE, OnInteractive);
+        Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, OnSitDown);
+        for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
+        {
+            Network.byy(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
+        }
         if (sInstance == this)
         {
             sInstance = null;
         }
+    }
+
+    /// <summary>
+    /// A sit-down at the table: each seated member's head, name and chips on his seat.
+    /// </summary>
+    private void OnSitDown(SocketPackage msg)
+    {
+        ClientProto.SC_CMD_ROOM_SITDOWN data = msg.Parse<ClientProto.SC_CMD_ROOM_SITDOWN>();
+        if (data == null || data.body == null || data.body.memberlist == null)
+        {
+            return;
+        }
+        foreach (ClientProto.RoomMember member in data.body.memberlist)
+        {
+            for (int i = 0; i < mGame14PlayerArray.Length; i++)
+            {
+                if (mGame14PlayerArray[i].selfSit == member.chair)
+                {
+                    mGame14PlayerArray[i].GetPlayerInfo(member, false);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The deal (my hand sorted into my seat), a chair's play or pass (mine leaves my hand), the result page.
+    /// </summary>
+    private void OnGameMessage(SocketPackage msg)
+    {
+        ClientProto.SC_CMD_GAME_MESSAGE head = msg.Parse<ClientProto.SC_CMD_GAME_MESSAGE>();
+        string data = head.body != null ? head.body.privatedata : null;
+        if (string.IsNullOrEmpty(data))
+        {
+            return;
+        }
+        switch (head.subcmd)
+        {
+            case 1:
+                Big2Proto.SC_SUBS_SEND_CARD deal = JsonUtility.FromJson<Big2Proto.SC_SUBS_SEND_CARD>(data);
+                mCurSitNum = deal.chair;
+                mLastCards = new int[0];
+                mLastType = cardType.zero;
+                CardDataManager.Instance().ReceiveCard(new System.Collections.Generic.List<int>(deal.handCards));
+                CardDataManager.Instance().ListSort();
+                for (int i = 0; i < mGame14PlayerArray.Length; i++)
+                {
+                    mGame14PlayerArray[i].SetMyCardNum(deal.handCards.Length);
+                }
+                break;
+            case 2:
+                Big2Proto.SC_SUBS_PLAY_CARD play = JsonUtility.FromJson<Big2Proto.SC_SUBS_PLAY_CARD>(data);
+                mLastCards = play.lastCards;
+                mLastType = (cardType)play.lastType;
+                mGameMoveList.Enqueue(play.status.playCardList.Length > 0 ? string.Join("", System.Array.ConvertAll(play.status.playCardList, c => c + "?")) : "PASS");
+                if (play.chair == mCurSitNum && play.status.playCardList.Length > 0)
+                {
+                    CardDataManager.Instance().OutCard(play.status.playCardList);
+                }
+                for (int i = 0; i < mGame14PlayerArray.Length; i++)
+                {
+                    if (mGame14PlayerArray[i].selfSit == play.chair)
+                    {
+                        mGame14PlayerArray[i].SetChairStatus(play.status);
+                    }
+                }
+                break;
+            case 4:
+                Big2Proto.SC_SUBS_GAME_RESULT result = JsonUtility.FromJson<Big2Proto.SC_SUBS_GAME_RESULT>(data);
+                GameObject page = UIManager.OpenPage(UIManager.S_GAME14_RESULT, false);
+                page.GetComponent<UIGame14Result>().init(result.playerList, LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody(), result.lastRoundWinCharId, result.jackpotID);
+                break;
+        }
+    }
+
+    /// <summary>
+    /// The play button: the cards raised are sent when they beat the last play (CardDataManager's rules).
+    /// </summary>
+    public void PlayCards()
+    {
+        CardDataManager cards = CardDataManager.Instance();
+        cards.CheckOutCard(mLastType, new System.Collections.Generic.List<int>(mLastCards));
+        System.Collections.Generic.List<int> selected = cards.GetSelectCard();
+        if (!cards.isOutOfLastCard || selected == null)
+        {
+            return;
+        }
+        Big2Proto.CS_SUBS_PLAY_CARD request = new Big2Proto.CS_SUBS_PLAY_CARD();
+        request.cards = new int[selected.Count];
+        for (int i = 0; i < selected.Count; i++)
+        {
+            // back to the server's number: suit 1, 3, 2, 4 of SwitchReceiveData is 0, 16, 32, 48
+            request.cards[i] = selected[i] % 100 + new[] { 0, 0, 32, 16, 48 }[selected[i] / 100];
+        }
+        request.cardType = (int)cards.handCType;
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GAME_ID, 2, JsonUtility.ToJson(request));
+    }
+
+    /// <summary>
+    /// The chat button: the chat page on the tab last chosen, with the game moves.
+    /// </summary>
+    private void OpenChat()
+    {
+        GameObject page = UIManager.OpenPage(UIManager.S_GAME14_CHAT, false);
+        page.GetComponent<UIGame14ChatPage>().InitInfoUI(mGameMoveList, mIsChatTap);
+    }
+
+    /// <summary>
+    /// The rules button.
+    /// </summary>
+    private void OpenRule()
+    {
+        UIManager.OpenPage(UIManager.S_GAME14_RULE, false);
+    }
+
+    /// <summary>
+    /// The pass button.
+    /// </summary>
+    public void PassCards()
+    {
+        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GAME_ID, 3, "{}");
     }
 
     /// <summary>
