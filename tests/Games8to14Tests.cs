@@ -356,7 +356,7 @@ public class Games8to14Tests : ProgramTest
         var moves = page.GetComponentsInChildren<UIBig2CardItem>().Where(m => m.gameObject.activeSelf).Select(m => m.mCurNum)
             .Concat(page.GetComponentsInChildren<UIBig2GameMoveItem>().Where(m => m.gameObject.activeSelf).Select(m => m.mCurNum)).Distinct();
         Assert.Equal(new[] { 0, 1, 2, 3 }, moves.OrderBy(n => n));
-        var mine = page.GetComponentsInChildren<UIBig2CardItem>().First(m => m.gameObject.activeSelf && m.mCurNum == 0);
+        var mine = page.GetComponentsInChildren<UIBig2CardItem>().First(m => m.gameObject.activeSelf && m.mCurNum == 0 && m.transform.childCount > 0);
         Assert.Equal(lowest, CardOf(mine.transform.GetChild(0).GetComponent<Image>(), "mTableCards"));
     }
 
