@@ -19,13 +19,21 @@ public class Game17Tests : ProgramTest
         LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(gameId, roomId, -1);
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => got.Add((fk)data));
-        Rig(gameId, "lose");
         go = Object.Instantiate(Resources.Load<GameObject>("Game17/" + root));
         Assert.True(Until(() => got.Exists(p => p.nc == 3) || gameId == "17", 5f));
         return go;
     }
 
-    UIGame17NewRoot EnterNew() => Enter("1017", "101701", "UIGame17NewRoot").GetComponent<UIGame17NewRoot>();
+    UIGame17NewRoot newRoot;
+
+    UIGame17NewRoot EnterNew()
+    {
+        newRoot = Enter("1017", "101701", "UIGame17NewRoot").GetComponent<UIGame17NewRoot>();
+        Frames(2);
+        if (newRoot.ixh() == jj.enGameState_In_Select_Dragons || newRoot.ixh() == jj.enGameState_In_SmallGame) PlayFreeGames();   // a round an earlier run left
+        else if (newRoot.ixh() == jj.enGameState_In_TURNOVER_DRAGON) TurnCards();
+        return newRoot;
+    }
 
     fk Next(int nc, float seconds = 5f)
     {
@@ -36,10 +44,6 @@ public class Game17Tests : ProgramTest
 
     string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
     void Click(string path) => go.transform.Find(path).GetComponent<Button>().onClick.Invoke();
-
-    /// The stand-in's draw of the spins from now on (a test's lever on what the real server decides).
-    static void Rig(string gameId, string draw) =>
-        UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, gameId, 99, "{\"rig\":\"" + draw + "\"}");
 
     static TableInfo Table() => JsonUtility.FromJson<TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
 
@@ -74,18 +78,92 @@ public class Game17Tests : ProgramTest
         Assert.Equal(spin.nv.periode.ToString(), Text("m_GameTextScp/m_PeriodeText"));
         Assert.Equal(spin.nv.curJetton.ToString(), Text("m_PlayerInfoScp/m_CoinText"));
         Assert.Empty(EngineLoop.Errors);
+        PlayOut(spin);
     }
 
     UIGame17NewScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<UIGame17NewScrollWhirlScp>();
 
+    long coinBefore;
+
     /// One spin (the spin button), its reels stopped and its settlement skipped with the same button.
     fk Spin()
     {
+        coinBefore = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
         Click("m_GameButtonScp/m_SpinButtonH");
         fk spin = Next(1);
         for (int i = 0; i < 3 && Reels.jcj() != UIGame17NewScrollWhirlScp.a.Normal; i++) Click("m_GameButtonScp/m_SpinButtonH");
         Frames(1);
         return spin;
+    }
+
+    /// Spins until the stand-in draws what the test needs; a free game or jackpot it does not need is played out.
+    fk SpinUntil(System.Predicate<fk> wanted, int spins = 200)
+    {
+        for (int i = 0; i < spins; i++)
+        {
+            fk spin = Spin();
+            if (wanted(spin)) return spin;
+            PlayOut(spin);
+        }
+        Assert.Fail("not drawn in " + spins + " spins");
+        return null;
+    }
+
+    static bool Plain(fk spin) => !spin.nv.bHaveSmallGame && !spin.nv.bHaveJackPot;
+
+    void PlayOut(fk spin)
+    {
+        if (spin.nv.bHaveSmallGame) PlayFreeGames();
+        else if (spin.nv.bHaveJackPot) TurnCards();
+    }
+
+    /// The choose-dragon page: the first dragon; then the free spins play out on their own.
+    fk PlayFreeGames()
+    {
+        Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_Select_Dragons, 15f));
+        int from = got.Count;
+        UIManager.GetCurTopPage().GetComponent<UIGame17NewChoiceDragonPage>().OnDragonClick(UIGame17NewChoiceDragonPage.DRAGON_NAMES[0]);
+        fk chosen = Next(6);
+        Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_CommonGame, 300f), "free games not played out");
+        return chosen;
+    }
+
+    /// The twelve cards turned one by one until three of a dragon win its pool.
+    fk TurnCards()
+    {
+        Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_TURNOVER_DRAGON, 15f));
+        fk turned = null;
+        for (int i = 0; i < 12 && (turned == null || !turned.pf.bAward); i++)
+        {
+            Assert.True(newRoot.izw(i + 1, i));
+            turned = Next(5);
+        }
+        Assert.True(turned.pf.bAward);
+        Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_CommonGame, 10f));
+        return turned;
+    }
+
+    [Fact]
+    public void TheFreeGamesChooseADragonPlayTheirSpinsAndBlockLeaving()
+    {
+        UIGame17NewRoot root = EnterNew();
+        SpinUntil(s => s.nv.bHaveSmallGame);
+        Assert.True(Until(() => root.ixh() == jj.enGameState_In_Select_Dragons, 15f));
+        GameObject page = UIManager.GetCurTopPage();
+        page.transform.Find("m_DragonButtons2").GetComponent<Button>().onClick.Invoke();
+        fk chosen = Next(6);
+        Assert.Equal(UIGame17NewChoiceDragonPage.DRAGON_NAMES[2], chosen.pg.SelectWildName);
+        Assert.Equal(UIGame17NewChoiceDragonPage.DRAGON_NAMES[2], root.bgst());
+        Assert.True(Until(() => root.ixh() == jj.enGameState_In_SmallGame, 5f));
+        Click("m_GameButtonScp/m_LeaveButtonH");
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+        Assert.True(Until(() => root.ixh() == jj.enGameState_In_CommonGame, 300f));
+        List<fk> free = got.FindAll(p => p.nc == 2);
+        fk last = free[free.Count - 1];
+        Assert.Equal(last.pc.curTotalFreeTimes, free.Count);
+        Assert.Equal(last.pc.curTotalFreeTimes, last.pc.curUseFreeTimes);
+        Assert.Equal(last.pc.curJetton.ToString(), Text("m_PlayerInfoScp/m_CoinText"));
+        Assert.Equal(0, Logged("ProcessNeedRevertGame"));
     }
 
     [Fact]
@@ -102,7 +180,9 @@ public class Game17Tests : ProgramTest
         Assert.Equal(bets[bets.Length - 1], Next(10).ph.bet);   // below the lowest: the highest
         root.jaa(3);
         Assert.Equal(bets[3], Next(10).ph.bet);
-        Assert.Equal(bets[3], Spin().nv.iBet);
+        fk spin = Spin();
+        Assert.Equal(bets[3], spin.nv.iBet);
+        PlayOut(spin);
     }
 
     [Fact]
@@ -114,22 +194,22 @@ public class Game17Tests : ProgramTest
         Transform list = go.transform.Find("m_GameButtonScp/m_AutoSelectRootGoH");
         Assert.True(list.gameObject.activeSelf);
         list.GetChild(4).GetComponent<Button>().onClick.Invoke();   // 50
-        Assert.True(Until(() => got.FindAll(p => p.nc == 1).Count == 2, 10f));
-        Assert.Equal("48", Text("m_GameButtonScp/m_AutoTimesTxtH"));
+        Assert.True(Until(() => got.FindAll(p => p.nc == 1).Count == 2 || got.Exists(p => p.nc == 1 && !Plain(p)), 10f));   // a free game or jackpot holds the autos
+        Assert.Equal((50 - got.FindAll(p => p.nc == 1).Count).ToString(), Text("m_GameButtonScp/m_AutoTimesTxtH"));
         Click("m_GameButtonScp/m_AutoButtonH");
         Assert.False(go.transform.Find("m_GameButtonScp/m_AutoTimesTxtH").gameObject.activeSelf);
         int spins = got.FindAll(p => p.nc == 1).Count;
         Wait(4f);
         Assert.InRange(got.FindAll(p => p.nc == 1).Count, spins, spins + 1);
+        PlayOut(got.FindLast(p => p.nc == 1));
     }
 
     [Fact]
     public void AWinShowsItsLinesAndTheBalanceFollowsTheServer()
     {
         UIGame17NewRoot root = EnterNew();
-        Rig("1017", "win");
-        long before = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
-        fk spin = Spin();
+        fk spin = SpinUntil(s => s.nv.iTotalWinScore > 0 && Plain(s));
+        long before = coinBefore;
         Assert.True(spin.nv.iTotalWinScore > 0);
         Assert.Equal(before - spin.nv.iBet / 10 * spin.nv.iLineCnt + spin.nv.iTotalWinScore, spin.nv.curJetton);
         Assert.Equal(spin.nv.iTotalWinScore.ToString(), Text("m_GameTextScp/m_WinText"));
@@ -143,8 +223,7 @@ public class Game17Tests : ProgramTest
     public void TheJackpotTurnsCardsToItsPoolAndThePoolIsPolled()
     {
         UIGame17NewRoot root = EnterNew();
-        Rig("1017", "jackpot");
-        Spin();
+        SpinUntil(s => s.nv.bHaveJackPot, 400);
         int[] cards = Next(4).pe.showDragonSeq;
         Assert.Equal(jj.enGameState_In_TURNOVER_DRAGON, root.ixh());
         Next(3, 6f);   // the cards turned between two polls of the pool
@@ -164,8 +243,7 @@ public class Game17Tests : ProgramTest
     public void GambleRedOrBlackDoublesOrLosesAndCollectPaysOut()
     {
         UIGame17NewRoot root = EnterNew();
-        Rig("1017", "win");
-        long win = Spin().nv.iTotalWinScore;
+        long win = SpinUntil(s => s.nv.iTotalWinScore > 0 && Plain(s)).nv.iTotalWinScore;
         Click("m_GameButtonScp/m_GambleButtonH");
         Assert.Equal(win, Next(12).pi.GambleAmount);
         GameObject page = UIManager.GetCurTopPage();

@@ -1,7 +1,6 @@
 // Stands in for game 17 (five dragons slots, issue 11; "17" the old root, "1017" the new): one machine per player.
 // The reels, the win lines, the free games and the jackpot are drawn at random; the coins are the player's.
 // Every answer is a game message whose subcmd is the sub and whose privatedata is the packet fk {"nc":sub,"<field>":{...}}.
-// A test may fix the draw of the spins from then on (subcmd 99: "lose", "win", "free" or "jackpot"; "" at random again).
 using System.Text.Json.Nodes;
 using static GameServer.Server;
 
@@ -23,7 +22,6 @@ public static class Game17Area
         public List<int> Turned = new List<int>(), Cards = new List<int>();
         public string Dragon = "";
         public string Last = "";
-        public string Rigged = "";   // a test's draw for the spins: "lose", "win", "free" or "jackpot"; "" at random
     }
 
     static readonly Dictionary<Player, Machine> machines = new Dictionary<Player, Machine>();
@@ -76,12 +74,11 @@ public static class Game17Area
             if (cost > s.Player.Coin || m.Status != 1) { Send(s, id, m, 18, "nt", new { allPacketJetton = s.Player.Coin }, false); return; }
             s.Player.Coin -= cost;
             grand += cost / 100; major += cost / 200; minor += cost / 500; mini += cost / 1000;
-            string rig = m.Rigged;
-            var (block, lines, win) = Spin(m, rig);
+            var (block, lines, win) = Spin(m);
             m.Periode++;
             m.Win = win;
             s.Player.Coin += win;
-            bool small = rig == "free" || rig == "" && Rng.Next(20) == 0, jackpot = rig == "jackpot" || rig == "" && !small && Rng.Next(40) == 0;
+            bool small = Rng.Next(20) == 0, jackpot = !small && Rng.Next(40) == 0;
             if (small) { m.Status = 3; m.State = 4; m.FreeTotal = FreeGames; m.FreeLeft = FreeGames; m.FreeWin = 0; }
             m.Jackpot = jackpot;
             if (m.AutoTimes > 0 && m.AutoTimes < 999) m.AutoTimes--;
@@ -99,7 +96,7 @@ public static class Game17Area
         {
             Machine m = Get(s.Player);
             if (m.Status != 2 || m.FreeLeft <= 0) return;
-            var (block, lines, win) = Spin(m, m.Rigged);
+            var (block, lines, win) = Spin(m);
             win *= 2;
             m.FreeLeft--;
             m.FreeWin += win;
@@ -117,7 +114,7 @@ public static class Game17Area
             });
             SendCoin(s.Player);
         });
-        // 3 the pools -> pd (the client counts the poll in its logic sequence).
+        // 3 the pools -> pd.
         OnGame(id, 3, (s, req) => Send(s, id, Get(s.Player), 3, "pd", new { logicSeq = Get(s.Player).Seq + 1, GrandScore = grand, MajorScore = major, MinorScore = minor, MiniScore = mini }));
         // 4 jackpot start -> pe {showDragonSeq[12]}: three of one dragon (0 Grand .. 3 Mini) among the twelve cards.
         OnGame(id, 4, (s, req) =>
@@ -225,13 +222,20 @@ public static class Game17Area
         });
         // 18 refresh -> nt {allPacketJetton}.
         OnGame(id, 18, (s, req) => Send(s, id, Get(s.Player), 18, "nt", new { allPacketJetton = s.Player.Coin }, false));
-        // 99 (tests only, no answer) {rig}: the draw of the player's spins from then on.
-        OnGame(id, 99, (s, req) => Get(s.Player).Rigged = Str(PrivateData(req)["rig"]) ?? "");
         // 19 stop the reels: no answer; the same nc 19 to the others watching the room.
         OnGame(id, 19, (s, req) =>
         {
             foreach (Session x in InRoom(id, s.Player?.RoomId).Where(x => x != s)) x.Send(GameData(id, 19, new { nc = 19 }));
         });
+
+        // The logic sequence: the root counts each of these requests as it sends it and takes the number of each answer it checks;
+        // the machine counts the same requests as they come and its answers once more, so an answer that crosses the root's next
+        // request (the pool's poll every 5 s) is still within the root's reach (up to 2 ahead), and one not answered leaves both even.
+        foreach (int sub in id == "17" ? new[] { 1, 2, 4, 5, 12, 13, 14, 15 } : new[] { 1, 2, 3, 4, 5, 6, 10, 12, 13 })
+        {
+            Handler answer = GameHandlers[id][sub];
+            GameHandlers[id][sub] = (s, req) => { Get(s.Player).Seq++; answer(s, req); };
+        }
     }
 
     // {"nc":sub,"<field>":body} to the player's sessions and those watching its room; kept as lastSubMessage.
@@ -246,13 +250,13 @@ public static class Game17Area
         foreach (Session x in to) x.Send(GameMsg(id, nc, new { privatedata = json }));
     }
 
-    // Three rows of five symbols; each line wins at random (about one spin in three has wins; every one or none when a test fixed it).
-    static (object[] block, object[] lines, long win) Spin(Machine m, string rig)
+    // Three rows of five symbols; each line wins at random (about one spin in three has wins).
+    static (object[] block, object[] lines, long win) Spin(Machine m)
     {
         var block = Enumerable.Range(0, 3).Select(row => new { Symbol = Enumerable.Range(0, 5).Select(_ => symbols[Rng.Next(2, symbols.Length)]).ToArray(), row }).ToArray();
         var lines = new List<object>();
         long win = 0;
-        if (rig == "win" || rig == "" && Rng.Next(3) == 0)
+        if (Rng.Next(3) == 0)
             for (int i = 0, n = Rng.Next(1, 4); i < n; i++)
             {
                 int line = Rng.Next(1, m.Lines + 1), score = Math.Max(1, m.Bet / 10) * Rng.Next(2, 20);
