@@ -21,6 +21,7 @@ public class Game17Tests : ProgramTest
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => got.Add((fk)data));
         go = Object.Instantiate(Resources.Load<GameObject>("Game17/" + root));
         Assert.True(Until(() => got.Exists(p => p.nc == 3) || gameId == "17", 5f));
+        Frames(2);
         return go;
     }
 
@@ -29,7 +30,6 @@ public class Game17Tests : ProgramTest
     UIGame17NewRoot EnterNew()
     {
         newRoot = Enter("1017", "101701", "UIGame17NewRoot").GetComponent<UIGame17NewRoot>();
-        Frames(2);
         if (newRoot.ixh() == jj.enGameState_In_Select_Dragons || newRoot.ixh() == jj.enGameState_In_SmallGame) PlayFreeGames();   // a round an earlier run left
         else if (newRoot.ixh() == jj.enGameState_In_TURNOVER_DRAGON) TurnCards();
         return newRoot;
@@ -124,7 +124,7 @@ public class Game17Tests : ProgramTest
         int from = got.Count;
         UIManager.GetCurTopPage().GetComponent<UIGame17NewChoiceDragonPage>().OnDragonClick(UIGame17NewChoiceDragonPage.DRAGON_NAMES[0]);
         fk chosen = Next(6);
-        Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_CommonGame, 300f), "free games not played out");
+        Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_CommonGame, 300f), "free games not played out " + newRoot.ixh() + " reverts " + Logged("ProcessNeedRevertGame") + " free " + got.FindAll(p => p.nc == 2).Count + " last " + JsonUtility.ToJson(got[got.Count - 1]) + " seq " + string.Join(",", got.ConvertAll(p => p.nc)));
         return chosen;
     }
 
@@ -264,6 +264,17 @@ public class Game17Tests : ProgramTest
     }
 
     [Fact]
+    public void TheBankOpensFromTheGameWithoutItsWithdrawAndAsksForItsRules()
+    {
+        EnterNew();
+        Click("m_GameButtonScp/m_BankButtonH");
+        var bank = Object.FindObjectOfType<UIBankPageForVertical>();
+        Assert.NotNull(bank);
+        Assert.False(bank.transform.Find("m_WithdrawSubmitH").gameObject.activeSelf);
+        Assert.True(Until(() => Logged("\"cmd\":98") > 0, 5f));
+    }
+
+    [Fact]
     public void RefreshRulesAndLeavingWhichTheFreeGamesBlock()
     {
         UIGame17NewRoot root = EnterNew();
@@ -276,5 +287,34 @@ public class Game17Tests : ProgramTest
         UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Next(8).ot.result);
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+
+    // The old root ("17", Evrolia.UIGame17Root).
+
+    [Fact]
+    public void EnteringTheOldRoomShowsItsBetAndPools()
+    {
+        Enter("17", "1701", "UIGame17Root");
+        TableInfo table = Table();
+        Assert.Equal(StringUtils.FormatBalanceStr(table.betCnt / 10 * table.lineCnt), Text("m_GameTextScp/m_BetText"));
+        Assert.Equal(table.gameUniqueId.ToString(), Text("m_GameTextScp/m_PeriodeText"));
+        Assert.Equal(StringUtils.FormatBalanceStr(table.GrandScore), Text("m_GameTextScp/m_PoolTexts0"));
+        Assert.Equal(StringUtils.FormatBalanceStr(table.MiniScore), Text("m_GameTextScp/m_PoolTexts3"));
+        Assert.Equal(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name, Text("m_PlayerInfoScp/m_NameText"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheOldRootsSpinButtonSpinsToTheServersDraw()
+    {
+        Enter("17", "1701", "UIGame17Root");
+        var button = go.transform.Find("m_SpinButton").GetComponent<Evrolia.UIGame17SpinButton>();
+        button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        fk spin = Next(1);
+        Assert.Equal(StringUtils.FormatBalanceStr(spin.nv.curJetton), Text("m_PlayerInfoScp/m_CoinText"));
+        Assert.Equal(Evrolia.UIGame17ScrollWhirlScp.a.Scrolling, go.transform.Find("m_ScrollWhirlScp").GetComponent<Evrolia.UIGame17ScrollWhirlScp>().iif());
+        Assert.Equal(0, Logged("ProcessNeedRevertGame") + Logged("\"cmd\":51"));
+        Assert.Empty(EngineLoop.Errors);
     }
 }

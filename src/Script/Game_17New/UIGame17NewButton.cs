@@ -886,7 +886,7 @@ namespace Game17New
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             ShowMenu(false);
-            Game17NewUIUtil.OpenBankPage(true);
+            Utils.OpenBankPage(true);
         }
 
         internal void DisableBetButtons()

@@ -41,10 +41,5 @@ namespace Game17New
             }
             return tw;
         }
-
-        internal static void OpenBankPage(bool fromGame)
-        {
-            UIManager.OpenPage(UIManager.S_BANK, false);
-        }
     }
 }
