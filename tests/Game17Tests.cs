@@ -30,8 +30,10 @@ public class Game17Tests : ProgramTest
     UIGame17NewRoot EnterNew()
     {
         newRoot = Enter("1017", "101701", "UIGame17NewRoot").GetComponent<UIGame17NewRoot>();
-        if (newRoot.ixh() == jj.enGameState_In_Select_Dragons || newRoot.ixh() == jj.enGameState_In_SmallGame) PlayFreeGames();   // a round an earlier run left
-        else if (newRoot.ixh() == jj.enGameState_In_TURNOVER_DRAGON) TurnCards();
+        int status = Table().gameStatus;   // a round an earlier test left (the machine is the player's, in both rooms)
+        if (status == 3) PlayFreeGames();
+        else if (status == 2) Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_CommonGame, 300f));
+        else if (status == 4) TurnCards();
         return newRoot;
     }
 
@@ -124,7 +126,7 @@ public class Game17Tests : ProgramTest
         int from = got.Count;
         UIManager.GetCurTopPage().GetComponent<UIGame17NewChoiceDragonPage>().OnDragonClick(UIGame17NewChoiceDragonPage.DRAGON_NAMES[0]);
         fk chosen = Next(6);
-        Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_CommonGame, 300f), "free games not played out " + newRoot.ixh() + " reverts " + Logged("ProcessNeedRevertGame") + " free " + got.FindAll(p => p.nc == 2).Count + " last " + JsonUtility.ToJson(got[got.Count - 1]) + " seq " + string.Join(",", got.ConvertAll(p => p.nc)));
+        Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_CommonGame, 300f), "free games not played out: " + newRoot.ixh() + " after " + got.FindAll(p => p.nc == 2).Count + " free spins");
         return chosen;
     }
 
@@ -272,6 +274,18 @@ public class Game17Tests : ProgramTest
         Assert.NotNull(bank);
         Assert.False(bank.transform.Find("m_WithdrawSubmitH").gameObject.activeSelf);
         Assert.True(Until(() => Logged("\"cmd\":98") > 0, 5f));
+    }
+
+    [Fact]
+    public void AMessageOutOfSequenceIsNotShownAndTheGameIsAskedAgain()
+    {
+        UIGame17NewRoot root = EnterNew();
+        string bet = Text("m_GameTextScp/m_BetText");
+        fk early = JsonUtility.FromJson<fk>("{\"nc\":10,\"ph\":{\"logicSeq\":" + (root.bgsp() + 3) + ",\"bet\":500}}");
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(9, early);
+        Assert.Equal(bet, Text("m_GameTextScp/m_BetText"));
+        Assert.Equal(-1, root.bgsp());
+        Assert.True(Until(() => Logged("\"cmd\":51") > 0, 2f));
     }
 
     [Fact]

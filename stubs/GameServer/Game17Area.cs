@@ -101,7 +101,7 @@ public static class Game17Area
             m.FreeLeft--;
             m.FreeWin += win;
             s.Player.Coin += win;
-            bool more = Rng.Next(15) == 0;
+            bool more = Rng.Next(50) == 0;   // seldom: each adds eight spins more
             if (more) { m.FreeLeft += FreeGames; m.FreeTotal += FreeGames; }
             if (m.FreeLeft == 0) { m.Status = 1; m.State = 2; }
             Send(s, id, m, 2, "pc", new
