@@ -41,6 +41,9 @@ public static class Cmd
     public const int CMD_DOING_WITHDRAW = 158;
     public const int CMD_QUERY_DETAIL_RECORD = 159;
     public const int CMD_TAKE_COIN_CONFIRM = 160;
+    // game 40's lobby messages: winning numbers (the client's 107), the player's bets (108, chosen by the client's enum)
+    public const int CMD_WIN_NUMBER_LOTTERY = 107;
+    public const int CS_SUBS_QUERY_LOTTERY_HISTORY = 108;
     public const int CMD_ROOM_ENTER = 210;
     public const int CMD_QUERY_ROOMLIST = 211;
     public const int CMD_QUICKSEAT_INFO = 212;

@@ -21,6 +21,7 @@ Game7Area.Register();
 Games8to14Area.Register();
 Game17Area.Register();
 Game30Area.Register();
+Game40Area.Register();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();

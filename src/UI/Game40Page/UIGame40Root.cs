@@ -165,6 +165,8 @@ public class UIGame40Root : MonoBehaviour
         _instance = this;
     }
 
+    private void Start() { MyStart(); }
+
     public void JudgeMoney(Text textNum, long NumValue)
     {
         if (NumValue > 10000000)

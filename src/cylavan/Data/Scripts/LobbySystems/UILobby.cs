@@ -59,6 +59,7 @@ public class UILobby : MonoBehaviour
             case "11": path = UIManager.S_SAKONG_ROOM; break;
             case "14": path = UIManager.S_BIG2_ROOM; break;
             case "30": path = UIManager.S_FIVE_JOKER_ROOM_PAGE_VERTICAL; break;
+            case "40": path = UIManager.S_LOTTERY_PAGE; break;
             default: path = UIManager.S_ROOMPAGE_DUOMINO; break;
         }
         GameObject page = UIManager.OpenPage(path, false);
@@ -79,6 +80,10 @@ public class UILobby : MonoBehaviour
         else if (gameId == "17" && page.GetComponent<UIRoomSlotMachine>() != null)
         {
             page.GetComponent<UIRoomSlotMachine>().OpenPage();
+        }
+        else if (gameId == "40" && page.GetComponent<UILotteryPage>() != null)
+        {
+            page.GetComponent<UILotteryPage>().InitPage(gameId);
         }
         else
         {

@@ -1,0 +1,136 @@
+// Stands in for game 40 (4D lottery, issue 13): the markets (countries) with their draws, one room per country (room id =
+// countryType) entered in play mode A (roomType 0: 4D/3D/2D) or B (1: 4D/3D/2D special); each bet list is paid from the
+// coins and kept for the history; the winning numbers are drawn at random (four digits, three prizes a draw).
+// Game messages: subcmd 1 bet, 11 the market list (the answer to the room list, cmd 211, of game 40), 12 back to the lobby
+// (the answer to cmd 32), 14 the balance; the lobby's cmd 107 (winning numbers) and 108 (the player's bets).
+using System.Text.Json.Nodes;
+using static GameServer.Server;
+
+namespace GameServer;
+
+public static class Game40Area
+{
+    const string Id = "40";
+    // countryType -> its name, its room types (1 type A, 2 type B, 3-13 the other bets) and whether its bets are open
+    static readonly (int type, string name, int[] rooms, bool open)[] countries =
+    {
+        (1, "SINGAPORE", new[] { 1, 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 }, true),
+        (2, "HONGKONG", new[] { 1, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13 }, true),
+        (3, "SYDNEY", new[] { 2, 3, 4 }, false),
+    };
+    // countryType -> its draws, oldest first
+    static readonly Dictionary<int, List<object>> draws = new Dictionary<int, List<object>>();
+
+    class Table
+    {
+        public int Seq, Mode;
+        public List<object> Bets = new List<object>();
+    }
+
+    static readonly Dictionary<Player, Table> tables = new Dictionary<Player, Table>();
+
+    static Table Get(Player p)
+    {
+        if (!tables.TryGetValue(p, out Table t)) tables[p] = t = new Table();
+        return t;
+    }
+
+    static string Number() => Rng.Next(10000).ToString("D4");
+
+    public static void Register()
+    {
+        foreach (var c in countries)
+        {
+            LobbyArea.Rooms.Add(new Room { GameId = Id, RoomId = c.type.ToString(), Type = 0, MaxMember = 1000, Stake = 0 });
+            draws[c.type] = Enumerable.Range(0, 7).Select(d => (object)new
+            {
+                countryType = c.type, dateStr = DateTime.Today.AddDays(d - 7).ToString("yyyy-MM-dd"), number1st = Number(), number2st = Number(), number3st = Number(),
+                d4d3d2 = true, d3d3d2Specail = true, jitu = true, bebas = true, bebas2d = true, naga = true, shio = true, tepi = true, dasar = true,
+                s5050 = true, silangHomo = true, kembangKempis = true, kombinasi = true, shioWinBetType = Rng.Next(1, 13),
+            }).ToList();
+        }
+        // Room enter {gameid 40, roomid countryType, roomType 0|1}: the mode is kept for the room's status.
+        Handlers.TryGetValue(Cmd.CMD_ROOM_ENTER, out Handler enter);
+        On(Cmd.CMD_ROOM_ENTER, (s, req) =>
+        {
+            if (Str(req["body"]?["gameid"]) == Id && s.Player != null) Get(s.Player).Mode = Int(req["body"]?["roomType"]);
+            enter(s, req);
+        });
+        // fixRoomPrivate: SC_SUBS_GAME_STATUS {logicSeq, countryType, gameUniqueId, dateStr, isPlayModeA, roomLists[oneRoom]}.
+        RoomPrivates[Id] = (s, roomid) =>
+        {
+            Table t = Get(s.Player);
+            int country = int.TryParse(roomid, out int c) && c < 100 ? c : 1;
+            var rooms = countries.First(x => x.type == country).rooms.Where(r => r > 2 || r == t.Mode + 1);
+            return Json(new
+            {
+                logicSeq = t.Seq, countryType = country, gameUniqueId = "P" + (draws[country].Count + 1), dateStr = DateTime.Today.ToString("yyyy-MM-dd"),
+                isPlayModeA = t.Mode == 0, roomLists = rooms.Select(Room).ToArray(),
+            });
+        };
+        // 211 {gameid 40}: the markets -> sub 11 SC_SUBS_QUERY_COUNTRYLIST {result, reason, haveCountryTypes, countryList[oneCountry], vidioShow[]}.
+        Handlers.TryGetValue(Cmd.CMD_QUERY_ROOMLIST, out Handler roomList);
+        On(Cmd.CMD_QUERY_ROOMLIST, (s, req) =>
+        {
+            if (Str(req["body"]?["gameid"]) != Id) { roomList(s, req); return; }
+            int left = (int)(DateTime.Today.AddHours(18) - DateTime.Now).TotalSeconds;
+            s.Send(GameData(Id, 11, new
+            {
+                result = true, reason = "", haveCountryTypes = countries.Select(c => c.type).ToArray(),
+                countryList = countries.Select(c => new
+                {
+                    countryType = c.type, showName = c.name, betIsOpen = c.open, openLeftSecond = c.open ? (left > 0 ? left : left + 86400) : 0,
+                    openShowStr = c.open ? "CLOSE IN" : "", notOpenShowStr = c.open ? "" : "CLOSED", notOpenShowDate = c.open ? "" : DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"),
+                    roomTypeList = c.rooms,
+                }).ToArray(),
+                vidioShow = new object[0],
+            }));
+        });
+        // 1 bet {betLists[oneBet]}: the actual amounts are paid -> {logicSeq, playerid, isOk, error, totalJetton}; refused when short of coins.
+        OnGame(Id, 1, (s, req) =>
+        {
+            Table t = Get(s.Player);
+            var bets = PrivateData(req)["betLists"]?.AsArray() ?? new JsonArray();
+            long pay = bets.Sum(b => Long(b?["betActualJetton"]));
+            string error = bets.Count == 0 ? "No bet" : pay > s.Player.Coin ? "Not enough coins" : "";
+            if (error == "")
+            {
+                s.Player.Coin -= pay;
+                foreach (var b in bets)
+                    t.Bets.Insert(0, new
+                    {
+                        dateStr = DateTime.Now.ToString("yyyy-MM-dd HH:mm"), countryName = countries.FirstOrDefault(c => c.type == Int(b?["countryType"])).name ?? "",
+                        betNumber = Str(b?["betNumber"]) ?? "", betType = Int(b?["betType"]), betJetton = Long(b?["betJetton"]), winJetton = 0L, status = "Waiting",
+                    });
+            }
+            s.Send(GameData(Id, 1, new { logicSeq = ++t.Seq, playerid = s.Player.Id, isOk = error == "", error, totalJetton = s.Player.Coin }));
+            if (error == "") SendCoin(s.Player);
+        });
+        // 14 the balance -> {logicSeq, allPacketJetton}.
+        OnGame(Id, 14, (s, req) => s.Send(GameData(Id, 14, new { logicSeq = Get(s.Player).Seq, allPacketJetton = s.Player.Coin })));
+        // 32 leaving -> sub 12 {result, reason, levelPlayerId, jetton}.
+        RoomLefts[Id] = s => s.Send(GameData(Id, 12, new { result = true, reason = "", levelPlayerId = s.Player.Id, jetton = s.Player.Coin }));
+        // 107 {countryType} -> {cmd, countryType, lists[winNumber_Lottery]}.
+        On(Cmd.CMD_WIN_NUMBER_LOTTERY, (s, req) =>
+        {
+            int country = Int(req["countryType"]);
+            s.Send(new { cmd = Cmd.CMD_WIN_NUMBER_LOTTERY, countryType = country, lists = draws.TryGetValue(country, out var l) ? l.ToArray() : new object[0] });
+        });
+        // 108 {countryType, isBetList} -> {cmd, countryType, isBetList, lotteryHistoryItems[]}: the player's bets.
+        On(Cmd.CS_SUBS_QUERY_LOTTERY_HISTORY, (s, req) =>
+        {
+            if (s.Player == null) return;
+            s.Send(new { cmd = Cmd.CS_SUBS_QUERY_LOTTERY_HISTORY, countryType = Int(req["countryType"]), isBetList = Bool(req["isBetList"]), lotteryHistoryItems = Get(s.Player).Bets.ToArray() });
+        });
+    }
+
+    // oneRoom: a bet of 1 counts multiple coins; 4D pays 3000x, 3D 400x, 2D 70x, the others 2x (odds in 1/10000); discounts in 1/10000.
+    static object Room(int type) => new
+    {
+        roomType = type, minBet = 1, maxBet = 10000, multiple = 1000,
+        disc = new { disc_normal = 1000, disc_4d = 6600, disc_3d = 5900, disc_2d = 2900 },
+        odds = new[] { (1, 30000000), (2, 4000000), (3, 700000), (4, 700000), (5, 700000), (21, 30000000), (22, 4000000), (23, 700000), (24, 700000), (25, 700000), (type, 20000) }
+            .Select(o => new { betType = o.Item1, odds = o.Item2, odds_1 = o.Item2, odds_2 = o.Item2 }).ToArray(),
+        specailOdds = new object[0],
+    };
+}
