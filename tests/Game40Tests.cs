@@ -31,6 +31,8 @@ public class Game40Tests : ProgramTest
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGame", 0, Panel());
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 0, Panel());
         root = Object.Instantiate(prefab);
+        foreach (string spinner in new[] { "rotary", "rotaryS" })
+            root.transform.Find(spinner).GetComponent<UISpriteAnimation>().SpriteFrames.Add(Resources.Load<Sprite>("spinner"));
         Frames(2);
     }
 
@@ -38,7 +40,11 @@ public class Game40Tests : ProgramTest
     {
         GameObject panel = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game40/Game1"));
         var rows = new GameObject[5];
-        for (int i = 0; i < rows.Length; i++) rows[i] = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game40/Game2Item"), panel.transform);
+        for (int i = 0; i < rows.Length; i++)
+        {
+            rows[i] = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game40/Game2Item"), panel.transform);
+            rows[i].name = "objItem" + i;
+        }
         typeof(Game1).GetField("objItem", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(panel.GetComponent<Game1>(), rows);
         return panel;
     }
@@ -46,6 +52,52 @@ public class Game40Tests : ProgramTest
     // what the prefab's serialized array holds at index
     static void Serialized(Component c, string field, int index, GameObject value) =>
         ((GameObject[])c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c))[index] = value;
+
+    // enters Hongkong (type A only) and opens its first bet kind, the 4D/3D/2D rows; the panel shown
+    Game1 EnterTable()
+    {
+        OpenMarkets();
+        Click(market.gameObject, "countryBtn2");
+        LoadTable();
+        root.transform.Find("smallGamePageS/content").GetChild(0).GetComponent<Button>().onClick.Invoke();
+        Frames(1);
+        return root.transform.Find("gameMiddleS").GetComponentInChildren<Game1>();
+    }
+
+    UIGame40Root Root => root.GetComponent<UIGame40Root>();
+
+    // a row's four digits (-1 leaves one open) and its amount, keyed in on the keypad
+    void KeyRow(Game1 panel, int row, int[] digits, string amount)
+    {
+        Transform item = panel.transform.Find("objItem" + row);
+        for (int i = 0; i < 4; i++)
+        {
+            if (digits[i] < 0) continue;
+            item.Find("numsBtn" + i).GetComponent<Button>().onClick.Invoke();
+            Root.OnClcikBtnNum(digits[i]);
+        }
+        item.Find("payBet").GetComponent<Button>().onClick.Invoke();
+        foreach (char c in amount) Root.OnClcikBtnNum(c - '0');
+    }
+
+    string Coin => root.transform.Find("myCoinS").GetComponent<Text>().text;
+
+    [Fact]
+    public void A4DRowIsConfirmedSentAndPaidThenTheDetailsShow()
+    {
+        Game1 panel = EnterTable();
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        KeyRow(panel, 0, new[] { 1, 2, 3, 4 }, "5");
+        Root.OnClickConfim();
+        GameObject box = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
+        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        // 5 x 1000 less the 4D discount of 66 % (the client rounds its float down)
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 1699), 10f));
+        Assert.True(root.transform.Find("rotaryS").gameObject.activeSelf);
+        Assert.True(Until(() => TopPageIs(UIManager.S_LOTTERY_SENDBET), 5f));
+        Assert.False(root.transform.Find("rotaryS").gameObject.activeSelf);
+    }
 
     [Fact]
     public void TheMarketsListTheirCountdownOrCloseDateAndAMarketIsEntered()
@@ -62,6 +114,6 @@ public class Game40Tests : ProgramTest
         Click(market.gameObject, "typeB");
         LoadTable();
         Assert.Equal(2, root.GetComponent<UIGame40Root>().speace4D);
-        Assert.Equal(StringUtils.FormatBalanceStr(LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton), root.transform.Find("myCoin").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.FormatBalanceStr(LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton), Coin);
     }
 }

@@ -127,7 +127,7 @@ public static class Game40Area
     // oneRoom: a bet of 1 counts multiple coins; 4D pays 3000x, 3D 400x, 2D 70x, the others 2x (odds in 1/10000); discounts in 1/10000.
     static object Room(int type) => new
     {
-        roomType = type, minBet = 1, maxBet = 10000, multiple = 1000,
+        roomType = type, minBet = 2000, maxBet = 100000, multiple = 1000,
         disc = new { disc_normal = 1000, disc_4d = 6600, disc_3d = 5900, disc_2d = 2900 },
         odds = new[] { (1, 30000000), (2, 4000000), (3, 700000), (4, 700000), (5, 700000), (21, 30000000), (22, 4000000), (23, 700000), (24, 700000), (25, 700000), (type, 20000) }
             .Select(o => new { betType = o.Item1, odds = o.Item2, odds_1 = o.Item2, odds_2 = o.Item2 }).ToArray(),
