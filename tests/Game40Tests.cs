@@ -82,6 +82,41 @@ public class Game40Tests : ProgramTest
 
     string Coin => root.transform.Find("myCoinS").GetComponent<Text>().text;
 
+    // confirms the rows keyed in: the box's OK, then the details page after the spinner
+    void Confirm()
+    {
+        Root.OnClickConfim();
+        GameObject box = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
+        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => TopPageIs(UIManager.S_LOTTERY_SENDBET), 10f));
+    }
+
+    static string Shown(Transform t, string path) => t.Find(path).GetComponent<Text>().text;
+
+    [Fact]
+    public void TheKeypadDrawsADigitTakesItOnTheSlipDeletesAndRepeatsTheLastAmount()
+    {
+        Game1 panel = EnterTable();
+        Transform keys = root.transform.Find("keysObjS"), row = panel.transform.Find("objItem0");
+        keys.GetComponent<UIGame40Keys>();
+        Frames(1);
+        row.Find("numsBtn0").GetComponent<Button>().onClick.Invoke();
+        Click(keys.gameObject, "luckly");
+        Click(keys.gameObject, "AddSlip");
+        Assert.Equal(Shown(row, "numsBtn0/GameObject/txtNum"), Shown(row, "numsBtn0/TextNum"));
+        Assert.True(row.Find("numsBtn1/ImageBg").gameObject.activeSelf);
+
+        KeyRow(panel, 0, new[] { -1, 2, 3, 4 }, "78");
+        Click(keys.gameObject, "delete");
+        Assert.Equal("7", Shown(row, "payBet/TextNum"));
+        Confirm();
+
+        KeyRow(panel, 1, new[] { -1, -1, 5, 6 }, "");
+        Click(keys.gameObject, "LastAmount");
+        Assert.Equal("7", Shown(panel.transform.Find("objItem1"), "payBet/TextNum"));
+    }
+
     [Fact]
     public void A4DRowIsConfirmedSentAndPaidThenTheDetailsShow()
     {

@@ -559,6 +559,7 @@ public class Game2Item : MonoBehaviour {
     /// </summary>
     public void StopItem () {
         curBtn.transform.Find("GameObject").GetComponent<CalendarAni>().Stop();
+        SetRandomNum(stopLucklyNum);
     }
     #endregion
 }
