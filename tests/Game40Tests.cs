@@ -118,6 +118,47 @@ public class Game40Tests : ProgramTest
     }
 
     [Fact]
+    public void TheWinningNumbersListTheLastDrawsFiveAPage()
+    {
+        OpenMarkets();
+        Click(market.gameObject, "prizeNum");
+        GameObject page = Object.FindObjectOfType<UIGame40LotteryNumber>().gameObject;
+        Assert.True(Until(() => Shown(page.transform, "tableTxtS") == "1/2", 10f));
+        Assert.Equal(System.DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), Shown(page.transform, "objS0/txtDate"));
+        Assert.Matches(@"^\d{4}$", Shown(page.transform, "objS0/txtNumber"));
+        Click(page, "nextBtnS");
+        Assert.Equal("2/2", Shown(page.transform, "tableTxtS"));
+        Assert.False(page.transform.Find("objS2").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheBalanceIsRefreshedAndBackInTheLobbyTheBetListHoldsTheBet()
+    {
+        Game1 panel = EnterTable();
+        KeyRow(panel, 0, new[] { 9, 8, 7, 6 }, "3");
+        Confirm();
+        root.transform.Find("myCoinS").GetComponent<Text>().text = "";
+        Click(root, "refershCoinS");
+        Assert.True(Until(() => Coin != "", 10f));
+        Assert.Equal(StringUtils.FormatBalanceStr(LoginManager.GetInstance().GetAccountBaseInfo().coin), Coin);
+
+        // leaving (cmd 32) is answered with the game's sub 12: back in the lobby
+        Network.SendDataToNetwork("{\"cmd\":32}", false);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+        Assert.True(Until(() => UILobby.GetInstance() != null, 10f));
+        UILobby.GetInstance().ClickLoopItem("40");
+        market = Object.FindObjectOfType<UILotteryPage>();
+        Assert.True(Until(() => market.transform.Find("countryBtn2").gameObject.activeSelf, 10f));
+        Click(market.gameObject, "betList");
+        GameObject list = Object.FindObjectOfType<UIGame40HisBetList>().gameObject;
+        // the list asks for the first market's bets; Hongkong's are the second's
+        list.transform.Find("dropdownS").GetComponent<Dropdown>().value = 1;
+        Assert.True(Until(() => list.transform.Find("objS0").gameObject.activeSelf, 10f));
+        Assert.Equal("9876", Shown(list.transform, "objS0/txtNumber"));
+        Assert.Equal("1/1", Shown(list.transform, "txtTabS"));
+    }
+
+    [Fact]
     public void A4DRowIsConfirmedSentAndPaidThenTheDetailsShow()
     {
         Game1 panel = EnterTable();

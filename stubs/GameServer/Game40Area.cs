@@ -24,7 +24,7 @@ public static class Game40Area
     class Table
     {
         public int Seq, Mode;
-        public List<object> Bets = new List<object>();
+        public List<(int country, object item)> Bets = new List<(int, object)>();
     }
 
     static readonly Dictionary<Player, Table> tables = new Dictionary<Player, Table>();
@@ -97,11 +97,11 @@ public static class Game40Area
             {
                 s.Player.Coin -= pay;
                 foreach (var b in bets)
-                    t.Bets.Insert(0, new
+                    t.Bets.Insert(0, (Int(b?["countryType"]), new
                     {
                         dateStr = DateTime.Now.ToString("yyyy-MM-dd HH:mm"), countryName = countries.FirstOrDefault(c => c.type == Int(b?["countryType"])).name ?? "",
                         betNumber = Str(b?["betNumber"]) ?? "", betType = Int(b?["betType"]), betJetton = Long(b?["betJetton"]), winJetton = 0L, status = "Waiting",
-                    });
+                    }));
             }
             s.Send(GameData(Id, 1, new { logicSeq = ++t.Seq, playerid = s.Player.Id, isOk = error == "", error, totalJetton = s.Player.Coin }));
             if (error == "") SendCoin(s.Player);
@@ -116,11 +116,13 @@ public static class Game40Area
             int country = Int(req["countryType"]);
             s.Send(new { cmd = Cmd.CMD_WIN_NUMBER_LOTTERY, countryType = country, lists = draws.TryGetValue(country, out var l) ? l.ToArray() : new object[0] });
         });
-        // 108 {countryType, isBetList} -> {cmd, countryType, isBetList, lotteryHistoryItems[]}: the player's bets.
+        // 108 {countryType (0: all), isBetList} -> {cmd, countryType, isBetList, lotteryHistoryItems[]}: the player's bets, all waiting for their draw.
         On(Cmd.CS_SUBS_QUERY_LOTTERY_HISTORY, (s, req) =>
         {
             if (s.Player == null) return;
-            s.Send(new { cmd = Cmd.CS_SUBS_QUERY_LOTTERY_HISTORY, countryType = Int(req["countryType"]), isBetList = Bool(req["isBetList"]), lotteryHistoryItems = Get(s.Player).Bets.ToArray() });
+            int country = Int(req["countryType"]);
+            s.Send(new { cmd = Cmd.CS_SUBS_QUERY_LOTTERY_HISTORY, countryType = country, isBetList = Bool(req["isBetList"]),
+                lotteryHistoryItems = Get(s.Player).Bets.Where(b => country == 0 || b.country == country).Select(b => b.item).ToArray() });
         });
     }
 
