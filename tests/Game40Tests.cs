@@ -159,6 +159,27 @@ public class Game40Tests : ProgramTest
     }
 
     [Fact]
+    public void RowsAreCheckedBeforeSendingAgainstTheMinimumTheMaximumAndTheirBetKind()
+    {
+        Game1 panel = EnterTable();
+        // a bet of 1 counts 1000, under the room's 2000
+        KeyRow(panel, 0, new[] { 1, 2, 3, 4 }, "1");
+        Root.OnClickConfim();
+        Assert.Equal(1, Logged("The bet Number must be >= 2000 and <= 100000in row1"));
+        // 101 counts 101000, over the room's 100000
+        Root.OnClcikBtnNum(0);
+        Root.OnClcikBtnNum(1);
+        Root.OnClickConfim();
+        Assert.Equal(2, Logged("The bet Number must be >= 2000 and <= 100000in row1"));
+        // 10 passes; the second row's digits make no 4D, 3D or 2D
+        Root.OnClcikBtnNum(-1);
+        KeyRow(panel, 1, new[] { 1, -1, 3, -1 }, "5");
+        Root.OnClickConfim();
+        Assert.Equal(1, Logged("Line 2 has the wrong type"));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
+    }
+
+    [Fact]
     public void A4DRowIsConfirmedSentAndPaidThenTheDetailsShow()
     {
         Game1 panel = EnterTable();
