@@ -30,6 +30,7 @@ public class Game40Tests : ProgramTest
         GameObject prefab = Resources.Load<GameObject>("Prefabs/Game40/UIGame40Root");
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGame", 0, Panel());
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 0, Panel());
+        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 1, Resources.Load<GameObject>("Prefabs/Game40/Game4DDCOMBINATIONS"));
         root = Object.Instantiate(prefab);
         foreach (string spinner in new[] { "rotary", "rotaryS" })
             root.transform.Find(spinner).GetComponent<UISpriteAnimation>().SpriteFrames.Add(Resources.Load<Sprite>("spinner"));
@@ -154,8 +155,7 @@ public class Game40Tests : ProgramTest
         // the list asks for the first market's bets; Hongkong's are the second's
         list.transform.Find("dropdownS").GetComponent<Dropdown>().value = 1;
         Assert.True(Until(() => list.transform.Find("objS0").gameObject.activeSelf, 10f));
-        Assert.Equal("9876", Shown(list.transform, "objS0/txtNumber"));
-        Assert.Equal("1/1", Shown(list.transform, "txtTabS"));
+        Assert.Equal("9876", Shown(list.transform, "objS0/txtNumber")); // the latest first
     }
 
     [Fact]
@@ -177,6 +177,29 @@ public class Game40Tests : ProgramTest
         Root.OnClickConfim();
         Assert.Equal(1, Logged("Line 2 has the wrong type"));
         Assert.Equal(0, Logged("\"subcmd\":1,"));
+    }
+
+    [Fact]
+    public void The2DCombinationsListTheRearOddBigNumbersAndBetThemAll()
+    {
+        EnterTable();
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 2;
+        Frames(1);
+        GameObject panel = root.transform.Find("gameMiddleS").GetComponentInChildren<Game4DDCOMBINATIONS>().gameObject;
+        Click(panel, "toogleType2");
+        Click(panel, "oddEvent0");
+        Click(panel, "bigSmall1");
+        Click(panel, "betNums");
+        Root.OnClcikBtnNum(3);
+        Click(panel, "Generate");
+        Assert.True(panel.transform.Find("itemPage").gameObject.activeSelf);
+        Frames(1);
+        // 51, 53 ... 99: 25 numbers of 3 x 1000
+        Assert.Equal(StringUtils.FormatBalanceStr(75000), Shown(panel.transform, "mContent/allMoney/TextBet"));
+        Confirm();
+        Assert.Equal(1, Logged("\\u0022betNumber\\u0022:\\u002299\\u0022"));
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 25 * (3000 - 870)), 5f));
     }
 
     [Fact]

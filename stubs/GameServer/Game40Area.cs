@@ -86,12 +86,13 @@ public static class Game40Area
                 vidioShow = new object[0],
             }));
         });
-        // 1 bet {betLists[oneBet]}: the actual amounts are paid -> {logicSeq, playerid, isOk, error, totalJetton}; refused when short of coins.
+        // 1 bet {betLists[oneBet]}: the actual amounts are paid (a bet without one: its amount less the room's discount for its kind)
+        //   -> {logicSeq, playerid, isOk, error, totalJetton}; refused when short of coins.
         OnGame(Id, 1, (s, req) =>
         {
             Table t = Get(s.Player);
             var bets = PrivateData(req)["betLists"]?.AsArray() ?? new JsonArray();
-            long pay = bets.Sum(b => Long(b?["betActualJetton"]));
+            long pay = bets.Sum(b => Long(b?["betActualJetton"]) > 0 ? Long(b?["betActualJetton"]) : Long(b?["betJetton"]) * (10000 - Discount(Int(b?["betType"]))) / 10000);
             string error = bets.Count == 0 ? "No bet" : pay > s.Player.Coin ? "Not enough coins" : "";
             if (error == "")
             {
@@ -126,11 +127,14 @@ public static class Game40Area
         });
     }
 
+    // the room's discount (1/10000) of a bet kind: 1/21 4D, 2/22 3D, 3-5/23-25 2D, the others normal
+    static int Discount(int betType) => (betType % 20) switch { 1 => 6600, 2 => 5900, 3 or 4 or 5 => 2900, _ => 1000 };
+
     // oneRoom: a bet of 1 counts multiple coins; 4D pays 3000x, 3D 400x, 2D 70x, the others 2x (odds in 1/10000); discounts in 1/10000.
     static object Room(int type) => new
     {
         roomType = type, minBet = 2000, maxBet = 100000, multiple = 1000,
-        disc = new { disc_normal = 1000, disc_4d = 6600, disc_3d = 5900, disc_2d = 2900 },
+        disc = new { disc_normal = Discount(0), disc_4d = Discount(1), disc_3d = Discount(2), disc_2d = Discount(3) },
         odds = new[] { (1, 30000000), (2, 4000000), (3, 700000), (4, 700000), (5, 700000), (21, 30000000), (22, 4000000), (23, 700000), (24, 700000), (25, 700000), (type, 20000) }
             .Select(o => new { betType = o.Item1, odds = o.Item2, odds_1 = o.Item2, odds_2 = o.Item2 }).ToArray(),
         specailOdds = new object[0],
