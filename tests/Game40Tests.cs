@@ -179,14 +179,45 @@ public class Game40Tests : ProgramTest
         Assert.Equal(0, Logged("\"subcmd\":1,"));
     }
 
+    // opens the 2D combinations (the third kind of the list)
+    GameObject Combinations()
+    {
+        EnterTable();
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 2;
+        Frames(1);
+        return root.transform.Find("gameMiddleS").GetComponentInChildren<Game4DDCOMBINATIONS>().gameObject;
+    }
+
+    [Fact]
+    public void CombinationsNeedAPositionAndAnAmountInLimitsAndTheServerRefusesMoreThanTheCoins()
+    {
+        GameObject panel = Combinations();
+        Click(panel, "betNums");
+        Root.OnClcikBtnNum(1);
+        Click(panel, "Generate");
+        Assert.Equal(1, Logged("OpenTipsPage:has the wrong type or amount"));
+        Click(panel, "toogleType0");
+        Root.OnClcikBtnNum(0);
+        Root.OnClcikBtnNum(1);
+        Click(panel, "Generate");
+        Assert.Equal(2, Logged("OpenTipsPage:has the wrong type or amount"));
+
+        // all 100 fronts at 100 x 1000 cost more than the coins
+        Root.OnClcikBtnNum(-1);
+        Root.OnClcikBtnNum(0);
+        Click(panel, "Generate");
+        string shown = Coin;
+        Root.OnClickConfim();
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => Logged("OpenTipsPage:Not enough coins") == 1, 10f));
+        Assert.Equal(shown, Coin);
+    }
+
     [Fact]
     public void The2DCombinationsListTheRearOddBigNumbersAndBetThemAll()
     {
-        EnterTable();
+        GameObject panel = Combinations();
         long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
-        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 2;
-        Frames(1);
-        GameObject panel = root.transform.Find("gameMiddleS").GetComponentInChildren<Game4DDCOMBINATIONS>().gameObject;
         Click(panel, "toogleType2");
         Click(panel, "oddEvent0");
         Click(panel, "bigSmall1");
