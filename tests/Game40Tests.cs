@@ -159,6 +159,23 @@ public class Game40Tests : ProgramTest
     }
 
     [Fact]
+    public void ARowsDigitsMakeItsKindAndItsDiscountAndSubtotal()
+    {
+        Game1 panel = EnterTable();
+        // the last three digits: 3D at 59 % off
+        KeyRow(panel, 0, new[] { -1, 2, 3, 4 }, "2");
+        Transform row = panel.transform.Find("objItem0");
+        Assert.Equal("3D", Shown(row, "txtType"));
+        Assert.Equal(StringUtils.FormatBalanceStr(1180), Shown(row, "txtDiscount"));
+        Assert.Equal(StringUtils.FormatBalanceStr(820), Shown(row, "txtSubtotal"));
+        // the last two: 2D at 29 % off
+        KeyRow(panel, 1, new[] { -1, -1, 5, 6 }, "2");
+        row = panel.transform.Find("objItem1");
+        Assert.Equal(StringUtils.FormatBalanceStr(580), Shown(row, "txtDiscount"));
+        Assert.Equal(StringUtils.FormatBalanceStr(1420), Shown(row, "txtSubtotal"));
+    }
+
+    [Fact]
     public void RowsAreCheckedBeforeSendingAgainstTheMinimumTheMaximumAndTheirBetKind()
     {
         Game1 panel = EnterTable();
