@@ -23,6 +23,7 @@ Games8to14Area.Register();
 Game17Area.Register();
 Game30Area.Register();
 SlotsArea.Register();
+Game40Area.Register();
 
 var builder = WebApplication.CreateSlimBuilder();
 builder.Logging.ClearProviders();

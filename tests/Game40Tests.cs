@@ -1,0 +1,287 @@
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// Game 40 (4D lottery) from the lobby: the market list and the room, bets on numbers, the keypad, the winning numbers,
+/// the history, the balance and back to the lobby.
+public class Game40Tests : ProgramTest
+{
+    UILotteryPage market;
+    GameObject root;
+
+    static void Click(GameObject page, string name) => page.transform.Find(name).GetComponent<Button>().onClick.Invoke();
+
+    // logs in and opens the lottery's market list from the lobby's carousel
+    void OpenMarkets()
+    {
+        StartProgram();
+        LogIn();
+        Assert.True(Until(() => UILobby.GetInstance() != null, 10f));
+        UILobby.GetInstance().ClickLoopItem("40");
+        market = Object.FindObjectOfType<UILotteryPage>();
+        Assert.True(Until(() => market.transform.Find("countryBtn2").gameObject.activeSelf, 10f));
+    }
+
+    // the host's part where the game's scene loads: the root with its bet panels (the 4D/3D/2D rows first)
+    void LoadTable()
+    {
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        GameObject prefab = Resources.Load<GameObject>("Prefabs/Game40/UIGame40Root");
+        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGame", 0, Panel());
+        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 0, Panel());
+        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 1, Resources.Load<GameObject>("Prefabs/Game40/Game4DDCOMBINATIONS"));
+        root = Object.Instantiate(prefab);
+        foreach (string spinner in new[] { "rotary", "rotaryS" })
+            root.transform.Find(spinner).GetComponent<UISpriteAnimation>().SpriteFrames.Add(Resources.Load<Sprite>("spinner"));
+        Frames(2);
+    }
+
+    GameObject Panel()
+    {
+        GameObject panel = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game40/Game1"));
+        var rows = new GameObject[5];
+        for (int i = 0; i < rows.Length; i++)
+        {
+            rows[i] = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game40/Game2Item"), panel.transform);
+            rows[i].name = "objItem" + i;
+        }
+        typeof(Game1).GetField("objItem", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(panel.GetComponent<Game1>(), rows);
+        return panel;
+    }
+
+    // what the prefab's serialized array holds at index
+    static void Serialized(Component c, string field, int index, GameObject value) =>
+        ((GameObject[])c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c))[index] = value;
+
+    // enters Hongkong (type A only) and opens its first bet kind, the 4D/3D/2D rows; the panel shown
+    Game1 EnterTable()
+    {
+        OpenMarkets();
+        Click(market.gameObject, "countryBtn2");
+        LoadTable();
+        root.transform.Find("smallGamePageS/content").GetChild(0).GetComponent<Button>().onClick.Invoke();
+        Frames(1);
+        return root.transform.Find("gameMiddleS").GetComponentInChildren<Game1>();
+    }
+
+    UIGame40Root Root => root.GetComponent<UIGame40Root>();
+
+    // a row's four digits (-1 leaves one open) and its amount, keyed in on the keypad
+    void KeyRow(Game1 panel, int row, int[] digits, string amount)
+    {
+        Transform item = panel.transform.Find("objItem" + row);
+        for (int i = 0; i < 4; i++)
+        {
+            if (digits[i] < 0) continue;
+            item.Find("numsBtn" + i).GetComponent<Button>().onClick.Invoke();
+            Root.OnClcikBtnNum(digits[i]);
+        }
+        item.Find("payBet").GetComponent<Button>().onClick.Invoke();
+        foreach (char c in amount) Root.OnClcikBtnNum(c - '0');
+    }
+
+    string Coin => root.transform.Find("myCoinS").GetComponent<Text>().text;
+
+    // confirms the rows keyed in: the box's OK, then the details page after the spinner
+    void Confirm()
+    {
+        Root.OnClickConfim();
+        GameObject box = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
+        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => TopPageIs(UIManager.S_LOTTERY_SENDBET), 10f));
+    }
+
+    static string Shown(Transform t, string path) => t.Find(path).GetComponent<Text>().text;
+
+    [Fact]
+    public void TheKeypadDrawsADigitTakesItOnTheSlipDeletesAndRepeatsTheLastAmount()
+    {
+        Game1 panel = EnterTable();
+        Transform keys = root.transform.Find("keysObjS"), row = panel.transform.Find("objItem0");
+        keys.GetComponent<UIGame40Keys>();
+        Frames(1);
+        row.Find("numsBtn0").GetComponent<Button>().onClick.Invoke();
+        Click(keys.gameObject, "luckly");
+        Click(keys.gameObject, "AddSlip");
+        Assert.Equal(Shown(row, "numsBtn0/GameObject/txtNum"), Shown(row, "numsBtn0/TextNum"));
+        Assert.True(row.Find("numsBtn1/ImageBg").gameObject.activeSelf);
+
+        KeyRow(panel, 0, new[] { -1, 2, 3, 4 }, "78");
+        Click(keys.gameObject, "delete");
+        Assert.Equal("7", Shown(row, "payBet/TextNum"));
+        Confirm();
+
+        KeyRow(panel, 1, new[] { -1, -1, 5, 6 }, "");
+        Click(keys.gameObject, "LastAmount");
+        Assert.Equal("7", Shown(panel.transform.Find("objItem1"), "payBet/TextNum"));
+    }
+
+    [Fact]
+    public void TheWinningNumbersListTheLastDrawsFiveAPage()
+    {
+        OpenMarkets();
+        Click(market.gameObject, "prizeNum");
+        GameObject page = Object.FindObjectOfType<UIGame40LotteryNumber>().gameObject;
+        Assert.True(Until(() => Shown(page.transform, "tableTxtS") == "1/2", 10f));
+        Assert.Equal(System.DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), Shown(page.transform, "objS0/txtDate"));
+        Assert.Matches(@"^\d{4}$", Shown(page.transform, "objS0/txtNumber"));
+        Click(page, "nextBtnS");
+        Assert.Equal("2/2", Shown(page.transform, "tableTxtS"));
+        Assert.False(page.transform.Find("objS2").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheBalanceIsRefreshedAndBackInTheLobbyTheBetListHoldsTheBet()
+    {
+        Game1 panel = EnterTable();
+        KeyRow(panel, 0, new[] { 9, 8, 7, 6 }, "3");
+        Confirm();
+        root.transform.Find("myCoinS").GetComponent<Text>().text = "";
+        Click(root, "refershCoinS");
+        Assert.True(Until(() => Coin != "", 10f));
+        Assert.Equal(StringUtils.FormatBalanceStr(LoginManager.GetInstance().GetAccountBaseInfo().coin), Coin);
+
+        // leaving (cmd 32) is answered with the game's sub 12: back in the lobby
+        Network.SendDataToNetwork("{\"cmd\":32}", false);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+        Assert.True(Until(() => UILobby.GetInstance() != null, 10f));
+        UILobby.GetInstance().ClickLoopItem("40");
+        market = Object.FindObjectOfType<UILotteryPage>();
+        Assert.True(Until(() => market.transform.Find("countryBtn2").gameObject.activeSelf, 10f));
+        Click(market.gameObject, "betList");
+        GameObject list = Object.FindObjectOfType<UIGame40HisBetList>().gameObject;
+        // the list asks for the first market's bets; Hongkong's are the second's
+        list.transform.Find("dropdownS").GetComponent<Dropdown>().value = 1;
+        Assert.True(Until(() => list.transform.Find("objS0").gameObject.activeSelf, 10f));
+        Assert.Equal("9876", Shown(list.transform, "objS0/txtNumber")); // the latest first
+    }
+
+    [Fact]
+    public void ARowsDigitsMakeItsKindAndItsDiscountAndSubtotal()
+    {
+        Game1 panel = EnterTable();
+        // the last three digits: 3D at 59 % off
+        KeyRow(panel, 0, new[] { -1, 2, 3, 4 }, "2");
+        Transform row = panel.transform.Find("objItem0");
+        Assert.Equal("3D", Shown(row, "txtType"));
+        Assert.Equal(StringUtils.FormatBalanceStr(1180), Shown(row, "txtDiscount"));
+        Assert.Equal(StringUtils.FormatBalanceStr(820), Shown(row, "txtSubtotal"));
+        // the last two: 2D at 29 % off
+        KeyRow(panel, 1, new[] { -1, -1, 5, 6 }, "2");
+        row = panel.transform.Find("objItem1");
+        Assert.Equal(StringUtils.FormatBalanceStr(580), Shown(row, "txtDiscount"));
+        Assert.Equal(StringUtils.FormatBalanceStr(1420), Shown(row, "txtSubtotal"));
+    }
+
+    [Fact]
+    public void RowsAreCheckedBeforeSendingAgainstTheMinimumTheMaximumAndTheirBetKind()
+    {
+        Game1 panel = EnterTable();
+        // a bet of 1 counts 1000, under the room's 2000
+        KeyRow(panel, 0, new[] { 1, 2, 3, 4 }, "1");
+        Root.OnClickConfim();
+        Assert.Equal(1, Logged("The bet Number must be >= 2000 and <= 100000in row1"));
+        // 101 counts 101000, over the room's 100000
+        Root.OnClcikBtnNum(0);
+        Root.OnClcikBtnNum(1);
+        Root.OnClickConfim();
+        Assert.Equal(2, Logged("The bet Number must be >= 2000 and <= 100000in row1"));
+        // 10 passes; the second row's digits make no 4D, 3D or 2D
+        Root.OnClcikBtnNum(-1);
+        KeyRow(panel, 1, new[] { 1, -1, 3, -1 }, "5");
+        Root.OnClickConfim();
+        Assert.Equal(1, Logged("Line 2 has the wrong type"));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
+    }
+
+    // opens the 2D combinations (the third kind of the list)
+    GameObject Combinations()
+    {
+        EnterTable();
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 2;
+        Frames(1);
+        return root.transform.Find("gameMiddleS").GetComponentInChildren<Game4DDCOMBINATIONS>().gameObject;
+    }
+
+    [Fact]
+    public void CombinationsNeedAPositionAndAnAmountInLimitsAndTheServerRefusesMoreThanTheCoins()
+    {
+        GameObject panel = Combinations();
+        Click(panel, "betNums");
+        Root.OnClcikBtnNum(1);
+        Click(panel, "Generate");
+        Assert.Equal(1, Logged("OpenTipsPage:has the wrong type or amount"));
+        Click(panel, "toogleType0");
+        Root.OnClcikBtnNum(0);
+        Root.OnClcikBtnNum(1);
+        Click(panel, "Generate");
+        Assert.Equal(2, Logged("OpenTipsPage:has the wrong type or amount"));
+
+        // all 100 fronts at 100 x 1000 cost more than the coins
+        Root.OnClcikBtnNum(-1);
+        Root.OnClcikBtnNum(0);
+        Click(panel, "Generate");
+        string shown = Coin;
+        Root.OnClickConfim();
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => Logged("OpenTipsPage:Not enough coins") == 1, 10f));
+        Assert.Equal(shown, Coin);
+    }
+
+    [Fact]
+    public void The2DCombinationsListTheRearOddBigNumbersAndBetThemAll()
+    {
+        GameObject panel = Combinations();
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        Click(panel, "toogleType2");
+        Click(panel, "oddEvent0");
+        Click(panel, "bigSmall1");
+        Click(panel, "betNums");
+        Root.OnClcikBtnNum(3);
+        Click(panel, "Generate");
+        Assert.True(panel.transform.Find("itemPage").gameObject.activeSelf);
+        Frames(1);
+        // 51, 53 ... 99: 25 numbers of 3 x 1000
+        Assert.Equal(StringUtils.FormatBalanceStr(75000), Shown(panel.transform, "mContent/allMoney/TextBet"));
+        Confirm();
+        Assert.Equal(1, Logged("\\u0022betNumber\\u0022:\\u002299\\u0022"));
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 25 * (3000 - 870)), 5f));
+    }
+
+    [Fact]
+    public void A4DRowIsConfirmedSentAndPaidThenTheDetailsShow()
+    {
+        Game1 panel = EnterTable();
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        KeyRow(panel, 0, new[] { 1, 2, 3, 4 }, "5");
+        Root.OnClickConfim();
+        GameObject box = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
+        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        // 5 x 1000 less the 4D discount of 66 % (the client rounds its float down)
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 1699), 10f));
+        Assert.True(root.transform.Find("rotaryS").gameObject.activeSelf);
+        Assert.True(Until(() => TopPageIs(UIManager.S_LOTTERY_SENDBET), 5f));
+        Assert.False(root.transform.Find("rotaryS").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheMarketsListTheirCountdownOrCloseDateAndAMarketIsEntered()
+    {
+        OpenMarkets();
+        Assert.Equal("CLOSE IN", market.transform.Find("countryBtn1/Image/TextTotal").GetComponent<Text>().text);
+        Assert.Matches(@"^\d\d:\d\d:\d\d$", market.transform.Find("countryBtn1/Image/TextTime").GetComponent<Text>().text);
+        Assert.Equal("CLOSED", market.transform.Find("countryBtn3/Image/TextTotal").GetComponent<Text>().text);
+        Assert.False(market.transform.Find("countryBtn4").gameObject.activeSelf);
+
+        // Singapore offers type A and B: the choice first
+        Click(market.gameObject, "countryBtn1");
+        Assert.True(market.transform.Find("choosePage").gameObject.activeSelf);
+        Click(market.gameObject, "typeB");
+        LoadTable();
+        Assert.Equal(2, root.GetComponent<UIGame40Root>().speace4D);
+        Assert.Equal(StringUtils.FormatBalanceStr(LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton), Coin);
+    }
+}
