@@ -16,6 +16,7 @@ AccountArea.Register();
 LobbyArea.Register();
 BankArea.Register();
 Game4Area.Register();
+PointArea.Register();
 Game6Area.Register();
 Game7Area.Register();
 Games8to14Area.Register();

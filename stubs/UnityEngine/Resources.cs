@@ -2,7 +2,7 @@
 // to System.Text.Json with Unity's rules: public and [SerializeField] fields, no properties).
 // A GameObject that has no prefab file is a blank placeholder; a file "<path>.prefab" (JSON) may give its root
 // components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}} (and of the arrays of
-// a component a root field holds: "mTableChips.mChipsSprite"); a file "<path>.spriteatlas" ({"spriteCount":N}) is a sprite atlas.
+// a component a root field holds: "mTableChips.mChipsSprite", or each component of an array: "mPlayers.mCards"); a file "<path>.spriteatlas" ({"spriteCount":N}) is a sprite atlas.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -114,6 +114,9 @@ namespace UnityEngine
                     var a = Array.CreateInstance(et, items.Count);
                     for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
                     f.SetValue(comp, a);
+                    // "field.array" of an array of components: each element's array
+                    if (sizes.EnumerateObject().Any(q => q.Name.StartsWith(prefix + f.Name + ".")))
+                        foreach (var x in items) if (x is Component element) Size(element, sizes, prefix + f.Name + ".");
                 }
                 else
                 {

@@ -53,6 +53,7 @@ namespace PointGame
 			if (result == MessageBoxResult.OK)
 			{
 				Network.SendDataToNetwork(JsonUtility.ToJson(new CS_CMD_ROOM_BACKLOBBY { cmd = (int)S2C_MSG_CMD.CMD_ROOM_BACKLOBBY }), false);
+				CoreEntry.ChangeState("CStateHome", false);
 			}
 		}
 

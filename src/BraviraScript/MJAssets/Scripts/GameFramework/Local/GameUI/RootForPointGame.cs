@@ -480,7 +480,7 @@ public partial class RootForPointGame : MonoBehaviour
     /// <param name="vTableInfo"></param>
     void InitRoomParam(int vTableInfo)
     {
-        mMaxTableNum = vTableInfo;
+        mMaxPlayer = vTableInfo;
 
         switch (vTableInfo)
         {
@@ -965,6 +965,7 @@ public partial class RootForPointGame : MonoBehaviour
             vEnterData.memberlist = vSitDown.body.memberlist;
             mIsSitDown = !IsSpectator();
             ProcessRoomEnter();
+            Test5MList();
         }
     }
 
@@ -1034,8 +1035,6 @@ public partial class RootForPointGame : MonoBehaviour
 
     int mMaxTableCapatily = 5;
 
-    int mMaxTableNum;
-
     /// <summary>
     /// 查牌时长（秒）
     /// </summary>
@@ -1067,7 +1066,7 @@ public partial class RootForPointGame : MonoBehaviour
 
     int GetMaxTablePostion(int vChair)
     {
-        return vChair < 0 || vChair >= mMaxPlayer ? 0 : vChair;
+        return vChair < 0 || vChair >= mMaxPlayer ? 0 : ConvertChairIdToBaseIndex(vChair);
     }
 
     void RefreshAddChipsButton(bool vShow)

@@ -387,7 +387,7 @@ public partial class RootForPointGame : MonoBehaviour
 
     void InitTableCapacity(int playerCount)
     {
-        mMaxTableNum = playerCount;
+        mMaxPlayer = playerCount;
         switch (playerCount)
         {
             case 1:

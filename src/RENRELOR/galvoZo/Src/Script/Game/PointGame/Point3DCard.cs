@@ -80,7 +80,7 @@ namespace PointGame
             _shownCount = Mathf.Max(_shownCount, end);
             if (show && isSelf)
             {
-                ShowCards(_values, _values.Length);
+                ShowCards(_values, end);
             }
         }
 
@@ -90,6 +90,10 @@ namespace PointGame
         internal void SetSelfCardValues(int[] values)
         {
             _values = values ?? new int[0];
+            if (_shownCount > 0)
+            {
+                ShowCards(_values, _shownCount);
+            }
         }
 
         internal void ResetToMid(int midIndex, Vector3 midPos, bool hasAnim)

@@ -1,0 +1,154 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using ClientProto;
+using Xunit;
+
+/// The Point game (issue 14), the domino table of game 5 on the 3D table: from the lobby into its room, the host's
+/// part (the game's scene with its root), then the table through the server stand-in.
+public class PointGameTests : ProgramTest
+{
+    RootForPointGame root;
+
+    void EnterTable(string roomId)
+    {
+        StartProgram();
+        LogIn();
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("5", roomId, -1);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        GameObject prefab = Resources.Load<GameObject>("Prefabs/PointGame/PointGameRoot");
+        // the scene's second (vertical) jackpot panel is hidden in the landscape table
+        prefab.transform.Find("mGame4BuyJackpot/mSyncAnotherBuyScript").gameObject.SetActive(false);
+        root = Object.Instantiate(prefab).GetComponent<RootForPointGame>();
+        // what the scene holds beside the arrays: the seats named by their number, the fourth domino's three marks
+        for (int p = 0; p < 7; p++) root.transform.Find($"mGame4PlayerArray{p}").name = $"PlayerInfo_{p} ({p})";
+        foreach (string poker in new[] { "mUIGame4PlayerPokerGame", "mUIGame4PlayerPokerWatch" })
+            for (int p = 0; p < 7; p++)
+                for (int i = 0; i < 3; i++) root.transform.Find($"PlayerInfo_{p} ({p})/{poker}/mOpenPokerArray3/{i}").GetComponent<Image>();
+        Frames(2);
+    }
+
+    T Get<T>(string path) => root.transform.Find(path).GetComponent<T>();
+
+    static void Click(GameObject page, string path) => page.transform.Find(path).GetComponent<Button>().onClick.Invoke();
+
+    static SC_CMD_ROOM_ENTER_body Room => LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+
+    static int MyChair => LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
+
+    /// Stands up through the back page (sub 10) and sits down again through a seat's take-coin page (cmd 29); the five
+    /// seats of a five-chair table are the scene's players 0, 1, 3, 4 and 6.
+    void StandUpAndSit(int seat, int chair)
+    {
+        Click(root.gameObject, "mBackButton");
+        Click(UIManager.GetCurTopPage(), "mStandupButton");
+        Assert.True(Until(() => MyChair < 0, 5f));
+        root.transform.Find($"PlayerInfo_{seat} ({seat})/mSitdownButton").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(UIManager.S_TAKE_COIN, UIManager.GetCurTopPageName());
+        Frames(1);
+        Click(UIManager.GetCurTopPage(), "mBuyBtn");
+        Assert.True(Until(() => MyChair == chair, 5f));
+    }
+
+    [Fact]
+    public void EnteringATableShowsItsRoomStakeAndSeatedPlayersOnThe3DTable()
+    {
+        EnterTable("522");
+        Assert.Equal(0, MyChair);
+        Assert.EndsWith(" 522", Get<Text>("mTypeText").text);
+        Assert.Equal("100", Get<Text>("mChipsText").text);
+        RoomMember me = Room.memberlist.Single(m => m.chair == 0);
+        Assert.Equal(me.name, Get<TextMesh>("m_3DController/m_PlayerInfoItems0/m_NameText").text);
+        Assert.Equal(StringUtils.FormatBalanceStr(me.jetton), Get<TextMesh>("m_3DController/m_PlayerInfoItems0/m_ChipText").text);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void SittingDownTakesTheChipsChosenOnTheTakeCoinPageAndStartsAHand()
+    {
+        EnterTable("532");
+        StandUpAndSit(3, 2);
+        Assert.Equal(1, Logged("{\"cmd\":29,\"body\":{\"chair\":2,\"roomid\":null,\"takeInJetton\":200000}}"));
+        Assert.Equal(200000, Room.memberlist.Single(m => m.chair == 2).jetton);
+        Assert.False(TopPageIs(UIManager.S_TAKE_COIN));
+        // the player's own seat is the bottom one
+        PointGame.UIPointPlayer self = Get<PointGame.UIPointPlayer>("PlayerInfo_0 (0)");
+        Assert.True(self.IsSelf);
+        Assert.Equal(2, self.ChairID);
+        Assert.Equal(200000, self.GetCoin());
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    bool TurnBarShown => root.transform.Find("mTurnBar").gameObject.activeSelf;
+
+    /// The dominoes the table last dealt the player (the root's record of sub 14).
+    int[] Dealt => ((DominoProto.SC_SUBS_SEND_HAND_CARD)typeof(RootForPointGame).GetField("mSendHandCard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(root))?.cardList;
+
+    /// The player's dominoes on the 3D table: the shown ones' models.
+    string[] ShownDominoes => Enumerable.Range(0, 4).Select(i => Get<MeshFilter>($"m_3DController/m_CardItems0/m_Cards{i}"))
+        .Where(m => m.gameObject.activeSelf).Select(m => m.mesh?.name).ToArray();
+
+    static string DominoModel(int domino)
+    {
+        int index = 0;
+        for (int i = 0; i < domino / 10; i++) index += 7 - i;
+        return "m_CardMesh" + (index + domino % 10 - domino / 10);
+    }
+
+    /// Checks, or calls, at the player's turn.
+    void CheckOrCall()
+    {
+        Assert.True(Until(() => TurnBarShown, 10f));
+        bool check = root.transform.Find("mTurnBar/mCheckButton").gameObject.activeSelf;
+        Click(root.gameObject, check ? "mTurnBar/mCheckButton" : "mTurnBar/mCallButton");
+        Assert.False(TurnBarShown);
+    }
+
+    [Fact]
+    public void ThreeDominoesAreDealtToThe3DTableThenTheFourthAfterTheFirstRoundOfBets()
+    {
+        EnterTable("542");
+        StandUpAndSit(1, 1);
+        Assert.True(Until(() => Dealt?.Length == 3, 10f));
+        Assert.Equal(Dealt.Select(DominoModel), ShownDominoes);
+        CheckOrCall();
+        Assert.True(Until(() => Dealt?.Length == 4, 10f));
+        Assert.Equal(Dealt.Select(DominoModel), ShownDominoes);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void AtTheSettlementTheWinnerTakesThePotAndTheTableChipsFollowTheWallet()
+    {
+        EnterTable("532");
+        long wallet = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        StandUpAndSit(3, 2);
+        while (Logged("====ProcessCompCardsRes") == 0)
+        {
+            Assert.True(Until(() => TurnBarShown || Logged("====ProcessCompCardsRes") > 0, 20f));
+            if (TurnBarShown) CheckOrCall();
+        }
+        PointGame.UIPointPlayer self = Get<PointGame.UIPointPlayer>("PlayerInfo_0 (0)");
+        long change = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - wallet;
+        Assert.NotEqual(0, change);
+        Assert.True(Until(() => self.GetCoin() == 200000 + change, 10f));
+        Assert.Equal(StringUtils.FormatBalanceStr(200000 + change), Get<TextMesh>("m_3DController/m_PlayerInfoItems0/m_ChipText").text);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void LeavingAsksFirstThenGoesBackToTheLobby()
+    {
+        EnterTable("522");
+        Click(root.gameObject, "mBackButton");
+        Click(UIManager.GetCurTopPage(), "mLeaveButton");
+        GameObject box = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
+        Assert.Equal(0, Logged("\"cmd\":32"));
+        Click(box, "mOkButton");
+        Assert.Equal(1, Logged("{\"cmd\":32}"));
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+}
