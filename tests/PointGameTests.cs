@@ -151,4 +151,16 @@ public class PointGameTests : ProgramTest
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
         Assert.Empty(EngineLoop.Errors);
     }
+
+    [Fact]
+    public void BuyingTheJackpotAtOneOfTheRoomsThreeValuesMarksIt()
+    {
+        EnterTable("522");
+        Click(root.gameObject, "mGame4BuyJackpot/m1000Button");
+        Assert.Equal(1, Logged("\"subcmd\":6,\"body\":{\"privatedata\":\"{\\u0022jackpotVal\\u0022:1000}\"}"));
+        Assert.True(Until(() => !root.transform.Find("mGame4BuyJackpot/m500CheckImg").gameObject.activeSelf, 5f));
+        Assert.True(root.transform.Find("mGame4BuyJackpot/m1000CheckImg").gameObject.activeSelf);
+        Assert.False(root.transform.Find("mGame4BuyJackpot/m2000CheckImg").gameObject.activeSelf);
+        Assert.Empty(EngineLoop.Errors);
+    }
 }

@@ -851,7 +851,7 @@ public partial class RootForPointGame : MonoBehaviour
     /// <summary>
     /// 本桌处理的游戏消息（DominoProto.SUB_CMD）
     /// </summary>
-    static readonly int[] HANDLED_SUBCMDS = { 1, 2, 3, 4, 5, 6, 7, 9, 10, 11, 12, 13, 14, 15, 16, 17 };
+    static readonly int[] HANDLED_SUBCMDS = { 1, 2, 3, 4, 5, 7, 9, 10, 11, 12, 13, 14, 15, 16, 17 };
 
     void Awake()
     {
@@ -934,9 +934,6 @@ public partial class RootForPointGame : MonoBehaviour
                 break;
             case DominoProto.SUB_CMD.SC_SUBS_PRE_SELECTION:
                 PreSelectionHandler(JsonUtility.FromJson<DominoProto.SC_SUBS_PRE_SELECTION>(data));
-                return;
-            case DominoProto.SUB_CMD.SC_SUBS_BUY_JACKPOT:
-                ShowCommonTipsUI(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_BUY_JACKPOT_TIPS_3));
                 return;
             case DominoProto.SUB_CMD.SC_SUBS_JACKPOT_WIN:
                 HandleSCSUBJACKPOTWIN(JsonUtility.FromJson<DominoProto.JackpotRes>(data));
