@@ -163,4 +163,16 @@ public class PointGameTests : ProgramTest
         Assert.False(root.transform.Find("mGame4BuyJackpot/m2000CheckImg").gameObject.activeSelf);
         Assert.Empty(EngineLoop.Errors);
     }
+
+    [Fact]
+    public void WithCoinsUnderTheRoomsMinimumASeatOnlyTellsSo()
+    {
+        EnterTable("522");
+        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(100);
+        root.transform.Find("PlayerInfo_1 (1)/mSitdownButton").GetComponent<Button>().onClick.Invoke();
+        Assert.False(TopPageIs(UIManager.S_TAKE_COIN));
+        Assert.Equal(0, Logged("\"cmd\":87"));
+        Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH)));
+        Assert.Empty(EngineLoop.Errors);
+    }
 }
