@@ -2,8 +2,8 @@
 // to System.Text.Json with Unity's rules: public and [SerializeField] fields, no properties).
 // A GameObject that has no prefab file is a blank placeholder; a file "<path>.prefab" (JSON) may give its root
 // components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}} (by field name, for the
-// components of the root and of its blank children; and of the arrays of a component a root field holds:
-// "mTableChips.mChipsSprite"); a file "<path>.spriteatlas" ({"spriteCount":N}) is a sprite atlas.
+// components of the root and of its blank children; and of the arrays of a component a root field holds, or of each
+// component of a sized array: "mTableChips.mChipsSprite"); a file "<path>.spriteatlas" ({"spriteCount":N}) is a sprite atlas.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -106,25 +106,29 @@ namespace UnityEngine
             {
                 if (f.GetValue(comp) is Component inner && sizes.EnumerateObject().Any(p => p.Name.StartsWith(prefix + f.Name + ".")))
                     Size(inner, sizes, prefix + f.Name + ".");
-                if (!sizes.TryGetProperty(prefix + f.Name, out var n) || f.GetValue(comp) is ICollection filled && filled.Count == n.GetInt32()) continue;
+                if (!sizes.TryGetProperty(prefix + f.Name, out var n)) continue;
                 var ft = f.FieldType;
                 var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments().FirstOrDefault();
                 if (et == null) continue;
-                var items = Enumerable.Range(0, n.GetInt32()).Select(i => Placeholders.Blank(et, comp.gameObject, f.Name + i)).ToList();
-                if (ft.IsArray)
+                if (!(f.GetValue(comp) is ICollection filled && filled.Count == n.GetInt32()))
                 {
-                    var a = Array.CreateInstance(et, items.Count);
-                    for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
-                    f.SetValue(comp, a);
-                    // "field.array" also names an array of each component that the sized array holds
-                    foreach (var x in items) if (x is Component held && sizes.EnumerateObject().Any(p => p.Name.StartsWith(prefix + f.Name + "."))) Size(held, sizes, prefix + f.Name + ".");
+                    var items = Enumerable.Range(0, n.GetInt32()).Select(i => Placeholders.Blank(et, comp.gameObject, f.Name + i)).ToList();
+                    if (ft.IsArray)
+                    {
+                        var a = Array.CreateInstance(et, items.Count);
+                        for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i);
+                        f.SetValue(comp, a);
+                    }
+                    else
+                    {
+                        var l = (IList)Activator.CreateInstance(ft);
+                        foreach (var x in items) l.Add(x);
+                        f.SetValue(comp, l);
+                    }
                 }
-                else
-                {
-                    var l = (IList)Activator.CreateInstance(ft);
-                    foreach (var x in items) l.Add(x);
-                    f.SetValue(comp, l);
-                }
+                // "field.array" also names an array of each component that the sized array holds
+                if (sizes.EnumerateObject().Any(p => p.Name.StartsWith(prefix + f.Name + ".")))
+                    foreach (var x in (IEnumerable)f.GetValue(comp)) if (x is Component held) Size(held, sizes, prefix + f.Name + ".");
             }
         }
 
