@@ -369,3 +369,91 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Assert.Empty(EngineLoop.Errors);
     }
 }
+
+/// Game 25 has no network: its root is put on a GameObject (the host's part) and its reels and rule page driven.
+public class Game25Tests : ProgramTest
+{
+    UIGame25Root Enter()
+    {
+        StartProgram();
+        LogIn();
+        var root = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Game25/UIGame25Root")).GetComponent<UIGame25Root>();
+        Frames(2);
+        return root;
+    }
+
+    /// The icons a reel shows, top to bottom.
+    static List<string> Shown(UIGame25ScrollItem reel)
+    {
+        var items = (Transform[])typeof(UIGame25ScrollItem).GetField("item", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reel);
+        return items.OrderByDescending(t => t.localPosition.y).Select(t => t.Find("Image").GetComponent<Image>().sprite.name).ToList();
+    }
+
+    /// The given symbols, in order, among the icons the reel shows.
+    static void AssertShows(int[] symbols, UIGame25ScrollItem reel)
+    {
+        List<string> shown = Shown(reel);
+        int at = 0;
+        foreach (string icon in shown) if (at < symbols.Length && icon == "m_BothScrollIcon" + symbols[at]) at++;
+        Assert.True(at == symbols.Length, string.Join(",", symbols) + " in " + string.Join(" ", shown));
+    }
+
+    static readonly int[][] Given = { new[] { 1, 2, 3 }, new[] { 4, 5, 6 }, new[] { 7, 0, 1 } };
+
+    [Fact]
+    public void TheReelsSpinAndStopOnTheGivenSymbols()
+    {
+        UIGame25Root root = Enter();
+        var reels = root.GetComponentsInChildren<UIGame25ScrollItem>();
+        Assert.Equal(3, reels.Length);
+        root.Spin(Given);
+        Assert.True(root.IsScrolling);
+        Wait(2f);
+        Assert.True(root.IsScrolling);
+        Assert.True(Until(() => !root.IsScrolling, 20f));
+        for (int i = 0; i < reels.Length; i++) AssertShows(Given[i], reels[i]);
+        Wait(1f);   // the reels' last bounce moves no icon
+        for (int i = 0; i < reels.Length; i++) AssertShows(Given[i], reels[i]);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ASkipStopsTheRollingReelsAtOnceOnTheGivenSymbols()
+    {
+        UIGame25Root root = Enter();
+        var reels = root.GetComponentsInChildren<UIGame25ScrollItem>();
+        root.Spin(Given);
+        Wait(1.5f);
+        root.Skip();
+        Assert.True(Until(() => !root.IsScrolling, 2f));
+        Assert.False(reels[2].GetLoopFinishState());   // short of its last turns
+        for (int i = 0; i < reels.Length; i++) AssertShows(Given[i], reels[i]);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheRuleShowsEachSymbolsOddsOnTwoPages()
+    {
+        UIGame25Root root = Enter();
+        var odds = Enumerable.Range(1, 8).Select(t => new NostrumProto.GameOddsUnit { type = t, odds = t * 10 }).ToArray();
+        root.SetOdds(odds);
+        root.OpenRule();
+        Assert.True(TopPageIs(UIManager.S_GAME25_RULE));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Frames(2);
+        Assert.Equal("m_BothScrollIcon2", page.Find("imgAll2").GetComponent<Image>().sprite.name);
+        Assert.Equal("30", page.Find("imgAll2/TextCoin").GetComponent<Text>().text);
+        Assert.Equal("80", page.Find("imgAllS7/TextCoin").GetComponent<Text>().text);
+        Assert.Equal("1/2", page.Find("pageTxt").GetComponent<Text>().text);
+        page.Find("nextBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("2/2", page.Find("pageTxt").GetComponent<Text>().text);
+        Assert.False(page.Find("page1").gameObject.activeSelf);
+        Assert.True(page.Find("page2").gameObject.activeSelf);
+        page.Find("nextBtn").GetComponent<Button>().onClick.Invoke();   // no page after the last
+        Assert.Equal("2/2", page.Find("pageTxtS").GetComponent<Text>().text);
+        page.Find("previousBtnS").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("1/2", page.Find("pageTxt").GetComponent<Text>().text);
+        Assert.True(page.Find("page1S").gameObject.activeSelf);
+        Assert.False(page.Find("page2S").gameObject.activeSelf);
+    }
+}

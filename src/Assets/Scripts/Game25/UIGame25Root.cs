@@ -18,6 +18,9 @@ public class UIGame25Root : MonoBehaviour
     [SerializeField] private UIGame25ScrollItem[] m_ScrollItems;
     [SerializeField] private float m_ReelDelay = 0.3f;
     [SerializeField] private float m_StopCheckInterval = 0.1f;
+    [SerializeField] private float m_SkipStopTime = 1.5f;
+    // a reel's three last turns, that bring its symbols into place
+    [SerializeField] private float m_LandTime = 0.3f;
 
     private int _logicSeq;
     private bool _scrolling;
@@ -97,23 +100,36 @@ public class UIGame25Root : MonoBehaviour
             int turns = item.PauseTweens();
             item.InstantChildtween(false, turns + 1);
         }
+        // a skipped reel stops short of its last turns: it lands within the skip's time
+        StopAllCoroutines();
+        StartCoroutine(WaitSkipped());
+    }
+
+    private IEnumerator WaitSkipped()
+    {
+        yield return new WaitForSeconds(m_SkipStopTime);
+        _scrolling = false;
     }
 
     private IEnumerator WaitStop()
     {
+        // a reel is in its last turns, then lands on its symbols (its turns counted anew)
+        bool[] lastTurns = new bool[m_ScrollItems.Length];
         bool finished = false;
         while (!finished)
         {
             yield return new WaitForSeconds(m_StopCheckInterval);
             finished = true;
-            foreach (UIGame25ScrollItem item in m_ScrollItems)
+            for (int i = 0; i < m_ScrollItems.Length; i++)
             {
-                if (!item.GetLoopFinishState())
+                lastTurns[i] |= m_ScrollItems[i].GetLoopFinishState();
+                if (!lastTurns[i] || m_ScrollItems[i].GetLoopFinishState())
                 {
                     finished = false;
                 }
             }
         }
+        yield return new WaitForSeconds(m_LandTime);
         _scrolling = false;
     }
 
