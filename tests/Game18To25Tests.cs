@@ -37,7 +37,7 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         base.Dispose();
     }
 
-    /// What the scene's prefab gives below the root (a prefab file sizes the root's own arrays only):
+    /// What the scene's prefab gives below the root where a prefab file cannot (elements of plain classes with lists):
     /// n elements in the array or list `field` of the component at `path`.
     protected void Give(string path, string field, int n)
     {
@@ -235,14 +235,7 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
 
 public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
 {
-    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root", () =>
-    {
-        Give("m_ScrollWhirlScp", "m_Scroll", 3);
-        Give("m_ScrollWhirlScp", "m_ScrollV", 3);
-        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollTarget", 3);
-        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollImg", 9);
-        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollImgV", 9);
-    }).GetComponent<Game20.UIGame20Root>();
+    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root").GetComponent<Game20.UIGame20Root>();
     Game20.UIGame20ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game20.UIGame20ScrollWhirlScp>();
     long Balance => go.transform.Find("m_PlayerInfoScp").GetComponent<Game20.UIGame20PlayerInfo>().Balance;
 
@@ -300,10 +293,33 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
         root._SendRefreshBalance();
         Assert.Equal(Next(p => p.enMT == 18)._t_S_RefreshBalance.allPacketJetton, Balance);
     }
+
+    [Fact]
+    public void AGoldDragonWinShowsItsOddsAndPays()
+    {
+        Game20.UIGame20Root root = Enter();
+        var odds = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).gameOddsList;
+        SuperDragonDeluxeProto.SC_SUBS_GAME_START spin = null;
+        for (int i = 0; i < 20 && (spin == null || spin.winType < 5); i++)   // a gold dragon among three in the middle row: about one spin in three
+        {
+            root.CanDoStart();
+            spin = Next(p => p.enMT == 1)._t_S_Start;
+            Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        }
+        Assert.InRange(spin.winType, 5, 6);
+        Assert.Contains(4, spin.iLineBolck[1].Symbol);
+        Assert.Equal(odds[spin.winType - 1].odds * spin.iBet / 10, spin.iTotalWinScore);
+        string shown = go.transform.Find("m_GameTextScp/m_FreeGameAddText").GetComponent<Text>().text;
+        Assert.Contains("Odds : " + odds[spin.winType - 1].odds, shown);
+        if (spin.winType == 5) Assert.Contains("WinType: Gold", shown);
+        Assert.Equal(spin.curJetton, Balance);
+        Assert.Empty(EngineLoop.Errors);
+    }
 }
 
 public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
 {
+    // (the level images are plain classes whose lists a prefab file does not fill)
     Game21.UIGame21Root Enter() => Enter("21", "UIGame21Root", () =>
     {
         Give("m_UIScp", "m_ImageForLevel", 5);
