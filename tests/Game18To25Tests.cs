@@ -94,6 +94,7 @@ public class Game18Tests : SlotTest<fl>
         Assert.Equal(spin.nv.iLineBolck[4].Symbol, reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
         Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
         Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        Assert.True(Until(() => Coin == spin.nv.curJetton, 5f), Coin + " " + spin.nv.curJetton);   // the account's coins follow (asset change, cmd 5)
         Assert.Empty(EngineLoop.Errors);
     }
     static CashCoveProto.TableInfo Table() => JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
@@ -145,6 +146,38 @@ public class Game18Tests : SlotTest<fl>
         UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Next(p => p.nc == 8).ot.result);
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+
+    [Fact]
+    public void AWatcherSeesThePlayersSpinOnItsOwnReels()
+    {
+        var other = new System.Net.WebSockets.ClientWebSocket();
+        other.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), System.Threading.CancellationToken.None).Wait();
+        void Send(string json) => other.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, System.Threading.CancellationToken.None).Wait();
+        try
+        {
+            Send("{\"cmd\":2,\"body\":{\"account\":\"g18player\",\"password\":\"654321\"}}");
+            Send("{\"cmd\":1,\"body\":{\"account\":\"g18player\",\"password\":\"654321\",\"version\":218}}");
+            Send("{\"cmd\":92,\"body\":{\"name\":\"g18player\"}}");
+            Send("{\"cmd\":210,\"body\":{\"gameid\":\"18\",\"roomid\":\"1801\",\"takeCoin\":-1}}");
+            System.Threading.Thread.Sleep(300);
+            Game18.UIGame18Root root = Enter();
+            Assert.Equal("g18player", LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().memberlist[0].name);
+            long coin = Coin;
+            Send("{\"cmd\":31,\"gameid\":\"18\",\"subcmd\":1,\"body\":{\"privatedata\":\"{\\\"iBet\\\":10}\"}}");
+            fl spin = Next(p => p.nc == 1);
+            var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
+            Assert.Equal(spin.nv.iLineBolck[7].Symbol, reels.GetSymbol(spin.nv.iLineBolck[7].posX, spin.nv.iLineBolck[7].posY));
+            Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
+            Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+            Assert.Equal(coin, Coin);   // the watcher's own coins stay
+        }
+        finally
+        {
+            Send("{\"cmd\":32}");
+            System.Threading.Thread.Sleep(200);
+            other.Abort();
+        }
     }
 }
 

@@ -234,7 +234,7 @@ public static class LobbyArea
             : room == null ? "The room does not exist"
             : p.Coin < room.MinCoin ? "Not enough coins for this room" : null;
         bool isReconnect = reason == null && p.RoomId == room.RoomId;
-        if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && room.GameId != "6") reason = "The room is full"; // the seven-poker machine takes watchers
+        if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && !new[] { "6", "18", "19", "20", "21" }.Contains(room.GameId)) reason = "The room is full"; // the seven-poker and slot machines take watchers
         if (reason != null)
         {
             s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason, body = new { gameid = p?.RoomId != null ? p.RoomGameId : gameid } });

@@ -32,6 +32,14 @@ public static class SlotsArea
         return m;
     }
 
+    // The machine of the room's player (a watcher sees the player's).
+    static Machine Played(Session s, string room, string id)
+    {
+        Player p = Accounts.Values.FirstOrDefault(a => a.RoomGameId == id && a.RoomId == room && a.Seat >= 0) ?? s.Player;
+        if (!machines.TryGetValue((p, id), out Machine m)) machines[(p, id)] = m = new Machine();
+        return m;
+    }
+
     public static void Register()
     {
         Register18();
@@ -114,7 +122,7 @@ public static class SlotsArea
         const string id = "18";
         RoomPrivates[id] = (s, room) =>
         {
-            Machine m = Get(s, id);
+            Machine m = Played(s, room, id);
             return Json(new
             {
                 logicSeq = m.Seq, roomType = 1, betCnt = m.Bet, betArry, curTimestamp = Now, curJetton = s.Player.Coin, gameUniqueId = m.Periode,
@@ -194,7 +202,7 @@ public static class SlotsArea
         int[] odds = id == "19" ? odds19 : odds20;
         RoomPrivates[id] = (s, room) =>
         {
-            Machine m = Get(s, id);
+            Machine m = Played(s, room, id);
             return Json(new
             {
                 logicSeq = m.Seq, roomType = 1, betCnt = m.Bet, betArry, curTimestamp = Now, gameUniqueId = m.Periode,
@@ -257,7 +265,7 @@ public static class SlotsArea
         const string id = "21";
         RoomPrivates[id] = (s, room) =>
         {
-            Machine m = Get(s, id);
+            Machine m = Played(s, room, id);
             return Json(new
             {
                 logicSeq = m.Seq, roomType = 1, betCnt = m.Bet, betArry,
