@@ -37,7 +37,7 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         base.Dispose();
     }
 
-    /// What the scene's prefab gives below the root (a prefab file sizes the root's own arrays only):
+    /// What the scene's prefab gives below the root where a prefab file cannot (elements of plain classes with lists):
     /// n elements in the array or list `field` of the component at `path`.
     protected void Give(string path, string field, int n)
     {
@@ -94,6 +94,7 @@ public class Game18Tests : SlotTest<fl>
         Assert.Equal(spin.nv.iLineBolck[4].Symbol, reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
         Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
         Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        Assert.True(Until(() => Coin == spin.nv.curJetton, 5f), Coin + " " + spin.nv.curJetton);   // the account's coins follow (asset change, cmd 5)
         Assert.Empty(EngineLoop.Errors);
     }
     static CashCoveProto.TableInfo Table() => JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
@@ -145,6 +146,38 @@ public class Game18Tests : SlotTest<fl>
         UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Next(p => p.nc == 8).ot.result);
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+
+    [Fact]
+    public void AWatcherSeesThePlayersSpinOnItsOwnReels()
+    {
+        var other = new System.Net.WebSockets.ClientWebSocket();
+        other.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), System.Threading.CancellationToken.None).Wait();
+        void Send(string json) => other.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, System.Threading.CancellationToken.None).Wait();
+        try
+        {
+            Send("{\"cmd\":2,\"body\":{\"account\":\"g18player\",\"password\":\"654321\"}}");
+            Send("{\"cmd\":1,\"body\":{\"account\":\"g18player\",\"password\":\"654321\",\"version\":218}}");
+            Send("{\"cmd\":92,\"body\":{\"name\":\"g18player\"}}");
+            Send("{\"cmd\":210,\"body\":{\"gameid\":\"18\",\"roomid\":\"1801\",\"takeCoin\":-1}}");
+            System.Threading.Thread.Sleep(300);
+            Game18.UIGame18Root root = Enter();
+            Assert.Equal("g18player", LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().memberlist[0].name);
+            long coin = Coin;
+            Send("{\"cmd\":31,\"gameid\":\"18\",\"subcmd\":1,\"body\":{\"privatedata\":\"{\\\"iBet\\\":10}\"}}");
+            fl spin = Next(p => p.nc == 1);
+            var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
+            Assert.Equal(spin.nv.iLineBolck[7].Symbol, reels.GetSymbol(spin.nv.iLineBolck[7].posX, spin.nv.iLineBolck[7].posY));
+            Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
+            Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+            Assert.Equal(coin, Coin);   // the watcher's own coins stay
+        }
+        finally
+        {
+            Send("{\"cmd\":32}");
+            System.Threading.Thread.Sleep(200);
+            other.Abort();
+        }
     }
 }
 
@@ -235,14 +268,7 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
 
 public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
 {
-    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root", () =>
-    {
-        Give("m_ScrollWhirlScp", "m_Scroll", 3);
-        Give("m_ScrollWhirlScp", "m_ScrollV", 3);
-        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollTarget", 3);
-        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollImg", 9);
-        Give("m_ScrollWhirlScp/m_NewAniForScroll", "m_ScrollImgV", 9);
-    }).GetComponent<Game20.UIGame20Root>();
+    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root").GetComponent<Game20.UIGame20Root>();
     Game20.UIGame20ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game20.UIGame20ScrollWhirlScp>();
     long Balance => go.transform.Find("m_PlayerInfoScp").GetComponent<Game20.UIGame20PlayerInfo>().Balance;
 
@@ -300,10 +326,33 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
         root._SendRefreshBalance();
         Assert.Equal(Next(p => p.enMT == 18)._t_S_RefreshBalance.allPacketJetton, Balance);
     }
+
+    [Fact]
+    public void AGoldDragonWinShowsItsOddsAndPays()
+    {
+        Game20.UIGame20Root root = Enter();
+        var odds = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).gameOddsList;
+        SuperDragonDeluxeProto.SC_SUBS_GAME_START spin = null;
+        for (int i = 0; i < 20 && (spin == null || spin.winType < 5); i++)   // a gold dragon among three in the middle row: about one spin in three
+        {
+            root.CanDoStart();
+            spin = Next(p => p.enMT == 1)._t_S_Start;
+            Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        }
+        Assert.InRange(spin.winType, 5, 6);
+        Assert.Contains(4, spin.iLineBolck[1].Symbol);
+        Assert.Equal(odds[spin.winType - 1].odds * spin.iBet / 10, spin.iTotalWinScore);
+        string shown = go.transform.Find("m_GameTextScp/m_FreeGameAddText").GetComponent<Text>().text;
+        Assert.Contains("Odds : " + odds[spin.winType - 1].odds, shown);
+        if (spin.winType == 5) Assert.Contains("WinType: Gold", shown);
+        Assert.Equal(spin.curJetton, Balance);
+        Assert.Empty(EngineLoop.Errors);
+    }
 }
 
 public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
 {
+    // (the level images are plain classes whose lists a prefab file does not fill)
     Game21.UIGame21Root Enter() => Enter("21", "UIGame21Root", () =>
     {
         Give("m_UIScp", "m_ImageForLevel", 5);
@@ -367,5 +416,93 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
         Assert.Equal(spin.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton);
         Assert.Empty(EngineLoop.Errors);
+    }
+}
+
+/// Game 25 has no network: its root is put on a GameObject (the host's part) and its reels and rule page driven.
+public class Game25Tests : ProgramTest
+{
+    UIGame25Root Enter()
+    {
+        StartProgram();
+        LogIn();
+        var root = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Game25/UIGame25Root")).GetComponent<UIGame25Root>();
+        Frames(2);
+        return root;
+    }
+
+    /// The icons a reel shows, top to bottom.
+    static List<string> Shown(UIGame25ScrollItem reel)
+    {
+        var items = (Transform[])typeof(UIGame25ScrollItem).GetField("item", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(reel);
+        return items.OrderByDescending(t => t.localPosition.y).Select(t => t.Find("Image").GetComponent<Image>().sprite.name).ToList();
+    }
+
+    /// The given symbols, in order, among the icons the reel shows.
+    static void AssertShows(int[] symbols, UIGame25ScrollItem reel)
+    {
+        List<string> shown = Shown(reel);
+        int at = 0;
+        foreach (string icon in shown) if (at < symbols.Length && icon == "m_BothScrollIcon" + symbols[at]) at++;
+        Assert.True(at == symbols.Length, string.Join(",", symbols) + " in " + string.Join(" ", shown));
+    }
+
+    static readonly int[][] Given = { new[] { 1, 2, 3 }, new[] { 4, 5, 6 }, new[] { 7, 0, 1 } };
+
+    [Fact]
+    public void TheReelsSpinAndStopOnTheGivenSymbols()
+    {
+        UIGame25Root root = Enter();
+        var reels = root.GetComponentsInChildren<UIGame25ScrollItem>();
+        Assert.Equal(3, reels.Length);
+        root.Spin(Given);
+        Assert.True(root.IsScrolling);
+        Wait(2f);
+        Assert.True(root.IsScrolling);
+        Assert.True(Until(() => !root.IsScrolling, 20f));
+        for (int i = 0; i < reels.Length; i++) AssertShows(Given[i], reels[i]);
+        Wait(1f);   // the reels' last bounce moves no icon
+        for (int i = 0; i < reels.Length; i++) AssertShows(Given[i], reels[i]);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ASkipStopsTheRollingReelsAtOnceOnTheGivenSymbols()
+    {
+        UIGame25Root root = Enter();
+        var reels = root.GetComponentsInChildren<UIGame25ScrollItem>();
+        root.Spin(Given);
+        Wait(1.5f);
+        root.Skip();
+        Assert.True(Until(() => !root.IsScrolling, 2f));
+        Assert.False(reels[2].GetLoopFinishState());   // short of its last turns
+        for (int i = 0; i < reels.Length; i++) AssertShows(Given[i], reels[i]);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheRuleShowsEachSymbolsOddsOnTwoPages()
+    {
+        UIGame25Root root = Enter();
+        var odds = Enumerable.Range(1, 8).Select(t => new NostrumProto.GameOddsUnit { type = t, odds = t * 10 }).ToArray();
+        root.SetOdds(odds);
+        root.OpenRule();
+        Assert.True(TopPageIs(UIManager.S_GAME25_RULE));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Frames(2);
+        Assert.Equal("m_BothScrollIcon2", page.Find("imgAll2").GetComponent<Image>().sprite.name);
+        Assert.Equal("30", page.Find("imgAll2/TextCoin").GetComponent<Text>().text);
+        Assert.Equal("80", page.Find("imgAllS7/TextCoin").GetComponent<Text>().text);
+        Assert.Equal("1/2", page.Find("pageTxt").GetComponent<Text>().text);
+        page.Find("nextBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("2/2", page.Find("pageTxt").GetComponent<Text>().text);
+        Assert.False(page.Find("page1").gameObject.activeSelf);
+        Assert.True(page.Find("page2").gameObject.activeSelf);
+        page.Find("nextBtn").GetComponent<Button>().onClick.Invoke();   // no page after the last
+        Assert.Equal("2/2", page.Find("pageTxtS").GetComponent<Text>().text);
+        page.Find("previousBtnS").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal("1/2", page.Find("pageTxt").GetComponent<Text>().text);
+        Assert.True(page.Find("page1S").gameObject.activeSelf);
+        Assert.False(page.Find("page2S").gameObject.activeSelf);
     }
 }
