@@ -28,9 +28,10 @@ public class StartTests : ProgramTest
 
     int failedConnects;
 
+    // the login state tries once more on its own; only the tries made from a game or the lobby count
     void CountFailedConnect(string error)
     {
-        if (!string.IsNullOrEmpty(error)) failedConnects++;
+        if (!string.IsNullOrEmpty(error) && CoreEntry.GetCurStateName() != "CStateLogin") failedConnects++;
     }
 
     public override void Dispose()
