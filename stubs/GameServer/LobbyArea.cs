@@ -36,7 +36,7 @@ public static class LobbyArea
                 {
                     int type = slotGames.Contains(gameid) || gameid == "7" ? k : k + 2;
                     int max = slotGames.Contains(gameid) || gameid == "6" ? 1 : gameid == "14" ? 4
-                        : new[] { "7", "12", "13", "30", "40" }.Contains(gameid) ? 50 : n == 1 ? 5 : 9;
+                        : new[] { "7", "12", "13", "30", "40" }.Contains(gameid) ? 50 : n == 1 ? 5 : gameid == "5" ? 7 : 9;
                     Rooms.Add(new Room { GameId = gameid, RoomId = (int.Parse(gameid) * 100 + type * 10 + n + 1).ToString(), Type = type, MaxMember = max, Stake = 100 * (long)Math.Pow(10, k), IsFast = n == 2 });
                 }
 

@@ -1,5 +1,6 @@
-// Stand-in for Unity's Transform and RectTransform: parent and children, names and Find(path), local and world
-// position, rotation and scale. Every object's transform is a RectTransform, as on a UI canvas.
+// Stand-in for Unity's Transform and RectTransform: parent and children, names, Find(path) and GetChild (a placeholder
+// answers both with blank children), local and world position, rotation and scale. Every object's transform is a
+// RectTransform, as on a UI canvas.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -83,7 +84,12 @@ namespace UnityEngine
         public Transform parent { get => parentField; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parentField != null) t = t.parentField; return t; } }
         public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
+        // a placeholder answers past its children with blank ones, as its prefab would have held them
+        public Transform GetChild(int index)
+        {
+            while (index >= children.Count && gameObject.placeholder) Placeholders.Child(gameObject, "Child" + children.Count);
+            return children[index];
+        }
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentField) if (t == p) return true; return false; }
 

@@ -271,7 +271,7 @@ namespace Game5
 					take_coin_page.InitTakeCoinPage(nCheckInMoney, fix_room_data.minGold, fix_room_data.maxGold, enter_body.gameid, mRoomID, 1, mChairID, true);
 				}
 			}
-			if(int.TryParse(gameObject.name.Split(' ')[1].Replace("(",string.Empty).Replace(")",string.Empty), out UIGame5Root.GetInstance().mCurSitNum))
+			if(int.TryParse(gameObject.name.Substring(gameObject.name.LastIndexOf(' ') + 1).Replace("(",string.Empty).Replace(")",string.Empty), out UIGame5Root.GetInstance().mCurSitNum))
 			{
 				print("cur Click is " + UIGame5Root.GetInstance().mCurSitNum);
 			}
