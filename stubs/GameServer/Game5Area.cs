@@ -205,7 +205,7 @@ public static class Game5Area
         t.Token++;
         long call = t.RoundBet - h.RoundBet;
         if (state == 3 && call > 0) state = 8;
-        long amount = state switch { 4 => call, 5 or 6 => Math.Max(jetton, call), 7 => h.Chips, _ => 0 };
+        long amount = state switch { 4 => call, 5 or 6 => Math.Max(jetton, call + t.Stake), 7 => h.Chips, _ => 0 };
         if (state == 8) h.Folded = true;
         bool raised = amount > call;
         Put(t, h, amount);
@@ -243,6 +243,7 @@ public static class Game5Area
         {
             CharId = h.Chair,
             playerid = h.PlayerId,
+            holeCards = h.Cards.ToArray(),
             cardList = h.Cards.ToArray(),
             cardType = h == winner ? Rng.Next(1, 5) : 0,
             winJetton = h == winner ? t.Pot : 0,

@@ -515,7 +515,7 @@ public partial class UIGame5Root : MonoBehaviour
 
 	private void CheckHidePKGoAfterTableChanged(int delay)
 	{
-		if (pkCoroutine != null)
+		if (pkCoroutine != null && delay <= 0)
 		{
 			StopCoroutine(pkCoroutine);
 			pkCoroutine = null;
@@ -655,6 +655,7 @@ public partial class UIGame5Root : MonoBehaviour
 					player.SetIsPlaying(true);
 					player.SetPlayerCoinInfo(msg.chairStatusList[i].totalJetton);
 					player.GameStart();
+					player.IsPlayerFold = false;
 				}
 			}
 		}
@@ -681,12 +682,9 @@ public partial class UIGame5Root : MonoBehaviour
 			}
 			if (i == myChair)
 			{
-				player.PlayerShowCards(msg.cardList, !msg.isFirstTurn);
+				player.PlayerShowCards(msg.cardList, false);
 			}
-			else
-			{
-				player.SendCard(0f, msg.isFirstTurn ? 0 : 3);
-			}
+			player.SendCard(0f, msg.isFirstTurn ? 3 : 4);
 		}
 	}
 
