@@ -79,12 +79,96 @@ public class Game5Tests : ProgramTest
         Assert.True(root.IsAlreadyHaveSeat(LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId()));
     }
 
+    UIGame5Player Bot() => System.Array.Find(F<UIGame5Player[]>(root, "mGame4PlayerArray"), p => p.GetUserID() == "bot0");
+    System.Collections.Generic.List<int> MyDominoes() => F<System.Collections.Generic.List<int>>(Poker(Seat(0)), "mCurHandCard");
+
     [Fact]
     public void ThreeDominoesAreDealtFaceUpToThePlayerAndAsBacksToTheOthers()
     {
         EnterTable("523");
         SitDown(2);
-        Assert.True(Until(() => F<System.Collections.Generic.List<int>>(Poker(Seat(0)), "mCurHandCard").Count == 3, 30f));
+        Assert.True(Until(() => MyDominoes().Count == 3, 30f));
+        Assert.All(MyDominoes(), d => Assert.InRange(d % 10, d / 10, 6));
+        Assert.Equal(3, new System.Collections.Generic.HashSet<int>(MyDominoes()).Count);
+        Image[] faces = F<Image[]>(Poker(Seat(0)), "mOpenPokerArray");
+        Assert.Equal(MyDominoes()[0] / 10 > 0, faces[0].transform.Find("PokerUp").GetComponent<Image>().enabled);
+        Wait(1f);
+        Assert.True(F<Image[]>(WatchPoker(Bot()), "mUnOpenPokerArray")[2].gameObject.activeSelf);
         Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void OnItsTurnThePlayerChecksThenRaisesAndTheChipsGoToThePot()
+    {
+        EnterTable("531");
+        SitDown(2);
+        Assert.True(Until(MyTurn, 30f));   // the seat after the dealer's (the computer player's) speaks first
+        Assert.True(F<Button>(TurnBar, "mCheckButton").gameObject.activeSelf);
+        Assert.False(F<Button>(TurnBar, "mCallButton").gameObject.activeSelf);
+        F<Button>(TurnBar, "mCheckButton").onClick.Invoke();
+        Assert.Equal(1, Logged("betState\\u0022:3"));
+        Assert.False(MyTurn());
+        Assert.True(Until(() => MyDominoes().Count == 4 && MyTurn(), 30f));   // the fourth domino, the second round
+        F<Button>(TurnBar, "mRaiseButton").onClick.Invoke();
+        Assert.Equal(1, Logged("betState\\u0022:6"));
+        Assert.True(Until(() => F<Text>(root, "mTableJackPotText").text == "4,000", 30f));   // the antes, the raise and the call
+    }
+
+    [Fact]
+    public void AtTheResultTheWinnerIsShownAndTheBalancesAreUpdated()
+    {
+        EnterTable("532");
+        long start = Me.coin;
+        SitDown(2);
+        Assert.True(Until(() =>
+        {
+            if (MyTurn()) F<Button>(TurnBar, "mCheckButton").onClick.Invoke();
+            return F<GameObject>(root, "mTablePKGo").activeSelf;
+        }, 60f));
+        string winner = F<Text>(root, "mTablePKWinnerName").text;
+        Assert.Contains(winner, new[] { Me.name, "Bot 0" });
+        // the antes of 1000 each paid to the winner
+        Assert.True(Until(() => Me.coin == (winner == Me.name ? start + 1000 : start - 1000), 10f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ThePlayerSqueezesTheFourthDominoOpenAndItsPointsShow()
+    {
+        EnterTable("533");
+        SitDown(2);
+        Assert.True(Until(MyTurn, 30f));
+        F<Button>(TurnBar, "mCheckButton").onClick.Invoke();
+        GameObject big = F<GameObject>(Poker(Seat(0)), "mBigCardGo");
+        Assert.True(Until(() => big.activeSelf, 30f));   // the fourth domino comes to be squeezed
+        Button squeeze = big.GetComponent<Button>();
+        squeeze.onClick.Invoke();
+        Wait(0.5f);
+        squeeze.onClick.Invoke();   // a double click opens it
+        Assert.Equal(1, Logged("\"subcmd\":16"));
+        var cards = F<System.Collections.Generic.List<int>>(Poker(Seat(0)), "mHandCardFromServer");
+        Text points = F<Text[]>(Poker(Seat(0)), "mCardPointText")[1];
+        // the answer shows the four: the points of the last two
+        Assert.True(Until(() => cards.Count == 4 && points.text == ((cards[2] / 10 + cards[2] % 10 + cards[3] / 10 + cards[3] % 10) % 10).ToString(), 10f));
+        Assert.True(points.transform.parent.gameObject.activeSelf);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ASeatedPlayerBuysTheJackpotAndTheValueIsMarked()
+    {
+        EnterTable("541");
+        SitDown(2);
+        Button jackpot = F<Button>(root, "mJackpotButton");
+        Assert.True(jackpot.gameObject.activeSelf);
+        UIGame5BuyJackpot buy = F<UIGame5BuyJackpot>(root, "mGame4BuyJackpot");
+        buy.gameObject.SetActive(false);   // as the prefab holds it
+        jackpot.onClick.Invoke();
+        Assert.True(buy.gameObject.activeSelf);
+        Assert.Equal("20,000", F<Text[]>(buy, "mBuyTexts")[1].text);   // the room's stake 10000, twice
+        F<Button[]>(buy, "mBuyButtons")[1].onClick.Invoke();
+        Assert.True(Until(() => F<GameObject[]>(buy, "mCheckImages")[1].activeSelf, 10f));
+        Assert.False(F<GameObject[]>(buy, "mCheckImages")[0].activeSelf);
+        Assert.Equal(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_1), 20000), F<Text>(UIManager.GetCurTopPage().GetComponent<UITipsPage>(), "mContentText").text);
     }
 }

@@ -317,7 +317,7 @@ namespace Game5
             mOriginCardPostion = new Vector3[4];
             mTweeners = new List<Tweener>();
 
-            if (base.transform.name == "PokerGame")
+            if (base.transform.name.EndsWith("PokerGame"))
             {
                 mIsPlayer = true;
             }
