@@ -91,7 +91,7 @@ public class Game5Tests : ProgramTest
         Assert.All(MyDominoes(), d => Assert.InRange(d % 10, d / 10, 6));
         Assert.Equal(3, new System.Collections.Generic.HashSet<int>(MyDominoes()).Count);
         Image[] faces = F<Image[]>(Poker(Seat(0)), "mOpenPokerArray");
-        Assert.Equal(MyDominoes()[0] / 10 > 0, faces[0].transform.Find("PokerUp").GetComponent<Image>().enabled);
+        for (int i = 0; i < 3; i++) Assert.Same(root.GetCardSprite(1), faces[i].sprite);   // the domino's face
         Wait(1f);
         Assert.True(F<Image[]>(WatchPoker(Bot()), "mUnOpenPokerArray")[2].gameObject.activeSelf);
         Assert.Empty(EngineLoop.Errors);
@@ -170,5 +170,43 @@ public class Game5Tests : ProgramTest
         Assert.True(Until(() => F<GameObject[]>(buy, "mCheckImages")[1].activeSelf, 10f));
         Assert.False(F<GameObject[]>(buy, "mCheckImages")[0].activeSelf);
         Assert.Equal(string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_1), 20000), F<Text>(UIManager.GetCurTopPage().GetComponent<UITipsPage>(), "mContentText").text);
+    }
+
+    [Fact]
+    public void ThePlayerChatsOpensTheHistoryAndLeavesToTheLobby()
+    {
+        EnterTable("542");
+        SitDown(2);
+        // a short message from the chat page's item: the bubble at the player's seat
+        F<Button>(root, "mChatButton").onClick.Invoke();
+        UIGame5ChatPage chat = UIManager.GetCurTopPage().GetComponent<UIGame5ChatPage>();
+        UIGame5ChatShortMsgItem item = chat.gameObject.AddComponent<UIGame5ChatShortMsgItem>();
+        item.mFather = chat;
+        item.UpdateItems(new FenbeNex.ChatCommonItem { mLocID = (int)LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH });
+        F<Button>(item, "mItemButton").onClick.Invoke();
+        Assert.Equal(1, Logged("\"subcmd\":17"));
+        Text bubble = F<Text>(F<UIGame5Talk>(Seat(0), "mTalk"), "mContentText");
+        Assert.True(Until(() => bubble.text == F<Text>(item, "mItemText").text, 10f));
+        // the history page asks the last hand's report (15)
+        F<Button>(root, "mHistoryButton").onClick.Invoke();
+        Assert.Equal(1, Logged("\"subcmd\":15"));
+        Assert.True(UIManager.CheckPageExistByName(UIManager.S_HISTORYPAGE_GAME5));
+        // back: the confirm box, then 32 and the lobby
+        F<Button>(root, "mBackButton").onClick.Invoke();
+        F<Button>(UIManager.GetCurTopPage().GetComponent<UIMessageBoxPage>(), "mOkButton").onClick.Invoke();
+        Assert.Equal(1, Logged("\"cmd\":32"));
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void AWatchersJackpotBuyIsRefused()
+    {
+        EnterTable("543");
+        UIGame5BuyJackpot buy = F<UIGame5BuyJackpot>(root, "mGame4BuyJackpot");
+        F<Button[]>(buy, "mBuyButtons")[0].onClick.Invoke();
+        string refused = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_BUY_JACKPOT_TIPS_2), 10000);
+        Assert.True(Until(() => UIManager.GetCurTopPage()?.GetComponent<UITipsPage>() is UITipsPage tip && F<Text>(tip, "mContentText").text == refused, 10f));
+        Assert.False(F<GameObject[]>(buy, "mCheckImages")[0].activeSelf);
     }
 }
