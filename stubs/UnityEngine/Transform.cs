@@ -1,5 +1,6 @@
-// Stand-in for Unity's Transform and RectTransform: parent and children, names and Find(path), local and world
-// position, rotation and scale. Every object's transform is a RectTransform, as on a UI canvas.
+// Stand-in for Unity's Transform and RectTransform: parent and children, names, Find(path) and GetChild (a placeholder
+// answers both with blank children), local and world position, rotation and scale. Every object's transform is a
+// RectTransform, as on a UI canvas.
 using System;
 using System.Collections;
 using System.Collections.Generic;
