@@ -1,9 +1,11 @@
-// Stands in for game 5 (Domino QiuQiu, issue 7): one table per room, its room data (FixRoomTexasInfo,
-// /work/notes/server/game5.md); a player enters watching and sits through 29. A hand starts when a player sits and
-// goes on while one sits; a computer player fills the table to two. Each antes the small stake; three dominoes
-// (up*10+down, 28 in the set) dealt at random, a betting round in seat order, the fourth domino, a second round;
-// the winner and hand types drawn at random. Game messages {"cmd":31,"gameid":"5","subcmd":N,"body":{"privatedata":"<json>"}},
-// a request and its answer sharing the subcmd; logicSeq +1 per message that carries it.
+// Stands in for gameid 5's server: Domino QiuQiu (UIGame5Root, issue 7) and the Point game (RootForPointGame, issue 14,
+// the same game on the 3D table), both speaking DominoProto. One table per room, its room data (FixRoomTexasInfo,
+// /work/notes/server/game5.md); on a seven-seat table a player enters watching and sits through 29, on a five-seat
+// table (the Point game's) it keeps the seat the lobby gave. A hand starts when a player sits and goes on while one
+// sits; a computer player fills the table to two. Each antes the small stake; three dominoes (up*10+down, 28 in the
+// set) dealt at random, a betting round in seat order, the fourth domino, a second round; the winner and hand types
+// drawn at random. Game messages {"cmd":31,"gameid":"5","subcmd":N,"body":{"privatedata":"<json>"}}, a request and
+// its answer sharing the subcmd; logicSeq +1 per message that carries it.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
 
@@ -13,6 +15,12 @@ public static class Game5Area
 {
     const string Id = "5";
     const int TurnMs = 15000, BotMs = 1000, NextHandMs = 6000;
+    const int Check = 3, Call = 4, Bet = 5, Raise = 6, AllIn = 7, Fold = 8;
+    // The jackpot's three buy values by the room's level (its small stake).
+    static readonly Dictionary<long, int[]> JackpotValues = new Dictionary<long, int[]>
+    {
+        [100] = new[] { 500, 1000, 2000 }, [1000] = new[] { 5000, 10000, 20000 }, [10000] = new[] { 10000, 20000, 50000 },
+    };
 
     class Hand
     {
@@ -21,16 +29,17 @@ public static class Game5Area
         public string PlayerId, Name;
         public long BotChips = 100000;
         public List<int> Cards = new List<int>();
-        public long RoundBet;
+        public long RoundBet, Total;
         public bool Folded, Acted;
-        public long Chips { get => P != null ? P.Coin : BotChips; set { if (P != null) P.Coin = value; else BotChips = value; } }
+        // a player's chips at the table (taken in through 29); the coins follow them
+        public long Chips { get => P != null ? P.Jetton : BotChips; set { if (P != null) { P.Coin += value - P.Jetton; P.Jetton = value; } else BotChips = value; } }
     }
 
     class Table
     {
         public string Room;
         public long Stake = 100;
-        public int Seq, Banker = -1, Turn, Round, Token;
+        public int Seq, Banker = -1, Turn, Round, Token, Status;
         public bool Playing, InHand;   // Playing: hands follow one another; InHand: a hand is being played
         public List<Hand> Hands = new List<Hand>();
         public List<int> Deck = new List<int>();
@@ -56,17 +65,22 @@ public static class Game5Area
 
     public static void Register()
     {
-        // Room enter: FixRoomTexasInfo {smallStake, minGold, maxGold, buyjackpot1..3, gameStatus{logicSeq, gamePlayingStatus, bankerChair, potShow, potList}};
-        // the seat the lobby gave is taken back unless taken through 29 before (a reconnect).
+        // Room enter: FixRoomTexasInfo {smallStake, minGold, maxGold, buyjackpot1..3, gameStatus SC_SUBS_GAME_STATUS};
+        // on a seven-seat table the seat the lobby gave is taken back unless taken through 29 before (a reconnect).
         RoomPrivates[Id] = (s, roomid) =>
         {
-            if (!sat.Contains(s.Player)) s.Player.Seat = -1;
             Room room = LobbyArea.Rooms.First(r => r.GameId == Id && r.RoomId == roomid);
+            if (room.MaxMember == 7 && !sat.Contains(s.Player)) s.Player.Seat = -1;
             Table t = Get(roomid);
+            int[] jackpot = JackpotValues[room.Stake];
             return Json(new
             {
-                smallStake = room.Stake, minGold = room.MinCoin, maxGold = room.MaxCoin, buyjackpot1 = room.Stake, buyjackpot2 = room.Stake * 2, buyjackpot3 = room.Stake * 5,
-                gameStatus = new { logicSeq = t.Seq, gamePlayingStatus = t.InHand ? 1 : 0, bankerChair = t.Banker, chairStatusList = new object[0], potShow = new[] { t.Pot }, potList = new[] { t.Pot } },
+                smallStake = room.Stake, minGold = room.MinCoin, maxGold = room.MaxCoin, buyjackpot1 = jackpot[0], buyjackpot2 = jackpot[1], buyjackpot3 = jackpot[2],
+                gameStatus = new
+                {
+                    logicSeq = t.Seq, gamePlayingStatus = t.InHand ? t.Status : 0, bankerChair = t.Banker, chairStatusList = t.InHand ? ChairStatus(t) : new object[0],
+                    potShow = new[] { t.Pot }, potList = new[] { t.Pot },
+                },
             });
         };
         // A seat taken (29): a hand starts if none is on.
@@ -94,7 +108,7 @@ public static class Game5Area
         {
             int value = Int(PrivateData(req)["jackpotVal"]);
             Room room = LobbyArea.RoomOf(s.Player);
-            bool ok = room != null && s.Player.Seat >= 0 && (value == 0 || value == room.Stake || value == room.Stake * 2 || value == room.Stake * 5);
+            bool ok = room != null && s.Player.Seat >= 0 && (value == 0 || Array.IndexOf(JackpotValues[room.Stake], value) >= 0);
             if (ok) jackpots[s.Player] = value;
             s.Send(GameData(Id, 6, new { result = ok, jackpotVal = value }));
         });
@@ -117,9 +131,14 @@ public static class Game5Area
         {
             JsonNode data = PrivateData(req);
             if (s.Player == null || s.Player.Seat < 0) return;
-            foreach (Session x in InRoom(Id, s.Player.RoomId)) x.Send(GameData(Id, 17, new { iCharId = s.Player.Seat, type = Int(data["type"]), content = Str(data["content"]) }));
+            foreach (Session x in InRoom(Id, s.Player.RoomId)) x.Send(GameData(Id, 17, new { iCharId = s.Player.Seat, type = Int(data["type"]), content = Str(data["content"]) ?? "" }));
         });
     }
+
+    static object[] ChairStatus(Table t) => t.Hands.Select(h => (object)new
+    {
+        charId = h.Chair, bIsSet = true, isPlaying = true, betType = h.Folded ? Fold : 0, playerNickName = h.Name, totalJetton = h.Chips,
+    }).ToArray();
 
     // A message with logicSeq to the table (the body made per receiver).
     static void Send(Table t, int subcmd, Func<Session, object> body)
@@ -135,21 +154,23 @@ public static class Game5Area
         var seated = InRoom(Id, t.Room).Select(x => x.Player).Where(p => p.Seat >= 0).Distinct().ToList();
         if (seated.Count == 0) { t.Playing = false; return; }
         t.Hands = seated.Select(p => new Hand { Chair = p.Seat, P = p, PlayerId = p.Id, Name = p.Name }).ToList();
-        for (int c = 0; t.Hands.Count < 2; c++)
+        int chairs = LobbyArea.RoomOf(seated[0])?.MaxMember ?? 5;
+        for (int c = 0; t.Hands.Count < 2 && c < chairs; c++)
             if (!t.Hands.Any(h => h.Chair == c)) t.Hands.Add(new Hand { Chair = c, PlayerId = "bot" + c, Name = "Bot " + c });
         t.Hands = t.Hands.OrderBy(h => h.Chair).ToList();
         // the computer player shows at its seat: the seats to the table (29) with it
         var members = t.Hands.Select(h => new { id = h.PlayerId, name = h.Name, icon = "0", jetton = h.Chips, chair = h.Chair, bIsSet = true, bReady = true }).ToArray();
         if (t.Hands.Any(h => h.P == null)) foreach (Session x in InRoom(Id, t.Room)) x.Send(Msg(Cmd.CMD_ROOM_SITDOWN, new { reason = "", memberlist = members }));
         t.InHand = true;
+        t.Status = 2;
         t.Deck = Enumerable.Range(0, 7).SelectMany(up => Enumerable.Range(up, 7 - up).Select(down => up * 10 + down)).OrderBy(_ => Rng.Next()).ToList();
         t.Pot = 0;
         t.Round = 0;
         int bankerIndex = (t.Hands.FindIndex(h => h.Chair > t.Banker) + t.Hands.Count) % t.Hands.Count;
         t.Banker = t.Hands[bankerIndex].Chair;
-        foreach (Hand h in t.Hands) { h.Cards = new List<int> { Draw(t), Draw(t), Draw(t) }; h.Folded = false; }
+        foreach (Hand h in t.Hands) { h.Cards = new List<int> { Draw(t), Draw(t), Draw(t) }; h.Folded = false; h.Total = 0; }
         // 7 GAME_START; the antes, 5 UPDATE_POTLIST; 14 SEND_HAND_CARD (each its own three dominoes).
-        Send(t, 7, new { logicSeq = t.Seq + 1, bankerChair = t.Banker, chairStatusList = t.Hands.Select(h => new { charId = h.Chair, isPlaying = true, totalJetton = h.Chips }).ToArray() });
+        Send(t, 7, new { logicSeq = t.Seq + 1, bankerChair = t.Banker, chairStatusList = ChairStatus(t) });
         foreach (Hand h in t.Hands) Put(t, h, t.Stake);
         SendPots(t);
         SendCoins(t);
@@ -164,6 +185,7 @@ public static class Game5Area
         amount = Math.Max(0, Math.Min(amount, h.Chips));
         h.Chips -= amount;
         h.RoundBet += amount;
+        h.Total += amount;
         t.Pot += amount;
         t.RoundBet = Math.Max(t.RoundBet, h.RoundBet);
     }
@@ -193,8 +215,8 @@ public static class Game5Area
             int token = ++t.Token;
             long call = Math.Min(t.RoundBet - h.RoundBet, h.Chips);
             Send(t, 4, new { logicSeq = t.Seq + 1, iCharId = h.Chair, remaindSec = TurnMs / 1000, bShowCheck = call == 0, bShowBet = h.Chips > call, callValue = call, iAllInVal = h.Chips });
-            if (h.P == null) After(BotMs, () => { if (t.Token == token) Act(t, h, call == 0 ? 3 : 4, call); });
-            else After(TurnMs, () => { if (t.Token == token) Act(t, h, call == 0 ? 3 : 8, 0); });
+            if (h.P == null) After(BotMs, () => { if (t.Token == token) Act(t, h, call == 0 ? Check : Call, call); });
+            else After(TurnMs, () => { if (t.Token == token) Act(t, h, call == 0 ? Check : Fold, 0); });
             return;
         }
         NextRound(t);
@@ -204,14 +226,14 @@ public static class Game5Area
     {
         t.Token++;
         long call = t.RoundBet - h.RoundBet;
-        if (state == 3 && call > 0) state = 8;
-        long amount = state switch { 4 => call, 5 or 6 => Math.Max(jetton, call + t.Stake), 7 => h.Chips, _ => 0 };
-        if (state == 8) h.Folded = true;
+        if (state == Check && call > 0) state = Fold;
+        long amount = state switch { Call => call, Bet or Raise => Math.Max(jetton, call + t.Stake), AllIn => h.Chips, _ => 0 };
+        if (state == Fold) h.Folded = true;
         bool raised = amount > call;
         Put(t, h, amount);
         h.Acted = true;
-        if (raised) foreach (Hand o in t.Hands) if (o != h && !o.Folded) o.Acted = false;
-        Send(t, state == 3 ? 2 : state == 8 ? 3 : 1, new { logicSeq = t.Seq + 1, iCharId = h.Chair, betState = state, betJetton = amount, totalJetton = h.Chips });
+        if (raised) foreach (Hand o in t.Hands) if (o != h && !o.Folded) o.Acted = o.Chips == 0;
+        Send(t, state == Check ? 2 : state == Fold ? 3 : 1, new { logicSeq = t.Seq + 1, iCharId = h.Chair, betState = state, betJetton = amount, totalJetton = h.Chips });
         if (h.P != null) SendCoin(h.P);
         t.Turn = (t.Turn + 1) % t.Hands.Count;
         Notice(t);
@@ -223,6 +245,7 @@ public static class Game5Area
         SendPots(t);
         t.Round++;
         if (t.Round == 2) { Finish(t); return; }
+        t.Status = 4;
         foreach (Hand h in t.Hands) h.Cards.Add(Draw(t));
         Send(t, 14, x => new { logicSeq = t.Seq, isFirstTurn = false, cardList = t.Hands.FirstOrDefault(h => h.P == x.Player)?.Cards.ToArray() ?? new int[0] });
         NewRound(t);
@@ -245,19 +268,23 @@ public static class Game5Area
             playerid = h.PlayerId,
             holeCards = h.Cards.ToArray(),
             cardList = h.Cards.ToArray(),
-            cardType = h == winner ? Rng.Next(1, 5) : 0,
+            cardType = h.Folded ? 0 : Rng.Next(1, 5),
             winJetton = h == winner ? t.Pot : 0,
             totalJetton = h.Chips,
             feeJetton = 0L,
-            allPacketJetton = h.Chips,
+            allPacketJetton = h.P?.Coin ?? h.BotChips,
         }).ToArray();
         Send(t, 12, new
         {
             logicSeq = t.Seq + 1,
             AllPlayerCmpRes = cmp,
-            GameResult = new[] { new { CmpPlayerList = cmp, WinnerList = new[] { winner.Chair }, winNoticeType = 1, winnerid = winner.PlayerId } },
+            GameResult = new[] { new { CmpPlayerList = cmp, WinnerList = new[] { winner.Chair }, ShowKeyCard = winner.Cards.ToArray(), winNoticeType = 1, winnerid = winner.PlayerId } },
         });
-        t.Report = t.Hands.Select(h => (object)new { iChairId = h.Chair, name = h.Name, icon = "0", bIsSet = true, bIsPlay = true, betState = h.Folded ? 8 : 0, handCards = h.Cards.ToArray(), winJetton = h == winner ? t.Pot : 0, feeJetton = 0L }).ToArray();
+        t.Report = t.Hands.Select(h => (object)new
+        {
+            iChairId = h.Chair, name = h.Name, icon = h.P?.Icon ?? "0", bIsSet = true, bIsPlay = true, betState = h.Folded ? Fold : 0,
+            handCards = h.Cards.ToArray(), winJetton = h == winner ? t.Pot - h.Total : -h.Total, feeJetton = 0L,
+        }).ToArray();
         if (winner.P != null && jackpots.TryGetValue(winner.P, out int bought) && bought > 0 && Rng.Next(4) == 0)
         {
             long win = bought * 10L;
@@ -278,7 +305,7 @@ public static class Game5Area
     static void StandUp(Session s, string reason)
     {
         Player p = s.Player;
-        if (p == null) return;
+        if (p == null || p.RoomGameId != Id) return;
         jackpots.Remove(p);
         if (p.Seat < 0) { sat.Remove(p); return; }
         Table t = Get(p.RoomId);

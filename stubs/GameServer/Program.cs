@@ -17,7 +17,6 @@ LobbyArea.Register();
 BankArea.Register();
 Game4Area.Register();
 Game5Area.Register();
-PointArea.Register();
 Game6Area.Register();
 Game7Area.Register();
 Games8to14Area.Register();
