@@ -173,6 +173,21 @@ public class Game5Tests : ProgramTest
     }
 
     [Fact]
+    public void AJackpotWinCountsUpOnItsPageThenThePageCloses()
+    {
+        EnterTable("541");
+        // the stand-in draws a jackpot win rarely (a bought jackpot, the hand won, one in four): its message as the socket delivers it
+        var receive = (System.Delegate)typeof(GoogleMLKitTranslate).GetField("TranslateSuccess", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        receive.DynamicInvoke("{\"cmd\":31,\"gameid\":\"5\",\"subcmd\":13,\"body\":{\"privatedata\":\"{\\\"winJetton\\\":50000}\"}}");
+        Text win = F<Text>(UIManager.GetCurTopPage().GetComponent<UIGame5WinJackpotPage>(), "mWinText");
+        Wait(0.5f);
+        Assert.InRange(long.Parse(win.text.Replace(",", "")), 1, 49999);
+        Assert.True(Until(() => win.text == "50,000", 2f));
+        Assert.True(Until(() => !UIManager.CheckPageExistByName(UIManager.S_WINJACKPOT_GAME5), 3f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void ThePlayerChatsOpensTheHistoryAndLeavesToTheLobby()
     {
         EnterTable("542");
