@@ -664,6 +664,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
     private void OnClickHead()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SFX.BTN_PRESS);
+        UIGame4HisPlayerList.SetCurAccount(mRoomMember);
 
         //该玩家是玩玩家自己
         if (UIGame4HisPlayerList.GetSelfAccountName().Equals(UIGame4HisPlayerList.GetCurAccountName()))

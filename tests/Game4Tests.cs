@@ -39,6 +39,20 @@ public class Game4Tests : ProgramTest
 
     bool MyTurn() => F<GameObject>(root, "mTurnBar").activeSelf;
 
+    /// A game message from the server, as the network receives it (for outcomes the stand-in draws too rarely).
+    static void Receive(int subcmd, string privatedata) =>
+        typeof(Network).GetMethod("bzc", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] {
+            "{\"cmd\":31,\"gameid\":\"4\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + System.Text.Json.JsonSerializer.Serialize(privatedata) + "}}" });
+
+    /// The result of a hand the player won alone, with its final chips and a jackpot win (0: none).
+    string Result(long totalJetton, int jackpot)
+    {
+        int chair = Seat(0).GetChairID();
+        string me = "{\"CharId\":" + chair + ",\"playerid\":\"" + Me.id + "\",\"holeCards\":[0,1],\"cardList\":[0,1,2,3,4],\"cardType\":10,\"winJetton\":400,\"totalJetton\":" + totalJetton + "}";
+        return "{\"logicSeq\":" + root.GetLogicSeq() + ",\"AllPlayerCmpRes\":[" + me + "],\"GameResult\":[{\"CmpPlayerList\":[" + me + "],\"WinnerList\":[" + chair
+            + "],\"potJetton\":400,\"winNoticeType\":1}],\"AllJackpotWinRes\":[" + (jackpot > 0 ? "{\"CharId\":" + chair + ",\"winJetton\":" + jackpot + "}" : "") + "]}";
+    }
+
     public override void Dispose()
     {
         if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected && root != null) RootButton("mBackButton").onClick.Invoke();
@@ -139,5 +153,80 @@ public class Game4Tests : ProgramTest
         // the pot of 400 paid to the winner: it or the computer player (100000 chips a hand) has 200 more
         Assert.True(Until(() => F<Text>(Poker(Seat(0)), "mChipsText").text == StringUtils.FormatBalanceStr(start + 200)
             || F<Text>(WatchPoker(Seat(7)), "mChipsText").text == StringUtils.FormatBalanceStr(100200), 60f));
+    }
+
+    [Fact]
+    public void AJackpotWinCountsUpThenTheChipsFollow()
+    {
+        EnterTable("443");
+        SitDown(2);
+        Assert.True(Until(MyTurn, 30f));   // the server waits for the player: no other message meanwhile
+        Receive(9, Result(123456, 100000));
+        Assert.True(Until(() => TopPageIs(UIManager.S_WINJACKPOT_FINALGAME4), 15f));
+        Text amount = F<Text>(UIManager.GetCurTopPage().GetComponent<UIGame4WinJackpotPage>(), "mContentText");
+        Wait(1.5f);
+        Assert.Equal(6, amount.text.Length);   // counting, as wide as the win
+        Assert.InRange(int.Parse(amount.text), 1, 99999);
+        Assert.True(Until(() => amount.text == "100000", 5f));
+        Assert.True(Until(() => !TopPageIs(UIManager.S_WINJACKPOT_FINALGAME4), 5f));
+        Assert.Equal(StringUtils.FormatBalanceStr(123456), F<Text>(Poker(Seat(0)), "mChipsText").text);
+    }
+
+    [Fact]
+    public void ChatLinesAndEmotesShowInTheSpeakersBubbleAndAHeadOpensThatPlayersProfile()
+    {
+        EnterTable("422");   // 5 seats: the open seats 0, 1, 3, 5, 7
+        SitDown(1);
+        UIGame4Talk talk = F<UIGame4Talk>(Seat(0), "mTalk");
+        LMMonoSingleton<LobbyManager>.GetInstance().Req_SendInteractive(true, "good luck");
+        Assert.True(Until(() => talk.gameObject.activeSelf && F<Text>(talk, "mContentText").text == "good luck", 10f));
+        LMMonoSingleton<LobbyManager>.GetInstance().Req_SendInteractive(false, "mEmojiSprites2");
+        Image emote = F<Image>(talk, "mEmojiImage");
+        Assert.True(Until(() => emote.gameObject.activeSelf && emote.sprite?.name == "mEmojiSprites2", 10f));
+        Assert.False(F<Text>(talk, "mContentText").gameObject.activeSelf);
+        Wait(3.5f);
+        Assert.False(talk.gameObject.activeSelf);
+
+        Assert.True(Until(() => Seat(7).IsPlaying(), 30f));   // the computer player at chair 0
+        F<Button>(WatchPoker(Seat(7)), "mHeadButton").onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_BELVETRO_LUCKY_PROFILE));
+        UIGame4ProfilePage page = UIManager.GetCurTopPage().GetComponent<UIGame4ProfilePage>();
+        Assert.Equal("Bot 0", F<Text>(page, "mNameText").text);
+        F<Button>(page, "mCloseButton").onClick.Invoke();
+        Assert.False(TopPageIs(UIManager.S_BELVETRO_LUCKY_PROFILE));
+        F<Button>(Poker(Seat(0)), "mHeadButton").onClick.Invoke();
+        Assert.Equal(Me.name, F<Text>(UIManager.GetCurTopPage().GetComponent<UIGame4ProfilePage>(), "mNameText").text);
+    }
+
+    [Fact]
+    public void StandingUpFreesTheSeatAndLeavingGoesBackToTheLobby()
+    {
+        EnterTable("442");
+        SitDown(1);
+        RootButton("mStandButton").onClick.Invoke();
+        Assert.True(Until(() => F<GameObject>(Seat(1), "mSitdownRootObj").activeSelf, 10f));
+        Assert.False(root.IsAlreadyHaveSeat(1));
+        Assert.Equal(1, Seat(1).GetChairID());   // the table turns back: the watcher's order
+        RootButton("mBackButton").onClick.Invoke();
+        root = null;
+        Assert.Equal(1, Logged("{\"cmd\":32"));
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+
+    [Fact]
+    public void TooFewChipsAfterAHandOfferANewTable()
+    {
+        EnterTable("432");
+        SitDown(1);
+        Assert.True(Until(MyTurn, 30f));
+        Receive(9, Result(100, 0));
+        Assert.True(Until(() => TopPageIs(UIManager.S_TOPTIPSPAGE_FINALGAME4), 15f));
+        UIGame4TopTipsPage tips = UIManager.GetCurTopPage().GetComponent<UIGame4TopTipsPage>();
+        Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_NEW_TABLE_TIPS), F<Text>(tips, "mContentText").text);
+        var enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        F<Button>(tips, "mNewTableButton").onClick.Invoke();
+        Assert.True(Until(() => LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody() != enter, 10f));   // the quick seat's room (cmd 213)
+        Assert.Equal("4", LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().gameid);
+        Assert.False(TopPageIs(UIManager.S_TOPTIPSPAGE_FINALGAME4));
     }
 }

@@ -1,6 +1,6 @@
 // Stands in for game 4 (Texas hold'em, issue 7): one table per room. A hand starts when a player sits (29) and
 // goes on while one sits; a computer player fills the table to two. Cards 0..51 dealt at random, the betting
-// rounds taken in seat order (each player acts once a round), the winner and hand types drawn at random.
+// rounds taken in seat order (each player acts once a round), the winner, hand types and jackpot drawn at random.
 // Game messages {"cmd":31,"gameid":"4","subcmd":N,"body":{"privatedata":"<json>"}}, logicSeq +1 per message.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
@@ -201,6 +201,9 @@ public static class Game4Area
         if (live.Count == 0) live = t.Hands.ToList();
         Hand winner = live[Rng.Next(live.Count)];
         winner.Chips += t.Pot;
+        // the jackpot, drawn for the winner now and then (a hand in 500), paid on top of the pot
+        long jackpot = Rng.Next(500) == 0 ? SmallStake * 1000L : 0;
+        winner.Chips += jackpot;
         var cmp = live.Select(h => new
         {
             CharId = h.Chair,
@@ -217,7 +220,7 @@ public static class Game4Area
             logicSeq = t.Seq + 1,
             AllPlayerCmpRes = cmp,
             GameResult = new[] { new { CmpPlayerList = cmp, WinnerList = new[] { winner.Chair }, potJetton = t.Pot, winNoticeType = 1 } },
-            AllJackpotWinRes = new object[0],
+            AllJackpotWinRes = jackpot > 0 ? new object[] { new { CharId = winner.Chair, winJetton = jackpot } } : new object[0],
         });
         SendCoins(t);
         t.Pot = 0;
