@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -38,6 +39,14 @@ public class Game4Tests : ProgramTest
     }
 
     bool MyTurn() => F<GameObject>(root, "mTurnBar").activeSelf;
+
+    // The chip a player's last action shows: its picture (Op) and amount.
+    static string Chip(UIGame4PlayerPoker poker)
+    {
+        UIGame4PlayerChip chip = F<UIGame4PlayerChip>(poker, "mPlayerChip");
+        int shown = System.Array.FindIndex(F<GameObject[]>(chip, "mTypeArray"), t => t.activeSelf);
+        return chip.gameObject.activeSelf && shown >= 0 ? (Op)shown + " " + F<Text>(chip, "mValueText").text : "";
+    }
 
     /// A game message from the server, as the network receives it (for outcomes the stand-in draws too rarely).
     static void Receive(int subcmd, string privatedata) =>
@@ -228,5 +237,34 @@ public class Game4Tests : ProgramTest
         Assert.True(Until(() => LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody() != enter, 10f));   // the quick seat's room (cmd 213)
         Assert.Equal("4", LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().gameid);
         Assert.False(TopPageIs(UIManager.S_TOPTIPSPAGE_FINALGAME4));
+    }
+
+    [Fact]
+    public void TheBlindsShowAtTheirSeatsAndAFoldLeavesTheHandToTheOther()
+    {
+        EnterTable("423");
+        SitDown(3);
+        UIGame4Player bot = null;
+        Assert.True(Until(() => (bot = Enumerable.Range(1, 8).Select(Seat).FirstOrDefault(p => p.GetPlayerId() == "bot0")) != null
+            && new[] { Chip(Poker(Seat(0))), Chip(WatchPoker(bot)) }.OrderBy(c => c).SequenceEqual(new[] { "BIG_BLIND 200", "MIN_BLIND 100" }), 30f));
+        Assert.True(Until(MyTurn, 30f));
+        RootButton("mFoldButton").onClick.Invoke();
+        Assert.Equal(1, Logged("betState\\u0022:9"));
+        Assert.True(Until(() => Chip(Poker(Seat(0))).StartsWith("FOLD"), 10f));
+        Assert.True(Until(() => F<Text>(WatchPoker(bot), "mCardTypeAndFee").text != "", 30f));   // the other's hand shown alone
+        Assert.Equal("", F<Text>(Poker(Seat(0)), "mCardTypeAndFee").text);
+    }
+
+    [Fact]
+    public void PotsAndSidePotsAddUpAndAMessageOutOfSequenceAsksForTheGameAgain()
+    {
+        EnterTable("421");   // a watcher at an idle table: only these messages
+        int seq = root.GetLogicSeq();
+        Receive(8, "{\"logicSeq\":" + seq + ",\"potList\":[400,150]}");
+        Assert.Equal("550", F<Text>(root, "mPotText").text);
+        Receive(8, "{\"logicSeq\":" + (seq + 2) + ",\"potList\":[1000]}");
+        Assert.Equal("550", F<Text>(root, "mPotText").text);
+        Assert.Equal(1, Logged("{\"cmd\":51"));
+        Assert.Equal(-1, root.GetLogicSeq());
     }
 }
