@@ -201,8 +201,8 @@ public static class Game4Area
         if (live.Count == 0) live = t.Hands.ToList();
         Hand winner = live[Rng.Next(live.Count)];
         winner.Chips += t.Pot;
-        // the jackpot, drawn for the winner now and then (a hand in 500), paid on top of the pot
-        long jackpot = Rng.Next(500) == 0 ? SmallStake * 1000L : 0;
+        // the jackpot, drawn for the winner now and then (a hand in 5000), paid on top of the pot
+        long jackpot = Rng.Next(5000) == 0 ? SmallStake * 1000L : 0;
         winner.Chips += jackpot;
         var cmp = live.Select(h => new
         {
