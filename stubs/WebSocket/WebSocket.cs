@@ -113,7 +113,14 @@ public class WebSocket
     public void Close()
     {
         mClosed = true;
-        mSocket.Abort();
+        // a closing handshake, so what was sent before the close reaches the server (an abort could drop it)
+        try
+        {
+            mSocket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, null, CancellationToken.None).Wait(500);
+        }
+        catch (Exception)
+        {
+        }
         mSocket.Dispose();
     }
 }
