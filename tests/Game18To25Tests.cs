@@ -63,6 +63,7 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         object o = Activator.CreateInstance(et);
         foreach (FieldInfo f in et.GetFields())
             if (f.GetValue(o) == null && f.FieldType.IsGenericType) f.SetValue(o, Activator.CreateInstance(f.FieldType));
+            else if (f.GetValue(o) == null && f.FieldType == typeof(GameObject)) f.SetValue(o, Element(f.FieldType, owner, name + f.Name));
         return o;
     }
 
@@ -74,13 +75,27 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         return got[got.FindIndex(from, p => match(p))];
     }
 
+    /// A game message from the server as the network receives it (a crafted outcome the stand-in draws too rarely).
+    protected static void Receive(string gameId, int subcmd, object body) =>
+        typeof(Network).GetMethod("bzc", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] {
+            "{\"cmd\":31,\"gameid\":\"" + gameId + "\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + System.Text.Json.JsonSerializer.Serialize(JsonUtility.ToJson(body)) + "}}" });
+
     protected static long Coin => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
     protected string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
 }
 
 public class Game18Tests : SlotTest<fl>
 {
-    Game18.UIGame18Root Enter() => Enter("18", "UIGame18Root").GetComponent<Game18.UIGame18Root>();
+    // (the main game's root sits in a box of its own, which the game hides in the free games)
+    Game18.UIGame18Root Enter() => Enter("18", "UIGame18Root", () =>
+    {
+        foreach (string main in new[] { "m_MainGameRoot", "m_MainGameRootV" })
+        {
+            var box = new GameObject(main + "Box");
+            box.transform.SetParent(go.transform);
+            go.transform.Find(main).SetParent(box.transform);
+        }
+    }).GetComponent<Game18.UIGame18Root>();
 
     [Fact]
     public void ASpinRunsTheReelsToTheDrawnSymbolsAndTheBalanceFollows()
@@ -97,6 +112,30 @@ public class Game18Tests : SlotTest<fl>
         Assert.True(Until(() => Coin == spin.nv.curJetton, 5f), Coin + " " + spin.nv.curJetton);   // the account's coins follow (asset change, cmd 5)
         Assert.Empty(EngineLoop.Errors);
     }
+    static CashCoveProto.SymbolInfo[] Cells() =>
+        Enumerable.Range(0, 15).Select(i => new CashCoveProto.SymbolInfo { Symbol = "FISH", posX = i / 3, posY = i % 3 }).ToArray();
+
+    [Fact]
+    public void FreeSpinsFollowAWinningSpinAndPayTheirMultiplier()
+    {
+        Game18.UIGame18Root root = Enter();
+        var multiplier = go.transform.Find("m_TextForMultiplierScp").GetComponent<Game18.UIGame18TextForMultiplier>();
+        long coin = go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton;
+        int seq = root.LogicSeq;
+        Receive("18", 1, new CashCoveProto.SC_SUBS_GAME_START { logicSeq = seq + 1, curJetton = coin - 1, iBet = 10, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], bHaveSmallGame = true, periode = 7 });
+        Assert.True(Until(() => root.LogicSeq == seq + 2, 20f));   // the trigger played, the first free spin is asked for (sub 2)
+        Assert.Equal(ii.enGameState_In_SmallGame, root.CurGameStatus);
+        var line = new CashCoveProto.winPayLine { winScore = 50, symbolList = Cells().Where(c => c.posY == 1).Take(3).ToArray() };
+        Receive("18", 2, new CashCoveProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 2, curJetton = coin + 5, curTotalFreeTimes = 2, curUseFreeTimes = 1, iTotalWinScore = 6, iLineBolck = Cells(), winPayLineInfo = new[] { line }, iTimes = 3 });
+        Assert.Equal(2, multiplier.Current);   // x3 lit
+        Assert.Equal("1/2", Text("m_GameTextScp/m_FreeTimesText"));
+        Assert.True(Until(() => root.LogicSeq == seq + 3, 20f));   // the reels stopped, the next free spin asked for
+        Receive("18", 2, new CashCoveProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 3, curJetton = coin + 5, curTotalFreeTimes = 2, curUseFreeTimes = 2, iTotalWinScore = 6, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], iTimes = 1 });
+        Assert.True(Until(() => root.CurGameStatus == ii.enGameState_In_CommonGame, 20f));   // the last one ends the free games
+        Assert.Equal(coin + 5, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
     static CashCoveProto.TableInfo Table() => JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
 
     [Fact]
@@ -394,6 +433,63 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         int spins = got.FindAll(p => p.subcmd == 1).Count;
         Wait(5f);
         Assert.Equal(spins, got.FindAll(p => p.subcmd == 1).Count);
+    }
+
+    static BirdsPartyProto.SymbolInfo Bird(int x, int y, int symbol) => new BirdsPartyProto.SymbolInfo { posx = x, posy = y, symbol = symbol };
+
+    /// A grid of size x size birds: column 0 given (with the birds that drop in above it), the others 3 and 4 by turns.
+    static BirdsPartyProto.SymbolInfo[] Birds(int size, params int[] column0) =>
+        column0.Select((b, y) => Bird(0, y, b)).Concat(Enumerable.Range(size, size * size - size).Select(i => Bird(i / size, i % size, 3 + i % size % 2))).ToArray();
+
+    bool LevelShown(int level) => ((System.Collections.IList)typeof(Game21.UIGame21ForUI).GetField("m_ImageForLevel", BindingFlags.Instance | BindingFlags.NonPublic)
+        .GetValue(go.transform.Find("m_UIScp").GetComponent<Game21.UIGame21ForUI>()))[level - 1] is Game21.UIGame21ForUI.ImageShowForLevel image && image.m_LevelRootGo.activeSelf;
+
+    [Fact]
+    public void ACascadeExplodesEachWinInTurnTheBirdsAboveDropAndTheCountedBirdsRaiseTheLevel()
+    {
+        Game21.UIGame21Root root = Enter();
+        int seq = root.LogicSeq;
+        Assert.True(LevelShown(1));
+        // column 0: three 1s, three 2s above them (they drop in), then the 2s go too
+        var first = new BirdsPartyProto.DelSymbolList { allPoint = new[] { Bird(0, 0, 1), Bird(0, 1, 1), Bird(0, 2, 1) }, winScore = 3 };
+        var second = new BirdsPartyProto.DelSymbolList { allPoint = new[] { Bird(0, 0, 2), Bird(0, 1, 2), Bird(0, 2, 2) }, winScore = 3 };
+        Receive("21", 1, new BirdsPartyProto.SC_SUBS_GAME_START { logicSeq = seq + 1, curJetton = Coin, iBet = 10, iTotalWinScore = 6, lastStage = 1, curStage = 2,
+            curStageSymbol = 1, curStageSymbolCnt = 2, curStageSymbolTotal = 15, allSymbol = Birds(3, 1, 1, 1, 2, 2, 2), delInfo = new[] { first, second } });
+        Assert.Equal(-1, Grid.GetSymbol(0, 0));   // the first win exploded
+        Assert.True(Until(() => Grid.GetSymbol(0, 0) == 2, 5f));   // the 2s above dropped
+        Assert.True(Until(() => Grid.GetSymbol(0, 0) == -1, 5f));   // the second win gone: the column is empty
+        Assert.Equal(3, Grid.GetSymbol(1, 0));
+        Assert.True(Until(() => LevelShown(2), 10f));   // the level's eliminate and switch played
+        Assert.False(LevelShown(1));
+        Assert.Equal("2 / 15", go.transform.Find("m_UIScp/m_LevelInfoText").GetComponent<Text>().text);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheTopLevelLeadsIntoFreeGamesWithTheirMultiplierAndBack()
+    {
+        Game21.UIGame21Root root = Enter();
+        int seq = root.LogicSeq;
+        string Shown(string path) => go.transform.Find("m_UIScp/" + path).GetComponent<Game18.UIGame18ImageNumberText>().text;
+        Receive("21", 1, new BirdsPartyProto.SC_SUBS_GAME_START { logicSeq = seq + 1, curJetton = Coin, iBet = 10, lastStage = 4, curStage = 1, bHaveSmallGame = true,
+            freeGameOverride = 2, curStageSymbol = 1, curStageSymbolTotal = 15, allSymbol = Birds(6, 1, 2, 1, 2, 1, 2) });
+        Assert.Equal(6, Grid.ColumnCount);
+        Assert.True(Until(() => root.LogicSeq == seq + 2, 15f));   // the trigger played, the first free game asked for (sub 2)
+        Assert.False(SpinButton.gameObject.activeSelf);
+        Assert.Equal("2", Shown("m_FreeTriggerText"));
+        var win = new BirdsPartyProto.DelSymbolList { allPoint = new[] { Bird(0, 0, 1), Bird(0, 2, 1), Bird(1, 0, 1) }, winScore = 6 };
+        Receive("21", 2, new BirdsPartyProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 2, curJetton = Coin + 6, curTotalFreeTimes = 2, curUseFreeTimes = 1, iTotalWinScore = 6,
+            curStage = 1, curStageSymbol = 1, curStageSymbolTotal = 15, freeGameOverride = 2, allSymbol = Birds(3, 1, 2, 1), delInfo = new[] { win } });
+        Assert.Equal("1", Shown("m_FreeGameCurText"));
+        Assert.Equal("2", Shown("m_FreeGameTotalText"));
+        Assert.Equal("2", Shown("m_FreeMultiText"));
+        Assert.True(Until(() => root.LogicSeq == seq + 3, 15f));   // the next free game asked for by itself
+        Receive("21", 2, new BirdsPartyProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 3, curJetton = Coin + 6, curTotalFreeTimes = 2, curUseFreeTimes = 2, iTotalWinScore = 6,
+            curStage = 1, curStageSymbol = 1, curStageSymbolTotal = 15, freeGameOverride = 2, allSymbol = Birds(3, 2, 1, 2) });
+        Assert.True(Until(() => SpinButton.gameObject.activeSelf, 15f));   // the last free game ends them: back to the common game
+        Assert.True(LevelShown(1));
+        Assert.Equal(Coin + 6, go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]

@@ -311,7 +311,7 @@ public static class SlotsArea
             Send(s, id, 2, new
             {
                 logicSeq = ++m.Seq, curJetton = s.Player.Coin, curTotalFreeTimes = m.FreeTotal, curUseFreeTimes = m.FreeTotal - m.FreeLeft, bAddSmallGame = false,
-                iTotalWinScore = m.FreeWin, curStage = 4, curStageSymbol = 4, curStageSymbolCnt = 0, curStageSymbolTotal = 15, freeGameOverride = times,
+                iTotalWinScore = m.FreeWin, curStage = m.Stage, curStageSymbol = m.Stage, curStageSymbolCnt = m.StageCnt, curStageSymbolTotal = 15, freeGameOverride = times,
                 allSymbol = all, delInfo = del,
             });
             SendCoin(s.Player);
