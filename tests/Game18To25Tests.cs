@@ -30,10 +30,20 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         return go;
     }
 
-    /// The player leaves its room (cmd 32), as the game's leave does, so that the next test's login is not taken back into it.
+    /// The packet's sub-command.
+    protected abstract int Sub(T p);
+
+    /// The player leaves its room (cmd 32), as the game's leave does, so that the next test's login is not taken back into it:
+    /// its answer (sub 8) waited for, as the next test's start drops the socket with what the server has not read.
     public override void Dispose()
     {
-        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected) { Network.SendDataToNetwork("{\"cmd\":32}", false); Wait(0.3f); }
+        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected)
+        {
+            int from = got.Count;
+            Network.SendDataToNetwork("{\"cmd\":32}", false);
+            if (go != null && CoreEntry.GetCurStateName() == "CStateGame") Until(() => got.Skip(from).Any(p => Sub(p) == 8), 5f);
+            else Wait(0.3f);
+        }
         base.Dispose();
     }
 
@@ -86,6 +96,7 @@ public abstract class SlotTest<T> : ProgramTest where T : class
 
 public class Game18Tests : SlotTest<fl>
 {
+    protected override int Sub(fl p) => p.nc;
     // (the main game's root sits in a box of its own, which the game hides in the free games)
     Game18.UIGame18Root Enter() => Enter("18", "UIGame18Root", () =>
     {
@@ -193,13 +204,26 @@ public class Game18Tests : SlotTest<fl>
         var other = new System.Net.WebSockets.ClientWebSocket();
         other.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), System.Threading.CancellationToken.None).Wait();
         void Send(string json) => other.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, System.Threading.CancellationToken.None).Wait();
+        // the server's answer that holds part (read in order: what was sent before has been served)
+        void Answered(string part)
+        {
+            var buffer = new byte[1 << 16];
+            using var timeout = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(10));
+            string text = "";
+            for (bool found = false; !found;)
+            {
+                var r = other.ReceiveAsync(buffer, timeout.Token).Result;
+                text += System.Text.Encoding.UTF8.GetString(buffer, 0, r.Count);
+                if (r.EndOfMessage) { found = text.Contains(part); text = ""; }
+            }
+        }
         try
         {
             Send("{\"cmd\":2,\"body\":{\"account\":\"g18player\",\"password\":\"654321\"}}");
             Send("{\"cmd\":1,\"body\":{\"account\":\"g18player\",\"password\":\"654321\",\"version\":218}}");
             Send("{\"cmd\":92,\"body\":{\"name\":\"g18player\"}}");
             Send("{\"cmd\":210,\"body\":{\"gameid\":\"18\",\"roomid\":\"1801\",\"takeCoin\":-1}}");
-            System.Threading.Thread.Sleep(300);
+            Answered("\"cmd\":210");
             Game18.UIGame18Root root = Enter();
             Assert.Equal("g18player", LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().memberlist[0].name);
             long coin = Coin;
@@ -214,7 +238,7 @@ public class Game18Tests : SlotTest<fl>
         finally
         {
             Send("{\"cmd\":32}");
-            System.Threading.Thread.Sleep(200);
+            Answered("\"subcmd\":8");   // left before the socket goes (an abort drops what the server has not read)
             other.Abort();
         }
     }
@@ -222,6 +246,7 @@ public class Game18Tests : SlotTest<fl>
 
 public class Game19Tests : SlotTest<SuperDragonMessage>
 {
+    protected override int Sub(SuperDragonMessage p) => p.subCmd;
     Game19.UIGame19Root Enter() => Enter("19", "UIGame19Root").GetComponent<Game19.UIGame19Root>();
     Game19.UIGame19ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game19.UIGame19ScrollWhirlScp>();
 
@@ -307,6 +332,7 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
 
 public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
 {
+    protected override int Sub(SuperDragonDeluxeProto.DataPackOneNtf p) => p.enMT;
     Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root").GetComponent<Game20.UIGame20Root>();
     Game20.UIGame20ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game20.UIGame20ScrollWhirlScp>();
     long Balance => go.transform.Find("m_PlayerInfoScp").GetComponent<Game20.UIGame20PlayerInfo>().Balance;
@@ -391,6 +417,7 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
 
 public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
 {
+    protected override int Sub(BirdsPartyProto.GameProto p) => p.subcmd;
     // (the level images are plain classes whose lists a prefab file does not fill)
     Game21.UIGame21Root Enter() => Enter("21", "UIGame21Root", () =>
     {
