@@ -140,11 +140,43 @@ public class Game18Tests : SlotTest<fl>
         Receive("18", 2, new CashCoveProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 2, curJetton = coin + 5, curTotalFreeTimes = 2, curUseFreeTimes = 1, iTotalWinScore = 6, iLineBolck = Cells(), winPayLineInfo = new[] { line }, iTimes = 3 });
         Assert.Equal(2, multiplier.Current);   // x3 lit
         Assert.Equal("1/2", Text("m_GameTextScp/m_FreeTimesText"));
+        root.ChangeBetStep(1);   // in the free games no bet is changed (nothing sent) and the player does not leave (a tip)
+        root.OnBackButton();
+        Assert.Equal(seq + 2, root.LogicSeq);
+        Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT)));
         Assert.True(Until(() => root.LogicSeq == seq + 3, 20f));   // the reels stopped, the next free spin asked for
         Receive("18", 2, new CashCoveProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 3, curJetton = coin + 5, curTotalFreeTimes = 2, curUseFreeTimes = 2, iTotalWinScore = 6, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], iTimes = 1 });
         Assert.True(Until(() => root.CurGameStatus == ii.enGameState_In_CommonGame, 20f));   // the last one ends the free games
         Assert.Equal(coin + 5, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
         Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ASpinWithTooFewCoinsIsRefusedWithATipAndEndsAnAutoRun()
+    {
+        Game18.UIGame18Root root = Enter();
+        int seq = root.LogicSeq;
+        string shortage = "OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE);
+        Receive("18", 17, new CashCoveProto.SC_SUBS_REFRESH_BALANCE { allPacketJetton = 0 });   // the coins spent elsewhere
+        root.OnSpinButtonClick();
+        Assert.Equal(seq, root.LogicSeq);   // no spin sent
+        Assert.Equal(1, Logged(shortage));
+        root.SendAutoTimes(3);
+        Assert.Equal(3, Next(p => p.nc == 15).pk.autoTimes);
+        Assert.Equal(0, Next(p => p.nc == 15).pk.autoTimes);   // the run's first spin finds the coins short: the run is cancelled
+        Assert.Equal(1, Logged(shortage));   // without a tip
+        Assert.Empty(got.FindAll(p => p.nc == 1));
+    }
+
+    [Fact]
+    public void AMessageOutOfSequenceIsNotShownAndTheGameIsAskedAgain()
+    {
+        Game18.UIGame18Root root = Enter();
+        var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
+        Receive("18", 1, new CashCoveProto.SC_SUBS_GAME_START { logicSeq = root.LogicSeq + 3, curJetton = Coin, iBet = 10, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], periode = 7 });
+        Assert.Equal(Game18.UIGame18ScrollWhirlScp.a.Defalut, reels.jyy());   // the reels stay
+        Assert.Equal(-1, root.LogicSeq);
+        Assert.Equal(1, Logged("ProcessNeedRevertGame"));   // the game asked again (cmd 51)
     }
 
     static CashCoveProto.TableInfo Table() => JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
@@ -161,6 +193,8 @@ public class Game18Tests : SlotTest<fl>
         Next(p => p.nc == 10);
         root.ChangeBetStep(-1);
         Assert.Equal(bets[bets.Length - 1], Next(p => p.nc == 10).ph.bet);   // below the lowest: the highest
+        root.ChangeBetStep(1);
+        Assert.Equal(bets[0], Next(p => p.nc == 10).ph.bet);   // above the highest: the lowest
         root.ChangeBetByIndex(2);
         Assert.Equal(bets[2], Next(p => p.nc == 10).ph.bet);
         root.OnSpinButtonClick();
@@ -276,6 +310,19 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
         Assert.Equal(new[] { 1 }, Next(p => p.subCmd == 19).holdReel.haveHoldReel);
         Assert.True(Reels.IsReelStopped(1));
         Assert.False(Reels.IsReelStopped(0));
+    }
+
+    [Fact]
+    public void AReelClickWhileTheReelsStandSpinsAndTheSpinButtonWhileTheyRollHoldsAllThree()
+    {
+        Game19.UIGame19Root root = Enter();
+        Assert.True(root.OnClickReel(1));   // the reels stand: a spin, no hold
+        Next(p => p.subCmd == 1);
+        Assert.Empty(got.FindAll(p => p.subCmd == 19));
+        Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
+        root.OnClickSpin();
+        Assert.True(Until(() => got.Any(p => p.subCmd == 19 && p.holdReel.haveHoldReel.Length == 3), 5f));
+        Assert.True(Reels.IsReelStopped(0) && Reels.IsReelStopped(1) && Reels.IsReelStopped(2));
     }
 
     [Fact]
@@ -504,6 +551,8 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Assert.True(Until(() => root.LogicSeq == seq + 2, 15f));   // the trigger played, the first free game asked for (sub 2)
         Assert.False(SpinButton.gameObject.activeSelf);
         Assert.Equal("2", Shown("m_FreeTriggerText"));
+        root.TryOutRoom();   // no leave in the free games: a tip
+        Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT)));
         var win = new BirdsPartyProto.DelSymbolList { allPoint = new[] { Bird(0, 0, 1), Bird(0, 2, 1), Bird(1, 0, 1) }, winScore = 6 };
         Receive("21", 2, new BirdsPartyProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 2, curJetton = Coin + 6, curTotalFreeTimes = 2, curUseFreeTimes = 1, iTotalWinScore = 6,
             curStage = 1, curStageSymbol = 1, curStageSymbolTotal = 15, freeGameOverride = 2, allSymbol = Birds(3, 1, 2, 1), delInfo = new[] { win } });
