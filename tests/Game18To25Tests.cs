@@ -569,6 +569,26 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     }
 
     [Fact]
+    public void WhileTheBirdsPlayNeitherASpinNorABetStepIsSentAndAStepBelowTheLowestGoesToTheHighest()
+    {
+        Game21.UIGame21Root root = Enter();
+        int[] bets = JsonUtility.FromJson<BirdsPartyProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
+        Button reduce = go.transform.Find("m_UIScp/m_BetReduceBtn").GetComponent<Button>();
+        ClickSpin();
+        Next(p => p.subcmd == 1);
+        int seq = root.LogicSeq;
+        ClickSpin();
+        reduce.onClick.Invoke();
+        Assert.Equal(seq, root.LogicSeq);   // nothing sent while the grid plays
+        Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
+        root.ChangeCoinValueForGame(0);
+        Assert.Equal(bets[0], Next(p => p.subcmd == 10).changeBet.bet);
+        reduce.onClick.Invoke();
+        Assert.Equal(bets[bets.Length - 1], Next(p => p.subcmd == 10).changeBet.bet);
+        Assert.Empty(got.FindAll(p => p.subcmd == 1).Skip(1));
+    }
+
+    [Fact]
     public void ASpinDropsTheDrawnBirdsExplodesTheWinsAndTheBalanceFollows()
     {
         Enter();
