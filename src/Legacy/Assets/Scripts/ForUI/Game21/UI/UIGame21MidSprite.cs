@@ -24,7 +24,7 @@ namespace Game21
 
         [SerializeField] private RectTransform m_SpriteRoot;
         [SerializeField] private Sprite[] m_SymbolSprites;
-        [SerializeField] private float m_SpriteWidth = 1f;   // world units: the root times the level's eliminate by its columns' width
+        [SerializeField] private float m_SpriteWidth = 1f;   // the root times the level's eliminate by the columns' width (a second a column)
         [SerializeField] private GameObject[] m_ContentCells;
         [SerializeField] private float m_ExplosionTime = 0.5f;
         [SerializeField] private float m_DropTime = 0.4f;
