@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using ClientProto;
 using Xunit;
 
@@ -115,6 +116,61 @@ public class PointGameTests : ProgramTest
         CheckOrCall();
         Assert.True(Until(() => Dealt?.Length == 4, 10f));
         Assert.Equal(Dealt.Select(DominoModel), ShownDominoes);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    Transform FourthDomino => root.transform.Find("m_3DController/m_CardItems0/m_Cards3");
+
+    bool FourthFaceDown => Mathf.Abs(FourthDomino.localEulerAngles.z - 180f) < 1f;
+
+    static PointerEventData Pointer(GameObject target) => new PointerEventData(EventSystem.current) { pointerDrag = target, pointerPress = target };
+
+    /// Plays the first round of bets until the player's fourth domino is dealt.
+    void DealTheFourth(int seat, int chair)
+    {
+        StandUpAndSit(seat, chair);
+        Assert.True(Until(() => Dealt?.Length == 3, 10f));
+        CheckOrCall();
+        Assert.True(Until(() => Dealt?.Length == 4, 10f));
+    }
+
+    [Fact]
+    public void DoubleClickingTheFaceDownFourthDominoShowsItThroughTheServer()
+    {
+        EnterTable("542");
+        DealTheFourth(1, 1);
+        Assert.True(FourthFaceDown);
+        var click = FourthDomino.GetComponent<PointGame.Point3DCardClick>();
+        click.OnPointerClick(Pointer(click.gameObject));
+        click.OnPointerClick(Pointer(click.gameObject));
+        Assert.Equal(1, Logged("\"subcmd\":16"));
+        Assert.True(Until(() => !FourthFaceDown, 5f));
+        Assert.Equal(Dealt.Select(DominoModel), ShownDominoes);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void SlowClicksShowNothingButTheDominoSqueezedPastItsEdgeOpensWithOneClick()
+    {
+        EnterTable("542");
+        DealTheFourth(1, 1);
+        var click = FourthDomino.GetComponent<PointGame.Point3DCardClick>();
+        click.OnPointerClick(Pointer(click.gameObject));
+        Frames(10);
+        click.OnPointerClick(Pointer(click.gameObject));
+        UIPointDragCard squeeze = Get<UIPointDragCard>("m_3DController/m_CardItems0/m_DragCard");
+        ((IPointerClickHandler)squeeze).OnPointerClick(Pointer(squeeze.gameObject));
+        Assert.Equal(0, Logged("\"subcmd\":16"));
+        // the scene's drag scale on the squeeze (a prefab value)
+        typeof(UIPointDragCard).GetField("m_CardMoveMultiple", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(squeeze, 0.01f);
+        squeeze.OnBeginDrag(Pointer(squeeze.gameObject));
+        squeeze.OnDrag(new PointerEventData(EventSystem.current) { pointerDrag = squeeze.gameObject, position = new Vector2(300f, 0f) });
+        squeeze.OnEndDrag(Pointer(squeeze.gameObject));
+        Frames(15);
+        ((IPointerClickHandler)squeeze).OnPointerClick(Pointer(squeeze.gameObject));
+        Assert.Equal(1, Logged("\"subcmd\":16"));
+        Assert.True(Until(() => !FourthFaceDown, 5f));
+        Assert.False(squeeze.gameObject.activeSelf);
         Assert.Empty(EngineLoop.Errors);
     }
 

@@ -10,16 +10,21 @@ namespace PointGame
     {
         [SerializeField]
         MeshFilter[] m_Cards;
+        [SerializeField]
+        UIPointDragCard m_DragCard;   // the squeeze over the player's fourth domino
 
         Point3DController _ctr;
         int _chairIndex;
         int[] _values = new int[0];
         int _shownCount;
+        bool _lastCovered;   // the player's fourth domino lies face down until squeezed or double-clicked open (sub 16)
 
         internal void Init(int chairIndex, Point3DController ctr)
         {
             _chairIndex = chairIndex;
             _ctr = ctr;
+            m_Cards[3].GetComponent<Point3DCardClick>().onDoubleClick = ctr.SendShowLastCard;
+            m_DragCard.onClick = ctr.SendShowLastCard;
         }
 
         internal void SetChairIndex(int chairIndex)
@@ -80,7 +85,13 @@ namespace PointGame
             _shownCount = Mathf.Max(_shownCount, end);
             if (show && isSelf)
             {
-                ShowCards(_values, end);
+                _lastCovered = end == 4;
+                if (_lastCovered)
+                {
+                    m_Cards[3].GetComponent<Point3DCardClick>().Enable();
+                    m_DragCard.OpenCard();
+                }
+                ShowCards(null, end);
             }
         }
 
@@ -92,7 +103,7 @@ namespace PointGame
             _values = values ?? new int[0];
             if (_shownCount > 0)
             {
-                ShowCards(_values, _shownCount);
+                ShowCards(null, _shownCount);
             }
         }
 
@@ -111,8 +122,15 @@ namespace PointGame
             if (values != null)
             {
                 _values = values;
+                if (_lastCovered)
+                {
+                    _lastCovered = false;
+                    m_Cards[3].GetComponent<Point3DCardClick>().Disable();
+                    m_DragCard.ResetCard();
+                }
             }
             SetCardsActive(0, count, true);
+            m_Cards[3].transform.localEulerAngles = new Vector3(0f, 0f, _lastCovered ? 180f : 0f);
             for (int i = 0; i < count && i < m_Cards.Length && i < _values.Length; i++)
             {
                 m_Cards[i].mesh = _ctr.GetCardMesh(_values[i]);
