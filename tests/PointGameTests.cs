@@ -194,6 +194,30 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
+    public void AQuickMessageAndAnEmoteShowInBubblesAtTheSenderAndTheHistoryListsTheMoves()
+    {
+        EnterTable("532");
+        StandUpAndSit(3, 2);
+        CheckOrCall();
+        Click(root.gameObject, "mChatButton");
+        UIManager.GetCurTopPage().GetComponent<PointGame.UIPointChatPage>().ShortMsgItemClicked("Good luck");
+        Assert.Equal(1, Logged("\"subcmd\":17,\"body\":{\"privatedata\":\"{\\u0022type\\u0022:0,\\u0022content\\u0022:\\u0022Good luck\\u0022}\"}"));
+        Text text = Get<Text>("PlayerInfo_0 (0)/mTalk/mText");
+        Assert.True(Until(() => text.text == "Good luck" && text.gameObject.activeInHierarchy, 5f));
+        Click(root.gameObject, "mChatButton");
+        UIManager.GetCurTopPage().GetComponent<PointGame.UIPointChatPage>().EmojItemClicked("mEmojAllSpriteLists3");
+        Image emote = Get<Image>("PlayerInfo_0 (0)/mTalk/mEmoj");
+        Assert.True(Until(() => emote.sprite?.name == "mEmojAllSpriteLists3" && emote.gameObject.activeInHierarchy, 5f));
+        Assert.False(text.gameObject.activeSelf);
+        Click(root.gameObject, "mHistoryButton");
+        GameObject history = UIManager.GetCurTopPage();
+        Assert.False(history.transform.Find("mChatRoot").gameObject.activeSelf);
+        string myName = Room.memberlist.Single(m => m.chair == 2).name;
+        Assert.Matches(System.Text.RegularExpressions.Regex.Escape(myName) + " (check|call \\d+)\n", history.transform.Find("mHistoryText").GetComponent<Text>().text + "\n");
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void LeavingAsksFirstThenGoesBackToTheLobby()
     {
         EnterTable("522");
