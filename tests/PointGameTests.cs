@@ -218,6 +218,23 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
+    public void ClickingAPlayersHeadShowsTheProfileAndItsCloseButtonHidesIt()
+    {
+        EnterTable("522");
+        Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_POINT_PROFILE, UIManager.GetCurTopPageName());
+        RoomMember me = Room.memberlist.Single(m => m.chair == 0);
+        Assert.Equal(me.name, page.transform.Find("mNameText").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.FormatBalanceStr(me.jetton), page.transform.Find("mChips").GetComponent<Text>().text);
+        long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        Assert.Equal(StringUtils.FormatBalanceStr(coin - me.jetton), page.transform.Find("mChipsAll").GetComponent<Text>().text);
+        Click(page, "mCloseButton");
+        Assert.True(Until(() => !TopPageIs(UIManager.S_POINT_PROFILE), 2f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void LeavingAsksFirstThenGoesBackToTheLobby()
     {
         EnterTable("522");
