@@ -235,6 +235,32 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
+    public void TheRulesPagesTurnForwardAndBackAndTheCloseButtonClosesThem()
+    {
+        EnterTable("522");
+        // the scene's holder of the Point game's page prefabs, with its rules page
+        var pages = new GameObject("UGUIHelper").AddComponent<PointGame.UGUIHelper>();
+        GameObject rulesPrefab = Resources.Load<GameObject>("Prefabs/PointGame/PointRulesPage");
+        typeof(PointGame.UGUIHelper).GetField("m_PointGameRulesPagePrefab", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pages, rulesPrefab);
+        // the landscape page holds no vertical twin
+        Object.DestroyImmediate(rulesPrefab.transform.Find("mAnotherRulePageForVertical").gameObject);
+        GameObject page = PointGame.UGUIHelper.ShowPrefab(PointGame.UGUIHelper.GetInstance().GetRulesPagePrefab());
+        Frames(1);
+        string Shown() => string.Concat(Enumerable.Range(1, 4).Select(i => page.transform.Find("mPg" + i).gameObject.activeSelf ? i.ToString() : ""));
+        string shown = "";
+        foreach (string button in new[] { "mPage1RightBtn", "mPage2RightBtn", "mPage3RightBtn", "mPage4LeftBtn", "mPage3LeftBtn", "mPage2LeftBtn" })
+        {
+            Click(page, button);
+            shown += Shown();
+        }
+        Assert.Equal("234321", shown);
+        Click(page, "mCloseButton");
+        Frames(1);
+        Assert.True(page == null);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void LeavingAsksFirstThenGoesBackToTheLobby()
     {
         EnterTable("522");
