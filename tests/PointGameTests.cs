@@ -261,6 +261,29 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
+    public void TheDominoRoomListShowsTheChipSkinThePlayerKeeps()
+    {
+        StartProgram();
+        LogIn();
+        string Skin()
+        {
+            UILobby.GetInstance().ClickLoopItem("5");
+            Frames(1);
+            var skin = Object.FindObjectOfType<SpecialForUI.UISpecailChangeChipsDomino>();
+            string shown = (skin.transform.Find("m_ShowLst0").gameObject.activeSelf ? "show" : "") + (skin.transform.Find("m_HideLst0").gameObject.activeSelf ? "hide" : "");
+            UILobby.GetInstance().OpenLobbyPage();
+            Frames(1);
+            return shown;
+        }
+        PlayerPrefs.DeleteKey(DefConst.CHIP_OPEN_CLOSE);
+        Assert.Equal("show", Skin());
+        PlayerPrefs.SetInt(DefConst.CHIP_OPEN_CLOSE, 1);
+        Assert.Equal("hide", Skin());
+        PlayerPrefs.DeleteKey(DefConst.CHIP_OPEN_CLOSE);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void LeavingAsksFirstThenGoesBackToTheLobby()
     {
         EnterTable("522");
