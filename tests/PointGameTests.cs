@@ -299,6 +299,35 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
+    public void CancellingTheLeaveBoxKeepsThePlayerAtTheTable()
+    {
+        EnterTable("522");
+        Click(root.gameObject, "mBackButton");
+        Click(UIManager.GetCurTopPage(), "mLeaveButton");
+        Click(UIManager.GetCurTopPage(), "mCancelButton");
+        Frames(30);
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+        Assert.Equal(0, Logged("\"cmd\":32"));
+        Assert.Equal("CStateGame", CoreEntry.GetCurStateName());
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void FoldingAtTheTurnLeavesThePotToTheOtherPlayer()
+    {
+        EnterTable("532");
+        long wallet = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        long stake = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(Room.roomInfo.fixRoomPrivate).smallStake;
+        StandUpAndSit(3, 2);
+        Assert.True(Until(() => TurnBarShown, 10f));
+        Click(root.gameObject, "mTurnBar/mFoldButton");
+        Assert.True(Until(() => Logged("====ProcessCompCardsRes") > 0, 10f));
+        Assert.Equal(-stake, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - wallet);
+        Assert.True(Until(() => Get<PointGame.UIPointPlayer>("PlayerInfo_0 (0)").GetCoin() == 200000 - stake, 10f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void BuyingTheJackpotAtOneOfTheRoomsThreeValuesMarksIt()
     {
         EnterTable("522");
