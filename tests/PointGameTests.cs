@@ -150,11 +150,16 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
-    public void SlowClicksShowNothingButTheDominoSqueezedPastItsEdgeOpensWithOneClick()
+    public void BeforeTheFourthOrTooSlowClicksShowNothingButTheDominoSqueezedPastItsEdgeOpensWithOneClick()
     {
         EnterTable("542");
-        DealTheFourth(1, 1);
+        StandUpAndSit(1, 1);
+        Assert.True(Until(() => Dealt?.Length == 3, 10f));
         var click = FourthDomino.GetComponent<PointGame.Point3DCardClick>();
+        click.OnPointerClick(Pointer(click.gameObject));
+        click.OnPointerClick(Pointer(click.gameObject));
+        CheckOrCall();
+        Assert.True(Until(() => Dealt?.Length == 4, 10f));
         click.OnPointerClick(Pointer(click.gameObject));
         Frames(10);
         click.OnPointerClick(Pointer(click.gameObject));
@@ -218,7 +223,7 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
-    public void ClickingAPlayersHeadShowsTheProfileAndItsCloseButtonHidesIt()
+    public void ClickingAPlayersHeadShowsTheProfileAndItsCloseButtonOrASecondClickHidesIt()
     {
         EnterTable("522");
         Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
@@ -230,6 +235,11 @@ public class PointGameTests : ProgramTest
         long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
         Assert.Equal(StringUtils.FormatBalanceStr(coin - me.jetton), page.transform.Find("mChipsAll").GetComponent<Text>().text);
         Click(page, "mCloseButton");
+        Assert.True(Until(() => !TopPageIs(UIManager.S_POINT_PROFILE), 2f));
+        // a second click on the head hides the profile it opened
+        Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
+        Assert.True(TopPageIs(UIManager.S_POINT_PROFILE));
+        Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
         Assert.True(Until(() => !TopPageIs(UIManager.S_POINT_PROFILE), 2f));
         Assert.Empty(EngineLoop.Errors);
     }
