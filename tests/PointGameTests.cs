@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.EventSystems;
 using ClientProto;
 using Xunit;
 
@@ -118,6 +119,66 @@ public class PointGameTests : ProgramTest
         Assert.Empty(EngineLoop.Errors);
     }
 
+    Transform FourthDomino => root.transform.Find("m_3DController/m_CardItems0/m_Cards3");
+
+    bool FourthFaceDown => Mathf.Abs(FourthDomino.localEulerAngles.z - 180f) < 1f;
+
+    static PointerEventData Pointer(GameObject target) => new PointerEventData(EventSystem.current) { pointerDrag = target, pointerPress = target };
+
+    /// Plays the first round of bets until the player's fourth domino is dealt.
+    void DealTheFourth(int seat, int chair)
+    {
+        StandUpAndSit(seat, chair);
+        Assert.True(Until(() => Dealt?.Length == 3, 10f));
+        CheckOrCall();
+        Assert.True(Until(() => Dealt?.Length == 4, 10f));
+    }
+
+    [Fact]
+    public void DoubleClickingTheFaceDownFourthDominoShowsItThroughTheServer()
+    {
+        EnterTable("542");
+        DealTheFourth(1, 1);
+        Assert.True(FourthFaceDown);
+        var click = FourthDomino.GetComponent<PointGame.Point3DCardClick>();
+        click.OnPointerClick(Pointer(click.gameObject));
+        click.OnPointerClick(Pointer(click.gameObject));
+        Assert.Equal(1, Logged("\"subcmd\":16"));
+        Assert.True(Until(() => !FourthFaceDown, 5f));
+        Assert.Equal(Dealt.Select(DominoModel), ShownDominoes);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void BeforeTheFourthOrTooSlowClicksShowNothingButTheDominoSqueezedPastItsEdgeOpensWithOneClick()
+    {
+        EnterTable("542");
+        StandUpAndSit(1, 1);
+        Assert.True(Until(() => Dealt?.Length == 3, 10f));
+        var click = FourthDomino.GetComponent<PointGame.Point3DCardClick>();
+        click.OnPointerClick(Pointer(click.gameObject));
+        click.OnPointerClick(Pointer(click.gameObject));
+        CheckOrCall();
+        Assert.True(Until(() => Dealt?.Length == 4, 10f));
+        click.OnPointerClick(Pointer(click.gameObject));
+        Frames(10);
+        click.OnPointerClick(Pointer(click.gameObject));
+        UIPointDragCard squeeze = Get<UIPointDragCard>("m_3DController/m_CardItems0/m_DragCard");
+        ((IPointerClickHandler)squeeze).OnPointerClick(Pointer(squeeze.gameObject));
+        Assert.Equal(0, Logged("\"subcmd\":16"));
+        // the scene's drag scale on the squeeze (a prefab value)
+        typeof(UIPointDragCard).GetField("m_CardMoveMultiple", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(squeeze, 0.01f);
+        squeeze.OnBeginDrag(Pointer(squeeze.gameObject));
+        squeeze.OnDrag(new PointerEventData(EventSystem.current) { pointerDrag = squeeze.gameObject, position = new Vector2(300f, 0f) });
+        squeeze.OnEndDrag(Pointer(squeeze.gameObject));
+        Frames(15);
+        ((IPointerClickHandler)squeeze).OnPointerClick(Pointer(squeeze.gameObject));
+        Assert.Equal(1, Logged("\"subcmd\":16"));
+        Assert.True(Until(() => !FourthFaceDown, 5f));
+        Assert.False(squeeze.gameObject.activeSelf);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
     [Fact]
     public void AtTheSettlementTheWinnerTakesThePotAndTheTableChipsFollowTheWallet()
     {
@@ -138,6 +199,101 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
+    public void AQuickMessageAndAnEmoteShowInBubblesAtTheSenderAndTheHistoryListsTheMoves()
+    {
+        EnterTable("532");
+        StandUpAndSit(3, 2);
+        CheckOrCall();
+        Click(root.gameObject, "mChatButton");
+        UIManager.GetCurTopPage().GetComponent<PointGame.UIPointChatPage>().ShortMsgItemClicked("Good luck");
+        Assert.Equal(1, Logged("\"subcmd\":17,\"body\":{\"privatedata\":\"{\\u0022type\\u0022:0,\\u0022content\\u0022:\\u0022Good luck\\u0022}\"}"));
+        Text text = Get<Text>("PlayerInfo_0 (0)/mTalk/mText");
+        Assert.True(Until(() => text.text == "Good luck" && text.gameObject.activeInHierarchy, 5f));
+        Click(root.gameObject, "mChatButton");
+        UIManager.GetCurTopPage().GetComponent<PointGame.UIPointChatPage>().EmojItemClicked("mEmojAllSpriteLists3");
+        Image emote = Get<Image>("PlayerInfo_0 (0)/mTalk/mEmoj");
+        Assert.True(Until(() => emote.sprite?.name == "mEmojAllSpriteLists3" && emote.gameObject.activeInHierarchy, 5f));
+        Assert.False(text.gameObject.activeSelf);
+        Click(root.gameObject, "mHistoryButton");
+        GameObject history = UIManager.GetCurTopPage();
+        Assert.False(history.transform.Find("mChatRoot").gameObject.activeSelf);
+        string myName = Room.memberlist.Single(m => m.chair == 2).name;
+        Assert.Matches(System.Text.RegularExpressions.Regex.Escape(myName) + " (check|call \\d+)\n", history.transform.Find("mHistoryText").GetComponent<Text>().text + "\n");
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void ClickingAPlayersHeadShowsTheProfileAndItsCloseButtonOrASecondClickHidesIt()
+    {
+        EnterTable("522");
+        Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_POINT_PROFILE, UIManager.GetCurTopPageName());
+        RoomMember me = Room.memberlist.Single(m => m.chair == 0);
+        Assert.Equal(me.name, page.transform.Find("mNameText").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.FormatBalanceStr(me.jetton), page.transform.Find("mChips").GetComponent<Text>().text);
+        long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        Assert.Equal(StringUtils.FormatBalanceStr(coin - me.jetton), page.transform.Find("mChipsAll").GetComponent<Text>().text);
+        Click(page, "mCloseButton");
+        Assert.True(Until(() => !TopPageIs(UIManager.S_POINT_PROFILE), 2f));
+        // a second click on the head hides the profile it opened
+        Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
+        Assert.True(TopPageIs(UIManager.S_POINT_PROFILE));
+        Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
+        Assert.True(Until(() => !TopPageIs(UIManager.S_POINT_PROFILE), 2f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheRulesPagesTurnForwardAndBackAndTheCloseButtonClosesThem()
+    {
+        EnterTable("522");
+        // the scene's holder of the Point game's page prefabs, with its rules page
+        var pages = new GameObject("UGUIHelper").AddComponent<PointGame.UGUIHelper>();
+        GameObject rulesPrefab = Resources.Load<GameObject>("Prefabs/PointGame/PointRulesPage");
+        typeof(PointGame.UGUIHelper).GetField("m_PointGameRulesPagePrefab", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pages, rulesPrefab);
+        // the landscape page holds no vertical twin
+        Object.DestroyImmediate(rulesPrefab.transform.Find("mAnotherRulePageForVertical").gameObject);
+        GameObject page = PointGame.UGUIHelper.ShowPrefab(PointGame.UGUIHelper.GetInstance().GetRulesPagePrefab());
+        Frames(1);
+        string Shown() => string.Concat(Enumerable.Range(1, 4).Select(i => page.transform.Find("mPg" + i).gameObject.activeSelf ? i.ToString() : ""));
+        string shown = "";
+        foreach (string button in new[] { "mPage1RightBtn", "mPage2RightBtn", "mPage3RightBtn", "mPage4LeftBtn", "mPage3LeftBtn", "mPage2LeftBtn" })
+        {
+            Click(page, button);
+            shown += Shown();
+        }
+        Assert.Equal("234321", shown);
+        Click(page, "mCloseButton");
+        Frames(1);
+        Assert.True(page == null);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheDominoRoomListShowsTheChipSkinThePlayerKeeps()
+    {
+        StartProgram();
+        LogIn();
+        string Skin()
+        {
+            UILobby.GetInstance().ClickLoopItem("5");
+            Frames(1);
+            var skin = Object.FindObjectOfType<SpecialForUI.UISpecailChangeChipsDomino>();
+            string shown = (skin.transform.Find("m_ShowLst0").gameObject.activeSelf ? "show" : "") + (skin.transform.Find("m_HideLst0").gameObject.activeSelf ? "hide" : "");
+            UILobby.GetInstance().OpenLobbyPage();
+            Frames(1);
+            return shown;
+        }
+        PlayerPrefs.DeleteKey(DefConst.CHIP_OPEN_CLOSE);
+        Assert.Equal("show", Skin());
+        PlayerPrefs.SetInt(DefConst.CHIP_OPEN_CLOSE, 1);
+        Assert.Equal("hide", Skin());
+        PlayerPrefs.DeleteKey(DefConst.CHIP_OPEN_CLOSE);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void LeavingAsksFirstThenGoesBackToTheLobby()
     {
         EnterTable("522");
@@ -149,6 +305,35 @@ public class PointGameTests : ProgramTest
         Click(box, "mOkButton");
         Assert.Equal(1, Logged("{\"cmd\":32}"));
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void CancellingTheLeaveBoxKeepsThePlayerAtTheTable()
+    {
+        EnterTable("522");
+        Click(root.gameObject, "mBackButton");
+        Click(UIManager.GetCurTopPage(), "mLeaveButton");
+        Click(UIManager.GetCurTopPage(), "mCancelButton");
+        Frames(30);
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+        Assert.Equal(0, Logged("\"cmd\":32"));
+        Assert.Equal("CStateGame", CoreEntry.GetCurStateName());
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void FoldingAtTheTurnLeavesThePotToTheOtherPlayer()
+    {
+        EnterTable("532");
+        long wallet = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        long stake = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(Room.roomInfo.fixRoomPrivate).smallStake;
+        StandUpAndSit(3, 2);
+        Assert.True(Until(() => TurnBarShown, 10f));
+        Click(root.gameObject, "mTurnBar/mFoldButton");
+        Assert.True(Until(() => Logged("====ProcessCompCardsRes") > 0, 10f));
+        Assert.Equal(-stake, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - wallet);
+        Assert.True(Until(() => Get<PointGame.UIPointPlayer>("PlayerInfo_0 (0)").GetCoin() == 200000 - stake, 10f));
         Assert.Empty(EngineLoop.Errors);
     }
 
