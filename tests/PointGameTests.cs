@@ -12,11 +12,11 @@ public class PointGameTests : ProgramTest
 {
     RootForPointGame root;
 
-    void EnterTable(string roomId)
+    void EnterTable(string roomId, long takeCoin = -1)
     {
         StartProgram();
         LogIn();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("5", roomId, -1);
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("5", roomId, takeCoin);
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
         GameObject prefab = Resources.Load<GameObject>("Prefabs/PointGame/PointGameRoot");
         // the scene's second (vertical) jackpot panel is hidden in the landscape table
@@ -78,6 +78,21 @@ public class PointGameTests : ProgramTest
         Assert.True(self.IsSelf);
         Assert.Equal(2, self.ChairID);
         Assert.Equal(200000, self.GetCoin());
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void AddingChipsUpToTheRoomsMaximumRaisesTheSeatsChipsAndThenHidesTheButton()
+    {
+        EnterTable("532", 150000);
+        Assert.Equal(150000, Room.memberlist.Single(m => m.chair == MyChair).jetton);
+        Assert.True(root.transform.Find("mAddChipsButton").gameObject.activeSelf);
+        Click(root.gameObject, "mAddChipsButton");
+        Assert.Equal(UIManager.S_TAKE_COIN, UIManager.GetCurTopPageName());
+        Frames(1);
+        Click(UIManager.GetCurTopPage(), "mBuyBtn");
+        // the table's answer (sub 11) brings the seat to the room's maximum, which leaves nothing more to add
+        Assert.True(Until(() => !root.transform.Find("mAddChipsButton").gameObject.activeSelf, 5f));
         Assert.Empty(EngineLoop.Errors);
     }
 

@@ -120,13 +120,17 @@ public static class BankArea
             s.Send(Msg(Cmd.CMD_QUERY_DETAIL_RECORD, new { actionId = Int(body?["actionId"]), date, page, trans = trans.ToArray() }));
         });
 
-        // {"cmd":160,"gameid","takeInJetton"} -> the chips at the table grow (up to the coins); an asset change {"cmd":5,"body":{"coin"}}.
+        // {"cmd":160,"gameid","takeInJetton"} -> the chips at the table grow to takeInJetton (the take-coin page offers from
+        // the chips at the table up to the room's maximum; at most the coins); an asset change {"cmd":5,"body":{"coin"}}.
         On(Cmd.CMD_TAKE_COIN_CONFIRM, (s, req) =>
         {
             Player p = s.Player;
             if (p == null) return;
-            p.Jetton = Math.Min(p.Coin, p.Jetton + Math.Max(0, Long(req["takeInJetton"])));
+            p.Jetton = Math.Min(p.Coin, Math.Max(p.Jetton, Long(req["takeInJetton"])));
             SendCoin(p);
+            // a domino table (gameid 5) shows the seat's new chips: SC_SUBS_ADD_CHIPS (sub 11) {iCharId, addToJetton, allPacketJetton}
+            if (p.RoomGameId == "5" && p.Seat >= 0)
+                foreach (Session x in InRoom("5", p.RoomId)) x.Send(GameData("5", 11, new { iCharId = p.Seat, addToJetton = p.Jetton, allPacketJetton = p.Coin }));
         });
     }
 
