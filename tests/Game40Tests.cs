@@ -31,6 +31,7 @@ public class Game40Tests : ProgramTest
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGame", 0, Panel());
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 0, Panel());
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 1, Resources.Load<GameObject>("Prefabs/Game40/Game4DDCOMBINATIONS"));
+        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 14, Resources.Load<GameObject>("Prefabs/Game40/Game16QuickBet"));
         root = Object.Instantiate(prefab);
         foreach (string spinner in new[] { "rotary", "rotaryS" })
             root.transform.Find(spinner).GetComponent<UISpriteAnimation>().SpriteFrames.Add(Resources.Load<Sprite>("spinner"));
@@ -283,5 +284,61 @@ public class Game40Tests : ProgramTest
         LoadTable();
         Assert.Equal(2, root.GetComponent<UIGame40Root>().speace4D);
         Assert.Equal(StringUtils.FormatBalanceStr(LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton), Coin);
+    }
+
+    // opens the quick bets (the first kind of the list)
+    Transform QuickBets()
+    {
+        EnterTable();
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 0;
+        Frames(2);
+        return root.transform.Find("gameMiddleS").GetComponentInChildren<Game16QuickBet>().transform;
+    }
+
+    const string PayBar = "RootV/GamePage/KeyS/GameObjectPay/";
+
+    [Fact]
+    public void AQuickBetIsToggledItsPayAndPayoutShownAndItIsSentAndPaid()
+    {
+        Transform quick = QuickBets();
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        Assert.Equal("DASAR(Disc 10%)".ToUpper(), Shown(quick, "objDasar/ImageNmaeDasar/TextSubtotal").ToUpper());
+        Transform dasar = quick.Find("objItem4");
+        Assert.Equal("0.95", Shown(dasar, "oddsT1"));
+        Click(dasar.gameObject, "toogleType1");
+        Assert.True(dasar.Find("toogleType1/Image").gameObject.activeSelf);
+        Root.OnClcikBtnNum(5);
+        // 5 x 1000 less the 10 % discount; the payout adds the win at 0.95
+        Assert.Equal(StringUtils.FormatBalanceStr(4500), Shown(root.transform, PayBar + "TextPay"));
+        Assert.Equal(StringUtils.FormatBalanceStr(9250), Shown(root.transform, PayBar + "TextPayOut"));
+        Root.OnClickConfim();
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 4500), 10f));
+        Assert.Equal(1, Logged("\\u0022betType\\u0022:704"));
+    }
+
+    [Fact]
+    public void AQuickBetHoldsOneChoiceAtATimeAndAnAmountOutOfLimitsIsNotSent()
+    {
+        Transform quick = QuickBets();
+        // the first row's choice holds on the first click (the first row was cleared under it)
+        Transform fifty = quick.Find("objItem0"), kembang = quick.Find("objItem11");
+        Click(fifty.gameObject, "toogleType2");
+        Assert.True(fifty.Find("toogleType2/Image").gameObject.activeSelf);
+        Assert.Equal(0.95f, fifty.GetComponent<Game16Item1>().GetLostOdds());
+        // a choice on another row clears it; the same choice again takes it back
+        Click(kembang.gameObject, "toogleType1");
+        Assert.False(fifty.Find("toogleType2/Image").gameObject.activeSelf);
+        Assert.Equal(1008, kembang.GetComponent<Game16Item5>().GetBetType());
+        Click(kembang.gameObject, "toogleType1");
+        Assert.Equal(0, kembang.GetComponent<Game16Item5>().GetBetType());
+        Click(kembang.gameObject, "toogleType0");
+        // 1 counts 1000, under the room's 2000; 101 counts 101000, over its 100000
+        Root.OnClcikBtnNum(1);
+        Root.OnClickConfim();
+        Root.OnClcikBtnNum(0);
+        Root.OnClcikBtnNum(1);
+        Root.OnClickConfim();
+        Assert.Equal(2, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000"));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
     }
 }

@@ -128,14 +128,16 @@ public static class Game40Area
     }
 
     // the room's discount (1/10000) of a bet kind: 1/21 4D, 2/22 3D, 3-5/23-25 2D, the others normal
-    static int Discount(int betType) => (betType % 20) switch { 1 => 6600, 2 => 5900, 3 or 4 or 5 => 2900, _ => 1000 };
+    static int Discount(int betType) => (betType > 100 ? 0 : betType % 20) switch { 1 => 6600, 2 => 5900, 3 or 4 or 5 => 2900, _ => 1000 };
 
-    // oneRoom: a bet of 1 counts multiple coins; 4D pays 3000x, 3D 400x, 2D 70x, the others 2x (odds in 1/10000); discounts in 1/10000.
+    // oneRoom: a bet of 1 counts multiple coins; 4D pays 3000x, 3D 400x, 2D 70x, the others 2x, the quick bets 0.95x (odds in 1/10000;
+    // their bet types: 601-602 Tengah-Tepi, 701-704 Dasar, 801-816 50-50, 901-906 Silang-Homo, 1001-1009 Kembang-Kempis); discounts in 1/10000.
     static object Room(int type) => new
     {
         roomType = type, minBet = 2000, maxBet = 100000, multiple = 1000,
         disc = new { disc_normal = Discount(0), disc_4d = Discount(1), disc_3d = Discount(2), disc_2d = Discount(3) },
         odds = new[] { (1, 30000000), (2, 4000000), (3, 700000), (4, 700000), (5, 700000), (21, 30000000), (22, 4000000), (23, 700000), (24, 700000), (25, 700000), (type, 20000) }
+            .Concat(type >= 8 && type <= 12 ? Enumerable.Range(1, new[] { 2, 4, 16, 6, 9 }[type - 8]).Select(i => ((type - 2) * 100 + i, 9500)) : new (int, int)[0])
             .Select(o => new { betType = o.Item1, odds = o.Item2, odds_1 = o.Item2, odds_2 = o.Item2 }).ToArray(),
         specailOdds = new object[0],
     };

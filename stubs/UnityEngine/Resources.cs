@@ -3,7 +3,8 @@
 // A GameObject that has no prefab file is a blank placeholder; a file "<path>.prefab" (JSON) may give its root
 // components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}} (by field name, for the
 // components of the root and of its blank children; and of the arrays of a component a root field holds, or of each
-// component of a sized array: "mTableChips.mChipsSprite"); a file "<path>.spriteatlas" ({"spriteCount":N}) is a sprite atlas.
+// component of a sized array: "mTableChips.mChipsSprite"); a size may be a list of component names, one blank element each
+// holding that component: {"objItem":["Game16Item1","Game16Item2"]}; a file "<path>.spriteatlas" ({"spriteCount":N}) is a sprite atlas.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -85,7 +86,7 @@ namespace UnityEngine
             {
                 using var doc = JsonDocument.Parse(File.ReadAllText(file));
                 var sizes = doc.RootElement.TryGetProperty("sizes", out var s) ? s : default;
-                if (sizes.ValueKind == JsonValueKind.Object) go.sizes = sizes.EnumerateObject().ToDictionary(p => p.Name, p => p.Value.GetInt32());
+                if (sizes.ValueKind == JsonValueKind.Object) go.sizes = sizes.EnumerateObject().ToDictionary(p => p.Name, p => Count(p.Value));
                 if (doc.RootElement.TryGetProperty("components", out var comps))
                     foreach (var c in comps.EnumerateArray())
                     {
@@ -110,9 +111,9 @@ namespace UnityEngine
                 var ft = f.FieldType;
                 var et = ft.IsArray ? ft.GetElementType() : ft.GetGenericArguments().FirstOrDefault();
                 if (et == null) continue;
-                if (!(f.GetValue(comp) is ICollection filled && filled.Count == n.GetInt32()))
+                if (!(f.GetValue(comp) is ICollection filled && filled.Count == Count(n)))
                 {
-                    var items = Enumerable.Range(0, n.GetInt32()).Select(i => Placeholders.Blank(et, comp.gameObject, f.Name + i)).ToList();
+                    var items = Enumerable.Range(0, Count(n)).Select(i => Placeholders.Blank(et, comp.gameObject, f.Name + i)).ToList();
                     if (ft.IsArray)
                     {
                         var a = Array.CreateInstance(et, items.Count);
@@ -126,11 +127,17 @@ namespace UnityEngine
                         f.SetValue(comp, l);
                     }
                 }
+                if (n.ValueKind == JsonValueKind.Array)
+                    foreach (var (x, c) in ((IEnumerable)f.GetValue(comp)).Cast<object>().Zip(n.EnumerateArray()))
+                        if (Cloner.TransformOf(x as Object)?.gameObject is GameObject held && held.GetComponents(FindType(c.GetString())).Length == 0)
+                            held.AddComponent(FindType(c.GetString()));
                 // "field.array" also names an array of each component that the sized array holds
                 if (sizes.EnumerateObject().Any(p => p.Name.StartsWith(prefix + f.Name + ".")))
                     foreach (var x in (IEnumerable)f.GetValue(comp)) if (x is Component held) Size(held, sizes, prefix + f.Name + ".");
             }
         }
+
+        static int Count(JsonElement size) => size.ValueKind == JsonValueKind.Array ? size.GetArrayLength() : size.GetInt32();
 
         internal static Type FindType(string name)
         {

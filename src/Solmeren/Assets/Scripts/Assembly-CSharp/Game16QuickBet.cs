@@ -77,7 +77,7 @@ public class Game16QuickBet : GameIDManager
 			{
 				this.ItemId = 0;
 			}
-			this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
+			if (this.ItemId != itemId) this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
 			this.ItemId = itemId;
 		}
 		this.gzh();
