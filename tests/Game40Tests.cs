@@ -341,4 +341,43 @@ public class Game40Tests : ProgramTest
         Assert.Equal(2, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000"));
         Assert.Equal(0, Logged("\"subcmd\":1,"));
     }
+
+    [Fact]
+    public void TheLiveDrawsShowSingaporesVideoAndSydneysDrawTime()
+    {
+        OpenMarkets();
+        Click(market.gameObject, "openVideoS");
+        Assert.True(market.transform.Find("videoObjS").gameObject.activeSelf);
+        // the video page's tabs (its buttons call StartVidio with their index)
+        market.StartVidio(0);
+        UILotteryLiveStream live = market.transform.Find("m_LiveStreamS").GetComponent<UILotteryLiveStream>();
+        Assert.True(live.IsPlaying());
+        Assert.Equal("rtmp://127.0.0.1/live/1", live.GetLiveUrl());
+        Assert.True(market.transform.Find("titleIndoS").gameObject.activeSelf);
+        market.StartVidio(1);
+        Assert.True(market.transform.Find("china4DimagS").gameObject.activeSelf);
+        Assert.Equal("13:50", market.transform.Find("china4DimagS").GetChild(0).GetComponent<Text>().text);
+        market.CloseVideo();
+        Assert.False(live.IsPlaying());
+        Assert.False(market.transform.Find("videoObjS").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheMarketsShortcutsOpenTheBankTheMailTheRulesAndTurnTheLayout()
+    {
+        OpenMarkets();
+        Click(market.gameObject, "cashierS");
+        Assert.True(TopPageIs(UIManager.S_BANK_VERTICAL));
+        // from a game the bank offers no withdrawal
+        Assert.False(UIManager.GetCurTopPage().transform.Find("m_BankTapArrayV1").gameObject.activeSelf);
+        Click(market.gameObject, "mailS");
+        Assert.True(TopPageIs(UIManager.S_MAIlPAGE_VERTICAL));
+        Assert.Equal(1, Logged("{\"cmd\":" + (int)S2C_MSG_CMD.CMD_QUERY_MAIL));
+        Click(market.gameObject, "rulesS");
+        Assert.True(TopPageIs(UIManager.S_LOTTERY_GAMEGUIDE));
+        Click(market.gameObject, "settingS");
+        Assert.Equal(1, PlayerPrefs.GetInt("Screen"));
+        Click(market.gameObject, "settingS");
+        Assert.Equal(2, PlayerPrefs.GetInt("Screen"));
+    }
 }

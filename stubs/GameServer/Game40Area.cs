@@ -83,7 +83,12 @@ public static class Game40Area
                     openShowStr = c.open ? "CLOSE IN" : "", notOpenShowStr = c.open ? "" : "CLOSED", notOpenShowDate = c.open ? "" : DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"),
                     roomTypeList = c.rooms,
                 }).ToArray(),
-                vidioShow = new object[0],
+                // the live draws: Singapore's on video, Sydney's draw times as a picture
+                vidioShow = new object[]
+                {
+                    new { countryType = 1, countryName = "SINGAPORE", videoStatus = 1, timeVedioAddress = "rtmp://127.0.0.1/live/1", timeVedioTime = new string[0] },
+                    new { countryType = 3, countryName = "SYDNEY", videoStatus = 2, timeVedioAddress = "", timeVedioTime = new[] { "13:50" } },
+                },
             }));
         });
         // 1 bet {betLists[oneBet]}: the actual amounts are paid (a bet without one: its amount less the room's discount for its kind)
