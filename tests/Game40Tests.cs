@@ -380,4 +380,36 @@ public class Game40Tests : ProgramTest
         Click(market.gameObject, "settingS");
         Assert.Equal(2, PlayerPrefs.GetInt("Screen"));
     }
+
+    /// A game-40 message from the server, as the network receives it.
+    static void Receive(int subcmd, string privatedata) =>
+        typeof(Network).GetMethod("bzc", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] {
+            "{\"cmd\":31,\"gameid\":\"40\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + System.Text.Json.JsonSerializer.Serialize(privatedata) + "}}" });
+
+    [Fact]
+    public void ABetAnswerOutOfSequenceAsksTheGameAgainAndOneForAnotherPlayerIsNotShown()
+    {
+        EnterTable();
+        string shown = Coin;
+        string me = LoginManager.GetInstance().GetAccountBaseInfo().id;
+        Receive(1, "{\"logicSeq\":99,\"playerid\":\"" + me + "\",\"isOk\":true,\"error\":\"\",\"totalJetton\":1}");
+        Assert.Equal(1, Logged("{\"cmd\":51"));
+        Assert.Equal(shown, Coin);
+        Receive(1, "{\"logicSeq\":0,\"playerid\":\"" + me + "0\",\"isOk\":true,\"error\":\"\",\"totalJetton\":1}");
+        Assert.Equal(1, Logged("{\"cmd\":51"));
+        Assert.Equal(shown, Coin);
+    }
+
+    [Fact]
+    public void ConfirmingNoRowsAsksToCheckTheDetailAndSendsNothing()
+    {
+        EnterTable();
+        Root.OnClickConfim();
+        GameObject box = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
+        Assert.Equal("Please check again the detail ", box.transform.Find("mContentText").GetComponent<Text>().text);
+        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
+    }
 }
