@@ -31,6 +31,7 @@ public class Game40Tests : ProgramTest
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGame", 0, Panel());
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 0, Panel());
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 1, Resources.Load<GameObject>("Prefabs/Game40/Game4DDCOMBINATIONS"));
+        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 10, Resources.Load<GameObject>("Prefabs/Game40/Game1250"));
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 14, Resources.Load<GameObject>("Prefabs/Game40/Game16QuickBet"));
         root = Object.Instantiate(prefab);
         foreach (string spinner in new[] { "rotary", "rotaryS" })
@@ -411,5 +412,35 @@ public class Game40Tests : ProgramTest
         box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
         Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
         Assert.Equal(0, Logged("\"subcmd\":1,"));
+    }
+
+    // a 50-50 row: its choice (0 or 1) and its amount keyed on the keypad
+    void KeyFiftyFifty(Transform row, int choice, int amount)
+    {
+        Click(row.gameObject, "toogleType" + choice);
+        Click(row.gameObject, "payBet");
+        Root.OnClcikBtnNum(amount);
+    }
+
+    [Fact]
+    public void The5050RowsAddUpTheirAmountsDiscountsAndSubtotalsAndAreSentAndPaid()
+    {
+        EnterTable();
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        // the 50-50 kind: after the quick bets, the three 4D/3D/2D kinds and the rooms 3 to 9
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 11;
+        Frames(2);
+        Transform panel = root.transform.Find("gameMiddleS").GetComponentInChildren<Game1250>().transform;
+        Assert.Equal("0.95", Shown(panel, "objItem0/txtOdds1"));
+        KeyFiftyFifty(panel.Find("objItem0"), 0, 3);
+        Assert.Equal(StringUtils.FormatBalanceStr(2700), Shown(panel, "objItem0/txtSubtotal"));
+        KeyFiftyFifty(panel.Find("objItem4"), 1, 5);
+        Assert.Equal(StringUtils.FormatBalanceStr(8000), Shown(panel, "objAllMoney/TextNum"));
+        Assert.Equal(StringUtils.FormatBalanceStr(800), Shown(panel, "objAllMoney/TextDis"));
+        Assert.Equal(StringUtils.FormatBalanceStr(7200), Shown(panel, "objAllMoney/TextSubtotal"));
+        Confirm();
+        Assert.Equal(1, Logged("\\u0022betType\\u0022:803"));
+        Assert.Equal(1, Logged("\\u0022betType\\u0022:802"));
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 7200), 5f));
     }
 }
