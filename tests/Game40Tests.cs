@@ -361,6 +361,14 @@ public class Game40Tests : ProgramTest
         market.CloseVideo();
         Assert.False(live.IsPlaying());
         Assert.False(market.transform.Find("videoObjS").gameObject.activeSelf);
+
+        // in the room its own live page opens and closes
+        Click(market.gameObject, "countryBtn2");
+        LoadTable();
+        Click(root, "openVideoS");
+        Assert.True(root.transform.Find("videoObjS").gameObject.activeSelf);
+        Click(root, "closeVideoS");
+        Assert.False(root.transform.Find("videoObjS").gameObject.activeSelf);
     }
 
     [Fact]
