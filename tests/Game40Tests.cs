@@ -341,6 +341,10 @@ public class Game40Tests : ProgramTest
         Root.OnClickConfim();
         Assert.Equal(2, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000"));
         Assert.Equal(0, Logged("\"subcmd\":1,"));
+        // the mask over the page takes back the choice and the amount
+        Click(root, "RootV/GamePage/ImageMask");
+        Assert.Equal(0, kembang.GetComponent<Game16Item5>().GetBetType());
+        Assert.Equal("", Shown(root.transform, PayBar + "TextPay"));
     }
 
     [Fact]
@@ -450,5 +454,33 @@ public class Game40Tests : ProgramTest
         Assert.Equal(1, Logged("\\u0022betType\\u0022:803"));
         Assert.Equal(1, Logged("\\u0022betType\\u0022:802"));
         Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 7200), 5f));
+    }
+
+    [Fact]
+    public void ARowsAmountTakesNoLeadingZeroAndAtMostFiveDigits()
+    {
+        Game1 panel = EnterTable();
+        KeyRow(panel, 0, new[] { 1, 2, 3, 4 }, "0123456");
+        Assert.Equal("12345", Shown(panel.transform.Find("objItem0"), "payBet/TextNum"));
+    }
+
+    [Fact]
+    public void A5050RowNeedsAChoiceAndAnAmountInLimits()
+    {
+        EnterTable();
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 11;
+        Frames(2);
+        Transform row = root.transform.Find("gameMiddleS").GetComponentInChildren<Game1250>().transform.Find("objItem1");
+        Click(row.gameObject, "payBet");
+        Root.OnClcikBtnNum(3);
+        Root.OnClickConfim();
+        Assert.Equal(1, Logged("OpenTipsPage:Line 2 has the wrong type"));
+        Click(row.gameObject, "toogleType0");
+        Click(row.gameObject, "payBet");
+        Root.OnClcikBtnNum(-1);
+        Root.OnClcikBtnNum(1);
+        Root.OnClickConfim();
+        Assert.Equal(1, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000 in row2"));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
     }
 }
