@@ -376,7 +376,7 @@ public class Game40Tests : ProgramTest
     }
 
     [Fact]
-    public void TheMarketsShortcutsOpenTheBankTheMailTheRulesAndTurnTheLayout()
+    public void TheMarketsShortcutsOpenTheBankTheMailTheTransactionsTheRulesAndTurnTheLayout()
     {
         OpenMarkets();
         Click(market.gameObject, "cashierS");
@@ -386,6 +386,10 @@ public class Game40Tests : ProgramTest
         Click(market.gameObject, "mailS");
         Assert.True(TopPageIs(UIManager.S_MAIlPAGE_VERTICAL));
         Assert.Equal(1, Logged("{\"cmd\":" + (int)S2C_MSG_CMD.CMD_QUERY_MAIL));
+        Click(market.gameObject, "transactionS");
+        // the record page asks for today's records, waiting for the answer
+        Assert.Equal(1, Logged("{\"cmd\":" + (int)S2C_MSG_CMD.CMD_QUERY_DETAIL_RECORD));
+        Assert.True(Until(() => TopPageIs(UIManager.S_BANKRECVORD), 5f));
         Click(market.gameObject, "rulesS");
         Assert.True(TopPageIs(UIManager.S_LOTTERY_GAMEGUIDE));
         Click(market.gameObject, "settingS");
