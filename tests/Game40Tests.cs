@@ -31,6 +31,8 @@ public class Game40Tests : ProgramTest
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGame", 0, Panel());
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 0, Panel());
         Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 1, Resources.Load<GameObject>("Prefabs/Game40/Game4DDCOMBINATIONS"));
+        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 10, Resources.Load<GameObject>("Prefabs/Game40/Game1250"));
+        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 14, Resources.Load<GameObject>("Prefabs/Game40/Game16QuickBet"));
         root = Object.Instantiate(prefab);
         foreach (string spinner in new[] { "rotary", "rotaryS" })
             root.transform.Find(spinner).GetComponent<UISpriteAnimation>().SpriteFrames.Add(Resources.Load<Sprite>("spinner"));
@@ -283,5 +285,206 @@ public class Game40Tests : ProgramTest
         LoadTable();
         Assert.Equal(2, root.GetComponent<UIGame40Root>().speace4D);
         Assert.Equal(StringUtils.FormatBalanceStr(LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton), Coin);
+    }
+
+    // opens the quick bets (the first kind of the list)
+    Transform QuickBets()
+    {
+        EnterTable();
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 0;
+        Frames(2);
+        return root.transform.Find("gameMiddleS").GetComponentInChildren<Game16QuickBet>().transform;
+    }
+
+    const string PayBar = "RootV/GamePage/KeyS/GameObjectPay/";
+
+    [Fact]
+    public void AQuickBetIsToggledItsPayAndPayoutShownAndItIsSentAndPaid()
+    {
+        Transform quick = QuickBets();
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        Assert.Equal("DASAR(Disc 10%)".ToUpper(), Shown(quick, "objDasar/ImageNmaeDasar/TextSubtotal").ToUpper());
+        Transform dasar = quick.Find("objItem4");
+        Assert.Equal("0.95", Shown(dasar, "oddsT1"));
+        Click(dasar.gameObject, "toogleType1");
+        Assert.True(dasar.Find("toogleType1/Image").gameObject.activeSelf);
+        Root.OnClcikBtnNum(5);
+        // 5 x 1000 less the 10 % discount; the payout adds the win at 0.95
+        Assert.Equal(StringUtils.FormatBalanceStr(4500), Shown(root.transform, PayBar + "TextPay"));
+        Assert.Equal(StringUtils.FormatBalanceStr(9250), Shown(root.transform, PayBar + "TextPayOut"));
+        Root.OnClickConfim();
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 4500), 10f));
+        Assert.Equal(1, Logged("\\u0022betType\\u0022:704"));
+    }
+
+    [Fact]
+    public void AQuickBetHoldsOneChoiceAtATimeAndAnAmountOutOfLimitsIsNotSent()
+    {
+        Transform quick = QuickBets();
+        // the first row's choice holds on the first click (the first row was cleared under it)
+        Transform fifty = quick.Find("objItem0"), kembang = quick.Find("objItem11");
+        Click(fifty.gameObject, "toogleType2");
+        Assert.True(fifty.Find("toogleType2/Image").gameObject.activeSelf);
+        Assert.Equal(0.95f, fifty.GetComponent<Game16Item1>().GetLostOdds());
+        // a choice on another row clears it; the same choice again takes it back
+        Click(kembang.gameObject, "toogleType1");
+        Assert.False(fifty.Find("toogleType2/Image").gameObject.activeSelf);
+        Assert.Equal(1008, kembang.GetComponent<Game16Item5>().GetBetType());
+        Click(kembang.gameObject, "toogleType1");
+        Assert.Equal(0, kembang.GetComponent<Game16Item5>().GetBetType());
+        Click(kembang.gameObject, "toogleType0");
+        // 1 counts 1000, under the room's 2000; 101 counts 101000, over its 100000
+        Root.OnClcikBtnNum(1);
+        Root.OnClickConfim();
+        Root.OnClcikBtnNum(0);
+        Root.OnClcikBtnNum(1);
+        Root.OnClickConfim();
+        Assert.Equal(2, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000"));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
+        // the mask over the page takes back the choice and the amount
+        Click(root, "RootV/GamePage/ImageMask");
+        Assert.Equal(0, kembang.GetComponent<Game16Item5>().GetBetType());
+        Assert.Equal("", Shown(root.transform, PayBar + "TextPay"));
+    }
+
+    [Fact]
+    public void TheLiveDrawsShowSingaporesVideoAndSydneysDrawTime()
+    {
+        OpenMarkets();
+        Click(market.gameObject, "openVideoS");
+        Assert.True(market.transform.Find("videoObjS").gameObject.activeSelf);
+        // the video page's tabs (its buttons call StartVidio with their index)
+        market.StartVidio(0);
+        UILotteryLiveStream live = market.transform.Find("m_LiveStreamS").GetComponent<UILotteryLiveStream>();
+        Assert.True(live.IsPlaying());
+        Assert.Equal("rtmp://127.0.0.1/live/1", live.GetLiveUrl());
+        Assert.True(market.transform.Find("titleIndoS").gameObject.activeSelf);
+        market.StartVidio(1);
+        Assert.True(market.transform.Find("china4DimagS").gameObject.activeSelf);
+        Assert.Equal("13:50", market.transform.Find("china4DimagS").GetChild(0).GetComponent<Text>().text);
+        market.CloseVideo();
+        Assert.False(live.IsPlaying());
+        Assert.False(market.transform.Find("videoObjS").gameObject.activeSelf);
+
+        // in the room its own live page opens and closes
+        Click(market.gameObject, "countryBtn2");
+        LoadTable();
+        Click(root, "openVideoS");
+        Assert.True(root.transform.Find("videoObjS").gameObject.activeSelf);
+        Click(root, "closeVideoS");
+        Assert.False(root.transform.Find("videoObjS").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheMarketsShortcutsOpenTheBankTheMailTheTransactionsTheRulesAndTurnTheLayout()
+    {
+        OpenMarkets();
+        Click(market.gameObject, "cashierS");
+        Assert.True(TopPageIs(UIManager.S_BANK_VERTICAL));
+        // from a game the bank offers no withdrawal
+        Assert.False(UIManager.GetCurTopPage().transform.Find("m_BankTapArrayV1").gameObject.activeSelf);
+        Click(market.gameObject, "mailS");
+        Assert.True(TopPageIs(UIManager.S_MAIlPAGE_VERTICAL));
+        Assert.Equal(1, Logged("{\"cmd\":" + (int)S2C_MSG_CMD.CMD_QUERY_MAIL));
+        Click(market.gameObject, "transactionS");
+        // the record page asks for today's records, waiting for the answer
+        Assert.Equal(1, Logged("{\"cmd\":" + (int)S2C_MSG_CMD.CMD_QUERY_DETAIL_RECORD));
+        Assert.True(Until(() => TopPageIs(UIManager.S_BANKRECVORD), 5f));
+        Click(market.gameObject, "rulesS");
+        Assert.True(TopPageIs(UIManager.S_LOTTERY_GAMEGUIDE));
+        Click(market.gameObject, "settingS");
+        Assert.Equal(1, PlayerPrefs.GetInt("Screen"));
+        Click(market.gameObject, "settingS");
+        Assert.Equal(2, PlayerPrefs.GetInt("Screen"));
+    }
+
+    /// A game-40 message from the server, as the network receives it.
+    static void Receive(int subcmd, string privatedata) =>
+        typeof(Network).GetMethod("bzc", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] {
+            "{\"cmd\":31,\"gameid\":\"40\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + System.Text.Json.JsonSerializer.Serialize(privatedata) + "}}" });
+
+    [Fact]
+    public void ABetAnswerOutOfSequenceAsksTheGameAgainAndOneForAnotherPlayerIsNotShown()
+    {
+        EnterTable();
+        string shown = Coin;
+        string me = LoginManager.GetInstance().GetAccountBaseInfo().id;
+        Receive(1, "{\"logicSeq\":99,\"playerid\":\"" + me + "\",\"isOk\":true,\"error\":\"\",\"totalJetton\":1}");
+        Assert.Equal(1, Logged("{\"cmd\":51"));
+        Assert.Equal(shown, Coin);
+        Receive(1, "{\"logicSeq\":0,\"playerid\":\"" + me + "0\",\"isOk\":true,\"error\":\"\",\"totalJetton\":1}");
+        Assert.Equal(1, Logged("{\"cmd\":51"));
+        Assert.Equal(shown, Coin);
+    }
+
+    [Fact]
+    public void ConfirmingNoRowsAsksToCheckTheDetailAndSendsNothing()
+    {
+        EnterTable();
+        Root.OnClickConfim();
+        GameObject box = UIManager.GetCurTopPage();
+        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
+        Assert.Equal("Please check again the detail ", box.transform.Find("mContentText").GetComponent<Text>().text);
+        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
+    }
+
+    // a 50-50 row: its choice (0 or 1) and its amount keyed on the keypad
+    void KeyFiftyFifty(Transform row, int choice, int amount)
+    {
+        Click(row.gameObject, "toogleType" + choice);
+        Click(row.gameObject, "payBet");
+        Root.OnClcikBtnNum(amount);
+    }
+
+    [Fact]
+    public void The5050RowsAddUpTheirAmountsDiscountsAndSubtotalsAndAreSentAndPaid()
+    {
+        EnterTable();
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        // the 50-50 kind: after the quick bets, the three 4D/3D/2D kinds and the rooms 3 to 9
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 11;
+        Frames(2);
+        Transform panel = root.transform.Find("gameMiddleS").GetComponentInChildren<Game1250>().transform;
+        Assert.Equal("0.95", Shown(panel, "objItem0/txtOdds1"));
+        KeyFiftyFifty(panel.Find("objItem0"), 0, 3);
+        Assert.Equal(StringUtils.FormatBalanceStr(2700), Shown(panel, "objItem0/txtSubtotal"));
+        KeyFiftyFifty(panel.Find("objItem4"), 1, 5);
+        Assert.Equal(StringUtils.FormatBalanceStr(8000), Shown(panel, "objAllMoney/TextNum"));
+        Assert.Equal(StringUtils.FormatBalanceStr(800), Shown(panel, "objAllMoney/TextDis"));
+        Assert.Equal(StringUtils.FormatBalanceStr(7200), Shown(panel, "objAllMoney/TextSubtotal"));
+        Confirm();
+        Assert.Equal(1, Logged("\\u0022betType\\u0022:803"));
+        Assert.Equal(1, Logged("\\u0022betType\\u0022:802"));
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 7200), 5f));
+    }
+
+    [Fact]
+    public void ARowsAmountTakesNoLeadingZeroAndAtMostFiveDigits()
+    {
+        Game1 panel = EnterTable();
+        KeyRow(panel, 0, new[] { 1, 2, 3, 4 }, "0123456");
+        Assert.Equal("12345", Shown(panel.transform.Find("objItem0"), "payBet/TextNum"));
+    }
+
+    [Fact]
+    public void A5050RowNeedsAChoiceAndAnAmountInLimits()
+    {
+        EnterTable();
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 11;
+        Frames(2);
+        Transform row = root.transform.Find("gameMiddleS").GetComponentInChildren<Game1250>().transform.Find("objItem1");
+        Click(row.gameObject, "payBet");
+        Root.OnClcikBtnNum(3);
+        Root.OnClickConfim();
+        Assert.Equal(1, Logged("OpenTipsPage:Line 2 has the wrong type"));
+        Click(row.gameObject, "toogleType0");
+        Click(row.gameObject, "payBet");
+        Root.OnClcikBtnNum(-1);
+        Root.OnClcikBtnNum(1);
+        Root.OnClickConfim();
+        Assert.Equal(1, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000 in row2"));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
     }
 }
