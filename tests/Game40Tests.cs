@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// Game 40 (4D lottery) from the lobby: the market list and the room, bets on numbers, the keypad, the winning numbers,
-/// the history, the balance and back to the lobby.
+/// the history, the balance and back to the lobby; the Colok row item (Game15Item) on its own in the room.
 public class Game40Tests : ProgramTest
 {
     UILotteryPage market;
@@ -486,5 +486,232 @@ public class Game40Tests : ProgramTest
         Root.OnClickConfim();
         Assert.Equal(1, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000 in row2"));
         Assert.Equal(0, Logged("\"subcmd\":1,"));
+    }
+
+    // The Colok row item (Game15Item): no panel in the build holds it, so the test does the panel's part: the item on its
+    // own object in the room, its four position dropdowns given the prefab's options (KEPALA, EKOR, AS, KOP, then GUESS),
+    // its bet button named as the prefab names it ("ButtonBet": the item tells the amount button by that name), the odds
+    // hook counted, and the item cleared as the panel opens it.
+    Game15Item colok;
+    Dropdown[] positions;
+    Transform colokPay;
+    int oddsAsked;
+
+    Game15Item Colok()
+    {
+        EnterTable();
+        GameObject go = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game40/Game15Item"));
+        colok = go.GetComponent<Game15Item>();
+        colok.writeOdds = () => oddsAsked++;
+        positions = new Dropdown[4];
+        for (int i = 0; i < 4; i++)
+        {
+            positions[i] = go.transform.Find("typeObj" + i).GetComponent<Dropdown>();
+            positions[i].AddOptions(new System.Collections.Generic.List<string> { "", "", "", "", "" });
+        }
+        colokPay = go.transform.Find("payBet");
+        colokPay.name = "ButtonBet";
+        colok.ClearCurSelectInfo();
+        Frames(1);
+        oddsAsked = 0;
+        return colok;
+    }
+
+    static bool On(Transform t, string path) => t.Find(path).gameObject.activeSelf;
+    static bool Enabled(Transform t, string path) => t.Find(path).GetComponent<Text>().enabled;
+
+    [Fact]
+    public void AColokRowTakesTwoPositionsAndAnAmountAndBuildsItsDiscountedBet()
+    {
+        Game15Item item = Colok();
+        Transform t = item.transform;
+        Assert.Equal(new[] { "KEPALA", "EKOR", "AS", "KOP", "" }, positions[0].options.ConvertAll(o => o.text).ToArray());
+        Assert.Equal("GUESS", Shown(positions[3].transform, "ImageGuess/Text"));
+        item.SetCurItemIndex(2);
+        Assert.Equal("3.", Shown(t, "TextTitle"));
+        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 1500 });
+        item.SetMultiple(1000);
+
+        // EKOR on the first dropdown, KOP on the third; the panel is asked for the pair's odds
+        positions[0].value = 1;
+        positions[2].value = 3;
+        Assert.Equal(2, item.GetCurSelectCount());
+        Assert.Equal(2, oddsAsked);
+        item.SetOdds(95000);
+        Assert.Equal("9.5", Shown(t, "txtOdds"));
+        Assert.Equal(25, t.Find("txtOdds").GetComponent<Text>().fontSize);
+
+        // 25 on the bet button: 25 x 1000 less 15 %
+        colokPay.GetComponent<Button>().onClick.Invoke();
+        item.SetCurBetNum(2);
+        item.SetCurBetNum(5);
+        Assert.Equal("25", Shown(colokPay, "TextNum"));
+        Assert.Equal(StringUtils.FormatBalanceStr(3750), Shown(t, "txtDiscount"));
+        Assert.Equal(StringUtils.FormatBalanceStr(21250), Shown(t, "txtSubtotal"));
+        Assert.True(Enabled(t, "TextDis") && Enabled(t, "TextSubtotal"));
+        Assert.Equal(25000, item.GetCurCost());
+        Assert.Equal(21250, item.GetCurRealCost());
+        Assert.Equal(3750, item.GetCurDeductMoney());
+
+        // the bet: each position's type is 2001 + 4 x the position + the option; the amount with the multiple
+        LotteryProto.oneBet bet = item.GetCurChangeData();
+        Assert.Equal(2002, bet.betType);
+        Assert.Equal(2012, bet.betType_2);
+        Assert.Equal("0", bet.betNumber);
+        Assert.Equal(25000, bet.betJetton);
+        Assert.Equal(Root.curCountryId, bet.countryType);
+        Assert.Equal(Root.speace4D, bet.roomType);
+    }
+
+    [Fact]
+    public void AColokRowHoldsTwoPositionsAtMostMaskingTheOthersAndGuessTakesOneBack()
+    {
+        Game15Item item = Colok();
+        Transform t = item.transform;
+        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 1000 });
+        item.SetMultiple(1000);
+        colokPay.GetComponent<Button>().onClick.Invoke();
+        item.SetCurBetNum(4);
+        // with one position there are no odds and no discount shown
+        positions[1].value = 0;
+        Assert.False(On(positions[1].transform, "ImageGuess"));
+        Assert.Equal("-", Shown(t, "txtOdds"));
+        Assert.Equal(80, t.Find("txtOdds").GetComponent<Text>().fontSize);
+        Assert.False(Enabled(t, "TextDis"));
+        Assert.True(Enabled(t, "TextDis/Texth"));
+        // the second position shows the discount on the amount and masks the other two
+        positions[3].value = 2;
+        Assert.True(Enabled(t, "TextDis"));
+        Assert.Equal(StringUtils.FormatBalanceStr(400), Shown(t, "txtDiscount"));
+        foreach (int i in new[] { 0, 2 })
+        {
+            Assert.True(On(positions[i].transform, "ImageMask"));
+            Assert.False(positions[i].enabled);
+        }
+        Assert.False(On(positions[3].transform, "ImageMask"));
+        Assert.True(positions[3].enabled);
+        // another option on a chosen position changes its type only
+        positions[3].value = 1;
+        Assert.Equal(2, item.GetCurSelectCount());
+        Assert.Equal(2005, item.GetCurChangeData().betType);
+        Assert.Equal(2014, item.GetCurChangeData().betType_2);
+        // GUESS takes a position back: the masks lift, the odds and the discount go
+        item.SetOdds(95000);
+        positions[1].value = 4;
+        Assert.Equal(1, item.GetCurSelectCount());
+        Assert.True(On(positions[1].transform, "ImageGuess"));
+        Assert.All(positions, p => Assert.False(On(p.transform, "ImageMask")));
+        Assert.All(positions, p => Assert.True(p.enabled));
+        Assert.Equal("-", Shown(t, "txtOdds"));
+        Assert.False(Enabled(t, "TextDis"));
+        // the bet names the positions in the order they were chosen
+        positions[0].value = 2;
+        Assert.Equal(2014, item.GetCurChangeData().betType);
+        Assert.Equal(2003, item.GetCurChangeData().betType_2);
+    }
+
+    [Fact]
+    public void AColokAmountTakesNoLeadingZeroAtMostFiveDigitsAndFlashesWhileEmpty()
+    {
+        Game15Item item = Colok();
+        item.SetMultiple(1000);
+        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 1000 });
+        colokPay.GetComponent<Button>().onClick.Invoke();
+        Assert.True(On(colokPay, "ImageBg"));
+        Assert.False(On(colokPay, "Texth"));
+        Assert.False(On(colokPay, "TextNum"));
+        // the empty amount flashes: 0.7 s shown, 0.7 s hidden
+        Assert.True(On(colokPay, "TextS"));
+        Frames(25);
+        Assert.False(On(colokPay, "TextS"));
+        Frames(21);
+        Assert.True(On(colokPay, "TextS"));
+
+        foreach (int d in new[] { 0, 1, 2, 3, 4, 5, 6 }) item.SetCurBetNum(d);
+        Assert.Equal("12345", Shown(colokPay, "TextNum"));
+        Assert.False(On(colokPay, "TextS"));
+        Assert.Equal(12345000, item.GetCurCost());
+        item.SetCurBetNum(-1);
+        Assert.Equal("1234", Shown(colokPay, "TextNum"));
+        Assert.Equal(StringUtils.FormatBalanceStr(123400), Shown(item.transform, "txtDiscount"));
+        // deleted to empty: no amount, no discount, the flash again
+        for (int i = 0; i < 5; i++) item.SetCurBetNum(-1);
+        Assert.Equal(0, item.GetCurCost());
+        Assert.False(On(colokPay, "TextNum"));
+        Assert.False(Enabled(item.transform, "TextDis"));
+        Frames(25);
+        Assert.False(On(colokPay, "TextS"));
+        Frames(21);
+        Assert.True(On(colokPay, "TextS"));
+        // confirmed empty, the button shows its hint and stops flashing
+        item.SureCurBetBtn();
+        Assert.False(On(colokPay, "ImageBg"));
+        Assert.False(On(colokPay, "TextS"));
+        Assert.True(On(colokPay, "Texth"));
+        Frames(50);
+        Assert.False(On(colokPay, "TextS"));
+    }
+
+    [Fact]
+    public void AColokRowWithoutADiscountHidesItAndCostsTheFullAmount()
+    {
+        Game15Item item = Colok();
+        item.SetMultiple(1000);
+        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 0 });
+        positions[0].value = 0;
+        positions[1].value = 0;
+        colokPay.GetComponent<Button>().onClick.Invoke();
+        item.SetCurBetNum(3);
+        Assert.False(Enabled(item.transform, "TextDis"));
+        Assert.False(Enabled(item.transform, "TextSubtotal"));
+        Assert.True(Enabled(item.transform, "TextSubtotal/Texth"));
+        Assert.Equal(3000, item.GetCurRealCost());
+        Assert.Equal(0, item.GetCurDeductMoney());
+    }
+
+    [Fact]
+    public void AColokBetIsForTheChosenRoomFromRoomFourOnAndForTheMarketsTypeBelow()
+    {
+        Game15Item item = Colok();
+        item.SetMultiple(1000);
+        positions[0].value = 0;
+        positions[1].value = 0;
+        colokPay.GetComponent<Button>().onClick.Invoke();
+        item.SetCurBetNum(2);
+        Dropdown kinds = root.transform.Find("dropDownS").GetComponent<Dropdown>();
+        // the rooms 3 to 9 follow the quick bets and the three 4D/3D/2D kinds
+        kinds.value = 4;
+        Frames(2);
+        Assert.Equal(3, Root.curGameId);
+        Assert.Equal(Root.speace4D, item.GetCurChangeData().roomType);
+        kinds.value = 5;
+        Frames(2);
+        Assert.Equal(4, Root.curGameId);
+        Assert.Equal(4, item.GetCurChangeData().roomType);
+    }
+
+    [Fact]
+    public void ClearingAColokRowTakesBackItsPositionsAmountOddsAndTotals()
+    {
+        Game15Item item = Colok();
+        item.SetMultiple(1000);
+        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 1000 });
+        positions[0].value = 1;
+        positions[2].value = 2;
+        item.SetOdds(95000);
+        colokPay.GetComponent<Button>().onClick.Invoke();
+        item.SetCurBetNum(7);
+        item.ClearCurSelectInfo();
+        Assert.Equal(0, item.GetCurSelectCount());
+        Assert.Equal(0, item.GetCurCost());
+        Assert.All(positions, p => Assert.Equal(4, p.value));
+        Assert.All(positions, p => Assert.True(On(p.transform, "ImageGuess")));
+        Assert.All(positions, p => Assert.False(On(p.transform, "ImageMask")));
+        Assert.False(On(colokPay, "ImageBg"));
+        Assert.False(On(colokPay, "TextNum"));
+        Assert.True(On(colokPay, "Texth"));
+        Assert.Equal("-", Shown(item.transform, "txtOdds"));
+        Assert.False(Enabled(item.transform, "TextDis"));
+        Assert.True(Enabled(item.transform, "TextDis/Texth"));
     }
 }
