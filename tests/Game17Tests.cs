@@ -331,4 +331,179 @@ public class Game17Tests : ProgramTest
         Assert.Equal(0, Logged("ProcessNeedRevertGame") + Logged("\"cmd\":51"));
         Assert.Empty(EngineLoop.Errors);
     }
+
+    Evrolia.UIGame17Root oldRoot;
+    Evrolia.UIGame17ScrollWhirlScp OldReels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Evrolia.UIGame17ScrollWhirlScp>();
+    bool Shown(string path) => go.transform.Find(path).gameObject.activeSelf;
+
+    /// Into the old room; a round an earlier test left (the machine is the player's, in both rooms) is played out.
+    Evrolia.UIGame17Root EnterOld()
+    {
+        oldRoot = Enter("17", "1701", "UIGame17Root").GetComponent<Evrolia.UIGame17Root>();
+        int status = Table().gameStatus;
+        if (status == 3) OldFreeGames(0);
+        else if (status == 2) Assert.True(Until(() => Table().gameStatus == 1 && OldReels.iif() == Evrolia.UIGame17ScrollWhirlScp.a.Waiting && !Shown("m_FreeLianhuaRoot"), 300f));
+        else if (status == 4) OldTurnCards();
+        else if (status == 5) { Click("m_GambleScp/m_GambleLeaveButton"); Click("m_GambleScp/m_GambleLeaveButton"); Next(14); }
+        return oldRoot;
+    }
+
+    /// One spin of the old root's spin button, its reels and settlement run out.
+    fk OldSpin()
+    {
+        var button = go.transform.Find("m_SpinButton").GetComponent<Evrolia.UIGame17SpinButton>();
+        coinBefore = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+        button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        fk spin = Next(1);
+        Assert.True(Until(() => OldReels.iif() == Evrolia.UIGame17ScrollWhirlScp.a.Waiting, 10f));
+        return spin;
+    }
+
+    fk OldSpinUntil(System.Predicate<fk> wanted, int spins = 200)
+    {
+        for (int i = 0; i < spins; i++)
+        {
+            fk spin = OldSpin();
+            if (wanted(spin)) return spin;
+            OldPlayOut(spin);
+        }
+        Assert.Fail("not drawn in " + spins + " spins");
+        return null;
+    }
+
+    void OldPlayOut(fk spin)
+    {
+        if (spin.nv.bHaveSmallGame) OldFreeGames(0);
+        else if (spin.nv.bHaveJackPot) OldTurnCards();
+    }
+
+    /// The dragon buttons once the free games are triggered; the free spins then play out on their own.
+    fk OldFreeGames(int dragon)
+    {
+        Assert.True(Until(() => Shown("m_SelectDragonRoot"), 10f));
+        Click("m_DragonButtons" + dragon);
+        fk chosen = Next(6);
+        int from = got.IndexOf(chosen);
+        Assert.True(Until(() => got.FindLastIndex(p => p.nc == 2) > from && got.FindLast(p => p.nc == 2).pc is var free && free.curUseFreeTimes == free.curTotalFreeTimes && OldReels.iif() == Evrolia.UIGame17ScrollWhirlScp.a.Waiting, 300f));
+        return chosen;
+    }
+
+    /// The twelve cards clicked one by one until three of a dragon win its pool.
+    fk OldTurnCards()
+    {
+        Assert.True(Until(() => Shown("m_JackpotScp"), 10f));
+        fk turned = null;
+        for (int i = 0; i < 12 && (turned == null || !turned.pf.bAward); i++)
+        {
+            Click("m_JackpotScp/m_JackpotBtn" + i);
+            turned = Next(5);
+        }
+        Assert.True(turned.pf.bAward);
+        Assert.False(Shown("m_JackpotScp"));
+        return turned;
+    }
+
+    [Fact]
+    public void TheOldRootsWinShowsItsLinesAndHistoryAndTheBalanceFollows()
+    {
+        EnterOld();
+        fk spin = OldSpinUntil(s => s.nv.iTotalWinScore > 0 && Plain(s));
+        Assert.Equal(coinBefore - spin.nv.iBet / 10 * spin.nv.iLineCnt + spin.nv.iTotalWinScore, spin.nv.curJetton);
+        Assert.Equal(StringUtils.FormatBalanceStr(spin.nv.iTotalWinScore), Text("m_GameTextScp/m_WinText"));
+        Assert.StartsWith(spin.nv.winPayLineInfo[0].iLineNum + ":" + spin.nv.winPayLineInfo[0].WinSymbol, Text("m_ScrollWhirlScp/m_WinLineText"));
+        Assert.Contains("Line : " + spin.nv.winPayLineInfo[0].iLineNum, Text("m_GameTextScp/m_HistoryText"));
+        Assert.Equal(StringUtils.FormatBalanceStr(spin.nv.curJetton), Text("m_PlayerInfoScp/m_CoinText"));
+        Assert.Equal(spin.nv.curJetton, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheOldRootsAutoSpinsRunUntilCancelled()
+    {
+        EnterOld();
+        Click("m_GameButtonScp/m_AutoButton");
+        Assert.Equal(999, Next(15).pk.autoTimes);
+        Assert.True(Until(() => got.FindAll(p => p.nc == 1).Count == 2 || got.Exists(p => p.nc == 1 && !Plain(p)), 15f));
+        Assert.Equal("999", Text("m_GameButtonScp/m_AutoTimesText"));
+        Click("m_GameButtonScp/m_AutoButton");
+        Assert.Equal(0, Next(15).pk.autoTimes);
+        Assert.Equal(string.Empty, Text("m_GameButtonScp/m_AutoTimesText"));
+        int spins = got.FindAll(p => p.nc == 1).Count;
+        Wait(6f);
+        Assert.InRange(got.FindAll(p => p.nc == 1).Count, spins, spins + 1);
+        OldPlayOut(got.FindLast(p => p.nc == 1));
+    }
+
+    [Fact]
+    public void TheOldRootsFreeGamesChooseADragonPlayTheirSpinsAndBlockLeaving()
+    {
+        EnterOld();
+        OldSpinUntil(s => s.nv.bHaveSmallGame);
+        Assert.True(Until(() => Shown("m_SelectDragonRoot"), 10f));
+        Click("m_DragonButtons2");
+        Assert.Equal(UIGame17NewChoiceDragonPage.DRAGON_NAMES[2], Next(6).pg.SelectWildName);
+        fk first = Next(2);
+        Click("m_GameButtonScp/m_LeaveButton");
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+        Assert.True(Until(() => Shown("m_FreeLianhuaRoot") && Shown("m_FreeMuliteRoot"), 10f));   // the lotus multiplier (RedEnvelopeTimes 2)
+        Assert.True(Until(() => got.FindLast(p => p.nc == 2).pc.curUseFreeTimes == got.FindLast(p => p.nc == 2).pc.curTotalFreeTimes, 300f));
+        fk last = got.FindLast(p => p.nc == 2);
+        Assert.True(Until(() => !Shown("m_FreeLianhuaRoot"), 10f));
+        Assert.Equal(StringUtils.FormatBalanceStr(last.pc.iTotalWinScore), Text("m_GameTextScp/m_WinText"));
+        Assert.Equal(StringUtils.FormatBalanceStr(last.pc.curJetton), Text("m_PlayerInfoScp/m_CoinText"));
+        Assert.Equal(last.pc.curTotalFreeTimes, got.FindAll(p => p.nc == 2).Count);
+        Assert.Equal(0, Logged("\"cmd\":51"));
+    }
+
+    [Fact]
+    public void TheOldRootsJackpotTurnsTheClickedCardsToItsPool()
+    {
+        EnterOld();
+        OldSpinUntil(s => s.nv.bHaveJackPot, 400);
+        fk turned = OldTurnCards();
+        Assert.Equal(turned.pf.JackPotDragon, turned.pf.dragon);
+        Assert.Equal(StringUtils.FormatBalanceStr(turned.pf.curJetton), Text("m_PlayerInfoScp/m_CoinText"));
+        Assert.Equal(StringUtils.FormatBalanceStr(turned.pf.totalWin), Text("m_GameTextScp/m_WinText"));
+        Assert.Equal(0, Logged("\"cmd\":51"));
+    }
+
+    [Fact]
+    public void TheOldRootsGambleDoublesOrLosesCollectsAndTheBalanceIsRefreshed()
+    {
+        EnterOld();
+        long win = OldSpinUntil(s => s.nv.iTotalWinScore > 0 && Plain(s)).nv.iTotalWinScore;
+        Click("m_GameButtonScp/m_GambleButton");
+        Assert.Equal(win, Next(12).pi.GambleAmount);
+        Assert.True(Shown("m_GambleScp"));
+        Assert.Equal(StringUtils.FormatBalanceStr(win), Text("m_GambleScp/m_GambleAmountText"));
+        Assert.Equal(StringUtils.FormatBalanceStr(win * 4), Text("m_GambleScp/m_GambleSuitToWinText"));
+        Click("m_GambleScp/m_GambleRedButton");
+        fk pick = Next(13);
+        bool red = (pick.pj.cardValue - 1) / 13 == 1 || (pick.pj.cardValue - 1) / 13 == 3;
+        Assert.Equal(red ? win * 2 : 0, pick.pj.GambleAmount);
+        Assert.Equal(StringUtils.FormatBalanceStr(pick.pj.GambleAmount), Text("m_GambleScp/m_GambleAmountText"));
+        Click("m_GambleScp/m_GambleLeaveButton");   // the result shown, then collected
+        Assert.Equal(StringUtils.FormatBalanceStr(pick.pj.GambleAmount), Text("m_GambleScp/m_GambleLeaveWinText"));
+        Click("m_GambleScp/m_GambleLeaveButton");
+        Next(14);
+        Assert.True(Until(() => !Shown("m_GambleScp"), 5f));
+        Click("m_GameButtonScp/m_RefreshButton");
+        long coin = Next(18).nt.allPacketJetton;
+        Assert.Equal(got.FindLast(p => p.nc == 1).nv.curJetton + (red ? win : -win), coin);
+        Assert.Equal(StringUtils.FormatBalanceStr(coin), Text("m_PlayerInfoScp/m_CoinText"));
+    }
+
+    [Fact]
+    public void TheOldRootsRulesAndLeaving()
+    {
+        EnterOld();
+        Click("m_GameButtonScp/m_RuleButton");
+        Assert.Equal(UIManager.S_FIVE_DRAGON_RULE_VERTICAL, UIManager.GetCurTopPageName());
+        Click("m_GameButtonScp/m_LeaveButton");
+        Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Next(8).ot.result);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
 }

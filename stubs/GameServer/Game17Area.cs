@@ -231,7 +231,7 @@ public static class Game17Area
         // The logic sequence: the root counts each of these requests as it sends it and takes the number of each answer it checks;
         // the machine counts the same requests as they come and its answers once more, so an answer that crosses the root's next
         // request (the pool's poll every 5 s) is still within the root's reach (up to 2 ahead), and one not answered leaves both even.
-        foreach (int sub in id == "17" ? new[] { 1, 2, 4, 5, 12, 13, 14, 15 } : new[] { 1, 2, 3, 4, 5, 6, 10, 12, 13 })
+        foreach (int sub in id == "17" ? new[] { 1, 2, 4, 5, 6, 12, 13, 14, 15 } : new[] { 1, 2, 3, 4, 5, 6, 10, 12, 13 })
         {
             Handler answer = GameHandlers[id][sub];
             GameHandlers[id][sub] = (s, req) => { Get(s.Player).Seq++; answer(s, req); };

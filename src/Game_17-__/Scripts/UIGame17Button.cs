@@ -10,6 +10,7 @@ namespace Evrolia
         [SerializeField] private Button m_RuleButton;
         [SerializeField] private Button m_RefreshButton;
         [SerializeField] private Button m_AutoButton;
+        [SerializeField] private Button m_GambleButton;
         [SerializeField] private Text m_AutoTimesText;
         [SerializeField] private GameObject m_AutoOnGo;
         [SerializeField] private GameObject m_PlayerButtonsRoot;
@@ -20,6 +21,8 @@ namespace Evrolia
             m_RuleButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_FIVE_DRAGON_RULE_VERTICAL, false));
             m_RefreshButton.onClick.AddListener(() => UIGame17Root.idm().RequestRefreshBalance());
             m_AutoButton.onClick.AddListener(OnAutoClick);
+            hwt(false, 0, true);
+            m_GambleButton.onClick.AddListener(() => { if (UIGame17Root.idm().IsGambleOpen()) UIGame17Root.idm().RequestNextRound(); });
         }
 
         private void OnAutoClick()

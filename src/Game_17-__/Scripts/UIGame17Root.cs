@@ -868,6 +868,8 @@ namespace Evrolia
         [SerializeField] private GameObject m_PlayerHaveFreeGameRootV;
         [SerializeField] private GameObject m_ViewRootGo;
         [SerializeField] private GameObject m_ViewRootGoV;
+        [SerializeField] private GameObject m_SelectDragonRoot;
+        [SerializeField] private Button[] m_DragonButtons;      // the dragons of UIGame17NewChoiceDragonPage.DRAGON_NAMES
         private GameObject _gTuichuBox;
 
         private string asg;
@@ -917,6 +919,11 @@ namespace Evrolia
         private void Start()
         {
             MyStart();
+            for (int i = 0; i < m_DragonButtons.Length; i++)
+            {
+                string dragonName = UIGame17NewChoiceDragonPage.DRAGON_NAMES[i];
+                m_DragonButtons[i].onClick.AddListener(() => SelectDragon(dragonName));
+            }
         }
 
         private void Update()
@@ -1151,6 +1158,7 @@ namespace Evrolia
                 case 3: ifo(packet.pd.GrandScore, packet.pd.MajorScore, packet.pd.MinorScore, packet.pd.MiniScore, true); break;
                 case 4: CheckSeq(packet.pe.logicSeq); iex(jj.enGameState_In_TURNOVER_DRAGON); m_JackpotScp.ResetJackpot(); break;
                 case 5: CheckSeq(packet.pf.logicSeq); OnJackpotTurnover(packet.pf); break;
+                case 6: CheckSeq(packet.pg.logicSeq); idb(packet.pg.SelectWildName); _iFreeTimes = packet.pg.curTotalFreeTimes - packet.pg.curFreeTimes; EnterSmallGame(); break;
                 case 8: OnLeave(packet.ot); break;
                 case 12: CheckSeq(packet.pi.logicSeq); OnGambleStart(packet.pi); break;
                 case 13: CheckSeq(packet.pj.logicSeq); OnGambleSelect(packet.pj); break;
@@ -1204,6 +1212,7 @@ namespace Evrolia
             _curGameStatus = state;
             m_GambleScp.gameObject.SetActive(state == jj.enGameState_In_GAMBLE);
             m_JackpotScp.gameObject.SetActive(state == jj.enGameState_In_TURNOVER_DRAGON);
+            m_SelectDragonRoot.SetActive(state == jj.enGameState_In_Select_Dragons);
             if (state != jj.enGameState_In_SmallGame)
             {
                 m_FreeLianhuaRoot.SetActive(false);
@@ -1273,7 +1282,18 @@ namespace Evrolia
                 yield return new WaitForSeconds(Game17Constant.FLY_SHOW_TIME);
             }
             _freeGameTriggerCor = null;
-            EnterSmallGame();
+            iex(jj.enGameState_In_Select_Dragons);
+        }
+
+        // The player's dragon of the free games (subcmd 6).
+        private void SelectDragon(string dragonName)
+        {
+            if (!_bIsMyPlayNow || _curGameStatus != jj.enGameState_In_Select_Dragons)
+            {
+                return;
+            }
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 6, JsonUtility.ToJson(new CS_SUBS_GAME_SMALLGAME_SELECT_DRAGON { SelectWildName = dragonName }));
+            ifr();
         }
 
         private System.Collections.IEnumerator ifk()
