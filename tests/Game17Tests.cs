@@ -469,7 +469,7 @@ public class Game17Tests : ProgramTest
     }
 
     [Fact]
-    public void TheOldRootsGambleDoublesOrLosesCollectsAndTheBalanceIsRefreshed()
+    public void TheOldRootsGambleOnColourAndSuitCollectsAndTheBalanceIsRefreshed()
     {
         EnterOld();
         long win = OldSpinUntil(s => s.nv.iTotalWinScore > 0 && Plain(s)).nv.iTotalWinScore;
@@ -483,14 +483,28 @@ public class Game17Tests : ProgramTest
         bool red = (pick.pj.cardValue - 1) / 13 == 1 || (pick.pj.cardValue - 1) / 13 == 3;
         Assert.Equal(red ? win * 2 : 0, pick.pj.GambleAmount);
         Assert.Equal(StringUtils.FormatBalanceStr(pick.pj.GambleAmount), Text("m_GambleScp/m_GambleAmountText"));
+        long stake = pick.pj.GambleAmount;
+        if (red)
+        {
+            Click("m_GambleScp/m_GambleHongButton");   // hearts: x4
+            fk suit = Next(13);
+            Assert.Equal((suit.pj.cardValue - 1) / 13 == 3 ? stake * 4 : 0, suit.pj.GambleAmount);
+            stake = suit.pj.GambleAmount;
+        }
+        else
+        {
+            int sent = Logged("\"subcmd\":13");
+            Click("m_GambleScp/m_GambleRedButton");   // nothing left at stake: not sent
+            Assert.Equal(sent, Logged("\"subcmd\":13"));
+        }
         Click("m_GambleScp/m_GambleLeaveButton");   // the result shown, then collected
-        Assert.Equal(StringUtils.FormatBalanceStr(pick.pj.GambleAmount), Text("m_GambleScp/m_GambleLeaveWinText"));
+        Assert.Equal(StringUtils.FormatBalanceStr(stake), Text("m_GambleScp/m_GambleLeaveWinText"));
         Click("m_GambleScp/m_GambleLeaveButton");
         Next(14);
         Assert.True(Until(() => !Shown("m_GambleScp"), 5f));
         Click("m_GameButtonScp/m_RefreshButton");
         long coin = Next(18).nt.allPacketJetton;
-        Assert.Equal(got.FindLast(p => p.nc == 1).nv.curJetton + (red ? win : -win), coin);
+        Assert.Equal(got.FindLast(p => p.nc == 1).nv.curJetton - win + stake, coin);
         Assert.Equal(StringUtils.FormatBalanceStr(coin), Text("m_PlayerInfoScp/m_CoinText"));
     }
 
@@ -505,5 +519,16 @@ public class Game17Tests : ProgramTest
         UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Next(8).ot.result);
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+
+    [Fact]
+    public void TheOldRootsCardsAndDragonsAreSentOnlyInTheirRound()
+    {
+        EnterOld();
+        Click("m_JackpotScp/m_JackpotBtn0");
+        Click("m_DragonButtons0");
+        Wait(1f);
+        Assert.Equal(0, Logged("\"subcmd\":5") + Logged("\"subcmd\":6"));
+        Assert.False(Shown("m_JackpotScp") || Shown("m_SelectDragonRoot"));
     }
 }
