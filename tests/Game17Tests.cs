@@ -424,7 +424,12 @@ public class Game17Tests : ProgramTest
         EnterOld();
         Click("m_GameButtonScp/m_AutoButton");
         Assert.Equal(999, Next(15).pk.autoTimes);
-        Assert.True(Until(() => got.FindAll(p => p.nc == 1).Count == 2 || got.Exists(p => p.nc == 1 && !Plain(p)), 15f));
+        for (int plain = 0; plain < 2; )
+        {
+            fk spin = Next(1, 10f);
+            if (Plain(spin)) plain++;
+            else OldPlayOut(spin);   // the autos wait for it, then go on
+        }
         Assert.Equal("999", Text("m_GameButtonScp/m_AutoTimesText"));
         Click("m_GameButtonScp/m_AutoButton");
         Assert.Equal(0, Next(15).pk.autoTimes);
