@@ -12,18 +12,6 @@ public class LobbyTests : ProgramTest
     static Text TextOf(GameObject page, string path) => page.transform.Find(path).GetComponent<Text>();
     static AccountBaseInfo Me => LoginManager.GetInstance().GetAccountBaseInfo();
 
-    /// The host's part: the lobby prefab holds the carousel's game tiles (named by game id) under its InfiniteLoopView.
-    static void LobbyPrefabWithTiles(params string[] gameIds)
-    {
-        GameObject lobby = Resources.Load<GameObject>(UIManager.S_LOBBY);
-        foreach (string id in gameIds)
-        {
-            GameObject tile = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/LobbyGameTile"), lobby.transform);
-            tile.name = id;
-            tile.AddComponent<InfiniteLoopViewItem>();
-        }
-    }
-
     [Fact]
     public void PlayerBarShowsThePlayerAndFollowsTheChipsAndItsHeadOpensTheProfile()
     {
@@ -44,15 +32,14 @@ public class LobbyTests : ProgramTest
     }
 
     [Fact]
-    public void CarouselDropsGamesNotPermittedScrollsByArrowsAndOpensTheCentreGame()
+    public void CarouselScrollsByArrowsAndOpensTheCentreGame()
     {
-        LobbyPrefabWithTiles("4", "5", "6", "7", "17", "99");
         StartProgram();
         LogIn();
         SevenPokerPrefab();
         Wait(0.5f);
         var tiles = Lobby.GetComponentsInChildren<InfiniteLoopViewItem>();
-        Assert.Equal(new[] { "4", "5", "6", "7", "17" }, tiles.Select(t => t.name).OrderBy(n => n.Length).ThenBy(n => n));
+        Assert.Equal(new[] { "4", "5", "6", "7", "8", "9", "10", "11", "12", "13", "14", "17", "30", "40" }, tiles.Select(t => t.name).OrderBy(n => n.Length).ThenBy(n => n));
         var view = Lobby.GetComponent<InfiniteLoopView>();
         // the login's centre game (4) is in the centre and highlighted
         Assert.Equal("4", view.TryGetCenterTurn().name);

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -80,6 +82,23 @@ public abstract class ProgramTest : SceneTest
             Thread.Sleep(3);
         }
         return true;
+    }
+
+    /// The host's part of a game's scene: when the state loads the scene of that game id, the game's root from its
+    /// prefab file, and no more.
+    protected static void SceneHolds(string gameId, string rootPrefab) =>
+        SceneManager.sceneLoaded += (scene, mode) => { if (scene.name == gameId) UnityEngine.Object.Instantiate(Resources.Load<GameObject>(rootPrefab)); };
+
+    /// The lobby's tile of that game, clicked as a user does: the first click brings it to the centre, the next opens it.
+    protected static void OpenGameTile(string gameId)
+    {
+        Assert.True(Until(() => InfiniteLoopView.Instance != null && InfiniteLoopView.Instance.TryGetCenterTurn() != null, 5f));
+        var tile = UILobby.GetInstance().transform.Find(gameId).GetComponent<InfiniteLoopViewItem>();
+        var click = new PointerEventData(EventSystem.current);
+        tile.OnPointerClick(click);
+        Assert.True(Until(() => InfiniteLoopView.Instance.TryGetCenterTurn() == tile.transform, 5f));
+        Wait(1f);
+        tile.OnPointerClick(click);
     }
 
     protected static bool TopPageIs(string path) => UIManager.GetCurTopPageName() == path;

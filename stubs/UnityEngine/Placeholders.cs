@@ -19,6 +19,10 @@ namespace UnityEngine
             return go;
         }
 
+        // the child of that name that the prefab file gives, else a blank one
+        static GameObject Named(GameObject owner, string name) =>
+            owner.transform.children.FirstOrDefault(t => t.gameObject.name == name && !t.destroyed)?.gameObject ?? Child(owner, name);
+
         internal static IEnumerable<FieldInfo> SerializedFields(Type type)
         {
             for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
@@ -62,11 +66,11 @@ namespace UnityEngine
                 for (int i = 0; i < n; i++) l.Add(Blank(ft.GetGenericArguments()[0], owner, name + i));
                 return l;
             }
-            if (ft == typeof(GameObject)) return Child(owner, name);
+            if (ft == typeof(GameObject)) return Named(owner, name);
             if (typeof(Component).IsAssignableFrom(ft))
             {
                 if (ft.IsAbstract || ft.IsInterface) return null;
-                var child = Child(owner, name);
+                var child = Named(owner, name);
                 return ft == typeof(Transform) || ft == typeof(RectTransform) ? child.transform : child.GetComponent(ft);
             }
             if (typeof(Object).IsAssignableFrom(ft))

@@ -1,10 +1,8 @@
 // Stand-in for Unity's Resources (loading by path from the program's Resources folder) and JsonUtility (handing on
 // to System.Text.Json with Unity's rules: public and [SerializeField] fields, no properties).
-// A GameObject that has no prefab file is a blank placeholder; a file "<path>.prefab" (JSON) may give its root
-// components and the sizes of their arrays: {"components":["UIGame4Root"],"sizes":{"mPlayers":6}} (by field name, for the
-// components of the root and of its blank children; and of the arrays of a component a root field holds, or of each
-// component of a sized array: "mTableChips.mChipsSprite"); a size may be a list of component names, one blank element each
-// holding that component: {"objItem":["Game16Item1","Game16Item2"]}; a file "<path>.spriteatlas" ({"spriteCount":N}) is a sprite atlas.
+// A GameObject that has no prefab file is a blank placeholder; a file "<path>.prefab" (JSON) gives what its prefab holds:
+// {"components":["UIGame4Root"], "sizes":{"mPlayers":6}, "values":{"m_NeedLocalStart":true}, "children":{"Keys":{…}}}
+// (the README says the whole form); a file "<path>.spriteatlas" ({"spriteCount":N}) is a sprite atlas.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -87,16 +85,76 @@ namespace UnityEngine
                 using var doc = JsonDocument.Parse(File.ReadAllText(file));
                 var sizes = doc.RootElement.TryGetProperty("sizes", out var s) ? s : default;
                 if (sizes.ValueKind == JsonValueKind.Object) go.sizes = sizes.EnumerateObject().ToDictionary(p => p.Name, p => Count(p.Value));
-                if (doc.RootElement.TryGetProperty("components", out var comps))
-                    foreach (var c in comps.EnumerateArray())
-                    {
-                        var type = FindType(c.GetString()) ?? throw new InvalidOperationException("prefab " + path + ": no type " + c.GetString());
-                        var comp = go.AddComponent(type);
-                        if (sizes.ValueKind == JsonValueKind.Object) Size(comp, sizes);
-                    }
+                prefabs[path] = go;
+                Build(go, doc.RootElement, sizes, path);
             }
             prefabs[path] = go;
             return go;
+        }
+
+        // A node of the file: its named children first (so that the components' fields find them by name), then its
+        // components, then the values of their serialized fields; "active": false starts it hidden.
+        static void Build(GameObject go, JsonElement node, JsonElement sizes, string path)
+        {
+            if (node.TryGetProperty("active", out var active)) go.activeSelfField = active.GetBoolean();
+            if (node.TryGetProperty("children", out var children))
+                foreach (var child in children.EnumerateObject()) Build(Placeholders.Child(go, child.Name), child.Value, sizes, path);
+            if (node.TryGetProperty("components", out var comps))
+                foreach (var c in comps.EnumerateArray())
+                {
+                    var type = FindType(c.GetString()) ?? throw new InvalidOperationException("prefab " + path + ": no type " + c.GetString());
+                    var comp = go.GetComponents(type).FirstOrDefault() ?? go.AddComponent(type);
+                    if (sizes.ValueKind == JsonValueKind.Object) Size(comp, sizes);
+                }
+            if (node.TryGetProperty("values", out var values))
+                foreach (var v in values.EnumerateObject())
+                {
+                    // "field", or "Type.field" for one component's field
+                    int dot = v.Name.LastIndexOf('.');
+                    string typeName = dot < 0 ? null : v.Name.Substring(0, dot), name = v.Name.Substring(dot + 1);
+                    bool set = false;
+                    foreach (var comp in go.components.Where(c => !(c is Transform) && (typeName == null || c.GetType().Name == typeName || c.GetType().FullName == typeName)))
+                    {
+                        var f = Placeholders.SerializedFields(comp.GetType()).FirstOrDefault(x => x.Name == name);
+                        var p = f == null ? comp.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public) : null;
+                        if (f != null) f.SetValue(comp, Value(v.Value, f.FieldType, go));
+                        else if (p != null && p.CanWrite) p.SetValue(comp, Value(v.Value, p.PropertyType, go));
+                        else continue;
+                        set = true;
+                    }
+                    if (!set) throw new InvalidOperationException("prefab " + path + ": no field " + v.Name + " on " + go.name);
+                }
+        }
+
+        // A serialized value: a number, bool, string or enum (by name or number); an object of the tree by its path from
+        // the node ("" the node itself), or another prefab file ({"prefab":"path"}); an asset (Sprite, AudioClip …) by
+        // its name; a list of these for an array or list; a JSON object for a serializable class or struct.
+        static object Value(JsonElement v, Type t, GameObject at)
+        {
+            if (v.ValueKind == JsonValueKind.Null) return null;
+            if (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
+                var items = v.EnumerateArray().Select(x => Value(x, et, at)).ToList();
+                var list = t.IsArray ? (IList)Array.CreateInstance(et, items.Count) : (IList)Activator.CreateInstance(t);
+                for (int i = 0; i < items.Count; i++) if (t.IsArray) list[i] = items[i]; else list.Add(items[i]);
+                return list;
+            }
+            if (t == typeof(GameObject) || typeof(Component).IsAssignableFrom(t))
+            {
+                var go = v.ValueKind == JsonValueKind.Object ? LoadPrefab(v.GetProperty("prefab").GetString())
+                    : at.transform.Find(v.GetString())?.gameObject ?? throw new InvalidOperationException("prefab: no object " + v.GetString() + " under " + at.name);
+                return t == typeof(GameObject) ? go : t == typeof(Transform) || t == typeof(RectTransform) ? go.transform : (object)go.GetComponent(t);
+            }
+            if (typeof(Object).IsAssignableFrom(t) && v.ValueKind == JsonValueKind.String)
+            {
+                var o = (Object)Activator.CreateInstance(t, true);
+                o.name = v.GetString();
+                return o;
+            }
+            if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString()) : Enum.ToObject(t, v.GetInt64());
+            if (t.IsPrimitive || t == typeof(string) || t == typeof(decimal)) return JsonSerializer.Deserialize(v.GetRawText(), t);
+            return JsonUtility.FromJson(v.GetRawText(), t);
         }
 
         // Arrays and lists named in the prefab file get that many blank elements; "field.array" names an array of the

@@ -1,5 +1,8 @@
-// Stand-in for Unity's UnityEngine.SceneManagement: headless there is one scene. Loading a scene only records the
-// active scene's name (no objects are destroyed or made); the program starts in a scene named "Main".
+// Stand-in for Unity's UnityEngine.SceneManagement: headless there is one scene. Loading a scene records the active
+// scene's name and, in the next frame, raises sceneLoaded (no objects are destroyed or made: the host's handler places what the scene
+// holds); the program starts in a scene named "Main".
+using UnityEngine.Events;
+
 namespace UnityEngine.SceneManagement
 {
     public static partial class SceneManager
@@ -7,12 +10,20 @@ namespace UnityEngine.SceneManagement
         const string StartScene = "Main";
         static Scene active = new Scene(StartScene);
 
-        static SceneManager() { EngineLoop.ResetHooks += () => active = new Scene(StartScene); }
+        static SceneManager() { EngineLoop.ResetHooks += () => { active = new Scene(StartScene); sceneLoaded = null; }; }
+
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() => active;
-        /// Makes the named scene the active one (a test sets the scene a game runs in this way).
-        public static void LoadScene(string sceneName) => active = new Scene(sceneName);
+        public static void LoadScene(string sceneName)
+        {
+            active = new Scene(sceneName);
+            // as in Unity, the scene's objects are there in the next frame
+            EngineLoop.Post(() => sceneLoaded?.Invoke(new Scene(sceneName), LoadSceneMode.Single));
+        }
     }
+
+    public enum LoadSceneMode { Single, Additive }
 
     public struct Scene
     {
