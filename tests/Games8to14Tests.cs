@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -22,42 +23,46 @@ public class Games8to14Tests : ProgramTest
     static T PutRoot<T>(string path) where T : Component =>
         Object.Instantiate(Resources.Load<GameObject>(path)).GetComponent<T>();
 
-    /// The quick seat page from the lobby, its tabs named by their index as in the prefab.
-    static GameObject OpenSeatPage(string path)
+    static bool Chosen(Transform tab) => tab.Find("Image").gameObject.activeSelf && tab.Find("Text").GetComponent<Text>().color == Color.black;
+
+    static Button ButtonAt(GameObject page, string path) => page.transform.Find(path).GetComponent<Button>();
+
+    /// The lobby's tile of the game, its room page with a row per room of the game.
+    static GameObject OpenRooms(string gameId, string pagePath)
     {
         StartProgram();
         LogIn();
-        GameObject page = UIManager.OpenPage(path, false);
-        foreach (Transform tab in page.transform)
-            if (tab.name.Contains("TapBar")) tab.name = tab.name.Substring(tab.name.Length - 1);
-        return page;
+        OpenGameTile(gameId);
+        Assert.True(Until(() => TopPageIs(pagePath) && UIManager.GetCurTopPage().transform.Find("Rows").childCount == 9, 5f));
+        return UIManager.GetCurTopPage();
     }
 
-    static bool Chosen(Transform tab) => tab.Find("Image").gameObject.activeSelf && tab.Find("Text").GetComponent<Text>().color == Color.black;
-
     [Fact]
-    public void BandarDaDuQuickSeatSearchesATableOfTheLimitsChosenAndItsLiveVideoPlaysAndStops()
+    public void BandarDaDuQuickSeatSearchesATableOfTheLimitsChosenItsLightTurnsAndItsLiveVideoPlaysAndStops()
     {
-        GameObject page = OpenSeatPage(UIManager.S_BANDAR_SEAT);
-        page.GetComponent<UIBdDaDuSeatPage>().OpenQuickSeatPage("8");
-        var tabs = page.GetComponentsInChildren<Button>().Where(b => b.name.Length == 1).ToArray();
-        tabs[1].onClick.Invoke();                               // table limit 1: room type 3
-        tabs[4].onClick.Invoke();                               // 8 players
-        Assert.True(Chosen(tabs[1].transform) && !Chosen(tabs[0].transform) && Chosen(tabs[4].transform));
-        Assert.Equal(1, UIBdDaDuSeatPage.sTableLimitIndex);
-        page.transform.Find("mSearchBtn").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        SceneHolds("8", "Game8/UIGame8Root");
+        GameObject rooms = OpenRooms("8", UIManager.S_BANDAR_ROOM);
+        ButtonAt(rooms, "mQuickSeatButton").onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_BANDAR_SEAT));
+        GameObject seat = UIManager.GetCurTopPage();
+        ButtonAt(seat, "Root_h/Table/1").onClick.Invoke();            // table limit 1: room type 3
+        ButtonAt(seat, "Root_h/Players/1").onClick.Invoke();          // 8 players
+        Assert.True(Chosen(seat.transform.Find("Root_h/Table/1")) && !Chosen(seat.transform.Find("Root_h/Table/0")) && Chosen(seat.transform.Find("Root_v/Players/1")));
+        ButtonAt(seat, "mSearchBtn").onClick.Invoke();
+        Assert.True(Until(() => UIGame8Root.GetUIGame8() != null, 10f));
         Assert.Equal(3, Lobby.GetRoomEnterBody().roomInfo.roomtype);
         Assert.Equal(8, Lobby.GetRoomEnterBody().roomInfo.maxmember);
+        Assert.Equal("", UIManager.GetCurTopPageName());             // the lobby's pages went with it
 
-        var root = PutRoot<UIGame8Root>("Game8/UIGame8Root");
+        var root = UIGame8Root.GetUIGame8();
         Frames(2);
         var video = root.GetComponentInChildren<UMP.UniversalMediaPlayer>();
         Assert.True(video.IsPlaying());
         Assert.EndsWith("/live/8-" + Lobby.GetRoomEnterBody().roomid, video.Source);
-        var light = root.transform.Find("TurnLight").gameObject.AddComponent<TurnLight>();
+        Transform light = root.transform.Find("TurnLight");
+        float turned = light.localEulerAngles.z;
         Frames(31);
-        Assert.Equal(15.5f, light.transform.localEulerAngles.z, 0);
+        Assert.Equal(15.5f, light.localEulerAngles.z - turned, 0);
         video.transform.Find("m_VedioPlayButton").GetComponent<Button>().onClick.Invoke();
         Frames(2);
         Assert.False(video.IsPlaying());
@@ -65,20 +70,98 @@ public class Games8to14Tests : ProgramTest
     }
 
     [Fact]
-    public void BandarSakongQuickSeatFindsASixPlayerTableAndItsLightTurns()
+    public void BandarSakongQuickSeatFindsASixPlayerTableOfTheLimitChosenAndItsLightTurns()
     {
-        GameObject page = OpenSeatPage(UIManager.S_SAKONG_SEAT);
-        page.GetComponent<UIBdSKSeatPage>().OpenQuickSeatPage("11");
-        var tabs = page.GetComponentsInChildren<Button>().Where(b => b.name.Length == 1).ToArray();
-        tabs[2].onClick.Invoke();
-        Assert.True(Chosen(tabs[2].transform) && !Chosen(tabs[0].transform));
-        page.transform.Find("mSearchBtn").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        SceneHolds("11", "Game11/UIGame11Root");
+        GameObject rooms = OpenRooms("11", UIManager.S_SAKONG_ROOM);
+        ButtonAt(rooms, "TableButton").onClick.Invoke();
+        GameObject seat = UIManager.GetCurTopPage();
+        Frames(1);
+        Assert.True(seat.transform.Find("Root_h").gameObject.activeSelf);   // the room page's table button stands upright: the horizontal tabs
+        ButtonAt(seat, "Root_h/Table/2").onClick.Invoke();
+        Assert.True(Chosen(seat.transform.Find("Root_h/Table/2")) && !Chosen(seat.transform.Find("Root_h/Table/0")));
+        Assert.Empty(EngineLoop.Errors);
+        ButtonAt(seat, "mSearchBtn").onClick.Invoke();
+        Assert.True(Until(() => UIGame11Root.dxb() != null, 10f));
         Assert.Equal(4, Lobby.GetRoomEnterBody().roomInfo.roomtype);
         Assert.Equal(6, Lobby.GetRoomEnterBody().roomInfo.maxmember);
-        var light = new GameObject("light").AddComponent<TurnLightBDSK>();
+        Transform light = UIGame11Root.dxb().transform.Find("TurnLightBDSK");
+        float turned = light.localEulerAngles.z;
         Frames(16);
-        Assert.Equal(7.75f, light.transform.localEulerAngles.z, 0);
+        Assert.Equal(7.75f, light.localEulerAngles.z - turned, 0);
+    }
+
+    [Fact]
+    public void BandarSakongRowEntersItsTableWhoseRulesButtonShowsTheFourTitlesAndItsButtonCloses()
+    {
+        SceneHolds("11", "Game11/UIGame11Root");
+        Transform row = OpenRooms("11", UIManager.S_SAKONG_ROOM).transform.Find("Rows").GetChild(2);
+        Assert.Equal("1123", row.Find("mTableText").GetComponent<Text>().text);
+        Assert.Equal("0/6", row.Find("mTableMemberCountText").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.ShortFormatMoneyStr(2000, 1), row.Find("mMinText").GetComponent<Text>().text);
+        row.Find("mPlayItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame11Root.dxb() != null, 10f));
+        Assert.Equal("1123", Lobby.GetRoomEnterBody().roomid);
+        ButtonAt(UIGame11Root.dxb().gameObject, "mRuleButton").onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_SAKONG_RULES));
+        GameObject page = UIManager.GetCurTopPage();
+        Frames(1);
+        var loc = LMMonoSingleton<LocManager>.GetInstance();
+        var keys = new[] { LocKey.Key_GAME11BDSK_RULE_TITLE1, LocKey.Key_GAME11BDSK_RULE_TITLE2, LocKey.Key_GAME11BDSK_RULE_TITLE3, LocKey.Key_GAME11BDSK_RULE_TITLE4 };
+        for (int i = 0; i < 4; i++)
+            Assert.Equal(loc.GetText(keys[i]).Replace("{CM}", ","), page.transform.Find("title" + (i + 1)).GetComponent<Text>().text);
+        ButtonAt(page, "close").onClick.Invoke();
+        Frames(1);
+        Assert.True(page == null);
+    }
+
+    static PointerEventData Pointer(GameObject card, float x, float y) => new PointerEventData(null) { pointerDrag = card, position = new Vector2(x, y) };
+
+    /// The card shown on an image: the sprite of that index in the root's card faces ("mCardSprites40": 40).
+    static int Card(Transform image) => int.Parse(image.GetComponent<Image>().sprite.name.Substring("mCardSprites".Length));
+
+    [Fact]
+    public void BandarQRowEntersItsTableWhereTheSecondCardDealtIsRevealedByDraggingPastTheThresholdAndTheFlipTurnsTheFirst()
+    {
+        SceneHolds("9", "Game9/UIGame9Root");
+        Transform row = OpenRooms("9", UIManager.S_BANDARQ_ROOM).transform.Find("Rows").GetChild(1);
+        Assert.Equal("0/5", row.Find("mTableMemberCountText").GetComponent<Text>().text);
+        row.Find("mPlayItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame9Root.GetInst() != null, 10f));
+        Assert.Equal("922", Lobby.GetRoomEnterBody().roomid);
+        Transform cards = UIGame9Root.GetInst().transform.Find("mDragCards"), first = cards.Find("mCard"), second = cards.Find("mCard2");
+        Assert.True(Until(() => first.GetComponent<Image>().sprite != null, 10f));     // the deal
+        int a = Card(first);
+        cards.GetComponent<UIGame9DragCards>().OnBeginDrag(Pointer(cards.gameObject, 0, 0));
+        cards.GetComponent<UIGame9DragCards>().OnDrag(Pointer(cards.gameObject, 0, -20));   // a peek: not yet past the threshold
+        Assert.False(second.gameObject.activeSelf);
+        cards.GetComponent<UIGame9DragCards>().OnDrag(Pointer(cards.gameObject, 0, -400));
+        Assert.True(second.gameObject.activeSelf);
+        int b = Card(second);
+        Assert.NotEqual(a, b);
+        Assert.False(cards.Find("rotateCard").gameObject.activeSelf);
+        cards.Find("rotateCard").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(b, Card(first));
+        cards.Find("rotateCard").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(a, Card(first));
+    }
+
+    [Fact]
+    public void BandarAduQTheSecondCardDealtIsRevealedPastTheThresholdAndNotByAnotherObjectsDrag()
+    {
+        SceneHolds("10", "Game10/UIGame10Root");
+        OpenRooms("10", UIManager.S_BANDARADUQ_ROOM).transform.Find("Rows").GetChild(0).Find("mPlayItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame10Root.GetInstance() != null, 10f));
+        Transform cards = UIGame10Root.GetInstance().transform.Find("mDragCards"), second = cards.Find("mCard2");
+        Assert.True(Until(() => cards.Find("mCard").GetComponent<Image>().sprite != null, 10f));
+        var drag = cards.GetComponent<UIGame10DragCards>();
+        drag.OnBeginDrag(Pointer(new GameObject("other"), 0, 0));
+        drag.OnDrag(Pointer(new GameObject("other"), 0, -400));
+        Assert.False(second.gameObject.activeSelf);
+        drag.OnBeginDrag(Pointer(cards.gameObject, 0, 0));
+        drag.OnDrag(Pointer(cards.gameObject, 0, -400));
+        Assert.True(second.gameObject.activeSelf);
+        Assert.NotEqual(Card(cards.Find("mCard")), Card(second));
     }
 
     [Fact]
@@ -172,113 +255,124 @@ public class Games8to14Tests : ProgramTest
         Assert.False(record.gameObject.activeSelf);
     }
 
-    static UnityEngine.EventSystems.PointerEventData Pointer(GameObject card, float x, float y) =>
-        new UnityEngine.EventSystems.PointerEventData(null) { pointerDrag = card, position = new Vector2(x, y) };
-
-    [Fact]
-    public void Game9DraggingTheSecondCardPastTheThresholdRevealsItAndTheFlipButtonTurnsTheFirst()
+    [Theory]
+    [InlineData("8", "Game8/UIGame8Root", "BandarDaDuRoomPage", "mHomeButton")]
+    [InlineData("9", "Game9/UIGame9Root", "BandarQRoomPage", "mHomeButton")]
+    [InlineData("10", "Game10/UIGame10Root", "BandarADuQRoomPage", "mHomeButton")]
+    [InlineData("11", "Game11/UIGame11Root", "BandarSaKongRoomPage", "ButtonHoom")]
+    public void ABandarTablesHomeButtonLeavesTheRoomForTheLobby(string gameId, string root, string page, string home)
     {
-        EnterRoom("9", "921");
-        var root = PutRoot<UIGame9Root>("Game9/UIGame9Root");
-        var cards = root.transform.Find("Cards").gameObject.AddComponent<UIGame9DragCards>();
-        Frames(1);
-        cards.SetCardNumbers(new[] { 5, 40 });
-        Image first = cards.transform.Find("mCard").GetComponent<Image>(), second = cards.transform.Find("mCard2").GetComponent<Image>();
-        Assert.Equal("mCardSprites5", first.sprite.name);
-        second.gameObject.SetActive(false);
-        cards.OnBeginDrag(Pointer(cards.gameObject, 0, 0));
-        cards.OnDrag(Pointer(cards.gameObject, 0, -20));                // a peek: not yet past the threshold
-        Assert.False(second.gameObject.activeSelf);
-        cards.OnDrag(Pointer(cards.gameObject, 0, -400));
-        Assert.True(second.gameObject.activeSelf);
-        Assert.Equal("mCardSprites40", second.sprite.name);
-        Assert.False(cards.transform.Find("rotateCard").gameObject.activeSelf);
-
-        cards.transform.Find("rotateCard").GetComponent<Button>().onClick.Invoke();
-        Assert.Equal("mCardSprites40", first.sprite.name);
-        cards.transform.Find("rotateCard").GetComponent<Button>().onClick.Invoke();
-        Assert.Equal("mCardSprites5", first.sprite.name);
+        SceneHolds(gameId, root);
+        Transform row = OpenRooms(gameId, page).transform.Find("Rows").GetChild(0);
+        ButtonAt(row.gameObject, "mPlayItemButton").onClick.Invoke();
+        Assert.True(Until(() => GameObject.Find(root.Substring(6) + "(Clone)") != null, 10f));
+        ButtonAt(GameObject.Find(root.Substring(6) + "(Clone)"), home).onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+        Assert.Equal(1, Logged("\"cmd\":32"));
+        OpenGameTile(gameId);
+        Assert.True(Until(() => TopPageIs(page) && UIManager.GetCurTopPage().transform.Find("Rows").childCount == 9, 5f));
+        Assert.StartsWith("0/", UIManager.GetCurTopPage().transform.Find("Rows").GetChild(0).Find("mTableMemberCountText").GetComponent<Text>().text);
     }
 
-    [Fact]
-    public void Game10TheSecondCardIsRevealedPastTheThreshold()
+    /// The lobby's Big Two tile, the row of its first table (1421), the table.
+    static UIGame14Root EnterBigTwo()
     {
-        EnterRoom("10", "1021");
-        var root = PutRoot<UIGame10Root>("Game10/UIGame10Root");
-        var cards = root.transform.Find("Cards").gameObject.AddComponent<UIGame10DragCards>();
+        SceneHolds("14", "Game14/UIGame14Root");
+        OpenRooms("14", UIManager.S_BIG2_ROOM).transform.Find("Rows").GetChild(0).Find("mRoomPageItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame14Root.GetInstance() != null, 10f));
         Frames(1);
-        cards.CardChange(new[] { 12, 34 });
-        Image second = cards.transform.Find("mCard2").GetComponent<Image>();
-        second.gameObject.SetActive(false);
-        cards.OnBeginDrag(Pointer(cards.gameObject, 0, 0));
-        cards.OnDrag(Pointer(cards.gameObject, 0, -400));
-        Assert.True(second.gameObject.activeSelf);
-        Assert.Equal("mCardSprites34", second.sprite.name);
-        // another object's drag moves nothing
-        cards.PlayerDrag();
-        second.gameObject.SetActive(false);
-        cards.OnDrag(Pointer(new GameObject("other"), 0, -400));
-        Assert.False(second.gameObject.activeSelf);
+        return UIGame14Root.GetInstance();
     }
 
-    [Fact]
-    public void Game11RulesPageShowsItsFourTitlesAndClosesByItsButton()
+    /// The seat's sit button, the buy-in page's buy button.
+    static void SitAt(UIGame14Root root, int chair)
     {
-        EnterRoom("11", "1121");
-        PutRoot<UIGame11Root>("Game11/UIGame11Root");
-        GameObject page = UIManager.OpenPage(UIManager.S_SAKONG_RULES, false);
+        ButtonAt(root.mGame14PlayerArray[chair].gameObject, "sit").onClick.Invoke();
         Frames(1);
-        var loc = LMMonoSingleton<LocManager>.GetInstance();
-        var keys = new[] { LocKey.Key_GAME11BDSK_RULE_TITLE1, LocKey.Key_GAME11BDSK_RULE_TITLE2, LocKey.Key_GAME11BDSK_RULE_TITLE3, LocKey.Key_GAME11BDSK_RULE_TITLE4 };
-        for (int i = 0; i < 4; i++)
-        {
-            string title = page.transform.Find("title" + (i + 1)).GetComponent<Text>().text;
-            Assert.False(string.IsNullOrEmpty(title));
-            Assert.Equal(loc.GetText(keys[i]).Replace("{CM}", ","), title);
-            Assert.DoesNotContain("{CM}", title);
-        }
-        page.transform.Find("close").GetComponent<Button>().onClick.Invoke();
-        Frames(1);
-        Assert.False(TopPageIs(UIManager.S_SAKONG_RULES));
-        Assert.True(page == null);
+        ButtonAt(UIManager.GetCurTopPage(), "mBuyBtn").onClick.Invoke();
     }
 
-    [Fact]
-    public void Game14SitAndBuyInSeatsThePlayerWithTheAmount()
-    {
-        EnterRoom("14", "1421");
-        var root = PutRoot<UIGame14Root>("Game14/UIGame14Root");
-        var seat = root.transform.Find("Seat2").gameObject.AddComponent<Game14.UIGame14Player>();
-        seat.SetPlayerSit(2);
-        string sat = null;
-        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, m => sat = m.msg);
-        Frames(1);
-        seat.transform.Find("sit").GetComponent<Button>().onClick.Invoke();
-        Assert.True(TopPageIs(UIManager.S_GAME14_BUY));
-        Assert.Equal(1, Logged("\"cmd\":87"));
-        Frames(1);
-        UIManager.GetCurTopPage().transform.Find("mBuyBtn").GetComponent<Button>().onClick.Invoke();
-        Assert.True(root.mIsSitDown);
-        Assert.True(Until(() => sat != null, 10f));
-        Assert.Contains("\"chair\":2", sat);
-        Assert.Contains("\"reason\":\"\"", sat);
-        Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, null);
-    }
-
-    /// In a Big Two room, the four seats of the table at chairs 0-3; the player sits at chair 2 with the buy-in and is dealt a hand.
+    /// At the first Big Two table the player sits at chair 2 with the buy-in and is dealt a hand.
     static UIGame14Root SitAtBigTwo()
     {
-        EnterRoom("14", "1421");
-        var root = PutRoot<UIGame14Root>("Game14/UIGame14Root");
-        foreach (var seat in root.mGame14PlayerArray)                          // the seat number on its own plate, as in the prefab
-            seat.transform.Find("sitTableNum").SetParent(seat.transform.Find("sitPlate"), false);
-        for (int i = 0; i < 4; i++) root.mGame14PlayerArray[i].SetPlayerSit(i);
-        Frames(1);
-        root.mGame14PlayerArray[2].transform.Find("sit").GetComponent<Button>().onClick.Invoke();
-        Frames(1);
-        UIManager.GetCurTopPage().transform.Find("mBuyBtn").GetComponent<Button>().onClick.Invoke();
+        var root = EnterBigTwo();
+        SitAt(root, 2);
         Assert.True(Until(() => CardDataManager.Instance().CardCount == 13, 10f));
         return root;
+    }
+
+    static string NameAt(UIGame14Root root, int chair) => root.mGame14PlayerArray[chair].transform.Find("playerName").GetComponent<Text>().text;
+
+    static string Me => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
+
+    [Fact]
+    public void Game14RowShowsItsEmptyTableAndASeatsBuyInAtTheRoomsStakeSeatsThePlayerThereAndTheComputersAtTheOthers()
+    {
+        SceneHolds("14", "Game14/UIGame14Root");
+        Transform row = OpenRooms("14", UIManager.S_BIG2_ROOM).transform.Find("Rows").GetChild(3);
+        Assert.Equal("1431", row.Find("mIndexText").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.ShortFormatMoneyStr(1000, 1), row.Find("mBlindText").GetComponent<Text>().text);
+        Assert.False(row.Find("mTableMemberCount0").gameObject.activeSelf);
+        row.Find("mRoomPageItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame14Root.GetInstance() != null, 10f));
+        var root = UIGame14Root.GetInstance();
+        Frames(1);
+        ButtonAt(root.mGame14PlayerArray[1].gameObject, "sit").onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_GAME14_BUY));
+        Assert.True(Until(() => Logged("\"cmd\":87") == 1, 5f));
+        GameObject buy = UIManager.GetCurTopPage();
+        Frames(1);
+        // the buy-in is at least 37 small stakes of the room (1,000)
+        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME14_MinBuyIn).Replace("{FEE}", StringUtils.FormatBalanceStr(37000)), buy.transform.Find("curMinCoin").GetComponent<Text>().text);
+        long coins = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        ButtonAt(buy, "mBuyBtn").onClick.Invoke();
+        Assert.True(root.mIsSitDown);
+        Assert.True(Until(() => NameAt(root, 1) == Me, 10f));
+        Assert.Equal(StringUtils.FormatBalanceStr(coins), root.mGame14PlayerArray[1].transform.Find("coin").GetComponent<Text>().text);
+        Assert.True(Until(() => NameAt(root, 0) == "CPU 1", 5f));
+        Assert.Equal(new[] { "CPU 1", Me, "CPU 3", "CPU 4" }, Enumerable.Range(0, 4).Select(c => NameAt(root, c)));
+        Assert.False(root.mGame14PlayerArray[1].transform.Find("sit").gameObject.activeSelf);
+    }
+
+    /// The account test02 on another device (a WebSocket of its own to the stand-in); disposed: it leaves.
+    sealed class OtherDevice : System.IDisposable
+    {
+        readonly System.Net.WebSockets.ClientWebSocket ws = new System.Net.WebSockets.ClientWebSocket();
+        public OtherDevice()
+        {
+            ws.ConnectAsync(new System.Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+            Send("{\"cmd\":1,\"body\":{\"account\":\"test02\",\"password\":\"123456\",\"version\":218}}");
+        }
+        public void Send(string json)
+        {
+            ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+            System.Threading.Thread.Sleep(300);
+        }
+        public void Dispose() { Send("{\"cmd\":32}"); ws.Dispose(); }
+    }
+
+    [Fact]
+    public void Game14ASeatTakenWhileTheBuyInPageIsOpenIsRefusedWithTheServersReasonAndTheSeatFollowsWhoSitsThere()
+    {
+        var root = EnterBigTwo();
+        ButtonAt(root.mGame14PlayerArray[2].gameObject, "sit").onClick.Invoke();
+        Frames(1);
+        using (var other = new OtherDevice())
+        {
+            // meanwhile test02 comes to the table (its first free chair, 1) and sits at chair 2; this device has not heard of it yet
+            other.Send("{\"cmd\":210,\"body\":{\"gameid\":\"14\",\"roomid\":\"1421\",\"takeCoin\":-1}}");
+            other.Send("{\"cmd\":29,\"body\":{\"chair\":2,\"roomid\":\"1421\",\"takeInJetton\":100000}}");
+            ButtonAt(UIManager.GetCurTopPage(), "mBuyBtn").onClick.Invoke();
+            Assert.True(root.mIsSitDown);
+            Assert.True(Until(() => TopPageIs(UIManager.S_BIRDS_PARTY_RULE), 10f));
+            Assert.Equal("Seat taken", UIManager.GetCurTopPage().transform.Find("mContentText").GetComponent<Text>().text);
+            Assert.False(root.mIsSitDown);
+            Assert.Equal("tester02", NameAt(root, 2));
+            Assert.NotEqual("tester02", NameAt(root, 1));                    // the chair it left
+        }
+        // test02 left the table, and the computers it brought
+        Assert.True(Until(() => root.mGame14PlayerArray[2].transform.Find("sit").gameObject.activeSelf, 10f));
+        Assert.All(new[] { 1, 2, 3 }, c => Assert.False(root.mGame14PlayerArray[c].transform.Find("head").gameObject.activeSelf));
     }
 
     /// The server's number of the card shown at a sprite named after its index in the root's array ("mLargerCards17": 17).
@@ -287,14 +381,23 @@ public class Games8to14Tests : ProgramTest
     /// Big Two's order of a server's card: 3 lowest, then to K, A, 2; suits as the client ranks them (0, 32, 16, 48).
     static int Big2Order(int card) => (card % 16 + 10) % 13 * 4 + new[] { 0, 2, 1, 3 }[card / 16];
 
-    static Image HandCard(UIGame14Root root, int i) => root.transform.Find("mCardDataManager/cardNormal/" + i).GetComponent<Image>();
+    static Transform HandCard(UIGame14Root root, int i) => root.transform.Find("mCardDataManager/CardNormal/" + i);
+
+    /// A finger taps the card of the hand at position i (0 the first) and lifts.
+    static void Tap(UIGame14Root root, int i)
+    {
+        HandCard(root, i + 1).GetComponent<CardMove>().OnPointerDown(new PointerEventData(null));
+        Input.SetTouches(new Touch { phase = TouchPhase.Ended });
+        Frames(1);
+        Input.SetTouches();
+    }
 
     [Fact]
-    public void Game14DealShowsMyHandSortedAndTheOthersCardCounts()
+    public void Game14TheDealShowsMyHandSortedAndTheOthersCardCounts()
     {
         var root = SitAtBigTwo();
         Assert.Equal(2, root.mCurSitNum);
-        int[] shown = Enumerable.Range(1, 13).Select(i => CardOf(HandCard(root, i), "mLargerCards")).ToArray();
+        int[] shown = Enumerable.Range(1, 13).Select(i => CardOf(HandCard(root, i).GetComponent<Image>(), "mLargerCards")).ToArray();
         Assert.Equal(13, shown.Distinct().Count());
         Assert.All(shown, c => Assert.InRange(c % 16, 1, 13));
         int[] ranks = shown.Select(c => Big2Order(c) / 4).ToArray();
@@ -303,15 +406,17 @@ public class Games8to14Tests : ProgramTest
     }
 
     [Fact]
-    public void Game14TwoCardsOfARankGroupIntoAPairBesideTheHand()
+    public void Game14TappingTwoCardsOfARankRaisesThemAndTheGroupButtonGroupsThePairBesideTheHand()
     {
         var root = SitAtBigTwo();
         Transform manager = root.transform.Find("mCardDataManager");
-        int[] hand = Enumerable.Range(1, 13).Select(i => CardOf(HandCard(root, i), "mLargerCards")).ToArray();
-        manager.Find("cardNormal").name = "CardNormal";                       // as the prefab names it, its groups hidden
-        for (int g = 1; g <= 6; g++) manager.Find("groupCard/" + g).gameObject.SetActive(false);
+        int[] hand = Enumerable.Range(1, 13).Select(i => CardOf(HandCard(root, i).GetComponent<Image>(), "mLargerCards")).ToArray();
         int first = Enumerable.Range(0, 12).First(i => hand[i] % 16 == hand[i + 1] % 16);   // sorted: a pair sits side by side
-        CardDataManager.Instance().listChange(new System.Collections.Generic.List<int> { first, first + 1 });
+        Tap(root, first);
+        Tap(root, first + 1);
+        Wait(0.5f);
+        Assert.Equal(34f, HandCard(root, first + 1).localPosition.y);
+        Assert.Equal(0f, HandCard(root, first == 0 ? 3 : 1).localPosition.y);
         Button group = manager.Find("groupBtn").GetComponent<Button>();
         Assert.True(group.gameObject.activeSelf);
         group.onClick.Invoke();
@@ -323,33 +428,43 @@ public class Games8to14Tests : ProgramTest
     }
 
     [Fact]
-    public void Game14AChatLineSentFromTheChatPageShowsInMySeatsBubble()
+    public void Game14AChatLineSentFromTheChatPageShowsInMySeatsBubbleAndAnEmoteAsItsPicture()
     {
         var root = SitAtBigTwo();
-        root.transform.Find("mChatBtn").GetComponent<Button>().onClick.Invoke();
+        Text bubble = root.mGame14PlayerArray[2].transform.Find("mTalk/mText").GetComponent<Text>();
+        Image emote = root.mGame14PlayerArray[2].transform.Find("mTalk/mEmotion").GetComponent<Image>();
+        ButtonAt(root.gameObject, "mChatBtn").onClick.Invoke();
         Assert.True(TopPageIs(UIManager.S_GAME14_CHAT));
         GameObject page = UIManager.GetCurTopPage();
-        page.transform.Find("mTapBarChat").GetComponent<Button>().onClick.Invoke();
+        ButtonAt(page, "mTapBarChat").onClick.Invoke();
         Assert.True(page.transform.Find("mChatTransFather").gameObject.activeSelf);
-        var line = page.GetComponentsInChildren<UIGame14ChatShortMsgItem>().First();
+        Frames(10);
+        var line = page.transform.Find("mShorMsgRootObj").GetComponentsInChildren<UIGame14ChatShortMsgItem>().First();
         string text = line.transform.Find("mItemText").GetComponent<Text>().text;
-        Assert.False(string.IsNullOrEmpty(text));
-        line.transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
-        Text bubble = root.mGame14PlayerArray[2].transform.Find("mTalk/mText").GetComponent<Text>();
+        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME14_CHAT_HELLO), text);
+        ButtonAt(line.gameObject, "mItemButton").onClick.Invoke();
         Assert.True(Until(() => bubble.text == text, 10f));
-        Assert.True(bubble.transform.parent.gameObject.activeSelf);
+        Assert.True(bubble.gameObject.activeSelf);
+        ButtonAt(root.gameObject, "mChatBtn").onClick.Invoke();
+        var icon = UIManager.GetCurTopPage().transform.Find("mEmotionRootObj").GetComponentsInChildren<UIGame14ChatEmotionItem>()[2];
+        Assert.Equal("emoji_2", icon.transform.Find("mIconImage").GetComponent<Image>().sprite.name);
+        ButtonAt(icon.gameObject, "mItemButton").onClick.Invoke();
+        Assert.True(Until(() => emote.gameObject.activeSelf, 10f));
+        Assert.Equal("emoji_2", emote.sprite.name);
+        Assert.False(bubble.gameObject.activeSelf);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
     public void Game14TheGameMovesListMyPlayAndTheOthersMoves()
     {
         var root = SitAtBigTwo();
-        int lowest = CardOf(HandCard(root, 1), "mLargerCards");
-        CardDataManager.Instance().listChange(new System.Collections.Generic.List<int> { 0 });
-        root.transform.Find("mPlayBtn").GetComponent<Button>().onClick.Invoke();
+        int lowest = CardOf(HandCard(root, 1).GetComponent<Image>(), "mLargerCards");
+        Tap(root, 0);
+        ButtonAt(root.gameObject, "mPlayBtn").onClick.Invoke();
         Assert.True(Until(() => CardDataManager.Instance().CardCount == 12, 10f));
         Wait(0.5f);
-        root.transform.Find("mChatBtn").GetComponent<Button>().onClick.Invoke();
+        ButtonAt(root.gameObject, "mChatBtn").onClick.Invoke();
         GameObject page = UIManager.GetCurTopPage();
         Assert.True(page.transform.Find("mGameMoveTransFather").gameObject.activeSelf);
         Frames(10);
@@ -361,48 +476,56 @@ public class Games8to14Tests : ProgramTest
     }
 
     [Fact]
-    public void Game14ASeatedPlayersHeadOpensHisProfileWithHisNameAndChips()
+    public void Game14MyHeadOpensMyProfileWithMyNameTheChipsAtTheTableAndAllMyChips()
     {
         var root = SitAtBigTwo();
         var seat = root.mGame14PlayerArray[2];
-        string name = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
-        Assert.Equal(name, seat.transform.Find("playerName").GetComponent<Text>().text);
-        seat.transform.Find("mHeadButton").GetComponent<Button>().onClick.Invoke();
+        ButtonAt(seat.gameObject, "mHeadButton").onClick.Invoke();
         Assert.True(TopPageIs(UIManager.S_GAME14_PROFILE));
         Transform page = UIManager.GetCurTopPage().transform;
-        Assert.Equal(name, page.Find("mNameText").GetComponent<Text>().text);
-        string chips = seat.transform.Find("coin").GetComponent<Text>().text;
-        Assert.NotEqual("0", chips);
-        Assert.Equal(chips, page.Find("mChips").GetComponent<Text>().text);
+        Assert.Equal(Me, page.Find("mNameText").GetComponent<Text>().text);
+        Assert.Equal(seat.transform.Find("coin").GetComponent<Text>().text, page.Find("mChips").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.FormatBalanceStr(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin), page.Find("mChipsAll").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void Game14TheHomeButtonLeavesTheTableAndItsComputersForTheLobby()
+    {
+        var root = SitAtBigTwo();
+        ButtonAt(root.gameObject, "mHomeBtn").onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+        Assert.Equal(1, Logged("\"cmd\":32"));
+        OpenGameTile("14");
+        Assert.True(Until(() => TopPageIs(UIManager.S_BIG2_ROOM) && UIManager.GetCurTopPage().transform.Find("Rows").childCount == 9, 5f));
+        Transform row = UIManager.GetCurTopPage().transform.Find("Rows").GetChild(0);
+        Assert.All(Enumerable.Range(0, 4), c => Assert.False(row.Find("mTableMemberCount" + c).gameObject.activeSelf));
     }
 
     [Fact]
     public void Game14TheRulesPageOpensFromTheTableAndCloses()
     {
-        EnterRoom("14", "1421");
-        var root = PutRoot<UIGame14Root>("Game14/UIGame14Root");
-        root.transform.Find("mRuleBtn").GetComponent<Button>().onClick.Invoke();
+        var root = EnterBigTwo();
+        ButtonAt(root.gameObject, "mRuleBtn").onClick.Invoke();
         Assert.True(TopPageIs(UIManager.S_GAME14_RULE));
         GameObject page = UIManager.GetCurTopPage();
         Assert.NotNull(page.GetComponent<UIBig2RulePage>());
-        page.transform.Find("btnClose").GetComponent<Button>().onClick.Invoke();
+        ButtonAt(page, "btnClose").onClick.Invoke();
         Frames(1);
-        Assert.False(TopPageIs(UIManager.S_GAME14_RULE));
         Assert.True(page == null);
     }
 
     [Fact]
-    public void Game14APlayIsSentOnlyWhenItBeatsTheLastAndTheOthersPlaysAndPassesShow()
+    public void Game14APlayIsSentOnlyWhenItBeatsTheLastTheOthersPlaysShowAndAPassThatPlaysAgainLosesItsPass()
     {
         var root = SitAtBigTwo();
-        foreach (var p in root.mGame14PlayerArray) p.transform.Find("pass").gameObject.SetActive(false);
         CardDataManager cards = CardDataManager.Instance();
-        int lowest = CardOf(HandCard(root, 1), "mLargerCards");
-        cards.listChange(new System.Collections.Generic.List<int> { 0, 12 });   // two ranks: no hand
-        root.transform.Find("mPlayBtn").GetComponent<Button>().onClick.Invoke();
+        int lowest = CardOf(HandCard(root, 1).GetComponent<Image>(), "mLargerCards");
+        Tap(root, 0);
+        Tap(root, 12);                                                   // two ranks: no hand
+        ButtonAt(root.gameObject, "mPlayBtn").onClick.Invoke();
         Assert.Equal(0, Logged("\"subcmd\":2"));
-        cards.listChange(new System.Collections.Generic.List<int> { 0 });       // my lowest card leads
-        root.transform.Find("mPlayBtn").GetComponent<Button>().onClick.Invoke();
+        Tap(root, 12);                                                   // my lowest card leads
+        ButtonAt(root.gameObject, "mPlayBtn").onClick.Invoke();
         Assert.Equal(1, Logged("\"subcmd\":2"));
         Assert.Equal(1, Logged("\\u0022cards\\u0022:[" + lowest + "]"));
         Assert.True(Until(() => cards.CardCount == 12, 10f));
@@ -412,36 +535,31 @@ public class Games8to14Tests : ProgramTest
         {
             var seat = root.mGame14PlayerArray[chair];
             Image played = seat.transform.Find("fiveCard").GetChild(0).GetComponent<Image>();
-            if (played.sprite != null)
-            {
-                int card = CardOf(played, "mCardIcons");
-                Assert.True(Big2Order(card) > Big2Order(last));
-                last = card;
-                Assert.Equal(12, seat.myCardNum);
-                Assert.False(seat.transform.Find("pass").gameObject.activeSelf);
-            }
-            else
-            {
-                Assert.Equal(13, seat.myCardNum);
-                Assert.True(seat.transform.Find("pass").gameObject.activeSelf);
-            }
+            bool passed = seat.transform.Find("pass").gameObject.activeSelf;
+            Assert.Equal(passed, played.sprite == null || !played.gameObject.activeSelf);
+            if (passed) { Assert.Equal(13, seat.myCardNum); continue; }
+            int card = CardOf(played, "mCardIcons");
+            Assert.True(Big2Order(card) > Big2Order(last));
+            last = card;
+            Assert.Equal(12, seat.myCardNum);
         }
     }
 
     [Fact]
-    public void Game14TheHandPlayedOutEndsInTheResultThatRanksThePlayersAndReturnsToTheLobby()
+    public void Game14TheHandPlayedOutEndsInTheResultThatRanksThePlayersByNameAndItsOkLeavesTheTableForTheLobby()
     {
         var root = SitAtBigTwo();
         CardDataManager cards = CardDataManager.Instance();
-        Button play = root.transform.Find("mPlayBtn").GetComponent<Button>(), pass = root.transform.Find("mPassBtn").GetComponent<Button>();
+        Button play = ButtonAt(root.gameObject, "mPlayBtn"), pass = ButtonAt(root.gameObject, "mPassBtn");
         for (int turn = 0; turn < 60 && !TopPageIs(UIManager.S_GAME14_RESULT); turn++)
         {
             int count = cards.CardCount, i = 0;                     // my lowest single that beats the last play, else a pass
             for (; i < count; i++)
             {
-                cards.listChange(new System.Collections.Generic.List<int> { i });
+                Tap(root, i);
                 play.onClick.Invoke();
                 if (cards.isOutOfLastCard) break;
+                Tap(root, i);
             }
             if (i == count) pass.onClick.Invoke();
             Until(() => cards.CardCount < count || TopPageIs(UIManager.S_GAME14_RESULT), 0.5f);
@@ -455,8 +573,10 @@ public class Games8to14Tests : ProgramTest
         Assert.False(page.Find("people3").Find("ImageCrown").gameObject.activeSelf);
         Assert.StartsWith("-", page.Find("people3/Coin/Text").GetComponent<Text>().text);
         Assert.DoesNotContain("-", winner.Find("Coin/Text").GetComponent<Text>().text);
+        Assert.Equal(new[] { "CPU 1", "CPU 2", "CPU 4", Me }.OrderBy(n => n), Enumerable.Range(0, 4).Select(i => page.Find("people" + i + "/TextName").GetComponent<Text>().text).OrderBy(n => n));
         page.Find("okBtn").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+        Assert.Equal(1, Logged("\"cmd\":32"));
     }
 
     /// CardDataManager's check of a play against the last one: the cards held (the server's numbers: rank 1-13, A = 1,

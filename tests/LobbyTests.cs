@@ -109,10 +109,11 @@ public class LobbyTests : ProgramTest
         var rows = Field<UIRoomSevenPageItem[]>(page, "mItemCatch");
         // the game's nine rooms, one a row
         Assert.True(Until(() => rows.Count(r => r.gameObject.activeSelf) == 9, 5f));
-        Assert.Equal(rows[0].name, TextOf(rows[0], "mRoomIdText").text);
+        string room = rows[0].name;
+        Assert.Equal(room, TextOf(rows[0], "mRoomIdText").text);
         rows[0].transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal(rows[0].name, LobbyManager.GetInstance().GetRoomEnterBody().roomid);
+        Assert.Equal(room, LobbyManager.GetInstance().GetRoomEnterBody().roomid);
         Assert.Equal("6", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
@@ -297,7 +298,7 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        FixRoomInfo texas = RoomsOf("4").First(r => r.IsFast), domino = RoomsOf("5")[0], dadu = RoomsOf("8")[1], sakong = RoomsOf("11")[2];
+        FixRoomInfo texas = RoomsOf("4").First(r => r.IsFast), domino = RoomsOf("5")[0];
         var texasRow = Row<UIRoomPageItem>(UIManager.S_ROOMPAGE_DUOMINO);
         texasRow.FloatInfo("4", texas);
         Assert.Equal(texas.roomId, Field<Text>(texasRow, "mIndexText").text);
@@ -309,24 +310,12 @@ public class LobbyTests : ProgramTest
         Assert.Equal(domino.roomId, Field<Text>(dominoRow, "mIndexText").text);
         Assert.Equal(StringUtils.ShortFormatMoneyStr(domino.minCoin, 1) + "/" + StringUtils.ShortFormatMoneyStr(domino.maxCoin, 1), Field<Text>(dominoRow, "mMinMaxText").text);
         Assert.False(Field<GameObject>(dominoRow, "mFastImg").activeSelf);
-        // the Bandar rows' two backgrounds
-        var daduRow = Row<UIRoomBanderDaDuPageItem>(UIManager.S_BANDAR_ROOM);
-        var sakongRow = Row<UIRoomBanderSaKongPageItem>(UIManager.S_SAKONG_ROOM);
-        foreach (Component row in new Component[] { daduRow, sakongRow })
-            row.GetType().GetField("btnList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public)
-                .SetValue(row, new[] { Sprite.Create(null, default, default), Sprite.Create(null, default, default) });
-        daduRow._fillInfo("8", dadu);
-        Assert.Equal(dadu.roomId, Field<Text>(daduRow, "mTableText").text);
-        Assert.Equal(StringUtils.FormatBalanceStr(dadu.bounder), Field<Text>(daduRow, "mBounderText").text);
-        sakongRow.InitRoom("11", sakong, 1);
-        Assert.Equal(sakong.roomId, Field<Text>(sakongRow, "mTableText").text);
-        Assert.Equal(StringUtils.ShortFormatMoneyStr(sakong.maxCoin, 1), Field<Text>(sakongRow, "mMaxText").text);
         Frames(1);
-        // a click enters the row's room: the Bandar Sakong table
-        Field<Button>(sakongRow, "mPlayItemButton").onClick.Invoke();
+        // a click enters the row's room: the Texas table
+        Field<Button>(texasRow, "mRoomPageItemButton").onClick.Invoke();
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal(sakong.roomId, LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-        Assert.Equal("11", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal(texas.roomId, LobbyManager.GetInstance().GetRoomEnterBody().roomid);
+        Assert.Equal("4", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -369,35 +358,10 @@ public class LobbyTests : ProgramTest
     }
 
     [Fact]
-    public void BigTwoRowShowsTheSeatedPlayersAndEntersItsTable()
-    {
-        StartProgram();
-        LogIn();
-        UIBig2RoomPage.RoomInfo room = RoomsOf<UIBig2RoomPage.RoomInfo>("14")[0];
-        // the host's part: the row's four seats and its two table images
-        var row = Row<UIBig2RoomPageItem>(UIManager.S_BIG2_ROOM);
-        var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
-        typeof(UIBig2RoomPageItem).GetField("mTableMemberCount", flags).SetValue(row, Enumerable.Range(0, 4).Select(i => row.transform.Find("Seat" + i)).ToArray());
-        typeof(UIBig2RoomPageItem).GetField("mTableFullImg", flags).SetValue(row, new[] { Sprite.Create(null, default, default), Sprite.Create(null, default, default) });
-        row.SetItemDataAndShow("14", room);
-        Assert.Equal(room.roomId, Field<Text>(row, "mIndexText").text);
-        Assert.Equal(StringUtils.ShortFormatMoneyStr(room.Blind, 1), Field<Text>(row, "mBlindText").text);
-        Assert.All(Field<Transform[]>(row, "mTableMemberCount"), seat => Assert.False(seat.gameObject.activeSelf));
-        Frames(1);
-        Field<Button>(row, "mRoomPageItemButton").onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        // seated now: the table's row shows the player at the first seat
-        row.RefreshMemberHead(RoomsOf<UIBig2RoomPage.RoomInfo>("14")[0]);
-        Assert.True(Field<Transform[]>(row, "mTableMemberCount")[0].gameObject.activeSelf);
-        Assert.Equal(Me.name, Field<Transform[]>(row, "mTableMemberCount")[0].Find("People/Text").GetComponent<Text>().text);
-    }
-
-    [Fact]
     public void WhileTheAccountSitsAtAnotherGamesTableItsRoomsAndTheRouletteHomeAreRefused()
     {
         StartProgram();
         LogIn();
-        FixRoomInfo dadu = RoomsOf("8")[0];
         using (new OtherDevice("421"))
         {
             // the roulette lobby's Home (cmd 91): refused, with the table the account is at
@@ -410,12 +374,9 @@ public class LobbyTests : ProgramTest
             Assert.True(roulette);
             UILobby.GetInstance().OpenLobbyPage();
             // a Bandar DaDu room: the server names the game the account is in; then the carousel holds back the other games
-            var row = Row<UIRoomBanderDaDuPageItem>(UIManager.S_BANDAR_ROOM);
-            row.GetType().GetField("btnList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(row, new[] { Sprite.Create(null, default, default), Sprite.Create(null, default, default) });
-            row._fillInfo("8", dadu);
-            Frames(1);
-            Field<Button>(row, "mPlayItemButton").onClick.Invoke();
+            UILobby.GetInstance().ClickLoopItem("8");
+            Assert.True(Until(() => TopPageIs(UIManager.S_BANDAR_ROOM) && UIManager.GetCurTopPage().transform.Find("Rows").childCount > 0, 5f));
+            UIManager.GetCurTopPage().transform.Find("Rows/Row(Clone)/mPlayItemButton").GetComponent<Button>().onClick.Invoke();
             Assert.True(Until(() => LobbyManager.GetInstance().GetLeaveBeforeGameId() == "4", 5f));
             Assert.Equal("CStateHome", CoreEntry.GetCurStateName());
             UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);

@@ -8,17 +8,6 @@ using Xunit;
 public class VisualHelperTests : SceneTest
 {
     [Fact]
-    public void TurnLightsTurnAtTheirSpeed()
-    {
-        var light = new GameObject("light").AddComponent<TurnLight>();
-        var lightBdsk = new GameObject("lightBdsk").AddComponent<TurnLightBDSK>();
-        EngineLoop.Run(2f);
-        // 15.5 degrees a second about z, from the first Update on
-        Assert.InRange(light.transform.localEulerAngles.z, 15.5f * 2 - 1f, 15.5f * 2 + 0.1f);
-        Assert.InRange(lightBdsk.transform.localEulerAngles.z, 15.5f * 2 - 1f, 15.5f * 2 + 0.1f);
-    }
-
-    [Fact]
     public void RotateTurnsOneDegreeAFrame()
     {
         var rotate = new GameObject("rotate").AddComponent<UIRotate>();

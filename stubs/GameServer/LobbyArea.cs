@@ -245,7 +245,7 @@ public static class LobbyArea
     }
 
     // RoomMember, named as the client reads it: the seated players.
-    static object[] MemberList(Room room) =>
+    public static object[] MemberList(Room room) =>
         Members(room).Where(p => p.Seat >= 0).OrderBy(p => p.Seat).Select(p => (object)new
         {
             id = p.Id, name = p.Name, icon = p.Icon, jetton = p.Jetton, chair = p.Seat, bReady = false, winJetton = 0L, feeJetton = 0L,

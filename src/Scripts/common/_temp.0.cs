@@ -323,7 +323,11 @@ public class CStateHome : ml
 
     public override void yd()
     {
-        UIManager.RemovePageByName(UIManager.S_LOBBY);
+        // the lobby's scene goes, and with it every page opened over the lobby (a game's room list, its seat page)
+        while (UIManager.GetCurTopPage() != null)
+        {
+            UIManager.GetInstance().PopPage();
+        }
     }
 }
 

@@ -34,4 +34,11 @@ namespace ClientProto
 		public int cmd;
 		public SC_CMD_ROOM_INTERACTIVE_body body;
 	}
+
+	// Games 9 and 10 (BandarQ, Bandar AduQ), game message 1: the player's two cards (0-51, the roots' card faces).
+	[Serializable]
+	public class SC_SUBS_BANDAR_SEND_CARD
+	{
+		public int[] cards;
+	}
 }

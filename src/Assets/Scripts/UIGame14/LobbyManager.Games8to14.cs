@@ -4,7 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The table chat of games 8 to 14: the emotes and ready-made lines of a game (Resources/ChatEmoj and
-/// Resources/ChatCommon, tab-separated like the language table) and sending a line or an emote to the table.
+/// Resources/ChatCommon, tab-separated like the language table) and sending a line or an emote to the table;
+/// leaving their tables.
 /// </summary>
 public partial class LobbyManager
 {
@@ -64,5 +65,14 @@ public partial class LobbyManager
         request.cmd = (int)S2C_MSG_CMD.CMD_ROOM_INTERACTIVE;
         request.body = new ClientProto.CS_CMD_ROOM_INTERACTIVE_body { isText = isText, content = content };
         Network.SendDataToNetwork(JsonUtility.ToJson(request), false);
+    }
+
+    /// <summary>
+    /// Leaves the table (cmd 32) for the lobby.
+    /// </summary>
+    public void BackLobby()
+    {
+        Network.SendDataToNetwork(JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = (int)S2C_MSG_CMD.CMD_ROOM_BACKLOBBY }), false);
+        CoreEntry.ChangeState("CStateHome");
     }
 }

@@ -13,6 +13,8 @@ public class UIGame14ChatEmotionItem : MonoBehaviour
     [SerializeField]
     private Button mItemButton;
 
+    // the page that holds the item, set when the page makes it
+    [System.NonSerialized]
     public UIGame14ChatPage mFather;
 
     private string mSpriteName;

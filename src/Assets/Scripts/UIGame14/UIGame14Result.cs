@@ -165,7 +165,7 @@ public class UIGame14Result : MonoBehaviour
      //成功go回大厅
      void Okbtn()
      {
-         CoreEntry.ChangeState("CStateHome");
+         LMMonoSingleton<LobbyManager>.GetInstance().BackLobby();
      }
      void OnDisable()
      {

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The Big Two table (game 14): seats and their positions, card sprites, the players, the hand's selection,
-/// coin roll-ups, tips, the chat bubbles and the logic sequence the heartbeat reports.
+/// coin roll-ups, tips, the chat bubbles, the home button and the logic sequence the heartbeat reports.
 /// Cards are the server's numbers: suit * 16 + rank (1-13, 17-29, 33-45, 49-61); the sprite arrays are indexed by them.
 /// </summary>
 public class UIGame14Root : MonoBehaviour
@@ -31,7 +31,7 @@ public class UIGame14Root : MonoBehaviour
     public int mCurSitNum = -1;
 
     /// <summary>
-    /// Set when the buy-in was sent with enough coin; cleared by the sit-down answer.
+    /// Set when the buy-in was sent with enough coin; cleared when the sit-down is refused.
     /// </summary>
     public bool mIsSitDown;
 
@@ -70,6 +70,9 @@ public class UIGame14Root : MonoBehaviour
 
     [SerializeField]
     private Button mRuleBtn;
+
+    [SerializeField]
+    private Button mHomeBtn;
 
     private bool mIsChatTap;
 
@@ -111,6 +114,16 @@ public class UIGame14Root : MonoBehaviour
         mPassBtn.onClick.AddListener(PassCards);
         mChatBtn.onClick.AddListener(OpenChat);
         mRuleBtn.onClick.AddListener(OpenRule);
+        mHomeBtn.onClick.AddListener(LMMonoSingleton<LobbyManager>.GetInstance().BackLobby);
+    }
+
+    private void Start()
+    {
+        // seat i is chair i of the table
+        for (int i = 0; i < mGame14PlayerArray.Length; i++)
+        {
+            mGame14PlayerArray[i].SetPlayerSit(i);
+        }
     }
 
     private void OnDestroy()
@@ -128,7 +141,9 @@ public class UIGame14Root : MonoBehaviour
     }
 
     /// <summary>
-    /// A sit-down at the table: each seated member's head, name and chips on his seat.
+    /// A sit-down at the table: each seated member's head, name and chips on his seat, the seats left empty cleared;
+    /// the table as it is now is the room's member list. A refused sit-down (the seat taken meanwhile, the buy-in out of
+    /// the limits) shows its reason.
     /// </summary>
     private void OnSitDown(SocketPackage msg)
     {
@@ -137,14 +152,26 @@ public class UIGame14Root : MonoBehaviour
         {
             return;
         }
-        foreach (ClientProto.RoomMember member in data.body.memberlist)
+        if (!string.IsNullOrEmpty(data.body.reason))
         {
-            for (int i = 0; i < mGame14PlayerArray.Length; i++)
+            mIsSitDown = false;
+            ShowSystemTips(data.body.reason);
+        }
+        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
+        if (body != null)
+        {
+            body.memberlist = data.body.memberlist;
+        }
+        for (int i = 0; i < mGame14PlayerArray.Length; i++)
+        {
+            ClientProto.RoomMember member = System.Array.Find(data.body.memberlist, m => m.chair == mGame14PlayerArray[i].selfSit);
+            if (member != null)
             {
-                if (mGame14PlayerArray[i].selfSit == member.chair)
-                {
-                    mGame14PlayerArray[i].GetPlayerInfo(member, false);
-                }
+                mGame14PlayerArray[i].GetPlayerInfo(member, false);
+            }
+            else if (mGame14PlayerArray[i].isHavePop)
+            {
+                mGame14PlayerArray[i].ClearSeat();
             }
         }
     }

@@ -494,7 +494,7 @@ namespace Game14
                 Game14ProfilePage mInfoPage = mPageObj.GetComponent<Game14ProfilePage>();
                 if (mInfoPage != null)
                 {
-                    mInfoPage.SetData(mRoomMember, 0);
+                    mInfoPage.SetData(mRoomMember, (int)LoginManager.GetInstance().GetAccountBaseInfo().coin);
                 }
             }
         }
@@ -1163,6 +1163,7 @@ namespace Game14
             isHavePop = true;
             mID = roommem.id;
             mName = roommem.name;
+            mRoomMember.id = roommem.id;
             mRoomMember.name = roommem.name;
             mRoomMember.icon = roommem.icon;
             mRoomMember.jetton = roommem.jetton;
@@ -1439,6 +1440,7 @@ namespace Game14
                 {
                     if (count > 0)
                     {
+                        SetPass(false);
                         SetCardiIshow(true, status.playCardList);
                     }
                     else

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The Bandar DaDu table (game 8): its live video and the logic sequence the heartbeat reports.
+/// The Bandar DaDu table (game 8): its live video, the home button and the logic sequence the heartbeat reports.
 /// </summary>
 public class UIGame8Root : MonoBehaviour
 {
@@ -9,6 +9,9 @@ public class UIGame8Root : MonoBehaviour
 
     [SerializeField]
     private UIBandarLiveStream mLiveStream;
+
+    [SerializeField]
+    private UnityEngine.UI.Button mHomeButton;
 
     private int mLogicSeq;
 
@@ -30,6 +33,7 @@ public class UIGame8Root : MonoBehaviour
     private void Start()
     {
         mLiveStream.MyStart();
+        mHomeButton.onClick.AddListener(LMMonoSingleton<LobbyManager>.GetInstance().BackLobby);
         // the table's live video, named in the room's status as on the live roulette table
         ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
         RouletteProto.PveRoomRouletteInfo info = body != null && body.roomInfo != null && !string.IsNullOrEmpty(body.roomInfo.fixRoomPrivate) ? JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(body.roomInfo.fixRoomPrivate) : null;

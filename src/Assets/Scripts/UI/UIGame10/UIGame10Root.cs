@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The Bandar AduQ table (game 10): the card faces the peeked cards show and the logic sequence the heartbeat reports.
+/// The Bandar AduQ table (game 10): the player's two cards (game message 1) to peek at, their faces, the home button
+/// and the logic sequence the heartbeat reports.
 /// </summary>
 public class UIGame10Root : MonoBehaviour
 {
@@ -13,6 +14,12 @@ public class UIGame10Root : MonoBehaviour
     /// </summary>
     [SerializeField]
     private Sprite[] mCardSprites;
+
+    [SerializeField]
+    private UIGame10DragCards mDragCards;
+
+    [SerializeField]
+    private Button mHomeButton;
 
     private int mLogicSeq;
 
@@ -29,10 +36,20 @@ public class UIGame10Root : MonoBehaviour
     private void Awake()
     {
         sInstance = this;
+        Network.byx("10", 1, OnDeal);
+        mHomeButton.onClick.AddListener(LMMonoSingleton<LobbyManager>.GetInstance().BackLobby);
+    }
+
+    private void OnDeal(SocketPackage msg)
+    {
+        ClientProto.SC_SUBS_BANDAR_SEND_CARD deal = JsonUtility.FromJson<ClientProto.SC_SUBS_BANDAR_SEND_CARD>(msg.Parse<ClientProto.SC_CMD_GAME_MESSAGE>().body.privatedata);
+        mDragCards.PlayerDrag();
+        mDragCards.CardChange(deal.cards);
     }
 
     private void OnDestroy()
     {
+        Network.byy("10", 1, OnDeal);
         if (sInstance == this)
         {
             sInstance = null;

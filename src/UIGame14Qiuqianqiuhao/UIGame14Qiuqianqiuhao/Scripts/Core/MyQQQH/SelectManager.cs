@@ -48,13 +48,20 @@ public class SelectManager : MonoBehaviour
     public void OnDisSelectCard()
     {
         isOpenClick = false;
+        // the cards touched go up, or down when they were up: the hand's selection (by position, card "1" at 0)
+        List<int> selected = new List<int>(CardDataManager.Instance().cardIndex);
         for (int i = 0; i < selectedList.Count; i++)
         {
             float targetY = selectedList[i].localPosition.y == heightNow ? heightZhengChang : heightNow;
 
             selectedList[i].DOLocalMoveY(targetY, 0.3f);
             selectedList[i].GetComponent<CardMove>().LightEffSetActive(false);
+            if (!selected.Remove(int.Parse(selectedList[i].name) - 1))
+            {
+                selected.Add(int.Parse(selectedList[i].name) - 1);
+            }
         }
+        CardDataManager.Instance().listChange(selected);
     }
 
 
