@@ -4,24 +4,11 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// Games 8 to 14 from the lobby: the Bandar games' quick seat, peeking cards, the rules, roulette 12, Sic Bo and Big Two.
+/// Games 8 to 14 from the lobby's tiles, their rooms' rows or quick seat: the Bandar games' light, video, peeked cards and
+/// rules, roulette 12, Sic Bo and Big Two, played with the tables' buttons and left by them.
 public class Games8to14Tests : ProgramTest
 {
-    /// The server keeps the player in his room across the tests: he leaves it (the next login would go back in).
     static LobbyManager Lobby => LMMonoSingleton<LobbyManager>.GetInstance();
-
-    /// From the lobby into a room of the game; the program goes to the game's state.
-    static void EnterRoom(string gameId, string roomId)
-    {
-        StartProgram();
-        LogIn();
-        Lobby.EnterGame(gameId, roomId, -1);
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
-    }
-
-    /// The host's part where Unity loads the game's scene: the game's root from its prefab.
-    static T PutRoot<T>(string path) where T : Component =>
-        Object.Instantiate(Resources.Load<GameObject>(path)).GetComponent<T>();
 
     static bool Chosen(Transform tab) => tab.Find("Image").gameObject.activeSelf && tab.Find("Text").GetComponent<Text>().color == Color.black;
 
@@ -164,94 +151,115 @@ public class Games8to14Tests : ProgramTest
         Assert.NotEqual(Card(cards.Find("mCard")), Card(second));
     }
 
-    [Fact]
-    public void Game12TapASpotBetsTheChipInHandWhichTheChipSpriteFollowsAndTheTableTilts()
+    /// The lobby's tile of the game, the room list's row of that room, the table.
+    static GameObject EnterByRow(string gameId, string roomId, string rootPrefab)
     {
-        EnterRoom("12", "1221");
-        var root = PutRoot<Game12.UIGame12Root>("Game12/UIGame12Root");
-        string answer = null;
-        bool open = false;
-        Network.byx("12", 1, m => answer = m.msg);
-        Network.byx("12", 7, m => open = true);
+        SceneHolds(gameId, rootPrefab);
+        StartProgram();
+        LogIn();
+        OpenGameTile(gameId);
+        Assert.True(Until(() => TopPageIs(UIManager.S_ROOMPAGE_DUOMINO) && UIManager.GetCurTopPage().transform.Cast<Transform>().Any(row => row.name == roomId), 5f));
         Frames(1);
-        var chips = root.GetComponentInChildren<Game12.UIGame12TableChips>();
-        var item = root.GetComponentInChildren<Game12.UIGame12TableChipsItem>();
-        Assert.Equal(new long[] { 100, 500, 1000, 5000, 10000 }, root.euw());
-        // the server opens bets half a second after the enter
-        Assert.True(Until(() => open, 30f));
-        Button seventeen = item.transform.Find("mSpotButtons16").GetComponent<Button>();
-        seventeen.onClick.Invoke();
-        Assert.True(Until(() => answer != null, 5f));
-        Assert.Contains("\"betStart\\\":17", answer);
-        Transform chip = seventeen.transform.Find("Chip");
-        Assert.True(chip.gameObject.activeSelf);
-        Assert.Equal("100", chip.Find("Text").GetComponent<Text>().text);
-        var sprites = (Sprite[])typeof(Game12.UIGame12TableChips).GetField("mChipsSprite", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(chips);
-        Assert.Same(sprites[0], chip.GetComponent<Image>().sprite);
-        seventeen.onClick.Invoke();
-        seventeen.onClick.Invoke();
-        seventeen.onClick.Invoke();
-        seventeen.onClick.Invoke();
-        Assert.Equal("500", chip.Find("Text").GetComponent<Text>().text);
-        Assert.Same(sprites[1], chip.GetComponent<Image>().sprite);
+        ButtonAt(UIManager.GetCurTopPage(), roomId + "/mRoomPageItemButton").onClick.Invoke();
+        string root = rootPrefab.Substring(rootPrefab.LastIndexOf('/') + 1) + "(Clone)";
+        Assert.True(Until(() => GameObject.Find(root) != null, 10f));
+        return GameObject.Find(root);
+    }
 
-        chips.ezl(true, true);
-        EngineLoop.Run(0.6f);
-        Assert.Equal(35f, item.faj().localEulerAngles.x, 2);
-        Assert.Equal(new Vector3(0.85f, 0.85f, 1f), item.faj().localScale);
-        Assert.Equal(325f, chip.localEulerAngles.x, 2);
-        chips.ezl(false, false);
-        Assert.Equal(Vector3.one, item.faj().localScale);
-        Assert.Equal(Quaternion.identity, chip.localRotation);
+    static long Coins => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+
+    [Fact]
+    public void Game12TheChipChosenIsBetOnASpotWhenTheClothTiltsInTheConfirmPaysItAndTheResultLightsTheBallsSpotAndPaysTheWin()
+    {
+        GameObject root = EnterByRow("12", "1221", "Game12/UIGame12Root");
+        Transform cloth = root.transform.Find("mTableChips/mTableChipsItem");
+        Transform horizontal = cloth.Find("mHorizontalRect");
+        Assert.True(Until(() => horizontal.localEulerAngles.x > 34.9f, 10f));          // bets open: the cloth tilts in
+        Assert.Equal(new Vector3(0.85f, 0.85f, 1f), horizontal.localScale);
+        ButtonAt(root, "mChipButtons1").onClick.Invoke();                          // the 500 chip
+        Transform red = cloth.Find("mSpotButtons41"), chip = red.Find("Chip");
+        red.GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => chip.gameObject.activeSelf, 5f));
+        Assert.Equal("500", chip.Find("Text").GetComponent<Text>().text);
+        Assert.Equal("mChipsSprite1", chip.GetComponent<Image>().sprite.name);
+        Assert.Equal(325f, chip.localEulerAngles.x, 2);                           // facing the player on the tilted cloth
+        long coins = Coins;
+        ButtonAt(root, "mConfirmButton").onClick.Invoke();
+        Assert.True(Until(() => Coins == coins - 500, 5f));
+        Assert.True(Until(() => horizontal.localScale == Vector3.one, 30f));        // bets closed: the cloth lies flat
+        GameObject lit = cloth.Find("mWinHighLight").gameObject;
+        Assert.True(Until(() => lit.activeSelf, 30f));
+        // red (1 to 1): the 500 back with 500 won, or lost
+        Assert.True(Until(() => Coins == coins + 500, 2f) || Coins == coins - 500);
     }
 
     [Fact]
-    public void Game13LongPressInfoCustomChipAndTheRoadMapsFromTheRoom()
+    public void Game12ABetOverTheSpotsLimitIsRefusedWithTheServersReasonAndStaysOffTheTable()
     {
-        EnterRoom("13", "1321");
-        var root = PutRoot<Game13.UIGame13Root>("Game13/UIGame13Root");
-        // the prefab's grids: 16 columns of 6 cells under each of the four road-map roots
-        var record = root.GetComponentInChildren<Game13.UIGame13DataRecord>(true);
-        foreach (string grid in new[] { "mKuangkuangRoot", "mKuangkuangRootV", "mQuanQuanRoot", "mQuanQuanRootV" })
-            for (int i = 0; i < 96; i++) record.transform.Find(grid).Find("cell" + i);
-        var keypad = root.GetComponentInChildren<Game13.UIGame13TableInputChips>(true);
-        foreach (Transform key in keypad.transform)
-            if (key.name.StartsWith("mNumberButton")) key.name = key.name.Substring(13);
-        Frames(2);
+        GameObject root = EnterByRow("12", "1222", "Game12/UIGame12Root");
+        Transform cloth = root.transform.Find("mTableChips/mTableChipsItem");
+        Assert.True(Until(() => cloth.Find("mHorizontalRect").localEulerAngles.x > 34.9f, 10f));
+        ButtonAt(root, "mChipButtons4").onClick.Invoke();                          // 10,000
+        Button seventeen = cloth.Find("mSpotButtons16").GetComponent<Button>();
+        Text amount = seventeen.transform.Find("Chip/Text").GetComponent<Text>();
+        for (int i = 1; i <= 5; i++)
+        {
+            seventeen.onClick.Invoke();
+            Assert.True(Until(() => amount.text == StringUtils.FormatBalanceStr(10000 * i), 5f));
+        }
+        seventeen.onClick.Invoke();                                                 // 60,000 on a number: over its 50,000
+        Assert.True(Until(() => TopPageIs(UIManager.S_BIRDS_PARTY_RULE), 5f));
+        Assert.Equal("Bet 100 - 50000", UIManager.GetCurTopPage().transform.Find("mContentText").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.FormatBalanceStr(50000), amount.text);
+    }
 
-        var spot = root.transform.Find("Table/Spot4").gameObject.AddComponent<UIGame13TableChipsPress>();
-        spot.ChipIndex = 1;
+    [Fact]
+    public void Game13ALongPressedSpotShowsItsOddsAndTheKeypadsChipShowsOnItsButtonWhereZeroIsRefused()
+    {
+        GameObject root = EnterByRow("13", "1321", "Game13/UIGame13Root");
+        Frames(1);
+        var total4 = root.transform.Find("mSpotPress4").GetComponent<UIGame13TableChipsPress>();
         GameObject info = root.transform.Find("mInfoBox").gameObject;
-        spot.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null) { position = new Vector2(10, 20) });
+        total4.OnPointerDown(new PointerEventData(null) { position = new Vector2(10, 20) });
         Assert.True(info.activeSelf);
-        Assert.Equal("1:0", root.transform.Find("mInfoText").GetComponent<Text>().text);
-        spot.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        Assert.Equal("1:60", root.transform.Find("mInfoText").GetComponent<Text>().text);
+        total4.OnPointerUp(new PointerEventData(null));
         Assert.False(info.activeSelf);
 
-        root.transform.Find("mInputChipsButton").GetComponent<Button>().onClick.Invoke();
-        Assert.True(keypad.gameObject.activeSelf);
-        Button ok = keypad.transform.Find("mOkBtn").GetComponent<Button>();
-        ok.onClick.Invoke();                                            // zero: the error tip
+        ButtonAt(root, "mInputChipsButton").onClick.Invoke();
+        GameObject keypad = root.transform.Find("mInputChips").gameObject;
+        Assert.True(keypad.activeSelf);
+        ButtonAt(keypad, "mOkBtn").onClick.Invoke();                                  // nothing keyed: the error tip
         Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_PROMPT_INPUT_ERROR),
             UIManager.GetCurTopPage().transform.Find("mContentText").GetComponent<Text>().text);
+        Assert.True(keypad.activeSelf);
         foreach (string digit in new[] { "2", "5", "0", "7" })
             EventTriggerListener.Get(keypad.transform.Find(digit).gameObject).OnPointerClick(null);
-        keypad.transform.Find("mDeleteBtn").GetComponent<Button>().onClick.Invoke();
+        ButtonAt(keypad, "mDeleteBtn").onClick.Invoke();
         Assert.Equal("250", keypad.transform.Find("mNumText").GetComponent<Text>().text);
-        ok.onClick.Invoke();
-        Assert.False(keypad.gameObject.activeSelf);
+        ButtonAt(keypad, "mOkBtn").onClick.Invoke();
+        Assert.False(keypad.activeSelf);
+        Assert.Equal("250", root.transform.Find("mInputChipsButton").GetComponentInChildren<Text>().text);
+    }
 
-        root.transform.Find("mRoadMapButton").GetComponent<Button>().onClick.Invoke();
+    /// The road map's balls: each shown cell's number with the sprite of its kind.
+    static string[] Balls(Transform grid, System.Func<int, string> sprite) => Enumerable.Range(0, 96).Select(i => grid.GetChild(i)).Where(c => c.gameObject.activeSelf)
+        .Select(c => { int ball = int.Parse(c.GetComponentInChildren<Text>().text); Assert.InRange(ball, 3, 18); Assert.Equal(sprite(ball), c.GetComponentInChildren<Image>().sprite.name); return ball + "@" + c.GetSiblingIndex(); }).ToArray();
+
+    [Fact]
+    public void Game13TheRoadMapsShowTheRoomsTotalsByOddAndEvenAndBySmallAndBigAndFollowTheRounds()
+    {
+        GameObject root = EnterByRow("13", "1331", "Game13/UIGame13Root");
+        Frames(1);
+        ButtonAt(root, "mRoadMapButton").onClick.Invoke();
+        Transform record = root.transform.Find("mDataRecord");
         Assert.True(record.gameObject.activeSelf);
-        Transform oddEven = record.transform.Find("mKuangkuangRoot"), bigSmall = record.transform.Find("mQuanQuanRoot");
-        Transform first = oddEven.GetChild(0);
-        Assert.True(first.gameObject.activeSelf);
-        int ball = int.Parse(first.GetComponentInChildren<Text>().text);
-        Assert.InRange(ball, 3, 18);
-        Assert.Equal(ball % 2 == 0 ? "mKuangKuangBlue" : "mKuangKuangRed", first.GetComponentInChildren<Image>().sprite.name);
-        Assert.Equal(ball < 11 ? "mQuanQuanRed" : "mQuanQuanBlue", bigSmall.GetChild(0).GetComponentInChildren<Image>().sprite.name);
-        Assert.InRange(Enumerable.Range(0, 96).Count(i => oddEven.GetChild(i).gameObject.activeSelf), 1, 20);
-        record.transform.Find("m_close").GetComponent<Button>().onClick.Invoke();
+        Transform oddEven = record.Find("mKuangkuangRoot"), bigSmall = record.Find("mQuanQuanRoot");
+        string[] shown = Balls(oddEven, b => b % 2 == 0 ? "mKuangKuangBlue" : "mKuangKuangRed");
+        Assert.InRange(shown.Length, 1, 20);
+        Assert.Equal(shown.Length, Balls(bigSmall, b => b < 11 ? "mQuanQuanRed" : "mQuanQuanBlue").Length);
+        Assert.True(Until(() => !Balls(oddEven, b => b % 2 == 0 ? "mKuangKuangBlue" : "mKuangKuangRed").SequenceEqual(shown), 15f));
+        ButtonAt(record.gameObject, "m_close").onClick.Invoke();
         Assert.False(record.gameObject.activeSelf);
     }
 
@@ -274,6 +282,19 @@ public class Games8to14Tests : ProgramTest
         Assert.StartsWith("0/", UIManager.GetCurTopPage().transform.Find("Rows").GetChild(0).Find("mTableMemberCountText").GetComponent<Text>().text);
     }
 
+    [Theory]
+    [InlineData("12", "1223", "Game12/UIGame12Root")]
+    [InlineData("13", "1322", "Game13/UIGame13Root")]
+    public void TheRouletteAndSicBoTablesHomeButtonLeavesTheRoomForTheLobby(string gameId, string roomId, string root)
+    {
+        ButtonAt(EnterByRow(gameId, roomId, root), "mHomeButton").onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+        Assert.Equal(1, Logged("\"cmd\":32"));
+        OpenGameTile(gameId);
+        Assert.True(Until(() => TopPageIs(UIManager.S_ROOMPAGE_DUOMINO) && UIManager.GetCurTopPage().transform.Cast<Transform>().Any(row => row.name == roomId), 5f));
+        Assert.Equal("0/50", UIManager.GetCurTopPage().transform.Find(roomId + "/mTableMemberCountText").GetComponent<Text>().text);
+    }
+
     /// The lobby's Big Two tile, the row of its first table (1421), the table.
     static UIGame14Root EnterBigTwo()
     {
@@ -284,19 +305,13 @@ public class Games8to14Tests : ProgramTest
         return UIGame14Root.GetInstance();
     }
 
-    /// The seat's sit button, the buy-in page's buy button.
-    static void SitAt(UIGame14Root root, int chair)
-    {
-        ButtonAt(root.mGame14PlayerArray[chair].gameObject, "sit").onClick.Invoke();
-        Frames(1);
-        ButtonAt(UIManager.GetCurTopPage(), "mBuyBtn").onClick.Invoke();
-    }
-
     /// At the first Big Two table the player sits at chair 2 with the buy-in and is dealt a hand.
     static UIGame14Root SitAtBigTwo()
     {
         var root = EnterBigTwo();
-        SitAt(root, 2);
+        ButtonAt(root.mGame14PlayerArray[2].gameObject, "sit").onClick.Invoke();
+        Frames(1);
+        ButtonAt(UIManager.GetCurTopPage(), "mBuyBtn").onClick.Invoke();
         Assert.True(Until(() => CardDataManager.Instance().CardCount == 13, 10f));
         return root;
     }
@@ -583,7 +598,7 @@ public class Games8to14Tests : ProgramTest
     /// suits +0 < +32 < +16 < +48), all selected, then checked against the last play's type and cards.
     static bool Beats(int[] mine, cardType lastType, int[] last, int mustCard = 0)
     {
-        PutRoot<UIGame14Root>("Game14/UIGame14Root");
+        Object.Instantiate(Resources.Load<GameObject>("Game14/UIGame14Root"));
         CardDataManager cards = CardDataManager.Instance();
         cards.ReceiveCard(mine.ToList());
         cards.listChange(Enumerable.Range(0, mine.Length).ToList());

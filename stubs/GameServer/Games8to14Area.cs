@@ -15,14 +15,15 @@ public static class Games8to14Area
         foreach (string id in new[] { "8", "9", "10", "11", "13", "14" })
             RoomPrivates[id] = (s, room) =>
             {
+                if (id == "13" && sicBoRunning.Add(room)) After(SicBoRoundMs, () => SicBoRound(room));
                 if (id == "9" || id == "10")
                     After(1000, () => { if (s.Player.RoomGameId == id) s.Send(GameData(id, 1, new { cards = Enumerable.Range(0, 52).OrderBy(_ => Rng.Next()).Take(2).ToArray() })); });
                 return Json(new
                 {
                     smallStake = LobbyArea.Rooms.First(r => r.GameId == id && r.RoomId == room).Stake,
                     gameStatus = new { logicSeq = 0, vedioAddress = id == "8" ? $"http://127.0.0.1:{Port}/live/8-{room}" : null },
-                    bow = id == "13" ? RoadMap(b => b % 2) : null,
-                    box = id == "13" ? RoadMap(b => b < 11 ? 0 : 1) : null,
+                    bow = id == "13" ? RoadMap(Totals(room), b => b % 2) : null,
+                    box = id == "13" ? RoadMap(Totals(room), b => b < 11 ? 0 : 1) : null,
                 });
             };
         // Big Two (14): sitting down brings three computers to the free chairs (room members: the table's sit-down answer
@@ -119,20 +120,38 @@ public static class Games8to14Area
         }
     }
 
-    // Sic Bo's road map of the table's last 20 totals (3-18, drawn at random): a column per run of the same kind (odd/even or
-    // small/big), six rows deep; each ball {ball, row, column}.
-    static readonly List<int> totals = Enumerable.Range(0, 20).Select(i => Rng.Next(1, 7) + Rng.Next(1, 7) + Rng.Next(1, 7)).ToList();
+    // Sic Bo: each room's totals (3-18, three dice drawn at random), twenty at first; while anyone is in the room a round
+    // every SicBoRoundMs adds one and sends the room's road maps: 10 {bow, box}.
+    const int SicBoRoundMs = 10000;
+    static readonly Dictionary<string, List<int>> sicBo = new Dictionary<string, List<int>>();
+    static readonly HashSet<string> sicBoRunning = new HashSet<string>();
 
-    static object[] RoadMap(Func<int, int> kind)
+    static int Dice() => Rng.Next(1, 7) + Rng.Next(1, 7) + Rng.Next(1, 7);
+
+    static List<int> Totals(string room) => sicBo.TryGetValue(room, out List<int> t) ? t : sicBo[room] = Enumerable.Range(0, 20).Select(_ => Dice()).ToList();
+
+    static void SicBoRound(string room)
     {
-        var balls = new List<object>();
+        if (InRoom("13", room).Length == 0) { sicBoRunning.Remove(room); return; }
+        List<int> totals = Totals(room);
+        totals.Add(Dice());
+        foreach (Session x in InRoom("13", room)) x.Send(GameData("13", 10, new { bow = RoadMap(totals, b => b % 2), box = RoadMap(totals, b => b < 11 ? 0 : 1) }));
+        After(SicBoRoundMs, () => SicBoRound(room));
+    }
+
+    // A road map of the totals: a column per run of the same kind (odd/even or small/big), six rows deep; the last
+    // 16 columns; each ball {ball, row, column}.
+    static object[] RoadMap(List<int> totals, Func<int, int> kind)
+    {
+        var balls = new List<(int ball, int row, int column)>();
         int row = 0, column = -1;
-        for (int i = 0; i < totals.Count && column < 16; i++)
+        for (int i = 0; i < totals.Count; i++)
         {
             if (i == 0 || kind(totals[i]) != kind(totals[i - 1]) || row == 5) { column++; row = 0; }
             else row++;
-            if (column < 16) balls.Add(new { ball = totals[i], row, column });
+            balls.Add((totals[i], row, column));
         }
-        return balls.ToArray();
+        int first = Math.Max(0, column - 15);
+        return balls.Where(b => b.column >= first).Select(b => (object)new { b.ball, b.row, column = b.column - first }).ToArray();
     }
 }

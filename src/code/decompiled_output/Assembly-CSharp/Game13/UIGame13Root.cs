@@ -23,8 +23,9 @@ namespace Game13
     }
 
     /// <summary>
-    /// The Sic Bo table (game 13): the floating info of a long-pressed spot, the custom chip keypad, the road maps,
-    /// the tips and the logic sequence the heartbeat reports.
+    /// The Sic Bo table (game 13): the floating info of a long-pressed spot (the spots' odds), the custom chip keypad
+    /// (the chip shown on its button), the road maps (the room's, then each round's: game message 10), the tips, the
+    /// home button and the logic sequence the heartbeat reports.
     /// </summary>
     public class UIGame13Root : MonoBehaviour
     {
@@ -48,8 +49,16 @@ namespace Game13
         [SerializeField]
         private Button mRoadMapButton;
 
+        [SerializeField]
+        private Button mHomeButton;
+
+        // the table's spots, long-pressed for their odds (spot i: mSpotOdds[i])
+        [SerializeField]
+        private UIGame13TableChipsPress[] mSpotPress;
+
         /// <summary>
-        /// The odds of each spot (the special spots after the normal ones).
+        /// The odds of each spot (the special spots after the normal ones): small, big, odd, even, the totals 4-17,
+        /// a die's number 1-6, a double 1-6, any triple, a triple 1-6.
         /// </summary>
         [SerializeField]
         private int[] mSpotOdds;
@@ -73,6 +82,7 @@ namespace Game13
         private void Awake()
         {
             sInstance = this;
+            Network.byx("13", 10, OnRoundResult);
         }
 
         private void Start()
@@ -85,6 +95,11 @@ namespace Game13
             mDataRecord.Init();
             mDataRecord.gameObject.SetActive(false);
             mRoadMapButton.onClick.AddListener(OnClickRoadMap);
+            mHomeButton.onClick.AddListener(LMMonoSingleton<LobbyManager>.GetInstance().BackLobby);
+            for (int i = 0; i < mSpotPress.Length; i++)
+            {
+                mSpotPress[i].ChipIndex = i;
+            }
             // the table's road maps as the room's status carries them
             ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (body != null && body.roomInfo != null && !string.IsNullOrEmpty(body.roomInfo.fixRoomPrivate))
@@ -95,6 +110,7 @@ namespace Game13
 
         private void OnDestroy()
         {
+            Network.byy("13", 10, OnRoundResult);
             if (sInstance == this)
             {
                 sInstance = null;
@@ -110,6 +126,12 @@ namespace Game13
         private void OnCustomChip(long num)
         {
             mCustomChip = num;
+            mInputChipsButton.GetComponentInChildren<Text>().text = StringUtils.FormatBalanceStr(num);
+        }
+
+        private void OnRoundResult(SocketPackage msg)
+        {
+            SetRoadMap(JsonUtility.FromJson<nt>(msg.Parse<ClientProto.SC_CMD_GAME_MESSAGE>().body.privatedata));
         }
 
         private void OnClickRoadMap()

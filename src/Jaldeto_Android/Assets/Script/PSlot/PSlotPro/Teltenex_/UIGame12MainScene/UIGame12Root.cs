@@ -1,10 +1,14 @@
+using RouletteProto;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Game12
 {
     /// <summary>
-    /// The roulette 0-36 table (game 12): the room's chip values, the chip in hand, bets on the table's spots and
-    /// the logic sequence the heartbeat reports.
+    /// The roulette 0-36 table (game 12): the room's chip values and their buttons for the chip in hand, bets on the
+    /// table's spots (drawn when the server takes them), the confirm and home buttons, the rounds' game messages (7 bets
+    /// open: the cloth tilts in and takes bets, 8 closed, 10 the ball's spot lit, 13 a bet refused) and the logic
+    /// sequence the heartbeat reports.
     /// </summary>
     public class UIGame12Root : MonoBehaviour
     {
@@ -12,6 +16,21 @@ namespace Game12
 
         [SerializeField]
         private UIGame12TableChips mTableChips;
+
+        // a button per chip value of the room
+        [SerializeField]
+        private Button[] mChipButtons;
+
+        [SerializeField]
+        private Button mConfirmButton;
+
+        [SerializeField]
+        private Button mHomeButton;
+
+        // the spots of the bets sent and not yet answered, in order
+        private System.Collections.Generic.Queue<int> mSentSpots = new System.Collections.Generic.Queue<int>();
+
+        private static readonly int[] HANDLED_SUBCMDS = { 1, 7, 8, 10, 13 };
 
         private long[] mChipValues;
 
@@ -50,6 +69,18 @@ namespace Game12
         private void Awake()
         {
             sInstance = this;
+            mTableChips.Init();
+            for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
+            {
+                Network.byx("12", HANDLED_SUBCMDS[i], OnGameMessage);
+            }
+            for (int i = 0; i < mChipButtons.Length; i++)
+            {
+                int chip = i;
+                mChipButtons[i].onClick.AddListener(() => mCurChip = mChipValues != null && chip < mChipValues.Length ? mChipValues[chip] : mCurChip);
+            }
+            mConfirmButton.onClick.AddListener(() => UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "12", (int)SUB_CMD.CMD_SUBS_SEND_BET_CONFIRM, "{}"));
+            mHomeButton.onClick.AddListener(LMMonoSingleton<LobbyManager>.GetInstance().BackLobby);
         }
 
         private void Start()
@@ -68,21 +99,63 @@ namespace Game12
                     }
                 }
             }
-            mTableChips.Init();
             mTableChips.baot();
         }
 
         private void OnDestroy()
         {
+            for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
+            {
+                Network.byy("12", HANDLED_SUBCMDS[i], OnGameMessage);
+            }
             if (sInstance == this)
             {
                 sInstance = null;
             }
         }
 
+        private void OnGameMessage(SocketPackage msg)
+        {
+            ClientProto.SC_CMD_GAME_MESSAGE head = msg.Parse<ClientProto.SC_CMD_GAME_MESSAGE>();
+            string data = head.body != null ? head.body.privatedata : null;
+            switch ((SUB_CMD)head.subcmd)
+            {
+                case SUB_CMD.CMD_SUBS_SEND_BET:
+                    int spot = mSentSpots.Dequeue();
+                    mSpotBets[spot] += JsonUtility.FromJson<SC_SUBS_SEND_BET>(data).bet.betCount;
+                    mTableChips.baoq(spot, mSpotBets[spot], 0, 0);
+                    break;
+                case SUB_CMD.CMD_BET_ERROR:
+                    // a bet refused stays off the table (a confirm refused has no spot)
+                    if (mSentSpots.Count > 0)
+                    {
+                        mSentSpots.Dequeue();
+                    }
+                    GameObject tips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
+                    tips.GetComponent<UITipsPage>().OpenTipsPage(JsonUtility.FromJson<SC_SUBS_BET_ERROR>(data).errorMsg, 2f);
+                    break;
+                case SUB_CMD.CMD_SUBS_GAME_START:
+                    mSpotBets = new long[mSpotBets.Length];
+                    mTableChips.ezk();
+                    mTableChips.ezp();
+                    mTableChips.ezm();
+                    mTableChips.ezl(true, true);
+                    break;
+                case SUB_CMD.CMD_SUBS_GAME_STOP:
+                    mTableChips.baou();
+                    mTableChips.ezl(false, true);
+                    break;
+                case SUB_CMD.CMD_SUBS_GAME_RESULET:
+                    int ball = JsonUtility.FromJson<SC_SUBS_GAME_RESULET>(data).ball;
+                    mTableChips.baox();
+                    mTableChips.ezo(ball == 0 ? 39 : ball - 1);
+                    break;
+            }
+        }
+
         /// <summary>
         /// Bets the chip in hand on a spot of the table (0-35: the numbers 1-36, 36-38: the dozens, 39: zero,
-        /// 40: odd, 41: red, 42: black, 43: even, 44: low, 45: high) and shows it there.
+        /// 40: odd, 41: red, 42: black, 43: even, 44: low, 45: high); the server's answer shows it there.
         /// </summary>
         public void ewn(int spot)
         {
@@ -90,7 +163,7 @@ namespace Game12
             {
                 return;
             }
-            RouletteProto.CS_SUBS_SEND_BET bet = new RouletteProto.CS_SUBS_SEND_BET();
+            CS_SUBS_SEND_BET bet = new CS_SUBS_SEND_BET();
             bet.betCount = mCurChip;
             if (spot <= 35)
             {
@@ -122,9 +195,8 @@ namespace Game12
                 bet.betType = RouletteProto.enOdds.enOdds_smallBig;
                 bet.betStart = spot - 44;
             }
+            mSentSpots.Enqueue(spot);
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, "12", (int)RouletteProto.SUB_CMD.CMD_SUBS_SEND_BET, JsonUtility.ToJson(bet));
-            mSpotBets[spot] += mCurChip;
-            mTableChips.baoq(spot, mSpotBets[spot], 0, 0);
         }
     }
 }
