@@ -530,7 +530,7 @@ public class Games8to14Tests : ProgramTest
     }
 
     [Fact]
-    public void Game14APlayIsSentOnlyWhenItBeatsTheLastTheOthersPlaysShowAndAPassThatPlaysAgainLosesItsPass()
+    public void Game14APlayIsSentOnlyWhenItBeatsTheLastAndTheOthersPlaysAndPassesShow()
     {
         var root = SitAtBigTwo();
         CardDataManager cards = CardDataManager.Instance();
@@ -561,7 +561,7 @@ public class Games8to14Tests : ProgramTest
     }
 
     [Fact]
-    public void Game14TheHandPlayedOutEndsInTheResultThatRanksThePlayersByNameAndItsOkLeavesTheTableForTheLobby()
+    public void Game14TheHandPlayedOutEndsInTheResultThatRanksThePlayersByNameWithTheStakesPaidAndItsOkLeavesTheTableForTheLobby()
     {
         var root = SitAtBigTwo();
         CardDataManager cards = CardDataManager.Instance();
@@ -579,6 +579,8 @@ public class Games8to14Tests : ProgramTest
             if (i == count) pass.onClick.Invoke();
             Until(() => cards.CardCount < count || TopPageIs(UIManager.S_GAME14_RESULT), 0.5f);
             Wait(0.3f);
+            // a seat shows its last move: its play or its pass, not both
+            Assert.All(root.mGame14PlayerArray, p => Assert.False(p.transform.Find("pass").gameObject.activeSelf && p.transform.Find("fiveCard").GetChild(0).gameObject.activeSelf));
         }
         Assert.True(TopPageIs(UIManager.S_GAME14_RESULT));
         Transform page = UIManager.GetCurTopPage().transform;
@@ -588,6 +590,10 @@ public class Games8to14Tests : ProgramTest
         Assert.False(page.Find("people3").Find("ImageCrown").gameObject.activeSelf);
         Assert.StartsWith("-", page.Find("people3/Coin/Text").GetComponent<Text>().text);
         Assert.DoesNotContain("-", winner.Find("Coin/Text").GetComponent<Text>().text);
+        // each loser pays the room's stake (100) a card left, to the winner
+        long[] won = Enumerable.Range(0, 4).Select(i => long.Parse(page.Find("people" + i + "/Coin/Text").GetComponent<Text>().text.Replace(",", ""))).ToArray();
+        Assert.Equal(0, won.Sum());
+        Assert.All(won.Skip(1), w => Assert.True(w < 0 && w % 100 == 0));
         Assert.Equal(new[] { "CPU 1", "CPU 2", "CPU 4", Me }.OrderBy(n => n), Enumerable.Range(0, 4).Select(i => page.Find("people" + i + "/TextName").GetComponent<Text>().text).OrderBy(n => n));
         page.Find("okBtn").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
