@@ -8,8 +8,6 @@ public class AccountTests : ProgramTest
 {
     static T Find<T>(GameObject page, string path) where T : Component => page.transform.Find(path).GetComponent<T>();
 
-    static T Page<T>(string path) where T : Component => UIManager.OpenPage(path, false).GetComponent<T>();
-
     static string Text(LocKey key) => LMMonoSingleton<LocManager>.GetInstance().GetText(key);
 
     static void Click(GameObject page, string button) => Find<Button>(page, button).onClick.Invoke();
@@ -31,14 +29,39 @@ public class AccountTests : ProgramTest
 
     static bool InState(string state) => Until(() => CoreEntry.GetCurStateName() == state, 10f);
 
-    /// A new account of the stand-in, registered and logged in through the login manager, up to the lobby.
-    static string Register()
+    /// Fills the login page's register form and clicks create.
+    static void Create(GameObject page, string name, string confirm, string code)
     {
-        string account = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        LoginPage();
-        LMMonoSingleton<LoginManager>.GetInstance().RequestServerforRegister(account, "pass01", "a@b.c", "0812");
-        Assert.True(InState("CStateHome"));
+        Find<InputField>(page, "mUserNameInputField").text = name;
+        Find<InputField>(page, "mPasswordInputField").text = "pass01";
+        Find<InputField>(page, "mConfirmPasswordInputField").text = confirm;
+        Find<InputField>(page, "mEmailInputField").text = "a@b.c";
+        Find<InputField>(page, "mPhoneInputField").text = "0812";
+        Find<InputField>(page, "mEnterTheCodeShowInputField").text = code;
+        Click(page, "mCreateButton");
+    }
+
+    static GameObject RegisterPage()
+    {
+        GameObject login = LoginPage();
+        Click(login, "mRegisterButton");
+        return login.transform.Find("mRegisterPage").gameObject;
+    }
+
+    /// A new account registered on the login page (the register answer logs it in), up to the lobby.
+    public static string Register()
+    {
+        GameObject page = RegisterPage();
+        string account = "r" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        Create(page, account, "pass01", Find<Text>(page, "mCodeText").text);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
         return account;
+    }
+
+    static void ClickLobby(string button)
+    {
+        Frames(1);
+        Click(UILobby.GetInstance().gameObject, button);
     }
 
     [Fact]
@@ -87,13 +110,19 @@ public class AccountTests : ProgramTest
     [Fact]
     public void APlayerStillInARoomRejoinsItAtTheNextLogIn()
     {
+        // test01 entered room 421 on another connection that went away: the stand-in keeps it there
+        using (var ws = new System.Net.WebSockets.ClientWebSocket())
+        {
+            ws.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+            foreach (string json in new[] { "{\"cmd\":1,\"body\":{\"account\":\"test01\",\"password\":\"123456\",\"version\":218}}",
+                "{\"cmd\":210,\"body\":{\"gameid\":\"4\",\"roomid\":\"421\",\"takeCoin\":-1}}" })
+            {
+                ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+                System.Threading.Thread.Sleep(300);
+            }
+        }
         StartProgram();
-        string account = Register();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("4", "421", -1);
-        Assert.True(InState("CStateGame"));
-        LMMonoSingleton<LobbyManager>.GetInstance().SignOut();
-        CoreEntry.ChangeState("CStateLogin", false);
-        ClickLogin(LoginPage(), account, "pass01");
+        ClickLogin(LoginPage(), "test01", "123456");
         Assert.True(InState("CStateGame"));
         Assert.Equal("421", LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomid);
     }
@@ -102,19 +131,11 @@ public class AccountTests : ProgramTest
     public void RegisterShowsACaptchaAndLogsInTheNewAccount()
     {
         StartProgram();
-        GameObject login = LoginPage();
-        Click(login, "mRegisterButton");
-        GameObject page = login.transform.Find("mRegisterPage").gameObject;
+        GameObject page = RegisterPage();
         string code = Find<Text>(page, "mCodeText").text;
         Assert.InRange(int.Parse(code), 1000, 9999);
         string account = "r" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        Find<InputField>(page, "mUserNameInputField").text = account.ToUpper();
-        Find<InputField>(page, "mPasswordInputField").text = "pass01";
-        Find<InputField>(page, "mConfirmPasswordInputField").text = "pass01";
-        Find<InputField>(page, "mEmailInputField").text = "a@b.c";
-        Find<InputField>(page, "mPhoneInputField").text = "0812";
-        Find<InputField>(page, "mEnterTheCodeShowInputField").text = code;
-        Click(page, "mCreateButton");
+        Create(page, account.ToUpper(), "pass01", code);
         Assert.True(InState("CStateHome"));
         Assert.Equal(1, Logged("OpenTipsPage:" + Text(LocKey.KEY_REGISTER_SUCCESS)));
         Assert.Equal(account, PlayerPrefs.GetString(LocalStore.STR_ACCOUNT_ID));
@@ -125,26 +146,18 @@ public class AccountTests : ProgramTest
     public void RegisterRefusesMismatchedPasswordsAWrongCodeAShortNameAndATakenOne()
     {
         StartProgram();
-        GameObject login = LoginPage();
-        Click(login, "mRegisterButton");
-        GameObject page = login.transform.Find("mRegisterPage").gameObject;
+        GameObject page = RegisterPage();
         string code = Find<Text>(page, "mCodeText").text;
-        void Create(string name, string confirm, string enteredCode, string box)
+        void Refused(string name, string confirm, string enteredCode, string box)
         {
-            Find<InputField>(page, "mUserNameInputField").text = name;
-            Find<InputField>(page, "mPasswordInputField").text = "pass01";
-            Find<InputField>(page, "mConfirmPasswordInputField").text = confirm;
-            Find<InputField>(page, "mEmailInputField").text = "a@b.c";
-            Find<InputField>(page, "mPhoneInputField").text = "0812";
-            Find<InputField>(page, "mEnterTheCodeShowInputField").text = enteredCode;
-            Click(page, "mCreateButton");
+            Create(page, name, confirm, enteredCode);
             Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX) && TopText() == box, 10f));
-            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+            Click(UIManager.GetCurTopPage(), "mOkButton");
         }
-        Create("player1", "pass02", code, Text(LocKey.KEY_REGISTER_LOCAL_TIPS_10));
-        Create("player1", "pass01", code == "1000" ? "1001" : "1000", Text(LocKey.KEY_REGISTER_LOCAL_TIPS_8));
-        Create("pla", "pass01", code, Text(LocKey.KEY_REGISTER_LOCAL_TIPS_11));
-        Create("test01", "pass01", code, "Account already exists");
+        Refused("player1", "pass02", code, Text(LocKey.KEY_REGISTER_LOCAL_TIPS_10));
+        Refused("player1", "pass01", code == "1000" ? "1001" : "1000", Text(LocKey.KEY_REGISTER_LOCAL_TIPS_8));
+        Refused("pla", "pass01", code, Text(LocKey.KEY_REGISTER_LOCAL_TIPS_11));
+        Refused("test01", "pass01", code, "Account already exists");
         Assert.Equal(0, Logged("\"cmd\":1,"));
     }
 
@@ -153,81 +166,86 @@ public class AccountTests : ProgramTest
     {
         StartProgram();
         GameObject login = LoginPage();
-        Text shown = new GameObject("Title").AddComponent<Text>();
-        shown.gameObject.AddComponent<UGUILocText>().locType = LocKey.KEY_NOTICE_TITLE;
         Frames(1);
-        Assert.Equal("Notice", shown.text);
+        Text hint = Find<Text>(login, "mHintText");
+        Assert.Equal("Please enter your account and password.", hint.text);
         GameObject dropdown = login.transform.Find("mSettingDropdown").gameObject;
-        // as the prefab holds them: the list closed, the item's label a child
-        dropdown.transform.Find("mListViewGo").gameObject.SetActive(false);
-        Find<Text>(dropdown, "mItemPrefab/Item_Text");
-        int events = 0;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(5, (id, data) => events++);
+        Assert.False(dropdown.transform.Find("mListViewGo").gameObject.activeSelf);
         Click(dropdown, "mDropDownBtn");
         Click(dropdown, "mListViewGo/1");
         Assert.Equal("IN", PlayerPrefs.GetString(LocalStore.KEY_LANGUAGE));
-        Assert.Equal(1, events);
-        Assert.Equal("Pemberitahuan", shown.text);
+        Assert.Equal("Silakan masukkan akun dan kata sandi Anda.", hint.text);
         Assert.Equal("Bahasa Indonesia", Find<Text>(dropdown, "mCurText").text);
+        Assert.False(dropdown.transform.Find("mListViewGo").gameObject.activeSelf);
         Assert.True(Until(() => Logged("\"cmd\":102") > 0, 5f));
     }
 
     [Fact]
-    public void ANicknameAndAnAvatarAreSentAndThePageCloses()
+    public void ANewAccountChoosesItsNicknameAndAvatarInTheLobby()
     {
         StartProgram();
         Register();
-        UIInputNamePage page = Page<UIInputNamePage>(UIManager.S_INPUTNAMEPAGE_DUOMINO);
-        page.bkls();
+        Assert.True(Until(() => TopPageIs(UIManager.S_INPUTNAMEPAGE_DUOMINO), 5f));
+        GameObject page = UIManager.GetCurTopPage();
         Assert.Equal(8, page.transform.Find("mRootObject").childCount);
         Click(page.transform.Find("mRootObject").GetChild(2).gameObject, "mItemButton");
         Assert.True(Until(() => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().icon == "2", 5f));
         Assert.True(TopPageIs(UIManager.S_INPUTNAMEPAGE_DUOMINO));
-        Find<InputField>(page.gameObject, "mNameInputField").text = "Lucky7";
-        Click(page.gameObject, "mSubmitButton");
+        Find<InputField>(page, "mNameInputField").text = "Lucky7";
+        Click(page, "mSubmitButton");
         Assert.True(Until(() => !TopPageIs(UIManager.S_INPUTNAMEPAGE_DUOMINO), 5f));
         Assert.Equal("lucky7", LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name);
+        Assert.Equal("lucky7", Find<Text>(UILobby.GetInstance().gameObject, "mNameText").text);
     }
 
     [Fact]
     public void ANicknameShorterThanThreeOrLongerThanTwelveShowsATip()
     {
         StartProgram();
-        LogIn();
-        UIInputNamePage page = Page<UIInputNamePage>(UIManager.S_INPUTNAMEPAGE_DUOMINO);
-        InputField name = Find<InputField>(page.gameObject, "mNameInputField");
+        Register();
+        Assert.True(Until(() => TopPageIs(UIManager.S_INPUTNAMEPAGE_DUOMINO), 5f));
+        GameObject page = UIManager.GetCurTopPage();
+        InputField name = Find<InputField>(page, "mNameInputField");
         name.text = "ab";
-        Click(page.gameObject, "mSubmitButton");
+        Click(page, "mSubmitButton");
         Assert.Equal(Text(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH_MIN), TopText());
         name.text = "abcdefghijklm";
-        Click(page.gameObject, "mSubmitButton");
+        Click(page, "mSubmitButton");
         Assert.Equal(Text(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_LENGTH), TopText());
         name.text = "";
-        Click(page.gameObject, "mSubmitButton");
+        Click(page, "mSubmitButton");
         Assert.Equal(Text(LocKey.KEY_GAME4_INPUTNAME_CHECK_NAME_NOT_NULL), TopText());
         Wait(0.5f);
         Assert.Equal(0, Logged("\"cmd\":92,\"body\""));
     }
 
     [Fact]
-    public void SettingsSaveMusicAndSoundAndLogOutAfterOk()
+    public void SettingsSaveMusicSoundAndTheLanguageAndLogOutAfterOk()
     {
         StartProgram();
         LogIn();
-        UISettingPage page = Page<UISettingPage>(UIManager.S_BIRDS_PARTY_SETTING);
-        page.DataBinding();
-        Click(page.gameObject, "mMusicButton");
+        ClickLobby("mSettingButton");
+        Assert.True(TopPageIs(UIManager.S_BIRDS_PARTY_SETTING));
+        GameObject page = UIManager.GetCurTopPage();
+        Click(page, "mMusicButton");
         Assert.Equal(1, PlayerPrefs.GetInt(OptionPref.S_Bgm));
-        Assert.Equal("mCloseSprite", Find<Image>(page.gameObject, "mMusicImage").sprite.name);
-        Click(page.gameObject, "mSoundButton");
-        Click(page.gameObject, "mSoundButton");
+        Assert.Equal("mCloseSprite", Find<Image>(page, "mMusicImage").sprite.name);
+        Click(page, "mSoundButton");
+        Click(page, "mSoundButton");
         Assert.Equal(0, PlayerPrefs.GetInt(OptionPref.S_Effect));
-        Assert.Equal("mOpenSprite", Find<Image>(page.gameObject, "mSoundImage").sprite.name);
+        Assert.Equal("mOpenSprite", Find<Image>(page, "mSoundImage").sprite.name);
+        // the language list: English, then Indonesian chosen
+        Assert.Equal("English", Find<Text>(page, "mSettingDropdown/mCurText").text);
+        Click(page, "mSettingDropdown/mDropDownBtn");
+        Click(page, "mSettingDropdown/mListViewGo/1");
+        Assert.Equal("IN", PlayerPrefs.GetString(LocalStore.KEY_LANGUAGE));
+        Assert.Equal("Pengaturan", Find<Text>(page, "mTitleText").text);
+        Assert.True(Until(() => Logged("\"cmd\":102") > 0, 5f));
 
-        Click(page.gameObject, "mLogoutButton");
+        Click(page, "mLogoutButton");
         Click(UIManager.GetCurTopPage(), "mCancelButton");
         Assert.Equal("CStateHome", CoreEntry.GetCurStateName());
-        Click(page.gameObject, "mLogoutButton");
+        Click(page, "mLogoutButton");
         Click(UIManager.GetCurTopPage(), "mOkButton");
         Assert.True(InState("CStateLogin"));
         Assert.Null(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo());
@@ -235,35 +253,40 @@ public class AccountTests : ProgramTest
     }
 
     [Fact]
-    public void MailRowsShowUnreadReadDeleteAndSendWithTheServer()
+    public void MailFromTheLotteryMarketsShowsUnreadReadsDeletesAndSends()
     {
         StartProgram();
         Register();
-        UIMailPageForVertical page = Page<UIMailPageForVertical>(UIManager.S_MAIlPAGE_VERTICAL);
-        page.ShowMailPage();
+        OpenGameTile("40");
+        GameObject markets = UnityEngine.Object.FindObjectOfType<UILotteryPage>().gameObject;
+        Click(markets, "mailS");
+        GameObject page = UIManager.GetCurTopPage();
         Transform inbox = page.transform.Find("mInboxRoot");
         Assert.True(Until(() => inbox.childCount == 1, 5f));
         GameObject row = inbox.GetChild(0).gameObject;
         Assert.True(row.transform.Find("mRedImage").gameObject.activeSelf);
         Click(row, "mButton");
-        Assert.Equal("Welcome to the casino.", Find<Text>(page.gameObject, "mContentText").text);
+        Assert.Equal("Welcome to the casino.", Find<Text>(page, "mContentText").text);
         Assert.True(Until(() => !row.transform.Find("mRedImage").gameObject.activeSelf, 5f));
         Click(row, "mDelButton");
         Assert.True(Until(() => row == null, 5f));
 
-        Click(page.gameObject, "mWriteButton");
+        Click(page, "mWriteButton");
+        Assert.True(TopPageIs(UIManager.S_SENDMAILPAGE_VERTICAL));
         GameObject send = UIManager.GetCurTopPage();
-        UISendMailPage sendPage = send.GetComponent<UISendMailPage>();
         Find<InputField>(send, "mContentField").text = "Hello";
         Find<InputField>(send, "mTitleInputField").text = "  ";
         Click(send, "mSendButton");
         Assert.Equal(Text(LocKey.KEY_MAIL_INSERT_MESSAGE_TITLE_NOT_NULL), TopText());
         Find<InputField>(send, "mTitleInputField").text = "Bonus";
         Click(send, "mSendButton");
-        Assert.True(Until(() => sendPage == null, 5f));
-        page.ShowMailPage();
-        Transform outbox = page.transform.Find("mOutboxRoot");
-        Assert.True(Until(() => outbox.childCount == 1 && inbox.childCount == 0, 5f));
+        Assert.True(Until(() => send == null, 5f));
+        Click(page, "mBackButton");
+        Frames(1);
+        Click(markets, "mailS");
+        Transform outbox = UIManager.GetCurTopPage().transform.Find("mOutboxRoot");
+        Assert.True(Until(() => outbox.childCount == 1, 5f));
+        Assert.Equal(0, UIManager.GetCurTopPage().transform.Find("mInboxRoot").childCount);
         Assert.Equal("Bonus", Find<Text>(outbox.GetChild(0).gameObject, "mContentDesText").text);
     }
 
@@ -286,12 +309,13 @@ public class AccountTests : ProgramTest
     }
 
     [Fact]
-    public void TutorialPlayOpensTheTutorialAddress()
+    public void TheLobbysTutorialPlaysTheTutorialVideo()
     {
         StartProgram();
         LogIn();
-        GameObject page = UIManager.OpenPage(UIManager.S_TUTORIALPAGE_DUOMINO, false);
-        page.GetComponent<UITutorialPage>();
+        ClickLobby("mTutorialButton");
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.True(TopPageIs(UIManager.S_TUTORIALPAGE_DUOMINO));
         Click(page, "mPlayButton");
         Assert.Equal("https://youtu.be/FEnRBKoZjcc", Application.OpenedUrls[^1]);
         Click(page, "mBackButton");
@@ -302,7 +326,7 @@ public class AccountTests : ProgramTest
     public void TheOlderLoginSceneReadsTheConfigAndConnects()
     {
         StartProgram();
-        UILogin scene = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/Login")).AddComponent<UILogin>();
+        UILogin scene = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/Login")).GetComponent<UILogin>();
         Frames(1);
         Assert.Equal("", Find<Text>(scene.gameObject, "showTestWord").text);
         Assert.True(Until(() => Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected, 10f));
@@ -316,7 +340,7 @@ public class AccountTests : ProgramTest
         string folder = Resources.Folder, test = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "program-test-config-" + Environment.ProcessId);
         System.IO.Directory.CreateDirectory(System.IO.Path.Combine(test, "Config"));
         System.IO.File.WriteAllText(System.IO.Path.Combine(test, "Config", "config.json"), "{\"ip_data\":[{\"ip\":\"127.0.0.1\",\"port\":" + GameServerProcess.Port + "}]}");
-        UILogin scene = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/Login")).AddComponent<UILogin>();
+        UILogin scene = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/Login")).GetComponent<UILogin>();
         Resources.Folder = test;
         try { Frames(1); }
         finally { Resources.Folder = folder; }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The lobby root (UIManager.S_LOBBY, opened by CStateHome): the player bar, the game carousel and the marquee.
@@ -11,6 +12,20 @@ public class UILobby : MonoBehaviour
     // the carousel, the player bar and the marquee: hidden while a game's lobby page is open
     [SerializeField]
     private GameObject mLobbyRoot;
+
+    // the lobby's own pages: settings, tutorial, the Texas quick seat, jackpot winners and hand history, bonus
+    [SerializeField]
+    private Button mSettingButton;
+    [SerializeField]
+    private Button mTutorialButton;
+    [SerializeField]
+    private Button mQuickSeatButton;
+    [SerializeField]
+    private Button mJackpotButton;
+    [SerializeField]
+    private Button mHistoryButton;
+    [SerializeField]
+    private Button mBonusButton;
 
     // the game lobby page opened from the carousel
     private string mOpenGamePage = string.Empty;
@@ -34,6 +49,18 @@ public class UILobby : MonoBehaviour
             GameManager.Show_Msg(reason, GameManager.ENUM_SHOW_TYPE.enType_Box);
             LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
         }
+        // an account without a name chooses its name and avatar first
+        ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+        if (account != null && string.IsNullOrEmpty(account.name))
+        {
+            UIManager.OpenPage(UIManager.S_INPUTNAMEPAGE_DUOMINO, false).GetComponent<UIInputNamePage>().bkls();
+        }
+        mSettingButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_BIRDS_PARTY_SETTING, false).GetComponent<UISettingPage>().DataBinding());
+        mTutorialButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_TUTORIALPAGE_DUOMINO, false));
+        mQuickSeatButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_QUICKSEAT_FINALGAME4, false).GetComponent<UIQuickSeatPage>().OpenQuickSeatPage("4"));
+        mJackpotButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_JACKPOTPAGE_FINALGAME4, false).GetComponent<UIJackpotPage>().ShowPage());
+        mHistoryButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_HISTORYPAGE_DUOMINO, false).GetComponent<UIHistoryPage>().OpenHistoryPage());
+        mBonusButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_BONUSPAGE_DUOMINO, false).GetComponent<UIBonusPage>().Init());
     }
 
     void OnDestroy()
