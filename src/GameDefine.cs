@@ -17,10 +17,17 @@ public static class GameDefine
         CashCoveNew = 1018,
     }
 
+    // the name in the server's game list (cmd 3), else the slot machine's, else the id
     public static string GetGameName(string gameid)
     {
+        ClientProto.SC_CMD_GAMELIST_body list = LMMonoSingleton<LoginManager>.GetInstance().GetGamelistBody();
+        ClientProto.GameDefineInfo game = list != null && list.gamelist != null ? Array.Find(list.gamelist, g => g.gameid == gameid) : null;
+        if (game != null && !string.IsNullOrEmpty(game.name))
+        {
+            return game.name;
+        }
         int id;
-        return int.TryParse(gameid, out id) ? GetGameName(id) : gameid;
+        return int.TryParse(gameid, out id) && Enum.IsDefined(typeof(EnumGameId), id) ? ((EnumGameId)id).ToString() : gameid;
     }
 
     public static string LogText(int level, string text)
@@ -30,6 +37,6 @@ public static class GameDefine
 
     public static string GetGameName(int gameid)
     {
-        return Enum.IsDefined(typeof(EnumGameId), gameid) ? ((EnumGameId)gameid).ToString() : gameid.ToString();
+        return GetGameName(gameid.ToString());
     }
 }

@@ -58,6 +58,25 @@ public class AccountTests : ProgramTest
         return account;
     }
 
+    /// test01 on another device (a connection of its own) enters the room (of the game its id begins with).
+    public static System.Net.WebSockets.ClientWebSocket SitElsewhere(string roomId)
+    {
+        var ws = new System.Net.WebSockets.ClientWebSocket();
+        ws.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+        Send(ws, "{\"cmd\":1,\"body\":{\"account\":\"test01\",\"password\":\"123456\",\"version\":218}}");
+        Send(ws, "{\"cmd\":210,\"body\":{\"gameid\":\"" + roomId.Substring(0, roomId.Length - 2) + "\",\"roomid\":\"" + roomId + "\",\"takeCoin\":-1}}");
+        return ws;
+    }
+
+    /// The other device leaves its room (cmd 32).
+    public static void Leave(System.Net.WebSockets.ClientWebSocket ws) => Send(ws, "{\"cmd\":32}");
+
+    static void Send(System.Net.WebSockets.ClientWebSocket ws, string json)
+    {
+        ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+        System.Threading.Thread.Sleep(300);
+    }
+
     static void ClickLobby(string button)
     {
         Frames(1);
@@ -111,16 +130,7 @@ public class AccountTests : ProgramTest
     public void APlayerStillInARoomRejoinsItAtTheNextLogIn()
     {
         // test01 entered room 421 on another connection that went away: the stand-in keeps it there
-        using (var ws = new System.Net.WebSockets.ClientWebSocket())
-        {
-            ws.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
-            foreach (string json in new[] { "{\"cmd\":1,\"body\":{\"account\":\"test01\",\"password\":\"123456\",\"version\":218}}",
-                "{\"cmd\":210,\"body\":{\"gameid\":\"4\",\"roomid\":\"421\",\"takeCoin\":-1}}" })
-            {
-                ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
-                System.Threading.Thread.Sleep(300);
-            }
-        }
+        SitElsewhere("421").Dispose();
         StartProgram();
         ClickLogin(LoginPage(), "test01", "123456");
         Assert.True(InState("CStateGame"));

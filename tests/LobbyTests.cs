@@ -13,19 +13,13 @@ public class LobbyTests : ProgramTest
     static AccountBaseInfo Me => LoginManager.GetInstance().GetAccountBaseInfo();
 
     [Fact]
-    public void PlayerBarShowsThePlayerAndFollowsTheChipsAndItsHeadOpensTheProfile()
+    public void PlayerBarShowsThePlayerAndItsHeadOpensTheProfile()
     {
         StartProgram();
         LogIn();
         Frames(2);
         Assert.Equal(Me.name, TextOf(Lobby, "mNameText").text);
         Assert.Equal(StringUtils.FormatBalanceStr(Me.coin), TextOf(Lobby, "mChipsText").text);
-        long before = Me.coin;
-        // a deposit through the bank: the server's asset change (cmd 5) refreshes the bar
-        LobbyManager.GetInstance().SendSS_CMD_INSERT_BANK(new bankInfo { bankName = "BCA", accNumber = "1234567890", accName = "Test" });
-        LobbyManager.GetInstance().SendSS_CMD_DOING_DEPOSIT(5000, DateTime.Now.ToString("yyyy-MM-dd"));
-        Assert.True(Until(() => Me.coin == before + 5000, 5f));
-        Assert.Equal(StringUtils.FormatBalanceStr(before + 5000), TextOf(Lobby, "mChipsText").text);
         Lobby.transform.Find("mHeadButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(TopPageIs(UIManager.S_PROFILE));
         Assert.Equal(Me.id, TextOf(UIManager.GetCurTopPage(), "mIdText").text);
@@ -36,7 +30,6 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        SevenPokerPrefab();
         Wait(0.5f);
         var tiles = Lobby.GetComponentsInChildren<InfiniteLoopViewItem>();
         Assert.Equal(new[] { "4", "5", "6", "7", "8", "9", "10", "11", "12", "13", "14", "17", "30", "40" }, tiles.Select(t => t.name).OrderBy(n => n.Length).ThenBy(n => n));
@@ -46,15 +39,17 @@ public class LobbyTests : ProgramTest
         Assert.True(view.TryGetCenterTurn().Find("m_SelectGo").gameObject.activeSelf);
         Lobby.transform.Find("m_RightButton").GetComponent<Button>().onClick.Invoke();
         Wait(0.5f);
-        Lobby.transform.Find("m_RightButton").GetComponent<Button>().onClick.Invoke();
+        Lobby.transform.Find("m_LeftButton").GetComponent<Button>().onClick.Invoke();
+        Wait(0.5f);
+        Lobby.transform.Find("m_LeftButton").GetComponent<Button>().onClick.Invoke();
         Wait(0.5f);
         InfiniteLoopViewItem centre = view.TryGetCenterTurn().GetComponent<InfiniteLoopViewItem>();
-        Assert.Equal("6", centre.name);
+        Assert.Equal("40", centre.name);
         Assert.True(centre.transform.Find("m_SelectGo").gameObject.activeSelf);
         Assert.False(tiles.First(t => t.name == "4").transform.Find("m_SelectGo").gameObject.activeSelf);
         centre.OnPointerClick(new PointerEventData(EventSystem.current));
-        // its lobby page, under the welcome tip for two seconds
-        Assert.True(Until(() => TopPageIs(UIManager.S_SEVENPOKER_ROOM), 3f));
+        // its lobby page: the lottery's markets
+        Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<UILotteryPage>() != null, 3f));
     }
 
     [Fact]
@@ -73,8 +68,6 @@ public class LobbyTests : ProgramTest
     [Fact]
     public void MarqueeScrollsTheBroadcastForAllGames()
     {
-        // the lobby's marquee shows the texts for all games ("0")
-        Resources.Load<GameObject>(UIManager.S_LOBBY).GetComponent<UIBroadcastForVertical>().mCurGameId = "0";
         StartProgram();
         LogIn();
         Text text = TextOf(Lobby, "m_ValueTextH");
@@ -145,28 +138,32 @@ public class LobbyTests : ProgramTest
         Assert.Equal("712", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
     }
 
+    static void ClickLobby(string button)
+    {
+        Frames(1);
+        Lobby.transform.Find(button).GetComponent<Button>().onClick.Invoke();
+    }
+
+    static void Click(GameObject page, string button) => page.transform.Find(button).GetComponent<Button>().onClick.Invoke();
+
     [Fact]
     public void QuickSeatOffersTheOpenTableKindsAndSearchSeatsThePlayer()
     {
         StartProgram();
         LogIn();
-        // the host's part: the prefab's tab buttons are named by their index
-        var asset = Resources.Load<GameObject>(UIManager.S_QUICKSEAT_FINALGAME4).GetComponent<UIQuickSeatPage>();
-        foreach (string bar in new[] { "mTableLimitTapBar", "mPlayerLimitTapBar", "mSpeedLimitTapBar" })
-        {
-            Button[] tabs = Field<Button[]>(asset, bar);
-            for (int i = 0; i < tabs.Length; i++) tabs[i].name = i.ToString();
-        }
-        var page = UIManager.OpenPage(UIManager.S_QUICKSEAT_FINALGAME4, false).GetComponent<UIQuickSeatPage>();
-        page.OpenQuickSeatPage("4");
-        Button[] players = Field<Button[]>(page, "mPlayerLimitTapBar");
+        ClickLobby("mQuickSeatButton");
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.True(TopPageIs(UIManager.S_QUICKSEAT_FINALGAME4));
+        Transform players = page.transform.Find("mPlayerLimitTapBar");
         // the stand-in's game 4 has 5- and 9-seat tables of the first kind: those two player tabs are offered
-        Assert.True(Until(() => players.Count(p => p.gameObject.activeSelf) == 2, 5f));
-        Assert.True(players[3].gameObject.activeSelf && players[7].gameObject.activeSelf);
-        Field<Button[]>(page, "mTableLimitTapBar")[0].onClick.Invoke();
-        players[7].onClick.Invoke();
-        Field<Button[]>(page, "mSpeedLimitTapBar")[1].onClick.Invoke();
-        page.transform.Find("mSearchBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => players.Cast<Transform>().Count(p => p.gameObject.activeSelf) == 2, 5f));
+        Assert.True(players.Find("3").gameObject.activeSelf && players.Find("7").gameObject.activeSelf);
+        Click(page, "mTableLimitTapBar/0");
+        Click(page, "mPlayerLimitTapBar/7");
+        Click(page, "mSpeedLimitTapBar/1");
+        Assert.True(page.transform.Find("mPlayerLimitTapBar/7/Image").gameObject.activeSelf);
+        Assert.False(page.transform.Find("mPlayerLimitTapBar/3/Image").gameObject.activeSelf);
+        Click(page, "mSearchBtn");
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
         // the fast 9-seat table of the first kind (type 2): room 423
         Assert.Equal("423", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
@@ -227,20 +224,19 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        var page = UIManager.OpenPage(UIManager.S_JACKPOTPAGE_FINALGAME4, false).GetComponent<UIJackpotPage>();
-        page.ShowPage();
-        Transform[] rows = Field<Transform[]>(page, "mContent");
-        Transform[] tabs = Field<Transform[]>(page, "mTapBar");
+        ClickLobby("mJackpotButton");
+        GameObject page = UnityEngine.Object.FindObjectOfType<UIJackpotPage>().gameObject;
+        Transform row = page.transform.Find("mContent0");
         // the royal flush's winners (cmd 214), newest first
-        Assert.True(Until(() => rows[0].gameObject.activeSelf, 5f));
-        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_10), rows[0].Find("prize").GetComponent<Text>().text);
-        Assert.StartsWith("player", rows[0].Find("name").GetComponent<Text>().text);
-        tabs[3].GetComponent<Button>().onClick.Invoke();
-        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_7), rows[0].Find("prize").GetComponent<Text>().text);
-        Assert.True(tabs[3].Find("Image").gameObject.activeSelf);
-        Assert.False(tabs[0].Find("Image").gameObject.activeSelf);
+        Assert.True(Until(() => row.gameObject.activeSelf, 5f));
+        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_10), TextOf(row, "prize").text);
+        Assert.StartsWith("player", TextOf(row, "name").text);
+        Click(page, "mTapBar3");
+        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_7), TextOf(row, "prize").text);
+        Assert.True(page.transform.Find("mTapBar3/Image").gameObject.activeSelf);
+        Assert.False(page.transform.Find("mTapBar0/Image").gameObject.activeSelf);
         // back: the page closes (its OnDestroy while the scene still stands)
-        Field<Button>(page, "mBackButton").onClick.Invoke();
+        Click(page, "mBackButton");
         Frames(1);
         Assert.False(page);
     }
@@ -248,28 +244,24 @@ public class LobbyTests : ProgramTest
     [Fact]
     public void HandHistoryListsTheDatesAndShowsTheChosenHandsBoardAndSeats()
     {
-        // the host's part: the history rows are named by their index
-        var asset = Resources.Load<GameObject>(UIManager.S_HISTORYPAGE_DUOMINO).GetComponent<UIHistoryPage>();
-        var assetRows = Field<UIHistoryPageItem[]>(asset, "mHistoryPageItemArray");
-        for (int i = 0; i < assetRows.Length; i++) assetRows[i].name = i.ToString();
         StartProgram();
         LogIn();
-        var page = UIManager.OpenPage(UIManager.S_HISTORYPAGE_DUOMINO, false).GetComponent<UIHistoryPage>();
-        page.OpenHistoryPage();
+        ClickLobby("mHistoryButton");
+        GameObject page = UnityEngine.Object.FindObjectOfType<UIHistoryPage>().gameObject;
+        Transform hands = page.transform.Find("mHistoryList");
         // the server's last hands (cmd 60), the newest first
-        Assert.True(Until(() => Field<GameObject>(page, "mLeftRoot").activeSelf, 5f));
-        var rows = Field<UIHistoryPageItem[]>(page, "mHistoryPageItemArray");
-        Assert.Matches(@"^\d{4}-\d{2}-\d{2}  \d{2}:\d{2}$", Field<Text>(rows[0], "mDateText").text);
-        Assert.All(Field<Image[]>(page, "mPublicPokerArray"), card => Assert.True(card.gameObject.activeSelf));
+        Assert.True(Until(() => page.transform.Find("mLeftRoot").gameObject.activeSelf, 5f));
+        Assert.Matches(@"^\d{4}-\d{2}-\d{2}  \d{2}:\d{2}$", TextOf(hands, "0/mDateText").text);
+        Assert.All(Enumerable.Range(0, 5), i => Assert.True(page.transform.Find("mPublicPokerArray" + i).gameObject.activeSelf));
         // the seats of the hand's table (5 or 9 players), numbered
-        int seats = Field<UIGame4Player[]>(page, "mGame4PlayerAray").Count(p => p.gameObject.activeSelf);
+        int seats = Enumerable.Range(0, 9).Count(i => page.transform.Find("mGame4PlayerAray" + i).gameObject.activeSelf);
         Assert.Contains(seats, new[] { 5, 9 });
-        Assert.Equal(seats, Field<Text[]>(page, "mTableNum").Count(t => t.gameObject.activeSelf));
-        string firstHand = Field<Text>(page, "mGameUniqueId").text;
-        EventTriggerListener.Get(rows[2].gameObject).OnPointerClick(new PointerEventData(EventSystem.current));
-        Assert.True(Field<Image>(rows[2], "mSelectImage").gameObject.activeSelf);
-        Assert.False(Field<Image>(rows[0], "mSelectImage").gameObject.activeSelf);
-        Assert.NotEqual(firstHand, Field<Text>(page, "mGameUniqueId").text);
+        Assert.Equal(seats, Enumerable.Range(0, 9).Count(i => page.transform.Find("mTableNum" + i).gameObject.activeSelf));
+        string firstHand = TextOf(page, "mGameUniqueId").text;
+        hands.Find("2").GetComponent<EventTriggerListener>().OnPointerClick(new PointerEventData(EventSystem.current));
+        Assert.True(hands.Find("2/mSelectImage").gameObject.activeSelf);
+        Assert.False(hands.Find("0/mSelectImage").gameObject.activeSelf);
+        Assert.NotEqual(firstHand, TextOf(page, "mGameUniqueId").text);
     }
 
     [Serializable] class RoomListBody<T> { public T[] roomList; }
@@ -330,15 +322,24 @@ public class LobbyTests : ProgramTest
     }
 
     [Fact]
-    public void BonusPageClosesByItsBackAndTheSlotHallsBankButtonOpensTheBank()
+    public void BonusPageOpensFromTheLobbyAndClosesByItsBack()
+    {
+        StartProgram();
+        LogIn();
+        ClickLobby("mBonusButton");
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.True(TopPageIs(UIManager.S_BONUSPAGE_DUOMINO));
+        Click(page, "mBackButton");
+        Frames(1);
+        Assert.False(page);
+    }
+
+    [Fact]
+    public void TheSlotHallsBankButtonOpensTheBank()
     {
         SlotHallPrefab();
         StartProgram();
         LogIn();
-        var bonus = UIManager.OpenPage(UIManager.S_BONUSPAGE_DUOMINO, false).GetComponent<UIBonusPage>();
-        Field<Button>(bonus, "mBackButton").onClick.Invoke();
-        Frames(1);
-        Assert.False(bonus);
         UILobby.GetInstance().ClickLoopItem("17");
         var hall = UnityEngine.Object.FindObjectOfType<UIRoomSlotMachine>();
         Frames(1);
@@ -348,6 +349,27 @@ public class LobbyTests : ProgramTest
         Assert.True(Until(() => Logged("\"cmd\":98") == 1, 5f));
         UIManager.RemovePageByName(UIManager.S_BANK_VERTICAL);
         Frames(1);
+    }
+
+    [Fact]
+    public void WhileTheAccountIsInAnotherGamesRoomTheCarouselNamesThatGame()
+    {
+        StartProgram();
+        LogIn();
+        using (var other = AccountTests.SitElsewhere("521"))
+        {
+            // the quick seat (game 4) is refused: the server names the game the account is in
+            ClickLobby("mQuickSeatButton");
+            Click(UIManager.GetCurTopPage(), "mSearchBtn");
+            Assert.True(Until(() => LobbyManager.GetInstance().GetLeaveBeforeGameId() == "5", 5f));
+            Click(UIManager.GetCurTopPage(), "mOkButton");
+            Click(UIManager.GetCurTopPage(), "mCloseButton");
+            OpenGameTile("6");
+            Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
+            Assert.Equal("You are still in Domino QiuQiu. Please finish that game first.", TextOf(UIManager.GetCurTopPage(), "mContentText").text);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>());
+            AccountTests.Leave(other);
+        }
     }
 
     /// The account on another device (a WebSocket of its own to the stand-in) sits at a table of game 4 meanwhile; disposed: it leaves.

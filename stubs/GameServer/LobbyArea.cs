@@ -86,7 +86,7 @@ public static class LobbyArea
             Room room = Rooms.Where(r => r.GameId == gameid && (roomType < 0 || r.Type == roomType) && (maxPlayer <= 0 || r.MaxMember == maxPlayer)
                     && (speed < 0 || r.IsFast == (speed == 1)) && Members(r).Count(p => p.Seat >= 0) < r.MaxMember)
                 .OrderByDescending(r => Members(r).Count()).FirstOrDefault();
-            if (room == null) { s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason = "No free seat", body = new { gameid } }); return; }
+            if (room == null) { s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason = "No free seat", body = new { gameid = s.Player?.RoomGameId ?? "" } }); return; }
             Enter(s, room, gameid, -1);
         });
 
@@ -206,12 +206,12 @@ public static class LobbyArea
                 roomType = r?.Type ?? 0, blindMin = r?.Stake ?? 0, blindMax = (r?.Stake ?? 0) * 100 });
         });
 
-        // {"cmd":216,"content":"<gameid or 0><text>"}: the welcome line to a player who logs in, then one to every logged-in player each 45 s.
+        // {"cmd":216,"content":"<gameid><text>"}: the welcome line to a player who logs in, then one to every logged-in player each 45 s.
         Handlers.TryGetValue(Cmd.CMD_LOGIN, out Handler login);
         On(Cmd.CMD_LOGIN, (s, req) =>
         {
             login?.Invoke(s, req);
-            if (s.Player != null) s.Send(new { cmd = Cmd.CMD_BROADCAST, content = news[0] });
+            if (s.Player != null) s.Send(new { cmd = Cmd.CMD_BROADCAST, content = Marquee(news[0], s.Player) });
         });
         broadcastTimer = new Timer(_ => Broadcast(), null, TimeSpan.FromSeconds(45), TimeSpan.FromSeconds(45));
     }
@@ -224,8 +224,16 @@ public static class LobbyArea
         {
             string content = string.Format(news[Rng.Next(news.Length)], "player" + Rng.Next(100, 1000));
             foreach (Session s in Sessions.ToArray())
-                if (s.Player != null) s.Send(new { cmd = Cmd.CMD_BROADCAST, content });
+                if (s.Player != null) s.Send(new { cmd = Cmd.CMD_BROADCAST, content = Marquee(content, s.Player) });
         }
+    }
+
+    // The marquee's form (UIBroadcastForVertical): the game's id, then the text; a text for all games ("0") starts with as many
+    // '0's as the id of the game the player is in (one in the lobby); in roulette the tag of its tables ("00": all) follows.
+    static string Marquee(string news, Player p)
+    {
+        string at = p.RoomGameId ?? "0", id = new string(news.TakeWhile(char.IsDigit).ToArray());
+        return (id == "0" ? new string('0', at.Length) : id) + (at == "7" ? "00" : "") + news.Substring(id.Length);
     }
 
     // The players in a room (of a game).
@@ -263,7 +271,7 @@ public static class LobbyArea
         if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && !new[] { "6", "18", "19", "20", "21" }.Contains(room.GameId)) reason = "The room is full"; // the seven-poker and slot machines take watchers
         if (reason != null)
         {
-            s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason, body = new { gameid = p?.RoomId != null ? p.RoomGameId : gameid } });
+            s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason, body = new { gameid = p?.RoomGameId ?? "" } });
             return;
         }
         if (!isReconnect)

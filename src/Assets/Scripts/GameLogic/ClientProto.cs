@@ -150,6 +150,7 @@ namespace ClientProto
 	[Serializable]
 	public class GameDefineInfo
 	{
+		public string gameid;
 		public string name;
 	}
 
