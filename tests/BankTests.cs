@@ -1,6 +1,5 @@
 using System;
-using System.Reflection;
-using ClientProto;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Purchasing;
@@ -15,344 +14,263 @@ public class BankTests : ProgramTest
         base.Dispose();
     }
 
-    static T Get<T>(object o, string field)
-    {
-        for (Type t = o.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null) return (T)f.GetValue(o);
-        }
-        throw new ArgumentException(field);
-    }
-
-    static void Click(object page, string button) => Get<Button>(page, button).onClick.Invoke();
-    static void Tap(GameObject go) => go.GetComponent<EventTriggerListener>().OnPointerClick(new PointerEventData(null));
-    static bool Shows(object page, string part) => Get<GameObject>(page, part).activeSelf;
-    static string TopText() => UIManager.GetCurTopPage().transform.Find("mContentText").GetComponent<Text>().text;
+    static void Click(GameObject page, string button) => page.transform.Find(button).GetComponent<Button>().onClick.Invoke();
+    static void Tap(GameObject page, string path) => page.transform.Find(path).GetComponent<EventTriggerListener>().OnPointerClick(new PointerEventData(null));
+    static bool Shows(GameObject page, string part) => page.transform.Find(part).gameObject.activeSelf;
+    static string TextAt(GameObject page, string path) => page.transform.Find(path).GetComponent<Text>().text;
+    static void Type(GameObject page, string field, string text) => page.transform.Find(field).GetComponent<InputField>().text = text;
+    static string TopText() => TextAt(UIManager.GetCurTopPage(), "mContentText");
+    static void AnswerBox() => Click(UIManager.GetCurTopPage(), "mOkButton");
     static string Loc(LocKey key) => LMMonoSingleton<LocManager>.GetInstance().GetText(key);
-    static string Row(Transform content, int i, string cell) => content.GetChild(i).Find(cell).GetComponent<Text>().text;
+    static string Row(GameObject page, string content, int i, string cell) => page.transform.Find(content).GetChild(i).Find(cell).GetComponent<Text>().text;
+    static int Rows(GameObject page, string content) => page.transform.Find(content).childCount;
+    static string Today => DateTime.Today.ToString("yyyy-MM-dd");
 
-    /// A new player registered on the login page's connection, which the register answer logs in to the lobby.
-    static string LogInNewPlayer()
+    /// A new player (registered on the login page) opens the bank by the domino room page's store button.
+    static GameObject OpenBank()
     {
-        Assert.True(Until(() => UILoginPage.GetInstance() != null, 30f));
-        string account = "bank" + Guid.NewGuid().ToString("N").Substring(0, 8);
-        LMMonoSingleton<LoginManager>.GetInstance().RequestServerforRegister(account, "123456", "", "");
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
-        return account;
+        AccountTests.Register();
+        OpenGameTile("5");
+        Frames(1);
+        Click(UnityEngine.Object.FindObjectsOfType<UIRoomDuominoPage>().First(p => p.name == UIManager.S_ROOMPAGE_DUOMINO).gameObject, "mMallButton");
+        return UIManager.GetCurTopPage();
     }
 
-    /// The bank's answer to a request sent meanwhile (event 21), waited for.
-    static void AwaitBankResult(Action send)
+    /// The rule bank as a new player first sees it: its rules, then a BCA account registered.
+    static GameObject OpenBankWithAccount() => RegisterAccount(OpenBank());
+
+    static GameObject RegisterAccount(GameObject bank)
     {
-        bool answered = false;
-        GlobalEventCallback done = (id, data) => answered = true;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(21, done);
-        send();
-        Assert.True(Until(() => answered, 5f));
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(21, done);
-        UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
-    }
-
-    static void RegisterAccount() => AwaitBankResult(() => LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_INSERT_BANK(
-        new bankInfo { bankName = "BCA", accNumber = "1234567890", accName = "Budi" }));
-
-    /// The host's part, as the page's prefab holds it: the tabs named by their index, each amount text in its own
-    /// button, the keypad's digit buttons named by their digit.
-    static void AsThePrefab(MonoBehaviour page, string[] tabArrays, params string[] amounts) => AsThePrefab(page, 0, tabArrays, amounts);
-
-    static void AsThePrefab(MonoBehaviour page, int firstTab, string[] tabArrays, params string[] amounts)
-    {
-        foreach (string tabs in tabArrays)
-        {
-            var bar = new GameObject(tabs);
-            bar.AddComponent<Image>();
-            bar.transform.SetParent(page.transform);
-            Button[] array = Get<Button[]>(page, tabs);
-            for (int i = 0; i < array.Length; i++)
-            {
-                array[i].name = (firstTab + i).ToString();
-                array[i].transform.SetParent(bar.transform);
-            }
-        }
-        foreach (string amount in amounts)
-        {
-            Transform text = Get<Text>(page, amount).transform;
-            var button = new GameObject(amount + "Button");
-            button.AddComponent<Button>();
-            button.transform.SetParent(text.parent);
-            text.SetParent(button.transform);
-        }
-        UITakeCoinInputNumPage pad = Get<UITakeCoinInputNumPage>(page, "mInputNumPage");
-        var digits = new Button[10];
-        for (int i = 0; i < 10; i++)
-        {
-            digits[i] = new GameObject(i.ToString()).AddComponent<Button>();
-            digits[i].transform.SetParent(pad.transform);
-        }
-        pad.GetType().GetField("mNumberButton", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(pad, digits);
-    }
-
-    /// Types the amount on the keypad that the amount's button opens and confirms it.
-    static void EnterAmount(object page, string amount, string digits)
-    {
-        Get<Text>(page, amount).transform.parent.GetComponent<Button>().onClick.Invoke();
-        UITakeCoinInputNumPage pad = Get<UITakeCoinInputNumPage>(page, "mInputNumPage");
-        Assert.True(pad.gameObject.activeSelf);
-        foreach (char d in digits) Tap(pad.transform.Find(d.ToString()).gameObject);
-        Click(pad, "mOkBtn");
-    }
-
-    /// The bank page as the take-coin page and the room pages open it where the app takes no bank rule.
-    static UIBankPage OpenBank(bool fromGame)
-    {
-        LoginManager.IsBankRequireRule = false;
-        UIBankPage bank = UIManager.OpenPage(UIManager.S_NEWTAKECOINPATH, false).GetComponent<UIBankPage>();
-        AsThePrefab(bank, new[] { "mBankTapArray" }, "mDepositAmount", "mWithdrawAmount");
-        bank.OpenBankPage(fromGame, !fromGame, fromGame ? "room1" : "");
+        Assert.True(Until(() => Shows(bank, "m_AnnouncePageV"), 5f));
+        Click(bank, "m_AnnounceYesButtonV");
+        Assert.True(Until(() => TextAt(bank, "m_InsertBankNameV/mCurText") == "BCA", 5f));
+        Type(bank, "m_InsertAccountNameH", "Budi");
+        Type(bank, "m_InsertAccountNumberV", "1234567890");
+        Click(bank, "m_InsertBankSubmitV");
+        Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
+        AnswerBox();
+        Assert.True(Until(() => TextAt(bank, "m_DepositYourBankNameV") == "BCA", 5f));
         return bank;
     }
 
-    [Fact]
-    public void TheBankOpensOnTheDepositPageEachTabQueriesItsTypeAndFromAGameOnlyDepositShows()
+    /// Types the amount on the keypad that the amount's button opens and confirms it.
+    static void EnterAmount(GameObject page, string amountButton, string digits)
     {
-        StartProgram();
-        LogInNewPlayer();
-        RegisterAccount();
-        UIBankPage bank = OpenBank(false);
-        Assert.True(Until(() => Get<Text>(bank, "mDepositYourBankName").text == "BCA", 5f));
-        Assert.Equal("Casino Payment", Get<Text>(bank, "mDepositTransToAccountName").text);
-        Button[] tabs = Get<Button[]>(bank, "mBankTapArray");
-        Tap(tabs[1].gameObject);
-        Assert.True(Until(() => Shows(bank, "mWithdrawPage"), 5f));
-        Assert.Equal(StringUtils.FormatBalanceStr(1000000), Get<Text>(bank, "mWithdrawBalance").text);
-        Tap(tabs[2].gameObject);
-        Assert.True(Until(() => Shows(bank, "mHistoryPage") && !Shows(bank, "mWithdrawPage"), 5f));
-        Assert.Equal(1, Logged("\"type\":3"));
+        Click(page, amountButton);
+        Assert.True(Shows(page, "mInputNumPage"));
+        foreach (char d in digits) Tap(page, "mInputNumPage/" + d);
+        Click(page, "mInputNumPage/mOkBtn");
+    }
 
-        Click(bank, "mBackButton");
-        Frames(1);
-        Assert.False(bank);
-        UIBankPage fromGame = OpenBank(true);
-        Assert.True(Until(() => Get<Text>(fromGame, "mDepositYourBankName").text == "BCA", 5f));
-        Assert.False(Get<Button[]>(fromGame, "mBankTapArray")[1].gameObject.activeSelf);
-        Assert.False(Get<Button[]>(fromGame, "mBankTapArray")[2].gameObject.activeSelf);
-        Assert.False(Get<Button>(fromGame, "mWithdrawSubmit").gameObject.activeSelf);
-        Assert.Equal(1, Logged("\"isLobby\":false,\"tbcode\":\"room1\""));
+    static void Deposit(GameObject bank, string amount)
+    {
+        EnterAmount(bank, "m_DepositAmountVButton", amount);
+        Click(bank, "m_DepositSubmitV");
+        Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
+        Assert.Equal(Loc(LocKey.KEY_BANK_DOING_DEPOSIT_OK), TopText());
+        AnswerBox();
     }
 
     [Fact]
-    public void ABankAccountIsRegisteredWithTheNumberLengthOfItsBank()
+    public void TheRuleBankAnnouncesItsRulesOnceAndRegistersAnAccountWithTheNumberLengthOfItsBank()
     {
         StartProgram();
-        LogInNewPlayer();
-        UIBankPage bank = OpenBank(false);
-        Assert.True(Until(() => Shows(bank, "mInsertBankPage") && Get<UIDropDown>(bank, "mInsertBankName").mCurText.text == "BCA", 5f));
-        Get<InputField>(bank, "mInsertAccountName").text = "Budi Santoso";
-        Get<InputField>(bank, "mInsertAccountNumber").text = "12345";
-        Click(bank, "mInsertBankSubmit");
-        Assert.Equal(Loc(LocKey.KEY_BANK_INSERT_BANK_ACCNUMBER_LENGTH).Replace("{BANKNAME}", "BCA").Replace("{LENGTH}", "10"), TopText());
-        Get<InputField>(bank, "mInsertAccountNumber").text = "12345abcde";
-        Click(bank, "mInsertBankSubmit");
+        GameObject bank = OpenBank();
+        Assert.True(Until(() => TextAt(bank, "m_AnnounceValueTextV") != "", 5f));
+        Assert.StartsWith("Transfer the amount", TextAt(bank, "m_AnnounceValueTextH"));
+        Assert.Equal(0, Logged("\"cmd\":150"));
+        Click(bank, "m_AnnounceYesButtonV");
+        Assert.False(Shows(bank, "m_AnnouncePageH"));
+        Assert.True(Until(() => Shows(bank, "m_InsertBankPageV") && TextAt(bank, "m_InsertBankNameV/mCurText") == "BCA", 5f));
+        // BRI from the bank list: its numbers have 15 digits
+        Click(bank, "m_InsertBankNameV/mDropDownBtn");
+        Click(bank, "m_InsertBankNameV/mListViewGo/2");
+        Assert.Equal("BRI", TextAt(bank, "m_InsertBankNameH/mCurText"));
+        Type(bank, "m_InsertAccountNameV", "Budi Santoso");
+        bank.transform.Find("m_InsertAccountNameV").GetComponent<InputField>().onEndEdit.Invoke("Budi Santoso");
+        Type(bank, "m_InsertAccountNumberV", "1234567890");
+        Click(bank, "m_InsertBankSubmitV");
+        Assert.Equal(Loc(LocKey.KEY_BANK_INSERT_BANK_ACCNUMBER_LENGTH).Replace("{BANKNAME}", "BRI").Replace("{LENGTH}", "15"), TopText());
+        Type(bank, "m_InsertAccountNumberV", "12345abcde12345");
+        Click(bank, "m_InsertBankSubmitV");
         Assert.EndsWith(Loc(LocKey.KEY_CHECK_STRING_MUST_NUMBER), TopText());
         Assert.Equal(0, Logged("\"cmd\":156"));
 
-        Get<InputField>(bank, "mInsertAccountNumber").text = "1234567890";
-        Click(bank, "mInsertBankSubmit");
+        Type(bank, "m_InsertAccountNumberV", "123456789012345");
+        Click(bank, "m_InsertBankSubmitV");
         Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
         Assert.Equal(Loc(LocKey.KEY_BANK_INSERT_BANK_OK), TopText());
-        Click(UIManager.GetCurTopPage().GetComponent<UIMessageBoxPage>(), "mOkButton");
-        Assert.False(Shows(bank, "mInsertBankPage"));
-        Assert.True(Until(() => Get<Text>(bank, "mDepositYourBankName").text == "BCA", 5f));
-        Assert.Equal("Budi Santoso", Get<Text>(bank, "mDepositYourAccountName").text);
+        AnswerBox();
+        Assert.False(Shows(bank, "m_InsertBankPageV"));
+        Assert.True(Until(() => TextAt(bank, "m_DepositYourBankNameV") == "BRI", 5f));
+        Assert.Equal("Budi Santoso", TextAt(bank, "m_DepositYourAccountNameH"));
+        Assert.Equal("Casino Payment", TextAt(bank, "m_DepositTransToAccountNameV"));
+
+        // the rules are announced once
+        Click(bank, "m_BackButtonV");
+        Frames(1);
+        Click(UnityEngine.Object.FindObjectsOfType<UIRoomDuominoPage>().First(p => p.name == UIManager.S_ROOMPAGE_DUOMINO).gameObject, "mMallButton");
+        bank = UIManager.GetCurTopPage();
+        Assert.True(Until(() => TextAt(bank, "m_DepositYourBankNameH") == "BRI", 5f));
+        Assert.False(Shows(bank, "m_AnnouncePageV"));
     }
 
     [Fact]
-    public void ADepositGoesOutOnceAMinuteAndSuccessOpensTheHistory()
+    public void ADepositTypedOnTheKeypadGoesOutOnceAMinuteShowsInTheHistoryAndRaisesThePlayersChips()
     {
         StartProgram();
-        LogInNewPlayer();
-        RegisterAccount();
-        UIBankPage bank = OpenBank(false);
-        Assert.True(Until(() => Get<Text>(bank, "mDepositYourBankName").text == "BCA", 5f));
-        EnterAmount(bank, "mDepositAmount", "25000");
-        Assert.Equal(StringUtils.FormatBalanceStr(25000), Get<Text>(bank, "mDepositAmount").text);
-        Click(bank, "mDepositSubmit");
+        GameObject bank = OpenBankWithAccount();
+        // the keypad: closed, it leaves the amount; a digit deleted
+        Click(bank, "m_DepositAmountVButton");
+        Tap(bank, "mInputNumPage/7");
+        Click(bank, "mInputNumPage/mCloseBtn");
+        Assert.False(Shows(bank, "mInputNumPage"));
+        Assert.Equal("0", TextAt(bank, "m_DepositAmountVButton/m_DepositAmountV"));
+        Click(bank, "m_DepositAmountVButton");
+        foreach (char d in "250009") Tap(bank, "mInputNumPage/" + d);
+        Assert.Equal("250,009", TextAt(bank, "mInputNumPage/mNumText"));
+        Click(bank, "mInputNumPage/mDeleteBtn");
+        Click(bank, "mInputNumPage/mOkBtn");
+        Assert.Equal(StringUtils.FormatBalanceStr(25000), TextAt(bank, "m_DepositAmountHButton/m_DepositAmountH"));
+
+        Click(bank, "m_DepositSubmitV");
         Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
         Assert.Equal(Loc(LocKey.KEY_BANK_DOING_DEPOSIT_OK), TopText());
-        Assert.Equal(1, Logged("\"amount\":25000,\"date\":\"" + DateTime.Today.ToString("yyyy-MM-dd") + "\""));
-        Assert.True(Until(() => Shows(bank, "mHistoryPage"), 5f));
-        Transform rows = Get<GameObject>(bank, "mHistoryItemContent").transform;
-        Assert.Equal(1, rows.childCount);
-        Assert.Equal("Deposit", Row(rows, 0, "depositWithdraw"));
-        Assert.Equal("25000", Row(rows, 0, "amount"));
-        Assert.Equal("Success", Row(rows, 0, "status"));
-        Assert.StartsWith(DateTime.Today.ToString("yyyy-MM-dd"), Row(rows, 0, "time"));
-        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+        Assert.Equal(1, Logged("\"amount\":25000,\"date\":\"" + Today + "\""));
+        Assert.True(Until(() => Shows(bank, "m_HistoryPageV") && Rows(bank, "m_HistoryItemContentV") == 1, 5f));
+        Assert.Equal("Deposit", Row(bank, "m_HistoryItemContentV", 0, "depositWithdraw"));
+        Assert.Equal("25000", Row(bank, "m_HistoryItemContentH", 0, "amount"));
+        Assert.Equal("Success", Row(bank, "m_HistoryItemContentV", 0, "status"));
+        Assert.StartsWith(Today, Row(bank, "m_HistoryItemContentV", 0, "time"));
+        AnswerBox();
 
-        Click(bank, "mDepositSubmit");
+        Click(bank, "m_DepositSubmitV");
         Assert.Equal("The interval between two clicks of the button is one minute.", TopText());
         Assert.Equal(1, Logged("\"cmd\":157"));
+        AnswerBox();
+        // back in the lobby the player bar shows the coins
+        Click(bank, "m_BackButtonV");
+        Assert.Equal(StringUtils.FormatBalanceStr(1025000), TextAt(UILobby.GetInstance().gameObject, "mChipsText"));
     }
 
     [Fact]
-    public void AWithdrawalAboveTheBalanceIsRefusedOnThePageAndOneWithinItIsTakenFromTheCoins()
+    public void AWithdrawalAboveTheBalanceIsRefusedOneWithinIsTakenAndTheListsShowEachRecord()
     {
         StartProgram();
-        LogInNewPlayer();
-        RegisterAccount();
-        UIBankPage bank = OpenBank(false);
-        Assert.True(Until(() => Get<Text>(bank, "mDepositYourBankName").text == "BCA", 5f));
-        Tap(Get<Button[]>(bank, "mBankTapArray")[1].gameObject);
-        Assert.True(Until(() => Shows(bank, "mWithdrawPage"), 5f));
-        EnterAmount(bank, "mWithdrawAmount", "1000001");
-        Click(bank, "mWithdrawSubmit");
+        GameObject bank = OpenBankWithAccount();
+        Deposit(bank, "5000");
+        Tap(bank, "m_BankTabsV/1");
+        Assert.True(Until(() => Shows(bank, "m_WithdrawPageV") && !Shows(bank, "m_HistoryPageV"), 5f));
+        Assert.Equal(StringUtils.FormatBalanceStr(1005000), TextAt(bank, "m_WithdrawBalanceV"));
+        EnterAmount(bank, "m_WithdrawAmountVButton", "1005001");
+        Click(bank, "m_WithdrawSubmitV");
         Assert.Equal(Loc(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > " + Loc(LocKey.KEY_BANK_WITHDRAW_BALANCE), TopText());
         Assert.Equal(0, Logged("\"cmd\":158"));
 
         PlayerPrefs.DeleteKey("TIME_CLICL_WITHDRAW");
-        EnterAmount(bank, "mWithdrawAmount", "400000");
-        Click(bank, "mWithdrawSubmit");
+        EnterAmount(bank, "m_WithdrawAmountVButton", "3000");
+        Click(bank, "m_WithdrawSubmitV");
         Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
         Assert.Equal(Loc(LocKey.KEY_BANK_DOING_WITHDRAW_OK), TopText());
-        Assert.True(Until(() => Get<GameObject>(bank, "mHistoryItemContent").transform.childCount == 1, 5f));
-        Tap(Get<Button[]>(bank, "mBankTapArray")[1].gameObject);
-        Assert.True(Until(() => Get<Text>(bank, "mWithdrawBalance").text == StringUtils.FormatBalanceStr(600000), 5f));
+        AnswerBox();
+        // the history, newest first, and again by its refresh button
+        Assert.True(Until(() => Rows(bank, "m_HistoryItemContentV") == 2, 5f));
+        int asked = Logged("\"type\":3");
+        Click(bank, "m_HistoryRefreshBtnV");
+        Assert.True(Until(() => Logged("\"type\":3") == asked + 2, 5f));
+        Assert.Equal("Withdraw", Row(bank, "m_HistoryItemContentV", 0, "depositWithdraw"));
+        Assert.Equal("3000", Row(bank, "m_HistoryItemContentH", 0, "amount"));
+        Assert.Equal("Deposit", Row(bank, "m_HistoryItemContentV", 1, "depositWithdraw"));
+        Tap(bank, "m_BankTabsV/1");
+        Assert.True(Until(() => TextAt(bank, "m_WithdrawBalanceH") == StringUtils.FormatBalanceStr(1002000), 5f));
+
+        // the deposit bonus list: the deposits with their bonus
+        Click(bank, "m_DepositBonusBtnV");
+        Assert.True(Shows(bank, "mDepositBonusPageV"));
+        Assert.True(Until(() => Rows(bank, "m_BonusItemContentV") == 1, 5f));
+        Assert.Equal("5000", Row(bank, "m_BonusItemContentV", 0, "amount"));
+        Assert.Equal("0", Row(bank, "m_BonusItemContentH", 0, "bonus"));
+        Assert.StartsWith(Today, Row(bank, "m_BonusItemContentV", 0, "date"));
+        Click(bank, "m_BonusCloseV");
+        Assert.False(Shows(bank, "mDepositBonusPageH"));
     }
 
     [Fact]
-    public void TheHistoryAndBonusListsShowARowPerRecord()
+    public void WhereTheAppTakesNoBankRuleTheStoreButtonOpensTheBankPageItsTabsAndDepositBonus()
     {
         StartProgram();
-        LogInNewPlayer();
-        RegisterAccount();
-        AwaitBankResult(() => LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_DEPOSIT(5000, "2026-01-02"));
-        AwaitBankResult(() => LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_WITHDRAW(3000));
-        UIBankPage bank = OpenBank(false);
-        Assert.True(Until(() => Get<Text>(bank, "mDepositYourBankName").text == "BCA", 5f));
-        Click(bank, "mHistoryRefreshBtn");
-        Transform rows = Get<GameObject>(bank, "mHistoryItemContent").transform;
-        Assert.True(Until(() => rows.childCount == 2, 5f));
-        Assert.Equal("Withdraw", Row(rows, 0, "depositWithdraw"));
-        Assert.Equal("3000", Row(rows, 0, "amount"));
-        Assert.Equal("Deposit", Row(rows, 1, "depositWithdraw"));
-
-        LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(4, true, "");
-        Transform bonus = Get<GameObject>(bank, "mBonusItemContent").transform;
-        Assert.True(Until(() => bonus.childCount == 1, 5f));
-        Assert.Equal("5000", Row(bonus, 0, "amount"));
-        Assert.Equal("0", Row(bonus, 0, "bonus"));
-        Assert.StartsWith(DateTime.Today.ToString("yyyy-MM-dd"), Row(bonus, 0, "date"));
-    }
-
-    [Fact]
-    public void TheRuleBankAnnouncesItsRulesOnceThenRegistersAndDepositsInBothLayoutsWithOneRequest()
-    {
-        StartProgram();
-        LogInNewPlayer();
-        Utils.OpenBankPage(false);
-        var bank = UnityEngine.Object.FindObjectOfType<UIBankPageForVertical>();
-        AsThePrefab(bank, new[] { "m_BankTapArrayH", "m_BankTapArrayV" }, "m_DepositAmountH", "m_DepositAmountV");
-        Assert.True(Until(() => Get<Text>(bank, "m_AnnounceValueTextV").text != "", 5f));
-        Assert.StartsWith("Transfer the amount", Get<Text>(bank, "m_AnnounceValueTextH").text);
-        Assert.Equal(0, Logged("\"cmd\":150"));
-        Click(bank, "m_AnnounceYesButtonV");
-        Assert.False(Shows(bank, "m_AnnouncePageH"));
-        Assert.True(Until(() => Get<UIDropDown>(bank, "m_InsertBankNameV").mCurText.text == "BCA", 5f));
-        Get<InputField>(bank, "m_InsertAccountNameV").text = "Budi";
-        Get<InputField>(bank, "m_InsertAccountNameV").onEndEdit.Invoke("Budi");
-        Get<InputField>(bank, "m_InsertAccountNumberV").text = "1234567890";
-        Click(bank, "m_InsertBankSubmitV");
+        AccountTests.Register();
+        LoginManager.IsBankRequireRule = false;
+        OpenGameTile("5");
+        Frames(1);
+        Click(UnityEngine.Object.FindObjectsOfType<UIRoomDuominoPage>().First(p => p.name == UIManager.S_ROOMPAGE_DUOMINO).gameObject, "mMallButton");
+        Assert.True(TopPageIs("Prefabs/UI/BankPage"));
+        GameObject bank = UIManager.GetCurTopPage();
+        Assert.True(Until(() => Shows(bank, "mInsertBankPage") && TextAt(bank, "mInsertBankName/mCurText") == "BCA", 5f));
+        Type(bank, "mInsertAccountName", "Budi");
+        Type(bank, "mInsertAccountNumber", "1234567890");
+        Click(bank, "mInsertBankSubmit");
         Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
-        Click(UIManager.GetCurTopPage().GetComponent<UIMessageBoxPage>(), "mOkButton");
-        Assert.True(Until(() => Get<Text>(bank, "m_DepositYourBankNameV").text == "BCA", 5f));
-        Assert.Equal("Budi", Get<Text>(bank, "m_DepositYourAccountNameH").text);
-
-        EnterAmount(bank, "m_DepositAmountV", "7000");
-        Assert.Equal(StringUtils.FormatBalanceStr(7000), Get<Text>(bank, "m_DepositAmountH").text);
-        Click(bank, "m_DepositSubmitV");
-        Assert.True(Until(() => Get<GameObject>(bank, "m_HistoryItemContentV").transform.childCount == 1, 5f));
-        Assert.Equal("7000", Row(Get<GameObject>(bank, "m_HistoryItemContentH").transform, 0, "amount"));
-        Assert.Equal(1, Logged("\"amount\":7000,\"date\":\"" + DateTime.Today.ToString("yyyy-MM-dd") + "\""));
-        Assert.Equal(1, Logged("\"cmd\":157"));
-
-        Click(bank, "m_BackButtonV");
-        Utils.OpenBankPage(false);
-        bank = UnityEngine.Object.FindObjectOfType<UIBankPageForVertical>();
-        Assert.True(Until(() => Get<Text>(bank, "m_DepositYourBankNameH").text == "BCA", 5f));
-        Assert.Equal("", Get<Text>(bank, "m_AnnounceValueTextH").text);
+        AnswerBox();
+        Assert.True(Until(() => TextAt(bank, "mDepositYourBankName") == "BCA", 5f));
+        EnterAmount(bank, "mDepositAmountButton", "7000");
+        Click(bank, "mDepositSubmit");
+        Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
+        AnswerBox();
+        Assert.True(Until(() => Shows(bank, "mHistoryPage") && Rows(bank, "mHistoryItemContent") == 1, 5f));
+        Assert.Equal("7000", Row(bank, "mHistoryItemContent", 0, "amount"));
+        Tap(bank, "mBankTabs/1");
+        Assert.True(Until(() => TextAt(bank, "mWithdrawBalance") == StringUtils.FormatBalanceStr(1007000), 5f));
+        Click(bank, "mDepositBonusBtn");
+        Assert.True(Until(() => Shows(bank, "mDepositBonusPage") && Rows(bank, "mBonusItemContent") == 1, 5f));
+        Assert.Equal("7000", Row(bank, "mBonusItemContent", 0, "amount"));
+        Click(bank, "mBonusClose");
+        Assert.False(Shows(bank, "mDepositBonusPage"));
     }
 
     [Fact]
-    public void TheGartaroBankWithdrawsInBothLayoutsAndThenShowsTheHistory()
+    public void TheGartaroBankOfTheLiveAppWithdrawsInBothLayoutsAndThenShowsTheHistory()
     {
         StartProgram();
-        LogInNewPlayer();
-        RegisterAccount();
+        GameObject rules = OpenBankWithAccount();
+        Click(rules, "m_BackButtonV");
+        // the live app's cashier (no path in this app): the page, then OpenBankPage
         foreach (bool vertical in new[] { false, true })
         {
             LoginManager.IsBankRequireRule = vertical;
             PlayerPrefs.DeleteAll();
-            var bank = UIManager.OpenPage(UIManager.S_BANK, false).GetComponent<UIBankGartaroPage>();
-            Assert.Equal(vertical, bank is UIBankGartaroPageForVertical);
-            AsThePrefab(bank, 1, vertical ? new[] { "mBankTapArray", "mBankTapArrayV" } : new[] { "mBankTapArray" }, "mWithdrawAmount");
-            bank.OpenBankPage(false);
+            GameObject bank = UIManager.OpenPage(UIManager.S_BANK, false);
+            Assert.Equal(vertical, bank.GetComponent<UIBankGartaroPage>() is UIBankGartaroPageForVertical);
+            bank.GetComponent<UIBankGartaroPage>().OpenBankPage(false);
             long balance = vertical ? 999000 : 1000000;
-            Assert.True(Until(() => Get<Text>(bank, "mWithdrawBalance").text == StringUtils.FormatBalanceStr(balance), 5f));
-            EnterAmount(bank, "mWithdrawAmount", "1000");
+            Assert.True(Until(() => TextAt(bank, "mWithdrawBalance") == StringUtils.FormatBalanceStr(balance), 5f));
+            EnterAmount(bank, "mWithdrawAmountButton", "1000");
             Click(bank, "mWithdrawSubmit");
             Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
             Assert.Equal(Loc(LocKey.KEY_BANK_DOING_WITHDRAW_OK), TopText());
-            Click(UIManager.GetCurTopPage().GetComponent<UIMessageBoxPage>(), "mOkButton");
-            Transform rows = Get<GameObject>(bank, vertical ? "mHistoryItemContentV" : "mHistoryItemContent").transform;
-            Assert.True(Until(() => rows.childCount == (vertical ? 2 : 1), 5f));
-            Assert.Equal("Withdraw", Row(rows, 0, "depositWithdraw"));
+            AnswerBox();
+            string rows = vertical ? "mHistoryItemContentV" : "mHistoryItemContent";
+            Assert.True(Until(() => Rows(bank, rows) == (vertical ? 2 : 1), 5f));
+            Assert.Equal("Withdraw", Row(bank, rows, 0, "depositWithdraw"));
             Assert.True(Shows(bank, "mHistoryPage"));
             Click(bank, "mBackButton");
             Frames(1);
         }
         Assert.Equal(2, Logged("\"type\":2"));
-        Assert.Equal(0, Logged("\"type\":1"));
     }
 
     [Fact]
-    public void TheKeypadTypesDeletesAndHandsTheAmountOnlyOnOk()
+    public void TheStoreOfTheReskinnedAppsListsItsProductsAnUnpaidPurchaseFailsAndAPaidOneCreditsTheCoins()
     {
         StartProgram();
-        LogInNewPlayer();
-        RegisterAccount();
-        UIBankPage bank = OpenBank(false);
-        Assert.True(Until(() => Get<Text>(bank, "mDepositYourBankName").text == "BCA", 5f));
-        UITakeCoinInputNumPage pad = Get<UITakeCoinInputNumPage>(bank, "mInputNumPage");
-        Get<Text>(bank, "mDepositAmount").transform.parent.GetComponent<Button>().onClick.Invoke();
-        foreach (char d in "12345") Tap(pad.transform.Find(d.ToString()).gameObject);
-        Assert.Equal("12,345", Get<Text>(pad, "mNumText").text);
-        Click(pad, "mDeleteBtn");
-        Click(pad, "mDeleteBtn");
-        Assert.Equal("123", Get<Text>(pad, "mNumText").text);
-        Click(pad, "mCloseBtn");
-        Assert.False(pad.gameObject.activeSelf);
-        Assert.Equal("0", Get<Text>(bank, "mDepositAmount").text);
-
-        EnterAmount(bank, "mDepositAmount", "90");
-        Assert.Equal("90", Get<Text>(bank, "mDepositAmount").text);
-        Assert.Equal("90", Get<Text>(pad, "mNumText").text);
-    }
-
-    static void AnswerBox() => Click(UIManager.GetCurTopPage().GetComponent<UIMessageBoxPage>(), "mOkButton");
-
-    [Fact]
-    public void TheStoreListsItsProductsAnUnpaidPurchaseFailsAndAPaidOneCreditsTheCoins()
-    {
-        StartProgram();
-        LogInNewPlayer();
-        // the store page of the reskinned apps (their S_NEWTAKECOINPATH)
-        var store = UIManager.OpenPage("Prefabs/Special/StorePage", false).GetComponent<UIStorePage>();
-        Transform products = Get<GameObject>(store, "m_ProductContent").transform;
+        AccountTests.Register();
+        // the store page of the reskinned apps (their S_NEWTAKECOINPATH; no path in this app)
+        GameObject store = UIManager.OpenPage("Prefabs/Special/StorePage", false);
+        Transform products = store.transform.Find("m_ProductContent");
         Assert.True(Until(() => products.childCount == 6, 5f));
-        UIStorePageItem first = products.GetChild(0).GetComponent<UIStorePageItem>();
-        Assert.Equal("100,000", Get<Text>(first, "m_ChipsValueText").text);
-        Assert.Equal("8,000,000", Get<Text>(products.GetChild(5).GetComponent<UIStorePageItem>(), "m_ChipsValueText").text);
+        GameObject first = products.GetChild(0).gameObject;
+        Assert.Equal("100,000", TextAt(first, "m_ChipsValueText"));
+        Assert.Equal("8,000,000", TextAt(products.GetChild(5).gameObject, "m_ChipsValueText"));
 
         Click(first, "m_BuyButton");
         Assert.Equal("Do you want to buy 100,000 chips ?", TopText());
@@ -372,75 +290,81 @@ public class BankTests : ProgramTest
     }
 
     [Fact]
-    public void ARecordRowsClickAsksForThatDaysDetailRecord()
+    public void TheLotteryMarketsTransactionsListTodaysRecordsAndARowsDetailAsksForItsDay()
     {
         StartProgram();
-        LogInNewPlayer();
-        RegisterAccount();
-        AwaitBankResult(() => LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_DEPOSIT(5000, "2026-01-02"));
-        var records = new System.Collections.Generic.List<SC_CMD_QUERY_DETAIL_RECORD>();
-        GlobalEventCallback got = (id, data) => records.Add((SC_CMD_QUERY_DETAIL_RECORD)data);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(41, got);
-
-        var page = UIManager.OpenPage(UIManager.S_BANKRECVORD, false).GetComponent<UIBankRecordPage>();
-        var row = new GameObject("row");
-        row.transform.SetParent(page.transform);
-        var time = new GameObject("time").AddComponent<Text>();
-        time.transform.SetParent(row.transform);
-        time.text = "2025-12-31 09:30:00";
-        var detail = new GameObject("detail").AddComponent<UIBankRecordPageWlClick>();
-        detail.transform.SetParent(row.transform);
-        page.OpenBankRecordPage(UIBankRecordPageWlClick.eWaterType.NumberGame);
-        Assert.True(Until(() => records.Count == 1, 5f));
-        Assert.Single(records[0].body.trans);
-        Assert.Equal("5000", records[0].body.trans[0].nominal);
-
-        detail.OnPointerClick(new PointerEventData(null) { pointerEnter = detail.gameObject });
-        Assert.True(Until(() => records.Count == 2, 5f));
-        Assert.Equal("2025-12-31", records[1].body.date);
-        Assert.Empty(records[1].body.trans);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(41, got);
+        AccountTests.Register();
+        OpenGameTile("40");
+        GameObject markets = UnityEngine.Object.FindObjectOfType<UILotteryPage>().gameObject;
+        // from a game the bank takes deposits only
+        Click(markets, "cashierS");
+        GameObject bank = RegisterAccount(UIManager.GetCurTopPage());
+        Assert.False(Shows(bank, "m_BankTabsV/1"));
+        Deposit(bank, "5000");
+        Click(bank, "m_BackButtonV");
+        Click(markets, "transactionS");
+        GameObject records = UnityEngine.Object.FindObjectOfType<UIBankRecordPage>().gameObject;
+        Assert.Equal(UIManager.S_BANKRECVORD, records.name);
+        Assert.True(Until(() => Rows(records, "mItemContent") == 1, 5f));
+        Assert.Equal("Deposit", Row(records, "mItemContent", 0, "depositWithdraw"));
+        Assert.Equal("5000", Row(records, "mItemContent", 0, "amount"));
+        Assert.Equal(1, Logged("\"actionId\":40,\"date\":\"" + Today + "\""));
+        Transform detail = records.transform.Find("mItemContent").GetChild(0).Find("detail");
+        detail.GetComponent<UIBankRecordPageWlClick>().OnPointerClick(new PointerEventData(null) { pointerEnter = detail.gameObject });
+        Assert.True(Until(() => Logged("\"actionId\":40,\"date\":\"" + Today + "\"") == 2, 5f));
+        Assert.True(Until(() => Rows(records, "mItemContent") == 1, 5f));
     }
 
     [Fact]
-    public void TakingCoinsBeforeSittingSitsDownWithTheAmountOrOpensTheBankForMoreThanTheWallet()
+    public void TakingCoinsAtATexasSeatSitsDownWithTheAmountOrOpensTheBankForMoreThanTheWallet()
     {
+        SceneHolds("4", "Prefabs/Game4/UIGame4Root");
         StartProgram();
-        LogInNewPlayer();
-        RegisterAccount();
-        AwaitBankResult(() => LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_DOING_WITHDRAW(850000));
-        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(150000);
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("4", "431", 0);
+        // 850,000 of the new player's coins withdrawn: 150,000 left, below the table's most (200,000)
+        GameObject bank = OpenBankWithAccount();
+        Tap(bank, "m_BankTabsV/1");
+        Assert.True(Until(() => Shows(bank, "m_WithdrawPageV"), 5f));
+        EnterAmount(bank, "m_WithdrawAmountVButton", "850000");
+        Click(bank, "m_WithdrawSubmitV");
+        Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
+        AnswerBox();
+        Click(bank, "m_BackButtonV");
+        // the quick seat's 9-seat tables
+        Frames(1);
+        Click(UILobby.GetInstance().gameObject, "mQuickSeatButton");
+        GameObject seat = UIManager.GetCurTopPage();
+        Assert.True(Until(() => !seat.transform.Find("mPlayerLimitTapBar/0").gameObject.activeSelf, 5f));
+        Click(seat, "mPlayerLimitTapBar/7");
+        Click(seat, "mSearchBtn");
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
-        // a Texas seat's sit-down button (UIGame4Player) opens the page with the room's limits
-        SC_CMD_ROOM_ENTER_body room = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
-        var limits = JsonUtility.FromJson<TexaspokerProto.FixRoomTexasInfo>(room.roomInfo.fixRoomPrivate);
-        var take = UIManager.OpenPage(UIManager.S_TAKE_COIN, false).GetComponent<UITakeCoinPage>();
-        AsThePrefab(take, new string[0]);
-        take.InitTakeCoinPage(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin, limits.minGold, limits.maxGold, room.gameid, "431", UITakeCoinPage.OPENTYPE_SITDOWN, 3);
+        Assert.True(Until(() => UIGame4Root.GetInstance() != null, 10f));
+        Frames(2);
+        string room = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomid;
+        Click(UIGame4Root.GetInstance().gameObject, "mPlayerArray3/mSitdownButton");
+        GameObject take = UIManager.GetCurTopPage();
+        Assert.True(TopPageIs(UIManager.S_TAKE_COIN));
         Assert.Equal(1, Logged("{\"cmd\":87,\"gameid\":\"4\",\"sitNum\":3}"));
-        Assert.Equal("150,000", Get<Text>(take, "mTakeMoneyText").text);
+        Assert.Equal("150,000", TextAt(take, "mTakeMoneyText"));
         Frames(1);
 
         Click(take, "mAddBtn");
-        Assert.Equal("151,000", Get<Text>(take, "mTakeMoneyText").text);
-        Assert.Equal(Loc(LocKey.KEY_TAKECOIN_BTN_BUY), Get<Text>(take, "mBuyBtnText").text);
+        Assert.Equal("151,000", TextAt(take, "mTakeMoneyText"));
+        Assert.Equal(Loc(LocKey.KEY_TAKECOIN_BTN_BUY), TextAt(take, "mBuyBtnText"));
         Click(take, "mBuyBtn");
         Assert.True(TopPageIs(UIManager.S_NEWTAKECOINPATH));
-        Assert.Equal(1, Logged("\"cmd\":98"));
-        UIManager.RemovePageByName(UIManager.S_NEWTAKECOINPATH);
+        Assert.True(Until(() => Logged("\"cmd\":98") == 2, 5f));
+        Click(UIManager.GetCurTopPage(), "m_BackButtonV");
         Click(take, "mSubBtn");
         Click(take, "mSubBtn");
-        Assert.Equal("149,000", Get<Text>(take, "mTakeMoneyText").text);
-        Assert.Equal(Loc(LocKey.KEY_TAKECOIN_BTN_ADD), Get<Text>(take, "mBuyBtnText").text);
+        Assert.Equal("149,000", TextAt(take, "mTakeMoneyText"));
+        Assert.Equal(Loc(LocKey.KEY_TAKECOIN_BTN_ADD), TextAt(take, "mBuyBtnText"));
 
         Click(take, "mShowInputBtn");
-        UITakeCoinInputNumPage pad = Get<UITakeCoinInputNumPage>(take, "mInputNumPage");
-        foreach (char d in "30000") Tap(pad.transform.Find(d.ToString()).gameObject);
-        Click(pad, "mOkBtn");
-        Assert.Equal("30,000", Get<Text>(take, "mTakeMoneyText").text);
+        foreach (char d in "30000") Tap(take, "mInputNumPage/" + d);
+        Click(take, "mInputNumPage/mOkBtn");
+        Assert.Equal("30,000", TextAt(take, "mTakeMoneyText"));
         Click(take, "mBuyBtn");
-        Assert.Equal(1, Logged("{\"cmd\":29,\"body\":{\"chair\":3,\"roomid\":\"431\",\"takeInJetton\":30000}}"));
+        Assert.Equal(1, Logged("{\"cmd\":29,\"body\":{\"chair\":3,\"roomid\":\"" + room + "\",\"takeInJetton\":30000}}"));
         Frames(1);
         Assert.False(take);
     }

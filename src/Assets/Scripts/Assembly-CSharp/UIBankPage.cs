@@ -146,6 +146,8 @@ public class UIBankPage : MonoBehaviour
 		mDepositSubmit.onClick.AddListener(OnDepositSubmit);
 		mInsertBankSubmit.onClick.AddListener(OnInsertBankSubmit);
 		mWithdrawSubmit.onClick.AddListener(OnWithdrawSubmit);
+		mDepositBonusBtn.onClick.AddListener(ShowDepositBonusPage);
+		mBonusClose.onClick.AddListener(OnDepositBonusClose);
 		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(1, isLobby, tbcode);
 		mInputNumPage.Init();
 		InputField inputField = mInsertAccountName;
@@ -591,6 +593,7 @@ public class UIBankPage : MonoBehaviour
 	{
 		mDepositBonusPage.gameObject.SetActive(value: true);
 		ClearDepositBonus();
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(4, isLobby, tbcode);
 	}
 
 	private void OnBankTap(GameObject trigger, PointerEventData data)

@@ -296,6 +296,11 @@ public class UIBankPageForVertical : MonoBehaviour
 		this.m_WithdrawSubmitH.onClick.AddListener(new UnityAction(this.OnWithdrawSubmit));
 		this.m_WithdrawSubmitV.onClick.AddListener(new UnityAction(this.OnWithdrawSubmit));
 
+		this.m_DepositBonusBtnH.onClick.AddListener(new UnityAction(this.OpenDepositBonus));
+		this.m_DepositBonusBtnV.onClick.AddListener(new UnityAction(this.OpenDepositBonus));
+		this.m_BonusCloseH.onClick.AddListener(new UnityAction(this.CloseDepositBonus));
+		this.m_BonusCloseV.onClick.AddListener(new UnityAction(this.CloseDepositBonus));
+
 		this.mInputNumPage.Init();
 		this.m_InsertBankNameH.onValueChange = new UIDropDown.OnValueChange(this.OnBankNameHChanged);
 		this.m_InsertBankNameV.onValueChange = new UIDropDown.OnValueChange(this.OnBankNameVChanged);
@@ -502,6 +507,19 @@ public class UIBankPageForVertical : MonoBehaviour
 
 		this.m_HistoryPageH.gameObject.SetActive(true);
 		this.m_HistoryPageV.gameObject.SetActive(true);
+	}
+
+	// the deposit bonus list (type 4) over the deposit page, until its close button
+	private void OpenDepositBonus() {
+		this.mDepositBonusPageH.SetActive(true);
+		this.mDepositBonusPageV.SetActive(true);
+		this.ClearBonusItems();
+		LMMonoSingleton<LobbyManager>.GetInstance().SendSS_CMD_QUERY_BANK(4, this.isLobby, this.tbcode);
+	}
+
+	private void CloseDepositBonus() {
+		this.mDepositBonusPageH.SetActive(false);
+		this.mDepositBonusPageV.SetActive(false);
 	}
 
 	private void ClearBonusItems() {
