@@ -382,7 +382,7 @@ public class Game40Tests : ProgramTest
         Click(market.gameObject, "cashierS");
         Assert.True(TopPageIs(UIManager.S_BANK_VERTICAL));
         // from a game the bank offers no withdrawal
-        Assert.False(UIManager.GetCurTopPage().transform.Find("m_BankTapArrayV1").gameObject.activeSelf);
+        Assert.False(UIManager.GetCurTopPage().transform.Find("m_BankTabsV/1").gameObject.activeSelf);
         Click(market.gameObject, "mailS");
         Assert.True(TopPageIs(UIManager.S_MAIlPAGE_VERTICAL));
         Assert.Equal(1, Logged("{\"cmd\":" + (int)S2C_MSG_CMD.CMD_QUERY_MAIL));
