@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The lobby root (UIManager.S_LOBBY, opened by CStateHome): the player bar, the game carousel and the marquee.
+/// The lobby root (UIManager.S_LOBBY, opened by CStateHome): the player bar, the game carousel, the marquee and the
+/// buttons of the lobby's own pages.
 /// A carousel tile opens its game's lobby page over it; the game pages come back here.
 /// </summary>
 public class UILobby : MonoBehaviour
