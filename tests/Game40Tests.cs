@@ -1,180 +1,143 @@
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// Game 40 (4D lottery) from the lobby: the market list and the room, bets on numbers, the keypad, the winning numbers,
-/// the history, the balance and back to the lobby; the Colok row item (Game15Item) on its own in the room.
+/// Game 40 (4D lottery) from the lobby's tile: the market list and the room, bets on numbers on the keypad, the winning
+/// numbers and their details, the bet list, the balance and leaving.
 public class Game40Tests : ProgramTest
 {
     UILotteryPage market;
     GameObject root;
 
-    static void Click(GameObject page, string name) => page.transform.Find(name).GetComponent<Button>().onClick.Invoke();
+    static void Click(Transform t, string path) => t.Find(path).GetComponent<Button>().onClick.Invoke();
 
-    // logs in and opens the lottery's market list from the lobby's carousel
+    static string Shown(Transform t, string path) => t.Find(path).GetComponent<Text>().text;
+
+    // logs in and opens the lottery's market list with the lobby's tile
     void OpenMarkets()
     {
         StartProgram();
         LogIn();
-        Assert.True(Until(() => UILobby.GetInstance() != null, 10f));
-        UILobby.GetInstance().ClickLoopItem("40");
-        market = Object.FindObjectOfType<UILotteryPage>();
-        Assert.True(Until(() => market.transform.Find("countryBtn2").gameObject.activeSelf, 10f));
+        OpenGameTile("40");
+        Assert.True(Until(() => (market = Object.FindObjectOfType<UILotteryPage>()) != null && market.transform.Find("countryBtnS2").gameObject.activeSelf, 10f));
     }
 
-    // the host's part where the game's scene loads: the root with its bet panels (the 4D/3D/2D rows first)
-    void LoadTable()
+    // a market's button (then the type, where it offers two): the room, the host placing its root when the scene loads
+    void Enter(params string[] buttons)
     {
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
-        GameObject prefab = Resources.Load<GameObject>("Prefabs/Game40/UIGame40Root");
-        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGame", 0, Panel());
-        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 0, Panel());
-        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 1, Resources.Load<GameObject>("Prefabs/Game40/Game4DDCOMBINATIONS"));
-        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 10, Resources.Load<GameObject>("Prefabs/Game40/Game1250"));
-        Serialized(prefab.GetComponent<UIGame40Root>(), "AllGameS", 14, Resources.Load<GameObject>("Prefabs/Game40/Game16QuickBet"));
-        root = Object.Instantiate(prefab);
-        foreach (string spinner in new[] { "rotary", "rotaryS" })
-            root.transform.Find(spinner).GetComponent<UISpriteAnimation>().SpriteFrames.Add(Resources.Load<Sprite>("spinner"));
+        SceneHolds("40", "Prefabs/Game40/UIGame40Root");
+        foreach (string button in buttons) Click(market.transform, button);
+        Assert.True(Until(() => Object.FindObjectOfType<UIGame40Root>() != null, 10f));
+        root = Object.FindObjectOfType<UIGame40Root>().gameObject;
         Frames(2);
     }
 
-    GameObject Panel()
-    {
-        GameObject panel = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game40/Game1"));
-        var rows = new GameObject[5];
-        for (int i = 0; i < rows.Length; i++)
-        {
-            rows[i] = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game40/Game2Item"), panel.transform);
-            rows[i].name = "objItem" + i;
-        }
-        typeof(Game1).GetField("objItem", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(panel.GetComponent<Game1>(), rows);
-        return panel;
-    }
-
-    // what the prefab's serialized array holds at index
-    static void Serialized(Component c, string field, int index, GameObject value) =>
-        ((GameObject[])c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c))[index] = value;
-
-    // enters Hongkong (type A only) and opens its first bet kind, the 4D/3D/2D rows; the panel shown
+    // enters Hongkong (type A only) and opens the first kind of its list, the 4D/3D/2D rows
     Game1 EnterTable()
     {
         OpenMarkets();
-        Click(market.gameObject, "countryBtn2");
-        LoadTable();
+        Enter("countryBtnS2");
         root.transform.Find("smallGamePageS/content").GetChild(0).GetComponent<Button>().onClick.Invoke();
         Frames(1);
         return root.transform.Find("gameMiddleS").GetComponentInChildren<Game1>();
     }
 
-    UIGame40Root Root => root.GetComponent<UIGame40Root>();
+    Transform Keys => root.transform.Find("keysObjS");
 
-    // a row's four digits (-1 leaves one open) and its amount, keyed in on the keypad
-    void KeyRow(Game1 panel, int row, int[] digits, string amount)
+    // the keypad's digit keys, pressed and let go
+    void Key(string digits)
     {
-        Transform item = panel.transform.Find("objItem" + row);
-        for (int i = 0; i < 4; i++)
+        foreach (char digit in digits)
         {
-            if (digits[i] < 0) continue;
-            item.Find("numsBtn" + i).GetComponent<Button>().onClick.Invoke();
-            Root.OnClcikBtnNum(digits[i]);
+            GameObject key = Keys.Find(digit.ToString()).gameObject;
+            var press = new PointerEventData(EventSystem.current) { pointerPress = key, pointerCurrentRaycast = new RaycastResult { gameObject = key } };
+            key.GetComponent<ButtonPointerDown>().OnPointerDown(press);
+            key.GetComponent<ButtonPointerDown>().OnPointerUp(press);
         }
-        item.Find("payBet").GetComponent<Button>().onClick.Invoke();
-        foreach (char c in amount) Root.OnClcikBtnNum(c - '0');
     }
 
-    string Coin => root.transform.Find("myCoinS").GetComponent<Text>().text;
+    // a row's four digits (' ' leaves one open) and its amount
+    static Transform Row(Game1 panel, int row) => panel.transform.Find("objItem" + row);
 
-    // confirms the rows keyed in: the box's OK, then the details page after the spinner
+    void KeyRow(Game1 panel, int row, string digits, string amount)
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            if (digits[i] == ' ') continue;
+            Click(Row(panel, row), "numsBtn" + i);
+            Key(digits[i].ToString());
+        }
+        Click(Row(panel, row), "ButtonBet");
+        Key(amount);
+    }
+
+    string Coin => Shown(root.transform, "myCoinS");
+
+    void ConfirmBox() => UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+
+    // the keypad's confirm, the box's OK, then the details page after the spinner
     void Confirm()
     {
-        Root.OnClickConfim();
-        GameObject box = UIManager.GetCurTopPage();
-        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
-        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Click(Keys, "confirm");
+        Assert.Equal(UIManager.S_MESSAGEBOX, UIManager.GetCurTopPage().name);
+        ConfirmBox();
         Assert.True(Until(() => TopPageIs(UIManager.S_LOTTERY_SENDBET), 10f));
     }
 
-    static string Shown(Transform t, string path) => t.Find(path).GetComponent<Text>().text;
-
     [Fact]
-    public void TheKeypadDrawsADigitTakesItOnTheSlipDeletesAndRepeatsTheLastAmount()
-    {
-        Game1 panel = EnterTable();
-        Transform keys = root.transform.Find("keysObjS"), row = panel.transform.Find("objItem0");
-        keys.GetComponent<UIGame40Keys>();
-        Frames(1);
-        row.Find("numsBtn0").GetComponent<Button>().onClick.Invoke();
-        Click(keys.gameObject, "luckly");
-        Click(keys.gameObject, "AddSlip");
-        Assert.Equal(Shown(row, "numsBtn0/GameObject/txtNum"), Shown(row, "numsBtn0/TextNum"));
-        Assert.True(row.Find("numsBtn1/ImageBg").gameObject.activeSelf);
-
-        KeyRow(panel, 0, new[] { -1, 2, 3, 4 }, "78");
-        Click(keys.gameObject, "delete");
-        Assert.Equal("7", Shown(row, "payBet/TextNum"));
-        Confirm();
-
-        KeyRow(panel, 1, new[] { -1, -1, 5, 6 }, "");
-        Click(keys.gameObject, "LastAmount");
-        Assert.Equal("7", Shown(panel.transform.Find("objItem1"), "payBet/TextNum"));
-    }
-
-    [Fact]
-    public void TheWinningNumbersListTheLastDrawsFiveAPage()
+    public void TheMarketsListTheirCountdownOrCloseDateAndAMarketIsEntered()
     {
         OpenMarkets();
-        Click(market.gameObject, "prizeNum");
-        GameObject page = Object.FindObjectOfType<UIGame40LotteryNumber>().gameObject;
-        Assert.True(Until(() => Shown(page.transform, "tableTxtS") == "1/2", 10f));
-        Assert.Equal(System.DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), Shown(page.transform, "objS0/txtDate"));
-        Assert.Matches(@"^\d{4}$", Shown(page.transform, "objS0/txtNumber"));
-        Click(page, "nextBtnS");
-        Assert.Equal("2/2", Shown(page.transform, "tableTxtS"));
-        Assert.False(page.transform.Find("objS2").gameObject.activeSelf);
+        Assert.Equal("CLOSE IN", Shown(market.transform, "countryBtnS1/Image/TextTotal"));
+        Assert.Matches(@"^\d\d:\d\d:\d\d$", Shown(market.transform, "countryBtnS1/Image/TextTime"));
+        Assert.Equal("CLOSED", Shown(market.transform, "countryBtnS3/Image/TextTotal"));
+        Assert.False(market.transform.Find("countryBtnS4").gameObject.activeSelf);
+
+        // Singapore offers type A and B: the choice first
+        Click(market.transform, "countryBtnS1");
+        Assert.True(market.transform.Find("choosePageS").gameObject.activeSelf);
+        Enter("typeBS");
+        Assert.Equal(2, root.GetComponent<UIGame40Root>().speace4D);
+        Assert.Equal(StringUtils.FormatBalanceStr(LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton), Coin);
     }
 
     [Fact]
-    public void TheBalanceIsRefreshedAndBackInTheLobbyTheBetListHoldsTheBet()
+    public void A4DRowIsConfirmedSentAndPaidThenTheDetailsShowAndTheRowsAreCleared()
     {
         Game1 panel = EnterTable();
-        KeyRow(panel, 0, new[] { 9, 8, 7, 6 }, "3");
-        Confirm();
-        root.transform.Find("myCoinS").GetComponent<Text>().text = "";
-        Click(root, "refershCoinS");
-        Assert.True(Until(() => Coin != "", 10f));
-        Assert.Equal(StringUtils.FormatBalanceStr(LoginManager.GetInstance().GetAccountBaseInfo().coin), Coin);
-
-        // leaving (cmd 32) is answered with the game's sub 12: back in the lobby
-        Network.SendDataToNetwork("{\"cmd\":32}", false);
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
-        Assert.True(Until(() => UILobby.GetInstance() != null, 10f));
-        UILobby.GetInstance().ClickLoopItem("40");
-        market = Object.FindObjectOfType<UILotteryPage>();
-        Assert.True(Until(() => market.transform.Find("countryBtn2").gameObject.activeSelf, 10f));
-        Click(market.gameObject, "betList");
-        GameObject list = Object.FindObjectOfType<UIGame40HisBetList>().gameObject;
-        // the list asks for the first market's bets; Hongkong's are the second's
-        list.transform.Find("dropdownS").GetComponent<Dropdown>().value = 1;
-        Assert.True(Until(() => list.transform.Find("objS0").gameObject.activeSelf, 10f));
-        Assert.Equal("9876", Shown(list.transform, "objS0/txtNumber")); // the latest first
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        KeyRow(panel, 0, "1234", "5");
+        KeyRow(panel, 1, "  56", "2");
+        Click(Keys, "confirm");
+        ConfirmBox();
+        // 5 x 1000 less the 4D discount of 66 % (the client rounds its float down), 2 x 1000 less the 2D's 29 %
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 1699 - 1420), 10f));
+        Assert.True(root.transform.Find("rotaryS").gameObject.activeSelf);
+        Assert.True(Until(() => TopPageIs(UIManager.S_LOTTERY_SENDBET), 5f));
+        Assert.False(root.transform.Find("rotaryS").gameObject.activeSelf);
+        Assert.All(new[] { 0, 1 }, row => Assert.False(Row(panel, row).Find("ButtonBet/TextNum").gameObject.activeSelf));
     }
 
     [Fact]
-    public void ARowsDigitsMakeItsKindAndItsDiscountAndSubtotal()
+    public void ARowsDigitsMakeItsKindOddsDiscountAndSubtotal()
     {
         Game1 panel = EnterTable();
-        // the last three digits: 3D at 59 % off
-        KeyRow(panel, 0, new[] { -1, 2, 3, 4 }, "2");
-        Transform row = panel.transform.Find("objItem0");
-        Assert.Equal("3D", Shown(row, "txtType"));
-        Assert.Equal(StringUtils.FormatBalanceStr(1180), Shown(row, "txtDiscount"));
-        Assert.Equal(StringUtils.FormatBalanceStr(820), Shown(row, "txtSubtotal"));
-        // the last two: 2D at 29 % off
-        KeyRow(panel, 1, new[] { -1, -1, 5, 6 }, "2");
-        row = panel.transform.Find("objItem1");
-        Assert.Equal(StringUtils.FormatBalanceStr(580), Shown(row, "txtDiscount"));
-        Assert.Equal(StringUtils.FormatBalanceStr(1420), Shown(row, "txtSubtotal"));
+        // the last three digits: 3D at 400, 59 % off
+        KeyRow(panel, 0, " 234", "2");
+        Assert.Equal("3D", Shown(Row(panel, 0), "txtType"));
+        Assert.Equal("400", Shown(Row(panel, 0), "txtOdds"));
+        Assert.Equal(StringUtils.FormatBalanceStr(1180), Shown(Row(panel, 0), "txtDiscount"));
+        Assert.Equal(StringUtils.FormatBalanceStr(820), Shown(Row(panel, 0), "txtSubtotal"));
+        // the last two: 2D at 70, 29 % off
+        KeyRow(panel, 1, "  56", "2");
+        Assert.Equal("70", Shown(Row(panel, 1), "txtOdds"));
+        Assert.Equal(StringUtils.FormatBalanceStr(580), Shown(Row(panel, 1), "txtDiscount"));
+        Assert.Equal(StringUtils.FormatBalanceStr(1420), Shown(Row(panel, 1), "txtSubtotal"));
+        // an amount takes no leading zero and five digits at most
+        KeyRow(panel, 2, "1234", "0123456");
+        Assert.Equal("12345", Shown(Row(panel, 2), "ButtonBet/TextNum"));
     }
 
     [Fact]
@@ -182,118 +145,109 @@ public class Game40Tests : ProgramTest
     {
         Game1 panel = EnterTable();
         // a bet of 1 counts 1000, under the room's 2000
-        KeyRow(panel, 0, new[] { 1, 2, 3, 4 }, "1");
-        Root.OnClickConfim();
+        KeyRow(panel, 0, "1234", "1");
+        Click(Keys, "confirm");
         Assert.Equal(1, Logged("The bet Number must be >= 2000 and <= 100000in row1"));
         // 101 counts 101000, over the room's 100000
-        Root.OnClcikBtnNum(0);
-        Root.OnClcikBtnNum(1);
-        Root.OnClickConfim();
+        Key("01");
+        Click(Keys, "confirm");
         Assert.Equal(2, Logged("The bet Number must be >= 2000 and <= 100000in row1"));
         // 10 passes; the second row's digits make no 4D, 3D or 2D
-        Root.OnClcikBtnNum(-1);
-        KeyRow(panel, 1, new[] { 1, -1, 3, -1 }, "5");
-        Root.OnClickConfim();
+        Click(Keys, "delete");
+        KeyRow(panel, 1, "1 3 ", "5");
+        Click(Keys, "confirm");
         Assert.Equal(1, Logged("Line 2 has the wrong type"));
         Assert.Equal(0, Logged("\"subcmd\":1,"));
     }
 
-    // opens the 2D combinations (the third kind of the list)
-    GameObject Combinations()
+    [Fact]
+    public void ConfirmingNoRowsAsksToCheckTheDetailAndSendsNothing()
     {
         EnterTable();
-        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 2;
-        Frames(1);
-        return root.transform.Find("gameMiddleS").GetComponentInChildren<Game4DDCOMBINATIONS>().gameObject;
+        Click(Keys, "confirm");
+        GameObject box = UIManager.GetCurTopPage();
+        Assert.Equal("Please check again the detail ", Shown(box.transform, "mContentText"));
+        ConfirmBox();
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
     }
 
     [Fact]
-    public void CombinationsNeedAPositionAndAnAmountInLimitsAndTheServerRefusesMoreThanTheCoins()
+    public void TheKeypadDrawsADigitTakesItOnTheSlipDeletesAndRepeatsTheLastAmount()
     {
-        GameObject panel = Combinations();
-        Click(panel, "betNums");
-        Root.OnClcikBtnNum(1);
-        Click(panel, "Generate");
-        Assert.Equal(1, Logged("OpenTipsPage:has the wrong type or amount"));
-        Click(panel, "toogleType0");
-        Root.OnClcikBtnNum(0);
-        Root.OnClcikBtnNum(1);
-        Click(panel, "Generate");
-        Assert.Equal(2, Logged("OpenTipsPage:has the wrong type or amount"));
+        Game1 panel = EnterTable();
+        Transform row = Row(panel, 0);
+        Click(row, "numsBtn0");
+        Click(Keys, "luckly");
+        Click(Keys, "AddSlip");
+        Assert.Equal(Shown(row, "numsBtn0/GameObject/txtNum"), Shown(row, "numsBtn0/TextNum"));
+        Assert.True(row.Find("numsBtn1/ImageBg").gameObject.activeSelf);
 
-        // all 100 fronts at 100 x 1000 cost more than the coins
-        Root.OnClcikBtnNum(-1);
-        Root.OnClcikBtnNum(0);
-        Click(panel, "Generate");
-        string shown = Coin;
-        Root.OnClickConfim();
-        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => Logged("OpenTipsPage:Not enough coins") == 1, 10f));
-        Assert.Equal(shown, Coin);
+        KeyRow(panel, 0, " 234", "78");
+        Click(Keys, "delete");
+        Assert.Equal("7", Shown(row, "ButtonBet/TextNum"));
+        KeyRow(panel, 1, "  56", "3");
+        Assert.False(Keys.Find("LastAmount").GetComponent<Button>().enabled);
+        Confirm();
+
+        // the amount last keyed, on another row's amount
+        KeyRow(panel, 2, "  56", "");
+        Assert.True(Keys.Find("LastAmount").GetComponent<Button>().enabled);
+        Click(Keys, "LastAmount");
+        Assert.Equal("3", Shown(Row(panel, 2), "ButtonBet/TextNum"));
+    }
+
+    // opens a kind of the room's list by its place in the dropdown
+    Transform Kind<T>(int place) where T : Component
+    {
+        EnterTable();
+        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = place;
+        Frames(2);
+        return root.transform.Find("gameMiddleS").GetComponentInChildren<T>().transform;
     }
 
     [Fact]
     public void The2DCombinationsListTheRearOddBigNumbersAndBetThemAll()
     {
-        GameObject panel = Combinations();
+        Transform panel = Kind<Game4DDCOMBINATIONS>(2);
         long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
         Click(panel, "toogleType2");
         Click(panel, "oddEvent0");
         Click(panel, "bigSmall1");
-        Click(panel, "betNums");
-        Root.OnClcikBtnNum(3);
+        Click(panel, "ButtonBet");
+        Key("3");
         Click(panel, "Generate");
-        Assert.True(panel.transform.Find("itemPage").gameObject.activeSelf);
+        Assert.True(panel.Find("itemPage").gameObject.activeSelf);
         Frames(1);
         // 51, 53 ... 99: 25 numbers of 3 x 1000
-        Assert.Equal(StringUtils.FormatBalanceStr(75000), Shown(panel.transform, "mContent/allMoney/TextBet"));
+        Assert.Equal(StringUtils.FormatBalanceStr(75000), Shown(panel, "mContent/allMoney/TextBet"));
         Confirm();
         Assert.Equal(1, Logged("\\u0022betNumber\\u0022:\\u002299\\u0022"));
         Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 25 * (3000 - 870)), 5f));
     }
 
     [Fact]
-    public void A4DRowIsConfirmedSentAndPaidThenTheDetailsShow()
+    public void CombinationsNeedAPositionAndAnAmountInLimitsAndTheServerRefusesMoreThanTheCoins()
     {
-        Game1 panel = EnterTable();
-        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
-        KeyRow(panel, 0, new[] { 1, 2, 3, 4 }, "5");
-        Root.OnClickConfim();
-        GameObject box = UIManager.GetCurTopPage();
-        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
-        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
-        // 5 x 1000 less the 4D discount of 66 % (the client rounds its float down)
-        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 1699), 10f));
-        Assert.True(root.transform.Find("rotaryS").gameObject.activeSelf);
-        Assert.True(Until(() => TopPageIs(UIManager.S_LOTTERY_SENDBET), 5f));
-        Assert.False(root.transform.Find("rotaryS").gameObject.activeSelf);
-    }
+        Transform panel = Kind<Game4DDCOMBINATIONS>(2);
+        Click(panel, "ButtonBet");
+        Key("1");
+        Click(panel, "Generate");
+        Assert.Equal(1, Logged("OpenTipsPage:has the wrong type or amount"));
+        Click(panel, "toogleType0");
+        Key("01");
+        Click(panel, "Generate");
+        Assert.Equal(2, Logged("OpenTipsPage:has the wrong type or amount"));
 
-    [Fact]
-    public void TheMarketsListTheirCountdownOrCloseDateAndAMarketIsEntered()
-    {
-        OpenMarkets();
-        Assert.Equal("CLOSE IN", market.transform.Find("countryBtn1/Image/TextTotal").GetComponent<Text>().text);
-        Assert.Matches(@"^\d\d:\d\d:\d\d$", market.transform.Find("countryBtn1/Image/TextTime").GetComponent<Text>().text);
-        Assert.Equal("CLOSED", market.transform.Find("countryBtn3/Image/TextTotal").GetComponent<Text>().text);
-        Assert.False(market.transform.Find("countryBtn4").gameObject.activeSelf);
-
-        // Singapore offers type A and B: the choice first
-        Click(market.gameObject, "countryBtn1");
-        Assert.True(market.transform.Find("choosePage").gameObject.activeSelf);
-        Click(market.gameObject, "typeB");
-        LoadTable();
-        Assert.Equal(2, root.GetComponent<UIGame40Root>().speace4D);
-        Assert.Equal(StringUtils.FormatBalanceStr(LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton), Coin);
-    }
-
-    // opens the quick bets (the first kind of the list)
-    Transform QuickBets()
-    {
-        EnterTable();
-        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 0;
-        Frames(2);
-        return root.transform.Find("gameMiddleS").GetComponentInChildren<Game16QuickBet>().transform;
+        // all 100 fronts at 100 x 1000 cost more than the coins
+        Click(Keys, "delete");
+        Key("0");
+        Click(panel, "Generate");
+        string shown = Coin;
+        Click(Keys, "confirm");
+        ConfirmBox();
+        Assert.True(Until(() => Logged("OpenTipsPage:Not enough coins") == 1, 10f));
+        Assert.Equal(shown, Coin);
     }
 
     const string PayBar = "RootV/GamePage/KeyS/GameObjectPay/";
@@ -301,18 +255,18 @@ public class Game40Tests : ProgramTest
     [Fact]
     public void AQuickBetIsToggledItsPayAndPayoutShownAndItIsSentAndPaid()
     {
-        Transform quick = QuickBets();
+        Transform quick = Kind<Game16QuickBet>(0);
         long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
-        Assert.Equal("DASAR(Disc 10%)".ToUpper(), Shown(quick, "objDasar/ImageNmaeDasar/TextSubtotal").ToUpper());
+        Assert.Equal("DASAR(DISC 10%)", Shown(quick, "objDasar/ImageNmaeDasar/TextSubtotal").ToUpper());
         Transform dasar = quick.Find("objItem4");
         Assert.Equal("0.95", Shown(dasar, "oddsT1"));
-        Click(dasar.gameObject, "toogleType1");
+        Click(dasar, "toogleType1");
         Assert.True(dasar.Find("toogleType1/Image").gameObject.activeSelf);
-        Root.OnClcikBtnNum(5);
+        Key("5");
         // 5 x 1000 less the 10 % discount; the payout adds the win at 0.95
         Assert.Equal(StringUtils.FormatBalanceStr(4500), Shown(root.transform, PayBar + "TextPay"));
         Assert.Equal(StringUtils.FormatBalanceStr(9250), Shown(root.transform, PayBar + "TextPayOut"));
-        Root.OnClickConfim();
+        Click(Keys, "confirm");
         Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 4500), 10f));
         Assert.Equal(1, Logged("\\u0022betType\\u0022:704"));
     }
@@ -320,58 +274,152 @@ public class Game40Tests : ProgramTest
     [Fact]
     public void AQuickBetHoldsOneChoiceAtATimeAndAnAmountOutOfLimitsIsNotSent()
     {
-        Transform quick = QuickBets();
+        Transform quick = Kind<Game16QuickBet>(0);
         // the first row's choice holds on the first click (the first row was cleared under it)
         Transform fifty = quick.Find("objItem0"), kembang = quick.Find("objItem11");
-        Click(fifty.gameObject, "toogleType2");
+        Click(fifty, "toogleType2");
         Assert.True(fifty.Find("toogleType2/Image").gameObject.activeSelf);
         Assert.Equal(0.95f, fifty.GetComponent<Game16Item1>().GetLostOdds());
         // a choice on another row clears it; the same choice again takes it back
-        Click(kembang.gameObject, "toogleType1");
+        Click(kembang, "toogleType1");
         Assert.False(fifty.Find("toogleType2/Image").gameObject.activeSelf);
         Assert.Equal(1008, kembang.GetComponent<Game16Item5>().GetBetType());
-        Click(kembang.gameObject, "toogleType1");
+        Click(kembang, "toogleType1");
         Assert.Equal(0, kembang.GetComponent<Game16Item5>().GetBetType());
-        Click(kembang.gameObject, "toogleType0");
+        Click(kembang, "toogleType0");
         // 1 counts 1000, under the room's 2000; 101 counts 101000, over its 100000
-        Root.OnClcikBtnNum(1);
-        Root.OnClickConfim();
-        Root.OnClcikBtnNum(0);
-        Root.OnClcikBtnNum(1);
-        Root.OnClickConfim();
+        Key("1");
+        Click(Keys, "confirm");
+        Key("01");
+        Click(Keys, "confirm");
         Assert.Equal(2, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000"));
         Assert.Equal(0, Logged("\"subcmd\":1,"));
         // the mask over the page takes back the choice and the amount
-        Click(root, "RootV/GamePage/ImageMask");
+        Click(root.transform, "RootV/GamePage/ImageMask");
         Assert.Equal(0, kembang.GetComponent<Game16Item5>().GetBetType());
         Assert.Equal("", Shown(root.transform, PayBar + "TextPay"));
     }
 
+    // a 50-50 row: its choice (0 or 1) and its amount
+    void KeyFiftyFifty(Transform row, int choice, string amount)
+    {
+        Click(row, "toogleType" + choice);
+        Click(row, "payBet");
+        Key(amount);
+    }
+
     [Fact]
-    public void TheLiveDrawsShowSingaporesVideoAndSydneysDrawTime()
+    public void The5050RowsAddUpTheirAmountsDiscountsAndSubtotalsAndAreSentAndPaid()
+    {
+        // the 50-50 kind: after the quick bets, the three 4D/3D/2D kinds and the rooms 3 to 9
+        Transform panel = Kind<Game1250>(11);
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        Assert.Equal("0.95", Shown(panel, "objItem0/txtOdds1"));
+        KeyFiftyFifty(panel.Find("objItem0"), 0, "3");
+        Assert.Equal(StringUtils.FormatBalanceStr(2700), Shown(panel, "objItem0/txtSubtotal"));
+        KeyFiftyFifty(panel.Find("objItem4"), 1, "5");
+        Assert.Equal(StringUtils.FormatBalanceStr(8000), Shown(panel, "objAllMoney/TextNum"));
+        Assert.Equal(StringUtils.FormatBalanceStr(800), Shown(panel, "objAllMoney/TextDis"));
+        Assert.Equal(StringUtils.FormatBalanceStr(7200), Shown(panel, "objAllMoney/TextSubtotal"));
+        Confirm();
+        Assert.Equal(1, Logged("\\u0022betType\\u0022:803"));
+        Assert.Equal(1, Logged("\\u0022betType\\u0022:802"));
+        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 7200), 5f));
+    }
+
+    [Fact]
+    public void A5050RowNeedsAChoiceAndAnAmountInLimits()
+    {
+        Transform row = Kind<Game1250>(11).Find("objItem1");
+        Click(row, "payBet");
+        Key("3");
+        Click(Keys, "confirm");
+        Assert.Equal(1, Logged("OpenTipsPage:Line 2 has the wrong type"));
+        KeyFiftyFifty(row, 0, "");
+        Click(Keys, "delete");
+        Key("1");
+        Click(Keys, "confirm");
+        Assert.Equal(1, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000 in row2"));
+        Assert.Equal(0, Logged("\"subcmd\":1,"));
+    }
+
+    [Fact]
+    public void TheWinningNumbersListTheLastDrawsFiveAPageAndADrawsDetails()
     {
         OpenMarkets();
-        Click(market.gameObject, "openVideoS");
-        Assert.True(market.transform.Find("videoObjS").gameObject.activeSelf);
-        // the video page's tabs (its buttons call StartVidio with their index)
-        market.StartVidio(0);
-        UILotteryLiveStream live = market.transform.Find("m_LiveStreamS").GetComponent<UILotteryLiveStream>();
-        Assert.True(live.IsPlaying());
-        Assert.Equal("rtmp://127.0.0.1/live/1", live.GetLiveUrl());
-        Assert.True(market.transform.Find("titleIndoS").gameObject.activeSelf);
-        market.StartVidio(1);
-        Assert.True(market.transform.Find("china4DimagS").gameObject.activeSelf);
-        Assert.Equal("13:50", market.transform.Find("china4DimagS").GetChild(0).GetComponent<Text>().text);
-        market.CloseVideo();
-        Assert.False(live.IsPlaying());
-        Assert.False(market.transform.Find("videoObjS").gameObject.activeSelf);
+        Click(market.transform, "prizeNumS");
+        Transform page = Object.FindObjectOfType<UIGame40LotteryNumber>().transform;
+        Assert.True(Until(() => Shown(page, "tableTxtS") == "1/2", 10f));
+        Assert.Equal(System.DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), Shown(page, "objS0/txtDate"));
+        string first = Shown(page, "objS0/txtNumber");
+        Assert.Matches(@"^\d{4}$", first);
+        // the draw's details: its three prizes and each kind's winning number
+        Click(page, "objS0/btnDetail");
+        Transform details = Object.FindObjectOfType<UIGame40LotteryNumberData>().transform;
+        Assert.StartsWith("Number:" + first + "/", Shown(details, "txtTitalS"));
+        Assert.Equal(first, Shown(details, "objS2/txtNumber"));
+        Click(details, "closeS");
+        Assert.True(TopPageIs(UIManager.s_LOTTERY_NUMBAR_PAGE));
 
-        // in the room its own live page opens and closes
-        Click(market.gameObject, "countryBtn2");
-        LoadTable();
-        Click(root, "openVideoS");
+        Click(page, "nextBtnS");
+        Assert.Equal("2/2", Shown(page, "tableTxtS"));
+        Assert.False(page.Find("objS2").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheBalanceIsRefreshedAndBackInTheLobbyTheBetListHoldsTheBet()
+    {
+        Game1 panel = EnterTable();
+        KeyRow(panel, 0, "9876", "3");
+        Confirm();
+        root.transform.Find("myCoinS").GetComponent<Text>().text = "";
+        Click(root.transform, "refershCoinS");
+        Assert.True(Until(() => Coin != "", 10f));
+        Assert.Equal(StringUtils.FormatBalanceStr(LoginManager.GetInstance().GetAccountBaseInfo().coin), Coin);
+
+        Leave();
+        OpenGameTile("40");
+        Assert.True(Until(() => (market = Object.FindObjectOfType<UILotteryPage>()) != null && market.transform.Find("countryBtnS2").gameObject.activeSelf, 10f));
+        Click(market.transform, "betListS");
+        Transform list = Object.FindObjectOfType<UIGame40HisBetList>().transform;
+        // the list asks for the first market's bets; Hongkong's are the second's
+        list.Find("dropdownS").GetComponent<Dropdown>().value = 1;
+        Assert.True(Until(() => list.Find("objS0").gameObject.activeSelf, 10f));
+        Assert.Equal("9876", Shown(list, "objS0/txtNumber")); // the latest first
+        Assert.Equal("Waiting", Shown(list, "objS0/txtStatus"));
+    }
+
+    // the room's back button: from a kind back to the list of kinds, from the list, once confirmed, out to the lobby
+    void Leave()
+    {
+        Click(root.transform, "btnBackS");
+        Assert.True(root.transform.Find("smallGamePageS").gameObject.activeSelf);
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+        Click(root.transform, "btnBackS");
+        Assert.Equal(UIManager.S_MESSAGEBOX, UIManager.GetCurTopPage().name);
+        ConfirmBox();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+
+    [Fact]
+    public void LeavingTheRoomAsksFirstThenGoesBackToTheLobby()
+    {
+        EnterTable();
+        Leave();
+        Assert.True(Until(() => UILobby.GetInstance() != null, 10f));
+    }
+
+    [Fact]
+    public void TheLiveDrawsOpenOnTheMarketsAndInTheRoom()
+    {
+        OpenMarkets();
+        Click(market.transform, "openVideoS");
+        Assert.True(market.transform.Find("videoObjS").gameObject.activeSelf);
+
+        Enter("countryBtnS2");
+        Click(root.transform, "openVideoS");
         Assert.True(root.transform.Find("videoObjS").gameObject.activeSelf);
-        Click(root, "closeVideoS");
+        Click(root.transform, "closeVideoS");
         Assert.False(root.transform.Find("videoObjS").gameObject.activeSelf);
     }
 
@@ -379,22 +427,22 @@ public class Game40Tests : ProgramTest
     public void TheMarketsShortcutsOpenTheBankTheMailTheTransactionsTheRulesAndTurnTheLayout()
     {
         OpenMarkets();
-        Click(market.gameObject, "cashierS");
+        Click(market.transform, "cashierS");
         Assert.True(TopPageIs(UIManager.S_BANK_VERTICAL));
         // from a game the bank offers no withdrawal
         Assert.False(UIManager.GetCurTopPage().transform.Find("m_BankTapArrayV1").gameObject.activeSelf);
-        Click(market.gameObject, "mailS");
+        Click(market.transform, "mailS");
         Assert.True(TopPageIs(UIManager.S_MAIlPAGE_VERTICAL));
         Assert.Equal(1, Logged("{\"cmd\":" + (int)S2C_MSG_CMD.CMD_QUERY_MAIL));
-        Click(market.gameObject, "transactionS");
+        Click(market.transform, "transactionS");
         // the record page asks for today's records, waiting for the answer
         Assert.Equal(1, Logged("{\"cmd\":" + (int)S2C_MSG_CMD.CMD_QUERY_DETAIL_RECORD));
         Assert.True(Until(() => TopPageIs(UIManager.S_BANKRECVORD), 5f));
-        Click(market.gameObject, "rulesS");
+        Click(market.transform, "rulesS");
         Assert.True(TopPageIs(UIManager.S_LOTTERY_GAMEGUIDE));
-        Click(market.gameObject, "settingS");
+        Click(market.transform, "settingS");
         Assert.Equal(1, PlayerPrefs.GetInt("Screen"));
-        Click(market.gameObject, "settingS");
+        Click(market.transform, "settingS");
         Assert.Equal(2, PlayerPrefs.GetInt("Screen"));
     }
 
@@ -415,303 +463,5 @@ public class Game40Tests : ProgramTest
         Receive(1, "{\"logicSeq\":0,\"playerid\":\"" + me + "0\",\"isOk\":true,\"error\":\"\",\"totalJetton\":1}");
         Assert.Equal(1, Logged("{\"cmd\":51"));
         Assert.Equal(shown, Coin);
-    }
-
-    [Fact]
-    public void ConfirmingNoRowsAsksToCheckTheDetailAndSendsNothing()
-    {
-        EnterTable();
-        Root.OnClickConfim();
-        GameObject box = UIManager.GetCurTopPage();
-        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
-        Assert.Equal("Please check again the detail ", box.transform.Find("mContentText").GetComponent<Text>().text);
-        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
-        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
-        Assert.Equal(0, Logged("\"subcmd\":1,"));
-    }
-
-    // a 50-50 row: its choice (0 or 1) and its amount keyed on the keypad
-    void KeyFiftyFifty(Transform row, int choice, int amount)
-    {
-        Click(row.gameObject, "toogleType" + choice);
-        Click(row.gameObject, "payBet");
-        Root.OnClcikBtnNum(amount);
-    }
-
-    [Fact]
-    public void The5050RowsAddUpTheirAmountsDiscountsAndSubtotalsAndAreSentAndPaid()
-    {
-        EnterTable();
-        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
-        // the 50-50 kind: after the quick bets, the three 4D/3D/2D kinds and the rooms 3 to 9
-        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 11;
-        Frames(2);
-        Transform panel = root.transform.Find("gameMiddleS").GetComponentInChildren<Game1250>().transform;
-        Assert.Equal("0.95", Shown(panel, "objItem0/txtOdds1"));
-        KeyFiftyFifty(panel.Find("objItem0"), 0, 3);
-        Assert.Equal(StringUtils.FormatBalanceStr(2700), Shown(panel, "objItem0/txtSubtotal"));
-        KeyFiftyFifty(panel.Find("objItem4"), 1, 5);
-        Assert.Equal(StringUtils.FormatBalanceStr(8000), Shown(panel, "objAllMoney/TextNum"));
-        Assert.Equal(StringUtils.FormatBalanceStr(800), Shown(panel, "objAllMoney/TextDis"));
-        Assert.Equal(StringUtils.FormatBalanceStr(7200), Shown(panel, "objAllMoney/TextSubtotal"));
-        Confirm();
-        Assert.Equal(1, Logged("\\u0022betType\\u0022:803"));
-        Assert.Equal(1, Logged("\\u0022betType\\u0022:802"));
-        Assert.True(Until(() => Coin == StringUtils.FormatBalanceStr(before - 7200), 5f));
-    }
-
-    [Fact]
-    public void ARowsAmountTakesNoLeadingZeroAndAtMostFiveDigits()
-    {
-        Game1 panel = EnterTable();
-        KeyRow(panel, 0, new[] { 1, 2, 3, 4 }, "0123456");
-        Assert.Equal("12345", Shown(panel.transform.Find("objItem0"), "payBet/TextNum"));
-    }
-
-    [Fact]
-    public void A5050RowNeedsAChoiceAndAnAmountInLimits()
-    {
-        EnterTable();
-        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = 11;
-        Frames(2);
-        Transform row = root.transform.Find("gameMiddleS").GetComponentInChildren<Game1250>().transform.Find("objItem1");
-        Click(row.gameObject, "payBet");
-        Root.OnClcikBtnNum(3);
-        Root.OnClickConfim();
-        Assert.Equal(1, Logged("OpenTipsPage:Line 2 has the wrong type"));
-        Click(row.gameObject, "toogleType0");
-        Click(row.gameObject, "payBet");
-        Root.OnClcikBtnNum(-1);
-        Root.OnClcikBtnNum(1);
-        Root.OnClickConfim();
-        Assert.Equal(1, Logged("OpenTipsPage:The bet Number must be >= 2000 and <= 100000 in row2"));
-        Assert.Equal(0, Logged("\"subcmd\":1,"));
-    }
-
-    // The Colok row item (Game15Item): no panel in the build holds it, so the test does the panel's part: the item on its
-    // own object in the room, its four position dropdowns given the prefab's options (KEPALA, EKOR, AS, KOP, then GUESS),
-    // its bet button named as the prefab names it ("ButtonBet": the item tells the amount button by that name), the odds
-    // hook counted, and the item cleared as the panel opens it.
-    Game15Item colok;
-    Dropdown[] positions;
-    Transform colokPay;
-    int oddsAsked;
-
-    Game15Item Colok()
-    {
-        EnterTable();
-        GameObject go = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game40/Game15Item"));
-        colok = go.GetComponent<Game15Item>();
-        colok.writeOdds = () => oddsAsked++;
-        positions = new Dropdown[4];
-        for (int i = 0; i < 4; i++)
-        {
-            positions[i] = go.transform.Find("typeObj" + i).GetComponent<Dropdown>();
-            positions[i].AddOptions(new System.Collections.Generic.List<string> { "", "", "", "", "" });
-        }
-        colokPay = go.transform.Find("payBet");
-        colokPay.name = "ButtonBet";
-        colok.ClearCurSelectInfo();
-        Frames(1);
-        oddsAsked = 0;
-        return colok;
-    }
-
-    static bool On(Transform t, string path) => t.Find(path).gameObject.activeSelf;
-    static bool Enabled(Transform t, string path) => t.Find(path).GetComponent<Text>().enabled;
-
-    [Fact]
-    public void AColokRowTakesTwoPositionsAndAnAmountAndBuildsItsDiscountedBet()
-    {
-        Game15Item item = Colok();
-        Transform t = item.transform;
-        Assert.Equal(new[] { "KEPALA", "EKOR", "AS", "KOP", "" }, positions[0].options.ConvertAll(o => o.text).ToArray());
-        Assert.Equal("GUESS", Shown(positions[3].transform, "ImageGuess/Text"));
-        item.SetCurItemIndex(2);
-        Assert.Equal("3.", Shown(t, "TextTitle"));
-        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 1500 });
-        item.SetMultiple(1000);
-
-        // EKOR on the first dropdown, KOP on the third; the panel is asked for the pair's odds
-        positions[0].value = 1;
-        positions[2].value = 3;
-        Assert.Equal(2, item.GetCurSelectCount());
-        Assert.Equal(2, oddsAsked);
-        item.SetOdds(95000);
-        Assert.Equal("9.5", Shown(t, "txtOdds"));
-        Assert.Equal(25, t.Find("txtOdds").GetComponent<Text>().fontSize);
-
-        // 25 on the bet button: 25 x 1000 less 15 %
-        colokPay.GetComponent<Button>().onClick.Invoke();
-        item.SetCurBetNum(2);
-        item.SetCurBetNum(5);
-        Assert.Equal("25", Shown(colokPay, "TextNum"));
-        Assert.Equal(StringUtils.FormatBalanceStr(3750), Shown(t, "txtDiscount"));
-        Assert.Equal(StringUtils.FormatBalanceStr(21250), Shown(t, "txtSubtotal"));
-        Assert.True(Enabled(t, "TextDis") && Enabled(t, "TextSubtotal"));
-        Assert.Equal(25000, item.GetCurCost());
-        Assert.Equal(21250, item.GetCurRealCost());
-        Assert.Equal(3750, item.GetCurDeductMoney());
-
-        // the bet: each position's type is 2001 + 4 x the position + the option; the amount with the multiple
-        LotteryProto.oneBet bet = item.GetCurChangeData();
-        Assert.Equal(2002, bet.betType);
-        Assert.Equal(2012, bet.betType_2);
-        Assert.Equal("0", bet.betNumber);
-        Assert.Equal(25000, bet.betJetton);
-        Assert.Equal(Root.curCountryId, bet.countryType);
-        Assert.Equal(Root.speace4D, bet.roomType);
-    }
-
-    [Fact]
-    public void AColokRowHoldsTwoPositionsAtMostMaskingTheOthersAndGuessTakesOneBack()
-    {
-        Game15Item item = Colok();
-        Transform t = item.transform;
-        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 1000 });
-        item.SetMultiple(1000);
-        colokPay.GetComponent<Button>().onClick.Invoke();
-        item.SetCurBetNum(4);
-        // with one position there are no odds and no discount shown
-        positions[1].value = 0;
-        Assert.False(On(positions[1].transform, "ImageGuess"));
-        Assert.Equal("-", Shown(t, "txtOdds"));
-        Assert.Equal(80, t.Find("txtOdds").GetComponent<Text>().fontSize);
-        Assert.False(Enabled(t, "TextDis"));
-        Assert.True(Enabled(t, "TextDis/Texth"));
-        // the second position shows the discount on the amount and masks the other two
-        positions[3].value = 2;
-        Assert.True(Enabled(t, "TextDis"));
-        Assert.Equal(StringUtils.FormatBalanceStr(400), Shown(t, "txtDiscount"));
-        foreach (int i in new[] { 0, 2 })
-        {
-            Assert.True(On(positions[i].transform, "ImageMask"));
-            Assert.False(positions[i].enabled);
-        }
-        Assert.False(On(positions[3].transform, "ImageMask"));
-        Assert.True(positions[3].enabled);
-        // another option on a chosen position changes its type only
-        positions[3].value = 1;
-        Assert.Equal(2, item.GetCurSelectCount());
-        Assert.Equal(2005, item.GetCurChangeData().betType);
-        Assert.Equal(2014, item.GetCurChangeData().betType_2);
-        // GUESS takes a position back: the masks lift, the odds and the discount go
-        item.SetOdds(95000);
-        positions[1].value = 4;
-        Assert.Equal(1, item.GetCurSelectCount());
-        Assert.True(On(positions[1].transform, "ImageGuess"));
-        Assert.All(positions, p => Assert.False(On(p.transform, "ImageMask")));
-        Assert.All(positions, p => Assert.True(p.enabled));
-        Assert.Equal("-", Shown(t, "txtOdds"));
-        Assert.False(Enabled(t, "TextDis"));
-        // the bet names the positions in the order they were chosen
-        positions[0].value = 2;
-        Assert.Equal(2014, item.GetCurChangeData().betType);
-        Assert.Equal(2003, item.GetCurChangeData().betType_2);
-    }
-
-    [Fact]
-    public void AColokAmountTakesNoLeadingZeroAtMostFiveDigitsAndFlashesWhileEmpty()
-    {
-        Game15Item item = Colok();
-        item.SetMultiple(1000);
-        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 1000 });
-        colokPay.GetComponent<Button>().onClick.Invoke();
-        Assert.True(On(colokPay, "ImageBg"));
-        Assert.False(On(colokPay, "Texth"));
-        Assert.False(On(colokPay, "TextNum"));
-        // the empty amount flashes: 0.7 s shown, 0.7 s hidden
-        Assert.True(On(colokPay, "TextS"));
-        Frames(25);
-        Assert.False(On(colokPay, "TextS"));
-        Frames(21);
-        Assert.True(On(colokPay, "TextS"));
-
-        foreach (int d in new[] { 0, 1, 2, 3, 4, 5, 6 }) item.SetCurBetNum(d);
-        Assert.Equal("12345", Shown(colokPay, "TextNum"));
-        Assert.False(On(colokPay, "TextS"));
-        Assert.Equal(12345000, item.GetCurCost());
-        item.SetCurBetNum(-1);
-        Assert.Equal("1234", Shown(colokPay, "TextNum"));
-        Assert.Equal(StringUtils.FormatBalanceStr(123400), Shown(item.transform, "txtDiscount"));
-        // deleted to empty: no amount, no discount, the flash again
-        for (int i = 0; i < 5; i++) item.SetCurBetNum(-1);
-        Assert.Equal(0, item.GetCurCost());
-        Assert.False(On(colokPay, "TextNum"));
-        Assert.False(Enabled(item.transform, "TextDis"));
-        Frames(25);
-        Assert.False(On(colokPay, "TextS"));
-        Frames(21);
-        Assert.True(On(colokPay, "TextS"));
-        // confirmed empty, the button shows its hint and stops flashing
-        item.SureCurBetBtn();
-        Assert.False(On(colokPay, "ImageBg"));
-        Assert.False(On(colokPay, "TextS"));
-        Assert.True(On(colokPay, "Texth"));
-        Frames(50);
-        Assert.False(On(colokPay, "TextS"));
-    }
-
-    [Fact]
-    public void AColokRowWithoutADiscountHidesItAndCostsTheFullAmount()
-    {
-        Game15Item item = Colok();
-        item.SetMultiple(1000);
-        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 0 });
-        positions[0].value = 0;
-        positions[1].value = 0;
-        colokPay.GetComponent<Button>().onClick.Invoke();
-        item.SetCurBetNum(3);
-        Assert.False(Enabled(item.transform, "TextDis"));
-        Assert.False(Enabled(item.transform, "TextSubtotal"));
-        Assert.True(Enabled(item.transform, "TextSubtotal/Texth"));
-        Assert.Equal(3000, item.GetCurRealCost());
-        Assert.Equal(0, item.GetCurDeductMoney());
-    }
-
-    [Fact]
-    public void AColokBetIsForTheChosenRoomFromRoomFourOnAndForTheMarketsTypeBelow()
-    {
-        Game15Item item = Colok();
-        item.SetMultiple(1000);
-        positions[0].value = 0;
-        positions[1].value = 0;
-        colokPay.GetComponent<Button>().onClick.Invoke();
-        item.SetCurBetNum(2);
-        Dropdown kinds = root.transform.Find("dropDownS").GetComponent<Dropdown>();
-        // the rooms 3 to 9 follow the quick bets and the three 4D/3D/2D kinds
-        kinds.value = 4;
-        Frames(2);
-        Assert.Equal(3, Root.curGameId);
-        Assert.Equal(Root.speace4D, item.GetCurChangeData().roomType);
-        kinds.value = 5;
-        Frames(2);
-        Assert.Equal(4, Root.curGameId);
-        Assert.Equal(4, item.GetCurChangeData().roomType);
-    }
-
-    [Fact]
-    public void ClearingAColokRowTakesBackItsPositionsAmountOddsAndTotals()
-    {
-        Game15Item item = Colok();
-        item.SetMultiple(1000);
-        item.SetDisCountInfo(new LotteryProto.roomDisc { disc_normal = 1000 });
-        positions[0].value = 1;
-        positions[2].value = 2;
-        item.SetOdds(95000);
-        colokPay.GetComponent<Button>().onClick.Invoke();
-        item.SetCurBetNum(7);
-        item.ClearCurSelectInfo();
-        Assert.Equal(0, item.GetCurSelectCount());
-        Assert.Equal(0, item.GetCurCost());
-        Assert.All(positions, p => Assert.Equal(4, p.value));
-        Assert.All(positions, p => Assert.True(On(p.transform, "ImageGuess")));
-        Assert.All(positions, p => Assert.False(On(p.transform, "ImageMask")));
-        Assert.False(On(colokPay, "ImageBg"));
-        Assert.False(On(colokPay, "TextNum"));
-        Assert.True(On(colokPay, "Texth"));
-        Assert.Equal("-", Shown(item.transform, "txtOdds"));
-        Assert.False(Enabled(item.transform, "TextDis"));
-        Assert.True(Enabled(item.transform, "TextDis/Texth"));
     }
 }

@@ -157,7 +157,7 @@ public class Game1 : GameIDManager
         {
             if (index == curRoomList.odds[i].betType)
             {
-                objItem[ItemId].GetComponent<Game2Item>().SetOddsValue(curRoomList.odds[i].odds / 10000);
+                objItem[ItemId].GetComponent<Game2Item>().SetOddsValue(curRoomList.odds[i].odds);
                 break;
             }
         }
@@ -235,7 +235,8 @@ public class Game1 : GameIDManager
     #region 外部调用
     public override void OnClearBetNums()
     {
-        objItem[ItemId].GetComponent<Game2Item>().ResetData();
+        for (int i = 0; i < objItem.Length; i++)
+            objItem[i].GetComponent<Game2Item>().ResetData();
     }
     public override void OnStartBet(LotteryProto.oneRoom _value)
     {
@@ -346,7 +347,7 @@ public class Game1 : GameIDManager
         {
             if (index == curRoomList.odds[i].betType)
             {
-                objItem[ItemId].GetComponent<Game2Item>().SetOddsValue(curRoomList.odds[i].odds / 10000);
+                objItem[ItemId].GetComponent<Game2Item>().SetOddsValue(curRoomList.odds[i].odds);
                 break;
             }
         }

@@ -309,6 +309,13 @@ public class UIGame40Root : MonoBehaviour
     void OnClickReturnFrist()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundKey.Lottery_CLICK);
+        //已在玩法列表：确认后离开房间
+        if (smallGamePage.gameObject.activeSelf && smallGamePageS.gameObject.activeSelf)
+        {
+            UIManager.OpenPage(UIManager.S_MESSAGEBOX, false).GetComponent<UIMessageBoxPage>().Init(MessageBoxType.enMessageBoxType_OK_CACNEL,
+                LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE), OnLeaveConfirm);
+            return;
+        }
 
         allGame[currentItem].SetActive(false);
         allGame[currentItem].GetComponent<GameIDManager>().OnClearBetNums();
@@ -321,6 +328,16 @@ public class UIGame40Root : MonoBehaviour
         gamePageS.SetActive(false);
         ButtonConbet.gameObject.SetActive(false);
         ButtonConbetS.gameObject.SetActive(false);
+    }
+
+    //离开房间（cmd 32），回复 sub 12 回到大厅
+    void OnLeaveConfirm(MessageBoxResult result)
+    {
+        UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
+        if (result == MessageBoxResult.OK)
+        {
+            Network.SendDataToNetwork(JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = (int)S2C_MSG_CMD.CMD_ROOM_BACKLOBBY }), false);
+        }
     }
 
     /// <summary>
@@ -1508,6 +1525,11 @@ public class UIGame40Root : MonoBehaviour
     /// </summary>
     public void SureColBtn(int id)
     {
+        //选中金额键：开始新的金额
+        if (btnData == ButtonPosition.bet)
+        {
+            curBetKeys = string.Empty;
+        }
         if (allGame.Count > currentItem && allGame[currentItem].GetComponent<GameIDManager>() != null)
         {
             allGame[currentItem].GetComponent<GameIDManager>().OnClickCoinItem(id);
@@ -1533,6 +1555,7 @@ public class UIGame40Root : MonoBehaviour
     {
         keysObj.GetComponent<UIGame40Keys>().UpdateStartBetTip();
         keysObjS.GetComponent<UIGame40Keys>().UpdateStartBetTip();
+        CloseCoinBGs();
     }
 
     //输入金额：可以重复上次的金额
