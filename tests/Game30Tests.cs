@@ -1,27 +1,43 @@
-using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// Game 30 (Joker poker) from the lobby: deal, hold and draw, the win exchanged or put at stake, the jackpot, the big wins, leaving.
+/// Game 30 (Joker poker) from the lobby's tile: the room rows, deal, hold and draw, the win exchanged or put at stake in
+/// the gamble, the jackpot, the big wins, leaving.
 public class Game30Tests : ProgramTest
 {
     GameObject root;
 
-    // logs in, enters a Joker poker room and does the host's part of the scene: the table's root
-    void EnterTable()
+    // a click as the pointer makes it: nothing on a button that is hidden or not interactable
+    static void Click(Transform t, string path) => t.Find(path).GetComponent<Button>().OnPointerClick(new PointerEventData(EventSystem.current));
+
+    void Click(string name) => Click(root.transform, name);
+
+    string Text(string name) => root.transform.Find(name).GetComponent<Text>().text;
+
+    // logs in and opens the room page with the lobby's tile: its row of that place, once the room list came
+    Transform OpenRoomRow(int place)
     {
         StartProgram();
         LogIn();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("30", "3021", -1);
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
-        root = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game30/UIGame30Root"));
-        Frames(2);
+        OpenGameTile("30");
+        Transform rows = null;
+        Assert.True(Until(() => (rows = Object.FindObjectOfType<UIRoomFivePage>()?.transform.Find("mContent")) != null && rows.childCount > place, 10f));
+        Frames(1);
+        return rows.GetChild(place);
     }
 
-    void Click(string name) => root.transform.Find(name).GetComponent<Button>().onClick.Invoke();
-
-    string Text(string name) => root.transform.Find(name).GetComponent<Text>().text;
+    // enters the room of that row; the host places the table's root when the scene loads
+    void EnterTable(int place = 0)
+    {
+        Transform row = OpenRoomRow(place);
+        SceneHolds("30", "Prefabs/Game30/UIGame30Root");
+        Click(row, "mJoinButton");
+        Assert.True(Until(() => Object.FindObjectOfType<UIGame30Root>() != null, 10f));
+        root = Object.FindObjectOfType<UIGame30Root>().gameObject;
+        Frames(2);
+    }
 
     // deals, holds the first card and draws; true when the hand won
     bool PlayHand()
@@ -36,11 +52,41 @@ public class Game30Tests : ProgramTest
         return root.transform.Find("gambleBtn").gameObject.activeSelf;
     }
 
+    void WinAHand()
+    {
+        bool won = false;
+        for (int i = 0; i < 40 && !won; i++) won = PlayHand();
+        Assert.True(won);
+        Wait(1.5f); // the win counts up
+    }
+
+    long Balance => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+
+    [Fact]
+    public void TheRoomPageShowsARowPerRoomWithItsBetAndItsRoomIsEntered()
+    {
+        Transform row = OpenRoomRow(3);
+        Assert.Equal("3031", row.Find("mNoText").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.FormatBalanceStr(100), row.Find("mMoneyText").GetComponent<Text>().text);
+        Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_PLAY), row.Find("mJoinButton").GetComponent<Text>().text);
+        Assert.Equal(" / ", row.Find("mHistory/mHistoryText").GetComponent<Text>().text);
+
+        // the room's bets start at its own
+        SceneHolds("30", "Prefabs/Game30/UIGame30Root");
+        Click(row, "mJoinButton");
+        Assert.True(Until(() => (root = Object.FindObjectOfType<UIGame30Root>()?.gameObject) != null, 10f));
+        Frames(2);
+        Assert.Equal("100", Text("TextNum"));
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        Click("dealOrDrw");
+        Assert.True(Until(() => Text("textMoney") == StringUtils.FormatBalanceStr(before - 100), 10f));
+    }
+
     [Fact]
     public void DealHoldAndDrawPaysTheBetAndEndsTheRound()
     {
         EnterTable();
-        long before = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
         Click("dealOrDrw");
         Assert.True(Until(() => Text("textMoney") == StringUtils.FormatBalanceStr(before - 10), 10f));
         Assert.True(Until(() => !root.transform.Find("animMask").gameObject.activeSelf, 5f));
@@ -51,39 +97,83 @@ public class Game30Tests : ProgramTest
     }
 
     [Fact]
-    public void AWinIsExchangedIntoTheBalanceOrPutAtStake()
+    public void AWinWaitsForTheExchangeBeforeTheNextDealWhichShowsNoWin()
     {
         EnterTable();
-        bool won = false;
-        for (int i = 0; i < 30 && !won; i++) won = PlayHand();
-        Assert.True(won);
-        Click("gambleBtn");
-        Assert.True(Until(() => TopPageIs(UIManager.S_FIVE_JOKER_GAMBLE_PAGE_VERTICAL), 10f));
+        WinAHand();
+        // no deal while the win is pending
+        int deals = Logged("发送游戏开始");
+        Click("dealOrDrw");
+        Assert.Equal(deals, Logged("发送游戏开始"));
 
-        UIManager.RemovePageByName(UIManager.S_FIVE_JOKER_GAMBLE_PAGE_VERTICAL);
-        string shown = Text("textMoney");
+        // the exchange puts the win into the balance and ends the round
+        long before = Balance;
         Click("exchangeBtn");
-        Assert.True(Until(() => Text("textMoney") != shown && !TopPageIs(UIManager.S_FIVE_JOKER_EXCHANGE_PAGE_VERTICAL), 10f));
-        Assert.True(Until(() => !root.transform.Find("exchangeBtn").gameObject.activeSelf, 5f));
+        Assert.True(Until(() => Balance > before && !root.transform.Find("exchangeBtn").gameObject.activeSelf, 10f));
+        Assert.True(Until(() => root.transform.Find("dealOrDrw").GetComponent<Button>().interactable, 5f));
+        int drawn = Logged("接收第二次卡牌");
+        Click("dealOrDrw");
+        Assert.Equal(deals + 1, Logged("发送游戏开始"));
+        Assert.True(Until(() => !root.transform.Find("animMask").gameObject.activeSelf, 10f));
+        Assert.Equal(StringUtils.FormatBalanceStr(0), Text("textWinS"));
+        Click("dealOrDrw");
+        Assert.True(Until(() => Logged("接收第二次卡牌") > drawn, 10f));
     }
 
     [Fact]
-    public void TheJackpotIsAskedEveryTenSecondsAndTheBigWinsListed()
+    public void TheGamblePutsTheWinAtStakeAgainstTheDealersCardUntilItIsLostOrCollected()
+    {
+        EnterTable();
+        WinAHand();
+        string win = Text("textWin");
+        Click("gambleBtn");
+        Assert.True(Until(() => TopPageIs(UIManager.S_FIVE_JOKER_GAMBLE_PAGE_VERTICAL), 10f));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Assert.Equal(win, page.Find("stakeText").GetComponent<Text>().text);
+
+        Click(page, "gambleBtn");
+        Assert.True(Until(() => page == null || page.Find("playerCard").gameObject.activeSelf, 10f));
+        long before = Balance;
+        if (page == null)
+        {
+            // lost: the round ends with nothing won
+            Assert.Equal(StringUtils.FormatBalanceStr(0), Text("textWin"));
+        }
+        else
+        {
+            // won (doubled) or even: collected, the stake is the win to exchange
+            string stake = page.Find("stakeText").GetComponent<Text>().text;
+            Click(page, "collectBtn");
+            Assert.True(Until(() => !TopPageIs(UIManager.S_FIVE_JOKER_GAMBLE_PAGE_VERTICAL) && root.transform.Find("exchangeBtn").gameObject.activeSelf, 10f));
+            Assert.Equal(stake, Text("textWin"));
+            Click("exchangeBtn");
+            Assert.True(Until(() => Balance > before, 10f));
+        }
+        // either way the next hand is dealt
+        Assert.True(Until(() => root.transform.Find("dealOrDrw").GetComponent<Button>().interactable, 5f));
+        int dealt = Logged("接收第二次卡牌");
+        PlayHand();
+        Assert.True(Logged("接收第二次卡牌") > dealt);
+    }
+
+    [Fact]
+    public void TheJackpotIsAskedEveryTenSeconds()
     {
         EnterTable();
         Text jackpot = root.transform.Find("JokerpotBoun/onlineText").GetComponent<Text>();
         string shown = jackpot.text;
+        int drawn = Logged("接收第二次卡牌");
         Click("dealOrDrw");
         Assert.True(Until(() => jackpot.text != shown, 15f));
-        Assert.True(Until(() => !root.transform.Find("animMask").gameObject.activeSelf, 10f));
         Click("dealOrDrw");
-        Assert.True(Until(() => Logged("接收第二次卡牌") > 0, 10f));
+        Assert.True(Until(() => Logged("接收第二次卡牌") > drawn, 10f));
+    }
 
-        // the room row's history button: the room's big wins (cmd 302, sub 15)
-        var row = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game30/RoomItem")).AddComponent<UIRoomFivePageItem>();
-        row.SetSingleRoomData(30, new UIRoomFivePage.SingleRoomData { roomId = 3021, ownerName = "", victoryHis = new UIRoomFivePage.VictoryHis[0] });
-        Frames(1);
-        row.transform.Find("mHistoryText").parent.GetComponent<Button>().onClick.Invoke();
+    [Fact]
+    public void ARoomRowsHistoryButtonListsTheRoomsBigWins()
+    {
+        Transform row = OpenRoomRow(0);
+        Click(row, "mHistory");
         Text title = Object.FindObjectOfType<UIGame30HistoryPage>().transform.Find("mHistoryIdText").GetComponent<Text>();
         Assert.True(Until(() => title.text == "Room3021 History", 10f));
     }

@@ -350,6 +350,9 @@ public partial class UIGame30Root
 		ResetHoldCardsS();
 		winCardType.SetActive(false);
 		winCardTypeS.SetActive(false);
+		myWinCoin = 0L;
+		textWin.text = StringUtils.FormatBalanceStr(0);
+		textWinS.text = textWin.text;
 		changeTitle.SetActive(true);
 		changeTitleS.SetActive(true);
 		SetOddsButtons(false);
@@ -382,7 +385,7 @@ public partial class UIGame30Root
 		mGameState = GameState.Gamble;
 		myPlayer.gambleAmount = data.gambleAmount;
 		SetGambleButtons(false);
-		UIManager.OpenPage(UIManager.S_FIVE_JOKER_GAMBLE_PAGE_VERTICAL, false);
+		UIManager.OpenPage(UIManager.S_FIVE_JOKER_GAMBLE_PAGE_VERTICAL, false).GetComponent<UIGame30GamblePage>().SetDealerCard(data.dealerCard, data.gambleAmount);
 	}
 
 	// sub 13: the gamble's card: a win doubles the stake, a loss ends the round
@@ -444,7 +447,7 @@ public partial class UIGame30Root
 		}
 	}
 
-	private Sprite GetCardSprite(int card)
+	internal Sprite GetCardSprite(int card)
 	{
 		int index = card == 0x42 ? 52 : card / 16 * 13 + card % 16 - 1;
 		return index >= 0 && index < pokerSprite.Length ? pokerSprite[index] : pokerBack;
@@ -496,9 +499,11 @@ public partial class UIGame30Root
 		return TurnCardsOn(fiveHoldS, seconds, cardList);
 	}
 
-	// the win: the cards of the hand stand out, the hand's name shows and the win counts up
+	// the win: the cards of the hand stand out, the hand's name shows and the win counts up; no deal until it is
+	// exchanged or lost in the gamble (the round finishes)
 	private IEnumerator ShowWin(JokerPokerProto.SC_SUBS_HOLD_CARD data)
 	{
+		dealOrDrw.interactable = false;
 		yield return new WaitForSeconds(cardRot * 5f);
 		ShowHoldCards(data.cardList, data.clientHoldSeq);
 		winCardType.SetActive(true);
@@ -510,6 +515,7 @@ public partial class UIGame30Root
 
 	private IEnumerator ShowWinS(JokerPokerProto.SC_SUBS_HOLD_CARD data)
 	{
+		SetDealEnabledS(false);
 		yield return new WaitForSeconds(cardRot * 5f);
 		winCardTypeS.SetActive(true);
 		if (cardWinType > 0 && cardWinType < txtType.Length)
@@ -531,6 +537,7 @@ public partial class UIGame30Root
 		SetHoldButtons(false);
 		SetHoldCardClick(false);
 		SetOddsButtons(true);
+		dealOrDrw.interactable = true;
 		dealOrDrw.transform.Find("Image").GetComponent<Image>().sprite = dealOrDraw[0];
 		animMask.SetActive(false);
 		CancelInvoke("SendJokerpotScore");

@@ -1,6 +1,8 @@
 // Stands in for game 30 (Joker poker, issue 13): one hand per player. Five cards are dealt at random from 52 and a joker
 // (card = suit * 16 + rank 1-13, the joker 0x42); the cards not held are drawn again; the hand's win is its type's odds
-// times the bet and stays pending until it is exchanged into the coins (18) or put at stake in the gamble (12).
+// times the bet and stays pending until it is exchanged into the coins (18) or put at stake in the gamble (12): the
+// player's card against the dealer's (13), higher doubles the stake, lower loses it, until the player collects (14).
+// The bets are the room's (its stake / 100 times 10 to 500); each room keeps its big wins for its row and its history.
 // Every answer is a game message whose subcmd is the request's and whose privatedata is that sub's JSON.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
@@ -18,17 +20,30 @@ public static class Game30Area
 
     class Hand
     {
-        public int Seq, Status /* TableGameStatus: 0 free, 1 wait hold, 2 gamble */, Bet = 10, Periode;
+        public int Seq, Status /* TableGameStatus: 0 free, 1 wait hold, 2 gamble */, Bet = 10, Periode, DealerCard;
         public int[] Cards;
         public long Win;
     }
 
-    static readonly Dictionary<Player, Hand> hands = new Dictionary<Player, Hand>();
-    static readonly List<object> bigWins = new List<object>();
+    // (player, room id) -> the hand at that machine
+    static readonly Dictionary<(Player, string), Hand> hands = new Dictionary<(Player, string), Hand>();
+    // room id -> its big wins (full house and up), the latest first
+    static readonly Dictionary<string, List<(int type, object win)>> bigWins = new Dictionary<string, List<(int, object)>>();
 
-    static Hand Get(Player p)
+    static List<(int type, object win)> BigWins(string roomId)
     {
-        if (!hands.TryGetValue(p, out Hand h)) hands[p] = h = new Hand();
+        if (!bigWins.TryGetValue(roomId ?? "", out var l)) bigWins[roomId ?? ""] = l = new List<(int, object)>();
+        return l;
+    }
+
+    static int[] Bets(string roomId) => betList.Select(b => b * (int)(LobbyArea.Rooms.FirstOrDefault(r => r.GameId == Id && r.RoomId == roomId)?.Stake ?? 100) / 100).ToArray();
+
+    // the card's rank for the gamble: the ace over the king, the joker over all
+    static int Rank(int card) => card == Joker ? 15 : card % 16 == 1 ? 14 : card % 16;
+
+    static Hand Get(Player p, string roomId = null)
+    {
+        if (!hands.TryGetValue((p, roomId ?? p.RoomId), out Hand h)) hands[(p, roomId ?? p.RoomId)] = h = new Hand();
         return h;
     }
 
@@ -37,12 +52,12 @@ public static class Game30Area
         // Room enter: TableInfo {gameStatus, sceneInfo (the gamble's stake), gameUniqueId, betList, oddsList, iBet, cardList, commonJp, commonOnlineJp}.
         RoomPrivates[Id] = (s, room) =>
         {
-            Hand h = Get(s.Player);
+            Hand h = Get(s.Player, room);
             h.Seq = 0; // the client counts its sequence from the room enter
             return Json(new
             {
                 gameStatus = h.Status, sceneInfo = h.Status == 2 ? Json(new { GambleAmount = h.Win }) : "", gameUniqueId = h.Periode,
-                betList, oddsList = odds.Select(o => new { odds = o }).ToArray(), iBet = h.Bet, cardList = h.Cards ?? new int[0], commonJp, commonOnlineJp,
+                betList = Bets(room), oddsList = odds.Select(o => new { odds = o }).ToArray(), iBet = Bets(room).Contains(h.Bet) ? h.Bet : Bets(room)[0], cardList = h.Cards ?? new int[0], commonJp, commonOnlineJp,
             });
         };
         // 1 deal {iBet}: the bet is paid, five cards -> {logicSeq, iBet, allPacketJetton, cardList}.
@@ -50,7 +65,7 @@ public static class Game30Area
         {
             Hand h = Get(s.Player);
             int bet = Int(PrivateData(req)["iBet"]);
-            if (h.Status != 0 || !betList.Contains(bet) || bet > s.Player.Coin) return;
+            if (h.Status != 0 || !Bets(s.Player.RoomId).Contains(bet) || bet > s.Player.Coin) return;
             s.Player.Coin -= bet;
             commonJp += bet / 10; commonOnlineJp += bet / 5;
             h.Bet = bet;
@@ -72,7 +87,8 @@ public static class Game30Area
             int type = Type(h.Cards);
             h.Win = type == 0 ? 0 : (long)odds[type - 1] * h.Bet;
             h.Status = 0;
-            if (type >= 8) { bigWins.Insert(0, new { cardType = type, nickName = s.Player.Name, Bet = (long)h.Bet, score = h.Win, cardList = h.Cards, WinCardList = h.Cards, periode = h.Periode, timeStamp = (int)DateTimeOffset.Now.ToUnixTimeSeconds() }); if (bigWins.Count > 20) bigWins.RemoveAt(20); }
+            var wins = BigWins(s.Player.RoomId);
+            if (type >= 6) { wins.Insert(0, (type, new { cardType = type, nickName = s.Player.Name, Bet = (long)h.Bet, score = h.Win, cardList = h.Cards, WinCardList = h.Cards, periode = h.Periode, timeStamp = (int)DateTimeOffset.Now.ToUnixTimeSeconds() })); if (wins.Count > 20) wins.RemoveAt(20); }
             s.Send(GameData(Id, 2, new { logicSeq = ++h.Seq, allPacketJetton = s.Player.Coin, clientHoldSeq = hold, iBet = h.Bet, gambleButton = new int[0], cardList = h.Cards, iWinScore = h.Win, winCardType = type }));
         });
         // 8 the jackpot values, asked every 10 s -> {commonJp, commonOnlineJp, jpType 0}.
@@ -83,7 +99,29 @@ public static class Game30Area
             Hand h = Get(s.Player);
             if (h.Win <= 0) return;
             h.Status = 2;
-            s.Send(GameData(Id, 12, new { logicSeq = ++h.Seq, dealerCard = Deal(1, new int[0])[0], gambleAmount = h.Win }));
+            h.DealerCard = Deal(1, new int[0])[0];
+            s.Send(GameData(Id, 12, new { logicSeq = ++h.Seq, dealerCard = h.DealerCard, gambleAmount = h.Win }));
+        });
+        // 13 the gamble's card against the dealer's -> {logicSeq, playerCard, isWin, gambleAmount, allPacketJetton}: higher doubles
+        //   the stake and is the next round's dealer card, the same keeps it, lower loses it and ends the round.
+        OnGame(Id, 13, (s, req) =>
+        {
+            Hand h = Get(s.Player);
+            if (h.Status != 2) return;
+            int card = Deal(1, new[] { h.DealerCard })[0];
+            int order = Rank(card).CompareTo(Rank(h.DealerCard));
+            h.Win = order > 0 ? h.Win * 2 : order == 0 ? h.Win : 0;
+            if (h.Win == 0) h.Status = 0;
+            else h.DealerCard = card;
+            s.Send(GameData(Id, 13, new { logicSeq = ++h.Seq, playerCard = card, isWin = h.Win > 0, gambleAmount = h.Win, allPacketJetton = s.Player.Coin }));
+        });
+        // 14 the player leaves the gamble with the stake, pending as the hand's win -> {}.
+        OnGame(Id, 14, (s, req) =>
+        {
+            Hand h = Get(s.Player);
+            if (h.Status != 2) return;
+            h.Status = 0;
+            s.Send(GameData(Id, 14, new { }));
         });
         // 18 exchange: the pending win goes into the coins -> {logicSeq, exchangeJetton, allPacketJetton}; refused (19) when there is none.
         OnGame(Id, 18, (s, req) =>
@@ -97,12 +135,27 @@ public static class Game30Area
             s.Send(GameData(Id, 18, new { logicSeq = ++h.Seq, exchangeJetton = win, allPacketJetton = s.Player.Coin }));
             SendCoin(s.Player);
         });
-        // 302 {gameId:"30", subMsgId:15, subMsg:{roomId}}: the big wins -> the same shape, subMsg {roomId, histroyList}.
+        // 211 {gameid 30}: a row per room -> {cmd, body {gameid, roomList [{roomId, ownerName, bet, victoryHis [{t 1 today, c card type}]}]}}.
+        Handlers.TryGetValue(Cmd.CMD_QUERY_ROOMLIST, out Handler roomList);
+        On(Cmd.CMD_QUERY_ROOMLIST, (s, req) =>
+        {
+            if (Str(req["body"]?["gameid"]) != Id) { roomList(s, req); return; }
+            s.Send(Msg(Cmd.CMD_QUERY_ROOMLIST, new
+            {
+                gameid = Id,
+                roomList = LobbyArea.Rooms.Where(r => r.GameId == Id).Select(r => new
+                {
+                    roomId = int.Parse(r.RoomId), ownerName = LobbyArea.Members(r).FirstOrDefault()?.Name ?? "", bet = Bets(r.RoomId)[0],
+                    victoryHis = BigWins(r.RoomId).Select(w => new { t = 1, c = w.type }).ToArray(),
+                }).ToArray(),
+            }));
+        });
+        // 302 {gameId:"30", subMsgId:15, subMsg:{roomId}}: the room's big wins -> the same shape, subMsg {roomId, histroyList}.
         GlobalMsgs[Id] = (s, body) =>
         {
             if (Int(body?["subMsgId"]) != 15) return;
             int roomId = Int(JsonNode.Parse(Str(body["subMsg"]) ?? "{}")?["roomId"]);
-            s.Send(Msg(Cmd.CMD_SINGLG_GAME_GLOBAL_MSG, new { gameId = Id, subMsgId = 15, subMsg = Json(new { roomId, histroyList = bigWins.ToArray() }) }));
+            s.Send(Msg(Cmd.CMD_SINGLG_GAME_GLOBAL_MSG, new { gameId = Id, subMsgId = 15, subMsg = Json(new { roomId, histroyList = BigWins(roomId.ToString()).Select(w => w.win).ToArray() }) }));
         };
     }
 
