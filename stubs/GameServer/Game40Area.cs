@@ -1,6 +1,8 @@
 // Stands in for game 40 (4D lottery, issue 13): the markets (countries) with their draws, one room per country (room id =
 // countryType) entered in play mode A (roomType 0: 4D/3D/2D) or B (1: 4D/3D/2D special); each bet list is paid from the
-// coins and kept for the history; the winning numbers are drawn at random (four digits, three prizes a draw).
+// coins and kept for the history; the winning numbers are drawn at random (four digits, three prizes a draw), the open
+// markets' at their close (18:00, the countdown's end), which settles their waiting number bets (4D/3D/2D: the first
+// prize's four digits, the last three, the first, middle or last two) at the room's odds; the other kinds stay waiting.
 // Game messages: subcmd 1 bet, 11 the market list (the answer to the room list, cmd 211, of game 40), 12 back to the lobby
 // (the answer to cmd 32), 14 the balance; the lobby's cmd 107 (winning numbers) and 108 (the player's bets).
 using System.Text.Json.Nodes;
@@ -24,7 +26,15 @@ public static class Game40Area
     class Table
     {
         public int Seq, Mode;
-        public List<(int country, object item)> Bets = new List<(int, object)>();
+        public List<(int country, Bet item)> Bets = new List<(int, Bet)>();
+    }
+
+    // lotteryHistoryItem
+    class Bet
+    {
+        public string dateStr, countryName, betNumber, status = "Waiting";
+        public int betType;
+        public long betJetton, winJetton;
     }
 
     static readonly Dictionary<Player, Table> tables = new Dictionary<Player, Table>();
@@ -37,18 +47,49 @@ public static class Game40Area
 
     static string Number() => Rng.Next(10000).ToString("D4");
 
+    static object Draw(int country, DateTime day) => new
+    {
+        countryType = country, dateStr = day.ToString("yyyy-MM-dd"), number1st = Number(), number2st = Number(), number3st = Number(),
+        d4d3d2 = true, d3d3d2Specail = true, jitu = true, bebas = true, bebas2d = true, naga = true, shio = true, tepi = true, dasar = true,
+        s5050 = true, silangHomo = true, kembangKempis = true, kombinasi = true, shioWinBetType = Rng.Next(1, 13),
+    };
+
+    // the next close at 18:00: the open markets draw, their waiting number bets are settled
+    static void DrawAtClose()
+    {
+        DateTime close = DateTime.Today.AddHours(18);
+        if (close <= DateTime.Now) close = close.AddDays(1);
+        After((int)(close - DateTime.Now).TotalMilliseconds + 1, () =>
+        {
+            foreach (var c in countries.Where(c => c.open))
+            {
+                object draw = Draw(c.type, DateTime.Today);
+                draws[c.type].Add(draw);
+                string first = (string)draw.GetType().GetProperty("number1st").GetValue(draw);
+                foreach (var (p, t) in tables)
+                    foreach (var (country, bet) in t.Bets.Where(b => b.country == c.type && b.item.status == "Waiting"))
+                    {
+                        int kind = bet.betType % 20;
+                        if (bet.betType > 25 || kind < 1) continue;
+                        string won = kind == 1 ? first : kind == 2 ? first.Substring(1) : first.Substring(new[] { 0, 1, 2 }[kind - 3], 2);
+                        int odds = kind == 1 ? 30000000 : kind == 2 ? 4000000 : 700000;
+                        bet.winJetton = bet.betNumber == won ? bet.betJetton * odds / 10000 : 0;
+                        bet.status = bet.winJetton > 0 ? "Win" : "Lose";
+                        p.Coin += bet.winJetton;
+                    }
+            }
+            DrawAtClose();
+        });
+    }
+
     public static void Register()
     {
         foreach (var c in countries)
         {
             LobbyArea.Rooms.Add(new Room { GameId = Id, RoomId = c.type.ToString(), Type = 0, MaxMember = 1000, Stake = 0 });
-            draws[c.type] = Enumerable.Range(0, 7).Select(d => (object)new
-            {
-                countryType = c.type, dateStr = DateTime.Today.AddDays(d - 7).ToString("yyyy-MM-dd"), number1st = Number(), number2st = Number(), number3st = Number(),
-                d4d3d2 = true, d3d3d2Specail = true, jitu = true, bebas = true, bebas2d = true, naga = true, shio = true, tepi = true, dasar = true,
-                s5050 = true, silangHomo = true, kembangKempis = true, kombinasi = true, shioWinBetType = Rng.Next(1, 13),
-            }).ToList();
+            draws[c.type] = Enumerable.Range(0, 7).Select(d => Draw(c.type, DateTime.Today.AddDays(d - 7))).ToList();
         }
+        DrawAtClose();
         // Room enter {gameid 40, roomid countryType, roomType 0|1}: the mode is kept for the room's status.
         Handlers.TryGetValue(Cmd.CMD_ROOM_ENTER, out Handler enter);
         On(Cmd.CMD_ROOM_ENTER, (s, req) =>
@@ -103,10 +144,10 @@ public static class Game40Area
             {
                 s.Player.Coin -= pay;
                 foreach (var b in bets)
-                    t.Bets.Insert(0, (Int(b?["countryType"]), new
+                    t.Bets.Insert(0, (Int(b?["countryType"]), new Bet
                     {
                         dateStr = DateTime.Now.ToString("yyyy-MM-dd HH:mm"), countryName = countries.FirstOrDefault(c => c.type == Int(b?["countryType"])).name ?? "",
-                        betNumber = Str(b?["betNumber"]) ?? "", betType = Int(b?["betType"]), betJetton = Long(b?["betJetton"]), winJetton = 0L, status = "Waiting",
+                        betNumber = Str(b?["betNumber"]) ?? "", betType = Int(b?["betType"]), betJetton = Long(b?["betJetton"]),
                     }));
             }
             s.Send(GameData(Id, 1, new { logicSeq = ++t.Seq, playerid = s.Player.Id, isOk = error == "", error, totalJetton = s.Player.Coin }));
@@ -122,7 +163,7 @@ public static class Game40Area
             int country = Int(req["countryType"]);
             s.Send(new { cmd = Cmd.CMD_WIN_NUMBER_LOTTERY, countryType = country, lists = draws.TryGetValue(country, out var l) ? l.ToArray() : new object[0] });
         });
-        // 108 {countryType (0: all), isBetList} -> {cmd, countryType, isBetList, lotteryHistoryItems[]}: the player's bets, all waiting for their draw.
+        // 108 {countryType (0: all), isBetList} -> {cmd, countryType, isBetList, lotteryHistoryItems[]}: the player's bets, waiting or settled.
         On(Cmd.CS_SUBS_QUERY_LOTTERY_HISTORY, (s, req) =>
         {
             if (s.Player == null) return;
