@@ -413,8 +413,12 @@ public class Game40Tests : ProgramTest
     public void TheLiveDrawsOpenOnTheMarketsAndInTheRoom()
     {
         OpenMarkets();
+        // the market list's video page opens on the first live draw
         Click(market.transform, "openVideoS");
         Assert.True(market.transform.Find("videoObjS").gameObject.activeSelf);
+        UILotteryLiveStream live = market.transform.Find("m_LiveStreamS").GetComponent<UILotteryLiveStream>();
+        Assert.True(live.IsPlaying());
+        Assert.Equal("rtmp://127.0.0.1/live/1", live.GetLiveUrl());
 
         Enter("countryBtnS2");
         Click(root.transform, "openVideoS");

@@ -495,6 +495,7 @@ public class UILotteryPage : MonoBehaviour
         {
             videoObjS.SetActive(true);
         }
+        StartVidio(0);
     }
     void Start()
     {
