@@ -372,9 +372,10 @@ public class Game40Tests : ProgramTest
         Game1 panel = EnterTable();
         KeyRow(panel, 0, "9876", "3");
         Confirm();
-        root.transform.Find("myCoinS").GetComponent<Text>().text = "";
+        // the refresh waits for the balance (sub 14)
         Click(root.transform, "refershCoinS");
-        Assert.True(Until(() => Coin != "", 10f));
+        Assert.True(TopPageIs(UIManager.S_NETTIPSPAGE_DUOMINO));
+        Assert.True(Until(() => !TopPageIs(UIManager.S_NETTIPSPAGE_DUOMINO), 10f));
         Assert.Equal(StringUtils.FormatBalanceStr(LoginManager.GetInstance().GetAccountBaseInfo().coin), Coin);
 
         Leave();
