@@ -96,6 +96,38 @@ public class StartTests : ProgramTest
         }
     }
 
+    /// The account bets in game 40 on another device meanwhile: the balance's answer is ahead of the room's logic sequence, so
+    /// the room asks for a revert (cmd 51), gets its data back (event 6) and goes on.
+    [Fact]
+    public void AGameWhoseLogicSequenceGoesOffGetsItsRoomDataBackAndGoesOn()
+    {
+        SceneHolds("40", "Prefabs/Game40/UIGame40Root");
+        StartProgram();
+        LogIn();
+        OpenGameTile("40");
+        Transform market = Object.FindObjectOfType<UILotteryPage>().transform;
+        Assert.True(Until(() => market.Find("countryBtn2").gameObject.activeSelf, 10f));
+        market.Find("countryBtn2").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame40Root.GetInstance() != null, 10f));
+        using (var device = new System.Net.WebSockets.ClientWebSocket())
+        {
+            device.ConnectAsync(new System.Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+            string bet = """{"cmd":31,"gameid":"40","subcmd":1,"body":{"privatedata":"{\"betLists\":[{\"countryType\":2,\"betNumber\":\"1234\",\"betType\":1,\"betJetton\":2000}]}"}}""";
+            foreach (string json in new[] { """{"cmd":1,"body":{"account":"test01","password":"123456","version":218}}""", bet, bet, bet })
+                device.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+            System.Threading.Thread.Sleep(500);
+        }
+        Transform root = UIGame40Root.GetInstance().transform;
+        root.Find("refershCoinS").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame40Root.GetInstance().GetLogicSeq() == 3, 10f));
+        Assert.Equal(1, Logged("\"cmd\":51"));
+        Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER)));
+        root.Find("refershCoinS").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => Logged("ISEQ:3:3") == 1, 10f));
+        Assert.Equal(StringUtils.FormatBalanceStr(LoginManager.GetInstance().GetAccountBaseInfo().coin), root.Find("myCoinS").GetComponent<Text>().text);
+        Assert.Equal(1, Logged("\"cmd\":51"));
+    }
+
     [Fact]
     public void APushMessageOpensTheNotificationPage()
     {

@@ -252,18 +252,19 @@ public static class LobbyArea
             handCards = new int[0], betState = 0, iChairId = p.Seat, bIsSet = true,
         }).ToArray();
 
-    static void Enter(Session s, Room room, string gameid, long takeCoin)
+    // cmd: the room enter's (210), or the revert's (51), which answers with the data of the room the player is in
+    public static void Enter(Session s, Room room, string gameid, long takeCoin, int cmd = Cmd.CMD_ROOM_ENTER)
     {
         Player p = s.Player;
         string reason = p == null ? "Not logged in"
             : p.RoomId != null && p.RoomGameId != gameid ? "You are still in another game"
             : room == null ? "The room does not exist"
-            : p.Coin < room.MinCoin ? "Not enough coins for this room" : null;
+            : p.Coin < room.MinCoin && p.RoomId != room.RoomId ? "Not enough coins for this room" : null;
         bool isReconnect = reason == null && p.RoomId == room.RoomId;
         if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && !new[] { "6", "18", "19", "20", "21" }.Contains(room.GameId)) reason = "The room is full"; // the seven-poker and slot machines take watchers
         if (reason != null)
         {
-            s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason, body = new { gameid = p?.RoomId != null ? p.RoomGameId : gameid } });
+            s.Send(new { cmd, reason, body = new { gameid = p?.RoomId != null ? p.RoomGameId : gameid } });
             return;
         }
         if (!isReconnect)
@@ -278,7 +279,7 @@ public static class LobbyArea
         }
         s.Send(new
         {
-            cmd = Cmd.CMD_ROOM_ENTER,
+            cmd,
             reason = "",
             body = new
             {

@@ -13,20 +13,8 @@ public static class StartArea
         On(Cmd.CMD_HEARTBEAT, (s, req) =>
             s.Send(Msg(Cmd.CMD_HEARTBEAT, new { logicSeq = Int(req["logicSeq"]), time = DateTimeOffset.Now.ToUnixTimeMilliseconds() })));
 
-        // {"cmd":51} -> {"cmd":51,"body":{"result","isInRoom","gameid","roomid","seat","coin"}}: where the player stands.
-        On(Cmd.CMD_REVERT_GAME, (s, req) =>
-        {
-            Player p = s.Player;
-            s.Send(Msg(Cmd.CMD_REVERT_GAME, new
-            {
-                result = p != null,
-                isInRoom = p?.RoomId != null,
-                gameid = p?.RoomGameId ?? "",
-                roomid = p?.RoomId ?? "",
-                seat = p?.Seat ?? -1,
-                coin = p?.Coin ?? 0,
-            }));
-        });
+        // {"cmd":51} -> {"cmd":51,"reason","body"}: the room enter's answer (210) for the room the player is in, as a rejoin gives it.
+        On(Cmd.CMD_REVERT_GAME, (s, req) => LobbyArea.Enter(s, LobbyArea.RoomOf(s.Player), s.Player?.RoomGameId, 0, Cmd.CMD_REVERT_GAME));
 
         // {"cmd":52,"body":{"gameid","playerId","token"}} -> {"cmd":52,"body":{"result","errmsg","gameid","isInRoom","coin"}}.
         On(Cmd.CMD_RECONNECT_LOGIN, (s, req) =>

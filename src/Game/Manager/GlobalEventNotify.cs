@@ -12,6 +12,7 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 {
     public enum enNotify
     {
+        enGameNotify_UpdateRoomData = 6,
         enGameNotify_GameMsg = 9,
         enLobbyNotify_GameHistory = 11,
         enGameNotify_ReConnect = 14,

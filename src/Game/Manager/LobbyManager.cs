@@ -32,6 +32,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     public void Init()
     {
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_ENTER, new Network.ProcessMsgHandle(OnMsgRoomEnter));
+        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_REVERT_GAME, new Network.ProcessMsgHandle(OnMsgRevertGame));
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_QUERY_ROOMLIST, new Network.ProcessMsgHandle(OnMsgQueryRoomList));
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_QUICKSEAT_INFO, new Network.ProcessMsgHandle(OnMsgQuickSeatInfo));
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_QUERY_JACKPOT_WINLIST, new Network.ProcessMsgHandle(OnMsgJackpotWinList));
@@ -107,6 +108,17 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         if (CoreEntry.GetCurStateName() == "CStateHome")
         {
             CoreEntry.ChangeState("CStateGame", false);
+        }
+    }
+
+    // the answer to a revert (a game's logic sequence went off): the room's data again, as the room enter gives it; the game reloads it
+    private void OnMsgRevertGame(SocketPackage socketPackage)
+    {
+        SC_CMD_ROOM_ENTER msg = socketPackage.Parse<SC_CMD_ROOM_ENTER>();
+        if (msg != null && msg.body != null && string.IsNullOrEmpty(msg.reason))
+        {
+            mRoomEnterBody = msg.body;
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.enGameNotify_UpdateRoomData, msg.body);
         }
     }
 
