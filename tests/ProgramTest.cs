@@ -24,6 +24,7 @@ public abstract class ProgramTest : SceneTest
         Network.byn();
         Network.bfo = false;
         Network.byq();
+        LoginManager.isGetAdUrl = true;   // the URL ad, asked once a run, taken as shown (a test of it sets this back)
         Application.logMessageReceived += OnLog;
     }
 

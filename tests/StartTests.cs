@@ -13,16 +13,18 @@ public class StartTests : ProgramTest
     static Text Child(GameObject page, string name) => page.transform.Find(name).GetComponent<Text>();
 
     [Fact]
-    public void StartGoesThroughItsStatesToTheLoginPageAndKeepsTheHeartbeat()
+    public void StartGoesThroughItsStatesToTheLoginPageWithTheUrlAdAndKeepsTheHeartbeat()
     {
+        LoginManager.isGetAdUrl = false;
         StartProgram();
-        Assert.True(Until(() => TopPageIs(UIManager.S_LOGINPAGE), 30f));
+        Assert.True(Until(() => TopPageIs(UIManager.S_ADSPAGE_GARTARO), 30f));
         Assert.True(LogIndex("Enter state CStateLogo") < LogIndex("Enter state CStateDownload"));
         Assert.True(LogIndex("Enter state CStateDownload") < LogIndex("Enter state CStateLogin"));
-        Assert.Equal("1.0.218p", Child(UIManager.GetCurTopPage(), "mVersionText").text);
+        Assert.Equal("1.0.218p", Child(UILoginPage.GetInstance().gameObject, "mVersionText").text);
         int heartbeats = Logged("\"cmd\":50");
         Wait(10f);
         Assert.InRange(Logged("\"cmd\":50") - heartbeats, 3, 5);
+        Assert.Equal(1, Logged("\"cmd\":83"));
         Assert.Empty(EngineLoop.Errors);
     }
 

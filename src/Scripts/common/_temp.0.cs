@@ -285,7 +285,7 @@ public class CStateDownload : ml
     }
 }
 
-/// <summary>The login page when connected; else it connects (the server's address first, when there is none yet), and Boot opens the page once connected.</summary>
+/// <summary>The login page when connected, with the URL ad asked once a run (as Boot does when it connects in this state); else it connects (the server's address first, when there is none yet), and Boot opens the page once connected.</summary>
 public class CStateLogin : ml
 {
     public override void OnStateEnter()
@@ -294,6 +294,10 @@ public class CStateLogin : ml
         if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected)
         {
             UIManager.OpenPage(UIManager.S_LOGINPAGE);
+            if (!LoginManager.isGetAdUrl)
+            {
+                LoginManager.GetInstance().RequestAnnouncementData();
+            }
         }
         else if (string.IsNullOrEmpty(Network.bfp))
         {
