@@ -22,6 +22,7 @@ public abstract class ProgramTest : SceneTest
         CoreEntry.ExitAllStates();
         CoreEntry.RemoveAllStates();
         Network.byn();
+        Network.bfp = string.Empty;
         Network.bfo = false;
         Network.byq();
         LoginManager.isGetAdUrl = true;   // the URL ad, asked once a run, taken as shown (a test of it sets this back)
