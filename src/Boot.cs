@@ -93,9 +93,9 @@ public partial class Boot : LMMonoSingleton<Boot>
         Debug.Log("Connected Failed : " + ip);
         if (!Network.dontReconnect)
         {
-            if (UIManager.GetCurTopPageName() != UIManager.S_LOGINPAGE)
+            if (UIManager.GetCurTopPageName() != UIManager.S_WAITTIPSPAGE_DUOMINO)
             {
-                UIManager.OpenPage(UIManager.S_LOGINPAGE, false);
+                UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
             }
             Network.SendReConnectTimeout(true);
         }

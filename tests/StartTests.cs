@@ -79,15 +79,18 @@ public class StartTests : ProgramTest
         Assert.Equal("CStateHome", CoreEntry.GetCurStateName());
     }
 
+    /// The server killed while in a room: the game waits on the wait page, as for a silent server, until the tries fail.
     [Fact]
-    public void ThreeFailedTriesGoBackToTheLoginWithTheReason()
+    public void ThreeFailedTriesInARoomGoBackToTheLoginWithTheReason()
     {
-        StartProgram();
-        LogIn();
+        EnterLotteryRoom();
         GoogleMLKitTranslate.DownloadSuccess += CountFailedConnect;
         server.Stop();
         try
         {
+            Assert.True(Until(() => failedConnects == 1, 10f));
+            Assert.True(TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO));
+            Assert.Equal("CStateGame", CoreEntry.GetCurStateName());
             Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateLogin", 30f));
             Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE), LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason);
             Assert.Equal(3, failedConnects);
@@ -98,10 +101,8 @@ public class StartTests : ProgramTest
         }
     }
 
-    /// The account bets in game 40 on another device meanwhile: the balance's answer is ahead of the room's logic sequence, so
-    /// the room asks for a revert (cmd 51), gets its data back (event 6) and goes on.
-    [Fact]
-    public void AGameWhoseLogicSequenceGoesOffGetsItsRoomDataBackAndGoesOn()
+    /// From the lobby's tile of game 40 and its market list into the Hongkong room; the host's part: the root in its scene.
+    static void EnterLotteryRoom()
     {
         SceneHolds("40", "Prefabs/Game40/UIGame40Root");
         StartProgram();
@@ -111,6 +112,14 @@ public class StartTests : ProgramTest
         Assert.True(Until(() => market.Find("countryBtn2").gameObject.activeSelf, 10f));
         market.Find("countryBtn2").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => UIGame40Root.GetInstance() != null, 10f));
+    }
+
+    /// The account bets in game 40 on another device meanwhile: the balance's answer is ahead of the room's logic sequence, so
+    /// the room asks for a revert (cmd 51), gets its data back (event 6) and goes on.
+    [Fact]
+    public void AGameWhoseLogicSequenceGoesOffGetsItsRoomDataBackAndGoesOn()
+    {
+        EnterLotteryRoom();
         using (var device = new System.Net.WebSockets.ClientWebSocket())
         {
             device.ConnectAsync(new System.Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
