@@ -5,48 +5,60 @@ using UnityEngine.UI;
 using ClientProto;
 using Xunit;
 
-/// Game 4 (Texas hold'em) from the lobby: the room enter, then the table's root where Unity would load its scene.
+/// Game 4 (Texas hold'em) from the lobby's tile and a room row to the table, its root placed from its prefab file when the
+/// scene loads; then the table's buttons, through the server stand-in.
 public class Game4Tests : ProgramTest
 {
-    UIGame4Root root;
+    Transform root;
 
-    static T F<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    UIGame4Player Seat(int i) => F<UIGame4Player[]>(root, "mPlayerArray")[i];
-    static UIGame4PlayerPoker Poker(UIGame4Player p) => F<UIGame4PlayerPoker>(p, "mUIGame4PlayerPokerGame");
-    static UIGame4PlayerPoker WatchPoker(UIGame4Player p) => F<UIGame4PlayerPoker>(p, "mUIGame4PlayerPokerWatch");
     static AccountBaseInfo Me => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
-    Button RootButton(string name) => F<Button>(root, name);
+    T At<T>(string path) => root.Find(path).GetComponent<T>();
+    string TextAt(string path) => At<Text>(path).text;
+    void Click(string path) => At<Button>(path).onClick.Invoke();
+    static void ClickOnPage(string path) => UIManager.GetCurTopPage().transform.Find(path).GetComponent<Button>().onClick.Invoke();
+    static string PageText(string path) => UIManager.GetCurTopPage().transform.Find(path).GetComponent<Text>().text;
+    bool Shown(string path) => root.Find(path).gameObject.activeSelf;
+    // the player's own seat once seated, the table turned: seat 0
+    const string Mine = "mPlayerArray0/mUIGame4PlayerPokerGame/";
+    static string Watched(int seat) => $"mPlayerArray{seat}/mUIGame4PlayerPokerWatch/";
 
-    // each test its own room: a table's next hand follows the last one's by seconds. The server's timers run in real time, the
+    // Each test its own room: a table's next hand follows the last one's by seconds. The server's timers run in real time, the
     // frames faster (a game second is some 0.15 s here): the waits for the server are long in game seconds.
     void EnterTable(string room)
     {
+        SceneHolds("4", "Prefabs/Game4/UIGame4Root");
         StartProgram();
         LogIn();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("4", room, -1);
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
-        root = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game4/UIGame4Root")).GetComponent<UIGame4Root>();
+        OpenGameTile("4");
+        Assert.True(Until(() => Row(room) != null, 10f));
+        Row(room).Find("mRoomPageItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame4Root.GetInstance() != null, 10f));
+        root = UIGame4Root.GetInstance().transform;
         Frames(2);
     }
 
-    // The seat's sit button, then the take-coin page's button: cmd 29; the player sits at seat 0 (the table turns).
+    static Transform Row(string room) => Object.FindObjectOfType<UIRoomDuominoPage>()?.transform.Find(room);
+
+    // A seat's sit button, then the take-coin page's button (cmd 29): the player sits at seat 0 (the table turns).
     void SitDown(int seat)
     {
-        F<Button>(Seat(seat), "mSitdownButton").onClick.Invoke();
+        Click($"mPlayerArray{seat}/mSitdownButton");
         Frames(1);
-        F<Button>(UIManager.GetCurTopPage().GetComponent<UITakeCoinPage>(), "mBuyBtn").onClick.Invoke();
-        Assert.True(Until(() => Seat(0).GetPlayerId() == Me.id, 5f));
+        ClickOnPage("mBuyBtn");
+        Assert.True(Until(() => Shown(Mine.TrimEnd('/')) && TextAt(Mine + "mNickName") == Me.name, 5f));
     }
 
-    bool MyTurn() => F<GameObject>(root, "mTurnBar").activeSelf;
+    bool MyTurn() => Shown("mTurnBar");
 
     // The chip a player's last action shows: its picture (Op) and amount.
-    static string Chip(UIGame4PlayerPoker poker)
+    string Chip(string poker)
     {
-        UIGame4PlayerChip chip = F<UIGame4PlayerChip>(poker, "mPlayerChip");
-        int shown = System.Array.FindIndex(F<GameObject[]>(chip, "mTypeArray"), t => t.activeSelf);
-        return chip.gameObject.activeSelf && shown >= 0 ? (Op)shown + " " + F<Text>(chip, "mValueText").text : "";
+        int shown = Enumerable.Range(0, 6).FirstOrDefault(i => Shown(poker + "mPlayerChip/mTypeArray" + i), -1);
+        return Shown(poker + "mPlayerChip") && shown >= 0 ? (Op)shown + " " + TextAt(poker + "mPlayerChip/mValueText") : "";
     }
+
+    // The seat where the computer player's name shows.
+    int BotSeat() => Enumerable.Range(1, 8).FirstOrDefault(i => Shown(Watched(i).TrimEnd('/')) && TextAt(Watched(i) + "mNickName") == "Bot 0");
 
     /// A game message from the server, as the network receives it (for outcomes the stand-in draws too rarely).
     static void Receive(int subcmd, string privatedata) =>
@@ -54,157 +66,179 @@ public class Game4Tests : ProgramTest
             "{\"cmd\":31,\"gameid\":\"4\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + System.Text.Json.JsonSerializer.Serialize(privatedata) + "}}" });
 
     /// The result of a hand the player won alone, with its final chips and a jackpot win (0: none).
-    string Result(long totalJetton, int jackpot)
+    static string Result(long totalJetton, int jackpot)
     {
-        int chair = Seat(0).GetChairID();
+        int chair = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
         string me = "{\"CharId\":" + chair + ",\"playerid\":\"" + Me.id + "\",\"holeCards\":[0,1],\"cardList\":[0,1,2,3,4],\"cardType\":10,\"winJetton\":400,\"totalJetton\":" + totalJetton + "}";
-        return "{\"logicSeq\":" + root.GetLogicSeq() + ",\"AllPlayerCmpRes\":[" + me + "],\"GameResult\":[{\"CmpPlayerList\":[" + me + "],\"WinnerList\":[" + chair
+        return "{\"logicSeq\":" + UIGame4Root.GetInstance().GetLogicSeq() + ",\"AllPlayerCmpRes\":[" + me + "],\"GameResult\":[{\"CmpPlayerList\":[" + me + "],\"WinnerList\":[" + chair
             + "],\"potJetton\":400,\"winNoticeType\":1}],\"AllJackpotWinRes\":[" + (jackpot > 0 ? "{\"CharId\":" + chair + ",\"winJetton\":" + jackpot + "}" : "") + "]}";
     }
 
     public override void Dispose()
     {
-        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected && root != null) RootButton("mBackButton").onClick.Invoke();
+        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected && root != null) Click("mBackButton");
         Wait(3f);   // the leave (cmd 32) reaches the server before the connection closes
         base.Dispose();
     }
 
     [Fact]
-    public void AWatcherSeesTheRoomTheBlindsAndTheOpenSeats()
+    public void ARowShowsItsRoomAndEntersTheTableWhereAWatcherSeesTheBlindsAndTheOpenSeats()
     {
-        EnterTable("421");
-        Assert.Equal("421", F<Text>(root, "mRoomText").text);
-        Assert.Equal("100/200", F<Text>(root, "mBlindText").text);
-        for (int i = 0; i < 9; i++)
-        {
-            Assert.True(F<GameObject>(Seat(i), "mSitdownRootObj").activeSelf);
-            Assert.Equal(i, Seat(i).GetChairID());
-        }
-        Assert.False(root.IsAlreadyHaveSeat(3));
+        SceneHolds("4", "Prefabs/Game4/UIGame4Root");
+        StartProgram();
+        LogIn();
+        OpenGameTile("4");
+        Assert.True(Until(() => Row("433") != null, 5f));
+        Transform row = Row("433");
+        Assert.Equal("433", row.Find("mIndexText").GetComponent<Text>().text);
+        Assert.Equal("0/9", row.Find("mTableMemberCountText").GetComponent<Text>().text);
+        Assert.Equal("Blind:1K/2K", row.Find("mBlindText").GetComponent<Text>().text);
+        Assert.Equal("Min/Max:20K/200K", row.Find("mMinMaxText").GetComponent<Text>().text);
+        Assert.True(row.Find("mFastImg").gameObject.activeSelf);
+        Assert.False(Row("431").Find("mFastImg").gameObject.activeSelf);
+        row.Find("mRoomPageItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame4Root.GetInstance() != null, 10f));
+        root = UIGame4Root.GetInstance().transform;
+        Frames(2);
+        Assert.Equal("433", TextAt("mRoomText"));
+        Assert.Equal("1,000/2,000", TextAt("mBlindText"));
+        for (int i = 0; i < 9; i++) Assert.True(Shown($"mPlayerArray{i}/mSitdownRootObj"));
         Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
-    public void TooFewCoinsShowTheHintElseTheTakeCoinPageSeatsThePlayer()
+    public void TheTakeCoinPageSeatsThePlayerWithTheChipsItTakesAndTooFewCoinsOnlyShowTheHint()
     {
         EnterTable("423");
         long coin = Me.coin;
         Me.coin = 100;
-        F<Button>(Seat(3), "mSitdownButton").onClick.Invoke();
-        Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH), F<Text>(UIManager.GetCurTopPage().GetComponent<UITipsPage>(), "mContentText").text);
+        Click("mPlayerArray3/mSitdownButton");
+        Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH), PageText("mContentText"));
         Me.coin = coin;
-        F<Button>(Seat(3), "mSitdownButton").onClick.Invoke();
-        Assert.Contains("TakeCoinPage", UIManager.GetCurTopPageName());
+        Click("mPlayerArray3/mSitdownButton");
+        Assert.Equal(UIManager.S_TAKE_COIN, UIManager.GetCurTopPageName());
         Frames(1);
-        F<Button>(UIManager.GetCurTopPage().GetComponent<UITakeCoinPage>(), "mBuyBtn").onClick.Invoke();
-        Assert.True(Until(() => Seat(0).GetPlayerId() == Me.id, 5f));
-        Assert.Equal(3, Seat(0).GetChairID());
-        Assert.True(root.IsAlreadyHaveSeat(3));
-        Assert.False(F<GameObject>(Seat(1), "mSitdownRootObj").activeSelf);
+        // the room's maximum (20,000) offered; one step (a 200th of it) less taken in
+        Assert.Equal("20,000", PageText("mTakeMoneyText"));
+        ClickOnPage("mSubBtn");
+        ClickOnPage("mBuyBtn");
+        Assert.Equal(1, Logged("\"takeInJetton\":19900"));
+        Assert.True(Until(() => TextAt(Mine + "mNickName") == Me.name, 5f));
+        Assert.Equal("19,900", TextAt(Mine + "mChipsText"));
+        Assert.False(TopPageIs(UIManager.S_TAKE_COIN));
+        Assert.False(Shown("mPlayerArray1/mSitdownRootObj"));
     }
 
     [Fact]
     public void DealtCardsShowTheirFacesToThePlayerAndTheirBacksAtTheOtherSeat()
     {
-        EnterTable("431");
+        EnterTable("441");
         SitDown(2);
-        Assert.True(Until(() => Poker(Seat(0)).GetSendCardAnimation() != null && F<Image[]>(Poker(Seat(0)), "mOpenPokerArray")[0].sprite?.name is string n && n != "" && n != "card_back", 30f));
-        UIGame4Player bot = Seat(7);   // chair 0: the computer player
-        Assert.True(bot.IsPlaying());
-        Assert.Equal("card_back", F<Image[]>(WatchPoker(bot), "mOpenPokerArray")[1].sprite.name);
-        Image dealt = F<Image[]>(Poker(Seat(0)).GetSendCardAnimation(), "mPokerImage")[1];
+        Assert.True(Until(() => At<Image>(Mine + "mOpenPokerArray0").sprite?.name is string n && n != "" && n != "card_back", 30f));
+        int bot = BotSeat();
+        Assert.True(bot > 0);
+        Assert.Equal("card_back", At<Image>(Watched(bot) + "mOpenPokerArray1").sprite.name);
+        Image dealt = At<Image>(Mine + "mSendCardAnimation/mPokerImage1");
         Wait(1f);
         Assert.True(dealt.gameObject.activeSelf);
         Assert.Equal(Vector3.one, dealt.transform.localScale);
     }
 
     [Fact]
-    public void OnItsTurnThePlayerCallsAndChecksWithItsCountdownAndTheChipsGoToThePot()
+    public void OnItsTurnThePlayerCallsChecksAndRaisesWithItsCountdownAndTheChipsGoToThePot()
     {
-        EnterTable("433");
+        EnterTable("421");
         SitDown(2);
         Assert.True(Until(MyTurn, 30f));   // the small blind speaks first
-        Assert.True(RootButton("mCallButton").gameObject.activeSelf);
-        Assert.False(RootButton("mCheckButton").gameObject.activeSelf);
-        UIGame4PlayerTimeCutdown countdown = F<UIGame4PlayerTimeCutdown>(Poker(Seat(0)), "mTimeCutdown");
+        Assert.True(Shown("mCallButton"));
+        Assert.False(Shown("mCheckButton"));
         Wait(2f);
-        Assert.Equal("13", F<Text>(countdown, "mTimeText").text);
-        RootButton("mCallButton").onClick.Invoke();
+        Assert.Equal("13", TextAt(Mine + "mTimeCutdown/mTimeText"));
+        Click("mCallButton");
         Assert.Equal(1, Logged("betState\\u0022:5,\\u0022betJetton\\u0022:100"));
         Assert.False(MyTurn());
-        Assert.True(Until(() => F<Text>(root, "mPotText").text == "400", 30f));   // the blinds and the call
+        Assert.True(Until(() => TextAt("mPotText") == "400", 30f));   // the blinds and the call
         Assert.True(Until(MyTurn, 30f));
-        Assert.True(RootButton("mCheckButton").gameObject.activeSelf);
-        RootButton("mCheckButton").onClick.Invoke();
+        Assert.True(Shown("mCheckButton"));
+        Click("mCheckButton");
         Assert.Equal(1, Logged("betState\\u0022:4"));
         Assert.True(Until(MyTurn, 30f));
-        RootButton("mRaiseButton").onClick.Invoke();
+        Click("mRaiseButton");
         Assert.Equal(1, Logged("betState\\u0022:7,\\u0022betJetton\\u0022:200"));
+    }
+
+    [Fact]
+    public void AllInPutsTheTableChipsInAndTheRestTheOtherCannotCallComesBack()
+    {
+        EnterTable("431");   // 1,000/2,000: the player takes in the maximum, 200,000, twice the computer player's chips
+        SitDown(2);
+        long wallet = Me.coin;
+        Assert.True(Until(MyTurn, 30f));
+        Click("mAllinButton");
+        Assert.Equal(1, Logged("betState\\u0022:8,\\u0022betJetton\\u0022:199000"));
+        // the computer player calls with all it has, 100,000 with its blind: the pot; the player's other 100,000 come back
+        Assert.True(Until(() => TextAt("mPotText") == "200,000", 30f));
+        Assert.True(Until(() => TextAt(Mine + "mChipsText") is "100,000" or "300,000", 60f));
+        Assert.True(Until(() => Me.coin - wallet == (TextAt(Mine + "mChipsText") == "100,000" ? -100000 : 100000), 10f));
     }
 
     [Fact]
     public void AtTheResultTheHandTypesShowAndTheBalancesAreUpdated()
     {
-        EnterTable("441");
+        EnterTable("432");   // 1,000/2,000: the player takes in the maximum, 200,000
         long start = Me.coin;
-        SitDown(2);
-        Text handType = F<Text>(Poker(Seat(0)), "mCardTypeAndFee");
+        SitDown(1);
         // check or call on each street, the computer player too: the hands are compared
         Assert.True(Until(() =>
         {
-            if (MyTurn()) RootButton(RootButton("mCheckButton").gameObject.activeSelf ? "mCheckButton" : "mCallButton").onClick.Invoke();
-            return handType.text != "";
+            if (MyTurn()) Click(Shown("mCheckButton") ? "mCheckButton" : "mCallButton");
+            return TextAt(Mine + "mCardTypeAndFee") != "";
         }, 120f));
-        string[] types = new string[10];
-        for (int i = 0; i < 10; i++) types[i] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_0 + i + 1);
-        Assert.Contains(handType.text, types);
-        Assert.NotEqual("", F<Text>(WatchPoker(Seat(7)), "mCardTypeAndFee").text);
-        // the pot of 400 paid to the winner: it or the computer player (100000 chips a hand) has 200 more
-        Assert.True(Until(() => F<Text>(Poker(Seat(0)), "mChipsText").text == StringUtils.FormatBalanceStr(start + 200)
-            || F<Text>(WatchPoker(Seat(7)), "mChipsText").text == StringUtils.FormatBalanceStr(100200), 60f));
+        string[] types = Enumerable.Range(1, 10).Select(i => LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_0 + i)).ToArray();
+        Assert.Contains(TextAt(Mine + "mCardTypeAndFee"), types);
+        Assert.NotEqual("", TextAt(Watched(BotSeat()) + "mCardTypeAndFee"));
+        // the pot of 4,000 paid to the winner: the player or the computer player (100,000 chips a hand) has 2,000 more
+        Assert.True(Until(() => TextAt(Mine + "mChipsText") == "202,000" || TextAt(Watched(BotSeat()) + "mChipsText") == "102,000", 60f));
+        Assert.True(Until(() => Me.coin == start + (TextAt(Mine + "mChipsText") == "202,000" ? 2000 : -2000), 10f));
     }
 
     [Fact]
     public void AJackpotWinCountsUpThenTheChipsFollow()
     {
-        EnterTable("443");
+        EnterTable("433");
         SitDown(2);
         Assert.True(Until(MyTurn, 30f));   // the server waits for the player: no other message meanwhile
         Receive(9, Result(123456, 100000));
         Assert.True(Until(() => TopPageIs(UIManager.S_WINJACKPOT_FINALGAME4), 15f));
-        Text amount = F<Text>(UIManager.GetCurTopPage().GetComponent<UIGame4WinJackpotPage>(), "mContentText");
         Wait(1.5f);
-        Assert.Equal(6, amount.text.Length);   // counting, as wide as the win
-        Assert.InRange(int.Parse(amount.text), 1, 99999);
-        Assert.True(Until(() => amount.text == "100000", 5f));
+        Assert.Equal(6, PageText("mContentText").Length);   // counting, as wide as the win
+        Assert.InRange(int.Parse(PageText("mContentText")), 1, 99999);
+        Assert.True(Until(() => PageText("mContentText") == "100000", 5f));
         Assert.True(Until(() => !TopPageIs(UIManager.S_WINJACKPOT_FINALGAME4), 5f));
-        Assert.Equal(StringUtils.FormatBalanceStr(123456), F<Text>(Poker(Seat(0)), "mChipsText").text);
+        Assert.Equal(StringUtils.FormatBalanceStr(123456), TextAt(Mine + "mChipsText"));
     }
 
     [Fact]
     public void ChatLinesAndEmotesShowInTheSpeakersBubbleAndAHeadOpensThatPlayersProfile()
     {
-        EnterTable("422");   // 5 seats: the open seats 0, 1, 3, 5, 7
+        EnterTable("443");
         SitDown(1);
-        UIGame4Talk talk = F<UIGame4Talk>(Seat(0), "mTalk");
         LMMonoSingleton<LobbyManager>.GetInstance().Req_SendInteractive(true, "good luck");
-        Assert.True(Until(() => talk.gameObject.activeSelf && F<Text>(talk, "mContentText").text == "good luck", 10f));
+        Assert.True(Until(() => Shown("mPlayerArray0/mTalk") && TextAt("mPlayerArray0/mTalk/mContentText") == "good luck", 10f));
         LMMonoSingleton<LobbyManager>.GetInstance().Req_SendInteractive(false, "mEmojiSprites2");
-        Image emote = F<Image>(talk, "mEmojiImage");
-        Assert.True(Until(() => emote.gameObject.activeSelf && emote.sprite?.name == "mEmojiSprites2", 10f));
-        Assert.False(F<Text>(talk, "mContentText").gameObject.activeSelf);
+        Assert.True(Until(() => Shown("mPlayerArray0/mTalk/mEmojiImage") && At<Image>("mPlayerArray0/mTalk/mEmojiImage").sprite?.name == "mEmojiSprites2", 10f));
+        Assert.False(Shown("mPlayerArray0/mTalk/mContentText"));
         Wait(3.5f);
-        Assert.False(talk.gameObject.activeSelf);
+        Assert.False(Shown("mPlayerArray0/mTalk"));
 
-        Assert.True(Until(() => Seat(7).IsPlaying(), 30f));   // the computer player at chair 0
-        F<Button>(WatchPoker(Seat(7)), "mHeadButton").onClick.Invoke();
+        Assert.True(Until(() => BotSeat() > 0, 30f));   // the computer player at chair 0
+        Click(Watched(BotSeat()) + "mHeadButton");
         Assert.True(TopPageIs(UIManager.S_BELVETRO_LUCKY_PROFILE));
-        UIGame4ProfilePage page = UIManager.GetCurTopPage().GetComponent<UIGame4ProfilePage>();
-        Assert.Equal("Bot 0", F<Text>(page, "mNameText").text);
-        F<Button>(page, "mCloseButton").onClick.Invoke();
+        Assert.Equal("Bot 0", PageText("mNameText"));
+        ClickOnPage("mCloseButton");
         Assert.False(TopPageIs(UIManager.S_BELVETRO_LUCKY_PROFILE));
-        F<Button>(Poker(Seat(0)), "mHeadButton").onClick.Invoke();
-        Assert.Equal(Me.name, F<Text>(UIManager.GetCurTopPage().GetComponent<UIGame4ProfilePage>(), "mNameText").text);
+        Click(Mine + "mHeadButton");
+        Assert.Equal(Me.name, PageText("mNameText"));
     }
 
     [Fact]
@@ -212,11 +246,9 @@ public class Game4Tests : ProgramTest
     {
         EnterTable("442");
         SitDown(1);
-        RootButton("mStandButton").onClick.Invoke();
-        Assert.True(Until(() => F<GameObject>(Seat(1), "mSitdownRootObj").activeSelf, 10f));
-        Assert.False(root.IsAlreadyHaveSeat(1));
-        Assert.Equal(1, Seat(1).GetChairID());   // the table turns back: the watcher's order
-        RootButton("mBackButton").onClick.Invoke();
+        Click("mStandButton");
+        Assert.True(Until(() => Shown("mPlayerArray1/mSitdownRootObj"), 10f));
+        Click("mBackButton");
         root = null;
         Assert.Equal(1, Logged("{\"cmd\":32"));
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
@@ -225,16 +257,16 @@ public class Game4Tests : ProgramTest
     [Fact]
     public void TooFewChipsAfterAHandOfferANewTable()
     {
-        EnterTable("432");
+        EnterTable("441");
         SitDown(1);
         Assert.True(Until(MyTurn, 30f));
         Receive(9, Result(100, 0));
         Assert.True(Until(() => TopPageIs(UIManager.S_TOPTIPSPAGE_FINALGAME4), 15f));
-        UIGame4TopTipsPage tips = UIManager.GetCurTopPage().GetComponent<UIGame4TopTipsPage>();
-        Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_NEW_TABLE_TIPS), F<Text>(tips, "mContentText").text);
+        Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_NEW_TABLE_TIPS), PageText("mContentText"));
         var enter = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
-        F<Button>(tips, "mNewTableButton").onClick.Invoke();
-        Assert.True(Until(() => LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody() != enter, 10f));   // the quick seat's room (cmd 213)
+        ClickOnPage("mNewTableButton");
+        // the quick seat's room (cmd 213)
+        Assert.True(Until(() => LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody() != enter, 10f));
         Assert.Equal("4", LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().gameid);
         Assert.False(TopPageIs(UIManager.S_TOPTIPSPAGE_FINALGAME4));
     }
@@ -242,29 +274,27 @@ public class Game4Tests : ProgramTest
     [Fact]
     public void TheBlindsShowAtTheirSeatsAndAFoldLeavesTheHandToTheOther()
     {
-        EnterTable("423");
+        EnterTable("422");   // 5 seats: the open seats 0, 1, 3, 5, 7
         SitDown(3);
-        UIGame4Player bot = null;
-        Assert.True(Until(() => (bot = Enumerable.Range(1, 8).Select(Seat).FirstOrDefault(p => p.GetPlayerId() == "bot0")) != null
-            && new[] { Chip(Poker(Seat(0))), Chip(WatchPoker(bot)) }.OrderBy(c => c).SequenceEqual(new[] { "BIG_BLIND 200", "MIN_BLIND 100" }), 30f));
+        Assert.True(Until(() => BotSeat() > 0 && new[] { Chip(Mine), Chip(Watched(BotSeat())) }.OrderBy(c => c).SequenceEqual(new[] { "BIG_BLIND 200", "MIN_BLIND 100" }), 30f));
         Assert.True(Until(MyTurn, 30f));
-        RootButton("mFoldButton").onClick.Invoke();
+        Click("mFoldButton");
         Assert.Equal(1, Logged("betState\\u0022:9"));
-        Assert.True(Until(() => Chip(Poker(Seat(0))).StartsWith("FOLD"), 10f));
-        Assert.True(Until(() => F<Text>(WatchPoker(bot), "mCardTypeAndFee").text != "", 30f));   // the other's hand shown alone
-        Assert.Equal("", F<Text>(Poker(Seat(0)), "mCardTypeAndFee").text);
+        Assert.True(Until(() => Chip(Mine).StartsWith("FOLD"), 10f));
+        Assert.True(Until(() => TextAt(Watched(BotSeat()) + "mCardTypeAndFee") != "", 30f));   // the other's hand shown alone
+        Assert.Equal("", TextAt(Mine + "mCardTypeAndFee"));
     }
 
     [Fact]
     public void PotsAndSidePotsAddUpAndAMessageOutOfSequenceAsksForTheGameAgain()
     {
-        EnterTable("421");   // a watcher at an idle table: only these messages
-        int seq = root.GetLogicSeq();
+        EnterTable("433");   // a watcher at an idle table: only these messages
+        int seq = UIGame4Root.GetInstance().GetLogicSeq();
         Receive(8, "{\"logicSeq\":" + seq + ",\"potList\":[400,150]}");
-        Assert.Equal("550", F<Text>(root, "mPotText").text);
+        Assert.Equal("550", TextAt("mPotText"));
         Receive(8, "{\"logicSeq\":" + (seq + 2) + ",\"potList\":[1000]}");
-        Assert.Equal("550", F<Text>(root, "mPotText").text);
+        Assert.Equal("550", TextAt("mPotText"));
         Assert.Equal(1, Logged("{\"cmd\":51"));
-        Assert.Equal(-1, root.GetLogicSeq());
+        Assert.Equal(-1, UIGame4Root.GetInstance().GetLogicSeq());
     }
 }

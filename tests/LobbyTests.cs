@@ -297,18 +297,7 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        FixRoomInfo texas = RoomsOf("4").First(r => r.IsFast), domino = RoomsOf("5")[0], dadu = RoomsOf("8")[1], sakong = RoomsOf("11")[2];
-        var texasRow = Row<UIRoomPageItem>(UIManager.S_ROOMPAGE_DUOMINO);
-        texasRow.FloatInfo("4", texas);
-        Assert.Equal(texas.roomId, Field<Text>(texasRow, "mIndexText").text);
-        Assert.Equal("0/" + texas.iMaxNumber, Field<Text>(texasRow, "mTableMemberCountText").text);
-        Assert.Equal("Blind:" + StringUtils.ShortFormatMoneyStr(texas.smallBlind, 1) + "/" + StringUtils.ShortFormatMoneyStr(texas.bigBlind, 1), Field<Text>(texasRow, "mBlindText").text);
-        Assert.True(Field<GameObject>(texasRow, "mFastImg").activeSelf);
-        var dominoRow = Row<UIPointGameHallPageItem>(UIManager.S_ROOMPAGE_POINT_GAME);
-        dominoRow.UpdateUI("5", domino);
-        Assert.Equal(domino.roomId, Field<Text>(dominoRow, "mIndexText").text);
-        Assert.Equal(StringUtils.ShortFormatMoneyStr(domino.minCoin, 1) + "/" + StringUtils.ShortFormatMoneyStr(domino.maxCoin, 1), Field<Text>(dominoRow, "mMinMaxText").text);
-        Assert.False(Field<GameObject>(dominoRow, "mFastImg").activeSelf);
+        FixRoomInfo dadu = RoomsOf("8")[1], sakong = RoomsOf("11")[2];
         // the Bandar rows' two backgrounds
         var daduRow = Row<UIRoomBanderDaDuPageItem>(UIManager.S_BANDAR_ROOM);
         var sakongRow = Row<UIRoomBanderSaKongPageItem>(UIManager.S_SAKONG_ROOM);

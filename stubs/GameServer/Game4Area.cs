@@ -1,6 +1,7 @@
-// Stands in for game 4 (Texas hold'em, issue 7): one table per room. A hand starts when a player sits (29) and
-// goes on while one sits; a computer player fills the table to two. Cards 0..51 dealt at random, the betting
-// rounds taken in seat order (each player acts once a round), the winner, hand types and jackpot drawn at random.
+// Stands in for game 4 (Texas hold'em, issue 7): one table per room, its stake, minimum and maximum the room's. A hand
+// starts when a player sits (29) with the chips it takes in and goes on while one sits; a computer player fills the table
+// to two. Cards 0..51 dealt at random, the betting rounds taken in seat order (each player acts once a round), a pot per
+// level of the players' bets (side pots; an uncalled rest goes back), each pot's winner, hand types and jackpot drawn at random.
 // Game messages {"cmd":31,"gameid":"4","subcmd":N,"body":{"privatedata":"<json>"}}, logicSeq +1 per message.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
@@ -10,7 +11,7 @@ namespace GameServer;
 public static class Game4Area
 {
     const string Id = "4";
-    const int SmallStake = 100, TurnMs = 15000, BotMs = 1000, NextHandMs = 6000, Chairs = 5;
+    const int TurnMs = 15000, BotMs = 1000, NextHandMs = 6000, Chairs = 5;
 
     class Hand
     {
@@ -19,14 +20,16 @@ public static class Game4Area
         public string PlayerId, Name;
         public long BotChips = 100000;
         public int[] Cards;
-        public long RoundBet;
+        public long RoundBet, Total;
         public bool Folded, Acted;
-        public long Chips { get => P != null ? P.Coin : BotChips; set { if (P != null) P.Coin = value; else BotChips = value; } }
+        // a player's chips at the table (taken in through 29); the coins follow them
+        public long Chips { get => P != null ? P.Jetton : BotChips; set { if (P != null) { P.Coin += value - P.Jetton; P.Jetton = value; } else BotChips = value; } }
     }
 
     class Table
     {
         public string Room;
+        public long Stake = 100;
         public int Seq, Banker = -1, Turn, Street, Token;
         public bool Playing, InHand;   // Playing: hands follow one another; InHand: a hand is being played
         public List<Hand> Hands = new List<Hand>();
@@ -40,7 +43,8 @@ public static class Game4Area
 
     static Table Get(string room)
     {
-        if (!tables.TryGetValue(room ?? "", out Table t)) tables[room ?? ""] = t = new Table { Room = room ?? "" };
+        if (!tables.TryGetValue(room ?? "", out Table t))
+            tables[room ?? ""] = t = new Table { Room = room ?? "", Stake = RoomOf(room)?.Stake ?? 100 };
         return t;
     }
 
@@ -73,15 +77,17 @@ public static class Game4Area
         OnGame(Id, 2, (s, req) => StandUp(s, ""));
     }
 
+    static Room RoomOf(string room) => LobbyArea.Rooms.FirstOrDefault(r => r.GameId == Id && r.RoomId == room);
+
     public static string RoomPrivate(string room)
     {
         Table t = Get(room);
         return Json(new
         {
-            smallStake = SmallStake,
-            minGold = SmallStake * 40L,
-            maxGold = SmallStake * 2000L,
-            gameStatus = new { logicSeq = t.Seq, gamePlayingStatus = t.InHand ? 1 : 0, bankerChair = t.Banker, publicCards = t.Board.ToArray(), potList = new[] { t.Pot } },
+            smallStake = t.Stake,
+            minGold = RoomOf(room)?.MinCoin ?? 0,
+            maxGold = RoomOf(room)?.MaxCoin ?? 0,
+            gameStatus = new { logicSeq = t.Seq, gamePlayingStatus = t.InHand ? 1 : 0, bankerChair = t.Banker, publicCards = t.Board.ToArray(), potList = PotList(t) },
         });
     }
 
@@ -115,12 +121,11 @@ public static class Game4Area
         // 3 GAME_START {bankerChair, playChairs}; the blinds (6 BET_RES, states 1 and 2); 4 SEND_HAND_CARD (each its own cards).
         Send(t, 3, new { logicSeq = t.Seq + 1, bankerChair = t.Banker, playChairs = t.Hands.Select(h => h.Chair).ToArray() });
         t.RoundBet = 0;
-        foreach (Hand h in t.Hands) { h.RoundBet = 0; h.Folded = false; h.Acted = false; }
+        foreach (Hand h in t.Hands) { h.RoundBet = 0; h.Total = 0; h.Folded = false; h.Acted = false; }
         for (int i = 1; i <= 2; i++)
         {
             Hand blind = t.Hands[(bankerIndex + i) % t.Hands.Count];
-            long amount = Math.Min(blind.Chips, SmallStake * i);
-            Put(t, blind, amount);
+            long amount = Put(t, blind, t.Stake * i);
             Send(t, 6, new { logicSeq = t.Seq + 1, iChair = blind.Chair, betState = i, betJetton = amount, leftJetton = blind.Chips });
         }
         if (t.Hands.Any(h => h.P != null)) SendCoins(t);
@@ -131,14 +136,35 @@ public static class Game4Area
 
     static int Draw(Table t) { int c = t.Deck[0]; t.Deck.RemoveAt(0); return c; }
 
-    static void Put(Table t, Hand h, long amount)
+    // The chips put in: the amount, or what the player has left.
+    static long Put(Table t, Hand h, long amount)
     {
         amount = Math.Max(0, Math.Min(amount, h.Chips));
         h.Chips -= amount;
         h.RoundBet += amount;
+        h.Total += amount;
         t.Pot += amount;
         t.RoundBet = Math.Max(t.RoundBet, h.RoundBet);
+        return amount;
     }
+
+    // The pots by the levels of the bets of the players who did not fold (the main pot first), each with the players who
+    // put in that much.
+    static List<(long Amount, List<Hand> Players)> Pots(Table t)
+    {
+        var pots = new List<(long, List<Hand>)>();
+        long done = 0;
+        var levels = t.Hands.Where(h => !h.Folded).Select(h => h.Total).Where(x => x > 0).Distinct().OrderBy(x => x).ToList();
+        foreach (long level in levels)
+        {
+            long amount = level == levels[^1] ? t.Pot - pots.Sum(p => p.Item1) : t.Hands.Sum(h => Math.Max(0, Math.Min(h.Total, level) - done));
+            pots.Add((amount, t.Hands.Where(h => !h.Folded && h.Total >= level).ToList()));
+            done = level;
+        }
+        return pots;
+    }
+
+    static long[] PotList(Table t) => Pots(t).Select(p => p.Amount).DefaultIfEmpty(t.Pot).ToArray();
 
     // The next player who has not acted this round gets its turn (5 NOTICE_BET); a round done goes on to the next street.
     static void Notice(Table t)
@@ -152,7 +178,7 @@ public static class Game4Area
             t.Turn = index;
             int token = ++t.Token;
             long call = t.RoundBet - h.RoundBet;
-            Send(t, 5, new { logicSeq = t.Seq + 1, iCharId = h.Chair, iChair = h.Chair, remaindSec = TurnMs / 1000, bShowCheck = call == 0, callValue = call, minRaise = Math.Max(call * 2, SmallStake * 2), iAllInVal = h.Chips });
+            Send(t, 5, new { logicSeq = t.Seq + 1, iCharId = h.Chair, iChair = h.Chair, remaindSec = TurnMs / 1000, bShowCheck = call == 0, callValue = Math.Min(call, h.Chips), minRaise = Math.Max(call * 2, t.Stake * 2), iAllInVal = h.Chips });
             if (h.P == null) After(BotMs, () => { if (t.Token == token) Act(t, h, call == 0 ? 4 : 5, call); });
             else After(TurnMs, () => { if (t.Token == token) Act(t, h, call == 0 ? 4 : 9, 0); });
             return;
@@ -167,8 +193,8 @@ public static class Game4Area
         long amount = state switch { 5 => call, 7 => Math.Max(jetton, call), 8 => h.Chips, _ => 0 };
         if (state == 4 && call > 0) state = 9;
         if (state == 9) h.Folded = true;
+        amount = Put(t, h, amount);
         bool raised = amount > call;
-        Put(t, h, amount);
         h.Acted = true;
         if (raised) foreach (Hand o in t.Hands) if (o != h) o.Acted = false;
         Send(t, 6, new { logicSeq = t.Seq + 1, iChair = h.Chair, betState = state, betJetton = amount, leftJetton = h.Chips });
@@ -177,12 +203,21 @@ public static class Game4Area
         Notice(t);
     }
 
+    // The uncalled rest of the highest bet goes back to its player.
+    static void ReturnRest(Table t)
+    {
+        Hand top = t.Hands.OrderByDescending(h => h.Total).First();
+        long rest = top.Total - t.Hands.Where(h => h != top).Select(h => h.Total).DefaultIfEmpty(0).Max();
+        if (rest > 0) { top.Total -= rest; top.Chips += rest; t.Pot -= rest; }
+    }
+
     // 8 UPDATE_POTLIST, then 7 SEND_PUBLIC_CARD (3, 4, 5 cards), or the result after the fourth round.
     static void NextStreet(Table t)
     {
-        Send(t, 8, new { logicSeq = t.Seq + 1, potList = new[] { t.Pot } });
+        ReturnRest(t);
+        Send(t, 8, new { logicSeq = t.Seq + 1, potList = PotList(t) });
         t.Street++;
-        if (t.Street == 4) { Finish(t); return; }
+        if (t.Street == 4 || t.Hands.Count(h => !h.Folded && h.Chips > 0) <= 1) { Finish(t); return; }
         t.Board.AddRange(Enumerable.Range(0, t.Street == 1 ? 3 : 1).Select(_ => Draw(t)));
         Send(t, 7, new { logicSeq = t.Seq + 1, cardList = t.Board.ToArray() });
         t.RoundBet = 0;
@@ -191,35 +226,39 @@ public static class Game4Area
         Notice(t);
     }
 
-    // 9 COMP_CARDS_RES: a winner drawn among those who did not fold takes the pot; hand types at random.
+    // 9 COMP_CARDS_RES: the uncalled rest of the highest bet goes back; the hands that did not fold are ranked at random (hand types
+    // to match) and each pot goes to the best hand among its players.
     static void Finish(Table t)
     {
         t.Token++;
         t.InHand = false;
         while (t.Board.Count < 5) t.Board.Add(Draw(t));
-        var live = t.Hands.Where(h => !h.Folded).ToList();
-        if (live.Count == 0) live = t.Hands.ToList();
-        Hand winner = live[Rng.Next(live.Count)];
-        winner.Chips += t.Pot;
-        // the jackpot, drawn for the winner now and then (a hand in 5000), paid on top of the pot
-        long jackpot = Rng.Next(5000) == 0 ? SmallStake * 1000L : 0;
-        winner.Chips += jackpot;
-        var cmp = live.Select(h => new
+        ReturnRest(t);
+        var live = t.Hands.Where(h => !h.Folded).OrderBy(_ => Rng.Next()).ToList();
+        int[] types = Enumerable.Range(1, 10).OrderBy(_ => Rng.Next()).Take(live.Count).OrderByDescending(x => x).ToArray();
+        var won = t.Hands.ToDictionary(h => h, h => 0L);
+        var pots = Pots(t).Select(pot => (pot.Amount, pot.Players, Winner: pot.Players.OrderBy(live.IndexOf).First())).ToList();
+        foreach (var pot in pots) { pot.Winner.Chips += pot.Amount; won[pot.Winner] += pot.Amount; }
+        // the jackpot, drawn for the main pot's winner now and then (a hand in 5000), paid on top of the pot
+        Hand winner = pots.Select(pot => pot.Winner).FirstOrDefault();
+        long jackpot = winner != null && Rng.Next(5000) == 0 ? t.Stake * 1000L : 0;
+        if (winner != null) winner.Chips += jackpot;
+        object Cmp(Hand h) => new
         {
             CharId = h.Chair,
             playerid = h.PlayerId,
             holeCards = h.Cards,
             cardList = h.Cards.Concat(t.Board).OrderBy(_ => Rng.Next()).Take(5).ToArray(),
-            cardType = h == winner ? Rng.Next(2, 11) : Rng.Next(1, 6),
-            winJetton = h == winner ? t.Pot : 0,
+            cardType = types[live.IndexOf(h)],
+            winJetton = won[h],
             totalJetton = h.Chips,
             feeJetton = 0L,
-        }).ToArray();
+        };
         Send(t, 9, new
         {
             logicSeq = t.Seq + 1,
-            AllPlayerCmpRes = cmp,
-            GameResult = new[] { new { CmpPlayerList = cmp, WinnerList = new[] { winner.Chair }, potJetton = t.Pot, winNoticeType = 1 } },
+            AllPlayerCmpRes = live.Select(Cmp).ToArray(),
+            GameResult = pots.Select(pot => new { CmpPlayerList = pot.Players.Select(Cmp).ToArray(), WinnerList = new[] { pot.Winner.Chair }, potJetton = pot.Amount, winNoticeType = 1 }).ToArray(),
             AllJackpotWinRes = jackpot > 0 ? new object[] { new { CharId = winner.Chair, winJetton = jackpot } } : new object[0],
         });
         SendCoins(t);

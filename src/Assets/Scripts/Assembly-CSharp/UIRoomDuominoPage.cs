@@ -1,16 +1,61 @@
+using ClientProto;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The domino room list page: its store button shows while the store is open.
+/// The domino room list page: its store button shows while the store is open; a row per room of the list (cmd 211):
+/// Texas's rows with their blinds, the domino's (game 5, the Point game) with their fee.
 /// </summary>
 public class UIRoomDuominoPage : MonoBehaviour
 {
     [SerializeField]
     private Button mMallButton;
+    [SerializeField]
+    private UIRoomPageItem mRoomItem;
+    [SerializeField]
+    private UIPointGameHallPageItem mPointRoomItem;
 
     public void RefreshMallBtn(string gameId)
     {
         mMallButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsOpenStore());
+    }
+
+    void OnEnable()
+    {
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnEvent_HandleRoomList);
+    }
+
+    void OnDisable()
+    {
+        if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
+        {
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnEvent_HandleRoomList);
+        }
+    }
+
+    private void OnEvent_HandleRoomList(int id, object data)
+    {
+        SC_CMD_QUERY_ROOMLIST_body body = ((SocketPackage)data).Parse<SC_CMD_QUERY_ROOMLIST>()?.body;
+        if (body == null || body.roomList == null)
+        {
+            return;
+        }
+        for (int i = 0; i < body.roomList.Length; i++)
+        {
+            FixRoomInfo room = body.roomList[i];
+            Component template = body.gameid == "4" ? (Component)mRoomItem : mPointRoomItem;
+            Transform old = template.transform.parent.Find(room.roomId);
+            GameObject row = old != null ? old.gameObject : Instantiate(template.gameObject, template.transform.parent);
+            row.name = room.roomId;
+            row.SetActive(true);
+            if (body.gameid == "4")
+            {
+                row.GetComponent<UIRoomPageItem>().FloatInfo(body.gameid, room);
+            }
+            else
+            {
+                row.GetComponent<UIPointGameHallPageItem>().UpdateUI(body.gameid, room);
+            }
+        }
     }
 }

@@ -46,6 +46,7 @@ namespace ClientProto
 		public string gameid;
 		public int roomType;
 		public string willShowMessage;
+		public FixRoomInfo[] roomList;
 	}
 
 	[Serializable]
