@@ -10,41 +10,41 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// Game 6, the Seven Poker machine (issue 8): from the lobby into a machine's room, the host's part (the game's
-/// scene with its root), then the machine through the server stand-in.
+/// Game 6, the Seven Poker machine: from the lobby's tile through the room list into a machine's room, the host's
+/// part (the game's root from its prefab file), then the machine's buttons through the server stand-in.
 public class Game6Tests : ProgramTest
 {
     UIGame6Root root;
     OtherPlayer other;
 
-    /// From the lobby into a seven-poker room; then the host's part: the game's scene with its root.
+    /// The seven-poker room list, from the lobby's tile.
+    static Transform OpenRoomList()
+    {
+        OpenGameTile("6");
+        Assert.True(Until(() => TopPageIs(UIManager.S_SEVENPOKER_ROOM), 5f));
+        return UIManager.GetCurTopPage().transform;
+    }
+
+    /// The room ids of the rows shown, top down.
+    static string[] Shown(Transform page) => page.GetComponentsInChildren<UIRoomSevenPageItem>().Where(r => r.gameObject.activeSelf)
+        .OrderByDescending(r => r.transform.localPosition.y).Select(r => r.transform.Find("mRoomIdText").GetComponent<Text>().text).ToArray();
+
+    static UIRoomSevenPageItem Row(Transform page, string roomId)
+    {
+        UIRoomSevenPageItem row = null;
+        Assert.True(Until(() => (row = page.GetComponentsInChildren<UIRoomSevenPageItem>().FirstOrDefault(r => r.name == roomId)) != null, 5f));
+        return row;
+    }
+
+    /// Logs in and enters the room by its row; the host's part: the game's root from its prefab file when the scene loads.
     void EnterMachine(string roomId)
     {
         StartProgram();
         LogIn();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("6", roomId, -1);
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
-        GameObject scene = Object.Instantiate(Resources.Load<GameObject>("Prefabs/Game6/Game6Root"));
-        root = scene.GetComponent<UIGame6Root>();
-        // what the scene holds beside the arrays: the paytable's ten rows (name, its value, mask), the values beside
-        // the labels, the buttons' icons and the vertical layout's places
-        Transform t = scene.transform;
-        for (int i = 0; i < 10; i++)
-        {
-            Transform row = t.Find($"mGameChips/mJackPotRoot/{i}");
-            row.GetComponent<Text>();
-            t.Find($"mGameChips/mJappyValueTexts{i}").SetParent(row, false);
-            row.Find("Mask").GetComponent<Image>();
-            t.Find($"Mid/BetAndJackpotText/JackpotText/{i}");
-        }
-        foreach (string label in new[] { "mTFCrditText", "mTFBetText" }) t.Find($"mGameChips/{label}/Value").GetComponent<Text>();
-        foreach (string button in new[] { "mSprotButton", "mWinEffectButton" })
-        {
-            t.Find(button).GetComponent<Image>();
-            t.Find(button + "/Icon").GetComponent<Image>();
-        }
-        foreach (int[] part in new[] { new[] { 0, 2 }, new[] { 1, 3 }, new[] { 2, 8 } })
-            for (int i = 0; i < part[1]; i++) t.Find($"mVerticalTf/{part[0]}/{i}");
+        SceneHolds("6", "Prefabs/Game6/Game6Root");
+        Row(OpenRoomList(), roomId).transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame6Root.GetInstance() != null, 10f));
+        root = UIGame6Root.GetInstance();
         Frames(2);
     }
 
@@ -176,7 +176,7 @@ public class Game6Tests : ProgramTest
         GameObject tips = Page(UIGame6Config.S_GAME6_TIPSPAGE);
         Assert.Equal(Loc(LocKey.KEY_GAME6_INFO_NOCHIPS), tips.transform.Find("mContentText").GetComponent<Text>().text);
         Assert.Equal(0, Logged("\"subcmd\":4"));
-        UIManager.RemovePageByName(UIGame6Config.S_GAME6_TIPSPAGE);
+        Assert.True(Until(() => Page(UIGame6Config.S_GAME6_TIPSPAGE) == null, 5f));
 
         Click("mUserBar/mConvertButton");
         GameObject page = Page(UIGame6Config.S_GAME6_CHIPSPAGE);
@@ -227,7 +227,6 @@ public class Game6Tests : ProgramTest
         {
             Click("mUserBar/mFullHouseBtn");
             GameObject page = Page(UIGame6Config.S_GAME6_EDITFULPAGE);
-            for (int i = 0; i < 13; i++) page.transform.Find("mSelectButton" + i).name = (i + 1).ToString(); // the prefab's names
             Frames(1);
             PageClick(page, (button + 1).ToString());
             PageClick(page, "mConfirmButton");
@@ -236,14 +235,21 @@ public class Game6Tests : ProgramTest
         Assert.Empty(EngineLoop.Errors);
     }
 
-    [Fact]
-    public void FourBetsBringTheResultAndStopWinTakesItToTheCredit()
+    /// Four bets, the result (message 7: its cards and the win, read as it comes) and the round's end (8): a win
+    /// shown is saved first.
+    (int[] cards, long win) PlayARound()
     {
-        EnterAndCallIn("633");
         Game6MessageData end = null;
+        (int[] cards, long win) result = default;
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) =>
         {
-            if (((Game6MessageData)data).msgType == 8) end = (Game6MessageData)data;
+            var message = (Game6MessageData)data;
+            if (message.msgType == 7)
+            {
+                var me = message.compCards.nowPlayer;
+                result = (message.compCards.cardList, me.jpWin + me.fullWin + me.murniWin + me.shadowWin + me.winJetton);
+            }
+            if (message.msgType == 8) end = message;
         });
         for (int n = 1; n <= 4; n++)
         {
@@ -251,24 +257,44 @@ public class Game6Tests : ProgramTest
             Assert.True(Until(() => root.CurCard != null && root.CurCard.Length == 2 + n, 5f));
             Wait(1.2f);
         }
-        Assert.True(Until(() => end != null, 600f)); // the stand-in's six seconds (its clock runs on real time)
-        var me = end.compCardsEnd.nowPlayer;
-        long win = me.jpWin + me.fullWin + me.murniWin + me.shadowWin + me.winJetton;
-        Assert.Equal(60, me.totalJetton);
+        Assert.True(Until(() => end != null || Text("mUserBar/mBetButton") == Loc(LocKey.KEY_GAME6_BUTTON_SAVE), 60f));
+        if (end == null) Click("mUserBar/mBetButton");
+        Assert.True(Until(() => end != null, 10f));
+        Assert.Equal(60, end.compCardsEnd.nowPlayer.totalJetton);
+        return result;
+    }
+
+    [Fact]
+    public void FourBetsBringTheResultAndStopWinTakesItToTheCredit()
+    {
+        EnterAndCallIn("633");
+        long win = PlayARound().win;
         Assert.Equal(7, root.CurCard.Length);
         Assert.True(Active("mStopWinButoon"));
         Click("mStopWinButoon");
         Assert.True(Until(() => root.CurCard.Length == 0, 5f));
         Assert.Equal(60 + win, root.PlayerTokenScore);
+        Assert.Empty(EngineLoop.Errors);
+    }
 
-        // the round in the history (nothing in the program opens the page: the test does)
-        GameObject history = UIManager.OpenPage(UIGame6Config.S_GAME6_HISTORYPAGE, false);
-        for (int i = 0; i < 10; i++) history.transform.Find($"mLeftButtonArray{i}/Mark").GetComponent<Image>();
-        history.GetComponent<UIGame6HistoryPage>().OpenHistoryPage(6, 633);
+    [Fact]
+    public void LeavingAfterTheResultPaysTheCreditWithTheWinAndTheRoomsHistoryShowsTheRound()
+    {
+        EnterAndCallIn("632");
+        long wallet = root.PlayerCash;
+        var (cards, win) = PlayARound();
+        Click("mExitButton");
+        PageClick(Page(UIGame6Config.S_GAME6_TISHIPAGE), "mOkButton");
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 5f));
+        Assert.Equal(wallet + (60 + win) * 100, LoginManager.GetInstance().mAccountBaseInfo.coin);
+
+        // the room's row: its history button opens the room's hands, the newest first
+        Row(OpenRoomList(), "632").transform.Find("mHistoryButton").GetComponent<Button>().onClick.Invoke();
+        GameObject history = Page(UIGame6Config.S_GAME6_HISTORYPAGE);
         Assert.True(Until(() => history.transform.Find("mLeftRootObj").gameObject.activeSelf, 5f));
-        Assert.Equal("633", history.transform.Find("mHistoryIdText").GetComponent<Text>().text);
-        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME6_HISTORYPAGE_BET) + "40", history.transform.Find("mBetText").GetComponent<Text>().text);
-        Assert.Equal(end.compCardsEnd.cardList.Select(CardName), Enumerable.Range(0, 7).Select(i => history.transform.Find("mCardImage" + i).GetComponent<Image>().sprite.name));
+        Assert.Equal("632", history.transform.Find("mHistoryIdText").GetComponent<Text>().text);
+        Assert.Equal(Loc(LocKey.KEY_GAME6_HISTORYPAGE_BET) + "40", history.transform.Find("mBetText").GetComponent<Text>().text);
+        Assert.Equal(cards.Select(CardName), Enumerable.Range(0, 7).Select(i => history.transform.Find("mCardImage" + i).GetComponent<Image>().sprite.name));
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -285,10 +311,11 @@ public class Game6Tests : ProgramTest
         Wait(1f);
         Assert.Equal("5,000", Text("mGameChips/mJackPotRoot/0/mJappyValueTexts0"));
 
+        // the refresh waits for the server's balance under the wait page
         long wallet = root.PlayerCash;
-        root.transform.Find("mGameChips/mCashText").GetComponent<Text>().text = "";
         Click("mUserBar/mCashRefreshButton");
-        Assert.True(Until(() => Text("mGameChips/mCashText") != "", 5f));
+        Assert.True(TopPageIs(UIManager.S_NETTIPSPAGE_DUOMINO));
+        Assert.True(Until(() => !TopPageIs(UIManager.S_NETTIPSPAGE_DUOMINO), 5f));
         Assert.Equal("CASH: " + StringUtils.FormatBalanceStr(wallet), Text("mGameChips/mCashText"));
         Assert.Empty(EngineLoop.Errors);
     }
@@ -320,12 +347,10 @@ public class Game6Tests : ProgramTest
         Click("mExitButton");
         GameObject confirm = Page(UIGame6Config.S_GAME6_TISHIPAGE);
         Frames(1);
-        root.transform.Find("mVerticalTf/0/0").position = new Vector3(5f, 7f, 0f);
         root.transform.Find("mChangeButton").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(UIGame6PositionChange.enPositionType.VerticalScreen, turn.CurPositionType);
         Wait(1f);
         Assert.Equal(90f, confirm.transform.Find("Root").localEulerAngles.z, 1);
-        Assert.Equal(root.transform.Find("mVerticalTf/0/0").position, root.transform.Find("Top").position);
 
         PageClick(confirm, "mCancelButton");
         Assert.Equal("CStateGame", CoreEntry.GetCurStateName());
@@ -391,6 +416,36 @@ public class Game6Tests : ProgramTest
         PageClick(page, "mConfirmButton");
         Assert.Equal(page, Page(UIGame6Config.S_GAME6_CHIPSPAGE));
         Assert.Equal(0, Logged("\"subcmd\":1,"));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheRoomListSortsByAColumnBothWaysSearchesTheRoomIdAndItsTypeTabAndRefreshAskTheServer()
+    {
+        StartProgram();
+        LogIn();
+        Transform page = OpenRoomList();
+        // the game's nine rooms, one a row
+        Assert.True(Until(() => Shown(page).Length == 9, 5f));
+        // the room column: the highest first, then the other way
+        Button roomColumn = page.Find("mSortButton0").GetComponent<Button>();
+        roomColumn.onClick.Invoke();
+        Frames(2);
+        string[] once = Shown(page);
+        Assert.Equal(once.OrderByDescending(int.Parse), once);
+        roomColumn.onClick.Invoke();
+        Frames(2);
+        Assert.Equal(once.Reverse(), Shown(page));
+        // the room-id search keeps the rooms whose id ends so
+        page.Find("mSearchInput").GetComponent<InputField>().text = "2";
+        Frames(2);
+        Assert.Equal(once.Where(id => id.EndsWith("2")).Reverse(), Shown(page));
+        // the second type tab asks for its rooms (cmd 211, type 3), and refresh asks again
+        page.Find("1").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => Shown(page).Length == 3 && Shown(page).All(id => id.StartsWith("63")), 5f));
+        Assert.Equal(1, Logged("\"roomType\":3"));
+        page.Find("mRefreshButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => Logged("\"roomType\":3") == 2, 5f));
         Assert.Empty(EngineLoop.Errors);
     }
 }

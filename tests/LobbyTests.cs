@@ -36,7 +36,6 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        SevenPokerPrefab();
         Wait(0.5f);
         var tiles = Lobby.GetComponentsInChildren<InfiniteLoopViewItem>();
         Assert.Equal(new[] { "4", "5", "6", "7", "8", "9", "10", "11", "12", "13", "14", "17", "30", "40" }, tiles.Select(t => t.name).OrderBy(n => n.Length).ThenBy(n => n));
@@ -87,34 +86,6 @@ public class LobbyTests : ProgramTest
     static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
     static Text TextOf(Component c, string path) => c.transform.Find(path).GetComponent<Text>();
-
-    /// Leaves the room the test entered (cmd 32), so that the account is in no room for the next test.
-    /// The host's part: the seven-poker page's prefab holds a label with a sort icon in each sort button and a
-    /// marker image in each room-type button.
-    static void SevenPokerPrefab()
-    {
-        var page = Resources.Load<GameObject>(UIManager.S_SEVENPOKER_ROOM).GetComponent<UIRoomSevenPage>();
-        foreach (Button b in Field<Button[]>(page, "mSortButton")) b.transform.Find("Text/IconSort");
-        foreach (Button b in Field<Button[]>(page, "mRoomTypeButton")) { b.GetComponent<Image>(); b.transform.Find("Image").GetComponent<Image>(); }
-    }
-
-    [Fact]
-    public void SevenPokerListsItsRoomsAndARowEntersTheRoom()
-    {
-        StartProgram();
-        LogIn();
-        SevenPokerPrefab();
-        UILobby.GetInstance().ClickLoopItem("6");
-        var page = UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>();
-        var rows = Field<UIRoomSevenPageItem[]>(page, "mItemCatch");
-        // the game's nine rooms, one a row
-        Assert.True(Until(() => rows.Count(r => r.gameObject.activeSelf) == 9, 5f));
-        Assert.Equal(rows[0].name, TextOf(rows[0], "mRoomIdText").text);
-        rows[0].transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal(rows[0].name, LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-        Assert.Equal("6", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-    }
 
     [Fact]
     public void RouletteLobbyShowsItsTablesATableButtonEntersAndHomeGoesBack()
@@ -430,38 +401,6 @@ public class LobbyTests : ProgramTest
             carousel.ClickItemEvent("4");
             Assert.True(TopPageIs(UIManager.S_ROOMPAGE_DUOMINO));
         }
-    }
-
-    [Fact]
-    public void SevenPokerSortsByAColumnBothWaysSearchesTheRoomIdAndItsTypeTabAndRefreshAskTheServer()
-    {
-        StartProgram();
-        LogIn();
-        SevenPokerPrefab();
-        UILobby.GetInstance().ClickLoopItem("6");
-        var page = UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>();
-        var rows = Field<UIRoomSevenPageItem[]>(page, "mItemCatch");
-        Func<string[]> shown = () => rows.Where(r => r.gameObject.activeSelf).Select(r => TextOf(r, "mRoomIdText").text).ToArray();
-        Assert.True(Until(() => shown().Length == 9, 5f));
-        // the room column: the highest first, then the other way
-        Button roomColumn = Field<Button[]>(page, "mSortButton")[0];
-        roomColumn.onClick.Invoke();
-        Frames(2);
-        string[] once = shown();
-        Assert.Equal(once.OrderByDescending(int.Parse), once);
-        roomColumn.onClick.Invoke();
-        Frames(2);
-        Assert.Equal(once.Reverse(), shown());
-        // the room-id search keeps the rooms whose id ends so
-        Field<InputField>(page, "mSearchInput").text = "2";
-        Frames(2);
-        Assert.Equal(once.Where(id => id.EndsWith("2")).Reverse(), shown());
-        // the second type tab asks for its rooms (cmd 211, type 3), and refresh asks again
-        Field<Button[]>(page, "mRoomTypeButton")[1].onClick.Invoke();
-        Assert.True(Until(() => shown().Length == 3 && shown().All(id => id.StartsWith("63")), 5f));
-        Assert.Equal(1, Logged("\"roomType\":3"));
-        Field<Button>(page, "mRefreshButton").onClick.Invoke();
-        Assert.True(Until(() => Logged("\"roomType\":3") == 2, 5f));
     }
 
     [Fact]

@@ -39,11 +39,11 @@ public static class Game6Area
     {
         // Room enter: PveRoomPoker7Info {blind, coinToCash, callInCoin, gameStatus}.
         RoomPrivates[Id] = (s, room) => Json(new { blind = Blind, coinToCash = CoinToCash, callInCoin = CallInCoin, gameStatus = Status(Get(room)) });
-        // Leaving (32): the credit goes back to the wallet; 13 {result, reason, levelPlayerId, jetton} to the room.
+        // Leaving (32): the credit, with a win not yet collected, goes back to the wallet; 13 {result, reason, levelPlayerId, jetton} to the room.
         RoomLefts[Id] = s =>
         {
             Machine m = Get(s.Player.RoomId);
-            if (m.P == s.Player) { s.Player.Coin += m.Credit * CoinToCash; m.P = null; m.Credit = 0; m.State = 0; m.Bets.Clear(); m.Cards = new int[0]; }
+            if (m.P == s.Player) { s.Player.Coin += (m.Credit + (m.State >= 10 ? m.Win : 0)) * CoinToCash; m.P = null; m.Credit = 0; m.State = 0; m.Bets.Clear(); m.Cards = new int[0]; }
             Send(m, 13, new { result = true, reason = "", levelPlayerId = s.Player.Id, jetton = s.Player.Coin }, false);
             SendCoin(s.Player);
         };
@@ -83,8 +83,8 @@ public static class Game6Area
             m.State++;
             if (m.Bets.Count == 4) After(3000, () => Result(m));
         });
-        // 8 save / 14 stop-win: the round's win goes to the credit, then 9 for a new round.
-        OnGame(Id, 8, (s, req) => Collect(s));
+        // 8 save (a win shown) -> 8 (SC_SUBS_COMP_CARDS_RES: the win counted in); 14 stop-win: the round's win goes to the credit, then 9 for a new round.
+        OnGame(Id, 8, (s, req) => { Machine m = Mine(s); if (m != null && m.State == 10) End(m); });
         OnGame(Id, 14, (s, req) => Collect(s));
         // 15 refresh balance -> 15 {allPacketJetton}.
         OnGame(Id, 15, (s, req) =>
@@ -186,7 +186,7 @@ public static class Game6Area
         Send(m, 9, Start(m));
     }
 
-    // 7 then 8 SC_SUBS_COMP_CARDS_RES {nowPlayer{winJetton, jpWin, fullWin, murniWin, shadowWin, totalJetton}, cardList, ShowKeyCard, cardType, jPCardType}.
+    // 7, then 8 at once for a loss, on the save for a win: SC_SUBS_COMP_CARDS_RES {nowPlayer{winJetton, jpWin, fullWin, murniWin, shadowWin, totalJetton}, cardList, ShowKeyCard, cardType, jPCardType}.
     static void Result(Machine m)
     {
         if (m.P == null || m.Bets.Count < 4) return;
@@ -212,7 +212,16 @@ public static class Game6Area
         m.LastResult = result;
         Send(m, 7, result with { logicSeq = m.Seq + 1 });
         m.History.Add(Json(new { roomId = int.TryParse(m.Room, out int r) ? r : 0, uniqueId = m.UniqueId, name = m.P.Name, tipe = m.Win > 0 ? "WIN" : "LOSE", bet, score = m.Win - bet, time = DateTimeOffset.Now.ToUnixTimeSeconds(), cardList = m.Cards, ShowKeyCard = result.ShowKeyCard }));
-        After(3000, () => { if (m.State == 10) { m.State = 11; Send(m, 8, result with { logicSeq = m.Seq + 1 }); if (m.Win == 0) After(2000, () => Collect(m)); } });
+        if (m.Win == 0) After(3000, () => { if (m.State == 10) End(m); After(2000, () => Collect(m)); });
+    }
+
+    // 8: the round ends (a win waits for the player's save).
+    static void End(Machine m)
+    {
+        m.State = 11;
+        JsonNode result = System.Text.Json.JsonSerializer.SerializeToNode(m.LastResult);
+        result["logicSeq"] = m.Seq + 1;
+        Send(m, 8, result);
     }
 
     static void Collect(Session s)

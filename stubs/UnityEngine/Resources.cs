@@ -208,7 +208,7 @@ namespace UnityEngine
             {
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                var t = types.FirstOrDefault(x => x.Name == name);
+                var t = types.FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
                 if (t != null) return t;
             }
             return null;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One row of the seven-poker room list (UIRoomSevenPage): room id, name, the four jackpots and the hands of
-/// today and yesterday; a click enters the room.
+/// today and yesterday; a click enters the room, its history button opens the room's hands (UIGame6HistoryPage).
 /// </summary>
 public class UIRoomSevenPageItem : MonoBehaviour
 {
@@ -28,6 +28,8 @@ public class UIRoomSevenPageItem : MonoBehaviour
     // the background of the even rows
     [SerializeField]
     private GameObject mGroundObj;
+    [SerializeField]
+    private Button mHistoryButton;
 
     private int mGameId;
     private UIRoomSevenPage.RoomCatchData mData;
@@ -36,6 +38,8 @@ public class UIRoomSevenPageItem : MonoBehaviour
     {
         mItemButton.onClick.RemoveListener(OnItemClick);
         mItemButton.onClick.AddListener(OnItemClick);
+        mHistoryButton.onClick.RemoveListener(OnHistoryClick);
+        mHistoryButton.onClick.AddListener(OnHistoryClick);
     }
 
     public UIRoomSevenPage.RoomCatchData GetItemData()
@@ -71,5 +75,15 @@ public class UIRoomSevenPageItem : MonoBehaviour
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
         LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(mGameId.ToString(), mData.RoomID.ToString(), -1);
+    }
+
+    private void OnHistoryClick()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
+        GameObject page = UIManager.OpenPage(Game6.UIGame6Config.S_GAME6_HISTORYPAGE, false);
+        if (page != null)
+        {
+            page.GetComponent<Game6.UIGame6HistoryPage>().OpenHistoryPage(mGameId, mData.RoomID);
+        }
     }
 }
