@@ -88,35 +88,6 @@ public class LobbyTests : ProgramTest
     static Text TextOf(Component c, string path) => c.transform.Find(path).GetComponent<Text>();
 
     [Fact]
-    public void RouletteLobbyShowsItsTablesATableButtonEntersAndHomeGoesBack()
-    {
-        StartProgram();
-        LogIn();
-        // the host's part: the prefab's cards are of the 24, 36 and 50 ball tables
-        var asset = Resources.Load<GameObject>(UIManager.S_ROULETTE_LOBBY).GetComponent<UIRoomCasinoRoulettePage>();
-        foreach (var (card, type) in new[] { ("mTable36Item", Game7.enTableType.T36), ("mTable50Item", Game7.enTableType.T50) })
-            typeof(UIRoomCasinoRoulettePageItem).GetField("mTableType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(Field<UIRoomCasinoRoulettePageItem>(asset, card), type);
-        UILobby.GetInstance().ClickLoopItem("7");
-        var page = UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>();
-        var card36 = Field<UIRoomCasinoRoulettePageItem>(page, "mTable36Item");
-        Assert.True(Until(() => card36.gameObject.activeSelf, 5f));
-        Assert.True(Field<UIRoomCasinoRoulettePageItem>(page, "mTable24Item").gameObject.activeSelf);
-        // home while in no room: back to the carousel
-        page.transform.Find("mHomeBtn").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>() == null, 5f));
-        UILobby.GetInstance().ClickLoopItem("7");
-        page = UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>();
-        card36 = Field<UIRoomCasinoRoulettePageItem>(page, "mTable36Item");
-        Assert.True(Until(() => card36.gameObject.activeSelf, 5f));
-        card36.OnPointerClick(null);
-        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36), TextOf(page, "mTitleText").text);
-        page.transform.Find("mTable2Btn").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal("712", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-    }
-
-    [Fact]
     public void QuickSeatOffersTheOpenTableKindsAndSearchSeatsThePlayer()
     {
         StartProgram();

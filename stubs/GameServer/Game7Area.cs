@@ -18,7 +18,7 @@ public static class Game7Area
         new float[] { 35, 1, 1, 1, 2, 2, 0, 0, 0 },
         new float[] { 48, 0, 1, 1, 0, 0, 4, 3, 3 },
     };
-    static readonly long[] blindShow = { 100, 500, 1000, 5000, 10000 };
+    static readonly long[] blindShow = { 1, 5, 10, 50, 100 };   // the chips, in the room's stake
     static readonly int[] red24 = { 1, 3, 5, 7, 9, 12, 14, 16, 18, 19, 21, 23 };
     static readonly int[] red36 = { 1, 3, 5, 7, 9, 12, 14, 16, 18, 19, 21, 23, 25, 27, 30, 32, 34, 36 };
     static readonly int[] red50 = { 1, 3, 5, 7, 9, 10, 12, 14, 16, 18, 21, 23, 25, 27, 29, 30, 32, 34, 36, 38, 41, 43, 45, 47, 49 };
@@ -37,6 +37,7 @@ public static class Game7Area
     {
         public string Game, Room;
         public int Type, Seq, Status, Round, Ball;
+        public long Stake;          // the room's: the chips and the limits follow it
         public long UniqueId = DateTime.Now.Ticks / 10000000 % 100000000;
         public bool Running;
         public DateTime PhaseEnd;
@@ -57,7 +58,8 @@ public static class Game7Area
     static Table Get(string game, string room)
     {
         string key = game + "/" + room;
-        if (!tables.TryGetValue(key, out Table t)) tables[key] = t = new Table { Game = game, Room = room ?? "", Type = RoomType(game, room) };
+        if (!tables.TryGetValue(key, out Table t)) tables[key] = t = new Table { Game = game, Room = room ?? "", Type = RoomType(game, room),
+            Stake = LobbyArea.Rooms.FirstOrDefault(r => r.GameId == game && r.RoomId == room)?.Stake ?? 100 };
         return t;
     }
 
@@ -92,7 +94,7 @@ public static class Game7Area
             long spot = seat.NotSure.Concat(seat.Confirmed).Where(b => b.betType == bet.betType && b.betStart == bet.betStart).Sum(b => b.betCount) + bet.betCount;
             string error = t.Status != 1 ? "No more bets"
                 : bet.betCount <= 0 || bet.betType < 0 || bet.betType > 8 || odds[t.Type][bet.betType] == 0 ? "Bet not allowed"
-                : spot < MinOf(bet.betType) || spot > MaxOf(bet.betType) ? $"Bet {MinOf(bet.betType)} - {MaxOf(bet.betType)}"
+                : spot < MinOf(t, bet.betType) || spot > MaxOf(t, bet.betType) ? $"Bet {MinOf(t, bet.betType)} - {MaxOf(t, bet.betType)}"
                 : seat.NotSure.Sum(b => b.betCount) + bet.betCount > s.Player.Coin ? "Not enough coins" : null;
             if (error != null) { s.Send(GameData(id, 13, new { logicSeq = t.Seq, errorMsg = error })); return; }
             Add(seat.NotSure, bet);
@@ -153,8 +155,8 @@ public static class Game7Area
         });
     }
 
-    static long MinOf(int betType) => betType == 0 ? 100 : 500;
-    static long MaxOf(int betType) => betType == 0 ? 50000 : 500000;
+    static long MinOf(Table t, int betType) => (betType == 0 ? 1 : 5) * t.Stake;
+    static long MaxOf(Table t, int betType) => (betType == 0 ? 500 : 5000) * t.Stake;
 
     static bool Find(Session s, string id, out Table t, out Seat seat)
     {
@@ -179,7 +181,7 @@ public static class Game7Area
         var bets = make(seat).ToList();
         string error = t.Status != 1 ? "No more bets"
             : bets.Sum(b => b.betCount) > s.Player.Coin ? "Not enough coins"
-            : bets.Any(b => b.betCount > MaxOf(b.betType)) ? "Over the limit" : "";
+            : bets.Any(b => b.betCount > MaxOf(t, b.betType)) ? "Over the limit" : "";
         if (error == "")
         {
             seat.NotSure = bets;
@@ -195,11 +197,11 @@ public static class Game7Area
         object last = p != null && t.LastResults.TryGetValue(p, out object r) ? r : null;
         return Json(new
         {
-            blindMin = 100L,
-            blindMax = 500000L,
-            blindShow,
-            blindMinLists = Enumerable.Range(0, 9).Select(i => MinOf(i)).ToArray(),
-            blindMaxLists = Enumerable.Range(0, 9).Select(i => MaxOf(i)).ToArray(),
+            blindMin = MinOf(t, 0),
+            blindMax = MaxOf(t, 1),
+            blindShow = blindShow.Select(b => b * t.Stake).ToArray(),
+            blindMinLists = Enumerable.Range(0, 9).Select(i => MinOf(t, i)).ToArray(),
+            blindMaxLists = Enumerable.Range(0, 9).Select(i => MaxOf(t, i)).ToArray(),
             odds = odds[t.Type],
             gameStatus = new
             {
@@ -269,7 +271,8 @@ public static class Game7Area
         {
             if (!t.Seats.TryGetValue(p, out Seat seat)) seat = t.Seats[p] = new Seat();
             long confirmed = seat.Confirmed.Sum(b => b.betCount);
-            var wins = seat.Confirmed.Where(b => Wins(t, b)).Select(b => new Bet { betType = b.betType, betStart = b.betStart, betCount = b.betCount, winJetton = b.betCount + (long)(b.betCount * odds[t.Type][b.betType]) }).ToArray();
+            var paid = seat.Confirmed.Select(b => new Bet { betType = b.betType, betStart = b.betStart, betCount = b.betCount, winJetton = Wins(t, b) ? b.betCount + (long)(b.betCount * odds[t.Type][b.betType]) : 0 }).ToArray();
+            var wins = paid.Where(b => b.winJetton > 0).ToArray();
             long won = wins.Sum(b => b.winJetton);
             long before = p.Coin;
             p.Coin += won;
@@ -277,7 +280,7 @@ public static class Game7Area
             {
                 seat.Last = seat.Confirmed.ToList();
                 if (!history.ContainsKey(p)) history[p] = new List<Record>();
-                history[p].Add(new Record { periode = t.UniqueId, type = "BET", amount = confirmed, finalJetton = before, historyUniqueId = nextRecord++, gameId = t.Game, roomType = t.Type, ball = t.Ball, bets = seat.Confirmed.ToArray() });
+                history[p].Add(new Record { periode = t.UniqueId, type = "BET", amount = confirmed, finalJetton = before, historyUniqueId = nextRecord++, gameId = t.Game, roomType = t.Type, ball = t.Ball, bets = paid });
                 if (won > 0) history[p].Add(new Record { periode = t.UniqueId, type = "WIN", amount = won, finalJetton = p.Coin, historyUniqueId = nextRecord++, gameId = t.Game, roomType = t.Type, ball = t.Ball, bets = wins });
             }
             var result = new

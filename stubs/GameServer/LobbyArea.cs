@@ -198,12 +198,12 @@ public static class LobbyArea
         });
 
         // {"cmd":91} (leaving the roulette lobby) -> {"cmd":91,"isOk","inRoomId","inGameId","roomType","blindMin","blindMax"}: refused, with the
-        // room, while the player is still in a room.
+        // room, while the player is still in a room (a roulette table by the lobby's room types 2-4: 24, 36, 50 balls).
         On(Cmd.CMD_LEAVE_NUMBERGAME_LOBBY, (s, req) =>
         {
             Room r = RoomOf(s.Player);
             s.Send(new { cmd = Cmd.CMD_LEAVE_NUMBERGAME_LOBBY, isOk = r == null, inRoomId = r == null ? 0 : int.Parse(r.RoomId), inGameId = r?.GameId ?? "",
-                roomType = r?.Type ?? 0, blindMin = r?.Stake ?? 0, blindMax = (r?.Stake ?? 0) * 100 });
+                roomType = r == null ? 0 : r.GameId == "7" ? r.Type + 2 : r.Type, blindMin = r?.Stake ?? 0, blindMax = (r?.Stake ?? 0) * 5000 });
         });
 
         // {"cmd":216,"content":"<gameid or 0><text>"}: the welcome line to a player who logs in, then one to every logged-in player each 45 s.
@@ -321,7 +321,7 @@ public static class LobbyArea
             ["roomId"] = r.RoomId, ["roomtype"] = r.Type, ["roomType"] = r.Type, ["maxmember"] = r.MaxMember, ["minCoin"] = r.MinCoin, ["maxCoin"] = r.MaxCoin,
             ["IsFast"] = r.IsFast, ["iCurNumber"] = members.Count, ["iMaxNumber"] = r.MaxMember, ["iRoomType"] = r.Type, ["mFee"] = r.Stake / 10,
             ["smallBlind"] = r.Stake, ["bigBlind"] = r.Stake * 2, ["bounder"] = r.Stake * 100,
-            ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 100, ["playerCount"] = members.Count, ["balls"] = new int[0],
+            ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 5000, ["playerCount"] = members.Count, ["balls"] = new int[0],
             ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember,
             ["Blind"] = r.Stake, ["isFast"] = r.IsFast, ["ChairCount"] = members.Count(m => m.Seat >= 0),
             ["chairGender"] = Enumerable.Range(0, r.MaxMember).Select(c => members.FirstOrDefault(m => m.Seat == c) is Player m ? (int.TryParse(m.Icon, out int i) ? i : 0) : -1).ToArray(),

@@ -157,8 +157,8 @@ namespace UnityEngine
             return JsonUtility.FromJson(v.GetRawText(), t);
         }
 
-        // Arrays and lists named in the prefab file get that many blank elements; "field.array" names an array of the
-        // component that a serialized field holds (a placeholder child's).
+        // Arrays and lists named in the prefab file get that many blank elements (or instances of a prefab file);
+        // "field.array" names an array of the component that a serialized field holds (a placeholder child's).
         static void Size(Component comp, JsonElement sizes, string prefix = "")
         {
             foreach (var f in Placeholders.SerializedFields(comp.GetType()))
@@ -171,6 +171,10 @@ namespace UnityEngine
                 if (et == null) continue;
                 if (!(f.GetValue(comp) is ICollection filled && filled.Count == Count(n)))
                 {
+                    // {"count": n, "prefab": path}: each element an instance of that prefab file
+                    if (n.ValueKind == JsonValueKind.Object)
+                        for (int i = 0; i < Count(n); i++)
+                            ((GameObject)Cloner.Instantiate(LoadPrefab(n.GetProperty("prefab").GetString()), comp.transform, false)).name = f.Name + i;
                     var items = Enumerable.Range(0, Count(n)).Select(i => Placeholders.Blank(et, comp.gameObject, f.Name + i)).ToList();
                     if (ft.IsArray)
                     {
@@ -195,7 +199,8 @@ namespace UnityEngine
             }
         }
 
-        static int Count(JsonElement size) => size.ValueKind == JsonValueKind.Array ? size.GetArrayLength() : size.GetInt32();
+        static int Count(JsonElement size) => size.ValueKind == JsonValueKind.Array ? size.GetArrayLength()
+            : size.ValueKind == JsonValueKind.Object ? size.GetProperty("count").GetInt32() : size.GetInt32();
 
         internal static Type FindType(string name)
         {
