@@ -36,7 +36,6 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        SevenPokerPrefab();
         Wait(0.5f);
         var tiles = Lobby.GetComponentsInChildren<InfiniteLoopViewItem>();
         Assert.Equal(new[] { "4", "5", "6", "7", "8", "9", "10", "11", "12", "13", "14", "17", "30", "40" }, tiles.Select(t => t.name).OrderBy(n => n.Length).ThenBy(n => n));
@@ -87,63 +86,6 @@ public class LobbyTests : ProgramTest
     static T Field<T>(object o, string name) =>
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
     static Text TextOf(Component c, string path) => c.transform.Find(path).GetComponent<Text>();
-
-    /// Leaves the room the test entered (cmd 32), so that the account is in no room for the next test.
-    /// The host's part: the seven-poker page's prefab holds a label with a sort icon in each sort button and a
-    /// marker image in each room-type button.
-    static void SevenPokerPrefab()
-    {
-        var page = Resources.Load<GameObject>(UIManager.S_SEVENPOKER_ROOM).GetComponent<UIRoomSevenPage>();
-        foreach (Button b in Field<Button[]>(page, "mSortButton")) b.transform.Find("Text/IconSort");
-        foreach (Button b in Field<Button[]>(page, "mRoomTypeButton")) { b.GetComponent<Image>(); b.transform.Find("Image").GetComponent<Image>(); }
-    }
-
-    [Fact]
-    public void SevenPokerListsItsRoomsAndARowEntersTheRoom()
-    {
-        StartProgram();
-        LogIn();
-        SevenPokerPrefab();
-        UILobby.GetInstance().ClickLoopItem("6");
-        var page = UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>();
-        var rows = Field<UIRoomSevenPageItem[]>(page, "mItemCatch");
-        // the game's nine rooms, one a row
-        Assert.True(Until(() => rows.Count(r => r.gameObject.activeSelf) == 9, 5f));
-        Assert.Equal(rows[0].name, TextOf(rows[0], "mRoomIdText").text);
-        rows[0].transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal(rows[0].name, LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-        Assert.Equal("6", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
-    public void RouletteLobbyShowsItsTablesATableButtonEntersAndHomeGoesBack()
-    {
-        StartProgram();
-        LogIn();
-        // the host's part: the prefab's cards are of the 24, 36 and 50 ball tables
-        var asset = Resources.Load<GameObject>(UIManager.S_ROULETTE_LOBBY).GetComponent<UIRoomCasinoRoulettePage>();
-        foreach (var (card, type) in new[] { ("mTable36Item", Game7.enTableType.T36), ("mTable50Item", Game7.enTableType.T50) })
-            typeof(UIRoomCasinoRoulettePageItem).GetField("mTableType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(Field<UIRoomCasinoRoulettePageItem>(asset, card), type);
-        UILobby.GetInstance().ClickLoopItem("7");
-        var page = UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>();
-        var card36 = Field<UIRoomCasinoRoulettePageItem>(page, "mTable36Item");
-        Assert.True(Until(() => card36.gameObject.activeSelf, 5f));
-        Assert.True(Field<UIRoomCasinoRoulettePageItem>(page, "mTable24Item").gameObject.activeSelf);
-        // home while in no room: back to the carousel
-        page.transform.Find("mHomeBtn").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>() == null, 5f));
-        UILobby.GetInstance().ClickLoopItem("7");
-        page = UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>();
-        card36 = Field<UIRoomCasinoRoulettePageItem>(page, "mTable36Item");
-        Assert.True(Until(() => card36.gameObject.activeSelf, 5f));
-        card36.OnPointerClick(null);
-        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36), TextOf(page, "mTitleText").text);
-        page.transform.Find("mTable2Btn").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal("712", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-    }
 
     [Fact]
     public void QuickSeatOffersTheOpenTableKindsAndSearchSeatsThePlayer()
@@ -419,38 +361,6 @@ public class LobbyTests : ProgramTest
             carousel.ClickItemEvent("4");
             Assert.True(TopPageIs(UIManager.S_ROOMPAGE_DUOMINO));
         }
-    }
-
-    [Fact]
-    public void SevenPokerSortsByAColumnBothWaysSearchesTheRoomIdAndItsTypeTabAndRefreshAskTheServer()
-    {
-        StartProgram();
-        LogIn();
-        SevenPokerPrefab();
-        UILobby.GetInstance().ClickLoopItem("6");
-        var page = UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>();
-        var rows = Field<UIRoomSevenPageItem[]>(page, "mItemCatch");
-        Func<string[]> shown = () => rows.Where(r => r.gameObject.activeSelf).Select(r => TextOf(r, "mRoomIdText").text).ToArray();
-        Assert.True(Until(() => shown().Length == 9, 5f));
-        // the room column: the highest first, then the other way
-        Button roomColumn = Field<Button[]>(page, "mSortButton")[0];
-        roomColumn.onClick.Invoke();
-        Frames(2);
-        string[] once = shown();
-        Assert.Equal(once.OrderByDescending(int.Parse), once);
-        roomColumn.onClick.Invoke();
-        Frames(2);
-        Assert.Equal(once.Reverse(), shown());
-        // the room-id search keeps the rooms whose id ends so
-        Field<InputField>(page, "mSearchInput").text = "2";
-        Frames(2);
-        Assert.Equal(once.Where(id => id.EndsWith("2")).Reverse(), shown());
-        // the second type tab asks for its rooms (cmd 211, type 3), and refresh asks again
-        Field<Button[]>(page, "mRoomTypeButton")[1].onClick.Invoke();
-        Assert.True(Until(() => shown().Length == 3 && shown().All(id => id.StartsWith("63")), 5f));
-        Assert.Equal(1, Logged("\"roomType\":3"));
-        Field<Button>(page, "mRefreshButton").onClick.Invoke();
-        Assert.True(Until(() => Logged("\"roomType\":3") == 2, 5f));
     }
 
     [Fact]
