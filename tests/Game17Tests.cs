@@ -5,22 +5,22 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// Game 17, the five-dragon slots: the new root (1017) and the old one (17), from the lobby through the server stand-in.
-public class Game17Tests : ProgramTest
+/// Game 17, the five-dragon slots: the new root (1017) from the slot hall's five-dragon item and a room row; the old one (17), which
+/// no page of the program enters (README), from the lobby's room enter.
+public class Game17Tests : SlotTest<fk>
 {
-    readonly List<fk> got = new List<fk>();
-    GameObject go;
+    protected override int Sub(fk p) => p.nc;
 
-    /// From the program's start into a room of the game (the lobby's room enter, CStateGame); then the host's part: the root.
-    GameObject Enter(string gameId, string roomId, string root)
+    fk Next(int nc, float seconds = 5f) => Next(p => p.nc == nc, seconds);
+
+    GameObject EnterOldRoom()
     {
+        SceneHolds("17", "Game17/UIGame17Root");
         StartProgram();
         LogIn();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(gameId, roomId, -1);
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => got.Add((fk)data));
-        go = Object.Instantiate(Resources.Load<GameObject>("Game17/" + root));
-        Assert.True(Until(() => got.Exists(p => p.nc == 3) || gameId == "17", 5f));
+        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("17", "1701", -1);
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && (go = Object.FindObjectOfType<Evrolia.UIGame17Root>()?.gameObject) != null, 10f));
         Frames(2);
         return go;
     }
@@ -29,7 +29,8 @@ public class Game17Tests : ProgramTest
 
     UIGame17NewRoot EnterNew()
     {
-        newRoot = Enter("1017", "101701", "UIGame17NewRoot").GetComponent<UIGame17NewRoot>();
+        newRoot = Enter("1017", "UIRoomFiveDragonNewForVertical", "0/m_PlayButton", "0/m_NumText", "Game17/UIGame17NewRoot").GetComponent<UIGame17NewRoot>();
+        Assert.True(Until(() => got.Exists(p => p.nc == 3), 5f));
         int status = Table().gameStatus;   // a round an earlier test left (the machine is the player's, in both rooms)
         if (status == 3) PlayFreeGames();
         else if (status == 2) Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_CommonGame, 300f));
@@ -37,17 +38,52 @@ public class Game17Tests : ProgramTest
         return newRoot;
     }
 
-    fk Next(int nc, float seconds = 5f)
-    {
-        int from = got.Count;
-        Assert.True(Until(() => got.FindIndex(from, p => p.nc == nc) >= 0, seconds), "no answer " + nc);
-        return got.Find(p => got.IndexOf(p) >= from && p.nc == nc);
-    }
-
     string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
     void Click(string path) => go.transform.Find(path).GetComponent<Button>().onClick.Invoke();
 
     static TableInfo Table() => JsonUtility.FromJson<TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
+
+    /// The slot hall (the lobby's tile 17): the games the server lists (cmd 215) with their players and the five dragons' pools; a game
+    /// it does not list stays hidden and opens nothing; the hall's bank button opens the bank.
+    [Fact]
+    public void TheSlotHallShowsTheServersGamesWithTheirPlayersAndPoolsAndOpensTheBank()
+    {
+        Transform hall = OpenHall();
+        Transform dragons = hall.Find("m_DragonScroll/Content/17");   // the new five dragons' item (1017) is shown under the old game id
+        Assert.True(Until(() => dragons.Find("m_HaveGameAndShowRoot").gameObject.activeSelf, 5f));
+        Assert.InRange(int.Parse(dragons.Find("m_TotalPlayerText").GetComponent<Text>().text), 5, 100);
+        Assert.True(Until(() => long.Parse(dragons.Find("m_TopImgText").GetComponent<UIGame17NewImageNumberText>().text) >= 800000000, 5f));   // the grand jackpot, counted up
+        Transform gems = hall.Find("m_DragonScroll/Content/25");
+        Assert.True(gems.Find("m_NoGameAndHideRoot").gameObject.activeSelf);
+        Assert.False(gems.Find("m_HaveGameAndShowRoot").gameObject.activeSelf);
+        for (int i = 0; i < 3; i++) gems.Find("m_Button").GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_SLOT_MACHINE_ROOM_IN_LOBBY));
+        hall.Find("m_BankButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_BANK_VERTICAL));
+        Assert.True(Until(() => Logged("\"cmd\":98") == 1, 5f));   // the bank's rule asked
+    }
+
+    /// Another player at the first machine: its row shows the player and watches; the watcher sees the player's spin.
+    [Fact]
+    public void AMachineInPlayIsWatchedFromItsRowAndShowsThePlayersSpin()
+    {
+        using var other = new OtherPlayer("g17player", "1017", "101701");
+        SceneHolds("1017", "Game17/UIGame17NewRoot");
+        Transform rows = OpenRoomPage(OpenHall(), "17", "UIRoomFiveDragonNewForVertical");
+        Assert.True(Until(() => Existing(rows, "0/m_NickNameText")?.GetComponent<Text>().text == "g17player", 5f));
+        Assert.Equal("101701", rows.Find("0/m_NumText").GetComponent<Text>().text);
+        Assert.Equal("VIEW", rows.Find("0/m_PlayBtnText").GetComponent<Text>().text);
+        Assert.Equal("PLAY", rows.Find("1/m_PlayBtnText").GetComponent<Text>().text);
+        rows.Find("0/m_PlayButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => (go = Object.FindObjectOfType<UIGame17NewRoot>()?.gameObject) != null, 10f));
+        Frames(2);
+        long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        other.Send("{\"cmd\":31,\"gameid\":\"1017\",\"subcmd\":1,\"body\":{\"privatedata\":\"{\\\"LineCount\\\":25,\\\"iBet\\\":10}\"}}");
+        fk spin = Next(1);
+        Assert.True(Until(() => Text("m_PlayerInfoScp/m_CoinText") == spin.nv.curJetton.ToString(), 10f));
+        Assert.Equal(coin, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);   // the watcher's own coins stay
+        Assert.Empty(EngineLoop.Errors);
+    }
 
     [Fact]
     public void EnteringTheNewRoomShowsItsBetLinesAndPools()
@@ -308,7 +344,7 @@ public class Game17Tests : ProgramTest
     [Fact]
     public void EnteringTheOldRoomShowsItsBetAndPools()
     {
-        Enter("17", "1701", "UIGame17Root");
+        EnterOldRoom();
         TableInfo table = Table();
         Assert.Equal(StringUtils.FormatBalanceStr(table.betCnt / 10 * table.lineCnt), Text("m_GameTextScp/m_BetText"));
         Assert.Equal(table.gameUniqueId.ToString(), Text("m_GameTextScp/m_PeriodeText"));
@@ -321,7 +357,7 @@ public class Game17Tests : ProgramTest
     [Fact]
     public void TheOldRootsSpinButtonSpinsToTheServersDraw()
     {
-        Enter("17", "1701", "UIGame17Root");
+        EnterOldRoom();
         var button = go.transform.Find("m_SpinButton").GetComponent<Evrolia.UIGame17SpinButton>();
         button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
         button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
@@ -339,7 +375,7 @@ public class Game17Tests : ProgramTest
     /// Into the old room; a round an earlier test left (the machine is the player's, in both rooms) is played out.
     Evrolia.UIGame17Root EnterOld()
     {
-        oldRoot = Enter("17", "1701", "UIGame17Root").GetComponent<Evrolia.UIGame17Root>();
+        oldRoot = EnterOldRoom().GetComponent<Evrolia.UIGame17Root>();
         int status = Table().gameStatus;
         if (status == 3) OldFreeGames(0);
         else if (status == 2) Assert.True(Until(() => Table().gameStatus == 1 && OldReels.iif() == Evrolia.UIGame17ScrollWhirlScp.a.Waiting && !Shown("m_FreeLianhuaRoot"), 300f));

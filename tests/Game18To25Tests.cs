@@ -6,28 +6,94 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// The slot games 18 to 21 from the lobby through the server stand-in: each test enters a room, puts the game's root
-/// on a GameObject (the host's part) and drives it. T is the game's packet of event 9.
+/// The slot games 18 to 21 from the program's start: the lobby's slot hall (tile 17), the game's item, a room row; the host places
+/// the game's root from its prefab file when its scene loads; then the machine's buttons. T is the game's packet of event 9.
 public abstract class SlotTest<T> : ProgramTest where T : class
 {
     protected readonly List<T> got = new List<T>();
     protected GameObject go;
 
-    protected GameObject Enter(string gameId, string root, Action prefab = null)
+    /// The slot hall: the program from its start, logged in, the lobby's tile 17 clicked.
+    protected Transform OpenHall()
     {
         StartProgram();
         LogIn();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(gameId, gameId + "01", -1);
-        // (a player still in another room from before is first taken back there)
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.gameid == gameId, 10f));
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => { if (data is T p) got.Add(p); });
-        go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Game" + gameId + "/" + root));
-        // what the scene's prefab holds below the root: a frame in each sprite animation
-        foreach (var ani in go.GetComponentsInChildren<UISpriteAnimation>(true))
-            if (ani.SpriteFrames.Count == 0) ani.SpriteFrames.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
-        prefab?.Invoke();
+        OpenGameTile("17");
+        Assert.True(Until(() => UIRoomSlotMachine.GetInstance() != null, 5f));
+        return UIRoomSlotMachine.GetInstance().transform;
+    }
+
+    /// The hall's item of a game (named by its game id) clicked as a user does until its room page is on top: the first click brings
+    /// it to the front, the next opens it; the first opening asks to download the game, which the user accepts.
+    protected static Transform OpenRoomPage(Transform hall, string gameId, string page)
+    {
+        Transform item = hall.Find("m_DragonScroll/Content/" + gameId);
+        Assert.True(Until(() => item.Find("m_HaveGameAndShowRoot").gameObject.activeSelf, 5f));   // the server lists the game
+        for (int i = 0; i < 4 && !TopPageIs(page); i++, Frames(1))
+            (TopPageIs(UIManager.S_MESSAGEBOX) ? UIManager.GetCurTopPage().transform.Find("mOkButton") : item.Find("m_Button")).GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(page));
+        return UIManager.GetCurTopPage().transform;
+    }
+
+    /// Into a machine from the hall: its room page, a row's button once the row shows its room; the host's part places the root.
+    protected GameObject Enter(string gameId, string page, string button, string number, string root)
+    {
+        SceneHolds(gameId, root);
+        Transform rows = OpenRoomPage(OpenHall(), gameId == "1017" ? "17" : gameId, page);
+        Assert.True(Until(() => Existing(rows, number)?.GetComponent<Text>().text is string text && text != "", 5f));
+        rows.Find(button).GetComponent<Button>().onClick.Invoke();
+        string name = System.IO.Path.GetFileName(root) + "(Clone)";
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && (go = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name)?.gameObject) != null, 10f));
         Frames(2);
         return go;
+    }
+
+    /// The child at the path if the page holds it (a row renamed by its index is there once the rooms are listed).
+    protected static Transform Existing(Transform t, string path)
+    {
+        foreach (string name in path.Split('/'))
+            t = t == null ? null : Enumerable.Range(0, t.childCount).Select(t.GetChild).FirstOrDefault(c => c.name == name);
+        return t;
+    }
+
+    /// Another player (a WebSocket of its own to the stand-in) in a room of a game, until disposed: then it leaves.
+    protected sealed class OtherPlayer : IDisposable
+    {
+        readonly System.Net.WebSockets.ClientWebSocket ws = new System.Net.WebSockets.ClientWebSocket();
+
+        public OtherPlayer(string name, string gameId, string roomId)
+        {
+            ws.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+            Send("{\"cmd\":2,\"body\":{\"account\":\"" + name + "\",\"password\":\"654321\"}}");
+            Send("{\"cmd\":1,\"body\":{\"account\":\"" + name + "\",\"password\":\"654321\",\"version\":218}}");
+            Send("{\"cmd\":92,\"body\":{\"name\":\"" + name + "\"}}");
+            Send("{\"cmd\":210,\"body\":{\"gameid\":\"" + gameId + "\",\"roomid\":\"" + roomId + "\",\"takeCoin\":-1}}");
+            Answered("\"cmd\":210");
+        }
+
+        public void Send(string json) => ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+
+        // the server's answer that holds part (read in order: what was sent before has been served)
+        void Answered(string part)
+        {
+            var buffer = new byte[1 << 16];
+            using var timeout = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(10));
+            string text = "";
+            for (bool found = false; !found;)
+            {
+                var r = ws.ReceiveAsync(buffer, timeout.Token).Result;
+                text += System.Text.Encoding.UTF8.GetString(buffer, 0, r.Count);
+                if (r.EndOfMessage) { found = text.Contains(part); text = ""; }
+            }
+        }
+
+        public void Dispose()
+        {
+            Send("{\"cmd\":32}");
+            Answered("\"subcmd\":8");   // left before the socket goes (an abort drops what the server has not read)
+            ws.Abort();
+        }
     }
 
     /// The packet's sub-command.
@@ -45,36 +111,6 @@ public abstract class SlotTest<T> : ProgramTest where T : class
             else Wait(0.3f);
         }
         base.Dispose();
-    }
-
-    /// What the scene's prefab gives below the root where a prefab file cannot (elements of plain classes with lists):
-    /// n elements in the array or list `field` of the component at `path`.
-    protected void Give(string path, string field, int n)
-    {
-        foreach (var c in go.transform.Find(path).GetComponents<MonoBehaviour>())
-        {
-            FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f == null) continue;
-            Type t = f.FieldType, et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-            Array items = Array.CreateInstance(et, n);
-            for (int i = 0; i < n; i++) items.SetValue(Element(et, c.gameObject, field + i), i);
-            f.SetValue(c, t.IsArray ? items : Activator.CreateInstance(t, items));
-            return;
-        }
-        throw new ArgumentException(path + "." + field);
-    }
-
-    static object Element(Type et, GameObject owner, string name)
-    {
-        var child = new GameObject(name);
-        child.transform.SetParent(owner.transform);
-        if (et == typeof(GameObject)) return child;
-        if (typeof(Component).IsAssignableFrom(et)) return child.GetComponent(et) ?? child.AddComponent(et);
-        object o = Activator.CreateInstance(et);
-        foreach (FieldInfo f in et.GetFields())
-            if (f.GetValue(o) == null && f.FieldType.IsGenericType) f.SetValue(o, Activator.CreateInstance(f.FieldType));
-            else if (f.GetValue(o) == null && f.FieldType == typeof(GameObject)) f.SetValue(o, Element(f.FieldType, owner, name + f.Name));
-        return o;
     }
 
     /// The next packet (from now) that matches.
@@ -98,15 +134,7 @@ public class Game18Tests : SlotTest<fl>
 {
     protected override int Sub(fl p) => p.nc;
     // (the main game's root sits in a box of its own, which the game hides in the free games)
-    Game18.UIGame18Root Enter() => Enter("18", "UIGame18Root", () =>
-    {
-        foreach (string main in new[] { "m_MainGameRoot", "m_MainGameRootV" })
-        {
-            var box = new GameObject(main + "Box");
-            box.transform.SetParent(go.transform);
-            go.transform.Find(main).SetParent(box.transform);
-        }
-    }).GetComponent<Game18.UIGame18Root>();
+    Game18.UIGame18Root Enter() => Enter("18", UIManager.S_CASH_COVE_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game18/UIGame18Root").GetComponent<Game18.UIGame18Root>();
 
     [Fact]
     public void ASpinRunsTheReelsToTheDrawnSymbolsAndTheBalanceFollows()
@@ -231,57 +259,12 @@ public class Game18Tests : SlotTest<fl>
         Assert.True(Next(p => p.nc == 8).ot.result);
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
-
-    [Fact]
-    public void AWatcherSeesThePlayersSpinOnItsOwnReels()
-    {
-        var other = new System.Net.WebSockets.ClientWebSocket();
-        other.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), System.Threading.CancellationToken.None).Wait();
-        void Send(string json) => other.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, System.Threading.CancellationToken.None).Wait();
-        // the server's answer that holds part (read in order: what was sent before has been served)
-        void Answered(string part)
-        {
-            var buffer = new byte[1 << 16];
-            using var timeout = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(10));
-            string text = "";
-            for (bool found = false; !found;)
-            {
-                var r = other.ReceiveAsync(buffer, timeout.Token).Result;
-                text += System.Text.Encoding.UTF8.GetString(buffer, 0, r.Count);
-                if (r.EndOfMessage) { found = text.Contains(part); text = ""; }
-            }
-        }
-        try
-        {
-            Send("{\"cmd\":2,\"body\":{\"account\":\"g18player\",\"password\":\"654321\"}}");
-            Send("{\"cmd\":1,\"body\":{\"account\":\"g18player\",\"password\":\"654321\",\"version\":218}}");
-            Send("{\"cmd\":92,\"body\":{\"name\":\"g18player\"}}");
-            Send("{\"cmd\":210,\"body\":{\"gameid\":\"18\",\"roomid\":\"1801\",\"takeCoin\":-1}}");
-            Answered("\"cmd\":210");
-            Game18.UIGame18Root root = Enter();
-            Assert.Equal("g18player", LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().memberlist[0].name);
-            long coin = Coin;
-            Send("{\"cmd\":31,\"gameid\":\"18\",\"subcmd\":1,\"body\":{\"privatedata\":\"{\\\"iBet\\\":10}\"}}");
-            fl spin = Next(p => p.nc == 1);
-            var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
-            Assert.Equal(spin.nv.iLineBolck[7].Symbol, reels.GetSymbol(spin.nv.iLineBolck[7].posX, spin.nv.iLineBolck[7].posY));
-            Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
-            Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
-            Assert.Equal(coin, Coin);   // the watcher's own coins stay
-        }
-        finally
-        {
-            Send("{\"cmd\":32}");
-            Answered("\"subcmd\":8");   // left before the socket goes (an abort drops what the server has not read)
-            other.Abort();
-        }
-    }
 }
 
 public class Game19Tests : SlotTest<SuperDragonMessage>
 {
     protected override int Sub(SuperDragonMessage p) => p.subCmd;
-    Game19.UIGame19Root Enter() => Enter("19", "UIGame19Root").GetComponent<Game19.UIGame19Root>();
+    Game19.UIGame19Root Enter() => Enter("19", UIManager.S_SUPER_DRAGON_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game19/UIGame19Root").GetComponent<Game19.UIGame19Root>();
     Game19.UIGame19ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game19.UIGame19ScrollWhirlScp>();
 
     [Fact]
@@ -363,24 +346,27 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
         Assert.Equal(spin.iBet / 10 + " coin", page.transform.Find("m_TotalBetText").GetComponent<Text>().text);
         Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.transform.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // the middle row, third reel
     }
+    /// The room page lists the lowest room type's rooms (cmd 109); a type button lists that type's (cmd 211); a row enters its room.
     [Fact]
-    public void TheRoomPageListsTheRoomsAndEntersTheOneClicked()
+    public void TheRoomPageListsARoomTypesRoomsAndEntersTheOneClicked()
     {
-        StartProgram();
-        LogIn();
-        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_ROOM_VERTICAL, false);
-        var item = page.transform.Find("m_DataItems1").GetComponent<Game20.UIRoomSDDeluxePageItem>();
-        Assert.True(Until(() => item.Number != 0, 5f));
-        Assert.Equal(1902, item.Number);
-        item.m_EnterButton.onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid == "1902", 10f), CoreEntry.GetCurStateName() + " " + LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid);
+        SceneHolds("19", "Game19/UIGame19Root");
+        Transform page = OpenRoomPage(OpenHall(), "19", UIManager.S_SUPER_DRAGON_ROOM_VERTICAL);
+        Text number = page.Find("m_DataItems1/m_NumberText").GetComponent<Text>();
+        Assert.True(Until(() => number.text == "1902", 5f));
+        Button type1 = page.Find("m_RoomTypeButtons1").GetComponent<Button>();
+        type1.onClick.Invoke();
+        Assert.True(Until(() => number.text == "1912", 5f));
+        Assert.False(type1.interactable);
+        page.Find("m_DataItems1/m_EnterButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid == "1912", 10f));
     }
 }
 
 public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
 {
     protected override int Sub(SuperDragonDeluxeProto.DataPackOneNtf p) => p.enMT;
-    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root").GetComponent<Game20.UIGame20Root>();
+    Game20.UIGame20Root Enter() => Enter("20", UIManager.S_SUPER_DRAGON_DELUXE_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game20/UIGame20Root").GetComponent<Game20.UIGame20Root>();
     Game20.UIGame20ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game20.UIGame20ScrollWhirlScp>();
     long Balance => go.transform.Find("m_PlayerInfoScp").GetComponent<Game20.UIGame20PlayerInfo>().Balance;
 
@@ -465,12 +451,7 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
 public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
 {
     protected override int Sub(BirdsPartyProto.GameProto p) => p.subcmd;
-    // (the level images are plain classes whose lists a prefab file does not fill)
-    Game21.UIGame21Root Enter() => Enter("21", "UIGame21Root", () =>
-    {
-        Give("m_UIScp", "m_ImageForLevel", 5);
-        Give("m_UIScp", "m_ImageForLevelV", 5);
-    }).GetComponent<Game21.UIGame21Root>();
+    Game21.UIGame21Root Enter() => Enter("21", UIManager.S_BIRDS_PARTY_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game21/UIGame21Root").GetComponent<Game21.UIGame21Root>();
     Game21.UIGame21MidSprite Grid => go.transform.Find("m_MidSpriteScp").GetComponent<Game21.UIGame21MidSprite>();
 
     void ClickSpin()

@@ -172,56 +172,6 @@ public class LobbyTests : ProgramTest
         Assert.Equal("423", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
     }
 
-    /// The host's part: the slot hall's items are named by their game id (17 and one the server does not list), each a page of
-    /// its pager's content (the vertical twin's pager holds one blank page); a pager's point button holds its dot.
-    static void SlotHallPrefab()
-    {
-        var asset = Resources.Load<GameObject>(UIManager.S_SLOT_MACHINE_ROOM_IN_LOBBY).GetComponent<UIRoomSlotMachine>();
-        RectTransform content = null;
-        foreach (string twin in new[] { "m_DragonScrollV", "m_DragonScroll" })
-        {
-            var pager = Field<Evrolia.ViewForDragons>(asset, twin);
-            content = (RectTransform)pager.transform.Find("Content");
-            pager.GetComponent<ScrollRect>().content = content;
-            Field<GameObject>(pager, "m_PointBtnPrefab").transform.Find("Dot");
-            if (twin == "m_DragonScrollV") content.Find("Page").gameObject.AddComponent<Evrolia.ViewForDragonsItem>();
-        }
-        var assetItems = Field<Evrolia.UIRoomSlotMachineItem[]>(asset, "m_SlotMachineItemArray");
-        for (int i = 0; i < assetItems.Length; i++)
-        {
-            assetItems[i].name = new[] { "17", "99" }[i];
-            assetItems[i].transform.SetParent(content);
-            assetItems[i].gameObject.AddComponent<Evrolia.ViewForDragonsItem>();
-        }
-    }
-
-    [Fact]
-    public void SlotHallShowsItsGamesPlayersAndItsFiveDragonMachineEntersTheGame()
-    {
-        SlotHallPrefab();
-        StartProgram();
-        LogIn();
-        UILobby.GetInstance().ClickLoopItem("17");
-        var hall = UnityEngine.Object.FindObjectOfType<UIRoomSlotMachine>();
-        var items = Field<Evrolia.UIRoomSlotMachineItem[]>(hall, "m_SlotMachineItemArray");
-        // the server's slot games (cmd 215): the five dragons with its players; a game it does not list stays hidden
-        Text players = Field<Text>(items[0], "m_TotalPlayerText");
-        Assert.True(Until(() => int.TryParse(players.text, out int n) && n >= 5, 5f));
-        Assert.True(Field<GameObject>(items[0], "m_HaveGameAndShowRoot").activeSelf);
-        Assert.False(Field<GameObject>(items[1], "m_HaveGameAndShowRoot").activeSelf);
-        // the item's button: the pager goes to it, a second click opens its machines (the new five dragons' room page)
-        Button button = Field<Button>(items[0].GetComponent<Evrolia.ViewForDragonsItem>(), "m_Button");
-        button.onClick.Invoke();
-        button.onClick.Invoke();
-        Assert.True(TopPageIs(UIManager.GetPagePath(1017, UIManager.EnumPageDir.RoomPage)));
-        var machine = UIManager.GetCurTopPage().GetComponent<Game17New.UIRoomDragonNewPageItem>();
-        machine.SetData(0, new Game17New.UIRoomDragonNewPage.RoomInfo { roomId = 1701, playerName = "" });
-        Frames(1);
-        Field<Button>(machine, "m_PlayButton").onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal("1701", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-    }
-
     [Fact]
     public void JackpotWinnersListTheChosenHandTypesWinners()
     {
@@ -330,24 +280,14 @@ public class LobbyTests : ProgramTest
     }
 
     [Fact]
-    public void BonusPageClosesByItsBackAndTheSlotHallsBankButtonOpensTheBank()
+    public void BonusPageClosesByItsBack()
     {
-        SlotHallPrefab();
         StartProgram();
         LogIn();
         var bonus = UIManager.OpenPage(UIManager.S_BONUSPAGE_DUOMINO, false).GetComponent<UIBonusPage>();
         Field<Button>(bonus, "mBackButton").onClick.Invoke();
         Frames(1);
         Assert.False(bonus);
-        UILobby.GetInstance().ClickLoopItem("17");
-        var hall = UnityEngine.Object.FindObjectOfType<UIRoomSlotMachine>();
-        Frames(1);
-        // this app (not the live one) banks on the vertical bank page, which asks the server for the bank's rule (cmd 98)
-        Field<Button>(hall, "m_BankButton").onClick.Invoke();
-        Assert.True(TopPageIs(UIManager.S_BANK_VERTICAL));
-        Assert.True(Until(() => Logged("\"cmd\":98") == 1, 5f));
-        UIManager.RemovePageByName(UIManager.S_BANK_VERTICAL);
-        Frames(1);
     }
 
     /// The account on another device (a WebSocket of its own to the stand-in) sits at a table of game 4 meanwhile; disposed: it leaves.

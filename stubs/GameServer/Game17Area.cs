@@ -11,7 +11,7 @@ public static class Game17Area
     const int Lines = 25, FreeGames = 8;
     static readonly int[] betArry = { 10, 20, 50, 100, 200, 500 };
     static readonly string[] symbols = { "WILD", "SCATTER", "DRAGON", "PHOENIX", "TORTOISE", "TIGER", "A", "K", "Q", "J" };
-    static long grand = 5000000, major = 500000, minor = 50000, mini = 5000;
+    internal static long grand = 5000000, major = 500000, minor = 50000, mini = 5000;
 
     class Machine
     {
@@ -39,10 +39,11 @@ public static class Game17Area
 
     static void Register(string id)
     {
-        // Room enter: TableInfo {logicSeq, roomType, lineCnt, betCnt, betArry, bOpenGamble, the four pools, gameUniqueId, gameStatus, playerState, sceneInfo, lastSubMessage}.
+        // Room enter: TableInfo {logicSeq, roomType, lineCnt, betCnt, betArry, bOpenGamble, the four pools, gameUniqueId, gameStatus, playerState, sceneInfo, lastSubMessage}
+        // of the machine's player (a watcher sees the player's).
         RoomPrivates[id] = (s, room) =>
         {
-            Machine m = Get(s.Player);
+            Machine m = Get(Accounts.Values.FirstOrDefault(a => a.RoomGameId == id && a.RoomId == room && a.Seat >= 0) ?? s.Player);
             return Json(new
             {
                 logicSeq = m.Seq, roomType = 1, lineCnt = m.Lines, betCnt = m.Bet, betArry, bOpenGamble = true,
@@ -116,7 +117,7 @@ public static class Game17Area
         });
         // 3 the pools -> pd.
         OnGame(id, 3, (s, req) => Send(s, id, Get(s.Player), 3, "pd", new { logicSeq = Get(s.Player).Seq + 1, GrandScore = grand, MajorScore = major, MinorScore = minor, MiniScore = mini }));
-        // 4 jackpot start -> pe {showDragonSeq[12]}: three of one dragon (0 Grand .. 3 Mini) among the twelve cards.
+        // 4 jackpot start -> pe {showDragonSeq[12]}: each dragon (0 Grand .. 3 Mini) three times among the twelve cards.
         OnGame(id, 4, (s, req) =>
         {
             Machine m = Get(s.Player);
@@ -124,11 +125,7 @@ public static class Game17Area
             m.Jackpot = false;
             if (m.Status != 4)
             {
-                int prize = new[] { 0, 1, 1, 2, 2, 2, 3, 3, 3, 3 }[Rng.Next(10)];
-                var cards = new List<int> { prize, prize, prize };
-                for (int d = 0; d < 4; d++) if (d != prize) cards.AddRange(new[] { d, d });
-                cards.Add((prize + 1) % 4);
-                m.Dragons = cards.OrderBy(_ => Rng.Next()).ToArray();
+                m.Dragons = Enumerable.Range(0, 12).Select(i => i / 3).OrderBy(_ => Rng.Next()).ToArray();
                 m.Turned.Clear();
                 m.Status = 4; m.State = 5;
             }

@@ -260,7 +260,7 @@ public static class LobbyArea
             : room == null ? "The room does not exist"
             : p.Coin < room.MinCoin ? "Not enough coins for this room" : null;
         bool isReconnect = reason == null && p.RoomId == room.RoomId;
-        if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && !new[] { "6", "18", "19", "20", "21" }.Contains(room.GameId)) reason = "The room is full"; // the seven-poker and slot machines take watchers
+        if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && !new[] { "6", "17", "18", "19", "20", "21", "1017" }.Contains(room.GameId)) reason = "The room is full"; // the seven-poker and slot machines take watchers
         if (reason != null)
         {
             s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason, body = new { gameid = p?.RoomId != null ? p.RoomGameId : gameid } });
@@ -322,7 +322,7 @@ public static class LobbyArea
             ["IsFast"] = r.IsFast, ["iCurNumber"] = members.Count, ["iMaxNumber"] = r.MaxMember, ["iRoomType"] = r.Type, ["mFee"] = r.Stake / 10,
             ["smallBlind"] = r.Stake, ["bigBlind"] = r.Stake * 2, ["bounder"] = r.Stake * 100,
             ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 100, ["playerCount"] = members.Count, ["balls"] = new int[0],
-            ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember,
+            ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember, ["MinorScore"] = Game17Area.minor, ["MiniScore"] = Game17Area.mini,
             ["Blind"] = r.Stake, ["isFast"] = r.IsFast, ["ChairCount"] = members.Count(m => m.Seat >= 0),
             ["chairGender"] = Enumerable.Range(0, r.MaxMember).Select(c => members.FirstOrDefault(m => m.Seat == c) is Player m ? (int.TryParse(m.Icon, out int i) ? i : 0) : -1).ToArray(),
             ["chairName"] = Enumerable.Range(0, r.MaxMember).Select(c => members.FirstOrDefault(m => m.Seat == c)?.Name ?? "").ToArray(),

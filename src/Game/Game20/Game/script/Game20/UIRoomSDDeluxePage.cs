@@ -4,7 +4,8 @@ using UnityEngine.UI;
 
 namespace Game20
 {
-    // The Super Dragon (Deluxe) room page: asks the rooms (cmd 109), lists them by room type, enters the one clicked.
+    // The Super Dragon (Deluxe) room page: asks the rooms (cmd 109), lists them by room type (a type's rooms: cmd 211), enters the one
+    // clicked. Its own defaults serve the slot game of m_GameId (20, and 18 and 21, whose room pages are the same); 19's page overrides them.
     internal class UIRoomSDDeluxePage : MonoBehaviour
     {
         // A room shown: its id, the player in it and whether it can be played.
@@ -22,6 +23,7 @@ namespace Game20
         [SerializeField] private Text m_TipsText;
         [SerializeField] private Text m_JettonText;
         [SerializeField] private Button m_CloseButton;
+        [SerializeField] protected string m_GameId = UIRoomSlotMachine.GameSuperDragonDeluxeId;
 
         protected int _iRoomTypeIndex;
         protected List<a> _roomInfoShowLst;
@@ -33,6 +35,7 @@ namespace Game20
         protected virtual void Start()
         {
             Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_LOBBY_WORD_GAME, OnRoomListMsg);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnRoomTypeList);
             AddItemClicks(m_DataItems);
             AddItemClicks(m_DataItemsV);
             if (m_RoomTypeButtons != null)
@@ -56,6 +59,16 @@ namespace Game20
         protected virtual void OnDestroy()
         {
             Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_LOBBY_WORD_GAME, OnRoomListMsg);
+            if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
+            {
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnRoomTypeList);
+            }
+        }
+
+        // the rooms of a room type (cmd 211, the type buttons' request)
+        private void OnRoomTypeList(int eventId, object data)
+        {
+            jrh(eventId, ((SocketPackage)data).Parse<gc>());
         }
 
         private void OnRoomListMsg(SocketPackage msg)
@@ -98,9 +111,25 @@ namespace Game20
             jrj();
         }
 
-        // The room list arrived (the game's page reads it).
+        // The room list arrived: its rooms fill the items.
         protected virtual void jrh(int eventId, object data)
         {
+            SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = ((gc)data).body;
+            _iRoomTypeIndex = rsp.roomType;
+            if (rsp.roomTypeList != null)
+            {
+                lea(rsp.roomTypeList);
+            }
+            ldy();
+            _roomInfoShowLst = new List<a>();
+            foreach (SuperDragonProto.RoomUnit room in rsp.roomList ?? new SuperDragonProto.RoomUnit[0])
+            {
+                _roomInfoShowLst.Add(new a { roomId = room.roomId, bzg = room.playerName, bzl = room.bIsCanPlay });
+            }
+            _roomInfoItemLst = new List<UIRoomSDDeluxePageItem>(m_DataItems ?? new UIRoomSDDeluxePageItem[0]);
+            _roomInfoItemLstV = new List<UIRoomSDDeluxePageItem>(m_DataItemsV ?? new UIRoomSDDeluxePageItem[0]);
+            ldq();
+            ldw(rsp.showJetton);
         }
 
         protected virtual void biux(int eventId, object data)
@@ -110,6 +139,7 @@ namespace Game20
         // Asks the rooms of the room type chosen.
         protected virtual void jrj()
         {
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(m_GameId, _iRoomTypeIndex);
         }
 
         protected virtual void biuz()
@@ -119,6 +149,11 @@ namespace Game20
         // Asks the room list (cmd 109).
         protected virtual void jrl()
         {
+            ClientProto.CS_CMD_LOBBY_WORD_GAME inform = new ClientProto.CS_CMD_LOBBY_WORD_GAME();
+            inform.cmd = (int)S2C_MSG_CMD.CMD_LOBBY_WORD_GAME;
+            inform.body = new ClientProto.CS_CMD_LOBBY_WORD_GAME_body();
+            inform.body.gameId = m_GameId;
+            Network.SendDataToNetwork(JsonUtility.ToJson(inform), false);
         }
 
         protected virtual void bivb()
@@ -128,6 +163,7 @@ namespace Game20
         // Enters a room.
         protected virtual void jrk(int roomId)
         {
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(m_GameId, roomId.ToString(), -1L);
         }
 
         protected virtual void biva(int roomId)

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Game17New
 {
-    // The five-dragon (new) room page: the data of its room rows (UIRoomDragonNewPageItem), one per machine of the room list.
+    // The five-dragon (new) room page: asks the game's rooms (cmd 211) and shows one room row (UIRoomDragonNewPageItem) per machine.
     internal sealed class UIRoomDragonNewPage : MonoBehaviour
     {
         [Serializable]
@@ -13,6 +13,51 @@ namespace Game17New
             public string playerName;   // the player at the machine; empty: free
             public long MinorScore;
             public long MiniScore;
+        }
+
+        [Serializable]
+        class RoomList
+        {
+            public RoomListBody body;
+        }
+
+        [Serializable]
+        class RoomListBody
+        {
+            public RoomInfo[] roomList;
+        }
+
+        [SerializeField]
+        UIRoomDragonNewPageItem[] m_Items;
+
+        void Start()
+        {
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnRoomList);
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(((int)GameDefine.EnumGameId.FiveDragonNew).ToString(), -1);
+        }
+
+        void OnDestroy()
+        {
+            if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
+            {
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnRoomList);
+            }
+        }
+
+        void OnRoomList(int id, object data)
+        {
+            RoomInfo[] rooms = ((SocketPackage)data).Parse<RoomList>().body.roomList;
+            for (int i = 0; i < m_Items.Length; i++)
+            {
+                if (i < rooms.Length)
+                {
+                    m_Items[i].SetData(i, rooms[i]);
+                }
+                else
+                {
+                    m_Items[i].gameObject.SetActive(false);
+                }
+            }
         }
     }
 }

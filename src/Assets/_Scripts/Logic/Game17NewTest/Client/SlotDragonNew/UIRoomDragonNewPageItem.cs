@@ -57,7 +57,7 @@ namespace Game17New
         {
             print("enter room : " + name);
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundId.UI_NORMAL_BTN_CLICK);
-            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(UIRoomSlotMachine.GameDragonId, _roomId.ToString(), -1L);
+            LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(((int)GameDefine.EnumGameId.FiveDragonNew).ToString(), _roomId.ToString(), -1L);
         }
 
         private void SetSprites(GameObject root, Sprite[] sprites)
