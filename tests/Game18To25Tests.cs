@@ -44,7 +44,7 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         Assert.True(Until(() => Existing(rows, number)?.GetComponent<Text>().text is string text && text != "", 5f));
         rows.Find(button).GetComponent<Button>().onClick.Invoke();
         string name = System.IO.Path.GetFileName(root) + "(Clone)";
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && (go = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name)?.gameObject) != null, 10f));
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && (go = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name)?.gameObject) != null, 10f), string.Join("\n", EngineLoop.Errors));
         Frames(2);
         return go;
     }
@@ -496,8 +496,7 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     static BirdsPartyProto.SymbolInfo[] Birds(int size, params int[] column0) =>
         column0.Select((b, y) => Bird(0, y, b)).Concat(Enumerable.Range(size, size * size - size).Select(i => Bird(i / size, i % size, 3 + i % size % 2))).ToArray();
 
-    bool LevelShown(int level) => ((System.Collections.IList)typeof(Game21.UIGame21ForUI).GetField("m_ImageForLevel", BindingFlags.Instance | BindingFlags.NonPublic)
-        .GetValue(go.transform.Find("m_UIScp").GetComponent<Game21.UIGame21ForUI>()))[level - 1] is Game21.UIGame21ForUI.ImageShowForLevel image && image.m_LevelRootGo.activeSelf;
+    bool LevelShown(int level) => go.transform.Find("m_UIScp/Level" + level).gameObject.activeSelf;
 
     [Fact]
     public void ACascadeExplodesEachWinInTurnTheBirdsAboveDropAndTheCountedBirdsRaiseTheLevel()

@@ -186,6 +186,16 @@ namespace UnityEngine
                 foreach (var x in list) nl.Add(CopyValue(x, map));
                 return nl;
             }
+            // a serializable class of the program's: copied with its serialized fields, as Unity does (its objects of the tree are the copy's)
+            var t = v.GetType();
+            if (t.IsClass && !(v is Object) && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly
+                && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+            {
+                var copy = Activator.CreateInstance(t, true);
+                map[v] = copy;
+                foreach (var f in Placeholders.SerializedFields(t)) f.SetValue(copy, CopyValue(f.GetValue(v), map));
+                return copy;
+            }
             return v;
         }
     }

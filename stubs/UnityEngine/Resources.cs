@@ -128,7 +128,7 @@ namespace UnityEngine
 
         // A serialized value: a number, bool, string or enum (by name or number); an object of the tree by its path from
         // the node ("" the node itself), or another prefab file ({"prefab":"path"}); an asset (Sprite, AudioClip …) by
-        // its name; a list of these for an array or list; a JSON object for a serializable class or struct.
+        // its name; a list of these for an array or list; a JSON object for a serializable class or struct, its fields of the same forms.
         static object Value(JsonElement v, Type t, GameObject at)
         {
             if (v.ValueKind == JsonValueKind.Null) return null;
@@ -154,7 +154,11 @@ namespace UnityEngine
             }
             if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString()) : Enum.ToObject(t, v.GetInt64());
             if (t.IsPrimitive || t == typeof(string) || t == typeof(decimal)) return JsonSerializer.Deserialize(v.GetRawText(), t);
-            return JsonUtility.FromJson(v.GetRawText(), t);
+            // a serializable class or struct: its fields by these rules (so an object of the tree by its path)
+            var made = Activator.CreateInstance(t, true);
+            foreach (var p in v.EnumerateObject())
+                if (t.GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo f) f.SetValue(made, Value(p.Value, f.FieldType, at));
+            return made;
         }
 
         // Arrays and lists named in the prefab file get that many blank elements; "field.array" names an array of the
