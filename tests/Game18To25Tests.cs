@@ -128,54 +128,61 @@ public abstract class SlotTest<T> : ProgramTest where T : class
 
     protected static long Coin => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
     protected string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
+    protected void Click(string path) => go.transform.Find(path).GetComponent<Button>().onClick.Invoke();
+    protected bool Shown(string path) => go.transform.Find(path).gameObject.activeSelf;
+
+    /// A press of a pointer button (a spin button) let go at once.
+    protected void Press(string path)
+    {
+        var data = new UnityEngine.EventSystems.PointerEventData(null);
+        foreach (var c in go.transform.Find(path).GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) c.OnPointerDown(data);
+        foreach (var c in go.transform.Find(path).GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) c.OnPointerUp(data);
+    }
 }
 
 public class Game18Tests : SlotTest<fl>
 {
     protected override int Sub(fl p) => p.nc;
-    // (the main game's root sits in a box of its own, which the game hides in the free games)
     Game18.UIGame18Root Enter() => Enter("18", UIManager.S_CASH_COVE_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game18/UIGame18Root").GetComponent<Game18.UIGame18Root>();
+    Game18.UIGame18ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
+    long Jetton => go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton;
 
     [Fact]
     public void ASpinRunsTheReelsToTheDrawnSymbolsAndTheBalanceFollows()
     {
-        Game18.UIGame18Root root = Enter();
+        Enter();
         long before = Coin;
-        root.OnSpinButtonClick();
+        Press("m_SpinButton");
         fl spin = Next(p => p.nc == 1);
         Assert.Equal(before - spin.nv.iBet / 10 + spin.nv.iTotalWinScore, spin.nv.curJetton);
-        var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
-        Assert.Equal(spin.nv.iLineBolck[4].Symbol, reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
-        Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
-        Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        Assert.Equal(spin.nv.iLineBolck[4].Symbol, Reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
+        Assert.True(Until(() => Reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
+        Assert.Equal(spin.nv.curJetton, Jetton);
         Assert.True(Until(() => Coin == spin.nv.curJetton, 5f), Coin + " " + spin.nv.curJetton);   // the account's coins follow (asset change, cmd 5)
         Assert.Empty(EngineLoop.Errors);
     }
-    static CashCoveProto.SymbolInfo[] Cells() =>
-        Enumerable.Range(0, 15).Select(i => new CashCoveProto.SymbolInfo { Symbol = "FISH", posX = i / 3, posY = i % 3 }).ToArray();
 
+    /// The autos run until the stand-in draws free games (one spin in twenty): the main game's box hides, the free spins play out
+    /// on their own with their multiplier, leaving is refused meanwhile, then the main game is back and the autos go on.
     [Fact]
-    public void FreeSpinsFollowAWinningSpinAndPayTheirMultiplier()
+    public void FreeGamesPlayOutTheirSpinsWithTheirMultiplierAndTheMainGameComesBack()
     {
         Game18.UIGame18Root root = Enter();
-        var multiplier = go.transform.Find("m_TextForMultiplierScp").GetComponent<Game18.UIGame18TextForMultiplier>();
-        long coin = go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton;
-        int seq = root.LogicSeq;
-        Receive("18", 1, new CashCoveProto.SC_SUBS_GAME_START { logicSeq = seq + 1, curJetton = coin - 1, iBet = 10, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], bHaveSmallGame = true, periode = 7 });
-        Assert.True(Until(() => root.LogicSeq == seq + 2, 20f));   // the trigger played, the first free spin is asked for (sub 2)
-        Assert.Equal(ii.enGameState_In_SmallGame, root.CurGameStatus);
-        var line = new CashCoveProto.winPayLine { winScore = 50, symbolList = Cells().Where(c => c.posY == 1).Take(3).ToArray() };
-        Receive("18", 2, new CashCoveProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 2, curJetton = coin + 5, curTotalFreeTimes = 2, curUseFreeTimes = 1, iTotalWinScore = 6, iLineBolck = Cells(), winPayLineInfo = new[] { line }, iTimes = 3 });
-        Assert.Equal(2, multiplier.Current);   // x3 lit
-        Assert.Equal("1/2", Text("m_GameTextScp/m_FreeTimesText"));
-        root.ChangeBetStep(1);   // in the free games no bet is changed (nothing sent) and the player does not leave (a tip)
-        root.OnBackButton();
-        Assert.Equal(seq + 2, root.LogicSeq);
+        Click("m_GameButtonScp/m_AutoTimesButtons3");   // 100
+        Assert.True(Until(() => got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame), 400f), "no free games in " + got.Count(p => p.nc == 1) + " spins");
+        Assert.True(Until(() => got.Exists(p => p.nc == 2), 30f));
+        Assert.False(Shown("MainGame"));
+        Click("m_GameButtonScp/m_BackButton");   // no leave in the free games: a tip
         Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT)));
-        Assert.True(Until(() => root.LogicSeq == seq + 3, 20f));   // the reels stopped, the next free spin asked for
-        Receive("18", 2, new CashCoveProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 3, curJetton = coin + 5, curTotalFreeTimes = 2, curUseFreeTimes = 2, iTotalWinScore = 6, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], iTimes = 1 });
-        Assert.True(Until(() => root.CurGameStatus == ii.enGameState_In_CommonGame, 20f));   // the last one ends the free games
-        Assert.Equal(coin + 5, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        Assert.True(Until(() => got.FindLast(p => p.nc == 2) is fl last && last.pc.curUseFreeTimes == last.pc.curTotalFreeTimes, 300f));
+        fl end = got.FindLast(p => p.nc == 2);
+        Assert.Equal(end.pc.curUseFreeTimes + "/" + end.pc.curTotalFreeTimes, Text("m_GameTextScp/m_FreeTimesText"));
+        Assert.Equal(end.pc.iTimes - 1, go.transform.Find("m_TextForMultiplierScp").GetComponent<Game18.UIGame18TextForMultiplier>().Current);
+        Assert.True(Until(() => root.CurGameStatus == ii.enGameState_In_CommonGame && Shown("MainGame"), 30f));
+        Assert.Equal(end.pc.curJetton, Jetton);
+        int spins = got.Count(p => p.nc == 1);
+        Assert.True(Until(() => got.Count(p => p.nc == 1) > spins, 20f));   // the autos go on
+        Click("m_GameButtonScp/m_CancelAutoButton");
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -186,11 +193,11 @@ public class Game18Tests : SlotTest<fl>
         int seq = root.LogicSeq;
         string shortage = "OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE);
         Receive("18", 17, new CashCoveProto.SC_SUBS_REFRESH_BALANCE { allPacketJetton = 0 });   // the coins spent elsewhere
-        root.OnSpinButtonClick();
+        Press("m_SpinButton");
         Assert.Equal(seq, root.LogicSeq);   // no spin sent
         Assert.Equal(1, Logged(shortage));
-        root.SendAutoTimes(3);
-        Assert.Equal(3, Next(p => p.nc == 15).pk.autoTimes);
+        Click("m_GameButtonScp/m_AutoTimesButtons0");
+        Assert.Equal(10, Next(p => p.nc == 15).pk.autoTimes);
         Assert.Equal(0, Next(p => p.nc == 15).pk.autoTimes);   // the run's first spin finds the coins short: the run is cancelled
         Assert.Equal(1, Logged(shortage));   // without a tip
         Assert.Empty(got.FindAll(p => p.nc == 1));
@@ -200,44 +207,43 @@ public class Game18Tests : SlotTest<fl>
     public void AMessageOutOfSequenceIsNotShownAndTheGameIsAskedAgain()
     {
         Game18.UIGame18Root root = Enter();
-        var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
-        Receive("18", 1, new CashCoveProto.SC_SUBS_GAME_START { logicSeq = root.LogicSeq + 3, curJetton = Coin, iBet = 10, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], periode = 7 });
-        Assert.Equal(Game18.UIGame18ScrollWhirlScp.a.Defalut, reels.jyy());   // the reels stay
+        var cells = Enumerable.Range(0, 15).Select(i => new CashCoveProto.SymbolInfo { Symbol = "FISH", posX = i / 3, posY = i % 3 }).ToArray();
+        Receive("18", 1, new CashCoveProto.SC_SUBS_GAME_START { logicSeq = root.LogicSeq + 3, curJetton = Coin, iBet = 10, iLineBolck = cells, winPayLineInfo = new CashCoveProto.winPayLine[0], periode = 7 });
+        Assert.Equal(Game18.UIGame18ScrollWhirlScp.a.Defalut, Reels.jyy());   // the reels stay
         Assert.Equal(-1, root.LogicSeq);
         Assert.Equal(1, Logged("ProcessNeedRevertGame"));   // the game asked again (cmd 51)
     }
 
-    static CashCoveProto.TableInfo Table() => JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
-
     [Fact]
     public void BetStepsWrapAroundTheListAndTheNextSpinCostsTheChosenBet()
     {
-        Game18.UIGame18Root root = Enter();
-        int[] bets = Table().betArry;
-        root.ChangeBetStep(1);
+        Enter();
+        int[] bets = JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
+        Assert.Equal((bets[2] / 10f).ToString(), Text("m_GameButtonScp/m_BetItemTexts2"));
+        Click("m_GameButtonScp/m_BetAddButton");
         Assert.Equal(bets[1], Next(p => p.nc == 10).ph.bet);
         Assert.Equal((bets[1] / 10f).ToString(), Text("m_GameTextScp/m_BetText"));
-        root.ChangeBetStep(-1);
+        Click("m_GameButtonScp/m_BetSubButton");
         Next(p => p.nc == 10);
-        root.ChangeBetStep(-1);
+        Click("m_GameButtonScp/m_BetSubButton");
         Assert.Equal(bets[bets.Length - 1], Next(p => p.nc == 10).ph.bet);   // below the lowest: the highest
-        root.ChangeBetStep(1);
+        Click("m_GameButtonScp/m_BetAddButton");
         Assert.Equal(bets[0], Next(p => p.nc == 10).ph.bet);   // above the highest: the lowest
-        root.ChangeBetByIndex(2);
+        Click("m_GameButtonScp/m_BetItemButtons2");
         Assert.Equal(bets[2], Next(p => p.nc == 10).ph.bet);
-        root.OnSpinButtonClick();
+        Press("m_SpinButton");
         Assert.Equal(bets[2], Next(p => p.nc == 1).nv.iBet);
     }
 
     [Fact]
     public void AutoSpinsCountDownOnTheServerAndACancelStopsThem()
     {
-        Game18.UIGame18Root root = Enter();
-        root.SendAutoTimes(3);
-        Assert.Equal(3, Next(p => p.nc == 15).pk.autoTimes);
-        Assert.Equal(2, Next(p => p.nc == 1, 10f).nv.autoTimes);
-        Assert.Equal(1, Next(p => p.nc == 1, 10f).nv.autoTimes);
-        root.CancelAuto();
+        Enter();
+        Click("m_GameButtonScp/m_AutoTimesButtons0");
+        Assert.Equal(10, Next(p => p.nc == 15).pk.autoTimes);
+        Assert.Equal(9, Next(p => p.nc == 1, 10f).nv.autoTimes);
+        Assert.Equal(8, Next(p => p.nc == 1, 10f).nv.autoTimes);
+        Click("m_GameButtonScp/m_CancelAutoButton");
         Assert.Equal(0, Next(p => p.nc == 15).pk.autoTimes);
         int spins = got.FindAll(p => p.nc == 1).Count;
         Wait(5f);
@@ -247,13 +253,12 @@ public class Game18Tests : SlotTest<fl>
     [Fact]
     public void RefreshRulesAndLeavingToTheLobby()
     {
-        Game18.UIGame18Root root = Enter();
-        root.RequestRefreshBalance();
-        Assert.Equal(Next(p => p.nc == 17).nt.allPacketJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
-        root.OpenRule();
+        Enter();
+        Click("m_GameButtonScp/m_RefreshButton");
+        Assert.Equal(Next(p => p.nc == 17).nt.allPacketJetton, Jetton);
+        Click("m_GameButtonScp/m_RuleButton");
         Assert.True(TopPageIs(UIManager.S_CASH_COVE_RULE_VERTICAL));
-        root.CloseRule();
-        root.OnBackButton();
+        Click("m_GameButtonScp/m_BackButton");
         Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
         UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Next(p => p.nc == 8).ot.result);
