@@ -8,7 +8,6 @@ using Game6;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using Object = UnityEngine.Object;
 
 /// Game 6, the Seven Poker machine: from the lobby's tile through the room list into a machine's room, the host's
 /// part (the game's root from its prefab file), then the machine's buttons through the server stand-in.
@@ -29,7 +28,7 @@ public class Game6Tests : ProgramTest
     static string[] Shown(Transform page) => page.GetComponentsInChildren<UIRoomSevenPageItem>().Where(r => r.gameObject.activeSelf)
         .OrderByDescending(r => r.transform.localPosition.y).Select(r => r.transform.Find("mRoomIdText").GetComponent<Text>().text).ToArray();
 
-    static UIRoomSevenPageItem Row(Transform page, string roomId)
+    static UIRoomSevenPageItem RoomRow(Transform page, string roomId)
     {
         UIRoomSevenPageItem row = null;
         Assert.True(Until(() => (row = page.GetComponentsInChildren<UIRoomSevenPageItem>().FirstOrDefault(r => r.name == roomId)) != null, 5f));
@@ -42,7 +41,7 @@ public class Game6Tests : ProgramTest
         StartProgram();
         LogIn();
         SceneHolds("6", "Prefabs/Game6/Game6Root");
-        Row(OpenRoomList(), roomId).transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
+        RoomRow(OpenRoomList(), roomId).transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => UIGame6Root.GetInstance() != null, 10f));
         root = UIGame6Root.GetInstance();
         Frames(2);
@@ -289,7 +288,7 @@ public class Game6Tests : ProgramTest
         Assert.Equal(wallet + (60 + win) * 100, LoginManager.GetInstance().mAccountBaseInfo.coin);
 
         // the room's row: its history button opens the room's hands, the newest first
-        Row(OpenRoomList(), "632").transform.Find("mHistoryButton").GetComponent<Button>().onClick.Invoke();
+        RoomRow(OpenRoomList(), "632").transform.Find("mHistoryButton").GetComponent<Button>().onClick.Invoke();
         GameObject history = Page(UIGame6Config.S_GAME6_HISTORYPAGE);
         Assert.True(Until(() => history.transform.Find("mLeftRootObj").gameObject.activeSelf, 5f));
         Assert.Equal("632", history.transform.Find("mHistoryIdText").GetComponent<Text>().text);
