@@ -6,28 +6,94 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// The slot games 18 to 21 from the lobby through the server stand-in: each test enters a room, puts the game's root
-/// on a GameObject (the host's part) and drives it. T is the game's packet of event 9.
+/// The slot games 18 to 21 from the program's start: the lobby's slot hall (tile 17), the game's item, a room row; the host places
+/// the game's root from its prefab file when its scene loads; then the machine's buttons. T is the game's packet of event 9.
 public abstract class SlotTest<T> : ProgramTest where T : class
 {
     protected readonly List<T> got = new List<T>();
     protected GameObject go;
 
-    protected GameObject Enter(string gameId, string root, Action prefab = null)
+    /// The slot hall: the program from its start, logged in, the lobby's tile 17 clicked.
+    protected Transform OpenHall()
     {
         StartProgram();
         LogIn();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(gameId, gameId + "01", -1);
-        // (a player still in another room from before is first taken back there)
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.gameid == gameId, 10f));
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) => { if (data is T p) got.Add(p); });
-        go = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Game" + gameId + "/" + root));
-        // what the scene's prefab holds below the root: a frame in each sprite animation
-        foreach (var ani in go.GetComponentsInChildren<UISpriteAnimation>(true))
-            if (ani.SpriteFrames.Count == 0) ani.SpriteFrames.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
-        prefab?.Invoke();
+        OpenGameTile("17");
+        Assert.True(Until(() => UIRoomSlotMachine.GetInstance() != null, 5f));
+        return UIRoomSlotMachine.GetInstance().transform;
+    }
+
+    /// The hall's item of a game (named by its game id) clicked as a user does until its room page is on top: the first click brings
+    /// it to the front, the next opens it; the first opening asks to download the game, which the user accepts.
+    protected static Transform OpenRoomPage(Transform hall, string gameId, string page)
+    {
+        Transform item = hall.Find("m_DragonScroll/Content/" + gameId);
+        Assert.True(Until(() => item.Find("m_HaveGameAndShowRoot").gameObject.activeSelf, 5f));   // the server lists the game
+        for (int i = 0; i < 4 && !TopPageIs(page); i++, Frames(1))
+            (TopPageIs(UIManager.S_MESSAGEBOX) ? UIManager.GetCurTopPage().transform.Find("mOkButton") : item.Find("m_Button")).GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(page));
+        return UIManager.GetCurTopPage().transform;
+    }
+
+    /// Into a machine from the hall: its room page, a row's button once the row shows its room; the host's part places the root.
+    protected GameObject Enter(string gameId, string page, string button, string number, string root)
+    {
+        SceneHolds(gameId, root);
+        Transform rows = OpenRoomPage(OpenHall(), gameId == "1017" ? "17" : gameId, page);
+        Assert.True(Until(() => Existing(rows, number)?.GetComponent<Text>().text is string text && text != "", 5f));
+        rows.Find(button).GetComponent<Button>().onClick.Invoke();
+        string name = System.IO.Path.GetFileName(root) + "(Clone)";
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && (go = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name)?.gameObject) != null, 10f), string.Join("\n", EngineLoop.Errors));
         Frames(2);
         return go;
+    }
+
+    /// The child at the path if the page holds it (a row renamed by its index is there once the rooms are listed).
+    protected static Transform Existing(Transform t, string path)
+    {
+        foreach (string name in path.Split('/'))
+            t = t == null ? null : Enumerable.Range(0, t.childCount).Select(t.GetChild).FirstOrDefault(c => c.name == name);
+        return t;
+    }
+
+    /// Another player (a WebSocket of its own to the stand-in) in a room of a game, until disposed: then it leaves.
+    protected sealed class OtherPlayer : IDisposable
+    {
+        readonly System.Net.WebSockets.ClientWebSocket ws = new System.Net.WebSockets.ClientWebSocket();
+
+        public OtherPlayer(string name, string gameId, string roomId)
+        {
+            ws.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+            Send("{\"cmd\":2,\"body\":{\"account\":\"" + name + "\",\"password\":\"654321\"}}");
+            Send("{\"cmd\":1,\"body\":{\"account\":\"" + name + "\",\"password\":\"654321\",\"version\":218}}");
+            Send("{\"cmd\":92,\"body\":{\"name\":\"" + name + "\"}}");
+            Send("{\"cmd\":210,\"body\":{\"gameid\":\"" + gameId + "\",\"roomid\":\"" + roomId + "\",\"takeCoin\":-1}}");
+            Answered("\"cmd\":210");
+        }
+
+        public void Send(string json) => ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+
+        // the server's answer that holds part (read in order: what was sent before has been served)
+        void Answered(string part)
+        {
+            var buffer = new byte[1 << 16];
+            using var timeout = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(10));
+            string text = "";
+            for (bool found = false; !found;)
+            {
+                var r = ws.ReceiveAsync(buffer, timeout.Token).Result;
+                text += System.Text.Encoding.UTF8.GetString(buffer, 0, r.Count);
+                if (r.EndOfMessage) { found = text.Contains(part); text = ""; }
+            }
+        }
+
+        public void Dispose()
+        {
+            Send("{\"cmd\":32}");
+            Answered("\"subcmd\":8");   // left before the socket goes (an abort drops what the server has not read)
+            ws.Abort();
+        }
     }
 
     /// The packet's sub-command.
@@ -47,36 +113,6 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         base.Dispose();
     }
 
-    /// What the scene's prefab gives below the root where a prefab file cannot (elements of plain classes with lists):
-    /// n elements in the array or list `field` of the component at `path`.
-    protected void Give(string path, string field, int n)
-    {
-        foreach (var c in go.transform.Find(path).GetComponents<MonoBehaviour>())
-        {
-            FieldInfo f = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f == null) continue;
-            Type t = f.FieldType, et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
-            Array items = Array.CreateInstance(et, n);
-            for (int i = 0; i < n; i++) items.SetValue(Element(et, c.gameObject, field + i), i);
-            f.SetValue(c, t.IsArray ? items : Activator.CreateInstance(t, items));
-            return;
-        }
-        throw new ArgumentException(path + "." + field);
-    }
-
-    static object Element(Type et, GameObject owner, string name)
-    {
-        var child = new GameObject(name);
-        child.transform.SetParent(owner.transform);
-        if (et == typeof(GameObject)) return child;
-        if (typeof(Component).IsAssignableFrom(et)) return child.GetComponent(et) ?? child.AddComponent(et);
-        object o = Activator.CreateInstance(et);
-        foreach (FieldInfo f in et.GetFields())
-            if (f.GetValue(o) == null && f.FieldType.IsGenericType) f.SetValue(o, Activator.CreateInstance(f.FieldType));
-            else if (f.GetValue(o) == null && f.FieldType == typeof(GameObject)) f.SetValue(o, Element(f.FieldType, owner, name + f.Name));
-        return o;
-    }
-
     /// The next packet (from now) that matches.
     protected T Next(Func<T, bool> match, float seconds = 5f)
     {
@@ -92,62 +128,61 @@ public abstract class SlotTest<T> : ProgramTest where T : class
 
     protected static long Coin => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
     protected string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
+    protected void Click(string path) => go.transform.Find(path).GetComponent<Button>().onClick.Invoke();
+    protected bool Shown(string path) => go.transform.Find(path).gameObject.activeSelf;
+
+    /// A press of a pointer button (a spin button) let go at once.
+    protected void Press(string path)
+    {
+        var data = new UnityEngine.EventSystems.PointerEventData(null);
+        foreach (var c in go.transform.Find(path).GetComponents<UnityEngine.EventSystems.IPointerDownHandler>()) c.OnPointerDown(data);
+        foreach (var c in go.transform.Find(path).GetComponents<UnityEngine.EventSystems.IPointerUpHandler>()) c.OnPointerUp(data);
+    }
 }
 
 public class Game18Tests : SlotTest<fl>
 {
     protected override int Sub(fl p) => p.nc;
-    // (the main game's root sits in a box of its own, which the game hides in the free games)
-    Game18.UIGame18Root Enter() => Enter("18", "UIGame18Root", () =>
-    {
-        foreach (string main in new[] { "m_MainGameRoot", "m_MainGameRootV" })
-        {
-            var box = new GameObject(main + "Box");
-            box.transform.SetParent(go.transform);
-            go.transform.Find(main).SetParent(box.transform);
-        }
-    }).GetComponent<Game18.UIGame18Root>();
+    Game18.UIGame18Root Enter() => Enter("18", UIManager.S_CASH_COVE_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game18/UIGame18Root").GetComponent<Game18.UIGame18Root>();
+    Game18.UIGame18ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
+    long Jetton => go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton;
 
     [Fact]
     public void ASpinRunsTheReelsToTheDrawnSymbolsAndTheBalanceFollows()
     {
-        Game18.UIGame18Root root = Enter();
+        Enter();
         long before = Coin;
-        root.OnSpinButtonClick();
+        Press("m_SpinButton");
         fl spin = Next(p => p.nc == 1);
         Assert.Equal(before - spin.nv.iBet / 10 + spin.nv.iTotalWinScore, spin.nv.curJetton);
-        var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
-        Assert.Equal(spin.nv.iLineBolck[4].Symbol, reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
-        Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
-        Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        Assert.Equal(spin.nv.iLineBolck[4].Symbol, Reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
+        Assert.True(Until(() => Reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
+        Assert.Equal(spin.nv.curJetton, Jetton);
         Assert.True(Until(() => Coin == spin.nv.curJetton, 5f), Coin + " " + spin.nv.curJetton);   // the account's coins follow (asset change, cmd 5)
         Assert.Empty(EngineLoop.Errors);
     }
-    static CashCoveProto.SymbolInfo[] Cells() =>
-        Enumerable.Range(0, 15).Select(i => new CashCoveProto.SymbolInfo { Symbol = "FISH", posX = i / 3, posY = i % 3 }).ToArray();
 
+    /// The autos run until the stand-in draws free games (one spin in twenty): the main game's box hides, the free spins play out
+    /// on their own with their multiplier, leaving is refused meanwhile, then the main game is back and the autos go on.
     [Fact]
-    public void FreeSpinsFollowAWinningSpinAndPayTheirMultiplier()
+    public void FreeGamesPlayOutTheirSpinsWithTheirMultiplierAndTheMainGameComesBack()
     {
         Game18.UIGame18Root root = Enter();
-        var multiplier = go.transform.Find("m_TextForMultiplierScp").GetComponent<Game18.UIGame18TextForMultiplier>();
-        long coin = go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton;
-        int seq = root.LogicSeq;
-        Receive("18", 1, new CashCoveProto.SC_SUBS_GAME_START { logicSeq = seq + 1, curJetton = coin - 1, iBet = 10, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], bHaveSmallGame = true, periode = 7 });
-        Assert.True(Until(() => root.LogicSeq == seq + 2, 20f));   // the trigger played, the first free spin is asked for (sub 2)
-        Assert.Equal(ii.enGameState_In_SmallGame, root.CurGameStatus);
-        var line = new CashCoveProto.winPayLine { winScore = 50, symbolList = Cells().Where(c => c.posY == 1).Take(3).ToArray() };
-        Receive("18", 2, new CashCoveProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 2, curJetton = coin + 5, curTotalFreeTimes = 2, curUseFreeTimes = 1, iTotalWinScore = 6, iLineBolck = Cells(), winPayLineInfo = new[] { line }, iTimes = 3 });
-        Assert.Equal(2, multiplier.Current);   // x3 lit
-        Assert.Equal("1/2", Text("m_GameTextScp/m_FreeTimesText"));
-        root.ChangeBetStep(1);   // in the free games no bet is changed (nothing sent) and the player does not leave (a tip)
-        root.OnBackButton();
-        Assert.Equal(seq + 2, root.LogicSeq);
+        Click("m_GameButtonScp/m_AutoTimesButtons3");   // 100
+        Assert.True(Until(() => got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame), 400f), "no free games in " + got.Count(p => p.nc == 1) + " spins");
+        Assert.True(Until(() => got.Exists(p => p.nc == 2), 30f));
+        Assert.False(Shown("MainGame"));
+        Click("m_GameButtonScp/m_BackButton");   // no leave in the free games: a tip
         Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT)));
-        Assert.True(Until(() => root.LogicSeq == seq + 3, 20f));   // the reels stopped, the next free spin asked for
-        Receive("18", 2, new CashCoveProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 3, curJetton = coin + 5, curTotalFreeTimes = 2, curUseFreeTimes = 2, iTotalWinScore = 6, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], iTimes = 1 });
-        Assert.True(Until(() => root.CurGameStatus == ii.enGameState_In_CommonGame, 20f));   // the last one ends the free games
-        Assert.Equal(coin + 5, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
+        Assert.True(Until(() => got.FindLast(p => p.nc == 2) is fl last && last.pc.curUseFreeTimes == last.pc.curTotalFreeTimes, 300f));
+        fl end = got.FindLast(p => p.nc == 2);
+        Assert.Equal(end.pc.curUseFreeTimes + "/" + end.pc.curTotalFreeTimes, Text("m_GameTextScp/m_FreeTimesText"));
+        Assert.Equal(end.pc.iTimes - 1, go.transform.Find("m_TextForMultiplierScp").GetComponent<Game18.UIGame18TextForMultiplier>().Current);
+        Assert.True(Until(() => root.CurGameStatus == ii.enGameState_In_CommonGame && Shown("MainGame"), 30f));
+        Assert.Equal(end.pc.curJetton, Jetton);
+        int spins = got.Count(p => p.nc == 1);
+        Assert.True(Until(() => got.Count(p => p.nc == 1) > spins, 20f));   // the autos go on
+        Click("m_GameButtonScp/m_CancelAutoButton");
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -158,11 +193,11 @@ public class Game18Tests : SlotTest<fl>
         int seq = root.LogicSeq;
         string shortage = "OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE);
         Receive("18", 17, new CashCoveProto.SC_SUBS_REFRESH_BALANCE { allPacketJetton = 0 });   // the coins spent elsewhere
-        root.OnSpinButtonClick();
+        Press("m_SpinButton");
         Assert.Equal(seq, root.LogicSeq);   // no spin sent
         Assert.Equal(1, Logged(shortage));
-        root.SendAutoTimes(3);
-        Assert.Equal(3, Next(p => p.nc == 15).pk.autoTimes);
+        Click("m_GameButtonScp/m_AutoTimesButtons0");
+        Assert.Equal(10, Next(p => p.nc == 15).pk.autoTimes);
         Assert.Equal(0, Next(p => p.nc == 15).pk.autoTimes);   // the run's first spin finds the coins short: the run is cancelled
         Assert.Equal(1, Logged(shortage));   // without a tip
         Assert.Empty(got.FindAll(p => p.nc == 1));
@@ -172,44 +207,43 @@ public class Game18Tests : SlotTest<fl>
     public void AMessageOutOfSequenceIsNotShownAndTheGameIsAskedAgain()
     {
         Game18.UIGame18Root root = Enter();
-        var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
-        Receive("18", 1, new CashCoveProto.SC_SUBS_GAME_START { logicSeq = root.LogicSeq + 3, curJetton = Coin, iBet = 10, iLineBolck = Cells(), winPayLineInfo = new CashCoveProto.winPayLine[0], periode = 7 });
-        Assert.Equal(Game18.UIGame18ScrollWhirlScp.a.Defalut, reels.jyy());   // the reels stay
+        var cells = Enumerable.Range(0, 15).Select(i => new CashCoveProto.SymbolInfo { Symbol = "FISH", posX = i / 3, posY = i % 3 }).ToArray();
+        Receive("18", 1, new CashCoveProto.SC_SUBS_GAME_START { logicSeq = root.LogicSeq + 3, curJetton = Coin, iBet = 10, iLineBolck = cells, winPayLineInfo = new CashCoveProto.winPayLine[0], periode = 7 });
+        Assert.Equal(Game18.UIGame18ScrollWhirlScp.a.Defalut, Reels.jyy());   // the reels stay
         Assert.Equal(-1, root.LogicSeq);
         Assert.Equal(1, Logged("ProcessNeedRevertGame"));   // the game asked again (cmd 51)
     }
 
-    static CashCoveProto.TableInfo Table() => JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
-
     [Fact]
     public void BetStepsWrapAroundTheListAndTheNextSpinCostsTheChosenBet()
     {
-        Game18.UIGame18Root root = Enter();
-        int[] bets = Table().betArry;
-        root.ChangeBetStep(1);
+        Enter();
+        int[] bets = JsonUtility.FromJson<CashCoveProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
+        Assert.Equal((bets[2] / 10f).ToString(), Text("m_GameButtonScp/m_BetItemTexts2"));
+        Click("m_GameButtonScp/m_BetAddButton");
         Assert.Equal(bets[1], Next(p => p.nc == 10).ph.bet);
         Assert.Equal((bets[1] / 10f).ToString(), Text("m_GameTextScp/m_BetText"));
-        root.ChangeBetStep(-1);
+        Click("m_GameButtonScp/m_BetSubButton");
         Next(p => p.nc == 10);
-        root.ChangeBetStep(-1);
+        Click("m_GameButtonScp/m_BetSubButton");
         Assert.Equal(bets[bets.Length - 1], Next(p => p.nc == 10).ph.bet);   // below the lowest: the highest
-        root.ChangeBetStep(1);
+        Click("m_GameButtonScp/m_BetAddButton");
         Assert.Equal(bets[0], Next(p => p.nc == 10).ph.bet);   // above the highest: the lowest
-        root.ChangeBetByIndex(2);
+        Click("m_GameButtonScp/m_BetItemButtons2");
         Assert.Equal(bets[2], Next(p => p.nc == 10).ph.bet);
-        root.OnSpinButtonClick();
+        Press("m_SpinButton");
         Assert.Equal(bets[2], Next(p => p.nc == 1).nv.iBet);
     }
 
     [Fact]
     public void AutoSpinsCountDownOnTheServerAndACancelStopsThem()
     {
-        Game18.UIGame18Root root = Enter();
-        root.SendAutoTimes(3);
-        Assert.Equal(3, Next(p => p.nc == 15).pk.autoTimes);
-        Assert.Equal(2, Next(p => p.nc == 1, 10f).nv.autoTimes);
-        Assert.Equal(1, Next(p => p.nc == 1, 10f).nv.autoTimes);
-        root.CancelAuto();
+        Enter();
+        Click("m_GameButtonScp/m_AutoTimesButtons0");
+        Assert.Equal(10, Next(p => p.nc == 15).pk.autoTimes);
+        Assert.Equal(9, Next(p => p.nc == 1, 10f).nv.autoTimes);
+        Assert.Equal(8, Next(p => p.nc == 1, 10f).nv.autoTimes);
+        Click("m_GameButtonScp/m_CancelAutoButton");
         Assert.Equal(0, Next(p => p.nc == 15).pk.autoTimes);
         int spins = got.FindAll(p => p.nc == 1).Count;
         Wait(5f);
@@ -219,69 +253,23 @@ public class Game18Tests : SlotTest<fl>
     [Fact]
     public void RefreshRulesAndLeavingToTheLobby()
     {
-        Game18.UIGame18Root root = Enter();
-        root.RequestRefreshBalance();
-        Assert.Equal(Next(p => p.nc == 17).nt.allPacketJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
-        root.OpenRule();
+        Enter();
+        Click("m_GameButtonScp/m_RefreshButton");
+        Assert.Equal(Next(p => p.nc == 17).nt.allPacketJetton, Jetton);
+        Click("m_GameButtonScp/m_RuleButton");
         Assert.True(TopPageIs(UIManager.S_CASH_COVE_RULE_VERTICAL));
-        root.CloseRule();
-        root.OnBackButton();
+        Click("m_GameButtonScp/m_BackButton");
         Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
         UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Next(p => p.nc == 8).ot.result);
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
-    }
-
-    [Fact]
-    public void AWatcherSeesThePlayersSpinOnItsOwnReels()
-    {
-        var other = new System.Net.WebSockets.ClientWebSocket();
-        other.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), System.Threading.CancellationToken.None).Wait();
-        void Send(string json) => other.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, System.Threading.CancellationToken.None).Wait();
-        // the server's answer that holds part (read in order: what was sent before has been served)
-        void Answered(string part)
-        {
-            var buffer = new byte[1 << 16];
-            using var timeout = new System.Threading.CancellationTokenSource(TimeSpan.FromSeconds(10));
-            string text = "";
-            for (bool found = false; !found;)
-            {
-                var r = other.ReceiveAsync(buffer, timeout.Token).Result;
-                text += System.Text.Encoding.UTF8.GetString(buffer, 0, r.Count);
-                if (r.EndOfMessage) { found = text.Contains(part); text = ""; }
-            }
-        }
-        try
-        {
-            Send("{\"cmd\":2,\"body\":{\"account\":\"g18player\",\"password\":\"654321\"}}");
-            Send("{\"cmd\":1,\"body\":{\"account\":\"g18player\",\"password\":\"654321\",\"version\":218}}");
-            Send("{\"cmd\":92,\"body\":{\"name\":\"g18player\"}}");
-            Send("{\"cmd\":210,\"body\":{\"gameid\":\"18\",\"roomid\":\"1801\",\"takeCoin\":-1}}");
-            Answered("\"cmd\":210");
-            Game18.UIGame18Root root = Enter();
-            Assert.Equal("g18player", LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().memberlist[0].name);
-            long coin = Coin;
-            Send("{\"cmd\":31,\"gameid\":\"18\",\"subcmd\":1,\"body\":{\"privatedata\":\"{\\\"iBet\\\":10}\"}}");
-            fl spin = Next(p => p.nc == 1);
-            var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
-            Assert.Equal(spin.nv.iLineBolck[7].Symbol, reels.GetSymbol(spin.nv.iLineBolck[7].posX, spin.nv.iLineBolck[7].posY));
-            Assert.True(Until(() => reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
-            Assert.Equal(spin.nv.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton);
-            Assert.Equal(coin, Coin);   // the watcher's own coins stay
-        }
-        finally
-        {
-            Send("{\"cmd\":32}");
-            Answered("\"subcmd\":8");   // left before the socket goes (an abort drops what the server has not read)
-            other.Abort();
-        }
     }
 }
 
 public class Game19Tests : SlotTest<SuperDragonMessage>
 {
     protected override int Sub(SuperDragonMessage p) => p.subCmd;
-    Game19.UIGame19Root Enter() => Enter("19", "UIGame19Root").GetComponent<Game19.UIGame19Root>();
+    Game19.UIGame19Root Enter() => Enter("19", UIManager.S_SUPER_DRAGON_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game19/UIGame19Root").GetComponent<Game19.UIGame19Root>();
     Game19.UIGame19ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game19.UIGame19ScrollWhirlScp>();
 
     [Fact]
@@ -363,24 +351,27 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
         Assert.Equal(spin.iBet / 10 + " coin", page.transform.Find("m_TotalBetText").GetComponent<Text>().text);
         Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.transform.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // the middle row, third reel
     }
+    /// The room page lists the lowest room type's rooms (cmd 109); a type button lists that type's (cmd 211); a row enters its room.
     [Fact]
-    public void TheRoomPageListsTheRoomsAndEntersTheOneClicked()
+    public void TheRoomPageListsARoomTypesRoomsAndEntersTheOneClicked()
     {
-        StartProgram();
-        LogIn();
-        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_ROOM_VERTICAL, false);
-        var item = page.transform.Find("m_DataItems1").GetComponent<Game20.UIRoomSDDeluxePageItem>();
-        Assert.True(Until(() => item.Number != 0, 5f));
-        Assert.Equal(1902, item.Number);
-        item.m_EnterButton.onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid == "1902", 10f), CoreEntry.GetCurStateName() + " " + LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid);
+        SceneHolds("19", "Game19/UIGame19Root");
+        Transform page = OpenRoomPage(OpenHall(), "19", UIManager.S_SUPER_DRAGON_ROOM_VERTICAL);
+        Text number = page.Find("m_DataItems1/m_NumberText").GetComponent<Text>();
+        Assert.True(Until(() => number.text == "1902", 5f));
+        Button type1 = page.Find("m_RoomTypeButtons1").GetComponent<Button>();
+        type1.onClick.Invoke();
+        Assert.True(Until(() => number.text == "1912", 5f));
+        Assert.False(type1.interactable);
+        page.Find("m_DataItems1/m_EnterButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody()?.roomid == "1912", 10f));
     }
 }
 
 public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
 {
     protected override int Sub(SuperDragonDeluxeProto.DataPackOneNtf p) => p.enMT;
-    Game20.UIGame20Root Enter() => Enter("20", "UIGame20Root").GetComponent<Game20.UIGame20Root>();
+    Game20.UIGame20Root Enter() => Enter("20", UIManager.S_SUPER_DRAGON_DELUXE_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game20/UIGame20Root").GetComponent<Game20.UIGame20Root>();
     Game20.UIGame20ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game20.UIGame20ScrollWhirlScp>();
     long Balance => go.transform.Find("m_PlayerInfoScp").GetComponent<Game20.UIGame20PlayerInfo>().Balance;
 
@@ -465,12 +456,7 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
 public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
 {
     protected override int Sub(BirdsPartyProto.GameProto p) => p.subcmd;
-    // (the level images are plain classes whose lists a prefab file does not fill)
-    Game21.UIGame21Root Enter() => Enter("21", "UIGame21Root", () =>
-    {
-        Give("m_UIScp", "m_ImageForLevel", 5);
-        Give("m_UIScp", "m_ImageForLevelV", 5);
-    }).GetComponent<Game21.UIGame21Root>();
+    Game21.UIGame21Root Enter() => Enter("21", UIManager.S_BIRDS_PARTY_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game21/UIGame21Root").GetComponent<Game21.UIGame21Root>();
     Game21.UIGame21MidSprite Grid => go.transform.Find("m_MidSpriteScp").GetComponent<Game21.UIGame21MidSprite>();
 
     void ClickSpin()
@@ -515,8 +501,7 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     static BirdsPartyProto.SymbolInfo[] Birds(int size, params int[] column0) =>
         column0.Select((b, y) => Bird(0, y, b)).Concat(Enumerable.Range(size, size * size - size).Select(i => Bird(i / size, i % size, 3 + i % size % 2))).ToArray();
 
-    bool LevelShown(int level) => ((System.Collections.IList)typeof(Game21.UIGame21ForUI).GetField("m_ImageForLevel", BindingFlags.Instance | BindingFlags.NonPublic)
-        .GetValue(go.transform.Find("m_UIScp").GetComponent<Game21.UIGame21ForUI>()))[level - 1] is Game21.UIGame21ForUI.ImageShowForLevel image && image.m_LevelRootGo.activeSelf;
+    bool LevelShown(int level) => go.transform.Find("m_UIScp/Level" + level).gameObject.activeSelf;
 
     [Fact]
     public void ACascadeExplodesEachWinInTurnTheBirdsAboveDropAndTheCountedBirdsRaiseTheLevel()
