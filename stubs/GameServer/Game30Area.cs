@@ -145,7 +145,7 @@ public static class Game30Area
                 gameid = Id,
                 roomList = LobbyArea.Rooms.Where(r => r.GameId == Id).Select(r => new
                 {
-                    roomId = int.Parse(r.RoomId), ownerName = LobbyArea.Members(r).FirstOrDefault()?.Name ?? "", bet = Bets(r.RoomId)[0],
+                    roomId = r.RoomId, ownerName = LobbyArea.Members(r).FirstOrDefault()?.Name ?? "", bet = Bets(r.RoomId)[0],
                     victoryHis = BigWins(r.RoomId).Select(w => new { t = 1, c = w.type }).ToArray(),
                 }).ToArray(),
             }));
