@@ -26,6 +26,9 @@ public abstract class ProgramTest : SceneTest
         Network.bfo = false;
         Network.byq();
         LoginManager.isGetAdUrl = true;   // the URL ad, asked once a run, taken as shown (a test of it sets this back)
+        // the connect handlers of earlier tests' Boots (a run has one Boot, which registers its own at its start)
+        foreach (string handlers in new[] { "onConnectResult", "onError" })
+            typeof(Network).GetField(handlers, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         Application.logMessageReceived += OnLog;
     }
 
