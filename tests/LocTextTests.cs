@@ -2,24 +2,21 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class LocTextTests : SceneTest
+public class LocTextTests : ProgramTest
 {
+    /// The language chosen in an earlier run: the register page's box has its title in it and, its text lacking that
+    /// language, the text in English.
     [Fact]
-    public void LocalizedTextFollowsTheSavedLanguage()
+    public void TextsFollowTheSavedLanguageAndFallBackToEnglish()
     {
-        LMMonoSingleton<LocManager>.GetInstance().Init();
-        var go = new GameObject("title");
-        var text = go.AddComponent<Text>();
-        var title = go.AddComponent<UGUILocText>();
-        title.locType = LocKey.KEY_NOTICE_TITLE;
-        Frames(1);
-        Assert.Equal("Notice", text.text);
         PlayerPrefs.SetString(LocalStore.KEY_LANGUAGE, "IN");
-        title.LocText();
-        Assert.Equal("Pemberitahuan", text.text);
-        // a row without that language falls back to English
-        title.locType = LocKey.KEY_LOGINPAGE_CONNECT_ERROR;
-        title.LocText();
-        Assert.Equal("Unable to connect to the server. Please check your network.", text.text);
+        StartProgram();
+        Assert.True(Until(() => UILoginPage.GetInstance() != null, 30f));
+        Transform login = UILoginPage.GetInstance().transform;
+        login.Find("mRegisterButton").GetComponent<Button>().onClick.Invoke();
+        login.Find("mRegisterPage/mCreateButton").GetComponent<Button>().onClick.Invoke();
+        Transform box = UIManager.GetCurTopPage().transform;
+        Assert.Equal("Pemberitahuan", box.Find("mTitleText").GetComponent<Text>().text);
+        Assert.Equal("Please enter an account name.", box.Find("mContentText").GetComponent<Text>().text);
     }
 }

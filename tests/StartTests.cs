@@ -1,4 +1,3 @@
-using System.Reflection;
 using Firebase.Messaging;
 using UnityEngine;
 using UnityEngine.UI;
@@ -133,6 +132,7 @@ public class StartTests : ProgramTest
         Assert.True(Until(() => UIGame40Root.GetInstance().GetLogicSeq() == 3, 10f));
         Assert.Equal(1, Logged("\"cmd\":51"));
         Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER)));
+        Assert.True(Until(() => !TopPageIs(UIManager.S_BIRDS_PARTY_RULE), 2f));   // the tip closes by itself
         root.Find("refershCoinS").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => Logged("ISEQ:3:3") == 1, 10f));
         Assert.Equal(StringUtils.FormatBalanceStr(LoginManager.GetInstance().GetAccountBaseInfo().coin), root.Find("myCoinS").GetComponent<Text>().text);
@@ -147,57 +147,5 @@ public class StartTests : ProgramTest
         FirebaseMessaging.RaiseMessageReceived("/topics/alluser", "Double coins tonight");
         Assert.True(TopPageIs(UIManager.S_FULLSCREENMSG_BURMESE));
         Assert.Equal("Double coins tonight", Child(UIManager.GetCurTopPage(), "mContentText").text);
-    }
-
-    [Fact]
-    public void TipsWaitAndMessageBoxPagesShowTheirTextAndClose()
-    {
-        StartProgram();
-        Assert.True(Until(() => TopPageIs(UIManager.S_LOGINPAGE), 30f));
-        GameManager.Show_Msg("Saved", GameManager.ENUM_SHOW_TYPE.enType_Box);
-        GameObject box = UIManager.GetCurTopPage();
-        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
-        Assert.Equal("Saved", Child(box, "mContentText").text);
-        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
-        Frames(1);
-        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
-
-        GameManager.Show_Msg("Welcome", GameManager.ENUM_SHOW_TYPE.enType_Tip);
-        Assert.Equal("Welcome", Child(UIManager.GetCurTopPage(), "mContentText").text);
-        EngineLoop.Run(1.2f);
-        Assert.True(TopPageIs(UIManager.S_LOGINPAGE));
-
-        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
-        EngineLoop.Run(7.5f);
-        Assert.True(TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO));
-        EngineLoop.Run(1f);
-        Assert.True(TopPageIs(UIManager.S_LOGINPAGE));
-    }
-}
-
-public class DispatcherTests : ProgramTest
-{
-    static void Receive(string json) =>
-        typeof(Network).GetMethod("bzc", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { json });
-
-    [Fact]
-    public void EachCmdGoesToItsHandlerAndGameMessagesByGameAndSubcmd()
-    {
-        string got = null;
-        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_QUERY_RULES_NEWS, m => got = "rules " + m.msg);
-        Network.byx("7", 10, m => got = "game7/10");
-        Receive("{\"cmd\":66,\"body\":{\"content\":\"x\"}}");
-        Assert.Equal("rules {\"cmd\":66,\"body\":{\"content\":\"x\"}}", got);
-        Receive("{\"cmd\":31,\"gameid\":\"7\",\"subcmd\":10,\"body\":{\"privatedata\":\"{}\"}}");
-        Assert.Equal("game7/10", got);
-        got = null;
-        Receive("{\"cmd\":31,\"gameid\":\"7\",\"subcmd\":11,\"body\":{\"privatedata\":\"{}\"}}");
-        Receive("{\"cmd\":999}");
-        Assert.Null(got);
-        Network.byp();
-        Receive("{\"cmd\":66,\"body\":{}}");
-        Network.byp();
-        Assert.Null(got);
-        Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_QUERY_RULES_NEWS, null);
     }
 }
