@@ -198,12 +198,12 @@ public static class LobbyArea
         });
 
         // {"cmd":91} (leaving the roulette lobby) -> {"cmd":91,"isOk","inRoomId","inGameId","roomType","blindMin","blindMax"}: refused, with the
-        // room, while the player is still in a room.
+        // room, while the player is still in a room (a roulette table by the lobby's room types 2-4: 24, 36, 50 balls).
         On(Cmd.CMD_LEAVE_NUMBERGAME_LOBBY, (s, req) =>
         {
             Room r = RoomOf(s.Player);
             s.Send(new { cmd = Cmd.CMD_LEAVE_NUMBERGAME_LOBBY, isOk = r == null, inRoomId = r == null ? 0 : int.Parse(r.RoomId), inGameId = r?.GameId ?? "",
-                roomType = r?.Type ?? 0, blindMin = r?.Stake ?? 0, blindMax = (r?.Stake ?? 0) * 100 });
+                roomType = r == null ? 0 : r.GameId == "7" ? r.Type + 2 : r.Type, blindMin = r?.Stake ?? 0, blindMax = (r?.Stake ?? 0) * 5000 });
         });
 
         // {"cmd":216,"content":"<gameid or 0><text>"}: the welcome line to a player who logs in, then one to every logged-in player each 45 s.
@@ -245,7 +245,7 @@ public static class LobbyArea
     }
 
     // RoomMember, named as the client reads it: the seated players.
-    static object[] MemberList(Room room) =>
+    public static object[] MemberList(Room room) =>
         Members(room).Where(p => p.Seat >= 0).OrderBy(p => p.Seat).Select(p => (object)new
         {
             id = p.Id, name = p.Name, icon = p.Icon, jetton = p.Jetton, chair = p.Seat, bReady = false, winJetton = 0L, feeJetton = 0L,
@@ -261,7 +261,7 @@ public static class LobbyArea
             : room == null ? "The room does not exist"
             : p.Coin < room.MinCoin && p.RoomId != room.RoomId ? "Not enough coins for this room" : null;
         bool isReconnect = reason == null && p.RoomId == room.RoomId;
-        if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && !new[] { "6", "18", "19", "20", "21" }.Contains(room.GameId)) reason = "The room is full"; // the seven-poker and slot machines take watchers
+        if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && !new[] { "6", "17", "18", "19", "20", "21", "1017" }.Contains(room.GameId)) reason = "The room is full"; // the seven-poker and slot machines take watchers
         if (reason != null)
         {
             s.Send(new { cmd, reason, body = new { gameid = p?.RoomId != null ? p.RoomGameId : gameid } });
@@ -322,8 +322,8 @@ public static class LobbyArea
             ["roomId"] = r.RoomId, ["roomtype"] = r.Type, ["roomType"] = r.Type, ["maxmember"] = r.MaxMember, ["minCoin"] = r.MinCoin, ["maxCoin"] = r.MaxCoin,
             ["IsFast"] = r.IsFast, ["iCurNumber"] = members.Count, ["iMaxNumber"] = r.MaxMember, ["iRoomType"] = r.Type, ["mFee"] = r.Stake / 10,
             ["smallBlind"] = r.Stake, ["bigBlind"] = r.Stake * 2, ["bounder"] = r.Stake * 100,
-            ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 100, ["playerCount"] = members.Count, ["balls"] = new int[0],
-            ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember,
+            ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 5000, ["playerCount"] = members.Count, ["balls"] = new int[0],
+            ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember, ["MinorScore"] = Game17Area.minor, ["MiniScore"] = Game17Area.mini,
             ["Blind"] = r.Stake, ["isFast"] = r.IsFast, ["ChairCount"] = members.Count(m => m.Seat >= 0),
             ["chairGender"] = Enumerable.Range(0, r.MaxMember).Select(c => members.FirstOrDefault(m => m.Seat == c) is Player m ? (int.TryParse(m.Icon, out int i) ? i : 0) : -1).ToArray(),
             ["chairName"] = Enumerable.Range(0, r.MaxMember).Select(c => members.FirstOrDefault(m => m.Seat == c)?.Name ?? "").ToArray(),
