@@ -320,20 +320,13 @@ public class BankTests : ProgramTest
     {
         SceneHolds("4", "Prefabs/Game4/UIGame4Root");
         StartProgram();
-        // 850,000 of the new player's coins withdrawn: 150,000 left, below the table's most (200,000)
-        GameObject bank = OpenBankWithAccount();
-        Tap(bank, "m_BankTabsV/1");
-        Assert.True(Until(() => Shows(bank, "m_WithdrawPageV"), 5f));
-        EnterAmount(bank, "m_WithdrawAmountVButton", "850000");
-        Click(bank, "m_WithdrawSubmitV");
-        Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
-        AnswerBox();
-        Click(bank, "m_BackButtonV");
-        // the quick seat's 9-seat tables
+        AccountTests.Register();
+        // the quick seat's largest 9-seat tables (type 4: buy-in 200,000 to 2,000,000, above the new player's 1,000,000)
         Frames(1);
         Click(UILobby.GetInstance().gameObject, "mQuickSeatButton");
         GameObject seat = UIManager.GetCurTopPage();
         Assert.True(Until(() => !seat.transform.Find("mPlayerLimitTapBar/0").gameObject.activeSelf, 5f));
+        Click(seat, "mTableLimitTapBar/2");
         Click(seat, "mPlayerLimitTapBar/7");
         Click(seat, "mSearchBtn");
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
@@ -344,27 +337,27 @@ public class BankTests : ProgramTest
         GameObject take = UIManager.GetCurTopPage();
         Assert.True(TopPageIs(UIManager.S_TAKE_COIN));
         Assert.Equal(1, Logged("{\"cmd\":87,\"gameid\":\"4\",\"sitNum\":3}"));
-        Assert.Equal("150,000", TextAt(take, "mTakeMoneyText"));
+        Assert.Equal("1,000,000", TextAt(take, "mTakeMoneyText"));
         Frames(1);
 
         Click(take, "mAddBtn");
-        Assert.Equal("151,000", TextAt(take, "mTakeMoneyText"));
+        Assert.Equal("1,010,000", TextAt(take, "mTakeMoneyText"));
         Assert.Equal(Loc(LocKey.KEY_TAKECOIN_BTN_BUY), TextAt(take, "mBuyBtnText"));
         Click(take, "mBuyBtn");
         Assert.True(TopPageIs(UIManager.S_NEWTAKECOINPATH));
-        Assert.True(Until(() => Logged("\"cmd\":98") == 2, 5f));
+        Assert.True(Until(() => Logged("\"cmd\":98") == 1, 5f));
         Click(UIManager.GetCurTopPage(), "m_BackButtonV");
         Click(take, "mSubBtn");
         Click(take, "mSubBtn");
-        Assert.Equal("149,000", TextAt(take, "mTakeMoneyText"));
+        Assert.Equal("990,000", TextAt(take, "mTakeMoneyText"));
         Assert.Equal(Loc(LocKey.KEY_TAKECOIN_BTN_ADD), TextAt(take, "mBuyBtnText"));
 
         Click(take, "mShowInputBtn");
-        foreach (char d in "30000") Tap(take, "mInputNumPage/" + d);
+        foreach (char d in "300000") Tap(take, "mInputNumPage/" + d);
         Click(take, "mInputNumPage/mOkBtn");
-        Assert.Equal("30,000", TextAt(take, "mTakeMoneyText"));
+        Assert.Equal("300,000", TextAt(take, "mTakeMoneyText"));
         Click(take, "mBuyBtn");
-        Assert.Equal(1, Logged("{\"cmd\":29,\"body\":{\"chair\":3,\"roomid\":\"" + room + "\",\"takeInJetton\":30000}}"));
+        Assert.Equal(1, Logged("{\"cmd\":29,\"body\":{\"chair\":3,\"roomid\":\"" + room + "\",\"takeInJetton\":300000}}"));
         Frames(1);
         Assert.False(take);
     }
