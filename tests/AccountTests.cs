@@ -63,18 +63,26 @@ public class AccountTests : ProgramTest
     {
         var ws = new System.Net.WebSockets.ClientWebSocket();
         ws.ConnectAsync(new Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
-        Send(ws, "{\"cmd\":1,\"body\":{\"account\":\"test01\",\"password\":\"123456\",\"version\":218}}");
-        Send(ws, "{\"cmd\":210,\"body\":{\"gameid\":\"" + roomId.Substring(0, roomId.Length - 2) + "\",\"roomid\":\"" + roomId + "\",\"takeCoin\":-1}}");
+        Send(ws, "{\"cmd\":1,\"body\":{\"account\":\"test01\",\"password\":\"123456\",\"version\":218}}", "{\"cmd\":1,");
+        Send(ws, "{\"cmd\":210,\"body\":{\"gameid\":\"" + roomId.Substring(0, roomId.Length - 2) + "\",\"roomid\":\"" + roomId + "\",\"takeCoin\":-1}}", "{\"cmd\":210,");
         return ws;
     }
 
     /// The other device leaves its room (cmd 32).
-    public static void Leave(System.Net.WebSockets.ClientWebSocket ws) => Send(ws, "{\"cmd\":32}");
+    public static void Leave(System.Net.WebSockets.ClientWebSocket ws) => Send(ws, "{\"cmd\":32}", null);
 
-    static void Send(System.Net.WebSockets.ClientWebSocket ws, string json)
+    /// Sends and reads the server's messages up to the answer (none: a moment for the server to read it).
+    static void Send(System.Net.WebSockets.ClientWebSocket ws, string json, string answer)
     {
         ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
-        System.Threading.Thread.Sleep(300);
+        if (answer == null) { System.Threading.Thread.Sleep(300); return; }
+        var buffer = new byte[1 << 16];
+        for (string got = ""; !got.StartsWith(answer);)
+        {
+            var read = ws.ReceiveAsync(buffer, default);
+            Assert.True(read.Wait(TimeSpan.FromSeconds(10)));
+            got = System.Text.Encoding.UTF8.GetString(buffer, 0, read.Result.Count);
+        }
     }
 
     static void ClickLobby(string button)

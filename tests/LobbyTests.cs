@@ -178,7 +178,8 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        using (var other = AccountTests.SitElsewhere("521"))
+        var other = AccountTests.SitElsewhere("521");
+        try
         {
             // the quick seat (game 4) is refused: the server names the game the account is in
             ClickLobby("mQuickSeatButton");
@@ -190,7 +191,11 @@ public class LobbyTests : ProgramTest
             Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
             Assert.Equal("You are still in Domino QiuQiu. Please finish that game first.", TextOf(UIManager.GetCurTopPage(), "mContentText").text);
             Assert.Null(UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>());
+        }
+        finally
+        {
             AccountTests.Leave(other);
+            other.Dispose();
         }
     }
     /// The account on another device (a WebSocket of its own to the stand-in) sits at a table of game 4 meanwhile; disposed: it leaves.
