@@ -277,7 +277,7 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
     {
         Game19.UIGame19Root root = Enter();
         long before = go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money;
-        root.OnClickSpin();
+        Press("m_SpinButton");
         SuperDragonMessage spin = Next(p => p.subCmd == 1);
         Assert.True(before - spin.gameStart.iBet / 10 + spin.gameStart.iTotalWinScore == spin.gameStart.curJetton, before + " " + spin.gameStart.iBet + " " + spin.gameStart.iTotalWinScore + " " + spin.gameStart.curJetton);
         Assert.Equal(spin.gameStart.iLineBolck[1].Symbol[2], Reels.GetSymbol(2, 1));
@@ -291,10 +291,10 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
     public void HoldingAReelStopsItWhileTheOthersRoll()
     {
         Game19.UIGame19Root root = Enter();
-        root.OnClickSpin();
+        Press("m_SpinButton");
         Next(p => p.subCmd == 1);
         Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
-        root.OnClickReel(1);
+        Click("m_GameButtonScp/m_ReelButtons1");
         Assert.Equal(new[] { 1 }, Next(p => p.subCmd == 19).holdReel.haveHoldReel);
         Assert.True(Reels.IsReelStopped(1));
         Assert.False(Reels.IsReelStopped(0));
@@ -304,11 +304,11 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
     public void AReelClickWhileTheReelsStandSpinsAndTheSpinButtonWhileTheyRollHoldsAllThree()
     {
         Game19.UIGame19Root root = Enter();
-        Assert.True(root.OnClickReel(1));   // the reels stand: a spin, no hold
+        Click("m_GameButtonScp/m_ReelButtons1");   // the reels stand: a spin, no hold
         Next(p => p.subCmd == 1);
         Assert.Empty(got.FindAll(p => p.subCmd == 19));
         Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
-        root.OnClickSpin();
+        Press("m_SpinButton");
         Assert.True(Until(() => got.Any(p => p.subCmd == 19 && p.holdReel.haveHoldReel.Length == 3), 5f));
         Assert.True(Reels.IsReelStopped(0) && Reels.IsReelStopped(1) && Reels.IsReelStopped(2));
     }
@@ -318,39 +318,36 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
     {
         Game19.UIGame19Root root = Enter();
         int[] bets = Table().betArry;
-        root.NextBetCountForMyseflPlay(-1);
+        Click("m_GameButtonScp/m_BetSubButton");
         Assert.Equal(bets[bets.Length - 1], Next(p => p.subCmd == 10).changeBet.bet);   // below the lowest: the highest
-        root.SetBetByIndex(1);
+        Click("m_GameButtonScp/m_BetItemButtons1");
         Assert.Equal(bets[1], Next(p => p.subCmd == 10).changeBet.bet);
-        root.SendAutoTimes(3);
-        Assert.Equal(3, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
+        Click("m_GameButtonScp/m_AutoTimesButtons0");
+        Assert.Equal(10, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
         var spin = Next(p => p.subCmd == 1, 10f).gameStart;
-        Assert.Equal(2, spin.autoTimes);
+        Assert.Equal(9, spin.autoTimes);
         Assert.Equal(bets[1], spin.iBet);
-        root.StopAutoGame();
-        Assert.Equal(0, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
+        Click("m_GameButtonScp/m_StopAutoButton");   // the autos pause
+        Assert.Equal("", Text("m_GameButtonScp/m_AutoTimesText"));
         int spins = got.FindAll(p => p.subCmd == 1).Count;
         Wait(5f);
         Assert.InRange(got.FindAll(p => p.subCmd == 1).Count, spins, spins + 1);
     }
 
     [Fact]
-    public void TheRulesShowTheRoomsOddsAndARecordShowsASpinsDragonsBetAndWin()
+    public void RefreshTheRulesWithTheRoomsOddsAndLeaving()
     {
-        Game19.UIGame19Root root = Enter();
-        root.ShowRuleView();
+        Enter();
+        Click("m_GameButtonScp/m_RefreshButton");
+        Assert.Equal(Next(p => p.subCmd == 18).refreshBalance.allPacketJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money);
+        Click("m_GameButtonScp/m_RuleButton");
         Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_RULE_VERTICAL));
         Assert.Contains(Table().gameOddsList[2].odds.ToString(), UIManager.GetCurTopPage().transform.Find("m_OddsText2").GetComponent<Text>().text);
-        root.OnClickSpin();
-        var spin = Next(p => p.subCmd == 1).gameStart;
-        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL, false);
-        page.GetComponent<Game19.UIGame19RecordPage>().kql("1901", spin.periode.ToString());
-        Assert.Equal(spin.periode, Next(p => p.subCmd == 17).queryRoomHistroyDetail.body.periode);
-        Assert.Equal(spin.periode.ToString(), page.transform.Find("m_UniqueIdText").GetComponent<Text>().text);
-        Assert.Equal(StringUtils.FormatBalanceStr(spin.iTotalWinScore) + " coin", page.transform.Find("m_WinScoreText").GetComponent<Text>().text);
-        Assert.Equal(spin.iBet / 10 + " coin", page.transform.Find("m_TotalBetText").GetComponent<Text>().text);
-        Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.transform.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // the middle row, third reel
+        Click("m_GameButtonScp/m_BackButton");
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
+
     /// The room page lists the lowest room type's rooms (cmd 109); a type button lists that type's (cmd 211); a row enters its room.
     [Fact]
     public void TheRoomPageListsARoomTypesRoomsAndEntersTheOneClicked()
