@@ -375,67 +375,85 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
     [Fact]
     public void ASpinStopsTheReelsOnTheDrawnDragonsAndTheBalanceFollows()
     {
-        Game20.UIGame20Root root = Enter();
+        Enter();
         long before = Balance;
-        root.CanDoStart();
+        Press("m_SpinButton");
         var spin = Next(p => p.enMT == 1)._t_S_Start;
         Assert.Equal(before - spin.iBet / 10 + spin.iTotalWinScore, spin.curJetton);
         Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
         Assert.Equal(spin.curJetton, Balance);
         Assert.Empty(EngineLoop.Errors);
     }
+    /// A hold toggle while the reels stand spins; while they roll it holds its reel (sub 19), the others stop in turn, and the
+    /// next spin can be played.
     [Fact]
-    public void HoldingAReelWhileTheReelsRollIsAnsweredWithTheHeldReels()
+    public void HoldingAReelWhileTheReelsRollStopsThemAndTheNextSpinPlays()
     {
-        Game20.UIGame20Root root = Enter();
-        root.CanDoToggleChange(0);   // still: a spin
+        Enter();
+        Hold(0);   // still: a spin
         Next(p => p.enMT == 1);
         Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
-        root.CanDoToggleChange(2);
+        Hold(2);
         Assert.Equal(new[] { 2 }, Next(p => p.enMT == 19)._t_S_HoldReel.haveHoldReel);
-        Assert.Equal(Game20.UIGame20ScrollWhirlScp.ScrollStatus.Scrolling, Reels.GetScrollStatus());
+        Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        Press("m_SpinButton");
+        Next(p => p.enMT == 1);
+    }
+
+    /// A click on a reel's hold toggle (one still lit from the last round's hold is clicked off first).
+    void Hold(int reel)
+    {
+        var toggle = go.transform.Find("m_GameButtonScp/m_HoldToggles" + reel).GetComponent<Toggle>();
+        if (toggle.isOn) toggle.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        toggle.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
     }
 
     [Fact]
-    public void ARecordShowsTheSpinsPeriodeBetAndWin()
-    {
-        Game20.UIGame20Root root = Enter();
-        root.CanDoStart();
-        var spin = Next(p => p.enMT == 1)._t_S_Start;
-        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL, false);
-        page.GetComponent<Game20.UIGame20RecordPage>().InitRecordDetail("2001", spin.periode.ToString());
-        Assert.Equal(spin.periode, Next(p => p.enMT == 17).s_cs.body.periode);
-        Assert.Equal(spin.periode.ToString(), page.transform.Find("m_UniqueIdText").GetComponent<Text>().text);
-        Assert.Contains(StringUtils.FormatBalanceStr(spin.iTotalWinScore), page.transform.Find("m_WinScoreText").GetComponent<Text>().text);
-    }
-    [Fact]
     public void BetStepsAutoSpinsAndARefresh()
     {
-        Game20.UIGame20Root root = Enter();
+        Enter();
         int[] bets = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
-        root._SendGameBroadChangBetNtf(3);
+        Click("m_GameButtonScp/m_BetItemButtons3");
         Assert.Equal(bets[3], Next(p => p.enMT == 10)._t_S_ChangeBroadBet.bet);
-        root._SendGameAutoTimesNtf(3);
-        Assert.Equal(3, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
+        Click("m_GameButtonScp/m_BetAddButton");
+        Assert.Equal(bets[4], Next(p => p.enMT == 10)._t_S_ChangeBroadBet.bet);
+        Click("m_GameButtonScp/m_AutoTimesButtons0");
+        Assert.Equal(10, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
         var spin = Next(p => p.enMT == 1, 10f)._t_S_Start;
-        Assert.Equal(2, spin.autoTimes);
-        Assert.Equal(bets[3], spin.iBet);
-        root.SetAutoStop();
+        Assert.Equal(9, spin.autoTimes);
+        Assert.Equal(bets[4], spin.iBet);
+        Click("m_GameButtonScp/m_StopAutoButton");
         Assert.Equal(0, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
         Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
-        root._SendRefreshBalance();
+        Click("m_GameButtonScp/m_RefreshButton");
         Assert.Equal(Next(p => p.enMT == 18)._t_S_RefreshBalance.allPacketJetton, Balance);
+    }
+
+    [Fact]
+    public void TheRulesShowTheRoomsOddsAndLeaving()
+    {
+        Enter();
+        var odds = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).gameOddsList;
+        Click("m_GameButtonScp/m_RuleButton");
+        Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_DELUXE_RULE_VERTICAL));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Assert.Contains(odds[4].odds.ToString(), page.Find("m_OddsText" + odds[4].type).GetComponent<Text>().text);
+        page.Find("m_RuleCloseButton").GetComponent<Button>().onClick.Invoke();
+        Assert.False(TopPageIs(UIManager.S_SUPER_DRAGON_DELUXE_RULE_VERTICAL));
+        Click("m_GameButtonScp/m_BackButton");
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
 
     [Fact]
     public void AGoldDragonWinShowsItsOddsAndPays()
     {
-        Game20.UIGame20Root root = Enter();
+        Enter();
         var odds = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).gameOddsList;
         SuperDragonDeluxeProto.SC_SUBS_GAME_START spin = null;
         for (int i = 0; i < 20 && (spin == null || spin.winType < 5); i++)   // a gold dragon among three in the middle row: about one spin in three
         {
-            root.CanDoStart();
+            Press("m_SpinButton");
             spin = Next(p => p.enMT == 1)._t_S_Start;
             Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
         }

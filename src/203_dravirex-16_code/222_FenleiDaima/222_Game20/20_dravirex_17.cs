@@ -309,6 +309,12 @@ namespace Game20
                     this._curStopScrollCount++;
                 }
             }
+            // the reels that stopped meanwhile out of the list count too; all stopped: the settlement
+            this._curStopScrollCount = Array.FindAll(this._enCurWhirlStatus, status => status != UIGame20ScrollWhirlScp.ScrollStatus.Scrolling).Length;
+            if (Array.TrueForAll(this._enCurWhirlStatus, status => status == UIGame20ScrollWhirlScp.ScrollStatus.ScrollEnd))
+            {
+                this.OnAllScrollStopped();
+            }
             this._autoStopCor = (this.StartCoroutine((this.AutoStopRemainingScroll())));
         }
 
