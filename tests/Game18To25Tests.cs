@@ -474,11 +474,11 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     Game21.UIGame21Root Enter() => Enter("21", UIManager.S_BIRDS_PARTY_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game21/UIGame21Root").GetComponent<Game21.UIGame21Root>();
     Game21.UIGame21MidSprite Grid => go.transform.Find("m_MidSpriteScp").GetComponent<Game21.UIGame21MidSprite>();
 
-    void ClickSpin()
+    /// The bet menu's button, then the menu's bet of that index.
+    void ChooseBet(int index)
     {
-        var button = go.transform.Find("m_SpinButtonScp").GetComponent<Game21.UIGame21SpinButton>();
-        button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
-        button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        Click("m_UIScp/m_BetMenuRootBtn");
+        Click("m_UIScp/m_BetMenuRoot/" + index);
     }
 
     Game21.UIGame21SpinButton SpinButton => go.transform.Find("m_SpinButtonScp").GetComponent<Game21.UIGame21SpinButton>();
@@ -496,7 +496,7 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     {
         Game21.UIGame21Root root = Enter();
         int[] bets = JsonUtility.FromJson<BirdsPartyProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
-        root.ChangeCoinValueForGame(2);
+        ChooseBet(2);
         Assert.Equal(bets[2], Next(p => p.subcmd == 10).changeBet.bet);
         LongPress();
         Assert.Equal(Game21.UIGame21SpinButton.EnClickStatus.LongStatus, SpinButton.ClickStatus);
@@ -551,7 +551,7 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Assert.True(Until(() => root.LogicSeq == seq + 2, 15f));   // the trigger played, the first free game asked for (sub 2)
         Assert.False(SpinButton.gameObject.activeSelf);
         Assert.Equal("2", Shown("m_FreeTriggerText"));
-        root.TryOutRoom();   // no leave in the free games: a tip
+        Click("m_UIScp/m_BackBtn");   // no leave in the free games: a tip
         Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT)));
         var win = new BirdsPartyProto.DelSymbolList { allPoint = new[] { Bird(0, 0, 1), Bird(0, 2, 1), Bird(1, 0, 1) }, winScore = 6 };
         Receive("21", 2, new BirdsPartyProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 2, curJetton = Coin + 6, curTotalFreeTimes = 2, curUseFreeTimes = 1, iTotalWinScore = 6,
@@ -574,14 +574,14 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Game21.UIGame21Root root = Enter();
         int[] bets = JsonUtility.FromJson<BirdsPartyProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
         Button reduce = go.transform.Find("m_UIScp/m_BetReduceBtn").GetComponent<Button>();
-        ClickSpin();
+        Press("m_SpinButtonScp");
         Next(p => p.subcmd == 1);
         int seq = root.LogicSeq;
-        ClickSpin();
+        Press("m_SpinButtonScp");
         reduce.onClick.Invoke();
         Assert.Equal(seq, root.LogicSeq);   // nothing sent while the grid plays
         Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
-        root.ChangeCoinValueForGame(0);
+        ChooseBet(0);
         Assert.Equal(bets[0], Next(p => p.subcmd == 10).changeBet.bet);
         reduce.onClick.Invoke();
         Assert.Equal(bets[bets.Length - 1], Next(p => p.subcmd == 10).changeBet.bet);
@@ -593,7 +593,7 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     {
         Enter();
         long before = go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton;
-        ClickSpin();
+        Press("m_SpinButtonScp");
         var spin = Next(p => p.subcmd == 1).gameStart;
         Assert.Equal(before - spin.iBet + spin.iTotalWinScore, spin.curJetton);
         int size = spin.lastStage + 2;   // the grid of the level played; the top level's columns are turned by one
@@ -608,6 +608,17 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
         Assert.Equal(spin.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton);
         Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheRulesOpenAndLeavingGoesBackToTheLobby()
+    {
+        Enter();
+        Click("m_UIScp/m_RuleBtn");
+        Assert.True(TopPageIs(UIManager.S_BIRDS_PARTY_RULE_VERTICAL));
+        Click("m_UIScp/m_BackBtn");
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
 }
 
