@@ -38,9 +38,6 @@ public class Game17Tests : SlotTest<fk>
         return newRoot;
     }
 
-    string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
-    void Click(string path) => go.transform.Find(path).GetComponent<Button>().onClick.Invoke();
-
     static TableInfo Table() => JsonUtility.FromJson<TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
 
     /// The slot hall (the lobby's tile 17): the games the server lists (cmd 215) with their players and the five dragons' pools; a game
@@ -113,6 +110,10 @@ public class Game17Tests : SlotTest<fk>
         Assert.Equal(UIGame17NewScrollWhirlScp.a.Settlement, reels.jcj());
         Click("m_GameButtonScp/m_SpinButtonH");
         Assert.Equal(UIGame17NewScrollWhirlScp.a.Normal, reels.jcj());
+        for (int i = 0; i < 15; i++)   // the reels show the drawn symbols, column by column
+            Assert.Equal("icon_" + spin.nv.iLineBolck[i % 3].Symbol[i / 3].ToLower(), go.transform.Find("m_ScrollWhirlScp/m_SymbolImgs" + i).GetComponent<Image>().sprite.name);
+        Assert.True(Shown("m_GameButtonScp/m_SpinImgGoLstH1"));   // the spin button's image: it can spin
+        Assert.Equal(0, Logged("set spain button error"));
         Assert.Equal(spin.nv.periode.ToString(), Text("m_GameTextScp/m_PeriodeText"));
         Assert.Equal(spin.nv.curJetton.ToString(), Text("m_PlayerInfoScp/m_CoinText"));
         Assert.Empty(EngineLoop.Errors);
@@ -160,7 +161,7 @@ public class Game17Tests : SlotTest<fk>
     {
         Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_Select_Dragons, 15f));
         int from = got.Count;
-        UIManager.GetCurTopPage().GetComponent<UIGame17NewChoiceDragonPage>().OnDragonClick(UIGame17NewChoiceDragonPage.DRAGON_NAMES[0]);
+        UIManager.GetCurTopPage().transform.Find("m_DragonButtons0").GetComponent<Button>().onClick.Invoke();
         fk chosen = Next(6);
         Assert.True(Until(() => newRoot.ixh() == jj.enGameState_In_CommonGame, 300f), "free games not played out: " + newRoot.ixh() + " after " + got.FindAll(p => p.nc == 2).Count + " free spins");
         return chosen;
@@ -173,7 +174,7 @@ public class Game17Tests : SlotTest<fk>
         fk turned = null;
         for (int i = 0; i < 12 && (turned == null || !turned.pf.bAward); i++)
         {
-            Assert.True(newRoot.izw(i + 1, i));
+            Click("m_JackpotScp/m_ItemRootH" + i);
             turned = Next(5);
         }
         Assert.True(turned.pf.bAward);
@@ -216,7 +217,8 @@ public class Game17Tests : SlotTest<fk>
         Assert.Equal(bets[0], Next(10).ph.bet);
         Click("m_GameButtonScp/m_BetCutButtonH");
         Assert.Equal(bets[bets.Length - 1], Next(10).ph.bet);   // below the lowest: the highest
-        root.jaa(3);
+        Click("m_GameButtonScp/m_BetMenuButtonH");   // the bet menu: its bets by name
+        Click("m_GameButtonScp/m_BetMenuRootH/" + bets[3] / 10 * Table().lineCnt);   // the total bet of 25 lines
         Assert.Equal(bets[3], Next(10).ph.bet);
         fk spin = Spin();
         Assert.Equal(bets[3], spin.nv.iBet);
@@ -268,7 +270,7 @@ public class Game17Tests : SlotTest<fk>
         fk turned = null;
         for (int i = 0; i < 12 && (turned == null || !turned.pf.bAward); i++)
         {
-            Assert.True(root.izw(i + 1, i));
+            Click("m_JackpotScp/m_ItemRootH" + i);
             turned = Next(5);
         }
         Assert.True(turned.pf.bAward);
@@ -297,8 +299,13 @@ public class Game17Tests : SlotTest<fk>
             Next(14);
         }
         Assert.True(Until(() => root.ixh() == jj.enGameState_In_CommonGame, 5f));
-        root.jaf();
+        Click("m_GameButtonScp/m_RefreshButton");
         Assert.Equal(got.FindLast(p => p.nc == 1).nv.curJetton + (red ? win : -win), Next(18).nt.allPacketJetton);
+        Click("m_GameButtonScp/m_AutoButtonH");   // autos chosen after the gamble run
+        go.transform.Find("m_GameButtonScp/m_AutoSelectRootGoH").GetChild(4).GetComponent<Button>().onClick.Invoke();   // 50
+        fk auto = Next(1, 10f);
+        Click("m_GameButtonScp/m_AutoButtonH");
+        PlayOut(auto);
     }
 
     [Fact]
@@ -317,8 +324,7 @@ public class Game17Tests : SlotTest<fk>
     {
         UIGame17NewRoot root = EnterNew();
         string bet = Text("m_GameTextScp/m_BetText");
-        fk early = JsonUtility.FromJson<fk>("{\"nc\":10,\"ph\":{\"logicSeq\":" + (root.bgsp() + 3) + ",\"bet\":500}}");
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(9, early);
+        Receive("1017", 10, new fk { nc = 10, ph = new SC_SUBS_BROAD_CHANGE_BET { logicSeq = root.bgsp() + 3, bet = 500 } });
         Assert.Equal(bet, Text("m_GameTextScp/m_BetText"));
         Assert.Equal(-1, root.bgsp());
         Assert.True(Until(() => Logged("\"cmd\":51") > 0, 2f));
@@ -328,7 +334,7 @@ public class Game17Tests : SlotTest<fk>
     public void RefreshRulesAndLeavingWhichTheFreeGamesBlock()
     {
         UIGame17NewRoot root = EnterNew();
-        root.jaf();
+        Click("m_GameButtonScp/m_RefreshButton");
         Assert.Equal(Next(18).nt.allPacketJetton.ToString(), Text("m_PlayerInfoScp/m_CoinText"));
         Click("m_GameButtonScp/m_RuleBtnH");
         Assert.Equal("UIGame17NewRulePage", UIManager.GetCurTopPageName());
@@ -351,6 +357,8 @@ public class Game17Tests : SlotTest<fk>
         Assert.Equal(StringUtils.FormatBalanceStr(table.GrandScore), Text("m_GameTextScp/m_PoolTexts0"));
         Assert.Equal(StringUtils.FormatBalanceStr(table.MiniScore), Text("m_GameTextScp/m_PoolTexts3"));
         Assert.Equal(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name, Text("m_PlayerInfoScp/m_NameText"));
+        fk pools = Next(3, 7f);   // the pools, polled
+        Assert.Equal(StringUtils.FormatBalanceStr(pools.pd.GrandScore), Text("m_GameTextScp/m_PoolTexts0"));
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -458,8 +466,11 @@ public class Game17Tests : SlotTest<fk>
     public void TheOldRootsAutoSpinsRunUntilCancelled()
     {
         EnterOld();
-        Click("m_GameButtonScp/m_AutoButton");
-        Assert.Equal(999, Next(15).pk.autoTimes);
+        var button = go.transform.Find("m_SpinButton").GetComponent<Evrolia.UIGame17SpinButton>();
+        button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));   // a long press: autos on
+        Wait(1.5f);
+        button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        Assert.True(Until(() => got.Exists(p => p.nc == 15 && p.pk.autoTimes == 999), 5f));
         for (int plain = 0; plain < 2; )
         {
             fk spin = Next(1, 10f);
@@ -474,6 +485,8 @@ public class Game17Tests : SlotTest<fk>
         Wait(6f);
         Assert.InRange(got.FindAll(p => p.nc == 1).Count, spins, spins + 1);
         OldPlayOut(got.FindLast(p => p.nc == 1));
+        Assert.True(Until(() => OldReels.iif() == Evrolia.UIGame17ScrollWhirlScp.a.Waiting, 10f));
+        OldSpin();   // a short press spins again
     }
 
     [Fact]

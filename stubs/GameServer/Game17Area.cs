@@ -115,9 +115,9 @@ public static class Game17Area
             });
             SendCoin(s.Player);
         });
-        // 3 the pools -> pd.
-        OnGame(id, 3, (s, req) => Send(s, id, Get(s.Player), 3, "pd", new { logicSeq = Get(s.Player).Seq + 1, GrandScore = grand, MajorScore = major, MinorScore = minor, MiniScore = mini }));
-        // 4 jackpot start -> pe {showDragonSeq[12]}: each dragon (0 Grand .. 3 Mini) three times among the twelve cards.
+        // 3 the pools -> pd (the old root counts neither the request nor the answer in its logic sequence).
+        OnGame(id, 3, (s, req) => Send(s, id, Get(s.Player), 3, "pd", new { logicSeq = Get(s.Player).Seq + 1, GrandScore = grand, MajorScore = major, MinorScore = minor, MiniScore = mini }, id != "17"));
+        // 4 jackpot start -> pe {showDragonSeq[12]}: each dragon (1 Grand .. 4 Mini; 0 is a card not turned) three times among the twelve cards.
         OnGame(id, 4, (s, req) =>
         {
             Machine m = Get(s.Player);
@@ -125,7 +125,7 @@ public static class Game17Area
             m.Jackpot = false;
             if (m.Status != 4)
             {
-                m.Dragons = Enumerable.Range(0, 12).Select(i => i / 3).OrderBy(_ => Rng.Next()).ToArray();
+                m.Dragons = Enumerable.Range(0, 12).Select(i => 1 + i / 3).OrderBy(_ => Rng.Next()).ToArray();
                 m.Turned.Clear();
                 m.Status = 4; m.State = 5;
             }
@@ -144,8 +144,8 @@ public static class Game17Area
             long score = 0;
             if (award)
             {
-                score = dragon switch { 0 => grand, 1 => major, 2 => minor, _ => mini };
-                if (dragon == 0) grand = 5000000; else if (dragon == 1) major = 500000; else if (dragon == 2) minor = 50000; else mini = 5000;
+                score = dragon switch { 1 => grand, 2 => major, 3 => minor, _ => mini };
+                if (dragon == 1) grand = 5000000; else if (dragon == 2) major = 500000; else if (dragon == 3) minor = 50000; else mini = 5000;
                 s.Player.Coin += score;
                 m.Status = 1; m.State = 2;
             }

@@ -594,6 +594,7 @@ namespace Evrolia
         private void OnSetAutoTimes(SC_SUBS_SET_AUTO_TIMES msg)
         {
             SetAutoTimes(msg.autoTimes);
+            m_SpinButton.ChangeClickStat(_bIsAuto ? UIGame17SpinButton.EnClickStatus.LongStatus : UIGame17SpinButton.EnClickStatus.SortStatus);
             m_GameButtonScp.hwt(_bIsAuto, msg.autoTimes, false);
             m_GameButtonScp.hwu(true);
             if (m_GameButtonScpV != null)
@@ -874,6 +875,7 @@ namespace Evrolia
 
         private string asg;
         private int _logicSeq;
+        private float _fUpdatePoolTime;
         private string _selectDragonName;
         private float _roomType = 1f;
         private float _iBetCount;
@@ -943,6 +945,11 @@ namespace Evrolia
             if (_fLocalResendOrRecetStartTime != -1 && _fLocalResendOrRecetStartTime < Time.realtimeSinceStartup)
             {
                 _fLocalResendOrRecetStartTime = -1;
+            }
+            if (_fUpdatePoolTime < Time.time)   // the pools, asked now and then (subcmd 3)
+            {
+                _fUpdatePoolTime = Time.time + Game17Constant.bvc;
+                UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 3, "{}");
             }
         }
 

@@ -717,7 +717,7 @@ namespace Game17New
 		private void bgxd(int autoTimes)
 		{
 			izc(autoTimes);
-			izd(true);
+			izf(true);
 
 			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 
