@@ -157,6 +157,8 @@ public class Game18Tests : SlotTest<fl>
         Assert.Equal(before - spin.nv.iBet / 10 + spin.nv.iTotalWinScore, spin.nv.curJetton);
         Assert.Equal(spin.nv.iLineBolck[4].Symbol, Reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
         Assert.True(Until(() => Reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
+        foreach (var cell in spin.nv.iLineBolck)   // the reels show the drawn symbols
+            Assert.Equal(cell.Symbol, go.transform.Find("m_ScrollWhirlScp/m_CellImages" + (cell.posX * 3 + cell.posY)).GetComponent<Image>().sprite.name);
         Assert.Equal(spin.nv.curJetton, Jetton);
         Assert.True(Until(() => Coin == spin.nv.curJetton, 5f), Coin + " " + spin.nv.curJetton);   // the account's coins follow (asset change, cmd 5)
         Assert.Empty(EngineLoop.Errors);
@@ -282,6 +284,7 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
         Assert.True(before - spin.gameStart.iBet / 10 + spin.gameStart.iTotalWinScore == spin.gameStart.curJetton, before + " " + spin.gameStart.iBet + " " + spin.gameStart.iTotalWinScore + " " + spin.gameStart.curJetton);
         Assert.Equal(spin.gameStart.iLineBolck[1].Symbol[2], Reels.GetSymbol(2, 1));
         Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Stop, 10f));
+        Assert.Equal("m_DragonSprites" + spin.gameStart.iLineBolck[1].Symbol[2], go.transform.Find("m_ScrollWhirlScp/m_CellImages7").GetComponent<Image>().sprite.name);   // reel 2, the middle row
         Assert.Equal(spin.gameStart.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money);
         Assert.Empty(EngineLoop.Errors);
     }
@@ -381,6 +384,7 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
         var spin = Next(p => p.enMT == 1)._t_S_Start;
         Assert.Equal(before - spin.iBet / 10 + spin.iTotalWinScore, spin.curJetton);
         Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        Assert.Equal("m_DragonSprites" + spin.iLineBolck[1].Symbol[2], go.transform.Find("m_ScrollWhirlScp/m_NewAniForScroll2/m_CellImages7").GetComponent<Image>().sprite.name);   // reel 2, the middle row
         Assert.Equal(spin.curJetton, Balance);
         Assert.Empty(EngineLoop.Errors);
     }
