@@ -170,8 +170,13 @@ public class Game18Tests : SlotTest<fl>
     public void FreeGamesPlayOutTheirSpinsWithTheirMultiplierAndTheMainGameComesBack()
     {
         Game18.UIGame18Root root = Enter();
-        Click("m_GameButtonScp/m_AutoTimesButtons3");   // 100
-        Assert.True(Until(() => got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame), 400f), "no free games in " + got.Count(p => p.nc == 1) + " spins");
+        for (int runs = 0; runs < 3 && !got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame); runs++)
+        {
+            Click("m_GameButtonScp/m_AutoTimesButtons3");   // 100, again should they pass without free games
+            Next(p => p.nc == 15);
+            Until(() => got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame) || Text("m_GameButtonScp/m_AutoTimesText") == "", 400f);
+        }
+        Assert.True(got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame), "no free games in " + got.Count(p => p.nc == 1) + " spins");
         Assert.True(Until(() => got.Exists(p => p.nc == 2), 30f));
         Assert.False(Shown("MainGame"));
         Click("m_GameButtonScp/m_BackButton");   // no leave in the free games: a tip
