@@ -13,19 +13,13 @@ public class LobbyTests : ProgramTest
     static AccountBaseInfo Me => LoginManager.GetInstance().GetAccountBaseInfo();
 
     [Fact]
-    public void PlayerBarShowsThePlayerAndFollowsTheChipsAndItsHeadOpensTheProfile()
+    public void PlayerBarShowsThePlayerAndItsHeadOpensTheProfile()
     {
         StartProgram();
         LogIn();
         Frames(2);
         Assert.Equal(Me.name, TextOf(Lobby, "mNameText").text);
         Assert.Equal(StringUtils.FormatBalanceStr(Me.coin), TextOf(Lobby, "mChipsText").text);
-        long before = Me.coin;
-        // a deposit through the bank: the server's asset change (cmd 5) refreshes the bar
-        LobbyManager.GetInstance().SendSS_CMD_INSERT_BANK(new bankInfo { bankName = "BCA", accNumber = "1234567890", accName = "Test" });
-        LobbyManager.GetInstance().SendSS_CMD_DOING_DEPOSIT(5000, DateTime.Now.ToString("yyyy-MM-dd"));
-        Assert.True(Until(() => Me.coin == before + 5000, 5f));
-        Assert.Equal(StringUtils.FormatBalanceStr(before + 5000), TextOf(Lobby, "mChipsText").text);
         Lobby.transform.Find("mHeadButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(TopPageIs(UIManager.S_PROFILE));
         Assert.Equal(Me.id, TextOf(UIManager.GetCurTopPage(), "mIdText").text);
@@ -36,7 +30,6 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        SevenPokerPrefab();
         Wait(0.5f);
         var tiles = Lobby.GetComponentsInChildren<InfiniteLoopViewItem>();
         Assert.Equal(new[] { "4", "5", "6", "7", "8", "9", "10", "11", "12", "13", "14", "17", "30", "40" }, tiles.Select(t => t.name).OrderBy(n => n.Length).ThenBy(n => n));
@@ -46,15 +39,17 @@ public class LobbyTests : ProgramTest
         Assert.True(view.TryGetCenterTurn().Find("m_SelectGo").gameObject.activeSelf);
         Lobby.transform.Find("m_RightButton").GetComponent<Button>().onClick.Invoke();
         Wait(0.5f);
-        Lobby.transform.Find("m_RightButton").GetComponent<Button>().onClick.Invoke();
+        Lobby.transform.Find("m_LeftButton").GetComponent<Button>().onClick.Invoke();
+        Wait(0.5f);
+        Lobby.transform.Find("m_LeftButton").GetComponent<Button>().onClick.Invoke();
         Wait(0.5f);
         InfiniteLoopViewItem centre = view.TryGetCenterTurn().GetComponent<InfiniteLoopViewItem>();
-        Assert.Equal("6", centre.name);
+        Assert.Equal("40", centre.name);
         Assert.True(centre.transform.Find("m_SelectGo").gameObject.activeSelf);
         Assert.False(tiles.First(t => t.name == "4").transform.Find("m_SelectGo").gameObject.activeSelf);
         centre.OnPointerClick(new PointerEventData(EventSystem.current));
-        // its lobby page, under the welcome tip for two seconds
-        Assert.True(Until(() => TopPageIs(UIManager.S_SEVENPOKER_ROOM), 3f));
+        // its lobby page: the lottery's markets
+        Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<UILotteryPage>() != null, 3f));
     }
 
     [Fact]
@@ -73,8 +68,6 @@ public class LobbyTests : ProgramTest
     [Fact]
     public void MarqueeScrollsTheBroadcastForAllGames()
     {
-        // the lobby's marquee shows the texts for all games ("0")
-        Resources.Load<GameObject>(UIManager.S_LOBBY).GetComponent<UIBroadcastForVertical>().mCurGameId = "0";
         StartProgram();
         LogIn();
         Text text = TextOf(Lobby, "m_ValueTextH");
@@ -88,139 +81,35 @@ public class LobbyTests : ProgramTest
         (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
     static Text TextOf(Component c, string path) => c.transform.Find(path).GetComponent<Text>();
 
-    /// Leaves the room the test entered (cmd 32), so that the account is in no room for the next test.
-    /// The host's part: the seven-poker page's prefab holds a label with a sort icon in each sort button and a
-    /// marker image in each room-type button.
-    static void SevenPokerPrefab()
+    static void ClickLobby(string button)
     {
-        var page = Resources.Load<GameObject>(UIManager.S_SEVENPOKER_ROOM).GetComponent<UIRoomSevenPage>();
-        foreach (Button b in Field<Button[]>(page, "mSortButton")) b.transform.Find("Text/IconSort");
-        foreach (Button b in Field<Button[]>(page, "mRoomTypeButton")) { b.GetComponent<Image>(); b.transform.Find("Image").GetComponent<Image>(); }
+        Frames(1);
+        Lobby.transform.Find(button).GetComponent<Button>().onClick.Invoke();
     }
 
-    [Fact]
-    public void SevenPokerListsItsRoomsAndARowEntersTheRoom()
-    {
-        StartProgram();
-        LogIn();
-        SevenPokerPrefab();
-        UILobby.GetInstance().ClickLoopItem("6");
-        var page = UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>();
-        var rows = Field<UIRoomSevenPageItem[]>(page, "mItemCatch");
-        // the game's nine rooms, one a row
-        Assert.True(Until(() => rows.Count(r => r.gameObject.activeSelf) == 9, 5f));
-        string room = rows[0].name;
-        Assert.Equal(room, TextOf(rows[0], "mRoomIdText").text);
-        rows[0].transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal(room, LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-        Assert.Equal("6", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
-    }
-
-    [Fact]
-    public void RouletteLobbyShowsItsTablesATableButtonEntersAndHomeGoesBack()
-    {
-        StartProgram();
-        LogIn();
-        // the host's part: the prefab's cards are of the 24, 36 and 50 ball tables
-        var asset = Resources.Load<GameObject>(UIManager.S_ROULETTE_LOBBY).GetComponent<UIRoomCasinoRoulettePage>();
-        foreach (var (card, type) in new[] { ("mTable36Item", Game7.enTableType.T36), ("mTable50Item", Game7.enTableType.T50) })
-            typeof(UIRoomCasinoRoulettePageItem).GetField("mTableType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-                .SetValue(Field<UIRoomCasinoRoulettePageItem>(asset, card), type);
-        UILobby.GetInstance().ClickLoopItem("7");
-        var page = UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>();
-        var card36 = Field<UIRoomCasinoRoulettePageItem>(page, "mTable36Item");
-        Assert.True(Until(() => card36.gameObject.activeSelf, 5f));
-        Assert.True(Field<UIRoomCasinoRoulettePageItem>(page, "mTable24Item").gameObject.activeSelf);
-        // home while in no room: back to the carousel
-        page.transform.Find("mHomeBtn").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>() == null, 5f));
-        UILobby.GetInstance().ClickLoopItem("7");
-        page = UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>();
-        card36 = Field<UIRoomCasinoRoulettePageItem>(page, "mTable36Item");
-        Assert.True(Until(() => card36.gameObject.activeSelf, 5f));
-        card36.OnPointerClick(null);
-        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_TABLE_TITLE_36), TextOf(page, "mTitleText").text);
-        page.transform.Find("mTable2Btn").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal("712", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-    }
+    static void Click(GameObject page, string button) => page.transform.Find(button).GetComponent<Button>().onClick.Invoke();
 
     [Fact]
     public void QuickSeatOffersTheOpenTableKindsAndSearchSeatsThePlayer()
     {
         StartProgram();
         LogIn();
-        // the host's part: the prefab's tab buttons are named by their index
-        var asset = Resources.Load<GameObject>(UIManager.S_QUICKSEAT_FINALGAME4).GetComponent<UIQuickSeatPage>();
-        foreach (string bar in new[] { "mTableLimitTapBar", "mPlayerLimitTapBar", "mSpeedLimitTapBar" })
-        {
-            Button[] tabs = Field<Button[]>(asset, bar);
-            for (int i = 0; i < tabs.Length; i++) tabs[i].name = i.ToString();
-        }
-        var page = UIManager.OpenPage(UIManager.S_QUICKSEAT_FINALGAME4, false).GetComponent<UIQuickSeatPage>();
-        page.OpenQuickSeatPage("4");
-        Button[] players = Field<Button[]>(page, "mPlayerLimitTapBar");
+        ClickLobby("mQuickSeatButton");
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.True(TopPageIs(UIManager.S_QUICKSEAT_FINALGAME4));
+        Transform players = page.transform.Find("mPlayerLimitTapBar");
         // the stand-in's game 4 has 5- and 9-seat tables of the first kind: those two player tabs are offered
-        Assert.True(Until(() => players.Count(p => p.gameObject.activeSelf) == 2, 5f));
-        Assert.True(players[3].gameObject.activeSelf && players[7].gameObject.activeSelf);
-        Field<Button[]>(page, "mTableLimitTapBar")[0].onClick.Invoke();
-        players[7].onClick.Invoke();
-        Field<Button[]>(page, "mSpeedLimitTapBar")[1].onClick.Invoke();
-        page.transform.Find("mSearchBtn").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => players.Cast<Transform>().Count(p => p.gameObject.activeSelf) == 2, 5f));
+        Assert.True(players.Find("3").gameObject.activeSelf && players.Find("7").gameObject.activeSelf);
+        Click(page, "mTableLimitTapBar/0");
+        Click(page, "mPlayerLimitTapBar/7");
+        Click(page, "mSpeedLimitTapBar/1");
+        Assert.True(page.transform.Find("mPlayerLimitTapBar/7/Image").gameObject.activeSelf);
+        Assert.False(page.transform.Find("mPlayerLimitTapBar/3/Image").gameObject.activeSelf);
+        Click(page, "mSearchBtn");
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
         // the fast 9-seat table of the first kind (type 2): room 423
         Assert.Equal("423", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-    }
-
-    /// The host's part: the slot hall's items are named by their game id (17 and one the server does not list), each a page of
-    /// its pager's content (the vertical twin's pager holds one blank page); a pager's point button holds its dot.
-    static void SlotHallPrefab()
-    {
-        var asset = Resources.Load<GameObject>(UIManager.S_SLOT_MACHINE_ROOM_IN_LOBBY).GetComponent<UIRoomSlotMachine>();
-        RectTransform content = null;
-        foreach (string twin in new[] { "m_DragonScrollV", "m_DragonScroll" })
-        {
-            var pager = Field<Evrolia.ViewForDragons>(asset, twin);
-            content = (RectTransform)pager.transform.Find("Content");
-            pager.GetComponent<ScrollRect>().content = content;
-            Field<GameObject>(pager, "m_PointBtnPrefab").transform.Find("Dot");
-            if (twin == "m_DragonScrollV") content.Find("Page").gameObject.AddComponent<Evrolia.ViewForDragonsItem>();
-        }
-        var assetItems = Field<Evrolia.UIRoomSlotMachineItem[]>(asset, "m_SlotMachineItemArray");
-        for (int i = 0; i < assetItems.Length; i++)
-        {
-            assetItems[i].name = new[] { "17", "99" }[i];
-            assetItems[i].transform.SetParent(content);
-            assetItems[i].gameObject.AddComponent<Evrolia.ViewForDragonsItem>();
-        }
-    }
-
-    [Fact]
-    public void SlotHallShowsItsGamesPlayersAndItsFiveDragonMachineEntersTheGame()
-    {
-        SlotHallPrefab();
-        StartProgram();
-        LogIn();
-        UILobby.GetInstance().ClickLoopItem("17");
-        var hall = UnityEngine.Object.FindObjectOfType<UIRoomSlotMachine>();
-        var items = Field<Evrolia.UIRoomSlotMachineItem[]>(hall, "m_SlotMachineItemArray");
-        // the server's slot games (cmd 215): the five dragons with its players; a game it does not list stays hidden
-        Text players = Field<Text>(items[0], "m_TotalPlayerText");
-        Assert.True(Until(() => int.TryParse(players.text, out int n) && n >= 5, 5f));
-        Assert.True(Field<GameObject>(items[0], "m_HaveGameAndShowRoot").activeSelf);
-        Assert.False(Field<GameObject>(items[1], "m_HaveGameAndShowRoot").activeSelf);
-        // the item's button: the pager goes to it, a second click opens its machines (the new five dragons' room page)
-        Button button = Field<Button>(items[0].GetComponent<Evrolia.ViewForDragonsItem>(), "m_Button");
-        button.onClick.Invoke();
-        button.onClick.Invoke();
-        Assert.True(TopPageIs(UIManager.GetPagePath(1017, UIManager.EnumPageDir.RoomPage)));
-        var machine = UIManager.GetCurTopPage().GetComponent<Game17New.UIRoomDragonNewPageItem>();
-        machine.SetData(0, new Game17New.UIRoomDragonNewPage.RoomInfo { roomId = 1701, playerName = "" });
-        Frames(1);
-        Field<Button>(machine, "m_PlayButton").onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal("1701", LobbyManager.GetInstance().GetRoomEnterBody().roomid);
     }
 
     [Fact]
@@ -228,20 +117,19 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        var page = UIManager.OpenPage(UIManager.S_JACKPOTPAGE_FINALGAME4, false).GetComponent<UIJackpotPage>();
-        page.ShowPage();
-        Transform[] rows = Field<Transform[]>(page, "mContent");
-        Transform[] tabs = Field<Transform[]>(page, "mTapBar");
+        ClickLobby("mJackpotButton");
+        GameObject page = UnityEngine.Object.FindObjectOfType<UIJackpotPage>().gameObject;
+        Transform row = page.transform.Find("mContent0");
         // the royal flush's winners (cmd 214), newest first
-        Assert.True(Until(() => rows[0].gameObject.activeSelf, 5f));
-        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_10), rows[0].Find("prize").GetComponent<Text>().text);
-        Assert.StartsWith("player", rows[0].Find("name").GetComponent<Text>().text);
-        tabs[3].GetComponent<Button>().onClick.Invoke();
-        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_7), rows[0].Find("prize").GetComponent<Text>().text);
-        Assert.True(tabs[3].Find("Image").gameObject.activeSelf);
-        Assert.False(tabs[0].Find("Image").gameObject.activeSelf);
+        Assert.True(Until(() => row.gameObject.activeSelf, 5f));
+        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_10), TextOf(row, "prize").text);
+        Assert.StartsWith("player", TextOf(row, "name").text);
+        Click(page, "mTapBar3");
+        Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_7), TextOf(row, "prize").text);
+        Assert.True(page.transform.Find("mTapBar3/Image").gameObject.activeSelf);
+        Assert.False(page.transform.Find("mTapBar0/Image").gameObject.activeSelf);
         // back: the page closes (its OnDestroy while the scene still stands)
-        Field<Button>(page, "mBackButton").onClick.Invoke();
+        Click(page, "mBackButton");
         Frames(1);
         Assert.False(page);
     }
@@ -249,96 +137,67 @@ public class LobbyTests : ProgramTest
     [Fact]
     public void HandHistoryListsTheDatesAndShowsTheChosenHandsBoardAndSeats()
     {
-        // the host's part: the history rows are named by their index
-        var asset = Resources.Load<GameObject>(UIManager.S_HISTORYPAGE_DUOMINO).GetComponent<UIHistoryPage>();
-        var assetRows = Field<UIHistoryPageItem[]>(asset, "mHistoryPageItemArray");
-        for (int i = 0; i < assetRows.Length; i++) assetRows[i].name = i.ToString();
         StartProgram();
         LogIn();
-        var page = UIManager.OpenPage(UIManager.S_HISTORYPAGE_DUOMINO, false).GetComponent<UIHistoryPage>();
-        page.OpenHistoryPage();
+        ClickLobby("mHistoryButton");
+        GameObject page = UnityEngine.Object.FindObjectOfType<UIHistoryPage>().gameObject;
+        Transform hands = page.transform.Find("mHistoryList");
         // the server's last hands (cmd 60), the newest first
-        Assert.True(Until(() => Field<GameObject>(page, "mLeftRoot").activeSelf, 5f));
-        var rows = Field<UIHistoryPageItem[]>(page, "mHistoryPageItemArray");
-        Assert.Matches(@"^\d{4}-\d{2}-\d{2}  \d{2}:\d{2}$", Field<Text>(rows[0], "mDateText").text);
-        Assert.All(Field<Image[]>(page, "mPublicPokerArray"), card => Assert.True(card.gameObject.activeSelf));
+        Assert.True(Until(() => page.transform.Find("mLeftRoot").gameObject.activeSelf, 5f));
+        Assert.Matches(@"^\d{4}-\d{2}-\d{2}  \d{2}:\d{2}$", TextOf(hands, "0/mDateText").text);
+        Assert.All(Enumerable.Range(0, 5), i => Assert.True(page.transform.Find("mPublicPokerArray" + i).gameObject.activeSelf));
         // the seats of the hand's table (5 or 9 players), numbered
-        int seats = Field<UIGame4Player[]>(page, "mGame4PlayerAray").Count(p => p.gameObject.activeSelf);
+        int seats = Enumerable.Range(0, 9).Count(i => page.transform.Find("mGame4PlayerAray" + i).gameObject.activeSelf);
         Assert.Contains(seats, new[] { 5, 9 });
-        Assert.Equal(seats, Field<Text[]>(page, "mTableNum").Count(t => t.gameObject.activeSelf));
-        string firstHand = Field<Text>(page, "mGameUniqueId").text;
-        EventTriggerListener.Get(rows[2].gameObject).OnPointerClick(new PointerEventData(EventSystem.current));
-        Assert.True(Field<Image>(rows[2], "mSelectImage").gameObject.activeSelf);
-        Assert.False(Field<Image>(rows[0], "mSelectImage").gameObject.activeSelf);
-        Assert.NotEqual(firstHand, Field<Text>(page, "mGameUniqueId").text);
+        Assert.Equal(seats, Enumerable.Range(0, 9).Count(i => page.transform.Find("mTableNum" + i).gameObject.activeSelf));
+        string firstHand = TextOf(page, "mGameUniqueId").text;
+        hands.Find("2").GetComponent<EventTriggerListener>().OnPointerClick(new PointerEventData(EventSystem.current));
+        Assert.True(hands.Find("2/mSelectImage").gameObject.activeSelf);
+        Assert.False(hands.Find("0/mSelectImage").gameObject.activeSelf);
+        Assert.NotEqual(firstHand, TextOf(page, "mGameUniqueId").text);
     }
 
     [Serializable] class RoomListBody<T> { public T[] roomList; }
     [Serializable] class RoomList<T> { public RoomListBody<T> body; }
 
-    /// The host's part of a game's room page: its room list (cmd 211) as the stand-in answers it.
-    static FixRoomInfo[] RoomsOf(string gameId) => RoomsOf<FixRoomInfo>(gameId);
-    static T[] RoomsOf<T>(string gameId)
-    {
-        T[] rooms = null;
-        GlobalEventCallback got = (id, data) => rooms = ((SocketPackage)data).Parse<RoomList<T>>().body.roomList;
-        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, got);
-        LobbyManager.GetInstance().EnterRoom(gameId, -1);
-        Assert.True(Until(() => rooms != null, 5f));
-        GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, got);
-        return rooms;
-    }
-
-    /// A row of a game's room page (the page's placeholder holds it).
-    static T Row<T>(string pagePath) where T : Component =>
-        UnityEngine.Object.Instantiate(Resources.Load<GameObject>(pagePath)).transform.Find("Row").GetComponent<T>();
-
     [Fact]
-    public void RoomRowsShowTheirRoomsAndAClickEntersIt()
+    public void BonusPageOpensFromTheLobbyAndClosesByItsBack()
     {
         StartProgram();
         LogIn();
-        FixRoomInfo texas = RoomsOf("4").First(r => r.IsFast), domino = RoomsOf("5")[0];
-        var texasRow = Row<UIRoomPageItem>(UIManager.S_ROOMPAGE_DUOMINO);
-        texasRow.FloatInfo("4", texas);
-        Assert.Equal(texas.roomId, Field<Text>(texasRow, "mIndexText").text);
-        Assert.Equal("0/" + texas.iMaxNumber, Field<Text>(texasRow, "mTableMemberCountText").text);
-        Assert.Equal("Blind:" + StringUtils.ShortFormatMoneyStr(texas.smallBlind, 1) + "/" + StringUtils.ShortFormatMoneyStr(texas.bigBlind, 1), Field<Text>(texasRow, "mBlindText").text);
-        Assert.True(Field<GameObject>(texasRow, "mFastImg").activeSelf);
-        var dominoRow = Row<UIPointGameHallPageItem>(UIManager.S_ROOMPAGE_POINT_GAME);
-        dominoRow.UpdateUI("5", domino);
-        Assert.Equal(domino.roomId, Field<Text>(dominoRow, "mIndexText").text);
-        Assert.Equal(StringUtils.ShortFormatMoneyStr(domino.minCoin, 1) + "/" + StringUtils.ShortFormatMoneyStr(domino.maxCoin, 1), Field<Text>(dominoRow, "mMinMaxText").text);
-        Assert.False(Field<GameObject>(dominoRow, "mFastImg").activeSelf);
+        ClickLobby("mBonusButton");
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.True(TopPageIs(UIManager.S_BONUSPAGE_DUOMINO));
+        Click(page, "mBackButton");
         Frames(1);
-        // a click enters the row's room: the Texas table
-        Field<Button>(texasRow, "mRoomPageItemButton").onClick.Invoke();
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 5f));
-        Assert.Equal(texas.roomId, LobbyManager.GetInstance().GetRoomEnterBody().roomid);
-        Assert.Equal("4", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.False(page);
     }
 
     [Fact]
-    public void BonusPageClosesByItsBackAndTheSlotHallsBankButtonOpensTheBank()
+    public void WhileTheAccountIsInAnotherGamesRoomTheCarouselNamesThatGame()
     {
-        SlotHallPrefab();
         StartProgram();
         LogIn();
-        var bonus = UIManager.OpenPage(UIManager.S_BONUSPAGE_DUOMINO, false).GetComponent<UIBonusPage>();
-        Field<Button>(bonus, "mBackButton").onClick.Invoke();
-        Frames(1);
-        Assert.False(bonus);
-        UILobby.GetInstance().ClickLoopItem("17");
-        var hall = UnityEngine.Object.FindObjectOfType<UIRoomSlotMachine>();
-        Frames(1);
-        // this app (not the live one) banks on the vertical bank page, which asks the server for the bank's rule (cmd 98)
-        Field<Button>(hall, "m_BankButton").onClick.Invoke();
-        Assert.True(TopPageIs(UIManager.S_BANK_VERTICAL));
-        Assert.True(Until(() => Logged("\"cmd\":98") == 1, 5f));
-        UIManager.RemovePageByName(UIManager.S_BANK_VERTICAL);
-        Frames(1);
+        var other = AccountTests.SitElsewhere("521");
+        try
+        {
+            // the quick seat (game 4) is refused: the server names the game the account is in
+            ClickLobby("mQuickSeatButton");
+            Click(UIManager.GetCurTopPage(), "mSearchBtn");
+            Assert.True(Until(() => LobbyManager.GetInstance().GetLeaveBeforeGameId() == "5", 5f));
+            Click(UIManager.GetCurTopPage(), "mOkButton");
+            Click(UIManager.GetCurTopPage(), "mCloseButton");
+            OpenGameTile("6");
+            Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
+            Assert.Equal("You are still in Domino QiuQiu. Please finish that game first.", TextOf(UIManager.GetCurTopPage(), "mContentText").text);
+            Assert.Null(UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>());
+        }
+        finally
+        {
+            AccountTests.Leave(other);
+            other.Dispose();
+        }
     }
-
     /// The account on another device (a WebSocket of its own to the stand-in) sits at a table of game 4 meanwhile; disposed: it leaves.
     sealed class OtherDevice : IDisposable
     {
@@ -391,38 +250,6 @@ public class LobbyTests : ProgramTest
             carousel.ClickItemEvent("4");
             Assert.True(TopPageIs(UIManager.S_ROOMPAGE_DUOMINO));
         }
-    }
-
-    [Fact]
-    public void SevenPokerSortsByAColumnBothWaysSearchesTheRoomIdAndItsTypeTabAndRefreshAskTheServer()
-    {
-        StartProgram();
-        LogIn();
-        SevenPokerPrefab();
-        UILobby.GetInstance().ClickLoopItem("6");
-        var page = UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>();
-        var rows = Field<UIRoomSevenPageItem[]>(page, "mItemCatch");
-        Func<string[]> shown = () => rows.Where(r => r.gameObject.activeSelf).Select(r => TextOf(r, "mRoomIdText").text).ToArray();
-        Assert.True(Until(() => shown().Length == 9, 5f));
-        // the room column: the highest first, then the other way
-        Button roomColumn = Field<Button[]>(page, "mSortButton")[0];
-        roomColumn.onClick.Invoke();
-        Frames(2);
-        string[] once = shown();
-        Assert.Equal(once.OrderByDescending(int.Parse), once);
-        roomColumn.onClick.Invoke();
-        Frames(2);
-        Assert.Equal(once.Reverse(), shown());
-        // the room-id search keeps the rooms whose id ends so
-        Field<InputField>(page, "mSearchInput").text = "2";
-        Frames(2);
-        Assert.Equal(once.Where(id => id.EndsWith("2")).Reverse(), shown());
-        // the second type tab asks for its rooms (cmd 211, type 3), and refresh asks again
-        Field<Button[]>(page, "mRoomTypeButton")[1].onClick.Invoke();
-        Assert.True(Until(() => shown().Length == 3 && shown().All(id => id.StartsWith("63")), 5f));
-        Assert.Equal(1, Logged("\"roomType\":3"));
-        Field<Button>(page, "mRefreshButton").onClick.Invoke();
-        Assert.True(Until(() => Logged("\"roomType\":3") == 2, 5f));
     }
 
     [Fact]

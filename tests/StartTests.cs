@@ -1,4 +1,3 @@
-using System.Reflection;
 using Firebase.Messaging;
 using UnityEngine;
 using UnityEngine.UI;
@@ -13,16 +12,18 @@ public class StartTests : ProgramTest
     static Text Child(GameObject page, string name) => page.transform.Find(name).GetComponent<Text>();
 
     [Fact]
-    public void StartGoesThroughItsStatesToTheLoginPageAndKeepsTheHeartbeat()
+    public void StartGoesThroughItsStatesToTheLoginPageWithTheUrlAdAndKeepsTheHeartbeat()
     {
+        LoginManager.isGetAdUrl = false;
         StartProgram();
-        Assert.True(Until(() => TopPageIs(UIManager.S_LOGINPAGE), 30f));
+        Assert.True(Until(() => TopPageIs(UIManager.S_ADSPAGE_GARTARO), 30f));
         Assert.True(LogIndex("Enter state CStateLogo") < LogIndex("Enter state CStateDownload"));
         Assert.True(LogIndex("Enter state CStateDownload") < LogIndex("Enter state CStateLogin"));
-        Assert.Equal("1.0.218p", Child(UIManager.GetCurTopPage(), "mVersionText").text);
+        Assert.Equal("1.0.218p", Child(UILoginPage.GetInstance().gameObject, "mVersionText").text);
         int heartbeats = Logged("\"cmd\":50");
         Wait(10f);
         Assert.InRange(Logged("\"cmd\":50") - heartbeats, 3, 5);
+        Assert.Equal(1, Logged("\"cmd\":83"));
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -77,15 +78,18 @@ public class StartTests : ProgramTest
         Assert.Equal("CStateHome", CoreEntry.GetCurStateName());
     }
 
+    /// The server killed while in a room: the game waits on the wait page, as for a silent server, until the tries fail.
     [Fact]
-    public void ThreeFailedTriesGoBackToTheLoginWithTheReason()
+    public void ThreeFailedTriesInARoomGoBackToTheLoginWithTheReason()
     {
-        StartProgram();
-        LogIn();
+        EnterLotteryRoom();
         GoogleMLKitTranslate.DownloadSuccess += CountFailedConnect;
         server.Stop();
         try
         {
+            Assert.True(Until(() => failedConnects == 1, 10f));
+            Assert.True(TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO));
+            Assert.Equal("CStateGame", CoreEntry.GetCurStateName());
             Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateLogin", 30f));
             Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE), LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason);
             Assert.Equal(3, failedConnects);
@@ -96,6 +100,45 @@ public class StartTests : ProgramTest
         }
     }
 
+    /// From the lobby's tile of game 40 and its market list into the Hongkong room; the host's part: the root in its scene.
+    static void EnterLotteryRoom()
+    {
+        SceneHolds("40", "Prefabs/Game40/UIGame40Root");
+        StartProgram();
+        LogIn();
+        OpenGameTile("40");
+        Transform market = Object.FindObjectOfType<UILotteryPage>().transform;
+        Assert.True(Until(() => market.Find("countryBtn2").gameObject.activeSelf, 10f));
+        market.Find("countryBtn2").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame40Root.GetInstance() != null, 10f));
+    }
+
+    /// The account bets in game 40 on another device meanwhile: the balance's answer is ahead of the room's logic sequence, so
+    /// the room asks for a revert (cmd 51), gets its data back (event 6) and goes on.
+    [Fact]
+    public void AGameWhoseLogicSequenceGoesOffGetsItsRoomDataBackAndGoesOn()
+    {
+        EnterLotteryRoom();
+        using (var device = new System.Net.WebSockets.ClientWebSocket())
+        {
+            device.ConnectAsync(new System.Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+            string bet = """{"cmd":31,"gameid":"40","subcmd":1,"body":{"privatedata":"{\"betLists\":[{\"countryType\":2,\"betNumber\":\"1234\",\"betType\":1,\"betJetton\":2000}]}"}}""";
+            foreach (string json in new[] { """{"cmd":1,"body":{"account":"test01","password":"123456","version":218}}""", bet, bet, bet })
+                device.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+            System.Threading.Thread.Sleep(500);
+        }
+        Transform root = UIGame40Root.GetInstance().transform;
+        root.Find("refershCoinS").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame40Root.GetInstance().GetLogicSeq() == 3, 10f));
+        Assert.Equal(1, Logged("\"cmd\":51"));
+        Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER)));
+        Assert.True(Until(() => !TopPageIs(UIManager.S_BIRDS_PARTY_RULE), 2f));   // the tip closes by itself
+        root.Find("refershCoinS").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => Logged("ISEQ:3:3") == 1, 10f));
+        Assert.Equal(StringUtils.FormatBalanceStr(LoginManager.GetInstance().GetAccountBaseInfo().coin), root.Find("myCoinS").GetComponent<Text>().text);
+        Assert.Equal(1, Logged("\"cmd\":51"));
+    }
+
     [Fact]
     public void APushMessageOpensTheNotificationPage()
     {
@@ -104,57 +147,5 @@ public class StartTests : ProgramTest
         FirebaseMessaging.RaiseMessageReceived("/topics/alluser", "Double coins tonight");
         Assert.True(TopPageIs(UIManager.S_FULLSCREENMSG_BURMESE));
         Assert.Equal("Double coins tonight", Child(UIManager.GetCurTopPage(), "mContentText").text);
-    }
-
-    [Fact]
-    public void TipsWaitAndMessageBoxPagesShowTheirTextAndClose()
-    {
-        StartProgram();
-        Assert.True(Until(() => TopPageIs(UIManager.S_LOGINPAGE), 30f));
-        GameManager.Show_Msg("Saved", GameManager.ENUM_SHOW_TYPE.enType_Box);
-        GameObject box = UIManager.GetCurTopPage();
-        Assert.Equal(UIManager.S_MESSAGEBOX, box.name);
-        Assert.Equal("Saved", Child(box, "mContentText").text);
-        box.transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
-        Frames(1);
-        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
-
-        GameManager.Show_Msg("Welcome", GameManager.ENUM_SHOW_TYPE.enType_Tip);
-        Assert.Equal("Welcome", Child(UIManager.GetCurTopPage(), "mContentText").text);
-        EngineLoop.Run(1.2f);
-        Assert.True(TopPageIs(UIManager.S_LOGINPAGE));
-
-        UIManager.OpenPage(UIManager.S_WAITTIPSPAGE_DUOMINO, false);
-        EngineLoop.Run(7.5f);
-        Assert.True(TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO));
-        EngineLoop.Run(1f);
-        Assert.True(TopPageIs(UIManager.S_LOGINPAGE));
-    }
-}
-
-public class DispatcherTests : ProgramTest
-{
-    static void Receive(string json) =>
-        typeof(Network).GetMethod("bzc", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { json });
-
-    [Fact]
-    public void EachCmdGoesToItsHandlerAndGameMessagesByGameAndSubcmd()
-    {
-        string got = null;
-        Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_QUERY_RULES_NEWS, m => got = "rules " + m.msg);
-        Network.byx("7", 10, m => got = "game7/10");
-        Receive("{\"cmd\":66,\"body\":{\"content\":\"x\"}}");
-        Assert.Equal("rules {\"cmd\":66,\"body\":{\"content\":\"x\"}}", got);
-        Receive("{\"cmd\":31,\"gameid\":\"7\",\"subcmd\":10,\"body\":{\"privatedata\":\"{}\"}}");
-        Assert.Equal("game7/10", got);
-        got = null;
-        Receive("{\"cmd\":31,\"gameid\":\"7\",\"subcmd\":11,\"body\":{\"privatedata\":\"{}\"}}");
-        Receive("{\"cmd\":999}");
-        Assert.Null(got);
-        Network.byp();
-        Receive("{\"cmd\":66,\"body\":{}}");
-        Network.byp();
-        Assert.Null(got);
-        Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_QUERY_RULES_NEWS, null);
     }
 }

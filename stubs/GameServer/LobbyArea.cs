@@ -86,7 +86,7 @@ public static class LobbyArea
             Room room = Rooms.Where(r => r.GameId == gameid && (roomType < 0 || r.Type == roomType) && (maxPlayer <= 0 || r.MaxMember == maxPlayer)
                     && (speed < 0 || r.IsFast == (speed == 1)) && Members(r).Count(p => p.Seat >= 0) < r.MaxMember)
                 .OrderByDescending(r => Members(r).Count()).FirstOrDefault();
-            if (room == null) { s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason = "No free seat", body = new { gameid } }); return; }
+            if (room == null) { s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason = "No free seat", body = new { gameid = s.Player?.RoomGameId ?? "" } }); return; }
             Enter(s, room, gameid, -1);
         });
 
@@ -198,20 +198,20 @@ public static class LobbyArea
         });
 
         // {"cmd":91} (leaving the roulette lobby) -> {"cmd":91,"isOk","inRoomId","inGameId","roomType","blindMin","blindMax"}: refused, with the
-        // room, while the player is still in a room.
+        // room, while the player is still in a room (a roulette table by the lobby's room types 2-4: 24, 36, 50 balls).
         On(Cmd.CMD_LEAVE_NUMBERGAME_LOBBY, (s, req) =>
         {
             Room r = RoomOf(s.Player);
             s.Send(new { cmd = Cmd.CMD_LEAVE_NUMBERGAME_LOBBY, isOk = r == null, inRoomId = r == null ? 0 : int.Parse(r.RoomId), inGameId = r?.GameId ?? "",
-                roomType = r?.Type ?? 0, blindMin = r?.Stake ?? 0, blindMax = (r?.Stake ?? 0) * 100 });
+                roomType = r == null ? 0 : r.GameId == "7" ? r.Type + 2 : r.Type, blindMin = r?.Stake ?? 0, blindMax = (r?.Stake ?? 0) * 5000 });
         });
 
-        // {"cmd":216,"content":"<gameid or 0><text>"}: the welcome line to a player who logs in, then one to every logged-in player each 45 s.
+        // {"cmd":216,"content":"<gameid><text>"}: the welcome line to a player who logs in, then one to every logged-in player each 45 s.
         Handlers.TryGetValue(Cmd.CMD_LOGIN, out Handler login);
         On(Cmd.CMD_LOGIN, (s, req) =>
         {
             login?.Invoke(s, req);
-            if (s.Player != null) s.Send(new { cmd = Cmd.CMD_BROADCAST, content = news[0] });
+            if (s.Player != null) s.Send(new { cmd = Cmd.CMD_BROADCAST, content = Marquee(news[0], s.Player) });
         });
         broadcastTimer = new Timer(_ => Broadcast(), null, TimeSpan.FromSeconds(45), TimeSpan.FromSeconds(45));
     }
@@ -224,8 +224,16 @@ public static class LobbyArea
         {
             string content = string.Format(news[Rng.Next(news.Length)], "player" + Rng.Next(100, 1000));
             foreach (Session s in Sessions.ToArray())
-                if (s.Player != null) s.Send(new { cmd = Cmd.CMD_BROADCAST, content });
+                if (s.Player != null) s.Send(new { cmd = Cmd.CMD_BROADCAST, content = Marquee(content, s.Player) });
         }
+    }
+
+    // The marquee's form (UIBroadcastForVertical): the game's id, then the text; a text for all games ("0") starts with as many
+    // '0's as the id of the game the player is in (one in the lobby); in roulette the tag of its tables ("00": all) follows.
+    static string Marquee(string news, Player p)
+    {
+        string at = p.RoomGameId ?? "0", id = new string(news.TakeWhile(char.IsDigit).ToArray());
+        return (id == "0" ? new string('0', at.Length) : id) + (at == "7" ? "00" : "") + news.Substring(id.Length);
     }
 
     // The players in a room (of a game).
@@ -252,18 +260,19 @@ public static class LobbyArea
             handCards = new int[0], betState = 0, iChairId = p.Seat, bIsSet = true,
         }).ToArray();
 
-    static void Enter(Session s, Room room, string gameid, long takeCoin)
+    // cmd: the room enter's (210), or the revert's (51), which answers with the data of the room the player is in
+    public static void Enter(Session s, Room room, string gameid, long takeCoin, int cmd = Cmd.CMD_ROOM_ENTER)
     {
         Player p = s.Player;
         string reason = p == null ? "Not logged in"
             : p.RoomId != null && p.RoomGameId != gameid ? "You are still in another game"
             : room == null ? "The room does not exist"
-            : p.Coin < room.MinCoin ? "Not enough coins for this room" : null;
+            : p.Coin < room.MinCoin && p.RoomId != room.RoomId ? "Not enough coins for this room" : null;
         bool isReconnect = reason == null && p.RoomId == room.RoomId;
-        if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && !new[] { "6", "18", "19", "20", "21" }.Contains(room.GameId)) reason = "The room is full"; // the seven-poker and slot machines take watchers
+        if (reason == null && !isReconnect && Members(room).Count() >= room.MaxMember && room.MaxMember == 1 && !new[] { "6", "17", "18", "19", "20", "21", "1017" }.Contains(room.GameId)) reason = "The room is full"; // the seven-poker and slot machines take watchers
         if (reason != null)
         {
-            s.Send(new { cmd = Cmd.CMD_ROOM_ENTER, reason, body = new { gameid = p?.RoomId != null ? p.RoomGameId : gameid } });
+            s.Send(new { cmd, reason, body = new { gameid = p?.RoomGameId ?? "" } });
             return;
         }
         if (!isReconnect)
@@ -278,7 +287,7 @@ public static class LobbyArea
         }
         s.Send(new
         {
-            cmd = Cmd.CMD_ROOM_ENTER,
+            cmd,
             reason = "",
             body = new
             {
@@ -321,8 +330,8 @@ public static class LobbyArea
             ["roomId"] = r.RoomId, ["roomtype"] = r.Type, ["roomType"] = r.Type, ["maxmember"] = r.MaxMember, ["minCoin"] = r.MinCoin, ["maxCoin"] = r.MaxCoin,
             ["IsFast"] = r.IsFast, ["iCurNumber"] = members.Count, ["iMaxNumber"] = r.MaxMember, ["iRoomType"] = r.Type, ["mFee"] = r.Stake / 10,
             ["smallBlind"] = r.Stake, ["bigBlind"] = r.Stake * 2, ["bounder"] = r.Stake * 100,
-            ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 100, ["playerCount"] = members.Count, ["balls"] = new int[0],
-            ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember,
+            ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 5000, ["playerCount"] = members.Count, ["balls"] = new int[0],
+            ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember, ["MinorScore"] = Game17Area.minor, ["MiniScore"] = Game17Area.mini,
             ["Blind"] = r.Stake, ["isFast"] = r.IsFast, ["ChairCount"] = members.Count(m => m.Seat >= 0),
             ["chairGender"] = Enumerable.Range(0, r.MaxMember).Select(c => members.FirstOrDefault(m => m.Seat == c) is Player m ? (int.TryParse(m.Icon, out int i) ? i : 0) : -1).ToArray(),
             ["chairName"] = Enumerable.Range(0, r.MaxMember).Select(c => members.FirstOrDefault(m => m.Seat == c)?.Name ?? "").ToArray(),
