@@ -349,21 +349,30 @@ public class Games8to14Tests : ProgramTest
         Assert.False(root.mGame14PlayerArray[1].transform.Find("sit").gameObject.activeSelf);
     }
 
-    /// The account test02 on another device (a WebSocket of its own to the stand-in); disposed: it leaves.
+    /// The account test02 on another device (a WebSocket of its own to the stand-in) at the first Big Two table; disposed: it leaves.
     sealed class OtherDevice : System.IDisposable
     {
         readonly System.Net.WebSockets.ClientWebSocket ws = new System.Net.WebSockets.ClientWebSocket();
         public OtherDevice()
         {
             ws.ConnectAsync(new System.Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
-            Send("{\"cmd\":1,\"body\":{\"account\":\"test02\",\"password\":\"123456\",\"version\":218}}");
+            Send("{\"cmd\":1,\"body\":{\"account\":\"test02\",\"password\":\"123456\",\"version\":218}}", "{\"cmd\":1,");
+            Send("{\"cmd\":210,\"body\":{\"gameid\":\"14\",\"roomid\":\"1421\",\"takeCoin\":-1}}", "{\"cmd\":210,");
         }
-        public void Send(string json)
+        /// Sends and reads the server's messages up to the answer that starts so (none: a moment for the server to read it).
+        public void Send(string json, string answer)
         {
             ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
-            System.Threading.Thread.Sleep(300);
+            if (answer == null) { System.Threading.Thread.Sleep(300); return; }
+            var buffer = new byte[1 << 16];
+            for (string got = ""; !got.StartsWith(answer);)
+            {
+                var read = ws.ReceiveAsync(buffer, default);
+                Assert.True(read.Wait(System.TimeSpan.FromSeconds(10)));
+                got = System.Text.Encoding.UTF8.GetString(buffer, 0, read.Result.Count);
+            }
         }
-        public void Dispose() { Send("{\"cmd\":32}"); ws.Dispose(); }
+        public void Dispose() { Send("{\"cmd\":32}", null); ws.Dispose(); }
     }
 
     [Fact]
@@ -374,9 +383,8 @@ public class Games8to14Tests : ProgramTest
         Frames(1);
         using (var other = new OtherDevice())
         {
-            // meanwhile test02 comes to the table (its first free chair, 1) and sits at chair 2; this device has not heard of it yet
-            other.Send("{\"cmd\":210,\"body\":{\"gameid\":\"14\",\"roomid\":\"1421\",\"takeCoin\":-1}}");
-            other.Send("{\"cmd\":29,\"body\":{\"chair\":2,\"roomid\":\"1421\",\"takeInJetton\":100000}}");
+            // meanwhile test02 came to the table (its first free chair, 1) and sits at chair 2; this device has not heard of it yet
+            other.Send("{\"cmd\":29,\"body\":{\"chair\":2,\"roomid\":\"1421\",\"takeInJetton\":100000}}", "{\"cmd\":29,");
             ButtonAt(UIManager.GetCurTopPage(), "mBuyBtn").onClick.Invoke();
             Assert.True(root.mIsSitDown);
             Assert.True(Until(() => TopPageIs(UIManager.S_BIRDS_PARTY_RULE), 10f));
@@ -406,6 +414,10 @@ public class Games8to14Tests : ProgramTest
         Frames(1);
         Input.SetTouches();
     }
+
+    /// The three computers after chair 2 (3, 0, 1) have played or passed.
+    static bool ComputersMoved(UIGame14Root root) =>
+        new[] { 3, 0, 1 }.All(c => root.mGame14PlayerArray[c].myCardNum == 12 || root.mGame14PlayerArray[c].transform.Find("pass").gameObject.activeSelf);
 
     [Fact]
     public void Game14TheDealShowsMyHandSortedAndTheOthersCardCounts()
@@ -477,8 +489,7 @@ public class Games8to14Tests : ProgramTest
         int lowest = CardOf(HandCard(root, 1).GetComponent<Image>(), "mLargerCards");
         Tap(root, 0);
         ButtonAt(root.gameObject, "mPlayBtn").onClick.Invoke();
-        Assert.True(Until(() => CardDataManager.Instance().CardCount == 12, 10f));
-        Wait(0.5f);
+        Assert.True(Until(() => CardDataManager.Instance().CardCount == 12 && ComputersMoved(root), 10f));
         ButtonAt(root.gameObject, "mChatBtn").onClick.Invoke();
         GameObject page = UIManager.GetCurTopPage();
         Assert.True(page.transform.Find("mGameMoveTransFather").gameObject.activeSelf);
@@ -543,8 +554,7 @@ public class Games8to14Tests : ProgramTest
         ButtonAt(root.gameObject, "mPlayBtn").onClick.Invoke();
         Assert.Equal(1, Logged("\"subcmd\":2"));
         Assert.Equal(1, Logged("\\u0022cards\\u0022:[" + lowest + "]"));
-        Assert.True(Until(() => cards.CardCount == 12, 10f));
-        Wait(0.5f);
+        Assert.True(Until(() => cards.CardCount == 12 && ComputersMoved(root), 10f));
         int last = lowest;
         foreach (int chair in new[] { 3, 0, 1 })
         {
