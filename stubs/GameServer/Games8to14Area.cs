@@ -120,8 +120,8 @@ public static class Games8to14Area
         }
     }
 
-    // Sic Bo: each room's totals (3-18, three dice drawn at random), twenty at first; while anyone is in the room a round
-    // every SicBoRoundMs adds one and sends the room's road maps: 10 {bow, box}.
+    // Sic Bo: each room's totals (3-18, three dice drawn at random), twenty at first, at most the 96 cells of a road map;
+    // while anyone is in the room a round every SicBoRoundMs adds one and sends the room's road maps: 10 {bow, box}.
     const int SicBoRoundMs = 10000;
     static readonly Dictionary<string, List<int>> sicBo = new Dictionary<string, List<int>>();
     static readonly HashSet<string> sicBoRunning = new HashSet<string>();
@@ -135,6 +135,7 @@ public static class Games8to14Area
         if (InRoom("13", room).Length == 0) { sicBoRunning.Remove(room); return; }
         List<int> totals = Totals(room);
         totals.Add(Dice());
+        if (totals.Count > 96) totals.RemoveAt(0);
         foreach (Session x in InRoom("13", room)) x.Send(GameData("13", 10, new { bow = RoadMap(totals, b => b % 2), box = RoadMap(totals, b => b < 11 ? 0 : 1) }));
         After(SicBoRoundMs, () => SicBoRound(room));
     }
