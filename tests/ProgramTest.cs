@@ -100,9 +100,12 @@ public abstract class ProgramTest : SceneTest
         Assert.True(Until(() => InfiniteLoopView.Instance != null && InfiniteLoopView.Instance.TryGetCenterTurn() != null, 5f));
         var tile = UILobby.GetInstance().transform.Find(gameId).GetComponent<InfiniteLoopViewItem>();
         var click = new PointerEventData(EventSystem.current);
-        tile.OnPointerClick(click);
-        Assert.True(Until(() => InfiniteLoopView.Instance.TryGetCenterTurn() == tile.transform, 5f));
-        Wait(1f);
+        if (InfiniteLoopView.Instance.TryGetCenterTurn() != tile.transform)
+        {
+            tile.OnPointerClick(click);
+            Assert.True(Until(() => InfiniteLoopView.Instance.TryGetCenterTurn() == tile.transform, 5f));
+            Wait(1f);
+        }
         tile.OnPointerClick(click);
     }
 
