@@ -37,7 +37,7 @@ public class Game4Tests : ProgramTest
         Frames(2);
     }
 
-    static Transform Row(string room) => Object.FindObjectOfType<UIRoomDuominoPage>()?.transform.Find(room);
+    static Transform Row(string room) => Object.FindObjectOfType<UIRoomDuominoPage>()?.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == room);
 
     // A seat's sit button, then the take-coin page's button (cmd 29): the player sits at seat 0 (the table turns).
     void SitDown(int seat)

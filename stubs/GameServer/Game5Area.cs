@@ -3,8 +3,9 @@
 // /work/notes/server/game5.md); on a seven-seat table a player enters watching and sits through 29, on a five-seat
 // table (the Point game's) it keeps the seat the lobby gave. A hand starts when a player sits and goes on while one
 // sits; a computer player fills the table to two. Each antes the small stake; three dominoes (up*10+down, 28 in the
-// set) dealt at random, a betting round in seat order, the fourth domino, a second round; the winner and hand types
-// drawn at random. Game messages {"cmd":31,"gameid":"5","subcmd":N,"body":{"privatedata":"<json>"}}, a request and
+// set) dealt at random, a betting round in seat order, the fourth domino, a second round; a pot per level of the bets
+// (side pots; an uncalled rest goes back), each pot's winner and the hand types drawn at random; a jackpot bought
+// costs its value from the table's chips. Game messages {"cmd":31,"gameid":"5","subcmd":N,"body":{"privatedata":"<json>"}}, a request and
 // its answer sharing the subcmd; logicSeq +1 per message that carries it.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
@@ -103,13 +104,14 @@ public static class Game5Area
             if (h == null || h.P != s.Player || h.Acted) return;
             Act(t, h, Int(data["betState"]), Long(data["betJetton"]));
         });
-        // 6 CS_SUBS_BUY_JACKPOT {jackpotVal} -> {result, jackpotVal}: a seated player buys one of the room's values (0: none).
+        // 6 CS_SUBS_BUY_JACKPOT {jackpotVal} -> {result, jackpotVal}: a seated player with the chips buys one of the room's
+        // values (0: none), paid from its chips.
         OnGame(Id, 6, (s, req) =>
         {
             int value = Int(PrivateData(req)["jackpotVal"]);
             Room room = LobbyArea.RoomOf(s.Player);
-            bool ok = room != null && s.Player.Seat >= 0 && (value == 0 || Array.IndexOf(JackpotValues[room.Stake], value) >= 0);
-            if (ok) jackpots[s.Player] = value;
+            bool ok = room != null && s.Player.Seat >= 0 && s.Player.Jetton >= value && (value == 0 || Array.IndexOf(JackpotValues[room.Stake], value) >= 0);
+            if (ok) { jackpots[s.Player] = value; s.Player.Jetton -= value; s.Player.Coin -= value; SendCoin(s.Player); }
             s.Send(GameData(Id, 6, new { result = ok, jackpotVal = value }));
         });
         // 9 CS_SUBS_PRE_SELECTION {preSelectIndex} -> the same, to the player.
@@ -180,7 +182,8 @@ public static class Game5Area
 
     static int Draw(Table t) { int c = t.Deck[0]; t.Deck.RemoveAt(0); return c; }
 
-    static void Put(Table t, Hand h, long amount)
+    // The chips put in: the amount, or what the player has left.
+    static long Put(Table t, Hand h, long amount)
     {
         amount = Math.Max(0, Math.Min(amount, h.Chips));
         h.Chips -= amount;
@@ -188,10 +191,38 @@ public static class Game5Area
         h.Total += amount;
         t.Pot += amount;
         t.RoundBet = Math.Max(t.RoundBet, h.RoundBet);
+        return amount;
     }
 
-    static void SendPots(Table t) =>
-        Send(t, 5, new { logicSeq = t.Seq + 1, potShow = new[] { t.Pot }, potList = new[] { t.Pot }, posChip = t.Hands.Select(h => h.RoundBet).ToArray() });
+    // The uncalled rest of the highest bet goes back to its player.
+    static void ReturnRest(Table t)
+    {
+        Hand top = t.Hands.OrderByDescending(h => h.Total).First();
+        long rest = top.Total - t.Hands.Where(h => h != top).Select(h => h.Total).DefaultIfEmpty(0).Max();
+        if (rest > 0) { top.Total -= rest; top.Chips += rest; t.Pot -= rest; }
+    }
+
+    // The pots by the levels of the bets of the players who did not fold (the main pot first), each with the players who
+    // put in that much.
+    static List<(long Amount, List<Hand> Players)> Pots(Table t)
+    {
+        var pots = new List<(long, List<Hand>)>();
+        long done = 0;
+        var levels = t.Hands.Where(h => !h.Folded).Select(h => h.Total).Where(x => x > 0).Distinct().OrderBy(x => x).ToList();
+        foreach (long level in levels)
+        {
+            long amount = level == levels[^1] ? t.Pot - pots.Sum(p => p.Item1) : t.Hands.Sum(h => Math.Max(0, Math.Min(h.Total, level) - done));
+            pots.Add((amount, t.Hands.Where(h => !h.Folded && h.Total >= level).ToList()));
+            done = level;
+        }
+        return pots;
+    }
+
+    static void SendPots(Table t)
+    {
+        long[] pots = Pots(t).Select(p => p.Amount).DefaultIfEmpty(t.Pot).ToArray();
+        Send(t, 5, new { logicSeq = t.Seq + 1, potShow = pots, potList = pots, posChip = t.Hands.Select(h => h.RoundBet).ToArray() });
+    }
 
     // A betting round from the seat after the banker's.
     static void NewRound(Table t)
@@ -229,8 +260,8 @@ public static class Game5Area
         if (state == Check && call > 0) state = Fold;
         long amount = state switch { Call => call, Bet or Raise => Math.Max(jetton, call + t.Stake), AllIn => h.Chips, _ => 0 };
         if (state == Fold) h.Folded = true;
+        amount = Put(t, h, amount);
         bool raised = amount > call;
-        Put(t, h, amount);
         h.Acted = true;
         if (raised) foreach (Hand o in t.Hands) if (o != h && !o.Folded) o.Acted = o.Chips == 0;
         Send(t, state == Check ? 2 : state == Fold ? 3 : 1, new { logicSeq = t.Seq + 1, iCharId = h.Chair, betState = state, betJetton = amount, totalJetton = h.Chips });
@@ -242,6 +273,7 @@ public static class Game5Area
     // 5 UPDATE_POTLIST, then 14 with the fourth domino (each its four) and the second round, or the result after it.
     static void NextRound(Table t)
     {
+        ReturnRest(t);
         SendPots(t);
         t.Round++;
         if (t.Round == 2) { Finish(t); return; }
@@ -251,16 +283,20 @@ public static class Game5Area
         NewRound(t);
     }
 
-    // 12 COMP_CARDS_RES: a winner drawn among those who did not fold takes the pot; hand types at random; a player who
-    // bought the jackpot and wins may take it (13 JACKPOT_WIN).
+    // 12 COMP_CARDS_RES: the uncalled rest goes back; the hands that did not fold are ranked at random (hand types to
+    // match), each pot goes to the best hand among its players; a player who bought the jackpot and wins may take it
+    // (13 JACKPOT_WIN).
     static void Finish(Table t)
     {
         t.Token++;
         t.InHand = false;
-        var live = t.Hands.Where(h => !h.Folded).ToList();
-        if (live.Count == 0) live = t.Hands.ToList();
-        Hand winner = live[Rng.Next(live.Count)];
-        winner.Chips += t.Pot;
+        ReturnRest(t);
+        var live = t.Hands.Where(h => !h.Folded).OrderBy(_ => Rng.Next()).ToList();
+        int[] types = live.Select(_ => Rng.Next(1, 5)).OrderByDescending(x => x).ToArray();
+        var won = t.Hands.ToDictionary(h => h, h => 0L);
+        var pots = Pots(t).Select(pot => (pot.Amount, Winner: pot.Players.OrderBy(live.IndexOf).First())).ToList();
+        foreach (var pot in pots) { pot.Winner.Chips += pot.Amount; won[pot.Winner] += pot.Amount; }
+        Hand winner = pots.Select(pot => pot.Winner).FirstOrDefault() ?? t.Hands[0];
         foreach (Hand h in t.Hands) while (h.Cards.Count < 4) h.Cards.Add(Draw(t));
         var cmp = t.Hands.Select(h => new
         {
@@ -268,8 +304,8 @@ public static class Game5Area
             playerid = h.PlayerId,
             holeCards = h.Cards.ToArray(),
             cardList = h.Cards.ToArray(),
-            cardType = h.Folded ? 0 : Rng.Next(1, 5),
-            winJetton = h == winner ? t.Pot : 0,
+            cardType = h.Folded ? 0 : types[live.IndexOf(h)],
+            winJetton = won[h],
             totalJetton = h.Chips,
             feeJetton = 0L,
             allPacketJetton = h.P?.Coin ?? h.BotChips,
@@ -278,12 +314,12 @@ public static class Game5Area
         {
             logicSeq = t.Seq + 1,
             AllPlayerCmpRes = cmp,
-            GameResult = new[] { new { CmpPlayerList = cmp, WinnerList = new[] { winner.Chair }, ShowKeyCard = winner.Cards.ToArray(), winNoticeType = 1, winnerid = winner.PlayerId } },
+            GameResult = pots.Select(pot => new { CmpPlayerList = cmp, WinnerList = new[] { pot.Winner.Chair }, ShowKeyCard = pot.Winner.Cards.ToArray(), winNoticeType = 1, winnerid = pot.Winner.PlayerId }).ToArray(),
         });
         t.Report = t.Hands.Select(h => (object)new
         {
             iChairId = h.Chair, name = h.Name, icon = h.P?.Icon ?? "0", bIsSet = true, bIsPlay = true, betState = h.Folded ? Fold : 0,
-            handCards = h.Cards.ToArray(), winJetton = h == winner ? t.Pot - h.Total : -h.Total, feeJetton = 0L,
+            handCards = h.Cards.ToArray(), winJetton = won[h] - h.Total, feeJetton = 0L,
         }).ToArray();
         if (winner.P != null && jackpots.TryGetValue(winner.P, out int bought) && bought > 0 && Rng.Next(4) == 0)
         {

@@ -290,7 +290,7 @@ public static class LobbyArea
                 {
                     roomId = room.RoomId, roomtype = room.Type, maxmember = room.MaxMember, fixRoomPrivate = FixRoomPrivate(room, p, s),
                     minCoin = room.MinCoin, maxCoin = room.MaxCoin, IsFast = room.IsFast, iCurNumber = Members(room).Count(), iMaxNumber = room.MaxMember,
-                    iRoomType = room.Type, mFee = room.Stake / 10,
+                    iRoomType = room.Type, mFee = room.Stake,
                 },
                 memberlist = MemberList(room),
             },
@@ -319,7 +319,7 @@ public static class LobbyArea
         return new Dictionary<string, object>
         {
             ["roomId"] = r.RoomId, ["roomtype"] = r.Type, ["roomType"] = r.Type, ["maxmember"] = r.MaxMember, ["minCoin"] = r.MinCoin, ["maxCoin"] = r.MaxCoin,
-            ["IsFast"] = r.IsFast, ["iCurNumber"] = members.Count, ["iMaxNumber"] = r.MaxMember, ["iRoomType"] = r.Type, ["mFee"] = r.Stake / 10,
+            ["IsFast"] = r.IsFast, ["iCurNumber"] = members.Count, ["iMaxNumber"] = r.MaxMember, ["iRoomType"] = r.Type, ["mFee"] = r.Stake,
             ["smallBlind"] = r.Stake, ["bigBlind"] = r.Stake * 2, ["bounder"] = r.Stake * 100,
             ["blindMin"] = r.Stake, ["blindMax"] = r.Stake * 100, ["playerCount"] = members.Count, ["balls"] = new int[0],
             ["playerName"] = first, ["bIsCanPlay"] = members.Count < r.MaxMember,

@@ -662,7 +662,7 @@ public partial class UIGame5Root : MonoBehaviour
 		{
 			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_1), num);
 		}
-		if (num2 > 0)
+		if (num2 > 0 && num >= num2)
 		{
 			text = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_TIPS_NOTE_0), num2);
 		}

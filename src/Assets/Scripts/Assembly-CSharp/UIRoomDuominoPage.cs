@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ClientProto;
 using UnityEngine;
 using UnityEngine.UI;
@@ -14,6 +15,8 @@ public class UIRoomDuominoPage : MonoBehaviour
     private UIRoomPageItem mRoomItem;
     [SerializeField]
     private UIPointGameHallPageItem mPointRoomItem;
+
+    private readonly List<GameObject> mRows = new List<GameObject>();
 
     public void RefreshMallBtn(string gameId)
     {
@@ -40,12 +43,14 @@ public class UIRoomDuominoPage : MonoBehaviour
         {
             return;
         }
+        mRows.ForEach(Destroy);
+        mRows.Clear();
         for (int i = 0; i < body.roomList.Length; i++)
         {
             FixRoomInfo room = body.roomList[i];
             Component template = body.gameid == "4" ? (Component)mRoomItem : mPointRoomItem;
-            Transform old = template.transform.parent.Find(room.roomId);
-            GameObject row = old != null ? old.gameObject : Instantiate(template.gameObject, template.transform.parent);
+            GameObject row = Instantiate(template.gameObject, template.transform.parent);
+            mRows.Add(row);
             row.name = room.roomId;
             row.SetActive(true);
             if (body.gameid == "4")

@@ -1904,7 +1904,7 @@ namespace Game5
             {
                 if (i < tempArr.Length)
                 {
-                    SetPointImage(mOpenPokerArray[i], mCurHandCard[i]);
+                    SetPointImage(i < 3 || showAnim ? mUnOpenPokerArray[i] : mOpenPokerArray[i], mCurHandCard[i]);
                 }
             }
             //计算点数

@@ -4,8 +4,9 @@ using UnityEngine.UI;
 
 namespace Game5
 {
-    // The chat page of game 5: the emotes and short messages send a chat (subcmd 17) that every player's bubble
-    // shows; the move history tab lists the table's moves (moveHistory[0] holds the flag Done/UnDone: read or not).
+    // The chat page of game 5: the emotes and short messages (an item each of the game's rows in ChatEmoj and ChatCommon)
+    // send a chat (subcmd 17) that every player's bubble shows; the move history tab lists the table's moves
+    // (moveHistory[0] holds the flag Done/UnDone: read or not).
     public class UIGame5ChatPage : MonoBehaviour
     {
         public enum SET_MOVEHIS_FLAG
@@ -18,6 +19,30 @@ namespace Game5
         private Button mCloseButton;
         [SerializeField]
         private Text mGameMoveText;
+        [SerializeField]
+        private UIGame5ChatShortMsgItem mShortMsgItem;
+        [SerializeField]
+        private UIGame5ChatEmotionItem mEmotionItem;
+        [SerializeField]
+        private Sprite[] mEmojiSprites;
+
+        private void Start()
+        {
+            foreach (FenbeNex.ChatCommonItem item in LMMonoSingleton<LobbyManager>.GetInstance().GetChatCommonInfo(UIGame5Root.GAME_ID))
+            {
+                UIGame5ChatShortMsgItem msgItem = Instantiate(mShortMsgItem, mShortMsgItem.transform.parent);
+                msgItem.gameObject.SetActive(true);
+                msgItem.mFather = this;
+                msgItem.UpdateItems(item);
+            }
+            foreach (FenbeNex.ChatEmojItem item in LMMonoSingleton<LobbyManager>.GetInstance().GetChatEmojInfo(UIGame5Root.GAME_ID))
+            {
+                UIGame5ChatEmotionItem emotionItem = Instantiate(mEmotionItem, mEmotionItem.transform.parent);
+                emotionItem.gameObject.SetActive(true);
+                emotionItem.mFather = this;
+                emotionItem.UpdateItems(item, mEmojiSprites);
+            }
+        }
 
         private void OnEnable()
         {

@@ -227,7 +227,7 @@ public class UITakeCoinPage : MonoBehaviour
             {
                 LMMonoSingleton<LobbyManager>.GetInstance().SendTakeCoinConfirm(mGameId, mTakeMoney);
             }
-            UIManager.GetInstance().PopPage();
+            UIManager.RemovePageByName(gameObject.name);
         }
     }
 
