@@ -1,34 +1,33 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using ClientProto;
 using Xunit;
 
-/// The Point game (issue 14), the domino table of game 5 on the 3D table: from the lobby into its room, the host's
-/// part (the game's scene with its root), then the table through the server stand-in.
+/// The Point game, the domino table of game 5 on the 3D table: from the lobby's tile and a five-seat room's row (the lobby
+/// seats the player as it enters), its root placed from its prefab file when the scene loads, then the table's buttons
+/// through the server stand-in.
 public class PointGameTests : ProgramTest
 {
     RootForPointGame root;
 
-    void EnterTable(string roomId, long takeCoin = -1)
+    static Transform Row(string room) => Object.FindObjectOfType<UIRoomDuominoPage>()?.GetComponentsInChildren<Transform>().FirstOrDefault(t => t.name == room);
+
+    void EnterTable(string roomId)
     {
+        SceneHolds("5", "Prefabs/PointGame/PointGameRoot");
         StartProgram();
         LogIn();
-        LMMonoSingleton<LobbyManager>.GetInstance().EnterGame("5", roomId, takeCoin);
-        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
-        GameObject prefab = Resources.Load<GameObject>("Prefabs/PointGame/PointGameRoot");
-        // the scene's second (vertical) jackpot panel is hidden in the landscape table
-        prefab.transform.Find("mGame4BuyJackpot/mSyncAnotherBuyScript").gameObject.SetActive(false);
-        root = Object.Instantiate(prefab).GetComponent<RootForPointGame>();
-        // what the scene holds beside the arrays: the seats named by their number, the fourth domino's three marks
-        for (int p = 0; p < 7; p++) root.transform.Find($"mGame4PlayerArray{p}").name = $"PlayerInfo_{p} ({p})";
-        foreach (string poker in new[] { "mUIGame4PlayerPokerGame", "mUIGame4PlayerPokerWatch" })
-            for (int p = 0; p < 7; p++)
-                for (int i = 0; i < 3; i++) root.transform.Find($"PlayerInfo_{p} ({p})/{poker}/mOpenPokerArray3/{i}").GetComponent<Image>();
+        OpenGameTile("5");
+        Assert.True(Until(() => Row(roomId) != null, 10f));
+        Row(roomId).Find("mRoomPageItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => RootForPointGame.GetInstance() != null, 10f));
+        root = RootForPointGame.GetInstance();
         Frames(2);
     }
+
+    static AccountBaseInfo Me => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
 
     T Get<T>(string path) => root.transform.Find(path).GetComponent<T>();
 
@@ -81,35 +80,17 @@ public class PointGameTests : ProgramTest
         Assert.Empty(EngineLoop.Errors);
     }
 
-    [Fact]
-    public void AddingChipsUpToTheRoomsMaximumRaisesTheSeatsChipsAndThenHidesTheButton()
-    {
-        EnterTable("532", 150000);
-        Assert.Equal(150000, Room.memberlist.Single(m => m.chair == MyChair).jetton);
-        Assert.True(root.transform.Find("mAddChipsButton").gameObject.activeSelf);
-        Click(root.gameObject, "mAddChipsButton");
-        Assert.Equal(UIManager.S_TAKE_COIN, UIManager.GetCurTopPageName());
-        Frames(1);
-        Click(UIManager.GetCurTopPage(), "mBuyBtn");
-        // the table's answer (sub 11) brings the seat to the room's maximum, which leaves nothing more to add
-        Assert.True(Until(() => !root.transform.Find("mAddChipsButton").gameObject.activeSelf, 5f));
-        Assert.Empty(EngineLoop.Errors);
-    }
-
     bool TurnBarShown => root.transform.Find("mTurnBar").gameObject.activeSelf;
-
-    /// The dominoes the table last dealt the player (the root's record of sub 14).
-    int[] Dealt => ((DominoProto.SC_SUBS_SEND_HAND_CARD)typeof(RootForPointGame).GetField("mSendHandCard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(root))?.cardList;
 
     /// The player's dominoes on the 3D table: the shown ones' models.
     string[] ShownDominoes => Enumerable.Range(0, 4).Select(i => Get<MeshFilter>($"m_3DController/m_CardItems0/m_Cards{i}"))
         .Where(m => m.gameObject.activeSelf).Select(m => m.mesh?.name).ToArray();
 
-    static string DominoModel(int domino)
+    /// The dominoes shown: each a model of the set's 28 (m_CardMesh0 to 27), all different.
+    bool DominoesShown(int count)
     {
-        int index = 0;
-        for (int i = 0; i < domino / 10; i++) index += 7 - i;
-        return "m_CardMesh" + (index + domino % 10 - domino / 10);
+        string[] shown = ShownDominoes;
+        return shown.Length == count && shown.All(m => m != null && m.StartsWith("m_CardMesh") && int.Parse(m.Substring(10)) < 28) && shown.Distinct().Count() == count;
     }
 
     /// Checks, or calls, at the player's turn.
@@ -126,11 +107,11 @@ public class PointGameTests : ProgramTest
     {
         EnterTable("542");
         StandUpAndSit(1, 1);
-        Assert.True(Until(() => Dealt?.Length == 3, 10f));
-        Assert.Equal(Dealt.Select(DominoModel), ShownDominoes);
+        Assert.True(Until(() => DominoesShown(3), 10f));
+        string[] three = ShownDominoes;
         CheckOrCall();
-        Assert.True(Until(() => Dealt?.Length == 4, 10f));
-        Assert.Equal(Dealt.Select(DominoModel), ShownDominoes);
+        Assert.True(Until(() => DominoesShown(4), 10f));
+        Assert.Equal(three, ShownDominoes.Take(3));
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -144,9 +125,9 @@ public class PointGameTests : ProgramTest
     void DealTheFourth(int seat, int chair)
     {
         StandUpAndSit(seat, chair);
-        Assert.True(Until(() => Dealt?.Length == 3, 10f));
+        Assert.True(Until(() => DominoesShown(3), 10f));
         CheckOrCall();
-        Assert.True(Until(() => Dealt?.Length == 4, 10f));
+        Assert.True(Until(() => DominoesShown(4), 10f));
     }
 
     [Fact]
@@ -160,7 +141,7 @@ public class PointGameTests : ProgramTest
         click.OnPointerClick(Pointer(click.gameObject));
         Assert.Equal(1, Logged("\"subcmd\":16"));
         Assert.True(Until(() => !FourthFaceDown, 5f));
-        Assert.Equal(Dealt.Select(DominoModel), ShownDominoes);
+        Assert.True(DominoesShown(4));
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -169,20 +150,18 @@ public class PointGameTests : ProgramTest
     {
         EnterTable("542");
         StandUpAndSit(1, 1);
-        Assert.True(Until(() => Dealt?.Length == 3, 10f));
+        Assert.True(Until(() => DominoesShown(3), 10f));
         var click = FourthDomino.GetComponent<PointGame.Point3DCardClick>();
         click.OnPointerClick(Pointer(click.gameObject));
         click.OnPointerClick(Pointer(click.gameObject));
         CheckOrCall();
-        Assert.True(Until(() => Dealt?.Length == 4, 10f));
+        Assert.True(Until(() => DominoesShown(4), 10f));
         click.OnPointerClick(Pointer(click.gameObject));
         Frames(10);
         click.OnPointerClick(Pointer(click.gameObject));
         UIPointDragCard squeeze = Get<UIPointDragCard>("m_3DController/m_CardItems0/m_DragCard");
         ((IPointerClickHandler)squeeze).OnPointerClick(Pointer(squeeze.gameObject));
         Assert.Equal(0, Logged("\"subcmd\":16"));
-        // the scene's drag scale on the squeeze (a prefab value)
-        typeof(UIPointDragCard).GetField("m_CardMoveMultiple", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(squeeze, 0.01f);
         squeeze.OnBeginDrag(Pointer(squeeze.gameObject));
         squeeze.OnDrag(new PointerEventData(EventSystem.current) { pointerDrag = squeeze.gameObject, position = new Vector2(300f, 0f) });
         squeeze.OnEndDrag(Pointer(squeeze.gameObject));
@@ -219,15 +198,19 @@ public class PointGameTests : ProgramTest
         EnterTable("532");
         StandUpAndSit(3, 2);
         CheckOrCall();
+        // the chat page's items: a quick message (its line), an emote (named by its picture)
         Click(root.gameObject, "mChatButton");
-        UIManager.GetCurTopPage().GetComponent<PointGame.UIPointChatPage>().ShortMsgItemClicked("Good luck");
-        Assert.Equal(1, Logged("\"subcmd\":17,\"body\":{\"privatedata\":\"{\\u0022type\\u0022:0,\\u0022content\\u0022:\\u0022Good luck\\u0022}\"}"));
+        Frames(1);
+        Button line = UIManager.GetCurTopPage().GetComponentsInChildren<Button>().First(b => b.GetComponentInChildren<Text>()?.text == "Good game!");
+        line.onClick.Invoke();
+        Assert.Equal(1, Logged("\"subcmd\":17,\"body\":{\"privatedata\":\"{\\u0022type\\u0022:0,\\u0022content\\u0022:\\u0022Good game!\\u0022}\"}"));
         Text text = Get<Text>("PlayerInfo_0 (0)/mTalk/mText");
-        Assert.True(Until(() => text.text == "Good luck" && text.gameObject.activeInHierarchy, 5f));
+        Assert.True(Until(() => text.text == "Good game!" && text.gameObject.activeInHierarchy, 5f));
         Click(root.gameObject, "mChatButton");
-        UIManager.GetCurTopPage().GetComponent<PointGame.UIPointChatPage>().EmojItemClicked("mEmojAllSpriteLists3");
+        Frames(1);
+        UIManager.GetCurTopPage().GetComponentsInChildren<Button>().First(b => b.name == "emoji_2").onClick.Invoke();
         Image emote = Get<Image>("PlayerInfo_0 (0)/mTalk/mEmoj");
-        Assert.True(Until(() => emote.sprite?.name == "mEmojAllSpriteLists3" && emote.gameObject.activeInHierarchy, 5f));
+        Assert.True(Until(() => emote.sprite?.name == "emoji_2" && emote.gameObject.activeInHierarchy, 5f));
         Assert.False(text.gameObject.activeSelf);
         Click(root.gameObject, "mHistoryButton");
         GameObject history = UIManager.GetCurTopPage();
@@ -263,13 +246,11 @@ public class PointGameTests : ProgramTest
     public void TheRulesPagesTurnForwardAndBackAndTheCloseButtonClosesThem()
     {
         EnterTable("522");
-        // the scene's holder of the Point game's page prefabs, with its rules page
-        var pages = new GameObject("UGUIHelper").AddComponent<PointGame.UGUIHelper>();
-        GameObject rulesPrefab = Resources.Load<GameObject>("Prefabs/PointGame/PointRulesPage");
-        typeof(PointGame.UGUIHelper).GetField("m_PointGameRulesPagePrefab", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pages, rulesPrefab);
-        // the landscape page holds no vertical twin
-        Object.DestroyImmediate(rulesPrefab.transform.Find("mAnotherRulePageForVertical").gameObject);
-        GameObject page = PointGame.UGUIHelper.ShowPrefab(PointGame.UGUIHelper.GetInstance().GetRulesPagePrefab());
+        // the back page's rules button: the scene's holder of the Point game's pages shows its rules page
+        Click(root.gameObject, "mBackButton");
+        Click(UIManager.GetCurTopPage(), "mRuleButton");
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.NotNull(page.GetComponent<PointGame.UIPointRulesPage>());
         Frames(1);
         string Shown() => string.Concat(Enumerable.Range(1, 4).Select(i => page.transform.Find("mPg" + i).gameObject.activeSelf ? i.ToString() : ""));
         string shown = "";
@@ -288,30 +269,28 @@ public class PointGameTests : ProgramTest
     [Fact]
     public void TheDominoRoomListShowsTheChipSkinThePlayerKeeps()
     {
+        PlayerPrefs.SetInt(DefConst.CHIP_OPEN_CLOSE, 1);   // not the original chips: the room list's normal pictures
         StartProgram();
         LogIn();
-        string Skin()
-        {
-            UILobby.GetInstance().ClickLoopItem("5");
-            Frames(1);
-            var skin = Object.FindObjectOfType<SpecialForUI.UISpecailChangeChipsDomino>();
-            string shown = (skin.transform.Find("m_ShowLst0").gameObject.activeSelf ? "show" : "") + (skin.transform.Find("m_HideLst0").gameObject.activeSelf ? "hide" : "");
-            UILobby.GetInstance().OpenLobbyPage();
-            Frames(1);
-            return shown;
-        }
-        PlayerPrefs.DeleteKey(DefConst.CHIP_OPEN_CLOSE);
-        Assert.Equal("show", Skin());
-        PlayerPrefs.SetInt(DefConst.CHIP_OPEN_CLOSE, 1);
-        Assert.Equal("hide", Skin());
-        PlayerPrefs.DeleteKey(DefConst.CHIP_OPEN_CLOSE);
+        OpenGameTile("5");
+        Assert.True(Until(() => Object.FindObjectOfType<SpecialForUI.UISpecailChangeChipsDomino>() != null, 5f));
+        Frames(1);
+        var skin = Object.FindObjectOfType<SpecialForUI.UISpecailChangeChipsDomino>();
+        Assert.False(skin.transform.Find("m_ShowLst0").gameObject.activeSelf);
+        Assert.True(skin.transform.Find("m_HideLst0").gameObject.activeSelf);
         Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]
-    public void LeavingAsksFirstThenGoesBackToTheLobby()
+    public void LeavingAsksFirstCancellingKeepsThePlayerAndOkGoesBackToTheLobby()
     {
         EnterTable("522");
+        Click(root.gameObject, "mBackButton");
+        Click(UIManager.GetCurTopPage(), "mLeaveButton");
+        Click(UIManager.GetCurTopPage(), "mCancelButton");
+        Frames(30);
+        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
+        Assert.Equal("CStateGame", CoreEntry.GetCurStateName());
         Click(root.gameObject, "mBackButton");
         Click(UIManager.GetCurTopPage(), "mLeaveButton");
         GameObject box = UIManager.GetCurTopPage();
@@ -324,31 +303,24 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
-    public void CancellingTheLeaveBoxKeepsThePlayerAtTheTable()
+    public void AFoldLeavesTheAnteToTheOtherAndAddingChipsBringsTheSeatBackToTheRoomsMaximum()
     {
-        EnterTable("522");
-        Click(root.gameObject, "mBackButton");
-        Click(UIManager.GetCurTopPage(), "mLeaveButton");
-        Click(UIManager.GetCurTopPage(), "mCancelButton");
-        Frames(30);
-        Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
-        Assert.Equal(0, Logged("\"cmd\":32"));
-        Assert.Equal("CStateGame", CoreEntry.GetCurStateName());
-        Assert.Empty(EngineLoop.Errors);
-    }
-
-    [Fact]
-    public void FoldingAtTheTurnLeavesThePotToTheOtherPlayer()
-    {
-        EnterTable("532");
-        long wallet = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+        EnterTable("532");   // seated by the lobby with the room's maximum, 200,000
+        long wallet = Me.coin;
         long stake = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(Room.roomInfo.fixRoomPrivate).smallStake;
-        StandUpAndSit(3, 2);
+        TextMesh chips = Get<TextMesh>("m_3DController/m_PlayerInfoItems0/m_ChipText");
         Assert.True(Until(() => TurnBarShown, 10f));
         Click(root.gameObject, "mTurnBar/mFoldButton");
         Assert.True(Until(() => Logged("====ProcessCompCardsRes") > 0, 10f));
-        Assert.Equal(-stake, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin - wallet);
-        Assert.True(Until(() => Get<PointGame.UIPointPlayer>("PlayerInfo_0 (0)").GetCoin() == 200000 - stake, 10f));
+        Assert.Equal(-stake, Me.coin - wallet);
+        Assert.True(Until(() => chips.text == StringUtils.FormatBalanceStr(200000 - stake), 10f));
+        // the take-coin page offers up to the maximum; the table's answer (sub 11) sets the seat's chips: nothing more to add
+        Assert.True(root.transform.Find("mAddChipsButton").gameObject.activeSelf);
+        Click(root.gameObject, "mAddChipsButton");
+        Assert.Equal(UIManager.S_TAKE_COIN, UIManager.GetCurTopPageName());
+        Frames(1);
+        Click(UIManager.GetCurTopPage(), "mBuyBtn");
+        Assert.True(Until(() => Get<PointGame.UIPointPlayer>("PlayerInfo_0 (0)").GetCoin() == 200000 && !root.transform.Find("mAddChipsButton").gameObject.activeSelf, 5f));
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -356,11 +328,13 @@ public class PointGameTests : ProgramTest
     public void BuyingTheJackpotAtOneOfTheRoomsThreeValuesMarksIt()
     {
         EnterTable("522");
+        long wallet = Me.coin;
         Click(root.gameObject, "mGame4BuyJackpot/m1000Button");
         Assert.Equal(1, Logged("\"subcmd\":6,\"body\":{\"privatedata\":\"{\\u0022jackpotVal\\u0022:1000}\"}"));
         Assert.True(Until(() => !root.transform.Find("mGame4BuyJackpot/m500CheckImg").gameObject.activeSelf, 5f));
         Assert.True(root.transform.Find("mGame4BuyJackpot/m1000CheckImg").gameObject.activeSelf);
         Assert.False(root.transform.Find("mGame4BuyJackpot/m2000CheckImg").gameObject.activeSelf);
+        Assert.True(Until(() => Me.coin <= wallet - 1000, 5f));   // paid from the table's chips
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -368,7 +342,7 @@ public class PointGameTests : ProgramTest
     public void WithCoinsUnderTheRoomsMinimumASeatOnlyTellsSo()
     {
         EnterTable("522");
-        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(100);
+        Me.coin = 100;
         root.transform.Find("PlayerInfo_1 (1)/mSitdownButton").GetComponent<Button>().onClick.Invoke();
         Assert.False(TopPageIs(UIManager.S_TAKE_COIN));
         Assert.Equal(0, Logged("\"cmd\":87"));

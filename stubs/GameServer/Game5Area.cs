@@ -67,11 +67,17 @@ public static class Game5Area
     public static void Register()
     {
         // Room enter: FixRoomTexasInfo {smallStake, minGold, maxGold, buyjackpot1..3, gameStatus SC_SUBS_GAME_STATUS};
-        // on a seven-seat table the seat the lobby gave is taken back unless taken through 29 before (a reconnect).
+        // on a seven-seat table the seat the lobby gave is taken back unless taken through 29 before (a reconnect), on a
+        // five-seat one it is kept, with the room's maximum at most, as one taken through 29.
         RoomPrivates[Id] = (s, roomid) =>
         {
             Room room = LobbyArea.Rooms.First(r => r.GameId == Id && r.RoomId == roomid);
             if (room.MaxMember == 7 && !sat.Contains(s.Player)) s.Player.Seat = -1;
+            else if (s.Player.Seat >= 0)
+            {
+                s.Player.Jetton = Math.Min(s.Player.Jetton, room.MaxCoin);
+                RoomSats[Id](s, s.Player.Seat);
+            }
             Table t = Get(roomid);
             int[] jackpot = JackpotValues[room.Stake];
             return Json(new

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace PointGame
 {
 	/// <summary>
-	/// 返回菜单：站起（sub 10）、回大厅（确认框，cmd 32）
+	/// 返回菜单：站起（sub 10）、规则页、回大厅（确认框，cmd 32）
 	/// </summary>
 	public class UIPointBackPage : MonoBehaviour
 	{
@@ -18,11 +18,15 @@ namespace PointGame
 		[SerializeField]
 		private Button mCloseButton;
 
+		[SerializeField]
+		private Button mRuleButton;
+
 		private void Awake()
 		{
 			mStandupButton.onClick.AddListener(OnStandup);
 			mLeaveButton.onClick.AddListener(OnLeave);
 			mCloseButton.onClick.AddListener(Close);
+			mRuleButton.onClick.AddListener(OnRule);
 		}
 
 		public void ShowPage()
@@ -34,6 +38,12 @@ namespace PointGame
 		{
 			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, (int)DominoProto.SUB_CMD.CS_SUBS_STANDUP, "{}");
 			Close();
+		}
+
+		private void OnRule()
+		{
+			Close();
+			UGUIHelper.ShowPrefab(UGUIHelper.GetInstance().GetRulesPagePrefab());
 		}
 
 		private void OnLeave()

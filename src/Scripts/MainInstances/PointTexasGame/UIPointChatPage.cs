@@ -5,7 +5,7 @@ using UnityEngine.UI;
 namespace PointGame
 {
 	/// <summary>
-	/// 聊天页（快捷语、表情：sub 17）与走势记录
+	/// 聊天页（快捷语、表情：sub 17，按 ChatCommon/ChatEmoj 中本游戏的行各生成一项）与走势记录
 	/// </summary>
 	public class UIPointChatPage : MonoBehaviour
 	{
@@ -26,6 +26,32 @@ namespace PointGame
 
 		[SerializeField]
 		private GameObject mHistoryRoot;
+
+		[SerializeField]
+		private Button mShortMsgItem;
+
+		[SerializeField]
+		private Button mEmojItem;
+
+		private void Start()
+		{
+			string gameId = RootForPointGame.GetInstance().mGameID;
+			foreach (FenbeNex.ChatCommonItem item in LMMonoSingleton<LobbyManager>.GetInstance().GetChatCommonInfo(gameId))
+			{
+				string text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)item.mLocID);
+				Button button = Instantiate(mShortMsgItem, mShortMsgItem.transform.parent);
+				button.gameObject.SetActive(true);
+				button.GetComponentInChildren<Text>().text = text;
+				button.onClick.AddListener(() => ShortMsgItemClicked(text));
+			}
+			foreach (FenbeNex.ChatEmojItem item in LMMonoSingleton<LobbyManager>.GetInstance().GetChatEmojInfo(gameId))
+			{
+				Button button = Instantiate(mEmojItem, mEmojItem.transform.parent);
+				button.gameObject.SetActive(true);
+				button.name = item.mEmojName;
+				button.onClick.AddListener(() => EmojItemClicked(item.mEmojName));
+			}
+		}
 
 		public void SetMoveHistory(List<string> moveHistory, bool isChat)
 		{
