@@ -128,7 +128,7 @@ namespace UnityEngine
 
         // A serialized value: a number, bool, string or enum (by name or number); an object of the tree by its path from
         // the node ("" the node itself), or another prefab file ({"prefab":"path"}); an asset (Sprite, AudioClip …) by
-        // its name; a list of these for an array or list; a JSON object for a serializable class or struct.
+        // its name; a list of these for an array or list; a JSON object for a serializable class or struct, its fields of the same forms.
         static object Value(JsonElement v, Type t, GameObject at)
         {
             if (v.ValueKind == JsonValueKind.Null) return null;
@@ -154,11 +154,15 @@ namespace UnityEngine
             }
             if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString()) : Enum.ToObject(t, v.GetInt64());
             if (t.IsPrimitive || t == typeof(string) || t == typeof(decimal)) return JsonSerializer.Deserialize(v.GetRawText(), t);
-            return JsonUtility.FromJson(v.GetRawText(), t);
+            // a serializable class or struct: its fields by these rules (so an object of the tree by its path)
+            var made = Activator.CreateInstance(t, true);
+            foreach (var p in v.EnumerateObject())
+                if (t.GetField(p.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) is FieldInfo f) f.SetValue(made, Value(p.Value, f.FieldType, at));
+            return made;
         }
 
-        // Arrays and lists named in the prefab file get that many blank elements; "field.array" names an array of the
-        // component that a serialized field holds (a placeholder child's).
+        // Arrays and lists named in the prefab file get that many blank elements (or instances of a prefab file);
+        // "field.array" names an array of the component that a serialized field holds (a placeholder child's).
         static void Size(Component comp, JsonElement sizes, string prefix = "")
         {
             foreach (var f in Placeholders.SerializedFields(comp.GetType()))
@@ -171,6 +175,10 @@ namespace UnityEngine
                 if (et == null) continue;
                 if (!(f.GetValue(comp) is ICollection filled && filled.Count == Count(n)))
                 {
+                    // {"count": n, "prefab": path}: each element an instance of that prefab file
+                    if (n.ValueKind == JsonValueKind.Object)
+                        for (int i = 0; i < Count(n); i++)
+                            ((GameObject)Cloner.Instantiate(LoadPrefab(n.GetProperty("prefab").GetString()), comp.transform, false)).name = f.Name + i;
                     var items = Enumerable.Range(0, Count(n)).Select(i => Placeholders.Blank(et, comp.gameObject, f.Name + i)).ToList();
                     if (ft.IsArray)
                     {
@@ -195,7 +203,8 @@ namespace UnityEngine
             }
         }
 
-        static int Count(JsonElement size) => size.ValueKind == JsonValueKind.Array ? size.GetArrayLength() : size.GetInt32();
+        static int Count(JsonElement size) => size.ValueKind == JsonValueKind.Array ? size.GetArrayLength()
+            : size.ValueKind == JsonValueKind.Object ? size.GetProperty("count").GetInt32() : size.GetInt32();
 
         internal static Type FindType(string name)
         {
@@ -208,7 +217,7 @@ namespace UnityEngine
             {
                 Type[] types;
                 try { types = asm.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
-                var t = types.FirstOrDefault(x => x.Name == name);
+                var t = types.FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x));
                 if (t != null) return t;
             }
             return null;
