@@ -180,15 +180,16 @@ public class Game5Tests : ProgramTest
         EnterTable("543");
         long start = Me.coin;
         SitDown(2);
+        // check, or call the computer player's bet in the last round
         Assert.True(Until(() =>
         {
-            if (MyTurn()) Click("mTurnBar/mCheckButton");
+            if (MyTurn()) Click(Shown("mTurnBar/mCheckButton") ? "mTurnBar/mCheckButton" : "mTurnBar/mCallButton");
             return Shown("mTablePKGo");
         }, 60f));
         string winner = TextAt("mTablePKWinnerName");
         Assert.Contains(winner, new[] { Me.name, "Bot 0" });
-        // the antes of 10,000 each paid to the winner
-        Assert.True(Until(() => Me.coin == (winner == Me.name ? start + 10000 : start - 10000), 10f));
+        // the antes of 10,000 each, and the bet of as much called, paid to the winner
+        Assert.True(Until(() => Me.coin - start == (winner == Me.name ? 20000 : -20000), 10f));
         Assert.Empty(EngineLoop.Errors);
     }
 

@@ -325,6 +325,20 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
+    public void AfterTheSettlementTheNextHandIsDealtAndPlayed()
+    {
+        EnterTable("542");
+        Assert.True(Until(() => TurnBarShown, 10f));
+        Click(root.gameObject, "mTurnBar/mFoldButton");
+        Assert.True(Until(() => Logged("====ProcessCompCardsRes") > 0, 10f));
+        // the next hand (the computer player seated again, cmd 29, with it): its dominoes and the player's turn
+        Assert.True(Until(() => TurnBarShown && DominoesShown(3), 20f));
+        CheckOrCall();
+        Assert.True(Until(() => DominoesShown(4), 10f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void BuyingTheJackpotAtOneOfTheRoomsThreeValuesMarksIt()
     {
         EnterTable("522");

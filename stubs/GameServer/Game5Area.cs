@@ -2,11 +2,13 @@
 // the same game on the 3D table), both speaking DominoProto. One table per room, its room data (FixRoomTexasInfo,
 // /work/notes/server/game5.md); on a seven-seat table a player enters watching and sits through 29, on a five-seat
 // table (the Point game's) it keeps the seat the lobby gave. A hand starts when a player sits and goes on while one
-// sits; a computer player fills the table to two. Each antes the small stake; three dominoes (up*10+down, 28 in the
-// set) dealt at random, a betting round in seat order, the fourth domino, a second round; a pot per level of the bets
-// (side pots; an uncalled rest goes back), each pot's winner and the hand types drawn at random; a jackpot bought
-// costs its value from the table's chips. Game messages {"cmd":31,"gameid":"5","subcmd":N,"body":{"privatedata":"<json>"}}, a request and
-// its answer sharing the subcmd; logicSeq +1 per message that carries it.
+// sits; a computer player fills the table to two (it calls, and bets in the last round when nothing is bet before it;
+// the seats go to the table (29) when they change: the client takes each 29 as a room entry). Each antes the small
+// stake; three dominoes (up*10+down, 28 in the set) dealt at random, a betting round in seat order, the fourth domino,
+// a second round; a pot per level of the bets (side pots; an uncalled rest goes back), each pot's winner and the hand
+// types drawn at random; a jackpot bought costs its value from the table's chips. Game messages
+// {"cmd":31,"gameid":"5","subcmd":N,"body":{"privatedata":"<json>"}}, a request and its answer sharing the subcmd;
+// logicSeq +1 per message that carries it.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
 
@@ -46,6 +48,7 @@ public static class Game5Area
         public List<int> Deck = new List<int>();
         public long Pot, RoundBet;
         public object[] Report = new object[0];   // the last hand's players (hisMemberInfo), for the report (15)
+        public string Seats = "";   // who sat where at the last hand
     }
 
     static readonly Dictionary<string, Table> tables = new Dictionary<string, Table>();
@@ -166,9 +169,11 @@ public static class Game5Area
         for (int c = 0; t.Hands.Count < 2 && c < chairs; c++)
             if (!t.Hands.Any(h => h.Chair == c)) t.Hands.Add(new Hand { Chair = c, PlayerId = "bot" + c, Name = "Bot " + c });
         t.Hands = t.Hands.OrderBy(h => h.Chair).ToList();
-        // the computer player shows at its seat: the seats to the table (29) with it
+        // a computer player come to its seat shows there: the seats to the table (29) with it
         var members = t.Hands.Select(h => new { id = h.PlayerId, name = h.Name, icon = "0", jetton = h.Chips, chair = h.Chair, bIsSet = true, bReady = true }).ToArray();
-        if (t.Hands.Any(h => h.P == null)) foreach (Session x in InRoom(Id, t.Room)) x.Send(Msg(Cmd.CMD_ROOM_SITDOWN, new { reason = "", memberlist = members }));
+        string seats = string.Join(",", t.Hands.Select(h => h.PlayerId + "@" + h.Chair));
+        if (t.Hands.Any(h => h.P == null) && seats != t.Seats) foreach (Session x in InRoom(Id, t.Room)) x.Send(Msg(Cmd.CMD_ROOM_SITDOWN, new { reason = "", memberlist = members }));
+        t.Seats = seats;
         t.InHand = true;
         t.Status = 2;
         t.Deck = Enumerable.Range(0, 7).SelectMany(up => Enumerable.Range(up, 7 - up).Select(down => up * 10 + down)).OrderBy(_ => Rng.Next()).ToList();
@@ -252,7 +257,8 @@ public static class Game5Area
             int token = ++t.Token;
             long call = Math.Min(t.RoundBet - h.RoundBet, h.Chips);
             Send(t, 4, new { logicSeq = t.Seq + 1, iCharId = h.Chair, remaindSec = TurnMs / 1000, bShowCheck = call == 0, bShowBet = h.Chips > call, callValue = call, iAllInVal = h.Chips });
-            if (h.P == null) After(BotMs, () => { if (t.Token == token) Act(t, h, call == 0 ? Check : Call, call); });
+            // a computer player calls a bet, and bets the stake in the last round when nothing is bet before it
+            if (h.P == null) After(BotMs, () => { if (t.Token == token) Act(t, h, call > 0 ? Call : t.Round == 1 ? Bet : Check, 0); });
             else After(TurnMs, () => { if (t.Token == token) Act(t, h, call == 0 ? Check : Fold, 0); });
             return;
         }
