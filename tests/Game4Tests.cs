@@ -218,23 +218,45 @@ public class Game4Tests : ProgramTest
         Assert.Equal(StringUtils.FormatBalanceStr(123456), TextAt(Mine + "mChipsText"));
     }
 
+    /// Another player (test02, on a socket of its own) who sits at a chair of a room; disposed, it leaves.
+    sealed class OtherPlayer : System.IDisposable
+    {
+        readonly System.Net.WebSockets.ClientWebSocket ws = new System.Net.WebSockets.ClientWebSocket();
+        public OtherPlayer(string room, int chair)
+        {
+            ws.ConnectAsync(new System.Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+            Send("{\"cmd\":1,\"body\":{\"account\":\"test02\",\"password\":\"123456\",\"version\":218}}");
+            Send("{\"cmd\":210,\"body\":{\"gameid\":\"4\",\"roomid\":\"" + room + "\",\"takeCoin\":-1}}");
+            Send("{\"cmd\":29,\"body\":{\"chair\":" + chair + ",\"takeInJetton\":200000}}");
+        }
+        public void Send(string json)
+        {
+            ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+            System.Threading.Thread.Sleep(300);
+        }
+        public void Dispose() { Send("{\"cmd\":32}"); ws.Dispose(); }
+    }
+
     [Fact]
-    public void ChatLinesAndEmotesShowInTheSpeakersBubbleAndAHeadOpensThatPlayersProfile()
+    public void AnotherPlayersChatLineAndEmoteShowInItsBubbleAndAHeadOpensThatPlayersProfile()
     {
         EnterTable("443");
         SitDown(1);
-        LMMonoSingleton<LobbyManager>.GetInstance().Req_SendInteractive(true, "good luck");
-        Assert.True(Until(() => Shown("mPlayerArray0/mTalk") && TextAt("mPlayerArray0/mTalk/mContentText") == "good luck", 10f));
-        LMMonoSingleton<LobbyManager>.GetInstance().Req_SendInteractive(false, "mEmojiSprites2");
-        Assert.True(Until(() => Shown("mPlayerArray0/mTalk/mEmojiImage") && At<Image>("mPlayerArray0/mTalk/mEmojiImage").sprite?.name == "mEmojiSprites2", 10f));
-        Assert.False(Shown("mPlayerArray0/mTalk/mContentText"));
+        using var other = new OtherPlayer("443", 3);
+        int seat = 0;
+        Assert.True(Until(() => (seat = Enumerable.Range(1, 8).FirstOrDefault(i => Shown(Watched(i).TrimEnd('/')) && TextAt(Watched(i) + "mNickName") == "tester02")) > 0, 10f));
+        string talk = $"mPlayerArray{seat}/mTalk";
+        other.Send("{\"cmd\":140,\"body\":{\"isText\":true,\"content\":\"good luck\"}}");
+        Assert.True(Until(() => Shown(talk) && TextAt(talk + "/mContentText") == "good luck", 10f));
+        other.Send("{\"cmd\":140,\"body\":{\"isText\":false,\"content\":\"mEmojiSprites2\"}}");
+        Assert.True(Until(() => Shown(talk + "/mEmojiImage") && At<Image>(talk + "/mEmojiImage").sprite?.name == "mEmojiSprites2", 10f));
+        Assert.False(Shown(talk + "/mContentText"));
         Wait(3.5f);
-        Assert.False(Shown("mPlayerArray0/mTalk"));
+        Assert.False(Shown(talk));
 
-        Assert.True(Until(() => BotSeat() > 0, 30f));   // the computer player at chair 0
-        Click(Watched(BotSeat()) + "mHeadButton");
+        Click(Watched(seat) + "mHeadButton");
         Assert.True(TopPageIs(UIManager.S_BELVETRO_LUCKY_PROFILE));
-        Assert.Equal("Bot 0", PageText("mNameText"));
+        Assert.Equal("tester02", PageText("mNameText"));
         ClickOnPage("mCloseButton");
         Assert.False(TopPageIs(UIManager.S_BELVETRO_LUCKY_PROFILE));
         Click(Mine + "mHeadButton");

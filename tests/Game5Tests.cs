@@ -133,7 +133,6 @@ public class Game5Tests : ProgramTest
         Wait(1f);
         Assert.True(Shown(Watched(BotSeat()) + "mUnOpenPokerArray2"));
         Assert.Equal("cardFornt0", At<Image>(Watched(BotSeat()) + "mUnOpenPokerArray2").sprite.name);   // a back
-        Assert.True(Shown(Watched(BotSeat()).TrimEnd('/')));   // its seat's panel, the points hidden
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -273,6 +272,18 @@ public class Game5Tests : ProgramTest
         Frames(1);
         Page.GetComponentsInChildren<Game5.UIGame5ChatEmotionItem>()[1].transform.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => At<Image>("mGame4PlayerArray0/mTalk/mEmojiImage").sprite?.name == "emoji_1", 10f));
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheOtherPlayersSeatStaysShownAndItsHeadOpensItsProfile()
+    {
+        EnterTable("543");
+        SitDown(2);
+        Assert.True(Until(() => BotSeat() > 0 && Shown(Watched(BotSeat()) + "mUnOpenPokerArray2"), 30f));   // dealt: the points hidden, not the seat
+        Assert.True(root.Find(Watched(BotSeat()) + "mHeadButton").gameObject.activeInHierarchy);
+        Click(Watched(BotSeat()) + "mHeadButton");
+        Assert.Equal("Bot 0", PageText("mNameText"));
         Assert.Empty(EngineLoop.Errors);
     }
 
