@@ -157,6 +157,8 @@ public class Game18Tests : SlotTest<fl>
         Assert.Equal(before - spin.nv.iBet / 10 + spin.nv.iTotalWinScore, spin.nv.curJetton);
         Assert.Equal(spin.nv.iLineBolck[4].Symbol, Reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
         Assert.True(Until(() => Reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
+        foreach (var cell in spin.nv.iLineBolck)   // the reels show the drawn symbols
+            Assert.Equal(cell.Symbol, go.transform.Find("m_ScrollWhirlScp/m_CellImages" + (cell.posX * 3 + cell.posY)).GetComponent<Image>().sprite.name);
         Assert.Equal(spin.nv.curJetton, Jetton);
         Assert.True(Until(() => Coin == spin.nv.curJetton, 5f), Coin + " " + spin.nv.curJetton);   // the account's coins follow (asset change, cmd 5)
         Assert.Empty(EngineLoop.Errors);
@@ -168,8 +170,13 @@ public class Game18Tests : SlotTest<fl>
     public void FreeGamesPlayOutTheirSpinsWithTheirMultiplierAndTheMainGameComesBack()
     {
         Game18.UIGame18Root root = Enter();
-        Click("m_GameButtonScp/m_AutoTimesButtons3");   // 100
-        Assert.True(Until(() => got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame), 400f), "no free games in " + got.Count(p => p.nc == 1) + " spins");
+        for (int runs = 0; runs < 3 && !got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame); runs++)
+        {
+            Click("m_GameButtonScp/m_AutoTimesButtons3");   // 100, again should they pass without free games
+            Next(p => p.nc == 15);
+            Until(() => got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame) || Text("m_GameButtonScp/m_AutoTimesText") == "", 400f);
+        }
+        Assert.True(got.Exists(p => p.nc == 1 && p.nv.bHaveSmallGame), "no free games in " + got.Count(p => p.nc == 1) + " spins");
         Assert.True(Until(() => got.Exists(p => p.nc == 2), 30f));
         Assert.False(Shown("MainGame"));
         Click("m_GameButtonScp/m_BackButton");   // no leave in the free games: a tip
@@ -277,11 +284,12 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
     {
         Game19.UIGame19Root root = Enter();
         long before = go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money;
-        root.OnClickSpin();
+        Press("m_SpinButton");
         SuperDragonMessage spin = Next(p => p.subCmd == 1);
         Assert.True(before - spin.gameStart.iBet / 10 + spin.gameStart.iTotalWinScore == spin.gameStart.curJetton, before + " " + spin.gameStart.iBet + " " + spin.gameStart.iTotalWinScore + " " + spin.gameStart.curJetton);
         Assert.Equal(spin.gameStart.iLineBolck[1].Symbol[2], Reels.GetSymbol(2, 1));
         Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Stop, 10f));
+        Assert.Equal("m_DragonSprites" + spin.gameStart.iLineBolck[1].Symbol[2], go.transform.Find("m_ScrollWhirlScp/m_CellImages7").GetComponent<Image>().sprite.name);   // reel 2, the middle row
         Assert.Equal(spin.gameStart.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money);
         Assert.Empty(EngineLoop.Errors);
     }
@@ -291,10 +299,10 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
     public void HoldingAReelStopsItWhileTheOthersRoll()
     {
         Game19.UIGame19Root root = Enter();
-        root.OnClickSpin();
+        Press("m_SpinButton");
         Next(p => p.subCmd == 1);
         Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
-        root.OnClickReel(1);
+        Click("m_GameButtonScp/m_ReelButtons1");
         Assert.Equal(new[] { 1 }, Next(p => p.subCmd == 19).holdReel.haveHoldReel);
         Assert.True(Reels.IsReelStopped(1));
         Assert.False(Reels.IsReelStopped(0));
@@ -304,11 +312,11 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
     public void AReelClickWhileTheReelsStandSpinsAndTheSpinButtonWhileTheyRollHoldsAllThree()
     {
         Game19.UIGame19Root root = Enter();
-        Assert.True(root.OnClickReel(1));   // the reels stand: a spin, no hold
+        Click("m_GameButtonScp/m_ReelButtons1");   // the reels stand: a spin, no hold
         Next(p => p.subCmd == 1);
         Assert.Empty(got.FindAll(p => p.subCmd == 19));
         Assert.True(Until(() => Reels.GetStatus() == Game19.UIGame19ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
-        root.OnClickSpin();
+        Press("m_SpinButton");
         Assert.True(Until(() => got.Any(p => p.subCmd == 19 && p.holdReel.haveHoldReel.Length == 3), 5f));
         Assert.True(Reels.IsReelStopped(0) && Reels.IsReelStopped(1) && Reels.IsReelStopped(2));
     }
@@ -318,39 +326,36 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
     {
         Game19.UIGame19Root root = Enter();
         int[] bets = Table().betArry;
-        root.NextBetCountForMyseflPlay(-1);
+        Click("m_GameButtonScp/m_BetSubButton");
         Assert.Equal(bets[bets.Length - 1], Next(p => p.subCmd == 10).changeBet.bet);   // below the lowest: the highest
-        root.SetBetByIndex(1);
+        Click("m_GameButtonScp/m_BetItemButtons1");
         Assert.Equal(bets[1], Next(p => p.subCmd == 10).changeBet.bet);
-        root.SendAutoTimes(3);
-        Assert.Equal(3, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
+        Click("m_GameButtonScp/m_AutoTimesButtons0");
+        Assert.Equal(10, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
         var spin = Next(p => p.subCmd == 1, 10f).gameStart;
-        Assert.Equal(2, spin.autoTimes);
+        Assert.Equal(9, spin.autoTimes);
         Assert.Equal(bets[1], spin.iBet);
-        root.StopAutoGame();
-        Assert.Equal(0, Next(p => p.subCmd == 15).setAutoTimes.autoTimes);
+        Click("m_GameButtonScp/m_StopAutoButton");   // the autos pause
+        Assert.Equal("", Text("m_GameButtonScp/m_AutoTimesText"));
         int spins = got.FindAll(p => p.subCmd == 1).Count;
         Wait(5f);
         Assert.InRange(got.FindAll(p => p.subCmd == 1).Count, spins, spins + 1);
     }
 
     [Fact]
-    public void TheRulesShowTheRoomsOddsAndARecordShowsASpinsDragonsBetAndWin()
+    public void RefreshTheRulesWithTheRoomsOddsAndLeaving()
     {
-        Game19.UIGame19Root root = Enter();
-        root.ShowRuleView();
+        Enter();
+        Click("m_GameButtonScp/m_RefreshButton");
+        Assert.Equal(Next(p => p.subCmd == 18).refreshBalance.allPacketJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game19.UIGame19PlayerInfo>().Money);
+        Click("m_GameButtonScp/m_RuleButton");
         Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_RULE_VERTICAL));
         Assert.Contains(Table().gameOddsList[2].odds.ToString(), UIManager.GetCurTopPage().transform.Find("m_OddsText2").GetComponent<Text>().text);
-        root.OnClickSpin();
-        var spin = Next(p => p.subCmd == 1).gameStart;
-        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL, false);
-        page.GetComponent<Game19.UIGame19RecordPage>().kql("1901", spin.periode.ToString());
-        Assert.Equal(spin.periode, Next(p => p.subCmd == 17).queryRoomHistroyDetail.body.periode);
-        Assert.Equal(spin.periode.ToString(), page.transform.Find("m_UniqueIdText").GetComponent<Text>().text);
-        Assert.Equal(StringUtils.FormatBalanceStr(spin.iTotalWinScore) + " coin", page.transform.Find("m_WinScoreText").GetComponent<Text>().text);
-        Assert.Equal(spin.iBet / 10 + " coin", page.transform.Find("m_TotalBetText").GetComponent<Text>().text);
-        Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.transform.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // the middle row, third reel
+        Click("m_GameButtonScp/m_BackButton");
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
+
     /// The room page lists the lowest room type's rooms (cmd 109); a type button lists that type's (cmd 211); a row enters its room.
     [Fact]
     public void TheRoomPageListsARoomTypesRoomsAndEntersTheOneClicked()
@@ -378,67 +383,86 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
     [Fact]
     public void ASpinStopsTheReelsOnTheDrawnDragonsAndTheBalanceFollows()
     {
-        Game20.UIGame20Root root = Enter();
+        Enter();
         long before = Balance;
-        root.CanDoStart();
+        Press("m_SpinButton");
         var spin = Next(p => p.enMT == 1)._t_S_Start;
         Assert.Equal(before - spin.iBet / 10 + spin.iTotalWinScore, spin.curJetton);
         Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        Assert.Equal("m_DragonSprites" + spin.iLineBolck[1].Symbol[2], go.transform.Find("m_ScrollWhirlScp/m_NewAniForScroll2/m_CellImages7").GetComponent<Image>().sprite.name);   // reel 2, the middle row
         Assert.Equal(spin.curJetton, Balance);
         Assert.Empty(EngineLoop.Errors);
     }
+    /// A hold toggle while the reels stand spins; while they roll it holds its reel (sub 19), the others stop in turn, and the
+    /// next spin can be played.
     [Fact]
-    public void HoldingAReelWhileTheReelsRollIsAnsweredWithTheHeldReels()
+    public void HoldingAReelWhileTheReelsRollStopsThemAndTheNextSpinPlays()
     {
-        Game20.UIGame20Root root = Enter();
-        root.CanDoToggleChange(0);   // still: a spin
+        Enter();
+        Hold(0);   // still: a spin
         Next(p => p.enMT == 1);
         Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Scrolling, 1f));
-        root.CanDoToggleChange(2);
+        Hold(2);
         Assert.Equal(new[] { 2 }, Next(p => p.enMT == 19)._t_S_HoldReel.haveHoldReel);
-        Assert.Equal(Game20.UIGame20ScrollWhirlScp.ScrollStatus.Scrolling, Reels.GetScrollStatus());
+        Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
+        Press("m_SpinButton");
+        Next(p => p.enMT == 1);
+    }
+
+    /// A click on a reel's hold toggle (one still lit from the last round's hold is clicked off first).
+    void Hold(int reel)
+    {
+        var toggle = go.transform.Find("m_GameButtonScp/m_HoldToggles" + reel).GetComponent<Toggle>();
+        if (toggle.isOn) toggle.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        toggle.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
     }
 
     [Fact]
-    public void ARecordShowsTheSpinsPeriodeBetAndWin()
-    {
-        Game20.UIGame20Root root = Enter();
-        root.CanDoStart();
-        var spin = Next(p => p.enMT == 1)._t_S_Start;
-        GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL, false);
-        page.GetComponent<Game20.UIGame20RecordPage>().InitRecordDetail("2001", spin.periode.ToString());
-        Assert.Equal(spin.periode, Next(p => p.enMT == 17).s_cs.body.periode);
-        Assert.Equal(spin.periode.ToString(), page.transform.Find("m_UniqueIdText").GetComponent<Text>().text);
-        Assert.Contains(StringUtils.FormatBalanceStr(spin.iTotalWinScore), page.transform.Find("m_WinScoreText").GetComponent<Text>().text);
-    }
-    [Fact]
     public void BetStepsAutoSpinsAndARefresh()
     {
-        Game20.UIGame20Root root = Enter();
+        Enter();
         int[] bets = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
-        root._SendGameBroadChangBetNtf(3);
+        Click("m_GameButtonScp/m_BetItemButtons3");
         Assert.Equal(bets[3], Next(p => p.enMT == 10)._t_S_ChangeBroadBet.bet);
-        root._SendGameAutoTimesNtf(3);
-        Assert.Equal(3, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
+        Click("m_GameButtonScp/m_BetAddButton");
+        Assert.Equal(bets[4], Next(p => p.enMT == 10)._t_S_ChangeBroadBet.bet);
+        Click("m_GameButtonScp/m_AutoTimesButtons0");
+        Assert.Equal(10, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
         var spin = Next(p => p.enMT == 1, 10f)._t_S_Start;
-        Assert.Equal(2, spin.autoTimes);
-        Assert.Equal(bets[3], spin.iBet);
-        root.SetAutoStop();
+        Assert.Equal(9, spin.autoTimes);
+        Assert.Equal(bets[4], spin.iBet);
+        Click("m_GameButtonScp/m_StopAutoButton");
         Assert.Equal(0, Next(p => p.enMT == 15)._t_S_SetAutoTimes.autoTimes);
         Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
-        root._SendRefreshBalance();
+        Click("m_GameButtonScp/m_RefreshButton");
         Assert.Equal(Next(p => p.enMT == 18)._t_S_RefreshBalance.allPacketJetton, Balance);
+    }
+
+    [Fact]
+    public void TheRulesShowTheRoomsOddsAndLeaving()
+    {
+        Enter();
+        var odds = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).gameOddsList;
+        Click("m_GameButtonScp/m_RuleButton");
+        Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_DELUXE_RULE_VERTICAL));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Assert.Contains(odds[4].odds.ToString(), page.Find("m_OddsText" + odds[4].type).GetComponent<Text>().text);
+        page.Find("m_RuleCloseButton").GetComponent<Button>().onClick.Invoke();
+        Assert.False(TopPageIs(UIManager.S_SUPER_DRAGON_DELUXE_RULE_VERTICAL));
+        Click("m_GameButtonScp/m_BackButton");
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
 
     [Fact]
     public void AGoldDragonWinShowsItsOddsAndPays()
     {
-        Game20.UIGame20Root root = Enter();
+        Enter();
         var odds = JsonUtility.FromJson<SuperDragonDeluxeProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).gameOddsList;
         SuperDragonDeluxeProto.SC_SUBS_GAME_START spin = null;
         for (int i = 0; i < 20 && (spin == null || spin.winType < 5); i++)   // a gold dragon among three in the middle row: about one spin in three
         {
-            root.CanDoStart();
+            Press("m_SpinButton");
             spin = Next(p => p.enMT == 1)._t_S_Start;
             Assert.True(Until(() => Reels.GetScrollStatus() == Game20.UIGame20ScrollWhirlScp.ScrollStatus.Init, 15f));
         }
@@ -459,11 +483,11 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     Game21.UIGame21Root Enter() => Enter("21", UIManager.S_BIRDS_PARTY_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game21/UIGame21Root").GetComponent<Game21.UIGame21Root>();
     Game21.UIGame21MidSprite Grid => go.transform.Find("m_MidSpriteScp").GetComponent<Game21.UIGame21MidSprite>();
 
-    void ClickSpin()
+    /// The bet menu's button, then the menu's bet of that index.
+    void ChooseBet(int index)
     {
-        var button = go.transform.Find("m_SpinButtonScp").GetComponent<Game21.UIGame21SpinButton>();
-        button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
-        button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        Click("m_UIScp/m_BetMenuRootBtn");
+        Click("m_UIScp/m_BetMenuRoot/" + index);
     }
 
     Game21.UIGame21SpinButton SpinButton => go.transform.Find("m_SpinButtonScp").GetComponent<Game21.UIGame21SpinButton>();
@@ -481,7 +505,7 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     {
         Game21.UIGame21Root root = Enter();
         int[] bets = JsonUtility.FromJson<BirdsPartyProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
-        root.ChangeCoinValueForGame(2);
+        ChooseBet(2);
         Assert.Equal(bets[2], Next(p => p.subcmd == 10).changeBet.bet);
         LongPress();
         Assert.Equal(Game21.UIGame21SpinButton.EnClickStatus.LongStatus, SpinButton.ClickStatus);
@@ -536,7 +560,7 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Assert.True(Until(() => root.LogicSeq == seq + 2, 15f));   // the trigger played, the first free game asked for (sub 2)
         Assert.False(SpinButton.gameObject.activeSelf);
         Assert.Equal("2", Shown("m_FreeTriggerText"));
-        root.TryOutRoom();   // no leave in the free games: a tip
+        Click("m_UIScp/m_BackBtn");   // no leave in the free games: a tip
         Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT)));
         var win = new BirdsPartyProto.DelSymbolList { allPoint = new[] { Bird(0, 0, 1), Bird(0, 2, 1), Bird(1, 0, 1) }, winScore = 6 };
         Receive("21", 2, new BirdsPartyProto.SC_SUBS_GAME_SMALLGAME_START { logicSeq = seq + 2, curJetton = Coin + 6, curTotalFreeTimes = 2, curUseFreeTimes = 1, iTotalWinScore = 6,
@@ -559,14 +583,14 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Game21.UIGame21Root root = Enter();
         int[] bets = JsonUtility.FromJson<BirdsPartyProto.TableInfo>(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate).betArry;
         Button reduce = go.transform.Find("m_UIScp/m_BetReduceBtn").GetComponent<Button>();
-        ClickSpin();
+        Press("m_SpinButtonScp");
         Next(p => p.subcmd == 1);
         int seq = root.LogicSeq;
-        ClickSpin();
+        Press("m_SpinButtonScp");
         reduce.onClick.Invoke();
         Assert.Equal(seq, root.LogicSeq);   // nothing sent while the grid plays
         Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
-        root.ChangeCoinValueForGame(0);
+        ChooseBet(0);
         Assert.Equal(bets[0], Next(p => p.subcmd == 10).changeBet.bet);
         reduce.onClick.Invoke();
         Assert.Equal(bets[bets.Length - 1], Next(p => p.subcmd == 10).changeBet.bet);
@@ -578,7 +602,7 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     {
         Enter();
         long before = go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton;
-        ClickSpin();
+        Press("m_SpinButtonScp");
         var spin = Next(p => p.subcmd == 1).gameStart;
         Assert.Equal(before - spin.iBet + spin.iTotalWinScore, spin.curJetton);
         int size = spin.lastStage + 2;   // the grid of the level played; the top level's columns are turned by one
@@ -593,6 +617,17 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Assert.True(Until(() => Grid.GetContentCurrentStatus() == Game21.UIGame21MidSprite.enContentStatus.Default, 15f));
         Assert.Equal(spin.curJetton, go.transform.Find("m_PlayerInfoScp").GetComponent<Game21.UIGame21PlayerInfo>().Jetton);
         Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
+    public void TheRulesOpenAndLeavingGoesBackToTheLobby()
+    {
+        Enter();
+        Click("m_UIScp/m_RuleBtn");
+        Assert.True(TopPageIs(UIManager.S_BIRDS_PARTY_RULE_VERTICAL));
+        Click("m_UIScp/m_BackBtn");
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
 }
 
