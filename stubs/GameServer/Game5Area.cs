@@ -2,10 +2,13 @@
 // the same game on the 3D table), both speaking DominoProto. One table per room, its room data (FixRoomTexasInfo,
 // /work/notes/server/game5.md); on a seven-seat table a player enters watching and sits through 29, on a five-seat
 // table (the Point game's) it keeps the seat the lobby gave. A hand starts when a player sits and goes on while one
-// sits; a computer player fills the table to two. Each antes the small stake; three dominoes (up*10+down, 28 in the
-// set) dealt at random, a betting round in seat order, the fourth domino, a second round; the winner and hand types
-// drawn at random. Game messages {"cmd":31,"gameid":"5","subcmd":N,"body":{"privatedata":"<json>"}}, a request and
-// its answer sharing the subcmd; logicSeq +1 per message that carries it.
+// sits; a computer player fills the table to two (it calls, and bets in the last round when nothing is bet before it;
+// the seats go to the table (29) when they change: the client takes each 29 as a room entry). Each antes the small
+// stake; three dominoes (up*10+down, 28 in the set) dealt at random, a betting round in seat order, the fourth domino,
+// a second round; a pot per level of the bets (side pots; an uncalled rest goes back), each pot's winner and the hand
+// types drawn at random; a jackpot bought costs its value from the table's chips. Game messages
+// {"cmd":31,"gameid":"5","subcmd":N,"body":{"privatedata":"<json>"}}, a request and its answer sharing the subcmd;
+// logicSeq +1 per message that carries it.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
 
@@ -45,6 +48,7 @@ public static class Game5Area
         public List<int> Deck = new List<int>();
         public long Pot, RoundBet;
         public object[] Report = new object[0];   // the last hand's players (hisMemberInfo), for the report (15)
+        public string Seats = "";   // who sat where at the last hand
     }
 
     static readonly Dictionary<string, Table> tables = new Dictionary<string, Table>();
@@ -66,11 +70,17 @@ public static class Game5Area
     public static void Register()
     {
         // Room enter: FixRoomTexasInfo {smallStake, minGold, maxGold, buyjackpot1..3, gameStatus SC_SUBS_GAME_STATUS};
-        // on a seven-seat table the seat the lobby gave is taken back unless taken through 29 before (a reconnect).
+        // on a seven-seat table the seat the lobby gave is taken back unless taken through 29 before (a reconnect), on a
+        // five-seat one it is kept, with the room's maximum at most, as one taken through 29.
         RoomPrivates[Id] = (s, roomid) =>
         {
             Room room = LobbyArea.Rooms.First(r => r.GameId == Id && r.RoomId == roomid);
             if (room.MaxMember == 7 && !sat.Contains(s.Player)) s.Player.Seat = -1;
+            else if (s.Player.Seat >= 0)
+            {
+                s.Player.Jetton = Math.Min(s.Player.Jetton, room.MaxCoin);
+                RoomSats[Id](s, s.Player.Seat);
+            }
             Table t = Get(roomid);
             int[] jackpot = JackpotValues[room.Stake];
             return Json(new
@@ -103,13 +113,14 @@ public static class Game5Area
             if (h == null || h.P != s.Player || h.Acted) return;
             Act(t, h, Int(data["betState"]), Long(data["betJetton"]));
         });
-        // 6 CS_SUBS_BUY_JACKPOT {jackpotVal} -> {result, jackpotVal}: a seated player buys one of the room's values (0: none).
+        // 6 CS_SUBS_BUY_JACKPOT {jackpotVal} -> {result, jackpotVal}: a seated player with the chips buys one of the room's
+        // values (0: none), paid from its chips.
         OnGame(Id, 6, (s, req) =>
         {
             int value = Int(PrivateData(req)["jackpotVal"]);
             Room room = LobbyArea.RoomOf(s.Player);
-            bool ok = room != null && s.Player.Seat >= 0 && (value == 0 || Array.IndexOf(JackpotValues[room.Stake], value) >= 0);
-            if (ok) jackpots[s.Player] = value;
+            bool ok = room != null && s.Player.Seat >= 0 && s.Player.Jetton >= value && (value == 0 || Array.IndexOf(JackpotValues[room.Stake], value) >= 0);
+            if (ok) { jackpots[s.Player] = value; s.Player.Jetton -= value; s.Player.Coin -= value; SendCoin(s.Player); }
             s.Send(GameData(Id, 6, new { result = ok, jackpotVal = value }));
         });
         // 9 CS_SUBS_PRE_SELECTION {preSelectIndex} -> the same, to the player.
@@ -158,9 +169,11 @@ public static class Game5Area
         for (int c = 0; t.Hands.Count < 2 && c < chairs; c++)
             if (!t.Hands.Any(h => h.Chair == c)) t.Hands.Add(new Hand { Chair = c, PlayerId = "bot" + c, Name = "Bot " + c });
         t.Hands = t.Hands.OrderBy(h => h.Chair).ToList();
-        // the computer player shows at its seat: the seats to the table (29) with it
+        // a computer player come to its seat shows there: the seats to the table (29) with it
         var members = t.Hands.Select(h => new { id = h.PlayerId, name = h.Name, icon = "0", jetton = h.Chips, chair = h.Chair, bIsSet = true, bReady = true }).ToArray();
-        if (t.Hands.Any(h => h.P == null)) foreach (Session x in InRoom(Id, t.Room)) x.Send(Msg(Cmd.CMD_ROOM_SITDOWN, new { reason = "", memberlist = members }));
+        string seats = string.Join(",", t.Hands.Select(h => h.PlayerId + "@" + h.Chair));
+        if (t.Hands.Any(h => h.P == null) && seats != t.Seats) foreach (Session x in InRoom(Id, t.Room)) x.Send(Msg(Cmd.CMD_ROOM_SITDOWN, new { reason = "", memberlist = members }));
+        t.Seats = seats;
         t.InHand = true;
         t.Status = 2;
         t.Deck = Enumerable.Range(0, 7).SelectMany(up => Enumerable.Range(up, 7 - up).Select(down => up * 10 + down)).OrderBy(_ => Rng.Next()).ToList();
@@ -180,7 +193,8 @@ public static class Game5Area
 
     static int Draw(Table t) { int c = t.Deck[0]; t.Deck.RemoveAt(0); return c; }
 
-    static void Put(Table t, Hand h, long amount)
+    // The chips put in: the amount, or what the player has left.
+    static long Put(Table t, Hand h, long amount)
     {
         amount = Math.Max(0, Math.Min(amount, h.Chips));
         h.Chips -= amount;
@@ -188,10 +202,38 @@ public static class Game5Area
         h.Total += amount;
         t.Pot += amount;
         t.RoundBet = Math.Max(t.RoundBet, h.RoundBet);
+        return amount;
     }
 
-    static void SendPots(Table t) =>
-        Send(t, 5, new { logicSeq = t.Seq + 1, potShow = new[] { t.Pot }, potList = new[] { t.Pot }, posChip = t.Hands.Select(h => h.RoundBet).ToArray() });
+    // The uncalled rest of the highest bet goes back to its player.
+    static void ReturnRest(Table t)
+    {
+        Hand top = t.Hands.OrderByDescending(h => h.Total).First();
+        long rest = top.Total - t.Hands.Where(h => h != top).Select(h => h.Total).DefaultIfEmpty(0).Max();
+        if (rest > 0) { top.Total -= rest; top.Chips += rest; t.Pot -= rest; }
+    }
+
+    // The pots by the levels of the bets of the players who did not fold (the main pot first), each with the players who
+    // put in that much.
+    static List<(long Amount, List<Hand> Players)> Pots(Table t)
+    {
+        var pots = new List<(long, List<Hand>)>();
+        long done = 0;
+        var levels = t.Hands.Where(h => !h.Folded).Select(h => h.Total).Where(x => x > 0).Distinct().OrderBy(x => x).ToList();
+        foreach (long level in levels)
+        {
+            long amount = level == levels[^1] ? t.Pot - pots.Sum(p => p.Item1) : t.Hands.Sum(h => Math.Max(0, Math.Min(h.Total, level) - done));
+            pots.Add((amount, t.Hands.Where(h => !h.Folded && h.Total >= level).ToList()));
+            done = level;
+        }
+        return pots;
+    }
+
+    static void SendPots(Table t)
+    {
+        long[] pots = Pots(t).Select(p => p.Amount).DefaultIfEmpty(t.Pot).ToArray();
+        Send(t, 5, new { logicSeq = t.Seq + 1, potShow = pots, potList = pots, posChip = t.Hands.Select(h => h.RoundBet).ToArray() });
+    }
 
     // A betting round from the seat after the banker's.
     static void NewRound(Table t)
@@ -215,7 +257,8 @@ public static class Game5Area
             int token = ++t.Token;
             long call = Math.Min(t.RoundBet - h.RoundBet, h.Chips);
             Send(t, 4, new { logicSeq = t.Seq + 1, iCharId = h.Chair, remaindSec = TurnMs / 1000, bShowCheck = call == 0, bShowBet = h.Chips > call, callValue = call, iAllInVal = h.Chips });
-            if (h.P == null) After(BotMs, () => { if (t.Token == token) Act(t, h, call == 0 ? Check : Call, call); });
+            // a computer player calls a bet, and bets the stake in the last round when nothing is bet before it
+            if (h.P == null) After(BotMs, () => { if (t.Token == token) Act(t, h, call > 0 ? Call : t.Round == 1 ? Bet : Check, 0); });
             else After(TurnMs, () => { if (t.Token == token) Act(t, h, call == 0 ? Check : Fold, 0); });
             return;
         }
@@ -229,8 +272,8 @@ public static class Game5Area
         if (state == Check && call > 0) state = Fold;
         long amount = state switch { Call => call, Bet or Raise => Math.Max(jetton, call + t.Stake), AllIn => h.Chips, _ => 0 };
         if (state == Fold) h.Folded = true;
+        amount = Put(t, h, amount);
         bool raised = amount > call;
-        Put(t, h, amount);
         h.Acted = true;
         if (raised) foreach (Hand o in t.Hands) if (o != h && !o.Folded) o.Acted = o.Chips == 0;
         Send(t, state == Check ? 2 : state == Fold ? 3 : 1, new { logicSeq = t.Seq + 1, iCharId = h.Chair, betState = state, betJetton = amount, totalJetton = h.Chips });
@@ -242,6 +285,7 @@ public static class Game5Area
     // 5 UPDATE_POTLIST, then 14 with the fourth domino (each its four) and the second round, or the result after it.
     static void NextRound(Table t)
     {
+        ReturnRest(t);
         SendPots(t);
         t.Round++;
         if (t.Round == 2) { Finish(t); return; }
@@ -251,16 +295,20 @@ public static class Game5Area
         NewRound(t);
     }
 
-    // 12 COMP_CARDS_RES: a winner drawn among those who did not fold takes the pot; hand types at random; a player who
-    // bought the jackpot and wins may take it (13 JACKPOT_WIN).
+    // 12 COMP_CARDS_RES: the uncalled rest goes back; the hands that did not fold are ranked at random (hand types to
+    // match), each pot goes to the best hand among its players; a player who bought the jackpot and wins may take it
+    // (13 JACKPOT_WIN).
     static void Finish(Table t)
     {
         t.Token++;
         t.InHand = false;
-        var live = t.Hands.Where(h => !h.Folded).ToList();
-        if (live.Count == 0) live = t.Hands.ToList();
-        Hand winner = live[Rng.Next(live.Count)];
-        winner.Chips += t.Pot;
+        ReturnRest(t);
+        var live = t.Hands.Where(h => !h.Folded).OrderBy(_ => Rng.Next()).ToList();
+        int[] types = live.Select(_ => Rng.Next(1, 5)).OrderByDescending(x => x).ToArray();
+        var won = t.Hands.ToDictionary(h => h, h => 0L);
+        var pots = Pots(t).Select(pot => (pot.Amount, Winner: pot.Players.OrderBy(live.IndexOf).First())).ToList();
+        foreach (var pot in pots) { pot.Winner.Chips += pot.Amount; won[pot.Winner] += pot.Amount; }
+        Hand winner = pots.Select(pot => pot.Winner).FirstOrDefault() ?? t.Hands[0];
         foreach (Hand h in t.Hands) while (h.Cards.Count < 4) h.Cards.Add(Draw(t));
         var cmp = t.Hands.Select(h => new
         {
@@ -268,8 +316,8 @@ public static class Game5Area
             playerid = h.PlayerId,
             holeCards = h.Cards.ToArray(),
             cardList = h.Cards.ToArray(),
-            cardType = h.Folded ? 0 : Rng.Next(1, 5),
-            winJetton = h == winner ? t.Pot : 0,
+            cardType = h.Folded ? 0 : types[live.IndexOf(h)],
+            winJetton = won[h],
             totalJetton = h.Chips,
             feeJetton = 0L,
             allPacketJetton = h.P?.Coin ?? h.BotChips,
@@ -278,12 +326,12 @@ public static class Game5Area
         {
             logicSeq = t.Seq + 1,
             AllPlayerCmpRes = cmp,
-            GameResult = new[] { new { CmpPlayerList = cmp, WinnerList = new[] { winner.Chair }, ShowKeyCard = winner.Cards.ToArray(), winNoticeType = 1, winnerid = winner.PlayerId } },
+            GameResult = pots.Select(pot => new { CmpPlayerList = cmp, WinnerList = new[] { pot.Winner.Chair }, ShowKeyCard = pot.Winner.Cards.ToArray(), winNoticeType = 1, winnerid = pot.Winner.PlayerId }).ToArray(),
         });
         t.Report = t.Hands.Select(h => (object)new
         {
             iChairId = h.Chair, name = h.Name, icon = h.P?.Icon ?? "0", bIsSet = true, bIsPlay = true, betState = h.Folded ? Fold : 0,
-            handCards = h.Cards.ToArray(), winJetton = h == winner ? t.Pot - h.Total : -h.Total, feeJetton = 0L,
+            handCards = h.Cards.ToArray(), winJetton = won[h] - h.Total, feeJetton = 0L,
         }).ToArray();
         if (winner.P != null && jackpots.TryGetValue(winner.P, out int bought) && bought > 0 && Rng.Next(4) == 0)
         {
