@@ -183,12 +183,13 @@ public class Game5Tests : ProgramTest
         Assert.True(Until(() =>
         {
             if (MyTurn()) Click(Shown("mTurnBar/mCheckButton") ? "mTurnBar/mCheckButton" : "mTurnBar/mCallButton");
-            return Shown("mTablePKGo");
+            return Shown("mTablePKGo") && TextAt("mTablePKWinnerName") != "";
         }, 60f));
         string winner = TextAt("mTablePKWinnerName");
         Assert.Contains(winner, new[] { Me.name, "Bot 0" });
-        // the antes of 10,000 each, and the bet of as much called, paid to the winner
-        Assert.True(Until(() => Me.coin - start == (winner == Me.name ? 20000 : -20000), 10f));
+        // the pot paid to the winner: the player took all its coins to the table, and they follow its chips there
+        long Chips() => long.Parse(TextAt(Mine + "mChipsText").Replace(",", ""));
+        Assert.True(Until(() => Me.coin == Chips() && (winner == Me.name) == (Me.coin > start), 10f), winner + " " + (Me.coin - start) + " " + Chips());
         Assert.Empty(EngineLoop.Errors);
     }
 
@@ -278,7 +279,7 @@ public class Game5Tests : ProgramTest
     [Fact]
     public void TheOtherPlayersSeatStaysShownAndItsHeadOpensItsProfile()
     {
-        EnterTable("543");
+        EnterTable("521");
         SitDown(2);
         Assert.True(Until(() => BotSeat() > 0 && Shown(Watched(BotSeat()) + "mUnOpenPokerArray2"), 30f));   // dealt: the points hidden, not the seat
         Assert.True(root.Find(Watched(BotSeat()) + "mHeadButton").gameObject.activeInHierarchy);
