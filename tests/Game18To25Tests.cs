@@ -117,7 +117,7 @@ public abstract class SlotTest<T> : ProgramTest where T : class
     protected T Next(Func<T, bool> match, float seconds = 5f)
     {
         int from = got.Count;
-        Assert.True(Until(() => got.FindIndex(from, p => match(p)) >= 0, seconds), "no answer");
+        Assert.True(Until(() => got.FindIndex(from, p => match(p)) >= 0, seconds), "no answer; coins " + Coin);
         return got[got.FindIndex(from, p => match(p))];
     }
 
