@@ -248,8 +248,8 @@ public class Game4Tests : ProgramTest
         string talk = $"mPlayerArray{seat}/mTalk";
         other.Send("{\"cmd\":140,\"body\":{\"isText\":true,\"content\":\"good luck\"}}");
         Assert.True(Until(() => Shown(talk) && TextAt(talk + "/mContentText") == "good luck", 10f));
-        other.Send("{\"cmd\":140,\"body\":{\"isText\":false,\"content\":\"mEmojiSprites2\"}}");
-        Assert.True(Until(() => Shown(talk + "/mEmojiImage") && At<Image>(talk + "/mEmojiImage").sprite?.name == "mEmojiSprites2", 10f));
+        other.Send("{\"cmd\":140,\"body\":{\"isText\":false,\"content\":\"emoji_2\"}}");
+        Assert.True(Until(() => Shown(talk + "/mEmojiImage") && At<Image>(talk + "/mEmojiImage").sprite?.name == "emoji_2", 10f));
         Assert.False(Shown(talk + "/mContentText"));
         Wait(3.5f);
         Assert.False(Shown(talk));
@@ -261,6 +261,22 @@ public class Game4Tests : ProgramTest
         Assert.False(TopPageIs(UIManager.S_BELVETRO_LUCKY_PROFILE));
         Click(Mine + "mHeadButton");
         Assert.Equal(Me.name, PageText("mNameText"));
+    }
+
+    [Fact]
+    public void AQuickMessageFromTheTablesChatPageShowsInThePlayersOwnBubble()
+    {
+        EnterTable("442");
+        SitDown(1);
+        Click("mChatButton");
+        Assert.True(TopPageIs(UIManager.S_SETTING_CHAT));
+        Frames(1);
+        Button line = UIManager.GetCurTopPage().GetComponentsInChildren<Button>().First(b => b.name.StartsWith("mShortMsgItem") && b.gameObject.activeSelf);
+        string text = line.GetComponentInChildren<Text>().text;
+        Assert.Equal(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME14_CHAT_HELLO), text);
+        line.onClick.Invoke();
+        Assert.False(TopPageIs(UIManager.S_SETTING_CHAT));
+        Assert.True(Until(() => Shown("mPlayerArray0/mTalk") && TextAt("mPlayerArray0/mTalk/mContentText") == text, 10f));
     }
 
     [Fact]

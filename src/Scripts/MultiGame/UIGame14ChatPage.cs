@@ -243,7 +243,7 @@ public class UIGame14ChatPage : MonoBehaviour
             cardItemS[i].gameObject.SetActive(false);
         }
         UpdateData(false);
-        List<ChatEmojItem> chatEmojInfo = LobbyManager.GetInstance().GetChatEmojInfo("14");
+        List<ChatEmojItem> chatEmojInfo = LobbyManager.GetInstance().GetChatEmojInfo("4");
         for (int i = 0; i < chatEmojInfo.Count; i++)
         {
             GameObject obj = Instantiate(mEmotionPrefabObj);
@@ -273,7 +273,7 @@ public class UIGame14ChatPage : MonoBehaviour
             }
         }
 
-        List<ChatCommonItem> chatCommonInfo = LobbyManager.GetInstance().GetChatCommonInfo("14");
+        List<ChatCommonItem> chatCommonInfo = LobbyManager.GetInstance().GetChatCommonInfo("4");
         for (int i = 0; i < chatCommonInfo.Count; i++)
         {
             GameObject obj = Instantiate(mShorMsgPrefabObj);
