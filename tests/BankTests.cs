@@ -39,7 +39,7 @@ public class BankTests : ProgramTest
     /// The rule bank as a new player first sees it: its rules, then a BCA account registered.
     static GameObject OpenBankWithAccount() => RegisterAccount(OpenBank());
 
-    static GameObject RegisterAccount(GameObject bank)
+    internal static GameObject RegisterAccount(GameObject bank)
     {
         Assert.True(Until(() => Shows(bank, "m_AnnouncePageV"), 5f));
         Click(bank, "m_AnnounceYesButtonV");
@@ -62,7 +62,7 @@ public class BankTests : ProgramTest
         Click(page, "mInputNumPage/mOkBtn");
     }
 
-    static void Deposit(GameObject bank, string amount)
+    internal static void Deposit(GameObject bank, string amount)
     {
         EnterAmount(bank, "m_DepositAmountVButton", amount);
         Click(bank, "m_DepositSubmitV");

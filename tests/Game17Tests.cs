@@ -60,6 +60,30 @@ public class Game17Tests : SlotTest<fk>
         Assert.True(Until(() => Logged("\"cmd\":98") == 1, 5f));   // the bank's rule asked
     }
 
+    /// The hall's records button: the records page lists today's records (a new player's deposit by the hall's bank button).
+    [Fact]
+    public void TheSlotHallsRecordsButtonListsTodaysRecords()
+    {
+        StartProgram();
+        AccountTests.Register();
+        OpenGameTile("17");
+        Assert.True(Until(() => UIRoomSlotMachine.GetInstance() != null, 5f));
+        Transform hall = UIRoomSlotMachine.GetInstance().transform;
+        Frames(1);   // the hall's Start registers its buttons
+        hall.Find("m_BankButton").GetComponent<Button>().onClick.Invoke();
+        GameObject bank = BankTests.RegisterAccount(UIManager.GetCurTopPage());
+        BankTests.Deposit(bank, "5000");
+        bank.transform.Find("m_BackButtonV").GetComponent<Button>().onClick.Invoke();
+        hall.Find("m_BankRecordButton").GetComponent<Button>().onClick.Invoke();
+        GameObject records = Object.FindObjectOfType<UIBankRecordPage>().gameObject;   // (the loading page above it till the answer)
+        Assert.Equal(UIManager.S_BANKRECVORD, records.name);
+        Transform rows = records.transform.Find("mItemContent");
+        Assert.True(Until(() => rows.childCount == 1, 5f));
+        Assert.Equal("Deposit", rows.GetChild(0).Find("depositWithdraw").GetComponent<Text>().text);
+        Assert.Equal("5000", rows.GetChild(0).Find("amount").GetComponent<Text>().text);
+        Assert.Equal(1, Logged("\"actionId\":40,\"date\":\"" + System.DateTime.Today.ToString("yyyy-MM-dd") + "\""));
+    }
+
     /// Another player at the first machine: its row shows the player and watches; the watcher sees the player's spin.
     [Fact]
     public void AMachineInPlayIsWatchedFromItsRowAndShowsThePlayersSpin()

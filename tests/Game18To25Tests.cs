@@ -356,6 +356,22 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
     }
 
+    /// The records button shows the record of the spin on the table (cmd 302, sub 17): its periode, bet, win and middle row.
+    [Fact]
+    public void TheRecordsButtonShowsTheLastSpinsBetWinAndDragons()
+    {
+        Enter();
+        Press("m_SpinButton");
+        var spin = Next(p => p.subCmd == 1).gameStart;
+        Click("m_GameButtonScp/m_RecordButton");
+        Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Assert.True(Until(() => page.Find("m_UniqueIdText").GetComponent<Text>().text == spin.periode.ToString(), 5f));
+        Assert.Equal(StringUtils.FormatBalanceStr(spin.iTotalWinScore) + " coin", page.Find("m_WinScoreText").GetComponent<Text>().text);
+        Assert.Equal(spin.iBet / 10 + " coin", page.Find("m_TotalBetText").GetComponent<Text>().text);
+        Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // reel 2, the middle row
+    }
+
     /// The room page lists the lowest room type's rooms (cmd 109); a type button lists that type's (cmd 211); a row enters its room.
     [Fact]
     public void TheRoomPageListsARoomTypesRoomsAndEntersTheOneClicked()
@@ -452,6 +468,22 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
         Click("m_GameButtonScp/m_BackButton");
         UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));
+    }
+
+    /// The records button shows the record of the spin on the table (cmd 302, sub 17): its periode, bet, win and middle row.
+    [Fact]
+    public void TheRecordsButtonShowsTheLastSpinsBetWinAndDragons()
+    {
+        Enter();
+        Press("m_SpinButton");
+        var spin = Next(p => p.enMT == 1)._t_S_Start;
+        Click("m_GameButtonScp/m_RecordButton");
+        Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Assert.True(Until(() => page.Find("m_UniqueIdText").GetComponent<Text>().text == spin.periode.ToString(), 5f));
+        Assert.Equal(StringUtils.FormatBalanceStr(spin.iTotalWinScore) + " coin", page.Find("m_WinScoreText").GetComponent<Text>().text);
+        Assert.Equal(spin.iBet / 10 + " coin", page.Find("m_TotalBetText").GetComponent<Text>().text);
+        Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // reel 2, the middle row
     }
 
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Game19
 {
-    // Game 19's buttons: bet steps and list, hold a reel, auto times, rule, back, refresh, rotate.
+    // Game 19's buttons: bet steps and list, hold a reel, auto times, rule, record, back, refresh, rotate.
     internal sealed class UIGame19Button : MonoBehaviour
     {
         [SerializeField] private Button m_BetAddButton;
@@ -17,6 +17,7 @@ namespace Game19
         [SerializeField] private Button m_StopAutoButton;
         [SerializeField] private Text m_AutoTimesText;
         [SerializeField] private Button m_RuleButton;
+        [SerializeField] private Button m_RecordButton;
         [SerializeField] private Button m_BackButton;
         [SerializeField] private Button m_RefreshButton;
         [SerializeField] private Button m_RotateButton;
@@ -64,6 +65,7 @@ namespace Game19
             }
             AddClick(m_StopAutoButton, () => root.OnClickStopAuto());
             AddClick(m_RuleButton, () => root.ShowRuleView());
+            AddClick(m_RecordButton, () => root.ShowRecordView());
             AddClick(m_BackButton, () => root.ShowLeaveMessageBox());
             AddClick(m_RefreshButton, () => root.RequestRefreshBalance());
         }

@@ -1246,6 +1246,16 @@ namespace Game19
             }
         }
 
+        /// <summary> The record of the round shown </summary>
+        internal void ShowRecordView()
+        {
+            GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL, false);
+            if (page != null)
+            {
+                page.GetComponent<UIGame19RecordPage>().kql(m_GameTextScp.RoomId, m_GameTextScp.Periode);
+            }
+        }
+
         internal bool SendHoldReel(int reel, bool bForce = false)
         {
             bool bIsSucc = false;

@@ -23,13 +23,18 @@ namespace Game19
             get { return _winMoney; }
         }
 
+        internal string Periode { get; private set; }
+        internal string RoomId { get; private set; }
+
         internal void SetPeriode(string periode)
         {
+            Periode = periode;
             SetText(m_PeriodeText, periode);
         }
 
         internal void SetRoomId(string roomId)
         {
+            RoomId = roomId;
             SetText(m_RoomIdText, roomId);
         }
 

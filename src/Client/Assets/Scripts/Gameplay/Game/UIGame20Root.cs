@@ -1244,6 +1244,14 @@ namespace Game20{
             }
         }
 
+        // the record of the round shown
+        internal void ShowRecordPage() {
+            GameObject _recordPage = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL, false);
+            if (_recordPage != null) {
+                _recordPage.GetComponent<UIGame20RecordPage>().InitRecordDetail(m_GameTextScp.RoomID, m_GameTextScp.GameUniqueID);
+            }
+        }
+
         void _SetAutoTimeTick(bool _bToAuto) {
             bool _bShouldSetTick = false;
             if (_bIsAutoPasume) {

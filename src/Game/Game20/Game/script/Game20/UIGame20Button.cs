@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Game20
 {
-    // Game 20's buttons: bet steps and list, the hold toggles of the reels, auto, rule, back, refresh.
+    // Game 20's buttons: bet steps and list, the hold toggles of the reels, auto, rule, record, back, refresh.
     internal sealed class UIGame20Button : MonoBehaviour
     {
         [SerializeField] private Button m_BetAddButton;
@@ -17,6 +17,7 @@ namespace Game20
         [SerializeField] private Button m_StopAutoButton;
         [SerializeField] private Text m_AutoTimesText;
         [SerializeField] private Button m_RuleButton;
+        [SerializeField] private Button m_RecordButton;
         [SerializeField] private Button m_BackButton;
         [SerializeField] private Button m_RefreshButton;
         [SerializeField] private GameObject m_PlayerButtonsRoot;
@@ -68,6 +69,7 @@ namespace Game20
             }
             AddClick(m_StopAutoButton, () => root.SetAutoStop());
             AddClick(m_RuleButton, () => root.ShowRulePage());
+            AddClick(m_RecordButton, () => root.ShowRecordPage());
             AddClick(m_BackButton, () => root._DoQuitButtonEvent());
             AddClick(m_RefreshButton, () => root._SendRefreshBalance());
         }

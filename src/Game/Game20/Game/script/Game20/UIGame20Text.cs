@@ -23,13 +23,18 @@ namespace Game20
             get { return _won; }
         }
 
+        internal string GameUniqueID { get; private set; }
+        internal string RoomID { get; private set; }
+
         internal void SetGameUniqueID(string id)
         {
+            GameUniqueID = id;
             SetText(m_GameUniqueIdText, id);
         }
 
         internal void SetRoomID(string roomId)
         {
+            RoomID = roomId;
             SetText(m_RoomIdText, roomId);
         }
 

@@ -22,6 +22,8 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     [SerializeField]
     Button m_BankButton;
     [SerializeField]
+    Button m_BankRecordButton;
+    [SerializeField]
     GameObject m_GameListRoot;
     [SerializeField]
     ViewForDragons m_DragonScroll;
@@ -34,6 +36,8 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     Button m_CloseButtonV;
     [SerializeField]
     Button m_BankButtonV;
+    [SerializeField]
+    Button m_BankRecordButtonV;
     [SerializeField]
     GameObject m_GameListRootV;
     [SerializeField]
@@ -306,6 +310,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         {
             m_BankButtonV.onClick.AddListener(OpenBankPage);
         }
+        if (m_BankRecordButton != null)
+        {
+            m_BankRecordButton.onClick.AddListener(OpenBankRecord);
+        }
+        if (m_BankRecordButtonV != null)
+        {
+            m_BankRecordButtonV.onClick.AddListener(OpenBankRecord);
+        }
     }
 
     /// <summary>
@@ -385,6 +397,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         if (m_BankButtonV != null)
         {
             m_BankButtonV.onClick.RemoveListener(OpenBankPage);
+        }
+        if (m_BankRecordButton != null)
+        {
+            m_BankRecordButton.onClick.RemoveListener(OpenBankRecord);
+        }
+        if (m_BankRecordButtonV != null)
+        {
+            m_BankRecordButtonV.onClick.RemoveListener(OpenBankRecord);
         }
 
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
