@@ -80,6 +80,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool placeholder;   // made from a prefab that is not written: answers Find and GetComponent as its prefab would
+        internal bool scripted;      // its prefab file names its scripts: no other script of the program's is added when asked for
         internal bool asset;         // a loaded prefab, not in the scene
         internal Dictionary<string, int> sizes;   // the array sizes its prefab file gives, for the components of the whole tree
         internal bool activeSelfField = true;
@@ -138,7 +139,8 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface) return AddComponent(type);
+            if (placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface
+                && !(scripted && type.Assembly != typeof(GameObject).Assembly)) return AddComponent(type);
             return null;
         }
         public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type);

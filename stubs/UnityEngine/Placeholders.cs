@@ -127,7 +127,7 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name, true) { placeholder = src.placeholder, sizes = src.sizes, tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name, true) { placeholder = src.placeholder, scripted = src.scripted, sizes = src.sizes, tag = src.tag, layer = src.layer };
             go.activeSelfField = src.activeSelfField;
             map[src] = go;
             map[src.transform] = go.transform;

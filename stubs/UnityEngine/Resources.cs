@@ -100,12 +100,15 @@ namespace UnityEngine
             if (node.TryGetProperty("children", out var children))
                 foreach (var child in children.EnumerateObject()) Build(Placeholders.Child(go, child.Name), child.Value, sizes, path);
             if (node.TryGetProperty("components", out var comps))
+            {
+                go.scripted = true;
                 foreach (var c in comps.EnumerateArray())
                 {
                     var type = FindType(c.GetString()) ?? throw new InvalidOperationException("prefab " + path + ": no type " + c.GetString());
                     var comp = go.GetComponents(type).FirstOrDefault() ?? go.AddComponent(type);
                     if (sizes.ValueKind == JsonValueKind.Object) Size(comp, sizes);
                 }
+            }
             if (node.TryGetProperty("values", out var values))
                 foreach (var v in values.EnumerateObject())
                 {
