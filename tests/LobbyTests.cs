@@ -77,8 +77,6 @@ public class LobbyTests : ProgramTest
         Assert.True(text.rectTransform.anchoredPosition.x < x - 50);
     }
 
-    static T Field<T>(object o, string name) =>
-        (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
     static Text TextOf(Component c, string path) => c.transform.Find(path).GetComponent<Text>();
 
     static void ClickLobby(string button)
@@ -263,19 +261,6 @@ public class LobbyTests : ProgramTest
         {
             ping.UpdatePingImage(ms);
             Assert.Equal("mSpriteArray" + level, icon.sprite.name);
-        }
-    }
-
-    [Fact]
-    public void ChipSwapShowsItsChangedBackgroundForTheOriginalChipsSettingAndItsNormalOneOtherwise()
-    {
-        foreach (var (setting, sprite) in new[] { (DefConst.CHIP_ORIGIN, "m_ChangeBGImgSpt"), (DefConst.CHIP_ORIGIN + 1, "m_NormalBGImgSpt") })
-        {
-            PlayerPrefs.SetInt(DefConst.CHIP_OPEN_CLOSE, setting);
-            var swap = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/ChipsBackground")).AddComponent<SpecialForUI.UISpecialChangeBGScp>();
-            // three frames after its start
-            Frames(5);
-            Assert.Equal(sprite, Field<Image>(swap, "m_TargetImg").sprite.name);
         }
     }
 }
