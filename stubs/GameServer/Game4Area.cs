@@ -148,21 +148,8 @@ public static class Game4Area
         return amount;
     }
 
-    // The pots by the levels of the bets of the players who did not fold (the main pot first), each with the players who
-    // put in that much.
-    static List<(long Amount, List<Hand> Players)> Pots(Table t)
-    {
-        var pots = new List<(long, List<Hand>)>();
-        long done = 0;
-        var levels = t.Hands.Where(h => !h.Folded).Select(h => h.Total).Where(x => x > 0).Distinct().OrderBy(x => x).ToList();
-        foreach (long level in levels)
-        {
-            long amount = level == levels[^1] ? t.Pot - pots.Sum(p => p.Item1) : t.Hands.Sum(h => Math.Max(0, Math.Min(h.Total, level) - done));
-            pots.Add((amount, t.Hands.Where(h => !h.Folded && h.Total >= level).ToList()));
-            done = level;
-        }
-        return pots;
-    }
+    // The pots by the levels of the bets of the players who did not fold (the main pot first).
+    static List<(long Amount, List<Hand> Players)> Pots(Table t) => Pot.ByLevel(t.Hands, t.Pot, h => h.Folded, h => h.Total);
 
     static long[] PotList(Table t) => Pots(t).Select(p => p.Amount).DefaultIfEmpty(t.Pot).ToArray();
 

@@ -50,3 +50,22 @@ public class BankTrans
     public string nominal;
     public string status;
 }
+
+// The pots of a hand (games 4 and 5) by the levels of the bets of the hands still in (the main pot first), each with the
+// hands that put in that much; the last takes what is left of the whole pot.
+public static class Pot
+{
+    public static List<(long Amount, List<T> Players)> ByLevel<T>(List<T> hands, long pot, Func<T, bool> folded, Func<T, long> total)
+    {
+        var pots = new List<(long, List<T>)>();
+        long done = 0;
+        var levels = hands.Where(h => !folded(h)).Select(total).Where(x => x > 0).Distinct().OrderBy(x => x).ToList();
+        foreach (long level in levels)
+        {
+            long amount = level == levels[^1] ? pot - pots.Sum(p => p.Item1) : hands.Sum(h => Math.Max(0, Math.Min(total(h), level) - done));
+            pots.Add((amount, hands.Where(h => !folded(h) && total(h) >= level).ToList()));
+            done = level;
+        }
+        return pots;
+    }
+}
