@@ -129,6 +129,17 @@ public abstract class SlotTest<T> : ProgramTest where T : class
     protected static long Coin => LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
     protected string Text(string path) => go.transform.Find(path).GetComponent<Text>().text;
     protected void Click(string path) => go.transform.Find(path).GetComponent<Button>().onClick.Invoke();
+
+    /// The records page (19, 20) shows the spin: its periode, win, bet and the middle row's dragon of reel 2.
+    protected static void AssertRecordPage(string path, long periode, long win, long bet, long middle)
+    {
+        Assert.True(TopPageIs(path));
+        Transform page = UIManager.GetCurTopPage().transform;
+        Assert.True(Until(() => page.Find("m_UniqueIdText").GetComponent<Text>().text == periode.ToString(), 5f));
+        Assert.Equal(StringUtils.FormatBalanceStr(win) + " coin", page.Find("m_WinScoreText").GetComponent<Text>().text);
+        Assert.Equal(bet / 10 + " coin", page.Find("m_TotalBetText").GetComponent<Text>().text);
+        Assert.Equal(middle != 0, page.Find("m_ScrollImg7").GetComponent<Image>().enabled);
+    }
     protected bool Shown(string path) => go.transform.Find(path).gameObject.activeSelf;
 
     /// A press of a pointer button (a spin button) let go at once.
@@ -364,12 +375,7 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
         Press("m_SpinButton");
         var spin = Next(p => p.subCmd == 1).gameStart;
         Click("m_GameButtonScp/m_RecordButton");
-        Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL));
-        Transform page = UIManager.GetCurTopPage().transform;
-        Assert.True(Until(() => page.Find("m_UniqueIdText").GetComponent<Text>().text == spin.periode.ToString(), 5f));
-        Assert.Equal(StringUtils.FormatBalanceStr(spin.iTotalWinScore) + " coin", page.Find("m_WinScoreText").GetComponent<Text>().text);
-        Assert.Equal(spin.iBet / 10 + " coin", page.Find("m_TotalBetText").GetComponent<Text>().text);
-        Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // reel 2, the middle row
+        AssertRecordPage(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL, spin.periode, spin.iTotalWinScore, spin.iBet, spin.iLineBolck[1].Symbol[2]);
     }
 
     /// The room page lists the lowest room type's rooms (cmd 109); a type button lists that type's (cmd 211); a row enters its room.
@@ -478,12 +484,7 @@ public class Game20Tests : SlotTest<SuperDragonDeluxeProto.DataPackOneNtf>
         Press("m_SpinButton");
         var spin = Next(p => p.enMT == 1)._t_S_Start;
         Click("m_GameButtonScp/m_RecordButton");
-        Assert.True(TopPageIs(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL));
-        Transform page = UIManager.GetCurTopPage().transform;
-        Assert.True(Until(() => page.Find("m_UniqueIdText").GetComponent<Text>().text == spin.periode.ToString(), 5f));
-        Assert.Equal(StringUtils.FormatBalanceStr(spin.iTotalWinScore) + " coin", page.Find("m_WinScoreText").GetComponent<Text>().text);
-        Assert.Equal(spin.iBet / 10 + " coin", page.Find("m_TotalBetText").GetComponent<Text>().text);
-        Assert.Equal(spin.iLineBolck[1].Symbol[2] != 0, page.Find("m_ScrollImg7").GetComponent<Image>().enabled);   // reel 2, the middle row
+        AssertRecordPage(UIManager.S_SUPER_DRAGON_DELUXE_RECORD_VERTICAL, spin.periode, spin.iTotalWinScore, spin.iBet, spin.iLineBolck[1].Symbol[2]);
     }
 
     [Fact]
