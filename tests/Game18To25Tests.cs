@@ -99,20 +99,6 @@ public abstract class SlotTest<T> : ProgramTest where T : class
     /// The packet's sub-command.
     protected abstract int Sub(T p);
 
-    /// The player leaves its room (cmd 32), as the game's leave does, so that the next test's login is not taken back into it:
-    /// its answer (sub 8) waited for, as the next test's start drops the socket with what the server has not read.
-    public override void Dispose()
-    {
-        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected)
-        {
-            int from = got.Count;
-            Network.SendDataToNetwork("{\"cmd\":32}", false);
-            if (go != null && CoreEntry.GetCurStateName() == "CStateGame") Until(() => got.Skip(from).Any(p => Sub(p) == 8), 5f);
-            else Wait(0.3f);
-        }
-        base.Dispose();
-    }
-
     /// The next packet (from now) that matches.
     protected T Next(Func<T, bool> match, float seconds = 5f)
     {

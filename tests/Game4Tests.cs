@@ -74,13 +74,6 @@ public class Game4Tests : ProgramTest
             + "],\"potJetton\":400,\"winNoticeType\":1}],\"AllJackpotWinRes\":[" + (jackpot > 0 ? "{\"CharId\":" + chair + ",\"winJetton\":" + jackpot + "}" : "") + "]}";
     }
 
-    public override void Dispose()
-    {
-        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected && root != null) Click("mBackButton");
-        Wait(3f);   // the leave (cmd 32) reaches the server before the connection closes
-        base.Dispose();
-    }
-
     [Fact]
     public void ARowShowsItsRoomAndEntersTheTableWhereAWatcherSeesTheBlindsAndTheOpenSeats()
     {

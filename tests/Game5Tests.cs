@@ -70,12 +70,6 @@ public class Game5Tests : ProgramTest
         typeof(Network).GetMethod("bzc", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] {
             "{\"cmd\":31,\"gameid\":\"5\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + System.Text.Json.JsonSerializer.Serialize(privatedata) + "}}" });
 
-    public override void Dispose()
-    {
-        if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected && root != null) Network.SendDataToNetwork("{\"cmd\":32}", false);
-        Wait(3f);
-        base.Dispose();
-    }
 
     [Fact]
     public void ARowShowsItsRoomAndEntersTheTableWhereAWatcherSeesTheRoomTheAnteAndTheOpenSeats()

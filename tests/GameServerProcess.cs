@@ -5,16 +5,25 @@ using System.Net.Http;
 using System.Threading;
 
 /// The game-server stand-in as a process on this machine, on one port for the whole test run (the program keeps the
-/// first address it is given); PROGRAM_SERVER_URL points the program at it.
+/// first address it is given); PROGRAM_SERVER_URL points the program at it. Each test has it fresh (Restart): what a test's
+/// player left in the stand-in (a machine in free games, a seat) is not the next test's.
 public sealed class GameServerProcess : IDisposable
 {
     public static readonly int Port = 18090 + Environment.ProcessId % 500 * 10;
+    static GameServerProcess running;
     Process process;
 
     public GameServerProcess()
     {
         Environment.SetEnvironmentVariable("PROGRAM_SERVER_URL", $"http://127.0.0.1:{Port}/server.dat");
+        running = this;
         Start();
+    }
+
+    public static void Restart()
+    {
+        running.Stop();
+        running.Start();
     }
 
     public void Start()

@@ -29,17 +29,12 @@ public abstract class ProgramTest : SceneTest
         // the connect handlers of earlier tests' Boots (a run has one Boot, which registers its own at its start)
         foreach (string handlers in new[] { "onConnectResult", "onError" })
             typeof(Network).GetField(handlers, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        GameServerProcess.Restart();
         Application.logMessageReceived += OnLog;
     }
 
     public override void Dispose()
     {
-        // the stand-in keeps the player in the room it entered (as a real server does for a rejoin): the test leaves it
-        if (LobbyManager.GetInstance().GetRoomEnterBody() != null)
-        {
-            Network.SendDataToNetwork("{\"cmd\":32}", false);
-            Thread.Sleep(300);
-        }
         Application.logMessageReceived -= OnLog;
         base.Dispose();
     }
