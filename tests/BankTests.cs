@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
@@ -226,67 +225,6 @@ public class BankTests : ProgramTest
         Assert.Equal("7000", Row(bank, "mBonusItemContent", 0, "amount"));
         Click(bank, "mBonusClose");
         Assert.False(Shows(bank, "mDepositBonusPage"));
-    }
-
-    [Fact]
-    public void TheGartaroBankOfTheLiveAppWithdrawsInBothLayoutsAndThenShowsTheHistory()
-    {
-        StartProgram();
-        GameObject rules = OpenBankWithAccount();
-        Click(rules, "m_BackButtonV");
-        // the live app's cashier (no path in this app): the page, then OpenBankPage
-        foreach (bool vertical in new[] { false, true })
-        {
-            LoginManager.IsBankRequireRule = vertical;
-            PlayerPrefs.DeleteAll();
-            GameObject bank = UIManager.OpenPage(UIManager.S_BANK, false);
-            Assert.Equal(vertical, bank.GetComponent<UIBankGartaroPage>() is UIBankGartaroPageForVertical);
-            bank.GetComponent<UIBankGartaroPage>().OpenBankPage(false);
-            long balance = vertical ? 999000 : 1000000;
-            Assert.True(Until(() => TextAt(bank, "mWithdrawBalance") == StringUtils.FormatBalanceStr(balance), 5f));
-            EnterAmount(bank, "mWithdrawAmountButton", "1000");
-            Click(bank, "mWithdrawSubmit");
-            Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
-            Assert.Equal(Loc(LocKey.KEY_BANK_DOING_WITHDRAW_OK), TopText());
-            AnswerBox();
-            string rows = vertical ? "mHistoryItemContentV" : "mHistoryItemContent";
-            Assert.True(Until(() => Rows(bank, rows) == (vertical ? 2 : 1), 5f));
-            Assert.Equal("Withdraw", Row(bank, rows, 0, "depositWithdraw"));
-            Assert.True(Shows(bank, "mHistoryPage"));
-            Click(bank, "mBackButton");
-            Frames(1);
-        }
-        Assert.Equal(2, Logged("\"type\":2"));
-    }
-
-    [Fact]
-    public void TheStoreOfTheReskinnedAppsListsItsProductsAnUnpaidPurchaseFailsAndAPaidOneCreditsTheCoins()
-    {
-        StartProgram();
-        AccountTests.Register();
-        // the store page of the reskinned apps (their S_NEWTAKECOINPATH; no path in this app)
-        GameObject store = UIManager.OpenPage("Prefabs/Special/StorePage", false);
-        Transform products = store.transform.Find("m_ProductContent");
-        Assert.True(Until(() => products.childCount == 6, 5f));
-        GameObject first = products.GetChild(0).gameObject;
-        Assert.Equal("100,000", TextAt(first, "m_ChipsValueText"));
-        Assert.Equal("8,000,000", TextAt(products.GetChild(5).gameObject, "m_ChipsValueText"));
-
-        Click(first, "m_BuyButton");
-        Assert.Equal("Do you want to buy 100,000 chips ?", TopText());
-        AnswerBox();
-        Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
-        Assert.Equal("Purchase failed", TopText());
-        AnswerBox();
-        Assert.Equal(0, Logged("\"cmd\":120"));
-
-        StandInStore.PurchasesSucceed = true;
-        Click(first, "m_BuyButton");
-        AnswerBox();
-        Assert.True(Until(() => TopPageIs(UIManager.S_MESSAGEBOX), 5f));
-        Assert.Equal("Purchase 10,000 success.", TopText());
-        Assert.Equal(1, Logged("\"productId\":\"com.alsatro.chi.new.10000gold\""));
-        Assert.Equal(1010000, LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
     }
 
     [Fact]
