@@ -495,9 +495,11 @@ public class Game17Tests : SlotTest<fk>
         Wait(1.5f);
         button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
         Assert.True(Until(() => got.Exists(p => p.nc == 15 && p.pk.autoTimes == 999), 5f));
+        int at = got.FindIndex(p => p.nc == 15);   // the spins from the autos' start (the first may come with the answer)
         for (int plain = 0; plain < 2; )
         {
-            fk spin = Next(1, 10f);
+            Assert.True(Until(() => got.FindIndex(at + 1, p => p.nc == 1) >= 0, 10f), "no spin; coins " + Coin);
+            fk spin = got[at = got.FindIndex(at + 1, p => p.nc == 1)];
             if (Plain(spin)) plain++;
             else OldPlayOut(spin);   // the autos wait for it, then go on
         }

@@ -225,7 +225,7 @@ public static class Game7Area
     {
         balls = t.Balls.TakeLast(100).ToArray(),
         evenLists = new[] { t.Balls.Count(b => b % 2 == 0), t.Balls.Count(b => b % 2 == 1) },
-        bigLists = new[] { t.Balls.Count(b => b <= Mid(t)), t.Balls.Count(b => b > Mid(t)) },
+        bigLists = new[] { t.Balls.Count(b => b % 50 <= Mid(t)), t.Balls.Count(b => b % 50 > Mid(t)) },   // the 50-ball table's 50 is its 0
     };
 
     static int Mid(Table t) => t.Type == 0 ? 12 : t.Type == 1 ? 18 : 25;
@@ -299,11 +299,12 @@ public static class Game7Area
 
     // A bet wins when the ball falls in the same class as its betStart (one number of the class, as the client's
     // UIGame7Config places the numbers); game 12 sends the class itself (dozen 0-2, odd 1/even 0, red 0/black 1, small 0/big 1).
+    // The 50-ball table's 50 is its 0 (the client shows it so, small, even and of the first head).
     static bool Wins(Table t, Bet b)
     {
-        int ball = t.Ball, n = b.betStart, mid = Mid(t);
-        if (b.betType == 0) return n == ball || (t.Type == 2 && n % 50 == ball % 50);
-        if (ball == 0) return false;
+        int ball = t.Ball % 50, n = b.betStart, mid = Mid(t);
+        if (b.betType == 0) return n == ball || (t.Type == 2 && n % 50 == ball);
+        if (t.Ball == 0) return false;
         if (t.Game == "12")
         {
             return b.betType switch
