@@ -19,8 +19,13 @@ public static class Program
         {
             singletonRoot.AddComponent<AudioSource>();
         }
-        new GameObject("DyUIRoot");
-        new GameObject("Camera").AddComponent<Camera>();
+        var camera = new GameObject("Camera");
+        camera.AddComponent<Camera>();
+        // kept when a game's scene loads, as the program's own Boot keeps itself
+        foreach (var sceneObject in new[] { singletonRoot, new GameObject("DyUIRoot"), camera })
+        {
+            UnityEngine.Object.DontDestroyOnLoad(sceneObject);
+        }
         new GameObject("Boot").AddComponent<Boot>();
 
         float end = Time.time + seconds;

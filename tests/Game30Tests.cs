@@ -17,10 +17,13 @@ public class Game30Tests : ProgramTest
     string Text(string name) => root.transform.Find(name).GetComponent<Text>().text;
 
     // logs in and opens the room page with the lobby's tile: its row of that place, once the room list came
-    Transform OpenRoomRow(int place)
+    Transform OpenRoomRow(int place, bool loggedIn = false)
     {
-        StartProgram();
-        LogIn();
+        if (!loggedIn)
+        {
+            StartProgram();
+            LogIn();
+        }
         OpenGameTile("30");
         Transform rows = null;
         Assert.True(Until(() => (rows = Object.FindObjectOfType<UIRoomFivePage>()?.transform.Find("mContent")) != null && rows.childCount > place, 10f));
@@ -29,9 +32,9 @@ public class Game30Tests : ProgramTest
     }
 
     // enters the room of that row; the host places the table's root when the scene loads
-    void EnterTable(int place = 0)
+    void EnterTable(int place = 0, bool loggedIn = false)
     {
-        Transform row = OpenRoomRow(place);
+        Transform row = OpenRoomRow(place, loggedIn);
         SceneHolds("30", "Prefabs/Game30/UIGame30Root");
         Click(row, "mJoinButton");
         Assert.True(Until(() => Object.FindObjectOfType<UIGame30Root>() != null, 10f));
@@ -94,6 +97,32 @@ public class Game30Tests : ProgramTest
         Click("dealOrDrw");
         Assert.True(Until(() => Logged("我赢钱了") + Logged("我输钱了") > 0, 10f));
         Assert.Equal(0, Logged("ProcessNeedRevertGame"));
+    }
+
+    [Fact]
+    public void AfterTheLotteryIsLeftAHandIsDealtDrawnAndSettled()
+    {
+        // first the 4D lottery: a market's room, left by its back button and the box's ok: its scene goes
+        StartProgram();
+        LogIn();
+        OpenGameTile("40");
+        Transform market = null;
+        Assert.True(Until(() => (market = Object.FindObjectOfType<UILotteryPage>()?.transform) != null && market.Find("countryBtnS2").gameObject.activeSelf, 10f));
+        SceneHolds("40", "Prefabs/Game40/UIGame40Root");
+        Click(market, "countryBtnS2");
+        Assert.True(Until(() => Object.FindObjectOfType<UIGame40Root>() != null, 10f));
+        Frames(2);
+        Click(Object.FindObjectOfType<UIGame40Root>().transform, "btnBackS");
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome" && Object.FindObjectOfType<UIGame40Root>() == null, 10f));
+
+        EnterTable(loggedIn: true);
+        Click("dealOrDrw");
+        Assert.True(Until(() => !root.transform.Find("animMask").gameObject.activeSelf, 10f));
+        Click("fiveHold0");
+        Click("dealOrDrw");
+        Assert.True(Until(() => Logged("我赢钱了") + Logged("我输钱了") > 0, 10f));
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Fact]

@@ -30,10 +30,13 @@ public class Game7Tests : ProgramTest
 
     /// Logs in and enters the room by its card and table button; the host's part: the game's root from its prefab
     /// file when the scene loads.
-    UIGame7Root EnterTable(string roomId)
+    UIGame7Root EnterTable(string roomId, bool loggedIn = false)
     {
-        StartProgram();
-        LogIn();
+        if (!loggedIn)
+        {
+            StartProgram();
+            LogIn();
+        }
         SceneHolds("7", "Prefabs/Game7/Game7Root");
         Transform lobby = OpenRouletteLobby();
         OpenCard(lobby, roomId);
@@ -246,6 +249,30 @@ public class Game7Tests : ProgramTest
         Assert.False(Active("mResultScp"));
         Click(TableButton("mRepeatButton"), () => root.CurUnConfirmChips == 500);
         Assert.Equal("500", SpotText(1, Outside(enExternalType.Red)));
+    }
+
+    [Fact]
+    public void AfterAGame6MachineIsLeftTheRouletteTableTakesItsBetAndShowsTheResult()
+    {
+        // first a seven-poker machine by its row, left by its exit and the box's ok: its scene goes
+        StartProgram();
+        LogIn();
+        SceneHolds("6", "Prefabs/Game6/Game6Root");
+        OpenGameTile("6");
+        Transform row = null;
+        Assert.True(Until(() => TopPageIs(UIManager.S_SEVENPOKER_ROOM) && (row = Object.FindObjectOfType<UIRoomSevenPageItem>()?.transform) != null, 10f));
+        row.Find("mItemButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => UIGame6Root.GetInstance() != null, 10f));
+        Frames(2);
+        UIGame6Root.GetInstance().transform.Find("mExitButton").GetComponent<Button>().onClick.Invoke();
+        UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome" && Object.FindObjectOfType<UIGame6Root>() == null, 5f));
+
+        EnterTable("702", loggedIn: true);
+        long coins = root.CurTotalJotten;
+        int ball = PlayARoundOn(enExternalType.Red, 500);
+        Assert.Equal(coins - 500 + (UIGame7Config.GetNumberColor(enTableType.T24, ball) == Color.red ? 1000 : 0), root.CurTotalJotten);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     static string[] Row(Transform content, int i) => content.GetChild(i).GetComponentsInChildren<Text>().Select(t => t.text).ToArray();

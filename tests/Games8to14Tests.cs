@@ -293,6 +293,12 @@ public class Games8to14Tests : ProgramTest
         OpenGameTile(gameId);
         Assert.True(Until(() => TopPageIs(UIManager.S_ROOMPAGE_DUOMINO) && UIManager.GetCurTopPage().transform.Cast<Transform>().Any(row => row.name == roomId), 5f));
         Assert.Equal("0/50", UIManager.GetCurTopPage().transform.Find(roomId + "/mTableMemberCountText").GetComponent<Text>().text);
+        // entered again: one table, the left one went with its scene
+        ButtonAt(UIManager.GetCurTopPage(), roomId + "/mRoomPageItemButton").onClick.Invoke();
+        string name = root.Substring(root.LastIndexOf('/') + 1) + "(Clone)";
+        Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame", 10f));
+        Frames(2);
+        Assert.Single(Object.FindObjectsOfType<Transform>(), t => t.name == name);
     }
 
     /// The lobby's Big Two tile, the row of its first table (1421), the table.

@@ -20,6 +20,7 @@ public abstract class ProgramTest : SceneTest
     {
         // what a run keeps in statics, as after the app starts: no state, no connection
         CoreEntry.ExitAllStates();
+        EngineLoop.Reset();   // what the states' exits left for the next frame (the lobby's scene load)
         CoreEntry.RemoveAllStates();
         Network.byn();
         Network.bfp = string.Empty;
@@ -59,8 +60,10 @@ public abstract class ProgramTest : SceneTest
     {
         var singletonRoot = new GameObject("MonoSingletonRoot");
         for (int i = 0; i < 3; i++) singletonRoot.AddComponent<AudioSource>();
-        new GameObject("DyUIRoot");
-        new GameObject("Camera").AddComponent<Camera>();
+        var camera = new GameObject("Camera");
+        camera.AddComponent<Camera>();
+        // kept when a game's scene loads, as the program's own Boot keeps itself
+        foreach (var sceneObject in new[] { singletonRoot, new GameObject("DyUIRoot"), camera }) UnityEngine.Object.DontDestroyOnLoad(sceneObject);
         return new GameObject("Boot").AddComponent<Boot>();
     }
 

@@ -57,7 +57,12 @@ namespace UnityEngine
         }
         public static void DestroyImmediate(Object obj) => EngineLoop.DestroyNow(obj);
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => EngineLoop.DestroyNow(obj);
-        public static void DontDestroyOnLoad(Object target) { }
+        // as in Unity, a root object (or a component's root object) is kept when a scene loads; a child follows its root
+        public static void DontDestroyOnLoad(Object target)
+        {
+            var go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null && go.transform.parent == null) go.keptOnLoad = true;
+        }
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
@@ -82,6 +87,7 @@ namespace UnityEngine
         internal bool placeholder;   // made from a prefab that is not written: answers Find and GetComponent as its prefab would
         internal bool scripted;      // its prefab file names its scripts: no other script of the program's is added when asked for
         internal bool asset;         // a loaded prefab, not in the scene
+        internal bool keptOnLoad;    // DontDestroyOnLoad: a scene load does not destroy it
         internal Dictionary<string, int> sizes;   // the array sizes its prefab file gives, for the components of the whole tree
         internal bool activeSelfField = true;
         public Transform transform { get; }

@@ -1,6 +1,7 @@
 // Stand-in for Unity's UnityEngine.SceneManagement: headless there is one scene. Loading a scene records the active
-// scene's name and, in the next frame, raises sceneLoaded (no objects are destroyed or made: the host's handler places what the scene
-// holds); the program starts in a scene named "Main".
+// scene's name and, in the next frame, destroys the root objects that DontDestroyOnLoad did not keep (the previous scene's) and
+// raises sceneLoaded (no objects are made: the host's handler places what the scene holds); the program starts in a scene
+// named "Main".
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
@@ -19,7 +20,11 @@ namespace UnityEngine.SceneManagement
         {
             active = new Scene(sceneName);
             // as in Unity, the scene's objects are there in the next frame
-            EngineLoop.Post(() => sceneLoaded?.Invoke(new Scene(sceneName), LoadSceneMode.Single));
+            EngineLoop.Post(() =>
+            {
+                foreach (var root in EngineLoop.Roots()) if (!root.keptOnLoad) EngineLoop.DestroyNow(root);
+                sceneLoaded?.Invoke(new Scene(sceneName), LoadSceneMode.Single);
+            });
         }
     }
 

@@ -335,12 +335,21 @@ public class CStateHome : ml
     }
 }
 
-/// <summary>A game's table: the game's scene, named by the game id; the host puts the game's root in it.</summary>
+/// <summary>A game's table: the game's scene, named by the game id; the host puts the game's root in it. Leaving loads the
+/// scene it came from again, which takes the game's objects away.</summary>
 public class CStateGame : ml
 {
+    private string lobbyScene;
+
     public override void OnStateEnter()
     {
         base.OnStateEnter();
+        lobbyScene = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
         UnityEngine.SceneManagement.SceneManager.LoadScene(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().gameid);
+    }
+
+    public override void yd()
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(lobbyScene);
     }
 }
