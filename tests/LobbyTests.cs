@@ -153,6 +153,7 @@ public class LobbyTests : ProgramTest
         Assert.True(hands.Find("2/mSelectImage").gameObject.activeSelf);
         Assert.False(hands.Find("0/mSelectImage").gameObject.activeSelf);
         Assert.NotEqual(firstHand, TextOf(page, "mGameUniqueId").text);
+        Assert.Empty(EngineLoop.Errors);
     }
 
     [Serializable] class RoomListBody<T> { public T[] roomList; }
