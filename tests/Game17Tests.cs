@@ -55,6 +55,9 @@ public class Game17Tests : SlotTest<fk>
         Assert.False(gems.Find("m_HaveGameAndShowRoot").gameObject.activeSelf);
         for (int i = 0; i < 3; i++) gems.Find("m_Button").GetComponent<Button>().onClick.Invoke();
         Assert.True(TopPageIs(UIManager.S_SLOT_MACHINE_ROOM_IN_LOBBY));
+        // the five dragons' room page goes back to the hall's games
+        OpenRoomPage(hall, "17", "UIRoomFiveDragonNewForVertical").Find("m_CloseButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_SLOT_MACHINE_ROOM_IN_LOBBY) && hall.Find("m_GameListRoot").gameObject.activeSelf);
         hall.Find("m_BankButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(TopPageIs(UIManager.S_BANK_VERTICAL));
         Assert.True(Until(() => Logged("\"cmd\":98") == 1, 5f));   // the bank's rule asked
@@ -82,6 +85,9 @@ public class Game17Tests : SlotTest<fk>
         Assert.Equal("Deposit", rows.GetChild(0).Find("depositWithdraw").GetComponent<Text>().text);
         Assert.Equal("5000", rows.GetChild(0).Find("amount").GetComponent<Text>().text);
         Assert.Equal(1, Logged("\"actionId\":40,\"date\":\"" + System.DateTime.Today.ToString("yyyy-MM-dd") + "\""));
+        records.transform.Find("mBackButton").GetComponent<Button>().onClick.Invoke();
+        Frames(1);
+        Assert.False(records);
     }
 
     /// Another player at the first machine: its row shows the player and watches; the watcher sees the player's spin.

@@ -251,6 +251,26 @@ public class LobbyTests : ProgramTest
         }
     }
 
+    /// The room pages of the tiles that list their rooms: the page's Home goes back to the carousel.
+    [Fact]
+    public void EachTilesRoomPageGoesBackToTheCarouselByItsHome()
+    {
+        StartProgram();
+        LogIn();
+        GameObject carousel = Lobby.transform.Find("mLobbyRoot").gameObject;
+        foreach (string tile in new[] { "4", "5", "8", "9", "10", "11", "12", "13", "14", "30" })
+        {
+            OpenGameTile(tile);
+            GameObject page = UIManager.GetCurTopPage();
+            Assert.False(carousel.activeSelf);
+            Frames(1);   // the page's Start
+            Click(page, "mHomeButton");
+            Frames(1);
+            Assert.True(!page, tile);
+            Assert.True(carousel.activeSelf && TopPageIs(UIManager.S_LOBBY));
+        }
+    }
+
     [Fact]
     public void PingSignalHasFourLevelsBy110MsSteps()
     {

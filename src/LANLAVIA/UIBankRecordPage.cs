@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The turnover record page: today's record of the lobby or the number game, a row each (the answer notified under its
-/// action id, events 40/41); a row's detail button asks for its day by the same kind.
+/// action id, events 40/41); a row's detail button asks for its day by the same kind; the back button closes the page.
 /// </summary>
 public class UIBankRecordPage : MonoBehaviour
 {
@@ -14,8 +14,15 @@ public class UIBankRecordPage : MonoBehaviour
     private GameObject mItemTemplate;
     [SerializeField]
     private Transform mItemContent;
+    [SerializeField]
+    private Button mBackButton;
 
     private UIBankRecordPageWlClick.eWaterType mWaterType;
+
+    void Awake()
+    {
+        mBackButton.onClick.AddListener(() => UIManager.RemovePageByName(UIManager.S_BANKRECVORD));
+    }
 
     internal void OpenBankRecordPage(UIBankRecordPageWlClick.eWaterType waterType)
     {

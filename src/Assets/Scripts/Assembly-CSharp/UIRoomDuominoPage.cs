@@ -4,13 +4,15 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The domino room list page: its store button shows while the store is open; a row per room of the list (cmd 211):
+/// The domino room list page: its store button shows while the store is open, its home button goes back to the lobby; a row per room of the list (cmd 211):
 /// Texas's rows with their blinds, the domino's (game 5, the Point game) with their fee.
 /// </summary>
 public class UIRoomDuominoPage : MonoBehaviour
 {
     [SerializeField]
     private Button mMallButton;
+    [SerializeField]
+    private Button mHomeButton;
     [SerializeField]
     private UIRoomPageItem mRoomItem;
     [SerializeField]
@@ -21,6 +23,7 @@ public class UIRoomDuominoPage : MonoBehaviour
     void Start()
     {
         mMallButton.onClick.AddListener(OnMallClick);
+        mHomeButton.onClick.AddListener(() => UILobby.GetInstance().OpenLobbyPage());
     }
 
     public void RefreshMallBtn(string gameId)

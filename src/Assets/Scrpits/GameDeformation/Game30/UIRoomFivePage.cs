@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-// The five-joker (game 30) room page: a row (UIRoomFivePageItem) per room of the room list (cmd 211) of game 30.
+// The five-joker (game 30) room page: a row (UIRoomFivePageItem) per room of the room list (cmd 211) of game 30; the home button goes back to the lobby.
 public class UIRoomFivePage : MonoBehaviour
 {
     [Serializable]
@@ -42,8 +42,15 @@ public class UIRoomFivePage : MonoBehaviour
     private UIRoomFivePageItem mRoomItem;
     [SerializeField]
     private Transform mContent;
+    [SerializeField]
+    private UnityEngine.UI.Button mHomeButton;
 
     private List<UIRoomFivePageItem> mItems = new List<UIRoomFivePageItem>();
+
+    void Awake()
+    {
+        mHomeButton.onClick.AddListener(() => UILobby.GetInstance().OpenLobbyPage());
+    }
 
     void OnEnable()
     {

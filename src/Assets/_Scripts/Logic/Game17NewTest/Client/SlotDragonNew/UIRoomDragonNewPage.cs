@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace Game17New
 {
-    // The five-dragon (new) room page: asks the game's rooms (cmd 211) and shows one room row (UIRoomDragonNewPageItem) per machine.
+    // The five-dragon (new) room page: asks the game's rooms (cmd 211) and shows one room row (UIRoomDragonNewPageItem) per machine; its close button goes back to the slot hall's games.
     internal sealed class UIRoomDragonNewPage : MonoBehaviour
     {
         [Serializable]
@@ -29,11 +29,14 @@ namespace Game17New
 
         [SerializeField]
         UIRoomDragonNewPageItem[] m_Items;
+        [SerializeField]
+        UnityEngine.UI.Button m_CloseButton;
 
         void Start()
         {
             LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enLobbyNotify_RoomList, OnRoomList);
             LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(((int)GameDefine.EnumGameId.FiveDragonNew).ToString(), -1);
+            m_CloseButton.onClick.AddListener(() => UIRoomSlotMachine.GetInstance().OpenPage());
         }
 
         void OnDestroy()
