@@ -271,6 +271,25 @@ public class LobbyTests : ProgramTest
         }
     }
 
+    static string[] Rows<T>(GameObject page) where T : Component => page.GetComponentsInChildren<T>().Select(r => r.name).ToArray();
+
+    /// The domino room page (the Texas and the domino tiles): a row a room, named by its id.
+    [Fact]
+    public void TheDominoRoomPageShowsEachRoomOnce()
+    {
+        StartProgram();
+        LogIn();
+        OpenGameTile("4");
+        GameObject page = UIManager.GetCurTopPage();
+        Assert.True(Until(() => Rows<UIRoomPageItem>(page).Contains("421"), 5f));
+        Assert.Equal(Rows<UIRoomPageItem>(page).Distinct(), Rows<UIRoomPageItem>(page));
+        Click(page, "mHomeButton");
+        OpenGameTile("5");
+        page = UIManager.GetCurTopPage();
+        Assert.True(Until(() => Rows<UIPointGameHallPageItem>(page).Contains("521"), 5f));
+        Assert.Equal(Rows<UIPointGameHallPageItem>(page).Distinct(), Rows<UIPointGameHallPageItem>(page));
+    }
+
     [Fact]
     public void PingSignalHasFourLevelsBy110MsSteps()
     {

@@ -83,6 +83,7 @@ namespace UnityEngine
         internal bool scripted;      // its prefab file names its scripts: no other script of the program's is added when asked for
         internal bool asset;         // a loaded prefab, not in the scene
         internal Dictionary<string, int> sizes;   // the array sizes its prefab file gives, for the components of the whole tree
+        internal HashSet<string> valued;          // the fields its prefab file's values set ("field" or "Type.field"): no blank fills them
         internal bool activeSelfField = true;
         public Transform transform { get; }
         public string tag { get; set; } = "Untagged";

@@ -42,7 +42,7 @@ namespace UnityEngine
             {
                 foreach (var f in SerializedFields(type))
                 {
-                    if (f.GetValue(c) != null) continue;
+                    if (f.GetValue(c) != null || c.gameObject.valued != null && (c.gameObject.valued.Contains(f.Name) || c.gameObject.valued.Contains(type.Name + "." + f.Name))) continue;
                     var value = Blank(f.FieldType, c.gameObject, f.Name);
                     if (value != null) f.SetValue(c, value);
                 }

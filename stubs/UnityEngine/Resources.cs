@@ -99,6 +99,7 @@ namespace UnityEngine
             if (node.TryGetProperty("active", out var active)) go.activeSelfField = active.GetBoolean();
             if (node.TryGetProperty("children", out var children))
                 foreach (var child in children.EnumerateObject()) Build(Placeholders.Child(go, child.Name), child.Value, sizes, path);
+            if (node.TryGetProperty("values", out var given)) go.valued = given.EnumerateObject().Select(v => v.Name).ToHashSet();
             if (node.TryGetProperty("components", out var comps))
             {
                 go.scripted = true;
