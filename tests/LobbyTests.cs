@@ -220,33 +220,38 @@ public class LobbyTests : ProgramTest
     {
         StartProgram();
         LogIn();
+        OpenGameTile("7");
+        var roulette = UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>();
         using (new OtherDevice("421"))
         {
-            // the roulette lobby's Home (cmd 91): refused, with the table the account is at
-            UILobby.GetInstance().ClickLoopItem("7");
-            var roulette = UnityEngine.Object.FindObjectOfType<UIRoomCasinoRoulettePage>();
-            roulette.transform.Find("mHomeBtn").GetComponent<Button>().onClick.Invoke();
+            // the roulette lobby's Home (cmd 91): refused, with the table and the game the account is at
+            Click(roulette.gameObject, "mHomeBtn");
             Assert.True(Until(() => TopPageIs(UIManager.S_BIRDS_PARTY_RULE), 5f));
-            string refused = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_LOBBY_LEAVE_ERROR).Replace("{ROOMID}", "421");
-            Assert.StartsWith(refused.Substring(0, refused.IndexOf("421") + 3), TextOf(UIManager.GetCurTopPage(), "mContentText").text);
+            Assert.Equal($"You are still at table 421 ({GameDefine.GetGameName("4")}, bet 100-500k).", TextOf(UIManager.GetCurTopPage(), "mContentText").text);
             Assert.True(roulette);
-            UILobby.GetInstance().OpenLobbyPage();
+        }
+        // the table left, Home goes back (the tip gone in its time)
+        Click(roulette.gameObject, "mHomeBtn");
+        Assert.True(Until(() => !roulette && TopPageIs(UIManager.S_LOBBY), 5f));
+        using (new OtherDevice("421"))
+        {
             // a Bandar DaDu room: the server names the game the account is in; then the carousel holds back the other games
-            UILobby.GetInstance().ClickLoopItem("8");
+            OpenGameTile("8");
             Assert.True(Until(() => TopPageIs(UIManager.S_BANDAR_ROOM) && UIManager.GetCurTopPage().transform.Find("Rows").childCount > 0, 5f));
-            UIManager.GetCurTopPage().transform.Find("Rows/Row(Clone)/mPlayItemButton").GetComponent<Button>().onClick.Invoke();
+            GameObject bandar = UIManager.GetCurTopPage();
+            Click(bandar, "Rows/Row(Clone)/mPlayItemButton");
             Assert.True(Until(() => LobbyManager.GetInstance().GetLeaveBeforeGameId() == "4", 5f));
             Assert.Equal("CStateHome", CoreEntry.GetCurStateName());
-            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
-            var carousel = Lobby.GetComponent<InfiniteLoopView>();
-            carousel.ClickItemEvent("6");
+            Click(UIManager.GetCurTopPage(), "mOkButton");
+            Click(bandar, "mHomeButton");
+            OpenGameTile("6");
             Assert.True(TopPageIs(UIManager.S_MESSAGEBOX));
             Assert.Equal(LocManager.GetInstance().GetText(LocKey.KEY_STILL_AT_GAME).Replace("{GAMENAME}", GameDefine.GetGameName("4")),
                 TextOf(UIManager.GetCurTopPage(), "mContentText").text);
             Assert.Null(UnityEngine.Object.FindObjectOfType<UIRoomSevenPage>());
             // its own game opens
-            UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
-            carousel.ClickItemEvent("4");
+            Click(UIManager.GetCurTopPage(), "mOkButton");
+            OpenGameTile("4");
             Assert.True(TopPageIs(UIManager.S_ROOMPAGE_DUOMINO));
         }
     }

@@ -689,6 +689,7 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
                         message = message.Replace("{ROOMTYPE}", roomName);
                         break;
                     default:
+                        message = message.Replace("{ROOMTYPE}", GameDefine.GetGameName(objChange.inGameId));
                         break;
                 }
                 message = gameName + message;
