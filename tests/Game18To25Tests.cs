@@ -530,12 +530,16 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Assert.Equal(Game21.UIGame21SpinButton.EnClickStatus.LongStatus, SpinButton.ClickStatus);
         Assert.Equal(bets[2], Next(p => p.subcmd == 1).gameStart.iBet);
         Next(p => p.subcmd == 1, 15f);   // and again, by itself
+        // pressed in the round's settlement and held past its end: the autos stop, a short press spins
+        Assert.True(Until(() => SpinButton.ButtonStatus == Game21.UIGame21SpinButton.EnButtonStatus.StopSettlement, 15f));
         LongPress();
         Assert.Equal(Game21.UIGame21SpinButton.EnClickStatus.SortStatus, SpinButton.ClickStatus);
         Wait(3f);
         int spins = got.FindAll(p => p.subcmd == 1).Count;
         Wait(5f);
         Assert.Equal(spins, got.FindAll(p => p.subcmd == 1).Count);
+        Press("m_SpinButtonScp");
+        Next(p => p.subcmd == 1);
     }
 
     static BirdsPartyProto.SymbolInfo Bird(int x, int y, int symbol) => new BirdsPartyProto.SymbolInfo { posx = x, posy = y, symbol = symbol };
@@ -644,6 +648,8 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
         Enter();
         Click("m_UIScp/m_RuleBtn");
         Assert.True(TopPageIs(UIManager.S_BIRDS_PARTY_RULE_VERTICAL));
+        UIManager.GetCurTopPage().transform.Find("m_RuleCloseButton").GetComponent<Button>().onClick.Invoke();
+        Assert.False(TopPageIs(UIManager.S_BIRDS_PARTY_RULE_VERTICAL));
         Click("m_UIScp/m_BackBtn");
         UIManager.GetCurTopPage().transform.Find("mOkButton").GetComponent<Button>().onClick.Invoke();
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 10f));

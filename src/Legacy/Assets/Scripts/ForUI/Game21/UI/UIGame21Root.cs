@@ -1206,6 +1206,10 @@ namespace Game21
                 {
                     StartGame();
                 }
+                else
+                {
+                    UpdateSpinButtonStatus(false);   // a long press turned the autos off meanwhile: the button is free again
+                }
 
             }
         }
