@@ -169,13 +169,62 @@ public class Game30Tests : ProgramTest
         Assert.True(Until(() => Logged("接收第二次卡牌") > drawn, 10f));
     }
 
-    [Fact]
-    public void ARoomRowsHistoryButtonListsTheRoomsBigWins()
+    // another player, on its own connection, deals and draws at the room's machine until a full house or better: the draw's answer
+    static System.Text.Json.Nodes.JsonNode BigWinAt(string roomId)
     {
+        using var ws = new System.Net.WebSockets.ClientWebSocket();
+        ws.ConnectAsync(new System.Uri($"ws://127.0.0.1:{GameServerProcess.Port}/"), default).Wait();
+        string Send(string json, string answer)
+        {
+            ws.SendAsync(System.Text.Encoding.UTF8.GetBytes(json), System.Net.WebSockets.WebSocketMessageType.Text, true, default).Wait();
+            var buffer = new byte[1 << 16];
+            for (string text = "", got = ""; ; )
+            {
+                var read = ws.ReceiveAsync(buffer, default);
+                Assert.True(read.Wait(10000));
+                text += System.Text.Encoding.UTF8.GetString(buffer, 0, read.Result.Count);
+                if (!read.Result.EndOfMessage) continue;
+                (got, text) = (text, "");
+                if (got.Contains(answer)) return got;
+            }
+        }
+        string Game(int subcmd, string privatedata) => Send("{\"cmd\":31,\"gameid\":\"30\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + System.Text.Json.JsonSerializer.Serialize(privatedata) + "}}", "\"subcmd\":" + subcmd + ",");
+        Send("{\"cmd\":2,\"body\":{\"account\":\"g30big\",\"password\":\"654321\"}}", "\"cmd\":2,");
+        Send("{\"cmd\":1,\"body\":{\"account\":\"g30big\",\"password\":\"654321\",\"version\":218}}", "\"cmd\":1,");
+        Send("{\"cmd\":92,\"body\":{\"name\":\"g30big\"}}", "\"cmd\":92,");
+        Send("{\"cmd\":210,\"body\":{\"gameid\":\"30\",\"roomid\":\"" + roomId + "\",\"takeCoin\":-1}}", "\"cmd\":210,");
+        for (int hand = 0; hand < 3000; hand++)
+        {
+            Game(1, "{\"iBet\":10}");
+            var draw = System.Text.Json.Nodes.JsonNode.Parse((string)System.Text.Json.Nodes.JsonNode.Parse(Game(2, "{}"))["body"]["privatedata"]);
+            if ((int)draw["winCardType"] >= 6) return draw;
+            if ((long)draw["iWinScore"] > 0) Game(18, "{}");
+        }
+        throw new Xunit.Sdk.XunitException("no big win");
+    }
+
+    [Fact]
+    public void ARoomRowsHistoryButtonListsTheRoomsBigWinsAndClosesBackToTheRows()
+    {
+        var win = BigWinAt("3021");
         Transform row = OpenRoomRow(0);
         Click(row, "mHistory");
-        Text title = Object.FindObjectOfType<UIGame30HistoryPage>().transform.Find("mHistoryIdText").GetComponent<Text>();
-        Assert.True(Until(() => title.text == "Room3021 History", 10f));
+        Transform page = Object.FindObjectOfType<UIGame30HistoryPage>().transform;
+        string Shown(string name) => page.Find(name).GetComponent<Text>().text;
+        Assert.True(Until(() => Shown("mHistoryIdText") == "Room3021 History", 10f));
+        // a row per big win, the latest shown
+        Assert.True(page.Find("mLeftButtonArray0").gameObject.activeSelf);
+        Assert.False(page.Find("mLeftButtonArray1").gameObject.activeSelf);
+        string type = new[] { "FUL", "FUL", "4K", "STR", "5K", "ROYAL", "H ROYAL" }[(int)win["winCardType"] - 6];
+        Assert.Equal(type, Shown("mLeftButtonArray0/Text"));
+        Assert.Equal("Tipe: " + type, Shown("mTypeText"));
+        Assert.Equal("g30big", Shown("mPlayerNameText"));
+        Assert.Equal("Score: " + StringUtils.FormatBalanceStr((long)win["iWinScore"]), Shown("mScoreText"));
+        int card = (int)win["cardList"][0];
+        Assert.Equal(card == 0x42 ? "mCardAll52" : "mCardAll" + (card / 16 * 13 + card % 16 - 1), page.Find("mCardImage0").GetComponent<Image>().sprite.name);
+        Click(page, "mCloseButton");
+        Assert.False(TopPageIs(UIManager.s_UIGame30RecordPage_Path));
+        Assert.True(row.gameObject.activeInHierarchy);
     }
 
     [Fact]

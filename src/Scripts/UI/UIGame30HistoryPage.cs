@@ -109,6 +109,7 @@ public class UIGame30HistoryPage : MonoBehaviour
     {
         Debug.Log("退出页面");
         UIManager.RemovePageByName(UIManager.s_UIGame30RecordPage_Path);
+        GameManager.SetPageVisible(GameManager.PageStep.SDPage, true);   // the room rows, hidden while the history shows
     }
     private void OnLeftButtonClicked(int i)
     {
