@@ -197,11 +197,12 @@ public class Game40Tests : ProgramTest
         Assert.Equal("3", Shown(Row(panel, 2), "ButtonBet/TextNum"));
     }
 
-    // opens a kind of the room's list by its place in the dropdown
-    Transform Kind<T>(int place) where T : Component
+    // opens a kind of the room's list by its name in the dropdown: the panel shown
+    Transform Kind<T>(string name) where T : Component
     {
         EnterTable();
-        root.transform.Find("dropDownS").GetComponent<Dropdown>().value = place;
+        Dropdown kinds = root.transform.Find("dropDownS").GetComponent<Dropdown>();
+        kinds.value = kinds.options.FindIndex(o => o.text == name);
         Frames(2);
         return root.transform.Find("gameMiddleS").GetComponentInChildren<T>().transform;
     }
@@ -209,7 +210,7 @@ public class Game40Tests : ProgramTest
     [Fact]
     public void The2DCombinationsListTheRearOddBigNumbersAndBetThemAll()
     {
-        Transform panel = Kind<Game4DDCOMBINATIONS>(2);
+        Transform panel = Kind<Game4DDCOMBINATIONS>("2D KOMBINASI");
         long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
         Click(panel, "toogleType2");
         Click(panel, "oddEvent0");
@@ -229,7 +230,7 @@ public class Game40Tests : ProgramTest
     [Fact]
     public void CombinationsNeedAPositionAndAnAmountInLimitsAndTheServerRefusesMoreThanTheCoins()
     {
-        Transform panel = Kind<Game4DDCOMBINATIONS>(2);
+        Transform panel = Kind<Game4DDCOMBINATIONS>("2D KOMBINASI");
         Click(panel, "ButtonBet");
         Key("1");
         Click(panel, "Generate");
@@ -255,7 +256,7 @@ public class Game40Tests : ProgramTest
     [Fact]
     public void AQuickBetIsToggledItsPayAndPayoutShownAndItIsSentAndPaid()
     {
-        Transform quick = Kind<Game16QuickBet>(0);
+        Transform quick = Kind<Game16QuickBet>("QUICK BET");
         long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
         Assert.Equal("DASAR(DISC 10%)", Shown(quick, "objDasar/ImageNmaeDasar/TextSubtotal").ToUpper());
         Transform dasar = quick.Find("objItem4");
@@ -274,7 +275,7 @@ public class Game40Tests : ProgramTest
     [Fact]
     public void AQuickBetHoldsOneChoiceAtATimeAndAnAmountOutOfLimitsIsNotSent()
     {
-        Transform quick = Kind<Game16QuickBet>(0);
+        Transform quick = Kind<Game16QuickBet>("QUICK BET");
         // the first row's choice holds on the first click (the first row was cleared under it)
         Transform fifty = quick.Find("objItem0"), kembang = quick.Find("objItem11");
         Click(fifty, "toogleType2");
@@ -311,8 +312,7 @@ public class Game40Tests : ProgramTest
     [Fact]
     public void The5050RowsAddUpTheirAmountsDiscountsAndSubtotalsAndAreSentAndPaid()
     {
-        // the 50-50 kind: after the quick bets, the three 4D/3D/2D kinds and the rooms 3 to 9
-        Transform panel = Kind<Game1250>(11);
+        Transform panel = Kind<Game1250>("50-50");
         long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
         Assert.Equal("0.95", Shown(panel, "objItem0/txtOdds1"));
         KeyFiftyFifty(panel.Find("objItem0"), 0, "3");
@@ -330,7 +330,7 @@ public class Game40Tests : ProgramTest
     [Fact]
     public void A5050RowNeedsAChoiceAndAnAmountInLimits()
     {
-        Transform row = Kind<Game1250>(11).Find("objItem1");
+        Transform row = Kind<Game1250>("50-50").Find("objItem1");
         Click(row, "payBet");
         Key("3");
         Click(Keys, "confirm");
