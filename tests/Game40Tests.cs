@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -200,7 +201,7 @@ public class Game40Tests : ProgramTest
     // opens a kind of the room's list by its name in the dropdown: the panel shown
     Transform Kind<T>(string name) where T : Component
     {
-        EnterTable();
+        if (root == null) EnterTable();
         Dropdown kinds = root.transform.Find("dropDownS").GetComponent<Dropdown>();
         kinds.value = kinds.options.FindIndex(o => o.text == name);
         Frames(2);
@@ -378,6 +379,14 @@ public class Game40Tests : ProgramTest
         Assert.True(Until(() => !TopPageIs(UIManager.S_NETTIPSPAGE_DUOMINO), 10f));
         Assert.Equal(StringUtils.FormatBalanceStr(LoginManager.GetInstance().GetAccountBaseInfo().coin), Coin);
 
+        Transform list = HongkongBets();
+        Assert.Equal("9876", Shown(list, "objS0/txtNumber")); // the latest first
+        Assert.Equal("Waiting", Shown(list, "objS0/txtStatus"));
+    }
+
+    // out to the lobby, back to the markets and their bet list of Hongkong
+    Transform HongkongBets()
+    {
         Leave();
         OpenGameTile("40");
         Assert.True(Until(() => (market = Object.FindObjectOfType<UILotteryPage>()) != null && market.transform.Find("countryBtnS2").gameObject.activeSelf, 10f));
@@ -386,8 +395,48 @@ public class Game40Tests : ProgramTest
         // the list asks for the first market's bets; Hongkong's are the second's
         list.Find("dropdownS").GetComponent<Dropdown>().value = 1;
         Assert.True(Until(() => list.Find("objS0").gameObject.activeSelf, 10f));
-        Assert.Equal("9876", Shown(list, "objS0/txtNumber")); // the latest first
-        Assert.Equal("Waiting", Shown(list, "objS0/txtStatus"));
+        return list;
+    }
+
+    long Balance => LoginManager.GetInstance().GetAccountBaseInfo().coin;
+
+    // keys a bet and confirms it (OK on the box where one asks), until it is paid and the spinner has cleared the panel
+    void Bet(System.Action keyed)
+    {
+        string shown = Coin;
+        keyed();
+        Click(Keys, "confirm");
+        if (TopPageIs(UIManager.S_MESSAGEBOX)) ConfirmBox();
+        Assert.True(Until(() => Coin != shown && !root.transform.Find("rotaryS").gameObject.activeSelf, 10f));
+    }
+
+    [Fact]
+    public void AtTheDrawTheQuickAnd5050BetsAreSettledOnTheFirstPrizeAndThePlayerOnlineGetsTheCoins()
+    {
+        // the markets close 20 s after the stand-in's start
+        System.Environment.SetEnvironmentVariable("GAME40_CLOSE_IN", "20");
+        GameServerProcess.Restart();
+        System.Environment.SetEnvironmentVariable("GAME40_CLOSE_IN", null);
+        Transform quick = Kind<Game16QuickBet>("QUICK BET");
+        long before = LobbyManager.GetInstance().GetRoomEnterBody().memberlist[0].jetton;
+        // Tengah, then Tepi; Silang, then Homo of the front 2D: 5 each (4500 paid), one of each pair wins
+        foreach (var (row, choice) in new[] { ("objItem5", 0), ("objItem5", 1), ("objItem6", 0), ("objItem6", 1) })
+            Bet(() => { Click(quick.Find(row), "toogleType" + choice); Click(Keys, "delete"); Key("5"); });
+        // the 50-50 kind's first digit big, then small: 3 each (2700 paid)
+        Transform fifty = Kind<Game1250>("50-50");
+        foreach (int choice in new[] { 0, 1 }) Bet(() => KeyFiftyFifty(fifty.Find("objItem0"), choice, "3"));
+        // a win pays back its cost and its amount at 0.95
+        long paid = 4 * 4500 + 2 * 2700, won = 2 * (4500 + 4750) + 2700 + 2850;
+        Assert.True(Until(() => Balance == before - paid + won, 30f), Balance + " " + (before - paid));
+        Transform list = HongkongBets();
+        Click(market.transform, "prizeNumS");
+        Transform prizes = Object.FindObjectOfType<UIGame40LotteryNumber>().transform;
+        prizes.Find("dropdownS").GetComponent<Dropdown>().value = 1;   // Hongkong's draws
+        Assert.True(Until(() => Shown(prizes, "objS0/txtDate") == System.DateTime.Today.ToString("yyyy-MM-dd"), 10f));
+        int[] d = Shown(prizes, "objS0/txtNumber").Select(c => c - '0').ToArray();
+        // the latest first: small, big, Homo, Silang, Tepi
+        bool[] wins = { d[0] < 5, d[0] >= 5, d[0] % 2 == d[1] % 2, d[0] % 2 != d[1] % 2, d[2] * 10 + d[3] < 25 || d[2] * 10 + d[3] > 74 };
+        for (int i = 0; i < wins.Length; i++) Assert.Equal(wins[i] ? "Win" : "Lose", Shown(list, "objS" + i + "/txtStatus"));
     }
 
     // the room's back button: from a kind back to the list of kinds, from the list, once confirmed, out to the lobby

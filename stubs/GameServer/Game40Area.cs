@@ -1,8 +1,9 @@
 // Stands in for game 40 (4D lottery, issue 13): the markets (countries) with their draws, one room per country (room id =
 // countryType) entered in play mode A (roomType 0: 4D/3D/2D) or B (1: 4D/3D/2D special); each bet list is paid from the
 // coins and kept for the history; the winning numbers are drawn at random (four digits, three prizes a draw), the open
-// markets' at their close (18:00, the countdown's end), which settles their waiting number bets (4D/3D/2D: the first
-// prize's four digits, the last three, the first, middle or last two) at the room's odds; the other kinds stay waiting.
+// markets' at their close (18:00, or GAME40_CLOSE_IN seconds after the start; the countdown's end), which settles their
+// waiting bets on the first prize (Wins) at the room's odds; a win of the 0.95 kinds pays back what the bet cost besides,
+// as the quick bets' pay-out shows; a player online gets the new coins (cmd 5).
 // Game messages: subcmd 1 bet, 11 the market list (the answer to the room list, cmd 211, of game 40), 12 back to the lobby
 // (the answer to cmd 32), 14 the balance; the lobby's cmd 107 (winning numbers) and 108 (the player's bets).
 using System.Text.Json.Nodes;
@@ -35,6 +36,7 @@ public static class Game40Area
         public string dateStr, countryName, betNumber, status = "Waiting";
         public int betType;
         public long betJetton, winJetton;
+        internal long paid;   // what it cost: its amount less the discount
     }
 
     static readonly Dictionary<Player, Table> tables = new Dictionary<Player, Table>();
@@ -54,10 +56,11 @@ public static class Game40Area
         s5050 = true, silangHomo = true, kembangKempis = true, kombinasi = true, shioWinBetType = Rng.Next(1, 13),
     };
 
-    // the next close at 18:00: the open markets draw, their waiting number bets are settled
+    static DateTime close = int.TryParse(Environment.GetEnvironmentVariable("GAME40_CLOSE_IN"), out int closeIn) ? DateTime.Now.AddSeconds(closeIn) : DateTime.Today.AddHours(18);
+
+    // the next close: the open markets draw, their waiting bets are settled
     static void DrawAtClose()
     {
-        DateTime close = DateTime.Today.AddHours(18);
         if (close <= DateTime.Now) close = close.AddDays(1);
         After((int)(close - DateTime.Now).TotalMilliseconds + 1, () =>
         {
@@ -67,16 +70,18 @@ public static class Game40Area
                 draws[c.type].Add(draw);
                 string first = (string)draw.GetType().GetProperty("number1st").GetValue(draw);
                 foreach (var (p, t) in tables)
+                {
+                    long coin = p.Coin;
                     foreach (var (country, bet) in t.Bets.Where(b => b.country == c.type && b.item.status == "Waiting"))
                     {
                         int kind = bet.betType % 20;
-                        if (bet.betType > 25 || kind < 1) continue;
-                        string won = kind == 1 ? first : kind == 2 ? first.Substring(1) : first.Substring(new[] { 0, 1, 2 }[kind - 3], 2);
-                        int odds = kind == 1 ? 30000000 : kind == 2 ? 4000000 : 700000;
-                        bet.winJetton = bet.betNumber == won ? bet.betJetton * odds / 10000 : 0;
+                        int odds = bet.betType > 25 ? 9500 : kind == 1 ? 30000000 : kind == 2 ? 4000000 : 700000;
+                        bet.winJetton = Wins(bet, first) ? bet.betJetton * odds / 10000 + (bet.betType > 25 ? bet.paid : 0) : 0;
                         bet.status = bet.winJetton > 0 ? "Win" : "Lose";
                         p.Coin += bet.winJetton;
                     }
+                    if (p.Coin != coin) SendCoin(p);
+                }
             }
             DrawAtClose();
         });
@@ -114,7 +119,7 @@ public static class Game40Area
         On(Cmd.CMD_QUERY_ROOMLIST, (s, req) =>
         {
             if (Str(req["body"]?["gameid"]) != Id) { roomList(s, req); return; }
-            int left = (int)(DateTime.Today.AddHours(18) - DateTime.Now).TotalSeconds;
+            int left = (int)(close - DateTime.Now).TotalSeconds;
             s.Send(GameData(Id, 11, new
             {
                 result = true, reason = "", haveCountryTypes = countries.Select(c => c.type).ToArray(),
@@ -138,7 +143,8 @@ public static class Game40Area
         {
             Table t = Get(s.Player);
             var bets = PrivateData(req)["betLists"]?.AsArray() ?? new JsonArray();
-            long pay = bets.Sum(b => Long(b?["betActualJetton"]) > 0 ? Long(b?["betActualJetton"]) : Long(b?["betJetton"]) * (10000 - Discount(Int(b?["betType"]))) / 10000);
+            long Paid(JsonNode b) => Long(b?["betActualJetton"]) > 0 ? Long(b?["betActualJetton"]) : Long(b?["betJetton"]) * (10000 - Discount(Int(b?["betType"]))) / 10000;
+            long pay = bets.Sum(Paid);
             string error = bets.Count == 0 ? "No bet" : pay > s.Player.Coin ? "Not enough coins" : "";
             if (error == "")
             {
@@ -147,7 +153,7 @@ public static class Game40Area
                     t.Bets.Insert(0, (Int(b?["countryType"]), new Bet
                     {
                         dateStr = DateTime.Now.ToString("yyyy-MM-dd HH:mm"), countryName = countries.FirstOrDefault(c => c.type == Int(b?["countryType"])).name ?? "",
-                        betNumber = Str(b?["betNumber"]) ?? "", betType = Int(b?["betType"]), betJetton = Long(b?["betJetton"]),
+                        betNumber = Str(b?["betNumber"]) ?? "", betType = Int(b?["betType"]), betJetton = Long(b?["betJetton"]), paid = Paid(b),
                     }));
             }
             s.Send(GameData(Id, 1, new { logicSeq = ++t.Seq, playerid = s.Player.Id, isOk = error == "", error, totalJetton = s.Player.Coin }));
@@ -171,6 +177,27 @@ public static class Game40Area
             s.Send(new { cmd = Cmd.CS_SUBS_QUERY_LOTTERY_HISTORY, countryType = country, isBetList = Bool(req["isBetList"]),
                 lotteryHistoryItems = Get(s.Player).Bets.Where(b => country == 0 || b.country == country).Select(b => b.item).ToArray() });
         });
+    }
+
+    // whether a bet wins on the first prize's digits d: 1-5/21-25 its number (4D, the last three, the front, middle or rear two);
+    // 601-602 Tengah (the rear 2D 25-74) or Tepi; 701-704 Dasar: the rear 2D's digit sum (summed again past 9) odd, even,
+    // big (5-9), small; 801-816 50-50: digit (betType - 801) / 4 odd, even, big, small; 901-906 Silang (one digit odd, one
+    // even) or Homo, 1001-1009 Kembang (rising), Kempis (falling) or Kembar, of the front, middle, rear 2D by turns.
+    static bool Wins(Bet bet, string first)
+    {
+        int[] d = first.Select(c => c - '0').ToArray();
+        int kind = bet.betType % 20, k = (bet.betType - 1) % 100, sum = d[2] + d[3];
+        bool OddEvenBigSmall(int x, int choice) => new[] { x % 2 == 1, x % 2 == 0, x >= 5, x < 5 }[choice];
+        return (bet.betType / 100) switch
+        {
+            0 => bet.betType <= 25 && kind >= 1 && kind <= 5 && bet.betNumber == (kind == 1 ? first : kind == 2 ? first.Substring(1) : first.Substring(kind - 3, 2)),
+            6 => k < 2 && (d[2] * 10 + d[3] >= 25 && d[2] * 10 + d[3] <= 74) == (k == 0),
+            7 => k < 4 && OddEvenBigSmall(sum / 10 + sum % 10, k),
+            8 => k < 16 && OddEvenBigSmall(d[k / 4], k % 4),
+            9 => k < 6 && (d[k / 2] % 2 == d[k / 2 + 1] % 2) == (k % 2 == 1),
+            10 => k < 9 && new[] { d[k / 3] < d[k / 3 + 1], d[k / 3] > d[k / 3 + 1], d[k / 3] == d[k / 3 + 1] }[k % 3],
+            _ => false,
+        };
     }
 
     // the room's discount (1/10000) of a bet kind: 1/21 4D, 2/22 3D, 3-5/23-25 2D, the others normal
