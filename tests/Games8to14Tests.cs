@@ -502,7 +502,7 @@ public class Games8to14Tests : ProgramTest
     }
 
     [Fact]
-    public void Game14MyHeadOpensMyProfileWithMyNameTheChipsAtTheTableAndAllMyChips()
+    public void Game14AHeadOpensItsPlayersProfileMineWithAllMyChipsAComputersWithoutAndItsCloseButtonClosesIt()
     {
         var root = SitAtBigTwo();
         var seat = root.mGame14PlayerArray[2];
@@ -511,7 +511,18 @@ public class Games8to14Tests : ProgramTest
         Transform page = UIManager.GetCurTopPage().transform;
         Assert.Equal(Me, page.Find("mNameText").GetComponent<Text>().text);
         Assert.Equal(seat.transform.Find("coin").GetComponent<Text>().text, page.Find("mChips").GetComponent<Text>().text);
-        Assert.Equal(StringUtils.FormatBalanceStr(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin), page.Find("mChipsAll").GetComponent<Text>().text);
+        Assert.True(page.Find("AllChips").gameObject.activeSelf);
+        Assert.Equal(StringUtils.FormatBalanceStr(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin), page.Find("AllChips/mChipsAll").GetComponent<Text>().text);
+        ButtonAt(page.gameObject, "mCloseButton").onClick.Invoke();
+        Assert.True(Until(() => page == null, 2f));
+        // a computer's profile: its name and chips at the table, not my chips; it shows and closes as mine does
+        ButtonAt(root.mGame14PlayerArray[3].gameObject, "mHeadButton").onClick.Invoke();
+        page = UIManager.GetCurTopPage().transform;
+        Assert.True(page.gameObject.activeInHierarchy);
+        Assert.Equal("CPU 4", page.Find("mNameText").GetComponent<Text>().text);
+        Assert.False(page.Find("AllChips").gameObject.activeSelf);
+        ButtonAt(page.gameObject, "mCloseButton").onClick.Invoke();
+        Assert.True(Until(() => page == null && !TopPageIs(UIManager.S_GAME14_PROFILE), 2f));
     }
 
     [Fact]
@@ -545,6 +556,8 @@ public class Games8to14Tests : ProgramTest
     {
         var root = SitAtBigTwo();
         CardDataManager cards = CardDataManager.Instance();
+        GameObject pass = root.transform.Find("mPassBtn").gameObject;
+        Assert.False(pass.activeSelf);                                   // I lead: no pass
         int lowest = CardOf(HandCard(root, 1).GetComponent<Image>(), "mLargerCards");
         Tap(root, 0);
         Tap(root, 12);                                                   // two ranks: no hand
@@ -568,6 +581,7 @@ public class Games8to14Tests : ProgramTest
             last = card;
             Assert.Equal(12, seat.myCardNum);
         }
+        Assert.Equal(last != lowest, pass.activeSelf);                   // a play to beat offers the pass; all passed: I lead again
     }
 
     [Fact]

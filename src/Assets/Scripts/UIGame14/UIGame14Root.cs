@@ -224,6 +224,8 @@ public class UIGame14Root : MonoBehaviour
                 page.GetComponent<UIGame14Result>().init(result.playerList, LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody(), result.lastRoundWinCharId, result.jackpotID);
                 break;
         }
+        // a pass is offered only where there is a play to beat: on my own lead I play
+        mPassBtn.gameObject.SetActive(mLastCards.Length > 0);
     }
 
     /// <summary>
