@@ -234,19 +234,19 @@ public class Game6Tests : ProgramTest
         Assert.Empty(EngineLoop.Errors);
     }
 
-    /// Four bets, the result (message 7: its cards and the win, read as it comes) and the round's end (8): a win
-    /// shown is saved first.
-    (int[] cards, long win) PlayARound()
+    /// Four bets, the result (message 7: its cards, the win and the paytable's part of it, read as it comes) and the
+    /// round's end (8): a win shown is saved first.
+    (int[] cards, long win, long paid) PlayARound()
     {
         Game6MessageData end = null;
-        (int[] cards, long win) result = default;
+        (int[] cards, long win, long paid) result = default;
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, (id, data) =>
         {
             var message = (Game6MessageData)data;
             if (message.msgType == 7)
             {
                 var me = message.compCards.nowPlayer;
-                result = (message.compCards.cardList, me.jpWin + me.fullWin + me.murniWin + me.shadowWin + me.winJetton);
+                result = (message.compCards.cardList, me.jpWin + me.fullWin + me.murniWin + me.shadowWin + me.winJetton, me.winJetton);
             }
             if (message.msgType == 8) end = message;
         });
@@ -276,12 +276,26 @@ public class Game6Tests : ProgramTest
         Assert.Empty(EngineLoop.Errors);
     }
 
+    /// The card type of five cards as the machine's paytable numbers them (its row 10 - type): 10 royal flush, 8 straight
+    /// flush, 7 four of a kind, 6 full house, 5 flush, 4 straight, 3 three of a kind, 2 two pair, 1 a pair of aces, 0 none.
+    static int CardType(int[] five)
+    {
+        int[] ranks = five.Select(c => c % 16).OrderBy(r => r).ToArray();
+        int[] counts = ranks.GroupBy(r => r).Select(g => g.Count()).OrderByDescending(n => n).ToArray();
+        bool flush = five.All(c => c / 16 == five[0] / 16), royal = ranks.SequenceEqual(new[] { 1, 10, 11, 12, 13 });
+        bool straight = counts.Length == 5 && (ranks[4] - ranks[0] == 4 || royal);
+        return flush && royal ? 10 : flush && straight ? 8 : counts[0] == 4 ? 7 : counts[0] == 3 && counts[1] == 2 ? 6 : flush ? 5
+            : straight ? 4 : counts[0] == 3 ? 3 : counts[1] == 2 ? 2 : ranks.Count(r => r == 1) == 2 ? 1 : 0;
+    }
+
     [Fact]
-    public void LeavingAfterTheResultPaysTheCreditWithTheWinAndTheRoomsHistoryShowsTheRound()
+    public void LeavingAfterTheResultPaysTheCreditWithTheWinAndTheRoomsHistoryShowsTheRoundWhoseBestFiveCardsThePaytablePaid()
     {
         EnterAndCallIn("632");
         long wallet = root.PlayerCash;
-        var (cards, win) = PlayARound();
+        // the paytable before a bet: the multiples of the bet, royal flush (row 0) to ace pair (row 9)
+        long[] table = Enumerable.Range(0, 10).Select(k => long.Parse(Text($"mGameChips/mJackPotRoot/{k}/mJappyValueTexts{k}").Replace(",", ""))).ToArray();
+        var (cards, win, paid) = PlayARound();
         Click("mExitButton");
         PageClick(Page(UIGame6Config.S_GAME6_TISHIPAGE), "mOkButton");
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateHome", 5f));
@@ -293,7 +307,14 @@ public class Game6Tests : ProgramTest
         Assert.True(Until(() => history.transform.Find("mLeftRootObj").gameObject.activeSelf, 5f));
         Assert.Equal("632", history.transform.Find("mHistoryIdText").GetComponent<Text>().text);
         Assert.Equal(Loc(LocKey.KEY_GAME6_HISTORYPAGE_BET) + "40", history.transform.Find("mBetText").GetComponent<Text>().text);
-        Assert.Equal(cards.Select(CardName), Enumerable.Range(0, 7).Select(i => history.transform.Find("mCardImage" + i).GetComponent<Image>().sprite.name));
+        Image[] shown = Enumerable.Range(0, 7).Select(i => history.transform.Find("mCardImage" + i).GetComponent<Image>()).ToArray();
+        Assert.Equal(cards.Select(CardName), shown.Select(c => c.sprite.name));
+        // the key cards, lit among the seven, are a best five; their type is paid by its row of the table, for the 40 bet
+        int[] key = cards.Where((c, i) => shown[i].color == Color.white).ToArray();
+        Assert.Equal(5, key.Length);
+        int type = Enumerable.Range(0, 7).SelectMany(i => Enumerable.Range(i + 1, 6 - i).Select(j => CardType(cards.Where((_, k) => k != i && k != j).ToArray()))).Max();
+        Assert.Equal(type, CardType(key));
+        Assert.Equal(type == 0 ? 0 : table[10 - type] * 40, paid);
         Assert.Empty(EngineLoop.Errors);
     }
 

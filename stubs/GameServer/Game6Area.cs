@@ -1,6 +1,7 @@
 // Stands in for game 6 (the Seven Poker machine, issue 8): one machine per room, played by the first player who
 // calls in (the others in the room watch it). Credit bought from the wallet (call in/out); four bets deal 3, 4, 5
-// and 6 cards, the seventh comes with the result; the wins (jackpot, FUL, murni, shadow) are drawn at random.
+// and 6 cards, the seventh comes with the result: the card type of the best five pays by the machine's table; the
+// bonuses (jackpot, murni, shadow) are drawn at random, FUL's for a full house of three FUL cards.
 // Cards 1-13, 17-29, 33-45, 49-61. Game messages {"cmd":31,"gameid":"6","subcmd":N,"body":{"privatedata":"<json>"}}.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
@@ -191,11 +192,12 @@ public static class Game6Area
     {
         if (m.P == null || m.Bets.Count < 4) return;
         long bet = m.Bets.Sum();
-        int cardType = Rng.Next(1, 11);
-        bool won = Rng.Next(3) == 0;
-        long winJetton = won ? bet * pays[cardType - 1] / 2 : 0;
+        int[] keyCards = BestFive(m.Cards);
+        int cardType = CardType(keyCards);
+        bool won = cardType > 0;
+        long winJetton = won ? bet * pays[cardType - 1] : 0;
         long jpWin = won && cardType >= 8 && Rng.Next(4) == 0 ? bet * 50 : 0;
-        long fullWin = won && cardType == m.Ful % 10 + 1 ? bet * 5 : 0;
+        long fullWin = won && cardType == 6 && keyCards.Count(c => c % 16 == m.Ful) == 3 ? bet * 5 : 0;
         long murniWin = won && Rng.Next(3) == 0 ? Murni(m)[cardType - 1] : 0;
         long shadowWin = won && Rng.Next(5) == 0 ? bet : 0;
         m.Win = winJetton + jpWin + fullWin + murniWin + shadowWin;
@@ -205,7 +207,7 @@ public static class Game6Area
             logicSeq = 0,
             nowPlayer = new { playerid = m.P.Id, playerNickName = m.P.Name, holeCards = m.Cards, totalJetton = m.Credit, allPacketJetton = m.P.Coin, fullSet = m.Ful, betLists = m.Bets.ToArray(), winJetton, jpWin, fullWin, murniWin, shadowWin },
             cardList = m.Cards,
-            ShowKeyCard = m.Cards.OrderBy(_ => Rng.Next()).Take(5).ToArray(),
+            ShowKeyCard = keyCards,
             cardType,
             jPCardType = jpWin > 0 ? cardType : 0,
         };
@@ -214,6 +216,28 @@ public static class Game6Area
         m.History.Add(Json(new { roomId = int.TryParse(m.Room, out int r) ? r : 0, uniqueId = m.UniqueId, name = m.P.Name, tipe = m.Win > 0 ? "WIN" : "LOSE", bet, score = m.Win - bet, time = DateTimeOffset.Now.ToUnixTimeSeconds(), cardList = m.Cards, ShowKeyCard = result.ShowKeyCard }));
         if (m.Win == 0) After(3000, () => { if (m.State == 10) End(m); After(2000, () => Collect(m)); });
     }
+
+    // The card type of five cards as the client numbers it (its paytable row is 10 - type): 10 royal flush, 9 five of a
+    // kind (none without jokers), 8 straight flush, 7 four of a kind, 6 full house, 5 flush, 4 straight, 3 three of a
+    // kind, 2 two pair, 1 a pair of aces, 0 none paid. A card's rank is card % 16 (1 the ace), its suit card / 16.
+    static int CardType(int[] five)
+    {
+        int[] ranks = five.Select(c => c % 16).OrderBy(r => r).ToArray();
+        int[] counts = ranks.GroupBy(r => r).Select(g => g.Count()).OrderByDescending(n => n).ToArray();
+        bool flush = five.All(c => c / 16 == five[0] / 16), royal = ranks.SequenceEqual(new[] { 1, 10, 11, 12, 13 });
+        bool straight = counts.Length == 5 && (ranks[4] - ranks[0] == 4 || royal);
+        return flush && royal ? 10 : flush && straight ? 8 : counts[0] == 4 ? 7 : counts[0] == 3 && counts[1] == 2 ? 6 : flush ? 5
+            : straight ? 4 : counts[0] == 3 ? 3 : counts[1] == 2 ? 2 : ranks.Count(r => r == 1) == 2 ? 1 : 0;
+    }
+
+    // The key cards: the best five of the seven, by type, then by their ranks (the ace high, the most of a rank first).
+    static int[] BestFive(int[] seven) =>
+        Enumerable.Range(0, 7).SelectMany(i => Enumerable.Range(i + 1, 6 - i).Select(j => seven.Where((_, k) => k != i && k != j).ToArray()))
+            .MaxBy(five =>
+            {
+                int[] high = five.Select(c => c % 16 == 1 ? 14 : c % 16).ToArray();
+                return high.OrderByDescending(r => high.Count(x => x == r)).ThenByDescending(r => r).Aggregate((long)CardType(five), (score, r) => score * 15 + r);
+            });
 
     // 8: the round ends (a win waits for the player's save).
     static void End(Machine m)
