@@ -276,8 +276,8 @@ public class Game7Tests : ProgramTest
         Transform detailRows = root.transform.Find("mHistoryDetail/mContent");
         Click(historyRows.GetChild(mine).GetComponent<Button>(), () => detailRows.childCount == 1);
         Assert.True(Active("mHistoryDetail"));
-        // the result shows the 50-ball table's ball 50 as 0, the detail by its number
-        Assert.Equal((ball == 0 ? 50 : ball).ToString(), Text("mHistoryDetail/mBallText"));
+        // the detail shows the ball as the result does (the 50-ball table's 50 as 0)
+        Assert.Equal(ball.ToString(), Text("mHistoryDetail/mBallText"));
         string won = ball > 25 && ball < 50 ? "100,000" : "0";
         Assert.Equal(new[] { Loc(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG) + " " + UIGame7Config.BET_START_BIG_50, "50,000", won }, Row(detailRows, 0));
     }

@@ -43,7 +43,7 @@ namespace Game12
 
         public void Reflash(oneBet[] betLists, int ball, string gameId)
         {
-            mBallText.text = ball.ToString();
+            mBallText.text = (ball % 50).ToString();   // the 50-ball table's 50 is its 0, as its result shows it
             foreach (oneBet bet in betLists)
             {
                 GameObject item = GameObject.Instantiate(mItemPrefab, mContent.transform);
