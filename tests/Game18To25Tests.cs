@@ -364,12 +364,18 @@ public class Game19Tests : SlotTest<SuperDragonMessage>
         AssertRecordPage(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL, spin.periode, spin.iTotalWinScore, spin.iBet, spin.iLineBolck[1].Symbol[2]);
     }
 
-    /// The room page lists the lowest room type's rooms (cmd 109); a type button lists that type's (cmd 211); a row enters its room.
+    /// The room page closes back to the hall's games; it lists the lowest room type's rooms (cmd 109); a type button lists that type's
+    /// (cmd 211); a row enters its room.
     [Fact]
     public void TheRoomPageListsARoomTypesRoomsAndEntersTheOneClicked()
     {
         SceneHolds("19", "Game19/UIGame19Root");
-        Transform page = OpenRoomPage(OpenHall(), "19", UIManager.S_SUPER_DRAGON_ROOM_VERTICAL);
+        Transform hall = OpenHall();
+        // its close button goes back to the hall's games
+        OpenRoomPage(hall, "19", UIManager.S_SUPER_DRAGON_ROOM_VERTICAL).Find("m_CloseButton").GetComponent<Button>().onClick.Invoke();
+        Assert.True(TopPageIs(UIManager.S_SLOT_MACHINE_ROOM_IN_LOBBY) && hall.Find("m_GameListRoot").gameObject.activeSelf);
+        Frames(1);
+        Transform page = OpenRoomPage(hall, "19", UIManager.S_SUPER_DRAGON_ROOM_VERTICAL);
         Text number = page.Find("m_DataItems1/m_NumberText").GetComponent<Text>();
         Assert.True(Until(() => number.text == "1902", 5f));
         Button type1 = page.Find("m_RoomTypeButtons1").GetComponent<Button>();

@@ -133,7 +133,7 @@ public class LobbyTests : ProgramTest
     }
 
     [Fact]
-    public void HandHistoryListsTheDatesAndShowsTheChosenHandsBoardAndSeats()
+    public void HandHistoryListsTheDatesShowsTheChosenHandsBoardAndSeatsAndClosesByItsBack()
     {
         StartProgram();
         LogIn();
@@ -154,6 +154,9 @@ public class LobbyTests : ProgramTest
         Assert.False(hands.Find("0/mSelectImage").gameObject.activeSelf);
         Assert.NotEqual(firstHand, TextOf(page, "mGameUniqueId").text);
         Assert.Empty(EngineLoop.Errors);
+        Click(page, "mBackButton");
+        Frames(1);
+        Assert.False(page);
     }
 
     [Serializable] class RoomListBody<T> { public T[] roomList; }

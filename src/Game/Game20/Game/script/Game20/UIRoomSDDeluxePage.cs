@@ -51,7 +51,7 @@ namespace Game20
             }
             if (m_CloseButton != null)
             {
-                m_CloseButton.onClick.AddListener(() => Destroy(gameObject));
+                m_CloseButton.onClick.AddListener(() => UIRoomSlotMachine.GetInstance().OpenPage());
             }
             jrl();
         }
