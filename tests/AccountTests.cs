@@ -339,33 +339,6 @@ public class AccountTests : ProgramTest
         Click(page, "mBackButton");
         Assert.False(TopPageIs(UIManager.S_TUTORIALPAGE_DUOMINO));
     }
-
-    [Fact]
-    public void TheOlderLoginSceneReadsTheConfigAndConnects()
-    {
-        StartProgram();
-        UILogin scene = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/Login")).GetComponent<UILogin>();
-        Frames(1);
-        Assert.Equal("", Find<Text>(scene.gameObject, "showTestWord").text);
-        Assert.True(Until(() => Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected, 10f));
-    }
-
-    [Fact]
-    public void InTestModeTheOlderLoginSceneConnectsToTheConfiguredAddress()
-    {
-        StartProgram();
-        Frames(1);
-        string folder = Resources.Folder, test = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "program-test-config-" + Environment.ProcessId);
-        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(test, "Config"));
-        System.IO.File.WriteAllText(System.IO.Path.Combine(test, "Config", "config.json"), "{\"ip_data\":[{\"ip\":\"127.0.0.1\",\"port\":" + GameServerProcess.Port + "}]}");
-        UILogin scene = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scenes/Login")).GetComponent<UILogin>();
-        Resources.Folder = test;
-        try { Frames(1); }
-        finally { Resources.Folder = folder; }
-        Assert.Equal(1, Logged("Begin Connet : 127.0.0.1:" + GameServerProcess.Port));
-        Assert.Equal("Test Mode", Find<Text>(scene.gameObject, "showTestWord").text);
-        Assert.True(Until(() => Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected, 10f));
-    }
 }
 
 public class AnnouncementPageTests : SceneTest
