@@ -363,4 +363,18 @@ public class PointGameTests : ProgramTest
         Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH)));
         Assert.Empty(EngineLoop.Errors);
     }
+
+    [Fact]
+    public void AnAllInFliesTheChipsToTheTableInTheirHeaps()
+    {
+        EnterTable("542");   // seated by the lobby with its coins, 1,000,000: the chips above 100,000 stack in two heaps
+        Assert.True(Until(() => TurnBarShown, 10f));
+        long wallet = Me.coin;
+        Click(root.gameObject, "mTurnBar/mAllinButton");
+        Assert.Equal(1, Logged("betState\\u0022:7"));
+        // settled: the seat's chips (all the player's coins) fly back to it
+        TextMesh chips = Get<TextMesh>("m_3DController/m_PlayerInfoItems0/m_ChipText");
+        Assert.True(Until(() => Logged("====ProcessCompCardsRes") > 0 && Me.coin != wallet && chips.text == StringUtils.FormatBalanceStr(Me.coin), 20f));
+        Assert.Empty(EngineLoop.Errors);
+    }
 }
