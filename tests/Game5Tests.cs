@@ -160,9 +160,12 @@ public class Game5Tests : ProgramTest
         Assert.True(Until(MyTurn, 30f));
         Click("mTurnBar/mAllinButton");
         Assert.Equal(1, Logged("betState\\u0022:7"));
-        // the computer player calls with all it has: the pot is its 100,000 and the player's as much; the rest comes back
+        // the computer player calls with all it has: the pot is its 100,000 and the player's as much; the rest comes back,
+        // and with no one to bet against, the fourth domino's pot list and the result follow at once
         Assert.True(Until(() => TextAt("mTableJackPotText") == "200,000", 30f));
         Assert.True(Until(() => TextAt("mTablePKWinnerName") != "" && Shown("mTablePKGo"), 60f));
+        Wait(1f);   // the chips moved in: the pot shown at the result is the hand's
+        Assert.Equal("200,000", TextAt("mTableJackPotText"));
         bool won = TextAt("mTablePKWinnerName") == Me.name;
         Assert.True(Until(() => Me.coin - wallet == (won ? 100000 : -100000), 10f));
     }

@@ -222,11 +222,12 @@ public static class Game5Area
         Send(t, 5, new { logicSeq = t.Seq + 1, potShow = pots, potList = pots, posChip = t.Hands.Select(h => h.RoundBet).ToArray() });
     }
 
-    // A betting round from the seat after the banker's.
+    // A betting round from the seat after the banker's; none when fewer than two have chips to bet.
     static void NewRound(Table t)
     {
         t.RoundBet = 0;
-        foreach (Hand h in t.Hands) { h.RoundBet = 0; h.Acted = h.Folded || h.Chips == 0; }
+        bool betting = t.Hands.Count(h => !h.Folded && h.Chips > 0) > 1;
+        foreach (Hand h in t.Hands) { h.RoundBet = 0; h.Acted = h.Folded || h.Chips == 0 || !betting; }
         t.Turn = (t.Hands.FindIndex(h => h.Chair == t.Banker) + 1) % t.Hands.Count;
         Notice(t);
     }

@@ -2258,18 +2258,17 @@ namespace Game5
 			}
 		}
 
-		// The table's total after the bets moved in: the sequence pulses the text, which shows the new total.
+		// The table's total after the bets moved in: the sequence pulses the text, which shows the root's total as it is
+		// now (a later pot list may have come while the chips moved).
 		public void SetTableJackPotText(Text jackPotText, long addNum, Sequence sequence)
 		{
-			// every player's move calls it with the same sequence: the total grows once.
+			// every player's move calls it with the same sequence: the text pulses once.
 			if (sequence == null || sequence == sLastJackPotSequence)
 			{
 				return;
 			}
 			sLastJackPotSequence = sequence;
-			long total = 0L;
-			long.TryParse(jackPotText.text.Replace(",", string.Empty), out total);
-			jackPotText.text = StringUtils.FormatBalanceStr(total + addNum);
+			jackPotText.text = StringUtils.FormatBalanceStr(UIGame5Root.GetInstance().mAllGameChip);
 			sequence.Play();
 		}
 

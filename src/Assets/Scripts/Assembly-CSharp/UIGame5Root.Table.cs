@@ -109,7 +109,7 @@ public partial class UIGame5Root : MonoBehaviour
 	private bool mIsSitDown;
 	private bool mIsGameStart;
 	private bool mIsStartPlayResult;
-	private long mAllGameChip;
+	internal long mAllGameChip;
 	private int mOpenHistoryPageTimes;
 	private int curChipsLevel;
 	private List<UIGame5Player> mGamePlayerList = new List<UIGame5Player>();
@@ -787,7 +787,6 @@ public partial class UIGame5Root : MonoBehaviour
 			}
 		}
 		SetResultFinalJetton(msg.AllPlayerCmpRes);
-		mAllGameChip = 0L;
 		for (int j = 0; j < mGame5AllinChipsRoot.Length; j++)
 		{
 			mGame5AllinChipsRoot[j].SetActive(false);
