@@ -37,9 +37,9 @@ public class PointGameTests : ProgramTest
 
     static int MyChair => LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
 
-    /// Stands up through the back page (sub 10) and sits down again through a seat's take-coin page (cmd 29); the five
-    /// seats of a five-chair table are the scene's players 0, 1, 3, 4 and 6.
-    void StandUpAndSit(int seat, int chair)
+    /// Stands up through the back page (sub 10) and sits down again through a seat's take-coin page (cmd 29), the chips
+    /// it offers less the steps of its minus button; the five seats of a five-chair table are the scene's players 0, 1, 3, 4 and 6.
+    void StandUpAndSit(int seat, int chair, int stepsLess = 0)
     {
         Click(root.gameObject, "mBackButton");
         Click(UIManager.GetCurTopPage(), "mStandupButton");
@@ -47,6 +47,7 @@ public class PointGameTests : ProgramTest
         root.transform.Find($"PlayerInfo_{seat} ({seat})/mSitdownButton").GetComponent<Button>().onClick.Invoke();
         Assert.Equal(UIManager.S_TAKE_COIN, UIManager.GetCurTopPageName());
         Frames(1);
+        for (int i = 0; i < stepsLess; i++) Click(UIManager.GetCurTopPage(), "mSubBtn");
         Click(UIManager.GetCurTopPage(), "mBuyBtn");
         Assert.True(Until(() => MyChair == chair, 5f));
     }
@@ -315,12 +316,21 @@ public class PointGameTests : ProgramTest
         Assert.Equal(-stake, Me.coin - wallet);
         Assert.True(Until(() => chips.text == StringUtils.FormatBalanceStr(200000 - stake), 10f));
         // the take-coin page offers up to the maximum; the table's answer (sub 11) sets the seat's chips: nothing more to add
-        Assert.True(root.transform.Find("mAddChipsButton").gameObject.activeSelf);
+        bool AddShown() => root.transform.Find("mAddChipsButton").gameObject.activeSelf;
+        Assert.True(AddShown());
         Click(root.gameObject, "mAddChipsButton");
         Assert.Equal(UIManager.S_TAKE_COIN, UIManager.GetCurTopPageName());
         Frames(1);
         Click(UIManager.GetCurTopPage(), "mBuyBtn");
-        Assert.True(Until(() => Get<PointGame.UIPointPlayer>("PlayerInfo_0 (0)").GetCoin() == 200000 && !root.transform.Find("mAddChipsButton").gameObject.activeSelf, 5f));
+        Assert.True(Until(() => Get<PointGame.UIPointPlayer>("PlayerInfo_0 (0)").GetCoin() == 200000 && !AddShown() && chips.text == "200,000", 5f));
+        // the next hand's fold: the settlement leaves the seat under the maximum again
+        Assert.True(Until(() => TurnBarShown, 20f));
+        Click(root.gameObject, "mTurnBar/mFoldButton");
+        Assert.True(Until(AddShown, 10f));
+        // standing up hides it; sitting with less than the maximum shows it
+        StandUpAndSit(3, 2, 1);
+        Assert.Equal(199000, Get<PointGame.UIPointPlayer>("PlayerInfo_0 (0)").GetCoin());
+        Assert.True(AddShown());
         Assert.Empty(EngineLoop.Errors);
     }
 

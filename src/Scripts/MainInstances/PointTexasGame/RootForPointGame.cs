@@ -512,6 +512,7 @@ public partial class RootForPointGame : MonoBehaviour
 					m_3DController.SetPlayerTableChip(player.ChairID, playerList[i].totalJetton);
 				}
 			}
+			RefreshAddChipsButton(false);
 		}
 	}
 

@@ -905,7 +905,7 @@ public partial class RootForPointGame : MonoBehaviour
             LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(vAddChips.allPacketJetton);
         }
         mGamePlayerList[vChair].SetCoin(vAddChips.addToJetton, false);
-        m_3DController.SetPlayerTableChip(vChair, vAddChips.allPacketJetton);
+        m_3DController.SetPlayerTableChip(vChair, vAddChips.addToJetton);
     }
 
     /// <summary>
@@ -966,6 +966,7 @@ public partial class RootForPointGame : MonoBehaviour
             mIsSitDown = !IsSpectator();
             ProcessRoomEnter();
             Test5MList();
+            RefreshAddChipsButton(false);
         }
     }
 
