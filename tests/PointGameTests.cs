@@ -218,6 +218,8 @@ public class PointGameTests : ProgramTest
         Assert.False(history.transform.Find("mChatRoot").gameObject.activeSelf);
         string myName = Room.memberlist.Single(m => m.chair == 2).name;
         Assert.Matches(System.Text.RegularExpressions.Regex.Escape(myName) + " (check|call \\d+)\n", history.transform.Find("mHistoryText").GetComponent<Text>().text + "\n");
+        Click(history, "mCloseButton");
+        Assert.False(UIManager.CheckPageExistByName(UIManager.S_POINT_CHAT));
         Assert.Empty(EngineLoop.Errors);
     }
 

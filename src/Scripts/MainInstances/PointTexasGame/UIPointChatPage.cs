@@ -33,6 +33,14 @@ namespace PointGame
 		[SerializeField]
 		private Button mEmojItem;
 
+		[SerializeField]
+		private Button mCloseButton;
+
+		private void Awake()
+		{
+			mCloseButton.onClick.AddListener(Close);
+		}
+
 		private void Start()
 		{
 			string gameId = RootForPointGame.GetInstance().mGameID;
@@ -75,6 +83,11 @@ namespace PointGame
 		{
 			string json = JsonUtility.ToJson(new DominoProto.CS_SUBS_CHAT { type = type, content = content });
 			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, (int)DominoProto.SUB_CMD.CS_SUBS_CHAT, json);
+			Close();
+		}
+
+		private void Close()
+		{
 			UIManager.RemovePageByName(UIManager.S_POINT_CHAT);
 		}
 	}
