@@ -164,8 +164,7 @@ public class Game5Tests : ProgramTest
         // and with no one to bet against, the fourth domino's pot list and the result follow at once
         Assert.True(Until(() => TextAt("mTableJackPotText") == "200,000", 30f));
         Assert.True(Until(() => TextAt("mTablePKWinnerName") != "" && Shown("mTablePKGo"), 60f));
-        Wait(1f);   // the chips moved in: the pot shown at the result is the hand's
-        Assert.Equal("200,000", TextAt("mTableJackPotText"));
+        Assert.Equal("200,000", TextAt("mTableJackPotText"));   // the chips moved in meanwhile: the pot is the hand's
         bool won = TextAt("mTablePKWinnerName") == Me.name;
         Assert.True(Until(() => Me.coin - wallet == (won ? 100000 : -100000), 10f));
     }
