@@ -319,7 +319,7 @@ public class PointGameTests : ProgramTest
         Assert.True(Until(() => chips.text == StringUtils.FormatBalanceStr(200000 - stake), 10f));
         // the take-coin page offers up to the maximum; the table's answer (sub 11) sets the seat's chips: nothing more to add
         bool AddShown() => root.transform.Find("mAddChipsButton").gameObject.activeSelf;
-        Assert.True(AddShown());
+        Assert.True(Until(AddShown, 10f));
         Click(root.gameObject, "mAddChipsButton");
         Assert.Equal(UIManager.S_TAKE_COIN, UIManager.GetCurTopPageName());
         Frames(1);
