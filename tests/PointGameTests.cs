@@ -224,7 +224,7 @@ public class PointGameTests : ProgramTest
     }
 
     [Fact]
-    public void ClickingAPlayersHeadShowsTheProfileAndItsCloseButtonOrASecondClickHidesIt()
+    public void ClickingAPlayersHeadShowsTheProfileMineWithAllMyChipsAComputersWithoutAndItsCloseButtonOrASecondClickHidesIt()
     {
         EnterTable("522");
         Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
@@ -234,13 +234,22 @@ public class PointGameTests : ProgramTest
         Assert.Equal(me.name, page.transform.Find("mNameText").GetComponent<Text>().text);
         Assert.Equal(StringUtils.FormatBalanceStr(me.jetton), page.transform.Find("mChips").GetComponent<Text>().text);
         long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
-        Assert.Equal(StringUtils.FormatBalanceStr(coin - me.jetton), page.transform.Find("mChipsAll").GetComponent<Text>().text);
+        Assert.Equal(StringUtils.FormatBalanceStr(coin - me.jetton), page.transform.Find("AllChips/mChipsAll").GetComponent<Text>().text);
         Click(page, "mCloseButton");
         Assert.True(Until(() => !TopPageIs(UIManager.S_POINT_PROFILE), 2f));
         // a second click on the head hides the profile it opened
         Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
         Assert.True(TopPageIs(UIManager.S_POINT_PROFILE));
         Click(root.gameObject, "PlayerInfo_0 (0)/mUIGame4PlayerPokerWatch/mHeadButton");
+        Assert.True(Until(() => !TopPageIs(UIManager.S_POINT_PROFILE), 2f));
+        // the computer player's profile shows without the row of all its chips, and its close button closes it
+        StandUpAndSit(3, 2);   // sat again: a hand starts with a computer player
+        Transform bot = null;
+        Assert.True(Until(() => (bot = root.GetComponentsInChildren<PointGame.UIPointPlayer>().FirstOrDefault(p => !p.IsSelf && p.transform.Find("mUIGame4PlayerPokerGame").gameObject.activeSelf)?.transform) != null, 10f));
+        Click(bot.gameObject, "mUIGame4PlayerPokerGame/mHeadButton");
+        page = UIManager.GetCurTopPage();
+        Assert.True(TopPageIs(UIManager.S_POINT_PROFILE) && page.activeSelf && !page.transform.Find("AllChips").gameObject.activeSelf);
+        Click(page, "mCloseButton");
         Assert.True(Until(() => !TopPageIs(UIManager.S_POINT_PROFILE), 2f));
         Assert.Empty(EngineLoop.Errors);
     }
