@@ -46,6 +46,8 @@ public abstract class SlotTest<T> : ProgramTest where T : class
         string name = System.IO.Path.GetFileName(root) + "(Clone)";
         Assert.True(Until(() => CoreEntry.GetCurStateName() == "CStateGame" && (go = UnityEngine.Object.FindObjectsOfType<Transform>().FirstOrDefault(t => t.name == name)?.gameObject) != null, 10f), string.Join("\n", EngineLoop.Errors));
         Frames(2);
+        // the room's tip closes by itself, taking the top page with it: a user plays once it has gone
+        Assert.True(Until(() => UIManager.GetCurTopPage()?.GetComponent<UITipsPage>() == null, 5f));
         return go;
     }
 
