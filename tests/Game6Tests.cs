@@ -8,6 +8,7 @@ using Game6;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static GameServer.Game6Hands;
 
 /// Game 6, the Seven Poker machine: from the lobby's tile through the room list into a machine's room, the host's
 /// part (the game's root from its prefab file), then the machine's buttons through the server stand-in.
@@ -274,18 +275,6 @@ public class Game6Tests : ProgramTest
         Assert.True(Until(() => root.CurCard.Length == 0, 5f));
         Assert.Equal(60 + win, root.PlayerTokenScore);
         Assert.Empty(EngineLoop.Errors);
-    }
-
-    /// The card type of five cards as the machine's paytable numbers them (its row 10 - type): 10 royal flush, 8 straight
-    /// flush, 7 four of a kind, 6 full house, 5 flush, 4 straight, 3 three of a kind, 2 two pair, 1 a pair of aces, 0 none.
-    static int CardType(int[] five)
-    {
-        int[] ranks = five.Select(c => c % 16).OrderBy(r => r).ToArray();
-        int[] counts = ranks.GroupBy(r => r).Select(g => g.Count()).OrderByDescending(n => n).ToArray();
-        bool flush = five.All(c => c / 16 == five[0] / 16), royal = ranks.SequenceEqual(new[] { 1, 10, 11, 12, 13 });
-        bool straight = counts.Length == 5 && (ranks[4] - ranks[0] == 4 || royal);
-        return flush && royal ? 10 : flush && straight ? 8 : counts[0] == 4 ? 7 : counts[0] == 3 && counts[1] == 2 ? 6 : flush ? 5
-            : straight ? 4 : counts[0] == 3 ? 3 : counts[1] == 2 ? 2 : ranks.Count(r => r == 1) == 2 ? 1 : 0;
     }
 
     [Fact]

@@ -5,6 +5,7 @@
 // Cards 1-13, 17-29, 33-45, 49-61. Game messages {"cmd":31,"gameid":"6","subcmd":N,"body":{"privatedata":"<json>"}}.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
+using static GameServer.Game6Hands;
 
 namespace GameServer;
 
@@ -215,19 +216,6 @@ public static class Game6Area
         Send(m, 7, result with { logicSeq = m.Seq + 1 });
         m.History.Add(Json(new { roomId = int.TryParse(m.Room, out int r) ? r : 0, uniqueId = m.UniqueId, name = m.P.Name, tipe = m.Win > 0 ? "WIN" : "LOSE", bet, score = m.Win - bet, time = DateTimeOffset.Now.ToUnixTimeSeconds(), cardList = m.Cards, ShowKeyCard = result.ShowKeyCard }));
         if (m.Win == 0) After(3000, () => { if (m.State == 10) End(m); After(2000, () => Collect(m)); });
-    }
-
-    // The card type of five cards as the client numbers it (its paytable row is 10 - type): 10 royal flush, 9 five of a
-    // kind (none without jokers), 8 straight flush, 7 four of a kind, 6 full house, 5 flush, 4 straight, 3 three of a
-    // kind, 2 two pair, 1 a pair of aces, 0 none paid. A card's rank is card % 16 (1 the ace), its suit card / 16.
-    static int CardType(int[] five)
-    {
-        int[] ranks = five.Select(c => c % 16).OrderBy(r => r).ToArray();
-        int[] counts = ranks.GroupBy(r => r).Select(g => g.Count()).OrderByDescending(n => n).ToArray();
-        bool flush = five.All(c => c / 16 == five[0] / 16), royal = ranks.SequenceEqual(new[] { 1, 10, 11, 12, 13 });
-        bool straight = counts.Length == 5 && (ranks[4] - ranks[0] == 4 || royal);
-        return flush && royal ? 10 : flush && straight ? 8 : counts[0] == 4 ? 7 : counts[0] == 3 && counts[1] == 2 ? 6 : flush ? 5
-            : straight ? 4 : counts[0] == 3 ? 3 : counts[1] == 2 ? 2 : ranks.Count(r => r == 1) == 2 ? 1 : 0;
     }
 
     // The key cards: the best five of the seven, by type, then by their ranks (the ace high, the most of a rank first).
