@@ -517,7 +517,7 @@ namespace Game5
 				var time = PLAYER_MOVE_TIME / rootList.Count;
 				var seq = DOTween.Sequence();
 				seq.SetId("Move" + mCurPosition);
-				seq.Append(transform.DOMove(rootList[1].position, time).SetEase(Ease.Linear));
+				seq.Append(transform.DOMove(rootList[1].position, time).SetEase(Ease.Linear)).OnComplete(OnRePosMoveComplete);
 
 				if (rootList.Count > 2)
 				{
@@ -548,6 +548,22 @@ namespace Game5
 			}
 			rootList.Clear();
 			rootList = null;
+		}
+
+		private void OnRePosMoveComplete()
+		{
+			if (mPlayerStartUpChip != null)
+			{
+				mPlayerStartUpChip.Replay(mCurRoomCount);
+			}
+			if (mUIGame4PlayerPokerGame != null)
+			{
+				mUIGame4PlayerPokerGame.SetPositionData(mCurRoomCount, false);
+			}
+			if (mUIGame4PlayerPokerWatch != null)
+			{
+				mUIGame4PlayerPokerWatch.SetPositionData(mCurRoomCount, false);
+			}
 		}
 
 		public void StopTimerRun()
@@ -1933,7 +1949,7 @@ namespace Game5
 				var time = PLAYER_MOVE_TIME / rootList.Count;
 				var seq = DOTween.Sequence();
 				seq.SetId("Move" + mCurPosition);
-				seq.Append(transform.DOMove(rootList[1].position, time).SetEase(Ease.Linear));
+				seq.Append(transform.DOMove(rootList[1].position, time).SetEase(Ease.Linear)).OnComplete(OnRePosMoveComplete);
 
 				if (rootList.Count > 2)
 				{
