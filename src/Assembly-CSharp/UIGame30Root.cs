@@ -237,8 +237,8 @@ public partial class UIGame30Root : MonoBehaviour
 
 	private void SetJokerpotBouns(int commonJp, int commonOnlineJp)
 	{
-		this.JokerpotBoun.SetLocalBounsText(commonOnlineJp);
-		this.JokerpotBoun.SetOnlineBounsText(commonJp);
+		this.JokerpotBoun.SetLocalBounsText(commonJp);
+		this.JokerpotBoun.SetOnlineBounsText(commonOnlineJp);
 		this.localStart = commonJp;
 		this.onlineStart = commonOnlineJp;
 	}
