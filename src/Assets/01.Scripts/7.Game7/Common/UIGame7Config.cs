@@ -533,7 +533,7 @@ namespace Game7
 
 		public static readonly int BET_START_SECONDTWELVE = 13;
 
-		public static readonly int BET_START_THIRDTWELVE = 31;
+		public static readonly int BET_START_THIRDTWELVE = 25;
 
 		public static readonly string HISTORY_SPECIAL_TYEP_BET = "BET";
 
