@@ -213,19 +213,19 @@ namespace Game6
             {
                 if (this.enCurType == ENCurType.CoinIn)
                 {
-                    if (this.mAllChips % delta * (long)this.mCurMultipe != 1L)
+                    if (this.mAllChips - delta * (long)this.mCurMultipe > -1L)
                     {
                         this.mCurChips += delta;
                         this.mAllChips -= delta * (long)this.mCurMultipe;
                     }
                     else
                     {
-                        int count = Mathf.FloorToInt((float)(this.mAllChips / (long)this.oneCashCoin));
+                        int count = Mathf.FloorToInt((float)(this.mAllChips / ((long)this.oneCashCoin * this.mCurMultipe)));
                         if (count > 0)
                         {
                             int cost = count * this.oneCashCoin;
-                            this.mCurChips += count;
-                            this.mAllChips -= (long)cost;
+                            this.mCurChips += cost;
+                            this.mAllChips -= (long)cost * this.mCurMultipe;
                         }
                     }
                 }
