@@ -130,9 +130,10 @@ namespace Game6
         {
             if (null != mButtonFlyDic && mButtonFlyDic.Count > 0)
             {
-                for (int i = 0; i < mButtonFlyDic.Count; i++)
+                List<Tween> tweens = mButtonFlyDic.Values.ToList();
+                for (int i = 0; i < tweens.Count; i++)
                 {
-                    mButtonFlyDic.ElementAt(i).Value.Kill(a);
+                    tweens[i].Kill(a);
                 }
 
                 mButtonFlyDic.Clear();
