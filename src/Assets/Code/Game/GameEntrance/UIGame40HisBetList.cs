@@ -69,6 +69,11 @@ public class UIGame40HisBetList : MonoBehaviour {
     //查询注单：needSend 时查 num 国家，否则查下拉框选中的国家
     public void SwitchBetList(int num, bool needSend) {
         curCountry = needSend ? num : curCountry;
+        int idx = cnType.IndexOf(curCountry);
+        if (needSend && idx >= 0) {
+            dropdown.value = idx;
+            dropdownS.value = idx;
+        }
         curTab = 1;
         ShowItems(0);
         string log = JsonUtility.ToJson(new CS_SUBS_QUERY_LOTTERY_HISTORY {
