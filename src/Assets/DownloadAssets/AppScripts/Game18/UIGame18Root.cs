@@ -1845,7 +1845,7 @@ namespace Game18
             m_GameTextScp.kbq(scene.curFreeTimes, scene.TotalFreeTimes);
             _iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
             _iFreeGameAllowTimes = 0;
-            if (scene.curFreeTimes - scene.TotalFreeTimes <= 0)
+            if (scene.TotalFreeTimes - scene.curFreeTimes <= 0)
             {
                 SetGameStatus(ii.enGameState_In_CommonGame);
             }
