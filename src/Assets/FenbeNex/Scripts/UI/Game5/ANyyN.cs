@@ -39,7 +39,7 @@ namespace Game5
         }
         void OnDisable()
         {
-
+            mItemButton.onClick.RemoveListener(OnButtonItemClicked);
         }
 
         public void UpdateItem(ChatCommonItem item)
