@@ -258,7 +258,6 @@ public class UILotteryPage : MonoBehaviour
             text.color=Color.green;
             if (endTime <= 0)
             {
-                Time.timeScale = 0;
                 text.transform.parent.gameObject.SetActive(false);
                 break;
             }
