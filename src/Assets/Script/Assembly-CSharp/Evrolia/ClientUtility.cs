@@ -15,7 +15,8 @@ internal static class ClientUtility
     // The text counts from one amount to the other.
     internal static Tweener UpdateTextToValue(Text text, long from, long to)
     {
-        return DOTween.To(value => text.text = StringUtils.FormatBalanceStr((long)value), from, to, 0.5f);
+        long current = from;
+        return DOTween.To(() => current, value => { current = value; text.text = StringUtils.FormatBalanceStr(value); }, to, 0.5f);
     }
 
     // The same; with the effect, the text grows while it counts.
