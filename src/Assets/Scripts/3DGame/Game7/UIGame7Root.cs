@@ -859,7 +859,7 @@ namespace Game7
             }
             ClearUnConfirmBet();
             // 记录 筹码
-            foreach (oneBet bet in w.newBetLists)
+            foreach (oneBet bet in w.newBetLists ?? new oneBet[0])
             {
                 CurTotalChips += bet.betCount;
                 CurUnConfirmChips += bet.betCount;
@@ -1032,7 +1032,7 @@ namespace Game7
                 CurPlayerInfo.jetton = CurTotalJotten;
                 mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, CurTotalJotten, true, 1.0f);
                 mTextInfoScp.SetWinLose(this.CurWinLose);
-                if (w.winBet.Length > 0)
+                if (w.winBet != null && w.winBet.Length > 0)
                 {
                     bool winJack = false;
                     for (int i = 0; i < w.winBet.Length; i++)
