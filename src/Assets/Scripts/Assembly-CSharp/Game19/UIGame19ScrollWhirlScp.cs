@@ -130,8 +130,26 @@ namespace Game19
             {
                 StopCoroutine(_routine);
                 _routine = null;
+                if (_status == ScrollStatus.Scrolling && onStopSound != null)
+                {
+                    onStopSound(SoundEffectType.SUPERDRAGON_SCROLL, true);
+                }
+                if (_status == ScrollStatus.Settlement)
+                {
+                    if (onBigWinAniStop != null)
+                    {
+                        onBigWinAniStop();
+                    }
+                    if (onStopFrameAniEvent != null)
+                    {
+                        onStopFrameAniEvent();
+                    }
+                }
             }
-            _status = ScrollStatus.Stop;
+            if (_status != ScrollStatus.Stop)
+            {
+                SetStatus(ScrollStatus.Stop);
+            }
         }
 
         private void SetStatus(ScrollStatus status)
