@@ -119,7 +119,9 @@ namespace Game21
       }
 
       _enClickStatus = status;
-      SetButtonStatus(_enButtonStatus);
+      EnButtonStatus buttonStatus = _enButtonStatus;
+      _enButtonStatus = EnButtonStatus.None;
+      SetButtonStatus(buttonStatus);
     }
 
     void _ClearButtonView()
@@ -193,7 +195,7 @@ namespace Game21
       {
         _clickDuringTime = -1f;
       }
-      else
+      else if (_enButtonStatus != EnButtonStatus.CanNotClick)
       {
         _HandleSpinSortClick();
       }
