@@ -159,12 +159,12 @@ public class Game4DDCOMBINATIONS : GameIDManager
 	{
 		if (PlayerPrefs.GetInt("Screen") == 1)
 		{
-			if (this.openUp)
+			if (this.openUp && this.curBetNum != string.Empty)
 			{
 				this.UpdateUp();
 			}
 		}
-		else if (this.openUp)
+		else if (this.openUp && this.curBetNum != string.Empty)
 		{
 			this.UpdateDown();
 		}
