@@ -126,6 +126,7 @@ public partial class LobbyManager
 
 	private void OnQueryBank(SocketPackage msg)
 	{
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 		BankQueryEventData eventData = new BankQueryEventData();
 		switch (msg.nc)
 		{
@@ -153,6 +154,7 @@ public partial class LobbyManager
 
 	private void OnBankResult(SocketPackage msg)
 	{
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 		BankResultEventData eventData = new BankResultEventData();
 		SC_CMD_BANK_RESULT result = msg.Parse<SC_CMD_BANK_RESULT>();
 		if (msg.nc == S2C_MSG_CMD.CMD_INSERT_BANK)
@@ -172,6 +174,7 @@ public partial class LobbyManager
 
 	private void OnBankRule(SocketPackage msg)
 	{
+		UIManager.RemovePageByName(UIManager.S_NETTIPSPAGE_DUOMINO);
 		BankRuleEventData eventData = new BankRuleEventData();
 		eventData.ruleMsg = msg.Parse<SC_CMD_BANK_RULE>();
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(EVENT_BANK_RULE, eventData);
