@@ -46,6 +46,7 @@ public class UINetworkPage : MonoBehaviour {
 	{
 		if (Time.time - mLastTime > 3.0f)
 		{
+			mLastTime = Time.time;
 			UnityEngine.Debug.LogError("abc");
 			Network.TryToReconnect();
 		}
