@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -49,6 +50,10 @@ namespace Game13
 
         private List<List<UIData>> CurDataQuanQuanLst = new List<List<UIData>>();
 
+        private List<List<UIData>> CurDataKuangKuangLstV = new List<List<UIData>>();
+
+        private List<List<UIData>> CurDataQuanQuanLstV = new List<List<UIData>>();
+
         private enum KuangKuangType
         {
             Odd = 0,
@@ -94,6 +99,7 @@ namespace Game13
                 if (mKuangKuangV[i, j] != null)
                     mKuangKuangV[i, j].SetActive(false);
             CurDataKuangKuangLst.Clear();
+            CurDataKuangKuangLstV.Clear();
         }
 
 
@@ -111,7 +117,7 @@ namespace Game13
             {
                 KuangKuangType type = vals[i] % 2 == 0 ? KuangKuangType.Odd : KuangKuangType.Even;
                 UIData data = new UIData { ra = vals[i], type = type, boo = false };
-                data = Judge(CurDataKuangKuangLst, data, mKuangKuangV);
+                data = Judge(CurDataKuangKuangLstV, data, mKuangKuangV);
                 SetData(mKuangKuangV, data);
             }
         }
@@ -319,7 +325,7 @@ namespace Game13
             {
                 KuangKuangType type = vals[i] >= eqv ? KuangKuangType.Big : KuangKuangType.Small;
                 UIData data = new UIData { ra = vals[i], type = type, boo = false };
-                data = Judge(CurDataQuanQuanLst, data, mQuanQuanV);
+                data = Judge(CurDataQuanQuanLstV, data, mQuanQuanV);
                 SetData(mQuanQuanV, data);
             }
         }
@@ -346,11 +352,12 @@ namespace Game13
                 if (mQuanQuanV[i, j] != null)
                     mQuanQuanV[i, j].SetActive(false);
             CurDataQuanQuanLst.Clear();
+            CurDataQuanQuanLstV.Clear();
         }
 
         private bool Compare(List<List<UIData>> Data, int[] val)
         {
-            if (val.Length != Data.Count)
+            if (val.Length != Data.Sum(d => d.Count))
             {
                 return false;
             }
