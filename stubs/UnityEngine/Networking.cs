@@ -127,6 +127,7 @@ namespace UnityEngine
         }
         public bool isDone { get; private set; }
         public int time { get; private set; } = -1;
+        public void DestroyPing() { }
     }
 }
 

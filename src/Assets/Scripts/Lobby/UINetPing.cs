@@ -80,6 +80,8 @@ public class UINetPing : MonoBehaviour
             {
                 mCurPing = mPing.time;
                 UpdatePingImage(mPing.time);
+                mPing.DestroyPing();
+                mPing = new Ping(mCurIp);
             }
         }
     }
