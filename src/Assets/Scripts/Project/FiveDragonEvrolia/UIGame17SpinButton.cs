@@ -206,7 +206,9 @@ namespace Evrolia
                 return;
             m_enClickStatus = state;
           
-            SetButtonStatusShow(m_enButtonStatus);
+            EnButtonStatus curStatus = m_enButtonStatus;
+            m_enButtonStatus = EnButtonStatus.None;
+            SetButtonStatusShow(curStatus);
             }
 
 
