@@ -115,7 +115,7 @@ public class Game16Item2 : MonoBehaviour, BetItemInter
 			{
 				if (index == i)
 				{
-					if (typeLast == index)
+					if (typeLast == new int[] { 3, 4, 1, 2 }[index])
 					{
 						typeLast = -1;
 						toogleType[index].transform.Find("Image").gameObject.SetActive(false);
