@@ -306,6 +306,7 @@ public class Game15Item : MonoBehaviour {
         payBet.transform.Find("Texth").gameObject.SetActive(true);
         DefaultCurTextShow();
         ResetOdds();
+        StopCoroutine("LoopFlash");
 
         curBtn = null;
         index = -1;
