@@ -24,13 +24,13 @@ public class UIGame14Result : MonoBehaviour
         bkgBlack.GetComponent<RectTransform>().sizeDelta =new Vector2(490,userinfo.memberlist.Length*100 + 80);
         System.Array.Sort(playerList, (a, b) =>
         {
+            if (a.nickName != null && b.nickName != null)
+                return b.winJetton.CompareTo(a.winJetton);
             if (a.nickName != null)
-            {
-                if (a.winJetton > b.winJetton)
-                    return -1;
-                else return 1;
-            }
-            else return 0;
+                return -1;
+            if (b.nickName != null)
+                return 1;
+            return 0;
         });
         for (int i = 0; i < playerList.Length; i++)
         {
