@@ -229,6 +229,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager> {
         _AudioSources[2].Stop();
         _AudioSources[2].clip = null;
         _AudioSources[2].loop = false;
+        _loopSoundCnt = 0;
     }
     
     public void StopBGM() {
