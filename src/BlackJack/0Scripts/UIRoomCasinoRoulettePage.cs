@@ -93,6 +93,15 @@ public class UIRoomCasinoRoulettePage : MonoBehaviour
         mTransformBtn.onClick.RemoveAllListeners();
         mTransformBtnV.onClick.RemoveAllListeners();
 
+        mTable1Btn.onClick.RemoveAllListeners();
+        mTable1BtnV.onClick.RemoveAllListeners();
+        mTable2Btn.onClick.RemoveAllListeners();
+        mTable2BtnV.onClick.RemoveAllListeners();
+        mTable3Btn.onClick.RemoveAllListeners();
+        mTable3BtnV.onClick.RemoveAllListeners();
+        mTable4Btn.onClick.RemoveAllListeners();
+        mTable4BtnV.onClick.RemoveAllListeners();
+
         if (RoomItemDataDic != null)
         {
             RoomItemDataDic.Clear();
