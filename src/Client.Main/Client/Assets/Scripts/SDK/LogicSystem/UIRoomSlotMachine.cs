@@ -586,6 +586,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             if (!string.IsNullOrEmpty(_pageOpenByGameIDStr))
             {
                 UIManager.RemovePageByName(_pageOpenByGameIDStr);
+                _pageOpenByGameIDStr = null;
             }
 
             if (IsDownloadDLL(((GameDefine.EnumGameId)gameId).ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT),
