@@ -520,7 +520,7 @@ namespace Game17New {
             _iFreeGameAllowTimes = scene.rmaindSelectDragonTimes;
             ixf(scene.selectDragonName);
 
-            if ((scene.curFreeTimes - scene.TotalFreeTimes) <= 0) {
+            if ((scene.TotalFreeTimes - scene.curFreeTimes) <= 0) {
                 iyy(jj.enGameState_In_CommonGame);
             }
         }
