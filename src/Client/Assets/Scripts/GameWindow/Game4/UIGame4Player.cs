@@ -519,7 +519,7 @@ public class UIGame4Player : MonoBehaviour
         {
             if (mUIGame4PlayerPokerWatch != null)
             {
-                mUIGame4PlayerPokerGame.StopCutDownTime();
+                mUIGame4PlayerPokerWatch.StopCutDownTime();
             }
         }
     }
