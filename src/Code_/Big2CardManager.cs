@@ -132,6 +132,13 @@ public class CardDataManager : MonoBehaviour
     public void ListSort()
     {
         originalCard = overridedType(originalCard, cardType.zero);
+        for (int i = 0; i < originalCard.Count; i++)
+        {
+            if (originalCard[i] % 100 == 14)
+            {
+                originalCard[i] -= 13;
+            }
+        }
         reSetCard(1);
         reSetCard(2);
         reSetCardPos(originalCard);
@@ -1778,7 +1785,7 @@ public class CardDataManager : MonoBehaviour
                 }
             }
         }
-        if (temp && type == cardType.straight || type == cardType.SFlush)
+        if (temp && (type == cardType.straight || type == cardType.SFlush))
         {
             for (int i = 0; i < 5; i++)
             {
@@ -2904,6 +2911,7 @@ public class CardDataManager : MonoBehaviour
                     }
                 }
             }
+            copy.Clear();
             for (int i = 0; i < Length; i++)
             {
                 copy.Add(fairType[num][i]);
