@@ -43,6 +43,7 @@ namespace Game6
 				{
 					mCardList.Add(item.Card[i]);
 				}
+				this.SetCard(mCardList);
 				this.SetInfo();
 			}
 		}
