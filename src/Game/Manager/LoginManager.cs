@@ -604,7 +604,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
     public void RequestGameListData(string gameType)
     {
-        UIManager.OpenPage( UIManager.S_NETTIPSPAGE_DUOMINO, false );
+        UIManager.OpenPage( UIManager.S_WAITTIPSPAGE_DUOMINO, false );
 
         CS_CMD_QUERY_CURRENTFIXROOM loginReq = new CS_CMD_QUERY_CURRENTFIXROOM();
         loginReq.cmd = 46;
