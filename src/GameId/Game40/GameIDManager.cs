@@ -85,7 +85,7 @@ public class GameIDManager : MonoBehaviour
             return;
         }
         title.Find("TextPool").GetComponent<Text>().text = WriteAllCoinData.GetPoolName(countryType);
-        title.Find("TextDate").GetComponent<Text>().text = gameUniqueId;
-        title.Find("pID").GetComponent<Text>().text = "PERIODE:" + dateStr;
+        title.Find("TextDate").GetComponent<Text>().text = dateStr;
+        title.Find("pID").GetComponent<Text>().text = "PERIODE:" + gameUniqueId;
     }
 }
