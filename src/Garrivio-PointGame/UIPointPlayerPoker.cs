@@ -316,11 +316,12 @@ namespace PointGame
                 {
                     if (mTweeners[i] != null)
                     {
-                        if (mTweeners[i].IsPlaying() == true)
-                        {
-                            mTweeners[i].Kill(true);
-                        }
+                        Tweener tweener = mTweeners[i];
                         mTweeners[i] = null;
+                        if (tweener.IsPlaying() == true)
+                        {
+                            tweener.Kill(true);
+                        }
                     }
                 }
             }
@@ -403,7 +404,7 @@ namespace PointGame
             {
                 int nameNum = cards[i] % 10;
                 int cardNum = (cards[i] / 10) % 10;
-                leftPoint += cards[i] % 10 == 0 ? 10 : cardNum;
+                leftPoint += cardNum == 0 ? 10 : cardNum;
                 leftPoint += nameNum == 0 ? 10 : nameNum;
             }
             for (int i = 2; i < cards.Length; i++)
@@ -1625,11 +1626,12 @@ namespace PointGame
                     {
                         if (mTweeners[i] != null)
                         {
-                            if (mTweeners[i].IsPlaying() == true)
-                            {
-                                mTweeners[i].Kill(true);
-                            }
+                            Tweener tweener = mTweeners[i];
                             mTweeners[i] = null;
+                            if (tweener.IsPlaying() == true)
+                            {
+                                tweener.Kill(true);
+                            }
                         }
                     }
 
