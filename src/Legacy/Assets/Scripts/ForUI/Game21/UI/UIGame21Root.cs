@@ -280,7 +280,7 @@ namespace Game21
             m_UIScp.SetPeriodeId(info.periode);
             m_UIScp.SetFreeMulti(info.freeGameOverride);
             m_PlayerInfoScp.SetJetton(info.curJetton);
-            m_PlayerInfoScp.SetScoreWin(_curBetCount * RoomScore);//显示当局赢取情况
+            m_PlayerInfoScp.SetScoreWin(info.iTotalWinScore * RoomScore);//显示当局赢取情况
             m_MidSpriteScp.Init_Sprite_Content(SplitArray(info.allSymbol));
             SymbolInfoScoreMultiple(info.delInfo);
             m_MidSpriteScp.BeginWithShowCurrentContents(info.delInfo, info.iTotalWinScore, _curGameSymbol, 0l,_curBetCount);
