@@ -178,9 +178,9 @@ public class UIBroadcastForVertical : MonoBehaviour
         rRoot.SetActive(true);
         aInfoValue.text = aInfotContent;
 
-        float parentWidth = ((RectTransform)m_ValueTextH.transform.parent).GetComponent<RectTransform>().rect.width;
+        float parentWidth = ((RectTransform)aInfoValue.transform.parent).GetComponent<RectTransform>().rect.width;
         float delt = 100;
-        float wholeWidth = m_ValueTextH.preferredWidth + parentWidth + delt;
+        float wholeWidth = aInfoValue.preferredWidth + parentWidth + delt;
 
         int v = 60;
         float startX = parentWidth + delt / 2;
