@@ -358,7 +358,7 @@ public partial class RootForPointGame : MonoBehaviour
 
     public int GetMaxPlayer()
     {
-        return mLogicSeq;
+        return mMaxPlayer;
     }
 
     void OnBackLobbyMessageBoxResult(MessageBoxResult result)
