@@ -735,6 +735,7 @@ namespace PointGame
             {
                 m_FakeCardInMid[i].SetActive(true);
             }
+            _curFakeCardInMidShowCount = _curFakeCardInMidMaxCount;
             ResetCardsToMid(false);
         }
         internal void ShowAllFakeCards()
@@ -789,10 +790,7 @@ namespace PointGame
                 {
                     heaps[i] = _CHIPS_HEAP_CLIP_[i];
                 }
-                else
-                {
-                    heapCount = i + 1;
-                }
+                heapCount = i + 1;
                 remain -= heaps[i];
             }
             if (heapCount == -1)
@@ -822,7 +820,7 @@ namespace PointGame
                     continue;
                 chipKinds--;
                 meshes.Clear();
-                int kind = chipKinds - 1;
+                int kind = chipKinds;
                 while (kind >= 0)
                 {
                     if (heapValue >= _CHIPS_FIXED_VALUE_[kind])
@@ -900,7 +898,7 @@ namespace PointGame
             {
                 return;
             }
-            ClearPlayerChips(poolIndex);
+            _tableChips[poolIndex].RejectFly();
             _tableChips[poolIndex].ResetChips(ActionType.NONE, chips);
         }
         internal void SetTablePoolChips(int poolIndex, long chips)
@@ -943,11 +941,15 @@ namespace PointGame
                 return;
 
             CollectTableChips();
+            bool settled = false;
             for (int i = 0; i < _tableChips.Length; i++)
             {
                 _tableChips[i].VictoryChipsFly(hasAnim, _playerChips[card].m_SelfChip.GetTopLevelPosition(_CHIPS_HEAP_CLIP_.Length),
                     new Point3DChips.FlyCallback(delegate (bool isok)
                     {
+                        if (settled)
+                            return;
+                        settled = true;
                         _playerChips[card].m_SelfChip.AcceptChipsCount(jettonValue);
                         _playerInfo[card].SetSettleChip(jettonValue, remainValue, selfChip);
                         UpdataTableChipPool(0);
@@ -984,11 +986,15 @@ namespace PointGame
             if (!TryMapChair(ref card))
                 return;
             CollectTableChips();
+            bool settled = false;
             for (int i = 0; i < _tableChips.Length; i++)
             {
                 _tableChips[i].VictoryChipsFly(hasAnim, _playerChips[card].m_SelfChip.GetTopLevelPosition(_CHIPS_HEAP_CLIP_.Length),
                     new Point3DChips.FlyCallback(delegate (bool isok)
                     {
+                        if (settled)
+                            return;
+                        settled = true;
                         _playerChips[card].m_SelfChip.AcceptChipsCount(chips);
                         _playerInfo[card].SetSettleChip(chips, remainValue, selfChip);
                         UpdataTableChipPool(0);
