@@ -246,7 +246,6 @@ namespace Game6
         /// </summary>
         private float OnlyWinTextJump(long targetCount, Text targetText, bool isAddComma, bool isAddLeftZero, UIGame6Config.CountJumpDelegate onCountJumpEvent, float preTime, float jumpTime = -1)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CHIPS_MOVETO_TABLE));
             float idleTime = 0;
             long curCount = -1;
             string[] strs = targetText.text.Split(new char[] { ':' });
@@ -266,6 +265,7 @@ namespace Game6
 
                 if (tempList.Count > 0)
                 {
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(LMMonoSingleton<LocManager>.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CHIPS_MOVETO_TABLE));
                     Debug.Log("all time is " + idleTime);
                     mCountJumpTweenLst = mCountJumpTweenLst ?? new List<Tween>();
                     long nowCurCount = 0;
@@ -281,7 +281,7 @@ namespace Game6
                          {
                              tTime = tTime - tempList[0];
                              nowCurCount = (long)(tempList[0] * 100);
-                             for (int i = 1; tTime > 0; i++)
+                             for (int i = 1; tTime > 0 && i < tempList.Count; i++)
                              {
 
                                  nowCurCount +=(long)(tTime > tempList[i] ? tempList[i] * Mathf.Pow(10, (i)) * 100 : tTime * Mathf.Pow(10, (i)) * 100);
