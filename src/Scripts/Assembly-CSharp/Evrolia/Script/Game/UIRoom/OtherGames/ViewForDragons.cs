@@ -286,7 +286,7 @@ namespace Evrolia
             //从起始位置偏移了一个页面的长度
             if (Mathf.Abs(x) > _normalizedForOneOffset)
             {
-                _curIndex += Mathf.FloorToInt(x / _normalizedForOneOffset);
+                _curIndex += (int)(x / _normalizedForOneOffset);
             }
 
             //更新单页偏移长度
