@@ -351,7 +351,7 @@ namespace Game21
 
                     if (m_BetMenuButtonPrefabV != null)
                     {
-                        goClone = GameObject.Instantiate(m_BetMenuButtonPrefab, m_BetMenuRootV.transform);
+                        goClone = GameObject.Instantiate(m_BetMenuButtonPrefabV, m_BetMenuRootV.transform);
                         goClone.name = index.ToString();
                         goClone.SetActive(true);
                         goClone.transform.localScale = Vector3.one;
@@ -605,7 +605,7 @@ namespace Game21
 
                     if (m_BetMenuButtonPrefabV != null)
                     {
-                        goClone = GameObject.Instantiate(m_BetMenuButtonPrefab, m_BetMenuRootV.transform);
+                        goClone = GameObject.Instantiate(m_BetMenuButtonPrefabV, m_BetMenuRootV.transform);
                         goClone.name = index.ToString();
                         goClone.SetActive(true);
                         goClone.transform.localScale = Vector3.one;
@@ -656,15 +656,26 @@ namespace Game21
 
         private void DeleteBetMenuButtons()
         {
-            _BetMenuButtons = m_BetMenuRoot.GetComponentsInChildren<Button>();
+            _BetMenuButtons = m_BetMenuRoot.GetComponentsInChildren<Button>(true);
             if (_BetMenuButtons != null)
             {
                 for (int i = 0; i < _BetMenuButtons.Length; i++)
                 {
-                    GameObject.Destroy(_BetMenuButtons[i].gameObject);
+                    if (_BetMenuButtons[i].gameObject != m_BetMenuButtonPrefab)
+                        GameObject.Destroy(_BetMenuButtons[i].gameObject);
                 }
             }
             _BetMenuButtons = null;
+            _BetMenuButtonsV = m_BetMenuRootV.GetComponentsInChildren<Button>(true);
+            if (_BetMenuButtonsV != null)
+            {
+                for (int i = 0; i < _BetMenuButtonsV.Length; i++)
+                {
+                    if (_BetMenuButtonsV[i].gameObject != m_BetMenuButtonPrefabV)
+                        GameObject.Destroy(_BetMenuButtonsV[i].gameObject);
+                }
+            }
+            _BetMenuButtonsV = null;
         }
 
         internal void SetWin(long win)
@@ -878,9 +889,9 @@ namespace Game21
             }
         }
 
-        private void OnWinTextTweenUpdate(float value)
+        private void OnWinTextTweenUpdate(long value)
         {
-            SetWinText((long)GameGlobalConfig.jjf(value));
+            SetWinText(value);
         }
 
         internal void SetPeriodeId(long periodeId)
@@ -912,7 +923,7 @@ namespace Game21
             current.Replace(",", string.Empty);
             long from = 0;
             long.TryParse(current.ToString(), out from);
-            _winTextTw = DOTween.To(OnWinTextTweenUpdate, from, win, GameGlobalConfig.bwr).OnKill(OnWinTextTweenKill);
+            _winTextTw = DOTween.To(() => from, OnWinTextTweenUpdate, win, GameGlobalConfig.bwr).OnKill(OnWinTextTweenKill);
         }
 
         private void OnWinTextTweenKill()
