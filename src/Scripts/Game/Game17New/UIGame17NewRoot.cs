@@ -700,7 +700,7 @@ namespace Game17New
 			_iFreeGameAllowTimes = _tmpScen.rmaindSelectDragonTimes;
 			ixf(_tmpScen.selectDragonName);
 
-			if (_tmpScen.curFreeTimes - _tmpScen.TotalFreeTimes <= 0)
+			if (_tmpScen.TotalFreeTimes - _tmpScen.curFreeTimes <= 0)
 			{
 				iyy(Game17New.jj.enGameState_In_CommonGame);
 			}
