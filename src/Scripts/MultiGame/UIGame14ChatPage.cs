@@ -306,7 +306,7 @@ public class UIGame14ChatPage : MonoBehaviour
 
         }
         mRootImage.rectTransform.DOLocalMoveX(-337, 0.4f, false).SetEase(DG.Tweening.Ease.OutQuad).SetDelay(0.1f);
-        mRootImageS.rectTransform.DOLocalMoveX(2, 1256.5f, false).SetEase(DG.Tweening.Ease.OutQuad).SetDelay(0.1f);
+        mRootImageS.rectTransform.DOLocalMoveX(2, 0.4f, false).SetEase(DG.Tweening.Ease.OutQuad).SetDelay(0.1f);
 
         if (chatBtn)
         {
