@@ -21,7 +21,7 @@ public class Game9Item : MonoBehaviour
 
 	private void Update()
 	{
-		if (type.value <= 0)
+		if (type.value < 0)
 		{
 			return;
 		}
