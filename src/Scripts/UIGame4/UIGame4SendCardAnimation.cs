@@ -143,8 +143,7 @@ public class UIGame4SendCardAnimation : MonoBehaviour
     public void Play(int index,float animationTime)
     {
         initUI();
-        DOTween.Kill("seq" + mSeqId);
-        DOTween.Kill("seq" + (mSeqId + 1));
+        DOTween.Kill("seq" + (mSeqId + index));
         if (moveTweener[index] != null && moveTweener[index].IsActive())
         {
             moveTweener[index].Kill();
@@ -202,8 +201,7 @@ public class UIGame4SendCardAnimation : MonoBehaviour
     public void Play2(int index, float animationTime)
     {
         initUI();
-        DOTween.Kill("seq" + mSeqId);
-        DOTween.Kill("seq" + (mSeqId + 1));
+        DOTween.Kill("seq" + (mSeqId + index));
         if (moveTweener[index] != null && moveTweener[index].IsActive())
         {
             moveTweener[index].Kill();
