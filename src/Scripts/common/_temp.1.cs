@@ -95,6 +95,8 @@ namespace UI.Extension
 			        rightTop = vertexs[i+1];
                 }
 
+                UIVertex startBot = leftBot;
+                UIVertex startTop = leftTop;
                 for (int index = 0; index < gradientColor.colorKeys.Length; ++index)
                 {
                     //根据配置的颜色变换的关键帧进行逐个设置顶点颜色
@@ -119,12 +121,12 @@ namespace UI.Extension
                     }
                     else
                     {
-                        var rightMid = GetGradientByTime(leftTop, rightBot, v.time);
+                        var rightMid = GetGradientByTime(startTop, rightBot, v.time);
                         helper.AddVert(leftBot);
                         helper.AddVert(leftTop);
                         helper.AddVert(rightMid);
 
-                        var leftMid = GetGradientByTime(leftBot, rightTop, v.time);
+                        var leftMid = GetGradientByTime(startBot, rightTop, v.time);
 
                         helper.AddVert(rightMid);
                         helper.AddVert(leftMid);
