@@ -51,6 +51,7 @@ public class UGUIScrollTurnBtnScp : MonoBehaviour
 
 	void FindIndex()
 	{
+		_pageIndex = Mathf.Max(0, _pageTotal - 1);
 		for (int i = 0; i < _pageTotal; i++)
 		{
 			if (m_ScrollRect.horizontal && m_ScrollRect.normalizedPosition.x < _pageValInScroll[i])
