@@ -454,8 +454,8 @@ public class UIGame40Root : MonoBehaviour
         if (PlayerPrefs.GetInt("Screen") != 1)
         {
             gamePageS.transform.Find("GameM/TitleData/TextPool").GetComponent<Text>().text = WriteAllCoinData.GetPoolName(gameStatus.countryType);
-            gamePageS.transform.Find("GameM/TitleData/TextDate").GetComponent<Text>().text = (gameStatus.gameUniqueId);
-            gamePageS.transform.Find("GameM/TitleData/pID").GetComponent<Text>().text = "PERIODE:" + gameStatus.dateStr;
+            gamePageS.transform.Find("GameM/TitleData/TextDate").GetComponent<Text>().text = (gameStatus.dateStr);
+            gamePageS.transform.Find("GameM/TitleData/pID").GetComponent<Text>().text = "PERIODE:" + gameStatus.gameUniqueId;
             allGame = allGameS;
         }
         else
@@ -1510,7 +1510,7 @@ public class UIGame40Root : MonoBehaviour
     {
         string keys = lastBetKeys;
         btnData = ButtonPosition.bet;
-        for (int i = 0; i < curBetKeys.Length; i++)
+        for (int i = curBetKeys.Length; i > 0; i--)
         {
             OnClcikBtnNum(-1);
         }
