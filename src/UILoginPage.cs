@@ -141,6 +141,10 @@ public class UILoginPage : MonoBehaviour
             PlayerPrefs.SetString(LocalStore.STR_ACCOUNT_ID, mUserNameInputField.text);
             PlayerPrefs.SetString(LocalStore.STR_ACCOUNT_PASSWORD, mPasswordInputField.text);
         }
+        else
+        {
+            PlayerPrefs.DeleteKey(LocalStore.STR_ACCOUNT_PASSWORD);
+        }
 
         LMMonoSingleton<LoginManager>.GetInstance().RequestServerforLogin(mUserNameInputField.text, mPasswordInputField.text, false);
     }
