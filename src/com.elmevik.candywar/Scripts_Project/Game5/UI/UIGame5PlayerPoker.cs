@@ -549,8 +549,9 @@ namespace Game5
                 {
                     if (null != mTweeners[i])
                     {
-                        if (mTweeners[i].IsPlaying()) mTweeners[i].Kill(true);
+                        Tweener tweener = mTweeners[i];
                         mTweeners[i] = null;
+                        if (tweener.IsPlaying()) tweener.Kill(true);
                     }
                 }
             }
@@ -671,8 +672,9 @@ namespace Game5
                 {
                     if (null != mTweeners[i])
                     {
-                        if (mTweeners[i].IsPlaying()) mTweeners[i].Kill(true);
+                        Tweener tweener = mTweeners[i];
                         mTweeners[i] = null;
+                        if (tweener.IsPlaying()) tweener.Kill(true);
                     }
                 }
             }
@@ -1945,7 +1947,7 @@ namespace Game5
             {
                 int gePoint = arr[i] % 10;
                 int shiPoint = (arr[i] / 10) % 10;
-                tempNum1 += arr[i] % 10 == 0 ? 10 : shiPoint;
+                tempNum1 += shiPoint == 0 ? 10 : shiPoint;
                 tempNum1 += gePoint == 0 ? 10 : gePoint;
             }
             for (int i = 2; i < arr.Length; i++)
