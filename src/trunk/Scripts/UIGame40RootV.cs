@@ -418,7 +418,7 @@ public class UIGame40RootV : MonoBehaviour {
         double oddValue = 0;
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
         {
-            if (currentItem == gameStatus.roomLists[i].roomType)
+            if (curGameId == gameStatus.roomLists[i].roomType)
             {
                 for (int j = 0; j < gameStatus.roomLists[i].specailOdds.Length; j++)
                 {
@@ -612,15 +612,18 @@ public class UIGame40RootV : MonoBehaviour {
             myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
 
             // 初始化下拉框
-            onMoneyChange(14);
-
-            for (int i = 0; i < gameStatus.roomLists.Length; i++)
+            if (record.Count == 0)
             {
-                onMoneyChange(gameStatus.roomLists[i].roomType);
-            }
-            initInfoData();
+                onMoneyChange(14);
 
-            dropDown.AddOptions(options);
+                for (int i = 0; i < gameStatus.roomLists.Length; i++)
+                {
+                    onMoneyChange(gameStatus.roomLists[i].roomType);
+                }
+                initInfoData();
+
+                dropDown.AddOptions(options);
+            }
 
             // 初始化数据组
             for (int j = 0; j < allGame.Count; j++)
@@ -680,7 +683,7 @@ public class UIGame40RootV : MonoBehaviour {
 
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
         {
-            if (currentItem == gameStatus.roomLists[i].roomType)
+            if (curGameId == gameStatus.roomLists[i].roomType)
             {
                 for (int j = 0; j < gameStatus.roomLists[i].odds.Length; j++)
                 {
