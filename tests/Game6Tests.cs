@@ -169,6 +169,20 @@ public class Game6Tests : ProgramTest
     }
 
     [Fact]
+    public void AddingTenMoreThanTheCashBuysOnlyWhatTheCashPays()
+    {
+        EnterMachine("621");
+        long wallet = root.PlayerCash, units = wallet / 10000;   // 100 credits cost 10,000 cash
+        Click("mUserBar/mConvertButton");
+        GameObject page = Page(UIGame6Config.S_GAME6_CHIPSPAGE);
+        Frames(1);
+        for (long i = 0; i <= units / 10; i++) PageClick(page, "mAddTenButton");
+        Assert.Equal((units * 100).ToString(), page.transform.Find("mBuyCountText").GetComponent<Text>().text);
+        Assert.Equal(Loc(LocKey.KEY_GAME6_BUYCHIPS_CASH) + StringUtils.FormatBalanceStr(wallet - units * 10000), page.transform.Find("mCashText").GetComponent<Text>().text);
+        Assert.Empty(EngineLoop.Errors);
+    }
+
+    [Fact]
     public void WithoutCreditABetShowsNoChipsThenABetTakesTheBlindAndAFoldEndsTheRound()
     {
         EnterMachine("622");
