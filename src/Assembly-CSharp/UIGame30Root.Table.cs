@@ -687,13 +687,13 @@ public partial class UIGame30Root
 
 	private void ShowHorizontalBouns(int local, int online)
 	{
-		JokerpotBoun.SetLocalBounsText(online);
-		JokerpotBoun.SetOnlineBounsText(local);
+		JokerpotBoun.SetLocalBounsText(local);
+		JokerpotBoun.SetOnlineBounsText(online);
 	}
 
 	private void ShowVerticalBouns(int local, int online)
 	{
-		JokerpotBounS.SetLocalBounsText(online);
-		JokerpotBounS.SetOnlineBounsText(local);
+		JokerpotBounS.SetLocalBounsText(local);
+		JokerpotBounS.SetOnlineBounsText(online);
 	}
 }
