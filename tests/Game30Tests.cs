@@ -198,6 +198,18 @@ public class Game30Tests : ProgramTest
         Assert.True(Until(() => Logged("接收第二次卡牌") > drawn, 10f));
     }
 
+    [Fact]
+    public void TheLocalJackpotLabelShowsTheLocalJackpotAndTheOnlineLabelTheOnline()
+    {
+        EnterTable();
+        var table = JsonUtility.FromJson<JokerPokerProto.TableInfo>(LobbyManager.GetInstance().GetRoomEnterBody().roomInfo.fixRoomPrivate);
+        foreach (string layout in new[] { "JokerpotBoun", "JokerpotBounS" })
+        {
+            Assert.Equal(StringUtils.FormatBalanceStr(table.commonJp), Text(layout + "/localText"));
+            Assert.Equal(StringUtils.FormatBalanceStr(table.commonOnlineJp), Text(layout + "/onlineText"));
+        }
+    }
+
     // another player, on its own connection, deals and draws at the room's machine until a full house or better: the draw's answer
     static System.Text.Json.Nodes.JsonNode BigWinAt(string roomId)
     {
