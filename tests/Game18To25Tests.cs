@@ -651,6 +651,16 @@ public class Game21Tests : SlotTest<BirdsPartyProto.GameProto>
     }
 
     [Fact]
+    public void TheRoundsWinShowsWhatTheSpinWonNotItsStake()
+    {
+        Game21.UIGame21Root root = Enter();
+        Press("m_SpinButtonScp");
+        var spin = Next(p => p.subcmd == 1).gameStart;
+        Frames(1);
+        Assert.Equal(StringUtils.FormatBalanceStr(spin.iTotalWinScore * root.RoomScore), Text("m_PlayerInfoScp/m_ScoreWinText"));
+    }
+
+    [Fact]
     public void TheRulesOpenAndLeavingGoesBackToTheLobby()
     {
         Enter();
