@@ -43,7 +43,8 @@ namespace Game20
         // The number counts from one amount to the other.
         internal static Tweener ksu(Game18.UIGame18ImageNumberText text, long from, long to, float duration)
         {
-            return DOTween.To(value => text.text = ((long)value).ToString(), from, to, duration);
+            long current = from;
+            return DOTween.To(() => current, value => { current = value; text.text = value.ToString(); }, to, duration);
         }
     }
 }
