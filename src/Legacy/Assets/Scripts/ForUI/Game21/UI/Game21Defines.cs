@@ -59,7 +59,8 @@ namespace Game21
         // The number counts from one amount to the other.
         internal static Tweener jjd(Game18.UIGame18ImageNumberText text, long from, long to, float duration)
         {
-            return DOTween.To(value => text.text = ((long)value).ToString(), from, to, duration);
+            long current = from;
+            return DOTween.To(() => current, value => { current = value; text.text = value.ToString(); }, to, duration);
         }
 
         // An amount rounded to whole coins.
