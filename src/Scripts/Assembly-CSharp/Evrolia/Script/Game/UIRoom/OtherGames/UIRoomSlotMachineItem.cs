@@ -131,11 +131,11 @@ namespace Evrolia
 
             long oldVlaue = 0;
             long.TryParse(target.text, out oldVlaue);
-            cacheTweener = DOTween.To(v =>
+            cacheTweener = DOTween.To(() => oldVlaue, v =>
             {
-                var new_value = (long)System.Math.Floor(v);
-                target.text = new_value.ToString();
-            }, oldVlaue, value, 1.5f)
+                oldVlaue = v;
+                target.text = v.ToString();
+            }, value, 1.5f)
                 .OnComplete(() =>
                 {
                     cacheTweener = null;
