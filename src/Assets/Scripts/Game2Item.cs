@@ -378,6 +378,7 @@ public class Game2Item : MonoBehaviour {
         payBet.transform.Find("Texth").gameObject.SetActive(true);
 
         CloseOddsAndTotal();
+        StopCoroutine("LoopFlash");
 
         curBtn = null;
         index = -1;
