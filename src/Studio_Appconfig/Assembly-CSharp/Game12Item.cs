@@ -113,6 +113,7 @@ public class Game12Item : MonoBehaviour
 		payBet.transform.Find("TextNum").gameObject.SetActive(false);
 		payBet.transform.Find("Texth").gameObject.SetActive(true);
 		WriteBlankInfo();
+		StopCoroutine("LoopFlash");
 		curBtn = null;
 		curBet = string.Empty;
 		typeLast = -1;
