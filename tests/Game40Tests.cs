@@ -105,6 +105,27 @@ public class Game40Tests : ProgramTest
     }
 
     [Fact]
+    public void TheRoomsBannerShowsThePeriodAndTheDrawsDate()
+    {
+        OpenMarkets();
+        Enter("countryBtnS2");
+        Transform banner = root.transform.Find("gamePageS/GameM/TitleData");
+        Assert.Matches(@"^PERIODE:P\d+$", Shown(banner, "pID"));
+        Assert.Equal(System.DateTime.Today.ToString("yyyy-MM-dd"), Shown(banner, "TextDate"));
+    }
+
+    [Fact]
+    public void InTheOtherLayoutTheKindsBannersShowThePeriodAndTheDrawsDate()
+    {
+        OpenMarkets();
+        Click(market.transform, "settingS");
+        Enter("countryBtnS2");
+        Transform banner = root.transform.Find("gameMiddle").GetComponentInChildren<Game1>(true).transform.Find("TitleData");
+        Assert.Matches(@"^PERIODE:P\d+$", Shown(banner, "pID"));
+        Assert.Equal(System.DateTime.Today.ToString("yyyy-MM-dd"), Shown(banner, "TextDate"));
+    }
+
+    [Fact]
     public void A4DRowIsConfirmedSentAndPaidThenTheDetailsShowAndTheRowsAreCleared()
     {
         Game1 panel = EnterTable();
