@@ -219,6 +219,17 @@ public class Game40Tests : ProgramTest
         Assert.Equal("3", Shown(Row(panel, 2), "ButtonBet/TextNum"));
     }
 
+    [Fact]
+    public void TheLastAmountReplacesAnAmountOfSeveralDigits()
+    {
+        Game1 panel = EnterTable();
+        KeyRow(panel, 0, "  56", "3");
+        Confirm();
+        KeyRow(panel, 1, "  56", "456");
+        Click(Keys, "LastAmount");
+        Assert.Equal("3", Shown(Row(panel, 1), "ButtonBet/TextNum"));
+    }
+
     // opens a kind of the room's list by its name in the dropdown: the panel shown
     Transform Kind<T>(string name) where T : Component
     {
