@@ -334,6 +334,15 @@ public class Game40Tests : ProgramTest
         Assert.Equal("", Shown(root.transform, PayBar + "TextPay"));
     }
 
+    [Fact]
+    public void TheDasarChoiceClickedAgainIsTakenBack()
+    {
+        Transform dasar = Kind<Game16QuickBet>("QUICK BET").Find("objItem4");
+        Click(dasar, "toogleType1");
+        Click(dasar, "toogleType1");
+        Assert.False(dasar.Find("toogleType1/Image").gameObject.activeSelf);
+    }
+
     // a 50-50 row: its choice (0 or 1) and its amount
     void KeyFiftyFifty(Transform row, int choice, string amount)
     {
