@@ -1,4 +1,4 @@
-// Stands in for the game server's account part (issue 4): log in, register, the room the player is still in,
+// Stands in for the game server's account part: log in, register, the room the player is still in,
 // announcement, language, nickname and avatar, mail.
 using System.Text.Json.Nodes;
 using static GameServer.Server;

@@ -1,4 +1,4 @@
-// Stands in for the game server's bank and store (issue 6): the bank pages' queries, the bank names, registering an
+// Stands in for the game server's bank and store: the bank pages' queries, the bank names, registering an
 // account, deposit and withdraw (they move the player's coins; a withdrawal above the balance is refused), the bank
 // rule, the store's purchase, a day's detail record and the take-coin confirm.
 using System.Text.Json.Nodes;

@@ -22,7 +22,7 @@ public static class Cmd
     public const int CMD_GET_URL_AD = 83;
     public const int CMD_CHANGE_NAME = 92;
     public const int CMD_LANGUAGE_CHOOSE = 102;
-    // The lobby's (issue 5) and the bank's and store's (issue 6).
+    // The lobby's and the bank's and store's.
     public const int CMD_ROOM_SITDOWN = 29;
     public const int CMD_ROOM_BACKLOBBY = 32;
     public const int CMD_QUERY_GAMEHISTORY = 60;

@@ -1,4 +1,4 @@
-// Stands in for game 17 (five dragons slots, issue 11; "17" the old root, "1017" the new): one machine per player.
+// Stands in for game 17 (five dragons slots; "17" the old root, "1017" the new): one machine per player.
 // The reels, the win lines, the free games and the jackpot are drawn at random; the coins are the player's.
 // Every answer is a game message whose subcmd is the sub and whose privatedata is the packet fk {"nc":sub,"<field>":{...}}.
 using System.Text.Json.Nodes;

@@ -1,4 +1,4 @@
-// Stands in for game 30 (Joker poker, issue 13): one hand per player. Five cards are dealt at random from 52 and a joker
+// Stands in for game 30 (Joker poker): one hand per player. Five cards are dealt at random from 52 and a joker
 // (card = suit * 16 + rank 1-13, the joker 0x42); the cards not held are drawn again; the hand's win is its type's odds
 // times the bet and stays pending until it is exchanged into the coins (18) or put at stake in the gamble (12): the
 // player's card against the dealer's (13), higher doubles the stake, lower loses it, until the player collects (14).

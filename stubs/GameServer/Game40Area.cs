@@ -1,4 +1,4 @@
-// Stands in for game 40 (4D lottery, issue 13): the markets (countries) with their draws, one room per country (room id =
+// Stands in for game 40 (4D lottery): the markets (countries) with their draws, one room per country (room id =
 // countryType) entered in play mode A (roomType 0: 4D/3D/2D) or B (1: 4D/3D/2D special); each bet list is paid from the
 // coins and kept for the history; the winning numbers are drawn at random (four digits, three prizes a draw), the open
 // markets' at their close (18:00, or GAME40_CLOSE_IN seconds after the start; the countdown's end), which settles their

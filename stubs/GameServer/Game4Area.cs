@@ -1,4 +1,4 @@
-// Stands in for game 4 (Texas hold'em, issue 7): one table per room, its stake, minimum and maximum the room's. A hand
+// Stands in for game 4 (Texas hold'em): one table per room, its stake, minimum and maximum the room's. A hand
 // starts when a player sits (29) with the chips it takes in and goes on while one sits; a computer player fills the table
 // to two. Cards 0..51 dealt at random, the betting rounds taken in seat order (each player acts once a round), a pot per
 // level of the players' bets (side pots; an uncalled rest goes back), each pot's winner, hand types and jackpot drawn at random.

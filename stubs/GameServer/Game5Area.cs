@@ -1,6 +1,6 @@
-// Stands in for gameid 5's server: Domino QiuQiu (UIGame5Root, issue 7) and the Point game (RootForPointGame, issue 14,
-// the same game on the 3D table), both speaking DominoProto. One table per room, its room data (FixRoomTexasInfo,
-// /work/notes/server/game5.md); on a seven-seat table a player enters watching and sits through 29, on a five-seat
+// Stands in for gameid 5's server: Domino QiuQiu (UIGame5Root) and the Point game (RootForPointGame,
+// the same game on the 3D table), both speaking DominoProto. One table per room, its room data (FixRoomTexasInfo);
+// on a seven-seat table a player enters watching and sits through 29, on a five-seat
 // table (the Point game's) it keeps the seat the lobby gave. A hand starts when a player sits and goes on while one
 // sits; a computer player fills the table to two (it calls, and bets in the last round when nothing is bet before it;
 // the seats go to the table (29) when they change: the client takes each 29 as a room entry). Each antes the small

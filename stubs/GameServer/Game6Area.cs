@@ -1,4 +1,4 @@
-// Stands in for game 6 (the Seven Poker machine, issue 8): one machine per room, played by the first player who
+// Stands in for game 6 (the Seven Poker machine): one machine per room, played by the first player who
 // calls in (the others in the room watch it). Credit bought from the wallet (call in/out); four bets deal 3, 4, 5
 // and 6 cards, the seventh comes with the result: the card type of the best five pays by the machine's table; the
 // bonuses (jackpot, murni, shadow) are drawn at random, FUL's for a full house of three FUL cards.

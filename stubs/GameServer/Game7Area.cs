@@ -1,4 +1,4 @@
-// Stands in for game 7 (roulette 24/36/50, issue 9) and game 12 (roulette 0-36, issue 10): one table per room
+// Stands in for game 7 (roulette 24/36/50) and game 12 (roulette 0-36): one table per room
 // running rounds on a timer while anyone is in it: 7 start (bets open), 8 stop, 9 dealing, 10 result (the ball
 // drawn at random, each player's bets paid). Bets are kept per player: unconfirmed until confirmed (subcmd 2),
 // when the coins are taken. Game messages {"cmd":31,"gameid":"7","subcmd":N,"body":{"privatedata":"<json>"}}.

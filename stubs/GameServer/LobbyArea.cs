@@ -1,4 +1,4 @@
-// Stands in for the game server's lobby (issue 5): a small fixed set of rooms per game id (three rooms per room
+// Stands in for the game server's lobby: a small fixed set of rooms per game id (three rooms per room
 // type), room enter with each game's room info, room lists, quick seat, jackpot winners, slot-game info, the
 // broadcast now and then, leaving, sitting down, the buy-in page and the table chat. The players of a room are
 // the players whose state names it (Player.RoomGameId/RoomId); seats are given in order.
@@ -339,7 +339,7 @@ public static class LobbyArea
         };
     }
 
-    // The room's fixRoomPrivate (a JSON text) as each game's room entry reads it (/work/notes/server/game*.md); a game without
+    // The room's fixRoomPrivate (a JSON text) as each game's room entry reads it; a game without
     // notes gets "{}" (roomInfo fields only).
     static string FixRoomPrivate(Room r, Player p, Session s)
     {

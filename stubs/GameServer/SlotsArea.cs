@@ -1,4 +1,4 @@
-// Stands in for the slot games 18 (Cash Cove), 19 (Super Dragon), 20 (Super Dragon Deluxe) and 21 (Birds Party), issue 12:
+// Stands in for the slot games 18 (Cash Cove), 19 (Super Dragon), 20 (Super Dragon Deluxe) and 21 (Birds Party):
 // one machine per player and game. The reels, the wins and the free games are drawn at random; the coins are the player's.
 // Every answer is a game message whose subcmd is the sub and whose privatedata is the sub's own body (no packet around it);
 // the records of 19 and 20 answer cmd 302 {gameId, subMsgId 17, subMsg}.

@@ -1,4 +1,4 @@
-// Stands in for the game server's connection upkeep (issue 3, the start): heartbeat, revert, reconnect login,
+// Stands in for the game server's connection upkeep (the start): heartbeat, revert, reconnect login,
 // and the URL ad / channel request that the login page sends.
 using System.Text.Json.Nodes;
 using static GameServer.Server;
