@@ -18,13 +18,13 @@ namespace Game20
             Settlement = 3,
         }
 
-        internal delegate void b(UIGame20ScrollWhirlScp.ScrollStatus status);
+        internal delegate void ScrollStatusChangeHandler(UIGame20ScrollWhirlScp.ScrollStatus status);
 
-        internal delegate void c(long curWin, long totalWin);
+        internal delegate void ScrollWinHandler(long curWin, long totalWin);
 
-        internal delegate bool d(int index, UIGame20FrameAnimation.FrameAniData aniType);
+        internal delegate bool ScrollAniHandler(int index, UIGame20FrameAnimation.FrameAniData aniType);
 
-        internal delegate void e(EnumSoundType sound, bool loop = false);
+        internal delegate void ScrollSoundHandler(EnumSoundType sound, bool loop = false);
 
         [Header("Config")]
         [SerializeField] private float m_ItemScale = 1f;
@@ -32,11 +32,11 @@ namespace Game20
         [SerializeField] private Color m_ItemFLickShowCol = Color.white;
         [SerializeField] private Color m_ItemFlickHideCol = new Color(1f, 1f, 1f, 0f);
 
-        internal UIGame20ScrollWhirlScp.b onScrollStatusChangeEvent;
-        internal UIGame20ScrollWhirlScp.c onScrollWinEvent;
-        internal UIGame20ScrollWhirlScp.d onPlayScrollAniEvent;
-        internal UIGame20ScrollWhirlScp.e onPlaySound;
-        internal UIGame20ScrollWhirlScp.e onStopSound;
+        internal UIGame20ScrollWhirlScp.ScrollStatusChangeHandler onScrollStatusChangeEvent;
+        internal UIGame20ScrollWhirlScp.ScrollWinHandler onScrollWinEvent;
+        internal UIGame20ScrollWhirlScp.ScrollAniHandler onPlayScrollAniEvent;
+        internal UIGame20ScrollWhirlScp.ScrollSoundHandler onPlaySound;
+        internal UIGame20ScrollWhirlScp.ScrollSoundHandler onStopSound;
         internal Action onStopFrameAniEvent;
         internal Action onBigWinAniPlay;
         internal Action onBigWinAniStop;
@@ -136,7 +136,7 @@ namespace Game20
 
         internal void ResetScroll()
         {
-            this.kzh();
+            this.FullyStopWin();
             this.ResetScrollView();
         }
 
@@ -154,7 +154,7 @@ namespace Game20
             }
             this.lal();
             this._iWindCount = 0;
-            this.m_NewAniForScroll2.kyh(elapsed);
+            this.m_NewAniForScroll2.StartRoll(elapsed);
             for (int i = 0; i < this._enCurWhirlStatus.Length; i++)
             {
                 this._enCurWhirlStatus[i] = UIGame20ScrollWhirlScp.ScrollStatus.Scrolling;
@@ -166,7 +166,7 @@ namespace Game20
             }
         }
 
-        internal void kzh()
+        internal void FullyStopWin()
         {
             if (this.onStopSound != null)
             {
@@ -233,7 +233,7 @@ namespace Game20
             this.FinishSettlement();
         }
 
-        internal void kzd(int scrollIndex, float position)
+        internal void SetScrollPosition(int scrollIndex, float position)
         {
             this.m_Scroll[scrollIndex].normalizedPosition = ((new Vector2(0f, position)));
         }
@@ -247,7 +247,7 @@ namespace Game20
         {
             if ((this.m_NewAniForScroll2 != null))
             {
-                this.m_NewAniForScroll2.onStatusChange -= (new Action<int, UIGame20ScrollReal.a>(this.OnScrollRealStatusChange));
+                this.m_NewAniForScroll2.onStatusChange -= (new Action<int, UIGame20ScrollReal.ReelStatus>(this.OnScrollRealStatusChange));
             }
             if ((this.m_WinSkipButton != null))
             {
@@ -302,7 +302,7 @@ namespace Game20
                         });
                     }
                     scrollTweeners.ForEach((_killStopTweenAction));
-                    this.m_NewAniForScroll2.kyi(index);
+                    this.m_NewAniForScroll2.StopReel(index);
                 }
                 else
                 {
@@ -343,7 +343,7 @@ namespace Game20
             {
                 this.m_WinRootV.gameObject.SetActive(false);
             }
-            GameObject[][] winItems = this.m_NewAniForScroll2.kyj();
+            GameObject[][] winItems = this.m_NewAniForScroll2.GetWinCells();
             if (winItems != null)
             {
                 if (winItems[0] != null)
@@ -427,7 +427,7 @@ namespace Game20
                         });
                     }
                     scrollTweeners.ForEach((_killStopTweenAction));
-                    this.m_NewAniForScroll2.kyi(index);
+                    this.m_NewAniForScroll2.StopReel(index);
                 }
                 else
                 {
@@ -439,7 +439,7 @@ namespace Game20
 
         internal void bjfl()
         {
-            this.kzh();
+            this.FullyStopWin();
             this.ResetScrollView();
         }
 
@@ -593,7 +593,7 @@ namespace Game20
                 }
                 remainTime = (remainTime + JaltaRoToolBase.bwr);
             }
-            GameObject[][] winItems = this.m_NewAniForScroll2.kyj();
+            GameObject[][] winItems = this.m_NewAniForScroll2.GetWinCells();
             for (int flickerIndex = 0; flickerIndex < this._cubeFlickerTimes; flickerIndex++)
             {
                 if (winItems != null)
@@ -688,7 +688,7 @@ namespace Game20
             if ((this.m_NewAniForScroll2 != null))
             {
                 this.m_NewAniForScroll2.MyStart();
-                this.m_NewAniForScroll2.onStatusChange += (new Action<int, UIGame20ScrollReal.a>(this.OnScrollRealStatusChange));
+                this.m_NewAniForScroll2.onStatusChange += (new Action<int, UIGame20ScrollReal.ReelStatus>(this.OnScrollRealStatusChange));
             }
             this.InitScrollEndValue(symbols);
             this._scrollStartValue = ((this._scrollEndValue.Clone() as float[]));
@@ -753,23 +753,23 @@ namespace Game20
             }
         }
 
-        private void OnScrollRealStatusChange(int scrollIndex, UIGame20ScrollReal.a status)
+        private void OnScrollRealStatusChange(int scrollIndex, UIGame20ScrollReal.ReelStatus status)
         {
             switch (status)
             {
-                case UIGame20ScrollReal.a.Default:
+                case UIGame20ScrollReal.ReelStatus.Default:
                     {
                         break;
                     }
-                case UIGame20ScrollReal.a.StartAccelerate:
+                case UIGame20ScrollReal.ReelStatus.StartAccelerate:
                     {
                         break;
                     }
-                case UIGame20ScrollReal.a.FullSpeed:
+                case UIGame20ScrollReal.ReelStatus.FullSpeed:
                     {
                         break;
                     }
-                case UIGame20ScrollReal.a.StartSlowdown:
+                case UIGame20ScrollReal.ReelStatus.StartSlowdown:
                     {
                         if (this.onPlaySound != null)
                         {
@@ -781,7 +781,7 @@ namespace Game20
                         }
                         break;
                     }
-                case UIGame20ScrollReal.a.ScrollEnd:
+                case UIGame20ScrollReal.ReelStatus.ScrollEnd:
                     {
                         this._enCurWhirlStatus[((scrollIndex))] = UIGame20ScrollWhirlScp.ScrollStatus.ScrollEnd;
                         this._curStopScrollCount++;
@@ -863,7 +863,7 @@ namespace Game20
             this._curWinSymbol = winSymbol;
             if ((this.m_NewAniForScroll2 != null))
             {
-                this.m_NewAniForScroll2.kyg(this._curWinSymbol);
+                this.m_NewAniForScroll2.SetSymbols(this._curWinSymbol);
             }
         }
 

@@ -9,7 +9,7 @@ namespace Game20
     // and ends on the server's dragons, telling each step.
     internal sealed class UIGame20ScrollReal : MonoBehaviour
     {
-        internal enum a
+        internal enum ReelStatus
         {
             Default,
             StartAccelerate,
@@ -18,7 +18,7 @@ namespace Game20
             ScrollEnd,
         }
 
-        internal Action<int, a> onStatusChange;
+        internal Action<int, ReelStatus> onStatusChange;
 
         // The cells, reel by reel (index = reel * 3 + row), and the dragon sprites by EnDragonType.
         [SerializeField] private Image[] m_CellImages;
@@ -30,11 +30,11 @@ namespace Game20
         private const int Reels = 3;
         private const int Rows = 3;
 
-        private a[] _status = new a[Reels];
+        private ReelStatus[] _status = new ReelStatus[Reels];
         private float[] _nextStepTime = new float[Reels];
         private int[][] _symbols;
 
-        internal a GetStatus(int reel)
+        internal ReelStatus GetStatus(int reel)
         {
             return _status[reel];
         }
@@ -43,38 +43,38 @@ namespace Game20
         {
             for (int i = 0; i < Reels; i++)
             {
-                _status[i] = a.Default;
+                _status[i] = ReelStatus.Default;
             }
         }
 
         // The dragons the reels end on ([reel][row]).
-        internal void kyg(int[][] symbols)
+        internal void SetSymbols(int[][] symbols)
         {
             _symbols = symbols;
         }
 
         // The reels start; elapsed: seconds already gone since the server's start.
-        internal void kyh(float elapsed)
+        internal void StartRoll(float elapsed)
         {
             for (int i = 0; i < Reels; i++)
             {
-                SetStatus(i, a.StartAccelerate);
+                SetStatus(i, ReelStatus.StartAccelerate);
                 _nextStepTime[i] = Time.time + m_AccelerateTime;
             }
         }
 
         // The reel slows down and stops now.
-        internal void kyi(int reel)
+        internal void StopReel(int reel)
         {
-            if (_status[reel] == a.StartAccelerate || _status[reel] == a.FullSpeed)
+            if (_status[reel] == ReelStatus.StartAccelerate || _status[reel] == ReelStatus.FullSpeed)
             {
-                SetStatus(reel, a.StartSlowdown);
+                SetStatus(reel, ReelStatus.StartSlowdown);
                 _nextStepTime[reel] = Time.time + m_SlowdownTime;
             }
         }
 
         // The cells to flicker for the win: [0] the middle row's dragons, [1] the other dragons shown.
-        internal GameObject[][] kyj()
+        internal GameObject[][] GetWinCells()
         {
             List<GameObject> middle = new List<GameObject>();
             List<GameObject> others = new List<GameObject>();
@@ -105,22 +105,22 @@ namespace Game20
                 }
                 switch (_status[i])
                 {
-                    case a.StartAccelerate:
-                        SetStatus(i, a.FullSpeed);
+                    case ReelStatus.StartAccelerate:
+                        SetStatus(i, ReelStatus.FullSpeed);
                         _nextStepTime[i] = Time.time + (i < m_RollTime.Length ? m_RollTime[i] : m_RollTime[m_RollTime.Length - 1]);
                         break;
-                    case a.FullSpeed:
-                        kyi(i);
+                    case ReelStatus.FullSpeed:
+                        StopReel(i);
                         break;
-                    case a.StartSlowdown:
+                    case ReelStatus.StartSlowdown:
                         ShowReel(i);
-                        SetStatus(i, a.ScrollEnd);
+                        SetStatus(i, ReelStatus.ScrollEnd);
                         break;
                 }
             }
         }
 
-        private void SetStatus(int reel, a status)
+        private void SetStatus(int reel, ReelStatus status)
         {
             _status[reel] = status;
             if (onStatusChange != null)
