@@ -586,12 +586,12 @@ namespace Game20
             if (this.m_WinText != null)
             {
                 long winShow = JaltaRoToolBase.DealScoreToThousandth(this._lCurTotalWin / UIGame20Root.S().GetRoomRate());
-                this._curTweenerList.Add((JaltaRoToolBase.ksu(this.m_WinText, 0L, (winShow), JaltaRoToolBase.bwr)));
+                this._curTweenerList.Add((JaltaRoToolBase.UpdateTextToValue(this.m_WinText, 0L, (winShow), JaltaRoToolBase.WIN_COUNT_UP_TIME)));
                 if (this.m_WinTextV != null)
                 {
-                    this._curTweenerList.Add((JaltaRoToolBase.ksu(this.m_WinTextV, 0L, (winShow), JaltaRoToolBase.bwr)));
+                    this._curTweenerList.Add((JaltaRoToolBase.UpdateTextToValue(this.m_WinTextV, 0L, (winShow), JaltaRoToolBase.WIN_COUNT_UP_TIME)));
                 }
-                remainTime = (remainTime + JaltaRoToolBase.bwr);
+                remainTime = (remainTime + JaltaRoToolBase.WIN_COUNT_UP_TIME);
             }
             GameObject[][] winItems = this.m_NewAniForScroll2.GetWinCells();
             for (int flickerIndex = 0; flickerIndex < this._cubeFlickerTimes; flickerIndex++)
@@ -630,7 +630,7 @@ namespace Game20
                 yield return new WaitForSeconds(remainTime);
             }
             this.FinishSettlement();
-            yield return new WaitForSeconds(JaltaRoToolBase.bwr);
+            yield return new WaitForSeconds(JaltaRoToolBase.WIN_COUNT_UP_TIME);
             if (this.m_WinText != null)
             {
                 this.m_WinText.text = ("0");

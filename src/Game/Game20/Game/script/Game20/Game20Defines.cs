@@ -26,7 +26,7 @@ namespace Game20
         // Seconds of the pause in the middle of a round.
         internal const float GAME_WAITTIME_MIDDLE = 1f;
         // Seconds the win counts up.
-        internal const float bwr = 1f;
+        internal const float WIN_COUNT_UP_TIME = 1f;
 
         // Touch control (swipe to spin) is off in this build: the buttons take the input.
         internal static bool IsOpenTouchControl()
@@ -41,7 +41,7 @@ namespace Game20
         }
 
         // The number counts from one amount to the other.
-        internal static Tweener ksu(Game18.UIGame18ImageNumberText text, long from, long to, float duration)
+        internal static Tweener UpdateTextToValue(Game18.UIGame18ImageNumberText text, long from, long to, float duration)
         {
             long current = from;
             return DOTween.To(() => current, value => { current = value; text.text = value.ToString(); }, to, duration);
