@@ -183,7 +183,7 @@ namespace Game21
         {
             SetWinText(0);
             // 初始化 音效icon
-            SetMusicIcon(!GameGlobalConfig.jjj());
+            SetMusicIcon(!GameGlobalConfig.IsMusicOff());
 
 
             m_LevelEliminateAni.gameObject.SetActive(false);
@@ -208,7 +208,7 @@ namespace Game21
         {
             SetWinText(0);
             // 初始化 音效icon
-            SetMusicIcon(!GameGlobalConfig.jjj());
+            SetMusicIcon(!GameGlobalConfig.IsMusicOff());
 
 
             m_LevelEliminateAni.gameObject.SetActive(false);
@@ -378,7 +378,7 @@ namespace Game21
             _aniTwLst.AddRange(m_ImageForLevelV[fromLevel - 1].TweenColor(m_BGShowCol, m_BGHideCol));
             _aniTwLst.AddRange(m_ImageForLevel[toLevel - 1].TweenColor(m_BGHideCol, m_BGShowCol));
             _aniTwLst.AddRange(m_ImageForLevelV[toLevel - 1].TweenColor(m_BGHideCol, m_BGShowCol));
-            yield return new WaitForSeconds(GameGlobalConfig.cam);
+            yield return new WaitForSeconds(GameGlobalConfig.fBgColorChangeTime);
             _aniTwLst.Clear();
         }
 
@@ -403,8 +403,8 @@ namespace Game21
             m_FreeGameWinTextV.gameObject.SetActive(true);
             m_FreeGameWinText.text = 0.ToString();
             m_FreeGameWinTextV.text = 0.ToString();
-            _aniTwLst.Add(GameGlobalConfig.jjd(m_FreeGameWinText, 0, win, _freeWinTextJumpTime));
-            _aniTwLst.Add(GameGlobalConfig.jjd(m_FreeGameWinTextV, 0, win, _freeWinTextJumpTime));
+            _aniTwLst.Add(GameGlobalConfig.UpdateTextToValue(m_FreeGameWinText, 0, win, _freeWinTextJumpTime));
+            _aniTwLst.Add(GameGlobalConfig.UpdateTextToValue(m_FreeGameWinTextV, 0, win, _freeWinTextJumpTime));
             yield return new WaitForSeconds(_freeWinTextJumpTime);
 
             _aniTwLst.Clear();
@@ -502,8 +502,8 @@ namespace Game21
                     SetBetControlsInteractable(true);
                     break;
                 case BirdsPartyProto.enGameState.enGameState_In_SmallGame:
-                    m_ImageForLevel[GameGlobalConfig.cah].SetColor(m_BGShowCol);
-                    m_ImageForLevelV[GameGlobalConfig.cah].SetColor(m_BGShowCol);
+                    m_ImageForLevel[GameGlobalConfig.FREE_LEVEL_IMAGE_INDEX].SetColor(m_BGShowCol);
+                    m_ImageForLevelV[GameGlobalConfig.FREE_LEVEL_IMAGE_INDEX].SetColor(m_BGShowCol);
                     SetBetControlsInteractable(false);
                     m_RootForFreeGame.SetActive(true);
                     m_RootForFreeGameV.SetActive(true);
@@ -743,20 +743,20 @@ namespace Game21
             _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOLocalRotate(new Vector3(0f, 0f, 180), duration, RotateMode.Fast));
             _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOLocalRotate(new Vector3(0f, 0f, 180), duration, RotateMode.Fast));
 
-            _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.cak));
-            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.cak));
-            _aniTwLst.Add(m_ImageForLevel[level].m_LevelSpriteGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.cak));
-            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelSpriteGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.cak));
-            remaining -= GameGlobalConfig.cak;
-            yield return new WaitForSeconds(GameGlobalConfig.cak);
+            _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.fLevelLightScaleTime));
+            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.fLevelLightScaleTime));
+            _aniTwLst.Add(m_ImageForLevel[level].m_LevelSpriteGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.fLevelLightScaleTime));
+            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelSpriteGo.transform.DOScale(_lightMaxBig, GameGlobalConfig.fLevelLightScaleTime));
+            remaining -= GameGlobalConfig.fLevelLightScaleTime;
+            yield return new WaitForSeconds(GameGlobalConfig.fLevelLightScaleTime);
 
-            remaining -= GameGlobalConfig.cal;
-            yield return new WaitForSeconds(GameGlobalConfig.cal);
+            remaining -= GameGlobalConfig.fLevelLightStayTime;
+            yield return new WaitForSeconds(GameGlobalConfig.fLevelLightStayTime);
 
-            _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOScale(Vector3.zero, GameGlobalConfig.cak));
-            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOScale(Vector3.zero, GameGlobalConfig.cak));
-            _aniTwLst.Add(m_ImageForLevel[level].m_LevelSpriteGo.transform.DOScale(Vector3.zero, GameGlobalConfig.cak));
-            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelSpriteGo.transform.DOScale(Vector3.zero, GameGlobalConfig.cak));
+            _aniTwLst.Add(m_ImageForLevel[level].m_LevelLightGo.transform.DOScale(Vector3.zero, GameGlobalConfig.fLevelLightScaleTime));
+            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelLightGo.transform.DOScale(Vector3.zero, GameGlobalConfig.fLevelLightScaleTime));
+            _aniTwLst.Add(m_ImageForLevel[level].m_LevelSpriteGo.transform.DOScale(Vector3.zero, GameGlobalConfig.fLevelLightScaleTime));
+            _aniTwLst.Add(m_ImageForLevelV[level].m_LevelSpriteGo.transform.DOScale(Vector3.zero, GameGlobalConfig.fLevelLightScaleTime));
 
             m_LevelEliminateAni.gameObject.SetActive(true);
             m_LevelEliminateAniV.gameObject.SetActive(true);
@@ -848,14 +848,14 @@ namespace Game21
 
         private void OnMusicClick()
         {
-            if (GameGlobalConfig.jjj())
+            if (GameGlobalConfig.IsMusicOff())
             {
-                GameGlobalConfig.jjk(true);
+                GameGlobalConfig.SetMusicOn(true);
                 SetMusicIcon(true);
             }
             else
             {
-                GameGlobalConfig.jjk(false);
+                GameGlobalConfig.SetMusicOn(false);
                 SetMusicIcon(false);
             }
         }
@@ -923,7 +923,7 @@ namespace Game21
             current.Replace(",", string.Empty);
             long from = 0;
             long.TryParse(current.ToString(), out from);
-            _winTextTw = DOTween.To(() => from, OnWinTextTweenUpdate, win, GameGlobalConfig.bwr).OnKill(OnWinTextTweenKill);
+            _winTextTw = DOTween.To(() => from, OnWinTextTweenUpdate, win, GameGlobalConfig.fWinCountUpTime).OnKill(OnWinTextTweenKill);
         }
 
         private void OnWinTextTweenKill()
@@ -999,7 +999,7 @@ namespace Game21
                 for (int i = 0; i < m_BgImg.Count; i++)
                 {
                     m_BgImg[i].color = from;
-                    tweeners[i] = m_BgImg[i].DOColor(to, GameGlobalConfig.cam);
+                    tweeners[i] = m_BgImg[i].DOColor(to, GameGlobalConfig.fBgColorChangeTime);
                 }
                 return tweeners;
             }
@@ -1020,7 +1020,7 @@ namespace Game21
             _aniTwLst.AddRange(m_ImageForLevelV[fromLevel].TweenColor(m_BGShowCol, m_BGHideCol));
             _aniTwLst.AddRange(m_ImageForLevel[toLevel].TweenColor(m_BGHideCol, m_BGShowCol));
             _aniTwLst.AddRange(m_ImageForLevelV[toLevel].TweenColor(m_BGHideCol, m_BGShowCol));
-            yield return new WaitForSeconds(GameGlobalConfig.cam);
+            yield return new WaitForSeconds(GameGlobalConfig.fBgColorChangeTime);
             _aniTwLst.Clear();
         }
 
@@ -1045,8 +1045,8 @@ namespace Game21
             m_FreeGameWinTextV.gameObject.SetActive(true);
             m_FreeGameWinText.text = 0.ToString();
             m_FreeGameWinTextV.text = 0.ToString();
-            _aniTwLst.Add(GameGlobalConfig.jjd(m_FreeGameWinText, 0, win, _freeWinTextJumpTime));
-            _aniTwLst.Add(GameGlobalConfig.jjd(m_FreeGameWinTextV, 0, win, _freeWinTextJumpTime));
+            _aniTwLst.Add(GameGlobalConfig.UpdateTextToValue(m_FreeGameWinText, 0, win, _freeWinTextJumpTime));
+            _aniTwLst.Add(GameGlobalConfig.UpdateTextToValue(m_FreeGameWinTextV, 0, win, _freeWinTextJumpTime));
             yield return new WaitForSeconds(_freeWinTextJumpTime);
 
             _aniTwLst.Clear();

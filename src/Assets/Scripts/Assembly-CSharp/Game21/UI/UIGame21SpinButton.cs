@@ -164,10 +164,10 @@ namespace Game21
       if (_clickStartTime != -1f)
       {
         _clickDuringTime = UnityEngine.Time.time - _clickStartTime;
-        if (_clickDuringTime >= GameGlobalConfig.bww)
+        if (_clickDuringTime >= GameGlobalConfig.fLongPressTime)
         {
           _clickStartTime = -1f;
-          _clickDuringTime = GameGlobalConfig.bww;
+          _clickDuringTime = GameGlobalConfig.fLongPressTime;
           _HandleClickLongCircle();
         }
       }
@@ -191,7 +191,7 @@ namespace Game21
     {
       _clickStartTime = -1f;
 
-      if (_clickDuringTime >= GameGlobalConfig.bww)
+      if (_clickDuringTime >= GameGlobalConfig.fLongPressTime)
       {
         _clickDuringTime = -1f;
       }

@@ -27,20 +27,20 @@ namespace Game21
     {
         internal const int TOP_LEVEL_COUNT = 4;
         // The image of the free games' level among the level images.
-        internal const int cah = TOP_LEVEL_COUNT;
+        internal const int FREE_LEVEL_IMAGE_INDEX = TOP_LEVEL_COUNT;
         // Seconds the level shows before it changes.
         internal const float fLevelShowTime = 0.5f;
         // Seconds between two auto spins.
         internal const float fAutomialTime = 1f;
         // Seconds a press must last to be a long press.
-        internal const float bww = 1f;
+        internal const float fLongPressTime = 1f;
         // Seconds the win counts up.
-        internal const float bwr = 1f;
+        internal const float fWinCountUpTime = 1f;
         // The level light grows, stays, fades.
-        internal const float cak = 0.3f;
-        internal const float cal = 0.4f;
+        internal const float fLevelLightScaleTime = 0.3f;
+        internal const float fLevelLightStayTime = 0.4f;
         // The background colour changes.
-        internal const float cam = 0.5f;
+        internal const float fBgColorChangeTime = 0.5f;
 
         // The columns of a level: 3 on level 1, one more on each level above.
         internal static int GetLevelColumnCount(int level)
@@ -57,26 +57,26 @@ namespace Game21
         }
 
         // The number counts from one amount to the other.
-        internal static Tweener jjd(Game18.UIGame18ImageNumberText text, long from, long to, float duration)
+        internal static Tweener UpdateTextToValue(Game18.UIGame18ImageNumberText text, long from, long to, float duration)
         {
             long current = from;
             return DOTween.To(() => current, value => { current = value; text.text = value.ToString(); }, to, duration);
         }
 
         // An amount rounded to whole coins.
-        internal static long jjf(float amount)
+        internal static long DealScoreToThousandth(float amount)
         {
             return (long)System.Math.Round(amount);
         }
 
         // Whether the music is off.
-        internal static bool jjj()
+        internal static bool IsMusicOff()
         {
             return !LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm();
         }
 
         // The music on or off.
-        internal static void jjk(bool on)
+        internal static void SetMusicOn(bool on)
         {
             if (on)
             {
