@@ -9,11 +9,11 @@ namespace Game20
     internal class UIRoomSDDeluxePage : MonoBehaviour
     {
         // A room shown: its id, the player in it and whether it can be played.
-        internal class a
+        internal class RoomInfo
         {
             public int roomId;
-            public string bzg;
-            public bool bzl;
+            public string playerName;
+            public bool bIsCanPlay;
         }
 
         [SerializeField] protected UIRoomSDDeluxePageItem[] m_DataItems;
@@ -26,8 +26,8 @@ namespace Game20
         [SerializeField] protected string m_GameId = UIRoomSlotMachine.GameSuperDragonDeluxeId;
 
         protected int _iRoomTypeIndex;
-        protected List<a> _roomInfoShowLst;
-        protected List<a> _roomInfobothLst;
+        protected List<RoomInfo> _roomInfoShowLst;
+        protected List<RoomInfo> _roomInfobothLst;
         protected List<UIRoomSDDeluxePageItem> _roomInfoItemLst;
         protected List<UIRoomSDDeluxePageItem> _roomInfoItemLstV;
         private int[] _roomTypeList;
@@ -53,7 +53,7 @@ namespace Game20
             {
                 m_CloseButton.onClick.AddListener(() => UIRoomSlotMachine.GetInstance().OpenPage());
             }
-            jrl();
+            RequestRoomList();
         }
 
         protected virtual void OnDestroy()
@@ -68,12 +68,12 @@ namespace Game20
         // the rooms of a room type (cmd 211, the type buttons' request)
         private void OnRoomTypeList(int eventId, object data)
         {
-            jrh(eventId, ((SocketPackage)data).Parse<gc>());
+            ShowRoomList(eventId, ((SocketPackage)data).Parse<gc>());
         }
 
         private void OnRoomListMsg(SocketPackage msg)
         {
-            jrh((int)msg.nc, msg.Parse<gc>());
+            ShowRoomList((int)msg.nc, msg.Parse<gc>());
         }
 
         private void AddItemClicks(UIRoomSDDeluxePageItem[] items)
@@ -94,9 +94,9 @@ namespace Game20
 
         private void OnItemClick(int index)
         {
-            if (_roomInfoShowLst != null && index < _roomInfoShowLst.Count && _roomInfoShowLst[index].bzl)
+            if (_roomInfoShowLst != null && index < _roomInfoShowLst.Count && _roomInfoShowLst[index].bIsCanPlay)
             {
-                jrk(_roomInfoShowLst[index].roomId);
+                EnterRoom(_roomInfoShowLst[index].roomId);
             }
         }
 
@@ -107,29 +107,29 @@ namespace Game20
                 return;
             }
             _iRoomTypeIndex = _roomTypeList[index];
-            ldy();
-            jrj();
+            RefreshRoomTypeButtons();
+            RequestRoomTypeRooms();
         }
 
         // The room list arrived: its rooms fill the items.
-        protected virtual void jrh(int eventId, object data)
+        protected virtual void ShowRoomList(int eventId, object data)
         {
             SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = ((gc)data).body;
             _iRoomTypeIndex = rsp.roomType;
             if (rsp.roomTypeList != null)
             {
-                lea(rsp.roomTypeList);
+                SetRoomTypeList(rsp.roomTypeList);
             }
-            ldy();
-            _roomInfoShowLst = new List<a>();
+            RefreshRoomTypeButtons();
+            _roomInfoShowLst = new List<RoomInfo>();
             foreach (SuperDragonProto.RoomUnit room in rsp.roomList ?? new SuperDragonProto.RoomUnit[0])
             {
-                _roomInfoShowLst.Add(new a { roomId = room.roomId, bzg = room.playerName, bzl = room.bIsCanPlay });
+                _roomInfoShowLst.Add(new RoomInfo { roomId = room.roomId, playerName = room.playerName, bIsCanPlay = room.bIsCanPlay });
             }
             _roomInfoItemLst = new List<UIRoomSDDeluxePageItem>(m_DataItems ?? new UIRoomSDDeluxePageItem[0]);
             _roomInfoItemLstV = new List<UIRoomSDDeluxePageItem>(m_DataItemsV ?? new UIRoomSDDeluxePageItem[0]);
-            ldq();
-            ldw(rsp.showJetton);
+            ShowRoomItems();
+            SetJetton(rsp.showJetton);
         }
 
         protected virtual void biux(int eventId, object data)
@@ -137,7 +137,7 @@ namespace Game20
         }
 
         // Asks the rooms of the room type chosen.
-        protected virtual void jrj()
+        protected virtual void RequestRoomTypeRooms()
         {
             LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(m_GameId, _iRoomTypeIndex);
         }
@@ -147,7 +147,7 @@ namespace Game20
         }
 
         // Asks the room list (cmd 109).
-        protected virtual void jrl()
+        protected virtual void RequestRoomList()
         {
             ClientProto.CS_CMD_LOBBY_WORD_GAME inform = new ClientProto.CS_CMD_LOBBY_WORD_GAME();
             inform.cmd = (int)S2C_MSG_CMD.CMD_LOBBY_WORD_GAME;
@@ -161,7 +161,7 @@ namespace Game20
         }
 
         // Enters a room.
-        protected virtual void jrk(int roomId)
+        protected virtual void EnterRoom(int roomId)
         {
             LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(m_GameId, roomId.ToString(), -1L);
         }
@@ -171,7 +171,7 @@ namespace Game20
         }
 
         // The rooms shown fill the items; the items left over hide.
-        protected void ldq()
+        protected void ShowRoomItems()
         {
             ShowItems(_roomInfoItemLst);
             ShowItems(_roomInfoItemLstV);
@@ -193,22 +193,22 @@ namespace Game20
                 items[i].gameObject.SetActive(show);
                 if (show)
                 {
-                    items[i].kqw(i, _roomInfoShowLst[i].roomId, _roomInfoShowLst[i].bzg);
+                    items[i].SetData(i, _roomInfoShowLst[i].roomId, _roomInfoShowLst[i].playerName);
                 }
             }
         }
 
         // Clears the rooms shown.
-        protected void ldu()
+        protected void ClearRooms()
         {
             if (_roomInfoShowLst != null)
             {
                 _roomInfoShowLst.Clear();
             }
-            ldq();
+            ShowRoomItems();
         }
 
-        protected void ldv(string tips)
+        protected void SetTips(string tips)
         {
             if (m_TipsText != null)
             {
@@ -216,7 +216,7 @@ namespace Game20
             }
         }
 
-        protected void ldw(long jetton)
+        protected void SetJetton(long jetton)
         {
             if (m_JettonText != null)
             {
@@ -225,7 +225,7 @@ namespace Game20
         }
 
         // The room type buttons: the chosen one can't be clicked.
-        protected void ldy()
+        protected void RefreshRoomTypeButtons()
         {
             if (m_RoomTypeButtons == null || _roomTypeList == null)
             {
@@ -242,7 +242,7 @@ namespace Game20
             }
         }
 
-        protected void lea(int[] roomTypeList)
+        protected void SetRoomTypeList(int[] roomTypeList)
         {
             _roomTypeList = roomTypeList;
             if (m_RoomTypeTexts == null)

@@ -13,7 +13,7 @@ namespace Game20
 
         internal int Number { get; private set; }
 
-        internal virtual bool kqw(int index, int number, string text)
+        internal virtual bool SetData(int index, int number, string text)
         {
             Number = number;
             if (m_NumberText != null)

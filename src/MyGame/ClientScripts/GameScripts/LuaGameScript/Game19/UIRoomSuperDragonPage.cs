@@ -6,20 +6,20 @@ namespace Game19
 
     internal sealed class UIRoomSuperDragonPage : Game20.UIRoomSDDeluxePage
     {
-        protected override void jrh(int eventId, object data)
+        protected override void ShowRoomList(int eventId, object data)
         {
             gc net = (gc)data;
             SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.body;
-            this.ldu();
+            this.ClearRooms();
             this._iRoomTypeIndex = rsp.roomType;
             if (rsp.roomTypeList != null)
             {
-                this.lea(rsp.roomTypeList);
+                this.SetRoomTypeList(rsp.roomTypeList);
             }
-            this.ldy();
-            this.ldv(string.Empty);
+            this.RefreshRoomTypeButtons();
+            this.SetTips(string.Empty);
             this.SetRoomItems(rsp.roomList);
-            this.ldw(net.body.showJetton);
+            this.SetJetton(net.body.showJetton);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {
@@ -39,11 +39,11 @@ namespace Game19
         {
             if (_roomInfoShowLst == null)
             {
-                _roomInfoShowLst = new List<Game20.UIRoomSDDeluxePage.a>();
+                _roomInfoShowLst = new List<Game20.UIRoomSDDeluxePage.RoomInfo>();
             }
             if (_roomInfobothLst == null)
             {
-                _roomInfobothLst = new List<Game20.UIRoomSDDeluxePage.a>();
+                _roomInfobothLst = new List<Game20.UIRoomSDDeluxePage.RoomInfo>();
             }
             if (_roomInfoItemLst == null)
             {
@@ -70,18 +70,18 @@ namespace Game19
             {
                 for (int i = 0; i < rooms.Length; ++i)
                 {
-                    Game20.UIRoomSDDeluxePage.a unit = new Game20.UIRoomSDDeluxePage.a();
+                    Game20.UIRoomSDDeluxePage.RoomInfo unit = new Game20.UIRoomSDDeluxePage.RoomInfo();
                     unit.roomId = rooms[i].roomId;
-                    unit.bzg = rooms[i].playerName;
-                    unit.bzl = rooms[i].bIsCanPlay;
+                    unit.playerName = rooms[i].playerName;
+                    unit.bIsCanPlay = rooms[i].bIsCanPlay;
                     _roomInfobothLst.Add(unit);
                 }
             }
             _roomInfobothLst.ForEach(this.AddShowRoom);
-            this.ldq();
+            this.ShowRoomItems();
         }
 
-        protected override void jrj()
+        protected override void RequestRoomTypeRooms()
         {
             LMMonoSingleton<LobbyManager>.GetInstance().EnterRoom(UIRoomSlotMachine.GameSuperDragonId, _iRoomTypeIndex);
         }
@@ -106,12 +106,12 @@ namespace Game19
             LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(UIRoomSlotMachine.GameSuperDragonId, roomId.ToString(), -1L);
         }
 
-        protected override void jrk(int roomId)
+        protected override void EnterRoom(int roomId)
         {
             LMMonoSingleton<LobbyManager>.GetInstance().EnterGame(UIRoomSlotMachine.GameSuperDragonId, roomId.ToString(), -1L);
         }
 
-        protected override void jrl()
+        protected override void RequestRoomList()
         {
             ClientProto.CS_CMD_LOBBY_WORD_GAME inform = new ClientProto.CS_CMD_LOBBY_WORD_GAME();
             inform.cmd = 109;
@@ -121,7 +121,7 @@ namespace Game19
             Network.SendDataToNetwork(jsReq, false);
         }
 
-        private void AddShowRoom(Game20.UIRoomSDDeluxePage.a room)
+        private void AddShowRoom(Game20.UIRoomSDDeluxePage.RoomInfo room)
         {
             _roomInfoShowLst.Add(room);
         }
@@ -130,16 +130,16 @@ namespace Game19
         {
             gc net = (gc)data;
             SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.body;
-            this.ldu();
+            this.ClearRooms();
             _iRoomTypeIndex = rsp.roomType;
             if (rsp.roomTypeList != null)
             {
-                this.lea(rsp.roomTypeList);
+                this.SetRoomTypeList(rsp.roomTypeList);
             }
-            this.ldy();
-            this.ldv(string.Empty);
+            this.RefreshRoomTypeButtons();
+            this.SetTips(string.Empty);
             SetRoomItems(rsp.roomList);
-            ldw(net.body.showJetton);
+            SetJetton(net.body.showJetton);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {

@@ -7,14 +7,14 @@ namespace Game19
 
         internal override bool bivd(int index, int number, string text)
         {
-            bool result = base.kqw(index, number, text);
+            bool result = base.SetData(index, number, text);
             this.m_BkgImage.enabled = index % 2 == 0;
             return result;
         }
 
-        internal override bool kqw(int index, int number, string text)
+        internal override bool SetData(int index, int number, string text)
         {
-            bool result = base.kqw(index, number, text);
+            bool result = base.SetData(index, number, text);
             this.m_BkgImage.enabled = index % 2 == 0;
             return result;
         }
