@@ -140,11 +140,11 @@ namespace Game12
         public void ezl(bool show, bool animate)
         {
             KillTableTweens();
-            Vector2 a0 = show ? nm.bmm : Vector2.zero;
-            Vector2 V2 = show ? nm.bmn : Vector2.zero;
-            Vector2 R0 = show ? nm.bmo : Vector2.zero;
-            Vector3 V3 = show ? nm.bmp : Vector3.one;
-            Vector3 V33 = show ? nm.bmq : Vector3.one;
+            Vector2 a0 = show ? TableTiltConfig.TablePositionH : Vector2.zero;
+            Vector2 V2 = show ? TableTiltConfig.TablePositionV : Vector2.zero;
+            Vector2 R0 = show ? TableTiltConfig.TableRotationH : Vector2.zero;
+            Vector3 V3 = show ? TableTiltConfig.TableScaleH : Vector3.one;
+            Vector3 V33 = show ? TableTiltConfig.TableScaleV : Vector3.one;
             SetTableTransform(mTableImgH, a0, R0, V3, TableTweenersH, animate);
             SetTableTransform(mTableTextH, a0, R0, V3, TableTweenersH, animate);
             SetTableTransform(CurTableChipsItem.faj(), a0, R0, V3, TableChipsTweenersH, animate);
@@ -208,9 +208,9 @@ namespace Game12
         {
             if (animate)
             {
-                tweeners[0] = target.DOLocalMove(position, nm.bnv);
-                tweeners[1] = target.DOLocalRotate(rotation, nm.bnv);
-                tweeners[2] = target.DOScale(scale, nm.bnv);
+                tweeners[0] = target.DOLocalMove(position, TableTiltConfig.TweenTime);
+                tweeners[1] = target.DOLocalRotate(rotation, TableTiltConfig.TweenTime);
+                tweeners[2] = target.DOScale(scale, TableTiltConfig.TweenTime);
 
 
             }
@@ -343,11 +343,11 @@ namespace Game12
         public void baos(bool show, bool animate)
         {
             KillTableTweens();
-            Vector2 V2 = show ? nm.bmm : Vector2.zero;
-            Vector2 R2 = show ? nm.bmn : Vector2.zero;
-            Vector2 R3 = show ? nm.bmo : Vector2.zero;
-            Vector3 V3 = show ? nm.bmp : Vector3.one;
-            Vector3 V33 = show ? nm.bmq : Vector3.one;
+            Vector2 V2 = show ? TableTiltConfig.TablePositionH : Vector2.zero;
+            Vector2 R2 = show ? TableTiltConfig.TablePositionV : Vector2.zero;
+            Vector2 R3 = show ? TableTiltConfig.TableRotationH : Vector2.zero;
+            Vector3 V3 = show ? TableTiltConfig.TableScaleH : Vector3.one;
+            Vector3 V33 = show ? TableTiltConfig.TableScaleV : Vector3.one;
             SetTableTransform(mTableImgH, V2, R3, V3, TableTweenersH, animate);
             SetTableTransform(mTableTextH, V2, R3, V3, TableTweenersH, animate);
             SetTableTransform(CurTableChipsItem.faj(), V2, R3, V3, TableChipsTweenersH, animate);
@@ -388,9 +388,9 @@ namespace Game12
         {
             if (animate)
             {
-                tweeners[0] = target.DOLocalMove(position, nm.bnv);
-                tweeners[1] = target.DOLocalRotate(rotation, nm.bnv);
-                tweeners[2] = target.DOScale(scale, nm.bnv);
+                tweeners[0] = target.DOLocalMove(position, TableTiltConfig.TweenTime);
+                tweeners[1] = target.DOLocalRotate(rotation, TableTiltConfig.TweenTime);
+                tweeners[2] = target.DOScale(scale, TableTiltConfig.TweenTime);
 
 
             }

@@ -79,7 +79,7 @@ namespace Game12
         /// </summary>
         public void fai(bool is3D)
         {
-            Quaternion rotation = is3D ? Quaternion.Euler(-nm.bmo.x, 0f, 0f) : Quaternion.identity;
+            Quaternion rotation = is3D ? Quaternion.Euler(-TableTiltConfig.TableRotationH.x, 0f, 0f) : Quaternion.identity;
             for (int i = 0; i < mSpotButtons.Length; i++)
             {
                 mSpotButtons[i].transform.Find("Chip").localRotation = rotation;
