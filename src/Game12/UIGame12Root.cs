@@ -40,12 +40,12 @@ namespace Game12
 
         private int mLogicSeq;
 
-        public static UIGame12Root eug()
+        public static UIGame12Root GetInstance()
         {
             return sInstance;
         }
 
-        public int evo()
+        public int GetLogicSeq()
         {
             return mLogicSeq;
         }
@@ -53,7 +53,7 @@ namespace Game12
         /// <summary>
         /// The chip values of the room (null before the room is known).
         /// </summary>
-        public long[] euw()
+        public long[] GetChipValues()
         {
             return mChipValues;
         }
@@ -61,7 +61,7 @@ namespace Game12
         /// <summary>
         /// The chip in hand.
         /// </summary>
-        public long eum()
+        public long GetCurChip()
         {
             return mCurChip;
         }
@@ -157,7 +157,7 @@ namespace Game12
         /// Bets the chip in hand on a spot of the table (0-35: the numbers 1-36, 36-38: the dozens, 39: zero,
         /// 40: odd, 41: red, 42: black, 43: even, 44: low, 45: high); the server's answer shows it there.
         /// </summary>
-        public void ewn(int spot)
+        public void SendBet(int spot)
         {
             if (mCurChip <= 0 || spot < 0 || spot >= mSpotBets.Length)
             {

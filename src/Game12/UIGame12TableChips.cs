@@ -44,27 +44,27 @@ namespace Game12
                 }
             }
             int win = -1;
-            if (UIGame12Root.eug().euw() == null)
+            if (UIGame12Root.GetInstance().GetChipValues() == null)
                 return mChipsSprite[0];
             betAmount = betAmount == -1 ? 0 : betAmount;
             extraAmount = extraAmount == -1 ? 0 : extraAmount;
             long total = betAmount + extraAmount;
             if (total == 0)
                 return mChipsSprite[0];
-            if (total < UIGame12Root.eug().euw()[0])
+            if (total < UIGame12Root.GetInstance().GetChipValues()[0])
                 return mChipsSprite[mChipsSprite.Length - 1];
             bool unknownChip = true;
-            if (UIGame12Root.eug().euw() != null)
+            if (UIGame12Root.GetInstance().GetChipValues() != null)
             {
-                for (int i = 0; i < UIGame12Root.eug().euw().Length - 2; i++)
+                for (int i = 0; i < UIGame12Root.GetInstance().GetChipValues().Length - 2; i++)
                 {
-                    if ((UIGame12Root.eug().euw()[i] <= total) && (total < UIGame12Root.eug().euw()[i + 1]))
+                    if ((UIGame12Root.GetInstance().GetChipValues()[i] <= total) && (total < UIGame12Root.GetInstance().GetChipValues()[i + 1]))
                         win = i;
-                    if (UIGame12Root.eug().eum() == UIGame12Root.eug().euw()[i])
+                    if (UIGame12Root.GetInstance().GetCurChip() == UIGame12Root.GetInstance().GetChipValues()[i])
                         unknownChip = false;
                 }
-                win = win == -1 ? UIGame12Root.eug().euw().Length - 2 : win;
-                if (UIGame12Root.eug().eum() == UIGame12Root.eug().euw()[UIGame12Root.eug().euw().Length - 2])
+                win = win == -1 ? UIGame12Root.GetInstance().GetChipValues().Length - 2 : win;
+                if (UIGame12Root.GetInstance().GetCurChip() == UIGame12Root.GetInstance().GetChipValues()[UIGame12Root.GetInstance().GetChipValues().Length - 2])
                     unknownChip = false;
             }
 
@@ -80,7 +80,7 @@ namespace Game12
                 Debug.LogError("bet index error : " + betIndex);
                 return;
             }
-            UIGame12Root.eug().ewn(betIndex);
+            UIGame12Root.GetInstance().SendBet(betIndex);
         }
         /// <summary>
         /// 启用桌布输入
@@ -184,7 +184,7 @@ namespace Game12
                 Debug.LogError("bet index error : " + nIndex);
                 return;
             }
-            UIGame12Root.eug().ewn(nIndex);
+            UIGame12Root.GetInstance().SendBet(nIndex);
         }
         private void OnDestroy()
         {
@@ -272,27 +272,27 @@ namespace Game12
                 }
             }
             int win = -1;
-            if (UIGame12Root.eug().euw() == null)
+            if (UIGame12Root.GetInstance().GetChipValues() == null)
                 return mChipsSprite[0];
             betAmount = betAmount == -1 ? 0 : betAmount;
             extraAmount = extraAmount == -1 ? 0 : extraAmount;
             long total = betAmount + extraAmount;
             if (total == 0)
                 return mChipsSprite[0];
-            if (total < UIGame12Root.eug().euw()[0])
+            if (total < UIGame12Root.GetInstance().GetChipValues()[0])
                 return mChipsSprite[mChipsSprite.Length - 1];
             bool unknownChip = true;
-            if (UIGame12Root.eug().euw() != null)
+            if (UIGame12Root.GetInstance().GetChipValues() != null)
             {
-                for (int i = 0; i < UIGame12Root.eug().euw().Length - 2; i++)
+                for (int i = 0; i < UIGame12Root.GetInstance().GetChipValues().Length - 2; i++)
                 {
-                    if ((UIGame12Root.eug().euw()[i] <= total) && (total < UIGame12Root.eug().euw()[i + 1]))
+                    if ((UIGame12Root.GetInstance().GetChipValues()[i] <= total) && (total < UIGame12Root.GetInstance().GetChipValues()[i + 1]))
                         win = i;
-                    if (UIGame12Root.eug().eum() == UIGame12Root.eug().euw()[i])
+                    if (UIGame12Root.GetInstance().GetCurChip() == UIGame12Root.GetInstance().GetChipValues()[i])
                         unknownChip = false;
                 }
-                win = win == -1 ? UIGame12Root.eug().euw().Length - 2 : win;
-                if (UIGame12Root.eug().eum() == UIGame12Root.eug().euw()[UIGame12Root.eug().euw().Length - 2])
+                win = win == -1 ? UIGame12Root.GetInstance().GetChipValues().Length - 2 : win;
+                if (UIGame12Root.GetInstance().GetCurChip() == UIGame12Root.GetInstance().GetChipValues()[UIGame12Root.GetInstance().GetChipValues().Length - 2])
                     unknownChip = false;
             }
 

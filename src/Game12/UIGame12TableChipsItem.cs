@@ -4,7 +4,7 @@ using UnityEngine.UI;
 namespace Game12
 {
     /// <summary>
-    /// The betting cloth of game 12: one button per spot (see UIGame12Root.ewn), each with a "Chip" image and its
+    /// The betting cloth of game 12: one button per spot (see UIGame12Root.SendBet), each with a "Chip" image and its
     /// "Chip/Text" amount, and the highlight of the winning spot.
     /// </summary>
     public class UIGame12TableChipsItem : MonoBehaviour

@@ -281,9 +281,9 @@ public static partial class Network
 			num = UIGame11Root.dxb().dyw();
 		}
 
-		else if (Game12.UIGame12Root.eug() != null)
+		else if (Game12.UIGame12Root.GetInstance() != null)
 		{
-			num = Game12.UIGame12Root.eug().evo();
+			num = Game12.UIGame12Root.GetInstance().GetLogicSeq();
 		}
 
 		else if (Game13.UIGame13Root.ffy() != null)
