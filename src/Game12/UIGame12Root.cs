@@ -99,7 +99,7 @@ namespace Game12
                     }
                 }
             }
-            mTableChips.baot();
+            mTableChips.EnableTableInput();
         }
 
         private void OnDestroy()
@@ -123,7 +123,7 @@ namespace Game12
                 case SUB_CMD.CMD_SUBS_SEND_BET:
                     int spot = mSentSpots.Dequeue();
                     mSpotBets[spot] += JsonUtility.FromJson<SC_SUBS_SEND_BET>(data).bet.betCount;
-                    mTableChips.baoq(spot, mSpotBets[spot], 0, 0);
+                    mTableChips.SetSpotBet(spot, mSpotBets[spot], 0, 0);
                     break;
                 case SUB_CMD.CMD_BET_ERROR:
                     // a bet refused stays off the table (a confirm refused has no spot)
@@ -136,19 +136,19 @@ namespace Game12
                     break;
                 case SUB_CMD.CMD_SUBS_GAME_START:
                     mSpotBets = new long[mSpotBets.Length];
-                    mTableChips.ezk();
-                    mTableChips.ezp();
+                    mTableChips.ClearChips();
+                    mTableChips.HideWinHighLight();
                     mTableChips.ezm();
-                    mTableChips.ezl(true, true);
+                    mTableChips.SetTableTilt(true, true);
                     break;
                 case SUB_CMD.CMD_SUBS_GAME_STOP:
-                    mTableChips.baou();
-                    mTableChips.ezl(false, true);
+                    mTableChips.DisableTableInput();
+                    mTableChips.SetTableTilt(false, true);
                     break;
                 case SUB_CMD.CMD_SUBS_GAME_RESULET:
                     int ball = JsonUtility.FromJson<SC_SUBS_GAME_RESULET>(data).ball;
-                    mTableChips.baox();
-                    mTableChips.ezo(ball == 0 ? 39 : ball - 1);
+                    mTableChips.StopBet();
+                    mTableChips.ShowWinSpot(ball == 0 ? 39 : ball - 1);
                     break;
             }
         }

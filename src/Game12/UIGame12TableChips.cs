@@ -28,7 +28,7 @@ namespace Game12
         Tweener[] TableTweenersV = new Tweener[3];
         Tweener[] TableChipsTweenersH = new Tweener[3];
         Tweener[] TableChipsTweenersV = new Tweener[3];
-        public Sprite ezi(long betAmount, long extraAmount, Image chipImage, bool isError = false)
+        public Sprite GetChipSprite(long betAmount, long extraAmount, Image chipImage, bool isError = false)
         {
             if (isError)
             {
@@ -85,9 +85,9 @@ namespace Game12
         /// <summary>
         /// 启用桌布输入
         /// </summary>
-        public void baot()
+        public void EnableTableInput()
         {
-            CurTableChipsItem.fal(true);
+            CurTableChipsItem.SetCanBet(true);
         }
         public void baoo()
         {
@@ -99,7 +99,7 @@ namespace Game12
                 CurTableChipsItem.gameObject.SetActive(true);
                 CurTableChipsItem.Init();
                 CurTableChipsItem.onTableClickEvent = OnTableClick;
-                CurTableChipsItem.fap();
+                CurTableChipsItem.ResetCloth();
             }
         }
         private void KillTableTweens()
@@ -120,24 +120,24 @@ namespace Game12
         /// <summary>
         ///  玩家下注 （0-35数字、36-37-38:1-12，13-24，25-36、39-GREEN、40-ODD、41-Red、42-Black、43-Even、44-low）
         /// </summary>
-        public void baoq(int betIndex, long amountA, long amountB, long amountC, bool isError = false)
+        public void SetSpotBet(int betIndex, long amountA, long amountB, long amountC, bool isError = false)
         {
-            CurTableChipsItem.fag(betIndex, amountA, amountB, amountC, isError);
+            CurTableChipsItem.SetSpotBet(betIndex, amountA, amountB, amountC, isError);
         }
         /// <summary>
         /// 关闭玩家投注按钮
         /// </summary>
-        public void ezp()
+        public void HideWinHighLight()
         {
 
-            CurTableChipsItem.fan();
+            CurTableChipsItem.HideWinHighLight();
         }
         /// <summary>
         /// 关闭/开启玩家下注
         /// </summary>
         /// <param name="show"></param>
         /// <param name="animate">false: 本次关闭与开启没动画</param>
-        public void ezl(bool show, bool animate)
+        public void SetTableTilt(bool show, bool animate)
         {
             KillTableTweens();
             Vector2 a0 = show ? TableTiltConfig.TablePositionH : Vector2.zero;
@@ -147,33 +147,33 @@ namespace Game12
             Vector3 V33 = show ? TableTiltConfig.TableScaleV : Vector3.one;
             SetTableTransform(mTableImgH, a0, R0, V3, TableTweenersH, animate);
             SetTableTransform(mTableTextH, a0, R0, V3, TableTweenersH, animate);
-            SetTableTransform(CurTableChipsItem.faj(), a0, R0, V3, TableChipsTweenersH, animate);
+            SetTableTransform(CurTableChipsItem.GetHorizontalRect(), a0, R0, V3, TableChipsTweenersH, animate);
             SetTableTransform(mTableImgV, V2, Vector3.zero, V33, TableTweenersV, animate);
             SetTableTransform(mTableTextV, V2, Vector3.zero, V33, TableTweenersV, animate);
-            SetTableTransform(CurTableChipsItem.fak(), V2, Vector3.zero, V33, TableChipsTweenersV, animate);
-            CurTableChipsItem.fai(show);
+            SetTableTransform(CurTableChipsItem.GetVerticalRect(), V2, Vector3.zero, V33, TableChipsTweenersV, animate);
+            CurTableChipsItem.TurnChips(show);
         }
         /// <summary>
         /// 桌布回归原位
         /// </summary>
-        public void baou()
+        public void DisableTableInput()
         {
-            CurTableChipsItem.fal(false);
+            CurTableChipsItem.SetCanBet(false);
 
         }
         /// <summary>
         /// 强制重设金额
         /// </summary>
-        public void ezk()
+        public void ClearChips()
         {
-            CurTableChipsItem.fah();
+            CurTableChipsItem.ClearChips();
         }
         /// <summary>
         /// 强制设置对应的下注项
         /// </summary>
         public void ezj(int betIndex, long amountA, long amountB, long amountC, bool isError = false)
         {
-            CurTableChipsItem.fag(betIndex, amountA, amountB, amountC, isError);
+            CurTableChipsItem.SetSpotBet(betIndex, amountA, amountB, amountC, isError);
         }
 
         // 投注操作回调事件
@@ -224,9 +224,9 @@ namespace Game12
         /// <summary>
         /// 跑马灯开始， 开启桌布选择图
         /// </summary>
-        public void ezo(int winGameType)
+        public void ShowWinSpot(int winGameType)
         {
-            CurTableChipsItem.fam(winGameType, true);
+            CurTableChipsItem.ShowWinHighLight(winGameType, true);
         }
         private void ClearReferences()
         {
@@ -246,14 +246,14 @@ namespace Game12
 
         public void baor()
         {
-            CurTableChipsItem.fah();
+            CurTableChipsItem.ClearChips();
         }
         /// <summary>
         /// 跑完一圈后， 关闭桌布选择， 清理倒计时
         /// </summary>
         public void ezm()
         {
-            CurTableChipsItem.fal(true);
+            CurTableChipsItem.SetCanBet(true);
         }
         public Sprite baop(long betAmount, long extraAmount, Image chipImage, bool isError = false)
         {
@@ -311,7 +311,7 @@ namespace Game12
                 CurTableChipsItem.gameObject.SetActive(true);
                 CurTableChipsItem.Init();
                 CurTableChipsItem.onTableClickEvent = OnTableClick;
-                CurTableChipsItem.fap();
+                CurTableChipsItem.ResetCloth();
             }
         }
         private void Noop()
@@ -323,7 +323,7 @@ namespace Game12
         /// </summary>
         public void ezn()
         {
-            CurTableChipsItem.fal(false);
+            CurTableChipsItem.SetCanBet(false);
         }
         private void KillAllTweens()
         {
@@ -350,39 +350,39 @@ namespace Game12
             Vector3 V33 = show ? TableTiltConfig.TableScaleV : Vector3.one;
             SetTableTransform(mTableImgH, V2, R3, V3, TableTweenersH, animate);
             SetTableTransform(mTableTextH, V2, R3, V3, TableTweenersH, animate);
-            SetTableTransform(CurTableChipsItem.faj(), V2, R3, V3, TableChipsTweenersH, animate);
+            SetTableTransform(CurTableChipsItem.GetHorizontalRect(), V2, R3, V3, TableChipsTweenersH, animate);
             SetTableTransform(mTableImgV, R2, Vector3.zero, V33, TableTweenersV, animate);
             SetTableTransform(mTableTextV, R2, Vector3.zero, V33, TableTweenersV, animate);
-            SetTableTransform(CurTableChipsItem.fak(), R2, Vector3.zero, V33, TableChipsTweenersV, animate);
-            CurTableChipsItem.fai(show);
+            SetTableTransform(CurTableChipsItem.GetVerticalRect(), R2, Vector3.zero, V33, TableChipsTweenersV, animate);
+            CurTableChipsItem.TurnChips(show);
         }
         /// <summary>
         /// 关闭玩家投注按钮
         /// </summary>
         public void baow()
         {
-            CurTableChipsItem.fan();
+            CurTableChipsItem.HideWinHighLight();
         }
         /// <summary>
         /// 收到开牌消息， 停止接受筹码点击输入，并关闭老虎机投注层
         /// </summary>
-        public void baox()
+        public void StopBet()
         {
-            CurTableChipsItem.fao();
+            CurTableChipsItem.StopBet();
         }
         /// <summary>
         /// 跑马灯开始， 开启桌布选择图
         /// </summary>
         public void baov(int WinGameType)
         {
-            CurTableChipsItem.fam(WinGameType, true);
+            CurTableChipsItem.ShowWinHighLight(WinGameType, true);
         }
         /// <summary>
         /// 关闭老虎机投注层
         /// </summary>
         public void ezq()
         {
-            CurTableChipsItem.fao();
+            CurTableChipsItem.StopBet();
         }
         private void SetTableTransform(RectTransform target, Vector2 position, Vector3 rotation, Vector3 scale, Tweener[] tweeners, bool animate)
         {

@@ -48,7 +48,7 @@ namespace Game12
         /// <summary>
         /// Shows the bet on a spot: my bet, my extra bet and the others' bet; the chip sprite follows the amount.
         /// </summary>
-        public void fag(int spot, long myBet, long extraBet, long othersBet, bool isError)
+        public void SetSpotBet(int spot, long myBet, long extraBet, long othersBet, bool isError)
         {
             if (spot < 0 || spot >= mSpotButtons.Length)
             {
@@ -59,14 +59,14 @@ namespace Game12
             long all = mine + (othersBet > 0 ? othersBet : 0);
             chip.gameObject.SetActive(all > 0 || isError);
             Image image = chip.GetComponent<Image>();
-            image.sprite = GetComponentInParent<UIGame12TableChips>().ezi(myBet, extraBet, image, isError);
+            image.sprite = GetComponentInParent<UIGame12TableChips>().GetChipSprite(myBet, extraBet, image, isError);
             chip.Find("Text").GetComponent<Text>().text = StringUtils.FormatBalanceStr(all);
         }
 
         /// <summary>
         /// Clears the chips of every spot.
         /// </summary>
-        public void fah()
+        public void ClearChips()
         {
             for (int i = 0; i < mSpotButtons.Length; i++)
             {
@@ -77,7 +77,7 @@ namespace Game12
         /// <summary>
         /// Turns the chips to face the player on the tilted (3D) table, or back.
         /// </summary>
-        public void fai(bool is3D)
+        public void TurnChips(bool is3D)
         {
             Quaternion rotation = is3D ? Quaternion.Euler(-TableTiltConfig.TableRotationH.x, 0f, 0f) : Quaternion.identity;
             for (int i = 0; i < mSpotButtons.Length; i++)
@@ -86,12 +86,12 @@ namespace Game12
             }
         }
 
-        public RectTransform faj()
+        public RectTransform GetHorizontalRect()
         {
             return mHorizontalRect;
         }
 
-        public RectTransform fak()
+        public RectTransform GetVerticalRect()
         {
             return mVerticalRect;
         }
@@ -99,7 +99,7 @@ namespace Game12
         /// <summary>
         /// Opens or closes the spots for betting.
         /// </summary>
-        public void fal(bool canBet)
+        public void SetCanBet(bool canBet)
         {
             mCanBet = canBet;
         }
@@ -107,7 +107,7 @@ namespace Game12
         /// <summary>
         /// Shows (or hides) the highlight on the winning spot.
         /// </summary>
-        public void fam(int spot, bool show)
+        public void ShowWinHighLight(int spot, bool show)
         {
             if (spot < 0 || spot >= mSpotButtons.Length)
             {
@@ -120,7 +120,7 @@ namespace Game12
         /// <summary>
         /// Hides the highlight.
         /// </summary>
-        public void fan()
+        public void HideWinHighLight()
         {
             mWinHighLight.SetActive(false);
         }
@@ -128,19 +128,19 @@ namespace Game12
         /// <summary>
         /// The result came: no more bets, the highlight goes.
         /// </summary>
-        public void fao()
+        public void StopBet()
         {
             mCanBet = false;
-            fan();
+            HideWinHighLight();
         }
 
         /// <summary>
         /// A fresh cloth: no chips, no highlight.
         /// </summary>
-        public void fap()
+        public void ResetCloth()
         {
-            fah();
-            fan();
+            ClearChips();
+            HideWinHighLight();
         }
     }
 }
