@@ -26,14 +26,14 @@ public class UIGame13TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoin
 			}
 			mIsPressed = true;
 		}
-		if (!UIGame13Root.ffy())
+		if (!UIGame13Root.GetInstance())
 		{
 			return;
 		}
 		Vector3 worldPos = new Vector3();
 		if (RectTransformUtility.ScreenPointToWorldPointInRectangle(base.transform.parent.gameObject.GetComponent<RectTransform>(), eventData.position, eventData.enterEventCamera, out worldPos))
 		{
-			UIGame13Root.ffy().fii(ChipIndex, false, IsSpecialChip, worldPos);
+			UIGame13Root.GetInstance().ShowSpotInfo(ChipIndex, false, IsSpecialChip, worldPos);
 		}
 	}
 
@@ -44,9 +44,9 @@ public class UIGame13TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoin
 		{
 			onTableChipsExit(ChipIndex);
 		}
-		if ((bool)UIGame13Root.ffy())
+		if ((bool)UIGame13Root.GetInstance())
 		{
-			UIGame13Root.ffy().fij();
+			UIGame13Root.GetInstance().HideSpotInfo();
 		}
 	}
 }

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 namespace Game13
 {
     /// <summary>
-    /// What UIGame13Root.fie closes.
+    /// What UIGame13Root.ClosePopups closes.
     /// </summary>
-    public enum nq
+    public enum ClosePopupType
     {
         CloseAll,
     }
@@ -15,7 +15,7 @@ namespace Game13
     /// <summary>
     /// The road-map data of Sic Bo: the odd/even grid (bow) and the big/small grid (box), each ball at its row and column.
     /// </summary>
-    public class nt
+    public class RoadMapData
     {
         public List<SICBOProto.historyBall> bow = new List<SICBOProto.historyBall>();
 
@@ -65,16 +65,16 @@ namespace Game13
 
         private long mCustomChip;
 
-        private nt mRoadMap;
+        private RoadMapData mRoadMap;
 
         private int mLogicSeq;
 
-        public static UIGame13Root ffy()
+        public static UIGame13Root GetInstance()
         {
             return sInstance;
         }
 
-        public int fhh()
+        public int GetLogicSeq()
         {
             return mLogicSeq;
         }
@@ -104,7 +104,7 @@ namespace Game13
             ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (body != null && body.roomInfo != null && !string.IsNullOrEmpty(body.roomInfo.fixRoomPrivate))
             {
-                SetRoadMap(JsonUtility.FromJson<nt>(body.roomInfo.fixRoomPrivate));
+                SetRoadMap(JsonUtility.FromJson<RoadMapData>(body.roomInfo.fixRoomPrivate));
             }
         }
 
@@ -131,33 +131,33 @@ namespace Game13
 
         private void OnRoundResult(SocketPackage msg)
         {
-            SetRoadMap(JsonUtility.FromJson<nt>(msg.Parse<ClientProto.SC_CMD_GAME_MESSAGE>().body.privatedata));
+            SetRoadMap(JsonUtility.FromJson<RoadMapData>(msg.Parse<ClientProto.SC_CMD_GAME_MESSAGE>().body.privatedata));
         }
 
         private void OnClickRoadMap()
         {
-            if (mDataRecord.fef(true))
+            if (mDataRecord.Open(true))
             {
-                mDataRecord.fee(mRoadMap);
+                mDataRecord.ShowRoadMap(mRoadMap);
             }
         }
 
         /// <summary>
         /// New road-map data: kept, and shown if the road maps are open.
         /// </summary>
-        public void SetRoadMap(nt roadMap)
+        public void SetRoadMap(RoadMapData roadMap)
         {
             mRoadMap = roadMap;
             if (mDataRecord.gameObject.activeSelf)
             {
-                mDataRecord.fee(mRoadMap);
+                mDataRecord.ShowRoadMap(mRoadMap);
             }
         }
 
         /// <summary>
         /// Shows the floating info of a pressed spot at worldPos: its odds.
         /// </summary>
-        public void fii(int spot, bool isVertical, bool isSpecial, Vector3 worldPos)
+        public void ShowSpotInfo(int spot, bool isVertical, bool isSpecial, Vector3 worldPos)
         {
             int odds = spot >= 0 && spot < mSpotOdds.Length ? mSpotOdds[spot] : 0;
             mInfoText.text = (isSpecial ? "* " : string.Empty) + "1:" + odds;
@@ -168,7 +168,7 @@ namespace Game13
         /// <summary>
         /// Hides the floating info.
         /// </summary>
-        public void fij()
+        public void HideSpotInfo()
         {
             mInfoBox.SetActive(false);
         }
@@ -176,7 +176,7 @@ namespace Game13
         /// <summary>
         /// Shows a tip for closeCD seconds.
         /// </summary>
-        public void fjo(string text, float closeCD)
+        public void ShowTips(string text, float closeCD)
         {
             GameObject page = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             page.GetComponent<UITipsPage>().OpenTipsPage(text, closeCD);
@@ -185,13 +185,13 @@ namespace Game13
         /// <summary>
         /// Closes the popups: the road maps, the keypad and the floating info.
         /// </summary>
-        public void fie(nq what)
+        public void ClosePopups(ClosePopupType what)
         {
-            if (what == nq.CloseAll)
+            if (what == ClosePopupType.CloseAll)
             {
-                mDataRecord.feg();
+                mDataRecord.Close();
                 mInputChips.gameObject.SetActive(false);
-                fij();
+                HideSpotInfo();
             }
         }
     }

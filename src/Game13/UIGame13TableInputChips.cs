@@ -100,7 +100,7 @@ namespace Game13
 			}
 			else
 			{
-				UIGame13Root.ffy().fjo(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_PROMPT_INPUT_ERROR), 2f);
+				UIGame13Root.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_PROMPT_INPUT_ERROR), 2f);
 			}
 		}
 

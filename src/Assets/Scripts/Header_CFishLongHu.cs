@@ -122,13 +122,13 @@ namespace Game13
             }
         }
 
-        internal void feg()
+        internal void Close()
         {
             m_close.onClick.RemoveAllListeners();
             this.gameObject.SetActive(false);
         }
 
-        internal bool fef(bool isnew)
+        internal bool Open(bool isnew)
         {
             if (isnew && this.gameObject.activeSelf)
             {
@@ -147,13 +147,13 @@ namespace Game13
         {
             ClearKuangKuang();
             ClearQuanQuan();
-            nt packet = new nt();
+            RoadMapData packet = new RoadMapData();
             if (b == null)
             {
                 return;
             }
 
-            packet = (nt)b;
+            packet = (RoadMapData)b;
             foreach (SICBOProto.historyBall his in packet.bow)
             {
                 mKuangKuang[his.row, his.column].SetActive(true);
@@ -392,7 +392,7 @@ namespace Game13
 
         private void OnEnable()
         {
-            fee(null);
+            ShowRoadMap(null);
         }
 
         // 销毁界面
@@ -417,7 +417,7 @@ namespace Game13
 
         private static void OnClickClose()
         {
-            UIGame13Root.ffy().fie(nq.CloseAll);
+            UIGame13Root.GetInstance().ClosePopups(ClosePopupType.CloseAll);
         }
 
         private void SetData(GameObject[,] CurPos, UIData data)
@@ -442,17 +442,17 @@ namespace Game13
             }
         }
 
-        public void fee(object b)
+        public void ShowRoadMap(object roadMap)
         {
             ClearKuangKuang();
             ClearQuanQuan();
-            nt packet = new nt();
-            if (b == null)
+            RoadMapData packet = new RoadMapData();
+            if (roadMap == null)
             {
                 return;
             }
 
-            packet = (nt)b;
+            packet = (RoadMapData)roadMap;
             foreach (SICBOProto.historyBall his in packet.bow)
             {
                 mKuangKuang[his.row, his.column].SetActive(true);

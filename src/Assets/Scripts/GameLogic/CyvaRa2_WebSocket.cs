@@ -286,9 +286,9 @@ public static partial class Network
 			num = Game12.UIGame12Root.GetInstance().GetLogicSeq();
 		}
 
-		else if (Game13.UIGame13Root.ffy() != null)
+		else if (Game13.UIGame13Root.GetInstance() != null)
 		{
-			num = Game13.UIGame13Root.ffy().fhh();
+			num = Game13.UIGame13Root.GetInstance().GetLogicSeq();
 		}
 
 
