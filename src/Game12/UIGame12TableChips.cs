@@ -140,17 +140,17 @@ namespace Game12
         public void SetTableTilt(bool show, bool animate)
         {
             KillTableTweens();
-            Vector2 a0 = show ? TableTiltConfig.TablePositionH : Vector2.zero;
-            Vector2 V2 = show ? TableTiltConfig.TablePositionV : Vector2.zero;
-            Vector2 R0 = show ? TableTiltConfig.TableRotationH : Vector2.zero;
-            Vector3 V3 = show ? TableTiltConfig.TableScaleH : Vector3.one;
-            Vector3 V33 = show ? TableTiltConfig.TableScaleV : Vector3.one;
-            SetTableTransform(mTableImgH, a0, R0, V3, TableTweenersH, animate);
-            SetTableTransform(mTableTextH, a0, R0, V3, TableTweenersH, animate);
-            SetTableTransform(CurTableChipsItem.GetHorizontalRect(), a0, R0, V3, TableChipsTweenersH, animate);
-            SetTableTransform(mTableImgV, V2, Vector3.zero, V33, TableTweenersV, animate);
-            SetTableTransform(mTableTextV, V2, Vector3.zero, V33, TableTweenersV, animate);
-            SetTableTransform(CurTableChipsItem.GetVerticalRect(), V2, Vector3.zero, V33, TableChipsTweenersV, animate);
+            Vector2 positionH = show ? TableTiltConfig.TablePositionH : Vector2.zero;
+            Vector2 positionV = show ? TableTiltConfig.TablePositionV : Vector2.zero;
+            Vector2 rotationH = show ? TableTiltConfig.TableRotationH : Vector2.zero;
+            Vector3 scaleH = show ? TableTiltConfig.TableScaleH : Vector3.one;
+            Vector3 scaleV = show ? TableTiltConfig.TableScaleV : Vector3.one;
+            SetTableTransform(mTableImgH, positionH, rotationH, scaleH, TableTweenersH, animate);
+            SetTableTransform(mTableTextH, positionH, rotationH, scaleH, TableTweenersH, animate);
+            SetTableTransform(CurTableChipsItem.GetHorizontalRect(), positionH, rotationH, scaleH, TableChipsTweenersH, animate);
+            SetTableTransform(mTableImgV, positionV, Vector3.zero, scaleV, TableTweenersV, animate);
+            SetTableTransform(mTableTextV, positionV, Vector3.zero, scaleV, TableTweenersV, animate);
+            SetTableTransform(CurTableChipsItem.GetVerticalRect(), positionV, Vector3.zero, scaleV, TableChipsTweenersV, animate);
             CurTableChipsItem.TurnChips(show);
         }
         /// <summary>
