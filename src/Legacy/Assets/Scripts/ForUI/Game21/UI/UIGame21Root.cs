@@ -482,21 +482,21 @@ namespace Game21
         /// <summary>
         /// 把一维数组转成二维
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="symbols"></param>
         /// <returns></returns>
-        private int[][] SplitArray(BirdsPartyProto.SymbolInfo[] a)
+        private int[][] SplitArray(BirdsPartyProto.SymbolInfo[] symbols)
         {
             int size = GameGlobalConfig.GetLevelColumnCount(_curGameLevel);
             int[][] split_array = new int[size][];
-            if (null != a)
+            if (null != symbols)
             {
-                Array.Sort(a, (x, y) => Sort(x, y));
+                Array.Sort(symbols, (x, y) => Sort(x, y));
                 BirdsPartyProto.SymbolInfo info = null;
-                List<BirdsPartyProto.SymbolInfo> symbListTemp = new List<BirdsPartyProto.SymbolInfo> { a[0] };
-                int index = a[0].posx;
-                for (int i = 1, count = a.Length - 1; i <= count; i++)
+                List<BirdsPartyProto.SymbolInfo> symbListTemp = new List<BirdsPartyProto.SymbolInfo> { symbols[0] };
+                int index = symbols[0].posx;
+                for (int i = 1, count = symbols.Length - 1; i <= count; i++)
                 {
-                    info = a[i];
+                    info = symbols[i];
                     if (info.posx == index && i < count)
                     {
                         symbListTemp.Add(info);
