@@ -66,9 +66,9 @@ namespace Game13
         {
             public int x;
             public int y;
-            public int ra;
+            public int value;
             public KuangKuangType type;
-            public bool boo;
+            public bool turnedRight;
         }
 
 
@@ -108,7 +108,7 @@ namespace Game13
             for (int i = 0; i < vals.Length; i++)
             {
                 KuangKuangType type = vals[i] % 2 == 0 ? KuangKuangType.Odd : KuangKuangType.Even;
-                UIData data = new UIData { ra = vals[i], type = type, boo = false };
+                UIData data = new UIData { value = vals[i], type = type, turnedRight = false };
                 data = Judge(CurDataKuangKuangLst, data, mKuangKuang);
                 SetData(mKuangKuang, data);
             }
@@ -116,7 +116,7 @@ namespace Game13
             for (int i = 0; i < vals.Length; i++)
             {
                 KuangKuangType type = vals[i] % 2 == 0 ? KuangKuangType.Odd : KuangKuangType.Even;
-                UIData data = new UIData { ra = vals[i], type = type, boo = false };
+                UIData data = new UIData { value = vals[i], type = type, turnedRight = false };
                 data = Judge(CurDataKuangKuangLstV, data, mKuangKuangV);
                 SetData(mKuangKuangV, data);
             }
@@ -199,7 +199,7 @@ namespace Game13
             {
                 data.x = 0;
                 data.y = 0;
-                data.boo = false;
+                data.turnedRight = false;
                 Data.Add(new List<UIData> { data });
             }
             else
@@ -212,7 +212,7 @@ namespace Game13
                     UIData last = _data[_data.Count - 1];
                     if (last.x < 16 && last.y < 6)
                     {
-                        if (!last.boo && last.y < 5)
+                        if (!last.turnedRight && last.y < 5)
                         {
                             data.x = last.x;
                             data.y = last.y + 1;
@@ -226,7 +226,7 @@ namespace Game13
                                 {
                                     data.x = last.x + 1;
                                     data.y = last.y;
-                                    data.boo = true;
+                                    data.turnedRight = true;
                                 }
                             }
                         }
@@ -240,7 +240,7 @@ namespace Game13
                             {
                                 data.x = last.x + 1;
                                 data.y = last.y;
-                                data.boo = true;
+                                data.turnedRight = true;
                             }
                         }
 
@@ -316,7 +316,7 @@ namespace Game13
             for (int i = 0; i < vals.Length; i++)
             {
                 KuangKuangType type = vals[i] >= eqv ? KuangKuangType.Big : KuangKuangType.Small;
-                UIData data = new UIData { ra = vals[i], type = type, boo = false };
+                UIData data = new UIData { value = vals[i], type = type, turnedRight = false };
                 data = Judge(CurDataQuanQuanLst, data, mQuanQuan);
                 SetData(mQuanQuan, data);
             }
@@ -324,7 +324,7 @@ namespace Game13
             for (int i = 0; i < vals.Length; i++)
             {
                 KuangKuangType type = vals[i] >= eqv ? KuangKuangType.Big : KuangKuangType.Small;
-                UIData data = new UIData { ra = vals[i], type = type, boo = false };
+                UIData data = new UIData { value = vals[i], type = type, turnedRight = false };
                 data = Judge(CurDataQuanQuanLstV, data, mQuanQuanV);
                 SetData(mQuanQuanV, data);
             }
@@ -372,7 +372,7 @@ namespace Game13
             {
                 for (int k = Data[i].Count - 1; k >= 0; k--)
                 {
-                    if (Data[i][k].ra != val[j])
+                    if (Data[i][k].value != val[j])
                     {
                         return false;
                     }
@@ -423,7 +423,7 @@ namespace Game13
         private void SetData(GameObject[,] CurPos, UIData data)
         {
             CurPos[data.y, data.x].SetActive(true);
-            CurPos[data.y, data.x].GetComponentInChildren<Text>().text = data.ra + "";
+            CurPos[data.y, data.x].GetComponentInChildren<Text>().text = data.value + "";
             if (data.type == KuangKuangType.Big)
             {
                 CurPos[data.y, data.x].GetComponentInChildren<Image>().sprite = mQuanQuanBlue;
