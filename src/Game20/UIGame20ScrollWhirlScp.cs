@@ -147,7 +147,7 @@ namespace Game20
         internal void SetStartRollTime(long startTime)
         {
             long now = ((UIGame20Root.S().GetLastServerTimestamp()));
-            float elapsed = (float)(now - startTime);
+            float elapsed = now - startTime;
             if (this.onPlaySound != null)
             {
                 this.onPlaySound(EnumSoundType.SDDELUXE_WHIRL_START, true);
@@ -181,7 +181,7 @@ namespace Game20
                 for (int i = 0; i < this._tweenerForScrollLst.Length; i++)
                 {
                     List<Tweener> scrollTweeners = this._tweenerForScrollLst[i];
-                    if ((object)_killScrollTweenAction == null)
+                    if (_killScrollTweenAction == null)
                     {
                         _killScrollTweenAction = (tween =>
                         {
@@ -199,15 +199,14 @@ namespace Game20
             {
                 this.StopCoroutine(this._doThingsForWinCor);
             }
-            List<Tweener> curTweeners = (this._curTweenerList);
-            if ((object)_killCurTweenAction == null)
+            if (_killCurTweenAction == null)
             {
                 _killCurTweenAction = (tween =>
                 {
                     TweenExtensions.Kill((tween), false);
                 });
             }
-            curTweeners.ForEach(_killCurTweenAction);
+            this._curTweenerList.ForEach(_killCurTweenAction);
             this._curTweenerList.Clear();
             if (this.onBigWinAniStop != null)
             {
@@ -294,7 +293,7 @@ namespace Game20
                 if (this._enCurWhirlStatus[index] == UIGame20ScrollWhirlScp.ScrollStatus.Scrolling)
                 {
                     List<Tweener> scrollTweeners = this._tweenerForScrollLst[index];
-                    if ((object)_killStopTweenAction == null)
+                    if (_killStopTweenAction == null)
                     {
                         _killStopTweenAction = (tween =>
                         {
@@ -419,7 +418,7 @@ namespace Game20
                 if (this._enCurWhirlStatus[index] == UIGame20ScrollWhirlScp.ScrollStatus.Scrolling)
                 {
                     List<Tweener> scrollTweeners = this._tweenerForScrollLst[index];
-                    if ((object)_killStopTweenAction == null)
+                    if (_killStopTweenAction == null)
                     {
                         _killStopTweenAction = (tween =>
                         {
@@ -497,7 +496,7 @@ namespace Game20
                 for (int i = 0; i < this._tweenerForScrollLst.Length; i++)
                 {
                     List<Tweener> scrollTweeners = this._tweenerForScrollLst[i];
-                    if ((object)_killScrollTweenAction == null)
+                    if (_killScrollTweenAction == null)
                     {
                         _killScrollTweenAction = (tween =>
                         {
@@ -515,15 +514,14 @@ namespace Game20
             {
                 this.StopCoroutine(this._doThingsForWinCor);
             }
-            List<Tweener> curTweeners = (this._curTweenerList);
-            if ((object)_killCurTweenAction == null)
+            if (_killCurTweenAction == null)
             {
                 _killCurTweenAction = (tween =>
                 {
                     TweenExtensions.Kill((tween), false);
                 });
             }
-            curTweeners.ForEach(_killCurTweenAction);
+            this._curTweenerList.ForEach(_killCurTweenAction);
             this._curTweenerList.Clear();
             if (this.onBigWinAniStop != null)
             {
@@ -546,7 +544,7 @@ namespace Game20
         private IEnumerator PlayWinShow()
         {
             yield return new WaitForSeconds(0.5f);
-            if ((int)this._iCurWinType == 5)
+            if (this._iCurWinType == (int)SuperDragonDeluxeProto.EnWinSuperDragonDeluxeType.enWinSuperDragonDeluxeType_GOLD)
             {
                 if (this.onBigWinAniPlay != null)
                 {
@@ -816,7 +814,7 @@ namespace Game20
                 }
                 else
                 {
-                    if ((object)this._doThingsForWinCor != null)
+                    if (this._doThingsForWinCor != null)
                     {
                         this.StopCoroutine(this._doThingsForWinCor);
                     }
