@@ -698,7 +698,7 @@ namespace Game20{
                 m_GameButtonScpV.ResetToggle(_gameScence.haveHoldReelList);
             }
             _SetRestAutoTime(0);
-            m_GameTextScp.SetLineNumbers((int)1);
+            m_GameTextScp.SetLineNumbers(1);
             m_GameTextScp.SetBetAndLinesText(_iBetCount, _iLineCount);
             _GameStatusChange((EnPlayerState)_gameScence.playerState, _gameScence.sceneInfo);
 
@@ -1056,8 +1056,8 @@ namespace Game20{
         void OnSubsQuit(SC_SUBS_LEAVE _SUBS_LEAVE) {
             if (_SUBS_LEAVE.levelPlayerId.CompareTo(LoginManager.GetInstance().GetAccountBaseInfo().id) != 0) {
                 _GameStatusChange(EnPlayerState.enPlayerState_Init, string.Empty);
-                m_GameTextScp.SetWonValue((long)0);
-                m_GameTextScp.SetTotalBetValue((long)0);
+                m_GameTextScp.SetWonValue(0);
+                m_GameTextScp.SetTotalBetValue(0);
                 _UpdateUIGameButtonState(true);
             } else {
                 UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
@@ -1065,7 +1065,7 @@ namespace Game20{
                 UIManager.RemovePageByName(UIManager.S_WAITTIPSPAGE_DUOMINO);
 
                 if (_SUBS_LEAVE.result) {
-                    if (_SUBS_LEAVE.jetton > (long)-999999999) {
+                    if (_SUBS_LEAVE.jetton > -999999999) {
                         LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(_SUBS_LEAVE.jetton);
                     }
                     _sKnickReason = _SUBS_LEAVE.reason;

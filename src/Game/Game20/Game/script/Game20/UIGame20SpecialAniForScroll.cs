@@ -133,7 +133,7 @@ namespace Game20
 			if (_scrollChildCountCache[scrollIndex] != m_ScrollTarget[scrollIndex].content.childCount)
 			{
 				_scrollChildCountCache[scrollIndex] = m_ScrollTarget[scrollIndex].content.childCount;
-				_scrollPerItemOffset[scrollIndex] = 1f / (float)_scrollChildCountCache[scrollIndex];
+				_scrollPerItemOffset[scrollIndex] = 1f / _scrollChildCountCache[scrollIndex];
 			}
 			_curScrollPositionValueCache[scrollIndex] = position.y;
 			int imgOffset = scrollIndex * m_PerScrollImgCount;
