@@ -585,8 +585,8 @@ namespace Game20{
         internal int GetLogSeq() {
             return _iLogicSeq;
         }
-        private void SetLogSeq(int t = 0) {
-            _iLogicSeq = t;
+        private void SetLogSeq(int logicSeq = 0) {
+            _iLogicSeq = logicSeq;
         }
         private void _AddLogSeq() {
             SetLogSeq(GetLogSeq() + 1);
