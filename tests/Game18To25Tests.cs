@@ -184,7 +184,7 @@ public class Game18Tests : SlotTest<fl>
         fl end = got.FindLast(p => p.nc == 2);
         Assert.Equal(end.pc.curUseFreeTimes + "/" + end.pc.curTotalFreeTimes, Text("m_GameTextScp/m_FreeTimesText"));
         Assert.Equal(end.pc.iTimes - 1, go.transform.Find("m_TextForMultiplierScp").GetComponent<Game18.UIGame18TextForMultiplier>().Current);
-        Assert.True(Until(() => root.CurGameStatus == ii.enGameState_In_CommonGame && Shown("MainGame"), 30f));
+        Assert.True(Until(() => root.CurGameStatus == CashCoveGameState.enGameState_In_CommonGame && Shown("MainGame"), 30f));
         Assert.Equal(end.pc.curJetton, Jetton);
         int spins = got.Count(p => p.nc == 1);
         Assert.True(Until(() => got.Count(p => p.nc == 1) > spins, 20f));   // the autos go on

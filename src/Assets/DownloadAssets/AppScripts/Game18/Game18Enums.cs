@@ -1,7 +1,7 @@
 // Game 18 (Cash Cove): sub-commands, game and player states, sounds and timings.
 
 // The sub-commands of game 18's messages.
-internal enum ih
+internal enum CashCoveSubCmd
 {
     SUBS_GAME_START = 1,
     SUBS_GAME_SMALLGAME_START = 2,
@@ -12,7 +12,7 @@ internal enum ih
 }
 
 // The game's state (TableInfo.gameStatus).
-internal enum ii
+internal enum CashCoveGameState
 {
     enGameState_Init = 0,
     enGameState_In_CommonGame = 1,
@@ -20,7 +20,7 @@ internal enum ii
 }
 
 // The player's state (TableInfo.playerState); its sceneInfo is read by the state.
-internal enum ij
+internal enum CashCovePlayerState
 {
     enPlayerState_Init = 0,
     enPlayerState_Init2 = 1,
@@ -31,7 +31,7 @@ internal enum ij
 }
 
 // Game 18's sounds, played by name.
-internal enum bo
+internal enum CashCoveSoundType
 {
     CASHCOVE_BG_DRAGON,
     CASHCOVE_BG_FREEGAME,
@@ -46,23 +46,23 @@ internal enum bo
 }
 
 // Game 18's timings and amounts.
-internal static class oj
+internal static class CashCoveConst
 {
     // Seconds to wait for the server's answer before the spin may be sent again.
-    internal const float bvc = 5f;
+    internal const float ResendTimeOut = 5f;
     // Seconds between two auto spins.
-    internal const float bvv = 1f;
+    internal const float AutoWaitTimeForNextStart = 1f;
     // Free game over: wait before the total is shown.
-    internal const float ccc = 1f;
+    internal const float FreeGameOverWaitTime = 1f;
     // Free game trigger: the square grows.
-    internal const float cch = 0.3f;
+    internal const float FreeGameSquareScaleTime = 0.3f;
     // Free game trigger: the animation plays.
-    internal const float cci = 1.5f;
+    internal const float FreeGameTriggerAniTime = 1.5f;
     // Scene fades.
-    internal const float ccj = 0.5f;
+    internal const float SceneFadeTime = 0.5f;
 
     // An amount rounded to whole coins.
-    internal static long jtd(double amount)
+    internal static long ShowForCoinMoney(double amount)
     {
         return (long)System.Math.Round(amount);
     }

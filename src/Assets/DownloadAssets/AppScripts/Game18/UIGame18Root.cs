@@ -301,11 +301,11 @@ namespace Game18
         /// <summary>
         /// 当前游戏状态
         /// </summary>
-        private ii _curGameStatus = ii.enGameState_Init;
+        private CashCoveGameState _curGameStatus = CashCoveGameState.enGameState_Init;
         /// <summary>
         /// 当前玩家状态
         /// </summary>
-        private ij _curPlayerStatus = ij.enPlayerState_Init;
+        private CashCovePlayerState _curPlayerStatus = CashCovePlayerState.enPlayerState_Init;
         /// <summary>
         /// 本地开局和重进时候的时间差
         /// </summary>
@@ -430,14 +430,14 @@ namespace Game18
         /// <summary>
         /// 当前游戏状态
         /// </summary>
-        internal ii CurGameStatus
+        internal CashCoveGameState CurGameStatus
         {
             get { return _curGameStatus; }
         }
         /// <summary>
         /// 当前玩家状态
         /// </summary>
-        internal ij CurPlayerStatus
+        internal CashCovePlayerState CurPlayerStatus
         {
             get { return _curPlayerStatus; }
         }
@@ -493,7 +493,7 @@ namespace Game18
             //自动玩处理
             if (_fAutoNextTime != -1 && _fAutoNextTime < Time.realtimeSinceStartup && !IsScrolling && _fLocalResendOrRecetStartTime == -1)
             {
-                if (_curGameStatus == ii.enGameState_In_CommonGame || _curGameStatus == ii.enGameState_Init)
+                if (_curGameStatus == CashCoveGameState.enGameState_In_CommonGame || _curGameStatus == CashCoveGameState.enGameState_Init)
                 {
                     if (_bIsAuto)
                     {
@@ -507,7 +507,7 @@ namespace Game18
                         StartSpin();
                     }
                 }
-                else if (_curGameStatus == ii.enGameState_In_SmallGame && _iFreeTimes > 0)
+                else if (_curGameStatus == CashCoveGameState.enGameState_In_SmallGame && _iFreeTimes > 0)
                 {
                     _fAutoNextTime = -1;
                     StartFreeSpin();
@@ -516,11 +516,11 @@ namespace Game18
             //请求超时后停止自动
             if (_fLocalResendOrRecetStartTime != -1 && _fLocalResendOrRecetStartTime < Time.realtimeSinceStartup)
             {
-                if (_curGameStatus == ii.enGameState_In_CommonGame || _curGameStatus == ii.enGameState_Init)
+                if (_curGameStatus == CashCoveGameState.enGameState_In_CommonGame || _curGameStatus == CashCoveGameState.enGameState_Init)
                 {
                     _fAutoNextTime = -1;
                 }
-                else if (_curGameStatus == ii.enGameState_In_SmallGame && _iFreeTimes > 0)
+                else if (_curGameStatus == CashCoveGameState.enGameState_In_SmallGame && _iFreeTimes > 0)
                 {
                     _fAutoNextTime = -1;
                 }
@@ -625,9 +625,9 @@ namespace Game18
                 groupdata.nc = lastGMsg.subcmd;
                 bool bExcuete = true;
 
-                switch ((ih)lastGMsg.subcmd)
+                switch ((CashCoveSubCmd)lastGMsg.subcmd)
                 {
-                    case ih.SUBS_GAME_START:
+                    case CashCoveSubCmd.SUBS_GAME_START:
                         groupdata.nv =
                           JsonUtility.FromJson<CashCoveProto.SC_SUBS_GAME_START>(lastGMsg.body.privatedata);
                         if (!groupdata.nv.bHaveSmallGame)
@@ -638,32 +638,32 @@ namespace Game18
                         m_PlayerInfoScp.jul(groupdata.nv.iTotalWinScore);
                         m_PlayerInfoScp.juf(groupdata.nv.curJetton);
                         break;
-                    case ih.SUBS_GAME_SMALLGAME_START:
+                    case CashCoveSubCmd.SUBS_GAME_SMALLGAME_START:
                         groupdata.pc =
                            JsonUtility.FromJson<CashCoveProto.SC_SUBS_GAME_SMALLGAME_START>(lastGMsg.body.privatedata);
                         groupdata.pc.winPayLineInfo = null;
-                        m_GameTextScp.kbo(oj.jtd(groupdata.pc.iTotalWinScore / RoomType));
+                        m_GameTextScp.kbo(CashCoveConst.ShowForCoinMoney(groupdata.pc.iTotalWinScore / RoomType));
                         if (groupdata.pc.curUseFreeTimes - groupdata.pc.curTotalFreeTimes == 0)
                         {
                             groupdata.pc = null;
                             bExcuete = false;
-                            SetGameStatus(ii.enGameState_In_CommonGame);
+                            SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
                         }
                         else
                         {
                             m_PlayerInfoScp.jul(groupdata.pc.iTotalWinScore);
                         }
                         break;
-                    case ih.SUBS_LEAVE:
+                    case CashCoveSubCmd.SUBS_LEAVE:
                         groupdata.ot = JsonUtility.FromJson<CashCoveProto.SC_SUBS_LEAVE>(lastGMsg.body.privatedata);
                         break;
-                    case ih.SUBS_BROAD_CHANGE_BET:
+                    case CashCoveSubCmd.SUBS_BROAD_CHANGE_BET:
                         groupdata.ph = JsonUtility.FromJson<CashCoveProto.SC_SUBS_BROAD_CHANGE_BET>(lastGMsg.body.privatedata);
                         break;
-                    case ih.SUBS_BROAD_CHANGE_LINE:
+                    case CashCoveSubCmd.SUBS_BROAD_CHANGE_LINE:
                         bExcuete = false;
                         break;
-                    case ih.SUBS_SET_AUTO_TIMES:
+                    case CashCoveSubCmd.SUBS_SET_AUTO_TIMES:
                         groupdata.pk =
                          JsonUtility.FromJson<CashCoveProto.SC_SUBS_SET_AUTO_TIMES>(lastGMsg.body.privatedata);
                         break;
@@ -715,7 +715,7 @@ namespace Game18
             m_GameTextScp.kbo(0);
 
             //设置普通押注状态
-            SetGameStatus(ii.enGameState_In_CommonGame);
+            SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
 
 
             //刷新下注总额
@@ -802,7 +802,7 @@ namespace Game18
             _lCurTotalWin = a.iTotalWinScore;
 
 
-            SetGameStatus(ii.enGameState_In_SmallGame);
+            SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
             //刷新下注总额
             m_GameTextScp.kbn(System.Convert.ToInt64(_iBetCount * _iLineCount));
 
@@ -856,7 +856,7 @@ namespace Game18
                     prValue += "Odds : " + a.winPayLineInfo[i0].winScore.ToString() + "\n";
                     prValue += "Times : " + a.iTimes.ToString() + "x\n";
                     prValue += "Round Win : " + ((long)(a.winPayLineInfo[i0].winScore * BetCount * a.iTimes / 25.0f)).ToString() + "\n";
-                    prValue += "Total Win : " + oj.jtd(_lCurTotalWin / RoomType).ToString() + "\n";
+                    prValue += "Total Win : " + CashCoveConst.ShowForCoinMoney(_lCurTotalWin / RoomType).ToString() + "\n";
                     prValue += "......................................\n";
                 }
                 m_GameTextScp.kbt(prValue);
@@ -894,7 +894,7 @@ namespace Game18
             //有人退出游戏
             if (a.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
-                SetPlayerStatus(ij.enPlayerState_Init, System.String.Empty);
+                SetPlayerStatus(CashCovePlayerState.enPlayerState_Init, System.String.Empty);
                 m_GameTextScp.kbo(0);
                 m_GameTextScp.kbn(0);
                 SetMyPlayNow(true);
@@ -921,7 +921,7 @@ namespace Game18
 
                 if (m_ScrollWhirlScp.jyy() != UIGame18ScrollWhirlScp.a.Defalut)
                 {
-                    if (CurGameStatus == ii.enGameState_In_CommonGame || CurGameStatus == ii.enGameState_In_SmallGame)
+                    if (CurGameStatus == CashCoveGameState.enGameState_In_CommonGame || CurGameStatus == CashCoveGameState.enGameState_In_SmallGame)
                     {
                         _bKnickFromServerForGetoutAfterScroll = true;
                     }
@@ -967,7 +967,7 @@ namespace Game18
         /// <param name="a"></param>
         private void OnChangeBet(CashCoveProto.SC_SUBS_BROAD_CHANGE_BET a)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_BET_CHANGE);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(CashCoveSoundType.CASHCOVE_BET_CHANGE);
             _iBetCount = a.bet / 10.0f;
             m_GameTextScp.kbs(_iBetCount, _iLineCount);
             m_GameTextScp.kbn(System.Convert.ToInt64(_iBetCount * _iLineCount));
@@ -1045,7 +1045,7 @@ namespace Game18
         /// </summary>
         /// <param name="a"></param>
         /// <param name="b"></param>
-        internal void PlaySound(bo a, bool b)
+        internal void PlaySound(CashCoveSoundType a, bool b)
         {
             if (b)
             {
@@ -1063,7 +1063,7 @@ namespace Game18
         /// </summary>
         /// <param name="a"></param>
         /// <param name="b"></param>
-        internal void StopSound(bo a, bool b)
+        internal void StopSound(CashCoveSoundType a, bool b)
         {
             LMMonoSingleton<SoundManager>.GetInstance().StopSound(a);
         }
@@ -1074,7 +1074,7 @@ namespace Game18
         /// </summary>
         internal void OnBackButton()
         {
-            if (IsMyPlayNow && CurGameStatus == ii.enGameState_In_SmallGame)
+            if (IsMyPlayNow && CurGameStatus == CashCoveGameState.enGameState_In_SmallGame)
             {
                 ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
             }
@@ -1192,13 +1192,13 @@ namespace Game18
             bool ret = false;
             switch (a.nc)
             {
-                case (int)ih.SUBS_GAME_START://普通正常游戏
+                case (int)CashCoveSubCmd.SUBS_GAME_START://普通正常游戏
                     ret = CheckLogicSeq(a.nv.logicSeq);
                     break;
-                case (int)ih.SUBS_GAME_SMALLGAME_START://进入小游戏
+                case (int)CashCoveSubCmd.SUBS_GAME_SMALLGAME_START://进入小游戏
                     ret = CheckLogicSeq(a.pc.logicSeq);
                     break;
-                case (int)ih.SUBS_BROAD_CHANGE_BET://变更下注
+                case (int)CashCoveSubCmd.SUBS_BROAD_CHANGE_BET://变更下注
                     ret = CheckLogicSeq(a.ph.logicSeq);
                     break;
                 default:
@@ -1235,19 +1235,19 @@ namespace Game18
         {
             switch (a.nc)
             {
-                case (int)ih.SUBS_GAME_START://普通正常游戏
+                case (int)CashCoveSubCmd.SUBS_GAME_START://普通正常游戏
                     OnGameStart(a.nv, b);
                     break;
-                case (int)ih.SUBS_GAME_SMALLGAME_START://进入小游戏
+                case (int)CashCoveSubCmd.SUBS_GAME_SMALLGAME_START://进入小游戏
                     OnSmallGameStart(a.pc, b);
                     break;
-                case (int)ih.SUBS_LEAVE://有玩家离开
+                case (int)CashCoveSubCmd.SUBS_LEAVE://有玩家离开
                     OnLeave(a.ot);
                     break;
-                case (int)ih.SUBS_BROAD_CHANGE_BET://变更下注
+                case (int)CashCoveSubCmd.SUBS_BROAD_CHANGE_BET://变更下注
                     OnChangeBet(a.ph);
                     break;
-                case (int)ih.SUBS_SET_AUTO_TIMES:
+                case (int)CashCoveSubCmd.SUBS_SET_AUTO_TIMES:
                     OnSetAutoTimes(a.pk);
                     break;
                 case 17://刷新余额
@@ -1279,10 +1279,10 @@ namespace Game18
 
             long iOneWin = a;
 
-            m_GameTextScp.kbp(oj.jtd(iOneWin / RoomType), 0, false);
+            m_GameTextScp.kbp(CashCoveConst.ShowForCoinMoney(iOneWin / RoomType), 0, false);
             IsScrolling = false;
 
-            if (_curGameStatus == ii.enGameState_In_CommonGame)
+            if (_curGameStatus == CashCoveGameState.enGameState_In_CommonGame)
             {
                 if (_bIsFreeGameWill)//中大奖之后不在进行任何游戏相关的操作
                 {
@@ -1317,7 +1317,7 @@ namespace Game18
                     ReturnToHome();
                 }
             }
-            else if (_curGameStatus == ii.enGameState_In_SmallGame)
+            else if (_curGameStatus == CashCoveGameState.enGameState_In_SmallGame)
             {
                 if (_iFreeTimes <= 0)//免费游戏结束
                 {
@@ -1359,7 +1359,7 @@ namespace Game18
 
             if (m_FreeGameTriggerRoot != null)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_FREE_TRIGER);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(CashCoveSoundType.CASHCOVE_FREE_TRIGER);
 
                 if (m_FreeGameTriggerRoot != null)
                 {
@@ -1407,17 +1407,17 @@ namespace Game18
                 if (m_FreeGamesquare != null)
                 {
                     m_FreeGamesquare.transform.localScale = Vector3.zero;
-                    _freeGameLst.Add(m_FreeGamesquare.transform.DOScale(1.0f, oj.cch).SetEase(Ease.OutBack));
+                    _freeGameLst.Add(m_FreeGamesquare.transform.DOScale(1.0f, CashCoveConst.FreeGameSquareScaleTime).SetEase(Ease.OutBack));
                 }
 
                 if (m_FreeGamesquareV != null)
                 {
                     m_FreeGamesquareV.transform.localScale = Vector3.zero;
-                    _freeGameLst.Add(m_FreeGamesquareV.transform.DOScale(1.0f, oj.cch).SetEase(Ease.OutBack));
+                    _freeGameLst.Add(m_FreeGamesquareV.transform.DOScale(1.0f, CashCoveConst.FreeGameSquareScaleTime).SetEase(Ease.OutBack));
                 }
 
                 //等待缩放操作完毕
-                yield return new WaitForSeconds(oj.cch);
+                yield return new WaitForSeconds(CashCoveConst.FreeGameSquareScaleTime);
 
                 foreach (Tweener tw in _freeGameLst)
                 {
@@ -1438,7 +1438,7 @@ namespace Game18
 
 
                 //free 动画播放
-                yield return new WaitForSeconds(oj.cci);
+                yield return new WaitForSeconds(CashCoveConst.FreeGameTriggerAniTime);
             }
             else
             {
@@ -1447,13 +1447,13 @@ namespace Game18
 
             if (m_FreeGameTriggerSceneMaskImg != null)
             {
-                _freeGameLst.Add(m_FreeGameTriggerSceneMaskImg.DOColor(Color.black, oj.ccj));
+                _freeGameLst.Add(m_FreeGameTriggerSceneMaskImg.DOColor(Color.black, CashCoveConst.SceneFadeTime));
             }
             if (m_FreeGameTriggerSceneMaskImgV != null)
             {
-                _freeGameLst.Add(m_FreeGameTriggerSceneMaskImgV.DOColor(Color.black, oj.ccj));
+                _freeGameLst.Add(m_FreeGameTriggerSceneMaskImgV.DOColor(Color.black, CashCoveConst.SceneFadeTime));
             }
-            yield return new WaitForSeconds(oj.ccj);
+            yield return new WaitForSeconds(CashCoveConst.SceneFadeTime);
 
 
             //播放开一圈的动画
@@ -1473,7 +1473,7 @@ namespace Game18
             }
             _freeGameLst.Clear();
 
-            SetGameStatus(ii.enGameState_In_SmallGame);
+            SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
             m_PlayerInfoScp.jug(true);
 
             m_GameTextScp.kbp(0, 0, true);
@@ -1505,23 +1505,23 @@ namespace Game18
             }
             if (m_FreeGameTriggerSceneMaskImg != null)
             {
-                _freeGameLst.Add(m_FreeGameTriggerSceneMaskImg.DOColor(_hideBlackColor, oj.ccj));//去掉背景			
+                _freeGameLst.Add(m_FreeGameTriggerSceneMaskImg.DOColor(_hideBlackColor, CashCoveConst.SceneFadeTime));//去掉背景			
             }
             if (m_FreeGameTriggerSceneMaskImgV != null)
             {
-                _freeGameLst.Add(m_FreeGameTriggerSceneMaskImgV.DOColor(_hideBlackColor, oj.ccj));//去掉背景			
+                _freeGameLst.Add(m_FreeGameTriggerSceneMaskImgV.DOColor(_hideBlackColor, CashCoveConst.SceneFadeTime));//去掉背景			
             }
 
             m_GameTextScp.kbq(1, 12);
 
-            yield return new WaitForSeconds(oj.ccj);
+            yield return new WaitForSeconds(CashCoveConst.SceneFadeTime);
 
             ClearAll();
 
             if (bSetFreeTimes)
             {
                 ClearAll();
-                SetGameStatus(ii.enGameState_In_SmallGame);
+                SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
                 //剩余免费数显示
                 m_GameTextScp.kbq(1, 12);
                 _iFreeTimes = 1;
@@ -1541,7 +1541,7 @@ namespace Game18
         {
             if (m_FreeWinRoot)
             {
-                yield return new WaitForSeconds(oj.ccc);
+                yield return new WaitForSeconds(CashCoveConst.FreeGameOverWaitTime);
             }
             else
             {
@@ -1554,7 +1554,7 @@ namespace Game18
             }
 
 
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_FREE_OVER);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(CashCoveSoundType.CASHCOVE_FREE_OVER);
 
             if (_freeGameLst == null)
             {
@@ -1574,52 +1574,52 @@ namespace Game18
             if (m_FreeGameBGImg != null)
             {
                 m_FreeGameBGImg.color = Color.white;
-                _freeGameLst.Add(m_FreeGameBGImg.DOColor(_hideWhiteColor, oj.ccj));
+                _freeGameLst.Add(m_FreeGameBGImg.DOColor(_hideWhiteColor, CashCoveConst.SceneFadeTime));
             }
             if (m_FreeGameBGImgV != null)
             {
                 m_FreeGameBGImgV.color = Color.white;
-                _freeGameLst.Add(m_FreeGameBGImgV.DOColor(_hideWhiteColor, oj.ccj));
+                _freeGameLst.Add(m_FreeGameBGImgV.DOColor(_hideWhiteColor, CashCoveConst.SceneFadeTime));
             }
 
             if (m_MainGameBGImg != null)
             {
                 m_MainGameBGImg.color = _hideWhiteColor;
-                _freeGameLst.Add(m_MainGameBGImg.DOColor(Color.white, oj.ccj));
+                _freeGameLst.Add(m_MainGameBGImg.DOColor(Color.white, CashCoveConst.SceneFadeTime));
             }
             if (m_MainGameBGImgV != null)
             {
                 m_MainGameBGImgV.color = _hideWhiteColor;
-                _freeGameLst.Add(m_MainGameBGImgV.DOColor(Color.white, oj.ccj));
+                _freeGameLst.Add(m_MainGameBGImgV.DOColor(Color.white, CashCoveConst.SceneFadeTime));
             }
             if (m_MainGameLogo != null)
             {
                 m_MainGameLogo.SetActive(true);
                 m_MainGameLogo.transform.localScale = Vector3.zero;
-                _freeGameLst.Add(m_MainGameLogo.transform.DOScale(1.0f, oj.ccj));
+                _freeGameLst.Add(m_MainGameLogo.transform.DOScale(1.0f, CashCoveConst.SceneFadeTime));
             }
             if (m_MainGameLogoV != null)
             {
                 m_MainGameLogoV.SetActive(true);
                 m_MainGameLogoV.transform.localScale = Vector3.zero;
-                _freeGameLst.Add(m_MainGameLogoV.transform.DOScale(1.0f, oj.ccj));
+                _freeGameLst.Add(m_MainGameLogoV.transform.DOScale(1.0f, CashCoveConst.SceneFadeTime));
             }
             if (m_FreeGameLogo != null)
             {
                 m_FreeGameLogo.SetActive(true);
                 m_FreeGameLogo.transform.localScale = Vector3.one;
-                _freeGameLst.Add(m_FreeGameLogo.transform.DOScale(0, oj.ccj));
+                _freeGameLst.Add(m_FreeGameLogo.transform.DOScale(0, CashCoveConst.SceneFadeTime));
             }
             if (m_FreeGameLogoV != null)
             {
                 m_FreeGameLogoV.SetActive(true);
                 m_FreeGameLogoV.transform.localScale = Vector3.one;
-                _freeGameLst.Add(m_FreeGameLogoV.transform.DOScale(0, oj.ccj));
+                _freeGameLst.Add(m_FreeGameLogoV.transform.DOScale(0, CashCoveConst.SceneFadeTime));
             }
 
 
 
-            yield return new WaitForSeconds(oj.ccj);
+            yield return new WaitForSeconds(CashCoveConst.SceneFadeTime);
 
 
 
@@ -1649,9 +1649,9 @@ namespace Game18
                 //清空累计赢分
                 _lFreeGameTotalWin = 0;
 
-                m_GameTextScp.kbo(oj.jtd((_lCurTotalWin / RoomType)));
+                m_GameTextScp.kbo(CashCoveConst.ShowForCoinMoney((_lCurTotalWin / RoomType)));
 
-                SetGameStatus(ii.enGameState_In_CommonGame);
+                SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
                 RefreshGameButtons();
 
 
@@ -1668,7 +1668,7 @@ namespace Game18
             }
             else
             {
-                SetGameStatus(ii.enGameState_In_SmallGame);
+                SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
                 //剩余免费数显示
                 _iFreeTimes = 1;
             }
@@ -1707,7 +1707,7 @@ namespace Game18
         {
             bool prS = false;
             //判断当前状态自动状态判断
-            if (_curGameStatus == ii.enGameState_In_SmallGame)
+            if (_curGameStatus == CashCoveGameState.enGameState_In_SmallGame)
             {
                 //小游戏，则必须自动
                 prS = true;
@@ -1740,7 +1740,7 @@ namespace Game18
                 }
                 else
                 {
-                    _fAutoNextTime = Time.realtimeSinceStartup + oj.bvv;
+                    _fAutoNextTime = Time.realtimeSinceStartup + CashCoveConst.AutoWaitTimeForNextStart;
                 }
             }
             else
@@ -1771,7 +1771,7 @@ namespace Game18
         /// </summary>
         /// <param name="a"></param>
         /// <param name="b"></param>
-        private void SetPlayerStatus(ij a, string b)
+        private void SetPlayerStatus(CashCovePlayerState a, string b)
         {
             if (!m_PlayerInfoScp)
             {
@@ -1780,34 +1780,34 @@ namespace Game18
             _curPlayerStatus = a;
             switch (_curPlayerStatus)
             {
-                case ij.enPlayerState_Init:
-                case ij.enPlayerState_Init2:
+                case CashCovePlayerState.enPlayerState_Init:
+                case CashCovePlayerState.enPlayerState_Init2:
                     {
                         m_PlayerInfoScp.juc();
-                        SetGameStatus(ii.enGameState_In_CommonGame);
+                        SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
                     }
                     break;
-                case ij.enPlayerState_Sit:
+                case CashCovePlayerState.enPlayerState_Sit:
                     {
                         m_PlayerInfoScp.juh(false);
-                        SetGameStatus(ii.enGameState_In_CommonGame);
+                        SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
                     }
                     break;
-                case ij.enPlayerState_Playing_CommonGame_Show:
+                case CashCovePlayerState.enPlayerState_Playing_CommonGame_Show:
                     {
                         m_PlayerInfoScp.juh(false);
-                        SetGameStatus(ii.enGameState_In_CommonGame);
+                        SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
                         RestoreCommonGameScene(b);//设置当前状态
                     }
                     break;
-                case ij.enPlayerState_Playing_Small_Game_Show:
+                case CashCovePlayerState.enPlayerState_Playing_Small_Game_Show:
                     {
                         m_PlayerInfoScp.juh(false);
-                        SetGameStatus(ii.enGameState_In_SmallGame);
+                        SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
                         RestoreFreeGameScene(b);//设置当前状态
                     }
                     break;
-                case ij.enPlayerState_OffLine:
+                case CashCovePlayerState.enPlayerState_OffLine:
                     {
                         m_PlayerInfoScp.juc();
                     }
@@ -1847,14 +1847,14 @@ namespace Game18
             _iFreeGameAllowTimes = 0;
             if (scene.TotalFreeTimes - scene.curFreeTimes <= 0)
             {
-                SetGameStatus(ii.enGameState_In_CommonGame);
+                SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
             }
         }
         /// <summary>
         /// 设置游戏状态
         /// </summary>
         /// <param name="a"></param>
-        private void SetGameStatus(ii a)
+        private void SetGameStatus(CashCoveGameState a)
         {
             m_MainGameRoot.SetActive(false);
             m_MainGameRoot.transform.parent.gameObject.SetActive(false);
@@ -1922,10 +1922,10 @@ namespace Game18
             _curGameStatus = a;
             switch (_curGameStatus)
             {
-                case ii.enGameState_Init:
-                case ii.enGameState_In_CommonGame:
+                case CashCoveGameState.enGameState_Init:
+                case CashCoveGameState.enGameState_In_CommonGame:
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().ChangeBgm(bo.CASHCOVE_BG_DRAGON);
+                        LMMonoSingleton<SoundManager>.GetInstance().ChangeBgm(CashCoveSoundType.CASHCOVE_BG_DRAGON);
 
                         m_MainGameRoot.SetActive(true);
                         m_MainGameRoot.transform.parent.gameObject.SetActive(true);
@@ -1966,9 +1966,9 @@ namespace Game18
                         }
                     }
                     break;
-                case ii.enGameState_In_SmallGame:
+                case CashCoveGameState.enGameState_In_SmallGame:
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().ChangeBgm(bo.CASHCOVE_BG_FREEGAME);
+                        LMMonoSingleton<SoundManager>.GetInstance().ChangeBgm(CashCoveSoundType.CASHCOVE_BG_FREEGAME);
 
                         m_FreeGameRoot.SetActive(true);
                         m_FreeGameRoot.transform.parent.gameObject.SetActive(true);
@@ -2077,7 +2077,7 @@ namespace Game18
             m_GameTextScp.kbn(tscore);
             m_GameTextScp.kbo(0);
             //当前滚动状态赋值
-            SetGameStatus((ii)fip1.gameStatus);
+            SetGameStatus((CashCoveGameState)fip1.gameStatus);
 
             //设置自动，押注横向按钮状态 
             m_GameButtonScp.jsh(true);
@@ -2101,7 +2101,7 @@ namespace Game18
             m_GameTextScp.kbs(_iBetCount, _iLineCount);
 
             //中途断开时的玩家状态
-            SetPlayerStatus((ij)fip1.playerState, fip1.sceneInfo);
+            SetPlayerStatus((CashCovePlayerState)fip1.playerState, fip1.sceneInfo);
 
 
             //中途断开后跟来的最后一条消息
@@ -2236,7 +2236,7 @@ namespace Game18
         /// </summary>
         internal void MyStart()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(bo.CASHCOVE_BG_DRAGON);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(CashCoveSoundType.CASHCOVE_BG_DRAGON);
 
             _bKnickFromServerForGetoutAfterScroll = false;
 
@@ -2370,7 +2370,7 @@ namespace Game18
         internal void ResetToCommonGame()
         {
             ClearAll();
-            SetGameStatus(ii.enGameState_In_CommonGame);
+            SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
         }
         /// <summary>
         /// 下注额升降
@@ -2383,7 +2383,7 @@ namespace Game18
                 return;
             }
             //当前小游戏状态不让改变下注
-            if (_curGameStatus == ii.enGameState_In_SmallGame)
+            if (_curGameStatus == CashCoveGameState.enGameState_In_SmallGame)
             {
                 m_GameButtonScp.jsi();
                 if (m_GameButtonScpV != null)
@@ -2421,7 +2421,7 @@ namespace Game18
             };
 
             string data = JsonUtility.ToJson(up);
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)CashCoveSubCmd.SUBS_BROAD_CHANGE_BET, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2442,7 +2442,7 @@ namespace Game18
                 return;
             }
             //当前小游戏状态不让改变下注
-            if (_curGameStatus == ii.enGameState_In_SmallGame)
+            if (_curGameStatus == CashCoveGameState.enGameState_In_SmallGame)
             {
                 m_GameButtonScp.jsi();
                 if (m_GameButtonScpV != null)
@@ -2456,7 +2456,7 @@ namespace Game18
                 bet = _iBetAray[a]
             };
             string data = JsonUtility.ToJson(up);
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_BROAD_CHANGE_BET, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)CashCoveSubCmd.SUBS_BROAD_CHANGE_BET, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2475,7 +2475,7 @@ namespace Game18
                 autoTimes = a
             };
             string data = JsonUtility.ToJson(up);
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_SET_AUTO_TIMES, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)CashCoveSubCmd.SUBS_SET_AUTO_TIMES, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
         }
@@ -2566,7 +2566,7 @@ namespace Game18
             {
                 return false;
             }
-            if (CurGameStatus == ii.enGameState_Init || CurGameStatus == ii.enGameState_In_CommonGame)
+            if (CurGameStatus == CashCoveGameState.enGameState_Init || CurGameStatus == CashCoveGameState.enGameState_In_CommonGame)
             {
                 if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.Defalut)
                 {
@@ -2618,7 +2618,7 @@ namespace Game18
                 bIsAuto = _bIsAuto
             };
             string data = JsonUtility.ToJson(up);
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_START, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)CashCoveSubCmd.SUBS_GAME_START, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
 
@@ -2630,7 +2630,7 @@ namespace Game18
                     m_GameButtonScpV.jsl();
                 }
             }
-            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + oj.bvc;
+            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + CashCoveConst.ResendTimeOut;
             return true;
         }
         /// <summary>
@@ -2652,10 +2652,10 @@ namespace Game18
             }
             CashCoveProto.CS_SUBS_GAME_START up = new CashCoveProto.CS_SUBS_GAME_START();
             string data = JsonUtility.ToJson(up);
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)ih.SUBS_GAME_SMALLGAME_START, data);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)CashCoveSubCmd.SUBS_GAME_SMALLGAME_START, data);
             //发送协议增加序号检查机制
             IncreaseLogicSeq();
-            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + oj.bvc;
+            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + CashCoveConst.ResendTimeOut;
         }
         /// <summary>
         /// 请求刷新余额
@@ -2682,7 +2682,7 @@ namespace Game18
         /// </summary>
         internal void OnSpinButtonClick()
         {
-            if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.Defalut && CurGameStatus == ii.enGameState_In_CommonGame && m_SpinButton.kat() != UIGame18SpinButton.a.CanNotClick)
+            if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.Defalut && CurGameStatus == CashCoveGameState.enGameState_In_CommonGame && m_SpinButton.kat() != UIGame18SpinButton.a.CanNotClick)
             {
                 if (StartSpin())
                 {
@@ -2703,7 +2703,7 @@ namespace Game18
                 {
                     SendStopScroll();
                 }
-                if (CurGameStatus == ii.enGameState_In_SmallGame)
+                if (CurGameStatus == CashCoveGameState.enGameState_In_SmallGame)
                 {
                     if (m_TextForMultiplierScp != null)
                     {
@@ -2751,7 +2751,7 @@ namespace Game18
         /// <param name="a"></param>
         internal void OnSpinButtonStatusChange(UIGame18SpinButton.b a)
         {
-            if (_curGameStatus == ii.enGameState_In_CommonGame)
+            if (_curGameStatus == CashCoveGameState.enGameState_In_CommonGame)
             {
                 if (m_SpinButton != null)
                 {
@@ -2801,7 +2801,7 @@ namespace Game18
 
             if (int.TryParse(rfj, out ixIndex) && 0 <= ixIndex && ixIndex <= 4)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(bo.CASHCOVE_WIN_MASSIVE);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(CashCoveSoundType.CASHCOVE_WIN_MASSIVE);
             }
         }
         /// <summary>
@@ -2919,10 +2919,10 @@ namespace Game18
             {
                 for (int i = 0; i < ret.Length; ++i)
                 {
-                    prR += oj.jtd(ret[i].winScore * BetCount / 25.0f / RoomType);
+                    prR += CashCoveConst.ShowForCoinMoney(ret[i].winScore * BetCount / 25.0f / RoomType);
                 }
             }
-            return oj.jtd(prR * reu * RoomType);
+            return CashCoveConst.ShowForCoinMoney(prR * reu * RoomType);
         }
         #endregion
     }

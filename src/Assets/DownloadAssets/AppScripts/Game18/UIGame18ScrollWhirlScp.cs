@@ -19,8 +19,8 @@ namespace Game18
         internal System.Action<a> onScrollStatusChangeEvent;
         internal System.Action<long, long> onScrollWinEvent;
         internal System.Func<int, UIGame18FrameAnimation.a, bool> onPlayScrollAniEvent;
-        internal System.Action<bo, bool> onPlaySound;
-        internal System.Action<bo, bool> onStopSound;
+        internal System.Action<CashCoveSoundType, bool> onPlaySound;
+        internal System.Action<CashCoveSoundType, bool> onStopSound;
         internal System.Action onStopFrameAniEvent;
 
         // The cells, reel by reel (index = posX * 3 + posY), and the symbol sprites by symbol name.
@@ -168,16 +168,16 @@ namespace Game18
         private IEnumerator Roll()
         {
             SetStatus(a.Scrolling);
-            PlaySound(bo.CASHCOVE_SCROLL, true);
+            PlaySound(CashCoveSoundType.CASHCOVE_SCROLL, true);
             float end = Time.time + m_ScrollTime;
             while (Time.time < end && !_stopScroll)
             {
                 yield return null;
             }
-            StopSound(bo.CASHCOVE_SCROLL);
+            StopSound(CashCoveSoundType.CASHCOVE_SCROLL);
             ShowSymbols();
             SetStatus(a.ScrollEnd);
-            PlaySound(bo.CASHCOVE_SCROLL_STOP, false);
+            PlaySound(CashCoveSoundType.CASHCOVE_SCROLL_STOP, false);
             end = Time.time + m_ScrollEndTime;
             while (Time.time < end && !_skipEnd)
             {
@@ -189,7 +189,7 @@ namespace Game18
                 for (int i = 0; i < _winLines.Length && !_skipSettlement; i++)
                 {
                     PlayLine(_winLines[i]);
-                    PlaySound(bo.CASHCOVE_WIN_LINE, false);
+                    PlaySound(CashCoveSoundType.CASHCOVE_WIN_LINE, false);
                     end = Time.time + m_LineShowTime;
                     while (Time.time < end && !_skipSettlement)
                     {
@@ -247,7 +247,7 @@ namespace Game18
             }
         }
 
-        private void PlaySound(bo sound, bool loop)
+        private void PlaySound(CashCoveSoundType sound, bool loop)
         {
             if (onPlaySound != null)
             {
@@ -255,7 +255,7 @@ namespace Game18
             }
         }
 
-        private void StopSound(bo sound)
+        private void StopSound(CashCoveSoundType sound)
         {
             if (onStopSound != null)
             {
