@@ -139,9 +139,9 @@ public abstract class SlotTest<T> : ProgramTest where T : class
     }
 }
 
-public class Game18Tests : SlotTest<fl>
+public class Game18Tests : SlotTest<CashCoveMessage>
 {
-    protected override int Sub(fl p) => p.nc;
+    protected override int Sub(CashCoveMessage p) => p.nc;
     Game18.UIGame18Root Enter() => Enter("18", UIManager.S_CASH_COVE_ROOM_VERTICAL, "m_DataItems0/m_EnterButton", "m_DataItems0/m_NumberText", "Game18/UIGame18Root").GetComponent<Game18.UIGame18Root>();
     Game18.UIGame18ScrollWhirlScp Reels => go.transform.Find("m_ScrollWhirlScp").GetComponent<Game18.UIGame18ScrollWhirlScp>();
     long Jetton => go.transform.Find("m_PlayerInfoScp").GetComponent<Game18.UIGame18PlayerInfo>().Jetton;
@@ -152,7 +152,7 @@ public class Game18Tests : SlotTest<fl>
         Enter();
         long before = Coin;
         Press("m_SpinButton");
-        fl spin = Next(p => p.nc == 1);
+        CashCoveMessage spin = Next(p => p.nc == 1);
         Assert.Equal(before - spin.nv.iBet / 10 + spin.nv.iTotalWinScore, spin.nv.curJetton);
         Assert.Equal(spin.nv.iLineBolck[4].Symbol, Reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
         Assert.True(Until(() => Reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
@@ -180,8 +180,8 @@ public class Game18Tests : SlotTest<fl>
         Assert.False(Shown("MainGame"));
         Click("m_GameButtonScp/m_BackButton");   // no leave in the free games: a tip
         Assert.Equal(1, Logged("OpenTipsPage:" + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT)));
-        Assert.True(Until(() => got.FindLast(p => p.nc == 2) is fl last && last.pc.curUseFreeTimes == last.pc.curTotalFreeTimes, 300f));
-        fl end = got.FindLast(p => p.nc == 2);
+        Assert.True(Until(() => got.FindLast(p => p.nc == 2) is CashCoveMessage last && last.pc.curUseFreeTimes == last.pc.curTotalFreeTimes, 300f));
+        CashCoveMessage end = got.FindLast(p => p.nc == 2);
         Assert.Equal(end.pc.curUseFreeTimes + "/" + end.pc.curTotalFreeTimes, Text("m_GameTextScp/m_FreeTimesText"));
         Assert.Equal(end.pc.iTimes - 1, go.transform.Find("m_TextForMultiplierScp").GetComponent<Game18.UIGame18TextForMultiplier>().Current);
         Assert.True(Until(() => root.CurGameStatus == CashCoveGameState.enGameState_In_CommonGame && Shown("MainGame"), 30f));

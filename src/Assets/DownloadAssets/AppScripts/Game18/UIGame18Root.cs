@@ -621,7 +621,7 @@ namespace Game18
             }
             try
             {
-                fl groupdata = new fl();
+                CashCoveMessage groupdata = new CashCoveMessage();
                 groupdata.nc = lastGMsg.subcmd;
                 bool bExcuete = true;
 
@@ -1143,11 +1143,11 @@ namespace Game18
         /// <param name="b"></param>
         private void OnSubGameMessage(int a, object b)
         {
-            if (b.GetType() != typeof(fl))
+            if (b.GetType() != typeof(CashCoveMessage))
             {
                 return;
             }
-            fl groupdata = (fl)b;
+            CashCoveMessage groupdata = (CashCoveMessage)b;
 
             if (NeedRevertGame(groupdata))
             {
@@ -1187,7 +1187,7 @@ namespace Game18
         /// </summary>
         /// <param name="a"></param>
         /// <returns></returns>
-        private bool NeedRevertGame(fl a)
+        private bool NeedRevertGame(CashCoveMessage a)
         {
             bool ret = false;
             switch (a.nc)
@@ -1231,7 +1231,7 @@ namespace Game18
         /// </summary>
         /// <param name="a">子命令数据</param>
         /// <param name="b">数据是否是从lastmsg来的</param>
-        private void DispatchSubMessage(fl a, bool b)
+        private void DispatchSubMessage(CashCoveMessage a, bool b)
         {
             switch (a.nc)
             {

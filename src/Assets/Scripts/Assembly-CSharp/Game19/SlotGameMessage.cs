@@ -1,7 +1,7 @@
 using UnityEngine;
 
 // The game messages of the slot games 18 to 21 from the network: each is made into its game's packet
-// (fl, SuperDragonMessage, DataPackOneNtf, GameProto) and notified to the game as
+// (CashCoveMessage, SuperDragonMessage, DataPackOneNtf, GameProto) and notified to the game as
 // GlobalEventNotify.enNotify.enGameNotify_GameMsg; the records' answers (cmd 302, sub 17) of games 19 and 20 too.
 internal static class SlotGameMessage
 {
@@ -66,9 +66,9 @@ internal static class SlotGameMessage
         }
     }
 
-    private static fl MakeCashCove(int sub, string json)
+    private static CashCoveMessage MakeCashCove(int sub, string json)
     {
-        fl m = new fl();
+        CashCoveMessage m = new CashCoveMessage();
         m.nc = sub;
         switch (sub)
         {

@@ -68,12 +68,12 @@ namespace Game20
         // the rooms of a room type (cmd 211, the type buttons' request)
         private void OnRoomTypeList(int eventId, object data)
         {
-            ShowRoomList(eventId, ((SocketPackage)data).Parse<gc>());
+            ShowRoomList(eventId, ((SocketPackage)data).Parse<SuperDragonRoomListMessage>());
         }
 
         private void OnRoomListMsg(SocketPackage msg)
         {
-            ShowRoomList((int)msg.nc, msg.Parse<gc>());
+            ShowRoomList((int)msg.nc, msg.Parse<SuperDragonRoomListMessage>());
         }
 
         private void AddItemClicks(UIRoomSDDeluxePageItem[] items)
@@ -114,7 +114,7 @@ namespace Game20
         // The room list arrived: its rooms fill the items.
         protected virtual void ShowRoomList(int eventId, object data)
         {
-            SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = ((gc)data).body;
+            SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = ((SuperDragonRoomListMessage)data).body;
             _iRoomTypeIndex = rsp.roomType;
             if (rsp.roomTypeList != null)
             {

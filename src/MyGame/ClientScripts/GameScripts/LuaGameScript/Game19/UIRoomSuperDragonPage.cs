@@ -8,7 +8,7 @@ namespace Game19
     {
         protected override void ShowRoomList(int eventId, object data)
         {
-            gc net = (gc)data;
+            SuperDragonRoomListMessage net = (SuperDragonRoomListMessage)data;
             SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.body;
             this.ClearRooms();
             this._iRoomTypeIndex = rsp.roomType;
@@ -128,7 +128,7 @@ namespace Game19
 
         protected override void biux(int eventId, object data)
         {
-            gc net = (gc)data;
+            SuperDragonRoomListMessage net = (SuperDragonRoomListMessage)data;
             SuperDragonProto.SC_SUBS_QUERY_ROOMLIST rsp = net.body;
             this.ClearRooms();
             _iRoomTypeIndex = rsp.roomType;

@@ -2,7 +2,7 @@
 using System;
 
 [Serializable]
-public class fl {
+public class CashCoveMessage {
     public int nc;
     public CashCoveProto.SC_SUBS_GAME_START nv;
     public CashCoveProto.SC_SUBS_GAME_SMALLGAME_START pc;

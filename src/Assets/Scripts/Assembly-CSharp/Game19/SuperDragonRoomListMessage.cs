@@ -2,7 +2,7 @@
 using System;
 
 [Serializable]
-public class gc {
+public class SuperDragonRoomListMessage {
     public int cmd;
     public SuperDragonProto.SC_SUBS_QUERY_ROOMLIST body;
 }
