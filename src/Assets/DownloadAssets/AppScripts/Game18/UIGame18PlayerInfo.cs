@@ -28,7 +28,7 @@ namespace Game18
             get { return _jetton - _pendingWin; }
         }
 
-        internal void jub(bool isMine)
+        internal void SetMyPlayerFlag(bool isMine)
         {
             if (m_MyFlag != null)
             {
@@ -37,7 +37,7 @@ namespace Game18
         }
 
         // No player in the seat.
-        internal void juc()
+        internal void HidePlayer()
         {
             if (m_PlayerRoot != null)
             {
@@ -45,7 +45,7 @@ namespace Game18
             }
         }
 
-        internal void jue(string icon, long jetton, string name)
+        internal void SetPlayerInfo(string icon, long jetton, string name)
         {
             if (m_NameText != null)
             {
@@ -58,19 +58,19 @@ namespace Game18
                 m_HeadImage.sprite = heads[head];
             }
             _pendingWin = 0;
-            juf(jetton);
-            juh(false);
+            SetJetton(jetton);
+            SetPlayerSit(false);
         }
 
         // The server's balance.
-        internal void juf(long jetton)
+        internal void SetJetton(long jetton)
         {
             _jetton = jetton;
             ShowBalance();
         }
 
         // The rolling win is added to the balance shown.
-        internal void jug(bool show)
+        internal void ChangeCoin(bool show)
         {
             if (show)
             {
@@ -80,7 +80,7 @@ namespace Game18
         }
 
         // The player sits (offline or not).
-        internal void juh(bool offline)
+        internal void SetPlayerSit(bool offline)
         {
             if (m_PlayerRoot != null)
             {
@@ -93,7 +93,7 @@ namespace Game18
         }
 
         // A win shown at once.
-        internal void juj(long win)
+        internal void ShowWinNow(long win)
         {
             _pendingWin -= win;
             if (_pendingWin < 0)
@@ -104,20 +104,20 @@ namespace Game18
         }
 
         // The cost of the spin.
-        internal void juk(long cost)
+        internal void SetCost(long cost)
         {
             _cost = cost;
         }
 
         // The win held back until the reels stop.
-        internal void jul(long win)
+        internal void SetPendingWin(long win)
         {
             _pendingWin = win;
             ShowBalance();
         }
 
         // Whether the balance pays the cost.
-        internal bool jum(long cost)
+        internal bool TryCost(long cost)
         {
             return _jetton >= cost;
         }

@@ -634,15 +634,15 @@ namespace Game18
                         {
                             groupdata.nv.winPayLineInfo = null;
                         }
-                        m_PlayerInfoScp.juk(System.Convert.ToInt64(_iBetCount * _iLineCount * RoomType));
-                        m_PlayerInfoScp.jul(groupdata.nv.iTotalWinScore);
-                        m_PlayerInfoScp.juf(groupdata.nv.curJetton);
+                        m_PlayerInfoScp.SetCost(System.Convert.ToInt64(_iBetCount * _iLineCount * RoomType));
+                        m_PlayerInfoScp.SetPendingWin(groupdata.nv.iTotalWinScore);
+                        m_PlayerInfoScp.SetJetton(groupdata.nv.curJetton);
                         break;
                     case CashCoveSubCmd.SUBS_GAME_SMALLGAME_START:
                         groupdata.pc =
                            JsonUtility.FromJson<CashCoveProto.SC_SUBS_GAME_SMALLGAME_START>(lastGMsg.body.privatedata);
                         groupdata.pc.winPayLineInfo = null;
-                        m_GameTextScp.kbo(CashCoveConst.ShowForCoinMoney(groupdata.pc.iTotalWinScore / RoomType));
+                        m_GameTextScp.SetWinMoney(CashCoveConst.ShowForCoinMoney(groupdata.pc.iTotalWinScore / RoomType));
                         if (groupdata.pc.curUseFreeTimes - groupdata.pc.curTotalFreeTimes == 0)
                         {
                             groupdata.pc = null;
@@ -651,7 +651,7 @@ namespace Game18
                         }
                         else
                         {
-                            m_PlayerInfoScp.jul(groupdata.pc.iTotalWinScore);
+                            m_PlayerInfoScp.SetPendingWin(groupdata.pc.iTotalWinScore);
                         }
                         break;
                     case CashCoveSubCmd.SUBS_LEAVE:
@@ -690,7 +690,7 @@ namespace Game18
         private void OnGameStart(CashCoveProto.SC_SUBS_GAME_START a, bool b)
         {
             //玩家资金状态显示
-            m_PlayerInfoScp.juf(a.curJetton);
+            m_PlayerInfoScp.SetJetton(a.curJetton);
 
             // FreeGame 累计赢分
             _lFreeGameTotalWin = 0;
@@ -712,17 +712,17 @@ namespace Game18
 
 
             //清空赢分显示
-            m_GameTextScp.kbo(0);
+            m_GameTextScp.SetWinMoney(0);
 
             //设置普通押注状态
             SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
 
 
             //刷新下注总额
-            m_GameTextScp.kbn(System.Convert.ToInt64(_iBetCount * _iLineCount));
+            m_GameTextScp.SetTotalBet(System.Convert.ToInt64(_iBetCount * _iLineCount));
 
 
-            m_PlayerInfoScp.jul(System.Convert.ToInt64(_iBetCount * _iLineCount * RoomType));
+            m_PlayerInfoScp.SetPendingWin(System.Convert.ToInt64(_iBetCount * _iLineCount * RoomType));
 
 
 
@@ -761,7 +761,7 @@ namespace Game18
                 m_GameButtonScpV.jsg(_bIsAuto && !_bIsAutoPasume, a.autoTimes, true);
             }
 
-            m_GameTextScp.kbk(a.periode.ToString());
+            m_GameTextScp.SetPeriode(a.periode.ToString());
 
             if (a.winPayLineInfo != null)
             {
@@ -775,7 +775,7 @@ namespace Game18
                     prValue += "Total Win : " + ((long)(a.winPayLineInfo[i0].winScore * BetCount / 25.0f)).ToString() + "\n";
                     prValue += "......................................\n";
                 }
-                m_GameTextScp.kbt(prValue);
+                m_GameTextScp.SetHistory(prValue);
             }
         }
         /// <summary>
@@ -785,7 +785,7 @@ namespace Game18
         /// <param name="b"></param>
         private void OnSmallGameStart(CashCoveProto.SC_SUBS_GAME_SMALLGAME_START a, bool b)
         {
-            m_PlayerInfoScp.juf(a.curJetton);
+            m_PlayerInfoScp.SetJetton(a.curJetton);
             //清空全部
             ClearAll();
 
@@ -804,11 +804,11 @@ namespace Game18
 
             SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
             //刷新下注总额
-            m_GameTextScp.kbn(System.Convert.ToInt64(_iBetCount * _iLineCount));
+            m_GameTextScp.SetTotalBet(System.Convert.ToInt64(_iBetCount * _iLineCount));
 
-            m_GameTextScp.kbm(1);//当前开奖类型
+            m_GameTextScp.SetWinType(1);//当前开奖类型
             //剩余免费次数显示
-            m_GameTextScp.kbq(a.curUseFreeTimes, a.curTotalFreeTimes);
+            m_GameTextScp.SetFreeTimes(a.curUseFreeTimes, a.curTotalFreeTimes);
 
             //Free游戏补充次数
             _iFreeGameAllowTimes = 0;
@@ -859,7 +859,7 @@ namespace Game18
                     prValue += "Total Win : " + CashCoveConst.ShowForCoinMoney(_lCurTotalWin / RoomType).ToString() + "\n";
                     prValue += "......................................\n";
                 }
-                m_GameTextScp.kbt(prValue);
+                m_GameTextScp.SetHistory(prValue);
             }
         }
 
@@ -895,8 +895,8 @@ namespace Game18
             if (a.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 SetPlayerStatus(CashCovePlayerState.enPlayerState_Init, System.String.Empty);
-                m_GameTextScp.kbo(0);
-                m_GameTextScp.kbn(0);
+                m_GameTextScp.SetWinMoney(0);
+                m_GameTextScp.SetTotalBet(0);
                 SetMyPlayNow(true);
                 return;
             }
@@ -969,8 +969,8 @@ namespace Game18
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(CashCoveSoundType.CASHCOVE_BET_CHANGE);
             _iBetCount = a.bet / 10.0f;
-            m_GameTextScp.kbs(_iBetCount, _iLineCount);
-            m_GameTextScp.kbn(System.Convert.ToInt64(_iBetCount * _iLineCount));
+            m_GameTextScp.SetBetAndLine(_iBetCount, _iLineCount);
+            m_GameTextScp.SetTotalBet(System.Convert.ToInt64(_iBetCount * _iLineCount));
             m_GameButtonScp.jsi();
             if (m_GameButtonScpV != null)
             {
@@ -984,8 +984,8 @@ namespace Game18
         /// <param name="a"></param>
         private void OnRefreshBalance(CashCoveProto.SC_SUBS_REFRESH_BALANCE a)
         {
-            m_PlayerInfoScp.juf(a.allPacketJetton);
-            m_PlayerInfoScp.jug(false);
+            m_PlayerInfoScp.SetJetton(a.allPacketJetton);
+            m_PlayerInfoScp.ChangeCoin(false);
         }
 
         /// <summary>
@@ -1267,7 +1267,7 @@ namespace Game18
         /// <param name="b"></param>
         internal void OnScrollWin(long a, long b)
         {
-            m_GameTextScp.kbj();
+            m_GameTextScp.HideOneWin();
             if (m_TextForMultiplierScp != null)
             {
                 m_TextForMultiplierScp.kbx();
@@ -1279,7 +1279,7 @@ namespace Game18
 
             long iOneWin = a;
 
-            m_GameTextScp.kbp(CashCoveConst.ShowForCoinMoney(iOneWin / RoomType), 0, false);
+            m_GameTextScp.ShowOneWin(CashCoveConst.ShowForCoinMoney(iOneWin / RoomType), 0, false);
             IsScrolling = false;
 
             if (_curGameStatus == CashCoveGameState.enGameState_In_CommonGame)
@@ -1288,7 +1288,7 @@ namespace Game18
                 {
                     if (m_PlayerInfoScp != null && iOneWin > 0)
                     {
-                        m_PlayerInfoScp.juj(iOneWin);
+                        m_PlayerInfoScp.ShowWinNow(iOneWin);
                     }
                     //播放FreeGame来临动画
                     StartFreeGameTrigger(true);
@@ -1307,7 +1307,7 @@ namespace Game18
                     if (m_PlayerInfoScp != null && iOneWin > 0)
                     {
                         //增加滚动筹码数
-                        m_PlayerInfoScp.jug(true);
+                        m_PlayerInfoScp.ChangeCoin(true);
                     }
                 }
 
@@ -1474,9 +1474,9 @@ namespace Game18
             _freeGameLst.Clear();
 
             SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
-            m_PlayerInfoScp.jug(true);
+            m_PlayerInfoScp.ChangeCoin(true);
 
-            m_GameTextScp.kbp(0, 0, true);
+            m_GameTextScp.ShowOneWin(0, 0, true);
 
             //触发画面上状态的初始化
             if (m_FreeGameTriggerRoot != null)
@@ -1512,7 +1512,7 @@ namespace Game18
                 _freeGameLst.Add(m_FreeGameTriggerSceneMaskImgV.DOColor(_hideBlackColor, CashCoveConst.SceneFadeTime));//去掉背景			
             }
 
-            m_GameTextScp.kbq(1, 12);
+            m_GameTextScp.SetFreeTimes(1, 12);
 
             yield return new WaitForSeconds(CashCoveConst.SceneFadeTime);
 
@@ -1523,7 +1523,7 @@ namespace Game18
                 ClearAll();
                 SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
                 //剩余免费数显示
-                m_GameTextScp.kbq(1, 12);
+                m_GameTextScp.SetFreeTimes(1, 12);
                 _iFreeTimes = 1;
             }
 
@@ -1645,11 +1645,11 @@ namespace Game18
             //显示面板(FreeGame满足条件则为S_FreeGame)
             if (_iFreeGameAllowTimes <= 0)
             {
-                m_PlayerInfoScp.jug(true);
+                m_PlayerInfoScp.ChangeCoin(true);
                 //清空累计赢分
                 _lFreeGameTotalWin = 0;
 
-                m_GameTextScp.kbo(CashCoveConst.ShowForCoinMoney((_lCurTotalWin / RoomType)));
+                m_GameTextScp.SetWinMoney(CashCoveConst.ShowForCoinMoney((_lCurTotalWin / RoomType)));
 
                 SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
                 RefreshGameButtons();
@@ -1783,33 +1783,33 @@ namespace Game18
                 case CashCovePlayerState.enPlayerState_Init:
                 case CashCovePlayerState.enPlayerState_Init2:
                     {
-                        m_PlayerInfoScp.juc();
+                        m_PlayerInfoScp.HidePlayer();
                         SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
                     }
                     break;
                 case CashCovePlayerState.enPlayerState_Sit:
                     {
-                        m_PlayerInfoScp.juh(false);
+                        m_PlayerInfoScp.SetPlayerSit(false);
                         SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
                     }
                     break;
                 case CashCovePlayerState.enPlayerState_Playing_CommonGame_Show:
                     {
-                        m_PlayerInfoScp.juh(false);
+                        m_PlayerInfoScp.SetPlayerSit(false);
                         SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
                         RestoreCommonGameScene(b);//设置当前状态
                     }
                     break;
                 case CashCovePlayerState.enPlayerState_Playing_Small_Game_Show:
                     {
-                        m_PlayerInfoScp.juh(false);
+                        m_PlayerInfoScp.SetPlayerSit(false);
                         SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
                         RestoreFreeGameScene(b);//设置当前状态
                     }
                     break;
                 case CashCovePlayerState.enPlayerState_OffLine:
                     {
-                        m_PlayerInfoScp.juc();
+                        m_PlayerInfoScp.HidePlayer();
                     }
                     break;
                 default:
@@ -1842,7 +1842,7 @@ namespace Game18
             CashCoveProto.FreeGame_Scene scene = JsonUtility.FromJson<CashCoveProto.FreeGame_Scene>(a);
             _lCurTotalWin = scene.totalWin;
             _lFreeGameTotalWin = scene.totalWin;
-            m_GameTextScp.kbq(scene.curFreeTimes, scene.TotalFreeTimes);
+            m_GameTextScp.SetFreeTimes(scene.curFreeTimes, scene.TotalFreeTimes);
             _iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
             _iFreeGameAllowTimes = 0;
             if (scene.TotalFreeTimes - scene.curFreeTimes <= 0)
@@ -2063,7 +2063,7 @@ namespace Game18
             //显示头像
             if (cMD_ROOM_ENTER_Body.memberlist.Length > 0)
             {
-                m_PlayerInfoScp.jue(cMD_ROOM_ENTER_Body.memberlist[0].icon, fip1.curJetton, cMD_ROOM_ENTER_Body.memberlist[0].name);
+                m_PlayerInfoScp.SetPlayerInfo(cMD_ROOM_ENTER_Body.memberlist[0].icon, fip1.curJetton, cMD_ROOM_ENTER_Body.memberlist[0].name);
                 if (cMD_ROOM_ENTER_Body.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
                 {
                     _bIsMyPlayNow = false;
@@ -2071,11 +2071,11 @@ namespace Game18
             }
             SetMyPlayNow(_bIsMyPlayNow);
 
-            m_GameTextScp.kbk(fip1.gameUniqueId.ToString());
-            m_GameTextScp.kbl(roominfo.roomId);
+            m_GameTextScp.SetPeriode(fip1.gameUniqueId.ToString());
+            m_GameTextScp.SetRoomId(roominfo.roomId);
             long tscore = System.Convert.ToInt64(_iBetCount * _iLineCount);
-            m_GameTextScp.kbn(tscore);
-            m_GameTextScp.kbo(0);
+            m_GameTextScp.SetTotalBet(tscore);
+            m_GameTextScp.SetWinMoney(0);
             //当前滚动状态赋值
             SetGameStatus((CashCoveGameState)fip1.gameStatus);
 
@@ -2097,8 +2097,8 @@ namespace Game18
             //设置自动次数设置
             SetAutoTimes(0);
 
-            m_GameTextScp.kbm(1);
-            m_GameTextScp.kbs(_iBetCount, _iLineCount);
+            m_GameTextScp.SetWinType(1);
+            m_GameTextScp.SetBetAndLine(_iBetCount, _iLineCount);
 
             //中途断开时的玩家状态
             SetPlayerStatus((CashCovePlayerState)fip1.playerState, fip1.sceneInfo);
@@ -2172,7 +2172,7 @@ namespace Game18
             _freeGameWinCor = null;
             if (m_GameTextScp != null)
             {
-                m_GameTextScp.kbj();
+                m_GameTextScp.HideOneWin();
             }
             if (m_ScrollWhirlScp != null)
             {
@@ -2295,7 +2295,7 @@ namespace Game18
 
 
             //清空历史显示
-            m_GameTextScp.kbt(string.Empty);
+            m_GameTextScp.SetHistory(string.Empty);
             if (m_WhrilScp != null)
             {
                 m_WhrilScp.AddModeListener(OnWhirlSpinSoundStatus);
@@ -2312,7 +2312,7 @@ namespace Game18
 
             if (m_PlayerInfoScp != null)
             {
-                m_PlayerInfoScp.jub(_bIsMyPlayNow);
+                m_PlayerInfoScp.SetMyPlayerFlag(_bIsMyPlayNow);
             }
             if (m_PlayerHaveMainGameBetRoot != null)
             {
@@ -2598,7 +2598,7 @@ namespace Game18
 
 
             //金币不足 警告
-            if (!m_PlayerInfoScp.jum(System.Convert.ToInt64(_iBetCount * _iLineCount * RoomType)))
+            if (!m_PlayerInfoScp.TryCost(System.Convert.ToInt64(_iBetCount * _iLineCount * RoomType)))
             {
                 if (_bIsAuto)//当前正在进行自动处理的
                 {

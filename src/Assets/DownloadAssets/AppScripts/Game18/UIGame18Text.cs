@@ -18,7 +18,7 @@ namespace Game18
         [SerializeField] private Text m_HistoryText;
 
         // Hides the win of the last spin.
-        internal void kbj()
+        internal void HideOneWin()
         {
             if (m_OneWinText != null)
             {
@@ -26,34 +26,34 @@ namespace Game18
             }
         }
 
-        internal void kbk(string periode)
+        internal void SetPeriode(string periode)
         {
             SetText(m_PeriodeText, periode);
         }
 
-        internal void kbl(string roomId)
+        internal void SetRoomId(string roomId)
         {
             SetText(m_RoomIdText, roomId);
         }
 
         // The win type shown (1: the common game).
-        internal void kbm(int winType)
+        internal void SetWinType(int winType)
         {
             SetText(m_WinTypeText, winType.ToString());
         }
 
-        internal void kbn(long totalBet)
+        internal void SetTotalBet(long totalBet)
         {
             SetText(m_TotalBetText, StringUtils.FormatBalanceStr(totalBet));
         }
 
-        internal void kbo(long win)
+        internal void SetWinMoney(long win)
         {
             SetText(m_WinText, StringUtils.FormatBalanceStr(win));
         }
 
         // The win of one spin (hidden when show is true: the free games start from nothing).
-        internal void kbp(long win, float delay, bool hide)
+        internal void ShowOneWin(long win, float delay, bool hide)
         {
             if (m_OneWinText != null)
             {
@@ -62,22 +62,22 @@ namespace Game18
             }
             if (!hide && win > 0)
             {
-                kbo(win);
+                SetWinMoney(win);
             }
         }
 
-        internal void kbq(int curFreeTimes, int totalFreeTimes)
+        internal void SetFreeTimes(int curFreeTimes, int totalFreeTimes)
         {
             SetText(m_FreeTimesText, curFreeTimes + "/" + totalFreeTimes);
         }
 
-        internal void kbs(float bet, int lines)
+        internal void SetBetAndLine(float bet, int lines)
         {
             SetText(m_BetText, bet.ToString());
             SetText(m_LineText, lines.ToString());
         }
 
-        internal void kbt(string history)
+        internal void SetHistory(string history)
         {
             SetText(m_HistoryText, history);
         }
