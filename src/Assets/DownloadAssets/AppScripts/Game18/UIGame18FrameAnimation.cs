@@ -6,7 +6,7 @@ namespace Game18
     internal sealed class UIGame18FrameAnimation : MonoBehaviour
     {
         // The kind of animation a cell plays.
-        internal enum a
+        internal enum AnimType
         {
             None,
             Win,
@@ -19,10 +19,10 @@ namespace Game18
         [SerializeField] private GameObject m_FreeLapAni;
         [SerializeField] private GameObject m_BigWinAni;
 
-        private a[] _playing;
+        private AnimType[] _playing;
 
         // Plays the cell's animation; false when the cell has none.
-        internal bool jtj(int index, a type)
+        internal bool PlayItemAnimation(int index, AnimType type)
         {
             if (m_ItemAniRoots == null || index < 0 || index >= m_ItemAniRoots.Length || m_ItemAniRoots[index] == null)
             {
@@ -30,56 +30,56 @@ namespace Game18
             }
             if (_playing == null || _playing.Length != m_ItemAniRoots.Length)
             {
-                _playing = new a[m_ItemAniRoots.Length];
+                _playing = new AnimType[m_ItemAniRoots.Length];
             }
             _playing[index] = type;
-            m_ItemAniRoots[index].SetActive(type != a.None);
-            return type != a.None;
+            m_ItemAniRoots[index].SetActive(type != AnimType.None);
+            return type != AnimType.None;
         }
 
-        internal a GetPlaying(int index)
+        internal AnimType GetPlaying(int index)
         {
-            return _playing == null || index < 0 || index >= _playing.Length ? a.None : _playing[index];
+            return _playing == null || index < 0 || index >= _playing.Length ? AnimType.None : _playing[index];
         }
 
         // The free game trigger.
-        internal void jtl()
+        internal void PlayFreeTriggerAni()
         {
             SetActive(m_FreeTriggerAni, true);
         }
 
         // The free game lap.
-        internal void jtm()
+        internal void PlayFreeLapAni()
         {
             SetActive(m_FreeTriggerAni, false);
             SetActive(m_FreeLapAni, true);
         }
 
         // The big win shows its last frame.
-        internal void jto()
+        internal void PlayBigWin()
         {
             SetActive(m_BigWinAni, true);
         }
 
         // The looping animations stop.
-        internal void jtp()
+        internal void StopLoopAni()
         {
             SetActive(m_FreeLapAni, false);
             SetActive(m_BigWinAni, false);
         }
 
         // Every animation stops.
-        internal void jts()
+        internal void StopAllAni()
         {
             if (m_ItemAniRoots != null)
             {
                 for (int i = 0; i < m_ItemAniRoots.Length; i++)
                 {
-                    jtj(i, a.None);
+                    PlayItemAnimation(i, AnimType.None);
                 }
             }
             SetActive(m_FreeTriggerAni, false);
-            jtp();
+            StopLoopAni();
         }
 
         private static void SetActive(GameObject go, bool active)

@@ -501,7 +501,7 @@ namespace Game18
                         SetAutoTimes(_iAutoTimes);
                         StartSpin();
                     }
-                    else if (m_SpinButton != null && m_SpinButton.kau() == UIGame18SpinButton.b.LongStatus)
+                    else if (m_SpinButton != null && m_SpinButton.GetPressStatus() == UIGame18SpinButton.PressStatus.LongStatus)
                     {
                         _fAutoNextTime = -1;
                         StartSpin();
@@ -569,11 +569,11 @@ namespace Game18
 
                 if (m_SpinButton != null)
                 {
-                    m_SpinButton.kaw(UIGame18SpinButton.a.Defalut);
+                    m_SpinButton.SetStatus(UIGame18SpinButton.ButtonStatus.Defalut);
                 }
                 if (m_SpinButtonV != null)
                 {
-                    m_SpinButtonV.kaw(UIGame18SpinButton.a.Defalut);
+                    m_SpinButtonV.SetStatus(UIGame18SpinButton.ButtonStatus.Defalut);
                 }
 
             }
@@ -583,11 +583,11 @@ namespace Game18
 
                 if (m_SpinButton != null)
                 {
-                    m_SpinButton.kaw(UIGame18SpinButton.a.StopScroll);
+                    m_SpinButton.SetStatus(UIGame18SpinButton.ButtonStatus.StopScroll);
                 }
                 if (m_SpinButtonV != null)
                 {
-                    m_SpinButtonV.kaw(UIGame18SpinButton.a.StopScroll);
+                    m_SpinButtonV.SetStatus(UIGame18SpinButton.ButtonStatus.StopScroll);
                 }
             }
             else if (rez == UIGame18ScrollWhirlScp.a.Settlement)//结算中
@@ -596,11 +596,11 @@ namespace Game18
 
                 if (m_SpinButton != null)
                 {
-                    m_SpinButton.kaw(UIGame18SpinButton.a.StopSettlement);
+                    m_SpinButton.SetStatus(UIGame18SpinButton.ButtonStatus.StopSettlement);
                 }
                 if (m_SpinButtonV != null)
                 {
-                    m_SpinButtonV.kaw(UIGame18SpinButton.a.StopSettlement);
+                    m_SpinButtonV.SetStatus(UIGame18SpinButton.ButtonStatus.StopSettlement);
                 }
             }
         }
@@ -1006,16 +1006,16 @@ namespace Game18
         /// <param name="a"></param>
         /// <param name="b"></param>
         /// <returns></returns>
-        internal bool PlayScrollAni(int a, UIGame18FrameAnimation.a b)
+        internal bool PlayScrollAni(int a, UIGame18FrameAnimation.AnimType b)
         {
             bool ret = false;
             if (m_FrameAniScp != null)
             {
-                ret = m_FrameAniScp.jtj(a, b);
+                ret = m_FrameAniScp.PlayItemAnimation(a, b);
             }
             if (m_FrameAniScpV != null)
             {
-                m_FrameAniScpV.jtj(a, b);
+                m_FrameAniScpV.PlayItemAnimation(a, b);
             }
 
             return ret;
@@ -1027,12 +1027,12 @@ namespace Game18
         /// <param name="a"></param>
         /// <param name="b"></param>
         /// <returns></returns>
-        internal bool PlayScrollAniV(int a, UIGame18FrameAnimation.a b)
+        internal bool PlayScrollAniV(int a, UIGame18FrameAnimation.AnimType b)
         {
             bool ret = false;
             if (m_FrameAniScpV != null)
             {
-                ret = m_FrameAniScpV.jtj(a, b);
+                ret = m_FrameAniScpV.PlayItemAnimation(a, b);
             }
             return ret;
         }
@@ -1399,9 +1399,9 @@ namespace Game18
 
                 _freeGameLst.Clear();
 
-                m_SpinButton.kaw(UIGame18SpinButton.a.CanNotClick);
+                m_SpinButton.SetStatus(UIGame18SpinButton.ButtonStatus.CanNotClick);
 
-                m_SpinButtonV.kaw(UIGame18SpinButton.a.CanNotClick);
+                m_SpinButtonV.SetStatus(UIGame18SpinButton.ButtonStatus.CanNotClick);
 
 
                 if (m_FreeGamesquare != null)
@@ -1429,11 +1429,11 @@ namespace Game18
                 //播放free来临动画
                 if (m_FrameAniScp != null)
                 {
-                    m_FrameAniScp.jtl();
+                    m_FrameAniScp.PlayFreeTriggerAni();
                 }
                 if (m_FrameAniScpV != null)
                 {
-                    m_FrameAniScpV.jtl();
+                    m_FrameAniScpV.PlayFreeTriggerAni();
                 }
 
 
@@ -1459,11 +1459,11 @@ namespace Game18
             //播放开一圈的动画
             if (m_FrameAniScp != null)
             {
-                m_FrameAniScp.jtm();
+                m_FrameAniScp.PlayFreeLapAni();
             }
             if (m_FrameAniScpV != null)
             {
-                m_FrameAniScpV.jtm();
+                m_FrameAniScpV.PlayFreeLapAni();
             }
 
 
@@ -1725,7 +1725,7 @@ namespace Game18
 
             if (m_SpinButton != null)
             {
-                if (m_SpinButton.kau() == UIGame18SpinButton.b.LongStatus)
+                if (m_SpinButton.GetPressStatus() == UIGame18SpinButton.PressStatus.LongStatus)
                 {
                     prS = true;
                 }
@@ -1939,10 +1939,10 @@ namespace Game18
                         {
                             m_GameButtonScpV.jsk(true);
                         }
-                        m_SpinButton.kav();
+                        m_SpinButton.CanActiveIt();
                         if (m_SpinButtonV != null)
                         {
-                            m_SpinButtonV.kav();
+                            m_SpinButtonV.CanActiveIt();
                         }
                         if (m_MainGameLogo != null)
                         {
@@ -2180,11 +2180,11 @@ namespace Game18
             }
             if (m_FrameAniScp != null)
             {
-                m_FrameAniScp.jts();
+                m_FrameAniScp.StopAllAni();
             }
             if (m_FrameAniScpV != null)
             {
-                m_FrameAniScpV.jts();
+                m_FrameAniScpV.StopAllAni();
             }
             if (m_TextForMultiplierScp != null)
             {
@@ -2524,7 +2524,7 @@ namespace Game18
 
             if (m_SpinButton != null)
             {
-                if (m_SpinButton.kau() == UIGame18SpinButton.b.LongStatus)
+                if (m_SpinButton.GetPressStatus() == UIGame18SpinButton.PressStatus.LongStatus)
                 {
                     ScheduleNextAuto(false);
                 }
@@ -2682,14 +2682,14 @@ namespace Game18
         /// </summary>
         internal void OnSpinButtonClick()
         {
-            if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.Defalut && CurGameStatus == CashCoveGameState.enGameState_In_CommonGame && m_SpinButton.kat() != UIGame18SpinButton.a.CanNotClick)
+            if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.Defalut && CurGameStatus == CashCoveGameState.enGameState_In_CommonGame && m_SpinButton.GetBtnStatus() != UIGame18SpinButton.ButtonStatus.CanNotClick)
             {
                 if (StartSpin())
                 {
-                    m_SpinButton.kaw(UIGame18SpinButton.a.CanNotClick);
+                    m_SpinButton.SetStatus(UIGame18SpinButton.ButtonStatus.CanNotClick);
                     if (m_SpinButtonV != null)
                     {
-                        m_SpinButtonV.kaw(UIGame18SpinButton.a.CanNotClick);
+                        m_SpinButtonV.SetStatus(UIGame18SpinButton.ButtonStatus.CanNotClick);
                     }
                 }
             }
@@ -2726,11 +2726,11 @@ namespace Game18
             {
                 if (m_FrameAniScp != null)
                 {
-                    m_FrameAniScp.jts();
+                    m_FrameAniScp.StopAllAni();
                 }
                 if (m_FrameAniScpV != null)
                 {
-                    m_FrameAniScpV.jts();
+                    m_FrameAniScpV.StopAllAni();
                 }
                 if (m_ScrollWhirlScp != null)
                 {
@@ -2749,19 +2749,19 @@ namespace Game18
         /// Spin按钮长按状态改变
         /// </summary>
         /// <param name="a"></param>
-        internal void OnSpinButtonStatusChange(UIGame18SpinButton.b a)
+        internal void OnSpinButtonStatusChange(UIGame18SpinButton.PressStatus a)
         {
             if (_curGameStatus == CashCoveGameState.enGameState_In_CommonGame)
             {
                 if (m_SpinButton != null)
                 {
-                    m_SpinButton.kax(a);
+                    m_SpinButton.SetSpinStatus(a);
                 }
                 if (m_SpinButtonV != null)
                 {
-                    m_SpinButtonV.kax(a);
+                    m_SpinButtonV.SetSpinStatus(a);
                 }
-                if (a == UIGame18SpinButton.b.LongStatus)
+                if (a == UIGame18SpinButton.PressStatus.LongStatus)
                 {
                     StartSpin();
                 }
@@ -2811,11 +2811,11 @@ namespace Game18
         {
             if (m_FrameAniScp != null)
             {
-                m_FrameAniScp.jts();
+                m_FrameAniScp.StopAllAni();
             }
             if (m_FrameAniScpV != null)
             {
-                m_FrameAniScpV.jts();
+                m_FrameAniScpV.StopAllAni();
             }
         }
         /// <summary>
@@ -2825,11 +2825,11 @@ namespace Game18
         {
             if (m_FrameAniScp != null)
             {
-                m_FrameAniScp.jto();
+                m_FrameAniScp.PlayBigWin();
             }
             if (m_FrameAniScpV != null)
             {
-                m_FrameAniScpV.jto();
+                m_FrameAniScpV.PlayBigWin();
             }
 
         }
@@ -2840,11 +2840,11 @@ namespace Game18
         {
             if (m_FrameAniScp != null)
             {
-                m_FrameAniScp.jtp();
+                m_FrameAniScp.StopLoopAni();
             }
             if (m_FrameAniScpV != null)
             {
-                m_FrameAniScpV.jtp();
+                m_FrameAniScpV.StopLoopAni();
             }
 
         }

@@ -18,7 +18,7 @@ namespace Game18
 
         internal System.Action<a> onScrollStatusChangeEvent;
         internal System.Action<long, long> onScrollWinEvent;
-        internal System.Func<int, UIGame18FrameAnimation.a, bool> onPlayScrollAniEvent;
+        internal System.Func<int, UIGame18FrameAnimation.AnimType, bool> onPlayScrollAniEvent;
         internal System.Action<CashCoveSoundType, bool> onPlaySound;
         internal System.Action<CashCoveSoundType, bool> onStopSound;
         internal System.Action onStopFrameAniEvent;
@@ -217,7 +217,7 @@ namespace Game18
             }
             foreach (CashCoveProto.SymbolInfo cell in line.symbolList)
             {
-                onPlayScrollAniEvent(cell.posX * Rows + cell.posY, UIGame18FrameAnimation.a.Win);
+                onPlayScrollAniEvent(cell.posX * Rows + cell.posY, UIGame18FrameAnimation.AnimType.Win);
             }
         }
 

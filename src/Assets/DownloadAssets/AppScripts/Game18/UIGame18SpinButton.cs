@@ -8,7 +8,7 @@ namespace Game18
     internal sealed class UIGame18SpinButton : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
     {
         // The button's state.
-        internal enum a
+        internal enum ButtonStatus
         {
             None,
             Defalut,
@@ -18,7 +18,7 @@ namespace Game18
         }
 
         // A short or a long press.
-        internal enum b
+        internal enum PressStatus
         {
             SortStatus,
             LongStatus,
@@ -31,49 +31,49 @@ namespace Game18
         [SerializeField] private float m_LongPressTime = 1f;
 
         private UIGame18Root _root;
-        private a _status = a.None;
-        private b _clickStatus = b.SortStatus;
+        private ButtonStatus _status = ButtonStatus.None;
+        private PressStatus _clickStatus = PressStatus.SortStatus;
         private float _pressStart = -1;
         private bool _longDone;
 
         internal void Init(UIGame18Root root)
         {
             _root = root;
-            _clickStatus = b.SortStatus;
-            kaw(a.Defalut);
+            _clickStatus = PressStatus.SortStatus;
+            SetStatus(ButtonStatus.Defalut);
         }
 
-        internal a kat()
+        internal ButtonStatus GetBtnStatus()
         {
             return _status;
         }
 
-        internal b kau()
+        internal PressStatus GetPressStatus()
         {
             return _clickStatus;
         }
 
         // Back from the free games: the button can be clicked again.
-        internal void kav()
+        internal void CanActiveIt()
         {
-            if (_status == a.CanNotClick)
+            if (_status == ButtonStatus.CanNotClick)
             {
-                kaw(a.Defalut);
+                SetStatus(ButtonStatus.Defalut);
             }
         }
 
-        internal void kaw(a status)
+        internal void SetStatus(ButtonStatus status)
         {
             _status = status;
             LocManager loc = LMMonoSingleton<LocManager>.GetInstance();
-            bool stop = status == a.StopScroll || status == a.StopSettlement;
+            bool stop = status == ButtonStatus.StopScroll || status == ButtonStatus.StopSettlement;
             if (m_TopDesText != null)
             {
                 m_TopDesText.text = loc.GetText(stop ? LocKey.KEY_EVROLIA_BUTTON_STOP : LocKey.KEY_EVROLIA_BUTTON_SPIN);
             }
             if (m_BotDesText != null)
             {
-                m_BotDesText.text = loc.GetText(_clickStatus == b.SortStatus
+                m_BotDesText.text = loc.GetText(_clickStatus == PressStatus.SortStatus
                     ? (stop ? LocKey.KEY_EVROLIA_BUTTON_STOP_SORT : LocKey.KEY_EVROLIA_BUTTON_SPIN_SORT)
                     : (stop ? LocKey.KEY_EVROLIA_BUTTON_STOP_LONG : LocKey.KEY_EVROLIA_BUTTON_SPIN_LONG));
             }
@@ -83,14 +83,14 @@ namespace Game18
             }
             if (m_ButtonMaskImage != null)
             {
-                m_ButtonMaskImage.enabled = status == a.CanNotClick;
+                m_ButtonMaskImage.enabled = status == ButtonStatus.CanNotClick;
             }
         }
 
-        internal void kax(b clickStatus)
+        internal void SetSpinStatus(PressStatus clickStatus)
         {
             _clickStatus = clickStatus;
-            kaw(_status);
+            SetStatus(_status);
         }
 
         public void OnPointerDown(PointerEventData eventData)
@@ -116,7 +116,7 @@ namespace Game18
                 _pressStart = -1;
                 if (_root != null)
                 {
-                    _root.OnSpinButtonStatusChange(_clickStatus == b.SortStatus ? b.LongStatus : b.SortStatus);
+                    _root.OnSpinButtonStatusChange(_clickStatus == PressStatus.SortStatus ? PressStatus.LongStatus : PressStatus.SortStatus);
                 }
             }
         }
