@@ -155,7 +155,7 @@ public class Game18Tests : SlotTest<CashCoveMessage>
         CashCoveMessage spin = Next(p => p.nc == 1);
         Assert.Equal(before - spin.nv.iBet / 10 + spin.nv.iTotalWinScore, spin.nv.curJetton);
         Assert.Equal(spin.nv.iLineBolck[4].Symbol, Reels.GetSymbol(spin.nv.iLineBolck[4].posX, spin.nv.iLineBolck[4].posY));
-        Assert.True(Until(() => Reels.jyy() == Game18.UIGame18ScrollWhirlScp.a.Defalut, 10f));
+        Assert.True(Until(() => Reels.GetStatus() == Game18.UIGame18ScrollWhirlScp.ScrollStatus.Defalut, 10f));
         foreach (var cell in spin.nv.iLineBolck)   // the reels show the drawn symbols
             Assert.Equal(cell.Symbol, go.transform.Find("m_ScrollWhirlScp/m_CellImages" + (cell.posX * 3 + cell.posY)).GetComponent<Image>().sprite.name);
         Assert.Equal(spin.nv.curJetton, Jetton);
@@ -215,7 +215,7 @@ public class Game18Tests : SlotTest<CashCoveMessage>
         Game18.UIGame18Root root = Enter();
         var cells = Enumerable.Range(0, 15).Select(i => new CashCoveProto.SymbolInfo { Symbol = "FISH", posX = i / 3, posY = i % 3 }).ToArray();
         Receive("18", 1, new CashCoveProto.SC_SUBS_GAME_START { logicSeq = root.LogicSeq + 3, curJetton = Coin, iBet = 10, iLineBolck = cells, winPayLineInfo = new CashCoveProto.winPayLine[0], periode = 7 });
-        Assert.Equal(Game18.UIGame18ScrollWhirlScp.a.Defalut, Reels.jyy());   // the reels stay
+        Assert.Equal(Game18.UIGame18ScrollWhirlScp.ScrollStatus.Defalut, Reels.GetStatus());   // the reels stay
         Assert.Equal(-1, root.LogicSeq);
         Assert.Equal(1, Logged("ProcessNeedRevertGame"));   // the game asked again (cmd 51)
     }

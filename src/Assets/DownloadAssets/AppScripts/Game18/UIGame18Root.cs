@@ -561,9 +561,9 @@ namespace Game18
         /// 转盘滑动状态改变
         /// </summary>
         /// <param name="rez">状态</param>
-        private void OnScrollStatusChange(UIGame18ScrollWhirlScp.a rez)
+        private void OnScrollStatusChange(UIGame18ScrollWhirlScp.ScrollStatus rez)
         {
-            if (rez == UIGame18ScrollWhirlScp.a.Defalut)//默认转盘状态 
+            if (rez == UIGame18ScrollWhirlScp.ScrollStatus.Defalut)//默认转盘状态 
             {
                 IsScrolling = false;//设置滚动状态
 
@@ -577,7 +577,7 @@ namespace Game18
                 }
 
             }
-            else if (rez == UIGame18ScrollWhirlScp.a.Scrolling)//滚动中
+            else if (rez == UIGame18ScrollWhirlScp.ScrollStatus.Scrolling)//滚动中
             {
                 IsScrolling = true;//设置滚动状态
 
@@ -590,7 +590,7 @@ namespace Game18
                     m_SpinButtonV.SetStatus(UIGame18SpinButton.ButtonStatus.StopScroll);
                 }
             }
-            else if (rez == UIGame18ScrollWhirlScp.a.Settlement)//结算中
+            else if (rez == UIGame18ScrollWhirlScp.ScrollStatus.Settlement)//结算中
             {
                 IsScrolling = true;//设置滚动状态
 
@@ -729,17 +729,17 @@ namespace Game18
             //发送滚动信息
             string[,] blocks = null;
             blocks = ParseSymbols(a.iLineBolck);
-            m_ScrollWhirlScp.jza(blocks);
+            m_ScrollWhirlScp.SetSymbols(blocks);
 
             //设置中奖线
             long addScore = CalcWinScore(a.winPayLineInfo, 1);
             //设置行动结果
-            m_ScrollWhirlScp.jzb(a.winPayLineInfo, _lCurTotalWin, addScore, 1);
+            m_ScrollWhirlScp.SetWinAllData(a.winPayLineInfo, _lCurTotalWin, addScore, 1);
 
 
 
             #region 以服务器时间为准
-            m_ScrollWhirlScp.jyz(a.timestamp);
+            m_ScrollWhirlScp.StartScroll(a.timestamp);
 
             #endregion
 
@@ -816,17 +816,17 @@ namespace Game18
             string[,] blocks = null;
             blocks = ParseSymbols(a.iLineBolck);
 
-            m_ScrollWhirlScp.jza(blocks);
+            m_ScrollWhirlScp.SetSymbols(blocks);
 
             //设置中奖线
             long addScore = CalcWinScore(a.winPayLineInfo, a.iTimes);
             //设置行动结果
-            m_ScrollWhirlScp.jzb(a.winPayLineInfo, _lCurTotalWin, addScore, a.iTimes);
+            m_ScrollWhirlScp.SetWinAllData(a.winPayLineInfo, _lCurTotalWin, addScore, a.iTimes);
 
 
 
             #region 以服务器时间为准
-            m_ScrollWhirlScp.jyz(a.timestamp);
+            m_ScrollWhirlScp.StartScroll(a.timestamp);
 
             #endregion
 
@@ -919,7 +919,7 @@ namespace Game18
                 //滚动还在继续时需要等滚动停止后再进行跳转
 
 
-                if (m_ScrollWhirlScp.jyy() != UIGame18ScrollWhirlScp.a.Defalut)
+                if (m_ScrollWhirlScp.GetStatus() != UIGame18ScrollWhirlScp.ScrollStatus.Defalut)
                 {
                     if (CurGameStatus == CashCoveGameState.enGameState_In_CommonGame || CurGameStatus == CashCoveGameState.enGameState_In_SmallGame)
                     {
@@ -1323,7 +1323,7 @@ namespace Game18
                 {
                     if (m_ScrollWhirlScp != null)
                     {
-                        m_ScrollWhirlScp.kaj(iOneWin);
+                        m_ScrollWhirlScp.ShowFreeWin(iOneWin);
                     }
                     StartFreeGameOver();
                 }
@@ -1550,7 +1550,7 @@ namespace Game18
 
             if (m_ScrollWhirlScp != null)
             {
-                m_ScrollWhirlScp.kal();
+                m_ScrollWhirlScp.HideFreeWin();
             }
 
 
@@ -1657,7 +1657,7 @@ namespace Game18
 
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.kag();
+                    m_ScrollWhirlScp.BackToCommonGame();
                 }
 
                 m_GameButtonScp.jsg(_bIsAuto, _iAutoTimes, false);
@@ -2176,7 +2176,7 @@ namespace Game18
             }
             if (m_ScrollWhirlScp != null)
             {
-                m_ScrollWhirlScp.jzd();
+                m_ScrollWhirlScp.ResetScroll();
             }
             if (m_FrameAniScp != null)
             {
@@ -2568,7 +2568,7 @@ namespace Game18
             }
             if (CurGameStatus == CashCoveGameState.enGameState_Init || CurGameStatus == CashCoveGameState.enGameState_In_CommonGame)
             {
-                if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.Defalut)
+                if (m_ScrollWhirlScp.GetStatus() == UIGame18ScrollWhirlScp.ScrollStatus.Defalut)
                 {
                     ret = true;
                 }
@@ -2682,7 +2682,7 @@ namespace Game18
         /// </summary>
         internal void OnSpinButtonClick()
         {
-            if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.Defalut && CurGameStatus == CashCoveGameState.enGameState_In_CommonGame && m_SpinButton.GetBtnStatus() != UIGame18SpinButton.ButtonStatus.CanNotClick)
+            if (m_ScrollWhirlScp.GetStatus() == UIGame18ScrollWhirlScp.ScrollStatus.Defalut && CurGameStatus == CashCoveGameState.enGameState_In_CommonGame && m_SpinButton.GetBtnStatus() != UIGame18SpinButton.ButtonStatus.CanNotClick)
             {
                 if (StartSpin())
                 {
@@ -2693,11 +2693,11 @@ namespace Game18
                     }
                 }
             }
-            else if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.Scrolling)
+            else if (m_ScrollWhirlScp.GetStatus() == UIGame18ScrollWhirlScp.ScrollStatus.Scrolling)
             {
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.jze();
+                    m_ScrollWhirlScp.StopScroll();
                 }
                 if (IsMyPlayNow)
                 {
@@ -2715,14 +2715,14 @@ namespace Game18
                     }
                 }
             }
-            else if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.ScrollEnd)
+            else if (m_ScrollWhirlScp.GetStatus() == UIGame18ScrollWhirlScp.ScrollStatus.ScrollEnd)
             {
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.jzf();
+                    m_ScrollWhirlScp.SkipScrollEnd();
                 }
             }
-            else if (m_ScrollWhirlScp.jyy() == UIGame18ScrollWhirlScp.a.Settlement)
+            else if (m_ScrollWhirlScp.GetStatus() == UIGame18ScrollWhirlScp.ScrollStatus.Settlement)
             {
                 if (m_FrameAniScp != null)
                 {
@@ -2734,7 +2734,7 @@ namespace Game18
                 }
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.jzg();
+                    m_ScrollWhirlScp.SkipSettlement();
                 }
             }
         }

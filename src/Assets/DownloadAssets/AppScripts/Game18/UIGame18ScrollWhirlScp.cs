@@ -8,7 +8,7 @@ namespace Game18
     internal sealed class UIGame18ScrollWhirlScp : MonoBehaviour
     {
         // The reels' state.
-        internal enum a
+        internal enum ScrollStatus
         {
             Defalut,
             Scrolling,
@@ -16,7 +16,7 @@ namespace Game18
             Settlement,
         }
 
-        internal System.Action<a> onScrollStatusChangeEvent;
+        internal System.Action<ScrollStatus> onScrollStatusChangeEvent;
         internal System.Action<long, long> onScrollWinEvent;
         internal System.Func<int, UIGame18FrameAnimation.AnimType, bool> onPlayScrollAniEvent;
         internal System.Action<CashCoveSoundType, bool> onPlaySound;
@@ -35,7 +35,7 @@ namespace Game18
         private const int Columns = 5;
         private const int Rows = 3;
 
-        private a _status = a.Defalut;
+        private ScrollStatus _status = ScrollStatus.Defalut;
         private string[,] _symbols = new string[Columns, Rows];
         private CashCoveProto.winPayLine[] _winLines;
         private long _totalWin;
@@ -58,22 +58,22 @@ namespace Game18
 
         internal void MyStart()
         {
-            _status = a.Defalut;
+            _status = ScrollStatus.Defalut;
         }
 
-        internal a jyy()
+        internal ScrollStatus GetStatus()
         {
             return _status;
         }
 
         // The symbols the reels stop on ([posX, posY]).
-        internal void jza(string[,] blocks)
+        internal void SetSymbols(string[,] blocks)
         {
             _symbols = blocks ?? new string[Columns, Rows];
         }
 
         // The result: win lines, the total win, this spin's win and its multiplier.
-        internal void jzb(CashCoveProto.winPayLine[] winLines, long totalWin, long addScore, int times)
+        internal void SetWinAllData(CashCoveProto.winPayLine[] winLines, long totalWin, long addScore, int times)
         {
             _winLines = winLines;
             _totalWin = totalWin;
@@ -82,7 +82,7 @@ namespace Game18
         }
 
         // The reels start rolling (the spin's server time).
-        internal void jyz(long timestamp)
+        internal void StartScroll(long timestamp)
         {
             if (_routine != null)
             {
@@ -95,7 +95,7 @@ namespace Game18
         }
 
         // Clears the reels: no roll, no win shown.
-        internal void jzd()
+        internal void ResetScroll()
         {
             if (_routine != null)
             {
@@ -103,29 +103,29 @@ namespace Game18
                 _routine = null;
             }
             _winLines = null;
-            _status = a.Defalut;
+            _status = ScrollStatus.Defalut;
         }
 
         // The player stops the roll.
-        internal void jze()
+        internal void StopScroll()
         {
             _stopScroll = true;
         }
 
         // The stop is skipped.
-        internal void jzf()
+        internal void SkipScrollEnd()
         {
             _skipEnd = true;
         }
 
         // The win lines are skipped.
-        internal void jzg()
+        internal void SkipSettlement()
         {
             _skipSettlement = true;
         }
 
         // Back to the common game's reels after the free games.
-        internal void kag()
+        internal void BackToCommonGame()
         {
             _times = 1;
             if (m_FreeWinRoot != null)
@@ -135,7 +135,7 @@ namespace Game18
         }
 
         // The free games' total win shows.
-        internal void kaj(long totalWin)
+        internal void ShowFreeWin(long totalWin)
         {
             if (m_FreeWinRoot != null)
             {
@@ -148,7 +148,7 @@ namespace Game18
         }
 
         // The free games' total win hides.
-        internal void kal()
+        internal void HideFreeWin()
         {
             if (m_FreeWinRoot != null)
             {
@@ -156,7 +156,7 @@ namespace Game18
             }
         }
 
-        private void SetStatus(a status)
+        private void SetStatus(ScrollStatus status)
         {
             _status = status;
             if (onScrollStatusChangeEvent != null)
@@ -167,7 +167,7 @@ namespace Game18
 
         private IEnumerator Roll()
         {
-            SetStatus(a.Scrolling);
+            SetStatus(ScrollStatus.Scrolling);
             PlaySound(CashCoveSoundType.CASHCOVE_SCROLL, true);
             float end = Time.time + m_ScrollTime;
             while (Time.time < end && !_stopScroll)
@@ -176,7 +176,7 @@ namespace Game18
             }
             StopSound(CashCoveSoundType.CASHCOVE_SCROLL);
             ShowSymbols();
-            SetStatus(a.ScrollEnd);
+            SetStatus(ScrollStatus.ScrollEnd);
             PlaySound(CashCoveSoundType.CASHCOVE_SCROLL_STOP, false);
             end = Time.time + m_ScrollEndTime;
             while (Time.time < end && !_skipEnd)
@@ -185,7 +185,7 @@ namespace Game18
             }
             if (_winLines != null && _winLines.Length > 0)
             {
-                SetStatus(a.Settlement);
+                SetStatus(ScrollStatus.Settlement);
                 for (int i = 0; i < _winLines.Length && !_skipSettlement; i++)
                 {
                     PlayLine(_winLines[i]);
@@ -206,7 +206,7 @@ namespace Game18
             {
                 onScrollWinEvent(_addScore, _totalWin);
             }
-            SetStatus(a.Defalut);
+            SetStatus(ScrollStatus.Defalut);
         }
 
         private void PlayLine(CashCoveProto.winPayLine line)
