@@ -79,11 +79,11 @@ namespace Game18
             {
                 sound.ResumeBgm();
             }
-            jsj(!sound.IsPlayingBgm());
+            SetSoundOff(!sound.IsPlayingBgm());
         }
 
         // The bets the room offers.
-        internal void jrr(int[] betArry)
+        internal void SetBetArray(int[] betArry)
         {
             _betArry = betArry;
             if (m_BetItemTexts == null || betArry == null)
@@ -100,27 +100,27 @@ namespace Game18
         }
 
         // The player's buttons.
-        internal void jrs()
+        internal void ShowPlayerButtons()
         {
             SetActive(m_PlayerButtonsRoot, true);
             SetActive(m_ViewerButtonsRoot, false);
         }
 
         // The viewer's buttons.
-        internal void jrt()
+        internal void ShowViewerButtons()
         {
             SetActive(m_PlayerButtonsRoot, false);
             SetActive(m_ViewerButtonsRoot, true);
         }
 
-        internal void jru(bool isMine)
+        internal void SetButtonInteractable(bool isMine)
         {
             _isMine = isMine;
             RefreshInteractable();
         }
 
         // The auto state: the times left; while it runs the bet can't change.
-        internal void jsg(bool isAuto, int autoTimes, bool running)
+        internal void SetAutoStatus(bool isAuto, int autoTimes, bool running)
         {
             if (m_AutoTimesText != null)
             {
@@ -131,31 +131,31 @@ namespace Game18
             RefreshInteractable();
         }
 
-        internal void jsh(bool enabled)
+        internal void EnableGameButton(bool enabled)
         {
             _enabled = enabled;
             RefreshInteractable();
         }
 
         // The bet shown again after a change.
-        internal void jsi()
+        internal void OnBetChange()
         {
             RefreshInteractable();
         }
 
-        internal void jsj(bool soundOff)
+        internal void SetSoundOff(bool soundOff)
         {
             SetActive(m_SoundOffGo, soundOff);
         }
 
-        internal void jsk(bool freeGame)
+        internal void SetFreeGame(bool freeGame)
         {
             _freeGame = freeGame;
             RefreshInteractable();
         }
 
         // A spin is out: the bet buttons lock.
-        internal void jsl()
+        internal void SetSpinClicked()
         {
             _enabled = false;
             RefreshInteractable();

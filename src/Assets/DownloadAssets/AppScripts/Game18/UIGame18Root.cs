@@ -755,10 +755,10 @@ namespace Game18
 
             //自动设置
             SetAutoTimes(a.autoTimes);
-            m_GameButtonScp.jsg(_bIsAuto && !_bIsAutoPasume, a.autoTimes, true);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, a.autoTimes, true);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsg(_bIsAuto && !_bIsAutoPasume, a.autoTimes, true);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, a.autoTimes, true);
             }
 
             m_GameTextScp.SetPeriode(a.periode.ToString());
@@ -837,11 +837,11 @@ namespace Game18
             //赋值倍率用
             if (m_TextForMultiplierScp != null)
             {
-                m_TextForMultiplierScp.kbw(a.iTimes - 1);
+                m_TextForMultiplierScp.SetMultiplier(a.iTimes - 1);
             }
             if (m_TextForMultiplierScpV != null)
             {
-                m_TextForMultiplierScpV.kbw(a.iTimes - 1);
+                m_TextForMultiplierScpV.SetMultiplier(a.iTimes - 1);
             }
 
             //设置历史记录
@@ -870,12 +870,12 @@ namespace Game18
         private void OnSetAutoTimes(CashCoveProto.SC_SUBS_SET_AUTO_TIMES a)
         {
             SetAutoTimes(a.autoTimes);
-            m_GameButtonScp.jsg(_bIsAuto, a.autoTimes, false);
-            m_GameButtonScp.jsh(true);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto, a.autoTimes, false);
+            m_GameButtonScp.EnableGameButton(true);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsg(_bIsAuto, a.autoTimes, false);
-                m_GameButtonScpV.jsh(true);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto, a.autoTimes, false);
+                m_GameButtonScpV.EnableGameButton(true);
             }
 
 
@@ -971,10 +971,10 @@ namespace Game18
             _iBetCount = a.bet / 10.0f;
             m_GameTextScp.SetBetAndLine(_iBetCount, _iLineCount);
             m_GameTextScp.SetTotalBet(System.Convert.ToInt64(_iBetCount * _iLineCount));
-            m_GameButtonScp.jsi();
+            m_GameButtonScp.OnBetChange();
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsi();
+                m_GameButtonScpV.OnBetChange();
             }
         }
 
@@ -1127,12 +1127,12 @@ namespace Game18
             {
                 if (m_GameButtonScp != null)
                 {
-                    m_GameButtonScp.jsj(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
+                    m_GameButtonScp.SetSoundOff(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
                 }
             }
             else if (a == UIWhirlScp.WhirlMode.Vertical && m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsj(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
+                m_GameButtonScpV.SetSoundOff(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
             }
         }
 
@@ -1270,11 +1270,11 @@ namespace Game18
             m_GameTextScp.HideOneWin();
             if (m_TextForMultiplierScp != null)
             {
-                m_TextForMultiplierScp.kbx();
+                m_TextForMultiplierScp.ResetMultiplier();
             }
             if (m_TextForMultiplierScpV != null)
             {
-                m_TextForMultiplierScpV.kbx();
+                m_TextForMultiplierScpV.ResetMultiplier();
             }
 
             long iOneWin = a;
@@ -1298,10 +1298,10 @@ namespace Game18
                     //设置自动，押注横向按钮状态 
                     ScheduleNextAuto(false);
 
-                    m_GameButtonScp.jsg(_bIsAuto, _iAutoTimes, false);
+                    m_GameButtonScp.SetAutoStatus(_bIsAuto, _iAutoTimes, false);
                     if (m_GameButtonScpV != null)
                     {
-                        m_GameButtonScpV.jsg(_bIsAuto, _iAutoTimes, false);
+                        m_GameButtonScpV.SetAutoStatus(_bIsAuto, _iAutoTimes, false);
                     }
 
                     if (m_PlayerInfoScp != null && iOneWin > 0)
@@ -1660,10 +1660,10 @@ namespace Game18
                     m_ScrollWhirlScp.BackToCommonGame();
                 }
 
-                m_GameButtonScp.jsg(_bIsAuto, _iAutoTimes, false);
+                m_GameButtonScp.SetAutoStatus(_bIsAuto, _iAutoTimes, false);
                 if (m_GameButtonScpV != null)
                 {
-                    m_GameButtonScpV.jsg(_bIsAuto, _iAutoTimes, false);
+                    m_GameButtonScpV.SetAutoStatus(_bIsAuto, _iAutoTimes, false);
                 }
             }
             else
@@ -1826,10 +1826,10 @@ namespace Game18
             CashCoveProto.CommonGame_Show_Scene scene = JsonUtility.FromJson<CashCoveProto.CommonGame_Show_Scene>(a);
             SetAutoTimes(scene.remaindAutoTimes);
             ResumeAuto(false);
-            m_GameButtonScp.jsg(_bIsAuto, scene.remaindAutoTimes, false);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto, scene.remaindAutoTimes, false);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsg(_bIsAuto, scene.remaindAutoTimes, false);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto, scene.remaindAutoTimes, false);
             }
         }
 
@@ -1934,10 +1934,10 @@ namespace Game18
                             m_MainGameRootV.SetActive(true);
                             m_MainGameRootV.transform.parent.gameObject.SetActive(true);
                         }
-                        m_GameButtonScp.jsk(true);
+                        m_GameButtonScp.SetFreeGame(true);
                         if (m_GameButtonScpV != null)
                         {
-                            m_GameButtonScpV.jsk(true);
+                            m_GameButtonScpV.SetFreeGame(true);
                         }
                         m_SpinButton.CanActiveIt();
                         if (m_SpinButtonV != null)
@@ -1977,10 +1977,10 @@ namespace Game18
                             m_FreeGameRootV.SetActive(true);
                             m_FreeGameRootV.transform.parent.gameObject.SetActive(true);
                         }
-                        m_GameButtonScp.jsk(false);
+                        m_GameButtonScp.SetFreeGame(false);
                         if (m_GameButtonScpV != null)
                         {
-                            m_GameButtonScpV.jsk(false);
+                            m_GameButtonScpV.SetFreeGame(false);
                         }
                         if (m_FreeGameLogo != null)
                         {
@@ -2080,19 +2080,19 @@ namespace Game18
             SetGameStatus((CashCoveGameState)fip1.gameStatus);
 
             //设置自动，押注横向按钮状态 
-            m_GameButtonScp.jsh(true);
-            m_GameButtonScp.jsg(false, 0, false);
-            m_GameButtonScp.jsi();
+            m_GameButtonScp.EnableGameButton(true);
+            m_GameButtonScp.SetAutoStatus(false, 0, false);
+            m_GameButtonScp.OnBetChange();
             //设置下注额列表
-            m_GameButtonScp.jrr(fip1.betArry);
+            m_GameButtonScp.SetBetArray(fip1.betArry);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsh(true);
-                m_GameButtonScpV.jsg(false, 0, false);
-                m_GameButtonScpV.jsi();
+                m_GameButtonScpV.EnableGameButton(true);
+                m_GameButtonScpV.SetAutoStatus(false, 0, false);
+                m_GameButtonScpV.OnBetChange();
 
                 //设置下注额列表
-                m_GameButtonScpV.jrr(fip1.betArry);
+                m_GameButtonScpV.SetBetArray(fip1.betArry);
             }
             //设置自动次数设置
             SetAutoTimes(0);
@@ -2188,11 +2188,11 @@ namespace Game18
             }
             if (m_TextForMultiplierScp != null)
             {
-                m_TextForMultiplierScp.kbx();
+                m_TextForMultiplierScp.ResetMultiplier();
             }
             if (m_TextForMultiplierScpV != null)
             {
-                m_TextForMultiplierScpV.kbx();
+                m_TextForMultiplierScpV.ResetMultiplier();
             }
 
             if (_freeGameLst != null)
@@ -2343,25 +2343,25 @@ namespace Game18
             {
                 if (a)
                 {
-                    m_GameButtonScp.jrs();
+                    m_GameButtonScp.ShowPlayerButtons();
                     if (m_GameButtonScpV != null)
                     {
-                        m_GameButtonScpV.jrs();
+                        m_GameButtonScpV.ShowPlayerButtons();
                     }
                 }
                 else
                 {
-                    m_GameButtonScp.jrt();
+                    m_GameButtonScp.ShowViewerButtons();
                     if (m_GameButtonScpV != null)
                     {
-                        m_GameButtonScpV.jrt();
+                        m_GameButtonScpV.ShowViewerButtons();
                     }
                 }
-                m_GameButtonScp.jru(a);
+                m_GameButtonScp.SetButtonInteractable(a);
             }
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jru(a);
+                m_GameButtonScpV.SetButtonInteractable(a);
             }
         }
         /// <summary>
@@ -2385,10 +2385,10 @@ namespace Game18
             //当前小游戏状态不让改变下注
             if (_curGameStatus == CashCoveGameState.enGameState_In_SmallGame)
             {
-                m_GameButtonScp.jsi();
+                m_GameButtonScp.OnBetChange();
                 if (m_GameButtonScpV != null)
                 {
-                    m_GameButtonScpV.jsi();
+                    m_GameButtonScpV.OnBetChange();
                 }
                 return;
             }
@@ -2444,10 +2444,10 @@ namespace Game18
             //当前小游戏状态不让改变下注
             if (_curGameStatus == CashCoveGameState.enGameState_In_SmallGame)
             {
-                m_GameButtonScp.jsi();
+                m_GameButtonScp.OnBetChange();
                 if (m_GameButtonScpV != null)
                 {
-                    m_GameButtonScpV.jsi();
+                    m_GameButtonScpV.OnBetChange();
                 }
                 return;
             }
@@ -2485,10 +2485,10 @@ namespace Game18
         internal void CancelAuto()
         {
             SetAutoTimes(0);
-            m_GameButtonScp.jsh(true);
+            m_GameButtonScp.EnableGameButton(true);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsh(true);
+                m_GameButtonScpV.EnableGameButton(true);
             }
 
 
@@ -2499,10 +2499,10 @@ namespace Game18
         /// </summary>
         internal void LockGameButtons()
         {
-            m_GameButtonScp.jsh(false);
+            m_GameButtonScp.EnableGameButton(false);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsh(false);
+                m_GameButtonScpV.EnableGameButton(false);
             }
         }
         /// <summary>
@@ -2510,12 +2510,12 @@ namespace Game18
         /// </summary>
         internal void RefreshGameButtons()
         {
-            m_GameButtonScp.jsh(true);
-            m_GameButtonScp.jsg(_bIsAuto, _iAutoTimes, false);
+            m_GameButtonScp.EnableGameButton(true);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto, _iAutoTimes, false);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.jsh(true);
-                m_GameButtonScpV.jsg(_bIsAuto, _iAutoTimes, false);
+                m_GameButtonScpV.EnableGameButton(true);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto, _iAutoTimes, false);
             }
             if (_iAutoTimes > 0)
             {
@@ -2540,18 +2540,18 @@ namespace Game18
             if (!_bIsAutoPasume && _iAutoTimes != 0)
             {
                 PauseAuto();
-                m_GameButtonScp.jsg(false, _iAutoTimes, false);
+                m_GameButtonScp.SetAutoStatus(false, _iAutoTimes, false);
                 if (m_GameButtonScpV != null)
                 {
-                    m_GameButtonScpV.jsg(false, _iAutoTimes, false);
+                    m_GameButtonScpV.SetAutoStatus(false, _iAutoTimes, false);
                 }
             }
             else
             {
-                m_GameButtonScp.jsh(false);
+                m_GameButtonScp.EnableGameButton(false);
                 if (m_GameButtonScpV != null)
                 {
-                    m_GameButtonScpV.jsh(false);
+                    m_GameButtonScpV.EnableGameButton(false);
                 }
             }
         }
@@ -2624,10 +2624,10 @@ namespace Game18
 
             if (!_bIsAuto)
             {
-                m_GameButtonScp.jsl();
+                m_GameButtonScp.SetSpinClicked();
                 if (m_GameButtonScpV != null)
                 {
-                    m_GameButtonScpV.jsl();
+                    m_GameButtonScpV.SetSpinClicked();
                 }
             }
             _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + CashCoveConst.ResendTimeOut;
@@ -2707,11 +2707,11 @@ namespace Game18
                 {
                     if (m_TextForMultiplierScp != null)
                     {
-                        m_TextForMultiplierScp.kbx();
+                        m_TextForMultiplierScp.ResetMultiplier();
                     }
                     if (m_TextForMultiplierScpV != null)
                     {
-                        m_TextForMultiplierScpV.kbx();
+                        m_TextForMultiplierScpV.ResetMultiplier();
                     }
                 }
             }

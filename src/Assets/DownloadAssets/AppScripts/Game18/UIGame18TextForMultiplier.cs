@@ -19,18 +19,18 @@ namespace Game18
 
         internal void Init()
         {
-            kbx();
+            ResetMultiplier();
         }
 
         // Lights the multiplier at index.
-        internal void kbw(int index)
+        internal void SetMultiplier(int index)
         {
             _current = index;
             ShowAll();
         }
 
         // No multiplier lit.
-        internal void kbx()
+        internal void ResetMultiplier()
         {
             _current = -1;
             ShowAll();
