@@ -21,7 +21,7 @@ namespace Evrolia
             m_RuleButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_FIVE_DRAGON_RULE_VERTICAL, false));
             m_RefreshButton.onClick.AddListener(() => UIGame17Root.idm().RequestRefreshBalance());
             m_AutoButton.onClick.AddListener(OnAutoClick);
-            hwt(false, 0, true);
+            SetAutoStatus(false, 0, true);
             m_GambleButton.onClick.AddListener(() => { if (UIGame17Root.idm().IsGambleOpen()) UIGame17Root.idm().RequestNextRound(); });
         }
 
@@ -32,31 +32,31 @@ namespace Evrolia
         }
 
         // The auto state and the spins left.
-        internal void hwt(bool isAuto, int autoTimes, bool isStart)
+        internal void SetAutoStatus(bool isAuto, int autoTimes, bool isStart)
         {
             m_AutoOnGo.SetActive(isAuto);
             m_AutoTimesText.text = isAuto ? autoTimes.ToString() : string.Empty;
         }
 
         // The auto button can be pressed.
-        internal void hwu(bool enable)
+        internal void SetAutoEnable(bool enable)
         {
             m_AutoButton.interactable = enable;
         }
 
         // The player's buttons shown (the player plays).
-        internal void hvz()
+        internal void ShowPlayerButtons()
         {
             m_PlayerButtonsRoot.SetActive(true);
         }
 
         // Hidden (a watcher).
-        internal void hwa()
+        internal void HidePlayerButtons()
         {
             m_PlayerButtonsRoot.SetActive(false);
         }
 
-        internal void hwb(bool enable)
+        internal void SetButtonsEnable(bool enable)
         {
             m_RefreshButton.interactable = enable;
             m_AutoButton.interactable = enable;

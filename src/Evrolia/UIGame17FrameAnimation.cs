@@ -5,7 +5,7 @@ namespace Evrolia
     // The frame animations of the five-dragon root (game 17): the dragon sequences and the lotus plate.
     internal sealed class UIGame17FrameAnimation : MonoBehaviour
     {
-        internal enum a
+        internal enum AnimType
         {
             Stop,
             Play,
@@ -16,20 +16,20 @@ namespace Evrolia
         [SerializeField] private GameObject m_LianhuaRoot;
 
         // Play the animation of this index once.
-        internal void hyu(int index)
+        internal void PlayOnce(int index)
         {
-            hys(index, a.Play);
+            PlayAnimation(index, AnimType.Play);
         }
 
-        internal bool hys(int index, a type)
+        internal bool PlayAnimation(int index, AnimType type)
         {
             if (m_Animations == null || index < 0 || index >= m_Animations.Length)
             {
                 return false;
             }
-            m_Animations[index].gameObject.SetActive(type != a.Stop);
-            m_Animations[index].Loop = type == a.Loop;
-            if (type == a.Stop)
+            m_Animations[index].gameObject.SetActive(type != AnimType.Stop);
+            m_Animations[index].Loop = type == AnimType.Loop;
+            if (type == AnimType.Stop)
             {
                 m_Animations[index].Stop();
             }
@@ -41,7 +41,7 @@ namespace Evrolia
         }
 
         // The lotus plate shown.
-        internal void hzd(bool show)
+        internal void ShowLianhua(bool show)
         {
             if (m_LianhuaRoot != null)
             {
@@ -50,7 +50,7 @@ namespace Evrolia
         }
 
         // Stop every animation.
-        internal void hzf()
+        internal void StopAllAni()
         {
             if (m_Animations == null)
             {

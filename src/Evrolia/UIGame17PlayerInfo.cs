@@ -17,11 +17,11 @@ namespace Evrolia
         internal void SetPlayer(string name, long coin)
         {
             m_NameText.text = name;
-            icc(coin);
+            SetCoin(coin);
         }
 
         // The coins, also the account's.
-        internal void icc(long coin)
+        internal void SetCoin(long coin)
         {
             _coin = coin;
             m_CoinText.text = StringUtils.FormatBalanceStr(coin);
@@ -31,18 +31,18 @@ namespace Evrolia
             }
         }
 
-        internal void ici(long bet)
+        internal void SetBet(long bet)
         {
             m_BetText.text = StringUtils.FormatBalanceStr(bet);
         }
 
         // The win effect on the coins.
-        internal void icd(bool show)
+        internal void ShowWinEffect(bool show)
         {
             m_WinEffectGo.SetActive(show);
         }
 
-        internal void iby(bool playing)
+        internal void SetPlaying(bool playing)
         {
             m_PlayingRoot.SetActive(playing);
         }

@@ -13,7 +13,7 @@ namespace Evrolia
 
         private void OnGameStart(SC_SUBS_GAME_START msg, bool isResend)
         {
-            m_PlayerInfoScp.icc(msg.curJetton);
+            m_PlayerInfoScp.SetCoin(msg.curJetton);
 
             _lFreeGameTotalWin = 0;
             idb(string.Empty);
@@ -27,12 +27,12 @@ namespace Evrolia
             _iBetCount = (float)msg.iBet / 10f;
             _iLineCount = msg.iLineCnt;
             _lCurTotalWin = msg.iTotalWinScore;
-            m_GameTextScp.ile(0);
+            m_GameTextScp.SetWinMoney(0);
             iex(jj.enGameState_In_CommonGame);
             ifo(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
-            m_GameTextScp.ilc(Convert.ToInt64(_iBetCount * _iLineCount));
+            m_GameTextScp.SetBet(Convert.ToInt64(_iBetCount * _iLineCount));
 
-            m_PlayerInfoScp.ici(Convert.ToInt64(_iBetCount * _iLineCount *idk()));
+            m_PlayerInfoScp.SetBet(Convert.ToInt64(_iBetCount * _iLineCount *idk()));
 
             var column = ifa(msg.iLineBolck);
 
@@ -54,15 +54,15 @@ namespace Evrolia
                 ifd();
             }
             SetAutoTimes(msg.autoTimes);
-            m_GameButtonScp.hwt(_bIsAuto && !_bIsAutoPasume, msg.autoTimes, true);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, msg.autoTimes, true);
 
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.hwt(_bIsAuto && !_bIsAutoPasume, msg.autoTimes, true);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, msg.autoTimes, true);
             }
 
-            m_GameTextScp.iky(msg.periode.ToString());
-            m_GameTextScp.ila(msg.periode.ToString());
+            m_GameTextScp.SetPeriode(msg.periode.ToString());
+            m_GameTextScp.SetPeriodeV(msg.periode.ToString());
 
             _bOpenGamble = msg.bOpenGamble;
 
@@ -82,7 +82,7 @@ namespace Evrolia
                     txt += "......................................\n";
                 }
 
-                m_GameTextScp.ilp(txt);
+                m_GameTextScp.SetHistory(txt);
             }
         }
 
@@ -114,7 +114,7 @@ namespace Evrolia
                 m_JackpotScpV.OpenAppointedCard(msg.posX, msg.dragonSeqIndex, msg.dragon);
             }
 
-            m_PlayerInfoScp.icc(msg.curJetton);
+            m_PlayerInfoScp.SetCoin(msg.curJetton);
 
             if (msg.bAward)
             {
@@ -127,7 +127,7 @@ namespace Evrolia
             }
             else
             {
-                m_PlayerInfoScp.icd(false);
+                m_PlayerInfoScp.ShowWinEffect(false);
             }
 
             _bOpenGamble = msg.bOpenGamble;
@@ -235,7 +235,7 @@ namespace Evrolia
             igx();
             ids();
 
-            m_GameTextScp.ilp(string.Empty);
+            m_GameTextScp.SetHistory(string.Empty);
 
             if (m_WhrilScp != null)
             {
@@ -272,11 +272,11 @@ namespace Evrolia
 
                 if (m_FrameAniScp != null)
                 {
-                    m_FrameAniScp.hzd(true);
+                    m_FrameAniScp.ShowLianhua(true);
                 }
                 if (m_FrameAniScpV != null)
                 {
-                    m_FrameAniScpV.hzd(true);
+                    m_FrameAniScpV.ShowLianhua(true);
                 }
 
                 if (m_FreeMuliteRoot != null)
@@ -301,12 +301,12 @@ namespace Evrolia
         {
             if (m_FrameAniScp != null)
             {
-                m_FrameAniScp.hyu(index);
+                m_FrameAniScp.PlayOnce(index);
             }
 
             if (m_FrameAniScpV != null)
             {
-                m_FrameAniScpV.hyu(index);
+                m_FrameAniScpV.PlayOnce(index);
             }
         }
 
@@ -315,19 +315,19 @@ namespace Evrolia
             if (!_bIsAutoPasume && _iAutoTimes != 0)
             {
                 ifd();
-                m_GameButtonScp.hwt(false, _iAutoTimes, false);
+                m_GameButtonScp.SetAutoStatus(false, _iAutoTimes, false);
                 if (m_GameButtonScpV != null)
                 {
-                    m_GameButtonScpV.hwt(false, _iAutoTimes, false);
+                    m_GameButtonScpV.SetAutoStatus(false, _iAutoTimes, false);
                 }
             }
             else
             {
-                m_GameButtonScp.hwu(false);
+                m_GameButtonScp.SetAutoEnable(false);
 
                 if (m_GameButtonScpV != null)
                 {
-                    m_GameButtonScpV.hwu(false);
+                    m_GameButtonScpV.SetAutoEnable(false);
                 }
             }
         }
@@ -368,7 +368,7 @@ namespace Evrolia
             {
                 m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
                 m_GambleScp.PlayGambleCardAni((eCard)msg.selectNextCardSuit, msg.cardValue);
-                long unitAmount = Game17Constant.hyc(msg.GambleAmount / idk());
+                long unitAmount = Game17Constant.ShowForCoinMoney(msg.GambleAmount / idk());
                 m_GambleScp.SetHaveAmount(unitAmount);
                 m_GambleScp.SetGambleColorToWin(unitAmount * 2);
                 m_GambleScp.SetGambleSuitToWin(unitAmount * 4);
@@ -382,8 +382,8 @@ namespace Evrolia
             if (msg.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 iey(jk.enPlayerState_Init, string.Empty);
-                m_GameTextScp.ile(0);
-                m_GameTextScp.ilc(0);
+                m_GameTextScp.SetWinMoney(0);
+                m_GameTextScp.SetBet(0);
 
                 SetMyPlayNow(true);
                 return;
@@ -461,12 +461,12 @@ namespace Evrolia
             {
                 if (m_FrameAniScp != null)
                 {
-                    m_FrameAniScp.hzf();
+                    m_FrameAniScp.StopAllAni();
                 }
 
                 if (m_FrameAniScpV != null)
                 {
-                    m_FrameAniScpV.hzf();
+                    m_FrameAniScpV.StopAllAni();
                 }
 
                 if (m_ScrollWhirlScp != null)
@@ -487,7 +487,7 @@ namespace Evrolia
 
             if (m_PlayerInfoScp != null)
             {
-                m_PlayerInfoScp.iby(_bIsMyPlayNow);
+                m_PlayerInfoScp.SetPlaying(_bIsMyPlayNow);
             }
 
             if (m_PlayerHaveMainGameBetRoot != null)
@@ -528,27 +528,27 @@ namespace Evrolia
             {
                 if (isPlaying)
                 {
-                    m_GameButtonScp.hvz();
+                    m_GameButtonScp.ShowPlayerButtons();
                     if (m_GameButtonScpV != null)
                     {
-                        m_GameButtonScpV.hvz();
+                        m_GameButtonScpV.ShowPlayerButtons();
                     }
                 }
                 else
                 {
-                    m_GameButtonScp.hwa();
+                    m_GameButtonScp.HidePlayerButtons();
                     if (m_GameButtonScpV != null)
                     {
-                        m_GameButtonScpV.hwa();
+                        m_GameButtonScpV.HidePlayerButtons();
                     }
                 }
 
-                m_GameButtonScp.hwb(isPlaying);
+                m_GameButtonScp.SetButtonsEnable(isPlaying);
             }
 
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.hwb(isPlaying);
+                m_GameButtonScpV.SetButtonsEnable(isPlaying);
             }
         }
 
@@ -595,12 +595,12 @@ namespace Evrolia
         {
             SetAutoTimes(msg.autoTimes);
             m_SpinButton.ChangeClickStat(_bIsAuto ? UIGame17SpinButton.EnClickStatus.LongStatus : UIGame17SpinButton.EnClickStatus.SortStatus);
-            m_GameButtonScp.hwt(_bIsAuto, msg.autoTimes, false);
-            m_GameButtonScp.hwu(true);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto, msg.autoTimes, false);
+            m_GameButtonScp.SetAutoEnable(true);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.hwt(_bIsAuto, msg.autoTimes, false);
-                m_GameButtonScpV.hwu(true);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto, msg.autoTimes, false);
+                m_GameButtonScpV.SetAutoEnable(true);
             }
 
             ife(true);
@@ -646,12 +646,12 @@ namespace Evrolia
             _sKnickReason = null;
         }
 
-        internal bool PlayFrameAnimation(int index, UIGame17FrameAnimation.a type)
+        internal bool PlayFrameAnimation(int index, UIGame17FrameAnimation.AnimType type)
         {
             bool rtn = false;
             if (m_FrameAniScp != null)
             {
-                rtn = m_FrameAniScp.hys(index, type);
+                rtn = m_FrameAniScp.PlayAnimation(index, type);
             }
             return rtn;
         }
@@ -689,7 +689,7 @@ namespace Evrolia
                 }
                 else
                 {
-                    _fAutoNextTime = UnityEngine.Time.realtimeSinceStartup + Game17Constant.bvv;
+                    _fAutoNextTime = UnityEngine.Time.realtimeSinceStartup + Game17Constant.AutoWaitTimeForNextStart;
                 }
             }
             else
@@ -781,7 +781,7 @@ namespace Evrolia
             igx();
             ids();
 
-            m_GameTextScp.ilp(string.Empty);
+            m_GameTextScp.SetHistory(string.Empty);
 
             if (m_WhrilScp != null)
             {
@@ -824,12 +824,12 @@ namespace Evrolia
             {
                 if (m_FrameAniScp != null)
                 {
-                    m_FrameAniScp.hzf();
+                    m_FrameAniScp.StopAllAni();
                 }
 
                 if (m_FrameAniScpV != null)
                 {
-                    m_FrameAniScpV.hzf();
+                    m_FrameAniScpV.StopAllAni();
                 }
 
                 if (m_ScrollWhirlScp != null)
@@ -948,7 +948,7 @@ namespace Evrolia
             }
             if (_fUpdatePoolTime < Time.time)   // the pools, asked now and then (subcmd 3)
             {
-                _fUpdatePoolTime = Time.time + Game17Constant.bvc;
+                _fUpdatePoolTime = Time.time + Game17Constant.ResendTimeOut;
                 UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 3, "{}");
             }
         }
@@ -972,7 +972,7 @@ namespace Evrolia
             request.bIsAuto = _bIsAuto;
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), subCmd, JsonUtility.ToJson(request));
             ifr();
-            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17Constant.bvc;
+            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17Constant.ResendTimeOut;
             return true;
         }
 
@@ -1112,10 +1112,10 @@ namespace Evrolia
             }
             SetMyPlayNow(isMe);
             ifo(tableInfo.GrandScore, tableInfo.MajorScore, tableInfo.MinorScore, tableInfo.MiniScore, false);
-            m_GameTextScp.iky(tableInfo.gameUniqueId.ToString());
-            m_GameTextScp.ila(tableInfo.gameUniqueId.ToString());
-            m_GameTextScp.ilc(Convert.ToInt64(_iBetCount * _iLineCount));
-            m_GameTextScp.ile(0);
+            m_GameTextScp.SetPeriode(tableInfo.gameUniqueId.ToString());
+            m_GameTextScp.SetPeriodeV(tableInfo.gameUniqueId.ToString());
+            m_GameTextScp.SetBet(Convert.ToInt64(_iBetCount * _iLineCount));
+            m_GameTextScp.SetWinMoney(0);
             iex((jj)tableInfo.gameStatus);
             iey((jk)tableInfo.playerState, tableInfo.sceneInfo);
             if (!string.IsNullOrEmpty(tableInfo.lastSubMessage))
@@ -1171,7 +1171,7 @@ namespace Evrolia
                 case 13: CheckSeq(packet.pj.logicSeq); OnGambleSelect(packet.pj); break;
                 case 14: igo(_lGambleAmount, _lGambleAmount); break;
                 case 15: CheckSeq(packet.pk.logicSeq); OnSetAutoTimes(packet.pk); break;
-                case 18: m_PlayerInfoScp.icc(packet.nt.allPacketJetton); break;
+                case 18: m_PlayerInfoScp.SetCoin(packet.nt.allPacketJetton); break;
             }
         }
 
@@ -1187,7 +1187,7 @@ namespace Evrolia
 
         private void OnFreeGameStart(SC_SUBS_GAME_SMALLGAME_START msg)
         {
-            m_PlayerInfoScp.icc(msg.curJetton);
+            m_PlayerInfoScp.SetCoin(msg.curJetton);
             _fLocalResendOrRecetStartTime = -1;
             _iFreeTimes = msg.curTotalFreeTimes - msg.curUseFreeTimes;
             long roundWin = msg.iTotalWinScore - _lCurTotalWin;
@@ -1206,7 +1206,7 @@ namespace Evrolia
             iex(jj.enGameState_In_GAMBLE);
             _bStatisticsShow = false;
             _lGambleAmount = msg.GambleAmount;
-            long unitAmount = Game17Constant.hyc(msg.GambleAmount / idk());
+            long unitAmount = Game17Constant.ShowForCoinMoney(msg.GambleAmount / idk());
             m_GambleScp.gameObject.SetActive(true);
             m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
             m_GambleScp.SetHaveAmount(unitAmount);
@@ -1314,7 +1314,7 @@ namespace Evrolia
         {
             if (m_FrameAniScp != null)
             {
-                m_FrameAniScp.hzf();
+                m_FrameAniScp.StopAllAni();
             }
         }
 
@@ -1342,7 +1342,7 @@ namespace Evrolia
                 m_SpinButton.SetButtonStatusShow(state == UIGame17ScrollWhirlScp.a.Waiting ? UIGame17SpinButton.EnButtonStatus.Defalut :
                     state == UIGame17ScrollWhirlScp.a.Settlement ? UIGame17SpinButton.EnButtonStatus.StopSettlement : UIGame17SpinButton.EnButtonStatus.StopScroll);
             }
-            m_GameButtonScp.hwb(_bIsMyPlayNow && !_bIsWhirlingNow);
+            m_GameButtonScp.SetButtonsEnable(_bIsMyPlayNow && !_bIsWhirlingNow);
         }
 
         private void ifo(long grand, long major, long minor, long mini, bool flag)
@@ -1367,7 +1367,7 @@ namespace Evrolia
         // The round's win is shown: go on to the free games, the jackpot, the next spin.
         private void igo(long totalWin, long winScore)
         {
-            m_GameTextScp.ile(totalWin);
+            m_GameTextScp.SetWinMoney(totalWin);
             if (_bKnickFromServerForGetoutAfterScroll)
             {
                 idt();
@@ -1393,11 +1393,11 @@ namespace Evrolia
                     ScheduleNextAuto(false);
                     return;
                 }
-                m_GameTextScp.ile(_lFreeGameTotalWin);
+                m_GameTextScp.SetWinMoney(_lFreeGameTotalWin);
                 _lFreeGameTotalWin = 0;
             }
             iex(jj.enGameState_In_CommonGame);
-            m_GameButtonScp.hwu(true);
+            m_GameButtonScp.SetAutoEnable(true);
             if (_iAutoTimes > 0)
             {
                 ife(false);
@@ -1422,7 +1422,7 @@ namespace Evrolia
         {
             if (m_FrameAniScp != null)
             {
-                m_FrameAniScp.hyu(index);
+                m_FrameAniScp.PlayOnce(index);
             }
         }
 
@@ -1430,7 +1430,7 @@ namespace Evrolia
         {
             if (m_FrameAniScpV != null)
             {
-                m_FrameAniScpV.hyu(index);
+                m_FrameAniScpV.PlayOnce(index);
             }
         }
 

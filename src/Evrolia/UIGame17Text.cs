@@ -15,27 +15,27 @@ namespace Evrolia
         [SerializeField] private Text m_BroadcastText;
         [SerializeField] private Text[] m_PoolTexts;    // Grand, Major, Minor, Mini
 
-        internal void ile(long win)
+        internal void SetWinMoney(long win)
         {
             m_WinText.text = StringUtils.FormatBalanceStr(win);
         }
 
-        internal void ilc(long bet)
+        internal void SetBet(long bet)
         {
             m_BetText.text = StringUtils.FormatBalanceStr(bet);
         }
 
-        internal void iky(string periode)
+        internal void SetPeriode(string periode)
         {
             m_PeriodeText.text = periode;
         }
 
-        internal void ila(string periode)
+        internal void SetPeriodeV(string periode)
         {
             m_PeriodeTextV.text = periode;
         }
 
-        internal void ilp(string history)
+        internal void SetHistory(string history)
         {
             m_HistoryText.text = history;
         }
