@@ -401,7 +401,7 @@ public class Game17Tests : SlotTest<fk>
         button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
         fk spin = Next(1);
         Assert.Equal(StringUtils.FormatBalanceStr(spin.nv.curJetton), Text("m_PlayerInfoScp/m_CoinText"));
-        Assert.Equal(Evrolia.UIGame17ScrollWhirlScp.a.Scrolling, go.transform.Find("m_ScrollWhirlScp").GetComponent<Evrolia.UIGame17ScrollWhirlScp>().iif());
+        Assert.Equal(Evrolia.UIGame17ScrollWhirlScp.ScrollStatus.Scrolling, go.transform.Find("m_ScrollWhirlScp").GetComponent<Evrolia.UIGame17ScrollWhirlScp>().GetStatus());
         Assert.Equal(0, Logged("ProcessNeedRevertGame") + Logged("\"cmd\":51"));
         Assert.Empty(EngineLoop.Errors);
     }
@@ -416,7 +416,7 @@ public class Game17Tests : SlotTest<fk>
         oldRoot = EnterOldRoom().GetComponent<Evrolia.UIGame17Root>();
         int status = Table().gameStatus;
         if (status == 3) OldFreeGames(0);
-        else if (status == 2) Assert.True(Until(() => Table().gameStatus == 1 && OldReels.iif() == Evrolia.UIGame17ScrollWhirlScp.a.Waiting && !Shown("m_FreeLianhuaRoot"), 300f));
+        else if (status == 2) Assert.True(Until(() => Table().gameStatus == 1 && OldReels.GetStatus() == Evrolia.UIGame17ScrollWhirlScp.ScrollStatus.Waiting && !Shown("m_FreeLianhuaRoot"), 300f));
         else if (status == 4) OldTurnCards();
         else if (status == 5) { Click("m_GambleScp/m_GambleLeaveButton"); Click("m_GambleScp/m_GambleLeaveButton"); Next(14); }
         return oldRoot;
@@ -430,7 +430,7 @@ public class Game17Tests : SlotTest<fk>
         button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
         button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
         fk spin = Next(1);
-        Assert.True(Until(() => OldReels.iif() == Evrolia.UIGame17ScrollWhirlScp.a.Waiting, 10f));
+        Assert.True(Until(() => OldReels.GetStatus() == Evrolia.UIGame17ScrollWhirlScp.ScrollStatus.Waiting, 10f));
         return spin;
     }
 
@@ -459,7 +459,7 @@ public class Game17Tests : SlotTest<fk>
         Click("m_DragonButtons" + dragon);
         fk chosen = Next(6);
         int from = got.IndexOf(chosen);
-        Assert.True(Until(() => got.FindLastIndex(p => p.nc == 2) > from && got.FindLast(p => p.nc == 2).pc is var free && free.curUseFreeTimes == free.curTotalFreeTimes && OldReels.iif() == Evrolia.UIGame17ScrollWhirlScp.a.Waiting, 300f));
+        Assert.True(Until(() => got.FindLastIndex(p => p.nc == 2) > from && got.FindLast(p => p.nc == 2).pc is var free && free.curUseFreeTimes == free.curTotalFreeTimes && OldReels.GetStatus() == Evrolia.UIGame17ScrollWhirlScp.ScrollStatus.Waiting, 300f));
         return chosen;
     }
 
@@ -517,7 +517,7 @@ public class Game17Tests : SlotTest<fk>
         Wait(6f);
         Assert.InRange(got.FindAll(p => p.nc == 1).Count, spins, spins + 1);
         OldPlayOut(got.FindLast(p => p.nc == 1));
-        Assert.True(Until(() => OldReels.iif() == Evrolia.UIGame17ScrollWhirlScp.a.Waiting, 10f));
+        Assert.True(Until(() => OldReels.GetStatus() == Evrolia.UIGame17ScrollWhirlScp.ScrollStatus.Waiting, 10f));
         OldSpin();   // a short press spins again
     }
 

@@ -36,15 +36,15 @@ namespace Evrolia
 
             var column = ifa(msg.iLineBolck);
 
-            m_ScrollWhirlScp.iii(column, false);
-            m_ScrollWhirlScp.iij(msg.winPayLineInfo, _lCurTotalWin);
-            m_ScrollWhirlScp.iih(msg.timestamp);
+            m_ScrollWhirlScp.SetSymbols(column, false);
+            m_ScrollWhirlScp.SetWinAllData(msg.winPayLineInfo, _lCurTotalWin);
+            m_ScrollWhirlScp.StartScroll(msg.timestamp);
 
             if (m_ScrollWhirlScpV != null)
             {
-                m_ScrollWhirlScpV.iii(column, false);
-                m_ScrollWhirlScpV.iij(msg.winPayLineInfo, _lCurTotalWin);
-                m_ScrollWhirlScpV.iih(msg.timestamp);
+                m_ScrollWhirlScpV.SetSymbols(column, false);
+                m_ScrollWhirlScpV.SetWinAllData(msg.winPayLineInfo, _lCurTotalWin);
+                m_ScrollWhirlScpV.StartScroll(msg.timestamp);
             }
 
             _bIsJackpotWIll = msg.bHaveJackPot;
@@ -97,7 +97,7 @@ namespace Evrolia
 
             if (idd() == jj.enGameState_Init || idd() == jj.enGameState_In_CommonGame)
             {
-                if (m_ScrollWhirlScp.iif() == UIGame17ScrollWhirlScp.a.Waiting)
+                if (m_ScrollWhirlScp.GetStatus() == UIGame17ScrollWhirlScp.ScrollStatus.Waiting)
                 {
                     canSpin = true;
                 }
@@ -398,7 +398,7 @@ namespace Evrolia
                 if (msg.jetton > -999999999)
                     LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(msg.jetton);
                 _sKnickReason = msg.reason;
-                if (m_ScrollWhirlScp.iif() != UIGame17ScrollWhirlScp.a.Waiting)
+                if (m_ScrollWhirlScp.GetStatus() != UIGame17ScrollWhirlScp.ScrollStatus.Waiting)
                 {
                     if (idd() == jj.enGameState_In_CommonGame || idd() == jj.enGameState_In_SmallGame)
                     {
@@ -433,31 +433,31 @@ namespace Evrolia
 
         internal void SkipScrollStep()
         {
-            if (m_ScrollWhirlScp.iif() == UIGame17ScrollWhirlScp.a.Scrolling)
+            if (m_ScrollWhirlScp.GetStatus() == UIGame17ScrollWhirlScp.ScrollStatus.Scrolling)
             {
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.iim();
+                    m_ScrollWhirlScp.StopScroll();
                 }
 
                 if (m_ScrollWhirlScpV != null)
                 {
-                    m_ScrollWhirlScpV.iim();
+                    m_ScrollWhirlScpV.StopScroll();
                 }
             }
-            else if (m_ScrollWhirlScp.iif() == UIGame17ScrollWhirlScp.a.ScrollEnd)
+            else if (m_ScrollWhirlScp.GetStatus() == UIGame17ScrollWhirlScp.ScrollStatus.ScrollEnd)
             {
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.iin();
+                    m_ScrollWhirlScp.SkipScrollEnd();
                 }
 
                 if (m_ScrollWhirlScpV != null)
                 {
-                    m_ScrollWhirlScpV.iin();
+                    m_ScrollWhirlScpV.SkipScrollEnd();
                 }
             }
-            else if (m_ScrollWhirlScp.iif() == UIGame17ScrollWhirlScp.a.Settlement)
+            else if (m_ScrollWhirlScp.GetStatus() == UIGame17ScrollWhirlScp.ScrollStatus.Settlement)
             {
                 if (m_FrameAniScp != null)
                 {
@@ -471,12 +471,12 @@ namespace Evrolia
 
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.iio();
+                    m_ScrollWhirlScp.SkipSettlement();
                 }
 
                 if (m_ScrollWhirlScpV != null)
                 {
-                    m_ScrollWhirlScpV.iio();
+                    m_ScrollWhirlScpV.SkipSettlement();
                 }
             }
         }
@@ -796,31 +796,31 @@ namespace Evrolia
 
         internal void StopScrollStep()
         {
-            if (m_ScrollWhirlScp.iif() == UIGame17ScrollWhirlScp.a.Scrolling)
+            if (m_ScrollWhirlScp.GetStatus() == UIGame17ScrollWhirlScp.ScrollStatus.Scrolling)
             {
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.iim();
+                    m_ScrollWhirlScp.StopScroll();
                 }
 
                 if (m_ScrollWhirlScpV != null)
                 {
-                    m_ScrollWhirlScpV.iim();
+                    m_ScrollWhirlScpV.StopScroll();
                 }
             }
-            else if (m_ScrollWhirlScp.iif() == UIGame17ScrollWhirlScp.a.ScrollEnd)
+            else if (m_ScrollWhirlScp.GetStatus() == UIGame17ScrollWhirlScp.ScrollStatus.ScrollEnd)
             {
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.iin();
+                    m_ScrollWhirlScp.SkipScrollEnd();
                 }
 
                 if (m_ScrollWhirlScpV != null)
                 {
-                    m_ScrollWhirlScpV.iin();
+                    m_ScrollWhirlScpV.SkipScrollEnd();
                 }
             }
-            else if (m_ScrollWhirlScp.iif() == UIGame17ScrollWhirlScp.a.Settlement)
+            else if (m_ScrollWhirlScp.GetStatus() == UIGame17ScrollWhirlScp.ScrollStatus.Settlement)
             {
                 if (m_FrameAniScp != null)
                 {
@@ -834,12 +834,12 @@ namespace Evrolia
 
                 if (m_ScrollWhirlScp != null)
                 {
-                    m_ScrollWhirlScp.iio();
+                    m_ScrollWhirlScp.SkipSettlement();
                 }
 
                 if (m_ScrollWhirlScpV != null)
                 {
-                    m_ScrollWhirlScpV.iio();
+                    m_ScrollWhirlScpV.SkipSettlement();
                 }
 
             }
@@ -1195,9 +1195,9 @@ namespace Evrolia
             _lFreeGameTotalWin = msg.iTotalWinScore;
             iex(jj.enGameState_In_SmallGame);
             string[,] column = ifa(msg.iLineBolck);
-            m_ScrollWhirlScp.iii(column, msg.RedEnvelopeTimes > 1);
-            m_ScrollWhirlScp.iij(msg.winPayLineInfo, roundWin);
-            m_ScrollWhirlScp.iih(msg.timestamp);
+            m_ScrollWhirlScp.SetSymbols(column, msg.RedEnvelopeTimes > 1);
+            m_ScrollWhirlScp.SetWinAllData(msg.winPayLineInfo, roundWin);
+            m_ScrollWhirlScp.StartScroll(msg.timestamp);
         }
 
         private void OnGambleStart(SC_SUBS_GAMBLE_SELECT_START msg)
@@ -1334,13 +1334,13 @@ namespace Evrolia
             ifl();
         }
 
-        private void ifn(UIGame17ScrollWhirlScp.a state)
+        private void ifn(UIGame17ScrollWhirlScp.ScrollStatus state)
         {
-            _bIsWhirlingNow = state != UIGame17ScrollWhirlScp.a.Waiting;
+            _bIsWhirlingNow = state != UIGame17ScrollWhirlScp.ScrollStatus.Waiting;
             if (m_SpinButton != null)
             {
-                m_SpinButton.SetButtonStatusShow(state == UIGame17ScrollWhirlScp.a.Waiting ? UIGame17SpinButton.EnButtonStatus.Defalut :
-                    state == UIGame17ScrollWhirlScp.a.Settlement ? UIGame17SpinButton.EnButtonStatus.StopSettlement : UIGame17SpinButton.EnButtonStatus.StopScroll);
+                m_SpinButton.SetButtonStatusShow(state == UIGame17ScrollWhirlScp.ScrollStatus.Waiting ? UIGame17SpinButton.EnButtonStatus.Defalut :
+                    state == UIGame17ScrollWhirlScp.ScrollStatus.Settlement ? UIGame17SpinButton.EnButtonStatus.StopSettlement : UIGame17SpinButton.EnButtonStatus.StopScroll);
             }
             m_GameButtonScp.SetButtonsEnable(_bIsMyPlayNow && !_bIsWhirlingNow);
         }

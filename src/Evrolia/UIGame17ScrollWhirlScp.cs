@@ -7,7 +7,7 @@ namespace Evrolia
     // The five reels of the five-dragon root (game 17): they scroll, stop on the symbols the server drew, then show the win lines.
     internal sealed class UIGame17ScrollWhirlScp : MonoBehaviour
     {
-        internal enum a
+        internal enum ScrollStatus
         {
             Waiting,
             Scrolling,
@@ -20,7 +20,7 @@ namespace Evrolia
         [SerializeField] private string[] m_SymbolNames;    // the names of m_SymbolSpts
         [SerializeField] private Text m_WinLineText;
 
-        internal event Action<a> onScrollStatusChangeEvent;
+        internal event Action<ScrollStatus> onScrollStatusChangeEvent;
         internal event Action<long, long> onScrollWinEvent;
         internal event Action<bool> onPlayLianhuaEvent;
         internal event Action<int, char> onSetLianhuaValueEvent;
@@ -30,7 +30,7 @@ namespace Evrolia
         internal event Action<eAudioName> onPlaySound;
         internal event Action onStopFrameAniEvent;
 
-        private a _state = a.Waiting;
+        private ScrollStatus _state = ScrollStatus.Waiting;
         private float _stateEndTime = -1f;
         private string[,] _symbols = new string[5, 3];
         private bool _bRedEnvelope;
@@ -45,17 +45,17 @@ namespace Evrolia
 
         internal void MyStart()
         {
-            _state = a.Waiting;
+            _state = ScrollStatus.Waiting;
             _stateEndTime = -1f;
         }
 
-        internal a iif()
+        internal ScrollStatus GetStatus()
         {
             return _state;
         }
 
         // The symbols the reels stop on.
-        internal void iii(string[,] symbols, bool redEnvelope)
+        internal void SetSymbols(string[,] symbols, bool redEnvelope)
         {
             if (symbols != null)
             {
@@ -65,7 +65,7 @@ namespace Evrolia
         }
 
         // The win lines of the round and the wins.
-        internal void iij(Dragons5Proto.winPayLine[] lines, long totalWin)
+        internal void SetWinAllData(Dragons5Proto.winPayLine[] lines, long totalWin)
         {
             _winLines = lines;
             _totalWin = totalWin;
@@ -73,35 +73,35 @@ namespace Evrolia
         }
 
         // Start scrolling.
-        internal void iih(long timestamp)
+        internal void StartScroll(long timestamp)
         {
             _bTurbo = false;
-            SetState(a.Scrolling, SCROLL_TIME);
+            SetState(ScrollStatus.Scrolling, SCROLL_TIME);
         }
 
         // Stop the scroll now.
-        internal void iim()
+        internal void StopScroll()
         {
-            if (_state == a.Scrolling)
+            if (_state == ScrollStatus.Scrolling)
             {
-                SetState(a.ScrollEnd, 0f);
+                SetState(ScrollStatus.ScrollEnd, 0f);
             }
         }
 
         // Skip the reels' stop.
-        internal void iin()
+        internal void SkipScrollEnd()
         {
-            if (_state == a.ScrollEnd)
+            if (_state == ScrollStatus.ScrollEnd)
             {
                 ShowSymbols();
-                SetState(a.Settlement, _bTurbo ? SETTLEMENT_TIME / 3f : SETTLEMENT_TIME);
+                SetState(ScrollStatus.Settlement, _bTurbo ? SETTLEMENT_TIME / 3f : SETTLEMENT_TIME);
             }
         }
 
         // Skip the settlement.
-        internal void iio()
+        internal void SkipSettlement()
         {
-            if (_state == a.Settlement)
+            if (_state == ScrollStatus.Settlement)
             {
                 EndSettlement();
             }
@@ -115,19 +115,19 @@ namespace Evrolia
             }
             switch (_state)
             {
-                case a.Scrolling:
-                    SetState(a.ScrollEnd, _bTurbo ? 0f : SCROLL_END_TIME);
+                case ScrollStatus.Scrolling:
+                    SetState(ScrollStatus.ScrollEnd, _bTurbo ? 0f : SCROLL_END_TIME);
                     break;
-                case a.ScrollEnd:
-                    iin();
+                case ScrollStatus.ScrollEnd:
+                    SkipScrollEnd();
                     break;
-                case a.Settlement:
+                case ScrollStatus.Settlement:
                     EndSettlement();
                     break;
             }
         }
 
-        private void SetState(a state, float duration)
+        private void SetState(ScrollStatus state, float duration)
         {
             _state = state;
             _stateEndTime = Time.time + duration;
@@ -135,11 +135,11 @@ namespace Evrolia
             {
                 onScrollStatusChangeEvent(state);
             }
-            if (state == a.Scrolling && onPlayScrollAniEvent != null)
+            if (state == ScrollStatus.Scrolling && onPlayScrollAniEvent != null)
             {
                 onPlayScrollAniEvent(0);
             }
-            if (state == a.Settlement)
+            if (state == ScrollStatus.Settlement)
             {
                 if (onPlaySound != null)
                 {
@@ -173,7 +173,7 @@ namespace Evrolia
 
         private void EndSettlement()
         {
-            _state = a.Waiting;
+            _state = ScrollStatus.Waiting;
             _stateEndTime = -1f;
             if (onStopFrameAniEvent != null)
             {
@@ -185,7 +185,7 @@ namespace Evrolia
             }
             if (onScrollStatusChangeEvent != null)
             {
-                onScrollStatusChangeEvent(a.Waiting);
+                onScrollStatusChangeEvent(ScrollStatus.Waiting);
             }
             if (onScrollWinEvent != null)
             {
