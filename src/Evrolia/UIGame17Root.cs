@@ -16,25 +16,25 @@ namespace Evrolia
             m_PlayerInfoScp.SetCoin(msg.curJetton);
 
             _lFreeGameTotalWin = 0;
-            idb(string.Empty);
+            SetSelectDragonName(string.Empty);
             _fLocalResendOrRecetStartTime = -1;
             if (!isResend)
             {
                 _lLastServerTimestamp = msg.timestamp;
             }
-            ifm();
+            StopAllShow();
 
             _iBetCount = (float)msg.iBet / 10f;
             _iLineCount = msg.iLineCnt;
             _lCurTotalWin = msg.iTotalWinScore;
             m_GameTextScp.SetWinMoney(0);
-            iex(jj.enGameState_In_CommonGame);
-            ifo(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
+            SetGameStatus(jj.enGameState_In_CommonGame);
+            SetPools(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
             m_GameTextScp.SetBet(Convert.ToInt64(_iBetCount * _iLineCount));
 
-            m_PlayerInfoScp.SetBet(Convert.ToInt64(_iBetCount * _iLineCount *idk()));
+            m_PlayerInfoScp.SetBet(Convert.ToInt64(_iBetCount * _iLineCount *GetRoomType()));
 
-            var column = ifa(msg.iLineBolck);
+            var column = ParseSymbols(msg.iLineBolck);
 
             m_ScrollWhirlScp.SetSymbols(column, false);
             m_ScrollWhirlScp.SetWinAllData(msg.winPayLineInfo, _lCurTotalWin);
@@ -51,7 +51,7 @@ namespace Evrolia
             _bIsFreeGameWill = msg.bHaveSmallGame;
             if (_bIsFreeGameWill)
             {
-                ifd();
+                PauseAuto();
             }
             SetAutoTimes(msg.autoTimes);
             m_GameButtonScp.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, msg.autoTimes, true);
@@ -74,11 +74,11 @@ namespace Evrolia
                     txt += "Periode : " + msg.periode.ToString() + "\n";
                     txt += "Line : " + msg.winPayLineInfo[i].iLineNum.ToString() + "\n";
                     txt += "combination : " + msg.winPayLineInfo[i].WinSymbol.ToString() + "\n";
-                    txt += "Bet amount : " + idl().ToString() + "\n";
+                    txt += "Bet amount : " + GetBetCount().ToString() + "\n";
                     txt += "Odds : " +
                         (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier).ToString() + "\n";
                     txt += "Win total : " +
-                        (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier * idl()).ToString() + "\n";
+                        (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier * GetBetCount()).ToString() + "\n";
                     txt += "......................................\n";
                 }
 
@@ -95,7 +95,7 @@ namespace Evrolia
                 return false;
             }
 
-            if (idd() == jj.enGameState_Init || idd() == jj.enGameState_In_CommonGame)
+            if (GetGameStatus() == jj.enGameState_Init || GetGameStatus() == jj.enGameState_In_CommonGame)
             {
                 if (m_ScrollWhirlScp.GetStatus() == UIGame17ScrollWhirlScp.ScrollStatus.Waiting)
                 {
@@ -123,7 +123,7 @@ namespace Evrolia
                 {
                     m_JackpotScpV.SetWillWinDragon(msg.JackPotDragon);
                 }
-                igo(msg.totalWin, msg.jackPotScore);
+                OnScrollWin(msg.totalWin, msg.jackPotScore);
             }
             else
             {
@@ -144,9 +144,9 @@ namespace Evrolia
             request.autoTimes = autoTimes;
             string json = JsonUtility.ToJson(request);
             int messageId = (int)(jl.CS_SUBS_SET_AUTO_TIMES);
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), messageId, json);
 
-            ifr();
+            AddLogicSeq();
         }
 
         internal bool GetIsMyPlayNow()
@@ -159,7 +159,7 @@ namespace Evrolia
             SC_SUBS_REFRESH_BALANCE request = new SC_SUBS_REFRESH_BALANCE();
             string json = JsonUtility.ToJson(request);
             int messageId = (int)(jl.SC_SUBS_REFRESH_BALANCE);
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), messageId, json);
         }
 
         internal bool IsMyPlayNow()
@@ -206,40 +206,40 @@ namespace Evrolia
 
             if (m_ScrollWhirlScp != null)
             {
-                m_ScrollWhirlScp.onScrollStatusChangeEvent += ifn;
-                m_ScrollWhirlScp.onScrollWinEvent += igo;
+                m_ScrollWhirlScp.onScrollStatusChangeEvent += OnScrollStatusChange;
+                m_ScrollWhirlScp.onScrollWinEvent += OnScrollWin;
 
-                m_ScrollWhirlScp.onRedBagFlyEvent += ihg;
-                m_ScrollWhirlScp.onPlayRechargedEvent += ihh;
-                m_ScrollWhirlScp.onPlayScrollAniEvent += ihe;
-                m_ScrollWhirlScp.onPlaySound += ihi;
+                m_ScrollWhirlScp.onRedBagFlyEvent += OnRedBagFly;
+                m_ScrollWhirlScp.onPlayRechargedEvent += OnPlayRecharged;
+                m_ScrollWhirlScp.onPlayScrollAniEvent += PlayScrollAni;
+                m_ScrollWhirlScp.onPlaySound += PlaySound;
                 m_ScrollWhirlScp.onPlayLianhuaEvent += OnPlayLianhua;
-                m_ScrollWhirlScp.onSetLianhuaValueEvent += igq;
+                m_ScrollWhirlScp.onSetLianhuaValueEvent += OnSetLianhuaValue;
 
-                m_ScrollWhirlScp.onStopFrameAniEvent += ifl;
+                m_ScrollWhirlScp.onStopFrameAniEvent += StopFrameAni;
             }
 
             if (m_ScrollWhirlScpV != null)
             {
-                m_ScrollWhirlScpV.onPlayScrollAniEvent += ihf;
+                m_ScrollWhirlScpV.onPlayScrollAniEvent += PlayScrollAniV;
             }
 
             SetGameName("17");
 
             LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, idu);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, idy);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnSubGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectGameServer);
             Dragons5Proto.fk.Register("17");
 
-            igx();
-            ids();
+            ResetGame();
+            InitRoom();
 
             m_GameTextScp.SetHistory(string.Empty);
 
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.AddModeListener(idn);
+                m_WhrilScp.AddModeListener(OnWhirlModeChange);
             }
         }
 
@@ -293,7 +293,7 @@ namespace Evrolia
             {
                 if (_freeGameShowLianhuaCor != null)
                     StopCoroutine(_freeGameShowLianhuaCor);
-                _freeGameShowLianhuaCor = StartCoroutine(ifk());
+                _freeGameShowLianhuaCor = StartCoroutine(ShowLianhuaLater());
             }
         }
 
@@ -314,7 +314,7 @@ namespace Evrolia
         {
             if (!_bIsAutoPasume && _iAutoTimes != 0)
             {
-                ifd();
+                PauseAuto();
                 m_GameButtonScp.SetAutoStatus(false, _iAutoTimes, false);
                 if (m_GameButtonScpV != null)
                 {
@@ -334,9 +334,9 @@ namespace Evrolia
 
         internal void OnBackButton()
         {
-            if (IsMyPlayNow() && idd() == jj.enGameState_In_SmallGame)
+            if (IsMyPlayNow() && GetGameStatus() == jj.enGameState_In_SmallGame)
             {
-                ign(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
             }
             else
             {
@@ -356,7 +356,7 @@ namespace Evrolia
                             MessageBoxType.enMessageBoxType_OK_CACNEL,
                             LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
                             LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
-                            ihj);
+                            OnLeaveConfirm);
                     }
                 }
             }
@@ -368,7 +368,7 @@ namespace Evrolia
             {
                 m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
                 m_GambleScp.PlayGambleCardAni((eCard)msg.selectNextCardSuit, msg.cardValue);
-                long unitAmount = Game17Constant.ShowForCoinMoney(msg.GambleAmount / idk());
+                long unitAmount = Game17Constant.ShowForCoinMoney(msg.GambleAmount / GetRoomType());
                 m_GambleScp.SetHaveAmount(unitAmount);
                 m_GambleScp.SetGambleColorToWin(unitAmount * 2);
                 m_GambleScp.SetGambleSuitToWin(unitAmount * 4);
@@ -381,7 +381,7 @@ namespace Evrolia
         {
             if (msg.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
-                iey(jk.enPlayerState_Init, string.Empty);
+                SetPlayerStatus(jk.enPlayerState_Init, string.Empty);
                 m_GameTextScp.SetWinMoney(0);
                 m_GameTextScp.SetBet(0);
 
@@ -400,7 +400,7 @@ namespace Evrolia
                 _sKnickReason = msg.reason;
                 if (m_ScrollWhirlScp.GetStatus() != UIGame17ScrollWhirlScp.ScrollStatus.Waiting)
                 {
-                    if (idd() == jj.enGameState_In_CommonGame || idd() == jj.enGameState_In_SmallGame)
+                    if (GetGameStatus() == jj.enGameState_In_CommonGame || GetGameStatus() == jj.enGameState_In_SmallGame)
                     {
                         _bKnickFromServerForGetoutAfterScroll = true;
                         return;
@@ -409,7 +409,7 @@ namespace Evrolia
 
                 if (msg.bMustOut)
                 {
-                    idt();
+                    BackToLobby();
                 }
                 else
                 {
@@ -560,7 +560,7 @@ namespace Evrolia
 
         private void EnterSmallGame()
         {
-            iex(jj.enGameState_In_SmallGame);
+            SetGameStatus(jj.enGameState_In_SmallGame);
             ScheduleNextAuto(false);
         }
 
@@ -574,16 +574,16 @@ namespace Evrolia
             CS_SUBS_SET_AUTO_TIMES request = new CS_SUBS_SET_AUTO_TIMES();
             string json = JsonUtility.ToJson(request);
             int messageId = 12;
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), messageId, json);
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), messageId, json);
 
-            ifr();
+            AddLogicSeq();
         }
 
         private void StartFreeGameTrigger(bool playAnimation)
         {
             if (_freeGameTriggerCor != null)
                 StopCoroutine(_freeGameTriggerCor);
-            _freeGameTriggerCor = StartCoroutine(iff(playAnimation));
+            _freeGameTriggerCor = StartCoroutine(FreeGameTrigger(playAnimation));
         }
 
         internal bool IsGambleOpen()
@@ -603,20 +603,20 @@ namespace Evrolia
                 m_GameButtonScpV.SetAutoEnable(true);
             }
 
-            ife(true);
+            ResumeAuto(true);
         }
 
         private void OnDestroy()
         {
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.RemoveModeListener(idn);
+                m_WhrilScp.RemoveModeListener(OnWhirlModeChange);
             }
 
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, idu);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, idy);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, OnSubGameMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, OnReconnectGameServer);
                 Dragons5Proto.fk.Unregister("17");
             }
 
@@ -625,21 +625,21 @@ namespace Evrolia
 
             if (m_ScrollWhirlScp != null)
             {
-                m_ScrollWhirlScp.onScrollStatusChangeEvent -= ifn;
-                m_ScrollWhirlScp.onScrollWinEvent -= igo;
-                m_ScrollWhirlScp.onRedBagFlyEvent -= ihg;
-                m_ScrollWhirlScp.onPlayRechargedEvent -= ihh;
-                m_ScrollWhirlScp.onPlayScrollAniEvent -= ihe;
-                m_ScrollWhirlScp.onPlaySound -= ihi;
+                m_ScrollWhirlScp.onScrollStatusChangeEvent -= OnScrollStatusChange;
+                m_ScrollWhirlScp.onScrollWinEvent -= OnScrollWin;
+                m_ScrollWhirlScp.onRedBagFlyEvent -= OnRedBagFly;
+                m_ScrollWhirlScp.onPlayRechargedEvent -= OnPlayRecharged;
+                m_ScrollWhirlScp.onPlayScrollAniEvent -= PlayScrollAni;
+                m_ScrollWhirlScp.onPlaySound -= PlaySound;
                 m_ScrollWhirlScp.onPlayLianhuaEvent -= OnPlayLianhua;
-                m_ScrollWhirlScp.onSetLianhuaValueEvent -= igq;
+                m_ScrollWhirlScp.onSetLianhuaValueEvent -= OnSetLianhuaValue;
 
-                m_ScrollWhirlScp.onStopFrameAniEvent -= ifl;
+                m_ScrollWhirlScp.onStopFrameAniEvent -= StopFrameAni;
             }
 
             if (m_ScrollWhirlScpV != null)
             {
-                m_ScrollWhirlScpV.onPlayScrollAniEvent -= ihf;
+                m_ScrollWhirlScpV.onPlayScrollAniEvent -= PlayScrollAniV;
             }
 
 
@@ -752,46 +752,46 @@ namespace Evrolia
 
             if (m_ScrollWhirlScp != null)
             {
-                m_ScrollWhirlScp.onScrollStatusChangeEvent += ifn;
-                m_ScrollWhirlScp.onScrollWinEvent += igo;
+                m_ScrollWhirlScp.onScrollStatusChangeEvent += OnScrollStatusChange;
+                m_ScrollWhirlScp.onScrollWinEvent += OnScrollWin;
 
-                m_ScrollWhirlScp.onRedBagFlyEvent += ihg;
-                m_ScrollWhirlScp.onPlayRechargedEvent += ihh;
-                m_ScrollWhirlScp.onPlayScrollAniEvent += ihe;
-                m_ScrollWhirlScp.onPlaySound += ihi;
+                m_ScrollWhirlScp.onRedBagFlyEvent += OnRedBagFly;
+                m_ScrollWhirlScp.onPlayRechargedEvent += OnPlayRecharged;
+                m_ScrollWhirlScp.onPlayScrollAniEvent += PlayScrollAni;
+                m_ScrollWhirlScp.onPlaySound += PlaySound;
                 m_ScrollWhirlScp.onPlayLianhuaEvent += OnPlayLianhua;
-                m_ScrollWhirlScp.onSetLianhuaValueEvent += igq;
+                m_ScrollWhirlScp.onSetLianhuaValueEvent += OnSetLianhuaValue;
 
-                m_ScrollWhirlScp.onStopFrameAniEvent += ifl;
+                m_ScrollWhirlScp.onStopFrameAniEvent += StopFrameAni;
             }
 
             if (m_ScrollWhirlScpV != null)
             {
-                m_ScrollWhirlScpV.onPlayScrollAniEvent += ihf;
+                m_ScrollWhirlScpV.onPlayScrollAniEvent += PlayScrollAniV;
             }
 
             SetGameName("17");
 
             LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, idu);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, idy);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnSubGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectGameServer);
             Dragons5Proto.fk.Register("17");
 
-            igx();
-            ids();
+            ResetGame();
+            InitRoom();
 
             m_GameTextScp.SetHistory(string.Empty);
 
             if (m_WhrilScp != null)
             {
-                m_WhrilScp.AddModeListener(idn);
+                m_WhrilScp.AddModeListener(OnWhirlModeChange);
             }
         }
 
         private void SetGameName(string value)
         {
-            asg = value;
+            _gameName = value;
         }
 
         internal void StopScrollStep()
@@ -873,7 +873,7 @@ namespace Evrolia
         [SerializeField] private Button[] m_DragonButtons;      // the dragons of UIGame17NewChoiceDragonPage.DRAGON_NAMES
         private GameObject _gTuichuBox;
 
-        private string asg;
+        private string _gameName;
         private int _logicSeq;
         private float _fUpdatePoolTime;
         private string _selectDragonName;
@@ -949,7 +949,7 @@ namespace Evrolia
             if (_fUpdatePoolTime < Time.time)   // the pools, asked now and then (subcmd 3)
             {
                 _fUpdatePoolTime = Time.time + Game17Constant.ResendTimeOut;
-                UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 3, "{}");
+                UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), 3, "{}");
             }
         }
 
@@ -960,9 +960,9 @@ namespace Evrolia
             {
                 return false;
             }
-            if (subCmd == 1 && !m_PlayerInfoScp.HasCoin(Convert.ToInt64(_iBetCount * _iLineCount * idk())))
+            if (subCmd == 1 && !m_PlayerInfoScp.HasCoin(Convert.ToInt64(_iBetCount * _iLineCount * GetRoomType())))
             {
-                ign(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 SetAutoTimes(0);
                 return false;
             }
@@ -970,8 +970,8 @@ namespace Evrolia
             request.LineCount = _iLineCount;
             request.iBet = Convert.ToInt32(_iBetCount * 10);
             request.bIsAuto = _bIsAuto;
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), subCmd, JsonUtility.ToJson(request));
-            ifr();
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), subCmd, JsonUtility.ToJson(request));
+            AddLogicSeq();
             _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17Constant.ResendTimeOut;
             return true;
         }
@@ -1005,8 +1005,8 @@ namespace Evrolia
             CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON request = new CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON();
             request.dragonSeqIndex = dragonSeqIndex;
             request.posX = posX;
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 5, JsonUtility.ToJson(request));
-            ifr();
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), 5, JsonUtility.ToJson(request));
+            AddLogicSeq();
             return true;
         }
 
@@ -1019,13 +1019,13 @@ namespace Evrolia
             }
             if (_lGambleAmount <= 0)
             {
-                ign(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 return;
             }
             CS_SUBS_GAMBLE_SELECT request = new CS_SUBS_GAMBLE_SELECT();
             request.selectNextCardSuit = (int)card;
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 13, JsonUtility.ToJson(request));
-            ifr();
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), 13, JsonUtility.ToJson(request));
+            AddLogicSeq();
         }
 
         // Collect the gamble's amount (subcmd 14).
@@ -1035,8 +1035,8 @@ namespace Evrolia
             {
                 return;
             }
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 14, JsonUtility.ToJson(new CS_SUBS_GAMBLE_SELECT()));
-            ifr();
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), 14, JsonUtility.ToJson(new CS_SUBS_GAMBLE_SELECT()));
+            AddLogicSeq();
         }
 
         internal bool IsStatisticsShow()
@@ -1058,38 +1058,38 @@ namespace Evrolia
             m_GameTextScp.SetBroadcastValue(value);
         }
 
-        private string ida()
+        private string GetGameName()
         {
-            return asg;
+            return _gameName;
         }
 
-        private void idb(string dragonName)
+        private void SetSelectDragonName(string dragonName)
         {
             _selectDragonName = dragonName;
         }
 
-        private jj idd()
+        private jj GetGameStatus()
         {
             return _curGameStatus;
         }
 
-        private float idk()
+        private float GetRoomType()
         {
             return _roomType;
         }
 
-        private float idl()
+        private float GetBetCount()
         {
             return _iBetCount;
         }
 
-        private void idn(UIWhirlScp.WhirlMode direction)
+        private void OnWhirlModeChange(UIWhirlScp.WhirlMode direction)
         {
             SetMyPlayNow(_bIsMyPlayNow);
         }
 
         // Enter the room: its info sets bet, lines and the four pools.
-        private void ids()
+        private void InitRoom()
         {
             ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (enterBody == null || enterBody.roomInfo == null)
@@ -1097,7 +1097,7 @@ namespace Evrolia
                 return;
             }
             TableInfo tableInfo = JsonUtility.FromJson<TableInfo>(enterBody.roomInfo.fixRoomPrivate);
-            ifm();
+            StopAllShow();
             _logicSeq = tableInfo.logicSeq;
             _roomType = tableInfo.roomType == 0 ? 1f : tableInfo.roomType;
             _iLineCount = tableInfo.lineCnt;
@@ -1111,13 +1111,13 @@ namespace Evrolia
                 isMe = enterBody.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) == 0;
             }
             SetMyPlayNow(isMe);
-            ifo(tableInfo.GrandScore, tableInfo.MajorScore, tableInfo.MinorScore, tableInfo.MiniScore, false);
+            SetPools(tableInfo.GrandScore, tableInfo.MajorScore, tableInfo.MinorScore, tableInfo.MiniScore, false);
             m_GameTextScp.SetPeriode(tableInfo.gameUniqueId.ToString());
             m_GameTextScp.SetPeriodeV(tableInfo.gameUniqueId.ToString());
             m_GameTextScp.SetBet(Convert.ToInt64(_iBetCount * _iLineCount));
             m_GameTextScp.SetWinMoney(0);
-            iex((jj)tableInfo.gameStatus);
-            iey((jk)tableInfo.playerState, tableInfo.sceneInfo);
+            SetGameStatus((jj)tableInfo.gameStatus);
+            SetPlayerStatus((jk)tableInfo.playerState, tableInfo.sceneInfo);
             if (!string.IsNullOrEmpty(tableInfo.lastSubMessage))
             {
                 fk packet = JsonUtility.FromJson<fk>(tableInfo.lastSubMessage);
@@ -1126,7 +1126,7 @@ namespace Evrolia
         }
 
         // Back to the lobby.
-        private void idt()
+        private void BackToLobby()
         {
             if (CoreEntry.GetCurStateName() == "CStateGame")
             {
@@ -1136,7 +1136,7 @@ namespace Evrolia
         }
 
         // The game message (event 9): the packet fk.
-        private void idu(int eventId, object data)
+        private void OnSubGameMessage(int eventId, object data)
         {
             fk packet = data as fk;
             if (packet == null)
@@ -1147,9 +1147,9 @@ namespace Evrolia
         }
 
         // Reconnected (event 14): the room is read again.
-        private void idy(int eventId, object data)
+        private void OnReconnectGameServer(int eventId, object data)
         {
-            ids();
+            InitRoom();
         }
 
         private void Dispatch(fk packet, bool isResend)
@@ -1162,14 +1162,14 @@ namespace Evrolia
             {
                 case 1: CheckSeq(packet.nv.logicSeq); OnGameStart(packet.nv, isResend); break;
                 case 2: CheckSeq(packet.pc.logicSeq); OnFreeGameStart(packet.pc); break;
-                case 3: ifo(packet.pd.GrandScore, packet.pd.MajorScore, packet.pd.MinorScore, packet.pd.MiniScore, true); break;
-                case 4: CheckSeq(packet.pe.logicSeq); iex(jj.enGameState_In_TURNOVER_DRAGON); m_JackpotScp.ResetJackpot(); break;
+                case 3: SetPools(packet.pd.GrandScore, packet.pd.MajorScore, packet.pd.MinorScore, packet.pd.MiniScore, true); break;
+                case 4: CheckSeq(packet.pe.logicSeq); SetGameStatus(jj.enGameState_In_TURNOVER_DRAGON); m_JackpotScp.ResetJackpot(); break;
                 case 5: CheckSeq(packet.pf.logicSeq); OnJackpotTurnover(packet.pf); break;
-                case 6: CheckSeq(packet.pg.logicSeq); idb(packet.pg.SelectWildName); _iFreeTimes = packet.pg.curTotalFreeTimes - packet.pg.curFreeTimes; EnterSmallGame(); break;
+                case 6: CheckSeq(packet.pg.logicSeq); SetSelectDragonName(packet.pg.SelectWildName); _iFreeTimes = packet.pg.curTotalFreeTimes - packet.pg.curFreeTimes; EnterSmallGame(); break;
                 case 8: OnLeave(packet.ot); break;
                 case 12: CheckSeq(packet.pi.logicSeq); OnGambleStart(packet.pi); break;
                 case 13: CheckSeq(packet.pj.logicSeq); OnGambleSelect(packet.pj); break;
-                case 14: igo(_lGambleAmount, _lGambleAmount); break;
+                case 14: OnScrollWin(_lGambleAmount, _lGambleAmount); break;
                 case 15: CheckSeq(packet.pk.logicSeq); OnSetAutoTimes(packet.pk); break;
                 case 18: m_PlayerInfoScp.SetCoin(packet.nt.allPacketJetton); break;
             }
@@ -1193,8 +1193,8 @@ namespace Evrolia
             long roundWin = msg.iTotalWinScore - _lCurTotalWin;
             _lCurTotalWin = msg.iTotalWinScore;
             _lFreeGameTotalWin = msg.iTotalWinScore;
-            iex(jj.enGameState_In_SmallGame);
-            string[,] column = ifa(msg.iLineBolck);
+            SetGameStatus(jj.enGameState_In_SmallGame);
+            string[,] column = ParseSymbols(msg.iLineBolck);
             m_ScrollWhirlScp.SetSymbols(column, msg.RedEnvelopeTimes > 1);
             m_ScrollWhirlScp.SetWinAllData(msg.winPayLineInfo, roundWin);
             m_ScrollWhirlScp.StartScroll(msg.timestamp);
@@ -1202,11 +1202,11 @@ namespace Evrolia
 
         private void OnGambleStart(SC_SUBS_GAMBLE_SELECT_START msg)
         {
-            ifm();
-            iex(jj.enGameState_In_GAMBLE);
+            StopAllShow();
+            SetGameStatus(jj.enGameState_In_GAMBLE);
             _bStatisticsShow = false;
             _lGambleAmount = msg.GambleAmount;
-            long unitAmount = Game17Constant.ShowForCoinMoney(msg.GambleAmount / idk());
+            long unitAmount = Game17Constant.ShowForCoinMoney(msg.GambleAmount / GetRoomType());
             m_GambleScp.gameObject.SetActive(true);
             m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
             m_GambleScp.SetHaveAmount(unitAmount);
@@ -1214,7 +1214,7 @@ namespace Evrolia
             m_GambleScp.SetGambleSuitToWin(unitAmount * 4);
         }
 
-        private void iex(jj state)
+        private void SetGameStatus(jj state)
         {
             _curGameStatus = state;
             m_GambleScp.gameObject.SetActive(state == jj.enGameState_In_GAMBLE);
@@ -1227,7 +1227,7 @@ namespace Evrolia
             }
         }
 
-        private void iey(jk playerState, string sceneInfo)
+        private void SetPlayerStatus(jk playerState, string sceneInfo)
         {
             switch (playerState)
             {
@@ -1235,17 +1235,17 @@ namespace Evrolia
                     FreeGame_Scene scene = JsonUtility.FromJson<FreeGame_Scene>(sceneInfo);
                     _lFreeGameTotalWin = scene.totalWin;
                     _iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
-                    idb(scene.selectDragonName);
+                    SetSelectDragonName(scene.selectDragonName);
                     EnterSmallGame();
                     break;
                 case jk.enPlayerState_Init:
                 case jk.enPlayerState_OffLine:
-                    iex(jj.enGameState_In_CommonGame);
+                    SetGameStatus(jj.enGameState_In_CommonGame);
                     break;
             }
         }
 
-        private string[,] ifa(SymbolList[] lists)
+        private string[,] ParseSymbols(SymbolList[] lists)
         {
             string[,] result = new string[5, 3];
             if (lists == null)
@@ -1268,20 +1268,20 @@ namespace Evrolia
         }
 
         // Pause the auto spins.
-        private void ifd()
+        private void PauseAuto()
         {
             _bIsAutoPasume = true;
             _fAutoNextTime = -1;
         }
 
-        private void ife(bool immediate)
+        private void ResumeAuto(bool immediate)
         {
             _bIsAutoPasume = false;
             ScheduleNextAuto(immediate);
         }
 
         // The free games are triggered.
-        private System.Collections.IEnumerator iff(bool playAnimation)
+        private System.Collections.IEnumerator FreeGameTrigger(bool playAnimation)
         {
             if (playAnimation)
             {
@@ -1289,7 +1289,7 @@ namespace Evrolia
                 yield return new WaitForSeconds(Game17Constant.FLY_SHOW_TIME);
             }
             _freeGameTriggerCor = null;
-            iex(jj.enGameState_In_Select_Dragons);
+            SetGameStatus(jj.enGameState_In_Select_Dragons);
         }
 
         // The player's dragon of the free games (subcmd 6).
@@ -1299,18 +1299,18 @@ namespace Evrolia
             {
                 return;
             }
-            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 6, JsonUtility.ToJson(new CS_SUBS_GAME_SMALLGAME_SELECT_DRAGON { SelectWildName = dragonName }));
-            ifr();
+            UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), 6, JsonUtility.ToJson(new CS_SUBS_GAME_SMALLGAME_SELECT_DRAGON { SelectWildName = dragonName }));
+            AddLogicSeq();
         }
 
-        private System.Collections.IEnumerator ifk()
+        private System.Collections.IEnumerator ShowLianhuaLater()
         {
             yield return new WaitForSeconds(Game17Constant.FLY_SHOW_TIME);
             _freeGameShowLianhuaCor = null;
             OnPlayLianhua(true);
         }
 
-        private void ifl()
+        private void StopFrameAni()
         {
             if (m_FrameAniScp != null)
             {
@@ -1319,7 +1319,7 @@ namespace Evrolia
         }
 
         // Stop what shows.
-        private void ifm()
+        private void StopAllShow()
         {
             if (_freeGameTriggerCor != null)
             {
@@ -1331,10 +1331,10 @@ namespace Evrolia
                 StopCoroutine(_freeGameShowLianhuaCor);
                 _freeGameShowLianhuaCor = null;
             }
-            ifl();
+            StopFrameAni();
         }
 
-        private void ifn(UIGame17ScrollWhirlScp.ScrollStatus state)
+        private void OnScrollStatusChange(UIGame17ScrollWhirlScp.ScrollStatus state)
         {
             _bIsWhirlingNow = state != UIGame17ScrollWhirlScp.ScrollStatus.Waiting;
             if (m_SpinButton != null)
@@ -1345,17 +1345,17 @@ namespace Evrolia
             m_GameButtonScp.SetButtonsEnable(_bIsMyPlayNow && !_bIsWhirlingNow);
         }
 
-        private void ifo(long grand, long major, long minor, long mini, bool flag)
+        private void SetPools(long grand, long major, long minor, long mini, bool flag)
         {
             m_GameTextScp.SetPools(grand, major, minor, mini);
         }
 
-        private void ifr()
+        private void AddLogicSeq()
         {
             _logicSeq++;
         }
 
-        private void ign(string text)
+        private void ShowTips(string text)
         {
             GameObject tips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (tips != null && tips.GetComponent<UITipsPage>() != null)
@@ -1365,12 +1365,12 @@ namespace Evrolia
         }
 
         // The round's win is shown: go on to the free games, the jackpot, the next spin.
-        private void igo(long totalWin, long winScore)
+        private void OnScrollWin(long totalWin, long winScore)
         {
             m_GameTextScp.SetWinMoney(totalWin);
             if (_bKnickFromServerForGetoutAfterScroll)
             {
-                idt();
+                BackToLobby();
                 return;
             }
             if (_bIsFreeGameWill)
@@ -1382,8 +1382,8 @@ namespace Evrolia
             if (_bIsJackpotWIll)
             {
                 _bIsJackpotWIll = false;
-                UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ida(), 4, JsonUtility.ToJson(new CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON()));
-                ifr();
+                UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), 4, JsonUtility.ToJson(new CS_SUBS_GAME_JACKPOT_TURNOVER_DRAGON()));
+                AddLogicSeq();
                 return;
             }
             if (_curGameStatus == jj.enGameState_In_SmallGame)
@@ -1396,29 +1396,29 @@ namespace Evrolia
                 m_GameTextScp.SetWinMoney(_lFreeGameTotalWin);
                 _lFreeGameTotalWin = 0;
             }
-            iex(jj.enGameState_In_CommonGame);
+            SetGameStatus(jj.enGameState_In_CommonGame);
             m_GameButtonScp.SetAutoEnable(true);
             if (_iAutoTimes > 0)
             {
-                ife(false);
+                ResumeAuto(false);
             }
         }
 
-        private void igq(int value, char op)
+        private void OnSetLianhuaValue(int value, char op)
         {
             m_GameTextScp.SetLianhuaValue(value);
         }
 
-        private void igx()
+        private void ResetGame()
         {
-            ifm();
+            StopAllShow();
             _bIsWhirlingNow = false;
             _fAutoNextTime = -1;
             _fLocalResendOrRecetStartTime = -1;
-            iex(jj.enGameState_Init);
+            SetGameStatus(jj.enGameState_Init);
         }
 
-        private void ihe(int index)
+        private void PlayScrollAni(int index)
         {
             if (m_FrameAniScp != null)
             {
@@ -1426,7 +1426,7 @@ namespace Evrolia
             }
         }
 
-        private void ihf(int index)
+        private void PlayScrollAniV(int index)
         {
             if (m_FrameAniScpV != null)
             {
@@ -1434,23 +1434,23 @@ namespace Evrolia
             }
         }
 
-        private void ihg()
+        private void OnRedBagFly()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_WIN_REDBAG_FREEGAME));
         }
 
-        private void ihh()
+        private void OnPlayRecharged()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_CREDIT_CHANGE));
         }
 
-        private void ihi(eAudioName sound)
+        private void PlaySound(eAudioName sound)
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(sound));
         }
 
         // The answer of the leave box.
-        private void ihj(MessageBoxResult result)
+        private void OnLeaveConfirm(MessageBoxResult result)
         {
             UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
             _gTuichuBox = null;
