@@ -1252,7 +1252,7 @@ namespace Game19
             GameObject page = UIManager.OpenPage(UIManager.S_SUPER_DRAGON_RECORD_VERTICAL, false);
             if (page != null)
             {
-                page.GetComponent<UIGame19RecordPage>().kql(m_GameTextScp.RoomId, m_GameTextScp.Periode);
+                page.GetComponent<UIGame19RecordPage>().InitRecordDetail(m_GameTextScp.RoomId, m_GameTextScp.Periode);
             }
         }
 

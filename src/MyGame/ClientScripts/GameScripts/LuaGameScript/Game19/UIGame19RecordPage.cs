@@ -79,7 +79,7 @@ namespace Game19
             return result;
         }
 
-        internal void kql(string roomId, string periode)
+        internal void InitRecordDetail(string roomId, string periode)
         {
             if (m_CloseButton != null)
             {
