@@ -607,14 +607,14 @@ namespace Game18
         /// <summary>
         /// 处理最后一次消息
         /// </summary>
-        /// <param name="a"></param>
-        private void ProcessLastMessage(string a)
+        /// <param name="json"></param>
+        private void ProcessLastMessage(string json)
         {
-            if (string.IsNullOrEmpty(a))
+            if (string.IsNullOrEmpty(json))
             {
                 return;
             }
-            ClientProto.SC_CMD_GAME_MESSAGE lastGMsg = JsonUtility.FromJson<ClientProto.SC_CMD_GAME_MESSAGE>(a);
+            ClientProto.SC_CMD_GAME_MESSAGE lastGMsg = JsonUtility.FromJson<ClientProto.SC_CMD_GAME_MESSAGE>(json);
             if (lastGMsg.gameid.CompareTo(GameId) != 0)//不是当前游戏的消息 则直接返回
             {
                 return;
@@ -685,29 +685,29 @@ namespace Game18
         /// <summary>
         /// 处理服务器处理开局消息返回的数据
         /// </summary>
-        /// <param name="a">数据</param>
-        /// <param name="b">数据是否是从lastmsg来的</param>
-        private void OnGameStart(CashCoveProto.SC_SUBS_GAME_START a, bool b)
+        /// <param name="msg">数据</param>
+        /// <param name="isLastMsg">数据是否是从lastmsg来的</param>
+        private void OnGameStart(CashCoveProto.SC_SUBS_GAME_START msg, bool isLastMsg)
         {
             //玩家资金状态显示
-            m_PlayerInfoScp.SetJetton(a.curJetton);
+            m_PlayerInfoScp.SetJetton(msg.curJetton);
 
             // FreeGame 累计赢分
             _lFreeGameTotalWin = 0;
 
             _fLocalResendOrRecetStartTime = -1;
 
-            if (!b)
+            if (!isLastMsg)
             {
-                _lLastServerTimestamp = a.timestamp;
+                _lLastServerTimestamp = msg.timestamp;
             }
 
             //清空全部
             ClearAll();
 
-            _iBetCount = a.iBet / 10.0f;
+            _iBetCount = msg.iBet / 10.0f;
             _iLineCount = 1;
-            _lCurTotalWin = a.iTotalWinScore;
+            _lCurTotalWin = msg.iTotalWinScore;
 
 
 
@@ -728,24 +728,24 @@ namespace Game18
 
             //发送滚动信息
             string[,] blocks = null;
-            blocks = ParseSymbols(a.iLineBolck);
+            blocks = ParseSymbols(msg.iLineBolck);
             m_ScrollWhirlScp.SetSymbols(blocks);
 
             //设置中奖线
-            long addScore = CalcWinScore(a.winPayLineInfo, 1);
+            long addScore = CalcWinScore(msg.winPayLineInfo, 1);
             //设置行动结果
-            m_ScrollWhirlScp.SetWinAllData(a.winPayLineInfo, _lCurTotalWin, addScore, 1);
+            m_ScrollWhirlScp.SetWinAllData(msg.winPayLineInfo, _lCurTotalWin, addScore, 1);
 
 
 
             #region 以服务器时间为准
-            m_ScrollWhirlScp.StartScroll(a.timestamp);
+            m_ScrollWhirlScp.StartScroll(msg.timestamp);
 
             #endregion
 
 
             //满足条件触发FreeGame时暂停自动
-            _bIsFreeGameWill = a.bHaveSmallGame;
+            _bIsFreeGameWill = msg.bHaveSmallGame;
 
             if (_bIsFreeGameWill)
             {
@@ -754,25 +754,25 @@ namespace Game18
 
 
             //自动设置
-            SetAutoTimes(a.autoTimes);
-            m_GameButtonScp.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, a.autoTimes, true);
+            SetAutoTimes(msg.autoTimes);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, msg.autoTimes, true);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, a.autoTimes, true);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, msg.autoTimes, true);
             }
 
-            m_GameTextScp.SetPeriode(a.periode.ToString());
+            m_GameTextScp.SetPeriode(msg.periode.ToString());
 
-            if (a.winPayLineInfo != null)
+            if (msg.winPayLineInfo != null)
             {
                 string prValue = "";
-                for (int i0 = 0; i0 < a.winPayLineInfo.Length; i0++)
+                for (int i0 = 0; i0 < msg.winPayLineInfo.Length; i0++)
                 {
-                    prValue += "Periode : " + a.periode.ToString() + "\n";
-                    prValue += "combination : " + FormatSymbols(a.winPayLineInfo[i0].symbolList) + "\n";
+                    prValue += "Periode : " + msg.periode.ToString() + "\n";
+                    prValue += "combination : " + FormatSymbols(msg.winPayLineInfo[i0].symbolList) + "\n";
                     prValue += "Bet amount : " + BetCount.ToString() + "\n";
-                    prValue += "Odds : " + a.winPayLineInfo[i0].winScore.ToString() + "\n";
-                    prValue += "Total Win : " + ((long)(a.winPayLineInfo[i0].winScore * BetCount / 25.0f)).ToString() + "\n";
+                    prValue += "Odds : " + msg.winPayLineInfo[i0].winScore.ToString() + "\n";
+                    prValue += "Total Win : " + ((long)(msg.winPayLineInfo[i0].winScore * BetCount / 25.0f)).ToString() + "\n";
                     prValue += "......................................\n";
                 }
                 m_GameTextScp.SetHistory(prValue);
@@ -781,25 +781,25 @@ namespace Game18
         /// <summary>
         /// 处理小游戏的协议数据
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        private void OnSmallGameStart(CashCoveProto.SC_SUBS_GAME_SMALLGAME_START a, bool b)
+        /// <param name="msg"></param>
+        /// <param name="isLastMsg"></param>
+        private void OnSmallGameStart(CashCoveProto.SC_SUBS_GAME_SMALLGAME_START msg, bool isLastMsg)
         {
-            m_PlayerInfoScp.SetJetton(a.curJetton);
+            m_PlayerInfoScp.SetJetton(msg.curJetton);
             //清空全部
             ClearAll();
 
             //内部数据
             _fLocalResendOrRecetStartTime = -1;
 
-            if (!b)
+            if (!isLastMsg)
             {
-                _lLastServerTimestamp = a.timestamp;
+                _lLastServerTimestamp = msg.timestamp;
             }
 
 
-            _iFreeTimes = a.curTotalFreeTimes - a.curUseFreeTimes;
-            _lCurTotalWin = a.iTotalWinScore;
+            _iFreeTimes = msg.curTotalFreeTimes - msg.curUseFreeTimes;
+            _lCurTotalWin = msg.iTotalWinScore;
 
 
             SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
@@ -808,54 +808,54 @@ namespace Game18
 
             m_GameTextScp.SetWinType(1);//当前开奖类型
             //剩余免费次数显示
-            m_GameTextScp.SetFreeTimes(a.curUseFreeTimes, a.curTotalFreeTimes);
+            m_GameTextScp.SetFreeTimes(msg.curUseFreeTimes, msg.curTotalFreeTimes);
 
             //Free游戏补充次数
             _iFreeGameAllowTimes = 0;
             //发送滚动信息
             string[,] blocks = null;
-            blocks = ParseSymbols(a.iLineBolck);
+            blocks = ParseSymbols(msg.iLineBolck);
 
             m_ScrollWhirlScp.SetSymbols(blocks);
 
             //设置中奖线
-            long addScore = CalcWinScore(a.winPayLineInfo, a.iTimes);
+            long addScore = CalcWinScore(msg.winPayLineInfo, msg.iTimes);
             //设置行动结果
-            m_ScrollWhirlScp.SetWinAllData(a.winPayLineInfo, _lCurTotalWin, addScore, a.iTimes);
+            m_ScrollWhirlScp.SetWinAllData(msg.winPayLineInfo, _lCurTotalWin, addScore, msg.iTimes);
 
 
 
             #region 以服务器时间为准
-            m_ScrollWhirlScp.StartScroll(a.timestamp);
+            m_ScrollWhirlScp.StartScroll(msg.timestamp);
 
             #endregion
 
-            _bIsFreeGameAdd = a.bAddSmallGame;
+            _bIsFreeGameAdd = msg.bAddSmallGame;
 
-            _lFreeGameTotalWin = a.iTotalWinScore;
+            _lFreeGameTotalWin = msg.iTotalWinScore;
 
             //赋值倍率用
             if (m_TextForMultiplierScp != null)
             {
-                m_TextForMultiplierScp.SetMultiplier(a.iTimes - 1);
+                m_TextForMultiplierScp.SetMultiplier(msg.iTimes - 1);
             }
             if (m_TextForMultiplierScpV != null)
             {
-                m_TextForMultiplierScpV.SetMultiplier(a.iTimes - 1);
+                m_TextForMultiplierScpV.SetMultiplier(msg.iTimes - 1);
             }
 
             //设置历史记录
-            if (a.winPayLineInfo != null)
+            if (msg.winPayLineInfo != null)
             {
                 string prValue = "";
-                for (int i0 = 0; i0 < a.winPayLineInfo.Length; i0++)
+                for (int i0 = 0; i0 < msg.winPayLineInfo.Length; i0++)
                 {
                     prValue += "Periode : - \n";
-                    prValue += "combination : " + FormatSymbols(a.winPayLineInfo[i0].symbolList) + "\n";
+                    prValue += "combination : " + FormatSymbols(msg.winPayLineInfo[i0].symbolList) + "\n";
                     prValue += "Bet amount : " + BetCount.ToString() + "\n";
-                    prValue += "Odds : " + a.winPayLineInfo[i0].winScore.ToString() + "\n";
-                    prValue += "Times : " + a.iTimes.ToString() + "x\n";
-                    prValue += "Round Win : " + ((long)(a.winPayLineInfo[i0].winScore * BetCount * a.iTimes / 25.0f)).ToString() + "\n";
+                    prValue += "Odds : " + msg.winPayLineInfo[i0].winScore.ToString() + "\n";
+                    prValue += "Times : " + msg.iTimes.ToString() + "x\n";
+                    prValue += "Round Win : " + ((long)(msg.winPayLineInfo[i0].winScore * BetCount * msg.iTimes / 25.0f)).ToString() + "\n";
                     prValue += "Total Win : " + CashCoveConst.ShowForCoinMoney(_lCurTotalWin / RoomType).ToString() + "\n";
                     prValue += "......................................\n";
                 }
@@ -866,15 +866,15 @@ namespace Game18
         /// <summary>
         /// 设置自动次数处理
         /// </summary>
-        /// <param name="a">数据</param>
-        private void OnSetAutoTimes(CashCoveProto.SC_SUBS_SET_AUTO_TIMES a)
+        /// <param name="msg">数据</param>
+        private void OnSetAutoTimes(CashCoveProto.SC_SUBS_SET_AUTO_TIMES msg)
         {
-            SetAutoTimes(a.autoTimes);
-            m_GameButtonScp.SetAutoStatus(_bIsAuto, a.autoTimes, false);
+            SetAutoTimes(msg.autoTimes);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto, msg.autoTimes, false);
             m_GameButtonScp.EnableGameButton(true);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.SetAutoStatus(_bIsAuto, a.autoTimes, false);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto, msg.autoTimes, false);
                 m_GameButtonScpV.EnableGameButton(true);
             }
 
@@ -888,11 +888,11 @@ namespace Game18
         /// <summary>
         /// 用户退出处理
         /// </summary>
-        /// <param name="a"></param>
-        private void OnLeave(CashCoveProto.SC_SUBS_LEAVE a)
+        /// <param name="msg"></param>
+        private void OnLeave(CashCoveProto.SC_SUBS_LEAVE msg)
         {
             //有人退出游戏
-            if (a.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
+            if (msg.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 SetPlayerStatus(CashCovePlayerState.enPlayerState_Init, System.String.Empty);
                 m_GameTextScp.SetWinMoney(0);
@@ -909,13 +909,13 @@ namespace Game18
 
 
             //退出成功后跳转至大厅
-            if (a.result)
+            if (msg.result)
             {
-                if (a.jetton > -999999999L)
+                if (msg.jetton > -999999999L)
                 {
-                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(a.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(msg.jetton);
                 }
-                _sKnickReason = a.reason;
+                _sKnickReason = msg.reason;
                 //滚动还在继续时需要等滚动停止后再进行跳转
 
 
@@ -927,7 +927,7 @@ namespace Game18
                     }
                     else
                     {
-                        if (a.bMustOut)
+                        if (msg.bMustOut)
                         {
                             //强制使回大厅
                             ReturnToHome();
@@ -941,7 +941,7 @@ namespace Game18
                 }
                 else
                 {
-                    if (a.bMustOut)
+                    if (msg.bMustOut)
                     {
                         //强制使回大厅
                         ReturnToHome();
@@ -956,7 +956,7 @@ namespace Game18
             }
             else
             {
-                GameManager.Show_Msg(a.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, System.String.Empty);
+                GameManager.Show_Msg(msg.reason, GameManager.ENUM_SHOW_TYPE.enType_Tip, System.String.Empty);
             }
 
         }
@@ -964,11 +964,11 @@ namespace Game18
         /// <summary>
         /// 变更下注回调
         /// </summary>
-        /// <param name="a"></param>
-        private void OnChangeBet(CashCoveProto.SC_SUBS_BROAD_CHANGE_BET a)
+        /// <param name="msg"></param>
+        private void OnChangeBet(CashCoveProto.SC_SUBS_BROAD_CHANGE_BET msg)
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(CashCoveSoundType.CASHCOVE_BET_CHANGE);
-            _iBetCount = a.bet / 10.0f;
+            _iBetCount = msg.bet / 10.0f;
             m_GameTextScp.SetBetAndLine(_iBetCount, _iLineCount);
             m_GameTextScp.SetTotalBet(System.Convert.ToInt64(_iBetCount * _iLineCount));
             m_GameButtonScp.OnBetChange();
@@ -981,10 +981,10 @@ namespace Game18
         /// <summary>
         /// 刷新个人资金回调
         /// </summary>
-        /// <param name="a"></param>
-        private void OnRefreshBalance(CashCoveProto.SC_SUBS_REFRESH_BALANCE a)
+        /// <param name="msg"></param>
+        private void OnRefreshBalance(CashCoveProto.SC_SUBS_REFRESH_BALANCE msg)
         {
-            m_PlayerInfoScp.SetJetton(a.allPacketJetton);
+            m_PlayerInfoScp.SetJetton(msg.allPacketJetton);
             m_PlayerInfoScp.ChangeCoin(false);
         }
 
@@ -1003,19 +1003,19 @@ namespace Game18
         /// <summary>
         /// 设置帧动画每一帧播放回调
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
+        /// <param name="index"></param>
+        /// <param name="aniType"></param>
         /// <returns></returns>
-        internal bool PlayScrollAni(int a, UIGame18FrameAnimation.AnimType b)
+        internal bool PlayScrollAni(int index, UIGame18FrameAnimation.AnimType aniType)
         {
             bool ret = false;
             if (m_FrameAniScp != null)
             {
-                ret = m_FrameAniScp.PlayItemAnimation(a, b);
+                ret = m_FrameAniScp.PlayItemAnimation(index, aniType);
             }
             if (m_FrameAniScpV != null)
             {
-                m_FrameAniScpV.PlayItemAnimation(a, b);
+                m_FrameAniScpV.PlayItemAnimation(index, aniType);
             }
 
             return ret;
@@ -1024,15 +1024,15 @@ namespace Game18
         /// <summary>
         /// 竖屏帧动画播放
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
+        /// <param name="index"></param>
+        /// <param name="aniType"></param>
         /// <returns></returns>
-        internal bool PlayScrollAniV(int a, UIGame18FrameAnimation.AnimType b)
+        internal bool PlayScrollAniV(int index, UIGame18FrameAnimation.AnimType aniType)
         {
             bool ret = false;
             if (m_FrameAniScpV != null)
             {
-                ret = m_FrameAniScpV.PlayItemAnimation(a, b);
+                ret = m_FrameAniScpV.PlayItemAnimation(index, aniType);
             }
             return ret;
         }
@@ -1043,17 +1043,17 @@ namespace Game18
         /// <summary>
         /// 声音播放
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        internal void PlaySound(CashCoveSoundType a, bool b)
+        /// <param name="sound"></param>
+        /// <param name="loop"></param>
+        internal void PlaySound(CashCoveSoundType sound, bool loop)
         {
-            if (b)
+            if (loop)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(a);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(sound);
             }
             else
             {
-                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(a);
+                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound);
             }
         }
 
@@ -1061,11 +1061,11 @@ namespace Game18
         /// <summary>
         /// 声音停止
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        internal void StopSound(CashCoveSoundType a, bool b)
+        /// <param name="sound"></param>
+        /// <param name="loop"></param>
+        internal void StopSound(CashCoveSoundType sound, bool loop)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().StopSound(a);
+            LMMonoSingleton<SoundManager>.GetInstance().StopSound(sound);
         }
 
 
@@ -1103,10 +1103,10 @@ namespace Game18
         /// <summary>
         /// 返回确认框回调
         /// </summary>
-        /// <param name="a"></param>
-        private void OnLeaveConfirm(MessageBoxResult a)
+        /// <param name="result"></param>
+        private void OnLeaveConfirm(MessageBoxResult result)
         {
-            if (a == MessageBoxResult.OK)
+            if (result == MessageBoxResult.OK)
             {
                 BackToLobby();
             }
@@ -1120,17 +1120,17 @@ namespace Game18
         /// <summary>
         /// 轮盘声音状态改变
         /// </summary>
-        /// <param name="a"></param>
-        private void OnWhirlSpinSoundStatus(UIWhirlScp.WhirlMode a)
+        /// <param name="mode"></param>
+        private void OnWhirlSpinSoundStatus(UIWhirlScp.WhirlMode mode)
         {
-            if (a == UIWhirlScp.WhirlMode.Horizontal)
+            if (mode == UIWhirlScp.WhirlMode.Horizontal)
             {
                 if (m_GameButtonScp != null)
                 {
                     m_GameButtonScp.SetSoundOff(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
                 }
             }
-            else if (a == UIWhirlScp.WhirlMode.Vertical && m_GameButtonScpV != null)
+            else if (mode == UIWhirlScp.WhirlMode.Vertical && m_GameButtonScpV != null)
             {
                 m_GameButtonScpV.SetSoundOff(!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBgm());
             }
@@ -1139,15 +1139,15 @@ namespace Game18
         /// <summary>
         /// 子游戏消息回调
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        private void OnSubGameMessage(int a, object b)
+        /// <param name="eventId"></param>
+        /// <param name="data"></param>
+        private void OnSubGameMessage(int eventId, object data)
         {
-            if (b.GetType() != typeof(CashCoveMessage))
+            if (data.GetType() != typeof(CashCoveMessage))
             {
                 return;
             }
-            CashCoveMessage groupdata = (CashCoveMessage)b;
+            CashCoveMessage groupdata = (CashCoveMessage)data;
 
             if (NeedRevertGame(groupdata))
             {
@@ -1159,9 +1159,9 @@ namespace Game18
         /// <summary>
         /// 重连游戏服务器后进入房间
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        private void OnReconnectGameServer(int a, object b)
+        /// <param name="eventId"></param>
+        /// <param name="data"></param>
+        private void OnReconnectGameServer(int eventId, object data)
         {
             ClientProto.SC_CMD_ROOM_ENTER_body cMD_ROOM_ENTER_Body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (cMD_ROOM_ENTER_Body == null)
@@ -1185,21 +1185,21 @@ namespace Game18
         /// <summary>
         /// 判断消息是否需要对房间重设
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="packet"></param>
         /// <returns></returns>
-        private bool NeedRevertGame(CashCoveMessage a)
+        private bool NeedRevertGame(CashCoveMessage packet)
         {
             bool ret = false;
-            switch (a.nc)
+            switch (packet.nc)
             {
                 case (int)CashCoveSubCmd.SUBS_GAME_START://普通正常游戏
-                    ret = CheckLogicSeq(a.nv.logicSeq);
+                    ret = CheckLogicSeq(packet.nv.logicSeq);
                     break;
                 case (int)CashCoveSubCmd.SUBS_GAME_SMALLGAME_START://进入小游戏
-                    ret = CheckLogicSeq(a.pc.logicSeq);
+                    ret = CheckLogicSeq(packet.pc.logicSeq);
                     break;
                 case (int)CashCoveSubCmd.SUBS_BROAD_CHANGE_BET://变更下注
-                    ret = CheckLogicSeq(a.ph.logicSeq);
+                    ret = CheckLogicSeq(packet.ph.logicSeq);
                     break;
                 default:
                     break;
@@ -1229,29 +1229,29 @@ namespace Game18
         /// <summary>
         /// 分发子命令处理
         /// </summary>
-        /// <param name="a">子命令数据</param>
-        /// <param name="b">数据是否是从lastmsg来的</param>
-        private void DispatchSubMessage(CashCoveMessage a, bool b)
+        /// <param name="packet">子命令数据</param>
+        /// <param name="isLastMsg">数据是否是从lastmsg来的</param>
+        private void DispatchSubMessage(CashCoveMessage packet, bool isLastMsg)
         {
-            switch (a.nc)
+            switch (packet.nc)
             {
                 case (int)CashCoveSubCmd.SUBS_GAME_START://普通正常游戏
-                    OnGameStart(a.nv, b);
+                    OnGameStart(packet.nv, isLastMsg);
                     break;
                 case (int)CashCoveSubCmd.SUBS_GAME_SMALLGAME_START://进入小游戏
-                    OnSmallGameStart(a.pc, b);
+                    OnSmallGameStart(packet.pc, isLastMsg);
                     break;
                 case (int)CashCoveSubCmd.SUBS_LEAVE://有玩家离开
-                    OnLeave(a.ot);
+                    OnLeave(packet.ot);
                     break;
                 case (int)CashCoveSubCmd.SUBS_BROAD_CHANGE_BET://变更下注
-                    OnChangeBet(a.ph);
+                    OnChangeBet(packet.ph);
                     break;
                 case (int)CashCoveSubCmd.SUBS_SET_AUTO_TIMES:
-                    OnSetAutoTimes(a.pk);
+                    OnSetAutoTimes(packet.pk);
                     break;
                 case 17://刷新余额
-                    OnRefreshBalance(a.nt);
+                    OnRefreshBalance(packet.nt);
                     break;
                 case 18://房主操作同步
                     OnRoomServerStatus();
@@ -1263,9 +1263,9 @@ namespace Game18
         /// <summary>
         /// 滚动结束中奖处理
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        internal void OnScrollWin(long a, long b)
+        /// <param name="oneWin"></param>
+        /// <param name="totalWin"></param>
+        internal void OnScrollWin(long oneWin, long totalWin)
         {
             m_GameTextScp.HideOneWin();
             if (m_TextForMultiplierScp != null)
@@ -1277,7 +1277,7 @@ namespace Game18
                 m_TextForMultiplierScpV.ResetMultiplier();
             }
 
-            long iOneWin = a;
+            long iOneWin = oneWin;
 
             m_GameTextScp.ShowOneWin(CashCoveConst.ShowForCoinMoney(iOneWin / RoomType), 0, false);
             IsScrolling = false;
@@ -1703,7 +1703,7 @@ namespace Game18
         /// <summary>
         /// 设置下次自动处理的时间
         /// </summary>
-        private void ScheduleNextAuto(bool a)
+        private void ScheduleNextAuto(bool immediate)
         {
             bool prS = false;
             //判断当前状态自动状态判断
@@ -1734,7 +1734,7 @@ namespace Game18
 
             if (prS)
             {
-                if (a)
+                if (immediate)
                 {
                     _fAutoNextTime = Time.realtimeSinceStartup;
                 }
@@ -1752,11 +1752,11 @@ namespace Game18
         /// <summary>
         /// 恢复自动
         /// </summary>
-        /// <param name="a"></param>
-        private void ResumeAuto(bool a)
+        /// <param name="immediate"></param>
+        private void ResumeAuto(bool immediate)
         {
             _bIsAutoPasume = false;
-            ScheduleNextAuto(a);
+            ScheduleNextAuto(immediate);
         }
         /// <summary>
         /// 暂停自动
@@ -1769,15 +1769,15 @@ namespace Game18
         /// <summary>
         /// 设置玩家状态
         /// </summary>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        private void SetPlayerStatus(CashCovePlayerState a, string b)
+        /// <param name="status"></param>
+        /// <param name="sceneInfo"></param>
+        private void SetPlayerStatus(CashCovePlayerState status, string sceneInfo)
         {
             if (!m_PlayerInfoScp)
             {
                 return;
             }
-            _curPlayerStatus = a;
+            _curPlayerStatus = status;
             switch (_curPlayerStatus)
             {
                 case CashCovePlayerState.enPlayerState_Init:
@@ -1797,14 +1797,14 @@ namespace Game18
                     {
                         m_PlayerInfoScp.SetPlayerSit(false);
                         SetGameStatus(CashCoveGameState.enGameState_In_CommonGame);
-                        RestoreCommonGameScene(b);//设置当前状态
+                        RestoreCommonGameScene(sceneInfo);//设置当前状态
                     }
                     break;
                 case CashCovePlayerState.enPlayerState_Playing_Small_Game_Show:
                     {
                         m_PlayerInfoScp.SetPlayerSit(false);
                         SetGameStatus(CashCoveGameState.enGameState_In_SmallGame);
-                        RestoreFreeGameScene(b);//设置当前状态
+                        RestoreFreeGameScene(sceneInfo);//设置当前状态
                     }
                     break;
                 case CashCovePlayerState.enPlayerState_OffLine:
@@ -1820,10 +1820,10 @@ namespace Game18
         /// <summary>
         /// 恢复普通游戏场景
         /// </summary>
-        /// <param name="a"></param>
-        private void RestoreCommonGameScene(string a)
+        /// <param name="sceneInfo"></param>
+        private void RestoreCommonGameScene(string sceneInfo)
         {
-            CashCoveProto.CommonGame_Show_Scene scene = JsonUtility.FromJson<CashCoveProto.CommonGame_Show_Scene>(a);
+            CashCoveProto.CommonGame_Show_Scene scene = JsonUtility.FromJson<CashCoveProto.CommonGame_Show_Scene>(sceneInfo);
             SetAutoTimes(scene.remaindAutoTimes);
             ResumeAuto(false);
             m_GameButtonScp.SetAutoStatus(_bIsAuto, scene.remaindAutoTimes, false);
@@ -1836,10 +1836,10 @@ namespace Game18
         /// <summary>
         /// 恢复免费游戏场景
         /// </summary>
-        /// <param name="a"></param>
-        private void RestoreFreeGameScene(string a)
+        /// <param name="sceneInfo"></param>
+        private void RestoreFreeGameScene(string sceneInfo)
         {
-            CashCoveProto.FreeGame_Scene scene = JsonUtility.FromJson<CashCoveProto.FreeGame_Scene>(a);
+            CashCoveProto.FreeGame_Scene scene = JsonUtility.FromJson<CashCoveProto.FreeGame_Scene>(sceneInfo);
             _lCurTotalWin = scene.totalWin;
             _lFreeGameTotalWin = scene.totalWin;
             m_GameTextScp.SetFreeTimes(scene.curFreeTimes, scene.TotalFreeTimes);
@@ -1853,8 +1853,8 @@ namespace Game18
         /// <summary>
         /// 设置游戏状态
         /// </summary>
-        /// <param name="a"></param>
-        private void SetGameStatus(CashCoveGameState a)
+        /// <param name="status"></param>
+        private void SetGameStatus(CashCoveGameState status)
         {
             m_MainGameRoot.SetActive(false);
             m_MainGameRoot.transform.parent.gameObject.SetActive(false);
@@ -1919,7 +1919,7 @@ namespace Game18
             {
                 m_FreeGameBGImgV.color = _hideBlackColor;
             }
-            _curGameStatus = a;
+            _curGameStatus = status;
             switch (_curGameStatus)
             {
                 case CashCoveGameState.enGameState_Init:
@@ -2140,10 +2140,10 @@ namespace Game18
         /// <summary>
         /// 设置自动次数
         /// </summary>
-        /// <param name="a"></param>
-        private void SetAutoTimes(int a)
+        /// <param name="times"></param>
+        private void SetAutoTimes(int times)
         {
-            if (a <= 0)
+            if (times <= 0)
             {
                 _bIsAuto = false;
                 _iAutoTimes = 0;
@@ -2151,7 +2151,7 @@ namespace Game18
             else
             {
                 _bIsAuto = true;
-                _iAutoTimes = a;
+                _iAutoTimes = times;
             }
         }
 
@@ -2221,13 +2221,13 @@ namespace Game18
         /// <summary>
         /// FreeGame触发动画
         /// </summary>
-        private void StartFreeGameTrigger(bool a)
+        private void StartFreeGameTrigger(bool bSetFreeTimes)
         {
             if (_freeGameTriggerCor != null)
             {
                 StopCoroutine(_freeGameTriggerCor);
             }
-            _freeGameTriggerCor = StartCoroutine(FreeGameTriggerRoutine(a));
+            _freeGameTriggerCor = StartCoroutine(FreeGameTriggerRoutine(bSetFreeTimes));
         }
         #endregion
         #region Other Method
@@ -2305,10 +2305,10 @@ namespace Game18
         /// <summary>
         /// 设置我的游戏
         /// </summary>
-        /// <param name="a"></param>
-        internal void SetMyPlayNow(bool a)
+        /// <param name="isMyPlayNow"></param>
+        internal void SetMyPlayNow(bool isMyPlayNow)
         {
-            _bIsMyPlayNow = a;
+            _bIsMyPlayNow = isMyPlayNow;
 
             if (m_PlayerInfoScp != null)
             {
@@ -2341,7 +2341,7 @@ namespace Game18
 
             if (m_GameButtonScp != null)
             {
-                if (a)
+                if (isMyPlayNow)
                 {
                     m_GameButtonScp.ShowPlayerButtons();
                     if (m_GameButtonScpV != null)
@@ -2357,11 +2357,11 @@ namespace Game18
                         m_GameButtonScpV.ShowViewerButtons();
                     }
                 }
-                m_GameButtonScp.SetButtonInteractable(a);
+                m_GameButtonScp.SetButtonInteractable(isMyPlayNow);
             }
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.SetButtonInteractable(a);
+                m_GameButtonScpV.SetButtonInteractable(isMyPlayNow);
             }
         }
         /// <summary>
@@ -2429,8 +2429,8 @@ namespace Game18
         /// <summary>
         /// 按下标设置下注额
         /// </summary>
-        /// <param name="a"></param>
-        internal void ChangeBetByIndex(int a)
+        /// <param name="index"></param>
+        internal void ChangeBetByIndex(int index)
         {
             if (!_bIsMyPlayNow)
             {
@@ -2453,7 +2453,7 @@ namespace Game18
             }
             CashCoveProto.CS_SUBS_BROAD_CHANGE_BET up = new CashCoveProto.CS_SUBS_BROAD_CHANGE_BET()
             {
-                bet = _iBetAray[a]
+                bet = _iBetAray[index]
             };
             string data = JsonUtility.ToJson(up);
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)CashCoveSubCmd.SUBS_BROAD_CHANGE_BET, data);
@@ -2463,8 +2463,8 @@ namespace Game18
         /// <summary>
         /// 设置自动游戏的次数
         /// </summary>
-        /// <param name="a"></param>
-        internal void SendAutoTimes(int a)
+        /// <param name="times"></param>
+        internal void SendAutoTimes(int times)
         {
             if (!_bIsMyPlayNow)
             {
@@ -2472,7 +2472,7 @@ namespace Game18
             }
             CashCoveProto.CS_SUBS_SET_AUTO_TIMES up = new CashCoveProto.CS_SUBS_SET_AUTO_TIMES()
             {
-                autoTimes = a
+                autoTimes = times
             };
             string data = JsonUtility.ToJson(up);
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GameId, (int)CashCoveSubCmd.SUBS_SET_AUTO_TIMES, data);
@@ -2748,20 +2748,20 @@ namespace Game18
         /// <summary>
         /// Spin按钮长按状态改变
         /// </summary>
-        /// <param name="a"></param>
-        internal void OnSpinButtonStatusChange(UIGame18SpinButton.PressStatus a)
+        /// <param name="status"></param>
+        internal void OnSpinButtonStatusChange(UIGame18SpinButton.PressStatus status)
         {
             if (_curGameStatus == CashCoveGameState.enGameState_In_CommonGame)
             {
                 if (m_SpinButton != null)
                 {
-                    m_SpinButton.SetSpinStatus(a);
+                    m_SpinButton.SetSpinStatus(status);
                 }
                 if (m_SpinButtonV != null)
                 {
-                    m_SpinButtonV.SetSpinStatus(a);
+                    m_SpinButtonV.SetSpinStatus(status);
                 }
-                if (a == UIGame18SpinButton.PressStatus.LongStatus)
+                if (status == UIGame18SpinButton.PressStatus.LongStatus)
                 {
                     StartSpin();
                 }
@@ -2851,8 +2851,8 @@ namespace Game18
         /// <summary>
         /// 显示提示
         /// </summary>
-        /// <param name="a"></param>
-        internal void ShowTips(string a)
+        /// <param name="text"></param>
+        internal void ShowTips(string text)
         {
             GameObject gP = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (gP != null)
@@ -2860,7 +2860,7 @@ namespace Game18
                 UITipsPage vt3 = gP.GetComponent<UITipsPage>();
                 if (vt3 != null)
                 {
-                    vt3.OpenTipsPage(a, 1);
+                    vt3.OpenTipsPage(text, 1);
                 }
             }
         }
@@ -2869,21 +2869,21 @@ namespace Game18
         /// <summary>
         /// 分解SymbolInfo[]
         /// </summary>
-        /// <param name="a"></param>
+        /// <param name="symbols"></param>
         /// <returns></returns>
-        private string[,] ParseSymbols(CashCoveProto.SymbolInfo[] a)
+        private string[,] ParseSymbols(CashCoveProto.SymbolInfo[] symbols)
         {
-            if (a == null)
+            if (symbols == null)
             {
                 return null;
             }
             string[,] prU = new string[5, 3];
-            for (int i = 0; i < a.Length; ++i)
+            for (int i = 0; i < symbols.Length; ++i)
             {
                 //0<=X<5;0<=Y<3,超出范围则不处理
-                if (a[i].Symbol != null && (0 <= a[i].posX && a[i].posX < 5 && 0 <= a[i].posY && a[i].posY < 3))
+                if (symbols[i].Symbol != null && (0 <= symbols[i].posX && symbols[i].posX < 5 && 0 <= symbols[i].posY && symbols[i].posY < 3))
                 {
-                    prU[a[i].posX, a[i].posY] = a[i].Symbol;
+                    prU[symbols[i].posX, symbols[i].posY] = symbols[i].Symbol;
                 }
             }
             return prU;
