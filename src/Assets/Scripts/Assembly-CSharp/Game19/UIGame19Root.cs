@@ -760,15 +760,15 @@ namespace Game19
             }
         }
 
-        private void ProcessShowScene(string b)
+        private void ProcessShowScene(string sceneInfo)
         {
-            SuperDragonProto.CommonGame_Show_Scene a = JsonUtility.FromJson<SuperDragonProto.CommonGame_Show_Scene>(b);
-            OnSetAutoTimes(a.remaindAutoTimes);
+            SuperDragonProto.CommonGame_Show_Scene scene = JsonUtility.FromJson<SuperDragonProto.CommonGame_Show_Scene>(sceneInfo);
+            OnSetAutoTimes(scene.remaindAutoTimes);
             ResumeAuto(false);
-            m_GameButtonScp.SetAutoStatus(_bIsAuto, a.remaindAutoTimes, false);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto, scene.remaindAutoTimes, false);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.SetAutoStatus(_bIsAuto, a.remaindAutoTimes, false);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto, scene.remaindAutoTimes, false);
             }
         }
 
@@ -1277,31 +1277,31 @@ namespace Game19
         }
 
         // 处理自己开始游戏后开始
-        private void ProcessSC_SUBS_GAME_START(SuperDragonProto.SC_SUBS_GAME_START a, bool bIsImme)
+        private void ProcessSC_SUBS_GAME_START(SuperDragonProto.SC_SUBS_GAME_START msg, bool bIsImme)
         {
-            m_PlayerInfoScp.SetHMoney(a.curJetton);
+            m_PlayerInfoScp.SetHMoney(msg.curJetton);
             _lFreeGameTotalWin = 0;
             _fLocalResendOrRecetStartTime = -1f;
             if (!bIsImme)
             {
-                _lLastServerTimestamp = a.timestamp;
+                _lLastServerTimestamp = msg.timestamp;
             }
 
             DeletePrevCache();
-            _iBetCount = a.iBet / 10f;
+            _iBetCount = msg.iBet / 10f;
             _iLineCount = 1;
-            _lCurTotalWin = a.iTotalWinScore / 100L;
+            _lCurTotalWin = msg.iTotalWinScore / 100L;
             m_GameTextScp.SetWinMoney(0L);
             OnSetStatus(GameState.enGameState_In_CommonGame);
 
             m_GameTextScp.SetCostCoin(System.Convert.ToInt64(_iBetCount * _iLineCount));
 
             m_PlayerInfoScp.SetCostCoin(System.Convert.ToInt64(_iBetCount * _iLineCount * GetRoomType()));
-            int[][] tempColunmLast = PaserRectTypesInfo(a.iLineBolck);
+            int[][] tempColunmLast = PaserRectTypesInfo(msg.iLineBolck);
             m_ScrollWhirlScp.SetColunmLast(tempColunmLast);
-            m_ScrollWhirlScp.AddWinLineShowForStartGame(a.winPayLineInfo, _lCurTotalWin, a.winType);
+            m_ScrollWhirlScp.AddWinLineShowForStartGame(msg.winPayLineInfo, _lCurTotalWin, msg.winType);
 
-            m_ScrollWhirlScp.SetShowDangerForTimeScroll(a.timestamp);
+            m_ScrollWhirlScp.SetShowDangerForTimeScroll(msg.timestamp);
             if (m_GameButtonScp != null)
             {
                 m_GameButtonScp.SetHoldReel(null);
@@ -1311,24 +1311,24 @@ namespace Game19
                 m_GameButtonScpV.SetHoldReel(null);
             }
 
-            OnSetAutoTimes(a.autoTimes);
-            m_GameButtonScp.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, a.autoTimes, true);
+            OnSetAutoTimes(msg.autoTimes);
+            m_GameButtonScp.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, msg.autoTimes, true);
             if (m_GameButtonScpV != null)
             {
-                m_GameButtonScpV.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, a.autoTimes, true);
+                m_GameButtonScpV.SetAutoStatus(_bIsAuto && !_bIsAutoPasume, msg.autoTimes, true);
             }
 
-            m_GameTextScp.SetPeriode(a.periode.ToString());
-            if (a.winPayLineInfo != null)
+            m_GameTextScp.SetPeriode(msg.periode.ToString());
+            if (msg.winPayLineInfo != null)
             {
                 StringBuilder info = new StringBuilder();
-                if (a.winType > 0)
+                if (msg.winType > 0)
                 {
-                    info.AppendFormat("Periode : {0} \n", a.periode);
+                    info.AppendFormat("Periode : {0} \n", msg.periode);
 
-                    info.Append(GetStringForWinPayLine(a.winPayLineInfo, a.winType) + "\n");
+                    info.Append(GetStringForWinPayLine(msg.winPayLineInfo, msg.winType) + "\n");
                     info.AppendFormat("Bet amount: {0} \n", _iBetCount);
-                    info.AppendFormat("Odds : {0} \n", _oddsCache[a.winType - 1].odds);
+                    info.AppendFormat("Odds : {0} \n", _oddsCache[msg.winType - 1].odds);
                     info.AppendFormat("Win total {0} \n", ConstDefineSD.ShowForCoinMoney(_lCurTotalWin / GetRoomType()));
                     info.Append("......................................\n");
                 }
@@ -1345,10 +1345,10 @@ namespace Game19
             Network.SendDataToNetwork(cmdjson, false);
         }
 
-        private void ProcessSC_SUBS_REFRESH_BALANCE(SuperDragonProto.SC_SUBS_REFRESH_BALANCE a)
+        private void ProcessSC_SUBS_REFRESH_BALANCE(SuperDragonProto.SC_SUBS_REFRESH_BALANCE msg)
         {
             // 刷新自己拥有金币
-            m_PlayerInfoScp.SetHMoney(a.allPacketJetton);
+            m_PlayerInfoScp.SetHMoney(msg.allPacketJetton);
             m_PlayerInfoScp.ChangeCoin(false);
         }
 
