@@ -560,10 +560,10 @@ namespace Game18
         /// <summary>
         /// 转盘滑动状态改变
         /// </summary>
-        /// <param name="rez">状态</param>
-        private void OnScrollStatusChange(UIGame18ScrollWhirlScp.ScrollStatus rez)
+        /// <param name="status">状态</param>
+        private void OnScrollStatusChange(UIGame18ScrollWhirlScp.ScrollStatus status)
         {
-            if (rez == UIGame18ScrollWhirlScp.ScrollStatus.Defalut)//默认转盘状态 
+            if (status == UIGame18ScrollWhirlScp.ScrollStatus.Defalut)//默认转盘状态 
             {
                 IsScrolling = false;//设置滚动状态
 
@@ -577,7 +577,7 @@ namespace Game18
                 }
 
             }
-            else if (rez == UIGame18ScrollWhirlScp.ScrollStatus.Scrolling)//滚动中
+            else if (status == UIGame18ScrollWhirlScp.ScrollStatus.Scrolling)//滚动中
             {
                 IsScrolling = true;//设置滚动状态
 
@@ -590,7 +590,7 @@ namespace Game18
                     m_SpinButtonV.SetStatus(UIGame18SpinButton.ButtonStatus.StopScroll);
                 }
             }
-            else if (rez == UIGame18ScrollWhirlScp.ScrollStatus.Settlement)//结算中
+            else if (status == UIGame18ScrollWhirlScp.ScrollStatus.Settlement)//结算中
             {
                 IsScrolling = true;//设置滚动状态
 
@@ -765,17 +765,17 @@ namespace Game18
 
             if (msg.winPayLineInfo != null)
             {
-                string prValue = "";
+                string history = "";
                 for (int i0 = 0; i0 < msg.winPayLineInfo.Length; i0++)
                 {
-                    prValue += "Periode : " + msg.periode.ToString() + "\n";
-                    prValue += "combination : " + FormatSymbols(msg.winPayLineInfo[i0].symbolList) + "\n";
-                    prValue += "Bet amount : " + BetCount.ToString() + "\n";
-                    prValue += "Odds : " + msg.winPayLineInfo[i0].winScore.ToString() + "\n";
-                    prValue += "Total Win : " + ((long)(msg.winPayLineInfo[i0].winScore * BetCount / 25.0f)).ToString() + "\n";
-                    prValue += "......................................\n";
+                    history += "Periode : " + msg.periode.ToString() + "\n";
+                    history += "combination : " + FormatSymbols(msg.winPayLineInfo[i0].symbolList) + "\n";
+                    history += "Bet amount : " + BetCount.ToString() + "\n";
+                    history += "Odds : " + msg.winPayLineInfo[i0].winScore.ToString() + "\n";
+                    history += "Total Win : " + ((long)(msg.winPayLineInfo[i0].winScore * BetCount / 25.0f)).ToString() + "\n";
+                    history += "......................................\n";
                 }
-                m_GameTextScp.SetHistory(prValue);
+                m_GameTextScp.SetHistory(history);
             }
         }
         /// <summary>
@@ -847,19 +847,19 @@ namespace Game18
             //设置历史记录
             if (msg.winPayLineInfo != null)
             {
-                string prValue = "";
+                string history = "";
                 for (int i0 = 0; i0 < msg.winPayLineInfo.Length; i0++)
                 {
-                    prValue += "Periode : - \n";
-                    prValue += "combination : " + FormatSymbols(msg.winPayLineInfo[i0].symbolList) + "\n";
-                    prValue += "Bet amount : " + BetCount.ToString() + "\n";
-                    prValue += "Odds : " + msg.winPayLineInfo[i0].winScore.ToString() + "\n";
-                    prValue += "Times : " + msg.iTimes.ToString() + "x\n";
-                    prValue += "Round Win : " + ((long)(msg.winPayLineInfo[i0].winScore * BetCount * msg.iTimes / 25.0f)).ToString() + "\n";
-                    prValue += "Total Win : " + CashCoveConst.ShowForCoinMoney(_lCurTotalWin / RoomType).ToString() + "\n";
-                    prValue += "......................................\n";
+                    history += "Periode : - \n";
+                    history += "combination : " + FormatSymbols(msg.winPayLineInfo[i0].symbolList) + "\n";
+                    history += "Bet amount : " + BetCount.ToString() + "\n";
+                    history += "Odds : " + msg.winPayLineInfo[i0].winScore.ToString() + "\n";
+                    history += "Times : " + msg.iTimes.ToString() + "x\n";
+                    history += "Round Win : " + ((long)(msg.winPayLineInfo[i0].winScore * BetCount * msg.iTimes / 25.0f)).ToString() + "\n";
+                    history += "Total Win : " + CashCoveConst.ShowForCoinMoney(_lCurTotalWin / RoomType).ToString() + "\n";
+                    history += "......................................\n";
                 }
-                m_GameTextScp.SetHistory(prValue);
+                m_GameTextScp.SetHistory(history);
             }
         }
 
@@ -1172,9 +1172,9 @@ namespace Game18
             if (cMD_ROOM_ENTER_Body.isReconnect)
             {
                 ClientProto.FixRoomInfo roominfo = cMD_ROOM_ENTER_Body.roomInfo;
-                CashCoveProto.TableInfo fip1 = JsonUtility.FromJson<CashCoveProto.TableInfo>(roominfo.fixRoomPrivate);
+                CashCoveProto.TableInfo tableInfo = JsonUtility.FromJson<CashCoveProto.TableInfo>(roominfo.fixRoomPrivate);
 
-                if (fip1.logicSeq != 0 && fip1.logicSeq == LogicSeq)
+                if (tableInfo.logicSeq != 0 && tableInfo.logicSeq == LogicSeq)
                 {
                     return;
                 }
@@ -1209,21 +1209,21 @@ namespace Game18
         /// <summary>
         /// 检查序列号，不连续则重新走一次进入房间的流程
         /// </summary>
-        /// <param name="rea"></param>
+        /// <param name="seq"></param>
         /// <returns></returns>
-        private bool CheckLogicSeq(int rea)
+        private bool CheckLogicSeq(int seq)
         {
-            Debug.LogError("ISEQ:" + rea + ":" + LogicSeq);
-            if ((LogicSeq != rea) && (LogicSeq != (rea - 1)) && (LogicSeq != (rea - 2)))
+            Debug.LogError("ISEQ:" + seq + ":" + LogicSeq);
+            if ((LogicSeq != seq) && (LogicSeq != (seq - 1)) && (LogicSeq != (seq - 2)))
             {
-                Debug.LogError("ProcessNeedRevertGame:" + rea + ":" + LogicSeq);
+                Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + LogicSeq);
                 LogicSeq = -1;
                 //重新走一次进入房间的流程
                 Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2.0f);
                 Network.RequestRevertGame();
                 return true;
             }
-            LogicSeq = rea;
+            LogicSeq = seq;
             return false;
         }
         /// <summary>
@@ -1705,21 +1705,21 @@ namespace Game18
         /// </summary>
         private void ScheduleNextAuto(bool immediate)
         {
-            bool prS = false;
+            bool autoNext = false;
             //判断当前状态自动状态判断
             if (_curGameStatus == CashCoveGameState.enGameState_In_SmallGame)
             {
                 //小游戏，则必须自动
-                prS = true;
+                autoNext = true;
             }
             else if (_bIsAutoPasume)
             {
                 //自动被暂停，则不让自动
-                prS = false;
+                autoNext = false;
             }
             else
             {
-                prS = true;
+                autoNext = true;
             }
 
 
@@ -1727,12 +1727,12 @@ namespace Game18
             {
                 if (m_SpinButton.GetPressStatus() == UIGame18SpinButton.PressStatus.LongStatus)
                 {
-                    prS = true;
+                    autoNext = true;
                 }
             }
 
 
-            if (prS)
+            if (autoNext)
             {
                 if (immediate)
                 {
@@ -2038,32 +2038,32 @@ namespace Game18
                 Debug.LogError("RoomInfo is null !!");
             }
 
-            string fip = roominfo.fixRoomPrivate;
-            if (fip == null)
+            string roomPrivate = roominfo.fixRoomPrivate;
+            if (roomPrivate == null)
             {
                 Debug.LogError("fixRoomPrivate is null!!");
             }
 
 
-            CashCoveProto.TableInfo fip1 = JsonUtility.FromJson<CashCoveProto.TableInfo>(fip);
+            CashCoveProto.TableInfo tableInfo = JsonUtility.FromJson<CashCoveProto.TableInfo>(roomPrivate);
             _bIsMyPlayNow = true;
-            LogicSeq = fip1.logicSeq;
+            LogicSeq = tableInfo.logicSeq;
 
-            _roomType = fip1.roomType == 0 ? 1 : fip1.roomType;
+            _roomType = tableInfo.roomType == 0 ? 1 : tableInfo.roomType;
             _iLineCount = 1;
-            _iBetCount = fip1.betCnt / 10.0f;
+            _iBetCount = tableInfo.betCnt / 10.0f;
             IsScrolling = false;
             _bIsFreeGameWill = false;
             _bIsAutoPasume = false;
             _lFreeGameTotalWin = 0;
             _fLocalResendOrRecetStartTime = -1;
-            _iBetAray = fip1.betArry;
-            _lLastServerTimestamp = fip1.curTimestamp;
+            _iBetAray = tableInfo.betArry;
+            _lLastServerTimestamp = tableInfo.curTimestamp;
 
             //显示头像
             if (cMD_ROOM_ENTER_Body.memberlist.Length > 0)
             {
-                m_PlayerInfoScp.SetPlayerInfo(cMD_ROOM_ENTER_Body.memberlist[0].icon, fip1.curJetton, cMD_ROOM_ENTER_Body.memberlist[0].name);
+                m_PlayerInfoScp.SetPlayerInfo(cMD_ROOM_ENTER_Body.memberlist[0].icon, tableInfo.curJetton, cMD_ROOM_ENTER_Body.memberlist[0].name);
                 if (cMD_ROOM_ENTER_Body.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
                 {
                     _bIsMyPlayNow = false;
@@ -2071,20 +2071,20 @@ namespace Game18
             }
             SetMyPlayNow(_bIsMyPlayNow);
 
-            m_GameTextScp.SetPeriode(fip1.gameUniqueId.ToString());
+            m_GameTextScp.SetPeriode(tableInfo.gameUniqueId.ToString());
             m_GameTextScp.SetRoomId(roominfo.roomId);
             long tscore = System.Convert.ToInt64(_iBetCount * _iLineCount);
             m_GameTextScp.SetTotalBet(tscore);
             m_GameTextScp.SetWinMoney(0);
             //当前滚动状态赋值
-            SetGameStatus((CashCoveGameState)fip1.gameStatus);
+            SetGameStatus((CashCoveGameState)tableInfo.gameStatus);
 
             //设置自动，押注横向按钮状态 
             m_GameButtonScp.EnableGameButton(true);
             m_GameButtonScp.SetAutoStatus(false, 0, false);
             m_GameButtonScp.OnBetChange();
             //设置下注额列表
-            m_GameButtonScp.SetBetArray(fip1.betArry);
+            m_GameButtonScp.SetBetArray(tableInfo.betArry);
             if (m_GameButtonScpV != null)
             {
                 m_GameButtonScpV.EnableGameButton(true);
@@ -2092,7 +2092,7 @@ namespace Game18
                 m_GameButtonScpV.OnBetChange();
 
                 //设置下注额列表
-                m_GameButtonScpV.SetBetArray(fip1.betArry);
+                m_GameButtonScpV.SetBetArray(tableInfo.betArry);
             }
             //设置自动次数设置
             SetAutoTimes(0);
@@ -2101,20 +2101,20 @@ namespace Game18
             m_GameTextScp.SetBetAndLine(_iBetCount, _iLineCount);
 
             //中途断开时的玩家状态
-            SetPlayerStatus((CashCovePlayerState)fip1.playerState, fip1.sceneInfo);
+            SetPlayerStatus((CashCovePlayerState)tableInfo.playerState, tableInfo.sceneInfo);
 
 
             //中途断开后跟来的最后一条消息
-            ProcessLastMessage(fip1.lastSubMessage);
+            ProcessLastMessage(tableInfo.lastSubMessage);
             //设置房间提示
-            GameObject gP = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
-            if (gP != null)
+            GameObject page = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
+            if (page != null)
             {
-                UITipsPage vt3 = gP.GetComponent<UITipsPage>();
-                if (vt3 != null)
+                UITipsPage tips = page.GetComponent<UITipsPage>();
+                if (tips != null)
                 {
-                    string prUrl = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomType);
-                    vt3.OpenTipsPage(prUrl, 2);
+                    string tipsText = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, RoomType);
+                    tips.OpenTipsPage(tipsText, 2);
                 }
             }
         }
@@ -2854,13 +2854,13 @@ namespace Game18
         /// <param name="text"></param>
         internal void ShowTips(string text)
         {
-            GameObject gP = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
-            if (gP != null)
+            GameObject page = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
+            if (page != null)
             {
-                UITipsPage vt3 = gP.GetComponent<UITipsPage>();
-                if (vt3 != null)
+                UITipsPage tips = page.GetComponent<UITipsPage>();
+                if (tips != null)
                 {
-                    vt3.OpenTipsPage(text, 1);
+                    tips.OpenTipsPage(text, 1);
                 }
             }
         }
@@ -2877,31 +2877,31 @@ namespace Game18
             {
                 return null;
             }
-            string[,] prU = new string[5, 3];
+            string[,] result = new string[5, 3];
             for (int i = 0; i < symbols.Length; ++i)
             {
                 //0<=X<5;0<=Y<3,超出范围则不处理
                 if (symbols[i].Symbol != null && (0 <= symbols[i].posX && symbols[i].posX < 5 && 0 <= symbols[i].posY && symbols[i].posY < 3))
                 {
-                    prU[symbols[i].posX, symbols[i].posY] = symbols[i].Symbol;
+                    result[symbols[i].posX, symbols[i].posY] = symbols[i].Symbol;
                 }
             }
-            return prU;
+            return result;
         }
         /// <summary>
         /// 把SymbolInfo[]转成文字
         /// </summary>
-        /// <param name="rfa"></param>
+        /// <param name="symbols"></param>
         /// <returns></returns>
-        private string FormatSymbols(CashCoveProto.SymbolInfo[] rfa)
+        private string FormatSymbols(CashCoveProto.SymbolInfo[] symbols)
         {
             StringBuilder ret = new StringBuilder();
-            if (rfa != null)
+            if (symbols != null)
             {
-                ret.Append(rfa[0].Symbol);
-                for (int i = 0; i < rfa.Length; ++i)
+                ret.Append(symbols[0].Symbol);
+                for (int i = 0; i < symbols.Length; ++i)
                 {
-                    ret.Append(string.Format("({0})", rfa[i].posY));
+                    ret.Append(string.Format("({0})", symbols[i].posY));
                 }
             }
             return ret.ToString();
@@ -2910,19 +2910,19 @@ namespace Game18
         /// 计算中奖线总赢分
         /// </summary>
         /// <param name="ret"></param>
-        /// <param name="reu"></param>
+        /// <param name="times"></param>
         /// <returns></returns>
-        private long CalcWinScore(CashCoveProto.winPayLine[] ret, int reu)
+        private long CalcWinScore(CashCoveProto.winPayLine[] ret, int times)
         {
-            long prR = 0;
+            long total = 0;
             if (ret != null)
             {
                 for (int i = 0; i < ret.Length; ++i)
                 {
-                    prR += CashCoveConst.ShowForCoinMoney(ret[i].winScore * BetCount / 25.0f / RoomType);
+                    total += CashCoveConst.ShowForCoinMoney(ret[i].winScore * BetCount / 25.0f / RoomType);
                 }
             }
-            return CashCoveConst.ShowForCoinMoney(prR * reu * RoomType);
+            return CashCoveConst.ShowForCoinMoney(total * times * RoomType);
         }
         #endregion
     }
