@@ -228,8 +228,8 @@ namespace Evrolia
 
             LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnSubGameMessage);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectGameServer);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnSubGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnReconnectGameServer);
             Dragons5Proto.fk.Register("17");
 
             ResetGame();
@@ -615,8 +615,8 @@ namespace Evrolia
 
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, OnSubGameMessage);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, OnReconnectGameServer);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnSubGameMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnReconnectGameServer);
                 Dragons5Proto.fk.Unregister("17");
             }
 
@@ -774,8 +774,8 @@ namespace Evrolia
 
             LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnSubGameMessage);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectGameServer);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnSubGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnReconnectGameServer);
             Dragons5Proto.fk.Register("17");
 
             ResetGame();
@@ -1456,7 +1456,7 @@ namespace Evrolia
             _gTuichuBox = null;
             if (result == MessageBoxResult.OK)
             {
-                Network.SendDataToNetwork(JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = 32 }));
+                Network.SendDataToNetwork(JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = (int)S2C_MSG_CMD.CMD_ROOM_BACKLOBBY }));
             }
         }
     }

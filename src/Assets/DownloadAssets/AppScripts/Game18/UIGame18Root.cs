@@ -539,8 +539,8 @@ namespace Game18
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, OnSubGameMessage);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, OnReconnectGameServer);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnSubGameMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnReconnectGameServer);
             }
             _gTuichuBox = null;
             _instance = null;
@@ -1693,7 +1693,7 @@ namespace Game18
             //发送退出请求包
             ClientProto.CS_CMD_ROOM_BACKLOBBY cs_backLobby = new ClientProto.CS_CMD_ROOM_BACKLOBBY()
             {
-                cmd = 32
+                cmd = (int)S2C_MSG_CMD.CMD_ROOM_BACKLOBBY
             };
 
             var data = JsonUtility.ToJson(cs_backLobby);
@@ -2280,11 +2280,11 @@ namespace Game18
 
             //注册监听函数
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnSubGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, OnSubGameMessage);
             SlotGameMessage.Register();
 
             //进入房间协议返回监听
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectGameServer);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, OnReconnectGameServer);
 
             CloseRule();
 

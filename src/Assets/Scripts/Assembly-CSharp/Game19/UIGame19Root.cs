@@ -1341,7 +1341,7 @@ namespace Game19
         {
             LMMonoSingleton<GameManager>.GetInstance().SetLoadingPage(GameManager.EnumFunction.enFunc_SuperDragon);
             UIManager.OpenPage(UIManager.S_NETTIPSPAGE_DUOMINO, false);
-            string cmdjson = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY() { cmd = 32 });
+            string cmdjson = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY() { cmd = (int)S2C_MSG_CMD.CMD_ROOM_BACKLOBBY });
             Network.SendDataToNetwork(cmdjson, false);
         }
 
@@ -1441,9 +1441,9 @@ namespace Game19
             }
             SetCurGameId("19");
             LMMonoSingleton<LobbyManager>.GetInstance().GetInfoQueues().Clear();
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, new GlobalEventCallback(OnGameMessageEvent));  // 游戏消息
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, new GlobalEventCallback(OnGameMessageEvent));  // 游戏消息
             SlotGameMessage.Register();
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, new GlobalEventCallback(OnReconnectHallEvent));
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, new GlobalEventCallback(OnReconnectHallEvent));
             DeleteRuleView();
             InitRoomInfo();
             m_GameTextScp.SetWinLinesIntro(string.Empty);
@@ -1683,8 +1683,8 @@ namespace Game19
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, new GlobalEventCallback(OnGameMessageEvent));  // 游戏消息
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, new GlobalEventCallback(OnReconnectHallEvent));
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, new GlobalEventCallback(OnGameMessageEvent));  // 游戏消息
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_ReConnect, new GlobalEventCallback(OnReconnectHallEvent));
             }
             _gTuichuBox = null;
             _instance = null;

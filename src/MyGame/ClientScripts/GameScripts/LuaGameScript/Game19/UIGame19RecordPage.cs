@@ -90,7 +90,7 @@ namespace Game19
                 m_CloseButtonV.onClick.AddListener(this.OnCloseClick);
             }
             this.HideScrollImages();
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, this.OnRecordInfo);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, this.OnRecordInfo);
             SuperDragonProto.CS_SUBS_QUERY_ROOM_HISTROY_DETAIL req = new SuperDragonProto.CS_SUBS_QUERY_ROOM_HISTROY_DETAIL();
             req.cmd = 17;
             req.body = new SuperDragonProto.CS_SUBS_QUERY_ROOM_HISTROY_DETAIL_body();
@@ -98,7 +98,7 @@ namespace Game19
             long.TryParse(periode, out req.body.periode);
             string sReq = JsonUtility.ToJson(req);
             ClientProto.CS_CMD_SINGLG_GAME_GLOBAL_MSG inform = new ClientProto.CS_CMD_SINGLG_GAME_GLOBAL_MSG();
-            inform.cmd = 302;
+            inform.cmd = (int)S2C_MSG_CMD.CMD_SINGLG_GAME_GLOBAL_MSG;
             inform.body = new ClientProto.CS_CMD_SINGLG_GAME_GLOBAL_MSG_body();
             inform.body.gameId = "19";
             inform.body.subMsgId = 17;
@@ -170,7 +170,7 @@ namespace Game19
             }
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, this.OnRecordInfo);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener((int)GlobalEventNotify.enNotify.enGameNotify_GameMsg, this.OnRecordInfo);
             }
         }
 

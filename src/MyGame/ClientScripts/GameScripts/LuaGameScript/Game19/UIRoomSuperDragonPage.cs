@@ -20,7 +20,7 @@ namespace Game19
             this.SetTips(string.Empty);
             this.SetRoomItems(rsp.roomList);
             this.SetJetton(net.body.showJetton);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.enLobbyNotify_ShowRoomType, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {
                 GameObject obj = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
@@ -89,7 +89,7 @@ namespace Game19
         protected override void bivb()
         {
             ClientProto.CS_CMD_LOBBY_WORD_GAME inform = new ClientProto.CS_CMD_LOBBY_WORD_GAME();
-            inform.cmd = 109;
+            inform.cmd = (int)S2C_MSG_CMD.CMD_LOBBY_WORD_GAME;
             inform.body = new ClientProto.CS_CMD_LOBBY_WORD_GAME_body();
             inform.body.gameId = UIRoomSlotMachine.GameSuperDragonId;
             string jsReq = JsonUtility.ToJson(inform);
@@ -114,7 +114,7 @@ namespace Game19
         protected override void RequestRoomList()
         {
             ClientProto.CS_CMD_LOBBY_WORD_GAME inform = new ClientProto.CS_CMD_LOBBY_WORD_GAME();
-            inform.cmd = 109;
+            inform.cmd = (int)S2C_MSG_CMD.CMD_LOBBY_WORD_GAME;
             inform.body = new ClientProto.CS_CMD_LOBBY_WORD_GAME_body();
             inform.body.gameId = UIRoomSlotMachine.GameSuperDragonId;
             string jsReq = JsonUtility.ToJson(inform);
@@ -140,7 +140,7 @@ namespace Game19
             this.SetTips(string.Empty);
             SetRoomItems(rsp.roomList);
             SetJetton(net.body.showJetton);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent(18, null);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().NotifyEvent((int)GlobalEventNotify.enNotify.enLobbyNotify_ShowRoomType, null);
             if (!string.IsNullOrEmpty(rsp.willShowMessage))
             {
                 GameObject loading = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
