@@ -300,16 +300,16 @@ namespace Game19
         {
             switch (msg.subCmd)
             {
-                case 1:
+                case (int)SuperDragonSubCmd.SUBS_GAME_START:
                     ProcessSC_SUBS_GAME_START(msg.gameStart, bIsImme);
                     break;
-                case 8:
+                case (int)SuperDragonSubCmd.SUBS_LEAVE:
                     ProcessSC_SUBS_LEAVE(msg.leave);
                     break;
-                case 10:
+                case (int)SuperDragonSubCmd.SUBS_BROAD_CHANGE_BET:
                     ProcessSC_SUBS_BROAD_CHANGE_BET(msg.changeBet);
                     break;
-                case 15:
+                case (int)SuperDragonSubCmd.SUBS_SET_AUTO_TIMES:
                     ProcessSC_SUBS_SET_AUTO_TIMES(msg.setAutoTimes);
                     break;
                 case 18:
@@ -522,10 +522,10 @@ namespace Game19
 
             switch (msg.subCmd)
             {
-                case 1:
+                case (int)SuperDragonSubCmd.SUBS_GAME_START:
                     bNeedRevertGame = NeedRevertForSeq(msg.gameStart.logicSeq);
                     break;
-                case 10:
+                case (int)SuperDragonSubCmd.SUBS_BROAD_CHANGE_BET:
                     bNeedRevertGame = NeedRevertForSeq(msg.changeBet.logicSeq);
                     break;
                 case 18:
