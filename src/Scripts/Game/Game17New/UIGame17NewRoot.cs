@@ -34,7 +34,7 @@ namespace Game17New
 
 			if (m_GameTextScp != null)
 			{
-				m_GameTextScp.jeq();
+				m_GameTextScp.ClearWin();
 			}
 
 			if (m_GambleScp != null)
@@ -167,8 +167,8 @@ namespace Game17New
 
 			
 			_iBetCount = msg.bet / 10.0f;
-			m_GameTextScp.jfk(_iBetCount, _iLineCount);
-			m_GameTextScp.jey(System.Convert.ToInt64(_iBetCount * _iLineCount));
+			m_GameTextScp.SetBetPerLine(_iBetCount, _iLineCount);
+			m_GameTextScp.SetBet(System.Convert.ToInt64(_iBetCount * _iLineCount));
 
 
 			m_GameButtonScp.CloseBetMenu();
@@ -287,7 +287,7 @@ namespace Game17New
 				}
 			}
 
-			m_GameTextScp.jfi(number);
+			m_GameTextScp.SetLianhuaValue(number);
 		}
 		internal void bgwj()
 		{
@@ -694,8 +694,8 @@ namespace Game17New
 
 			_lFreeGameTotalWin = _tmpScen.totalWin;
 
-			m_GameTextScp.jfg(_tmpScen.curFreeTimes, _tmpScen.TotalFreeTimes);
-			m_GameTextScp.jfh(_tmpScen.rmaindSelectDragonTimes);
+			m_GameTextScp.SetFreeTimes(_tmpScen.curFreeTimes, _tmpScen.TotalFreeTimes);
+			m_GameTextScp.SetSelectDragonTimes(_tmpScen.rmaindSelectDragonTimes);
 			_iFreeTimes = _tmpScen.TotalFreeTimes - _tmpScen.curFreeTimes;
 			_iFreeGameAllowTimes = _tmpScen.rmaindSelectDragonTimes;
 			ixf(_tmpScen.selectDragonName);
@@ -761,15 +761,15 @@ namespace Game17New
 		private void izp(long grand, long major, long minor, long mini, bool flag = false)
 		{
 			_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.bva;
-			m_GameTextScp.jer(grand, major, minor, mini, false);
-			m_GameTextScp.jes(grand, major, minor, mini, false);
+			m_GameTextScp.SetPools(grand, major, minor, mini, false);
+			m_GameTextScp.SetPoolsV(grand, major, minor, mini, false);
 		}
 
 		private void bgvh(long grand, long major, long minor, long mini, bool flag = false)
 		{
 			_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.bva;
-			m_GameTextScp.jer(grand, major, minor, mini, false);
-			m_GameTextScp.jes(grand, major, minor, mini, false);
+			m_GameTextScp.SetPools(grand, major, minor, mini, false);
+			m_GameTextScp.SetPoolsV(grand, major, minor, mini, false);
 		}
 
 		private void iyu()
@@ -1258,14 +1258,14 @@ namespace Game17New
 			{
 				m_SelectDragonPage.iry(msg.SelectWildName, iyu);
 			}
-			m_GameTextScp.jex(msg.PayLineNum);
-			m_GameTextScp.jfh(msg.rmaindSelectDragonTimes);
-			m_GameTextScp.jfk(msg.iBet / 10.0f, _iLineCount);
+			m_GameTextScp.SetLines(msg.PayLineNum);
+			m_GameTextScp.SetSelectDragonTimes(msg.rmaindSelectDragonTimes);
+			m_GameTextScp.SetBetPerLine(msg.iBet / 10.0f, _iLineCount);
 			izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, false);
 
-			m_GameTextScp.jfg(msg.curFreeTimes, msg.curTotalFreeTimes);
+			m_GameTextScp.SetFreeTimes(msg.curFreeTimes, msg.curTotalFreeTimes);
 
-			m_GameTextScp.jfa(Game17NewUIUtil.isp(_lFreeGameTotalWin / ixm()));
+			m_GameTextScp.SetWin(Game17NewUIUtil.isp(_lFreeGameTotalWin / ixm()));
 
 			ixf(msg.SelectWildName);
 
@@ -1365,7 +1365,7 @@ namespace Game17New
 			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, bgtr);
 			Dragons5Proto.fk.Register("1017");
 
-			m_GameTextScp.jfl(string.Empty);
+			m_GameTextScp.SetHistory(string.Empty);
 			bgtl();
 		}
 
@@ -1494,7 +1494,7 @@ namespace Game17New
 		// The round's win is shown: go on to the free game, the jackpot, the next spin.
 		internal void jan(long totalWin, long winScore)
 		{
-			m_GameTextScp.jfa(Game17NewUIUtil.isp(totalWin / ixm()));
+			m_GameTextScp.SetWin(Game17NewUIUtil.isp(totalWin / ixm()));
 			if (_bKnickFromServerForGetoutAfterScroll)
 			{
 				ixu();
@@ -1572,7 +1572,7 @@ namespace Game17New
 		// The free games are over: their total win is shown, then the common game goes on.
 		private IEnumerator izh()
 		{
-			m_GameTextScp.jfa(Game17NewUIUtil.isp(_lFreeGameTotalWin / ixm()));
+			m_GameTextScp.SetWin(Game17NewUIUtil.isp(_lFreeGameTotalWin / ixm()));
 			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.taw);
 			_freeGameWinCor = null;
 			_lFreeGameTotalWin = 0L;

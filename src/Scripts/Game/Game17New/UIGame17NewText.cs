@@ -25,64 +25,64 @@ namespace Game17New
         internal long[] Pools = new long[4];
 
         // Clear the shown win.
-        internal void jeq()
+        internal void ClearWin()
         {
-            jfa(0L);
-            jfc(0L);
+            SetWin(0L);
+            SetWinV(0L);
         }
 
-        internal void jfk(float betCount, int lineCount)
+        internal void SetBetPerLine(float betCount, int lineCount)
         {
             m_BetPerLineText.text = Game17NewUIUtil.isp(betCount).ToString();
         }
 
-        internal void jey(long bet)
+        internal void SetBet(long bet)
         {
             m_BetText.text = bet.ToString();
         }
 
-        internal void jez(long bet)
+        internal void SetBetV(long bet)
         {
             m_BetTextV.text = bet.ToString();
         }
 
-        internal void jfa(long win)
+        internal void SetWin(long win)
         {
             m_WinText.text = win.ToString();
         }
 
-        internal void jfc(long win)
+        internal void SetWinV(long win)
         {
             m_WinTextV.text = win.ToString();
         }
 
-        internal void jfi(int number)
+        internal void SetLianhuaValue(int number)
         {
             m_LianhuaText.text = number > 0 ? number.ToString() : string.Empty;
         }
 
-        internal void jfg(int curTimes, int totalTimes)
+        internal void SetFreeTimes(int curTimes, int totalTimes)
         {
             m_FreeTimesText.text = curTimes + "/" + totalTimes;
         }
 
-        internal void jfh(int times)
+        internal void SetSelectDragonTimes(int times)
         {
             m_SelectDragonTimesText.text = times.ToString();
         }
 
-        internal void jex(int lines)
+        internal void SetLines(int lines)
         {
             m_LineText.text = lines.ToString();
         }
 
-        internal void jer(long grand, long major, long minor, long mini, bool flag)
+        internal void SetPools(long grand, long major, long minor, long mini, bool flag)
         {
             Pools = new long[] { grand, major, minor, mini };
             SetPools(m_PoolTexts);
         }
 
-        internal void jes(long grand, long major, long minor, long mini, bool flag)
+        internal void SetPoolsV(long grand, long major, long minor, long mini, bool flag)
         {
             Pools = new long[] { grand, major, minor, mini };
             SetPools(m_PoolTextsV);
@@ -100,22 +100,22 @@ namespace Game17New
             }
         }
 
-        internal void jeu(string periode)
+        internal void SetPeriode(string periode)
         {
             m_PeriodeText.text = periode;
         }
 
-        internal void jew(string periode)
+        internal void SetPeriodeV(string periode)
         {
             m_PeriodeTextV.text = periode;
         }
 
-        internal void jev(string roomId)
+        internal void SetRoom(string roomId)
         {
             m_RoomText.text = roomId;
         }
 
-        internal void jfl(string history)
+        internal void SetHistory(string history)
         {
             m_HistoryText.text = history;
         }

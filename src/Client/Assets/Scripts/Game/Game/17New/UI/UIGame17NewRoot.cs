@@ -30,11 +30,11 @@ namespace Game17New {
             _iBetCount = msg.iBet * 1.0f / 10.0f;
             _iLineCount = msg.iLineCnt;
             _lCurTotalWin = msg.iTotalWinScore;
-            m_GameTextScp.jfa(0L);
+            m_GameTextScp.SetWin(0L);
 
             iyy(jj.enGameState_In_CommonGame);
             izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
-            m_GameTextScp.jey(System.Convert.ToInt64((_iBetCount * _iLineCount)));
+            m_GameTextScp.SetBet(System.Convert.ToInt64((_iBetCount * _iLineCount)));
             m_PlayerInfoScp.iwm(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())));
 
             string[,] lineBlock = izb(msg.iLineBolck);
@@ -57,8 +57,8 @@ namespace Game17New {
 
             m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
 
-            m_GameTextScp.jeu(msg.periode.ToString());
-            m_GameTextScp.jew(msg.periode.ToString());
+            m_GameTextScp.SetPeriode(msg.periode.ToString());
+            m_GameTextScp.SetPeriodeV(msg.periode.ToString());
 
             _bOpenGamble = msg.bOpenGamble;
 
@@ -74,7 +74,7 @@ namespace Game17New {
                     result += "......................................\n";
                 }
 
-                m_GameTextScp.jfl(result);
+                m_GameTextScp.SetHistory(result);
             }
         }
         #endregion
@@ -110,8 +110,8 @@ namespace Game17New {
             string id = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
             if (msg.levelPlayerId.CompareTo(id) != 0) {
                 iyz(jk.enPlayerState_Init, string.Empty);
-                m_GameTextScp.jfa(0L);
-                m_GameTextScp.jey(0L);
+                m_GameTextScp.SetWin(0L);
+                m_GameTextScp.SetBet(0L);
                 jaq(true);
                 return;
             }
@@ -232,15 +232,15 @@ namespace Game17New {
 
             jaq(_bIsMyPlayNow);
             izp(tableInfo.GrandScore, tableInfo.MajorScore, tableInfo.MinorScore, tableInfo.MiniScore, false);
-            m_GameTextScp.jeu(tableInfo.gameUniqueId.ToString());
-            m_GameTextScp.jew(tableInfo.gameUniqueId.ToString());
-            m_GameTextScp.jev(roomInfo.roomId);
+            m_GameTextScp.SetPeriode(tableInfo.gameUniqueId.ToString());
+            m_GameTextScp.SetPeriodeV(tableInfo.gameUniqueId.ToString());
+            m_GameTextScp.SetRoom(roomInfo.roomId);
             long temBet = System.Convert.ToInt64((_iBetCount * _iLineCount));
-            m_GameTextScp.jey(temBet);
-            m_GameTextScp.jez(temBet);
+            m_GameTextScp.SetBet(temBet);
+            m_GameTextScp.SetBetV(temBet);
 
-            m_GameTextScp.jfa(0L);
-            m_GameTextScp.jfc(0L);
+            m_GameTextScp.SetWin(0L);
+            m_GameTextScp.SetWinV(0L);
 
             iyy((jj)tableInfo.gameStatus);
             m_GameButtonScp.SetGambleVisible(false);
@@ -253,8 +253,8 @@ namespace Game17New {
             }
             m_GameButtonScp.SetBetList(temBetArray);
 
-            m_GameTextScp.jex(tableInfo.lineCnt);
-            m_GameTextScp.jfk(_iBetCount, _iLineCount);
+            m_GameTextScp.SetLines(tableInfo.lineCnt);
+            m_GameTextScp.SetBetPerLine(_iBetCount, _iLineCount);
             m_JackpotScp.RefreshUIPanel();
 
             iyz((jk)tableInfo.playerState, tableInfo.sceneInfo);
@@ -330,7 +330,7 @@ namespace Game17New {
             Dragons5Proto.TurnOverDragon_Scene scene = JsonUtility.FromJson<Dragons5Proto.TurnOverDragon_Scene>(sceneJson);
             // 将界面显示的分数
             _lCurTotalWin = scene.totalWin;
-            m_GameTextScp.jfc(0L);
+            m_GameTextScp.SetWinV(0L);
             if (scene.haveTurnOver != null) {
                 for (int i = 0; i < scene.haveTurnOver.Length; i++) {
                     m_JackpotScp.SetCardInfoPanel(scene.haveTurnOver[i].posX, scene.haveTurnOver.Length, scene.haveTurnOver[i].Dragon);
@@ -513,8 +513,8 @@ namespace Game17New {
             // 设置免费界面的分数
             _lCurTotalWin = scene.totalWin;
             _lFreeGameTotalWin = scene.totalWin;
-            m_GameTextScp.jfg(scene.curFreeTimes, scene.TotalFreeTimes);
-            m_GameTextScp.jfh(scene.rmaindSelectDragonTimes);
+            m_GameTextScp.SetFreeTimes(scene.curFreeTimes, scene.TotalFreeTimes);
+            m_GameTextScp.SetSelectDragonTimes(scene.rmaindSelectDragonTimes);
 
             _iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
             _iFreeGameAllowTimes = scene.rmaindSelectDragonTimes;
@@ -752,9 +752,9 @@ namespace Game17New {
             this._lCurTotalWin = msg.iTotalWinScore;
             iyy(jj.enGameState_In_SmallGame);
             izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
-            m_GameTextScp.jey(System.Convert.ToInt64(_iBetCount * _iLineCount));
-            m_GameTextScp.jex(msg.PayLineNum);
-            m_GameTextScp.jfg(msg.curUseFreeTimes, msg.curTotalFreeTimes);
+            m_GameTextScp.SetBet(System.Convert.ToInt64(_iBetCount * _iLineCount));
+            m_GameTextScp.SetLines(msg.PayLineNum);
+            m_GameTextScp.SetFreeTimes(msg.curUseFreeTimes, msg.curTotalFreeTimes);
             _iFreeGameAllowTimes = msg.rmaindSelectDragonTimes;
 
             if (msg.RedEnvelopeTimes > 1) {
@@ -798,7 +798,7 @@ namespace Game17New {
                     result += "Win total : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier * ixn()).ToString() + "\n";
                     result += "......................................\n";
                 }
-                m_GameTextScp.jfl(result);
+                m_GameTextScp.SetHistory(result);
             }
         }
 
