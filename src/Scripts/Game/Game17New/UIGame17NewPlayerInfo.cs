@@ -16,7 +16,7 @@ namespace Game17New
         internal long Coin;
         internal long Bet;
 
-        internal void iwf(string icon, long jetton, string name)
+        internal void SetPlayer(string icon, long jetton, string name)
         {
             m_NameText.text = name;
             int head;
@@ -24,11 +24,11 @@ namespace Game17New
             {
                 m_HeadImg.sprite = UIManager.GetImageSpriteByAtlas(head);
             }
-            iwg(jetton);
+            SetCoin(jetton);
         }
 
         // The coins, also the account's.
-        internal void iwg(long jetton)
+        internal void SetCoin(long jetton)
         {
             Coin = jetton;
             m_CoinText.text = jetton.ToString();
@@ -39,32 +39,32 @@ namespace Game17New
         }
 
         // The balance is being refreshed.
-        internal void iwh(bool refreshing)
+        internal void SetRefreshing(bool refreshing)
         {
             m_RefreshingGo.SetActive(refreshing);
         }
 
-        internal void iwm(long bet)
+        internal void SetBet(long bet)
         {
             Bet = bet;
             m_BetText.text = bet.ToString();
         }
 
         // The player has coins enough for the bet.
-        internal bool iwn(long bet)
+        internal bool HasCoin(long bet)
         {
             return Coin >= bet;
         }
 
         // The seat is empty.
-        internal void iwd()
+        internal void ClearSeat()
         {
             m_NameText.text = string.Empty;
             m_BetText.text = string.Empty;
         }
 
         // The player is the one who plays (else a watcher).
-        internal void iwi(bool playing)
+        internal void SetPlaying(bool playing)
         {
             m_PlayingRoot.SetActive(playing);
         }

@@ -225,7 +225,7 @@ namespace Game17New
 		{
 			bgvf();
 
-			m_PlayerInfoScp.iwm(msg.GambleAmount);
+			m_PlayerInfoScp.SetBet(msg.GambleAmount);
 
 			iyy(Game17New.jj.enGameState_In_GAMBLE);
 			bguw();
@@ -600,8 +600,8 @@ namespace Game17New
 		}
 		private void iym(Dragons5Proto.SC_SUBS_REFRESH_BALANCE msg)
 		{
-			m_PlayerInfoScp.iwg(msg.allPacketJetton);
-			m_PlayerInfoScp.iwh(false);
+			m_PlayerInfoScp.SetCoin(msg.allPacketJetton);
+			m_PlayerInfoScp.SetRefreshing(false);
 		}
 		private void ixs()
 		{
@@ -1228,7 +1228,7 @@ namespace Game17New
 		{
 			bgvf();
 
-			m_PlayerInfoScp.iwm(msg.GambleAmount);
+			m_PlayerInfoScp.SetBet(msg.GambleAmount);
 
 			iyy(Game17New.jj.enGameState_In_GAMBLE);
 			bguw();
@@ -1475,7 +1475,7 @@ namespace Game17New
 		private void jaq(bool isPlaying)
 		{
 			_bIsMyPlayNow = isPlaying;
-			m_PlayerInfoScp.iwi(isPlaying);
+			m_PlayerInfoScp.SetPlaying(isPlaying);
 			if (m_GambleScp != null)
 			{
 				m_GambleScp.ShowOnlyPlayerHaveRoot(isPlaying);
@@ -1608,7 +1608,7 @@ namespace Game17New
 				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
 				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
 			}
-			m_PlayerInfoScp.iwm(msg.GambleAmount);
+			m_PlayerInfoScp.SetBet(msg.GambleAmount);
 			_lGambleAmount = msg.GambleAmount;
 			if (_lGambleAmount <= 0)
 			{
@@ -1653,7 +1653,7 @@ namespace Game17New
 			Dragons5Proto.SC_SUBS_REFRESH_BALANCE _tmpReq = new Dragons5Proto.SC_SUBS_REFRESH_BALANCE();
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), 18, _tmpReqStr);
-			m_PlayerInfoScp.iwh(true);
+			m_PlayerInfoScp.SetRefreshing(true);
 		}
 
 		// The answer of the leave box: back to the lobby.

@@ -15,7 +15,7 @@ namespace Game17New {
         private void bgts(Dragons5Proto.SC_SUBS_GAME_START msg, bool isReplay) {
             m_GameButtonScp.CloseBetMenu();
 
-            m_PlayerInfoScp.iwg(msg.curJetton);
+            m_PlayerInfoScp.SetCoin(msg.curJetton);
 
             _lFreeGameTotalWin = 0L;
 
@@ -35,7 +35,7 @@ namespace Game17New {
             iyy(jj.enGameState_In_CommonGame);
             izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
             m_GameTextScp.SetBet(System.Convert.ToInt64((_iBetCount * _iLineCount)));
-            m_PlayerInfoScp.iwm(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())));
+            m_PlayerInfoScp.SetBet(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())));
 
             string[,] lineBlock = izb(msg.iLineBolck);
             m_ScrollWhirlScp.jcm(lineBlock, false);
@@ -86,7 +86,7 @@ namespace Game17New {
 
         private void iye(Dragons5Proto.SC_SUBS_GAME_JACKPOT_TURNOVER_DRAGON msg) {
             m_JackpotScp.JackpotPlayWin(msg.posX, msg.dragonSeqIndex, msg.dragon);
-            m_PlayerInfoScp.iwg(msg.curJetton);
+            m_PlayerInfoScp.SetCoin(msg.curJetton);
 
             if (msg.bAward) {
                 m_JackpotScp.ShowWinTitle(msg.JackPotDragon);
@@ -94,7 +94,7 @@ namespace Game17New {
                 jan(msg.totalWin, msg.jackPotScore);
 
             } else {
-                m_PlayerInfoScp.iwh(false);
+                m_PlayerInfoScp.SetRefreshing(false);
             }
             _bOpenGamble = msg.bOpenGamble;
         }
@@ -224,7 +224,7 @@ namespace Game17New {
             _bOpenGamble = tableInfo.bOpenGamble;
             _lLastServerTimestamp = tableInfo.curTimestamp;
             if (enterBody.memberlist.Length > 0) {
-                m_PlayerInfoScp.iwf(enterBody.memberlist[0].icon, enterBody.memberlist[0].jetton, enterBody.memberlist[0].name);
+                m_PlayerInfoScp.SetPlayer(enterBody.memberlist[0].icon, enterBody.memberlist[0].jetton, enterBody.memberlist[0].name);
                 if (enterBody.memberlist[0].id.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0) {
                     _bIsMyPlayNow = false;
                 }
@@ -428,7 +428,7 @@ namespace Game17New {
             if (_bIsJackpotWIll) {
                 return false;
             }
-            if(!m_PlayerInfoScp.iwn(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())))){
+            if(!m_PlayerInfoScp.HasCoin(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())))){
                 if (_bIsAuto) {
                     jai();
                 }
@@ -703,35 +703,35 @@ namespace Game17New {
             switch (playerStatus) {
                 case default(jk):
                 case jk.enPlayerState_Init:
-                    m_PlayerInfoScp.iwd();
+                    m_PlayerInfoScp.ClearSeat();
                     iyy(jj.enGameState_In_CommonGame);
                     break;
                 case jk.enPlayerState_Sit:
-                    m_PlayerInfoScp.iwi(false);
+                    m_PlayerInfoScp.SetPlaying(false);
                     iyy(jj.enGameState_In_CommonGame);
                     break;
                 case jk.enPlayerState_Playing_CommonGame_Show:
-                    m_PlayerInfoScp.iwi(false);
+                    m_PlayerInfoScp.SetPlaying(false);
                     iyy(jj.enGameState_In_CommonGame);
                     iyo(sceneInfo);
                     break;
                 case jk.enPlayerState_Playing_Small_Game_Show:
-                    m_PlayerInfoScp.iwi(false);
+                    m_PlayerInfoScp.SetPlaying(false);
                     iyy(jj.enGameState_In_SmallGame);
                     iyq(sceneInfo);
                     break;
                 case jk.enPlayerState_TurnOver_Dragon:
-                    m_PlayerInfoScp.iwi(false);
+                    m_PlayerInfoScp.SetPlaying(false);
                     iyy(jj.enGameState_In_TURNOVER_DRAGON);
                     iyr(sceneInfo);
                     break;
                 case jk.enPlayerState_Gamble:
-                    m_PlayerInfoScp.iwi(false);
+                    m_PlayerInfoScp.SetPlaying(false);
                     iyy(jj.enGameState_In_GAMBLE);
                     iyp(sceneInfo);
                     break;
                 case jk.enPlayerState_OffLine:
-                    m_PlayerInfoScp.iwd();
+                    m_PlayerInfoScp.ClearSeat();
                     break;
                 default:break;
             }
@@ -740,7 +740,7 @@ namespace Game17New {
         private void iyb(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_START msg, bool isReplay) {
             m_GameButtonScp.CloseBetMenu();
 
-            m_PlayerInfoScp.iwg(msg.curJetton);
+            m_PlayerInfoScp.SetCoin(msg.curJetton);
             bgvf();
             _fLocalResendOrRecetStartTime = -1f;
             if (!isReplay) {
