@@ -5,7 +5,7 @@ namespace Game17New
     // The frame animations of the new five-dragon root: the dragon sequences and the lotus plate of the free games.
     internal sealed class UIGame17NewFrameAnimation : MonoBehaviour
     {
-        internal enum a
+        internal enum PlayMode
         {
             Stop,
             Play,
@@ -19,21 +19,21 @@ namespace Game17New
         private int _curIndex = -1;
 
         // Play the animation of this index once.
-        internal void ita(int index)
+        internal void PlayOnce(int index)
         {
-            isy(index, a.Play);
+            PlayAnimation(index, PlayMode.Play);
         }
 
-        internal bool isy(int index, a state)
+        internal bool PlayAnimation(int index, PlayMode state)
         {
             if (m_Animations == null || index < 0 || index >= m_Animations.Length)
             {
                 return false;
             }
             _curIndex = index;
-            m_Animations[index].gameObject.SetActive(state != a.Stop);
-            m_Animations[index].Loop = state == a.Loop;
-            if (state == a.Stop)
+            m_Animations[index].gameObject.SetActive(state != PlayMode.Stop);
+            m_Animations[index].Loop = state == PlayMode.Loop;
+            if (state == PlayMode.Stop)
             {
                 m_Animations[index].Stop();
             }
@@ -45,7 +45,7 @@ namespace Game17New
         }
 
         // The lotus plate shown.
-        internal void itj(bool show)
+        internal void ShowLianhua(bool show)
         {
             if (m_LianhuaRoot != null)
             {
@@ -54,7 +54,7 @@ namespace Game17New
         }
 
         // A value on the lotus plate.
-        internal void itd(int index, int value)
+        internal void SetLianhuaValue(int index, int value)
         {
             if (m_LianhuaValueTexts != null && index >= 0 && index < m_LianhuaValueTexts.Length)
             {
@@ -63,7 +63,7 @@ namespace Game17New
         }
 
         // The lotus plate's weights.
-        internal void ite(int[][] weights)
+        internal void SetLianhuaWeights(int[][] weights)
         {
             if (weights == null)
             {
@@ -73,13 +73,13 @@ namespace Game17New
             {
                 if (weights[i] != null && weights[i].Length > 0)
                 {
-                    itd(i, weights[i][0]);
+                    SetLianhuaValue(i, weights[i][0]);
                 }
             }
         }
 
         // Stop every animation.
-        internal void itk()
+        internal void StopAll()
         {
             if (m_Animations != null)
             {

@@ -69,12 +69,12 @@ namespace Game17New
 
 			if (m_FrameAniScp != null)
 			{
-				m_FrameAniScp.itk();
+				m_FrameAniScp.StopAll();
 			}
 			
 			if (m_FrameAniScpV != null)
 			{
-				m_FrameAniScpV.itk();
+				m_FrameAniScpV.StopAll();
 			}
 		}
 
@@ -332,12 +332,12 @@ namespace Game17New
 			{
 				if (m_FrameAniScp != null)
 				{
-					m_FrameAniScp.itk();
+					m_FrameAniScp.StopAll();
 				}
 
 				if (m_FrameAniScpV != null)
 				{
-					m_FrameAniScpV.itk();
+					m_FrameAniScpV.StopAll();
 				}
 
 				if (m_ScrollWhirlScp != null)
@@ -557,12 +557,12 @@ namespace Game17New
 		{
 			if (m_FrameAniScp != null)
 			{
-				m_FrameAniScp.ita(index);
+				m_FrameAniScp.PlayOnce(index);
 			}
 
 			if (m_FrameAniScpV != null)
 			{
-				m_FrameAniScpV.ita(index);
+				m_FrameAniScpV.PlayOnce(index);
 			}
 		}
 		private void bgtg()
@@ -570,13 +570,13 @@ namespace Game17New
 			_instance = this;
 		}
 
-		internal bool jbf(int index, UIGame17NewFrameAnimation.a state)
+		internal bool jbf(int index, UIGame17NewFrameAnimation.PlayMode state)
 		{
 			bool _bret = false;
 
 			if (m_FrameAniScpV != null)
 			{
-				_bret = m_FrameAniScpV.isy(index,state);
+				_bret = m_FrameAniScpV.PlayAnimation(index,state);
 			}
 			return _bret;
 		}
@@ -590,12 +590,12 @@ namespace Game17New
 		{
 			if (m_FrameAniScp != null)
 			{
-				m_FrameAniScp.itd(index,value);
+				m_FrameAniScp.SetLianhuaValue(index,value);
 			}
 
 			if (m_FrameAniScpV != null)
 			{
-				m_FrameAniScpV.itd(index,value);
+				m_FrameAniScpV.SetLianhuaValue(index,value);
 			}
 		}
 		private void iym(Dragons5Proto.SC_SUBS_REFRESH_BALANCE msg)
@@ -674,12 +674,12 @@ namespace Game17New
 		{
 			if (m_FrameAniScp != null)
 			{
-				m_FrameAniScp.itk();
+				m_FrameAniScp.StopAll();
 			}
 
 			if (m_FrameAniScpV != null)
 			{
-				m_FrameAniScpV.itk();
+				m_FrameAniScpV.StopAll();
 			}
 		}
 		[System.Runtime.CompilerServices.SpecialName]
@@ -889,12 +889,12 @@ namespace Game17New
 
 				if (m_FrameAniScp != null)
 				{
-					m_FrameAniScp.itj(true);
+					m_FrameAniScp.ShowLianhua(true);
 				}
 
 				if (m_FrameAniScpV != null)
 				{
-					m_FrameAniScpV.itj(true);
+					m_FrameAniScpV.ShowLianhua(true);
 				}
 
 				if (m_FreeMuliteRoot != null)
@@ -945,12 +945,12 @@ namespace Game17New
 
 				if (m_FrameAniScp != null)
 				{
-					m_FrameAniScp.itj(true);
+					m_FrameAniScp.ShowLianhua(true);
 				}
 
 				if (m_FrameAniScpV != null)
 				{
-					m_FrameAniScpV.itj(true);
+					m_FrameAniScpV.ShowLianhua(true);
 				}
 
 				if (m_FreeMuliteRoot != null)

@@ -274,10 +274,10 @@ namespace Game17New {
         #region 选择龙王动画序列
         internal void bgwv(int sequence) {
             if (m_FrameAniScp != null) {
-                m_FrameAniScp.ita(sequence);
+                m_FrameAniScp.PlayOnce(sequence);
             }
             if (m_FrameAniScpV != null) {
-                m_FrameAniScpV.ita(sequence);
+                m_FrameAniScpV.PlayOnce(sequence);
             }
         }
         #endregion 选择龙王动画
@@ -392,10 +392,10 @@ namespace Game17New {
         #region 免费显示荷花盘权重
         internal void jbg(int[][] weights) {
             if (m_FrameAniScp != null) {
-                m_FrameAniScp.ite(weights);
+                m_FrameAniScp.SetLianhuaWeights(weights);
             }
             if (m_FrameAniScpV != null) {
-                m_FrameAniScpV.ite(weights);
+                m_FrameAniScpV.SetLianhuaWeights(weights);
             }
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(eAudioName.FIVEDRAGON_WIN_REDBAG_FREEGAME);
         }
@@ -477,9 +477,9 @@ namespace Game17New {
 
         internal void izm() {
             if(m_FrameAniScp!=null)
-                m_FrameAniScp.itk();
+                m_FrameAniScp.StopAll();
             if (m_FrameAniScpV != null) {
-                m_FrameAniScpV.itk();
+                m_FrameAniScpV.StopAll();
             }
         }
         #endregion
