@@ -132,14 +132,14 @@ public class Game17Tests : SlotTest<fk>
         Click("m_GameButtonScp/m_SpinButtonH");
         fk spin = Next(1);
         var reels = go.transform.Find("m_ScrollWhirlScp").GetComponent<UIGame17NewScrollWhirlScp>();
-        Assert.Equal(UIGame17NewScrollWhirlScp.a.Scrolling, reels.jcj());
+        Assert.Equal(UIGame17NewScrollWhirlScp.ScrollState.Scrolling, reels.GetScrollState());
         Click("m_GameButtonScp/m_SpinButtonH");
-        Assert.Equal(UIGame17NewScrollWhirlScp.a.ScrollEnd, reels.jcj());
+        Assert.Equal(UIGame17NewScrollWhirlScp.ScrollState.ScrollEnd, reels.GetScrollState());
         Assert.True(Logged("\"subcmd\":19") > 0);
         Click("m_GameButtonScp/m_SpinButtonH");
-        Assert.Equal(UIGame17NewScrollWhirlScp.a.Settlement, reels.jcj());
+        Assert.Equal(UIGame17NewScrollWhirlScp.ScrollState.Settlement, reels.GetScrollState());
         Click("m_GameButtonScp/m_SpinButtonH");
-        Assert.Equal(UIGame17NewScrollWhirlScp.a.Normal, reels.jcj());
+        Assert.Equal(UIGame17NewScrollWhirlScp.ScrollState.Normal, reels.GetScrollState());
         for (int i = 0; i < 15; i++)   // the reels show the drawn symbols, column by column
             Assert.Equal("icon_" + spin.nv.iLineBolck[i % 3].Symbol[i / 3].ToLower(), go.transform.Find("m_ScrollWhirlScp/m_SymbolImgs" + i).GetComponent<Image>().sprite.name);
         Assert.True(Shown("m_GameButtonScp/m_SpinImgGoLstH1"));   // the spin button's image: it can spin
@@ -160,7 +160,7 @@ public class Game17Tests : SlotTest<fk>
         coinBefore = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
         Click("m_GameButtonScp/m_SpinButtonH");
         fk spin = Next(1);
-        for (int i = 0; i < 3 && Reels.jcj() != UIGame17NewScrollWhirlScp.a.Normal; i++) Click("m_GameButtonScp/m_SpinButtonH");
+        for (int i = 0; i < 3 && Reels.GetScrollState() != UIGame17NewScrollWhirlScp.ScrollState.Normal; i++) Click("m_GameButtonScp/m_SpinButtonH");
         Frames(1);
         return spin;
     }

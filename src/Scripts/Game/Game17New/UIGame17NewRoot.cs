@@ -54,12 +54,12 @@ namespace Game17New
 
 			if (m_ScrollWhirlScp != null)
 			{
-				m_ScrollWhirlScp.jcp();
+				m_ScrollWhirlScp.ResetScroll();
 			}
 
 			if (m_ScrollWhirlScpV != null)
 			{
-				m_ScrollWhirlScpV.jcp();
+				m_ScrollWhirlScpV.ResetScroll();
 			}
 
 			if (m_SelectDragonPage != null)
@@ -291,23 +291,23 @@ namespace Game17New
 		}
 		internal void bgwj()
 		{
-			if (m_ScrollWhirlScp.jcj() == UIGame17NewScrollWhirlScp.a.Normal && ixh() == Game17New.jj.enGameState_In_CommonGame)
+			if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Normal && ixh() == Game17New.jj.enGameState_In_CommonGame)
 			{
 				if (bgvl())
 				{
 					m_GameButtonScp.SetSpinState(false, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 				}
 			}
-			else if (m_ScrollWhirlScp.jcj() == UIGame17NewScrollWhirlScp.a.Scrolling)
+			else if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Scrolling)
 			{
 				if (m_ScrollWhirlScp != null)
 				{
-					m_ScrollWhirlScp.jcq();
+					m_ScrollWhirlScp.StopScroll();
 				}
 
 				if (m_ScrollWhirlScpV != null)
 				{
-					m_ScrollWhirlScpV.jcq();
+					m_ScrollWhirlScpV.StopScroll();
 				}
 
 				if (ixa())
@@ -315,20 +315,20 @@ namespace Game17New
 					jag();
 				}
 			}
-			else if (m_ScrollWhirlScp.jcj() == UIGame17NewScrollWhirlScp.a.ScrollEnd)
+			else if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.ScrollEnd)
 			{
 				if (m_ScrollWhirlScp != null)
 				{
-					m_ScrollWhirlScp.jcr();
+					m_ScrollWhirlScp.SkipScrollEnd();
 				}
 
 				if (m_ScrollWhirlScpV != null)
 				{
-					m_ScrollWhirlScpV.jcr();
+					m_ScrollWhirlScpV.SkipScrollEnd();
 				}
 
 			}
-			else if (m_ScrollWhirlScp.jcj() == UIGame17NewScrollWhirlScp.a.Settlement)
+			else if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Settlement)
 			{
 				if (m_FrameAniScp != null)
 				{
@@ -342,12 +342,12 @@ namespace Game17New
 
 				if (m_ScrollWhirlScp != null)
 				{
-					m_ScrollWhirlScp.jcs();
+					m_ScrollWhirlScp.SkipSettlement();
 				}
 
 				if (m_ScrollWhirlScpV != null)
 				{
-					m_ScrollWhirlScpV.jcs();
+					m_ScrollWhirlScpV.SkipSettlement();
 				}
 			}
 		}
@@ -394,7 +394,7 @@ namespace Game17New
 
 			if (ixh() == Game17New.jj.enGameState_Init || ixh() == Game17New.jj.enGameState_In_CommonGame)
 			{
-				if (m_ScrollWhirlScp.jcj() == UIGame17NewScrollWhirlScp.a.Normal)
+				if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Normal)
 				{
 					_bret = true;
 				}

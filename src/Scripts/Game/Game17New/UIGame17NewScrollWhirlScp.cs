@@ -7,7 +7,7 @@ namespace Game17New
     // The five reels of the new five-dragon root: they scroll, stop on the symbols the server drew, then show the win lines.
     internal sealed class UIGame17NewScrollWhirlScp : MonoBehaviour
     {
-        internal enum a
+        internal enum ScrollState
         {
             Normal,
             Scrolling,
@@ -20,12 +20,12 @@ namespace Game17New
         [SerializeField] private string[] m_SymbolNames;    // the names of m_SymbolSpts
         [SerializeField] private Text m_WinLineText;
 
-        internal event Action<a> onScrollStatusChangeEvent;
+        internal event Action<ScrollState> onScrollStatusChangeEvent;
         internal event Action<long, long> onScrollWinEvent;
         internal event Action<bool> onPlayLianhuaEvent;
         internal event Action<int, char> onSetLianhuaValueEvent;
 
-        private a _state = a.Normal;
+        private ScrollState _state = ScrollState.Normal;
         private float _stateEndTime = -1f;
         private string[,] _symbols = new string[5, 3];
         private bool _bRedEnvelope;
@@ -40,17 +40,17 @@ namespace Game17New
 
         internal void MyStart()
         {
-            _state = a.Normal;
+            _state = ScrollState.Normal;
             _stateEndTime = -1f;
         }
 
-        internal a jcj()
+        internal ScrollState GetScrollState()
         {
             return _state;
         }
 
         // The symbols the reels stop on.
-        internal void jcm(string[,] symbols, bool redEnvelope)
+        internal void SetSymbols(string[,] symbols, bool redEnvelope)
         {
             if (symbols != null)
             {
@@ -60,7 +60,7 @@ namespace Game17New
         }
 
         // The win lines of the round and the wins.
-        internal void jcn(Dragons5Proto.winPayLine[] lines, long totalWin, long roundWin)
+        internal void SetWinLines(Dragons5Proto.winPayLine[] lines, long totalWin, long roundWin)
         {
             _winLines = lines;
             _totalWin = totalWin;
@@ -68,44 +68,44 @@ namespace Game17New
         }
 
         // Start scrolling.
-        internal void jcl(long timestamp, bool turbo)
+        internal void StartScroll(long timestamp, bool turbo)
         {
             _bTurbo = turbo;
-            SetState(a.Scrolling, turbo ? SCROLL_TIME / 3f : SCROLL_TIME);
+            SetState(ScrollState.Scrolling, turbo ? SCROLL_TIME / 3f : SCROLL_TIME);
         }
 
         // Stop the scroll now.
-        internal void jcq()
+        internal void StopScroll()
         {
-            if (_state == a.Scrolling)
+            if (_state == ScrollState.Scrolling)
             {
-                SetState(a.ScrollEnd, 0f);
+                SetState(ScrollState.ScrollEnd, 0f);
             }
         }
 
         // Skip the reels' stop.
-        internal void jcr()
+        internal void SkipScrollEnd()
         {
-            if (_state == a.ScrollEnd)
+            if (_state == ScrollState.ScrollEnd)
             {
                 ShowSymbols();
-                SetState(a.Settlement, _bTurbo ? SETTLEMENT_TIME / 3f : SETTLEMENT_TIME);
+                SetState(ScrollState.Settlement, _bTurbo ? SETTLEMENT_TIME / 3f : SETTLEMENT_TIME);
             }
         }
 
         // Skip the settlement.
-        internal void jcs()
+        internal void SkipSettlement()
         {
-            if (_state == a.Settlement)
+            if (_state == ScrollState.Settlement)
             {
                 EndSettlement();
             }
         }
 
         // Back to rest, no event.
-        internal void jcp()
+        internal void ResetScroll()
         {
-            _state = a.Normal;
+            _state = ScrollState.Normal;
             _stateEndTime = -1f;
         }
 
@@ -117,19 +117,19 @@ namespace Game17New
             }
             switch (_state)
             {
-                case a.Scrolling:
-                    SetState(a.ScrollEnd, _bTurbo ? 0f : SCROLL_END_TIME);
+                case ScrollState.Scrolling:
+                    SetState(ScrollState.ScrollEnd, _bTurbo ? 0f : SCROLL_END_TIME);
                     break;
-                case a.ScrollEnd:
-                    jcr();
+                case ScrollState.ScrollEnd:
+                    SkipScrollEnd();
                     break;
-                case a.Settlement:
+                case ScrollState.Settlement:
                     EndSettlement();
                     break;
             }
         }
 
-        private void SetState(a state, float duration)
+        private void SetState(ScrollState state, float duration)
         {
             _state = state;
             _stateEndTime = Time.time + duration;
@@ -137,7 +137,7 @@ namespace Game17New
             {
                 onScrollStatusChangeEvent(state);
             }
-            if (state == a.Settlement)
+            if (state == ScrollState.Settlement)
             {
                 string lines = string.Empty;
                 if (_winLines != null)
@@ -163,11 +163,11 @@ namespace Game17New
 
         private void EndSettlement()
         {
-            _state = a.Normal;
+            _state = ScrollState.Normal;
             _stateEndTime = -1f;
             if (onScrollStatusChangeEvent != null)
             {
-                onScrollStatusChangeEvent(a.Normal);
+                onScrollStatusChangeEvent(ScrollState.Normal);
             }
             if (onScrollWinEvent != null)
             {

@@ -38,14 +38,14 @@ namespace Game17New {
             m_PlayerInfoScp.SetBet(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())));
 
             string[,] lineBlock = izb(msg.iLineBolck);
-            m_ScrollWhirlScp.jcm(lineBlock, false);
-            m_ScrollWhirlScp.jcn(msg.winPayLineInfo, _lCurTotalWin, _lCurTotalWin);
-            m_ScrollWhirlScp.jcl(msg.timestamp, _bIsTurbo);
+            m_ScrollWhirlScp.SetSymbols(lineBlock, false);
+            m_ScrollWhirlScp.SetWinLines(msg.winPayLineInfo, _lCurTotalWin, _lCurTotalWin);
+            m_ScrollWhirlScp.StartScroll(msg.timestamp, _bIsTurbo);
 
             if (m_ScrollWhirlScpV != null) {
-                m_ScrollWhirlScpV.jcm(lineBlock, false);
-                m_ScrollWhirlScpV.jcn(msg.winPayLineInfo, _lCurTotalWin, _lCurTotalWin);
-                m_ScrollWhirlScpV.jcl(msg.timestamp, _bIsTurbo);
+                m_ScrollWhirlScpV.SetSymbols(lineBlock, false);
+                m_ScrollWhirlScpV.SetWinLines(msg.winPayLineInfo, _lCurTotalWin, _lCurTotalWin);
+                m_ScrollWhirlScpV.StartScroll(msg.timestamp, _bIsTurbo);
             }
 
             _bIsJackpotWIll = msg.bHaveJackPot;
@@ -128,7 +128,7 @@ namespace Game17New {
                 _sKnickReason = msg.reason;
 
                 //如果是滚动或转动状态
-                if ((m_ScrollWhirlScp.jcj() != default(UIGame17NewScrollWhirlScp.a)) 
+                if ((m_ScrollWhirlScp.GetScrollState() != default(UIGame17NewScrollWhirlScp.ScrollState)) 
                     && (ixh() == jj.enGameState_In_CommonGame || ixh() == jj.enGameState_In_SmallGame)) {
                     _bKnickFromServerForGetoutAfterScroll = true;
                 } else {
@@ -586,14 +586,14 @@ namespace Game17New {
             return true;
         }
 
-        private void izo(UIGame17NewScrollWhirlScp.a state) {
-            if (state == default(UIGame17NewScrollWhirlScp.a)) {
+        private void izo(UIGame17NewScrollWhirlScp.ScrollState state) {
+            if (state == default(UIGame17NewScrollWhirlScp.ScrollState)) {
                 _bIsWhirlingNow = false;
-            } else if (state == UIGame17NewScrollWhirlScp.a.Scrolling) {
+            } else if (state == UIGame17NewScrollWhirlScp.ScrollState.Scrolling) {
                 _bIsWhirlingNow = true;
-            } else if (state == UIGame17NewScrollWhirlScp.a.ScrollEnd) {
+            } else if (state == UIGame17NewScrollWhirlScp.ScrollState.ScrollEnd) {
                 _bIsWhirlingNow = true;
-            } else if (state == UIGame17NewScrollWhirlScp.a.Settlement) {
+            } else if (state == UIGame17NewScrollWhirlScp.ScrollState.Settlement) {
                 _bIsWhirlingNow = true;
             }
 
@@ -605,14 +605,14 @@ namespace Game17New {
             m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
         }
 
-        private void bgvg(UIGame17NewScrollWhirlScp.a state) {
-            if (state == default(UIGame17NewScrollWhirlScp.a)) {
+        private void bgvg(UIGame17NewScrollWhirlScp.ScrollState state) {
+            if (state == default(UIGame17NewScrollWhirlScp.ScrollState)) {
                 _bIsWhirlingNow = false;
-            } else if (state == UIGame17NewScrollWhirlScp.a.Scrolling) {
+            } else if (state == UIGame17NewScrollWhirlScp.ScrollState.Scrolling) {
                 _bIsWhirlingNow = true;
-            } else if (state == UIGame17NewScrollWhirlScp.a.ScrollEnd) {
+            } else if (state == UIGame17NewScrollWhirlScp.ScrollState.ScrollEnd) {
                 _bIsWhirlingNow = true;
-            } else if (state == UIGame17NewScrollWhirlScp.a.Settlement) {
+            } else if (state == UIGame17NewScrollWhirlScp.ScrollState.Settlement) {
                 _bIsWhirlingNow = true;
             }
 
@@ -768,14 +768,14 @@ namespace Game17New {
             if (m_FreeLianhuaRootV != null) {
                 m_FreeLianhuaRootV.SetActive(false);
             }
-            m_ScrollWhirlScp.jcm(izb(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
-            m_ScrollWhirlScp.jcn(msg.winPayLineInfo, _lCurTotalWin, iTotalWinScore);
-            m_ScrollWhirlScp.jcl(msg.timestamp, _bIsTurbo);
+            m_ScrollWhirlScp.SetSymbols(izb(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
+            m_ScrollWhirlScp.SetWinLines(msg.winPayLineInfo, _lCurTotalWin, iTotalWinScore);
+            m_ScrollWhirlScp.StartScroll(msg.timestamp, _bIsTurbo);
 
             if (m_ScrollWhirlScpV != null) {
-                m_ScrollWhirlScpV.jcm(izb(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
-                m_ScrollWhirlScpV.jcn(msg.winPayLineInfo, _lCurTotalWin, iTotalWinScore);
-                m_ScrollWhirlScpV.jcl(msg.timestamp, _bIsTurbo);
+                m_ScrollWhirlScpV.SetSymbols(izb(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
+                m_ScrollWhirlScpV.SetWinLines(msg.winPayLineInfo, _lCurTotalWin, iTotalWinScore);
+                m_ScrollWhirlScpV.StartScroll(msg.timestamp, _bIsTurbo);
             }
 
             this._bIsFreeGameAdd = msg.bAddSmallGame;
