@@ -18,7 +18,7 @@ namespace Game17New
         private bool _bSelected;
 
         // Open with the selections left.
-        internal void irv(int allowTimes)
+        internal void Open(int allowTimes)
         {
             m_TimesText.text = allowTimes.ToString();
             m_ResultRoot.SetActive(false);
@@ -47,7 +47,7 @@ namespace Game17New
         }
 
         // The server's choice: shown, then the free games start.
-        internal void iry(string dragonName, Action onEnd)
+        internal void ShowResult(string dragonName, Action onEnd)
         {
             _onEnd = onEnd;
             m_ResultRoot.SetActive(true);
@@ -66,7 +66,7 @@ namespace Game17New
         }
 
         // Closed without an end.
-        internal void irx()
+        internal void CancelShow()
         {
             CancelInvoke("EndShow");
             _onEnd = null;

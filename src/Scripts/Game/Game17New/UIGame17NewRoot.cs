@@ -64,7 +64,7 @@ namespace Game17New
 
 			if (m_SelectDragonPage != null)
 			{
-				m_SelectDragonPage.irx();
+				m_SelectDragonPage.CancelShow();
 			}
 
 			if (m_FrameAniScp != null)
@@ -1256,7 +1256,7 @@ namespace Game17New
 			iyy(Game17New.jj.enGameState_In_Select_Dragons);
 			if (m_SelectDragonPage != null)
 			{
-				m_SelectDragonPage.iry(msg.SelectWildName, iyu);
+				m_SelectDragonPage.ShowResult(msg.SelectWildName, iyu);
 			}
 			m_GameTextScp.SetLines(msg.PayLineNum);
 			m_GameTextScp.SetSelectDragonTimes(msg.rmaindSelectDragonTimes);

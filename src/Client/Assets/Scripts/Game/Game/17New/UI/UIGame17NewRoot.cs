@@ -154,7 +154,7 @@ namespace Game17New {
                 if (m_SelectDragonRoot) {
                     m_SelectDragonPage = m_SelectDragonRoot.GetComponent<UIGame17NewChoiceDragonPage>();
                     if (m_SelectDragonPage) {
-                        m_SelectDragonPage.irv(_iFreeGameAllowTimes);
+                        m_SelectDragonPage.Open(_iFreeGameAllowTimes);
                         return true;
                     }
                 }
