@@ -668,14 +668,14 @@ namespace Game17New
                 }
 
                 var rt = m_MenuRootGoH.transform as RectTransform;
-                _menuTw[0] = Game17NewUIUtil.iso(rt, _menuHide, _menuShow, 0.1f).OnComplete(() => { _menuTw[0] = null; });
+                _menuTw[0] = Game17NewUIUtil.ScaleMenu(rt, _menuHide, _menuShow, 0.1f).OnComplete(() => { _menuTw[0] = null; });
                 if (_menuTw[1] != null)
                 {
                     _menuTw[1].Kill();
                 }
 
                 var rt2 = m_MenuRootGoV.transform as RectTransform;
-                _menuTw[1] = Game17NewUIUtil.iso(rt2, _menuHide, _menuShow, 0.1f).OnComplete(() => { _menuTw[1] = null; });
+                _menuTw[1] = Game17NewUIUtil.ScaleMenu(rt2, _menuHide, _menuShow, 0.1f).OnComplete(() => { _menuTw[1] = null; });
             }
             else
             {
@@ -692,14 +692,14 @@ namespace Game17New
                 }
 
                 var rt = m_MenuRootGoH.transform as RectTransform;
-                _menuTw[0] = Game17NewUIUtil.iso(rt, _menuShow, _menuHide, 0.1f).OnComplete(() => { _menuTw[0] = null; });
+                _menuTw[0] = Game17NewUIUtil.ScaleMenu(rt, _menuShow, _menuHide, 0.1f).OnComplete(() => { _menuTw[0] = null; });
                 if (_menuTw[1] != null)
                 {
                     _menuTw[1].Kill();
                 }
 
                 var rt2 = m_MenuRootGoV.transform as RectTransform;
-                _menuTw[1] = Game17NewUIUtil.iso(rt2, _menuShow, _menuHide, 0.1f).OnComplete(() => { _menuTw[1] = null; });
+                _menuTw[1] = Game17NewUIUtil.ScaleMenu(rt2, _menuShow, _menuHide, 0.1f).OnComplete(() => { _menuTw[1] = null; });
             }
         }
 
@@ -851,9 +851,9 @@ namespace Game17New
                 if (rotateStop && isAuto)
                 {
                     _spinTurnTW[0] =
-                        Game17NewUIUtil.isn(m_SpinImgGoLstH[type].transform.Find("icon_stop") as RectTransform, null);
+                        Game17NewUIUtil.RotateStopIcon(m_SpinImgGoLstH[type].transform.Find("icon_stop") as RectTransform, null);
                     _spinTurnTW[1] =
-                        Game17NewUIUtil.isn(m_SpinImgGoLstV[type].transform.Find("icon_stop") as RectTransform, null);
+                        Game17NewUIUtil.RotateStopIcon(m_SpinImgGoLstV[type].transform.Find("icon_stop") as RectTransform, null);
                 }
             }
             catch (Exception ex)

@@ -52,7 +52,7 @@ namespace Game17New
             _onEnd = onEnd;
             m_ResultRoot.SetActive(true);
             m_ResultText.text = dragonName;
-            Invoke("EndShow", Game17NewUIUtil.bva);
+            Invoke("EndShow", Game17NewUIUtil.SHORT_SHOW_TIME);
         }
 
         private void EndShow()

@@ -233,7 +233,7 @@ namespace Game17New
 			if (m_GambleScp != null)
 			{
 
-				long _tmpCardNum = Game17NewUIUtil.isp(msg.GambleAmount / ixm());
+				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(msg.GambleAmount / ixm());
 				m_GambleScp.SetHaveAmount(_tmpCardNum);
 				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
 				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
@@ -358,12 +358,12 @@ namespace Game17New
 			if (isFreeGame)
 			{
 				yield return new
-					UnityEngine.WaitForSeconds(Game17NewUIUtil.taw);
+					UnityEngine.WaitForSeconds(Game17NewUIUtil.FREE_GAME_SHOW_TIME);
 			}
 			else
 			{
 				yield return new
-					UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
+					UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			}
 			izz();
 		}
@@ -441,7 +441,7 @@ namespace Game17New
 			izs();
 			m_GameButtonScp.SetSpinState(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 			//Start wait
-			_fLocalResendOrRecetStartTime = UnityEngine.Time.realtimeSinceStartup + Game17NewUIUtil.bvc;
+			_fLocalResendOrRecetStartTime = UnityEngine.Time.realtimeSinceStartup + Game17NewUIUtil.SERVER_WAIT_TIME;
 		}
 
 		internal void jaw()
@@ -760,14 +760,14 @@ namespace Game17New
 
 		private void izp(long grand, long major, long minor, long mini, bool flag = false)
 		{
-			_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.bva;
+			_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.SHORT_SHOW_TIME;
 			m_GameTextScp.SetPools(grand, major, minor, mini, false);
 			m_GameTextScp.SetPoolsV(grand, major, minor, mini, false);
 		}
 
 		private void bgvh(long grand, long major, long minor, long mini, bool flag = false)
 		{
-			_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.bva;
+			_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.SHORT_SHOW_TIME;
 			m_GameTextScp.SetPools(grand, major, minor, mini, false);
 			m_GameTextScp.SetPoolsV(grand, major, minor, mini, false);
 		}
@@ -823,7 +823,7 @@ namespace Game17New
 			if (_fUpdateJackpotPoolTime < UnityEngine.Time.time)
 			{
 				jae();
-				_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.bvc;
+				_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.SERVER_WAIT_TIME;
 			}
 
 			if (_fLocalResendOrRecetStartTime != -1 && _fLocalResendOrRecetStartTime < UnityEngine.Time.realtimeSinceStartup)
@@ -1236,7 +1236,7 @@ namespace Game17New
 			if (m_GambleScp != null)
 			{
 
-				long _tmpCardNum = Game17NewUIUtil.isp(msg.GambleAmount / ixm());
+				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(msg.GambleAmount / ixm());
 				m_GambleScp.SetHaveAmount(_tmpCardNum);
 				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
 				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
@@ -1265,7 +1265,7 @@ namespace Game17New
 
 			m_GameTextScp.SetFreeTimes(msg.curFreeTimes, msg.curTotalFreeTimes);
 
-			m_GameTextScp.SetWin(Game17NewUIUtil.isp(_lFreeGameTotalWin / ixm()));
+			m_GameTextScp.SetWin(Game17NewUIUtil.ToUnitAmount(_lFreeGameTotalWin / ixm()));
 
 			ixf(msg.SelectWildName);
 
@@ -1494,7 +1494,7 @@ namespace Game17New
 		// The round's win is shown: go on to the free game, the jackpot, the next spin.
 		internal void jan(long totalWin, long winScore)
 		{
-			m_GameTextScp.SetWin(Game17NewUIUtil.isp(totalWin / ixm()));
+			m_GameTextScp.SetWin(Game17NewUIUtil.ToUnitAmount(totalWin / ixm()));
 			if (_bKnickFromServerForGetoutAfterScroll)
 			{
 				ixu();
@@ -1543,9 +1543,9 @@ namespace Game17New
 
 		private IEnumerator jbn()
 		{
-			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			m_JackpotScp.ShowResultPanle();
-			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			m_JackpotScp.CurGameHaveBeenCharged();
 			_jackpotWinCor = null;
 			bgwc();
@@ -1557,7 +1557,7 @@ namespace Game17New
 		{
 			if (!immediately)
 			{
-				yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
+				yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			}
 			_jackpotTriggerCor = null;
 			izv();
@@ -1572,8 +1572,8 @@ namespace Game17New
 		// The free games are over: their total win is shown, then the common game goes on.
 		private IEnumerator izh()
 		{
-			m_GameTextScp.SetWin(Game17NewUIUtil.isp(_lFreeGameTotalWin / ixm()));
-			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.taw);
+			m_GameTextScp.SetWin(Game17NewUIUtil.ToUnitAmount(_lFreeGameTotalWin / ixm()));
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.FREE_GAME_SHOW_TIME);
 			_freeGameWinCor = null;
 			_lFreeGameTotalWin = 0L;
 			jap(0, ' ');
@@ -1592,7 +1592,7 @@ namespace Game17New
 		// The lotus plate shows after a short wait.
 		private IEnumerator izl()
 		{
-			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.bva);
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.SHORT_SHOW_TIME);
 			_freeGameShowLianhuaCor = null;
 			jao(true);
 		}
@@ -1603,7 +1603,7 @@ namespace Game17New
 			{
 				m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
 				m_GambleScp.PlayGambleCardAni((eCard)msg.selectNextCardSuit, msg.cardValue);
-				long _tmpCardNum = Game17NewUIUtil.isp(msg.GambleAmount / ixm());
+				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(msg.GambleAmount / ixm());
 				m_GambleScp.SetHaveAmount(_tmpCardNum);
 				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
 				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
@@ -1623,7 +1623,7 @@ namespace Game17New
 		// The gamble is lost: the page closes after the card is seen.
 		private IEnumerator jbo()
 		{
-			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.uau);
+			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			_gambleLeaveCor = null;
 			_lCurTotalWin = 0L;
 			jan(0L, 0L);
@@ -1639,7 +1639,7 @@ namespace Game17New
 			_lGambleAmount = scene.GambleAmount;
 			if (m_GambleScp != null)
 			{
-				long _tmpCardNum = Game17NewUIUtil.isp(scene.GambleAmount / ixm());
+				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(scene.GambleAmount / ixm());
 				m_GambleScp.SetHaveAmount(_tmpCardNum);
 				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
 				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);

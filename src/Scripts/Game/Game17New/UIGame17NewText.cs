@@ -33,7 +33,7 @@ namespace Game17New
 
         internal void SetBetPerLine(float betCount, int lineCount)
         {
-            m_BetPerLineText.text = Game17NewUIUtil.isp(betCount).ToString();
+            m_BetPerLineText.text = Game17NewUIUtil.ToUnitAmount(betCount).ToString();
         }
 
         internal void SetBet(long bet)

@@ -458,7 +458,7 @@ namespace Game17New {
                 message);
             izs();
 
-            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17NewUIUtil.bvc;
+            _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17NewUIUtil.SERVER_WAIT_TIME;
 
             return true;
         }
@@ -640,7 +640,7 @@ namespace Game17New {
                 if (immediately) {
                     _fAutoNextTime = Time.realtimeSinceStartup;
                 } else {
-                    _fAutoNextTime = Time.realtimeSinceStartup + Game17NewUIUtil.bvv;
+                    _fAutoNextTime = Time.realtimeSinceStartup + Game17NewUIUtil.AUTO_SPIN_INTERVAL;
                 }
             } else {
                 _fAutoNextTime = -1f;
