@@ -161,7 +161,7 @@ namespace Game17New
 		{
 			return aso;
 		}
-		private void iyh(Dragons5Proto.SC_SUBS_BROAD_CHANGE_BET msg)
+		private void OnChangeBet(Dragons5Proto.SC_SUBS_BROAD_CHANGE_BET msg)
 		{
 			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CREDIT_CHANGE);
 
@@ -221,7 +221,7 @@ namespace Game17New
 		{
 			return true;
 		}
-		private void iyi(Dragons5Proto.SC_SUBS_GAMBLE_SELECT_START msg)
+		private void OnGambleStart(Dragons5Proto.SC_SUBS_GAMBLE_SELECT_START msg)
 		{
 			bgvf();
 
@@ -471,64 +471,64 @@ namespace Game17New
 			izs();
 		}
 
-		private void iyc(Dragons5Proto.SC_SUBS_UPDATE_JACKPOT_POOL msg)
+		private void OnUpdateJackpotPool(Dragons5Proto.SC_SUBS_UPDATE_JACKPOT_POOL msg)
 		{
 			izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
 		}
 
-		private bool ixx(fk packet)
+		private bool CheckPacketSeq(fk packet)
 		{
 			bool _bret = false;
 			switch (packet.nc)
 			{
 				case 1:
 					{
-						_bret = bgtq(packet.nv.logicSeq);
+						_bret = CheckSeq(packet.nv.logicSeq);
 					}
 					break;
 				case 2:
 					{
-						_bret = bgtq(packet.pc.logicSeq);
+						_bret = CheckSeq(packet.pc.logicSeq);
 					}
 					break;
 				case 4:
 					{
-						_bret = bgtq(packet.pe.logicSeq);
+						_bret = CheckSeq(packet.pe.logicSeq);
 					}
 					break;
 				case 5:
 					{
-						_bret = bgtq(packet.pf.logicSeq);
+						_bret = CheckSeq(packet.pf.logicSeq);
 					}
 					break;
 				case 6:
 					{
-						_bret = bgtq(packet.pg.logicSeq);
+						_bret = CheckSeq(packet.pg.logicSeq);
 					}
 					break;
 				case 10:
 					{
-						_bret = bgtq(packet.ph.logicSeq);
+						_bret = CheckSeq(packet.ph.logicSeq);
 					}
 					break;
 				case 15:
 					{
-						_bret = bgtq(packet.pk.logicSeq);
+						_bret = CheckSeq(packet.pk.logicSeq);
 					}
 					break;
 				case 12:
 					{
-						_bret = bgtq(packet.pi.logicSeq);
+						_bret = CheckSeq(packet.pi.logicSeq);
 					}
 					break;
 				case 13:
 					{
-						_bret = bgtq(packet.pj.logicSeq);
+						_bret = CheckSeq(packet.pj.logicSeq);
 					}
 					break;
 				case 3:
 					{
-						_bret = bgtq(packet.pd.logicSeq);
+						_bret = CheckSeq(packet.pd.logicSeq);
 					}
 					break;
 				case 18:
@@ -598,7 +598,7 @@ namespace Game17New
 				m_FrameAniScpV.SetLianhuaValue(index,value);
 			}
 		}
-		private void iym(Dragons5Proto.SC_SUBS_REFRESH_BALANCE msg)
+		private void OnRefreshBalance(Dragons5Proto.SC_SUBS_REFRESH_BALANCE msg)
 		{
 			m_PlayerInfoScp.SetCoin(msg.allPacketJetton);
 			m_PlayerInfoScp.SetRefreshing(false);
@@ -687,7 +687,7 @@ namespace Game17New
 		{
 			return aso;
 		}
-		private void iyq(string json)
+		private void RestoreFreeGameScene(string json)
 		{
 			Dragons5Proto.FreeGame_Scene _tmpScen = UnityEngine.JsonUtility.FromJson<Dragons5Proto.FreeGame_Scene>(json);
 			_lCurTotalWin = _tmpScen.totalWin;
@@ -990,7 +990,7 @@ namespace Game17New
 			yield return null;
 		}
 
-		private void iyk(Dragons5Proto.SC_SUBS_SET_AUTO_TIMES msg)
+		private void OnSetAutoTimes(Dragons5Proto.SC_SUBS_SET_AUTO_TIMES msg)
 		{
 			izc(msg.autoTimes);
 			
@@ -1035,96 +1035,96 @@ namespace Game17New
 			return _iBetCount * _iLineCount;
 		}
 
-		private void bgto(fk packet, bool flag)
+		private void Dispatch(fk packet, bool flag)
 		{
 			switch (packet.nc)
 			{
 				case 1:
 				{
-					bgts(packet.nv,flag);
+					OnGameStart(packet.nv,flag);
 				}
 
 				break;
 				
 				case 2:
 				{
-				  iyb(packet.pc,flag);
+				  OnFreeGameStart(packet.pc,flag);
 				}
 				break;
 				
 				case 3:
 				{
-					iyc(packet.pd);
+					OnUpdateJackpotPool(packet.pd);
 				}
 
 				break;
 				
 				case 4:
 				{
-					bgtv(packet.pe);
+					OnJackpotStart(packet.pe);
 				}
 				
 				break;
 				
 				case 5:
 				{
-					iye(packet.pf);
+					OnJackpotTurnover(packet.pf);
 				}
 				
 				break;
 				
 				case 6:
 				{
-				  	bgtx(packet.pg);
+				  	OnSelectDragon(packet.pg);
 				}
 				
 				break;
 				case 8:
 				{
-					iyg(packet.ot);
+					OnLeave(packet.ot);
 				}
 
 				break;
 				case 10:
 				{
-					iyh(packet.ph);
+					OnChangeBet(packet.ph);
 				}
 				
 				break;
 				case 12:
 				{
-					iyi(packet.pi);
+					OnGambleStart(packet.pi);
 				}
 
 				break;
 				case 13:
 				{
-					iyj(packet.pj);
+					OnGambleSelect(packet.pj);
 				}
 				
 				break;
 				case 14:
 				{
-					bgud();
+					OnGambleCollect();
 				}
 
 				break;
 				case 15:
 				{
-					iyk(packet.pk);
+					OnSetAutoTimes(packet.pk);
 				}
 				
 				break;
 				case 18:
 				{
-					iym(packet.nt);
+					OnRefreshBalance(packet.nt);
 				}
 				
 				break;
 				
 				case 19:
 				{
-					iyn();
+					OnSkipScrollStep();
 				}
 				
 				break;
@@ -1211,7 +1211,7 @@ namespace Game17New
 			izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
 		}
 
-		private void bgtv(Dragons5Proto.SC_SUBS_GAME_START_JACKPOT msg)
+		private void OnJackpotStart(Dragons5Proto.SC_SUBS_GAME_START_JACKPOT msg)
 		{
 			if (msg.showDragonSeq == null)
 			{
@@ -1250,7 +1250,7 @@ namespace Game17New
 
 		}
 
-		private void bgtx(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_SELECT_DRAGON msg)
+		private void OnSelectDragon(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_SELECT_DRAGON msg)
 		{
 			bgvf();
 			iyy(Game17New.jj.enGameState_In_Select_Dragons);
@@ -1361,12 +1361,12 @@ namespace Game17New
 			}
 			m_JackpotScp.MyStart();
 
-			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, iyx);
-			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, bgtr);
+			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnGameMessage);
+			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnect);
 			Dragons5Proto.fk.Register("1017");
 
 			m_GameTextScp.SetHistory(string.Empty);
-			bgtl();
+			EnterRoom();
 		}
 
 		private void Update()
@@ -1378,8 +1378,8 @@ namespace Game17New
 		{
 			if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
 			{
-				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, iyx);
-				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, bgtr);
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, OnGameMessage);
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, OnReconnect);
 				Dragons5Proto.fk.Unregister("1017");
 			}
 			if (m_ScrollWhirlScp != null)
@@ -1394,22 +1394,22 @@ namespace Game17New
 		}
 
 		// The game message (event 9): the packet fk of this game.
-		private void iyx(int eventId, object data)
+		private void OnGameMessage(int eventId, object data)
 		{
 			fk packet = data as fk;
 			if (packet == null)
 			{
 				return;
 			}
-			if (ixx(packet))
+			if (CheckPacketSeq(packet))
 			{
 				return;
 			}
-			bgto(packet, false);
+			Dispatch(packet, false);
 		}
 
 		// The last message of the room, replayed at entry.
-		private void iza(string lastSubMessage)
+		private void ReplayLastMessage(string lastSubMessage)
 		{
 			if (string.IsNullOrEmpty(lastSubMessage))
 			{
@@ -1418,7 +1418,7 @@ namespace Game17New
 			fk packet = UnityEngine.JsonUtility.FromJson<fk>(lastSubMessage);
 			if (packet != null)
 			{
-				bgto(packet, true);
+				Dispatch(packet, true);
 			}
 		}
 
@@ -1597,7 +1597,7 @@ namespace Game17New
 			jao(true);
 		}
 
-		private void iyj(Dragons5Proto.SC_SUBS_GAMBLE_SELECT msg)
+		private void OnGambleSelect(Dragons5Proto.SC_SUBS_GAMBLE_SELECT msg)
 		{
 			if (m_GambleScp != null)
 			{
@@ -1629,7 +1629,7 @@ namespace Game17New
 			jan(0L, 0L);
 		}
 
-		private void iyp(string sceneJson)
+		private void RestoreGambleScene(string sceneJson)
 		{
 			Dragons5Proto.Gamble_Scene scene = UnityEngine.JsonUtility.FromJson<Dragons5Proto.Gamble_Scene>(sceneJson);
 			if (scene == null)

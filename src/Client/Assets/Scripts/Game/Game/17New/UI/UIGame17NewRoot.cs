@@ -12,7 +12,7 @@ namespace Game17New {
         /// <summary>
         /// 普通游戏开始结果的处理
         /// </summary>
-        private void bgts(Dragons5Proto.SC_SUBS_GAME_START msg, bool isReplay) {
+        private void OnGameStart(Dragons5Proto.SC_SUBS_GAME_START msg, bool isReplay) {
             m_GameButtonScp.CloseBetMenu();
 
             m_PlayerInfoScp.SetCoin(msg.curJetton);
@@ -84,7 +84,7 @@ namespace Game17New {
 
         #region 当jackpot 人信息 翻
 
-        private void iye(Dragons5Proto.SC_SUBS_GAME_JACKPOT_TURNOVER_DRAGON msg) {
+        private void OnJackpotTurnover(Dragons5Proto.SC_SUBS_GAME_JACKPOT_TURNOVER_DRAGON msg) {
             m_JackpotScp.JackpotPlayWin(msg.posX, msg.dragonSeqIndex, msg.dragon);
             m_PlayerInfoScp.SetCoin(msg.curJetton);
 
@@ -106,10 +106,10 @@ namespace Game17New {
         }
 
         #region 玩家离开
-        private void iyg(Dragons5Proto.SC_SUBS_LEAVE msg) {
+        private void OnLeave(Dragons5Proto.SC_SUBS_LEAVE msg) {
             string id = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
             if (msg.levelPlayerId.CompareTo(id) != 0) {
-                iyz(jk.enPlayerState_Init, string.Empty);
+                SetPlayerState(jk.enPlayerState_Init, string.Empty);
                 m_GameTextScp.SetWin(0L);
                 m_GameTextScp.SetBet(0L);
                 jaq(true);
@@ -192,7 +192,7 @@ namespace Game17New {
         #endregion
 
         #region 玩家请求进入房间
-        private void bgtl() {
+        private void EnterRoom() {
             ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (enterBody == null) {
                 return;
@@ -257,8 +257,8 @@ namespace Game17New {
             m_GameTextScp.SetBetPerLine(_iBetCount, _iLineCount);
             m_JackpotScp.RefreshUIPanel();
 
-            iyz((jk)tableInfo.playerState, tableInfo.sceneInfo);
-            iza(tableInfo.lastSubMessage);
+            SetPlayerState((jk)tableInfo.playerState, tableInfo.sceneInfo);
+            ReplayLastMessage(tableInfo.lastSubMessage);
             
             GameObject tips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (null!=tips) {
@@ -282,7 +282,7 @@ namespace Game17New {
         }
         #endregion 选择龙王动画
 
-        private void iyn()
+        private void OnSkipScrollStep()
         {
             if(ixa()){
                 return;
@@ -326,7 +326,7 @@ namespace Game17New {
         #endregion 
 
         #region 翻龙的数据从服务器拿下来
-        private void iyr(string sceneJson) {
+        private void RestoreJackpotScene(string sceneJson) {
             Dragons5Proto.TurnOverDragon_Scene scene = JsonUtility.FromJson<Dragons5Proto.TurnOverDragon_Scene>(sceneJson);
             // 将界面显示的分数
             _lCurTotalWin = scene.totalWin;
@@ -375,7 +375,7 @@ namespace Game17New {
         #endregion
 
         #region 玩家跳转龙门派
-        private void bgud() {//结束
+        private void OnGambleCollect() {//结束
             jan(_lGambleAmount, _lGambleAmount);
         }
         /// <summary>
@@ -491,7 +491,7 @@ namespace Game17New {
             _freeGameTriggerCor = StartCoroutine(izg(immediately));
         }
 
-        private void bgtr(int eventId, object eventArg) {
+        private void OnReconnect(int eventId, object eventArg) {
             ClientProto.SC_CMD_ROOM_ENTER_body lobby = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody();
             if (lobby == null) {
                 return;
@@ -503,7 +503,7 @@ namespace Game17New {
                     return;
                 }
             }
-            bgtl();
+            EnterRoom();
         }
         #endregion
 
@@ -543,7 +543,7 @@ namespace Game17New {
         }
         #endregion
 
-        private bool bgtq(int seq) {
+        private bool CheckSeq(int seq) {
             UnityEngine.Debug.LogError("ISEQ:" + seq + ":" + bgsp());
             if (bgsp() != seq &&  bgsp() != (seq -1) && bgsp() != (seq-2)) {
                 UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + bgsp());
@@ -689,12 +689,12 @@ namespace Game17New {
             m_GameButtonScp.SetSpinState(isMyPlayNow, this._bIsWhirlingNow, this._bIsTurbo, this._bIsAuto, this._iAutoTimes, false);
         }
         #region IGameData
-        private void iyo(string sceneJson) {
+        private void RestoreCommonGameScene(string sceneJson) {
             Dragons5Proto.CommonGame_Show_Scene scene = JsonUtility.FromJson<Dragons5Proto.CommonGame_Show_Scene>(sceneJson);
             izf(false);
         }
 
-        private void iyz(jk playerStatus, string sceneInfo) {
+        private void SetPlayerState(jk playerStatus, string sceneInfo) {
             if (!m_PlayerInfoScp) {
                 return;
             }
@@ -713,22 +713,22 @@ namespace Game17New {
                 case jk.enPlayerState_Playing_CommonGame_Show:
                     m_PlayerInfoScp.SetPlaying(false);
                     iyy(jj.enGameState_In_CommonGame);
-                    iyo(sceneInfo);
+                    RestoreCommonGameScene(sceneInfo);
                     break;
                 case jk.enPlayerState_Playing_Small_Game_Show:
                     m_PlayerInfoScp.SetPlaying(false);
                     iyy(jj.enGameState_In_SmallGame);
-                    iyq(sceneInfo);
+                    RestoreFreeGameScene(sceneInfo);
                     break;
                 case jk.enPlayerState_TurnOver_Dragon:
                     m_PlayerInfoScp.SetPlaying(false);
                     iyy(jj.enGameState_In_TURNOVER_DRAGON);
-                    iyr(sceneInfo);
+                    RestoreJackpotScene(sceneInfo);
                     break;
                 case jk.enPlayerState_Gamble:
                     m_PlayerInfoScp.SetPlaying(false);
                     iyy(jj.enGameState_In_GAMBLE);
-                    iyp(sceneInfo);
+                    RestoreGambleScene(sceneInfo);
                     break;
                 case jk.enPlayerState_OffLine:
                     m_PlayerInfoScp.ClearSeat();
@@ -737,7 +737,7 @@ namespace Game17New {
             }
         }
 
-        private void iyb(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_START msg, bool isReplay) {
+        private void OnFreeGameStart(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_START msg, bool isReplay) {
             m_GameButtonScp.CloseBetMenu();
 
             m_PlayerInfoScp.SetCoin(msg.curJetton);
