@@ -244,7 +244,7 @@ namespace Game17New
 
         private void OnBetItemClick(int index)
         {
-            UIGame17NewRoot.bgtc().jaa(index);
+            UIGame17NewRoot.bgtc().ChangeBet(index);
         }
 
         private void OnTurboButtonClick()
@@ -350,7 +350,7 @@ namespace Game17New
             if (UIGame17NewRoot.bgtc().ixa())
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
-                UIGame17NewRoot.bgtc().izu();
+                UIGame17NewRoot.bgtc().SendFreeGameStart();
             }
         }
 
@@ -585,7 +585,7 @@ namespace Game17New
         private void ChangeBet(int step)
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
-            UIGame17NewRoot.bgtc().izz(step);
+            UIGame17NewRoot.bgtc().ChangeBetStep(step);
         }
 
         private void FillAutoSelectItems(GameObject prefab, GameObject root, List<GameObject> cache)
@@ -777,7 +777,7 @@ namespace Game17New
             if (UIGame17NewRoot.bgtc().ixa())
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
-                UIGame17NewRoot.bgtc().jad();
+                UIGame17NewRoot.bgtc().RequestNextRound();
             }
         }
 
@@ -865,7 +865,7 @@ namespace Game17New
         private void OnRefreshClick()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
-            UIGame17NewRoot.bgtc().jaf();
+            UIGame17NewRoot.bgtc().RequestRefreshBalance();
         }
 
         internal void ToggleAutoSelectPanel(bool forceClose = false)

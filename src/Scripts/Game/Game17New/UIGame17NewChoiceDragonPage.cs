@@ -43,7 +43,7 @@ namespace Game17New
             }
             _bSelected = true;
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
-            UIGame17NewRoot.bgtc().izx(dragonName);
+            UIGame17NewRoot.bgtc().SelectDragon(dragonName);
         }
 
         // The server's choice: shown, then the free games start.

@@ -39,13 +39,13 @@ namespace Game17New
         private void OnResultToSerClick(eCard card)
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
-            UIGame17NewRoot.bgtc().jab(card);
+            UIGame17NewRoot.bgtc().OnGamblePlayerChooseResult(card);
         }
 
         private void OnLeaveButtonClick()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
-            UIGame17NewRoot.bgtc().jac();
+            UIGame17NewRoot.bgtc().OnCollectClick();
         }
 
         internal void ShowOnlyPlayerHaveRoot(bool show)

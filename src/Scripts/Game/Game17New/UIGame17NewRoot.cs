@@ -78,7 +78,7 @@ namespace Game17New
 			}
 		}
 
-		internal void jaa(int betIndex)
+		internal void ChangeBet(int betIndex)
 		{
 			if (!_bIsMyPlayNow)
 			{
@@ -107,9 +107,9 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 10;
-			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), _tmpSubCmd, _tmpReqStr);
 
-			izs();
+			AddLogicSeq();
 
 
 		}
@@ -117,7 +117,7 @@ namespace Game17New
 		{
 		}
 
-		internal void jac()
+		internal void OnCollectClick()
 		{
 			if (_bIsMyPlayNow)
 			{
@@ -125,7 +125,7 @@ namespace Game17New
 
 				string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 				int _tmpSubCmd = 14;
-				UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+				UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), _tmpSubCmd, _tmpReqStr);
 				
 			}
 
@@ -138,15 +138,15 @@ namespace Game17New
 			return _lLastServerTimestamp;
 		}
 
-		internal void jae()
+		internal void RequestJackpotPool()
 		{
 			Dragons5Proto.CS_SUBS_SET_AUTO_TIMES _tmpReq = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 3;
-			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), _tmpSubCmd, _tmpReqStr);
 
-			izs();
+			AddLogicSeq();
 
 		}
 
@@ -157,9 +157,9 @@ namespace Game17New
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		internal string ixe()
+		internal string GetGameName()
 		{
-			return aso;
+			return _gameName;
 		}
 		private void OnChangeBet(Dragons5Proto.SC_SUBS_BROAD_CHANGE_BET msg)
 		{
@@ -181,9 +181,9 @@ namespace Game17New
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		private void ixd(string value)
+		private void SetGameName(string value)
 		{
-			aso = value;
+			_gameName = value;
 		}
 
 		private IEnumerator bguz()
@@ -293,7 +293,7 @@ namespace Game17New
 		{
 			if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Normal && ixh() == Game17New.jj.enGameState_In_CommonGame)
 			{
-				if (bgvl())
+				if (SendGameStart())
 				{
 					m_GameButtonScp.SetSpinState(false, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 				}
@@ -312,7 +312,7 @@ namespace Game17New
 
 				if (ixa())
 				{
-					jag();
+					SendSkipScrollStep();
 				}
 			}
 			else if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.ScrollEnd)
@@ -365,13 +365,13 @@ namespace Game17New
 				yield return new
 					UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			}
-			izz();
+			EnterSelectDragons();
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		private void ixb(int value)
+		private void SetLogicSeq(int value)
 		{
-			asn = value;
+			_logicSeq = value;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -413,7 +413,7 @@ namespace Game17New
 			bgvf();
 			iyy(Game17New.jj.enGameState_In_CommonGame);
 		}
-		internal void izu()
+		internal void SendFreeGameStart()
 		{
 			if (!_bIsMyPlayNow)
 			{
@@ -437,8 +437,8 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 2;
-			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
-			izs();
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), _tmpSubCmd, _tmpReqStr);
+			AddLogicSeq();
 			m_GameButtonScp.SetSpinState(false, true, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 			//Start wait
 			_fLocalResendOrRecetStartTime = UnityEngine.Time.realtimeSinceStartup + Game17NewUIUtil.SERVER_WAIT_TIME;
@@ -456,7 +456,7 @@ namespace Game17New
 			}
 		}
 
-		internal void izv()
+		internal void RequestJackpotCards()
 		{
 			if (!_bIsMyPlayNow)
 			{
@@ -467,8 +467,8 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 4;
-			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
-			izs();
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), _tmpSubCmd, _tmpReqStr);
+			AddLogicSeq();
 		}
 
 		private void OnUpdateJackpotPool(Dragons5Proto.SC_SUBS_UPDATE_JACKPOT_POOL msg)
@@ -548,9 +548,9 @@ namespace Game17New
 			return asp;
 		}
 
-		private void izs()
+		private void AddLogicSeq()
 		{
-			ixb(bgsp() + 1);
+			SetLogicSeq(bgsp() + 1);
 		}
 
 		internal void jbd(int index)
@@ -609,7 +609,7 @@ namespace Game17New
 
 		private void bgvk()
 		{
-			ixb(bgsp() + 1);
+			SetLogicSeq(bgsp() + 1);
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
@@ -639,7 +639,7 @@ namespace Game17New
 		[System.Runtime.CompilerServices.SpecialName]
 		private void bgsq(string value)
 		{
-			aso = value;
+			_gameName = value;
 		}
 		private int bgtd()
 		{
@@ -655,7 +655,7 @@ namespace Game17New
 		}
 
 		//Cancel Auto
-		internal void jad()
+		internal void RequestNextRound()
 		{
 			if (!_bIsMyPlayNow)
 			{
@@ -665,8 +665,8 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 12;
-			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
-			izs();
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), _tmpSubCmd, _tmpReqStr);
+			AddLogicSeq();
 
 		}
 
@@ -685,7 +685,7 @@ namespace Game17New
 		[System.Runtime.CompilerServices.SpecialName]
 		internal string bgsr()
 		{
-			return aso;
+			return _gameName;
 		}
 		private void RestoreFreeGameScene(string json)
 		{
@@ -708,7 +708,7 @@ namespace Game17New
 		[System.Runtime.CompilerServices.SpecialName]
 		private void bgso(int value)
 		{
-			asn = value;
+			_logicSeq = value;
 		}
 		private bool jbj()
 		{
@@ -777,7 +777,7 @@ namespace Game17New
 			iyy(Game17New.jj.enGameState_In_SmallGame);
 			izd(false);
 		}
-		internal void jab(eCard suit)
+		internal void OnGamblePlayerChooseResult(eCard suit)
 		{
 			if (!_bIsMyPlayNow)
 			{
@@ -795,8 +795,8 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 13;
-			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
-			izs();
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), _tmpSubCmd, _tmpReqStr);
+			AddLogicSeq();
 
 
 		}
@@ -810,19 +810,19 @@ namespace Game17New
 					if (_bIsAuto)
 					{
 						_fAutoNextTime = -1;
-						bgvl();
+						SendGameStart();
 					}
 				}
 				else if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame && _iFreeTimes > 0)
 				{
 					_fAutoNextTime = -1;
-					izu();
+					SendFreeGameStart();
 				}
 			}
 			//Request jackpot result
 			if (_fUpdateJackpotPoolTime < UnityEngine.Time.time)
 			{
-				jae();
+				RequestJackpotPool();
 				_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.SERVER_WAIT_TIME;
 			}
 
@@ -1131,7 +1131,7 @@ namespace Game17New
 			}
 		}
 
-		internal void izz(int step)
+		internal void ChangeBetStep(int step)
 		{
 			if (!_bIsMyPlayNow)
 			{
@@ -1179,9 +1179,9 @@ namespace Game17New
 
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
 			int _tmpSubCmd = 10;
-			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), _tmpSubCmd, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), _tmpSubCmd, _tmpReqStr);
 
-			izs();
+			AddLogicSeq();
 
 		}
 		private string[,] izb(Dragons5Proto.SymbolList[] lists)
@@ -1297,8 +1297,8 @@ namespace Game17New
 		private UIGame17NewChoiceDragonPage m_SelectDragonPage;
 		private UnityEngine.GameObject _gTuichuBox;
 
-		private int asn;
-		private string aso;
+		private int _logicSeq;
+		private string _gameName;
 		private string asp;
 		private float _roomType = 1f;
 		private float _iBetCount;
@@ -1341,7 +1341,7 @@ namespace Game17New
 
 		internal void MyStart()
 		{
-			ixd("1017");
+			SetGameName("1017");
 			LMMonoSingleton<SoundManager>.GetInstance().PlayBgm(LMMonoSingleton<LocManager>.GetInstance().GetAudioPath(eAudioName.FIVEDRAGON_BG_DRAGON), true);
 			_bKnickFromServerForGetoutAfterScroll = false;
 
@@ -1560,11 +1560,11 @@ namespace Game17New
 				yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			}
 			_jackpotTriggerCor = null;
-			izv();
+			RequestJackpotCards();
 		}
 
 		// After the free game's trigger: choose a dragon.
-		private void izz()
+		private void EnterSelectDragons()
 		{
 			iyy(Game17New.jj.enGameState_In_Select_Dragons);
 		}
@@ -1648,11 +1648,11 @@ namespace Game17New
 		}
 
 		// Refresh the balance (subcmd 18).
-		internal void jaf()
+		internal void RequestRefreshBalance()
 		{
 			Dragons5Proto.SC_SUBS_REFRESH_BALANCE _tmpReq = new Dragons5Proto.SC_SUBS_REFRESH_BALANCE();
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
-			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, ixe(), 18, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), 18, _tmpReqStr);
 			m_PlayerInfoScp.SetRefreshing(true);
 		}
 

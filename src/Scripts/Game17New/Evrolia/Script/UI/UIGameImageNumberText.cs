@@ -487,7 +487,7 @@ namespace Game17New
             }
 
             // 发送点选(翻牌)
-            if (UIGame17NewRoot.bgtc().izw(_iCurHaveBeenTurnedCard + 1, _i))
+            if (UIGame17NewRoot.bgtc().IsValidTurn(_iCurHaveBeenTurnedCard + 1, _i))
             {
                 _bIsClickAndWait = true;
             }

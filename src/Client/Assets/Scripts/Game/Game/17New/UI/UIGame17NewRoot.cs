@@ -102,7 +102,7 @@ namespace Game17New {
         #endregion 结束翻
 
         internal int bgsp() {
-            return this.asn;
+            return this._logicSeq;
         }
 
         #region 玩家离开
@@ -180,11 +180,11 @@ namespace Game17New {
         #endregion
 
         #region new
-        internal void jag() {
+        internal void SendSkipScrollStep() {
             Dragons5Proto.CS_SUBS_SET_AUTO_TIMES request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
-                ixe(), 
+                GetGameName(), 
                 19, 
                 message);
         }
@@ -209,7 +209,7 @@ namespace Game17New {
             Dragons5Proto.TableInfo tableInfo = JsonUtility.FromJson<Dragons5Proto.TableInfo>(privateJson);
             _bIsMyPlayNow = true;
 
-            ixb(tableInfo.logicSeq);
+            SetLogicSeq(tableInfo.logicSeq);
             _roomType = tableInfo.roomType == 0f ? 1f : tableInfo.roomType;
             _iLineCount = tableInfo.lineCnt;
             _iBetCount = tableInfo.betCnt / 10f;
@@ -301,10 +301,10 @@ namespace Game17New {
             string message = JsonUtility.ToJson(request);
             int subType = 6;
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
-                ixe(), 
+                GetGameName(), 
                 subType, 
                 message);
-            izs();
+            AddLogicSeq();
         }
 
         private void bgum() {
@@ -415,7 +415,7 @@ namespace Game17New {
         }
 
         #region 发送预约好状态
-        internal bool bgvl() {
+        internal bool SendGameStart() {
             if (!_bIsMyPlayNow) {
                 return false;
             }
@@ -453,10 +453,10 @@ namespace Game17New {
             string message = JsonUtility.ToJson(request);
             int subType = 1;
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
-                ixe(), 
+                GetGameName(), 
                 subType, 
                 message);
-            izs();
+            AddLogicSeq();
 
             _fLocalResendOrRecetStartTime = Time.realtimeSinceStartup + Game17NewUIUtil.SERVER_WAIT_TIME;
 
@@ -470,7 +470,7 @@ namespace Game17New {
             var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
-                ixe(), 
+                GetGameName(), 
                 19,
                 message);
         }
@@ -535,11 +535,11 @@ namespace Game17New {
             var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
-                ixe(), 
+                GetGameName(), 
                 12,
                 message);
 
-            izs();
+            AddLogicSeq();
         }
         #endregion
 
@@ -547,12 +547,12 @@ namespace Game17New {
             UnityEngine.Debug.LogError("ISEQ:" + seq + ":" + bgsp());
             if (bgsp() != seq &&  bgsp() != (seq -1) && bgsp() != (seq-2)) {
                 UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + bgsp());
-                ixb(-1);
+                SetLogicSeq(-1);
                 Network.NextHeartBeatTimeUpdate(Time.realtimeSinceStartup + 2f);
                 Network.RequestRevertGame();
                 return true;
             } else {
-                ixb(seq);
+                SetLogicSeq(seq);
                 return false;
             }
         }
@@ -561,13 +561,13 @@ namespace Game17New {
             var request = new Dragons5Proto.CS_SUBS_SET_AUTO_TIMES();
             string message = JsonUtility.ToJson(request);
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
-                ixe(), 
+                GetGameName(), 
                 3,
                 message);
-            izs();
+            AddLogicSeq();
         }
 
-        internal bool izw(int dragonSeqIndex, int posX) {
+        internal bool IsValidTurn(int dragonSeqIndex, int posX) {
             if (!_bIsMyPlayNow) {
                 return false;
             }
@@ -579,10 +579,10 @@ namespace Game17New {
             string message = JsonUtility.ToJson(request);
             int subType = 5;
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
-                ixe(), 
+                GetGameName(), 
                 subType, 
                 message);
-            izs();
+            AddLogicSeq();
             return true;
         }
 
@@ -666,7 +666,7 @@ namespace Game17New {
                 m_SelectDragonPage = null;
             }
         }
-        internal void izx(string dragonName) {
+        internal void SelectDragon(string dragonName) {
             if (!_bIsMyPlayNow) {
                 return;
             }
@@ -676,10 +676,10 @@ namespace Game17New {
             string message = JsonUtility.ToJson(request);
             int subType = 6;
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, 
-                ixe(), 
+                GetGameName(), 
                 subType, 
                 message);
-            izs();
+            AddLogicSeq();
         }
 
         internal void jai() {
