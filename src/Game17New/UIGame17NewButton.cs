@@ -249,7 +249,7 @@ namespace Game17New
 
         private void OnTurboButtonClick()
         {
-            if (!UIGame17NewRoot.bgtc().jav())
+            if (!UIGame17NewRoot.bgtc().CanTurbo())
             {
                 return;
             }
@@ -310,10 +310,10 @@ namespace Game17New
 
         private void OnSpecialSkipClick()
         {
-            if (UIGame17NewRoot.bgtc().ixa())
+            if (UIGame17NewRoot.bgtc().IsMyPlayNow())
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
-                UIGame17NewRoot.bgtc().bgwj();
+                UIGame17NewRoot.bgtc().SkipScrollStep();
             }
         }
 
@@ -325,13 +325,13 @@ namespace Game17New
             }
             else
             {
-                if (!UIGame17NewRoot.bgtc().bgwl())
+                if (!UIGame17NewRoot.bgtc().CanStartSpin())
                 {
                     return;
                 }
 
                 m_BetMenuRootH.SetActive(true);
-                string current = FormatBet(UIGame17NewRoot.bgtc().ixo());
+                string current = FormatBet(UIGame17NewRoot.bgtc().GetTotalBet());
                 for (var i = 0; i < _BetMenuButtonsH.Length; ++i)
                 {
                     _BetMenuButtonsH[i].transform.Find("img_on")
@@ -347,7 +347,7 @@ namespace Game17New
 
         private void OnFreeGameClick()
         {
-            if (UIGame17NewRoot.bgtc().ixa())
+            if (UIGame17NewRoot.bgtc().IsMyPlayNow())
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
                 UIGame17NewRoot.bgtc().SendFreeGameStart();
@@ -492,7 +492,7 @@ namespace Game17New
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             ShowMenu(false);
-            UIGame17NewRoot.bgtc().bgwd();
+            UIGame17NewRoot.bgtc().OnBackButton();
         }
 
         private void SetAutoInteractable(bool a)
@@ -544,7 +544,7 @@ namespace Game17New
 
         internal void SetGambleVisible(bool visible)
         {
-            if (UIGame17NewRoot.bgtc() != null && !UIGame17NewRoot.bgtc().bgsx())
+            if (UIGame17NewRoot.bgtc() != null && !UIGame17NewRoot.bgtc().IsGambleOpen())
             {
                 visible = false;
             }
@@ -705,7 +705,7 @@ namespace Game17New
 
         internal void ShowGambleButtons(bool a)
         {
-            if (UIGame17NewRoot.bgtc() != null && !UIGame17NewRoot.bgtc().bgsx())
+            if (UIGame17NewRoot.bgtc() != null && !UIGame17NewRoot.bgtc().IsGambleOpen())
             {
                 a = false;
             }
@@ -769,12 +769,12 @@ namespace Game17New
 
         private void OnSpinClick()
         {
-            UIGame17NewRoot.bgtc().bgwj();
+            UIGame17NewRoot.bgtc().SkipScrollStep();
         }
 
         private void OnGambleClick()
         {
-            if (UIGame17NewRoot.bgtc().ixa())
+            if (UIGame17NewRoot.bgtc().IsMyPlayNow())
             {
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
                 UIGame17NewRoot.bgtc().RequestNextRound();
@@ -785,7 +785,7 @@ namespace Game17New
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect<eAudioName>(eAudioName.FIVEDRAGON_CLICK);
             ShowMenu(false);
-            UIGame17NewRoot.bgtc().jaw();
+            UIGame17NewRoot.bgtc().ShowRulePage();
         }
 
         internal void EnableBetButtons()
@@ -896,7 +896,7 @@ namespace Game17New
 
         private void OnAutoClick()
         {
-            if (!UIGame17NewRoot.bgtc().ixa())
+            if (!UIGame17NewRoot.bgtc().IsMyPlayNow())
             {
                 return;
             }
@@ -910,7 +910,7 @@ namespace Game17New
                 }
                 else
                 {
-                    UIGame17NewRoot.bgtc().jai();
+                    UIGame17NewRoot.bgtc().StopAuto();
                     UpdateAutoButton(false);
                 }
             }

@@ -32,7 +32,7 @@ namespace Game17New
         {
             Coin = jetton;
             m_CoinText.text = jetton.ToString();
-            if (UIGame17NewRoot.bgtc() != null && UIGame17NewRoot.bgtc().ixa())
+            if (UIGame17NewRoot.bgtc() != null && UIGame17NewRoot.bgtc().IsMyPlayNow())
             {
                 LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(jetton);
             }

@@ -6,7 +6,7 @@ namespace Game17New
 {
 	internal sealed partial class UIGame17NewRoot : UnityEngine.MonoBehaviour
 	{
-		private void bgvf()
+		private void StopShows()
 		{
 			if (_freeGameTriggerCor != null)
 			{
@@ -96,7 +96,7 @@ namespace Game17New
 				return;
 			}
 
-			if (!bgwl())
+			if (!CanStartSpin())
 			{
 				m_GameButtonScp.CloseBetMenu();
 				return;
@@ -113,7 +113,7 @@ namespace Game17New
 
 
 		}
-		private void bgtf(UIWhirlScp.WhirlMode state)
+		private void OnWhirlModeChange(UIWhirlScp.WhirlMode state)
 		{
 		}
 
@@ -133,7 +133,7 @@ namespace Game17New
 
 		
 		[System.Runtime.CompilerServices.SpecialName]
-		internal long ixj()
+		internal long GetLastServerTimestamp()
 		{
 			return _lLastServerTimestamp;
 		}
@@ -175,7 +175,7 @@ namespace Game17New
 
 		}
 
-		internal bool jav()
+		internal bool CanTurbo()
 		{
 			return true;
 		}
@@ -194,17 +194,17 @@ namespace Game17New
 
 		private void bguc(Dragons5Proto.SC_SUBS_SET_AUTO_TIMES msg)
 		{
-			izc(msg.autoTimes);
+			SetAutoTimes(msg.autoTimes);
 			
 			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
 			m_GameButtonScp.ToggleAutoSelectPanel(true);
 
-			izf(true);
+			ResumeAuto(true);
 
 
 		}
 
-		private void iyv()
+		private void StartFreeGameWin()
 		{
 			UnityEngine.Debug.Log("Free game win now");
 			_bIsFreeGameWill = false;
@@ -213,7 +213,7 @@ namespace Game17New
 			{
 				StopCoroutine(_freeGameWinCor);
 			}
-			_freeGameWinCor = StartCoroutine(izh());
+			_freeGameWinCor = StartCoroutine(ShowFreeGameWin());
 
 		}
 
@@ -223,17 +223,17 @@ namespace Game17New
 		}
 		private void OnGambleStart(Dragons5Proto.SC_SUBS_GAMBLE_SELECT_START msg)
 		{
-			bgvf();
+			StopShows();
 
 			m_PlayerInfoScp.SetBet(msg.GambleAmount);
 
-			iyy(Game17New.jj.enGameState_In_GAMBLE);
-			bguw();
+			SetGameState(Game17New.jj.enGameState_In_GAMBLE);
+			PauseAuto();
 
 			if (m_GambleScp != null)
 			{
 
-				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(msg.GambleAmount / ixm());
+				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(msg.GambleAmount / GetRoomType());
 				m_GambleScp.SetHaveAmount(_tmpCardNum);
 				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
 				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
@@ -247,7 +247,7 @@ namespace Game17New
 
 		}
 
-		internal void jap(int number, char op)
+		internal void SetLianhuaValue(int number, char op)
 		{
 			UnityEngine.Sprite _tmpCharSpt = null;
 			if (op == '+')
@@ -289,9 +289,9 @@ namespace Game17New
 
 			m_GameTextScp.SetLianhuaValue(number);
 		}
-		internal void bgwj()
+		internal void SkipScrollStep()
 		{
-			if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Normal && ixh() == Game17New.jj.enGameState_In_CommonGame)
+			if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Normal && GetCurGameStatus() == Game17New.jj.enGameState_In_CommonGame)
 			{
 				if (SendGameStart())
 				{
@@ -310,7 +310,7 @@ namespace Game17New
 					m_ScrollWhirlScpV.StopScroll();
 				}
 
-				if (ixa())
+				if (IsMyPlayNow())
 				{
 					SendSkipScrollStep();
 				}
@@ -353,7 +353,7 @@ namespace Game17New
 		}
 		
 
-		private IEnumerator izg(bool isFreeGame)
+		private IEnumerator FreeGameTrigger(bool isFreeGame)
 		{
 			if (isFreeGame)
 			{
@@ -375,15 +375,15 @@ namespace Game17New
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		internal Game17New.jj ixh()
+		internal Game17New.jj GetCurGameStatus()
 		{
 			return _curGameStatus;
 		}
 
-		internal bool bgwl()
+		internal bool CanStartSpin()
 		{
 			bool _bret = false;
-			if (!ixa())
+			if (!IsMyPlayNow())
 			{
 				return false;
 			}
@@ -392,7 +392,7 @@ namespace Game17New
 				return false;
 			}
 
-			if (ixh() == Game17New.jj.enGameState_Init || ixh() == Game17New.jj.enGameState_In_CommonGame)
+			if (GetCurGameStatus() == Game17New.jj.enGameState_Init || GetCurGameStatus() == Game17New.jj.enGameState_In_CommonGame)
 			{
 				if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Normal)
 				{
@@ -410,8 +410,8 @@ namespace Game17New
 
 		internal void jak()
 		{
-			bgvf();
-			iyy(Game17New.jj.enGameState_In_CommonGame);
+			StopShows();
+			SetGameState(Game17New.jj.enGameState_In_CommonGame);
 		}
 		internal void SendFreeGameStart()
 		{
@@ -444,7 +444,7 @@ namespace Game17New
 			_fLocalResendOrRecetStartTime = UnityEngine.Time.realtimeSinceStartup + Game17NewUIUtil.SERVER_WAIT_TIME;
 		}
 
-		internal void jaw()
+		internal void ShowRulePage()
 		{
 			if (m_RuleRoot != null)
 			{
@@ -473,7 +473,7 @@ namespace Game17New
 
 		private void OnUpdateJackpotPool(Dragons5Proto.SC_SUBS_UPDATE_JACKPOT_POOL msg)
 		{
-			izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
+			SetJackpotPools(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
 		}
 
 		private bool CheckPacketSeq(fk packet)
@@ -543,9 +543,9 @@ namespace Game17New
 
 
 		[System.Runtime.CompilerServices.SpecialName]
-		internal string bgst()
+		internal string GetSelectDragonName()
 		{
-			return asp;
+			return _selectDragonName;
 		}
 
 		private void AddLogicSeq()
@@ -553,7 +553,7 @@ namespace Game17New
 			SetLogicSeq(bgsp() + 1);
 		}
 
-		internal void jbd(int index)
+		internal void SetFrameAnimation(int index)
 		{
 			if (m_FrameAniScp != null)
 			{
@@ -565,12 +565,12 @@ namespace Game17New
 				m_FrameAniScpV.PlayOnce(index);
 			}
 		}
-		private void bgtg()
+		private void RegisterInstance()
 		{
 			_instance = this;
 		}
 
-		internal bool jbf(int index, UIGame17NewFrameAnimation.PlayMode state)
+		internal bool PlayFrameAnimation(int index, UIGame17NewFrameAnimation.PlayMode state)
 		{
 			bool _bret = false;
 
@@ -582,11 +582,11 @@ namespace Game17New
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		internal bool ixa()
+		internal bool IsMyPlayNow()
 		{
 			return _bIsMyPlayNow;
 		}
-		internal void jbh(int index,int value)
+		internal void SetLianhuaPlateValue(int index,int value)
 		{
 			if (m_FrameAniScp != null)
 			{
@@ -613,12 +613,12 @@ namespace Game17New
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		internal Game17New.jk ixi()
+		internal Game17New.jk GetCurPlayerStatus()
 		{
 			return _curPlayerStatus;
 		}
 
-		internal void jba()
+		internal void ShowGamblePage()
 		{
 			if (m_GambleRoot != null)
 			{
@@ -647,11 +647,11 @@ namespace Game17New
 		}
 		private void bguf()
 		{
-			if (ixa())
+			if (IsMyPlayNow())
 			{
 				return;
 			}
-			bgwj();
+			SkipScrollStep();
 		}
 
 		//Cancel Auto
@@ -698,11 +698,11 @@ namespace Game17New
 			m_GameTextScp.SetSelectDragonTimes(_tmpScen.rmaindSelectDragonTimes);
 			_iFreeTimes = _tmpScen.TotalFreeTimes - _tmpScen.curFreeTimes;
 			_iFreeGameAllowTimes = _tmpScen.rmaindSelectDragonTimes;
-			ixf(_tmpScen.selectDragonName);
+			SetSelectDragonName(_tmpScen.selectDragonName);
 
 			if (_tmpScen.TotalFreeTimes - _tmpScen.curFreeTimes <= 0)
 			{
-				iyy(Game17New.jj.enGameState_In_CommonGame);
+				SetGameState(Game17New.jj.enGameState_In_CommonGame);
 			}
 		}
 		[System.Runtime.CompilerServices.SpecialName]
@@ -710,20 +710,20 @@ namespace Game17New
 		{
 			_logicSeq = value;
 		}
-		private bool jbj()
+		private bool IsAuto()
 		{
 			return _bIsAuto;
 		}
-		private void bgxd(int autoTimes)
+		private void OnAutoSelect(int autoTimes)
 		{
-			izc(autoTimes);
-			izf(true);
+			SetAutoTimes(autoTimes);
+			ResumeAuto(true);
 
 			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 
 		}
 
-		internal void bgwt()
+		internal void CloseGamblePage()
 		{
 			if (m_GambleRoot != null)
 			{
@@ -752,13 +752,13 @@ namespace Game17New
 			}
 		}
 
-		private void izf(bool flag)
+		private void ResumeAuto(bool flag)
 		{
 			_bIsAutoPasume = false;
-			izd(flag);
+			ScheduleNextAuto(flag);
 		}
 
-		private void izp(long grand, long major, long minor, long mini, bool flag = false)
+		private void SetJackpotPools(long grand, long major, long minor, long mini, bool flag = false)
 		{
 			_fUpdateJackpotPoolTime = UnityEngine.Time.time + Game17NewUIUtil.SHORT_SHOW_TIME;
 			m_GameTextScp.SetPools(grand, major, minor, mini, false);
@@ -772,10 +772,10 @@ namespace Game17New
 			m_GameTextScp.SetPoolsV(grand, major, minor, mini, false);
 		}
 
-		private void iyu()
+		private void EnterSmallGame()
 		{
-			iyy(Game17New.jj.enGameState_In_SmallGame);
-			izd(false);
+			SetGameState(Game17New.jj.enGameState_In_SmallGame);
+			ScheduleNextAuto(false);
 		}
 		internal void OnGamblePlayerChooseResult(eCard suit)
 		{
@@ -786,7 +786,7 @@ namespace Game17New
 
 			if (_lGambleAmount <= 0)
 			{
-				jam(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+				ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
 				return;
 			}
 
@@ -840,11 +840,11 @@ namespace Game17New
 
 			if (UnityEngine.Input.GetKeyDown(UnityEngine.KeyCode.Escape))
 			{
-				bgwd();
+				OnBackButton();
 			}
 		}
 
-		private void jbk()
+		private void OnTurboClick()
 		{
 			_bIsTurbo = !_bIsTurbo;
 			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
@@ -861,7 +861,7 @@ namespace Game17New
 			return _instance;
 		}
 
-		internal void jao(bool immediate)
+		internal void OnPlayLianhua(bool immediate)
 		{
 			UnityEngine.Debug.Log("---------------SHow lian hua --------------------");
 			if (m_FreeLianhuaRoot == null && m_FreeLianhuaRootV == null)
@@ -912,7 +912,7 @@ namespace Game17New
 				{
 					StopCoroutine(_freeGameShowLianhuaCor);
 				}
-				_freeGameShowLianhuaCor = StartCoroutine(izl());
+				_freeGameShowLianhuaCor = StartCoroutine(ShowLianhuaLater());
 			}
 		}
 
@@ -969,18 +969,18 @@ namespace Game17New
 				{
 					StopCoroutine(_freeGameShowLianhuaCor);
 				}
-				_freeGameShowLianhuaCor = StartCoroutine(izl());
+				_freeGameShowLianhuaCor = StartCoroutine(ShowLianhuaLater());
 			}
 		}
 
-		internal void bgvz()
+		internal void TryStartAuto()
 		{
 			m_GameButtonScp.ToggleAutoSelectPanel(true);
 			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
 
 			if (_iAutoTimes > 0)
 			{
-				izf(false);
+				ResumeAuto(false);
 			}
 
 		}
@@ -992,17 +992,17 @@ namespace Game17New
 
 		private void OnSetAutoTimes(Dragons5Proto.SC_SUBS_SET_AUTO_TIMES msg)
 		{
-			izc(msg.autoTimes);
+			SetAutoTimes(msg.autoTimes);
 			
 			m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
 			m_GameButtonScp.ToggleAutoSelectPanel(true);
 
-			izf(true);
+			ResumeAuto(true);
 
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		internal bool bgsx()
+		internal bool IsGambleOpen()
 		{
 			return _bOpenGamble;
 		}
@@ -1016,7 +1016,7 @@ namespace Game17New
 		}
 
 		//The auto play times
-		private void izc(int times)
+		private void SetAutoTimes(int times)
 		{
 			if (times <= 0)
 			{
@@ -1030,7 +1030,7 @@ namespace Game17New
 			}
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		internal float ixo()
+		internal float GetTotalBet()
 		{
 			return _iBetCount * _iLineCount;
 		}
@@ -1144,7 +1144,7 @@ namespace Game17New
 				return;
 			}
 
-			if (!bgwl())
+			if (!CanStartSpin())
 			{
 				return;
 			}
@@ -1184,7 +1184,7 @@ namespace Game17New
 			AddLogicSeq();
 
 		}
-		private string[,] izb(Dragons5Proto.SymbolList[] lists)
+		private string[,] ToSymbolGrid(Dragons5Proto.SymbolList[] lists)
 		{
 			if (lists == null)
 			{
@@ -1208,7 +1208,7 @@ namespace Game17New
 
 		private void bgtu(Dragons5Proto.SC_SUBS_UPDATE_JACKPOT_POOL msg)
 		{
-			izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
+			SetJackpotPools(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
 		}
 
 		private void OnJackpotStart(Dragons5Proto.SC_SUBS_GAME_START_JACKPOT msg)
@@ -1218,25 +1218,25 @@ namespace Game17New
 				return;
 			}
 
-			bgvf();
-			bguw();
-			iyy(Game17New.jj.enGameState_In_TURNOVER_DRAGON);
+			StopShows();
+			PauseAuto();
+			SetGameState(Game17New.jj.enGameState_In_TURNOVER_DRAGON);
 			m_JackpotScp.RefreshJackpotCards(msg.showDragonSeq);
 		}
 
 		private void bgua(Dragons5Proto.SC_SUBS_GAMBLE_SELECT_START msg)
 		{
-			bgvf();
+			StopShows();
 
 			m_PlayerInfoScp.SetBet(msg.GambleAmount);
 
-			iyy(Game17New.jj.enGameState_In_GAMBLE);
-			bguw();
+			SetGameState(Game17New.jj.enGameState_In_GAMBLE);
+			PauseAuto();
 
 			if (m_GambleScp != null)
 			{
 
-				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(msg.GambleAmount / ixm());
+				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(msg.GambleAmount / GetRoomType());
 				m_GambleScp.SetHaveAmount(_tmpCardNum);
 				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
 				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
@@ -1252,22 +1252,22 @@ namespace Game17New
 
 		private void OnSelectDragon(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_SELECT_DRAGON msg)
 		{
-			bgvf();
-			iyy(Game17New.jj.enGameState_In_Select_Dragons);
+			StopShows();
+			SetGameState(Game17New.jj.enGameState_In_Select_Dragons);
 			if (m_SelectDragonPage != null)
 			{
-				m_SelectDragonPage.ShowResult(msg.SelectWildName, iyu);
+				m_SelectDragonPage.ShowResult(msg.SelectWildName, EnterSmallGame);
 			}
 			m_GameTextScp.SetLines(msg.PayLineNum);
 			m_GameTextScp.SetSelectDragonTimes(msg.rmaindSelectDragonTimes);
 			m_GameTextScp.SetBetPerLine(msg.iBet / 10.0f, _iLineCount);
-			izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, false);
+			SetJackpotPools(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, false);
 
 			m_GameTextScp.SetFreeTimes(msg.curFreeTimes, msg.curTotalFreeTimes);
 
-			m_GameTextScp.SetWin(Game17NewUIUtil.ToUnitAmount(_lFreeGameTotalWin / ixm()));
+			m_GameTextScp.SetWin(Game17NewUIUtil.ToUnitAmount(_lFreeGameTotalWin / GetRoomType()));
 
-			ixf(msg.SelectWildName);
+			SetSelectDragonName(msg.SelectWildName);
 
 			_iFreeGameAllowTimes = msg.rmaindSelectDragonTimes;
 			_iFreeTimes = msg.curTotalFreeTimes - msg.curFreeTimes;
@@ -1299,7 +1299,7 @@ namespace Game17New
 
 		private int _logicSeq;
 		private string _gameName;
-		private string asp;
+		private string _selectDragonName;
 		private float _roomType = 1f;
 		private float _iBetCount;
 		private int _iLineCount;
@@ -1346,15 +1346,15 @@ namespace Game17New
 			_bKnickFromServerForGetoutAfterScroll = false;
 
 			m_GameButtonScp.MyStart();
-			m_GameButtonScp.onAutoClickCheck = jbj;
-			m_GameButtonScp.onTurboClick = jbk;
-			m_GameButtonScp.onAutoSelectClick = bgxd;
+			m_GameButtonScp.onAutoClickCheck = IsAuto;
+			m_GameButtonScp.onTurboClick = OnTurboClick;
+			m_GameButtonScp.onAutoSelectClick = OnAutoSelect;
 
 			m_ScrollWhirlScp.MyStart();
-			m_ScrollWhirlScp.onScrollStatusChangeEvent += izo;
-			m_ScrollWhirlScp.onScrollWinEvent += jan;
-			m_ScrollWhirlScp.onPlayLianhuaEvent += jao;
-			m_ScrollWhirlScp.onSetLianhuaValueEvent += jap;
+			m_ScrollWhirlScp.onScrollStatusChangeEvent += OnScrollStatusChange;
+			m_ScrollWhirlScp.onScrollWinEvent += OnScrollWin;
+			m_ScrollWhirlScp.onPlayLianhuaEvent += OnPlayLianhua;
+			m_ScrollWhirlScp.onSetLianhuaValueEvent += SetLianhuaValue;
 			if (m_ScrollWhirlScpV != null)
 			{
 				m_ScrollWhirlScpV.MyStart();
@@ -1384,10 +1384,10 @@ namespace Game17New
 			}
 			if (m_ScrollWhirlScp != null)
 			{
-				m_ScrollWhirlScp.onScrollStatusChangeEvent -= izo;
-				m_ScrollWhirlScp.onScrollWinEvent -= jan;
-				m_ScrollWhirlScp.onPlayLianhuaEvent -= jao;
-				m_ScrollWhirlScp.onSetLianhuaValueEvent -= jap;
+				m_ScrollWhirlScp.onScrollStatusChangeEvent -= OnScrollStatusChange;
+				m_ScrollWhirlScp.onScrollWinEvent -= OnScrollWin;
+				m_ScrollWhirlScp.onPlayLianhuaEvent -= OnPlayLianhua;
+				m_ScrollWhirlScp.onSetLianhuaValueEvent -= SetLianhuaValue;
 			}
 			_gTuichuBox = null;
 			_instance = null;
@@ -1422,39 +1422,39 @@ namespace Game17New
 			}
 		}
 
-		private void ixf(string value)
+		private void SetSelectDragonName(string value)
 		{
-			asp = value;
+			_selectDragonName = value;
 		}
 
-		internal float ixm()
+		internal float GetRoomType()
 		{
 			return _roomType;
 		}
 
-		internal float ixn()
+		internal float GetBetCount()
 		{
 			return _iBetCount;
 		}
 
-		private void iyy(Game17New.jj state)
+		private void SetGameState(Game17New.jj state)
 		{
 			_curGameStatus = state;
 			if (state == Game17New.jj.enGameState_In_Select_Dragons)
 			{
-				jay();
+				ShowSelectDragonPage();
 			}
 			else
 			{
-				jaz();
+				CloseSelectDragonPage();
 			}
 			if (state == Game17New.jj.enGameState_In_GAMBLE)
 			{
-				jba();
+				ShowGamblePage();
 			}
 			else
 			{
-				bgwt();
+				CloseGamblePage();
 			}
 			m_JackpotScp.gameObject.SetActive(state == Game17New.jj.enGameState_In_TURNOVER_DRAGON);
 			if (state != Game17New.jj.enGameState_In_SmallGame)
@@ -1472,7 +1472,7 @@ namespace Game17New
 		}
 
 		// The player is the one playing (else a watcher mirroring the player's spins).
-		private void jaq(bool isPlaying)
+		private void SetMyPlayNow(bool isPlaying)
 		{
 			_bIsMyPlayNow = isPlaying;
 			m_PlayerInfoScp.SetPlaying(isPlaying);
@@ -1492,35 +1492,35 @@ namespace Game17New
 		}
 
 		// The round's win is shown: go on to the free game, the jackpot, the next spin.
-		internal void jan(long totalWin, long winScore)
+		internal void OnScrollWin(long totalWin, long winScore)
 		{
-			m_GameTextScp.SetWin(Game17NewUIUtil.ToUnitAmount(totalWin / ixm()));
+			m_GameTextScp.SetWin(Game17NewUIUtil.ToUnitAmount(totalWin / GetRoomType()));
 			if (_bKnickFromServerForGetoutAfterScroll)
 			{
-				ixu();
+				BackToLobby();
 				return;
 			}
 			if (_bIsFreeGameWill)
 			{
 				_bIsFreeGameWill = false;
-				iyw(false);
+				StartFreeGameTrigger(false);
 				return;
 			}
 			if (_bIsJackpotWIll)
 			{
 				_bIsJackpotWIll = false;
-				iyt(false);
+				StartJackpotTrigger(false);
 				return;
 			}
 			if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame)
 			{
 				if (_iFreeTimes > 0)
 				{
-					izd(false);
+					ScheduleNextAuto(false);
 				}
 				else
 				{
-					iyv();
+					StartFreeGameWin();
 				}
 				return;
 			}
@@ -1530,30 +1530,30 @@ namespace Game17New
 				{
 					StopCoroutine(_jackpotWinCor);
 				}
-				_jackpotWinCor = StartCoroutine(jbn());
+				_jackpotWinCor = StartCoroutine(ShowJackpotWin());
 				return;
 			}
 			if (_curGameStatus == Game17New.jj.enGameState_In_GAMBLE)
 			{
-				bgwc();
+				BackToCommonGame();
 			}
 			m_GameButtonScp.SetGambleVisible(_bOpenGamble && totalWin > 0);
-			bgvz();
+			TryStartAuto();
 		}
 
-		private IEnumerator jbn()
+		private IEnumerator ShowJackpotWin()
 		{
 			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			m_JackpotScp.ShowResultPanle();
 			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			m_JackpotScp.CurGameHaveBeenCharged();
 			_jackpotWinCor = null;
-			bgwc();
-			bgvz();
+			BackToCommonGame();
+			TryStartAuto();
 		}
 
 		// The jackpot is triggered: the twelve cards are asked for (subcmd 4).
-		private IEnumerator izi(bool immediately)
+		private IEnumerator JackpotTrigger(bool immediately)
 		{
 			if (!immediately)
 			{
@@ -1566,17 +1566,17 @@ namespace Game17New
 		// After the free game's trigger: choose a dragon.
 		private void EnterSelectDragons()
 		{
-			iyy(Game17New.jj.enGameState_In_Select_Dragons);
+			SetGameState(Game17New.jj.enGameState_In_Select_Dragons);
 		}
 
 		// The free games are over: their total win is shown, then the common game goes on.
-		private IEnumerator izh()
+		private IEnumerator ShowFreeGameWin()
 		{
-			m_GameTextScp.SetWin(Game17NewUIUtil.ToUnitAmount(_lFreeGameTotalWin / ixm()));
+			m_GameTextScp.SetWin(Game17NewUIUtil.ToUnitAmount(_lFreeGameTotalWin / GetRoomType()));
 			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.FREE_GAME_SHOW_TIME);
 			_freeGameWinCor = null;
 			_lFreeGameTotalWin = 0L;
-			jap(0, ' ');
+			SetLianhuaValue(0, ' ');
 			if (m_FreeMuliteRoot != null)
 			{
 				m_FreeMuliteRoot.SetActive(false);
@@ -1585,16 +1585,16 @@ namespace Game17New
 			{
 				m_FreeMuliteRootV.SetActive(false);
 			}
-			iyy(Game17New.jj.enGameState_In_CommonGame);
-			bgvz();
+			SetGameState(Game17New.jj.enGameState_In_CommonGame);
+			TryStartAuto();
 		}
 
 		// The lotus plate shows after a short wait.
-		private IEnumerator izl()
+		private IEnumerator ShowLianhuaLater()
 		{
 			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.SHORT_SHOW_TIME);
 			_freeGameShowLianhuaCor = null;
-			jao(true);
+			OnPlayLianhua(true);
 		}
 
 		private void OnGambleSelect(Dragons5Proto.SC_SUBS_GAMBLE_SELECT msg)
@@ -1603,7 +1603,7 @@ namespace Game17New
 			{
 				m_GambleScp.UpdateHistoryGamble(msg.cardHistory);
 				m_GambleScp.PlayGambleCardAni((eCard)msg.selectNextCardSuit, msg.cardValue);
-				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(msg.GambleAmount / ixm());
+				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(msg.GambleAmount / GetRoomType());
 				m_GambleScp.SetHaveAmount(_tmpCardNum);
 				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
 				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
@@ -1616,17 +1616,17 @@ namespace Game17New
 				{
 					StopCoroutine(_gambleLeaveCor);
 				}
-				_gambleLeaveCor = StartCoroutine(jbo());
+				_gambleLeaveCor = StartCoroutine(LeaveGambleLater());
 			}
 		}
 
 		// The gamble is lost: the page closes after the card is seen.
-		private IEnumerator jbo()
+		private IEnumerator LeaveGambleLater()
 		{
 			yield return new UnityEngine.WaitForSeconds(Game17NewUIUtil.COMMON_GAME_SHOW_TIME);
 			_gambleLeaveCor = null;
 			_lCurTotalWin = 0L;
-			jan(0L, 0L);
+			OnScrollWin(0L, 0L);
 		}
 
 		private void RestoreGambleScene(string sceneJson)
@@ -1639,7 +1639,7 @@ namespace Game17New
 			_lGambleAmount = scene.GambleAmount;
 			if (m_GambleScp != null)
 			{
-				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(scene.GambleAmount / ixm());
+				long _tmpCardNum = Game17NewUIUtil.ToUnitAmount(scene.GambleAmount / GetRoomType());
 				m_GambleScp.SetHaveAmount(_tmpCardNum);
 				m_GambleScp.SetGambleColorToWin(_tmpCardNum * 2);
 				m_GambleScp.SetGambleSuitToWin(_tmpCardNum * 4);
@@ -1657,7 +1657,7 @@ namespace Game17New
 		}
 
 		// The answer of the leave box: back to the lobby.
-		private void jbm(MessageBoxResult result)
+		private void OnLeaveBoxClose(MessageBoxResult result)
 		{
 			UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 			_gTuichuBox = null;

@@ -19,25 +19,25 @@ namespace Game17New {
 
             _lFreeGameTotalWin = 0L;
 
-            ixf(string.Empty);
+            SetSelectDragonName(string.Empty);
             _fLocalResendOrRecetStartTime = -1f;
 
             if (!isReplay) {
                 _lLastServerTimestamp = msg.timestamp;
             }
 
-            bgvf();
+            StopShows();
             _iBetCount = msg.iBet * 1.0f / 10.0f;
             _iLineCount = msg.iLineCnt;
             _lCurTotalWin = msg.iTotalWinScore;
             m_GameTextScp.SetWin(0L);
 
-            iyy(jj.enGameState_In_CommonGame);
-            izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
+            SetGameState(jj.enGameState_In_CommonGame);
+            SetJackpotPools(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
             m_GameTextScp.SetBet(System.Convert.ToInt64((_iBetCount * _iLineCount)));
-            m_PlayerInfoScp.SetBet(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())));
+            m_PlayerInfoScp.SetBet(System.Convert.ToInt64((_iBetCount * _iLineCount * GetRoomType())));
 
-            string[,] lineBlock = izb(msg.iLineBolck);
+            string[,] lineBlock = ToSymbolGrid(msg.iLineBolck);
             m_ScrollWhirlScp.SetSymbols(lineBlock, false);
             m_ScrollWhirlScp.SetWinLines(msg.winPayLineInfo, _lCurTotalWin, _lCurTotalWin);
             m_ScrollWhirlScp.StartScroll(msg.timestamp, _bIsTurbo);
@@ -52,7 +52,7 @@ namespace Game17New {
             _bIsFreeGameWill = msg.bHaveSmallGame;
 
             if (_bIsFreeGameWill) {
-                bguw();
+                PauseAuto();
             }
 
             m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, true);
@@ -68,9 +68,9 @@ namespace Game17New {
                     result += "Periode : " + msg.periode.ToString() + "\n";
                     result += "Line : " + msg.winPayLineInfo[i].iLineNum.ToString() + "\n";
                     result += "combination : " + msg.winPayLineInfo[i].WinSymbol + "\n";
-                    result += "Bet amount : " + ixn().ToString() + "\n";
+                    result += "Bet amount : " + GetBetCount().ToString() + "\n";
                     result += "Odds : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier).ToString() + "\n";
-                    result += "Win total : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier * ixn()).ToString() + "\n";
+                    result += "Win total : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier * GetBetCount()).ToString() + "\n";
                     result += "......................................\n";
                 }
 
@@ -91,7 +91,7 @@ namespace Game17New {
             if (msg.bAward) {
                 m_JackpotScp.ShowWinTitle(msg.JackPotDragon);
                 
-                jan(msg.totalWin, msg.jackPotScore);
+                OnScrollWin(msg.totalWin, msg.jackPotScore);
 
             } else {
                 m_PlayerInfoScp.SetRefreshing(false);
@@ -112,7 +112,7 @@ namespace Game17New {
                 SetPlayerState(jk.enPlayerState_Init, string.Empty);
                 m_GameTextScp.SetWin(0L);
                 m_GameTextScp.SetBet(0L);
-                jaq(true);
+                SetMyPlayNow(true);
                 return;
             }
 
@@ -129,11 +129,11 @@ namespace Game17New {
 
                 //如果是滚动或转动状态
                 if ((m_ScrollWhirlScp.GetScrollState() != default(UIGame17NewScrollWhirlScp.ScrollState)) 
-                    && (ixh() == jj.enGameState_In_CommonGame || ixh() == jj.enGameState_In_SmallGame)) {
+                    && (GetCurGameStatus() == jj.enGameState_In_CommonGame || GetCurGameStatus() == jj.enGameState_In_SmallGame)) {
                     _bKnickFromServerForGetoutAfterScroll = true;
                 } else {
                     if (msg.bMustOut) {
-                        ixu();
+                        BackToLobby();
                     } else {
                         _bKnickFromServerForGetoutAfterScroll = true;
                     }
@@ -145,7 +145,7 @@ namespace Game17New {
         #endregion
 
         #region 选择龙 结束 提示
-        internal bool jay() {
+        internal bool ShowSelectDragonPage() {
             if (m_SelectDragonRoot) {
                 m_SelectDragonRoot.SetActive(true);
                 return true;
@@ -164,17 +164,17 @@ namespace Game17New {
         #endregion
 
         #region 暂停自动
-        private void bguw() {
+        private void PauseAuto() {
             _bIsAutoPasume = true;
             _fAutoNextTime = -1f;
         }
         #endregion
 
         #region 触发jackpot 状态机转换
-        private void iyt(bool immediately) {
+        private void StartJackpotTrigger(bool immediately) {
             if( null != _jackpotTriggerCor)
                 StopCoroutine(_jackpotTriggerCor);
-            _jackpotTriggerCor = StartCoroutine(izi(immediately));
+            _jackpotTriggerCor = StartCoroutine(JackpotTrigger(immediately));
         }
 
         #endregion
@@ -197,7 +197,7 @@ namespace Game17New {
             if (enterBody == null) {
                 return;
             }
-            bgvf();
+            StopShows();
             ClientProto.FixRoomInfo roomInfo = enterBody.roomInfo;
             if (roomInfo == null) {
                 UnityEngine.Debug.LogError("RoomInfo is null !!");
@@ -230,8 +230,8 @@ namespace Game17New {
                 }
             }
 
-            jaq(_bIsMyPlayNow);
-            izp(tableInfo.GrandScore, tableInfo.MajorScore, tableInfo.MinorScore, tableInfo.MiniScore, false);
+            SetMyPlayNow(_bIsMyPlayNow);
+            SetJackpotPools(tableInfo.GrandScore, tableInfo.MajorScore, tableInfo.MinorScore, tableInfo.MiniScore, false);
             m_GameTextScp.SetPeriode(tableInfo.gameUniqueId.ToString());
             m_GameTextScp.SetPeriodeV(tableInfo.gameUniqueId.ToString());
             m_GameTextScp.SetRoom(roomInfo.roomId);
@@ -242,7 +242,7 @@ namespace Game17New {
             m_GameTextScp.SetWin(0L);
             m_GameTextScp.SetWinV(0L);
 
-            iyy((jj)tableInfo.gameStatus);
+            SetGameState((jj)tableInfo.gameStatus);
             m_GameButtonScp.SetGambleVisible(false);
             m_GameButtonScp.ToggleAutoSelectPanel(true);
             m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
@@ -264,7 +264,7 @@ namespace Game17New {
             if (null!=tips) {
                 UITipsPage tipsPage = tips.GetComponent<UITipsPage>();
                 if (null != tipsPage) {
-                    string temStr = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, ixm()) ;
+                    string temStr = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, GetRoomType()) ;
                     tipsPage.OpenTipsPage(temStr, 2f);
                 }
             }
@@ -284,10 +284,10 @@ namespace Game17New {
 
         private void OnSkipScrollStep()
         {
-            if(ixa()){
+            if(IsMyPlayNow()){
                 return;
             }
-            bgwj();
+            SkipScrollStep();
         }
 
         #region 发送选择小游戏命令
@@ -308,13 +308,13 @@ namespace Game17New {
         }
 
         private void bgum() {
-            iyy(jj.enGameState_In_SmallGame);
-            izd(false);
+            SetGameState(jj.enGameState_In_SmallGame);
+            ScheduleNextAuto(false);
         }
         #endregion 小游戏处理
 
         #region 启动点击到底-弹出tips
-        internal void jam(string tipsText) {
+        internal void ShowTips(string tipsText) {
             GameObject tips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
             if (null != tips) {
                 UITipsPage tipsPage = tips.GetComponent<UITipsPage>();
@@ -345,16 +345,16 @@ namespace Game17New {
             return _iBetCount * _iLineCount;
         }
 
-        internal int bgsy() {
+        internal int GetLineCount() {
             return _iLineCount;
         }
         #endregion
 
         #region 触发点击退出的按钮
-        internal void bgwd() {
+        internal void OnBackButton() {
             //如果是小游戏中
-            if (ixa() && ixh() == jj.enGameState_In_SmallGame) {
-                jam(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
+            if (IsMyPlayNow() && GetCurGameStatus() == jj.enGameState_In_SmallGame) {
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
                 return;
             }
             if (null != _gTuichuBox) {
@@ -367,7 +367,7 @@ namespace Game17New {
                     msgBoxPage.Init(MessageBoxType.enMessageBoxType_OK_CACNEL,
                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
-                        this.jbm);
+                        this.OnLeaveBoxClose);
                 }
             }
         }
@@ -376,12 +376,12 @@ namespace Game17New {
 
         #region 玩家跳转龙门派
         private void OnGambleCollect() {//结束
-            jan(_lGambleAmount, _lGambleAmount);
+            OnScrollWin(_lGambleAmount, _lGambleAmount);
         }
         /// <summary>
         /// 玩家退出返回大厅
         /// </summary>
-        private void ixu() {
+        private void BackToLobby() {
             if (CoreEntry.GetCurStateName() == "CStateGame") {
                 CoreEntry.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.getTitleStr(this._sKnickReason));
@@ -390,7 +390,7 @@ namespace Game17New {
         #endregion
 
         #region 免费显示荷花盘权重
-        internal void jbg(int[][] weights) {
+        internal void SetLianhuaWeights(int[][] weights) {
             if (m_FrameAniScp != null) {
                 m_FrameAniScp.SetLianhuaWeights(weights);
             }
@@ -401,9 +401,9 @@ namespace Game17New {
         }
         #endregion
 
-        internal void bgwc() {
-            bgvf();
-            iyy(jj.enGameState_In_CommonGame);
+        internal void BackToCommonGame() {
+            StopShows();
+            SetGameState(jj.enGameState_In_CommonGame);
         }
 
         internal void bgxa(eAudioName sound, bool flag) {
@@ -428,11 +428,11 @@ namespace Game17New {
             if (_bIsJackpotWIll) {
                 return false;
             }
-            if(!m_PlayerInfoScp.HasCoin(System.Convert.ToInt64((_iBetCount * _iLineCount * ixm())))){
+            if(!m_PlayerInfoScp.HasCoin(System.Convert.ToInt64((_iBetCount * _iLineCount * GetRoomType())))){
                 if (_bIsAuto) {
-                    jai();
+                    StopAuto();
                 }
-                jam(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
+                ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_TIPS_COIN_SHORTAGE));
                 return false;
             }
             
@@ -475,7 +475,7 @@ namespace Game17New {
                 message);
         }
 
-        internal void izm() {
+        internal void StopFrameAnimations() {
             if(m_FrameAniScp!=null)
                 m_FrameAniScp.StopAll();
             if (m_FrameAniScpV != null) {
@@ -485,10 +485,10 @@ namespace Game17New {
         #endregion
 
         #region 我的游戏处理
-        private void iyw(bool immediately) {
+        private void StartFreeGameTrigger(bool immediately) {
             if( null != _freeGameTriggerCor)
                 StopCoroutine(_freeGameTriggerCor);
-            _freeGameTriggerCor = StartCoroutine(izg(immediately));
+            _freeGameTriggerCor = StartCoroutine(FreeGameTrigger(immediately));
         }
 
         private void OnReconnect(int eventId, object eventArg) {
@@ -518,10 +518,10 @@ namespace Game17New {
 
             _iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
             _iFreeGameAllowTimes = scene.rmaindSelectDragonTimes;
-            ixf(scene.selectDragonName);
+            SetSelectDragonName(scene.selectDragonName);
 
             if ((scene.TotalFreeTimes - scene.curFreeTimes) <= 0) {
-                iyy(jj.enGameState_In_CommonGame);
+                SetGameState(jj.enGameState_In_CommonGame);
             }
         }
         #endregion Free部分
@@ -586,7 +586,7 @@ namespace Game17New {
             return true;
         }
 
-        private void izo(UIGame17NewScrollWhirlScp.ScrollState state) {
+        private void OnScrollStatusChange(UIGame17NewScrollWhirlScp.ScrollState state) {
             if (state == default(UIGame17NewScrollWhirlScp.ScrollState)) {
                 _bIsWhirlingNow = false;
             } else if (state == UIGame17NewScrollWhirlScp.ScrollState.Scrolling) {
@@ -624,7 +624,7 @@ namespace Game17New {
             m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
         }
 
-        private void izd(bool immediately) {
+        private void ScheduleNextAuto(bool immediately) {
             bool willAuto = false;
             if (_curGameStatus == jj.enGameState_In_SmallGame) {
                 willAuto = true;
@@ -656,10 +656,10 @@ namespace Game17New {
             m_GameButtonScp.SetSpinState(this._bIsMyPlayNow, this._bIsWhirlingNow, this._bIsTurbo, this._bIsAuto, this._iAutoTimes, false);
             //开始下一把，如果是自动的话。
             if (_iAutoTimes > 0) {//autotime
-                izf(false);
+                ResumeAuto(false);
             }
         }
-        internal void jaz() {
+        internal void CloseSelectDragonPage() {
             if (m_SelectDragonRoot) {
                 UIManager.RemovePage(GameDefine.EnumGameId.FiveDragonNew, UIManager.EnumPageDir.ExtraPage, 0);
                 m_SelectDragonRoot = null;
@@ -682,16 +682,16 @@ namespace Game17New {
             AddLogicSeq();
         }
 
-        internal void jai() {
-            izc(0);
+        internal void StopAuto() {
+            SetAutoTimes(0);
             m_GameButtonScp.ToggleAutoSelectPanel(true);
-            bool isMyPlayNow = ixa();
+            bool isMyPlayNow = IsMyPlayNow();
             m_GameButtonScp.SetSpinState(isMyPlayNow, this._bIsWhirlingNow, this._bIsTurbo, this._bIsAuto, this._iAutoTimes, false);
         }
         #region IGameData
         private void RestoreCommonGameScene(string sceneJson) {
             Dragons5Proto.CommonGame_Show_Scene scene = JsonUtility.FromJson<Dragons5Proto.CommonGame_Show_Scene>(sceneJson);
-            izf(false);
+            ResumeAuto(false);
         }
 
         private void SetPlayerState(jk playerStatus, string sceneInfo) {
@@ -704,30 +704,30 @@ namespace Game17New {
                 case default(jk):
                 case jk.enPlayerState_Init:
                     m_PlayerInfoScp.ClearSeat();
-                    iyy(jj.enGameState_In_CommonGame);
+                    SetGameState(jj.enGameState_In_CommonGame);
                     break;
                 case jk.enPlayerState_Sit:
                     m_PlayerInfoScp.SetPlaying(false);
-                    iyy(jj.enGameState_In_CommonGame);
+                    SetGameState(jj.enGameState_In_CommonGame);
                     break;
                 case jk.enPlayerState_Playing_CommonGame_Show:
                     m_PlayerInfoScp.SetPlaying(false);
-                    iyy(jj.enGameState_In_CommonGame);
+                    SetGameState(jj.enGameState_In_CommonGame);
                     RestoreCommonGameScene(sceneInfo);
                     break;
                 case jk.enPlayerState_Playing_Small_Game_Show:
                     m_PlayerInfoScp.SetPlaying(false);
-                    iyy(jj.enGameState_In_SmallGame);
+                    SetGameState(jj.enGameState_In_SmallGame);
                     RestoreFreeGameScene(sceneInfo);
                     break;
                 case jk.enPlayerState_TurnOver_Dragon:
                     m_PlayerInfoScp.SetPlaying(false);
-                    iyy(jj.enGameState_In_TURNOVER_DRAGON);
+                    SetGameState(jj.enGameState_In_TURNOVER_DRAGON);
                     RestoreJackpotScene(sceneInfo);
                     break;
                 case jk.enPlayerState_Gamble:
                     m_PlayerInfoScp.SetPlaying(false);
-                    iyy(jj.enGameState_In_GAMBLE);
+                    SetGameState(jj.enGameState_In_GAMBLE);
                     RestoreGambleScene(sceneInfo);
                     break;
                 case jk.enPlayerState_OffLine:
@@ -741,7 +741,7 @@ namespace Game17New {
             m_GameButtonScp.CloseBetMenu();
 
             m_PlayerInfoScp.SetCoin(msg.curJetton);
-            bgvf();
+            StopShows();
             _fLocalResendOrRecetStartTime = -1f;
             if (!isReplay) {
                 _lLastServerTimestamp = msg.timestamp;
@@ -750,15 +750,15 @@ namespace Game17New {
             _iFreeTimes = msg.curTotalFreeTimes - msg.curUseFreeTimes;
             long iTotalWinScore = msg.iTotalWinScore - _lCurTotalWin;
             this._lCurTotalWin = msg.iTotalWinScore;
-            iyy(jj.enGameState_In_SmallGame);
-            izp(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
+            SetGameState(jj.enGameState_In_SmallGame);
+            SetJackpotPools(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
             m_GameTextScp.SetBet(System.Convert.ToInt64(_iBetCount * _iLineCount));
             m_GameTextScp.SetLines(msg.PayLineNum);
             m_GameTextScp.SetFreeTimes(msg.curUseFreeTimes, msg.curTotalFreeTimes);
             _iFreeGameAllowTimes = msg.rmaindSelectDragonTimes;
 
             if (msg.RedEnvelopeTimes > 1) {
-                jap(msg.RedEnvelopeTimes, '+');
+                SetLianhuaValue(msg.RedEnvelopeTimes, '+');
             }
 
             if (m_FreeLianhuaRoot != null) {
@@ -768,12 +768,12 @@ namespace Game17New {
             if (m_FreeLianhuaRootV != null) {
                 m_FreeLianhuaRootV.SetActive(false);
             }
-            m_ScrollWhirlScp.SetSymbols(izb(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
+            m_ScrollWhirlScp.SetSymbols(ToSymbolGrid(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
             m_ScrollWhirlScp.SetWinLines(msg.winPayLineInfo, _lCurTotalWin, iTotalWinScore);
             m_ScrollWhirlScp.StartScroll(msg.timestamp, _bIsTurbo);
 
             if (m_ScrollWhirlScpV != null) {
-                m_ScrollWhirlScpV.SetSymbols(izb(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
+                m_ScrollWhirlScpV.SetSymbols(ToSymbolGrid(msg.iLineBolck), msg.RedEnvelopeTimes > 1);
                 m_ScrollWhirlScpV.SetWinLines(msg.winPayLineInfo, _lCurTotalWin, iTotalWinScore);
                 m_ScrollWhirlScpV.StartScroll(msg.timestamp, _bIsTurbo);
             }
@@ -793,9 +793,9 @@ namespace Game17New {
                     result += "Periode : " + "- \n";
                     result += "Line : " + msg.winPayLineInfo[i].iLineNum + "\n";
                     result += "combination : " + msg.winPayLineInfo[i].WinSymbol + "\n";
-                    result += "Bet amount : " + ixn().ToString() + "\n";
+                    result += "Bet amount : " + GetBetCount().ToString() + "\n";
                     result += "Odds : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier).ToString() + "\n";
-                    result += "Win total : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier * ixn()).ToString() + "\n";
+                    result += "Win total : " + (msg.winPayLineInfo[i].winScore * msg.winPayLineInfo[i].SelectMultiplier * GetBetCount()).ToString() + "\n";
                     result += "......................................\n";
                 }
                 m_GameTextScp.SetHistory(result);
