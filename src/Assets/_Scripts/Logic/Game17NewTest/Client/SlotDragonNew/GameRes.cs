@@ -15,7 +15,7 @@ internal class GameRes : LMMonoSingleton<GameRes>
     }
 
     // Load the table at path into its items (kept by item type).
-    internal void tg<TTable, TItem>(string path, bool a, bool b) where TItem : new()
+    internal void LoadTable<TTable, TItem>(string path, bool a, bool b) where TItem : new()
     {
         List<TItem> items = new List<TItem>();
         TextAsset asset = Resources.Load<TextAsset>(path);
@@ -51,7 +51,7 @@ internal class GameRes : LMMonoSingleton<GameRes>
     }
 
     // The items of a loaded table.
-    internal List<TItem> th<TItem>()
+    internal List<TItem> GetItems<TItem>()
     {
         object items;
         if (_tables.TryGetValue(typeof(TItem), out items))

@@ -20,7 +20,7 @@ public partial class LocManager
     }
 
     // The text of this id in the game's table, in the saved language.
-    internal string bvs<T>(int id) where T : LocManagerBase, new()
+    internal string GetGameText<T>(int id) where T : LocManagerBase, new()
     {
         GameDataCenter.Language language = GameDataCenter.Language.enLanguage_EN;
         switch (PlayerPrefs.GetString(LocalStore.KEY_LANGUAGE, "EN"))

@@ -7,7 +7,7 @@ internal class LocManager_5DragonNew : LocManagerBase
 {
     public int GetSymbolCount()
     {
-        return cae.Count;
+        return _symbolItems.Count;
     }
 
     internal override GameDefine.EnumGameId GetGameName()
@@ -15,52 +15,52 @@ internal class LocManager_5DragonNew : LocManagerBase
         return GameDefine.EnumGameId.FiveDragonNew;
     }
 
-    private List<Language_FIVEDRAGONNEWItem> cac = new List<Language_FIVEDRAGONNEWItem>();
+    private List<Language_FIVEDRAGONNEWItem> _languageItems = new List<Language_FIVEDRAGONNEWItem>();
 
-    private List<Sound_FiveDragonNewItem> cad = new List<Sound_FiveDragonNewItem>();
+    private List<Sound_FiveDragonNewItem> _soundItems = new List<Sound_FiveDragonNewItem>();
 
-    private List<Dragon_SymbolNewItem> cae = new List<Dragon_SymbolNewItem>();
+    private List<Dragon_SymbolNewItem> _symbolItems = new List<Dragon_SymbolNewItem>();
 
-    private List<Dragon_SymbolPoolNewItem> caf = new List<Dragon_SymbolPoolNewItem>();
+    private List<Dragon_SymbolPoolNewItem> _symbolPoolItems = new List<Dragon_SymbolPoolNewItem>();
 
-    private List<Dragon_ReelProbabilityNewItem> cag = new List<Dragon_ReelProbabilityNewItem>();
+    private List<Dragon_ReelProbabilityNewItem> _reelProbabilityItems = new List<Dragon_ReelProbabilityNewItem>();
 
     public string[] GetSymbolShorthands()
     {
-        string[] array = new string[cae.Count];
+        string[] array = new string[_symbolItems.Count];
         for (int i = 0; i < array.Length; i++)
         {
-            array[i] = cae[i].mShorthand;
+            array[i] = _symbolItems[i].mShorthand;
         }
         return array;
     }
 
     public Dragon_SymbolPoolNewItem[] GetSymbolPool()
     {
-        return caf.ToArray();
+        return _symbolPoolItems.ToArray();
     }
 
     internal override string GetSoundName(int a)
     {
-        if (a < cad.Count)
+        if (a < _soundItems.Count)
         {
-            return cad[a].mSoundName;
+            return _soundItems[a].mSoundName;
         }
         return "xx";
     }
 
     public Dragon_ReelProbabilityNewItem GetReelProbability(x a)
     {
-        if ((int)a < cag.Count)
+        if ((int)a < _reelProbabilityItems.Count)
         {
-            return cag[(int)a];
+            return _reelProbabilityItems[(int)a];
         }
         return null;
     }
 
     internal override string GetText(int a, GameDataCenter.Language b)
     {
-        int num = cac.FindIndex(delegate (Language_FIVEDRAGONNEWItem c)
+        int num = _languageItems.FindIndex(delegate (Language_FIVEDRAGONNEWItem c)
         {
             return c.mID == a;
         });
@@ -69,13 +69,13 @@ internal class LocManager_5DragonNew : LocManagerBase
             switch (b)
             {
                 case GameDataCenter.Language.enLanguage_EN:
-                    return cac[num].enValue;
+                    return _languageItems[num].enValue;
 
                 case GameDataCenter.Language.enLanguage_TH:
-                    return cac[num].thValue;
+                    return _languageItems[num].thValue;
 
                 case GameDataCenter.Language.enLanguage_IN:
-                    return cac[num].inValue;
+                    return _languageItems[num].inValue;
             }
         }
         return string.Empty;
@@ -83,34 +83,34 @@ internal class LocManager_5DragonNew : LocManagerBase
 
     internal override void Init()
     {
-        LMMonoSingleton<GameRes>.GetInstance().tg<Language_FIVEDRAGONNEW, Language_FIVEDRAGONNEWItem>("Language_fivedragonnew", false, false);
-        cac = LMMonoSingleton<GameRes>.GetInstance().th<Language_FIVEDRAGONNEWItem>();
-        LMMonoSingleton<GameRes>.GetInstance().tg<Sound_FiveDragonNew, Sound_FiveDragonNewItem>("5DragonNewSound", false, false);
-        cad = LMMonoSingleton<GameRes>.GetInstance().th<Sound_FiveDragonNewItem>();
-        LMMonoSingleton<GameRes>.GetInstance().tg<Dragon_SymbolNew, Dragon_SymbolNewItem>("DragonNewSymbols", false, false);
-        cae = LMMonoSingleton<GameRes>.GetInstance().th<Dragon_SymbolNewItem>();
-        LMMonoSingleton<GameRes>.GetInstance().tg<Dragon_SymbolPoolNew, Dragon_SymbolPoolNewItem>("DragonNewSymbolPool", false, false);
-        caf = LMMonoSingleton<GameRes>.GetInstance().th<Dragon_SymbolPoolNewItem>();
-        LMMonoSingleton<GameRes>.GetInstance().tg<Dragon_ReelProbabilityNew, Dragon_ReelProbabilityNewItem>("DragonNewReelProbability", false, false);
-        cag = LMMonoSingleton<GameRes>.GetInstance().th<Dragon_ReelProbabilityNewItem>();
+        LMMonoSingleton<GameRes>.GetInstance().LoadTable<Language_FIVEDRAGONNEW, Language_FIVEDRAGONNEWItem>("Language_fivedragonnew", false, false);
+        _languageItems = LMMonoSingleton<GameRes>.GetInstance().GetItems<Language_FIVEDRAGONNEWItem>();
+        LMMonoSingleton<GameRes>.GetInstance().LoadTable<Sound_FiveDragonNew, Sound_FiveDragonNewItem>("5DragonNewSound", false, false);
+        _soundItems = LMMonoSingleton<GameRes>.GetInstance().GetItems<Sound_FiveDragonNewItem>();
+        LMMonoSingleton<GameRes>.GetInstance().LoadTable<Dragon_SymbolNew, Dragon_SymbolNewItem>("DragonNewSymbols", false, false);
+        _symbolItems = LMMonoSingleton<GameRes>.GetInstance().GetItems<Dragon_SymbolNewItem>();
+        LMMonoSingleton<GameRes>.GetInstance().LoadTable<Dragon_SymbolPoolNew, Dragon_SymbolPoolNewItem>("DragonNewSymbolPool", false, false);
+        _symbolPoolItems = LMMonoSingleton<GameRes>.GetInstance().GetItems<Dragon_SymbolPoolNewItem>();
+        LMMonoSingleton<GameRes>.GetInstance().LoadTable<Dragon_ReelProbabilityNew, Dragon_ReelProbabilityNewItem>("DragonNewReelProbability", false, false);
+        _reelProbabilityItems = LMMonoSingleton<GameRes>.GetInstance().GetItems<Dragon_ReelProbabilityNewItem>();
     }
 
     public string[] GetSymbolInfo(z a)
     {
         int type = (int)a;
-        if (type < cae.Count)
+        if (type < _symbolItems.Count)
         {
             return new string[]
             {
-            cae[(int)a].mShorthand,
-            cae[(int)a].mIconSprite,
-            cae[(int)a].mIconJackpot,
-            cae[(int)a].mDragonWhite,
-            cae[(int)a].mDragonRed,
-            cae[(int)a].mDragonBlack,
-            cae[(int)a].mDragonBlue,
-            cae[(int)a].mDragonYellow,
-            cae[(int)a].mSymbols
+            _symbolItems[(int)a].mShorthand,
+            _symbolItems[(int)a].mIconSprite,
+            _symbolItems[(int)a].mIconJackpot,
+            _symbolItems[(int)a].mDragonWhite,
+            _symbolItems[(int)a].mDragonRed,
+            _symbolItems[(int)a].mDragonBlack,
+            _symbolItems[(int)a].mDragonBlue,
+            _symbolItems[(int)a].mDragonYellow,
+            _symbolItems[(int)a].mSymbols
             };
         }
         return null;

@@ -36,11 +36,11 @@ namespace Game17New
             {
                 if (locID > 0)
                 {
-                    text = LMMonoSingleton<LocManager>.GetInstance().bvs<LocManager_5DragonNew>(locID);
+                    text = LMMonoSingleton<LocManager>.GetInstance().GetGameText<LocManager_5DragonNew>(locID);
                 }
                 else
                 {
-                    text = LMMonoSingleton<LocManager>.GetInstance().bvs<LocManager_5DragonNew>((int)locType);
+                    text = LMMonoSingleton<LocManager>.GetInstance().GetGameText<LocManager_5DragonNew>((int)locType);
                 }
             }
             if (text != null && text.Length > 0)
