@@ -3,19 +3,19 @@ internal abstract class LocManagerBase
 {
     internal abstract GameDefine.EnumGameId GetGameName();
 
-    internal abstract string GetSoundName(int a);
+    internal abstract string GetSoundName(int sound);
 
-    internal abstract string GetText(int a, GameDataCenter.Language b);
+    internal abstract string GetText(int id, GameDataCenter.Language language);
 
     internal abstract void Init();
 }
 
 // The reel of the five-dragon table DragonNewReelProbability.
-internal enum x
+internal enum DragonReel
 {
 }
 
 // The symbol of the five-dragon table DragonNewSymbols.
-internal enum z
+internal enum DragonSymbol
 {
 }

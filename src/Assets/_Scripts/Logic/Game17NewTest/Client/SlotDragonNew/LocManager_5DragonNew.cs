@@ -40,33 +40,33 @@ internal class LocManager_5DragonNew : LocManagerBase
         return _symbolPoolItems.ToArray();
     }
 
-    internal override string GetSoundName(int a)
+    internal override string GetSoundName(int sound)
     {
-        if (a < _soundItems.Count)
+        if (sound < _soundItems.Count)
         {
-            return _soundItems[a].mSoundName;
+            return _soundItems[sound].mSoundName;
         }
         return "xx";
     }
 
-    public Dragon_ReelProbabilityNewItem GetReelProbability(x a)
+    public Dragon_ReelProbabilityNewItem GetReelProbability(DragonReel reel)
     {
-        if ((int)a < _reelProbabilityItems.Count)
+        if ((int)reel < _reelProbabilityItems.Count)
         {
-            return _reelProbabilityItems[(int)a];
+            return _reelProbabilityItems[(int)reel];
         }
         return null;
     }
 
-    internal override string GetText(int a, GameDataCenter.Language b)
+    internal override string GetText(int id, GameDataCenter.Language language)
     {
         int num = _languageItems.FindIndex(delegate (Language_FIVEDRAGONNEWItem c)
         {
-            return c.mID == a;
+            return c.mID == id;
         });
         if (num != -1)
         {
-            switch (b)
+            switch (language)
             {
                 case GameDataCenter.Language.enLanguage_EN:
                     return _languageItems[num].enValue;
@@ -95,22 +95,22 @@ internal class LocManager_5DragonNew : LocManagerBase
         _reelProbabilityItems = LMMonoSingleton<GameRes>.GetInstance().GetItems<Dragon_ReelProbabilityNewItem>();
     }
 
-    public string[] GetSymbolInfo(z a)
+    public string[] GetSymbolInfo(DragonSymbol symbol)
     {
-        int type = (int)a;
+        int type = (int)symbol;
         if (type < _symbolItems.Count)
         {
             return new string[]
             {
-            _symbolItems[(int)a].mShorthand,
-            _symbolItems[(int)a].mIconSprite,
-            _symbolItems[(int)a].mIconJackpot,
-            _symbolItems[(int)a].mDragonWhite,
-            _symbolItems[(int)a].mDragonRed,
-            _symbolItems[(int)a].mDragonBlack,
-            _symbolItems[(int)a].mDragonBlue,
-            _symbolItems[(int)a].mDragonYellow,
-            _symbolItems[(int)a].mSymbols
+            _symbolItems[(int)symbol].mShorthand,
+            _symbolItems[(int)symbol].mIconSprite,
+            _symbolItems[(int)symbol].mIconJackpot,
+            _symbolItems[(int)symbol].mDragonWhite,
+            _symbolItems[(int)symbol].mDragonRed,
+            _symbolItems[(int)symbol].mDragonBlack,
+            _symbolItems[(int)symbol].mDragonBlue,
+            _symbolItems[(int)symbol].mDragonYellow,
+            _symbolItems[(int)symbol].mSymbols
             };
         }
         return null;

@@ -13,9 +13,9 @@ namespace Game17New
         {
         }
 
-        public void SetLocId(int a)
+        public void SetLocId(int id)
         {
-            locID = a;
+            locID = id;
             UpdateLoc();
         }
 
@@ -23,9 +23,9 @@ namespace Game17New
         {
         }
 
-        public void SetLocId(LocKey a)
+        public void SetLocId(LocKey key)
         {
-            locID = (int)a;
+            locID = (int)key;
             UpdateLoc();
         }
 

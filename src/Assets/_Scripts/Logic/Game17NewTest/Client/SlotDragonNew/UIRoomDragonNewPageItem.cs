@@ -120,23 +120,23 @@ namespace Game17New
             }
         }
 
-        internal bool SetData(int a, UIRoomDragonNewPage.RoomInfo b)
+        internal bool SetData(int index, UIRoomDragonNewPage.RoomInfo room)
         {
             gameObject.SetActive(true);
-            if (gameObject.name.CompareTo(a.ToString()) == 0)
+            if (gameObject.name.CompareTo(index.ToString()) == 0)
             {
                 return false;
             }
 
-            name = a.ToString();
-            m_BkgImage.enabled = (a % 2 == 0);
-            m_NumText.text = b.roomId.ToString();
-            m_NickNameText.text = b.playerName;
-            m_MinorText.text = StringUtils.FormatBalanceStr(b.MinorScore);
-            m_MiniText.text = StringUtils.FormatBalanceStr(b.MiniScore);
-            SetPlayMode(string.IsNullOrEmpty(b.playerName));
-            _roomId = b.roomId;
-            _index = a;
+            name = index.ToString();
+            m_BkgImage.enabled = (index % 2 == 0);
+            m_NumText.text = room.roomId.ToString();
+            m_NickNameText.text = room.playerName;
+            m_MinorText.text = StringUtils.FormatBalanceStr(room.MinorScore);
+            m_MiniText.text = StringUtils.FormatBalanceStr(room.MiniScore);
+            SetPlayMode(string.IsNullOrEmpty(room.playerName));
+            _roomId = room.roomId;
+            _index = index;
             return true;
         }
 
@@ -157,11 +157,11 @@ namespace Game17New
             m_PlayButton = null;
         }
 
-        private void SetPlayMode(bool a)
+        private void SetPlayMode(bool canPlay)
         {
-            m_PlayBtnOnImage.enabled = a;
-            m_PlayBtnText.text = ((!a) ? "VIEW" : "PLAY");
-            m_PlayBtnText.color = (a ? m_ButtonPlayColor : m_ButtonViewColor);
+            m_PlayBtnOnImage.enabled = canPlay;
+            m_PlayBtnText.text = ((!canPlay) ? "VIEW" : "PLAY");
+            m_PlayBtnText.color = (canPlay ? m_ButtonPlayColor : m_ButtonViewColor);
         }
     }
 }
