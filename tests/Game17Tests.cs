@@ -33,7 +33,7 @@ public class Game17Tests : SlotTest<fk>
         Assert.True(Until(() => got.Exists(p => p.nc == 3), 5f));
         int status = Table().gameStatus;   // a round an earlier test left (the machine is the player's, in both rooms)
         if (status == 3) PlayFreeGames();
-        else if (status == 2) Assert.True(Until(() => newRoot.GetCurGameStatus() == jj.enGameState_In_CommonGame, 300f));
+        else if (status == 2) Assert.True(Until(() => newRoot.GetCurGameStatus() == GameState.enGameState_In_CommonGame, 300f));
         else if (status == 4) TurnCards();
         return newRoot;
     }
@@ -189,18 +189,18 @@ public class Game17Tests : SlotTest<fk>
     /// The choose-dragon page: the first dragon; then the free spins play out on their own.
     fk PlayFreeGames()
     {
-        Assert.True(Until(() => newRoot.GetCurGameStatus() == jj.enGameState_In_Select_Dragons, 15f));
+        Assert.True(Until(() => newRoot.GetCurGameStatus() == GameState.enGameState_In_Select_Dragons, 15f));
         int from = got.Count;
         UIManager.GetCurTopPage().transform.Find("m_DragonButtons0").GetComponent<Button>().onClick.Invoke();
         fk chosen = Next(6);
-        Assert.True(Until(() => newRoot.GetCurGameStatus() == jj.enGameState_In_CommonGame, 300f), "free games not played out: " + newRoot.GetCurGameStatus() + " after " + got.FindAll(p => p.nc == 2).Count + " free spins");
+        Assert.True(Until(() => newRoot.GetCurGameStatus() == GameState.enGameState_In_CommonGame, 300f), "free games not played out: " + newRoot.GetCurGameStatus() + " after " + got.FindAll(p => p.nc == 2).Count + " free spins");
         return chosen;
     }
 
     /// The twelve cards turned one by one until three of a dragon win its pool.
     fk TurnCards()
     {
-        Assert.True(Until(() => newRoot.GetCurGameStatus() == jj.enGameState_In_TURNOVER_DRAGON, 15f));
+        Assert.True(Until(() => newRoot.GetCurGameStatus() == GameState.enGameState_In_TURNOVER_DRAGON, 15f));
         fk turned = null;
         for (int i = 0; i < 12 && (turned == null || !turned.pf.bAward); i++)
         {
@@ -208,7 +208,7 @@ public class Game17Tests : SlotTest<fk>
             turned = Next(5);
         }
         Assert.True(turned.pf.bAward);
-        Assert.True(Until(() => newRoot.GetCurGameStatus() == jj.enGameState_In_CommonGame, 10f));
+        Assert.True(Until(() => newRoot.GetCurGameStatus() == GameState.enGameState_In_CommonGame, 10f));
         return turned;
     }
 
@@ -217,16 +217,16 @@ public class Game17Tests : SlotTest<fk>
     {
         UIGame17NewRoot root = EnterNew();
         SpinUntil(s => s.nv.bHaveSmallGame);
-        Assert.True(Until(() => root.GetCurGameStatus() == jj.enGameState_In_Select_Dragons, 15f));
+        Assert.True(Until(() => root.GetCurGameStatus() == GameState.enGameState_In_Select_Dragons, 15f));
         GameObject page = UIManager.GetCurTopPage();
         page.transform.Find("m_DragonButtons2").GetComponent<Button>().onClick.Invoke();
         fk chosen = Next(6);
         Assert.Equal(UIGame17NewChoiceDragonPage.DRAGON_NAMES[2], chosen.pg.SelectWildName);
         Assert.Equal(UIGame17NewChoiceDragonPage.DRAGON_NAMES[2], root.GetSelectDragonName());
-        Assert.True(Until(() => root.GetCurGameStatus() == jj.enGameState_In_SmallGame, 5f));
+        Assert.True(Until(() => root.GetCurGameStatus() == GameState.enGameState_In_SmallGame, 5f));
         Click("m_GameButtonScp/m_LeaveButtonH");
         Assert.False(TopPageIs(UIManager.S_MESSAGEBOX));
-        Assert.True(Until(() => root.GetCurGameStatus() == jj.enGameState_In_CommonGame, 300f));
+        Assert.True(Until(() => root.GetCurGameStatus() == GameState.enGameState_In_CommonGame, 300f));
         List<fk> free = got.FindAll(p => p.nc == 2);
         fk last = free[free.Count - 1];
         Assert.Equal(last.pc.curTotalFreeTimes, free.Count);
@@ -295,7 +295,7 @@ public class Game17Tests : SlotTest<fk>
         UIGame17NewRoot root = EnterNew();
         SpinUntil(s => s.nv.bHaveJackPot, 400);
         int[] cards = Next(4).pe.showDragonSeq;
-        Assert.Equal(jj.enGameState_In_TURNOVER_DRAGON, root.GetCurGameStatus());
+        Assert.Equal(GameState.enGameState_In_TURNOVER_DRAGON, root.GetCurGameStatus());
         Next(3, 6f);   // the cards turned between two polls of the pool
         fk turned = null;
         for (int i = 0; i < 12 && (turned == null || !turned.pf.bAward); i++)
@@ -305,7 +305,7 @@ public class Game17Tests : SlotTest<fk>
         }
         Assert.True(turned.pf.bAward);
         Assert.Equal(cards[turned.pf.posX], turned.pf.JackPotDragon);
-        Assert.True(Until(() => root.GetCurGameStatus() == jj.enGameState_In_CommonGame, 10f));
+        Assert.True(Until(() => root.GetCurGameStatus() == GameState.enGameState_In_CommonGame, 10f));
         Assert.Equal(turned.pf.curJetton.ToString(), Text("m_PlayerInfoScp/m_CoinText"));
     }
 
@@ -328,7 +328,7 @@ public class Game17Tests : SlotTest<fk>
             page.transform.Find("m_GambleLeaveButton").GetComponent<Button>().onClick.Invoke();
             Next(14);
         }
-        Assert.True(Until(() => root.GetCurGameStatus() == jj.enGameState_In_CommonGame, 5f));
+        Assert.True(Until(() => root.GetCurGameStatus() == GameState.enGameState_In_CommonGame, 5f));
         Click("m_GameButtonScp/m_RefreshButton");
         Assert.Equal(got.FindLast(p => p.nc == 1).nv.curJetton + (red ? win : -win), Next(18).nt.allPacketJetton);
         Click("m_GameButtonScp/m_AutoButtonH");   // autos chosen after the gamble run

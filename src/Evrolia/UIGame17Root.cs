@@ -28,7 +28,7 @@ namespace Evrolia
             _iLineCount = msg.iLineCnt;
             _lCurTotalWin = msg.iTotalWinScore;
             m_GameTextScp.SetWinMoney(0);
-            SetGameStatus(jj.enGameState_In_CommonGame);
+            SetGameStatus(GameState.enGameState_In_CommonGame);
             SetPools(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
             m_GameTextScp.SetBet(Convert.ToInt64(_iBetCount * _iLineCount));
 
@@ -95,7 +95,7 @@ namespace Evrolia
                 return false;
             }
 
-            if (GetGameStatus() == jj.enGameState_Init || GetGameStatus() == jj.enGameState_In_CommonGame)
+            if (GetGameStatus() == GameState.enGameState_Init || GetGameStatus() == GameState.enGameState_In_CommonGame)
             {
                 if (m_ScrollWhirlScp.GetStatus() == UIGame17ScrollWhirlScp.ScrollStatus.Waiting)
                 {
@@ -143,7 +143,7 @@ namespace Evrolia
             CS_SUBS_SET_AUTO_TIMES request = new CS_SUBS_SET_AUTO_TIMES();
             request.autoTimes = autoTimes;
             string json = JsonUtility.ToJson(request);
-            int messageId = (int)(jl.CS_SUBS_SET_AUTO_TIMES);
+            int messageId = (int)(FiveDragonSubCmd.CS_SUBS_SET_AUTO_TIMES);
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), messageId, json);
 
             AddLogicSeq();
@@ -158,7 +158,7 @@ namespace Evrolia
         {
             SC_SUBS_REFRESH_BALANCE request = new SC_SUBS_REFRESH_BALANCE();
             string json = JsonUtility.ToJson(request);
-            int messageId = (int)(jl.SC_SUBS_REFRESH_BALANCE);
+            int messageId = (int)(FiveDragonSubCmd.SC_SUBS_REFRESH_BALANCE);
             UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), messageId, json);
         }
 
@@ -334,7 +334,7 @@ namespace Evrolia
 
         internal void OnBackButton()
         {
-            if (IsMyPlayNow() && GetGameStatus() == jj.enGameState_In_SmallGame)
+            if (IsMyPlayNow() && GetGameStatus() == GameState.enGameState_In_SmallGame)
             {
                 ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
             }
@@ -381,7 +381,7 @@ namespace Evrolia
         {
             if (msg.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
-                SetPlayerStatus(jk.enPlayerState_Init, string.Empty);
+                SetPlayerStatus(PlayerState.enPlayerState_Init, string.Empty);
                 m_GameTextScp.SetWinMoney(0);
                 m_GameTextScp.SetBet(0);
 
@@ -400,7 +400,7 @@ namespace Evrolia
                 _sKnickReason = msg.reason;
                 if (m_ScrollWhirlScp.GetStatus() != UIGame17ScrollWhirlScp.ScrollStatus.Waiting)
                 {
-                    if (GetGameStatus() == jj.enGameState_In_CommonGame || GetGameStatus() == jj.enGameState_In_SmallGame)
+                    if (GetGameStatus() == GameState.enGameState_In_CommonGame || GetGameStatus() == GameState.enGameState_In_SmallGame)
                     {
                         _bKnickFromServerForGetoutAfterScroll = true;
                         return;
@@ -560,7 +560,7 @@ namespace Evrolia
 
         private void EnterSmallGame()
         {
-            SetGameStatus(jj.enGameState_In_SmallGame);
+            SetGameStatus(GameState.enGameState_In_SmallGame);
             ScheduleNextAuto(false);
         }
 
@@ -660,7 +660,7 @@ namespace Evrolia
         {
             bool flag = false;
 
-            if (_curGameStatus == jj.enGameState_In_SmallGame)
+            if (_curGameStatus == GameState.enGameState_In_SmallGame)
             {
                 flag = true;
             }
@@ -898,7 +898,7 @@ namespace Evrolia
         private long _lLastServerTimestamp;
         private float _fAutoNextTime = -1f;
         private float _fLocalResendOrRecetStartTime = -1f;
-        private jj _curGameStatus;
+        private GameState _curGameStatus;
         private Coroutine _freeGameTriggerCor;
         private Coroutine _freeGameShowLianhuaCor;
 
@@ -933,7 +933,7 @@ namespace Evrolia
             if (_fAutoNextTime != -1 && _fAutoNextTime < Time.realtimeSinceStartup && !_bIsWhirlingNow && _fLocalResendOrRecetStartTime == -1)
             {
                 _fAutoNextTime = -1;
-                if (_curGameStatus == jj.enGameState_In_SmallGame && _iFreeTimes > 0)
+                if (_curGameStatus == GameState.enGameState_In_SmallGame && _iFreeTimes > 0)
                 {
                     SendStart(2);
                 }
@@ -998,7 +998,7 @@ namespace Evrolia
         // A jackpot card is turned (subcmd 5).
         internal bool IsValidTurn(int dragonSeqIndex, int posX)
         {
-            if (!_bIsMyPlayNow || _curGameStatus != jj.enGameState_In_TURNOVER_DRAGON)
+            if (!_bIsMyPlayNow || _curGameStatus != GameState.enGameState_In_TURNOVER_DRAGON)
             {
                 return false;
             }
@@ -1068,7 +1068,7 @@ namespace Evrolia
             _selectDragonName = dragonName;
         }
 
-        private jj GetGameStatus()
+        private GameState GetGameStatus()
         {
             return _curGameStatus;
         }
@@ -1116,8 +1116,8 @@ namespace Evrolia
             m_GameTextScp.SetPeriodeV(tableInfo.gameUniqueId.ToString());
             m_GameTextScp.SetBet(Convert.ToInt64(_iBetCount * _iLineCount));
             m_GameTextScp.SetWinMoney(0);
-            SetGameStatus((jj)tableInfo.gameStatus);
-            SetPlayerStatus((jk)tableInfo.playerState, tableInfo.sceneInfo);
+            SetGameStatus((GameState)tableInfo.gameStatus);
+            SetPlayerStatus((PlayerState)tableInfo.playerState, tableInfo.sceneInfo);
             if (!string.IsNullOrEmpty(tableInfo.lastSubMessage))
             {
                 fk packet = JsonUtility.FromJson<fk>(tableInfo.lastSubMessage);
@@ -1163,7 +1163,7 @@ namespace Evrolia
                 case 1: CheckSeq(packet.nv.logicSeq); OnGameStart(packet.nv, isResend); break;
                 case 2: CheckSeq(packet.pc.logicSeq); OnFreeGameStart(packet.pc); break;
                 case 3: SetPools(packet.pd.GrandScore, packet.pd.MajorScore, packet.pd.MinorScore, packet.pd.MiniScore, true); break;
-                case 4: CheckSeq(packet.pe.logicSeq); SetGameStatus(jj.enGameState_In_TURNOVER_DRAGON); m_JackpotScp.ResetJackpot(); break;
+                case 4: CheckSeq(packet.pe.logicSeq); SetGameStatus(GameState.enGameState_In_TURNOVER_DRAGON); m_JackpotScp.ResetJackpot(); break;
                 case 5: CheckSeq(packet.pf.logicSeq); OnJackpotTurnover(packet.pf); break;
                 case 6: CheckSeq(packet.pg.logicSeq); SetSelectDragonName(packet.pg.SelectWildName); _iFreeTimes = packet.pg.curTotalFreeTimes - packet.pg.curFreeTimes; EnterSmallGame(); break;
                 case 8: OnLeave(packet.ot); break;
@@ -1193,7 +1193,7 @@ namespace Evrolia
             long roundWin = msg.iTotalWinScore - _lCurTotalWin;
             _lCurTotalWin = msg.iTotalWinScore;
             _lFreeGameTotalWin = msg.iTotalWinScore;
-            SetGameStatus(jj.enGameState_In_SmallGame);
+            SetGameStatus(GameState.enGameState_In_SmallGame);
             string[,] column = ParseSymbols(msg.iLineBolck);
             m_ScrollWhirlScp.SetSymbols(column, msg.RedEnvelopeTimes > 1);
             m_ScrollWhirlScp.SetWinAllData(msg.winPayLineInfo, roundWin);
@@ -1203,7 +1203,7 @@ namespace Evrolia
         private void OnGambleStart(SC_SUBS_GAMBLE_SELECT_START msg)
         {
             StopAllShow();
-            SetGameStatus(jj.enGameState_In_GAMBLE);
+            SetGameStatus(GameState.enGameState_In_GAMBLE);
             _bStatisticsShow = false;
             _lGambleAmount = msg.GambleAmount;
             long unitAmount = Game17Constant.ShowForCoinMoney(msg.GambleAmount / GetRoomType());
@@ -1214,33 +1214,33 @@ namespace Evrolia
             m_GambleScp.SetGambleSuitToWin(unitAmount * 4);
         }
 
-        private void SetGameStatus(jj state)
+        private void SetGameStatus(GameState state)
         {
             _curGameStatus = state;
-            m_GambleScp.gameObject.SetActive(state == jj.enGameState_In_GAMBLE);
-            m_JackpotScp.gameObject.SetActive(state == jj.enGameState_In_TURNOVER_DRAGON);
-            m_SelectDragonRoot.SetActive(state == jj.enGameState_In_Select_Dragons);
-            if (state != jj.enGameState_In_SmallGame)
+            m_GambleScp.gameObject.SetActive(state == GameState.enGameState_In_GAMBLE);
+            m_JackpotScp.gameObject.SetActive(state == GameState.enGameState_In_TURNOVER_DRAGON);
+            m_SelectDragonRoot.SetActive(state == GameState.enGameState_In_Select_Dragons);
+            if (state != GameState.enGameState_In_SmallGame)
             {
                 m_FreeLianhuaRoot.SetActive(false);
                 m_FreeMuliteRoot.SetActive(false);
             }
         }
 
-        private void SetPlayerStatus(jk playerState, string sceneInfo)
+        private void SetPlayerStatus(PlayerState playerState, string sceneInfo)
         {
             switch (playerState)
             {
-                case jk.enPlayerState_Playing_Small_Game_Show:
+                case PlayerState.enPlayerState_Playing_Small_Game_Show:
                     FreeGame_Scene scene = JsonUtility.FromJson<FreeGame_Scene>(sceneInfo);
                     _lFreeGameTotalWin = scene.totalWin;
                     _iFreeTimes = scene.TotalFreeTimes - scene.curFreeTimes;
                     SetSelectDragonName(scene.selectDragonName);
                     EnterSmallGame();
                     break;
-                case jk.enPlayerState_Init:
-                case jk.enPlayerState_OffLine:
-                    SetGameStatus(jj.enGameState_In_CommonGame);
+                case PlayerState.enPlayerState_Init:
+                case PlayerState.enPlayerState_OffLine:
+                    SetGameStatus(GameState.enGameState_In_CommonGame);
                     break;
             }
         }
@@ -1289,13 +1289,13 @@ namespace Evrolia
                 yield return new WaitForSeconds(Game17Constant.FLY_SHOW_TIME);
             }
             _freeGameTriggerCor = null;
-            SetGameStatus(jj.enGameState_In_Select_Dragons);
+            SetGameStatus(GameState.enGameState_In_Select_Dragons);
         }
 
         // The player's dragon of the free games (subcmd 6).
         private void SelectDragon(string dragonName)
         {
-            if (!_bIsMyPlayNow || _curGameStatus != jj.enGameState_In_Select_Dragons)
+            if (!_bIsMyPlayNow || _curGameStatus != GameState.enGameState_In_Select_Dragons)
             {
                 return;
             }
@@ -1386,7 +1386,7 @@ namespace Evrolia
                 AddLogicSeq();
                 return;
             }
-            if (_curGameStatus == jj.enGameState_In_SmallGame)
+            if (_curGameStatus == GameState.enGameState_In_SmallGame)
             {
                 if (_iFreeTimes > 0)
                 {
@@ -1396,7 +1396,7 @@ namespace Evrolia
                 m_GameTextScp.SetWinMoney(_lFreeGameTotalWin);
                 _lFreeGameTotalWin = 0;
             }
-            SetGameStatus(jj.enGameState_In_CommonGame);
+            SetGameStatus(GameState.enGameState_In_CommonGame);
             m_GameButtonScp.SetAutoEnable(true);
             if (_iAutoTimes > 0)
             {
@@ -1415,7 +1415,7 @@ namespace Evrolia
             _bIsWhirlingNow = false;
             _fAutoNextTime = -1;
             _fLocalResendOrRecetStartTime = -1;
-            SetGameStatus(jj.enGameState_Init);
+            SetGameStatus(GameState.enGameState_Init);
         }
 
         private void PlayScrollAni(int index)

@@ -2,7 +2,7 @@
 namespace Game17New
 {
     // The game's state (TableInfo.gameStatus).
-    internal enum jj
+    internal enum GameState
     {
         enGameState_Init = 0,
         enGameState_In_CommonGame = 1,
@@ -13,7 +13,7 @@ namespace Game17New
     }
 
     // The player's state (TableInfo.playerState); its sceneInfo is read by the state.
-    internal enum jk
+    internal enum PlayerState
     {
         enPlayerState_Init = 1,
         enPlayerState_Sit = 2,
@@ -25,7 +25,7 @@ namespace Game17New
     }
 
     // The sub-commands of the game messages.
-    internal enum jl
+    internal enum FiveDragonSubCmd
     {
         CS_SUBS_SET_AUTO_TIMES = 15,
         SC_SUBS_REFRESH_BALANCE = 18,

@@ -90,7 +90,7 @@ namespace Game17New
 				return;
 			}
 
-			if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame)
+			if (_curGameStatus == Game17New.GameState.enGameState_In_SmallGame)
 			{
 				m_GameButtonScp.CloseBetMenu();
 				return;
@@ -227,7 +227,7 @@ namespace Game17New
 
 			m_PlayerInfoScp.SetBet(msg.GambleAmount);
 
-			SetGameState(Game17New.jj.enGameState_In_GAMBLE);
+			SetGameState(Game17New.GameState.enGameState_In_GAMBLE);
 			PauseAuto();
 
 			if (m_GambleScp != null)
@@ -291,7 +291,7 @@ namespace Game17New
 		}
 		internal void SkipScrollStep()
 		{
-			if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Normal && GetCurGameStatus() == Game17New.jj.enGameState_In_CommonGame)
+			if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Normal && GetCurGameStatus() == Game17New.GameState.enGameState_In_CommonGame)
 			{
 				if (SendGameStart())
 				{
@@ -375,7 +375,7 @@ namespace Game17New
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		internal Game17New.jj GetCurGameStatus()
+		internal Game17New.GameState GetCurGameStatus()
 		{
 			return _curGameStatus;
 		}
@@ -392,7 +392,7 @@ namespace Game17New
 				return false;
 			}
 
-			if (GetCurGameStatus() == Game17New.jj.enGameState_Init || GetCurGameStatus() == Game17New.jj.enGameState_In_CommonGame)
+			if (GetCurGameStatus() == Game17New.GameState.enGameState_Init || GetCurGameStatus() == Game17New.GameState.enGameState_In_CommonGame)
 			{
 				if (m_ScrollWhirlScp.GetScrollState() == UIGame17NewScrollWhirlScp.ScrollState.Normal)
 				{
@@ -411,7 +411,7 @@ namespace Game17New
 		internal void jak()
 		{
 			StopShows();
-			SetGameState(Game17New.jj.enGameState_In_CommonGame);
+			SetGameState(Game17New.GameState.enGameState_In_CommonGame);
 		}
 		internal void SendFreeGameStart()
 		{
@@ -613,7 +613,7 @@ namespace Game17New
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		internal Game17New.jk GetCurPlayerStatus()
+		internal Game17New.PlayerState GetCurPlayerStatus()
 		{
 			return _curPlayerStatus;
 		}
@@ -702,7 +702,7 @@ namespace Game17New
 
 			if (_tmpScen.TotalFreeTimes - _tmpScen.curFreeTimes <= 0)
 			{
-				SetGameState(Game17New.jj.enGameState_In_CommonGame);
+				SetGameState(Game17New.GameState.enGameState_In_CommonGame);
 			}
 		}
 		[System.Runtime.CompilerServices.SpecialName]
@@ -774,7 +774,7 @@ namespace Game17New
 
 		private void EnterSmallGame()
 		{
-			SetGameState(Game17New.jj.enGameState_In_SmallGame);
+			SetGameState(Game17New.GameState.enGameState_In_SmallGame);
 			ScheduleNextAuto(false);
 		}
 		internal void OnGamblePlayerChooseResult(eCard suit)
@@ -805,7 +805,7 @@ namespace Game17New
 			//Reauto if not get server reply
 			if (_fAutoNextTime != -1 && _fAutoNextTime < UnityEngine.Time.realtimeSinceStartup && !_bIsWhirlingNow && _fLocalResendOrRecetStartTime == -1)
 			{
-				if (_curGameStatus == Game17New.jj.enGameState_In_CommonGame || _curGameStatus == Game17New.jj.enGameState_Init)
+				if (_curGameStatus == Game17New.GameState.enGameState_In_CommonGame || _curGameStatus == Game17New.GameState.enGameState_Init)
 				{
 					if (_bIsAuto)
 					{
@@ -813,7 +813,7 @@ namespace Game17New
 						SendGameStart();
 					}
 				}
-				else if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame && _iFreeTimes > 0)
+				else if (_curGameStatus == Game17New.GameState.enGameState_In_SmallGame && _iFreeTimes > 0)
 				{
 					_fAutoNextTime = -1;
 					SendFreeGameStart();
@@ -828,11 +828,11 @@ namespace Game17New
 
 			if (_fLocalResendOrRecetStartTime != -1 && _fLocalResendOrRecetStartTime < UnityEngine.Time.realtimeSinceStartup)
 			{
-				if (_curGameStatus == Game17New.jj.enGameState_In_CommonGame || _curGameStatus == Game17New.jj.enGameState_Init)
+				if (_curGameStatus == Game17New.GameState.enGameState_In_CommonGame || _curGameStatus == Game17New.GameState.enGameState_Init)
 				{
 					_fAutoNextTime = -1;
 				}
-				else if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame && _iFreeTimes > 0)
+				else if (_curGameStatus == Game17New.GameState.enGameState_In_SmallGame && _iFreeTimes > 0)
 				{
 					_fAutoNextTime = -1;
 				}
@@ -1138,7 +1138,7 @@ namespace Game17New
 				return;
 			}
 
-			if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame)
+			if (_curGameStatus == Game17New.GameState.enGameState_In_SmallGame)
 			{
 				m_GameButtonScp.CloseBetMenu();
 				return;
@@ -1220,7 +1220,7 @@ namespace Game17New
 
 			StopShows();
 			PauseAuto();
-			SetGameState(Game17New.jj.enGameState_In_TURNOVER_DRAGON);
+			SetGameState(Game17New.GameState.enGameState_In_TURNOVER_DRAGON);
 			m_JackpotScp.RefreshJackpotCards(msg.showDragonSeq);
 		}
 
@@ -1230,7 +1230,7 @@ namespace Game17New
 
 			m_PlayerInfoScp.SetBet(msg.GambleAmount);
 
-			SetGameState(Game17New.jj.enGameState_In_GAMBLE);
+			SetGameState(Game17New.GameState.enGameState_In_GAMBLE);
 			PauseAuto();
 
 			if (m_GambleScp != null)
@@ -1253,7 +1253,7 @@ namespace Game17New
 		private void OnSelectDragon(Dragons5Proto.SC_SUBS_GAME_SMALLGAME_SELECT_DRAGON msg)
 		{
 			StopShows();
-			SetGameState(Game17New.jj.enGameState_In_Select_Dragons);
+			SetGameState(Game17New.GameState.enGameState_In_Select_Dragons);
 			if (m_SelectDragonPage != null)
 			{
 				m_SelectDragonPage.ShowResult(msg.SelectWildName, EnterSmallGame);
@@ -1325,8 +1325,8 @@ namespace Game17New
 		private float _fAutoNextTime = -1f;
 		private float _fLocalResendOrRecetStartTime = -1f;
 		private float _fUpdateJackpotPoolTime;
-		private Game17New.jj _curGameStatus;
-		private Game17New.jk _curPlayerStatus;
+		private Game17New.GameState _curGameStatus;
+		private Game17New.PlayerState _curPlayerStatus;
 		private UnityEngine.Coroutine _freeGameTriggerCor;
 		private UnityEngine.Coroutine _freeGameShowLianhuaCor;
 		private UnityEngine.Coroutine _freeGameWinCor;
@@ -1437,10 +1437,10 @@ namespace Game17New
 			return _iBetCount;
 		}
 
-		private void SetGameState(Game17New.jj state)
+		private void SetGameState(Game17New.GameState state)
 		{
 			_curGameStatus = state;
-			if (state == Game17New.jj.enGameState_In_Select_Dragons)
+			if (state == Game17New.GameState.enGameState_In_Select_Dragons)
 			{
 				ShowSelectDragonPage();
 			}
@@ -1448,7 +1448,7 @@ namespace Game17New
 			{
 				CloseSelectDragonPage();
 			}
-			if (state == Game17New.jj.enGameState_In_GAMBLE)
+			if (state == Game17New.GameState.enGameState_In_GAMBLE)
 			{
 				ShowGamblePage();
 			}
@@ -1456,8 +1456,8 @@ namespace Game17New
 			{
 				CloseGamblePage();
 			}
-			m_JackpotScp.gameObject.SetActive(state == Game17New.jj.enGameState_In_TURNOVER_DRAGON);
-			if (state != Game17New.jj.enGameState_In_SmallGame)
+			m_JackpotScp.gameObject.SetActive(state == Game17New.GameState.enGameState_In_TURNOVER_DRAGON);
+			if (state != Game17New.GameState.enGameState_In_SmallGame)
 			{
 				if (m_FreeLianhuaRoot != null)
 				{
@@ -1468,7 +1468,7 @@ namespace Game17New
 					m_FreeLianhuaRootV.SetActive(false);
 				}
 			}
-			m_GameButtonScp.SetGambleVisible(state == Game17New.jj.enGameState_In_CommonGame && _bOpenGamble && _lCurTotalWin > 0);
+			m_GameButtonScp.SetGambleVisible(state == Game17New.GameState.enGameState_In_CommonGame && _bOpenGamble && _lCurTotalWin > 0);
 		}
 
 		// The player is the one playing (else a watcher mirroring the player's spins).
@@ -1512,7 +1512,7 @@ namespace Game17New
 				StartJackpotTrigger(false);
 				return;
 			}
-			if (_curGameStatus == Game17New.jj.enGameState_In_SmallGame)
+			if (_curGameStatus == Game17New.GameState.enGameState_In_SmallGame)
 			{
 				if (_iFreeTimes > 0)
 				{
@@ -1524,7 +1524,7 @@ namespace Game17New
 				}
 				return;
 			}
-			if (_curGameStatus == Game17New.jj.enGameState_In_TURNOVER_DRAGON)
+			if (_curGameStatus == Game17New.GameState.enGameState_In_TURNOVER_DRAGON)
 			{
 				if (_jackpotWinCor != null)
 				{
@@ -1533,7 +1533,7 @@ namespace Game17New
 				_jackpotWinCor = StartCoroutine(ShowJackpotWin());
 				return;
 			}
-			if (_curGameStatus == Game17New.jj.enGameState_In_GAMBLE)
+			if (_curGameStatus == Game17New.GameState.enGameState_In_GAMBLE)
 			{
 				BackToCommonGame();
 			}
@@ -1566,7 +1566,7 @@ namespace Game17New
 		// After the free game's trigger: choose a dragon.
 		private void EnterSelectDragons()
 		{
-			SetGameState(Game17New.jj.enGameState_In_Select_Dragons);
+			SetGameState(Game17New.GameState.enGameState_In_Select_Dragons);
 		}
 
 		// The free games are over: their total win is shown, then the common game goes on.
@@ -1585,7 +1585,7 @@ namespace Game17New
 			{
 				m_FreeMuliteRootV.SetActive(false);
 			}
-			SetGameState(Game17New.jj.enGameState_In_CommonGame);
+			SetGameState(Game17New.GameState.enGameState_In_CommonGame);
 			TryStartAuto();
 		}
 

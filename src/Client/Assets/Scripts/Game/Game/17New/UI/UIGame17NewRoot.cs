@@ -32,7 +32,7 @@ namespace Game17New {
             _lCurTotalWin = msg.iTotalWinScore;
             m_GameTextScp.SetWin(0L);
 
-            SetGameState(jj.enGameState_In_CommonGame);
+            SetGameState(GameState.enGameState_In_CommonGame);
             SetJackpotPools(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
             m_GameTextScp.SetBet(System.Convert.ToInt64((_iBetCount * _iLineCount)));
             m_PlayerInfoScp.SetBet(System.Convert.ToInt64((_iBetCount * _iLineCount * GetRoomType())));
@@ -109,7 +109,7 @@ namespace Game17New {
         private void OnLeave(Dragons5Proto.SC_SUBS_LEAVE msg) {
             string id = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
             if (msg.levelPlayerId.CompareTo(id) != 0) {
-                SetPlayerState(jk.enPlayerState_Init, string.Empty);
+                SetPlayerState(PlayerState.enPlayerState_Init, string.Empty);
                 m_GameTextScp.SetWin(0L);
                 m_GameTextScp.SetBet(0L);
                 SetMyPlayNow(true);
@@ -129,7 +129,7 @@ namespace Game17New {
 
                 //如果是滚动或转动状态
                 if ((m_ScrollWhirlScp.GetScrollState() != default(UIGame17NewScrollWhirlScp.ScrollState)) 
-                    && (GetCurGameStatus() == jj.enGameState_In_CommonGame || GetCurGameStatus() == jj.enGameState_In_SmallGame)) {
+                    && (GetCurGameStatus() == GameState.enGameState_In_CommonGame || GetCurGameStatus() == GameState.enGameState_In_SmallGame)) {
                     _bKnickFromServerForGetoutAfterScroll = true;
                 } else {
                     if (msg.bMustOut) {
@@ -242,7 +242,7 @@ namespace Game17New {
             m_GameTextScp.SetWin(0L);
             m_GameTextScp.SetWinV(0L);
 
-            SetGameState((jj)tableInfo.gameStatus);
+            SetGameState((GameState)tableInfo.gameStatus);
             m_GameButtonScp.SetGambleVisible(false);
             m_GameButtonScp.ToggleAutoSelectPanel(true);
             m_GameButtonScp.SetSpinState(_bIsMyPlayNow, _bIsWhirlingNow, _bIsTurbo, _bIsAuto, _iAutoTimes, false);
@@ -257,7 +257,7 @@ namespace Game17New {
             m_GameTextScp.SetBetPerLine(_iBetCount, _iLineCount);
             m_JackpotScp.RefreshUIPanel();
 
-            SetPlayerState((jk)tableInfo.playerState, tableInfo.sceneInfo);
+            SetPlayerState((PlayerState)tableInfo.playerState, tableInfo.sceneInfo);
             ReplayLastMessage(tableInfo.lastSubMessage);
             
             GameObject tips = UIManager.OpenPage(UIManager.S_BIRDS_PARTY_RULE, false);
@@ -308,7 +308,7 @@ namespace Game17New {
         }
 
         private void bgum() {
-            SetGameState(jj.enGameState_In_SmallGame);
+            SetGameState(GameState.enGameState_In_SmallGame);
             ScheduleNextAuto(false);
         }
         #endregion 小游戏处理
@@ -353,7 +353,7 @@ namespace Game17New {
         #region 触发点击退出的按钮
         internal void OnBackButton() {
             //如果是小游戏中
-            if (IsMyPlayNow() && GetCurGameStatus() == jj.enGameState_In_SmallGame) {
+            if (IsMyPlayNow() && GetCurGameStatus() == GameState.enGameState_In_SmallGame) {
                 ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
                 return;
             }
@@ -403,7 +403,7 @@ namespace Game17New {
 
         internal void BackToCommonGame() {
             StopShows();
-            SetGameState(jj.enGameState_In_CommonGame);
+            SetGameState(GameState.enGameState_In_CommonGame);
         }
 
         internal void bgxa(eAudioName sound, bool flag) {
@@ -521,7 +521,7 @@ namespace Game17New {
             SetSelectDragonName(scene.selectDragonName);
 
             if ((scene.TotalFreeTimes - scene.curFreeTimes) <= 0) {
-                SetGameState(jj.enGameState_In_CommonGame);
+                SetGameState(GameState.enGameState_In_CommonGame);
             }
         }
         #endregion Free部分
@@ -626,7 +626,7 @@ namespace Game17New {
 
         private void ScheduleNextAuto(bool immediately) {
             bool willAuto = false;
-            if (_curGameStatus == jj.enGameState_In_SmallGame) {
+            if (_curGameStatus == GameState.enGameState_In_SmallGame) {
                 willAuto = true;
             } else if (_bIsAutoPasume) {
                 willAuto = false;
@@ -647,7 +647,7 @@ namespace Game17New {
             }
         }
 
-        internal jk bgsv() {
+        internal PlayerState bgsv() {
             return _curPlayerStatus;
         }
 
@@ -694,43 +694,43 @@ namespace Game17New {
             ResumeAuto(false);
         }
 
-        private void SetPlayerState(jk playerStatus, string sceneInfo) {
+        private void SetPlayerState(PlayerState playerStatus, string sceneInfo) {
             if (!m_PlayerInfoScp) {
                 return;
             }
             _curPlayerStatus = playerStatus;
 
             switch (playerStatus) {
-                case default(jk):
-                case jk.enPlayerState_Init:
+                case default(PlayerState):
+                case PlayerState.enPlayerState_Init:
                     m_PlayerInfoScp.ClearSeat();
-                    SetGameState(jj.enGameState_In_CommonGame);
+                    SetGameState(GameState.enGameState_In_CommonGame);
                     break;
-                case jk.enPlayerState_Sit:
+                case PlayerState.enPlayerState_Sit:
                     m_PlayerInfoScp.SetPlaying(false);
-                    SetGameState(jj.enGameState_In_CommonGame);
+                    SetGameState(GameState.enGameState_In_CommonGame);
                     break;
-                case jk.enPlayerState_Playing_CommonGame_Show:
+                case PlayerState.enPlayerState_Playing_CommonGame_Show:
                     m_PlayerInfoScp.SetPlaying(false);
-                    SetGameState(jj.enGameState_In_CommonGame);
+                    SetGameState(GameState.enGameState_In_CommonGame);
                     RestoreCommonGameScene(sceneInfo);
                     break;
-                case jk.enPlayerState_Playing_Small_Game_Show:
+                case PlayerState.enPlayerState_Playing_Small_Game_Show:
                     m_PlayerInfoScp.SetPlaying(false);
-                    SetGameState(jj.enGameState_In_SmallGame);
+                    SetGameState(GameState.enGameState_In_SmallGame);
                     RestoreFreeGameScene(sceneInfo);
                     break;
-                case jk.enPlayerState_TurnOver_Dragon:
+                case PlayerState.enPlayerState_TurnOver_Dragon:
                     m_PlayerInfoScp.SetPlaying(false);
-                    SetGameState(jj.enGameState_In_TURNOVER_DRAGON);
+                    SetGameState(GameState.enGameState_In_TURNOVER_DRAGON);
                     RestoreJackpotScene(sceneInfo);
                     break;
-                case jk.enPlayerState_Gamble:
+                case PlayerState.enPlayerState_Gamble:
                     m_PlayerInfoScp.SetPlaying(false);
-                    SetGameState(jj.enGameState_In_GAMBLE);
+                    SetGameState(GameState.enGameState_In_GAMBLE);
                     RestoreGambleScene(sceneInfo);
                     break;
-                case jk.enPlayerState_OffLine:
+                case PlayerState.enPlayerState_OffLine:
                     m_PlayerInfoScp.ClearSeat();
                     break;
                 default:break;
@@ -750,7 +750,7 @@ namespace Game17New {
             _iFreeTimes = msg.curTotalFreeTimes - msg.curUseFreeTimes;
             long iTotalWinScore = msg.iTotalWinScore - _lCurTotalWin;
             this._lCurTotalWin = msg.iTotalWinScore;
-            SetGameState(jj.enGameState_In_SmallGame);
+            SetGameState(GameState.enGameState_In_SmallGame);
             SetJackpotPools(msg.GrandScore, msg.MajorScore, msg.MinorScore, msg.MiniScore, true);
             m_GameTextScp.SetBet(System.Convert.ToInt64(_iBetCount * _iLineCount));
             m_GameTextScp.SetLines(msg.PayLineNum);
