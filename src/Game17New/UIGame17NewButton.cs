@@ -369,24 +369,24 @@ namespace Game17New
             }
         }
 
-        private void SetBetButtonsInteractable(bool a)
+        private void SetBetButtonsInteractable(bool interactable)
         {
-            m_BetMenuButtonH.interactable = a;
-            m_BetCutButtonH.interactable = a;
-            m_BetCutButtonV.interactable = a;
-            m_BetAddButtonH.interactable = a;
-            m_BetAddButtonV.interactable = a;
+            m_BetMenuButtonH.interactable = interactable;
+            m_BetCutButtonH.interactable = interactable;
+            m_BetCutButtonV.interactable = interactable;
+            m_BetAddButtonH.interactable = interactable;
+            m_BetAddButtonV.interactable = interactable;
         }
 
-        private string FormatBet(float a)
+        private string FormatBet(float bet)
         {
-            return ((int)a).ToString();
+            return ((int)bet).ToString();
         }
 
-        private void SetTurboInteractable(bool a)
+        private void SetTurboInteractable(bool interactable)
         {
-            m_TurboH.interactable = a;
-            m_TurboV.interactable = a;
+            m_TurboH.interactable = interactable;
+            m_TurboV.interactable = interactable;
         }
 
         internal void SetSpinState(bool canSpin, bool isSpinning, bool isTurbo, bool isAuto, int autoTimes, bool rotateStop)
@@ -398,9 +398,9 @@ namespace Game17New
             SetTurboInteractable(!isSpinning);
         }
 
-        internal void ToggleAutoSelect(bool a = false)
+        internal void ToggleAutoSelect(bool forceClose = false)
         {
-            if (m_AutoSelectRootGoH.activeSelf || a)
+            if (m_AutoSelectRootGoH.activeSelf || forceClose)
             {
                 m_AutoSelectRootGoH.SetActive(false);
                 m_AutoSelectRootGoV.SetActive(false);
@@ -412,14 +412,14 @@ namespace Game17New
             }
         }
 
-        internal void SetBetMenuButtonVisible(bool a)
+        internal void SetBetMenuButtonVisible(bool visible)
         {
-            m_BetMenuButtonH.gameObject.SetActive(a);
+            m_BetMenuButtonH.gameObject.SetActive(visible);
         }
 
-        internal void SetBetList(int[] a)
+        internal void SetBetList(int[] bets)
         {
-            if (a == null || a.Length == 0)
+            if (bets == null || bets.Length == 0)
             {
                 return;
             }
@@ -431,17 +431,17 @@ namespace Game17New
 
             if (_BetMenuButtonsH == null)
             {
-                _BetMenuButtonsH = new Button[a.Length];
+                _BetMenuButtonsH = new Button[bets.Length];
             }
 
             if (_BetMenuButtonsV == null)
             {
-                _BetMenuButtonsV = new Button[a.Length];
+                _BetMenuButtonsV = new Button[bets.Length];
             }
 
-            for (var i = a.Length - 1; i >= 0; --i)
+            for (var i = bets.Length - 1; i >= 0; --i)
             {
-                var name = FormatBet(a[i] / 10f);
+                var name = FormatBet(bets[i] / 10f);
                 if (_BetMenuButtonsH[i] != null)
                 {
                     _BetMenuButtonsH[i].GetComponentInChildren<Text>().text = name;
@@ -449,12 +449,12 @@ namespace Game17New
                 }
                 else
                 {
-                    _BetMenuButtonsH[i] = CreateBetMenuButton(m_BetMenuButtonPrefabH, m_BetMenuRootH, a.Length - i, i,
+                    _BetMenuButtonsH[i] = CreateBetMenuButton(m_BetMenuButtonPrefabH, m_BetMenuRootH, bets.Length - i, i,
                         name);
                 }
             }
 
-            for (var i = a.Length; i < _BetMenuButtonsH.Length; ++i)
+            for (var i = bets.Length; i < _BetMenuButtonsH.Length; ++i)
             {
                 _BetMenuButtonsH[i].gameObject.SetActive(false);
                 if (_BetMenuButtonsV[i] != null)
@@ -464,18 +464,18 @@ namespace Game17New
             }
         }
 
-        private void UpdateAutoButton(bool a, int b = -1)
+        private void UpdateAutoButton(bool isAuto, int autoTimes = -1)
         {
             try
             {
-                m_AutoButtonH.transform.Find("img_auto_on").gameObject.SetActive(a);
-                m_AutoButtonV.transform.Find("img_auto_on").gameObject.SetActive(a);
+                m_AutoButtonH.transform.Find("img_auto_on").gameObject.SetActive(isAuto);
+                m_AutoButtonV.transform.Find("img_auto_on").gameObject.SetActive(isAuto);
 
-                m_AutoTimesTxtH.gameObject.SetActive(a);
-                m_AutoTimesTxtH.text = b.ToString();
+                m_AutoTimesTxtH.gameObject.SetActive(isAuto);
+                m_AutoTimesTxtH.text = autoTimes.ToString();
 
-                m_AutoTimesTxtV.gameObject.SetActive(a);
-                m_AutoTimesTxtV.text = b.ToString();
+                m_AutoTimesTxtV.gameObject.SetActive(isAuto);
+                m_AutoTimesTxtV.text = autoTimes.ToString();
             }
             catch (Exception ex)
             {
@@ -483,9 +483,9 @@ namespace Game17New
             }
         }
 
-        internal void ShowBetMenuButton(bool a)
+        internal void ShowBetMenuButton(bool show)
         {
-            m_BetMenuButtonH.gameObject.SetActive(a);
+            m_BetMenuButtonH.gameObject.SetActive(show);
         }
 
         private void OnLeaveClick()
@@ -495,10 +495,10 @@ namespace Game17New
             UIGame17NewRoot.bgtc().OnBackButton();
         }
 
-        private void SetAutoInteractable(bool a)
+        private void SetAutoInteractable(bool interactable)
         {
-            m_AutoButtonH.interactable = a;
-            m_AutoButtonV.interactable = a;
+            m_AutoButtonH.interactable = interactable;
+            m_AutoButtonV.interactable = interactable;
         }
 
         private void OnBetMenuClick()
@@ -558,13 +558,13 @@ namespace Game17New
             SetBetButtonsInteractable(false);
         }
 
-        internal void ShowBankButtons(bool a)
+        internal void ShowBankButtons(bool show)
         {
-            m_BankButtonH.gameObject.SetActive(a);
-            m_BankButtonV.gameObject.SetActive(a);
+            m_BankButtonH.gameObject.SetActive(show);
+            m_BankButtonV.gameObject.SetActive(show);
             if (m_RefreshButton != null)
             {
-                m_RefreshButton.gameObject.SetActive(a);
+                m_RefreshButton.gameObject.SetActive(show);
             }
         }
 
@@ -703,15 +703,15 @@ namespace Game17New
             }
         }
 
-        internal void ShowGambleButtons(bool a)
+        internal void ShowGambleButtons(bool show)
         {
             if (UIGame17NewRoot.bgtc() != null && !UIGame17NewRoot.bgtc().IsGambleOpen())
             {
-                a = false;
+                show = false;
             }
 
-            m_GambleButtonH.gameObject.SetActive(a);
-            m_GambleButtonV.gameObject.SetActive(a);
+            m_GambleButtonH.gameObject.SetActive(show);
+            m_GambleButtonV.gameObject.SetActive(show);
         }
 
         private void OnAutoSelectItemClick(int count)
@@ -725,21 +725,21 @@ namespace Game17New
             }
         }
 
-        private void SetTurboColor(bool a)
+        private void SetTurboColor(bool isTurbo)
         {
-            Color color = !a ? new Color(0.78431374f, 0.78431374f, 0.78431374f, 0.5f) : Color.white;
+            Color color = !isTurbo ? new Color(0.78431374f, 0.78431374f, 0.78431374f, 0.5f) : Color.white;
             m_TurboH.GetComponent<Image>().color = color;
             m_TurboV.GetComponent<Image>().color = color;
         }
 
-        internal void SetMuteIcon(bool a)
+        internal void SetMuteIcon(bool muted)
         {
             try
             {
-                m_MusicButtonH.transform.Find("ic_on").gameObject.SetActive(!a);
-                m_MusicButtonH.transform.Find("ic_off").gameObject.SetActive(a);
-                m_MusicButtonV.transform.Find("ic_on").gameObject.SetActive(!a);
-                m_MusicButtonV.transform.Find("ic_off").gameObject.SetActive(a);
+                m_MusicButtonH.transform.Find("ic_on").gameObject.SetActive(!muted);
+                m_MusicButtonH.transform.Find("ic_off").gameObject.SetActive(muted);
+                m_MusicButtonV.transform.Find("ic_on").gameObject.SetActive(!muted);
+                m_MusicButtonV.transform.Find("ic_off").gameObject.SetActive(muted);
             }
             catch (Exception ex)
             {
