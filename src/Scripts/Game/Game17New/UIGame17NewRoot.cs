@@ -752,10 +752,10 @@ namespace Game17New
 			}
 		}
 
-		private void ResumeAuto(bool flag)
+		private void ResumeAuto(bool immediately)
 		{
 			_bIsAutoPasume = false;
-			ScheduleNextAuto(flag);
+			ScheduleNextAuto(immediately);
 		}
 
 		private void SetJackpotPools(long grand, long major, long minor, long mini, bool flag = false)
@@ -1035,20 +1035,20 @@ namespace Game17New
 			return _iBetCount * _iLineCount;
 		}
 
-		private void Dispatch(fk packet, bool flag)
+		private void Dispatch(fk packet, bool isReplay)
 		{
 			switch (packet.nc)
 			{
 				case 1:
 				{
-					OnGameStart(packet.nv,flag);
+					OnGameStart(packet.nv,isReplay);
 				}
 
 				break;
 				
 				case 2:
 				{
-				  OnFreeGameStart(packet.pc,flag);
+				  OnFreeGameStart(packet.pc,isReplay);
 				}
 				break;
 				

@@ -406,8 +406,8 @@ namespace Game17New {
             SetGameState(GameState.enGameState_In_CommonGame);
         }
 
-        internal void bgxa(eAudioName sound, bool flag) {
-            if (flag) {
+        internal void PlaySound(eAudioName sound, bool loop) {
+            if (loop) {
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffectLoopStart(sound);
             }  else {
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(sound);
