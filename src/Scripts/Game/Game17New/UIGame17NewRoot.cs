@@ -1652,7 +1652,7 @@ namespace Game17New
 		{
 			Dragons5Proto.SC_SUBS_REFRESH_BALANCE _tmpReq = new Dragons5Proto.SC_SUBS_REFRESH_BALANCE();
 			string _tmpReqStr = UnityEngine.JsonUtility.ToJson(_tmpReq);
-			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), 18, _tmpReqStr);
+			UIManager.SendToServerCommonEvent(S2C_MSG_CMD.CMD_GAME_MESSAGE, GetGameName(), (int)FiveDragonSubCmd.SC_SUBS_REFRESH_BALANCE, _tmpReqStr);
 			m_PlayerInfoScp.SetRefreshing(true);
 		}
 
