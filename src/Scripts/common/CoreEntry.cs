@@ -15,16 +15,16 @@ public class CoreEntry
         {
             ApplyNextState();
         }
-        ml state = GetCurState();
+        CState state = GetCurState();
         if (state != null)
         {
-            state.yb();
+            state.OnStateUpdate();
         }
     }
 
     private static void ApplyNextState()
     {
-        ml state = null;
+        CState state = null;
         s_states.TryGetValue(s_nextStateName, out state);
         s_curStateName = s_nextStateName;
         s_nextStateName = null;
@@ -55,38 +55,38 @@ public class CoreEntry
         return s_curStateName;
     }
 
-    private static ml PopState()
+    private static CState PopState()
     {
         if (s_stateStack.Count == 0)
         {
             return null;
         }
-        ml state = s_stateStack.Pop();
-        state.yd();
+        CState state = s_stateStack.Pop();
+        state.OnStateExit();
         if (s_stateStack.Count > 0)
         {
-            s_stateStack.Peek().yf();
+            s_stateStack.Peek().OnStateResume();
         }
         return state;
     }
 
-    private static ml RemoveState(string text)
+    private static CState RemoveState(string text)
     {
         if (text == null)
         {
             return null;
         }
-        ml state;
+        CState state;
         if (!s_states.TryGetValue(text, out state))
         {
             return null;
         }
-        state.ya();
+        state.OnStateDestroy();
         s_states.Remove(text);
         return state;
     }
 
-    private static void RegisterState(string key, ml value)
+    private static void RegisterState(string key, CState value)
     {
         if (key == null || value == null)
         {
@@ -96,7 +96,7 @@ public class CoreEntry
         {
             return;
         }
-        value.xz();
+        value.OnStateInit();
         s_states.Add(key, value);
     }
 
@@ -120,13 +120,13 @@ public class CoreEntry
     {
         while (s_stateStack.Count > 0)
         {
-            s_stateStack.Pop().yd();
+            s_stateStack.Pop().OnStateExit();
         }
     }
 
-    private static Dictionary<string, ml> s_states = new Dictionary<string, ml>();
+    private static Dictionary<string, CState> s_states = new Dictionary<string, CState>();
 
-    private static Stack<ml> s_stateStack = new Stack<ml>();
+    private static Stack<CState> s_stateStack = new Stack<CState>();
 
     private static void PushStateByName(string a)
     {
@@ -134,7 +134,7 @@ public class CoreEntry
         {
             return;
         }
-        ml state;
+        CState state;
         if (!s_states.TryGetValue(a, out state))
         {
             return;
@@ -142,7 +142,7 @@ public class CoreEntry
         PushState(state);
     }
 
-    private static void PushState(ml a)
+    private static void PushState(CState a)
     {
         if (a == null)
         {
@@ -150,7 +150,7 @@ public class CoreEntry
         }
         if (s_stateStack.Count > 0)
         {
-            s_stateStack.Peek().ye();
+            s_stateStack.Peek().OnStatePause();
         }
         s_stateStack.Push(a);
         a.OnStateEnter();
@@ -194,7 +194,7 @@ public class CoreEntry
         }
     }
 
-    private static ml GetCurState()
+    private static CState GetCurState()
     {
         if (s_stateStack.Count <= 0)
         {
@@ -206,16 +206,16 @@ public class CoreEntry
 
 
 /// <summary>
-/// The base of the states that CoreEntry runs: xz on register, ya on remove, OnStateEnter, yb every frame,
-/// ye when another state is pushed over it, yf when it is on top again, yd on exit.
+/// The base of the states that CoreEntry runs: OnStateInit on register, OnStateDestroy on remove, OnStateEnter, OnStateUpdate every frame,
+/// OnStatePause when another state is pushed over it, OnStateResume when it is on top again, OnStateExit on exit.
 /// </summary>
-public abstract class ml
+public abstract class CState
 {
-    public virtual void xz()
+    public virtual void OnStateInit()
     {
     }
 
-    public virtual void ya()
+    public virtual void OnStateDestroy()
     {
     }
 
@@ -224,25 +224,25 @@ public abstract class ml
         Debug.Log("Enter state " + GetType().Name);
     }
 
-    public virtual void yb()
+    public virtual void OnStateUpdate()
     {
     }
 
-    public virtual void ye()
+    public virtual void OnStatePause()
     {
     }
 
-    public virtual void yf()
+    public virtual void OnStateResume()
     {
     }
 
-    public virtual void yd()
+    public virtual void OnStateExit()
     {
     }
 }
 
 /// <summary>The first state: goes on to the logo.</summary>
-public class CStateLaunch : ml
+public class CStateLaunch : CState
 {
     public override void OnStateEnter()
     {
@@ -252,7 +252,7 @@ public class CStateLaunch : ml
 }
 
 /// <summary>The logo page reads the config, then goes on to the download state.</summary>
-public class CStateLogo : ml
+public class CStateLogo : CState
 {
     public static string S_LOGOPAGE = "Prefabs/UI/LogoPage";
 
@@ -262,14 +262,14 @@ public class CStateLogo : ml
         UIManager.OpenPage(S_LOGOPAGE, false).GetComponent<UILogo>();
     }
 
-    public override void yd()
+    public override void OnStateExit()
     {
         UIManager.RemovePageByName(S_LOGOPAGE);
     }
 }
 
 /// <summary>The download page checks the version, then goes on to the login state.</summary>
-public class CStateDownload : ml
+public class CStateDownload : CState
 {
     public static string S_DOWNLOADPAGE = "Prefabs/UI/DownloadPage";
 
@@ -279,14 +279,14 @@ public class CStateDownload : ml
         UIManager.OpenPage(S_DOWNLOADPAGE, false).GetComponent<UIDownload>();
     }
 
-    public override void yd()
+    public override void OnStateExit()
     {
         UIManager.RemovePageByName(S_DOWNLOADPAGE);
     }
 }
 
 /// <summary>The login page when connected, with the URL ad asked once a run (as Boot does when it connects in this state); else it connects (the server's address first, when there is none yet), and Boot opens the page once connected.</summary>
-public class CStateLogin : ml
+public class CStateLogin : CState
 {
     public override void OnStateEnter()
     {
@@ -311,7 +311,7 @@ public class CStateLogin : ml
 }
 
 /// <summary>The lobby: its page, and why the player came back from a game, when there is a reason.</summary>
-public class CStateHome : ml
+public class CStateHome : CState
 {
     public override void OnStateEnter()
     {
@@ -325,7 +325,7 @@ public class CStateHome : ml
         }
     }
 
-    public override void yd()
+    public override void OnStateExit()
     {
         // the lobby's scene goes, and with it every page opened over the lobby (a game's room list, its seat page)
         while (UIManager.GetCurTopPage() != null)
@@ -337,7 +337,7 @@ public class CStateHome : ml
 
 /// <summary>A game's table: the game's scene, named by the game id; the host puts the game's root in it. Leaving loads the
 /// scene it came from again, which takes the game's objects away.</summary>
-public class CStateGame : ml
+public class CStateGame : CState
 {
     private string lobbyScene;
 
@@ -348,7 +348,7 @@ public class CStateGame : ml
         UnityEngine.SceneManagement.SceneManager.LoadScene(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterBody().gameid);
     }
 
-    public override void yd()
+    public override void OnStateExit()
     {
         UnityEngine.SceneManagement.SceneManager.LoadScene(lobbyScene);
     }
