@@ -338,7 +338,7 @@ public partial class Boot : LMMonoSingleton<Boot>
             Debug.LogError("server.dat " + url + " : " + serverDat.error);
             yield break;
         }
-        if (Network.bfp != string.Empty)
+        if (Network.serverIp != string.Empty)
         {
             yield break;
         }

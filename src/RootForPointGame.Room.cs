@@ -677,7 +677,7 @@ public partial class RootForPointGame : MonoBehaviour
     {
         for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
         {
-            Network.byy(mGameID, HANDLED_SUBCMDS[i], OnGameMessage);
+            Network.UnregisterGameMsgReceiver(mGameID, HANDLED_SUBCMDS[i], OnGameMessage);
         }
         Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, UserBeamOnHandle);
         if (_instance == this)
@@ -863,7 +863,7 @@ public partial class RootForPointGame : MonoBehaviour
         }
         for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
         {
-            Network.byx(mGameID, HANDLED_SUBCMDS[i], OnGameMessage);
+            Network.RegisterGameMsgReceiver(mGameID, HANDLED_SUBCMDS[i], OnGameMessage);
         }
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, UserBeamOnHandle);
         GlobalEventNotify notify = LMMonoSingleton<GlobalEventNotify>.GetInstance();

@@ -22,10 +22,10 @@ public abstract class ProgramTest : SceneTest
         CoreEntry.ExitAllStates();
         EngineLoop.Reset();   // what the states' exits left for the next frame (the lobby's scene load)
         CoreEntry.RemoveAllStates();
-        Network.byn();
-        Network.bfp = string.Empty;
-        Network.bfo = false;
-        Network.byq();
+        Network.Disconnect();
+        Network.serverIp = string.Empty;
+        Network.isReconnecting = false;
+        Network.EndWaitReconnectLogin();
         LoginManager.isGetAdUrl = true;   // the URL ad, asked once a run, taken as shown (a test of it sets this back)
         // the connect handlers of earlier tests' Boots (a run has one Boot, which registers its own at its start)
         foreach (string handlers in new[] { "onConnectResult", "onError" })

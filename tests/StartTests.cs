@@ -69,7 +69,7 @@ public class StartTests : ProgramTest
         LogIn();
         Assert.True(Until(() => !TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
         float silentFrom = Time.realtimeSinceStartup;
-        Network.byp();
+        Network.TogglePause();
         Assert.True(Until(() => TopPageIs(UIManager.S_WAITTIPSPAGE_DUOMINO), 10f));
         // 5 s after the last answer, which came at most one heartbeat (2.5 s) before the pause
         Assert.True(Time.realtimeSinceStartup - silentFrom >= 2.5f);

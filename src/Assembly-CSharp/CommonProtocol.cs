@@ -22,14 +22,14 @@ public class CommonProtocol
     public static void Register()
     {
         for (int i = 0; i < SUBS.Length; i++)
-            Network.byx("30", SUBS[i], OnGameMessage);
+            Network.RegisterGameMsgReceiver("30", SUBS[i], OnGameMessage);
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_SINGLG_GAME_GLOBAL_MSG, OnGlobalMessage);
     }
 
     public static void Unregister()
     {
         for (int i = 0; i < SUBS.Length; i++)
-            Network.byy("30", SUBS[i], OnGameMessage);
+            Network.UnregisterGameMsgReceiver("30", SUBS[i], OnGameMessage);
         Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_SINGLG_GAME_GLOBAL_MSG, OnGlobalMessage);
     }
 

@@ -72,7 +72,7 @@ namespace Game12
             mTableChips.Init();
             for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
             {
-                Network.byx("12", HANDLED_SUBCMDS[i], OnGameMessage);
+                Network.RegisterGameMsgReceiver("12", HANDLED_SUBCMDS[i], OnGameMessage);
             }
             for (int i = 0; i < mChipButtons.Length; i++)
             {
@@ -106,7 +106,7 @@ namespace Game12
         {
             for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
             {
-                Network.byy("12", HANDLED_SUBCMDS[i], OnGameMessage);
+                Network.UnregisterGameMsgReceiver("12", HANDLED_SUBCMDS[i], OnGameMessage);
             }
             if (sInstance == this)
             {

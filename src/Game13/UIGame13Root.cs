@@ -82,7 +82,7 @@ namespace Game13
         private void Awake()
         {
             sInstance = this;
-            Network.byx("13", 10, OnRoundResult);
+            Network.RegisterGameMsgReceiver("13", 10, OnRoundResult);
         }
 
         private void Start()
@@ -110,7 +110,7 @@ namespace Game13
 
         private void OnDestroy()
         {
-            Network.byy("13", 10, OnRoundResult);
+            Network.UnregisterGameMsgReceiver("13", 10, OnRoundResult);
             if (sInstance == this)
             {
                 sInstance = null;

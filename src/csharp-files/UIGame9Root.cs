@@ -36,7 +36,7 @@ public class UIGame9Root : MonoBehaviour
     private void Awake()
     {
         sInstance = this;
-        Network.byx("9", 1, OnDeal);
+        Network.RegisterGameMsgReceiver("9", 1, OnDeal);
         mHomeButton.onClick.AddListener(LMMonoSingleton<LobbyManager>.GetInstance().BackLobby);
     }
 
@@ -49,7 +49,7 @@ public class UIGame9Root : MonoBehaviour
 
     private void OnDestroy()
     {
-        Network.byy("9", 1, OnDeal);
+        Network.UnregisterGameMsgReceiver("9", 1, OnDeal);
         if (sInstance == this)
         {
             sInstance = null;

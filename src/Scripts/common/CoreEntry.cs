@@ -299,7 +299,7 @@ public class CStateLogin : CState
                 LoginManager.GetInstance().RequestAnnouncementData();
             }
         }
-        else if (string.IsNullOrEmpty(Network.bfp))
+        else if (string.IsNullOrEmpty(Network.serverIp))
         {
             Boot.Instance().CheckUpdate();
         }

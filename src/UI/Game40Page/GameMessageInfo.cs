@@ -16,10 +16,10 @@ public class GameMessageInfo
     //注册 game 40 的 subcmd 1（押注）、11（国家列表）、12（回大厅）、14（刷新余额），以及大厅的 cmd 107、投注记录、cmd 109
     public static void Register()
     {
-        Network.byx("40", 1, OnGameMessage);
-        Network.byx("40", 11, OnGameMessage);
-        Network.byx("40", 12, OnGameMessage);
-        Network.byx("40", 14, OnGameMessage);
+        Network.RegisterGameMsgReceiver("40", 1, OnGameMessage);
+        Network.RegisterGameMsgReceiver("40", 11, OnGameMessage);
+        Network.RegisterGameMsgReceiver("40", 12, OnGameMessage);
+        Network.RegisterGameMsgReceiver("40", 14, OnGameMessage);
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_WIN_NUMBER_LOTTERY, OnWinNumber);
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CS_SUBS_QUERY_LOTTERY_HISTORY, OnHistory);
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_LOBBY_WORD_GAME, OnLobbyWord);
@@ -27,10 +27,10 @@ public class GameMessageInfo
 
     public static void Unregister()
     {
-        Network.byy("40", 1, OnGameMessage);
-        Network.byy("40", 11, OnGameMessage);
-        Network.byy("40", 12, OnGameMessage);
-        Network.byy("40", 14, OnGameMessage);
+        Network.UnregisterGameMsgReceiver("40", 1, OnGameMessage);
+        Network.UnregisterGameMsgReceiver("40", 11, OnGameMessage);
+        Network.UnregisterGameMsgReceiver("40", 12, OnGameMessage);
+        Network.UnregisterGameMsgReceiver("40", 14, OnGameMessage);
     }
 
     private static void OnWinNumber(SocketPackage msg)

@@ -144,7 +144,7 @@ public partial class UIGame5Root : MonoBehaviour
 		moveHistory.Add(UIGame5ChatPage.SET_MOVEHIS_FLAG.Done.ToString());
 		for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
 		{
-			Network.byx(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
+			Network.RegisterGameMsgReceiver(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
 		}
 		Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, OnSitDownMessage);
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(6, HandleUpdateRoomDataEvent);
@@ -173,7 +173,7 @@ public partial class UIGame5Root : MonoBehaviour
 	{
 		for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
 		{
-			Network.byy(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
+			Network.UnregisterGameMsgReceiver(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
 		}
 		Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, OnSitDownMessage);
 		LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(6, HandleUpdateRoomDataEvent);

@@ -19,9 +19,9 @@ public class SocketPackage
 
 public static partial class Network
 {
-	public delegate void a(bool success);
+	public delegate void ConnectResultHandle(bool success);
 
-	public delegate void b(string error);
+	public delegate void ConnectErrorHandle(string error);
 
 	public delegate void ProcessMsgHandle(SocketPackage msg);
 
@@ -31,9 +31,9 @@ public static partial class Network
 
 	private static enConnectStatus connectStatus = enConnectStatus.enConnectStatus_DisConnected;
 
-	private static Network.a onConnectResult;
+	private static Network.ConnectResultHandle onConnectResult;
 
-	private static Network.b onError;
+	private static Network.ConnectErrorHandle onError;
 
 	private static Dictionary<S2C_MSG_CMD, Network.ProcessMsgHandle> msgHandlers = new Dictionary<S2C_MSG_CMD, Network.ProcessMsgHandle>();
 
@@ -41,15 +41,15 @@ public static partial class Network
 
 	public const float bfk = 3f;
 
-	public static bool bfo = false;
+	public static bool isReconnecting = false;
 
 	public const float bfl = 2.5f;
 
 	public const float bfm = 5f;
 
-	public static string bfp = string.Empty;
+	public static string serverIp = string.Empty;
 
-	public static int bfq = 0;
+	public static int serverPort = 0;
 
 	public static bool dontReconnect = false;
 
@@ -84,17 +84,17 @@ public static partial class Network
 			Network.isInitialized = true;
 			if (Network.connectHandler == null)
 			{
-				Network.connectHandler = new GoogleMLKitTranslate.OnDownloadSuccessCallback(Network.bzg);
+				Network.connectHandler = new GoogleMLKitTranslate.OnDownloadSuccessCallback(Network.OnWebSocketConnect);
 			}
 			GoogleMLKitTranslate.DownloadSuccess += Network.connectHandler;
 			if (Network.errorHandler == null)
 			{
-				Network.errorHandler = new GoogleMLKitTranslate.OnDownloadFailCallback(Network.bze);
+				Network.errorHandler = new GoogleMLKitTranslate.OnDownloadFailCallback(Network.OnWebSocketError);
 			}
 			GoogleMLKitTranslate.DownloadFail += Network.errorHandler;
 			if (Network.binaryMsgHandler == null)
 			{
-				Network.binaryMsgHandler = new GoogleMLKitTranslate.OnTranslateBytesCallback(Network.bzb);
+				Network.binaryMsgHandler = new GoogleMLKitTranslate.OnTranslateBytesCallback(Network.OnWebSocketRcvBinaryMsg);
 			}
 			GoogleMLKitTranslate.TranslateBytesSuccess += Network.binaryMsgHandler;
 			if (Network.stringMsgHandler == null)
@@ -102,7 +102,7 @@ public static partial class Network
 				Network.stringMsgHandler = new GoogleMLKitTranslate.OnTranslateSuccessCallback(Network.bzc);
 			}
 			GoogleMLKitTranslate.TranslateSuccess += Network.stringMsgHandler;
-			Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_HEARTBEAT, msg => Network.bzf());
+			Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_HEARTBEAT, msg => Network.OnRecvHeartBeat());
 			Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_RECONNECT_LOGIN, Network.OnReconnectLoginAck);
 		}
 	}
@@ -110,7 +110,7 @@ public static partial class Network
 	// The answer to the reconnect login: the wait ends, and the game hears of the reconnect; refused, back to the login.
 	private static void OnReconnectLoginAck(SocketPackage msg)
 	{
-		Network.byq();
+		Network.EndWaitReconnectLogin();
 		SC_CMD_RECONNECT_LOGIN ack = msg.Parse<SC_CMD_RECONNECT_LOGIN>();
 		if (ack.body != null && ack.body.result)
 		{
@@ -134,7 +134,7 @@ public static partial class Network
 		Network.lastGetHeartBeatTime = Time.realtimeSinceStartup;
 		if (msg != null && msg.Length > 0)
 		{
-			Network.bzd(msg);
+			Network.DispatchMsg(msg);
 		}
 		else
 		{
@@ -142,7 +142,7 @@ public static partial class Network
 		}
 	}
 
-	private static void bzd(string msg)
+	private static void DispatchMsg(string msg)
 	{
 		SC_CMD_GAME_MESSAGE head = null;
 		try
@@ -175,12 +175,12 @@ public static partial class Network
 		handler(socketPackage);
 	}
 
-	public static void bzf()
+	public static void OnRecvHeartBeat()
 	{
 		Network.lastGetHeartBeatTime = Time.realtimeSinceStartup;
 	}
 
-	private static void bzg(string error)
+	private static void OnWebSocketConnect(string error)
 	{
 		if (Network.onConnectResult != null)
 		{
@@ -194,7 +194,7 @@ public static partial class Network
 				Network.connectStatus = enConnectStatus.enConnectStatus_Connected;
 				if (CoreEntry.GetCurStateName() == "CStateGame" || CoreEntry.GetCurStateName() == "CStateHome")
 				{
-					if (Network.bfo == true)
+					if (Network.isReconnecting == true)
 					{
 						Network.SendReconnectLogin();
 					}
@@ -205,7 +205,7 @@ public static partial class Network
 					}
 				}
 
-				Network.bfo = false;
+				Network.isReconnecting = false;
 			}
 			else
 			{
@@ -228,11 +228,11 @@ public static partial class Network
 		}
 	}
 
-	private static void bzb(byte[] data)
+	private static void OnWebSocketRcvBinaryMsg(byte[] data)
 	{
 	}
 
-	public static void bzh()
+	public static void SendHeartBeat()
 	{
 		CS_HEARTBEAT cS_HEARTBEAT = new CS_HEARTBEAT();
 
@@ -385,7 +385,7 @@ public static partial class Network
 		Network.SendDataToNetwork(msg, false);
 	}
 
-	public static string byj(Encoding encoding, string base64)
+	public static string DecodeBase64(Encoding encoding, string base64)
 	{
 		string result = string.Empty;
 		byte[] bytes = Convert.FromBase64String(base64);
@@ -399,29 +399,29 @@ public static partial class Network
 		return result;
 	}
 
-	public static void byn()
+	public static void Disconnect()
 	{
 		connectStatus = enConnectStatus.enConnectStatus_DisConnected;
 		GoogleMLKitTranslate.DestroyPrefab();
 	}
 
-    public static void byk()
+    public static void CheckUpdate()
     {
         Boot.Instance().CheckUpdate();
     }
 
 	public static void Connect(string ip, int port)
 	{
-		if (Network.bfp == null || Network.bfp == string.Empty)
+		if (Network.serverIp == null || Network.serverIp == string.Empty)
 		{
 			if (ip == null || ip == string.Empty)
 			{
-				Network.byk();
+				Network.CheckUpdate();
 				return;
 			}
 
-			Network.bfp = ip;
-			Network.bfq = port;
+			Network.serverIp = ip;
+			Network.serverPort = port;
 		}
 		else
 		{
@@ -430,8 +430,8 @@ public static partial class Network
 
 
 		Network.connectStatus = enConnectStatus.enConnectStatus_DisConnected;
-		Network.bfo = false;
-		string text = "ws://" + Network.bfp + ":" + Network.bfq.ToString();
+		Network.isReconnecting = false;
+		string text = "ws://" + Network.serverIp + ":" + Network.serverPort.ToString();
 		Debug.LogError("strUrl:" + text);
 		GoogleMLKitTranslate.Connect(text, false);
 		Network.connectStatus = enConnectStatus.enConnectStatus_Connecting;
@@ -439,13 +439,13 @@ public static partial class Network
 
 	public static void TryToReconnect()
 	{
-		if (Network.bfp == null || string.Empty.Equals(Network.bfp))
+		if (Network.serverIp == null || string.Empty.Equals(Network.serverIp))
 		{
 			return;
 		}
 
-		Network.byn();
-		string text = "ws://" + Network.bfp + ":" + Network.bfq.ToString();
+		Network.Disconnect();
+		string text = "ws://" + Network.serverIp + ":" + Network.serverPort.ToString();
 		GoogleMLKitTranslate.Connect(text, false);
 		Network.connectStatus = enConnectStatus.enConnectStatus_Connecting;
 	}
@@ -454,8 +454,8 @@ public static partial class Network
 	{
 		Debug.LogError("StartReconnect:" + immediately);
 		Network.isPaused = false;
-		Network.byn();
-		Network.bfo = true;
+		Network.Disconnect();
+		Network.isReconnecting = true;
 		if (immediately)
 		{
 			Network.reconnectCount = 1;
@@ -469,12 +469,12 @@ public static partial class Network
 		}
 	}
 
-	public static void byp()
+	public static void TogglePause()
 	{
 		Network.isPaused = !Network.isPaused;
 	}
 
-	public static void byq()
+	public static void EndWaitReconnectLogin()
 	{
 		Network.isWaitingReconnectLogin = false;
 	}
@@ -507,7 +507,7 @@ public static partial class Network
 			}
 		}
 
-		if (Network.bfo)
+		if (Network.isReconnecting)
 		{
 			if (GetConnectState() != enConnectStatus.enConnectStatus_Connected && Time.realtimeSinceStartup > Network.nextReconnectTime)
 			{
@@ -542,7 +542,7 @@ public static partial class Network
 			else if (Network.GetConnectState() == enConnectStatus.enConnectStatus_Connected && Time.realtimeSinceStartup > Network.lastSendHeartBeatTime + 2.5f)
 			{
 				Network.lastSendHeartBeatTime = Time.realtimeSinceStartup;
-				Network.bzh();
+				Network.SendHeartBeat();
 			}
 		}
 	}
@@ -588,7 +588,7 @@ public static partial class Network
 		Network.msgHandlers[msgId] = null;
 	}
 
-	public static void byx(string gameKey, int msgId, Network.ProcessMsgHandle handler)
+	public static void RegisterGameMsgReceiver(string gameKey, int msgId, Network.ProcessMsgHandle handler)
 	{
 		if (Network.gameMsgHandlers == null || handler == null)
 		{
@@ -602,7 +602,7 @@ public static partial class Network
 		Network.gameMsgHandlers[gameKey][msgId] = handler;
 	}
 
-	public static void byy(string gameKey, int msgId, Network.ProcessMsgHandle handler)
+	public static void UnregisterGameMsgReceiver(string gameKey, int msgId, Network.ProcessMsgHandle handler)
 	{
 		if (Network.gameMsgHandlers == null || handler == null)
 		{
@@ -615,12 +615,12 @@ public static partial class Network
 		}
 	}
 
-	public static void byz(Func<int> getLogicSeq)
+	public static void RegisterLogicSeqGetter(Func<int> getLogicSeq)
 	{
 		getCurLogicSeq += getLogicSeq;
 	}
 
-	public static void bza(Func<int> getLogicSeq)
+	public static void UnregisterLogicSeqGetter(Func<int> getLogicSeq)
 	{
 		getCurLogicSeq -= getLogicSeq;
 	}
@@ -630,7 +630,7 @@ public static partial class Network
 		return Network.connectStatus;
 	}
 
-	private static void bze(string error)
+	private static void OnWebSocketError(string error)
 	{
 		if (CoreEntry.GetCurStateName() == "CStateLogin")
 		{
@@ -652,23 +652,23 @@ public static partial class Network
 		}
 	}
 
-	public static void RegisterConnectSucACK(Network.a handler)
+	public static void RegisterConnectSucACK(Network.ConnectResultHandle handler)
 	{
-		Network.onConnectResult = (Network.a)Delegate.Combine(Network.onConnectResult, handler);
+		Network.onConnectResult = (Network.ConnectResultHandle)Delegate.Combine(Network.onConnectResult, handler);
 	}
 
-	public static void byg(Network.a handler)
+	public static void UnregisterConnectSucACK(Network.ConnectResultHandle handler)
 	{
-		Network.onConnectResult = (Network.a)Delegate.Remove(Network.onConnectResult, handler);
+		Network.onConnectResult = (Network.ConnectResultHandle)Delegate.Remove(Network.onConnectResult, handler);
 	}
 
-	public static void RegisterConnectFailedACK(Network.b handler)
+	public static void RegisterConnectFailedACK(Network.ConnectErrorHandle handler)
 	{
-		Network.onError = (Network.b)Delegate.Combine(Network.onError, handler);
+		Network.onError = (Network.ConnectErrorHandle)Delegate.Combine(Network.onError, handler);
 	}
 
-	public static void byi(Network.b handler)
+	public static void UnregisterConnectFailedACK(Network.ConnectErrorHandle handler)
 	{
-		Network.onError = (Network.b)Delegate.Remove(Network.onError, handler);
+		Network.onError = (Network.ConnectErrorHandle)Delegate.Remove(Network.onError, handler);
 	}
 }

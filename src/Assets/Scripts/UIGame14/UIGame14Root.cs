@@ -108,7 +108,7 @@ public class UIGame14Root : MonoBehaviour
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, OnSitDown);
         for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
         {
-            Network.byx(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
+            Network.RegisterGameMsgReceiver(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
         }
         mPlayBtn.onClick.AddListener(PlayCards);
         mPassBtn.onClick.AddListener(PassCards);
@@ -132,7 +132,7 @@ public class UIGame14Root : MonoBehaviour
         Network.UnregisterMsgReceiver(S2C_MSG_CMD.CMD_ROOM_SITDOWN, OnSitDown);
         for (int i = 0; i < HANDLED_SUBCMDS.Length; i++)
         {
-            Network.byy(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
+            Network.UnregisterGameMsgReceiver(GAME_ID, HANDLED_SUBCMDS[i], OnGameMessage);
         }
         if (sInstance == this)
         {

@@ -24,13 +24,13 @@ public class fk {
     public static void Register(string gameId)
     {
         for (int i = 1; i <= SUBCMD_MAX; i++)
-            Network.byx(gameId, i, Receive);
+            Network.RegisterGameMsgReceiver(gameId, i, Receive);
     }
 
     public static void Unregister(string gameId)
     {
         for (int i = 1; i <= SUBCMD_MAX; i++)
-            Network.byy(gameId, i, Receive);
+            Network.UnregisterGameMsgReceiver(gameId, i, Receive);
     }
 
     static void Receive(SocketPackage package)

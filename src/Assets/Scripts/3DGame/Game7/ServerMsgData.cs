@@ -34,7 +34,7 @@ namespace Game7
         {
             foreach (SUB_CMD sub in Enum.GetValues(typeof(SUB_CMD)))
             {
-                Network.byx(GAME_ID, (int)sub, Receive);
+                Network.RegisterGameMsgReceiver(GAME_ID, (int)sub, Receive);
             }
         }
 
@@ -42,7 +42,7 @@ namespace Game7
         {
             foreach (SUB_CMD sub in Enum.GetValues(typeof(SUB_CMD)))
             {
-                Network.byy(GAME_ID, (int)sub, Receive);
+                Network.UnregisterGameMsgReceiver(GAME_ID, (int)sub, Receive);
             }
         }
 

@@ -12,10 +12,10 @@ internal static class SlotGameMessage
     {
         foreach (int sub in Subs)
         {
-            Network.byx("18", sub, Receive);
-            Network.byx("19", sub, Receive);
-            Network.byx("20", sub, Receive);
-            Network.byx("21", sub, Receive);
+            Network.RegisterGameMsgReceiver("18", sub, Receive);
+            Network.RegisterGameMsgReceiver("19", sub, Receive);
+            Network.RegisterGameMsgReceiver("20", sub, Receive);
+            Network.RegisterGameMsgReceiver("21", sub, Receive);
         }
         Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_SINGLG_GAME_GLOBAL_MSG, ReceiveGlobal);
     }

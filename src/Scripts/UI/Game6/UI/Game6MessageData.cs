@@ -37,7 +37,7 @@ public class Game6MessageData
         if (gameId == null)
             return;
         for (int i = 1; i <= MSG_TYPE_MAX; i++)
-            Network.byx(gameId, i, HandleGameMessage);
+            Network.RegisterGameMsgReceiver(gameId, i, HandleGameMessage);
     }
 
     public static void Unregister(string gameId)
@@ -45,7 +45,7 @@ public class Game6MessageData
         if (gameId == null)
             return;
         for (int i = 1; i <= MSG_TYPE_MAX; i++)
-            Network.byy(gameId, i, HandleGameMessage);
+            Network.UnregisterGameMsgReceiver(gameId, i, HandleGameMessage);
     }
 
     static void HandleGameMessage(SocketPackage package)

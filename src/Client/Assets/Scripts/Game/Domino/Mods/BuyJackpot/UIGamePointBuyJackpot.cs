@@ -72,7 +72,7 @@ namespace PointGame
 
         void OnDisable()
         {
-            Network.byy("5", SUB_CMD_BUY_JACKPOT, OnSCResultBuyJackpotMsg);
+            Network.UnregisterGameMsgReceiver("5", SUB_CMD_BUY_JACKPOT, OnSCResultBuyJackpotMsg);
 
             m500Button.onClick.RemoveListener(OnClickBuy1Btn);
             m1000Button.onClick.RemoveListener(OnClickBuy2Btn);
@@ -206,7 +206,7 @@ namespace PointGame
 
         void OnEnable()
         {
-            Network.byx("5", SUB_CMD_BUY_JACKPOT, OnSCResultBuyJackpotMsg);
+            Network.RegisterGameMsgReceiver("5", SUB_CMD_BUY_JACKPOT, OnSCResultBuyJackpotMsg);
 
             m500Button.onClick.AddListener(OnClickBuy1Btn);
             m1000Button.onClick.AddListener(OnClickBuy2Btn);
