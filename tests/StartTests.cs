@@ -37,7 +37,7 @@ public class StartTests : ProgramTest
 
     public override void Dispose()
     {
-        GoogleMLKitTranslate.DownloadSuccess -= CountFailedConnect;
+        WebSocketClient.ConnectResult -= CountFailedConnect;
         base.Dispose();
     }
 
@@ -46,7 +46,7 @@ public class StartTests : ProgramTest
     {
         StartProgram();
         LogIn();
-        GoogleMLKitTranslate.DownloadSuccess += CountFailedConnect;
+        WebSocketClient.ConnectResult += CountFailedConnect;
         server.Stop();
         try
         {
@@ -83,7 +83,7 @@ public class StartTests : ProgramTest
     public void ThreeFailedTriesInARoomGoBackToTheLoginWithTheReason()
     {
         EnterLotteryRoom();
-        GoogleMLKitTranslate.DownloadSuccess += CountFailedConnect;
+        WebSocketClient.ConnectResult += CountFailedConnect;
         server.Stop();
         try
         {

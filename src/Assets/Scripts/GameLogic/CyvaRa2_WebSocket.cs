@@ -69,13 +69,13 @@ public static partial class Network
 
 	private static Func<int> getCurLogicSeq;
 
-	private static GoogleMLKitTranslate.OnDownloadSuccessCallback connectHandler;
+	private static WebSocketClient.OnConnectCallback connectHandler;
 
-	private static GoogleMLKitTranslate.OnDownloadFailCallback errorHandler;
+	private static WebSocketClient.OnErrorCallback errorHandler;
 
-	private static GoogleMLKitTranslate.OnTranslateBytesCallback binaryMsgHandler;
+	private static WebSocketClient.OnRecvBytesCallback binaryMsgHandler;
 
-	private static GoogleMLKitTranslate.OnTranslateSuccessCallback stringMsgHandler;
+	private static WebSocketClient.OnRecvStringCallback stringMsgHandler;
 
 	public static void Init()
 	{
@@ -84,24 +84,24 @@ public static partial class Network
 			Network.isInitialized = true;
 			if (Network.connectHandler == null)
 			{
-				Network.connectHandler = new GoogleMLKitTranslate.OnDownloadSuccessCallback(Network.OnWebSocketConnect);
+				Network.connectHandler = new WebSocketClient.OnConnectCallback(Network.OnWebSocketConnect);
 			}
-			GoogleMLKitTranslate.DownloadSuccess += Network.connectHandler;
+			WebSocketClient.ConnectResult += Network.connectHandler;
 			if (Network.errorHandler == null)
 			{
-				Network.errorHandler = new GoogleMLKitTranslate.OnDownloadFailCallback(Network.OnWebSocketError);
+				Network.errorHandler = new WebSocketClient.OnErrorCallback(Network.OnWebSocketError);
 			}
-			GoogleMLKitTranslate.DownloadFail += Network.errorHandler;
+			WebSocketClient.Error += Network.errorHandler;
 			if (Network.binaryMsgHandler == null)
 			{
-				Network.binaryMsgHandler = new GoogleMLKitTranslate.OnTranslateBytesCallback(Network.OnWebSocketRcvBinaryMsg);
+				Network.binaryMsgHandler = new WebSocketClient.OnRecvBytesCallback(Network.OnWebSocketRcvBinaryMsg);
 			}
-			GoogleMLKitTranslate.TranslateBytesSuccess += Network.binaryMsgHandler;
+			WebSocketClient.BytesReceived += Network.binaryMsgHandler;
 			if (Network.stringMsgHandler == null)
 			{
-				Network.stringMsgHandler = new GoogleMLKitTranslate.OnTranslateSuccessCallback(Network.bzc);
+				Network.stringMsgHandler = new WebSocketClient.OnRecvStringCallback(Network.bzc);
 			}
-			GoogleMLKitTranslate.TranslateSuccess += Network.stringMsgHandler;
+			WebSocketClient.StringReceived += Network.stringMsgHandler;
 			Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_HEARTBEAT, msg => Network.OnRecvHeartBeat());
 			Network.RegisterMsgReceiver(S2C_MSG_CMD.CMD_RECONNECT_LOGIN, Network.OnReconnectLoginAck);
 		}
@@ -402,7 +402,7 @@ public static partial class Network
 	public static void Disconnect()
 	{
 		connectStatus = enConnectStatus.enConnectStatus_DisConnected;
-		GoogleMLKitTranslate.DestroyPrefab();
+		WebSocketClient.Close();
 	}
 
     public static void CheckUpdate()
@@ -433,7 +433,7 @@ public static partial class Network
 		Network.isReconnecting = false;
 		string text = "ws://" + Network.serverIp + ":" + Network.serverPort.ToString();
 		Debug.LogError("strUrl:" + text);
-		GoogleMLKitTranslate.Connect(text, false);
+		WebSocketClient.Connect(text, false);
 		Network.connectStatus = enConnectStatus.enConnectStatus_Connecting;
 	}
 
@@ -446,7 +446,7 @@ public static partial class Network
 
 		Network.Disconnect();
 		string text = "ws://" + Network.serverIp + ":" + Network.serverPort.ToString();
-		GoogleMLKitTranslate.Connect(text, false);
+		WebSocketClient.Connect(text, false);
 		Network.connectStatus = enConnectStatus.enConnectStatus_Connecting;
 	}
 
@@ -486,7 +486,7 @@ public static partial class Network
 
 	public static void ServerTick()
 	{
-		GoogleMLKitTranslate.ReadResponseAll();
+		WebSocketClient.RecvAll();
 		if (Network.isWaitingReconnectLogin)
 		{
 			Network.lastSendHeartBeatTime = Time.realtimeSinceStartup;
@@ -554,12 +554,12 @@ public static partial class Network
 		{
 			if (!isBinary)
 			{
-				GoogleMLKitTranslate.RequestTranslate(msg);
+				WebSocketClient.Send(msg);
 			}
 			else
 			{
 				byte[] bytes = Encoding.Default.GetBytes(msg);
-				GoogleMLKitTranslate.RequestTranslate(bytes);
+				WebSocketClient.Send(bytes);
 			}
 		}
 		catch (Exception ex)

@@ -1,26 +1,26 @@
-public static class GoogleMLKitTranslate {
-    public delegate void OnDownloadSuccessCallback(string t);
+public static class WebSocketClient {
+    public delegate void OnConnectCallback(string t);
 
-    public delegate void OnTranslateBytesCallback(byte[] t);
+    public delegate void OnRecvBytesCallback(byte[] t);
 	
-    public delegate void OnTranslateSuccessCallback(string t);
+    public delegate void OnRecvStringCallback(string t);
 
-    public delegate void OnDownloadFailCallback(string t);
+    public delegate void OnErrorCallback(string t);
 
-    public static event OnDownloadSuccessCallback DownloadSuccess = null;
+    public static event OnConnectCallback ConnectResult = null;
 
-    public static event OnTranslateBytesCallback TranslateBytesSuccess;
+    public static event OnRecvBytesCallback BytesReceived;
 
-    public static event OnTranslateSuccessCallback TranslateSuccess;
+    public static event OnRecvStringCallback StringReceived;
 
-    public static event OnDownloadFailCallback DownloadFail;
+    public static event OnErrorCallback Error;
 
     private static WebSocket _socket;
 
     private static bool isBytes;
 
     public static void Connect(string url, bool bytes) {
-        DestroyPrefab();
+        Close();
         isBytes = bytes;
         _socket = new WebSocket(new System.Uri(url));
         v.Coroutiner.StartRoutine(ConnectRoutine(_socket));
@@ -33,44 +33,44 @@ public static class GoogleMLKitTranslate {
         }
         string error_ = socket.error;
         if (error_ != null && error_.Length > 0) {
-            DestroyPrefab();
+            Close();
         }
-        if (null != DownloadSuccess) {
-            DownloadSuccess(error_);
+        if (null != ConnectResult) {
+            ConnectResult(error_);
         }
     }
 
-    public static void RequestTranslate(string sourceText) {
+    public static void Send(string text) {
         if (_socket.error != null && _socket.error.Length > 0 )
         {
             string error_ = _socket.error;
             _socket.Close();
             _socket = null;
-            if (null != DownloadFail) {
-                DownloadFail(error_);
+            if (null != Error) {
+                Error(error_);
             }
         }else 
         {
-            _socket.SendString(sourceText);
+            _socket.SendString(text);
         }
     }
 	
-	public static void RequestTranslate(byte[] sourceBytes) {
+	public static void Send(byte[] bytes) {
         if (_socket.error != null && _socket.error.Length > 0 )
         {
             string error_ = _socket.error;
             _socket.Close();
             _socket = null;
-            if (null != DownloadFail) {
-                DownloadFail(error_);
+            if (null != Error) {
+                Error(error_);
             }
         }else 
         {
-            _socket.Send(sourceBytes);
+            _socket.Send(bytes);
         }
     }
 	
-    public static void ReadResponseAll() {
+    public static void RecvAll() {
         if ((object)_socket == null)
         {
             return;
@@ -80,8 +80,8 @@ public static class GoogleMLKitTranslate {
             string error_ = _socket.error;
             _socket.Close();
             _socket = null;
-            if (null != DownloadFail) {
-                DownloadFail(error_);
+            if (null != Error) {
+                Error(error_);
             }
         }else 
         {
@@ -93,9 +93,9 @@ public static class GoogleMLKitTranslate {
 					byte[] ss = _socket.Recv();
 					if (ss == null)
 					   break;
-					if(null != TranslateBytesSuccess)
+					if(null != BytesReceived)
 					{
-						TranslateBytesSuccess(ss);
+						BytesReceived(ss);
 					}
 				}else 
 				{
@@ -103,16 +103,16 @@ public static class GoogleMLKitTranslate {
 					string ss = _socket.RecvString();
 					if (ss == null)
 					   break;
-					if(null != TranslateSuccess)
+					if(null != StringReceived)
 					{
-						TranslateSuccess(ss);
+						StringReceived(ss);
 					}
 				}
 			}
         }
     }
 
-    public static void DestroyPrefab() {
+    public static void Close() {
         if ((object)_socket != null) {
             _socket.Close();
         }
