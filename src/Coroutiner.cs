@@ -1,41 +1,38 @@
 using System.Collections;
 using UnityEngine;
 
-namespace v
+public class Coroutiner
 {
-    public class Coroutiner
+    private static GameObject theRoutineGameObject = null;
+    private static CoroutinerInstance theInstance;
+
+    public static void KillCoroutiner()
     {
-        private static GameObject theRoutineGameObject = null;
-        private static CoroutinerInstance theInstance;
-
-        public static void KillCoroutiner()
+        if (theRoutineGameObject != null)
         {
-            if (theRoutineGameObject != null)
+            GameObject.Destroy(theRoutineGameObject);
+            theRoutineGameObject = null;
+        }
+    }
+
+    public static void StopRoutine(IEnumerator routine)
+    {
+        theInstance.StopRoutine(routine);
+    }
+
+    public static Coroutine StartRoutine(IEnumerator routine)
+    {
+        if (theRoutineGameObject == null)
+        {
+            theRoutineGameObject = new GameObject("Coroutiner");
+            GameObject comRootObject = GameObject.Find("MonoSingletonRoot");
+            if (comRootObject != null)
             {
-                GameObject.Destroy(theRoutineGameObject);
-                theRoutineGameObject = null;
+                theRoutineGameObject.transform.parent = comRootObject.transform;
             }
+            GameObject.DontDestroyOnLoad(theRoutineGameObject);
+            theInstance = theRoutineGameObject.AddComponent(typeof(CoroutinerInstance)) as CoroutinerInstance;
         }
-
-        public static void StopRoutine(IEnumerator routine)
-        {
-            theInstance.StopRoutine(routine);
-        }
-
-        public static Coroutine StartRoutine(IEnumerator routine)
-        {
-            if (theRoutineGameObject == null)
-            {
-                theRoutineGameObject = new GameObject("Coroutiner");
-                GameObject comRootObject = GameObject.Find("MonoSingletonRoot");
-                if (comRootObject != null)
-                {
-                    theRoutineGameObject.transform.parent = comRootObject.transform;
-                }
-                GameObject.DontDestroyOnLoad(theRoutineGameObject);
-                theInstance = theRoutineGameObject.AddComponent(typeof(CoroutinerInstance)) as CoroutinerInstance;
-            }
-            return theInstance.StartRoutine(routine);
-        }
+        return theInstance.StartRoutine(routine);
     }
 }

@@ -23,7 +23,7 @@ public static class WebSocketClient {
         Close();
         isBytes = bytes;
         _socket = new WebSocket(new System.Uri(url));
-        v.Coroutiner.StartRoutine(ConnectRoutine(_socket));
+        Coroutiner.StartRoutine(ConnectRoutine(_socket));
     }
 
     private static System.Collections.IEnumerator ConnectRoutine(WebSocket socket) {
