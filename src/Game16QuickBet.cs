@@ -80,7 +80,7 @@ public class Game16QuickBet : GameIDManager
 			if (this.ItemId != itemId) this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
 			this.ItemId = itemId;
 		}
-		this.gzh();
+		this.UpdateCurRoom();
 		Debug.Log("当前点击的item为" + itemId);
 	}
 
@@ -136,7 +136,7 @@ public class Game16QuickBet : GameIDManager
 		this.objDasar.transform.Find("ImageNmaeDasar/TextSubtotal").GetComponent<Text>().text = "Dasar(Disc " + room.disc.disc_normal / 100 + "%)";
 	}
 
-	public void gzh()
+	public void UpdateCurRoom()
 	{
 		switch (this.ItemId)
 		{
@@ -284,7 +284,7 @@ public class Game16QuickBet : GameIDManager
 
 	private void SendBet()
 	{
-		this.gzh();
+		this.UpdateCurRoom();
 		this.bets.Clear();
 		if (this.curBet == string.Empty || int.Parse(this.curBet) * this.curRoomOne.multiple < this.curRoomOne.minBet || int.Parse(this.curBet) * this.curRoomOne.multiple > this.curRoomOne.maxBet)
 		{
@@ -339,7 +339,7 @@ public class Game16QuickBet : GameIDManager
 			this.objItem[this.ItemId].GetComponent<BetItemInter>().ClearSel();
 			this.ItemId = itemId;
 		}
-		this.gzh();
+		this.UpdateCurRoom();
 		Debug.Log("当前点击的item为" + itemId);
 	}
 
