@@ -101,22 +101,22 @@ public class UIBankGartaroPageForVertical : UIBankGartaroPage
 		mInputNumPage.Init();
 	}
 
-	protected override void HandleInsertBankResp(int thd, object the)
+	protected override void HandleInsertBankResp(int res, object data)
 	{
-		base.HandleWithdrawBankResp(thd, the);
+		base.HandleWithdrawBankResp(res, data);
 
-		BankResultEventData ConvertedEvent = (BankResultEventData)the;
+		BankResultEventData ConvertedEvent = (BankResultEventData)data;
 		if (ConvertedEvent.withdrawMsg != null && ConvertedEvent.withdrawMsg.body.result)
 		{
 			OnBankTabClick(mBankTapArrayV[1].gameObject, null);
 		}
 	}
 
-	protected override void HandleWithdrawBankResp(int thd, object the)
+	protected override void HandleWithdrawBankResp(int res, object data)
 	{
-		base.HandleWithdrawBankResp(thd, the);
+		base.HandleWithdrawBankResp(res, data);
 
-		BankResultEventData ConvertedEvent = (BankResultEventData)the;
+		BankResultEventData ConvertedEvent = (BankResultEventData)data;
 		if (ConvertedEvent.withdrawMsg != null && ConvertedEvent.withdrawMsg.body.result)
 		{
 			OnBankTabClick(mBankTapArrayV[1].gameObject, null);
