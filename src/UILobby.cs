@@ -54,7 +54,7 @@ public class UILobby : MonoBehaviour
         ClientProto.AccountBaseInfo account = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
         if (account != null && string.IsNullOrEmpty(account.name))
         {
-            UIManager.OpenPage(UIManager.S_INPUTNAMEPAGE_DUOMINO, false).GetComponent<UIInputNamePage>().bkls();
+            UIManager.OpenPage(UIManager.S_INPUTNAMEPAGE_DUOMINO, false).GetComponent<UIInputNamePage>().Init();
         }
         mSettingButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_BIRDS_PARTY_SETTING, false).GetComponent<UISettingPage>().DataBinding());
         mTutorialButton.onClick.AddListener(() => UIManager.OpenPage(UIManager.S_TUTORIALPAGE_DUOMINO, false));

@@ -64,7 +64,7 @@ public class UIInputNamePage : MonoBehaviour
         UIManager.RemovePageByName(UIManager.S_INPUTNAMEPAGE_DUOMINO);
     }
     
-    public void bkls() {
+    public void Init() {
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(3, new GlobalEventCallback(this.OnAccountInfoChanged));
         this.InitHeadItems();
         AccountBaseInfo accountBaseInfo =
