@@ -16,12 +16,12 @@ public class UIGame11Root : MonoBehaviour
 
     private int mLogicSeq;
 
-    public static UIGame11Root dxb()
+    public static UIGame11Root GetInstance()
     {
         return sInstance;
     }
 
-    public int dyw()
+    public int GetLogicSeq()
     {
         return mLogicSeq;
     }

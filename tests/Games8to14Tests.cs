@@ -69,10 +69,10 @@ public class Games8to14Tests : ProgramTest
         Assert.True(Chosen(seat.transform.Find("Root_h/Table/2")) && !Chosen(seat.transform.Find("Root_h/Table/0")));
         Assert.Empty(EngineLoop.Errors);
         ButtonAt(seat, "mSearchBtn").onClick.Invoke();
-        Assert.True(Until(() => UIGame11Root.dxb() != null, 10f));
+        Assert.True(Until(() => UIGame11Root.GetInstance() != null, 10f));
         Assert.Equal(4, Lobby.GetRoomEnterBody().roomInfo.roomtype);
         Assert.Equal(6, Lobby.GetRoomEnterBody().roomInfo.maxmember);
-        Transform light = UIGame11Root.dxb().transform.Find("TurnLightBDSK");
+        Transform light = UIGame11Root.GetInstance().transform.Find("TurnLightBDSK");
         float turned = light.localEulerAngles.z;
         Frames(16);
         Assert.Equal(7.75f, light.localEulerAngles.z - turned, 0);
@@ -87,9 +87,9 @@ public class Games8to14Tests : ProgramTest
         Assert.Equal("0/6", row.Find("mTableMemberCountText").GetComponent<Text>().text);
         Assert.Equal(StringUtils.ShortFormatMoneyStr(2000, 1), row.Find("mMinText").GetComponent<Text>().text);
         row.Find("mPlayItemButton").GetComponent<Button>().onClick.Invoke();
-        Assert.True(Until(() => UIGame11Root.dxb() != null, 10f));
+        Assert.True(Until(() => UIGame11Root.GetInstance() != null, 10f));
         Assert.Equal("1123", Lobby.GetRoomEnterBody().roomid);
-        ButtonAt(UIGame11Root.dxb().gameObject, "mRuleButton").onClick.Invoke();
+        ButtonAt(UIGame11Root.GetInstance().gameObject, "mRuleButton").onClick.Invoke();
         Assert.True(TopPageIs(UIManager.S_SAKONG_RULES));
         GameObject page = UIManager.GetCurTopPage();
         Frames(1);

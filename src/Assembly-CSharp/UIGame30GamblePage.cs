@@ -35,7 +35,7 @@ public class UIGame30GamblePage : MonoBehaviour
     //sub 12：庄家的牌和押上的奖金
     public void SetDealerCard(int card, long amount)
     {
-        dealerCard.sprite = UIGame30Root.ciw().GetCardSprite(card);
+        dealerCard.sprite = UIGame30Root.GetInstance().GetCardSprite(card);
         playerCard.gameObject.SetActive(false);
         stake = amount;
         stakeText.text = StringUtils.FormatBalanceStr(stake);
@@ -52,7 +52,7 @@ public class UIGame30GamblePage : MonoBehaviour
             return;
         }
         playerCard.gameObject.SetActive(true);
-        playerCard.sprite = UIGame30Root.ciw().GetCardSprite(message.scGambleResult.playerCard);
+        playerCard.sprite = UIGame30Root.GetInstance().GetCardSprite(message.scGambleResult.playerCard);
         if (message.scGambleResult.isWin)
         {
             SetDealerCard(message.scGambleResult.playerCard, message.scGambleResult.gambleAmount);

@@ -169,12 +169,12 @@ public partial class UIGame30Root
 	private int onlineStart;
 
 	// the heartbeat asks the root of the game played for its logic sequence
-	public static UIGame30Root ciw()
+	public static UIGame30Root GetInstance()
 	{
 		return _instance;
 	}
 
-	public int cla()
+	public int GetLogicSeq()
 	{
 		return mLogicSeq;
 	}

@@ -28,7 +28,7 @@ public class UIGame9Root : MonoBehaviour
         return sInstance;
     }
 
-    public int dqk()
+    public int GetLogicSeq()
     {
         return mLogicSeq;
     }

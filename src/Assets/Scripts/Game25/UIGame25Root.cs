@@ -33,7 +33,7 @@ public class UIGame25Root : MonoBehaviour
     }
 
     // The logic sequence of the last message (the heartbeat compares it with the server's).
-    public int hsi()
+    public int GetLogicSeq()
     {
         return _logicSeq;
     }

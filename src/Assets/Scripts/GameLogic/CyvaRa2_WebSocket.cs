@@ -263,22 +263,22 @@ public static partial class Network
 
 		else if (UIGame8Root.GetUIGame8() != null)
 		{
-			num = UIGame8Root.GetUIGame8().djf();
+			num = UIGame8Root.GetUIGame8().GetLogicSeq();
 		}
 
 		else if (UIGame9Root.GetInst() != null)
 		{
-			num = UIGame9Root.GetInst().dqk();
+			num = UIGame9Root.GetInst().GetLogicSeq();
 		}
 
 		else if (UIGame10Root.GetInstance() != null)
 		{
-			num = UIGame10Root.GetInstance().dax();
+			num = UIGame10Root.GetInstance().GetLogicSeq();
 		}
 
-		else if (UIGame11Root.dxb() != null)
+		else if (UIGame11Root.GetInstance() != null)
 		{
-			num = UIGame11Root.dxb().dyw();
+			num = UIGame11Root.GetInstance().GetLogicSeq();
 		}
 
 		else if (Game12.UIGame12Root.GetInstance() != null)
@@ -294,7 +294,7 @@ public static partial class Network
 
 		else if (UIGame14Root.GetInstance() != null)
 		{
-			num = UIGame14Root.GetInstance().ejp();
+			num = UIGame14Root.GetInstance().GetLogicSeq();
 		}
 
 		else if (Evrolia.UIGame17Root.idm() != null)
@@ -324,12 +324,12 @@ public static partial class Network
 
 		else if (UIGame25Root.Instance() != null)
 		{
-			num = UIGame25Root.Instance().hsi();
+			num = UIGame25Root.Instance().GetLogicSeq();
 		}
 
-		else if (UIGame30Root.ciw() != null)
+		else if (UIGame30Root.GetInstance() != null)
 		{
-			num = UIGame30Root.ciw().cla();
+			num = UIGame30Root.GetInstance().GetLogicSeq();
 		}
 
 

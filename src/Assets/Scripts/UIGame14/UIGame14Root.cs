@@ -96,7 +96,7 @@ public class UIGame14Root : MonoBehaviour
         return sInstance;
     }
 
-    public int ejp()
+    public int GetLogicSeq()
     {
         return mLogicSeq;
     }

@@ -20,7 +20,7 @@ public class UIGame8Root : MonoBehaviour
         return sInstance;
     }
 
-    public int djf()
+    public int GetLogicSeq()
     {
         return mLogicSeq;
     }

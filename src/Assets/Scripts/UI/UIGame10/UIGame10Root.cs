@@ -28,7 +28,7 @@ public class UIGame10Root : MonoBehaviour
         return sInstance;
     }
 
-    public int dax()
+    public int GetLogicSeq()
     {
         return mLogicSeq;
     }
