@@ -131,7 +131,7 @@ public class UIGame10DragCards : MonoBehaviour, IDragHandler, IEndDragHandler, I
         if (cardFont) {
             UIGame10Root.GetInstance().ChangeCardSprite(mCard.GetComponent<UnityEngine.UI.Image>(), cardNum[1]);
             mySequence.Append(mCard.transform.DORotate(new Vector3(90f, 0f, 90f), 0.15f))
-            .Append(mCard.transform.DORotate(new Vector3(0, 0f, 90f), 0f).OnComplete(deb));
+            .Append(mCard.transform.DORotate(new Vector3(0, 0f, 90f), 0f).OnComplete(OnShowCard1Finish));
             Debug.Log("-----1111111---现在底牌为" + cardNum[1]);
             
             cardFont = false;
@@ -139,7 +139,7 @@ public class UIGame10DragCards : MonoBehaviour, IDragHandler, IEndDragHandler, I
         else {
             UIGame10Root.GetInstance().ChangeCardSprite(mCard.GetComponent<UnityEngine.UI.Image>(), cardNum[0]);
             mySequence.Append(mCard.transform.DORotate(new Vector3(90f, 0f, 90f), 0.15f))
-            .Append(mCard.transform.DORotate(new Vector3(0, 0f, 90f), 0f).OnComplete(dec));
+            .Append(mCard.transform.DORotate(new Vector3(0, 0f, 90f), 0f).OnComplete(OnShowCard0Finish));
             Debug.Log("--------222222现在底牌为" + cardNum[0]);
            
             cardFont = true;
@@ -220,11 +220,11 @@ public class UIGame10DragCards : MonoBehaviour, IDragHandler, IEndDragHandler, I
         mCardGo.transform.GetComponent<RectTransform>().anchoredPosition = mDragStartPtn;
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(AudioLangKey.BANDERADuQ_SEE);
     }
-    private void deb() {
+    private void OnShowCard1Finish() {
         Debug.Log("111111现在底牌为" + cardNum[1]);
     }
 
-    private void dec() {
+    private void OnShowCard0Finish() {
         Debug.Log("222222现在底牌为" + cardNum[0]);
     }
 
