@@ -35,14 +35,14 @@ public class Game1250 : GameIDManager
 	public override void ClickHorKeySure()
 	{
 	}
-	public override void OnClickCoinItem(int a)
+	public override void OnClickCoinItem(int id)
 	{
-		if (this.ItemId != a)
+		if (this.ItemId != id)
 		{
 			this.objItem[this.ItemId].GetComponent<Game12Item>().TouchItemButton();
-			this.ItemId = a;
+			this.ItemId = id;
 		}
-		UnityEngine.Debug.Log("当前点击的item为" + a);
+		UnityEngine.Debug.Log("当前点击的item为" + id);
 	}
 	private void Update()
 	{
@@ -76,21 +76,21 @@ public class Game1250 : GameIDManager
 		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = StringUtils.FormatBalanceStr(num3);
 	}
 
-	public void bdlt(int ops)
+	public void bdlt(int num)
 	{
 	}
 	private LotteryProto.oneRoom curRoomList = new LotteryProto.oneRoom();
 
-	public void bdmc(LotteryProto.oneRoom opx)
+	public void bdmc(LotteryProto.oneRoom room)
 	{
 		this.InitItems();
-		this.curRoomList = opx;
-		this.txtMultiple.text = "(x" + opx.multiple.ToString() + ")";
-		this.minCoin = opx.minBet;
-		this.maxCoin = opx.maxBet;
+		this.curRoomList = room;
+		this.txtMultiple.text = "(x" + room.multiple.ToString() + ")";
+		this.minCoin = room.minBet;
+		this.maxCoin = room.maxBet;
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			this.objItem[i].GetComponent<Game12Item>().SetMultiple(opx.multiple);
+			this.objItem[i].GetComponent<Game12Item>().SetMultiple(room.multiple);
 			this.objItem[i].GetComponent<Game12Item>().GetWriteOdds(this.curRoomList.odds);
 		}
 	}
@@ -111,10 +111,10 @@ public class Game1250 : GameIDManager
 		((Component)this.objAllMoney.Find("TextSubtotal")).GetComponent<Text>().text = "-";
 	}
 
-	public override void OnClickBetItem(int a)
+	public override void OnClickBetItem(int key)
 	{
 		this.objItem[this.ItemId].GetComponent<Game12Item>().GetDisNum(this.curRoomList.disc);
-		this.objItem[this.ItemId].GetComponent<Game12Item>().GetChip(a);
+		this.objItem[this.ItemId].GetComponent<Game12Item>().GetChip(key);
 		this.UpdateTotals();
 	}
 
@@ -123,7 +123,7 @@ public class Game1250 : GameIDManager
 		((UnityEvent)this.maskObj.onClick).AddListener(new UnityAction(this.OnResetBetBtn));
 	}
 
-	public override void ClickRandomNote(int a)
+	public override void ClickRandomNote(int num)
 	{
 	}
 	public void bdma()
@@ -132,10 +132,10 @@ public class Game1250 : GameIDManager
 		this.objItem[ItemId].GetComponent<Game12Item>().TouchItemButton();
 	}
 
-	public void bdlu(int opt)
+	public void bdlu(int key)
 	{
 		this.objItem[ItemId].GetComponent<Game12Item>().GetDisNum(this.curRoomList.disc);
-		this.objItem[this.ItemId].GetComponent<Game12Item>().GetChip(opt);
+		this.objItem[this.ItemId].GetComponent<Game12Item>().GetChip(key);
 		this.UpdateTotals();
 	}
 	private void OnOddsWritten()
@@ -182,15 +182,15 @@ public class Game1250 : GameIDManager
 	{
 	}
 
-	public void bdlv(int opu)
+	public void bdlv(int id)
 	{
-		bool flag = this.ItemId != opu;
+		bool flag = this.ItemId != id;
 		if (flag)
 		{
 			this.objItem[this.ItemId].GetComponent<Game12Item>().TouchItemButton();
-			this.ItemId = opu;
+			this.ItemId = id;
 		}
-		UnityEngine.Debug.Log("当前点击的item为" + opu);
+		UnityEngine.Debug.Log("当前点击的item为" + id);
 	}
 	private void OnDisable()
 	{
@@ -229,18 +229,18 @@ public class Game1250 : GameIDManager
 		((UnityEvent)this.maskObj.onClick).AddListener(new UnityAction(this.OnResetBetBtn));
 	}
 
-	public void bdlw(bool opv)
+	public void bdlw(bool show)
 	{
 	}
 
-	public void bdlx(int opw)
+	public void bdlx(int num)
 	{
 	}
 	private System.Collections.Generic.List<LotteryProto.oneBet> bets = new System.Collections.Generic.List<LotteryProto.oneBet>();
 
-	private static void OnInvalidBetResult(MessageBoxResult a)
+	private static void OnInvalidBetResult(MessageBoxResult result)
 	{
-		if (a == MessageBoxResult.OK)
+		if (result == MessageBoxResult.OK)
 		{
 			UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 		}
@@ -248,17 +248,17 @@ public class Game1250 : GameIDManager
 	private void StartSpin()
 	{
 	}
-	public override void ClickHorNumber(int a)
+	public override void ClickHorNumber(int num)
 	{
 	}
-	public override void OnShowBetView(bool a)
+	public override void OnShowBetView(bool show)
 	{
 	}
 
-	private void OnConfirmResult(MessageBoxResult a)
+	private void OnConfirmResult(MessageBoxResult result)
 	{
 		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
-		bool flag = a == MessageBoxResult.OK;
+		bool flag = result == MessageBoxResult.OK;
 		if (flag)
 		{
 			UnityEngine.Debug.Log("向服务器发送 赌注信息");
@@ -360,10 +360,10 @@ public class Game1250 : GameIDManager
 			UnityEngine.Debug.Log("不合法的押注为：" + text);
 		}
 	}
-	private void OnConfirmClosed(MessageBoxResult opy)
+	private void OnConfirmClosed(MessageBoxResult result)
 	{
 		UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
-		bool flag = opy == MessageBoxResult.OK;
+		bool flag = result == MessageBoxResult.OK;
 		if (flag)
 		{
 			UnityEngine.Debug.Log("向服务器发送 赌注信息");
@@ -378,9 +378,9 @@ public class Game1250 : GameIDManager
 	private void Prepare()
 	{
 	}
-	public void bdls(int opr)
+	public void bdls(int roomType)
 	{
-		curRoomType = opr;
+		curRoomType = roomType;
 	}
 
 	public void bdmb()
@@ -517,30 +517,30 @@ public class Game1250 : GameIDManager
 			this.UpdateTotals();
 		}
 	}
-	private static void OnInvalidBetClosed(MessageBoxResult opz)
+	private static void OnInvalidBetClosed(MessageBoxResult result)
 	{
-		if (opz == MessageBoxResult.OK)
+		if (result == MessageBoxResult.OK)
 		{
 			UIManager.RemovePageByName(UIManager.S_MESSAGEBOX);
 		}
 	}
 
-	public override void OnStartBet(LotteryProto.oneRoom a)
+	public override void OnStartBet(LotteryProto.oneRoom room)
 	{
 		this.InitItems();
-		this.curRoomList = a;
-		this.txtMultiple.text = "(x" + a.multiple.ToString() + ")";
-		this.minCoin = a.minBet;
-		this.maxCoin = a.maxBet;
+		this.curRoomList = room;
+		this.txtMultiple.text = "(x" + room.multiple.ToString() + ")";
+		this.minCoin = room.minBet;
+		this.maxCoin = room.maxBet;
 		for (int i = 0; i < this.objItem.Length; i++)
 		{
-			this.objItem[i].GetComponent<Game12Item>().SetMultiple(a.multiple);
+			this.objItem[i].GetComponent<Game12Item>().SetMultiple(room.multiple);
 			this.objItem[i].GetComponent<Game12Item>().GetWriteOdds(this.curRoomList.odds);
 		}
 	}
-	public override void OnSetGameID(int a)
+	public override void OnSetGameID(int roomType)
 	{
-		curRoomType = a;
+		curRoomType = roomType;
 	}
 	private void SubmitBets()
 	{
