@@ -6,20 +6,20 @@ using Game18;
 
 internal static class Utils
 {
-    internal static string ToN2String(this double a)
+    internal static string ToN2String(this double value)
     {
-        return a.ToString("N2");
+        return value.ToString("N2");
     }
 
-    internal static string ToN2String(this float a)
+    internal static string ToN2String(this float value)
     {
-        return a.ToString("N2");
+        return value.ToString("N2");
     }
 
-    internal static long ToLong(this double a)
+    internal static long ToLong(this double value)
     {
         long result = 0;
-        result = (long)a;
+        result = (long)value;
         return result;
     }
 
@@ -46,44 +46,44 @@ internal static class Utils
     internal static readonly float MoveDuration = 0.5f;
 
 
-    internal static DG.Tweening.Tweener TweenNumber(this Text a, long b, long c, bool d = false)
+    internal static DG.Tweening.Tweener TweenNumber(this Text text, long from, long to, bool isLong = false)
     {
-        float num = (!d) ? Utils.TweenShortDuration : Utils.TweenLongDuration;
-        DG.Tweening.Tweener t = DG.Tweening.DOTween.To(() => b, delegate (long x)
+        float num = (!isLong) ? Utils.TweenShortDuration : Utils.TweenLongDuration;
+        DG.Tweening.Tweener t = DG.Tweening.DOTween.To(() => from, delegate (long x)
         {
-            a.text = StringUtils.FormatBalanceStr(x);
-        }, c, num);
+            text.text = StringUtils.FormatBalanceStr(x);
+        }, to, num);
         return t;
     }
 
-    internal static int GetCountForLevel(int a)
+    internal static int GetCountForLevel(int level)
     {
-        if (a == 1)
+        if (level == 1)
         {
             return 4;
         }
-        if (a == 2)
+        if (level == 2)
         {
             return 5;
         }
         return 6;
     }
 
-    internal static long ToLong(this float a)
+    internal static long ToLong(this float value)
     {
         long result = 0;
-        result = (long)a;
+        result = (long)value;
         return result;
     }
 
-    internal static void SetMuted(bool a)
+    internal static void SetMuted(bool muted)
     {
-        int value = a ? 1 : 0;
+        int value = muted ? 1 : 0;
         PlayerPrefs.SetInt(OptionPref.S_Bgm, value);
         LMMonoSingleton<SoundManager>.GetInstance().MuteBGM();
     }
 
-    internal static void OpenBankPage(bool a)
+    internal static void OpenBankPage(bool isAllowBack)
     {
         if (Application.identifier == LoginManager.NORMAL_APP_LIVE_ID && Application.platform != RuntimePlatform.WindowsPlayer)
         {
@@ -93,7 +93,7 @@ internal static class Utils
                 UIBankGartaroPage component = gameObject.GetComponent<UIBankGartaroPage>();
                 if (component != null)
                 {
-                    component.OpenBankPage(a, true, string.Empty);
+                    component.OpenBankPage(isAllowBack, true, string.Empty);
                 }
             }
         }
@@ -105,7 +105,7 @@ internal static class Utils
                 UIBankPageForVertical component2 = gameObject2.GetComponent<UIBankPageForVertical>();
                 if (component2 != null)
                 {
-                    component2.OpenBankPage(a, true, string.Empty, false);
+                    component2.OpenBankPage(isAllowBack, true, string.Empty, false);
                 }
             }
         }
@@ -117,12 +117,12 @@ internal static class Utils
         return @int <= 0;
     }
 
-    internal static DG.Tweening.Tweener TweenNumber(this UIGame18ImageNumberText a, long b, long c, float d)
+    internal static DG.Tweening.Tweener TweenNumber(this UIGame18ImageNumberText text, long from, long to, float duration)
     {
-        DG.Tweening.Tweener t = DG.Tweening.DOTween.To(() => b, delegate (long x)
+        DG.Tweening.Tweener t = DG.Tweening.DOTween.To(() => from, delegate (long x)
         {
-            a.text = x.ToString();
-        }, c, d);
+            text.text = x.ToString();
+        }, to, duration);
         return t;
     }
 }
