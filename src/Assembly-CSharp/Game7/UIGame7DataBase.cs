@@ -23,14 +23,14 @@ namespace Game7
         {
             gameObject.SetActive(true);
         }
-        public bool ShowDataPage(enDataPageType a, bool b = false)
+        public bool ShowDataPage(enDataPageType pageType, bool toggle = false)
         {
             UIGame7DataBase page = null;
             if (CurShowingPage != null)
             {
                 CurShowingPage.Close();
             }
-            switch (a)
+            switch (pageType)
             {
                 case enDataPageType.Payout:
                     page = mDataPayout;
@@ -45,7 +45,7 @@ namespace Game7
                     page = mDataLimit;
                     break;
             }
-            if (b)
+            if (toggle)
             {
                 if (CurShowingPage != page)
                 {
@@ -153,21 +153,21 @@ namespace Game7
         {
             gameObject.SetActive(false);
         }
-        public void SetData(enDataPageType a, object b)
+        public void SetData(enDataPageType pageType, object data)
         {
-            switch (a)
+            switch (pageType)
             {
                 case enDataPageType.Payout:
-                    mDataPayout.SetData(b);
+                    mDataPayout.SetData(data);
                     break;
                 case enDataPageType.Statistic:
-                    mDataStatistic.SetData(b);
+                    mDataStatistic.SetData(data);
                     break;
                 case enDataPageType.History:
-                    mDataHistory.SetData(b);
+                    mDataHistory.SetData(data);
                     break;
                 case enDataPageType.Limit:
-                    mDataLimit.SetData(b);
+                    mDataLimit.SetData(data);
                     break;
             }
         }
@@ -236,11 +236,11 @@ namespace Game7
                 return CurShowingPage == mDataHistory;
             }
         }
-        public bool SpecialOpen(enDataPageType a)
+        public bool SpecialOpen(enDataPageType pageType)
         {
             if (CurShowingPage == null)
             {
-                ShowDataPage(a);
+                ShowDataPage(pageType);
                 return true;
             }
             return false;

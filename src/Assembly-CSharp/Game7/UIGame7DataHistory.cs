@@ -17,15 +17,15 @@ namespace Game7
 
         private readonly string STR_FORMAT_WIN = "{WIN}";
         private readonly string STR_FORMAT_NUM = "{NUM}";
-        public void SetData(object a)
+        public void SetData(object data)
         {
-            HistoryData b = (HistoryData)a;
-            if (!b.isAdd)
+            HistoryData history = (HistoryData)data;
+            if (!history.isAdd)
             {
                 ClearAllChild();
             }
-            WriteData(mContentH, mItemPrefabH, b);
-            WriteData(mContentV, mItemPrefabV, b);
+            WriteData(mContentH, mItemPrefabH, history);
+            WriteData(mContentV, mItemPrefabV, history);
         }
         public void ApplyHistoryData(object data)
         {
@@ -68,23 +68,23 @@ namespace Game7
                 GameObject.Destroy(mContentV.transform.GetChild(i).gameObject);
             }
         }
-        private void WriteData(GameObject a, GameObject b, HistoryData c)
+        private void WriteData(GameObject content, GameObject prefab, HistoryData history)
         {
-            if (!string.IsNullOrEmpty(c.periode))
+            if (!string.IsNullOrEmpty(history.periode))
             {
                 try
                 {
-                    GameObject item = GameObject.Instantiate(b, a.transform);
+                    GameObject item = GameObject.Instantiate(prefab, content.transform);
                     item.SetActive(true);
-                    item.GetComponentsInChildren<Text>()[0].text = c.game;
-                    item.GetComponentsInChildren<Text>()[1].text = c.periode;
-                    item.GetComponentsInChildren<Text>()[2].text = c.type;
-                    item.GetComponentsInChildren<Text>()[3].text = StringUtils.FormatBalanceStr(c.amount);
-                    item.GetComponentsInChildren<Text>()[4].text = StringUtils.FormatBalanceStr(c.balance);
+                    item.GetComponentsInChildren<Text>()[0].text = history.game;
+                    item.GetComponentsInChildren<Text>()[1].text = history.periode;
+                    item.GetComponentsInChildren<Text>()[2].text = history.type;
+                    item.GetComponentsInChildren<Text>()[3].text = StringUtils.FormatBalanceStr(history.amount);
+                    item.GetComponentsInChildren<Text>()[4].text = StringUtils.FormatBalanceStr(history.balance);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[3], 18);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[4], 18);
-                    item.transform.name = c.roomId.ToString();
-                    a.transform.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
+                    item.transform.name = history.roomId.ToString();
+                    content.transform.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
                     item.GetComponent<Button>().onClick.AddListener(delegate () {
                         HandleWinLoseClick(item.gameObject);
                     });
@@ -96,16 +96,16 @@ namespace Game7
                 }
             }
         }
-        private void HandleWinLoseClick(GameObject a)
+        private void HandleWinLoseClick(GameObject item)
         {
             try
             {
                 int periode = 0;
-                if (int.TryParse(a.transform.Find("text_periode").GetComponent<Text>().text, out periode))
+                if (int.TryParse(item.transform.Find("text_periode").GetComponent<Text>().text, out periode))
                 {
-                    string type = a.transform.Find("text_type").GetComponent<Text>().text;
+                    string type = item.transform.Find("text_type").GetComponent<Text>().text;
                     int roomId = 0;
-                    if (int.TryParse(a.transform.name,out roomId))
+                    if (int.TryParse(item.transform.name,out roomId))
                     {
                         UIGame7Root.Instance.SendHistoryDetail(periode, type, roomId);
                     }

@@ -34,9 +34,9 @@ namespace Game7
             mSmallBigTextV.text = string.Empty;
         }
 
-        public void SetData(object a)
+        public void SetData(object value)
         {
-            StatisticData data = a as StatisticData;
+            StatisticData data = value as StatisticData;
             if (data == null)
             {
                 data = new StatisticData();
