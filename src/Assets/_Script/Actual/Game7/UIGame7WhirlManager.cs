@@ -25,12 +25,12 @@ namespace Game7
             if (mTextButton)
                 mTextButton.onClick.AddListener(TestClick);
         }
-        public void InitWhirl(enTableType a, enSceneStatus b)
+        public void InitWhirl(enTableType tableType, enSceneStatus status)
         {
-            mTargetWhirl[2].hengShuImg[0] = mTableImg[(int)a];
-            mTargetWhirl[11].hengShuImg[1] = mTableImg[(int)a + 1];
+            mTargetWhirl[2].hengShuImg[0] = mTableImg[(int)tableType];
+            mTargetWhirl[11].hengShuImg[1] = mTableImg[(int)tableType + 1];
 
-            CurSceneStaus = b;
+            CurSceneStaus = status;
 
             int iIndex = CurSceneStaus == enSceneStatus.HorizontalScreen ? 0 : 1;
 
@@ -86,11 +86,11 @@ namespace Game7
             DoWhirl();
         }
 
-        public bool ChangeWhirl(enSceneStatus a)
+        public bool ChangeWhirl(enSceneStatus status)
         {
-            if (a != CurSceneStaus)
+            if (status != CurSceneStaus)
             {
-                CurSceneStaus = a;
+                CurSceneStaus = status;
                 DoWhirl();
                 return true;
             }
@@ -100,9 +100,9 @@ namespace Game7
         /// <summary>
         /// 旋转（横竖屏之间的切换）
         /// </summary>
-        private void DoWhirl(float a = -1)
+        private void DoWhirl(float duration = -1)
         {
-            a = a == -1 ? WhirlTime : a;
+            duration = duration == -1 ? WhirlTime : duration;
             StopAllTween();
 
             int iIndex = CurSceneStaus == enSceneStatus.HorizontalScreen ? 0 : 1;
