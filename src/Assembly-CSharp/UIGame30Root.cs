@@ -84,19 +84,19 @@ public partial class UIGame30Root : MonoBehaviour
 		}
 	}
 
-	private void ShowHoldCards(int[] a, int[] b)
+	private void ShowHoldCards(int[] cards, int[] holdCards)
 	{
-		for (int i = 0; i < a.Length; i++)
+		for (int i = 0; i < cards.Length; i++)
 		{
-			for (int j = 0; j < b.Length; j++)
+			for (int j = 0; j < holdCards.Length; j++)
 			{
-				if (a[i] == b[j])
+				if (cards[i] == holdCards[j])
 				{
 					this.fiveHold[i].transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(this.fiveHold[i].transform.GetComponent<RectTransform>().anchoredPosition.x, -15f);
 					this.fiveHold[i].GetComponent<Image>().enabled = true;
 					break;
 				}
-				if (j == b.Length - 1 && a.Length < 6)
+				if (j == holdCards.Length - 1 && cards.Length < 6)
 				{
 					this.fiveHold[i].transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(this.fiveHold[i].transform.GetComponent<RectTransform>().anchoredPosition.x, -26f);
 					this.fiveHold[i].transform.Find("poker").GetComponent<Image>().color = new Color(0.57f, 0.57f, 0.57f, 1f);
@@ -145,11 +145,11 @@ public partial class UIGame30Root : MonoBehaviour
 		cloneText.text = getValue;
 	}
 
-	private void SetHoldCardClick(bool a)
+	private void SetHoldCardClick(bool enable)
 	{
 		for (int i = 0; i < this.fiveHold.Length; i++)
 		{
-			if (a && this.state == UIGame30Root.State.none)
+			if (enable && this.state == UIGame30Root.State.none)
 			{
 				UIGame30Root.HoldCardClickHandler handler = new UIGame30Root.HoldCardClickHandler();
 				handler.owner = this;
@@ -606,14 +606,14 @@ public partial class UIGame30Root : MonoBehaviour
 		this.maxOddsS.onClick.RemoveListener(new UnityAction(this.SelectMaxOdds));
 	}
 
-	internal void PlayCardTypeAudio(int a)
+	internal void PlayCardTypeAudio(int cardType)
 	{
-		if (a == 0)
+		if (cardType == 0)
 		{
 			return;
 		}
-		Debug.Log("当前游戏类型为：" + a);
-		switch (a)
+		Debug.Log("当前游戏类型为：" + cardType);
+		switch (cardType)
 		{
 		case 8:
 			this.PlayWinAudio(this.m4kAudioClip);
