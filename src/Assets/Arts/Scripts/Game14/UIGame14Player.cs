@@ -137,28 +137,28 @@ namespace Game14
         /// 设置自己的卡牌数量
         /// </summary>
         /// <param name="a"></param>
-        public void SetMyCardNum(int a)
+        public void SetMyCardNum(int num)
         {
-            myCardNum = a;
+            myCardNum = num;
             CardNum.SetActive(true);
-            if (a >= 10)
+            if (num >= 10)
             {
                 singleCard.SetActive(false);
                 doubleCard.SetActive(true);
-                doubleCard.GetComponent<Image>().sprite = numImg[a % 10];
+                doubleCard.GetComponent<Image>().sprite = numImg[num % 10];
                 doubleCard.transform.Find("Card").GetComponent<Image>().sprite = numImg[1];
             }
             else
             {
                 singleCard.SetActive(true);
                 doubleCard.SetActive(false);
-                if (a % 10 == 1)
+                if (num % 10 == 1)
                 {
                     singleCard.GetComponent<Image>().sprite = numImg[10];
                 }
                 else
                 {
-                    singleCard.GetComponent<Image>().sprite = numImg[a % 10];
+                    singleCard.GetComponent<Image>().sprite = numImg[num % 10];
                 }
             }
 
@@ -455,17 +455,17 @@ namespace Game14
         /// 播放头部飞入动画
         /// </summary>
         /// <param name="a">掩盖时间（s)</param>
-        private void PlayHeadPlayAni(float a)
+        private void PlayHeadPlayAni(float duration)
         {
-            (transform).DOLocalMove(headTargetS, a).OnComplete(() =>
+            (transform).DOLocalMove(headTargetS, duration).OnComplete(() =>
             {
                 transform.localPosition = headReciveS;
             });
         }
 
-        private void PlayHeadAni(float a)
+        private void PlayHeadAni(float duration)
         {
-            transform.DOLocalMove(headTargetS, a).OnComplete(ResetHeadPos);
+            transform.DOLocalMove(headTargetS, duration).OnComplete(ResetHeadPos);
         }
 
         private void ResetHeadPos()
@@ -473,14 +473,14 @@ namespace Game14
             transform.localPosition = headReciveS;
         }
 
-        private void MoveHeadToTarget(float a)
+        private void MoveHeadToTarget(float duration)
         {
-            transform.DOLocalMove(headTarget, a).OnComplete(ReciveAni);
+            transform.DOLocalMove(headTarget, duration).OnComplete(ReciveAni);
         }
 
-        private void MoveHead(float a)
+        private void MoveHead(float duration)
         {
-            transform.DOLocalMove(headTarget, a).OnComplete(ReciveHeadAni);
+            transform.DOLocalMove(headTarget, duration).OnComplete(ReciveHeadAni);
         }
 
         //打开玩家的资料UI
@@ -1077,14 +1077,14 @@ namespace Game14
             selfSit = mySelfSit;
         }
 
-        public void SetArrow(bool a)
+        public void SetArrow(bool show)
         {
-            arrow.SetActive(a);
+            arrow.SetActive(show);
         }
 
-        public void ShowArrow(bool a)
+        public void ShowArrow(bool show)
         {
-            arrow.SetActive(a);
+            arrow.SetActive(show);
         }
 
         public void SetSeat(int currentSit = -1, int trueSit = -1)
@@ -1258,26 +1258,26 @@ namespace Game14
             sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
         }
 
-        public void IsClickSitButton(bool b)
+        public void IsClickSitButton(bool show)
         {
-            sit.gameObject.SetActive(b);
+            sit.gameObject.SetActive(show);
             ClearData();
         }
 
-        public void ShowSitButton(bool b)
+        public void ShowSitButton(bool show)
         {
-            sit.gameObject.SetActive(b);
+            sit.gameObject.SetActive(show);
             ClearData();
         }
 
-        public void ChangeSitBoard(bool a)
+        public void ChangeSitBoard(bool show)
         {
-            sitTableNum.transform.parent.gameObject.SetActive(a);
+            sitTableNum.transform.parent.gameObject.SetActive(show);
         }
 
-        public void SetSitBoard(bool a)
+        public void SetSitBoard(bool show)
         {
-            sitTableNum.transform.parent.gameObject.SetActive(a);
+            sitTableNum.transform.parent.gameObject.SetActive(show);
         }
 
         public void SetPosition(int currentSit = -1, int trueSit = -1)
