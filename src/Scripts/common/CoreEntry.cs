@@ -128,23 +128,23 @@ public class CoreEntry
 
     private static Stack<CState> s_stateStack = new Stack<CState>();
 
-    private static void PushStateByName(string a)
+    private static void PushStateByName(string stateName)
     {
-        if (a == null)
+        if (stateName == null)
         {
             return;
         }
         CState state;
-        if (!s_states.TryGetValue(a, out state))
+        if (!s_states.TryGetValue(stateName, out state))
         {
             return;
         }
         PushState(state);
     }
 
-    private static void PushState(CState a)
+    private static void PushState(CState state)
     {
-        if (a == null)
+        if (state == null)
         {
             return;
         }
@@ -152,8 +152,8 @@ public class CoreEntry
         {
             s_stateStack.Peek().OnStatePause();
         }
-        s_stateStack.Push(a);
-        a.OnStateEnter();
+        s_stateStack.Push(state);
+        state.OnStateEnter();
     }
 
     public static void ChangeState(string stateName, bool immediately = false)
