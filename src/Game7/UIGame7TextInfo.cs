@@ -161,13 +161,13 @@ namespace Game7
             }
         }
 
-        public void StartCount(int a, int b)
+        public void StartCount(int cur, int total)
         {
             CountForDealingSHow = 0f;
             IsStartDealing = false;
             CurCount = Time.realtimeSinceStartup;
             IsCount = true;
-            CurTimeCount = b;
+            CurTimeCount = total;
             mDaojishiInfoTextH.enabled = true;
             mDaojishiInfoTextV.enabled = true;
             if (mDaojishiQuanImg)
@@ -182,71 +182,71 @@ namespace Game7
             mDaojishiVerticalBKGImg.enabled = true;
         }
 
-        public void SetPeriodeText(string a)
+        public void SetPeriodeText(string periode)
         {
             if (mPeriodeTextH)
             {
-                mPeriodeTextH.text = a;
+                mPeriodeTextH.text = periode;
             }
             if (mPeriodeTextV)
             {
-                mPeriodeTextV.text = a;
+                mPeriodeTextV.text = periode;
             }
             if (mPeriodeLiveText)
             {
-                mPeriodeLiveText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_TEXT_PERIODE) + a;
+                mPeriodeLiveText.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_TEXT_PERIODE) + periode;
             }
         }
 
-        public void SetLimitText(long a, long b)
+        public void SetLimitText(long min, long max)
         {
             if (mLimitInfoTextH)
             {
-                mLimitInfoTextH.text = UIGame7Config.GetKg(a) + "-" + UIGame7Config.GetKg(b);
+                mLimitInfoTextH.text = UIGame7Config.GetKg(min) + "-" + UIGame7Config.GetKg(max);
             }
             if (mLimitInfoTextV)
             {
-                mLimitInfoTextV.text = UIGame7Config.GetKg(a) + "-" + UIGame7Config.GetKg(b);
+                mLimitInfoTextV.text = UIGame7Config.GetKg(min) + "-" + UIGame7Config.GetKg(max);
             }
         }
 
-        public void RectCount(int a)
+        public void RectCount(int count)
         {
-            if (TimeClip[0] >= (float)a && (float)a >= TimeClip[3])
+            if (TimeClip[0] >= count && count >= TimeClip[3])
             {
-                CurTimeCount = (float)a;
+                CurTimeCount = count;
                 IsRecetCount = true;
                 IsCount = true;
             }
         }
 
-        public void CountForWaite(int a, int b)
+        public void CountForWaite(int cur, int total)
         {
             mDaojishiInfoTextH.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_TIME_WAITE);
             mDaojishiInfoTextV.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_TIME_WAITE);
-            StartCount(a, b);
+            StartCount(cur, total);
         }
 
-        public void CountForStart(int a, int b)
+        public void CountForStart(int cur, int total)
         {
             mDaojishiInfoTextH.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_TIME_START);
             mDaojishiInfoTextV.text = LocManager.GetInstance().GetText(LocKey.KEY_GAME7_TIME_START);
-            StartCount(a, b);
+            StartCount(cur, total);
         }
 
-        public void SetConfirmBetText(long a, bool b, float c = 0f)
+        public void SetConfirmBetText(long chips, bool hasAnim, float duration = 0f)
         {
             if (mConfirmBetTextH && mConfirmBetTextV)
             {
-                if (b)
+                if (hasAnim)
                 {
-                    LetTextNumberJump(mConfirmBetTextH, a, c, -1f);
-                    LetTextNumberJump(mConfirmBetTextV, a, c, -1f);
+                    LetTextNumberJump(mConfirmBetTextH, chips, duration, -1f);
+                    LetTextNumberJump(mConfirmBetTextV, chips, duration, -1f);
                 }
                 else
                 {
-                    mConfirmBetTextH.text = StringUtils.FormatBalanceStr(a);
-                    mConfirmBetTextV.text = StringUtils.FormatBalanceStr(a);
+                    mConfirmBetTextH.text = StringUtils.FormatBalanceStr(chips);
+                    mConfirmBetTextV.text = StringUtils.FormatBalanceStr(chips);
                 }
             }
         }
@@ -277,49 +277,49 @@ namespace Game7
             CountForDealingSHow = Time.realtimeSinceStartup + StartDealingShowTextTime;
         }
 
-        public void SetPlayerInfoText(string a, long b, bool c, float d = 0f)
+        public void SetPlayerInfoText(string nickName, long jetton, bool hasAnim, float duration = 0f)
         {
             if (mPlayerInfoTextH)
             {
-                mPlayerInfoTextH.text = a;
+                mPlayerInfoTextH.text = nickName;
                 if (mPlayerNumbTextH)
                 {
-                    if (c)
+                    if (hasAnim)
                     {
-                        LetTextNumberJump(mPlayerNumbTextH, b, d, -1f);
+                        LetTextNumberJump(mPlayerNumbTextH, jetton, duration, -1f);
                     }
                     else
                     {
-                        mPlayerNumbTextH.text = StringUtils.FormatBalanceStr(b);
+                        mPlayerNumbTextH.text = StringUtils.FormatBalanceStr(jetton);
                     }
                 }
             }
             if (mPlayerInfoTextV)
             {
-                mPlayerInfoTextV.text = a;
+                mPlayerInfoTextV.text = nickName;
                 if (mPlayerNumbTextV)
                 {
-                    if (c)
+                    if (hasAnim)
                     {
-                        LetTextNumberJump(mPlayerNumbTextV, b, d, -1f);
+                        LetTextNumberJump(mPlayerNumbTextV, jetton, duration, -1f);
                     }
                     else
                     {
-                        mPlayerNumbTextV.text = StringUtils.FormatBalanceStr(b);
+                        mPlayerNumbTextV.text = StringUtils.FormatBalanceStr(jetton);
                     }
                 }
             }
         }
 
-        public void PauseCount(bool a)
+        public void PauseCount(bool pause)
         {
-            IsCount = !a;
+            IsCount = !pause;
         }
 
-        public void SetWinLose(long a = 0L)
+        public void SetWinLose(long winLose = 0L)
         {
-            mWinLoseText.text = StringUtils.FormatBalanceStr(a);
-            if (a >= 0L)
+            mWinLoseText.text = StringUtils.FormatBalanceStr(winLose);
+            if (winLose >= 0L)
             {
                 mWinLoseText.color = Color.green;
             }
@@ -329,19 +329,19 @@ namespace Game7
             }
         }
 
-        public void SetTotalBetText(long a, bool b, float c = 0f)
+        public void SetTotalBetText(long chips, bool hasAnim, float duration = 0f)
         {
             if (mTotalChipsTextH && mTotalChipsTextV)
             {
-                if (b)
+                if (hasAnim)
                 {
-                    LetTextNumberJump(mTotalChipsTextH, a, 0f, -1f);
-                    LetTextNumberJump(mTotalChipsTextV, a, 0f, -1f);
+                    LetTextNumberJump(mTotalChipsTextH, chips, 0f, -1f);
+                    LetTextNumberJump(mTotalChipsTextV, chips, 0f, -1f);
                 }
                 else
                 {
-                    mTotalChipsTextH.text = StringUtils.FormatBalanceStr(a);
-                    mTotalChipsTextV.text = StringUtils.FormatBalanceStr(a);
+                    mTotalChipsTextH.text = StringUtils.FormatBalanceStr(chips);
+                    mTotalChipsTextV.text = StringUtils.FormatBalanceStr(chips);
                 }
             }
         }
@@ -409,9 +409,9 @@ namespace Game7
             TweenerLst.Clear();
         }
 
-        public void SetTitle(string a)
+        public void SetTitle(string title)
         {
-            mTitleText.text = a;
+            mTitleText.text = title;
         }
 
         private void OnDestroy()
