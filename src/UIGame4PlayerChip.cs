@@ -96,9 +96,9 @@ public class UIGame4PlayerChip : MonoBehaviour
     }
 
     // 只设显示类型
-    public void SetType(Op a)
+    public void SetType(Op state)
     {
-            mTypeArray[(int)a].gameObject.SetActive(true);
+            mTypeArray[(int)state].gameObject.SetActive(true);
     }
 #endregion
 
@@ -114,16 +114,16 @@ public class UIGame4PlayerChip : MonoBehaviour
     /// <param name="a">筹码类型</param>
     /// <param name="b">筹码钱数</param>
     /// <param name="c">为true时直接显示，不播放动画</param>
-    public void SetChip(Op a,long b,bool c=false)
+    public void SetChip(Op state,long chips,bool immediately=false)
     {
-        mChipType = a;
-        mChipCount = b;
+        mChipType = state;
+        mChipCount = chips;
         for (int i = 0; i < mTypeArray.Length; i++)
         {
             mTypeArray[i].gameObject.SetActive(false);
         }
-        mTypeArray[(int)a].gameObject.SetActive(true);
-        if (b == 0)
+        mTypeArray[(int)state].gameObject.SetActive(true);
+        if (chips == 0)
         {
             mValueText.gameObject.SetActive(false);
         }
@@ -131,24 +131,24 @@ public class UIGame4PlayerChip : MonoBehaviour
         {
             mValueText.gameObject.SetActive(true);
         }
-        mValueText.text = StringUtils.FormatBalanceStr(b);
+        mValueText.text = StringUtils.FormatBalanceStr(chips);
         this.gameObject.SetActive(true);
         ComputeTextBackSize();
-        if (b == 0)
+        if (chips == 0)
         {
-            mTypeArray[(int)a].transform.transform.localPosition = new Vector3(0, mTypeArray[(int)a].transform.transform.localPosition.y, mTypeArray[(int)a].transform.transform.localPosition.z);
+            mTypeArray[(int)state].transform.transform.localPosition = new Vector3(0, mTypeArray[(int)state].transform.transform.localPosition.y, mTypeArray[(int)state].transform.transform.localPosition.z);
             this.mPlayerChipRootImage.color = new Color(1,1,1,1/255f);
             mValueText.gameObject.SetActive(false);
         }
         else
         {
-            mTypeArray[(int)a].transform.transform.localPosition = new Vector3((-1f) * ((this.transform.GetComponent<RectTransform>().sizeDelta.x / 2) - 6), mTypeArray[(int)a].transform.transform.localPosition.y, mTypeArray[(int)a].transform.transform.localPosition.z);
+            mTypeArray[(int)state].transform.transform.localPosition = new Vector3((-1f) * ((this.transform.GetComponent<RectTransform>().sizeDelta.x / 2) - 6), mTypeArray[(int)state].transform.transform.localPosition.y, mTypeArray[(int)state].transform.transform.localPosition.z);
             this.mPlayerChipRootImage.color = new Color(1,1,1,1);
             mValueText.gameObject.SetActive(true);
         }
 
         Reset();
-        if (c) {
+        if (immediately) {
 			mPlayerChipRootImage.transform.localScale = new Vector3 (1, 1, 1);
 		}
 		else {
@@ -163,16 +163,16 @@ public class UIGame4PlayerChip : MonoBehaviour
     /// <param name="a">筹码类型</param>
     /// <param name="b">筹码钱数</param>
     /// <param name="c">为true时直接显示，不播放动画</param>
-    public void SetType(Op a, long b, bool c=false)
+    public void SetType(Op state, long chips, bool immediately=false)
 	{
-	    mChipType = a;
-        mChipCount = b;
+	    mChipType = state;
+        mChipCount = chips;
         for (int i = 0; i < mTypeArray.Length; i++)
         {
             mTypeArray[i].gameObject.SetActive(false);
         }
-        mTypeArray[(int)a].gameObject.SetActive(true);
-        if (b == 0)
+        mTypeArray[(int)state].gameObject.SetActive(true);
+        if (chips == 0)
         {
             mValueText.gameObject.SetActive(false);
         }
@@ -180,25 +180,25 @@ public class UIGame4PlayerChip : MonoBehaviour
         {
             mValueText.gameObject.SetActive(true);
         }
-        mValueText.text = StringUtils.FormatBalanceStr(b);
+        mValueText.text = StringUtils.FormatBalanceStr(chips);
         this.gameObject.SetActive(true);
         ComputeTextBackSize();
-        if (b == 0)
+        if (chips == 0)
         {
 
-            mTypeArray[(int)a].transform.transform.localPosition = new Vector3(0, mTypeArray[(int)a].transform.transform.localPosition.y, mTypeArray[(int)a].transform.transform.localPosition.z);
+            mTypeArray[(int)state].transform.transform.localPosition = new Vector3(0, mTypeArray[(int)state].transform.transform.localPosition.y, mTypeArray[(int)state].transform.transform.localPosition.z);
             this.mPlayerChipRootImage.color = new Color(1, 1, 1, 1 / 255f);
             mValueText.gameObject.SetActive(false);
         }
         else
         {
-            mTypeArray[(int)a].transform.transform.localPosition = new Vector3((-1f) * ((this.transform.GetComponent<RectTransform>().sizeDelta.x / 2) - 6), mTypeArray[(int)a].transform.transform.localPosition.y, mTypeArray[(int)a].transform.transform.localPosition.z);
+            mTypeArray[(int)state].transform.transform.localPosition = new Vector3((-1f) * ((this.transform.GetComponent<RectTransform>().sizeDelta.x / 2) - 6), mTypeArray[(int)state].transform.transform.localPosition.y, mTypeArray[(int)state].transform.transform.localPosition.z);
             this.mPlayerChipRootImage.color = Color.white;
             mValueText.gameObject.SetActive(true);
         }
 
         Reset();
-		if (c) {
+		if (immediately) {
 			mPlayerChipRootImage.transform.localScale = new Vector3 (1, 1, 1);
 		}
 		else {
@@ -207,9 +207,9 @@ public class UIGame4PlayerChip : MonoBehaviour
     }
 
     // 只设显示类型
-    public void SetTypeOnly(Op a)
+    public void SetTypeOnly(Op state)
     {
-        mTypeArray[(int)a].gameObject.SetActive(true);
+        mTypeArray[(int)state].gameObject.SetActive(true);
     }
 
     // 有筹码值时切换为第4种显示类型
