@@ -157,18 +157,18 @@ namespace Game6
         /// <summary>
         /// SetEachJappyChips
         /// </summary>
-        private void SetJappyText(int[] a)
+        private void SetJappyText(int[] values)
         {
-            mJappyValueTexts[0].text = StringUtils.FormatBalanceStr(a[10]);
-            mJappyValueTexts[1].text = StringUtils.FormatBalanceStr(a[9]);
-            mJappyValueTexts[2].text = StringUtils.FormatBalanceStr(a[8]);
-            mJappyValueTexts[3].text = StringUtils.FormatBalanceStr(a[7]);
-            mJappyValueTexts[4].text = StringUtils.FormatBalanceStr(a[6]);
-            mJappyValueTexts[5].text = StringUtils.FormatBalanceStr(a[5]);
-            mJappyValueTexts[6].text = StringUtils.FormatBalanceStr(a[4]);
-            mJappyValueTexts[7].text = StringUtils.FormatBalanceStr(a[3]);
-            mJappyValueTexts[8].text = StringUtils.FormatBalanceStr(a[2]);
-            mJappyValueTexts[9].text = StringUtils.FormatBalanceStr(a[1]);
+            mJappyValueTexts[0].text = StringUtils.FormatBalanceStr(values[10]);
+            mJappyValueTexts[1].text = StringUtils.FormatBalanceStr(values[9]);
+            mJappyValueTexts[2].text = StringUtils.FormatBalanceStr(values[8]);
+            mJappyValueTexts[3].text = StringUtils.FormatBalanceStr(values[7]);
+            mJappyValueTexts[4].text = StringUtils.FormatBalanceStr(values[6]);
+            mJappyValueTexts[5].text = StringUtils.FormatBalanceStr(values[5]);
+            mJappyValueTexts[6].text = StringUtils.FormatBalanceStr(values[4]);
+            mJappyValueTexts[7].text = StringUtils.FormatBalanceStr(values[3]);
+            mJappyValueTexts[8].text = StringUtils.FormatBalanceStr(values[2]);
+            mJappyValueTexts[9].text = StringUtils.FormatBalanceStr(values[1]);
 
             for (int i = 0; i < mJappyValueTexts.Length; i++)
             {
@@ -186,7 +186,7 @@ namespace Game6
             }
         }
 
-        private void SetJappyTextWithAni(int[] a)
+        private void SetJappyTextWithAni(int[] values)
         {
             for (int i = 0; i < mJappyValueTexts.Length; i++)
             {
@@ -199,16 +199,16 @@ namespace Game6
                     mJappyValueTexts[i].color = Color.white;
                 }
             }
-            LetNumberJump(a[10], mJappyValueTexts[0], true, false, null, 0.0f);
-            LetNumberJump(a[9], mJappyValueTexts[1], true, false, null, 0f);
-            LetNumberJump(a[8], mJappyValueTexts[2], true, false, null, 0f);
-            LetNumberJump(a[7], mJappyValueTexts[3], true, false, null, 0f);
-            LetNumberJump(a[6], mJappyValueTexts[4], true, false, null, 0f);
-            LetNumberJump(a[5], mJappyValueTexts[5], true, false, null, 0f);
-            LetNumberJump(a[4], mJappyValueTexts[6], true, false, null, 0f);
-            LetNumberJump(a[3], mJappyValueTexts[7], true, false, null, 0f);
-            LetNumberJump(a[2], mJappyValueTexts[8], true, false, null, 0f);
-            LetNumberJump(a[1], mJappyValueTexts[9], true, false, null, 0f);
+            LetNumberJump(values[10], mJappyValueTexts[0], true, false, null, 0.0f);
+            LetNumberJump(values[9], mJappyValueTexts[1], true, false, null, 0f);
+            LetNumberJump(values[8], mJappyValueTexts[2], true, false, null, 0f);
+            LetNumberJump(values[7], mJappyValueTexts[3], true, false, null, 0f);
+            LetNumberJump(values[6], mJappyValueTexts[4], true, false, null, 0f);
+            LetNumberJump(values[5], mJappyValueTexts[5], true, false, null, 0f);
+            LetNumberJump(values[4], mJappyValueTexts[6], true, false, null, 0f);
+            LetNumberJump(values[3], mJappyValueTexts[7], true, false, null, 0f);
+            LetNumberJump(values[2], mJappyValueTexts[8], true, false, null, 0f);
+            LetNumberJump(values[1], mJappyValueTexts[9], true, false, null, 0f);
         }
 
         void LetNumberJump(long count, Text targetText, bool showComma, bool showEmptyZero, UIGame6Config.CountJumpDelegate onCountJumpEvent, float preTime, float jumpTime = -1)
@@ -769,27 +769,27 @@ namespace Game6
         /// <summary>
         /// ShowBonusToChips
         /// </summary>
-        public void SetFulWinAni(long a)
+        public void SetFulWinAni(long win)
         {
             long curChips = long.Parse(mBonusCountText.text.Replace(",", string.Empty));
-            curChips = curChips - a >= 0 ? curChips - a : 0;
+            curChips = curChips - win >= 0 ? curChips - win : 0;
             OnlyWinTextJump(curChips, mBonusCountText, true, false, null, 1, -1);
         }
 
-        public void SetFullWin(long a)
+        public void SetFullWin(long win)
         {
-            SetTextFormat(a, mBonusCountText, true, false);
+            SetTextFormat(win, mBonusCountText, true, false);
             ControlTextFlashing(mTFFULText, true, -1);
             ControlTextFlashing(mBonusCountText, true, -1);
 
         }
 
 
-        public void SetJappyValue(int a)
+        public void SetJappyValue(int index)
         {
             OnlyJPTextFlash();
-            a = a == 10 ? 9 : a;
-            mJappyValueTexts[a].color = Color.red;
+            index = index == 10 ? 9 : index;
+            mJappyValueTexts[index].color = Color.red;
         }
         /// <summary>
         /// ShowOnlyJappyFlashing
@@ -846,23 +846,23 @@ namespace Game6
         /// <summary>
         /// ShowFulWin
         /// </summary>
-        public float EndFullWIn(long a)
+        public float EndFullWIn(long win)
         {
-            SetTextFormat(a, mBonusCountText, true,  false);
+            SetTextFormat(win, mBonusCountText, true,  false);
             ControlTextFlashing(mBonusCountText, true, -1);
 
             long curChips = long.Parse(mBonusCountText.text.Replace(",", string.Empty));
-            curChips = curChips - a >= 0 ? curChips - a : 0;
+            curChips = curChips - win >= 0 ? curChips - win : 0;
            float jumpTime = OnlyWinTextJump(curChips, mBonusCountText, true, false, null, 0, -1);
-            SetTFCrditValue(a, true, true, true, 0, jumpTime, true);
+            SetTFCrditValue(win, true, true, true, 0, jumpTime, true);
             return jumpTime;
         }
 
-        public void SetValueRed(int a, long b)
+        public void SetValueRed(int index, long value)
         {
-            a = a == 10 ? 9 : a;
-            mJappyValueTexts[a].color = Color.red;
-            SetTextFormat(b, mJappyValueTexts[a], true, false);
+            index = index == 10 ? 9 : index;
+            mJappyValueTexts[index].color = Color.red;
+            SetTextFormat(value, mJappyValueTexts[index], true, false);
         }
         public void SetShadowWin(long num)
         {
@@ -953,9 +953,9 @@ namespace Game6
         /// <summary>
         /// ShowShadowBonusValue
         /// </summary>
-        public void SetShadowBonusValue(long a)
+        public void SetShadowBonusValue(long value)
         {
-            PriSetShadowBonusValue(a);
+            PriSetShadowBonusValue(value);
         }
 
     }
