@@ -54,12 +54,12 @@ namespace Game6
             SetPgAct(false, true, false, false);
         }
 
-        private void SetPgAct(bool a, bool b, bool c, bool d)
+        private void SetPgAct(bool showPg1, bool showPg2, bool showPg3, bool showPg4)
         {
             SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSevenPokerClipString(SevenPokerSound.SevenPoker_CLICK));
-            mPg1.SetActive(a);
-            mPg2.SetActive(b);
-            mPg3.SetActive(c);
+            mPg1.SetActive(showPg1);
+            mPg2.SetActive(showPg2);
+            mPg3.SetActive(showPg3);
         }
 
         private void P4ToP3()

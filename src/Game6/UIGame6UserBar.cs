@@ -251,9 +251,9 @@ namespace Game6
         /// <summary>
         /// 显示全关房
         /// </summary>
-        public void ShowFulButton(bool a)
+        public void ShowFulButton(bool show)
         {
-            if (!a)
+            if (!show)
             {
                 mFullHouseBtn.GetComponent<Image>().sprite = mGrayBtnSprite;
                 mFullHouseBtn.onClick.RemoveListener(HandleFullHouseOpenEvent);
@@ -264,7 +264,7 @@ namespace Game6
                 mFullHouseBtn.onClick.AddListener(HandleFullHouseOpenEvent);
             }
 
-            mCoinOutButton.gameObject.SetActive(a);
+            mCoinOutButton.gameObject.SetActive(show);
         }
 
         private void HandleFullHouseOpenEvent()

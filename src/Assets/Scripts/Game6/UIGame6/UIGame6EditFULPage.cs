@@ -106,10 +106,10 @@ namespace Game6
         /// <summary>
         /// open edit FUL page.
         /// </summary>
-        public void OpenEidtFULPage(int a)
+        public void OpenEidtFULPage(int num)
         {
-            mSelectBtn = mSelectButton[a - 1];
-            ChangeButtonSelect(mSelectButton[a - 1]);
+            mSelectBtn = mSelectButton[num - 1];
+            ChangeButtonSelect(mSelectButton[num - 1]);
         }
 
         /// <summary>

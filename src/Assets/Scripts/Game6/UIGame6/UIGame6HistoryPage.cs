@@ -60,19 +60,19 @@ namespace Game6
 
         const int EVENT_QUERY_GAMEHISTORY = 11;
 
-        private int SelectIndex(int[] a, int b)
+        private int SelectIndex(int[] array, int value)
         {
             int low = 0;
-            int high = a.Length - 1;
-            int index = a.Length / 2;
+            int high = array.Length - 1;
+            int index = array.Length / 2;
             while (low <= high)
             {
                 index = (low + high) / 2;
-                if (a[index] < b)
+                if (array[index] < value)
                 {
                     low = index + 1;
                 }
-                else if (a[index] > b)
+                else if (array[index] > value)
                 {
                     high = index - 1;
                 }
