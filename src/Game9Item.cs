@@ -167,22 +167,22 @@ public class Game9Item : MonoBehaviour
 		return bet;
 	}
 
-	public void InputDigit(int a)
+	public void InputDigit(int key)
 	{
-		if (a == -1)
+		if (key == -1)
 		{
 			if (curBet != string.Empty)
 			{
 				curBet = curBet.Substring(0, curBet.Length - 1);
 			}
 		}
-		else if (curBet == string.Empty && a != 0 && curBet.Length < UIGame40Root.GetInstance().betCount)
+		else if (curBet == string.Empty && key != 0 && curBet.Length < UIGame40Root.GetInstance().betCount)
 		{
-			curBet += a;
+			curBet += key;
 		}
 		else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetInstance().betCount)
 		{
-			curBet += a;
+			curBet += key;
 		}
 		if (curBet != string.Empty)
 		{
@@ -216,9 +216,9 @@ public class Game9Item : MonoBehaviour
 		return numType;
 	}
 
-	public void SetItemId(int a)
+	public void SetItemId(int id)
 	{
-		curItemId = a;
+		curItemId = id;
 		numType = 0;
 		((Component)transform.Find("TextTitle")).GetComponent<Text>().text = (curItemId + 1).ToString() + ".";
 	}

@@ -823,11 +823,11 @@ namespace PointGame
         /// 设置玩家筹码
         /// </summary>
         /// <param name="a"></param>
-        public void SetChipsValue(long a, bool b = false)
+        public void SetChipsValue(long chips, bool withAni = false)
         {
-            if (b == false)
+            if (withAni == false)
             {
-                string formattedProceeds = StringUtils.FormatBalanceStr(a);
+                string formattedProceeds = StringUtils.FormatBalanceStr(chips);
                 mChipsText.text = formattedProceeds;
                 dominoSetChipsSizeFunc();
             }
@@ -835,9 +835,9 @@ namespace PointGame
             else
             {
                 // 需要父节点来播动画
-                if (a != 0)
+                if (chips != 0)
                 {
-                    RootForPointGame.GetInstance().StartTextFloatAni(a, mChipsText, false, true, OnDominoChipsShow, 0.5f);
+                    RootForPointGame.GetInstance().StartTextFloatAni(chips, mChipsText, false, true, OnDominoChipsShow, 0.5f);
                 }
                 else
                 {
@@ -1445,20 +1445,20 @@ namespace PointGame
         /// 设置玩家昵称
         /// </summary>
         /// <param name="a"></param>
-        public void SetNickName(string a)
+        public void SetNickName(string playerName)
         {
             if (mNickName == null)
             {
                 return;
             }
             mNickName.fontSize = 24;
-            mNickName.text = a;
+            mNickName.text = playerName;
             if (mNickName.preferredWidth > 150f)
             {
                 mNickName.fontSize = 20;
             }
 
-            nickName = a;
+            nickName = playerName;
         }
 
         /// <summary>

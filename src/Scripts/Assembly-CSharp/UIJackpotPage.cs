@@ -135,14 +135,14 @@ public class UIJackpotPage : MonoBehaviour
         LMMonoSingleton<LobbyManager>.GetInstance().RefreshGamePage("4");
     }
 
-    private void SelectBar_Oper(int a, bool force = false)
+    private void SelectBar_Oper(int index, bool force = false)
     {
-		Debug.LogError ("SelectBar：" + a+":"+mShowData);
+		Debug.LogError ("SelectBar：" + index+":"+mShowData);
 		if(!force && mShowData == null)return;
         for (int i = 0; i < mTapBar.Length; i++)
         {
             var tBar = mTapBar[i];
-            if (i == a)
+            if (i == index)
             {
                 tBar.Find("Image").gameObject.SetActive(true);
                 tBar.Find("Text").GetComponent<UnityEngine.UI.Text>().color = mBarTextChooseColor;
@@ -163,7 +163,7 @@ public class UIJackpotPage : MonoBehaviour
             {
                 for (int i = 0; i < mShowData.body.jackpotGroupList.Length; i++)
                 {
-                    if (mShowData.body.jackpotGroupList[i].jackPotType == a + 1)
+                    if (mShowData.body.jackpotGroupList[i].jackPotType == index + 1)
                     {
                         tJackPotGroup = mShowData.body.jackpotGroupList[i];
                         tTypeMaxCount = mShowData.body.jackpotGroupList[i].itemList == null ? 0
@@ -174,7 +174,7 @@ public class UIJackpotPage : MonoBehaviour
 
 
             int tShowIdx = 0;
-            string tWinType = mWinTypeStrs[a];
+            string tWinType = mWinTypeStrs[index];
             if (tJackPotGroup != null)
             {
                 tShowIdx = tJackPotGroup.nextSaveIndex - 1;
