@@ -1,5 +1,5 @@
 // The message ids: the `cmd` of every JSON message between client and server.
-// Stated by the code or the issues: login 1, register 2, sit down 29, back to lobby 32, read mail 40,
+// Known ones: login 1, register 2, sit down 29, back to lobby 32, read mail 40,
 // query current fixed room 46, heartbeat 50, revert game 51, reconnect login 52, rules/news 66, URL ad 83,
 // open input money 87, home 91, nickname 92, seven-poker rooms 93, bank rules 98, language 102,
 // lottery numbers 107, super dragon rooms 109, single-game global message 302.
