@@ -1481,13 +1481,13 @@ namespace Game5
 			}
 		}
 
-		public void SetFinallyMoney(UIGame5PlayerChip.enFinallyType a, bool ignoreImg = false)
+		public void SetFinallyMoney(UIGame5PlayerChip.enFinallyType type, bool ignoreImg = false)
 		{
 			if (!mIsPlaying)
 			{
 				if (mPlayerStartUpChip.transform.localScale.y == 1)
 				{
-					mPlayerStartUpChip.SetFinallyMoney(false, 0, a, ignoreImg);
+					mPlayerStartUpChip.SetFinallyMoney(false, 0, type, ignoreImg);
 				}
 				return;
 			}
@@ -1497,13 +1497,13 @@ namespace Game5
 				case enPlayerMode.enPlayerMode_Game:
 					if (mUIGame4PlayerPokerGame != null)
 					{
-						mUIGame4PlayerPokerGame.SetFinallyTotalMoney(a, ignoreImg);
+						mUIGame4PlayerPokerGame.SetFinallyTotalMoney(type, ignoreImg);
 					}
 					break;
 				case enPlayerMode.enPlayerMode_Watch:
 					if (mUIGame4PlayerPokerWatch != null)
 					{
-						mUIGame4PlayerPokerWatch.SetFinallyTotalMoney(a, ignoreImg);
+						mUIGame4PlayerPokerWatch.SetFinallyTotalMoney(type, ignoreImg);
 					}
 					break;
 				default:
@@ -2138,9 +2138,9 @@ namespace Game5
 			return false;
 		}
 
-		public void SetPlayerFold(int a)
+		public void SetPlayerFold(int betState)
 		{
-			mBetState = a;
+			mBetState = betState;
 		}
 
 		public void RefreshWinLosedIntro(long value1, long value2, long value3)
