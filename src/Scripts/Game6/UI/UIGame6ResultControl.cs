@@ -7,17 +7,17 @@ namespace Game6
     public class UIGame6ResultControl : MonoBehaviour
     {
         public delegate void VoidDelegate();
-        public delegate void ShowDelegate(int[] a,int[] b);
+        public delegate void ShowDelegate(int[] cardList,int[] keyCards);
         /// <summary>
         /// The M murni delegate.
         /// </summary>
-        public delegate void MurniDelegate(long a,int b,long c);
+        public delegate void MurniDelegate(long win,int cardType,long winJetton);
 
-        public delegate void JappyDelegate(int a,int b,long c);
+        public delegate void JappyDelegate(int cardType,int endType,long win);
 
-        public delegate void WinDelegate(long a);
+        public delegate void WinDelegate(long win);
 
-        public delegate void OnlyWDelegate(long a,int b);
+        public delegate void OnlyWDelegate(long win,int cardType);
         public ShowDelegate OnShowCard;
         public MurniDelegate mMurniWin;
         public JappyDelegate mJpWin;
@@ -132,29 +132,29 @@ namespace Game6
         /// <summary>
         /// Sets the result data.
         /// </summary>
-        public void SetResultData(SC_SUBS_COMP_CARDS_RES a, UIGame6Root b, bool c = false)
+        public void SetResultData(SC_SUBS_COMP_CARDS_RES result, UIGame6Root root, bool noWait = false)
         {
-            mResultData = a;
-            mGameRoot = b;
+            mResultData = result;
+            mGameRoot = root;
             IsNotWait = false;
             isDirectWin = true;
-            AllWin = a.nowPlayer.winJetton + a.nowPlayer.fullWin + a.nowPlayer.jpWin + a.nowPlayer.murniWin + a.nowPlayer.shadowWin;
-            JattenWin = a.nowPlayer.winJetton;
+            AllWin = result.nowPlayer.winJetton + result.nowPlayer.fullWin + result.nowPlayer.jpWin + result.nowPlayer.murniWin + result.nowPlayer.shadowWin;
+            JattenWin = result.nowPlayer.winJetton;
 
             mStepIndex = 0;
-            if (b.CurCard == null && a.cardList != null)
+            if (root.CurCard == null && result.cardList != null)
             {
                 print("执行1");
                 isDirectWin = false;
-                b.ServerShowCard(6, a.cardList);
-                mNextToThingTime = Time.time + a.cardList.Length*UIGame6Config.TWEEN_SHOWCARD_TIME;
+                root.ServerShowCard(6, result.cardList);
+                mNextToThingTime = Time.time + result.cardList.Length*UIGame6Config.TWEEN_SHOWCARD_TIME;
             }
-            else if (a.cardList != null && a.cardList.Length > b.CurCard.Length)
+            else if (result.cardList != null && result.cardList.Length > root.CurCard.Length)
             {
                 print("执行2" + Time.time);
-                mNextToThingTime = Time.time + (a.cardList.Length - b.CurCard.Length) * UIGame6Config.TWEEN_SHOWCARD_TIME;
+                mNextToThingTime = Time.time + (result.cardList.Length - root.CurCard.Length) * UIGame6Config.TWEEN_SHOWCARD_TIME;
                 isDirectWin = false;
-                b.ServerShowCard(6, a.cardList);
+                root.ServerShowCard(6, result.cardList);
             }
             if (isDirectWin)
             {
@@ -168,7 +168,7 @@ namespace Game6
             }
             mIsDoTing = true;
             mIsJappyWin = false;
-            mNextToThingTime = c ? 0f : mNextToThingTime;
+            mNextToThingTime = noWait ? 0f : mNextToThingTime;
         }
     }
 }
