@@ -271,9 +271,9 @@ public partial class RootForPointGame : MonoBehaviour
     Sprite[] cardFornt;
     [SerializeField]
     Texture[] cardForntTexture;
-    public Texture GetTexture(int a)
+    public Texture GetTexture(int card)
     {
-        return cardForntTexture[a] ?? cardForntTexture[0];
+        return cardForntTexture[card] ?? cardForntTexture[0];
     }
 
 
@@ -330,10 +330,10 @@ public partial class RootForPointGame : MonoBehaviour
         get { return mMaxTableCapatily; }
     }
 
-    public Sprite GetChipsSprite(int a)
+    public Sprite GetChipsSprite(int index)
     {
-        a = a > 5 ? 5 : a;
-        return mChipsImage[a - 1] ?? mChipsImage[0];
+        index = index > 5 ? 5 : index;
+        return mChipsImage[index - 1] ?? mChipsImage[0];
     }
 
     /// <summary>
@@ -670,13 +670,13 @@ public partial class RootForPointGame : MonoBehaviour
         return vFreeChair;
     }
 
-    public bool IsZhuangJia(int a)
+    public bool IsZhuangJia(int chair)
     {
-        if (a < 0)
+        if (chair < 0)
         {
             return false;
         }
-        if (a == mZhuangJiaChair)
+        if (chair == mZhuangJiaChair)
         {
             return true;
         }
@@ -687,9 +687,9 @@ public partial class RootForPointGame : MonoBehaviour
     /// 第一次处理对牌阶段协议
     /// </summary>
     /// <param name="a"></param>
-    public void Receive26(SC_SUBS_COMP_CARDS_RES a)
+    public void Receive26(SC_SUBS_COMP_CARDS_RES res)
     {
-        CmpPlayer[] tmpPlayerList = a.AllPlayerCmpRes;
+        CmpPlayer[] tmpPlayerList = res.AllPlayerCmpRes;
         int vUserAccountId = LMMonoSingleton<LobbyManager>.GetInstance().GetLocalChairId();
 
         for (int i = 0; i < mGamePlayerList.Count; i++)
@@ -757,10 +757,10 @@ public partial class RootForPointGame : MonoBehaviour
     /// <summary>
     /// 获取相应的头像模型 
     /// </summary>
-    public GameObject GetUIPlayerSevenPtn(int a)
+    public GameObject GetUIPlayerSevenPtn(int seat)
     {
-        a = a >= 0 && a <= 6 ? a : 0;
-        return mPlayerSevenPtn[a];
+        seat = seat >= 0 && seat <= 6 ? seat : 0;
+        return mPlayerSevenPtn[seat];
     }
 
     // 每次对牌的展示流程
@@ -911,13 +911,13 @@ public partial class RootForPointGame : MonoBehaviour
     /// <summary>
     /// 取桌面上方的下注框，a为true时启用一个新的
     /// </summary>
-    public Text GetAllinChipsText(bool a = false)
+    public Text GetAllinChipsText(bool addNew = false)
     {
         for (int i = 0; i < mGame5AllinChipsRoot.Length; i++)
         {
             if (!mGame5AllinChipsRoot[i].activeSelf)
             {
-                if (!a)
+                if (!addNew)
                 {
                     if (i == 0)
                     {
@@ -1001,12 +1001,12 @@ public partial class RootForPointGame : MonoBehaviour
         return mLogicSeq;
     }
 
-    internal Texture GetHeadTexture(string a)
+    internal Texture GetHeadTexture(string icon)
     {
         int vIndex = 0;
-        if (!string.IsNullOrEmpty(a))
+        if (!string.IsNullOrEmpty(icon))
         {
-            int.TryParse(a, out vIndex);
+            int.TryParse(icon, out vIndex);
         }
         if (m_HeadTextureAry == null)
         {
