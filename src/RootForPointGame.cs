@@ -711,17 +711,17 @@ public partial class RootForPointGame : MonoBehaviour
 
     }
 
-    void AddMoveHistory(string a)
+    void AddMoveHistory(string move)
     {
-        MoveHistoryAdd(a);
+        MoveHistoryAdd(move);
     }
 
-    void MoveHistoryAdd(string a)
+    void MoveHistoryAdd(string move)
     {
         if (moveHistory.Count >= MAX_HISTOYR_STR_COUNT + 1)
         {
 
-            moveHistory[curHistoryStrHeadIndex] = a;
+            moveHistory[curHistoryStrHeadIndex] = move;
             curHistoryStrHeadIndex = (++curHistoryStrHeadIndex) > MAX_HISTOYR_STR_COUNT ? 1 : curHistoryStrHeadIndex;
 
             if (moveHistory.Count == MAX_HISTOYR_STR_COUNT)
@@ -738,7 +738,7 @@ public partial class RootForPointGame : MonoBehaviour
         else
         {
 
-            moveHistory.Add(a);
+            moveHistory.Add(move);
             moveHistory[0] = UIPointChatPage.eMoveHistoryType.UnDone.ToString();
         }
     }
@@ -946,10 +946,10 @@ public partial class RootForPointGame : MonoBehaviour
         return GetAllinChipsText(vNew);
     }
 
-    void UserBeamOnHandle(SocketPackage a)
+    void UserBeamOnHandle(SocketPackage msg)
     {
         UIManager.RemovePageByName(UIManager.S_TAKE_COIN);
-        SC_CMD_ROOM_SITDOWN vSitDown = a.Parse<SC_CMD_ROOM_SITDOWN>();
+        SC_CMD_ROOM_SITDOWN vSitDown = msg.Parse<SC_CMD_ROOM_SITDOWN>();
         if (vSitDown == null || vSitDown.body == null)
         {
             return;

@@ -53,7 +53,7 @@ public class UIPlayerInfo : MonoBehaviour
         mChipsText = null;
     }
 
-    void HeadImgCallBack(int a, object b)
+    void HeadImgCallBack(int eventId, object data)
     {
         int headIndex = 0;
         ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
@@ -136,7 +136,7 @@ public class UIPlayerInfo : MonoBehaviour
         mHeadButton.onClick.AddListener(UpHeadButton);
     }
 
-    void FinalUserChipsChanged(int a, object b)
+    void FinalUserChipsChanged(int eventId, object data)
     {
         ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (mAccountBaseInfo != null)
@@ -150,7 +150,7 @@ public class UIPlayerInfo : MonoBehaviour
         }
     }
 
-    void ExyeFinalHeadImgCallBack(int a, object b)
+    void ExyeFinalHeadImgCallBack(int eventId, object data)
     {
         int headIndex = 0;
         ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
@@ -185,7 +185,7 @@ public class UIPlayerInfo : MonoBehaviour
         mChipsText = null;
     }
 
-    void userChipsChangedFunction(int a, object b)
+    void userChipsChangedFunction(int eventId, object data)
     {
         ClientProto.AccountBaseInfo mAccountBaseInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (mAccountBaseInfo != null)
