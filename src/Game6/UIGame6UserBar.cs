@@ -126,14 +126,14 @@ namespace Game6
         /// <summary>
         ///  关闭所有dotween动画
         /// </summary>
-        void StopAllTween(bool a = true)
+        void StopAllTween(bool complete = true)
         {
             if (null != mButtonFlyDic && mButtonFlyDic.Count > 0)
             {
                 List<Tween> tweens = mButtonFlyDic.Values.ToList();
                 for (int i = 0; i < tweens.Count; i++)
                 {
-                    tweens[i].Kill(a);
+                    tweens[i].Kill(complete);
                 }
 
                 mButtonFlyDic.Clear();

@@ -54,14 +54,14 @@ public class UIGame14Result : MonoBehaviour
         }
      }
      //下面金币数值随机滚动Coroutine
-     IEnumerator endCoroutine(CmpPlayer[] a)
+     IEnumerator endCoroutine(CmpPlayer[] players)
      {
          yield return new WaitForSeconds(1.1f);
-         for (int i = 0; i < a.Length; i++)
+         for (int i = 0; i < players.Length; i++)
          {
               people[i].transform.Find("ImageAr").gameObject.SetActive(true);
               people[i].transform.Find("Coin").gameObject.SetActive(true);
-              UIGame14Root.GetInstance().ControllerCoin(a[i].winJetton, people[i].transform.Find("Coin/Text").GetComponent<Text>(), false,
+              UIGame14Root.GetInstance().ControllerCoin(players[i].winJetton, people[i].transform.Find("Coin/Text").GetComponent<Text>(), false,
                      true, null, 0, false, 0.5f);
          }
          okBtn.gameObject.SetActive(true);
@@ -75,86 +75,86 @@ public class UIGame14Result : MonoBehaviour
         /// <param name="userinfo">玩家集合信息</param>
         /// <param name="lastRoundWinCharId">赢家id</param>
         /// <param name="jackpotID">结算奖励</param>
-     IEnumerator ientorStart(int a, CmpPlayer b, SC_CMD_ROOM_ENTER_body userinfo, int lastRoundWinCharId, int jackpotID)
+     IEnumerator ientorStart(int index, CmpPlayer player, SC_CMD_ROOM_ENTER_body userinfo, int lastRoundWinCharId, int jackpotID)
      {
           yield return new WaitForSeconds(0.2f);
-          people[a].transform.DOLocalMoveX(-129,0.1f);
+          people[index].transform.DOLocalMoveX(-129,0.1f);
           for (int i = 0; i < userinfo.memberlist.Length; i++)
          {
-             if (b.playerid == userinfo.memberlist[i].id)
+             if (player.playerid == userinfo.memberlist[i].id)
              {
-                 people[a].transform. Find("ImageHead").GetComponent<Image>().sprite =
+                 people[index].transform. Find("ImageHead").GetComponent<Image>().sprite =
                      UIManager.GetImageSpriteByAtlas(int.Parse(userinfo.memberlist[i].icon));
-                 people[a].transform.Find("TextName").GetComponent<Text>().text = b.nickName;
+                 people[index].transform.Find("TextName").GetComponent<Text>().text = player.nickName;
               }
           }
-          people[a].transform.Find("ImageBack").gameObject.SetActive(false);
-          if (b.CharId == lastRoundWinCharId)
+          people[index].transform.Find("ImageBack").gameObject.SetActive(false);
+          if (player.CharId == lastRoundWinCharId)
           {
-              people[a].transform.Find("ImageBack").gameObject.SetActive(true);
+              people[index].transform.Find("ImageBack").gameObject.SetActive(true);
           }
-          if (b.winJetton > 0)
+          if (player.winJetton > 0)
           {
-              people[a].transform.Find("ImageCrown").gameObject.SetActive(true);
-              people[a].transform.Find("ImageAr/ImageA").GetComponent<Image>().sprite = arraw[0];
-              people[a].transform.Find("Coin").GetComponent<Image>().sprite = AddOrDown[0];
-              people[a].transform.Find("Coin/Text").GetComponent<Text>().font = winOrLose[0];
+              people[index].transform.Find("ImageCrown").gameObject.SetActive(true);
+              people[index].transform.Find("ImageAr/ImageA").GetComponent<Image>().sprite = arraw[0];
+              people[index].transform.Find("Coin").GetComponent<Image>().sprite = AddOrDown[0];
+              people[index].transform.Find("Coin/Text").GetComponent<Text>().font = winOrLose[0];
           }
           else
           {
-              people[a].transform.Find("Coin/Text").GetComponent<Text>().font = winOrLose[1];
-              people[a].transform.Find("Coin").GetComponent<Image>().sprite = AddOrDown[1];
-              people[a].transform.Find("ImageCrown").gameObject.SetActive(false);
-              people[a].transform.Find("ImageAr/ImageA").GetComponent<Image>().sprite = arraw[1];
+              people[index].transform.Find("Coin/Text").GetComponent<Text>().font = winOrLose[1];
+              people[index].transform.Find("Coin").GetComponent<Image>().sprite = AddOrDown[1];
+              people[index].transform.Find("ImageCrown").gameObject.SetActive(false);
+              people[index].transform.Find("ImageAr/ImageA").GetComponent<Image>().sprite = arraw[1];
           }
           for (int i = 0; i < 4; i++)
           {
               //检测自己座位剩余牌数
-              if (b.CharId == UIGame14Root.GetInstance().mCurSitNum)
+              if (player.CharId == UIGame14Root.GetInstance().mCurSitNum)
               {
                   if (jackpotID > 9)
                   {
-                      people[a].transform.Find("ImageCard/ImageD").gameObject.SetActive(true);
-                      people[a].transform.Find("ImageCard/Image").gameObject.SetActive(false);
-                      people[a].transform.Find("ImageCard/ImageD/Image").GetComponent<Image>().sprite =
+                      people[index].transform.Find("ImageCard/ImageD").gameObject.SetActive(true);
+                      people[index].transform.Find("ImageCard/Image").gameObject.SetActive(false);
+                      people[index].transform.Find("ImageCard/ImageD/Image").GetComponent<Image>().sprite =
                           cardN[jackpotID - 10];
                   }
                   else if (jackpotID == 0)
                   {
-                      people[a].transform.Find("ImageCard").gameObject.SetActive(false);
+                      people[index].transform.Find("ImageCard").gameObject.SetActive(false);
                   }
                   else
                   {
-                      people[a].transform.Find("ImageCard/ImageD").gameObject.SetActive(false);
-                      people[a].transform.Find("ImageCard/Image").gameObject.SetActive(true);
-                      people[a].transform.Find("ImageCard/Image").GetComponent<Image>().sprite =
+                      people[index].transform.Find("ImageCard/ImageD").gameObject.SetActive(false);
+                      people[index].transform.Find("ImageCard/Image").gameObject.SetActive(true);
+                      people[index].transform.Find("ImageCard/Image").GetComponent<Image>().sprite =
                           cardN[jackpotID];
                   }
 
               }
               //检测其他人的剩余牌数
-              else if (b.CharId == UIGame14Root.GetInstance().mGame14PlayerArray[i].mCurPosition)
+              else if (player.CharId == UIGame14Root.GetInstance().mGame14PlayerArray[i].mCurPosition)
               {
-                  people[a].transform.Find("ImageCard").gameObject.SetActive(true);
+                  people[index].transform.Find("ImageCard").gameObject.SetActive(true);
                   Debug.Log("当前的剩余卡牌数为+++++++++++++"+UIGame14Root.GetInstance().mGame14PlayerArray[i].myCardNum);
                   int num = UIGame14Root.GetInstance().mGame14PlayerArray[i].myCardNum;
-                  Debug.Log("当前的座位号是"+b.CharId+"   剩余牌数为"+num);
+                  Debug.Log("当前的座位号是"+player.CharId+"   剩余牌数为"+num);
                   if (num > 9)
                   {
-                      people[a].transform.Find("ImageCard/ImageD").gameObject.SetActive(true);
-                      people[a].transform.Find("ImageCard/Image").gameObject.SetActive(false);
-                      people[a].transform.Find("ImageCard/ImageD/Image").GetComponent<Image>().sprite =
+                      people[index].transform.Find("ImageCard/ImageD").gameObject.SetActive(true);
+                      people[index].transform.Find("ImageCard/Image").gameObject.SetActive(false);
+                      people[index].transform.Find("ImageCard/ImageD/Image").GetComponent<Image>().sprite =
                           cardN[num - 10];
                   }
                   else if (num == 0)
                   {
-                      people[a].transform.Find("ImageCard").gameObject.SetActive(false);
+                      people[index].transform.Find("ImageCard").gameObject.SetActive(false);
                   }
                   else
                   {
-                      people[a].transform.Find("ImageCard/ImageD").gameObject.SetActive(false);
-                      people[a].transform.Find("ImageCard/Image").gameObject.SetActive(true);
-                      people[a].transform.Find("ImageCard/Image").GetComponent<Image>().sprite =
+                      people[index].transform.Find("ImageCard/ImageD").gameObject.SetActive(false);
+                      people[index].transform.Find("ImageCard/Image").gameObject.SetActive(true);
+                      people[index].transform.Find("ImageCard/Image").GetComponent<Image>().sprite =
                           cardN[num];
                   }
               }

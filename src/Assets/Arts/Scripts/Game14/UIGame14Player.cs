@@ -320,9 +320,9 @@ namespace Game14
         }
 
         //设置定时器位置（游戏）
-        public void SetTimerPosition(int a = -1)
+        public void SetTimerPosition(int position = -1)
         {
-            mCurPosition = a;
+            mCurPosition = position;
 
             sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
             sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
