@@ -641,18 +641,18 @@ namespace PointGame
         /// <param name="b">两张牌分别呈现的时间</param>
         /// <param name="c">第四张牌翻转过程的时间</param>
         /// <returns></returns>
-        IEnumerator PlayCoseingCor(BigCardAnimationType a, float b, float c)
+        IEnumerator PlayCoseingCor(BigCardAnimationType animType, float showDelay, float hideDelay)
         {
             if (mAnimator[1] != null)
             {
                 mAnimator[1].enabled = true;
-                mAnimator[1].Play(a.ToString(), 0, 0);
+                mAnimator[1].Play(animType.ToString(), 0, 0);
             }
-            yield return new WaitForSeconds(b);
+            yield return new WaitForSeconds(showDelay);
 
             mUnOpenPokerArray[3].gameObject.SetActive(true);
 
-            yield return new WaitForSeconds(c);
+            yield return new WaitForSeconds(hideDelay);
 
             print("动画播放完毕");
             if (mFourthCard != null)
