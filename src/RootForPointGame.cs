@@ -764,31 +764,31 @@ public partial class RootForPointGame : MonoBehaviour
     }
 
     // 每次对牌的展示流程
-    void Pot(PotCmpRes a, float vWaitEndBankerBrokeTime, bool c)
+    void Pot(PotCmpRes potRes, float vWaitEndBankerBrokeTime, bool isLastPot)
     {
-        if (a == null)
+        if (potRes == null)
         {
             Debug.LogError("3.后台数据错误！！！");
         }
-        CmpPlayer[] cmpPlayerList = a.CmpPlayerList;
+        CmpPlayer[] cmpPlayerList = potRes.CmpPlayerList;
         if (cmpPlayerList == null)
         {
             UnityEngine.Debug.LogError("4.后台数据错误！！！");
         }
 
-        UnityEngine.Debug.LogError("cmpPlayerList:" + cmpPlayerList.Length + ":" + a.winNoticeType + ":" + a.WinnerList.Length);
+        UnityEngine.Debug.LogError("cmpPlayerList:" + cmpPlayerList.Length + ":" + potRes.winNoticeType + ":" + potRes.WinnerList.Length);
 
         for (int i = 0; i < cmpPlayerList.Length; i++)
         {
-            UnityEngine.Debug.LogError("cmp:" + i + ":" + cmpPlayerList[i].CharId + ":" + cmpPlayerList[i].winJetton + ":" + cmpPlayerList[i].cardList.Length + ":" + a.ShowKeyCard.Length);
+            UnityEngine.Debug.LogError("cmp:" + i + ":" + cmpPlayerList[i].CharId + ":" + cmpPlayerList[i].winJetton + ":" + cmpPlayerList[i].cardList.Length + ":" + potRes.ShowKeyCard.Length);
             for (int j = 0; j < cmpPlayerList[i].cardList.Length; j++)
             {
                 UnityEngine.Debug.LogError("cmpIn:" + i + ":" + j + ":" + cmpPlayerList[i].cardList[j] + ":" + cmpPlayerList[i].cardType);
             }
         }
-        for (int i = 0; i < a.ShowKeyCard.Length; i++)
+        for (int i = 0; i < potRes.ShowKeyCard.Length; i++)
         {
-            UnityEngine.Debug.LogError("keyCard:" + i + ":" + a.ShowKeyCard[i]);
+            UnityEngine.Debug.LogError("keyCard:" + i + ":" + potRes.ShowKeyCard[i]);
         }
 
 
@@ -807,7 +807,7 @@ public partial class RootForPointGame : MonoBehaviour
             vMyPlayer = GetPointPlayerByPlayerId(cmpPlayerList[j].playerid);
             if (vMyPlayer != null)
             {
-                vMyPlayer.ShowPotResult(a);
+                vMyPlayer.ShowPotResult(potRes);
                 long gold = cmpPlayerList[j].winJetton;
                 long total = cmpPlayerList[j].totalJetton;
 
@@ -824,7 +824,7 @@ public partial class RootForPointGame : MonoBehaviour
         }
 
 
-        if (c && mGame5AllinChipsRoot != null)
+        if (isLastPot && mGame5AllinChipsRoot != null)
         {
             for (int i = 0; i < mGame5AllinChipsRoot.Length; i++)
             {
@@ -854,7 +854,7 @@ public partial class RootForPointGame : MonoBehaviour
         if (cmpPlayerList.Length == 1 && cmpPlayerList[0].directOver)
             return;
 
-        int[] vAllKeyCard = a.ShowKeyCard;
+        int[] vAllKeyCard = potRes.ShowKeyCard;
 
         for (int i = 0; i < mGamePlayerList.Count; i++)
         {
