@@ -182,7 +182,7 @@ public class UIGame9DragCards : MonoBehaviour, IDragHandler, IBeginDragHandler, 
         transform.GetComponent<Button>().onClick.RemoveAllListeners();
     }
     //发牌函数 a为了当前牌的两张id  b为当前要弄的牌对应的在数字列表的位置
-    void animationSequence(int[] a, int b)
+    void animationSequence(int[] cards, int index)
     {
         Sequence sequence = DOTween.Sequence();
         sequence.Append(mCardGo.transform.DORotate(new Vector3(0, 90, -90), 0).OnComplete(delegate ()
@@ -190,7 +190,7 @@ public class UIGame9DragCards : MonoBehaviour, IDragHandler, IBeginDragHandler, 
             mCardGo.SetActive(false);
             //拿到当前牌的背景 把他干掉
             mCard2.transform.localRotation = Quaternion.Euler(new Vector3(0f, 90, -90));
-            UIGame9Root.GetInst().setAssignFlashFont(mCard2.GetComponent<Image>(), a[b]);
+            UIGame9Root.GetInst().setAssignFlashFont(mCard2.GetComponent<Image>(), cards[index]);
 
             mCard2.SetActive(true);
         }));
@@ -263,14 +263,14 @@ public class UIGame9DragCards : MonoBehaviour, IDragHandler, IBeginDragHandler, 
     /*
   * Handles the drag finish.
   */
-    public void EventHandleDragFinish(int[] a)
+    public void EventHandleDragFinish(int[] cards)
     {
         if (mIsDragCard)
         {
             //当前牌
             Debug.Log("没打开第二张牌");
             mCardGo.transform.localPosition = new Vector3(126, 5, 0);
-            animationSequence(a, 1);
+            animationSequence(cards, 1);
         }
         else
         {
@@ -280,21 +280,21 @@ public class UIGame9DragCards : MonoBehaviour, IDragHandler, IBeginDragHandler, 
             if (cardFont)//如果是当前是第二张牌的时候那么就是反面显示
             {
                 Debug.Log("右边显示");
-                animationSequence(a, 1);
+                animationSequence(cards, 1);
             }
             else//如果是第二张的时候 那么将第二张主牌翻盖显示
             {
                 Debug.Log("反面显示");
-                animationSequence(a, 0);
+                animationSequence(cards, 0);
             }
             //判断当前cardFont  如果是false那么当前显示的是 cardNum【1】  如果是true的情况 那么当前显示的是cardNum【0】
             //当前cardFont的状态改变在 点击旋转的第二张牌的时候 需要
         }
     }
 
-    public void ShowDealtCard(int[] a)
+    public void ShowDealtCard(int[] cards)
     {
-        EventHandleDragFinish(a);
+        EventHandleDragFinish(cards);
     }
 
     void OnEnable() {
