@@ -109,9 +109,7 @@ public class Game40Tests : ProgramTest
     {
         OpenMarkets();
         Enter("countryBtnS2");
-        Transform banner = root.transform.Find("gamePageS/GameM/TitleData");
-        Assert.Matches(@"^PERIODE:P\d+$", Shown(banner, "pID"));
-        Assert.Equal(System.DateTime.Today.ToString("yyyy-MM-dd"), Shown(banner, "TextDate"));
+        ShowsPeriodAndDate(root.transform.Find("gamePageS/GameM/TitleData"));
     }
 
     [Fact]
@@ -120,7 +118,12 @@ public class Game40Tests : ProgramTest
         OpenMarkets();
         Click(market.transform, "settingS");
         Enter("countryBtnS2");
-        Transform banner = root.transform.Find("gameMiddle").GetComponentInChildren<Game1>(true).transform.Find("TitleData");
+        ShowsPeriodAndDate(root.transform.Find("gameMiddle").GetComponentInChildren<Game1>(true).transform.Find("TitleData"));
+    }
+
+    // a banner: the period's id after PERIODE:, the draw's date in its date field
+    void ShowsPeriodAndDate(Transform banner)
+    {
         Assert.Matches(@"^PERIODE:P\d+$", Shown(banner, "pID"));
         Assert.Equal(System.DateTime.Today.ToString("yyyy-MM-dd"), Shown(banner, "TextDate"));
     }
