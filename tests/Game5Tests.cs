@@ -145,7 +145,7 @@ public class Game5Tests : ProgramTest
         Assert.False(MyTurn());
         Assert.True(Until(() => Shown(Mine + "mUnOpenPokerArray3") && MyTurn(), 30f));   // the fourth domino, the second round
         Click("mTurnBar/mRaiseButton");
-        Assert.Equal(1, Logged("betState\\u0022:6"));
+        Assert.Equal(1, Logged("betState\\u0022:6,\\u0022betJetton\\u0022:1000"));   // nothing to call: the room's stake
         Assert.True(Until(() => TextAt("mTableJackPotText") == "4,000", 30f));   // the raise and the call
         Wait(2f);
         Assert.Equal("4,000", TextAt("mTableJackPotText"));

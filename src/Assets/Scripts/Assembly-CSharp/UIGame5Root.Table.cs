@@ -752,7 +752,7 @@ public partial class UIGame5Root : MonoBehaviour
 			}
 			if (mTurnBar != null)
 			{
-				mTurnBar.ShowTurn(msg, GetNoticeBetText(msg));
+				mTurnBar.ShowTurn(msg, GetNoticeBetText(msg), mSmallBlind);
 			}
 		}
 		else if (mTurnBar != null)

@@ -19,19 +19,21 @@ public class UIGame5TurnBar : MonoBehaviour
     private Text mNoticeText;
 
     private SC_SUBS_NOTICE_BET mNotice;
+    private long mSmallBlind;
 
     private void Awake()
     {
         mFoldButton.onClick.AddListener(delegate { SendBet(enBetState.enTPBetState_FOLD, 0L); });
         mCheckButton.onClick.AddListener(delegate { SendBet(enBetState.enTPBetState_CHECK, 0L); });
         mCallButton.onClick.AddListener(delegate { SendBet(enBetState.enTPBetState_CALL, mNotice != null ? mNotice.callValue : 0L); });
-        mRaiseButton.onClick.AddListener(delegate { SendBet(enBetState.enTPBetState_RAISE, mNotice != null ? mNotice.callValue * 2 : 0L); });
+        mRaiseButton.onClick.AddListener(delegate { SendBet(enBetState.enTPBetState_RAISE, mNotice != null && mNotice.callValue > 0 ? mNotice.callValue * 2 : mSmallBlind); });
         mAllinButton.onClick.AddListener(delegate { SendBet(enBetState.enTPBetState_ALLIN, mNotice != null ? mNotice.iAllInVal : 0L); });
     }
 
-    public void ShowTurn(SC_SUBS_NOTICE_BET notice, string noticeText)
+    public void ShowTurn(SC_SUBS_NOTICE_BET notice, string noticeText, long smallBlind)
     {
         mNotice = notice;
+        mSmallBlind = smallBlind;
         mNoticeText.text = noticeText;
         mCheckButton.gameObject.SetActive(notice.bShowCheck);
         mCallButton.gameObject.SetActive(!notice.bShowCheck && notice.callValue > 0);
